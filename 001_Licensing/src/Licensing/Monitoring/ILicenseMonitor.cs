@@ -1,0 +1,13 @@
+using System;
+
+namespace Licensing.Monitoring
+{
+	/// <summary>
+	/// Raises LicenseChanged only while Enabled; dispose to stop monitoring.
+	/// </summary>
+	interface ILicenseMonitor : IDisposable
+	{
+		bool Enabled { get; set; }
+		event EventHandler<cd.LicenseChangedEventArgs> LicenseChanged;
+	}
+}

@@ -1,0 +1,16 @@
+using Devart.Shell;
+using Licensing.ProductStore;
+
+namespace Licensing.ProductRegistration
+{
+	/// <summary>
+	/// Binds a product to its store before Start; Stop ends the session.
+	/// </summary>
+	interface IProductSession
+	{
+		void Initialize(IProductInfo product, IProductStore store);
+		void Start();
+		void Stop();
+		void SetLicenseType(cy.LicenseType type, int value);
+	}
+}

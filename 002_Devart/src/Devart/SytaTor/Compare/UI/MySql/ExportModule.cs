@@ -1,0 +1,32 @@
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.MySql;
+using Devart.SytaTor.Compare.UI;
+using Devart.SytaTor.Compare.UI.MySql;
+using Devart.SytaTor.Compare.Wizards;
+using Devart.Shell;
+using Devart.Shell.IoC;
+
+namespace Devart.SytaTor.Compare.UI.MySql
+{
+    /// <summary>
+    /// Lists the types this assembly exports to the shell's integration loader.
+    /// </summary>
+    public class ExportModule : Shell.Integration.Interfaces.IExportModule
+    {
+        #region IExportModule Members
+
+        public System.Collections.Generic.IEnumerable<System.Type> GetExports()
+        {
+            return new[] {
+                typeof(LCB6.hCVD),
+                typeof(LCB6.HCVs),
+                typeof(IocModuleRegistration),
+                typeof(MySqlDataCompareModule),
+                typeof(MySqlSchemaCompareModule),
+            };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using Devart.SytaTor.Compare.Wizards;
+using Devart.Shell;
+
+namespace LCB6
+{
+	/// <summary>
+	/// Data synchronization options page whose settings are stored under their own MySQL id.
+	/// </summary>
+	class MySqlDataSynchronizationOptionsPage : DataSynchronizationOptionsPage
+	{
+		public MySqlDataSynchronizationOptionsPage(IWizard wizard) : base(wizard)
+		{
+		}
+
+		protected override string OptionsId => "MySqlDataSynchronization";
+	}
+}

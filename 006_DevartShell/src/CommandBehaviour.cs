@@ -1,0 +1,40 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Values are distinct bits, so behaviours combine, e.g. DefaultDisabled | DynamicText is 9.
+	/// </summary>
+	[Flags]
+	public enum CommandBehaviour
+	{
+		/// <summary>
+		/// Zero means no flag set: enabled, visible, unchecked, static text and image.
+		/// </summary>
+		None = 0,
+		/// <summary>
+		/// By default a command is disabled.
+		/// </summary>
+		DefaultDisabled = 1,
+		/// <summary>
+		/// By default a command is invisible.
+		/// </summary>
+		DefaultInvisible = 2,
+		/// <summary>
+		/// By default a command is checked.
+		/// </summary>
+		DefaultChecked = 4,
+		/// <summary>
+		/// Command text is dynamic.
+		/// </summary>
+		DynamicText = 8,
+		/// <summary>
+		/// Command type is list.
+		/// </summary>
+		List = 16,
+		/// <summary>
+		/// Command picture is dynamic.
+		/// </summary>
+		DynamicImage = 32,
+	}
+}

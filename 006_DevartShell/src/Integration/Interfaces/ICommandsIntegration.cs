@@ -1,0 +1,16 @@
+namespace Devart.Shell.Integration.Interfaces
+{
+	public interface ICommandsIntegration
+	{
+		/// <summary>
+		/// The group argument names a command group, as added through AddGroup.
+		/// </summary>
+		void Add(string name, string group, string category, string text, string toolTip, int imageId, CommandBehaviour behavior);
+
+		bool Contains(string commandName, string commandGroup);
+
+		void AddGroup(string name);
+
+		bool ContainsGroup(string name);
+	}
+}

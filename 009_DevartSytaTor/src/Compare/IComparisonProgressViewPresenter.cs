@@ -1,0 +1,28 @@
+using System;
+using Devart.SytaTor;
+using Devart.SytaTor.Controls;
+using Devart.SytaTor.Localization;
+using Devart.SytaTor.Progress;
+using Devart.SytaTor.Action;
+using Devart.SytaTor.Action.Commands.Container;
+
+namespace Devart.SytaTor.Compare
+{
+  /// <summary>
+  /// Drives the comparison progress view, including pausing and resuming a running comparison.
+  /// </summary>
+  public interface IComparisonProgressViewPresenter : IProgressControlPresenter
+  {
+    void Hide();
+    void Pause();
+    void Resume();
+
+    void Progress(ComparisonProgressEventArgs e);
+    void Progress(Devart.SytaTor.ProgressEventArgs e);
+
+    /// <summary>
+    /// Hands the presenter its progress control once the view is ready.
+    /// </summary>
+    void OnReady(Devart.SytaTor.Controls.ProgressControl view);
+  }
+}

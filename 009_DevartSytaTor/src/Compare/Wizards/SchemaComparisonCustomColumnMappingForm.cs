@@ -1,0 +1,278 @@
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DbResources = Devart.SytaTor.CompareSR;
+using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.Utils;
+using Devart.SytaTor.UI.Reports;
+using Devart.Shell;
+using Devart.Windows.Forms;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare.Data;
+namespace Devart.SytaTor.Compare.Wizards
+{
+	/// <summary>
+	/// Column mapping dialog for schema comparison; marks each target column as unmapped,
+	/// compatible or incompatible with its source.
+	/// </summary>
+	public class SchemaComparisonCustomColumnMappingForm : DatabaseComparisonCustomColumnMappingForm
+	{
+		/// <summary>
+		/// Image ids passed to ServiceManager.Images to get the list index for the grid icons.
+		/// </summary>
+		private const int UnmappedImage = 22;
+		private const int IncompatibleImage = 70;
+		private const int CompatibleImage = 20;
+		public SchemaComparisonCustomColumnMappingForm(IIocContainer container) : base(container)
+		{
+		}
+		protected override bool CustomColumnMapped
+		{
+			get
+			{
+				return ((SchemaComparisonObject)comparisonObjectTemp).CustomMappedSubObjects;
+			}
+		}
+		protected override string HelpKeyword
+		{
+			get
+			{
+				return DbHelpKeywords.SchemaComparisonColumnMappingForm;
+			}
+		}
+		public override void Initialize(IStorageComparison dataComparison, IComparisonObject comparisonObject)
+		{
+			base.Initialize(dataComparison, comparisonObject);
+		}
+		/// <summary>
+		/// Writes the edited mapping back to the original object only when something changed and
+		/// the dialog was not cancelled.
+		/// </summary>
+		protected override void BeforeClose()
+		{
+			if (!this.modified || DialogResult == DialogResult.Cancel)
+				return;
+			// Custom mapping needs a separate working copy, an edit and the reset button disabled.
+			bool isCustomMapped = (comparisonObjectTemp != comparisonObjectOriginal) && this.modified && !btReset.Enabled;
+			SchemaComparisonObject destinationObject = comparisonObjectOriginal as SchemaComparisonObject;
+			if (destinationObject.MappedSubObjects == null)
+				destinationObject.MappedSubObjects = new List<IComparisonObject>();
+			else
+				destinationObject.MappedSubObjects.Clear();
+			// The stored flag is the inverse of isCustomMapped.
+			destinationObject.CustomMappedSubObjects = !isCustomMapped;
+			// Only rows with a real target column become pairs; rows showing None are skipped.
+			for (int i = 0; i < viewColumns.RowCount; i++)
+			{
+				DataRow row = viewColumns.GetDataRow(i);
+				DbColumn target = row[colTarget] as DbColumn;
+				if (target != null)
+				{
+					DbColumn source = (DbColumn)row[colSource];
+					SchemaComparisonObject pair = (SchemaComparisonObject)container.Resolve<ISchemaComparisonObject>();
+					pair.Initialize(source, target, true);
+					destinationObject.MappedSubObjects.Add(pair);
+				}
+			}
+			// An empty list is kept as null, the same as "no mapping".
+			if (destinationObject.MappedSubObjects.Count == 0)
+				destinationObject.MappedSubObjects = null;
+		}
+		/// <summary>
+		/// Adds one grid row. A mapped row starts included; an unmapped row shows None and leaves
+		/// inclusion unset. With removeFromUnmapped, both columns leave the unmapped lists.
+		/// </summary>
+		private void AddColumnRow(IComparisonObject comparisonObject, bool removeFromUnmapped)
+		{
+			DbColumn sourceColumn = comparisonObject.Source as DbColumn;
+			// Keeps the source column position so rows can follow table order; it is -1 if the
+			// column is not in the working source table.
+			int columnIndex = (comparisonObjectTemp.Source as IDbTable).Columns.IndexOf(sourceColumn);
+			DbColumn targetColumn = comparisonObject.Target as DbColumn;
+			if (targetColumn != null)
+			{
+				this.dtColumns.Rows.Add(new object[] {
+					new IncludeNulableInfo((bool?)true),
+					sourceColumn,
+					targetColumn,
+					columnIndex
+				});
+				ImageComboBoxItem targetItem = repositoryItemTarget.Items.GetItem(targetColumn);
+				if (targetItem != null)
+					targetItem.ImageIndex =
+						ServiceManager.Images.GetImageIndex(GetCompatibilityImage(sourceColumn, targetColumn), SkinColors.All);
+			}
+			else
+				this.dtColumns.Rows.Add(new object[] {
+					new IncludeNulableInfo(null),
+					sourceColumn,
+					GlossaryRes.None,
+					columnIndex
+				});
+			if (!removeFromUnmapped) return;
+			int index = sourceUnMappedColumns.IndexOf((IDbColumn)comparisonObject.Source);
+			if (index >= 0)
+			{
+				this.sourceUnMappedColumns.RemoveAt(index);
+			}
+			index = targetUnMappedColumns.IndexOf((IDbColumn)comparisonObject.Target);
+			if (index >= 0)
+			{
+				this.targetUnMappedColumns.RemoveAt(index);
+			}
+		}
+		/// <summary>
+		/// Rebuilds the target list and grid: existing mappings first, then one None row for each
+		/// source column still unmapped.
+		/// </summary>
+		protected override void FillColumnsGrid()
+		{
+			if (this.comparisonObjectTemp == null)
+				return;
+			int focusedColumnsRow = 0;
+			SchemaComparisonObject schemaComparedColumn = this.comparisonObjectTemp as SchemaComparisonObject;
+			// Restores the focused row after the refill; with no data row focused, focus returns
+			// to row 0.
+			if (viewColumns.IsDataRow(viewColumns.FocusedRowHandle))
+			{
+				focusedColumnsRow = viewColumns.FocusedRowHandle;
+			}
+			repositoryItemTarget.Items.Clear();
+			repositoryItemTarget.Items.Add(DatabaseComparisonCustomColumnMappingForm.CreateNoneItem());
+			sourceUnMappedColumns = new List<IDbColumn>(((IDbTable)schemaComparedColumn.Source).Columns.Count);
+			targetUnMappedColumns = new List<IDbColumn>(((IDbTable)schemaComparedColumn.Target).Columns.Count);
+			foreach (IDbColumn c in ((IDbTable)schemaComparedColumn.Source).Columns)
+			{
+				this.sourceUnMappedColumns.Add(c);
+				repositoryItemSource.Items.Add
+					(CreateColumnItem((DbColumn)c, null, true));
+			}
+			foreach (IDbColumn c in ((IDbTable)schemaComparedColumn.Target).Columns)
+			{
+				this.targetUnMappedColumns.Add(c);
+				ImageComboBoxItem item = CreateColumnItem(null, (DbColumn)c, false);
+				// Every target starts with the incompatible icon until it is paired with a source.
+				item.ImageIndex = ServiceManager.Images.GetImageIndex(IncompatibleImage);
+				repositoryItemTarget.Items.Add(item);
+			}
+			// BeginUpdate/EndUpdate stop repaints while many rows are added; EndUpdate runs in
+			// finally even if a row add throws.
+			viewColumns.BeginUpdate();
+			try
+			{
+				this.dtColumns.Clear();
+				if (schemaComparedColumn.MappedSubObjects != null)
+				{
+					for (int i = 0; i < schemaComparedColumn.MappedSubObjects.Count; i++)
+					{
+						AddColumnRow(schemaComparedColumn.MappedSubObjects[i], true);
+					}
+				}
+				// Iterates the list after the mapped loop removed paired columns, so each leftover
+				// source column gets exactly one row.
+				foreach (IDbColumn c in sourceUnMappedColumns)
+				{
+					ComparisonObject<IDbColumn> cs = new ComparisonObject<IDbColumn>(this.container);
+					cs.Initialize(c, null, false);
+					AddColumnRow(cs, false);
+				}
+				// Marks the refill as unchanged so only later user edits count as changes.
+				this.dtColumns.AcceptChanges();
+				viewColumns.FocusedRowHandle = focusedColumnsRow;
+				viewColumns.SelectRow(focusedColumnsRow);
+			}
+			finally
+			{
+				viewColumns.EndUpdate();
+				viewColumns.AddCheckColumn(viewColumns.Columns[0]);
+			}
+			base.FillColumnsGrid();
+		}
+		protected override int GetCompatibilityImage(DbColumn source, DbColumn target)
+		{
+			if (target == null)
+				return UnmappedImage;
+			// Target comes first in the call, checking conversion of target data into the source
+			// type.
+			ConversionFlags conversionType = container.Resolve<TypesCompatibility>().IsTypesCompatible(target, source);
+			// Incompatible when no conversion exists, or when it is by value without data loss.
+			// Data-loss conversions count as compatible and only carry a warning message.
+			if (conversionType == ConversionFlags.None ||
+				((conversionType & ConversionFlags.DataLoss) != ConversionFlags.DataLoss &&
+				(conversionType & ConversionFlags.ByValue) == ConversionFlags.ByValue))
+				return IncompatibleImage;
+			return CompatibleImage;
+		}
+		/// <summary>
+		/// Message order: unmapped, then data loss, then table rebuild when the conversion is not
+		/// by value, else compatible.
+		/// </summary>
+		protected override string GetCompatibilityMessage(DbColumn source, DbColumn target)
+		{
+			if (target == null)
+				return string.Format(DbResources.ComparisonColumnUnmapped, source);
+			ConversionFlags conversionType = container.Resolve<TypesCompatibility>().IsTypesCompatible(target, source);
+			if (conversionType != ConversionFlags.None)
+			{
+				if ((conversionType & ConversionFlags.DataLoss) == ConversionFlags.DataLoss)
+					return string.Format(DbResources.SchemaCompareWarning_DataLossDescription,
+						target.Name);
+				if ((conversionType & ConversionFlags.ByValue) != ConversionFlags.ByValue)
+					return string.Format(DbResources.SchemaCompareWarning_TableNameRebuild, target.Owner);
+			}
+			return string.Format(DbResources.ComparisonColumnCompatible, source, target);
+		}
+		protected override void InitializeComponent()
+		{
+			base.InitializeComponent();
+			this.repositoryItemTarget.EditValueChanged += new System.EventHandler(this.RepositoryItemTarget_EditValueChanged);
+		}
+		/// <summary>
+		/// Moves columns between the unmapped list and the row when the user picks a new target,
+		/// then refreshes the icon, the include state and the details pane.
+		/// </summary>
+		private void RepositoryItemTarget_EditValueChanged(object sender, System.EventArgs e)
+		{
+			ImageComboBoxEdit edit = (ImageComboBoxEdit)sender;
+			DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
+			IncludeNulableInfo info = (IncludeNulableInfo)row[colInclude];
+			DbColumn source = (DbColumn)row[colSource];
+			DbColumn target = null;
+			// The previous target, unless it was None, goes back to the front of the unmapped
+			// list.
+			if (row[colTarget] != (object)GlossaryRes.None)
+			{
+				targetUnMappedColumns.Insert(0, (IDbColumn)row[colTarget]);
+			}
+			if (edit.EditValue != (object)GlossaryRes.None)
+			{
+				target = (DbColumn)edit.EditValue;
+				targetUnMappedColumns.Remove(target);
+				if (this.excludedByOptionsColumnsTemp != null && this.excludedByOptionsColumnsTemp.ContainsKey(source))
+					this.excludedByOptionsColumnsTemp.Remove(source);
+				ImageComboBoxItem targetItem = repositoryItemTarget.Items.GetItem(target);
+				if (targetItem != null)
+					targetItem.ImageIndex = ServiceManager.Images.GetImageIndex(GetCompatibilityImage(source, target), SkinColors.All);
+				// Include is checked only for compatible pairs; otherwise it stays unset.
+				info.Included = IsColumnsCompatible(source, target) ? (bool?)true : null;
+			}
+			else
+			{
+				// Clearing the target leaves the row neither included nor excluded.
+				info.Included = null;
+				string message;
+				if (this.excludedByOptionsColumnsTemp != null && this.excludedByOptionsColumnsTemp.TryGetValue(source, out message))
+					this.excludedByOptionsColumnsTemp.Add(source, message);
+			}
+			UpdateDetails(source, target);
+			viewColumns.PostEditor();
+			viewColumns.UpdateCheckStates(viewColumns.Columns[colInclude]);
+		}
+	}
+}

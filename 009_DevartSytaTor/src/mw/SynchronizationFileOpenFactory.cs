@@ -1,0 +1,26 @@
+namespace mw
+{
+  using System;
+  using Devart.SytaTor.Compare;
+  using Devart.SytaTor;
+
+  internal class SynchronizationFileOpenFactory : ISynchronizationFileOpenFactory
+  {
+    /// <summary>
+    /// Maps a synchronization type to the strategy used to open its file.
+    /// </summary>
+    public ISynchronizationFileOpenStrategy CreateFileOpenStrategy(SynchronizeType type)
+    {
+      switch (type)
+      {
+        case SynchronizeType.ComparisonResultSynchronization:
+          return new a2w();
+        case SynchronizeType.Snapshot:
+          return new z2X();
+        default:
+          // Any other type, including NoSynchronization, has no file to open, so it throws.
+          throw new NotSupportedException($"Not supported strategy type for {type}");
+      }
+    }
+  }
+}

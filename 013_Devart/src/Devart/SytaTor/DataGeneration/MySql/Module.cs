@@ -1,0 +1,19 @@
+using Devart.Shell;
+using System.Runtime.InteropServices;
+
+namespace Devart.SytaTor.DataGeneration.MySql
+{
+    /// <summary>
+    /// The module id must match the Guid attribute below; the feature name ties loading to the data
+    /// generator feature.
+    /// </summary>
+    [Module("3C2A72D7-E48C-4292-802B-60E9EFD8ABFF", false, Feature = "DataGenerator")]
+    [Guid("3C2A72D7-E48C-4292-802B-60E9EFD8ABFF")]
+    public class Module : DgModule
+    {
+        /// <summary>
+        /// Passes the provider id so the shared base module binds to this server.
+        /// </summary>
+        public Module() : base(Constants.MySqlProviderId) { }
+    }
+}

@@ -1,0 +1,274 @@
+using Devart.Common;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.Utils;
+using Devart.Shell;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Runtime.CompilerServices;
+
+namespace InformationSchemaReaders
+{
+  /// <summary>
+  /// Base for readers that fill MySqlColumnModel from server metadata; subclasses are picked by
+  /// CreateReader or CreateReaderForType.
+  /// </summary>
+  internal abstract class ColumnsReaderBase : DbObjectReaderBase
+  {
+    /// <summary>
+    /// Token type ids for the MySQL provider's token source, matched against the tokens of the
+    /// "extra" column text.
+    /// </summary>
+    private const int AutoIncrementTokenType = 125;
+    private const int StoredTokenType = 1470;
+    private const int PersistentTokenType = 997;
+    private const int VirtualTokenType = 1328;
+    private const int OnTokenType = 947;
+    private const int UpdateTokenType = 1434;
+    private const int CurrentTimestampTokenType = 292;
+    private const int LeftParenTokenId = 1008;
+    private const int RightParenTokenId = 1007;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static ColumnsReaderBase CreateReader(IServerInformation sv, IDbObjectModel model)
+    {
+      // Servers with information_schema get an IS-based reader; the geometry variant is preferred
+      // when the server can report geometry columns there.
+      if (sv.IsPropertySupported(@"SupportsInformationSchema"))
+      {
+        if (sv.IsPropertySupported(@"SupportsGeometryColumnsFromIS"))
+        {
+          return new GeometryColumnsReader(model);
+        }
+
+        return new MySqlColumnReader(model);
+      }
+
+      return new LegacyColumnsReader(model);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static ColumnsReaderBase CreateReaderForType(IServerInformation sv, DbObjectType type)
+    {
+      // Unlike CreateReader, the fallback here is MySqlColumnReader, so LegacyColumnsReader is
+      // never returned by this factory.
+      if (sv.IsPropertySupported(@"SupportsInformationSchema"))
+      {
+        if (sv.IsPropertySupported(@"SupportsGeometryColumnsFromIS"))
+        {
+          return new GeometryColumnsReader(type);
+        }
+
+        return new MySqlColumnReader(type);
+      }
+
+      return new MySqlColumnReader(type);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected ColumnsReaderBase(IDbObjectModel context)
+            : base(context, @"Columns_" + context.Type.ToString())
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected ColumnsReaderBase(DbObjectType type)
+            : base(type, @"Columns of " + type.ToString())
+    {
+    }
+
+    /// <summary>
+    /// Reads the "extra" column and sets auto-increment, generated-column storage and
+    /// on-update-timestamp flags; an empty or null value leaves the model unchanged.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected void ApplyExtraColumnInfo(MySqlColumnModel model, IDataReader table)
+    {
+      var extra = table.GetString(table.GetOrdinal(@"extra"));
+      if (string.IsNullOrEmpty(extra))
+      {
+        return;
+      }
+
+      var source = ServiceManager.GetContainer(Constants.MySqlProviderId).Resolve<ITokenSourceProvider>().GetTokens(extra, true);
+
+      while (source.NextToken())
+      {
+        switch (source.CurrentToken.Type)
+        {
+          case AutoIncrementTokenType:
+            model.IsAutoIncrement = true;
+            continue;
+
+          case StoredTokenType:
+            model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Stored;
+            continue;
+
+          // PERSISTENT and VIRTUAL both map to Virtual storage.
+          case PersistentTokenType:
+          case VirtualTokenType:
+            model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Virtual;
+            continue;
+
+          // Only the exact sequence ON UPDATE CURRENT_TIMESTAMP sets the flag; any other token
+          // after ON is consumed and the loop moves on.
+          case OnTokenType:
+            if (source.NextToken() && source.CurrentToken.Type == UpdateTokenType
+                && source.NextToken() && source.CurrentToken.Type == CurrentTimestampTokenType)
+            {
+              model.OnUpdateCurrentTimestamp = true;
+            }
+
+            continue;
+        }
+      }
+
+      // Any generated-column keyword marks the column virtual and clears its default value.
+      if (model.ComputedValuesStorageType != MySqlComputedValuesStorageType.NoParameter)
+      {
+        model.IsVirtual = true;
+        model.DefaultValue = string.Empty;
+
+        // The expression is read only when the server reports support for it and the result set
+        // actually has the column.
+        if (Context.ServerInfo.IsPropertySupported(@"SupportsComputeExpressionFromIS") && table.HasColumn("generation_expression"))
+        {
+          model.ComputeExpression = table.GetString(table.GetOrdinal("generation_expression"));
+        }
+      }
+    }
+
+    /// <summary>
+    /// Parses column type text such as "DECIMAL(10,2) UNSIGNED ZEROFILL": the first token is the
+    /// type name, then an optional parenthesised argument list, then trailing attribute words.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected void ParseColumnDefinition(MySqlColumnModel model, string typeName)
+    {
+      var lexer = new Lexer(typeName, SqlLexem.Symbols, SqlLexem.Keywords, Lexer.GENERATE_ALL & ~Lexer.GENERATE_COMMENT & ~Lexer.GENERATE_WHITESPACE);
+      // Clearing the decimal separator keeps "10,2" or "10.2" from being lexed as one number, so
+      // precision and scale arrive as separate tokens.
+      lexer.DecimalSeparator = string.Empty;
+
+      var current = lexer.GetNextToken();
+
+      var dataType = current.ToString();
+
+      var reference = Context.TypeHelper.CreateTypeReference(new List<string>() { dataType }, null, null,
+                (names, span, type, description) => new DbObjectReference() { Name = dataType, Description = @"DataType", Type = type });
+      var dataTypeModel = (MySqlDataTypeModel)reference.Object;
+
+      current = lexer.GetNextToken();
+
+      if (current.Type != TokenType.Eof)
+      {
+        if (current.Id == LeftParenTokenId)
+        {
+          // Numeric and date/time types take (precision[,scale]); e.g. "DECIMAL(10,2)" gives
+          // Precision 10, Scale 2, and "DATETIME(6)" gives Precision 6.
+          if (IsNumericTypes(dataType) || IsDateTimeTypes(dataType))
+          {
+            dataTypeModel.Precision = Convert.ToInt32(lexer.GetNextToken().Value);
+
+            current = lexer.GetNextToken();
+            if (current.Id != RightParenTokenId)
+            {
+              // The token just read was the comma, so the next one is the scale.
+              dataTypeModel.Scale = Convert.ToInt32(lexer.GetNextToken().Value);
+
+              current = lexer.GetNextToken();
+            }
+          }
+          else if (IsEnumTypes(dataType))
+          {
+            var values = new List<string>();
+
+            // Each pass skips one token (the paren or a comma) and takes the following one as a
+            // value; e.g. "ENUM('a','b')" yields two values.
+            while (current.Id != RightParenTokenId && current.Type != TokenType.Eof)
+            {
+              current = lexer.GetNextToken();
+              values.Add(current.ToString());
+              current = lexer.GetNextToken();
+            }
+
+            dataTypeModel.EnumValues = values;
+          }
+          else
+          {
+            // Other types take a single length argument, e.g. "VARCHAR(255)" gives Length 255.
+            dataTypeModel.Length = Convert.ToInt32(lexer.GetNextToken().Value);
+
+            current = lexer.GetNextToken();
+          }
+        }
+
+        // Attribute words are compared case-sensitively, so only uppercase UNSIGNED, ZEROFILL and
+        // BINARY are recognised.
+        while (current.Type != TokenType.Eof)
+        {
+          if (current.Type == TokenType.Identifier)
+          {
+            if (current.Value.ToString() == @"UNSIGNED")
+            {
+              model.IsUnsigned = true;
+            }
+            else if (current.Value.ToString() == @"ZEROFILL")
+            {
+              model.IsZerofill = true;
+            }
+            else if (current.Value.ToString() == @"BINARY")
+            {
+              model.IsBinary = true;
+            }
+          }
+
+          current = lexer.GetNextToken();
+        }
+      }
+
+      // The reference is assigned even when the text had only a type name.
+      model.DataType = reference;
+    }
+
+    /// <summary>
+    /// Type names are compared case-sensitively, so these checks match only uppercase names.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private bool IsNumericTypes(string typeName)
+    {
+      return typeName == @"BIT"
+          || typeName == @"TINYINT"
+          || typeName == @"SMALLINT"
+          || typeName == @"MEDIUMINT"
+          || typeName == @"INT"
+          || typeName == @"INTEGER"
+          || typeName == @"BIGINT"
+          || typeName == @"DEC"
+          || typeName == @"DECIMAL"
+          || typeName == @"FIXED"
+          || typeName == @"NUMERIC"
+          || typeName == @"DOUBLE"
+          || typeName == @"FLOAT"
+          || typeName == @"REAL";
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private bool IsDateTimeTypes(string typeName)
+    {
+      return typeName == @"DATETIME"
+          || typeName == @"TIME"
+          || typeName == @"TIMESTAMP";
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private bool IsEnumTypes(string typeName)
+    {
+      return typeName == @"ENUM"
+          || typeName == @"SET";
+    }
+  }
+}

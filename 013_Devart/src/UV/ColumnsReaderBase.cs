@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.MySql;
+using Devart.SytaTor.Repository;
+using Devart.Shell;
+using Devart.SytaTor.Resources;
+using Constants = Devart.SytaTor.Common.MySql.Constants;
+using Devart.SytaTor.DataGeneration.ConsoleMode;
+
+namespace UV
+{
+/// <summary>
+/// Base of the column readers; the factory methods choose the query shape from the server's
+/// capabilities.
+/// </summary>
+internal abstract class ColumnsReaderBase : CollectionChildObjectReader
+{
+public static ColumnsReaderBase CreateForModel(IServerInformation serverInfo, IDbObjectModel parent)
+{
+if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
+{
+// Without information_schema, a single object is read through gg4 instead.
+return new gg4(parent);
+}
+else
+{
+// The SRID variant is used only on MySQL proper, and only where the server reports SRID support.
+if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
+|| !serverInfo.IsPropertySupported("SupportsSrid")))
+{
+return new ColumnsReader(parent);
+}
+else
+{
+return new ColumnsWithSridReader(parent);
+}
+}
+}
+public static ColumnsReaderBase CreateForType(IServerInformation serverInfo, DbObjectType parentType)
+{
+if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
+{
+// Without information_schema this still returns the information_schema reader; callers in this
+// provider check that support before calling.
+return new ColumnsReader(parentType);
+}
+else
+{
+if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
+|| !serverInfo.IsPropertySupported("SupportsSrid")))
+{
+return new ColumnsReader(parentType);
+}
+else
+{
+return new ColumnsWithSridReader(parentType);
+}
+}
+}
+protected ColumnsReaderBase(IDbObjectModel parent)
+: base(parent, string.Format("Columns_{0}", parent.Type))
+{
+}
+protected ColumnsReaderBase(DbObjectType parentType)
+: base(parentType, string.Format("Columns of {0}", parentType))
+{
+}
+/// <summary>
+/// Parses the raw column_type text, such as "int(11) unsigned", with the MySQL script parser,
+/// starting at the column data type rule.
+/// </summary>
+protected void SetDataType(MySqlColumnModel column, string dataType)
+{
+IIocContainer container;
+container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+IObjectMapper mapper;
+mapper = container.Resolve<IObjectMapper>("Script");
+ScriptLocation location;
+location = new ScriptLocation(Devart.SytaTor.Constants.MySqlProviderId, "{5ED31D32-20E1-4499-A794-3AFCF7B79A84}", LocationType.Document);
+IScriptSourceConnection connection;
+connection = IocContainerExtentions.Resolve<IScriptSourceConnection>(container, new object[] { dataType, location });
+connection.StartRule = StartParseRule.StartColumnDataType;
+((IDbObjectSourceConnection)(connection)).ServerInformation = GetServerInformation();
+IList<IDbObjectModel> models;
+models = mapper.Load(null, new RepositoryOptions(connection), null);
+bool hasModels;
+hasModels = ((models != null) 
+&& (models.Count > 0));
+// If the text cannot be parsed into a data type model, the column's DataType is left null and no
+// error is raised.
+IDataTypeModel dataTypeModel = (hasModels 
+? (models[0] as IDataTypeModel) : null);
+((ColumnModel)(column)).DataType = ((dataTypeModel != null) 
+? dataTypeModel.GetReference(DbObjectReferenceType.Definition) : null);
+}
+private static bool IsMySqlServer(IServerInformation serverInfo)
+{
+return (MySqlServerType)serverInfo.GetProperty("MySqlServerType") == MySqlServerType.MySql;
+}
+}
+}

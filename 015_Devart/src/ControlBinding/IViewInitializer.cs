@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+
+namespace ControlBinding
+{
+    /// <summary>
+    /// Attaches a view to a control and then initializes it.
+    /// </summary>
+    internal interface IViewInitializer
+    {
+        bool IsInitialized { get; }
+        void AttachTo(Control control);
+        /// <summary>
+        /// IsInitialized reports whether this has already run.
+        /// </summary>
+        void Initialize();
+    }
+}

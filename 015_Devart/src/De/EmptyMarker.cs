@@ -1,0 +1,12 @@
+namespace De
+{
+	/// <summary>
+	/// Carries no state; its constructor does nothing.
+	/// </summary>
+	internal class EmptyMarker
+	{
+		public EmptyMarker()
+		{
+		}
+	}
+}

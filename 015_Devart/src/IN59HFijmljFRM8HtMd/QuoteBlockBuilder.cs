@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using Devart.SytaTor.Documenter;
+
+namespace IN59HFijmljFRM8HtMd
+{
+	/// <summary>
+	/// Prefixes each line of Text with "&gt; " to form a Markdown block quote.
+	/// </summary>
+	internal class QuoteBlockBuilder : IElementBuilder
+	{
+		private string text;
+
+        public string Text 
+        {
+            get 
+			{
+				return this.text;
+			}
+            set 
+			{
+				this.text = value;
+			}
+        }
+
+        public void Build(TextWriter writer)
+        {
+            // Splitting on '\n' keeps each line's own newline except the last, and a '\r' from
+            // CRLF input stays at the line end. Null Text throws.
+            foreach (string each in this.Text.Split('\n'))
+            {
+                writer.Write("> ");
+                writer.Write(each);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace OptionGroups
+{
+  using Devart.Shell.Common.OptionGroup;
+
+  /// <summary>
+  /// Option group for document settings; all behaviour comes from OptionGroup.
+  /// </summary>
+  internal class DocumentOptionGroup : OptionGroup
+  {
+  }
+}

@@ -1,0 +1,69 @@
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
+using System.Data;
+
+namespace ForeignKeys
+{
+    /// <summary>
+    /// Attaches own and referenced column references to foreign key models that were already
+    /// loaded.
+    /// </summary>
+    internal class ForeignKeyColumnReader : es7T9yhuaorJTuJQJo.mP4B0lu2K0xKPrsLkB
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ForeignKeyColumnReader()
+            : base("Foreign Key Columns")
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override void BeforeFetch()
+        {
+            base.BeforeFetch();
+            // Loaded once per fetch; if no collection is returned, every row is skipped.
+            this.foreignKeys = this.Context.GetCollection(this, DbObjectType.Table | DbObjectType.ForeignKey);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override string GetQuery(string mydb)
+        {
+            // Schema matching ignores case, and rows with no referenced schema are excluded, so
+            // plain key columns are dropped.
+            return string.Format("SELECT fk.CONSTRAINT_NAME AS fk_name\r\n, fk.table_name\r\n, fk.column_name\r\n, fk.referenced_column_name \r\nFROM information_schema.key_column_usage fk \r\nWHERE LOWER(TABLE_SCHEMA) = LOWER('{0}') AND referenced_table_schema IS NOT NULL\r\nORDER BY table_name, fk_name, fk.ORDINAL_POSITION;", mwH28t3YCV(mydb));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override void Read(IDataReader reader)
+        {
+            if (this.foreignKeys == null)
+            {
+                return;
+            }
+            string @string = reader.GetString(reader.GetOrdinal("table_name"));
+            string string2 = reader.GetString(reader.GetOrdinal("fk_name"));
+            // searchIndex persists between rows, and rows are sorted by table and key name, so the
+            // lookup can continue from the last match.
+            MySqlForeignKeyModel mySqlForeignKeyModel = SY5SmJounvTUUvSwKc.HIQaPQ5gOPjSQMU6jj.fSw8KcNLQ(this.foreignKeys, @string, string2, ref this.searchIndex) as MySqlForeignKeyModel;
+            // Rows whose key was not loaded are silently skipped.
+            if (mySqlForeignKeyModel != null)
+            {
+                string string3 = reader.GetString(reader.GetOrdinal("column_name"));
+                string string4 = reader.GetString(reader.GetOrdinal("referenced_column_name"));
+                IDbObjectReference dbObjectReference = this.kaW55npIN(string3, DbObjectType.Column, "FK_OwnColumn");
+                // Both references take the foreign key's parent, so the referenced column is
+                // resolved under that same parent.
+                dbObjectReference.Parent = mySqlForeignKeyModel.Parent;
+                mySqlForeignKeyModel.AddReference(dbObjectReference);
+                dbObjectReference = this.kaW55npIN(string4, DbObjectType.Column, "FK_ReferencesColumn");
+                dbObjectReference.Parent = mySqlForeignKeyModel.Parent;
+                mySqlForeignKeyModel.AddReference(dbObjectReference);
+            }
+        }
+
+        private IDescribeModelCollection foreignKeys;
+
+        private int searchIndex;
+    }
+}

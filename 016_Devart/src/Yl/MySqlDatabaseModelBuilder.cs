@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using System.Linq;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Documenter;
+using Devart.SytaTor.Documenter.Model;
+using Devart.SytaTor.Documenter.ModelBuilder;
+using Devart.SytaTor.MySql;
+
+namespace Yl
+{
+  /// <summary>
+  /// Builds the "Database" documentation node: either a placeholder shape with no database behind
+  /// it, or the full node with object groups, collation and links between objects.
+  /// </summary>
+  internal class MySqlDatabaseModelBuilder : IModelBuilder, IEmptyModelBuilder
+  {
+    /// <summary>
+    /// Signature shared by the real and the placeholder member factories, so BuildObjectGroups can
+    /// run the same grouping for both.
+    /// </summary>
+    delegate IEnumerable<DocModel> DocModelsFactory(
+      DbObjectType docMemberType,
+      IDbObjectModel ownerObject,
+      IDocModel ownerModel,
+      BuilderContext builderContext,
+      bool excludeSystemObject = false);
+
+    private IModelBuilderProvider builderProvider;
+    private ITextCache textCache;
+    /// <summary>
+    /// Created once on first use and shared by all instances; the two null arguments mean it
+    /// carries no provider or text cache.
+    /// </summary>
+    private static rEI emptyBuilderProvider;
+    public MySqlDatabaseModelBuilder(
+      IModelBuilderProvider c,
+      ITextCache m) => 
+      (builderProvider, textCache) = (c, m);
+
+    /// <summary>
+    /// Yields one placeholder model per object type, whatever the type, so every group gets a
+    /// template entry even without a database.
+    /// </summary>
+    private static IEnumerable<DocModel> BuildEmptyDocModels(
+      DbObjectType c,
+      IDbObjectModel m,
+      IDocModel r,
+      BuilderContext s,
+      bool u = false)
+    {
+      // The builder for the type is cast to IEnumerable-free IEmptyModelBuilder; a builder that
+      // does not implement it makes this line throw.
+      IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new rEI(null, null))).GetBuilder(c);
+      DocModel docModel = (DocModel) (builder as IEmptyModelBuilder).Build(r);
+      return (IEnumerable<DocModel>) new DocModel[1]
+      {
+        docModel
+      };
+    }
+
+    public IDocModel Build(IDocModel c)
+    {
+      DocModel docModel = new DocModel("Database");
+      docModel.Owner = c;
+      docModel.AddMember((IProperty) new IncludableProperty("Description", (object) null, default(PresentationType), "Description"));
+      // Runs with a fresh instance whose provider is null, so group dependencies are never built
+      // for the placeholder model.
+      new MySqlDatabaseModelBuilder(null, null).BuildObjectGroups(docModel, (MySqlDatabaseModel) null, new DocModelsFactory(MySqlDatabaseModelBuilder.BuildEmptyDocModels), (BuilderContext) null);
+      return (IDocModel) docModel;
+    }
+
+    public IDocModel Build(IDbObjectModel c, IDocModel m, BuilderContext r)
+    {
+      MySqlDatabaseModel mySqlDatabaseModel = (MySqlDatabaseModel) c;
+      DocModel docModel = new DocModel("Database");
+      docModel.Id = ((DbObjectModel) mySqlDatabaseModel).UID;
+      docModel.Name = ((DbObjectModel) mySqlDatabaseModel).Name;
+      docModel.ImageId = 1006;
+      docModel.Owner = m;
+      // A database whose members have not been loaded gets only a refresh marker instead of
+      // content.
+      if (c.Members.IsEmpty)
+        this.AddRefreshContent(docModel);
+      else
+        this.BuildContent(docModel, mySqlDatabaseModel, r);
+      return (IDocModel) docModel;
+    }
+
+    public void BuildDependencies(
+      IDocModel c,
+      IDictionary<DbObjectType, IEnumerable<IDocModel>> m)
+    {
+    }
+    /// <summary>
+    /// Builds member models for eight object types, then adds a group only for types that produced
+    /// at least one model.
+    /// </summary>
+    private void BuildObjectGroups(
+      DocModel c,
+      MySqlDatabaseModel m,
+      DocModelsFactory r,
+      BuilderContext s)
+    {
+      // Each factory result is copied into a List so it is enumerated once; the counts and the
+      // dependency pass below reuse the same models.
+      Dictionary<DbObjectType, IEnumerable<IDocModel>> dictionary = new Dictionary<DbObjectType, IEnumerable<IDocModel>>();
+      dictionary[DbObjectType.Table] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Table, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.View] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.View, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Procedure] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Procedure, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Function] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Function, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Trigger] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Trigger, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Event] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Event, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Sequence] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Sequence, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Package] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Package, (IDbObjectModel) m, (IDocModel) c, s));
+      if (dictionary[DbObjectType.Table].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Table], (IDocModel) c, "Tables", SytaTorUtils.GetStringResourceByType("Table", true), 828);
+      if (dictionary[DbObjectType.View].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.View], (IDocModel) c, "Views", SytaTorUtils.GetStringResourceByType("View", true), 828);
+      if (dictionary[DbObjectType.Procedure].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Procedure], (IDocModel) c, "Procedures", SytaTorUtils.GetStringResourceByType("Procedure", true), 828);
+      if (dictionary[DbObjectType.Function].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Function], (IDocModel) c, "Functions", SytaTorUtils.GetStringResourceByType("Function", true), 828);
+      if (dictionary[DbObjectType.Trigger].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Trigger], (IDocModel) c, "Triggers", SytaTorUtils.GetStringResourceByType("Trigger", true), 828);
+      if (dictionary[DbObjectType.Event].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Event], (IDocModel) c, "Events", SytaTorUtils.GetStringResourceByType("Event", true), 828);
+      if (dictionary[DbObjectType.Sequence].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Sequence], (IDocModel) c, "Sequences", SytaTorUtils.GetStringResourceByType("Sequence", true), 828);
+      if (dictionary[DbObjectType.Package].Count<IDocModel>() > 0)
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Package], (IDocModel) c, "Packages", SytaTorUtils.GetStringResourceByType("Package", true), 828);
+      // Without a provider there are no per-type builders, so linking is skipped; this is the
+      // placeholder path.
+      if (this.builderProvider == null)
+        return;
+      this.BuildGroupDependencies(dictionary);
+    }
+
+    /// <summary>
+    /// Every model gets the whole dictionary, so a builder can link its objects to members of any
+    /// other type.
+    /// </summary>
+    private void BuildGroupDependencies(
+      IDictionary<DbObjectType, IEnumerable<IDocModel>> c)
+    {
+      foreach (DbObjectType key in c.Keys)
+      {
+        IModelBuilder builder = this.builderProvider.GetBuilder(key);
+        foreach (IDocModel c1 in c[key])
+          builder.BuildDependencies(c1, c);
+      }
+    }
+
+    /// <summary>
+    /// When u is true, system objects are left out; the shown callers never pass it, so all members
+    /// are built.
+    /// </summary>
+    private IEnumerable<DocModel> BuildDocModels(
+      DbObjectType c,
+      IDbObjectModel m,
+      IDocModel r,
+      BuilderContext s,
+      bool u = false)
+    {
+      IList<IDbObjectModel> membersOfType = m.Members.GetMembersOfType(c);
+      List<DocModel> c1 = new List<DocModel>(membersOfType.Count);
+      for (int index = 0; index < membersOfType.Count; ++index)
+      {
+        if (!u || !membersOfType[index].IsSystem)
+        {
+          DocModel docModel = (DocModel) this.builderProvider.GetBuilder(membersOfType[index].Type).Build(membersOfType[index], r, s);
+          c1.Add(docModel);
+        }
+      }
+      return (IEnumerable<DocModel>) c1;
+    }
+
+    private void AddRefreshContent(DocModel c) => c.AddMember((IProperty) new RefreshContentProperty());
+
+    /// <summary>
+    /// The Objects list is registered first and filled afterwards, so it holds the groups
+    /// BuildObjectGroups added.
+    /// </summary>
+    private void BuildContent(DocModel c, MySqlDatabaseModel m, BuilderContext r)
+    {
+      List<DocModel> docModelList = new List<DocModel>();
+      c.AddMember((IProperty) new Property("Objects", (object) docModelList, PresentationType.RefPropertyGrid, true, DocumenterSR.ObjectTypes));
+      c.AddProperty((IProperty) new IncludableProperty("Collation", (object) m.Collation, PresentationType.Text, DocumenterSR.PropertyNameCollationName));
+      this.BuildObjectGroups(c, m, new DocModelsFactory(this.BuildDocModels), r);
+      foreach (IProperty member in c.Members)
+      {
+        // Text-presented members are taken to be the group collections added above; the cast
+        // throws if any other Text member holds a different value.
+        if (member.PresentationType == PresentationType.Text)
+        {
+          DocModelCollection docModelCollection = (DocModelCollection) member.Value;
+          // Empty groups are kept as members but not listed under Objects.
+          if (docModelCollection.ObjectsCount > 0)
+            docModelList.Add((DocModel) docModelCollection);
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,12 @@
+namespace Obfuscation
+{
+    public class Mark
+    {
+        internal int count;
+
+        public void SomeMethod()
+        {
+            count++;
+        }
+    }
+}

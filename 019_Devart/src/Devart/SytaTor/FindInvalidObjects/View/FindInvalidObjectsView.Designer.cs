@@ -1,0 +1,375 @@
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Devart.Shell.Core.Interfaces.Services.Command;
+
+
+namespace Devart.SytaTor.FindInvalidObjects.View
+{
+    public partial class FindInvalidObjectsView : Shell.Controls.ScalableControl, Presentation.IFindInvalidObjectsView, System.ComponentModel.ISynchronizeInvoke
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.TableLayoutPanel mainPanel;
+        private Devart.Shell.UI.XtraBars.BitmapBarManager standaloneBarDockControl1_Manager;
+        private Devart.Windows.Forms.XtraBars.DBar bar4_1;
+        private DevExpress.XtraBars.StandaloneBarDockControl standaloneBarDockControl;
+        private Devart.Windows.Forms.XtraBars.DBarLargeButtonItem btnAnalize;
+        private Devart.Windows.Forms.XtraBars.DBarLargeButtonItem btnScriptAsAlter;
+        private Devart.Windows.Forms.XtraBars.DBarLargeButtonItem btnScriptAsDrop;
+        private Devart.Windows.Forms.XtraBars.DBarLargeButtonItem btnSaveCommandLine;
+        private PictureBox pbLogo;
+        private Devart.Windows.Forms.XtraBars.DPopupMenu popupMenu;
+        private Devart.Windows.Forms.XtraBars.DPopupMenu popupMenu2;
+        private Shell.Controls.BorderControl pnToolBarBorder;
+        private DevExpress.XtraEditors.SplitContainerControl splitContainer;
+        private Parameters.ParametersView parametersView;
+        private SqlViewer.SqlViewer sqlViewer;
+        private DevExpress.XtraEditors.PanelControl pnResults;
+        private DevExpress.XtraEditors.LabelControl lbInformation;
+        private readonly int _sqlBoxMinHeight;
+        private int _lastSplitterPosition;
+        private readonly Shell.IIocContainer _container;
+        private readonly Presentation.FindInvalidObjectsPresenter _presenter;
+        private DevExpress.XtraBars.BarDockControl barDockControlBottom;
+        private DevExpress.XtraBars.BarDockControl barDockControlLeft;
+        private DevExpress.XtraBars.BarDockControl barDockControlRight;
+        private InvalidObjectResultView resultView;
+        private SytaTor.Controls.ProgressControl _waitView;
+
+        public FindInvalidObjectsView(Shell.IIocContainer container, ICommandHandlerRegistrator commandHandler)
+        {
+            _container = container;
+
+            var presenter = new Presentation.FindInvalidObjectsPresenter(container);
+            presenter.BindView(this);
+            _presenter = presenter;
+
+            parametersView = new Parameters.ParametersView(_presenter.GetParameters());
+
+            InitializeComponent();
+            InitializeLocalization();
+            InitializeCommands();
+
+            popupMenu.AccessibleName = btnScriptAsAlter.Caption;
+            popupMenu2.AccessibleName = btnScriptAsDrop.Caption;
+
+            _sqlBoxMinHeight = splitContainer.Panel2.MinSize;
+
+            if (Shell.ServiceManager.IsUnloading)
+                return;
+
+            lbInformation.Text = FindInvalidObjectsSR.FeatureManual;
+            if (Shell.ServiceManager.Shell != null)
+            {
+                if (Shell.ServiceManager.Shell.IdeType == Shell.IdeType.VisualStudio ||
+                    Shell.ServiceManager.Shell.IdeType == Shell.IdeType.VisualStudioF1Help)
+                {
+                    pbLogo.BackgroundImage = Shell.Common.XamlImage.Load(SytaTor.Resources.Resources.Devart);
+                    lbInformation.Appearance.ImageList = Shell.ServiceManager.Images.ImageList;
+                    lbInformation.Appearance.ImageIndex = Shell.ServiceManager.Images.GetImageIndex(22);
+                    lbInformation.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
+                }
+            }
+
+            lbInformation.Text = FindInvalidObjectsSR.FindInvalidObjectsViewInformationText;
+
+            sqlViewer.Options = _presenter.GetSqlViewerOptions();
+            InitializeCommands(commandHandler);
+        }
+
+        public bool CanAnalyze
+        {
+            get => btnAnalize.Enabled;
+            set => btnAnalize.Enabled = value;
+        }
+
+        public bool CanGenerateScript
+        {
+            get => btnScriptAsAlter.Enabled;
+            set => btnScriptAsAlter.Enabled = btnScriptAsDrop.Enabled = value;
+        }
+
+        public void OnReady(string infoMessage)
+        {
+            resultView.OnReady(_container, _presenter.GetPageConfigurationProvider());
+
+            if (!string.IsNullOrEmpty(infoMessage))
+            {
+                lbInformation.Visible = true;
+                lbInformation.Text = infoMessage;
+                splitContainer.Visible = false;
+                parametersView.Focus();
+            }
+            else
+            {
+                lbInformation.Visible = false;
+                splitContainer.Visible = true;
+                resultView.Focus();
+            }
+        }
+
+        public void ShowProgress(SytaTor.Controls.ProgressControl view)
+        {
+            if (Controls.Contains(view))
+            {
+                view.Visible = true;
+            }
+            else
+            {
+                _waitView = view;
+                SuspendLayout();
+                splitContainer.Visible = false;
+                lbInformation.Visible = false;
+                Controls.Add(_waitView);
+                _waitView.BringToFront();
+                ResumeLayout();
+            }
+
+            mainPanel.Enabled = false;
+            pnResults.Enabled = true;
+        }
+
+        public void HideProgress()
+        {
+            if (_waitView != null)
+            {
+                SuspendLayout();
+                Controls.Remove(_waitView);
+                ResumeLayout();
+                _waitView = null;
+            }
+
+            mainPanel.Enabled = true;
+        }
+
+        internal void OnResultsViewActivated()
+        {
+            resultView.OnLeave();
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+
+            if (lbInformation != null)
+            {
+                lbInformation.Top = Math.Max(0, (pnResults.Height - lbInformation.Height) / 2);
+                lbInformation.Width = pnResults.Width;
+            }
+        }
+
+        protected override void OnFirstLoad()
+        {
+            base.OnFirstLoad();
+            OnSizeChanged(EventArgs.Empty);
+
+            if (pbLogo.BackgroundImage != null)
+            {
+                pbLogo.Height = Math.Max(standaloneBarDockControl.Height, pbLogo.Height);
+                pbLogo.Width = pbLogo.BackgroundImage.Width;
+                pbLogo.Visible = true;
+            }
+        }
+
+        protected override void OnVisualStyleChanged(Shell.IVisualStyleService styleService)
+        {
+            base.OnVisualStyleChanged(styleService);
+
+            btnAnalize.LargeGlyph = Shell.ServiceManager.Images.GetImage(4303, 24, 24);
+            btnScriptAsAlter.LargeGlyph = Shell.ServiceManager.Images.GetImage(4301, 24, 24);
+            btnScriptAsDrop.LargeGlyph = Shell.ServiceManager.Images.GetImage(4302, 24, 24);
+            btnSaveCommandLine.LargeGlyph = Shell.ServiceManager.Images.GetImage(1, 24, 24);
+
+            splitContainer.BackColor = mainPanel.BackColor = styleService.GetColor(Shell.SkinColors.ToolWindowBackgroundColor);
+            splitContainer.ForeColor = mainPanel.ForeColor = styleService.GetColor(Shell.SkinColors.ToolWindowTextColor);
+            pnResults.BackColor = styleService.GetColor(Shell.SkinColors.InfoBackgroundColor);
+            pnResults.ForeColor = styleService.GetColor(Shell.SkinColors.InfoTextColor);
+        }
+
+
+        private void InitializeCommands()
+        {
+            var command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsAnalyze", "FindInvalidObjects");
+            btnAnalize.Caption = command.Text;
+            btnAnalize.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
+            btnAnalize.Hint = command.ToolTip;
+
+            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsAlter", "FindInvalidObjects");
+            btnScriptAsAlter.Caption = command.Text;
+            btnScriptAsAlter.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
+            btnScriptAsAlter.Hint = command.ToolTip;
+
+            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsDrop", "FindInvalidObjects");
+            btnScriptAsDrop.Caption = command.Text;
+            btnScriptAsDrop.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
+            btnScriptAsDrop.Hint = command.ToolTip;
+
+            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsSaveCommandLine", "FindInvalidObjects");
+            btnSaveCommandLine.Caption = command.Text;
+            btnSaveCommandLine.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
+            btnSaveCommandLine.Hint = command.ToolTip;
+
+            // object script context menu
+            popupMenu = new Windows.Forms.XtraBars.DPopupMenu(standaloneBarDockControl1_Manager);
+            var childItem = new Windows.Forms.XtraBars.DBarButtonItem
+            {
+                Caption = CommonServicesSR.ScriptChangesToQueryCmdText,
+                Hint = CommonServicesSR.ScriptChangesToQueryCmdTooltip,
+                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1116),
+            };
+            childItem.ItemClick += B_copyToNewQueryWindow_ItemClick;
+            popupMenu.AddItem(childItem);
+            childItem = new Windows.Forms.XtraBars.DBarButtonItem
+            {
+                Caption = CommonServicesSR.ScriptChangesToClipboardCmdText,
+                Hint = CommonServicesSR.ScriptChangesToClipboardCmdTooltip,
+                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1115),
+            };
+            childItem.ItemClick += B_copyToClipboard_ItemClick;
+            popupMenu.AddItem(childItem);
+            btnScriptAsAlter.DropDownControl = popupMenu;
+
+            popupMenu2 = new Windows.Forms.XtraBars.DPopupMenu(standaloneBarDockControl1_Manager);
+            childItem = new Windows.Forms.XtraBars.DBarButtonItem
+            {
+                Caption = CommonServicesSR.ScriptChangesToQueryCmdText,
+                Hint = CommonServicesSR.ScriptChangesToQueryCmdTooltip,
+                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1116),
+            };
+            childItem.ItemClick += B_copyDropToNewQueryWindow_ItemClick;
+            popupMenu2.AddItem(childItem);
+            childItem = new Windows.Forms.XtraBars.DBarButtonItem
+            {
+                Caption = CommonServicesSR.ScriptChangesToClipboardCmdText,
+                Hint = CommonServicesSR.ScriptChangesToClipboardCmdTooltip,
+                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1115),
+            };
+            childItem.ItemClick += B_copyDropToClipboard_ItemClick;
+            popupMenu2.AddItem(childItem);
+            btnScriptAsDrop.DropDownControl = popupMenu2;
+        }
+
+        private void InitializeCommands(ICommandHandlerRegistrator commandHandler)
+        {
+            commandHandler.RegisterCommandHandlers("FindInvalidObjectsAnalyze", "FindInvalidObjects",
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnAnalize.PerformClick(); c = Shell.CommandStatus.Executed; },
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = _presenter.CanAnalyze(); c = Shell.CommandStatus.Executed; });
+
+            commandHandler.RegisterCommandHandlers("FindInvalidObjectsScriptAsAlter", "FindInvalidObjects",
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnScriptAsAlter.PerformClick(); c = Shell.CommandStatus.Executed; },
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = btnScriptAsAlter.Enabled; c = Shell.CommandStatus.Executed; });
+
+            commandHandler.RegisterCommandHandlers("FindInvalidObjectsScriptAsDrop", "FindInvalidObjects",
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnScriptAsDrop.PerformClick(); c = Shell.CommandStatus.Executed; },
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = btnScriptAsDrop.Enabled; c = Shell.CommandStatus.Executed; });
+
+            commandHandler.RegisterCommandHandlers("FindInvalidObjectsSaveCommandLine", "FindInvalidObjects",
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnSaveCommandLine.PerformClick(); c = Shell.CommandStatus.Executed; },
+                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = _presenter.CanAnalyze(); c = Shell.CommandStatus.Executed; });
+        }
+
+        private void parametersPanel_SizeChanged(object sender, EventArgs e)
+        {
+            if (sqlViewer.IsExpanded)
+            {
+                splitContainer.SuspendLayout();
+                splitContainer.IsSplitterFixed = false;
+                splitContainer.SplitterPosition = _lastSplitterPosition;
+                splitContainer.Panel2.MinSize = _sqlBoxMinHeight;
+                splitContainer.ResumeLayout(true);
+            }
+            else
+            {
+                splitContainer.SuspendLayout();
+                splitContainer.Panel2.MinSize = 0;
+                _lastSplitterPosition = splitContainer.SplitterPosition;
+                splitContainer.SplitterPosition = splitContainer.Height - (splitContainer.SplitterBounds.Height + sqlViewer.HeaderHeight + 1);
+                splitContainer.IsSplitterFixed = true;
+                splitContainer.ResumeLayout(true);
+            }
+        }
+
+        private void btnrun_ItemClick(object sender, EventArgs e)
+        {
+            if (_presenter.CanAnalyze())
+            {
+                resultView.OnLeave();
+                _presenter.Analyze();
+            }
+        }
+
+        private void btnCopyQuerySql_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            B_copyToNewQueryWindow_ItemClick(sender, new ItemClickEventArgs(popupMenu.ItemLinks[0].Item, popupMenu.ItemLinks[0]));
+        }
+
+        private void B_copyToNewQueryWindow_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _presenter.ScriptAsAlter();
+        }
+
+        private void B_copyToClipboard_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _presenter.ScriptAsAlterToClipboard();
+        }
+
+        private void btnCopyQueryDropSql_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            B_copyDropToNewQueryWindow_ItemClick(sender, new ItemClickEventArgs(popupMenu2.ItemLinks[0].Item, popupMenu2.ItemLinks[0]));
+        }
+
+        private void B_copyDropToNewQueryWindow_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _presenter.ScriptAsDrop();
+        }
+
+        private void B_copyDropToClipboard_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _presenter.ScriptAsDropToClipboard();
+        }
+
+        private void btnSaveCommandLine_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            _presenter.ShowCommandLineDialog();
+        }
+
+        private void standaloneBarDockControl_SizeChanged(object sender, EventArgs e)
+        {
+            mainPanel.RowStyles[0].Height = standaloneBarDockControl.Height;
+        }
+
+        private void pbLogo_Click(object sender, EventArgs e)
+        {
+            Shell.Common.Utils.MiscUtils.OpenLinkNewWindow("https://www.vendor.example", "Logo");
+        }
+
+        private void lbInformation_HyperlinkClick(object sender, DevExpress.Utils.HyperlinkClickEventArgs e)
+        {
+            btnrun_ItemClick(null, EventArgs.Empty);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.components?.Dispose();
+
+                if (popupMenu != null)
+                {
+                    popupMenu.Dispose();
+                    popupMenu = null;
+                }
+
+                if (popupMenu2 != null)
+                {
+                    popupMenu2.Dispose();
+                    popupMenu2 = null;
+                }
+
+                _presenter.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}

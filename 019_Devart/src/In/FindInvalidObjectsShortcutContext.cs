@@ -1,0 +1,12 @@
+using Devart.SytaTor;
+using Devart.Shell;
+
+namespace In;
+
+/// <summary>
+/// Id matches the ShortcutContext strings of the module and tool window.
+/// </summary>
+[ShortcutContext(Id = "FindInvalidObjects", Name = "FindInvalidObjectsShortcutContext", Resource = typeof(FindInvalidObjectsSR), Feature = "FindInvalidObjects")]
+internal class FindInvalidObjectsShortcutContext : IShortcutContextComponent
+{
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Devart.SytaTor;
+using Devart.SytaTor.Controls;
+using Devart.SytaTor.FindInvalidObjects.Model;
+using Devart.SytaTor.FindInvalidObjects.ViewModel;
+using Devart.SytaTor.Utils;
+using Devart.Shell;
+using Devart.Shell.Controls;
+using Devart.Windows.Forms;
+using Devart.Windows.Forms.Utils;
+using Devart.Windows.Forms.XtraEditors;
+using DevExpress.Utils;
+using DevExpress.Utils.MVVM;
+using DevExpress.XtraEditors;
+
+namespace In
+{
+  /// <summary>
+  /// Settings panel: a bold caption, the connection combo box and the database list stacked in one
+  /// column, with the connection kept in sync with ParametersViewModel.
+  /// </summary>
+  internal class InvalidObjectParametersView : ScalableControl
+  {
+    private readonly ConnectionComboBox cbConnection;
+    public InvalidObjectParametersView(Parameters parameters)
+    {
+      ((Control) this).Name = "InvalidObjectParametersView";
+      ((Control) this).Padding = Paddings.DefaultPadding;
+      DLabelControl l1 = new DLabelControl();
+      ((Control) l1).Name = "lbConnection";
+      ((LabelControl) l1).Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
+      ((AppearanceObject)((LabelControl) l1).Appearance).FontStyleDelta = FontStyle.Bold;
+      DLabelControl dlabelControl1 = l1;
+      // The tooltip controller is registered in Components so it is disposed with the control.
+      DToolTipController d = new DToolTipController(base.Components);
+      ((ToolTipController) d).GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
+      ConnectionComboBox connectionComboBox = new ConnectionComboBox();
+      // An empty choice is not offered, so a connection is always expected once one exists.
+      connectionComboBox.CanBeEmpty = false;
+      connectionComboBox.ForceRefresh = true;
+      ((Control) connectionComboBox).Margin = Paddings.DefaultMargin;
+      ((Control) connectionComboBox).Name = "cbConnection";
+      ((Control) connectionComboBox).Size = new Size(192, 20);
+      // Limits the listed connections to the provider of the parameters' container.
+      connectionComboBox.Provider = parameters.Container.Id;
+      ((BaseControl) connectionComboBox).ToolTipController = (ToolTipController) d;
+      this.cbConnection = connectionComboBox;
+      lX lxView = new lX(parameters);
+      ((Control) lxView).Dock = DockStyle.Fill;
+      ((Control) lxView).Margin = Padding.Empty;
+      ((Control) lxView).Name = "databasesView";
+      lX lx = lxView;
+      DTableLayoutPanel local1 = new DTableLayoutPanel();
+      ((Control) local1).Name = "tableLayoutPanel";
+      ((Control) local1).Padding = Paddings.DefaultPadding;
+      DTableLayoutPanel dtableLayoutPanel = local1;
+      ((Control) dtableLayoutPanel).SuspendLayout();
+      // A single column stretched to full width.
+      dtableLayoutPanel.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
+      // Three rows; only row 2 (the database list) takes the remaining height, so the label and
+      // combo keep their natural size.
+      dtableLayoutPanel.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
+      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) dlabelControl1, 0, 0);
+      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) this.cbConnection, 0, 1);
+      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) lx, 0, 2);
+      ((Control) dtableLayoutPanel).ResumeLayout();
+      ((Control) this).Controls.Add((Control) dtableLayoutPanel);
+      MVVMContextFluentAPI<ParametersViewModel> mvvmContextFluentApi = new MVVMContext(base.Components)
+      {
+        ContainerControl = (ContainerControl) this,
+        ViewModelType = typeof (ParametersViewModel),
+        ViewModelConstructorParameter = (object) parameters
+      }.OfType<ParametersViewModel>();
+      // Two-way link: a view model change to Connection pushes into the combo box, and the combo's
+      // EditValueChanged writes its value back to the view model.
+      mvvmContextFluentApi.SetTrigger<IDataConnectionSupport>(vm => vm.Connection, this.SetConnection);
+      mvvmContextFluentApi.WithEvent<EventArgs>((object) this.cbConnection, "EditValueChanged").SetBinding<IDataConnectionSupport>(vm => vm.Connection, this.GetConnection);
+    }
+
+    private void OnGetActiveObjectInfo(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e)
+    {
+      // This controller serves only the connection combo box; other controls get no tooltip from
+      // it.
+      if (((ToolTipControllerEventArgsBase) e).SelectedControl != this.cbConnection)
+        return;
+      IDataConnectionSupport item = (IDataConnectionSupport) ((ComboBoxEdit) this.cbConnection).SelectedItem;
+      if (item == null)
+        return;
+      e.Info = new ToolTipControlInfo((object) item, item.ConnectionString)
+      {
+        Title = ConnectionNameUtils.GetDisplayName(item)
+      };
+      // The presenter is resolved from the selected connection's own provider container, not the
+      // panel's, so each connection gets its own icon.
+      INodePresenter iodePresenter = ServiceManager.GetContainer(item.Provider).Resolve<INodePresenter>("DataConnectionSupport", Array.Empty<object>());
+      if (iodePresenter == null)
+        return;
+      // Without a live DataConnection the tooltip still shows the title and connection string,
+      // just with no image.
+      if (item.DataConnection != null)
+        e.Info.ToolTipImage = iodePresenter.GetImage((object) item.DataConnection);
+    }
+
+    private void SetConnection(IDataConnectionSupport connection)
+    {
+      ((ImageComboBoxWithActiveItem) this.cbConnection).SetValue((object) connection);
+    }
+
+    private IDataConnectionSupport GetConnection(EventArgs e)
+    {
+      // Yields null when the edit value is not a connection, which clears the view model's
+      // Connection.
+      return ((BaseEdit) this.cbConnection).EditValue as IDataConnectionSupport;
+    }
+  }
+}

@@ -1,0 +1,22 @@
+namespace kB4N
+{
+	/// <summary>
+	/// A change row; Parent links a child row to the row it belongs under.
+	/// </summary>
+	internal interface IChangeItem
+	{
+		bool Checked { get; set; }
+
+		string Type { get; }
+
+		string ObjectName { get; }
+
+		string Owner { get; }
+
+		string ChangeType { get; }
+
+		pB4P Item { get; }
+
+		IChangeItem Parent { get; set; }
+	}
+}

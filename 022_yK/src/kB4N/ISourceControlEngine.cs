@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Devart.SytaTor.Compare;
+
+namespace kB4N
+{
+	/// <summary>
+	/// Async operations of an engine, reported through Listener; Cancel stops the one running.
+	/// </summary>
+	internal interface ISourceControlEngine
+	{
+		ISourceControlTaskListener Listener { get; set; }
+
+		Task CommitAsync(IEnumerable<pB4P> items, string comment);
+
+		Task GetLatestAsync(IEnumerable<pB4P> items);
+
+		/// <summary>
+		/// The operation tells which kind of dependencies are gathered.
+		/// </summary>
+		Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<pB4P> items, SourceControlOperation operation);
+
+		Task RefreshAsync();
+
+		Task UndoAsync(IEnumerable<pB4P> items);
+
+		void Cancel();
+	}
+}

@@ -1,0 +1,13 @@
+namespace kB4N
+{
+	/// <summary>
+	/// Where a task reads or writes; None is the last member.
+	/// </summary>
+	internal enum SourceControlLocation
+	{
+		Database,
+		DatabaseFolder,
+		SourceFolder,
+		None
+	}
+}

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.SytaTor.Controls;
+using Devart.SytaTor.Progress;
+using Devart.Shell;
+
+namespace kB4N
+{
+    /// <summary>
+    /// Lists running source-control tasks, updates their state and cancels through the source
+    /// control. All list and control changes run on the UI thread.
+    /// </summary>
+    internal class hEIz : rBLZ, IProgressControlPresenter
+    {
+        private readonly BindingList<TaskViewModel> taskModels = new BindingList<TaskViewModel>();
+        private readonly ProgressControl progressControl;
+        private readonly string title;
+
+        private bool showOkWhenFinished;
+
+        private rBbb currentSourceControl;
+
+        public hEIz(ProgressControl control, rBbb sourceControl)
+        {
+            progressControl = control;
+            control.Presenter = this;
+            SourceControl = sourceControl;
+        }
+
+        public string Title
+        {
+            get { return title; }
+        }
+
+        public IBindingList DataSource
+        {
+            get { return taskModels; }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool nEgZ()
+        {
+            return showOkWhenFinished;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        internal void lEg3(bool value)
+        {
+            showOkWhenFinished = value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool KEgg()
+        {
+            // True also when the list is empty, because All over no items returns true.
+            return taskModels.All(item => item.Status == TaskState.Cancelled);
+        }
+
+        private rBbb SourceControl
+        {
+            get { return currentSourceControl; }
+            set { currentSourceControl = value; }
+        }
+
+        public void Cancel()
+        {
+            // Cancel is disabled at once so a second click cannot request cancelling again before
+            // the tasks respond.
+            progressControl.CancelEnabled = false;
+            SourceControl.uBbD();
+        }
+
+        public void Skip()
+        {
+        }
+
+        void rBLZ.OnPrepareTasks(jBTR type, IEnumerable<ABTz> tasks)
+        {
+            // An empty batch leaves the list and title from the previous run in place.
+            if (tasks.Count() == 0)
+            {
+                return;
+            }
+
+            var target = new MethodInvoker(() =>
+            {
+                // Batches whose tasks are nested two levels deep are not listed; only top-level
+                // batches replace the list.
+                if (tasks.Any(t => t.EEMv().EEMv() != null))
+                {
+                    return;
+                }
+
+                progressControl.CancelEnabled = true;
+                progressControl.Title = MBD3.nBDw(type);
+
+                // Begin/EndUpdate in try/finally keeps the control from redrawing per added row
+                // and re-enables drawing even if a model throws.
+                progressControl.BeginUpdate();
+                try
+                {
+                    DataSource.Clear();
+                    foreach (ABTz task in tasks)
+                    {
+                        var m = new MEgX(task);
+                        m.Description = MBD3.SBDg(task);
+                        m.Status = TaskState.Waiting;
+                        MEgX taskModel = m;
+                        DataSource.Add(taskModel);
+                    }
+                }
+                finally
+                {
+                    progressControl.EndUpdate();
+                }
+            });
+
+            // Callbacks may come from worker threads, so the update is marshalled to the UI thread
+            // when needed.
+            if (Devart.Shell.ServiceManager.SyncInvoke.InvokeRequired)
+            {
+                Devart.Shell.ServiceManager.SyncInvoke.Invoke(target, null);
+            }
+            else
+            {
+                target();
+            }
+        }
+
+        void rBLZ.OnTaskProgress(ABTz t)
+        {
+            MethodInvoker target = () =>
+            {
+                // Top-level tasks only drive the status bar and the OK button; the pending and
+                // cancelled states return without touching any row.
+                if (t.EEMv() == null)
+                {
+                    switch (t.FEMk())
+                    {
+                        case TaskState.ExecutingTaskPending:
+                            Devart.Shell.ServiceManager.StatusBar.SetText(MBD3.fBDm(t.JEMi()));
+                            return;
+                        case TaskState.FinishedTaskPending:
+                        case TaskState.Cancelled:
+                            if (nEgZ())
+                            {
+                                progressControl.SetOkVisible();
+                            }
+
+                            Devart.Shell.ServiceManager.StatusBar.SetText(Devart.Shell.GlossaryRes.Ready);
+                            return;
+                    }
+                }
+
+                ABTz item = t;
+                // Progress from a task nested two levels deep is shown on the row of its parent,
+                // since rows are only created for that level.
+                if (item.EEMv().EEMv() != null)
+                {
+                    item = t.EEMv();
+                }
+
+                // Assumes a matching row exists; a task never listed would make taskModel null
+                // here.
+                var taskModel = taskModels.FirstOrDefault(m => ((MEgX)m).mEgC() == item);
+                taskModel.Status = t.FEMk();
+                if (t.NEM4() != null)
+                {
+                    taskModel.ProgressDescription = t.NEM4().Message;
+                }
+            };
+
+            if (Devart.Shell.ServiceManager.SyncInvoke.InvokeRequired)
+            {
+                Devart.Shell.ServiceManager.SyncInvoke.Invoke(target, null);
+            }
+            else
+            {
+                target();
+            }
+        }
+    }
+}

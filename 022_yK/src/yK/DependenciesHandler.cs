@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Devart.ComponentModel;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.VersionControl;
+using Devart.Shell;
+using Devart.Shell.Common;
+using Devart.Shell.Common.Utils;
+
+namespace yK
+{
+	/// <summary>
+	/// Provides base functionality for handling duplex messages from source control compare tasks. 
+	/// </summary>
+	internal class DependenciesHandler : PbI
+	{
+		private v7U target;
+
+		public DependenciesHandler(qkl model, wok controller)
+			: base(model, controller)
+		{
+		}
+
+		public v7U GetTarget()
+		{
+			return target;
+		}
+
+		public void SetTarget(v7U value)
+		{
+			target = value;
+		}
+
+		/// <summary>
+		/// The dependency build runs on a thread-pool thread; the cancellation token is not passed
+		/// on.
+		/// </summary>
+		protected override Task Hhw(CancellationToken cancellationToken)
+		{
+			return Task.Run((Action)BuildTargetDependencies);
+		}
+
+		private IDictionary<IDbObject, IList<DependencyInfo>> BuildDependencies(IDependencyBuilder builder, IEnumerable<IDbObject> objects, bool useConnection)
+		{
+			IDataConnectionSupport connection = SourceControlModel.Link.z7W();
+			Argument.VerifyNotNull<IDataConnectionSupport>(connection, "connection");
+			// The connection is always required for its server information, but it is handed to
+			// the builder only when useConnection is true, as for a live database.
+			builder.Initialize(MiscUtils.Collect<string>(SourceControlModel.Link.Database), GroupByObjectType(objects), useConnection ? connection : null, connection.ServerInformation, (IOptionGroup)SourceControlModel.Options.SchemaComparisonOptions);
+			IDictionary<IDbObject, IList<DependencyInfo>> result = builder.BuildDependencies();
+			// Builder warnings go to the error list, and the dependencies are still returned.
+			foreach (IError warning in builder.Warnings)
+			{
+				ybQ().jof().AddError(warning.Category, warning.Description, warning.Moniker, (object)warning.Span);
+			}
+			return result;
+		}
+
+		private IDictionary<string, IList<IDbObject>> GroupByObjectType(IEnumerable<IDbObject> objects)
+		{
+			// For example, two tables and a view become {"Table": [t1, t2], "View": [v1]}.
+			return objects.GroupBy((IDbObject o) => o.ObjectType).ToDictionary((IGrouping<string, IDbObject> g) => g.Key, (IGrouping<string, IDbObject> g) => (IList<IDbObject>)g.ToList());
+		}
+
+		private void BuildTargetDependencies()
+		{
+			// Folder targets use the "Folder" builder without a connection; only the database
+			// target reads through the live connection. Each result is stored in its own model
+			// slot.
+			switch (GetTarget())
+			{
+			case v7U.SourceFolder:
+				SourceControlModel.dk2(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Folder"), ybQ().hoM().DbObjects, false));
+				break;
+			case v7U.Database:
+				SourceControlModel.Gkc(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Database"), ybQ().woP().DbObjects, true));
+				break;
+			case v7U.DatabaseFolder:
+				SourceControlModel.Bkg(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Folder"), ybQ().Ioh().DbObjects, false));
+				break;
+			default:
+				throw new ArgumentException();
+			}
+		}
+	}
+}

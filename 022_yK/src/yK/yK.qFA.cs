@@ -1,0 +1,83 @@
+using System.Runtime.CompilerServices;
+using System.Collections;
+using System.Collections.Generic;
+using Devart.SytaTor.Compare;
+
+namespace yK
+{
+	/// <summary>
+	/// Item list with an extra message.
+	/// </summary>
+	internal class qFA : uFN
+	{
+		public qFA(IEnumerable<km> items, string message)
+		{
+			pFW(items);
+			SetMessage(message);
+		}
+
+		public string eFS()
+		{
+			return message;
+		}
+
+		private void SetMessage(string value)
+		{
+			message = value;
+		}
+
+		private string message;
+	}
+	
+	internal class SFZ : uFN
+	{
+		public SFZ(IEnumerable<km> items)
+		{
+			pFW(items);
+		}
+	}
+	
+	internal class QFu : uFN
+	{
+		public QFu(IEnumerable<km> items)
+		{
+			pFW(items);
+		}
+	}
+
+	internal class XF4 : sFs
+	{
+	}
+	
+	internal class WFV : uFN
+	{
+		public WFV(IEnumerable<km> items)
+		{
+			pFW(items);
+		}
+	}
+
+	/// <summary>
+	/// Item list paired with schema comparison objects.
+	/// </summary>
+	internal class xFB : uFN
+	{
+		public xFB(IEnumerable<km> items, ICollection<ISchemaComparisonObject> comparisonObjects)
+		{
+			pFW(items);
+			SetComparisonObjects(comparisonObjects);
+		}
+
+		public ICollection<ISchemaComparisonObject> KFU()
+		{
+			return comparisonObjects;
+		}
+
+		private void SetComparisonObjects(ICollection<ISchemaComparisonObject> value)
+		{
+			comparisonObjects = value;
+		}
+
+		private ICollection<ISchemaComparisonObject> comparisonObjects;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Devart.Windows.Environment;
+
+/// <summary>
+/// None means the code is running on real Windows.
+/// </summary>
+public enum Emulation
+{
+    None,
+
+    Linux,
+
+    MacOS,
+
+    Wine
+}
