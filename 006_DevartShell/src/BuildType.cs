@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum BuildType
+	{
+		Release,
+		ReleaseCore,
+		Beta,
+		Debug
+	}
+}

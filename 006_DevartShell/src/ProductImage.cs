@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum ProductImage
+	{
+		Logo,
+		LogoFull,
+		About,
+		AboutDialog
+	}
+}
