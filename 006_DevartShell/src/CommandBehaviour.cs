@@ -36,5 +36,19 @@ namespace Devart.Shell
 		/// Command picture is dynamic.
 		/// </summary>
 		DynamicImage = 32,
+		Document = 64,
+		ShowText = 128,
+		ShowOnlyMenuText = 256,
+		Toggle = 512,
+		Dynamic = 1024,
+		AlwaysVisible = 2048,
+		Type = 4096,
+		HandleDialogKey = 8192,
+		Status = 16384,
+		HideCommandBarOnExec = 32768,
+		ShowAtTop = 65536,
+		Checked = 131072,
+		DropDown = 262144,
+		Pressable = 524288,
 	}
 }

@@ -6,6 +6,7 @@ using System.Drawing;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Resources2;
+using Devart.Windows.Forms.Drawing;
 
 namespace Product
 {
@@ -13,7 +14,7 @@ namespace Product
 	{
 		public override SvgImage GetLogo ()
 		{
-			return StringResources.SvgLogo;
+			return new SvgImage(StringResources.SvgLogo);
 		}
 
 		public override Image GetImage (ProductImage image, double width, double height)
@@ -27,7 +28,7 @@ namespace Product
 				case ProductImage.About:
 					return ProductPresentation.GetAboutImage(StringResources.About, StringResources.Logo);
 				default:
-					return base.GetImage(image);
+					return base.GetImage(image, width, height);
 			}
 		}
 

@@ -60,7 +60,7 @@ namespace Devart.ComponentModel.Extensions
 				remain = Resources.AndNMore;
 			}
 
-			sb.AppendJoin(", ", names.Take(take)).Append(" ").AppendFormat(remain, last);
+			sb.Append(string.Join(", ", names.Take(take))).Append(" ").AppendFormat(remain, last);
 			#endregion
 			return sb.ToString();
 		}

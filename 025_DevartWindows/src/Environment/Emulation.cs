@@ -13,5 +13,7 @@ public enum Emulation
 
     MacOS,
 
-    Wine
+    Wine,
+
+    Full
 }

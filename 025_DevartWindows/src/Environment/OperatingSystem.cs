@@ -194,7 +194,7 @@ namespace Devart.Windows.Environment
             }
         );
 
-        private delegate void WineGetHostVersion(out StringBuilder sysname, out StringBuilder release);
+        private delegate void WineGetHostVersion(out IntPtr sysname, out IntPtr release);
 
         /// <summary>
         /// The export wine_get_host_version exists only in Wine's ntdll, so when it is absent the
@@ -212,10 +212,11 @@ namespace Devart.Windows.Environment
                 {
                     WineGetHostVersion getHostVersion = Marshal.GetDelegateForFunctionPointer<WineGetHostVersion>(procAddress);
 
-                    getHostVersion(out StringBuilder sysname, out _);
+                    getHostVersion(out IntPtr sysnamePointer, out _);
+                    string sysname = Marshal.PtrToStringAnsi(sysnamePointer);
                     // A null sysname is reported as plain Wine, "Linux" as Linux, and any other
                     // host name is treated as MacOS.
-                    emulation = sysname?.ToString() switch {
+                    emulation = sysname switch {
                         null => Emulation.Wine,
                         "Linux" => Emulation.Linux,
                         _ => Emulation.MacOS

@@ -20,10 +20,5 @@ namespace DevExpress.Utils.Svg
 				return new SvgImage(memory.ToArray());
 			}
 		}
-
-		public static implicit operator SvgImage (byte[] data)
-		{
-			return data == null ? null : new SvgImage(data);
-		}
 	}
 }

@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Devart.Shell.Core.CommandLine;
+using Devart.Shell.Integration.Interfaces;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The command-line shell. Start turns on the edition's features, loads the modules that the program's export modules list
+	/// (following each IExportModule list through), registers their services, option groups and command-line verbs, and runs
+	/// the provider that the first switch names. No switch, or an unknown one, prints the verbs and ends with exit code 10.
+	/// </summary>
+	public abstract class CommandLineShell : IShell, IDisposable
+	{
+		public const int UsageErrorExitCode = 10;
+
+		private readonly FeaturesContainer features = new FeaturesContainer();
+		private readonly IocContainer container = new IocContainer();
+		private readonly List<Type> exportedTypes = new List<Type>();
+		private readonly List<object> modules = new List<object>();
+		private readonly SortedDictionary<string, Type> commandLineProviders = new SortedDictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+		private ShellIntegration integration;
+
+		protected CommandLineShell (ShellInitParameters parameters)
+		{
+			InitParameters = parameters;
+		}
+
+		public ShellInitParameters InitParameters { get; }
+
+		public IProductInfo ProductInfo
+		{
+			get { return InitParameters.ProductInfo; }
+		}
+
+		public IdeType IdeType
+		{
+			get { return IdeType.Standalone; }
+		}
+
+		public CultureInfo Culture
+		{
+			get { return CultureInfo.CurrentUICulture; }
+		}
+
+		public IFeaturesContainer Features
+		{
+			get { return features; }
+		}
+
+		public IShellIntegration Integration
+		{
+			get { return integration; }
+		}
+
+		/// <summary>
+		/// The types the loaded export modules list, in the order they were found.
+		/// </summary>
+		public IReadOnlyList<Type> ExportedTypes
+		{
+			get { return exportedTypes; }
+		}
+
+		public IEnumerable<string> CommandLineVerbs
+		{
+			get { return commandLineProviders.Keys; }
+		}
+
+		public int ExitCode { get; private set; }
+
+		public string GetConfigurationSetting (string name)
+		{
+			return ConfigurationManager.AppSettings[name];
+		}
+
+		public string GetDirectory (ShellDirectoryType directoryType)
+		{
+			string product = ProductInfo.GetString("ConfigFolderName");
+			if (string.IsNullOrEmpty(product))
+				product = ProductInfo.GetString("ProductShortName");
+			string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Devart", product);
+			switch (directoryType)
+			{
+				case ShellDirectoryType.Settings:
+					return Path.Combine(root, "Settings");
+				case ShellDirectoryType.ShellData:
+					return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShellData");
+				default:
+					return root;
+			}
+		}
+
+		protected virtual void InitializeFeatures (IFeaturesContainer featuresContainer)
+		{
+		}
+
+		public void Start ()
+		{
+			Initialize();
+			ExitCode = Run(InitParameters.Arguments);
+			Environment.ExitCode = ExitCode;
+		}
+
+		/// <summary>
+		/// Sets up the services, reads the licence's edition, turns on its features and loads the modules.
+		/// </summary>
+		protected virtual void Initialize ()
+		{
+			ServiceManager.Shell = this;
+			ServiceManager.Container = container;
+			ServiceManager.Features = features;
+			container.RegisterInstance<IShell>(this);
+			container.RegisterInstance<IFeaturesContainer>(features);
+			container.RegisterSingletone<EventsService, IEventsService>();
+			container.RegisterSingletone<OptionService, IOptionService>();
+			integration = new ShellIntegration(container);
+
+			(ProductInfo as ILicenseInfo)?.ValidateLicense(false);
+			InitializeFeatures(features);
+			LoadModules();
+		}
+
+		private void LoadModules ()
+		{
+			Type[] assemblyTypes = GetType().Assembly.GetTypes();
+			List<IExportModule> exportModules = assemblyTypes
+				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
+				.Select(t => (IExportModule)Activator.CreateInstance(t))
+				.ToList();
+			HashSet<Type> listed = new HashSet<Type>(exportModules.SelectMany(m => m.GetExports() ?? Enumerable.Empty<Type>()));
+			HashSet<Type> seen = new HashSet<Type>();
+			foreach (IExportModule root in exportModules.Where(m => !listed.Contains(m.GetType())))
+				Collect(root, seen);
+
+			foreach (Type type in exportedTypes)
+			{
+				IocRegistrationAttribute registration = type.GetCustomAttribute<IocRegistrationAttribute>();
+				if (registration != null && features.IsAvailable(registration.Feature) && typeof(IIocModuleRegistration).IsAssignableFrom(type))
+					((IIocModuleRegistration)Activator.CreateInstance(type, true)).Register(container);
+			}
+			IOptionService options = container.Resolve<IOptionService>();
+			foreach (Type type in exportedTypes)
+			{
+				OptionGroupAttribute optionGroup = type.GetCustomAttribute<OptionGroupAttribute>();
+				if (optionGroup != null && features.IsAvailable(optionGroup.Feature) && typeof(IOptionGroup).IsAssignableFrom(type) && !type.IsAbstract)
+					options.RegisterOptionGroup((IOptionGroup)Activator.CreateInstance(type, true));
+			}
+			foreach (Type type in exportedTypes)
+			{
+				ModuleAttribute module = type.GetCustomAttribute<ModuleAttribute>();
+				if (module != null && features.IsAvailable(module.Feature) && !typeof(CommandLineShell).IsAssignableFrom(type) && !type.IsAbstract)
+					modules.Add(container.Resolve(type));
+				CommandLineProviderAttribute provider = type.GetCustomAttribute<CommandLineProviderAttribute>();
+				if (provider != null && features.IsAvailable(provider.Feature))
+					commandLineProviders[provider.Name] = type;
+			}
+			foreach (IModuleServices module in modules.OfType<IModuleServices>())
+				module.RegisterServices(integration);
+			foreach (IModuleBase module in modules.OfType<IModuleBase>())
+				module.Attach(integration);
+			foreach (IModuleCommands module in modules.OfType<IModuleCommands>())
+				module.RegisterCommands(integration);
+		}
+
+		private void Collect (IExportModule exportModule, HashSet<Type> seen)
+		{
+			foreach (Type type in exportModule.GetExports() ?? Enumerable.Empty<Type>())
+			{
+				if (type == null || !seen.Add(type))
+					continue;
+				if (typeof(IExportModule).IsAssignableFrom(type))
+				{
+					Collect((IExportModule)Activator.CreateInstance(type, true), seen);
+					continue;
+				}
+				exportedTypes.Add(type);
+			}
+		}
+
+		/// <summary>
+		/// Runs the provider the first switch names and returns its exit code.
+		/// </summary>
+		protected virtual int Run (string[] args)
+		{
+			ICommandLine commandLine;
+			try
+			{
+				commandLine = Core.CommandLine.CommandLine.Parse(args);
+			}
+			catch (CommandLineException exception)
+			{
+				Console.Error.WriteLine(exception.Message);
+				PrintUsage();
+				return exception.ExitCode;
+			}
+			if (commandLine.Argument == null || !commandLineProviders.TryGetValue(commandLine.Argument, out Type providerType))
+			{
+				if (commandLine.Argument != null)
+					Console.Error.WriteLine("Unknown command: /{0}", commandLine.Argument);
+				PrintUsage();
+				return UsageErrorExitCode;
+			}
+			ICommandLineProvider provider = (ICommandLineProvider)container.Resolve(providerType);
+			return provider.DoWork(commandLine);
+		}
+
+		protected virtual void PrintUsage ()
+		{
+			Console.WriteLine("Usage: {0} /<command> [/<option>[:<value>] ...]", Path.GetFileName(Assembly.GetEntryAssembly()?.Location ?? "BackEnd.exe"));
+			Console.WriteLine("Commands:");
+			foreach (KeyValuePair<string, Type> provider in commandLineProviders)
+				Console.WriteLine("  /{0}", provider.Key);
+		}
+
+		public void Dispose ()
+		{
+			foreach (IModuleBase module in modules.OfType<IModuleBase>())
+				module.Detach();
+			modules.Clear();
+			if (ServiceManager.Shell == this)
+				ServiceManager.Shell = null;
+		}
+	}
+}

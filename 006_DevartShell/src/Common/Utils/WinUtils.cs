@@ -1,0 +1,33 @@
+using System.Drawing;
+
+namespace Devart.Shell.Common.Utils
+{
+	public static class WinUtils
+	{
+		private static double? scaleFactor;
+
+		/// <summary>
+		/// The screen's DPI over 96; 1 where there is no screen.
+		/// </summary>
+		public static double ScaleFactor
+		{
+			get
+			{
+				if (scaleFactor == null)
+				{
+					try
+					{
+						using (Bitmap bitmap = new Bitmap(1, 1))
+						using (Graphics graphics = Graphics.FromImage(bitmap))
+							scaleFactor = graphics.DpiX / 96.0;
+					}
+					catch (System.Exception)
+					{
+						scaleFactor = 1.0;
+					}
+				}
+				return scaleFactor.Value;
+			}
+		}
+	}
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// An event of the shell's event aggregator: Publish hands the payload to every subscriber, on the publisher's thread unless a subscriber asked otherwise.
+	/// </summary>
+	public class CompositePresentationEvent<TPayload>
+	{
+		private sealed class Subscription
+		{
+			public Action<TPayload> Action;
+			public ThreadOption Option;
+			public SynchronizationContext Context;
+		}
+
+		private readonly List<Subscription> subscriptions = new List<Subscription>();
+
+		public void Subscribe (Action<TPayload> action)
+		{
+			Subscribe(action, ThreadOption.PublisherThread, false);
+		}
+
+		public void Subscribe (Action<TPayload> action, ThreadOption threadOption)
+		{
+			Subscribe(action, threadOption, false);
+		}
+
+		public void Subscribe (Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
+		{
+			lock (subscriptions)
+			{
+				subscriptions.Add(new Subscription { Action = action, Option = threadOption, Context = SynchronizationContext.Current });
+			}
+		}
+
+		public void Unsubscribe (Action<TPayload> action)
+		{
+			lock (subscriptions)
+			{
+				subscriptions.RemoveAll(s => s.Action == action);
+			}
+		}
+
+		public bool Contains (Action<TPayload> action)
+		{
+			lock (subscriptions)
+			{
+				return subscriptions.Exists(s => s.Action == action);
+			}
+		}
+
+		public virtual void Publish (TPayload payload)
+		{
+			Subscription[] current;
+			lock (subscriptions)
+			{
+				current = subscriptions.ToArray();
+			}
+			foreach (Subscription subscription in current)
+			{
+				Action<TPayload> action = subscription.Action;
+				switch (subscription.Option)
+				{
+					case ThreadOption.UIThread when subscription.Context != null && subscription.Context != SynchronizationContext.Current:
+						subscription.Context.Send(_ => action(payload), null);
+						break;
+					case ThreadOption.BackgroundThread:
+						ThreadPool.QueueUserWorkItem(_ => action(payload));
+						break;
+					default:
+						action(payload);
+						break;
+				}
+			}
+		}
+	}
+}

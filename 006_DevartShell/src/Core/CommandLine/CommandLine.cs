@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+
+namespace Devart.Shell.Core.CommandLine
+{
+	/// <summary>
+	/// Reads switches written as /name, /name:value or /name=value (a leading - works as /); a word that is no switch is the value of the switch before it.
+	/// </summary>
+	public class CommandLine : ICommandLine
+	{
+		public CommandLine (string argument, IList<ICommandLineOption> options)
+		{
+			Argument = argument;
+			Options = options;
+		}
+
+		public string Argument { get; }
+
+		public IList<ICommandLineOption> Options { get; }
+
+		public static CommandLine Parse (string[] args)
+		{
+			List<ICommandLineOption> options = new List<ICommandLineOption>();
+			foreach (string arg in args ?? new string[0])
+			{
+				if (arg.Length > 1 && (arg[0] == '/' || arg[0] == '-'))
+				{
+					string text = arg.Substring(1);
+					int separator = text.IndexOfAny(new[] { ':', '=' });
+					options.Add(separator < 0
+						? new CommandLineOption(text, null)
+						: new CommandLineOption(text.Substring(0, separator), Unquote(text.Substring(separator + 1))));
+				}
+				else if (options.Count > 0 && options[options.Count - 1].Value == null)
+				{
+					options[options.Count - 1] = new CommandLineOption(options[options.Count - 1].Name, Unquote(arg));
+				}
+				else
+				{
+					throw new CommandLineException(10, string.Format("Unexpected argument: {0}", arg));
+				}
+			}
+			if (options.Count == 0)
+				return new CommandLine(null, options);
+			string argument = options[0].Name.ToLowerInvariant();
+			options.RemoveAt(0);
+			return new CommandLine(argument, options);
+		}
+
+		private static string Unquote (string value)
+		{
+			return value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"' ? value.Substring(1, value.Length - 2) : value;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Devart.Shell.Core.CommandLine
+{
+	public enum CommandLineOutputFormatType
+	{
+		Console,
+		Html
+	}
+}

@@ -1,0 +1,13 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Common words of the shell's texts.
+	/// </summary>
+	public static class GlossaryRes
+	{
+		public static string Version
+		{
+			get { return "Version"; }
+		}
+	}
+}

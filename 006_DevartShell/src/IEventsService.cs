@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The shell's event aggregator: one instance of each event type.
+	/// </summary>
+	public interface IEventsService
+	{
+		TEvent GetEvent<TEvent>() where TEvent : new();
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Devart.Shell
+{
+	public interface IIocContainer : IIocContainerBuilder
+	{
+		T Resolve<T>();
+
+		T Resolve<T>(string name);
+
+		object Resolve(Type serviceType);
+
+		bool IsRegistered<T>();
+
+		bool IsRegistered<T>(string name);
+	}
+}

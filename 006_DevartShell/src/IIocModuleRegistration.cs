@@ -1,0 +1,7 @@
+namespace Devart.Shell
+{
+	public interface IIocModuleRegistration
+	{
+		void Register(IIocContainerBuilder builder);
+	}
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The shell's container. A registered implementation is built through its public constructor with the most parameters, each parameter resolved from the container.
+	/// </summary>
+	public class IocContainer : IIocContainer
+	{
+		private sealed class Registration
+		{
+			public Type Implementation;
+			public bool Singleton;
+			public object Instance;
+		}
+
+		private readonly Dictionary<string, Registration> registrations = new Dictionary<string, Registration>();
+		private readonly object sync = new object();
+
+		private static string Key (Type service, string name)
+		{
+			return service.AssemblyQualifiedName + "|" + (name ?? string.Empty);
+		}
+
+		private void Add (Type implementation, Type service, string name, bool singleton, object instance)
+		{
+			lock (sync)
+			{
+				registrations[Key(service, name)] = new Registration { Implementation = implementation, Singleton = singleton, Instance = instance };
+			}
+		}
+
+		public void Register<TImplementation, TService> () where TImplementation : TService
+		{
+			Add(typeof(TImplementation), typeof(TService), null, false, null);
+		}
+
+		public void Register<TImplementation, TService> (string name) where TImplementation : TService
+		{
+			Add(typeof(TImplementation), typeof(TService), name, false, null);
+		}
+
+		public void RegisterSingletone<TImplementation, TService> () where TImplementation : TService
+		{
+			Add(typeof(TImplementation), typeof(TService), null, true, null);
+		}
+
+		public void RegisterSingletone<TImplementation, TService> (string name) where TImplementation : TService
+		{
+			Add(typeof(TImplementation), typeof(TService), name, true, null);
+		}
+
+		public void RegisterInstance<TService> (TService instance)
+		{
+			Add(instance?.GetType() ?? typeof(TService), typeof(TService), null, true, instance);
+		}
+
+		public T Resolve<T> ()
+		{
+			return (T)Resolve(typeof(T), null);
+		}
+
+		public T Resolve<T> (string name)
+		{
+			return (T)Resolve(typeof(T), name);
+		}
+
+		public object Resolve (Type serviceType)
+		{
+			return Resolve(serviceType, null);
+		}
+
+		public bool IsRegistered<T> ()
+		{
+			return IsRegistered<T>(null);
+		}
+
+		public bool IsRegistered<T> (string name)
+		{
+			lock (sync)
+			{
+				return registrations.ContainsKey(Key(typeof(T), name));
+			}
+		}
+
+		private object Resolve (Type serviceType, string name)
+		{
+			Registration registration;
+			lock (sync)
+			{
+				registrations.TryGetValue(Key(serviceType, name), out registration);
+			}
+			if (registration == null)
+			{
+				if (name == null && !serviceType.IsAbstract && !serviceType.IsInterface)
+					return Create(serviceType);
+				throw new InvalidOperationException(string.Format("No type is registered for {0}{1}.", serviceType.FullName, name == null ? string.Empty : " (" + name + ")"));
+			}
+			if (!registration.Singleton)
+				return Create(registration.Implementation);
+			lock (registration)
+			{
+				return registration.Instance ?? (registration.Instance = Create(registration.Implementation));
+			}
+		}
+
+		private object Create (Type type)
+		{
+			ConstructorInfo constructor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(c => !c.IsPrivate)
+				.OrderByDescending(c => c.GetParameters().Length)
+				.FirstOrDefault(c => c.GetParameters().All(p => CanResolve(p.ParameterType)));
+			if (constructor == null)
+				return Activator.CreateInstance(type, true);
+			object[] arguments = constructor.GetParameters().Select(p => Resolve(p.ParameterType, null)).ToArray();
+			return constructor.Invoke(arguments);
+		}
+
+		private bool CanResolve (Type type)
+		{
+			lock (sync)
+			{
+				if (registrations.ContainsKey(Key(type, null)))
+					return true;
+			}
+			return false;
+		}
+	}
+}

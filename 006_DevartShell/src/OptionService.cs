@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Holds the registered option groups. An edit works on a copy of the group, which FinishEditGroup applies or drops.
+	/// </summary>
+	public class OptionService : IOptionService
+	{
+		private readonly Dictionary<string, IOptionGroup> groups = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, IOptionGroup> edits = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
+
+		public event EventHandler<OptionsChangedEventArgs> OptionsChanged;
+
+		public void RegisterOptionGroup (IOptionGroup optionGroup)
+		{
+			groups[optionGroup.Name] = optionGroup;
+		}
+
+		public IOptionGroup GetOptionGroup (string groupName)
+		{
+			if (groups.TryGetValue(groupName, out IOptionGroup group))
+				return group;
+			throw new KeyNotFoundException(string.Format("The option group {0} is not registered.", groupName));
+		}
+
+		public object GetValue (string groupName, string optionName)
+		{
+			return GetOptionGroup(groupName).GetValue(optionName);
+		}
+
+		public T GetValue<T> (string groupName, string optionName)
+		{
+			return (T)GetValue(groupName, optionName);
+		}
+
+		public void SetValue (string groupName, string optionName, object value)
+		{
+			GetOptionGroup(groupName).SetValue(optionName, value);
+			OnOptionsChanged(groupName);
+		}
+
+		public IOptionGroup StartEditGroup (string groupName)
+		{
+			if (!edits.TryGetValue(groupName, out IOptionGroup edit))
+			{
+				edit = (IOptionGroup)GetOptionGroup(groupName).Clone();
+				edits.Add(groupName, edit);
+			}
+			return edit;
+		}
+
+		public void FinishEditGroup (string groupName, bool apply)
+		{
+			if (!edits.TryGetValue(groupName, out IOptionGroup edit))
+				return;
+			edits.Remove(groupName);
+			if (!apply)
+				return;
+			edit.CopyTo(GetOptionGroup(groupName));
+			OnOptionsChanged(groupName);
+		}
+
+		protected virtual void OnOptionsChanged (string groupName)
+		{
+			OptionsChanged?.Invoke(this, new OptionsChangedEventArgs(groupName));
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum PaletteColor
+	{
+		Professional,
+		Standard,
+		Enterprise,
+		Express
+	}
+}

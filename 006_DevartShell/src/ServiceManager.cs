@@ -1,0 +1,50 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The running shell's services. The shell sets them when it starts; a service is resolved from the shell's container.
+	/// </summary>
+	public static class ServiceManager
+	{
+		private static IIocContainer container = new IocContainer();
+
+		public static IShell Shell { get; internal set; }
+
+		public static IFeaturesContainer Features { get; internal set; } = new FeaturesContainer();
+
+		public static IIocContainer Container
+		{
+			get { return container; }
+			internal set { container = value; }
+		}
+
+		public static IIocContainer GetContainer ()
+		{
+			return container;
+		}
+
+		public static T GetService<T> ()
+		{
+			return container.Resolve<T>();
+		}
+
+		public static IEventsService Events
+		{
+			get { return GetService<IEventsService>(); }
+		}
+
+		public static IOptionService Options
+		{
+			get { return GetService<IOptionService>(); }
+		}
+
+		/// <summary>
+		/// Null where no visual style is registered (the command line).
+		/// </summary>
+		public static IVisualStyleService VisualStyle
+		{
+			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
+		}
+	}
+}

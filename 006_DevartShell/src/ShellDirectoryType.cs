@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum ShellDirectoryType
+	{
+		UserData,
+		Settings,
+		PerUserRoaming,
+		ShellData
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Linq;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// What a shell starts with: the product, and the command line (the process's own arguments unless set).
+	/// </summary>
+	public class ShellInitParameters
+	{
+		public ShellInitParameters (IProductInfo productInfo)
+		{
+			ProductInfo = productInfo;
+			Arguments = Environment.GetCommandLineArgs().Skip(1).ToArray();
+		}
+
+		public IProductInfo ProductInfo { get; }
+
+		public string[] Arguments { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Devart.Shell
+{
+	public enum SkinColors
+	{
+		Express,
+		Standard,
+		Enterprise,
+		TrialDeveloper,
+		ExpressLogo,
+		StandardLogo,
+		EnterpriseLogo
+	}
+}

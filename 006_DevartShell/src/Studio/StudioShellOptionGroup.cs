@@ -1,0 +1,19 @@
+namespace Devart.Shell.Studio
+{
+	/// <summary>
+	/// The options of a studio shell.
+	/// </summary>
+	public class StudioShellOptionGroup : OptionGroup
+	{
+		public StudioShellOptionGroup ()
+		{
+			Name = "Shell";
+			AddOption("CheckUpdatesOnStartup", false);
+			AddOption("EnableFormSkins", true);
+			AddOption("EnableMenuAnimation", true);
+			AddOption("VisualStyle", VisualStyle.Light);
+			AddOption("UseEncodingFileDialog", false);
+			AddOption("AnalyticsEnabled", true);
+		}
+	}
+}

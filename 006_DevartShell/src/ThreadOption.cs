@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	public enum ThreadOption
+	{
+		PublisherThread,
+		UIThread,
+		BackgroundThread,
+		Publisher = PublisherThread
+	}
+}

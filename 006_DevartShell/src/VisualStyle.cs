@@ -1,0 +1,9 @@
+namespace Devart.Shell
+{
+	public enum VisualStyle
+	{
+		Light,
+		Blue,
+		Dark
+	}
+}

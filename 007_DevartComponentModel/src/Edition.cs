@@ -1,0 +1,11 @@
+namespace Devart.ComponentModel
+{
+  public enum Edition
+  {
+    Free,
+    Express,
+    Standard,
+    Professional,
+    Enterprise
+  }
+}

@@ -1,0 +1,4 @@
+namespace Devart.ComponentModel
+{
+  public delegate string GetNameDelegate<in T>(T item);
+}

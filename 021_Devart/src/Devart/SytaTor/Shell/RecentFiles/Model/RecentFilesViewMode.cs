@@ -1,0 +1,6 @@
+namespace Devart.SytaTor.Shell.RecentFiles.Model {
+    public enum RecentFilesViewMode {
+        Brief,
+        Detailed,
+    }
+}
