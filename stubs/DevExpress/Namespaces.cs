@@ -1,0 +1,20 @@
+// Stand-in namespaces of DevExpress WinForms (not served) that callers import but take no type from here.
+namespace DevExpress.Skins
+{
+	internal static class NamespaceAnchor { }
+}
+
+namespace DevExpress.Utils.Design
+{
+	internal static class NamespaceAnchor { }
+}
+
+namespace DevExpress.Utils.Controls
+{
+	internal static class NamespaceAnchor { }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+	internal static class NamespaceAnchor { }
+}

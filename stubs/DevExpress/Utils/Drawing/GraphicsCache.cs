@@ -1,0 +1,74 @@
+// Stand-in for DevExpress.Utils.Drawing.GraphicsCache, ObjectState and ScaleDPI (DevExpress WinForms is not served):
+// a Graphics with cached pens and brushes.
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace DevExpress.Utils.Drawing
+{
+	public enum ObjectState
+	{
+		Normal = 0,
+		Hot = 1,
+		Pressed = 2,
+		Disabled = 4,
+		Selected = 8
+	}
+
+	public class ScaleDPI
+	{
+		private readonly float scaleX;
+		private readonly float scaleY;
+
+		public ScaleDPI(Graphics graphics)
+		{
+			scaleX = graphics == null ? 1f : graphics.DpiX / 96f;
+			scaleY = graphics == null ? 1f : graphics.DpiY / 96f;
+		}
+
+		public int ScaleHorizontal(int value) => (int)(value * scaleX);
+
+		public int ScaleVertical(int value) => (int)(value * scaleY);
+	}
+
+	public class GraphicsCache
+	{
+		private readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
+		private readonly Dictionary<(Color, int), Pen> pens = new Dictionary<(Color, int), Pen>();
+
+		public GraphicsCache(Graphics graphics)
+		{
+			Graphics = graphics;
+			ScaleDPI = new ScaleDPI(graphics);
+		}
+
+		public Graphics Graphics { get; }
+
+		public ScaleDPI ScaleDPI { get; }
+
+		public SolidBrush GetSolidBrush(Color color)
+		{
+			if (!brushes.TryGetValue(color, out var brush))
+				brushes[color] = brush = new SolidBrush(color);
+			return brush;
+		}
+
+		public Pen GetPen(Color color, int width)
+		{
+			if (!pens.TryGetValue((color, width), out var pen))
+				pens[(color, width)] = pen = new Pen(color, width);
+			return pen;
+		}
+
+		public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth, int maxHeight)
+		{
+			return Graphics.MeasureString(text ?? string.Empty, font, new SizeF(maxWidth, maxHeight), format);
+		}
+
+		public void FillRectangle(Color color, Rectangle rect) => Graphics.FillRectangle(GetSolidBrush(color), rect);
+
+		public void DrawRectangle(Pen pen, Rectangle rect) => Graphics.DrawRectangle(pen, rect);
+
+		public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format)
+			=> Graphics.DrawString(text, font, brush, rect, format);
+	}
+}

@@ -1,0 +1,67 @@
+// Stand-in for DevExpress.Utils.ToolTipController and its tooltip types (DevExpress WinForms is not served):
+// over a Windows Forms ToolTip; GetActiveObjectInfo asks the owner what to show at a point.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+	public class ToolTipController : Component
+	{
+		public ToolTipController()
+		{
+		}
+
+		public ToolTipController(IContainer container)
+		{
+			container?.Add(this);
+		}
+
+		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+		/// <summary>Asks the handlers what to show for the control at the point; null when none answers.</summary>
+		public ToolTipControlInfo GetObjectInfo(Control control, Point point)
+		{
+			var e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, point);
+			GetActiveObjectInfo?.Invoke(this, e);
+			return e.Info;
+		}
+	}
+
+	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
+
+	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+	{
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point point)
+		{
+			SelectedControl = control;
+			ControlMousePosition = point;
+		}
+
+		public Control SelectedControl { get; }
+		public Point ControlMousePosition { get; }
+		public ToolTipControlInfo Info { get; set; }
+	}
+
+	public enum ToolTipType
+	{
+		Default,
+		Standard,
+		SuperTip
+	}
+
+	public class ToolTipControlInfo
+	{
+		public object Object { get; set; }
+		public string Text { get; set; }
+		public string Title { get; set; }
+		public ToolTipType ToolTipType { get; set; }
+		public SuperToolTip SuperTip { get; set; }
+	}
+
+	public class SuperToolTip
+	{
+		public string Text { get; set; }
+	}
+}

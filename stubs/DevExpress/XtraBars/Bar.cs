@@ -1,0 +1,43 @@
+// Stand-in for DevExpress.XtraBars.Bar (DevExpress WinForms is not served): a ToolStrip showing the links of its items.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+	public class Bar
+	{
+		public Bar(BarManager manager, string name)
+		{
+			Manager = manager;
+			BarName = name;
+			ToolStrip = new ToolStrip { Name = name };
+			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+			manager.Bars.Add(this);
+			if (manager.Form != null)
+				AttachTo(manager.Form);
+		}
+
+		public BarManager Manager { get; }
+
+		public string BarName { get; set; }
+
+		public string Text { get; set; }
+
+		public ToolStrip ToolStrip { get; }
+
+		public BarItemLinkReadOnlyCollection ItemLinks { get; }
+
+		public BarItemLink AddItem(BarItem item)
+		{
+			BarItemLink link = item.CreateLink(ItemLinks, this);
+			ItemLinks.Add(link);
+			ToolStrip.Items.Add(link.ToolStripItem);
+			return link;
+		}
+
+		internal void AttachTo(Control form)
+		{
+			if (form != null && ToolStrip.Parent != form)
+				form.Controls.Add(ToolStrip);
+		}
+	}
+}

@@ -1,0 +1,175 @@
+// Stand-in for DevExpress.XtraBars.BarItemLink, its kinds and BarItemLinkReadOnlyCollection (DevExpress WinForms is not
+// served): one place an item is shown; it makes the ToolStripItem a bar or popup menu shows.
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DevExpress.Accessibility;
+using DevExpress.XtraBars.Controls;
+
+namespace DevExpress.XtraBars
+{
+	public class BarItemLinkReadOnlyCollection : List<BarItemLink>
+	{
+		public BarItemLinkReadOnlyCollection(object owner = null)
+		{
+			Owner = owner;
+		}
+
+		public object Owner { get; }
+	}
+
+	public class BarItemLink
+	{
+		private BaseAccessible accessible;
+		private ToolStripItem toolStripItem;
+
+		public BarItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			Links = links;
+			Item = item;
+			LinkedObject = linkedObject;
+		}
+
+		public BarItemLinkReadOnlyCollection Links { get; }
+
+		public BarItem Item { get; }
+
+		public object LinkedObject { get; }
+
+		public bool BeginGroup { get; set; }
+
+		public string Caption => Item.Caption;
+
+		public BaseAccessible AccessibleInstance => accessible ?? (accessible = CreateAccessibleInstance());
+
+		protected virtual BaseAccessible CreateAccessibleInstance() => new BaseAccessible();
+
+		/// <summary>The ToolStripItem shown for this link, made on first use.</summary>
+		public ToolStripItem ToolStripItem
+		{
+			get
+			{
+				if (toolStripItem == null)
+				{
+					toolStripItem = CreateToolStripItem();
+					toolStripItem.Click += (sender, e) => Item.PerformClick(this);
+					Update();
+				}
+				return toolStripItem;
+			}
+		}
+
+		protected virtual ToolStripItem CreateToolStripItem() => new ToolStripMenuItem();
+
+		internal virtual void Update()
+		{
+			if (toolStripItem == null)
+				return;
+			toolStripItem.Text = Item.Caption;
+			toolStripItem.Name = Item.Name;
+			toolStripItem.Enabled = Item.Enabled;
+			toolStripItem.Image = Item.ImageOptions.Image;
+			toolStripItem.ToolTipText = Item.Hint;
+			toolStripItem.AccessibleName = AccessibleInstance.Accessible.GetChildCount() > 0
+				? AccessibleInstance.Accessible.GetChild(0)?.Name ?? Item.Caption
+				: Item.Caption;
+		}
+	}
+
+	public class BarBaseButtonItemLink : BarItemLink
+	{
+		public BarBaseButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+	}
+
+	public class BarButtonItemLink : BarBaseButtonItemLink
+	{
+		public BarButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+	}
+
+	public class BarLargeButtonItemLink : BarButtonItemLink
+	{
+		public BarLargeButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+	}
+
+	public class BarCheckItemLink : BarBaseButtonItemLink
+	{
+		public BarCheckItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+
+		internal override void Update()
+		{
+			base.Update();
+			if (ToolStripItem is ToolStripMenuItem menuItem)
+				menuItem.Checked = ((BarCheckItem)Item).Checked;
+		}
+	}
+
+	public class BarEditItemLink : BarItemLink
+	{
+		public BarEditItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+
+		protected override ToolStripItem CreateToolStripItem() => new ToolStripTextBox();
+
+		internal override void Update()
+		{
+			base.Update();
+			ToolStripItem.Text = ((BarEditItem)Item).EditValue?.ToString();
+		}
+	}
+
+	public class BarStaticItemLink : BarItemLink
+	{
+		public BarStaticItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject, bool isLinkInMenu) : base(links, item, linkedObject)
+		{
+		}
+
+		protected override ToolStripItem CreateToolStripItem() => new ToolStripLabel();
+	}
+
+	public class BarCustomContainerItemLink : BarItemLink
+	{
+		public BarCustomContainerItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+	}
+
+	public class BarSubItemLink : BarCustomContainerItemLink
+	{
+		private CustomPopupBarControl subControl;
+
+		public BarSubItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
+		{
+		}
+
+		/// <summary>The drop-down of the sub-menu, made when it first opens.</summary>
+		protected CustomPopupBarControl SubControl => subControl;
+
+		protected override ToolStripItem CreateToolStripItem()
+		{
+			var menuItem = new ToolStripMenuItem();
+			menuItem.DropDownOpening += (sender, e) =>
+			{
+				if (subControl == null)
+					OnCreateForm();
+			};
+			foreach (BarItemLink link in ((BarSubItem)Item).ItemLinks)
+				menuItem.DropDownItems.Add(link.ToolStripItem);
+			return menuItem;
+		}
+
+		/// <summary>Makes the sub-menu's drop-down and the form that hosts it.</summary>
+		protected virtual void OnCreateForm()
+		{
+			subControl = new CustomPopupBarControl();
+			subControl.Form = new Forms.SubMenuControlForm(subControl);
+		}
+	}
+}

@@ -1,0 +1,242 @@
+// Stand-in for the DevExpress.XtraBars item kinds (DevExpress WinForms is not served): BarBaseButtonItem,
+// BarButtonItem, BarLargeButtonItem, BarCheckItem, BarEditItem, BarStaticItem, BarCustomContainerItem, BarSubItem
+// and BarButtonStyle.
+using System;
+using System.Collections.Generic;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars
+{
+	public enum BarButtonStyle
+	{
+		Default,
+		Check,
+		DropDown,
+		CheckDropDown
+	}
+
+	public class BarBaseButtonItem : BarItem
+	{
+		public BarBaseButtonItem()
+		{
+		}
+
+		public BarBaseButtonItem(BarManager manager, string caption) : base(manager, caption)
+		{
+		}
+
+		public BarButtonStyle ButtonStyle { get; set; }
+	}
+
+	public class BarButtonItem : BarBaseButtonItem
+	{
+		public BarButtonItem()
+		{
+		}
+
+		public BarButtonItem(BarManager manager, string caption) : base(manager, caption)
+		{
+		}
+
+		public BarButtonItem(BarManager manager, string caption, int imageIndex) : base(manager, caption)
+		{
+			ImageIndex = imageIndex;
+		}
+
+		public BarButtonItem(BarManager manager, string caption, int imageIndex, BarShortcut shortcut) : this(manager, caption, imageIndex)
+		{
+			ItemShortcut = shortcut;
+		}
+
+		public bool ActAsDropDown { get; set; }
+
+		/// <summary>The popup (a PopupMenu) a drop-down button opens.</summary>
+		public PopupMenu DropDownControl { get; set; }
+
+		protected override void OnClick(BarItemLink link)
+		{
+			if (ActAsDropDown && DropDownControl != null)
+				DropDownControl.ShowPopup(System.Windows.Forms.Control.MousePosition);
+			else
+				base.OnClick(link);
+		}
+
+		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			return new BarButtonItemLink(links, item, linkedObject);
+		}
+	}
+
+	public class BarLargeButtonItem : BarButtonItem
+	{
+		public BarLargeButtonItem()
+		{
+		}
+
+		public BarLargeButtonItem(BarManager manager, string caption) : base(manager, caption)
+		{
+		}
+
+		public BarLargeButtonItem(BarManager manager, string caption, int imageIndex) : base(manager, caption, imageIndex)
+		{
+		}
+
+		public BarLargeButtonItem(BarManager manager, string caption, int imageIndex, BarShortcut shortcut) : base(manager, caption, imageIndex, shortcut)
+		{
+		}
+	}
+
+	public class BarCheckItem : BarBaseButtonItem
+	{
+		private bool isChecked;
+
+		public BarCheckItem()
+		{
+		}
+
+		public BarCheckItem(BarManager manager) : base(manager, null)
+		{
+		}
+
+		public BarCheckItem(BarManager manager, bool check) : base(manager, null)
+		{
+			isChecked = check;
+		}
+
+		public event ItemClickEventHandler CheckedChanged;
+
+		public bool Checked
+		{
+			get { return isChecked; }
+			set
+			{
+				if (isChecked == value)
+					return;
+				isChecked = value;
+				foreach (BarItemLink link in Links)
+					link.Update();
+				CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null));
+			}
+		}
+
+		/// <summary>A click turns the check over, then raises ItemClick.</summary>
+		protected override void OnClick(BarItemLink link)
+		{
+			Checked = !Checked;
+			base.OnClick(link);
+		}
+
+		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			return new BarCheckItemLink(links, item, linkedObject);
+		}
+	}
+
+	public class BarEditItem : BarItem
+	{
+		private object editValue;
+
+		public BarEditItem()
+		{
+		}
+
+		public BarEditItem(BarManager manager) : base(manager, null)
+		{
+		}
+
+		public BarEditItem(BarManager manager, RepositoryItem edit) : base(manager, null)
+		{
+			Edit = edit;
+		}
+
+		public RepositoryItem Edit { get; set; }
+
+		public event EventHandler EditValueChanged;
+
+		public object EditValue
+		{
+			get { return editValue; }
+			set
+			{
+				if (Equals(editValue, value))
+					return;
+				editValue = value;
+				foreach (BarItemLink link in Links)
+					link.Update();
+				EditValueChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			return new BarEditItemLink(links, item, linkedObject);
+		}
+	}
+
+	public class BarStaticItem : BarItem
+	{
+		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			return new BarStaticItemLink(links, item, linkedObject, false);
+		}
+	}
+
+	public class BarCustomContainerItem : BarItem
+	{
+		public BarCustomContainerItem()
+		{
+			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+		}
+
+		public BarCustomContainerItem(BarManager manager, string caption) : base(manager, caption)
+		{
+			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+		}
+
+		public BarItemLinkReadOnlyCollection ItemLinks { get; }
+
+		public BarItemLink AddItem(BarItem item)
+		{
+			BarItemLink link = item.CreateLink(ItemLinks, this);
+			ItemLinks.Add(link);
+			return link;
+		}
+
+		public void AddItems(BarItem[] items)
+		{
+			foreach (BarItem item in items)
+				AddItem(item);
+		}
+	}
+
+	public class BarSubItem : BarCustomContainerItem
+	{
+		public BarSubItem()
+		{
+		}
+
+		public BarSubItem(BarManager manager, string caption) : base(manager, caption)
+		{
+		}
+
+		public BarSubItem(BarManager manager, string caption, BarItem[] items) : base(manager, caption)
+		{
+			AddItems(items);
+		}
+
+		public BarSubItem(BarManager manager, string caption, int imageIndex) : base(manager, caption)
+		{
+			ImageIndex = imageIndex;
+		}
+
+		public BarSubItem(BarManager manager, string caption, int imageIndex, BarItem[] items) : this(manager, caption, items)
+		{
+			ImageIndex = imageIndex;
+		}
+
+		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
+		{
+			return new BarSubItemLink(links, item, linkedObject);
+		}
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for DevExpress.XtraBars.BarManager (DevExpress WinForms is not served): owns the bar items of a form;
+// each Bar it holds is a ToolStrip docked on Form.
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraBars
+{
+	public class BarManager : Component, ISupportInitialize
+	{
+		private Control form;
+
+		public BarManager()
+		{
+		}
+
+		public BarManager(IContainer container)
+		{
+			container?.Add(this);
+		}
+
+		public static bool OpenSubMenuOnHover { get; set; } = true;
+
+		public BarManagerItems Items { get; } = new BarManagerItems();
+
+		public List<Bar> Bars { get; } = new List<Bar>();
+
+		public bool AllowCustomization { get; set; } = true;
+		public bool AllowQuickCustomization { get; set; } = true;
+		public bool AllowShowToolbarsPopup { get; set; } = true;
+		public bool AllowMoveBarOnToolbar { get; set; } = true;
+		public bool ShowFullMenus { get; set; }
+
+		public BarAndDockingController Controller { get; set; } = new BarAndDockingController();
+
+		public ToolTipController ToolTipController { get; set; }
+
+		/// <summary>The control the bars are shown on.</summary>
+		public Control Form
+		{
+			get { return form; }
+			set
+			{
+				form = value;
+				foreach (Bar bar in Bars)
+					bar.AttachTo(form);
+			}
+		}
+
+		public virtual void BeginInit()
+		{
+		}
+
+		public virtual void EndInit()
+		{
+		}
+	}
+
+	public class BarManagerItems : List<BarItem>
+	{
+		public BarItem this[string name] => Find(item => item.Name == name);
+	}
+}

@@ -1,0 +1,96 @@
+// Stand-in for DevExpress.XtraBars.PopupMenu (DevExpress WinForms is not served): shows the links of its items in a
+// ContextMenuStrip (the PopupMenuBarControl).
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraBars.Controls;
+using DevExpress.XtraBars.Forms;
+
+namespace DevExpress.XtraBars
+{
+	public class PopupMenu : Component
+	{
+		private PopupMenuBarControl popupControl;
+
+		public PopupMenu()
+		{
+			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+		}
+
+		public PopupMenu(IContainer container) : this()
+		{
+			container?.Add(this);
+		}
+
+		public PopupMenu(BarManager manager) : this()
+		{
+			Manager = manager;
+		}
+
+		public BarManager Manager { get; set; }
+
+		public BarItemLinkReadOnlyCollection ItemLinks { get; }
+
+		public bool Opened => popupControl != null && popupControl.Visible;
+
+		public BarItemLink AddItem(BarItem item)
+		{
+			BarItemLink link = item.CreateLink(ItemLinks, this);
+			ItemLinks.Add(link);
+			return link;
+		}
+
+		public void AddItems(BarItem[] items)
+		{
+			foreach (BarItem item in items)
+				AddItem(item);
+		}
+
+		/// <summary>Builds the menu from the links (a separator before each BeginGroup link) and shows it at the screen point.</summary>
+		public void ShowPopup(Point point)
+		{
+			HidePopup();
+			popupControl = CreatePopupControl(Manager);
+			CreateForm(Manager, popupControl);
+			foreach (BarItemLink link in ItemLinks)
+			{
+				if (link.BeginGroup && popupControl.Items.Count > 0)
+					popupControl.Items.Add(new ToolStripSeparator());
+				popupControl.Items.Add(link.ToolStripItem);
+			}
+			CustomPopupBarControl shown = popupControl;
+			popupControl.Closed += (sender, e) => OnCloseUp(shown);
+			OnPopup();
+			popupControl.Show(point);
+		}
+
+		public void HidePopup()
+		{
+			popupControl?.Close();
+		}
+
+		protected virtual PopupMenuBarControl CreatePopupControl(BarManager manager)
+		{
+			return new PopupMenuBarControl();
+		}
+
+		protected virtual SubMenuControlForm CreateForm(BarManager manager, PopupMenuBarControl pc)
+		{
+			return pc.Form = new SubMenuControlForm(pc);
+		}
+
+		public event CancelEventHandler BeforePopup;
+
+		public event System.EventHandler CloseUp;
+
+		protected virtual void OnPopup()
+		{
+			BeforePopup?.Invoke(this, new CancelEventArgs());
+		}
+
+		protected virtual void OnCloseUp(CustomPopupBarControl prevControl)
+		{
+			CloseUp?.Invoke(this, System.EventArgs.Empty);
+		}
+	}
+}

@@ -1,0 +1,95 @@
+// Stand-in for DevExpress.XtraEditors.BaseEdit (DevExpress WinForms is not served): an editor that hosts the
+// Windows Forms control it stands for (a TextBox, a ComboBox...) filling it; EditValue is that control's value.
+// ErrorText shows through a Windows Forms ErrorProvider.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public abstract class BaseEdit : BaseControl, ISupportInitialize
+	{
+		private object editValue;
+		private string errorText = string.Empty;
+		private ErrorProvider errorProvider;
+
+		protected BaseEdit()
+		{
+			InnerControl = CreateInnerControl();
+			if (InnerControl != null)
+			{
+				InnerControl.Dock = DockStyle.Fill;
+				Controls.Add(InnerControl);
+			}
+			Size = new Size(100, 20);
+		}
+
+		/// <summary>The Windows Forms control this editor stands for.</summary>
+		public Control InnerControl { get; }
+
+		protected abstract Control CreateInnerControl();
+
+		public RepositoryItem Properties => PropertiesCore;
+
+		protected abstract RepositoryItem PropertiesCore { get; }
+
+		public event EventHandler EditValueChanged;
+
+		public virtual object EditValue
+		{
+			get { return editValue; }
+			set
+			{
+				if (Equals(editValue, value))
+					return;
+				editValue = value;
+				OnEditValueChanged();
+			}
+		}
+
+		protected virtual void OnEditValueChanged()
+		{
+			EditValueChanged?.Invoke(this, EventArgs.Empty);
+			PropertiesCore?.RaiseEditValueChanged(this);
+		}
+
+		public string ErrorText
+		{
+			get { return errorText; }
+			set
+			{
+				errorText = value ?? string.Empty;
+				if (errorProvider == null && errorText.Length == 0)
+					return;
+				if (errorProvider == null)
+					errorProvider = new ErrorProvider();
+				errorProvider.SetIconAlignment(this, ErrorIconAlignment);
+				if (ErrorIcon != null)
+					errorProvider.Icon = Icon.FromHandle(new Bitmap(ErrorIcon).GetHicon());
+				errorProvider.SetError(this, errorText);
+			}
+		}
+
+		public ErrorIconAlignment ErrorIconAlignment { get; set; } = ErrorIconAlignment.MiddleRight;
+
+		public Image ErrorIcon { get; set; }
+
+		public virtual void BeginInit()
+		{
+		}
+
+		public virtual void EndInit()
+		{
+			BaseControl.ApplyAppearance(this, PropertiesCore.Appearance);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				errorProvider?.Dispose();
+			base.Dispose(disposing);
+		}
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in for DevExpress.XtraEditors.LabelControl (DevExpress WinForms is not served): draws its text, with
+// simple HTML tags (<b>, <href=...>) left out; a click on a label holding a link raises HyperlinkClick.
+using System;
+using System.Drawing;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+	public enum LabelAutoSizeMode
+	{
+		Default,
+		None,
+		Horizontal,
+		Vertical
+	}
+
+	public class LabelControl : BaseControl
+	{
+		private static readonly Regex Tag = new Regex("<[^>]*>");
+		private static readonly Regex Href = new Regex("<href=?([^>]*)>", RegexOptions.IgnoreCase);
+
+		public LabelControl()
+		{
+			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.SupportsTransparentBackColor, true);
+		}
+
+		public bool AllowHtmlString { get; set; }
+
+		public LabelAutoSizeMode AutoSizeMode { get; set; }
+
+		public event HyperlinkClickEventHandler HyperlinkClick;
+
+		/// <summary>The text as shown: without tags when HTML is allowed.</summary>
+		public string DisplayText => AllowHtmlString ? Tag.Replace(Text ?? string.Empty, string.Empty) : Text;
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			TextRenderer.DrawText(e.Graphics, DisplayText, Font, ClientRectangle, ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.Left);
+		}
+
+		protected override void OnClick(EventArgs e)
+		{
+			base.OnClick(e);
+			if (AllowHtmlString && HyperlinkClick != null)
+			{
+				Match match = Href.Match(Text ?? string.Empty);
+				HyperlinkClick(this, new HyperlinkClickEventArgs { Link = match.Success ? match.Groups[1].Value : null, Text = DisplayText });
+			}
+		}
+	}
+}

@@ -1,0 +1,41 @@
+// Stand-in for DevExpress.XtraEditors.Repository.RepositoryItem (DevExpress WinForms is not served): the settings
+// an editor, a grid column or a bar item edits with.
+using System;
+using System.ComponentModel;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository
+{
+	public class RepositoryItem : Component, ISupportInitialize
+	{
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+		public string Name { get; set; }
+
+		public bool ReadOnly { get; set; }
+
+		public event EventHandler EditValueChanged;
+
+		internal void RaiseEditValueChanged(object sender) => EditValueChanged?.Invoke(sender, EventArgs.Empty);
+
+		public virtual void BeginInit()
+		{
+		}
+
+		public virtual void EndInit()
+		{
+		}
+	}
+
+	public class RepositoryItemTextEdit : RepositoryItem
+	{
+		public int MaxLength { get; set; }
+		public char PasswordChar { get; set; }
+	}
+
+	public class RepositoryItemMemoEdit : RepositoryItemTextEdit
+	{
+		public System.Windows.Forms.ScrollBars ScrollBars { get; set; } = System.Windows.Forms.ScrollBars.Vertical;
+		public bool WordWrap { get; set; } = true;
+	}
+}

@@ -1,0 +1,56 @@
+// Stand-in for DevExpress.XtraEditors.TextEdit (DevExpress WinForms is not served): a TextBox; EditValue and
+// Text are its text.
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public class TextEdit : BaseEdit
+	{
+		private RepositoryItemTextEdit properties;
+
+		public TextEdit()
+		{
+			TextBox.TextChanged += (sender, e) => base.EditValue = TextBox.Text;
+		}
+
+		public TextBox TextBox => (TextBox)InnerControl;
+
+		protected override Control CreateInnerControl() => new TextBox();
+
+		public new RepositoryItemTextEdit Properties => properties ?? (properties = CreateProperties());
+
+		protected virtual RepositoryItemTextEdit CreateProperties() => new RepositoryItemTextEdit();
+
+		protected override RepositoryItem PropertiesCore => Properties;
+
+		public bool UseOptimizedRendering { get; set; }
+
+		public override object EditValue
+		{
+			get { return base.EditValue; }
+			set
+			{
+				TextBox.Text = value?.ToString() ?? string.Empty;
+				base.EditValue = value;
+			}
+		}
+
+		public override string Text
+		{
+			get { return TextBox.Text; }
+			set { EditValue = value; }
+		}
+
+		public override void EndInit()
+		{
+			base.EndInit();
+			TextBox.ReadOnly = Properties.ReadOnly;
+			if (Properties.MaxLength > 0)
+				TextBox.MaxLength = Properties.MaxLength;
+			if (Properties.PasswordChar != '\0')
+				TextBox.PasswordChar = Properties.PasswordChar;
+		}
+	}
+}

@@ -1,0 +1,92 @@
+// Stand-in for DevExpress.XtraGrid.Columns.GridColumn, GridColumnCollection and
+// DevExpress.XtraGrid.Views.BandedGrid.BandedGridColumn (DevExpress WinForms is not served): a column of a view,
+// shown as a DataGridView column bound to FieldName.
+using System.Collections.ObjectModel;
+using System.Linq;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraGrid.Columns
+{
+	public class GridColumn
+	{
+		private bool visible;
+		private int visibleIndex = -1;
+
+		public string Name { get; set; }
+
+		public string FieldName { get; set; }
+
+		public string Caption { get; set; }
+
+		public int Width { get; set; } = 100;
+
+		public RepositoryItem ColumnEdit { get; set; }
+
+		public object Tag { get; set; }
+
+		public int AbsoluteIndex { get; internal set; }
+
+		public bool Visible
+		{
+			get { return visible; }
+			set
+			{
+				visible = value;
+				if (value && visibleIndex < 0)
+					visibleIndex = AbsoluteIndex;
+				else if (!value)
+					visibleIndex = -1;
+			}
+		}
+
+		public int VisibleIndex
+		{
+			get { return visibleIndex; }
+			set
+			{
+				visibleIndex = value;
+				visible = value >= 0;
+			}
+		}
+
+		/// <summary>The caption, or the field name when there is none.</summary>
+		public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
+
+		public override string ToString() => GetCaption();
+	}
+
+	public class GridColumnCollection : Collection<GridColumn>
+	{
+		public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName);
+
+		public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
+
+		public GridColumn AddVisible(string fieldName, string caption = null)
+		{
+			var column = new GridColumn { FieldName = fieldName, Name = "col" + fieldName, Caption = caption };
+			Add(column);
+			column.Visible = true;
+			return column;
+		}
+
+		public void AddRange(GridColumn[] columns)
+		{
+			foreach (GridColumn column in columns)
+				Add(column);
+		}
+
+		protected override void InsertItem(int index, GridColumn item)
+		{
+			base.InsertItem(index, item);
+			for (int i = 0; i < Count; i++)
+				this[i].AbsoluteIndex = i;
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.BandedGrid
+{
+	public class BandedGridColumn : DevExpress.XtraGrid.Columns.GridColumn
+	{
+	}
+}

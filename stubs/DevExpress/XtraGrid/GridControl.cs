@@ -1,0 +1,197 @@
+// Stand-in for DevExpress.XtraGrid.GridControl (DevExpress WinForms is not served): a DataGridView showing the rows of
+// its DataSource through its MainView; the view's columns become the DataGridView's columns (all public properties of
+// the row type when the view has none), and the view's painter draws over the rows.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Registrator;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Base.ViewInfo;
+
+namespace DevExpress.XtraGrid
+{
+	public class GridControl : DataGridView
+	{
+		public const int InvalidRowHandle = int.MinValue;
+		public const int NewItemRowHandle = int.MinValue + 1;
+		public const int AutoFilterRowHandle = int.MinValue + 2;
+
+		private BaseView mainView;
+		private object dataSource;
+		private InfoCollection availableViews;
+
+		public GridControl()
+		{
+			AutoGenerateColumns = false;
+			AllowUserToAddRows = false;
+			AllowUserToDeleteRows = false;
+			ReadOnly = true;
+			RowHeadersVisible = false;
+			SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+			BackgroundColor = System.Drawing.SystemColors.Window;
+		}
+
+		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+
+		public ToolTipController ToolTipController { get; set; } = new ToolTipController();
+
+		/// <summary>The registrators of the view kinds, by view name.</summary>
+		public InfoCollection AvailableViews
+		{
+			get
+			{
+				if (availableViews == null)
+				{
+					availableViews = new InfoCollection();
+					RegisterAvailableViewsCore(availableViews);
+				}
+				return availableViews;
+			}
+		}
+
+		protected virtual void RegisterAvailableViewsCore(InfoCollection collection)
+		{
+			collection.Add(new GridInfoRegistrator());
+			collection.Add(new AdvBandedGridInfoRegistrator());
+			collection.Add(new WinExplorerViewInfoRegistrator());
+		}
+
+		public BaseView MainView
+		{
+			get { return mainView; }
+			set
+			{
+				if (mainView == value)
+					return;
+				mainView = value;
+				if (mainView != null)
+				{
+					mainView.GridControl = this;
+					mainView.DataController.ListSource = ListSource;
+				}
+				BindRows();
+			}
+		}
+
+		public BaseView DefaultView => mainView;
+
+		/// <summary>The rows: a list, a list source, or any sequence (copied into a list).</summary>
+		public new object DataSource
+		{
+			get { return dataSource; }
+			set
+			{
+				dataSource = value;
+				OnDataSourceChanged();
+			}
+		}
+
+		public IList ListSource { get; private set; }
+
+		protected virtual void OnDataSourceChanged()
+		{
+			ListSource = ToList(dataSource);
+			if (mainView != null)
+				mainView.DataController.ListSource = ListSource;
+			BindRows();
+		}
+
+		/// <summary>Shows the list again after the source's items changed.</summary>
+		public void RefreshDataSource()
+		{
+			OnDataSourceChanged();
+		}
+
+		private static IList ToList(object source)
+		{
+			switch (source)
+			{
+				case null:
+					return null;
+				case IListSource listSource:
+					return listSource.GetList();
+				case IList list:
+					return list;
+				case IEnumerable sequence:
+					return sequence.Cast<object>().ToList();
+				default:
+					return new[] { source };
+			}
+		}
+
+		internal void BindRows()
+		{
+			Columns.Clear();
+			base.DataSource = null;
+			if (mainView is ColumnView view)
+			{
+				if (view.Columns.Count == 0 && ListSource != null)
+					view.PopulateColumns(ListSource);
+				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
+				{
+					var gridColumn = new DataGridViewTextBoxColumn
+					{
+						Name = column.Name ?? column.FieldName,
+						DataPropertyName = column.FieldName,
+						HeaderText = column.GetCaption(),
+						Width = column.Width,
+						Tag = column,
+					};
+					Columns.Add(gridColumn);
+				}
+				ColumnHeadersVisible = view.ShowColumnHeaders;
+			}
+			if (ListSource != null && ListSource.Count > 0)
+				base.DataSource = ListSource;
+			mainView?.VisualClientNotifyDataRefreshInternal();
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (mainView != null)
+			{
+				BaseViewInfo viewInfo = mainView.GetViewInfo();
+				mainView.GetPainter().Draw(new ViewDrawArgs(new GraphicsCache(e.Graphics), viewInfo, ClientRectangle));
+			}
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			ToolTipControlInfo info = ToolTipController?.GetObjectInfo(this, e.Location);
+			if (info?.SuperTip != null && !string.IsNullOrEmpty(info.SuperTip.Text))
+				ShowTip(info.SuperTip.Text);
+			else if (!string.IsNullOrEmpty(info?.Text))
+				ShowTip(info.Text);
+		}
+
+		private ToolTip toolTip;
+
+		private void ShowTip(string text)
+		{
+			if (toolTip == null)
+				toolTip = new ToolTip();
+			if (toolTip.GetToolTip(this) != text)
+				toolTip.SetToolTip(this, text);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				toolTip?.Dispose();
+				mainView?.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+	}
+}

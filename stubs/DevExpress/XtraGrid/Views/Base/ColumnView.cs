@@ -1,0 +1,314 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base.ColumnView, its row events and CellToolTipInfo (DevExpress WinForms is
+// not served): a view with columns, a focused row and selected rows, kept in step with the GridControl's DataGridView
+// (its current row is the focused row, its selected rows the selected rows).
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+	public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
+	public class FocusedRowChangedEventArgs : EventArgs
+	{
+		public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
+		{
+			PrevFocusedRowHandle = prevFocusedRowHandle;
+			FocusedRowHandle = focusedRowHandle;
+		}
+
+		public int PrevFocusedRowHandle { get; }
+		public int FocusedRowHandle { get; }
+	}
+
+	public class CellToolTipInfo
+	{
+		public CellToolTipInfo(int rowHandle, GridColumn column, object value)
+		{
+			RowHandle = rowHandle;
+			Column = column;
+			Value = value;
+		}
+
+		public int RowHandle { get; }
+		public GridColumn Column { get; }
+		public object Value { get; }
+
+		public override bool Equals(object obj) => obj is CellToolTipInfo info && info.RowHandle == RowHandle && info.Column == Column;
+
+		public override int GetHashCode() => RowHandle;
+	}
+
+	public abstract class ColumnView : BaseView
+	{
+		private int focusedRowHandle = GridControl.InvalidRowHandle;
+		private int selectionLock;
+		private bool syncing;
+
+		public GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+		public event FocusedRowChangedEventHandler FocusedRowChanged;
+
+		public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
+
+		internal virtual bool ShowColumnHeaders => true;
+
+		public virtual bool IsMultiSelect => false;
+
+		public int FocusedRowHandle
+		{
+			get { return focusedRowHandle; }
+			set
+			{
+				int newHandle = CheckRowHandle(focusedRowHandle, value);
+				if (newHandle == focusedRowHandle)
+					return;
+				int prev = focusedRowHandle;
+				focusedRowHandle = newHandle;
+				if (!IsMultiSelect)
+				{
+					DataController.Selection.Clear();
+					if (newHandle >= 0)
+						DataController.Selection.SetSelected(newHandle, true);
+				}
+				SyncGrid();
+				RaiseFocusedRowChanged(prev, newHandle);
+			}
+		}
+
+		/// <summary>Data row handles outside the rows become InvalidRowHandle.</summary>
+		protected virtual int CheckRowHandle(int currentRowHandle, int newRowHandle)
+		{
+			if (newRowHandle >= 0 && !DataController.IsValidControllerRowHandle(newRowHandle))
+				return RowCount > 0 ? RowCount - 1 : GridControl.InvalidRowHandle;
+			return newRowHandle;
+		}
+
+		protected virtual void RaiseFocusedRowChanged(int prevFocused, int focusedRowHandle)
+		{
+			FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prevFocused, focusedRowHandle));
+		}
+
+		protected virtual void RaiseSelectionChanged(DevExpress.Data.SelectionChangedEventArgs e)
+		{
+			SelectionChanged?.Invoke(this, e);
+		}
+
+		public object GetRow(int rowHandle) => DataController.GetRow(rowHandle);
+
+		public object GetFocusedRow() => GetRow(FocusedRowHandle);
+
+		public int GetRowHandle(int listSourceIndex) => DataController.IsValidControllerRowHandle(listSourceIndex) ? listSourceIndex : GridControl.InvalidRowHandle;
+
+		public int GetDataSourceRowIndex(int rowHandle) => rowHandle;
+
+		/// <summary>The handle of the row holding the object; InvalidRowHandle when none does.</summary>
+		public int FindRow(object row) => DataController.FindRowByRowValue(row);
+
+		public bool IsGroupRow(int rowHandle) => DataController.IsGroupRowHandle(rowHandle);
+
+		public bool IsDataRow(int rowHandle) => DataController.IsValidControllerRowHandle(rowHandle);
+
+		public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
+
+		public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName]);
+
+		public object GetRowCellValue(int rowHandle, GridColumn column)
+		{
+			object row = GetRow(rowHandle);
+			if (row == null || column == null)
+				return null;
+			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
+			return property?.GetValue(row);
+		}
+
+		public string GetRowCellDisplayText(int rowHandle, GridColumn column) => GetRowCellValue(rowHandle, column)?.ToString() ?? string.Empty;
+
+		public void MakeRowVisible(int rowHandle)
+		{
+			if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count && GridControl.Rows[rowHandle].Displayed == false)
+				GridControl.FirstDisplayedScrollingRowIndex = rowHandle;
+		}
+
+		public void BeginSelection()
+		{
+			selectionLock++;
+			DataController.Selection.BeginSelection();
+		}
+
+		public virtual void EndSelection()
+		{
+			if (selectionLock > 0)
+				selectionLock--;
+			DataController.Selection.EndSelection();
+			SyncGrid();
+		}
+
+		public void ClearSelection()
+		{
+			DataController.Selection.Clear();
+			SyncGrid();
+			RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle));
+		}
+
+		public void SelectRow(int rowHandle)
+		{
+			if (DataController.Selection.SetSelected(rowHandle, true))
+			{
+				SyncGrid();
+				RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Add, rowHandle));
+			}
+		}
+
+		public void UnselectRow(int rowHandle)
+		{
+			if (DataController.Selection.SetSelected(rowHandle, false))
+			{
+				SyncGrid();
+				RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Remove, rowHandle));
+			}
+		}
+
+		public int[] GetSelectedRows() => DataController.Selection.GetSelectedRows();
+
+		public void SelectAll()
+		{
+			for (int row = 0; row < RowCount; row++)
+				DataController.Selection.SetSelected(row, true);
+			SyncGrid();
+			RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle));
+		}
+
+		public virtual bool GetRowExpanded(int rowHandle) => false;
+
+		public virtual void SetRowExpanded(int rowHandle, bool expanded)
+		{
+		}
+
+		public virtual string GetGroupRowDisplayText(int rowHandle) => DataController.GroupInfo.GetGroupRowInfoByHandle(rowHandle)?.GroupValue?.ToString() ?? string.Empty;
+
+		/// <summary>Makes a visible column for each public property of the rows.</summary>
+		public void PopulateColumns(IList rows)
+		{
+			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
+			foreach (PropertyDescriptor property in properties)
+				if (property.IsBrowsable)
+					Columns.AddVisible(property.Name);
+		}
+
+		protected override void OnGridControlChanged(GridControl prevControl)
+		{
+			base.OnGridControlChanged(prevControl);
+			if (prevControl != null)
+			{
+				prevControl.CurrentCellChanged -= Grid_CurrentCellChanged;
+				prevControl.SelectionChanged -= Grid_SelectionChanged;
+			}
+			if (GridControl != null)
+			{
+				GridControl.MultiSelect = IsMultiSelect;
+				GridControl.CurrentCellChanged += Grid_CurrentCellChanged;
+				GridControl.SelectionChanged += Grid_SelectionChanged;
+			}
+		}
+
+		protected override void VisualClientNotifyDataRefresh()
+		{
+			base.VisualClientNotifyDataRefresh();
+			if (GridControl != null)
+				GridControl.MultiSelect = IsMultiSelect;
+			if (focusedRowHandle >= RowCount || (focusedRowHandle < 0 && RowCount > 0 && focusedRowHandle == GridControl.InvalidRowHandle))
+			{
+				int prev = focusedRowHandle;
+				focusedRowHandle = RowCount > 0 ? 0 : GridControl.InvalidRowHandle;
+				if (!IsMultiSelect && focusedRowHandle >= 0)
+					DataController.Selection.SetSelected(focusedRowHandle, true);
+				RaiseFocusedRowChanged(prev, focusedRowHandle);
+			}
+			SyncGrid();
+		}
+
+		private void SyncGrid()
+		{
+			if (GridControl == null || syncing || selectionLock > 0)
+				return;
+			syncing = true;
+			try
+			{
+				DataGridView grid = GridControl;
+				if (focusedRowHandle >= 0 && focusedRowHandle < grid.Rows.Count && grid.Columns.Count > 0)
+				{
+					DataGridViewColumn first = grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+					if (first != null)
+						grid.CurrentCell = grid.Rows[focusedRowHandle].Cells[first.Index];
+				}
+				grid.ClearSelection();
+				foreach (int rowHandle in GetSelectedRows())
+					if (rowHandle >= 0 && rowHandle < grid.Rows.Count)
+						grid.Rows[rowHandle].Selected = true;
+			}
+			finally
+			{
+				syncing = false;
+			}
+		}
+
+		private void Grid_CurrentCellChanged(object sender, EventArgs e)
+		{
+			if (syncing || GridControl.CurrentCell == null)
+				return;
+			syncing = true;
+			try
+			{
+				FocusedRowHandle = GridControl.CurrentCell.RowIndex;
+			}
+			finally
+			{
+				syncing = false;
+			}
+		}
+
+		private void Grid_SelectionChanged(object sender, EventArgs e)
+		{
+			if (syncing)
+				return;
+			DataController.Selection.Clear();
+			foreach (DataGridViewRow row in GridControl.SelectedRows)
+				DataController.Selection.SetSelected(row.Index, true);
+			RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle));
+		}
+
+		/// <summary>The layout: each column's field, visible index and width.</summary>
+		protected override void SaveLayout(Stream stream)
+		{
+			var layout = new XElement("Layout",
+				new XAttribute("View", ViewName),
+				Columns.Select(c => new XElement("Column",
+					new XAttribute("Name", c.Name ?? c.FieldName ?? string.Empty),
+					new XAttribute("FieldName", c.FieldName ?? string.Empty),
+					new XAttribute("VisibleIndex", c.VisibleIndex),
+					new XAttribute("Width", c.Width))));
+			layout.Save(stream);
+		}
+
+		protected override void RestoreLayout(Stream stream)
+		{
+			XElement layout = XElement.Load(stream);
+			foreach (XElement element in layout.Elements("Column"))
+			{
+				string name = (string)element.Attribute("Name");
+				GridColumn column = Columns.FirstOrDefault(c => (c.Name ?? c.FieldName) == name);
+				if (column == null)
+					continue;
+				column.VisibleIndex = (int)element.Attribute("VisibleIndex");
+				column.Width = (int)element.Attribute("Width");
+			}
+			GridControl?.BindRows();
+		}
+	}
+}

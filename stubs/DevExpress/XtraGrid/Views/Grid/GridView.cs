@@ -1,0 +1,138 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.GridView, its option groups and GridHitInfo (DevExpress WinForms is not
+// served): the table view of a GridControl.
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Base.ViewInfo;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public class GridOptionsView
+	{
+		public bool ShowColumnHeaders { get; set; } = true;
+		public bool ShowAutoFilterRow { get; set; }
+		public bool ShowGroupPanel { get; set; } = true;
+		public bool ShowIndicator { get; set; } = true;
+		public bool RowAutoHeight { get; set; }
+		public bool ColumnAutoWidth { get; set; } = true;
+	}
+
+	public class GridOptionsCustomization
+	{
+		public DefaultBoolean UseAdvancedCustomizationForm { get; set; } = DefaultBoolean.Default;
+		public bool AllowColumnMoving { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
+		public bool AllowGroup { get; set; } = true;
+	}
+
+	public class GridOptionsSelection
+	{
+		public bool MultiSelect { get; set; }
+		public bool EnableAppearanceFocusedRow { get; set; } = true;
+		public bool EnableAppearanceFocusedCell { get; set; } = true;
+	}
+
+	public class GridOptionsBehavior
+	{
+		public bool Editable { get; set; } = true;
+		public bool ReadOnly { get; set; }
+		public bool AllowIncrementalSearch { get; set; }
+	}
+
+	public class GridHitInfo
+	{
+		public int RowHandle { get; set; } = GridControl.InvalidRowHandle;
+		public GridColumn Column { get; set; }
+		public bool InRow { get; set; }
+		public bool InRowCell { get; set; }
+	}
+
+	public class GridView : ColumnView
+	{
+		public GridOptionsView OptionsView { get; } = new GridOptionsView();
+
+		public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+
+		public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
+
+		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
+
+		public int RowHeight { get; set; } = -1;
+
+		public string GroupFormat { get; set; }
+
+		public bool IsFindPanelVisible => false;
+
+		internal override bool ShowColumnHeaders => OptionsView.ShowColumnHeaders;
+
+		public override bool IsMultiSelect => OptionsSelection.MultiSelect;
+
+		protected internal override string ViewName => "GridView";
+
+		public new GridViewInfo ViewInfo => (GridViewInfo)base.ViewInfo;
+
+		protected override BaseViewInfo CreateDefaultViewInfo() => new GridViewInfo(this);
+
+		/// <summary>The row, and the cell's column, at a point of the grid control.</summary>
+		public GridHitInfo CalcHitInfo(Point point) => FillHitInfo(new GridHitInfo(), point);
+
+		protected T FillHitInfo<T>(T info, Point point) where T : GridHitInfo
+		{
+			if (GridControl == null)
+				return info;
+			DataGridView.HitTestInfo hit = GridControl.HitTest(point.X, point.Y);
+			if (hit.RowIndex >= 0)
+			{
+				info.RowHandle = hit.RowIndex;
+				info.InRow = true;
+				if (hit.ColumnIndex >= 0)
+				{
+					info.InRowCell = true;
+					info.Column = GridControl.Columns[hit.ColumnIndex].Tag as GridColumn;
+				}
+			}
+			return info;
+		}
+
+		/// <summary>The height the rows need within the bounds: headers plus all rows, at most the bounds' height.</summary>
+		protected int CalcRealViewHeight(Rectangle bounds, bool sizeByBounds)
+		{
+			if (GridControl == null)
+				return bounds.Height;
+			int height = (OptionsView.ShowColumnHeaders ? GridControl.ColumnHeadersHeight : 0) + 2;
+			foreach (DataGridViewRow row in GridControl.Rows)
+				height += row.Height;
+			return sizeByBounds ? System.Math.Min(height, bounds.Height) : height;
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.BandedGrid
+{
+	using DevExpress.XtraGrid.Views.Grid;
+
+	public class BandedGridHitInfo : GridHitInfo
+	{
+		public new BandedGridColumn Column
+		{
+			get { return base.Column as BandedGridColumn; }
+			set { base.Column = value; }
+		}
+	}
+
+	public class BandedGridView : GridView
+	{
+		protected internal override string ViewName => "BandedGridView";
+
+		public new BandedGridHitInfo CalcHitInfo(Point point) => FillHitInfo(new BandedGridHitInfo(), point);
+	}
+
+	public class AdvBandedGridView : BandedGridView
+	{
+		protected internal override string ViewName => "AdvBandedGridView";
+	}
+}

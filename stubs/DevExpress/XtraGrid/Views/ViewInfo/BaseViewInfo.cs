@@ -1,0 +1,163 @@
+// Stand-in for the DevExpress.XtraGrid view infos (DevExpress WinForms is not served): BaseViewInfo, GridViewInfo,
+// GridRowInfo, BandedGridViewInfo, AdvBandedGridViewInfo, WinExplorerViewInfo. They read the bounds of the view's
+// parts from the GridControl's DataGridView.
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid.Views.Base.ViewInfo
+{
+	public class ViewAppearances
+	{
+		public AppearanceObject Row { get; } = new AppearanceObject();
+	}
+
+	public class BaseViewInfo
+	{
+		public BaseViewInfo(BaseView view)
+		{
+			View = view;
+		}
+
+		public BaseView View { get; }
+
+		/// <summary>True while the view has no grid control to show on.</summary>
+		public bool IsNull => View?.GridControl == null;
+
+		public Rectangle Bounds => View?.GridControl?.ClientRectangle ?? Rectangle.Empty;
+
+		public Rectangle ClientBounds => Bounds;
+
+		public ViewAppearances PaintAppearance
+		{
+			get
+			{
+				var appearances = new ViewAppearances();
+				DataGridView grid = View?.GridControl;
+				if (grid != null)
+				{
+					appearances.Row.Font = grid.DefaultCellStyle.Font ?? grid.Font;
+					appearances.Row.ForeColor = grid.DefaultCellStyle.ForeColor.IsEmpty ? grid.ForeColor : grid.DefaultCellStyle.ForeColor;
+				}
+				return appearances;
+			}
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+	using DevExpress.XtraGrid.Views.Base.ViewInfo;
+
+	public class GridRowInfo
+	{
+		public GridRowInfo(int rowHandle, Rectangle bounds)
+		{
+			RowHandle = rowHandle;
+			Bounds = bounds;
+		}
+
+		public int RowHandle { get; }
+
+		public Rectangle Bounds { get; }
+	}
+
+	public class GridRowInfoCollection
+	{
+		private readonly GridViewInfo viewInfo;
+
+		public GridRowInfoCollection(GridViewInfo viewInfo)
+		{
+			this.viewInfo = viewInfo;
+		}
+
+		/// <summary>The shown row of the handle; null when it is not shown (this stand-in has no filter row).</summary>
+		public GridRowInfo GetInfoByHandle(int rowHandle)
+		{
+			DataGridView grid = viewInfo.View.GridControl;
+			if (grid == null || rowHandle < 0 || rowHandle >= grid.Rows.Count || !grid.Rows[rowHandle].Displayed)
+				return null;
+			return new GridRowInfo(rowHandle, grid.GetRowDisplayRectangle(rowHandle, false));
+		}
+	}
+
+	public class GridViewRects
+	{
+		public Rectangle GroupPanel { get; set; }
+	}
+
+	public class GridViewInfo : BaseViewInfo
+	{
+		public GridViewInfo(GridView view) : base(view)
+		{
+			RowsInfo = new GridRowInfoCollection(this);
+		}
+
+		public new GridView View => (GridView)base.View;
+
+		public int ColumnRowHeight => View.GridControl?.ColumnHeadersHeight ?? 0;
+
+		public GridRowInfoCollection RowsInfo { get; }
+
+		public GridViewRects ViewRects { get; } = new GridViewRects();
+
+		protected Rectangle FindPanelBounds => Rectangle.Empty;
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo
+{
+	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+	public class BandedGridViewInfo : GridViewInfo
+	{
+		public BandedGridViewInfo(BandedGridView view) : base(view)
+		{
+		}
+	}
+
+	public class AdvBandedGridViewInfo : BandedGridViewInfo
+	{
+		public AdvBandedGridViewInfo(AdvBandedGridView view) : base(view)
+		{
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.WinExplorer.ViewInfo
+{
+	using DevExpress.XtraGrid.Views.Base.ViewInfo;
+
+	public class WinExplorerItemViewInfo
+	{
+		public int RowHandle { get; set; }
+		public string Text { get; set; }
+		public Rectangle Bounds { get; set; }
+	}
+
+	public class WinExplorerViewInfo : BaseViewInfo
+	{
+		public WinExplorerViewInfo(WinExplorerView view) : base(view)
+		{
+		}
+
+		public new WinExplorerView View => (WinExplorerView)base.View;
+
+		/// <summary>The shown item of the row: its text column's value and its bounds; null when not shown.</summary>
+		public WinExplorerItemViewInfo GetItemInfo(int rowHandle)
+		{
+			DataGridView grid = View.GridControl;
+			if (grid == null || rowHandle < 0 || rowHandle >= grid.Rows.Count || !grid.Rows[rowHandle].Displayed)
+				return null;
+			return new WinExplorerItemViewInfo
+			{
+				RowHandle = rowHandle,
+				Text = View.GetRowCellValue(rowHandle, View.ColumnSet.TextColumn)?.ToString(),
+				Bounds = grid.GetRowDisplayRectangle(rowHandle, false),
+			};
+		}
+
+		public WinExplorerItemViewInfo GetRowInfo(int rowHandle) => GetItemInfo(rowHandle);
+	}
+}
