@@ -46,5 +46,13 @@ namespace Devart.Shell
 		{
 			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
 		}
+
+		/// <summary>
+		/// Null where no image repository is registered (the command line).
+		/// </summary>
+		public static IImageRepository Images
+		{
+			get { return container.IsRegistered<IImageRepository>() ? GetService<IImageRepository>() : null; }
+		}
 	}
 }

@@ -18,6 +18,12 @@ namespace Devart.Windows.Forms.Data
 
     internal bool _IsRefreshInProgress => IsRefreshInProgress;
 
+    /// <summary>
+    /// While a refresh rebuilds the rows, a view takes row handles as given instead of checking them against
+    /// rows that are not there yet.
+    /// </summary>
+    internal bool IsRowHandleCheckDisabled() => _IsRefreshInProgress;
+
     public DDataRowInfo GetDataRowInfoByHandle(int rowHandle)
     {
       if (RowInfos is null)

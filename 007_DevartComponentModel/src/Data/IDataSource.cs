@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+
+namespace Devart.ComponentModel.Data
+{
+    /// <summary>
+    /// Rows a view shows: StructureChanged when rows come or go, StateChanged when loading starts or ends.
+    /// </summary>
+    public interface IDataSource : IEnumerable
+    {
+        bool IsLoading { get; }
+
+        event EventHandler StateChanged;
+
+        event EventHandler StructureChanged;
+    }
+}
