@@ -1,4 +1,5 @@
 using Devart.Shell.Integration.Interfaces;
+using Devart.SytaTor.Common.MySql;
 
 namespace Devart.SytaTor.MySql
 {
@@ -15,8 +16,12 @@ namespace Devart.SytaTor.MySql
 		{
 		}
 
+		/// <summary>
+		/// The connections of this run, which the jobs resolve as IDataConnectionService.
+		/// </summary>
 		public virtual void RegisterServices(IServicesIntegration services)
 		{
+			services.RegisterService<IDataConnectionService>(new MySqlDataConnectionService());
 		}
 	}
 }

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Devart.SytaTor.Common.MySql
+{
+	/// <summary>
+	/// The connections made in this run (the command line makes one from /connection); the first one
+	/// made is the default.
+	/// </summary>
+	public class MySqlDataConnectionService : IDataConnectionService
+	{
+		private readonly List<IDataConnection> connections = new List<IDataConnection>();
+
+		public event EventHandler<DataConnectionEventArgs> ConnectionRemoving;
+
+		public event EventHandler<DataConnectionEventArgs> ConnectionRemoved;
+
+		public IEnumerable<IDataConnection> GetConnections()
+		{
+			return connections.ToArray();
+		}
+
+		public IEnumerable<IDataConnection> GetConnections(string providerId)
+		{
+			return providerId == null || providerId == Constants.MySqlProviderId ? GetConnections() : Enumerable.Empty<IDataConnection>();
+		}
+
+		public IDataConnection GetDefaultConnection(string providerId)
+		{
+			return GetConnections(providerId).FirstOrDefault();
+		}
+
+		public IDataConnection CreateConnection(string providerId, string connectionString)
+		{
+			IDataConnection existing = connections.FirstOrDefault(c => c.ConnectionSupport.ConnectionString == connectionString);
+			if (existing != null)
+			{
+				return existing;
+			}
+			IDataConnection connection = new MySqlDataConnection(Guid.NewGuid().ToString(), null, new MySqlDataConnectionSupport(connectionString));
+			connections.Add(connection);
+			return connection;
+		}
+
+		public void RemoveConnection(IDataConnection connection)
+		{
+			ConnectionRemoving?.Invoke(this, new DataConnectionEventArgs(connection));
+			connections.Remove(connection);
+			connection.ConnectionSupport.Close();
+			ConnectionRemoved?.Invoke(this, new DataConnectionEventArgs(connection));
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Data;
+
+namespace Devart.SytaTor.Common.MySql
+{
+	/// <summary>
+	/// Runs one statement on a connection support, opening the connection when it is closed and
+	/// switching to the given database first when one is named.
+	/// </summary>
+	public static class QueryHelper
+	{
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, Action<IDataReader> read)
+		{
+			ExecuteReader(connectionSupport, query, null, read);
+		}
+
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, string database, Action<IDataReader> read)
+		{
+			using (IDbCommand command = CreateCommand(connectionSupport, query, database))
+			using (IDataReader reader = command.ExecuteReader())
+			{
+				read(reader);
+			}
+		}
+
+		public static object ExecuteScalar(IDataConnectionSupport connectionSupport, string query, string database)
+		{
+			using (IDbCommand command = CreateCommand(connectionSupport, query, database))
+			{
+				return command.ExecuteScalar();
+			}
+		}
+
+		public static int ExecuteNonQuery(IDataConnectionSupport connectionSupport, string query, string database)
+		{
+			using (IDbCommand command = CreateCommand(connectionSupport, query, database))
+			{
+				return command.ExecuteNonQuery();
+			}
+		}
+
+		private static IDbCommand CreateCommand(IDataConnectionSupport connectionSupport, string query, string database)
+		{
+			if (!connectionSupport.IsOpen)
+			{
+				connectionSupport.Open();
+			}
+			if (!string.IsNullOrEmpty(database) && database != connectionSupport.Database)
+			{
+				connectionSupport.Connection.ChangeDatabase(database);
+			}
+			IDbCommand command = connectionSupport.CreateCommand();
+			command.CommandText = query;
+			return command;
+		}
+	}
+}

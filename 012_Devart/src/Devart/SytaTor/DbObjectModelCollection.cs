@@ -1,0 +1,27 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A model's members, in the order they were added.
+	/// </summary>
+	public class DbObjectModelCollection : Collection<IDbObjectModel>
+	{
+		public DbObjectModelCollection GetMembersOfType(DbObjectType type)
+		{
+			DbObjectModelCollection result = new DbObjectModelCollection();
+			foreach (IDbObjectModel member in this.Where(m => m.Type == type))
+			{
+				result.Add(member);
+			}
+			return result;
+		}
+
+		public IDbObjectModel GetMember(DbObjectType type, string name)
+		{
+			return this.FirstOrDefault(m => m.Type == type && string.Equals(m.Name, name, StringComparison.Ordinal));
+		}
+	}
+}

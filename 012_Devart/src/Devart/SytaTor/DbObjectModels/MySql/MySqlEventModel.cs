@@ -1,0 +1,18 @@
+namespace Devart.SytaTor.DbObjectModels.MySql
+{
+	/// <summary>
+	/// The model of an event in a MySQL database.
+	/// </summary>
+	public class MySqlEventModel : DbObjectModel
+	{
+		public MySqlEventModel(ObjectModelName name, ILocation location)
+			: base(name, location)
+		{
+		}
+
+		public override DbObjectType Type
+		{
+			get { return DbObjectType.Event; }
+		}
+	}
+}

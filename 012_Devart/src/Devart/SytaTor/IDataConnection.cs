@@ -1,0 +1,18 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A named, saved connection to a server.
+	/// </summary>
+	public interface IDataConnection
+	{
+		string Id { get; }
+
+		string Name { get; }
+
+		string Database { get; }
+
+		IDataConnectionSupport ConnectionSupport { get; }
+
+		string GetDefaultName();
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Threading.Tasks;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A live connection to a server, made from a connection string (the command line's /connection)
+	/// or its parts, with what the server is (ServerInformation, read when it opens).
+	/// </summary>
+	public interface IDataConnectionSupport
+	{
+		string Name { get; }
+
+		string ConnectionString { get; }
+
+		string Database { get; }
+
+		/// <summary>
+		/// "user@host:port": the server and login this connection stands for.
+		/// </summary>
+		string ServerIdentity { get; }
+
+		/// <summary>
+		/// Null until the connection has been opened once.
+		/// </summary>
+		IServerInformation ServerInformation { get; }
+
+		IDataConnection DataConnection { get; set; }
+
+		DbConnection Connection { get; }
+
+		bool IsOpen { get; }
+
+		event EventHandler StateChanged;
+
+		event EventHandler Closing;
+
+		void Open();
+
+		Task OpenAsync();
+
+		void Close();
+
+		IDbCommand CreateCommand();
+
+		IList<string> GetDatabaseNames(bool includeSystem);
+
+		/// <summary>
+		/// True when the error leaves the connection unusable (it was lost, or the login failed).
+		/// </summary>
+		bool IsFatalError(Exception exception);
+
+		void LockConnection();
+
+		void UnlockConnection();
+	}
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// A database object read from a server or a script: its name, kind, parent, members and references.
+	/// </summary>
+	public interface IDbObjectModel
+	{
+		string Name { get; set; }
+
+		DbObjectType Type { get; }
+
+		string UID { get; }
+
+		string RootUID { get; set; }
+
+		string ParentUID { get; set; }
+
+		IDbObjectReference Parent { get; set; }
+
+		ILocation Location { get; }
+
+		DbObjectModelCollection Members { get; }
+
+		IList<IDbObjectReference> References { get; }
+
+		void AddMember(IDbObjectModel member);
+
+		void AddReference(IDbObjectReference reference);
+
+		/// <summary>
+		/// A reference to this model.
+		/// </summary>
+		IDbObjectReference GetReference(DbObjectReferenceType referenceType = DbObjectReferenceType.None);
+	}
+}

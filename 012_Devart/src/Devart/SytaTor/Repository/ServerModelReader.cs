@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// Describes a database through a reader provider: prepares the roots, runs each reader's query
+	/// after the readers it depends on, and puts the models read under their parents.
+	/// </summary>
+	public class ServerModelReader
+	{
+		private readonly IServerReaderProvider readerProvider;
+
+		public ServerModelReader(IServerReaderProvider readerProvider)
+		{
+			this.readerProvider = readerProvider;
+		}
+
+		/// <summary>
+		/// Reads the database's objects under a new server model; the database model is the context's
+		/// root model of kind Database. Errors of the provider (a failed login) go to the caller.
+		/// </summary>
+		public ServerReaderContext Read(IDataConnectionSupport connectionSupport, string database, IIocContainer container = null)
+		{
+			connectionSupport.Open();
+			ILocation location = new ServerLocation(connectionSupport);
+			IDbObjectModel server = readerProvider.GetServerModel(location);
+			ServerReaderContext context = new ServerReaderContext(connectionSupport, server, database, container ?? ServiceManager.Container);
+			readerProvider.PrepareReaders(connectionSupport, context);
+			readerProvider.FillReaders(context);
+			foreach (IServerReader reader in Order(context.Readers))
+			{
+				Run(connectionSupport, context, reader);
+			}
+			context.BindMembers();
+			return context;
+		}
+
+		private static void Run(IDataConnectionSupport connectionSupport, ServerReaderContext context, IServerReader reader)
+		{
+			reader.Context = context;
+			for (int execution = 0; execution < reader.ExecutionCount; execution++)
+			{
+				string query = reader.GetQuery(context.GetDatabaseName());
+				if (string.IsNullOrEmpty(query))
+				{
+					continue;
+				}
+				reader.BeforeFetch();
+				using (IDbCommand command = connectionSupport.CreateCommand())
+				{
+					command.CommandText = query;
+					using (IDataReader dataReader = command.ExecuteReader())
+					{
+						while (dataReader.Read())
+						{
+							reader.Read(dataReader);
+						}
+					}
+				}
+				reader.AfterFetch();
+			}
+		}
+
+		/// <summary>
+		/// Readers in the order added, each moved after the readers it depends on; a dependency on a
+		/// reader not added is ignored, a cycle is an error.
+		/// </summary>
+		private static IList<IServerReader> Order(IList<IServerReader> readers)
+		{
+			List<IServerReader> ordered = new List<IServerReader>();
+			HashSet<IServerReader> visiting = new HashSet<IServerReader>();
+			Action<IServerReader> visit = null;
+			visit = reader =>
+			{
+				if (ordered.Contains(reader))
+				{
+					return;
+				}
+				if (!visiting.Add(reader))
+				{
+					throw new InvalidOperationException("The readers depend on each other in a cycle: " + reader.Name);
+				}
+				foreach (string dependency in reader.DependsOn)
+				{
+					foreach (IServerReader required in readers.Where(r => r.Name == dependency))
+					{
+						visit(required);
+					}
+				}
+				ordered.Add(reader);
+			};
+			foreach (IServerReader reader in readers)
+			{
+				visit(reader);
+			}
+			return ordered;
+		}
+	}
+}
