@@ -509,7 +509,7 @@ namespace Devart.SytaTor.Core
     /// </summary>
     string GetLanguage()
     {
-      Configuration config = ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location);
+      System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(GetType().Assembly.Location);
       if (config.AppSettings.Settings["culture"] != null)
         return config.AppSettings.Settings["culture"].Value;
       return string.Empty;

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using Devart.Shell;
+using Shell2;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// Starts Shell2.MainShell as Program.Run builds it, behind the licence check: the test sets the licence's edition itself.
+	/// </summary>
+	internal static class ShellHost
+	{
+		public sealed class Run
+		{
+			public MainShell Shell;
+			public int ExitCode;
+			public string Output;
+			public string Error;
+		}
+
+		public static Run Start (string edition, params string[] args)
+		{
+			TextWriter output = Console.Out, error = Console.Error;
+			StringWriter capturedOutput = new StringWriter(), capturedError = new StringWriter();
+			Console.SetOut(capturedOutput);
+			Console.SetError(capturedError);
+			try
+			{
+				Licensing.TestLicence.Set(edition);
+				MainShell shell = new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args });
+				shell.Start();
+				return new Run { Shell = shell, ExitCode = shell.ExitCode, Output = capturedOutput.ToString(), Error = capturedError.ToString() };
+			}
+			finally
+			{
+				Console.SetOut(output);
+				Console.SetError(error);
+				Environment.ExitCode = 0;
+			}
+		}
+	}
+}
