@@ -19,7 +19,7 @@ namespace Licensing
             // Placeholder key material: 32-byte key and 16-byte IV.
             byte[] key = new byte[32];
             byte[] iv = new byte[16];
-            SymmetricAlgorithm algorithm = FeatureFlags.ara();
+            SymmetricAlgorithm algorithm = FeatureFlags.CreateCipher();
             algorithm.Mode = CipherMode.CBC;
             ICryptoTransform encryptor = algorithm.CreateEncryptor(key, iv);
             MemoryStream buffer = new MemoryStream();
@@ -39,7 +39,7 @@ namespace Licensing
             {
                 BuildMachineId();
             }
-            string text = FeatureFlags.ard(1616);
+            string text = FeatureFlags.GetString(1616);
             if (store && LicenseGuard.KeyPrefix.Length > 0)
             {
                 text = LicenseGuard.KeyPrefix + text;
@@ -49,13 +49,13 @@ namespace Licensing
             text = "";
             for (int i = 0; i < 16; i++)
             {
-                text += bytes[i].ToString(FeatureFlags.ard(1578));
+                text += bytes[i].ToString(FeatureFlags.GetString(1578));
             }
-            text = FeatureFlags.ard(1700) + text + FeatureFlags.ard(1706);
-            text = text.Insert(9, FeatureFlags.ard(60));
-            text = text.Insert(14, FeatureFlags.ard(60));
-            text = text.Insert(19, FeatureFlags.ard(60));
-            text = text.Insert(24, FeatureFlags.ard(60));
+            text = FeatureFlags.GetString(1700) + text + FeatureFlags.GetString(1706);
+            text = text.Insert(9, FeatureFlags.GetString(60));
+            text = text.Insert(14, FeatureFlags.GetString(60));
+            text = text.Insert(19, FeatureFlags.GetString(60));
+            text = text.Insert(24, FeatureFlags.GetString(60));
             if (store)
             {
                 LicenseGuard.Endpoint = text;
@@ -80,7 +80,7 @@ namespace Licensing
                 {
                     try
                     {
-                        LicenseGuard.AltEndpoint = aye();
+                        LicenseGuard.AltEndpoint = QueryMacAddress();
                     }
                     catch
                     {
@@ -96,7 +96,7 @@ namespace Licensing
                 }
             }
 
-            LicenseGuard.AltEndpoint += FeatureFlags.ard(1712);
+            LicenseGuard.AltEndpoint += FeatureFlags.GetString(1712);
 
             if (LicenseGuard.KeyPrefix.Length > 0)
             {
@@ -107,13 +107,13 @@ namespace Licensing
             LicenseGuard.AltEndpoint = "";
             for (int i = 0; i < 16; i++)
             {
-                LicenseGuard.AltEndpoint += bytes[i].ToString(FeatureFlags.ard(1578));
+                LicenseGuard.AltEndpoint += bytes[i].ToString(FeatureFlags.GetString(1578));
             }
-            LicenseGuard.AltEndpoint = FeatureFlags.ard(1700) + LicenseGuard.AltEndpoint + FeatureFlags.ard(1706);
-            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(9, FeatureFlags.ard(60));
-            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(14, FeatureFlags.ard(60));
-            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(19, FeatureFlags.ard(60));
-            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(24, FeatureFlags.ard(60));
+            LicenseGuard.AltEndpoint = FeatureFlags.GetString(1700) + LicenseGuard.AltEndpoint + FeatureFlags.GetString(1706);
+            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(9, FeatureFlags.GetString(60));
+            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(14, FeatureFlags.GetString(60));
+            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(19, FeatureFlags.GetString(60));
+            LicenseGuard.AltEndpoint = LicenseGuard.AltEndpoint.Insert(24, FeatureFlags.GetString(60));
             return LicenseGuard.AltEndpoint;
         }
 
@@ -155,7 +155,7 @@ namespace Licensing
 
         internal static bool VerifySignature(LicenseData key, byte[] data, byte[] signature)
         {
-            return key.XF55B0LUYe(data, signature);
+            return key.VerifySignature(data, signature);
         }
 
         internal static byte[] LoadFileBytes(string path)
@@ -188,7 +188,7 @@ namespace Licensing
 
         private static string ReadFileText(string directory, string fileName)
         {
-            uint handle = LicenseGuard.CreateFile(directory + FeatureFlags.ard(1796) + fileName, 2147483648U, 1U, IntPtr.Zero, 3U, 0U, IntPtr.Zero);
+            uint handle = LicenseGuard.CreateFile(directory + FeatureFlags.GetString(1796) + fileName, 2147483648U, 1U, IntPtr.Zero, 3U, 0U, IntPtr.Zero);
             if (handle != uint.MaxValue)
             {
                 uint size = LicenseGuard.GetFileSize(handle, IntPtr.Zero);
@@ -205,7 +205,7 @@ namespace Licensing
         {
             uint written = 0U;
             byte[] bytes = Encoding.ASCII.GetBytes(text);
-            uint handle = LicenseGuard.CreateFile(directory + FeatureFlags.ard(1796) + fileName, 1073741824U, 2U, IntPtr.Zero, 2U, 0U, IntPtr.Zero);
+            uint handle = LicenseGuard.CreateFile(directory + FeatureFlags.GetString(1796) + fileName, 1073741824U, 2U, IntPtr.Zero, 2U, 0U, IntPtr.Zero);
             bool success = LicenseGuard.WriteFile(handle, bytes, (uint)bytes.Length, ref written, IntPtr.Zero);
             LicenseGuard.CloseHandle(handle);
             if (!success)
@@ -222,14 +222,14 @@ namespace Licensing
                 try
                 {
                     string text = string.Empty;
-                    ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher(FeatureFlags.ard(1802)).Get();
+                    ManagementObjectCollection managementObjectCollection = new ManagementObjectSearcher(FeatureFlags.GetString(1802)).Get();
                     foreach (ManagementObject managementObject in managementObjectCollection.OfType<ManagementObject>())
                     {
                         if (text == string.Empty)
                         {
                             try
                             {
-                                text = managementObject[FeatureFlags.ard(1884)].ToString();
+                                text = managementObject[FeatureFlags.GetString(1884)].ToString();
                                 if (text.Length == 0)
                                 {
                                     text = string.Empty;
@@ -251,7 +251,7 @@ namespace Licensing
                     try
                     {
                         string text2 = string.Empty;
-                        ManagementClass managementClass = new ManagementClass(FeatureFlags.ard(1910));
+                        ManagementClass managementClass = new ManagementClass(FeatureFlags.GetString(1910));
                         ManagementObjectCollection instances = managementClass.GetInstances();
                         foreach (ManagementObject managementObject2 in instances)
                         {
@@ -259,7 +259,7 @@ namespace Licensing
                             {
                                 try
                                 {
-                                    text2 = managementObject2.Properties[FeatureFlags.ard(1884)].Value.ToString();
+                                    text2 = managementObject2.Properties[FeatureFlags.GetString(1884)].Value.ToString();
                                     if (text2.Length == 0)
                                     {
                                         text2 = string.Empty;
@@ -296,8 +296,8 @@ namespace Licensing
                 LicenseGuard.cpuChecked = true;
                 try
                 {
-                    ManagementObjectCollection managementObjectCollection = ayb(FeatureFlags.ard(1944));
-                    LicenseGuard.cpuMachineId = aya(managementObjectCollection, FeatureFlags.ard(1978)) + aya(managementObjectCollection, FeatureFlags.ard(1996)) + aya(managementObjectCollection, FeatureFlags.ard(2024));
+                    ManagementObjectCollection managementObjectCollection = QueryWmi(FeatureFlags.GetString(1944));
+                    LicenseGuard.cpuMachineId = ReadWmiValue(managementObjectCollection, FeatureFlags.GetString(1978)) + ReadWmiValue(managementObjectCollection, FeatureFlags.GetString(1996)) + ReadWmiValue(managementObjectCollection, FeatureFlags.GetString(2024));
                 }
                 catch
                 {
@@ -316,11 +316,11 @@ namespace Licensing
             {
                 try
                 {
-                    string text = ayj();
+                    string text = QueryAdapterMac();
                     if (text.Length == 0)
                     {
                         text = string.Empty;
-                        ManagementClass managementClass = new ManagementClass(FeatureFlags.ard(2052));
+                        ManagementClass managementClass = new ManagementClass(FeatureFlags.GetString(2052));
                         ManagementObjectCollection instances = managementClass.GetInstances();
                         foreach (ManagementObject managementObject in instances)
                         {
@@ -330,10 +330,10 @@ namespace Licensing
                             }
                             try
                             {
-                                if (managementObject[FeatureFlags.ard(2122)] != null && (bool)managementObject[FeatureFlags.ard(2122)] && managementObject[FeatureFlags.ard(2144)] != null && managementObject[FeatureFlags.ard(2144)].ToString().Length > 0)
+                                if (managementObject[FeatureFlags.GetString(2122)] != null && (bool)managementObject[FeatureFlags.GetString(2122)] && managementObject[FeatureFlags.GetString(2144)] != null && managementObject[FeatureFlags.GetString(2144)].ToString().Length > 0)
                                 {
-                                    text = managementObject[FeatureFlags.ard(2144)].ToString().ToUpper();
-                                    text = text.Replace(FeatureFlags.ard(1796), "");
+                                    text = managementObject[FeatureFlags.GetString(2144)].ToString().ToUpper();
+                                    text = text.Replace(FeatureFlags.GetString(1796), "");
                                 }
                             }
                             catch
@@ -367,12 +367,12 @@ namespace Licensing
                 try
                 {
                     List<string> list = new List<string>();
-                    ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(FeatureFlags.ard(2168));
+                    ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(FeatureFlags.GetString(2168));
                     foreach (ManagementObject managementObject in managementObjectSearcher.Get())
                     {
-                        if (managementObject[FeatureFlags.ard(2396)].ToString().Contains(FeatureFlags.ard(2422)))
+                        if (managementObject[FeatureFlags.GetString(2396)].ToString().Contains(FeatureFlags.GetString(2422)))
                         {
-                            string item = managementObject[FeatureFlags.ard(2434)].ToString().Replace(FeatureFlags.ard(1796), "");
+                            string item = managementObject[FeatureFlags.GetString(2434)].ToString().Replace(FeatureFlags.GetString(1796), "");
                             list.Add(item);
                         }
                     }
@@ -397,13 +397,13 @@ namespace Licensing
                                             {
                                                 if (i > 0)
                                                 {
-                                                    formatted += FeatureFlags.ard(60);
+                                                    formatted += FeatureFlags.GetString(60);
                                                 }
                                                 formatted += mac.Substring(i * 2, 2);
                                             }
-                                            byte[] array = FeatureFlags.arb(Encoding.Unicode.GetBytes(formatted));
-                                            string key = array[3].ToString(FeatureFlags.ard(1578));
-                                            key += array[11].ToString(FeatureFlags.ard(1578));
+                                            byte[] array = FeatureFlags.ComputeDigest(Encoding.Unicode.GetBytes(formatted));
+                                            string key = array[3].ToString(FeatureFlags.GetString(1578));
+                                            key += array[11].ToString(FeatureFlags.GetString(1578));
                                             LicenseGuard.attributeTable.Add(key, key);
                                         }
                                     }
@@ -431,7 +431,7 @@ namespace Licensing
                         {
                             if (i2 > 0)
                             {
-                                formatted += FeatureFlags.ard(60);
+                                formatted += FeatureFlags.GetString(60);
                             }
                             formatted += bestMac.Substring(i2 * 2, 2);
                         }
@@ -483,6 +483,87 @@ namespace Licensing
                 text = "";
             }
             return text;
+        }
+
+        internal static ManagementObjectCollection QueryWmi(string query)
+        {
+            return new ManagementObjectSearcher(query).Get();
+        }
+
+        /// <summary>
+        /// The first non-empty value of the property among the objects; empty when none has one.
+        /// </summary>
+        internal static string ReadWmiValue(ManagementObjectCollection objects, string propertyName)
+        {
+            foreach (ManagementObject managementObject in objects)
+            {
+                try
+                {
+                    object value = managementObject[propertyName];
+                    if (value != null && value.ToString().Length > 0)
+                    {
+                        return value.ToString();
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// The address of the first six-byte adapter GetAdaptersInfo lists, as upper-case hex
+        /// without separators; empty when there is none or the call fails.
+        /// </summary>
+        private static string QueryAdapterMac()
+        {
+            // IP_ADAPTER_INFO: Next, ComboIndex, AdapterName[260], Description[132], AddressLength, Address[8].
+            int addressLengthOffset = IntPtr.Size + 4 + 260 + 132;
+            int addressOffset = addressLengthOffset + 4;
+            long size = 0;
+            string result = "";
+            try
+            {
+                LicenseGuard.GetAdaptersInfo(IntPtr.Zero, ref size);
+                size &= uint.MaxValue;
+                if (size <= 0)
+                {
+                    return result;
+                }
+                IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal((int)size);
+                try
+                {
+                    if (LicenseGuard.GetAdaptersInfo(buffer, ref size) != 0)
+                    {
+                        return result;
+                    }
+                    IntPtr entry = buffer;
+                    while (entry != IntPtr.Zero && result.Length == 0)
+                    {
+                        int length = System.Runtime.InteropServices.Marshal.ReadInt32(entry, addressLengthOffset);
+                        if (length == 6)
+                        {
+                            StringBuilder builder = new StringBuilder();
+                            for (int i = 0; i < length; i++)
+                            {
+                                builder.Append(System.Runtime.InteropServices.Marshal.ReadByte(entry, addressOffset + i).ToString("X2"));
+                            }
+                            result = builder.ToString();
+                        }
+                        entry = System.Runtime.InteropServices.Marshal.ReadIntPtr(entry);
+                    }
+                }
+                finally
+                {
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
+                }
+            }
+            catch
+            {
+                result = "";
+            }
+            return result;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Resources;
 using System.ComponentModel;
 using System.IO;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Text;
@@ -15,6 +16,115 @@ namespace Licensing
 	{
 		internal partial class LicenseDecoder
 		{
+			// The settings a licence sets, by the index of their key in settingKeyIds. The keys'
+			// names are hidden strings, so the settings keep their index names.
+			internal bool setting00;
+			internal bool setting01;
+			internal string setting02;
+			internal string setting03;
+			internal bool setting04;
+			internal bool setting05;
+			internal bool setting06;
+			internal bool setting07;
+			internal bool setting08;
+			internal bool setting09;
+			internal bool setting10;
+			internal bool setting11;
+			internal bool setting12;
+			internal bool setting13;
+			internal bool setting14;
+			internal string setting15;
+			internal bool setting16;
+			internal bool setting17;
+			internal bool setting18;
+			internal bool setting19;
+			internal string setting20;
+			internal bool setting21;
+			internal int setting22;
+			internal string setting23;
+			internal int setting24;
+			internal int setting25;
+			internal bool setting26;
+			internal bool setting27;
+			internal int setting28;
+			internal bool setting29;
+			internal DateTime setting30;
+			internal bool setting31;
+			internal int setting32;
+			internal bool setting33;
+			internal int setting34;
+			internal bool setting35;
+			internal int setting36;
+			internal bool setting37;
+			internal int setting38;
+			internal bool setting39;
+			internal bool setting40;
+			internal bool setting41;
+			internal bool setting42;
+			internal bool setting43;
+			internal bool setting44;
+			internal bool setting45;
+			internal bool setting46;
+			internal bool setting47;
+			internal bool setting48;
+			internal bool setting49;
+			internal bool setting50;
+			internal bool setting51;
+			internal bool setting52;
+			internal bool setting53;
+			internal bool setting54;
+			internal bool setting55;
+			internal string setting56;
+			internal string setting57;
+			internal string setting58;
+			internal string setting59;
+			internal string setting60;
+			internal string setting61;
+			internal string setting62;
+			internal string setting63;
+			internal string setting64;
+			internal string setting65;
+			internal string setting66;
+			internal bool setting67;
+			internal int setting68;
+			internal string setting69;
+			internal string setting70;
+
+			// The policy the expiry checks and the heartbeat read.
+			internal bool cleanup;
+			internal bool cycle;
+			internal bool slave;
+			internal bool blockOnExpiry;
+			internal bool showMessage;
+			internal string description;
+			internal bool showExpiredMessage;
+			internal string expiredMessage;
+			internal int maxRuns;
+			internal bool showRunsMessage;
+			internal string runsMessage;
+			internal DateTime expiryDate;
+			internal bool showDateMessage;
+			internal string dateMessage;
+			internal int maxDays;
+			internal bool showDaysMessage;
+			internal string daysMessage;
+
+			private readonly ArrayList settingList = new ArrayList();
+			private readonly Hashtable extraProperties = new Hashtable();
+
+			/// <summary>
+			/// The public key that signs licences, read once by ValidateLicense.
+			/// </summary>
+			private static LicenseData verificationKey;
+
+			/// <summary>
+			/// The table of key names to indices that LoadSettings builds on its first call.
+			/// </summary>
+			private static class SettingKeys
+			{
+				internal static Dictionary<string, int> Lookup;
+			}
+
 			/// <summary>
 			/// The position of each entry is the index the switch in LoadSettings dispatches on, so
 			/// entry k is handled by case k (0 to 71). Reordering, inserting or removing entries
@@ -68,19 +178,19 @@ namespace Licensing
 							// ReadBlock moves offset forward past each block it reads, so the
 							// components must be read in exactly this order.
 							int offset = 0;
-							verificationKey.Component1 = new LicenseField(ReadBlock(ref offset, decrypted));
-							verificationKey.Component2 = new LicenseField(ReadBlock(ref offset, decrypted));
-							// Components 3 to 8 are read only when more than one byte is left
-							// after the first two, so a short key holds just Component1 and
-							// Component2.
+							verificationKey.Modulus = new LicenseField(ReadBlock(ref offset, decrypted));
+							verificationKey.Exponent = new LicenseField(ReadBlock(ref offset, decrypted));
+							// PrimeP to PrivateExponent are read only when more than one byte is left
+							// after the first two, so a short key holds just Modulus and
+							// Exponent.
 							if (offset < decrypted.Length -1)
 							{
-								verificationKey.Component3 = new LicenseField(ReadBlock(ref offset, decrypted));
-								verificationKey.Component4 = new LicenseField(ReadBlock(ref offset, decrypted));
-								verificationKey.Component5 = new LicenseField(ReadBlock(ref offset, decrypted));
-								verificationKey.Component6 = new LicenseField(ReadBlock(ref offset, decrypted));
-								verificationKey.Component7 = new LicenseField(ReadBlock(ref offset, decrypted));
-								verificationKey.Component8 = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.PrimeP = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.PrimeQ = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.ExponentP = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.ExponentQ = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.Coefficient = new LicenseField(ReadBlock(ref offset, decrypted));
+								verificationKey.PrivateExponent = new LicenseField(ReadBlock(ref offset, decrypted));
 							}
 							
 						}
@@ -180,13 +290,13 @@ namespace Licensing
 								}
 							case 2:
 								{
-									setting02 = ParseTextValue(value);
+									setting02 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 3:
 								{
-									setting03 = ParseTextValue(value);
+									setting03 = DecodeBase64(value);
 									found = true;
 									break;
 								}
@@ -254,7 +364,7 @@ namespace Licensing
 								}
 							case 15:
 								{
-									setting15 = ParseTextValue(value);
+									setting15 = DecodeBase64(value);
 									found = true;
 									break;
 								}
@@ -283,7 +393,7 @@ namespace Licensing
 								}
 							case 20:
 								{
-									setting20 = ParseTextValue(value);
+									setting20 = DecodeBase64(value);
 									found = true;
 									break;
 								}
@@ -301,7 +411,7 @@ namespace Licensing
 								}
 							case 23:
 								{
-									setting23 = ParseTextValue(value);
+									setting23 = DecodeBase64(value);
 									found = true;
 									break;
 								}
@@ -498,60 +608,60 @@ namespace Licensing
 								}
 							case 56:
 								{
-									setting56 = ParseTextValue(value);
+									setting56 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 57:
 								{
-									setting57 = ParseTextValue(value);
+									setting57 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 58:
 								{
-									setting58 = ParseTextValue(value);
+									setting58 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 59:
 								{
-									setting59 = ParseTextValue(value);
+									setting59 = DecodeBase64(value);
 									break;
 								}
 							case 60:
 								{
-									setting60 = ParseTextValue(value);
+									setting60 = DecodeBase64(value);
 									break;
 								}
 							case 61:
 								{
-									setting61 = ParseTextValue(value);
+									setting61 = DecodeBase64(value);
 									break;
 								}
 							case 62:
 								{
-									setting62 = ParseTextValue(value);
+									setting62 = DecodeBase64(value);
 									break;
 								}
 							case 63:
 								{
-									setting63 = ParseTextValue(value);
+									setting63 = DecodeBase64(value);
 									break;
 								}
 							case 64:
 								{
-									setting64 = ParseTextValue(value);
+									setting64 = DecodeBase64(value);
 									break;
 								}
 							case 65:
 								{
-									setting65 = ParseTextValue(value);
+									setting65 = DecodeBase64(value);
 									break;
 								}
 							case 66:
 								{
-									setting66 = ParseTextValue(value);
+									setting66 = DecodeBase64(value);
 									break;
 								}
 							case 67:
@@ -566,20 +676,20 @@ namespace Licensing
 								}
 							case 69:
 								{
-									setting69 = ParseTextValue(value);
+									setting69 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 70:
 								{
-									setting70 = ParseTextValue(value);
+									setting70 = DecodeBase64(value);
 									found = true;
 									break;
 								}
 							case 71:
 								{
 									found = true;
-									string properties = ParseTextValue(value);
+									string properties = DecodeBase64(value);
 									// The value of this key is split into alternating name/value
 									// pairs; any odd trailing item is dropped.
 									string[] pairs = properties.Split(new char[] { '|'});
@@ -634,6 +744,26 @@ namespace Licensing
 				// A null value gives 0. Text that is not a number or is out of Int32 range throws,
 				// and LoadSettings then returns false.
 				return Convert.ToInt32(c);
+			}
+
+			/// <summary>
+			/// A date in the licence's timestamp form (see ParseTimestamp).
+			/// </summary>
+			internal DateTime ParseExtendedValue(string c) {
+				return ParseTimestamp(c);
+			}
+
+			/// <summary>
+			/// Reads a block stored as a 4-byte little-endian length and that many bytes, and moves
+			/// offset past it.
+			/// </summary>
+			internal static byte[] ReadBlock(ref int offset, byte[] data) {
+				int length = BitConverter.ToInt32(data, offset);
+				offset += 4;
+				byte[] block = new byte[length];
+				Array.Copy(data, offset, block, 0, length);
+				offset += length;
+				return block;
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Numerics;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Xml;
@@ -20,7 +21,7 @@ namespace Licensing
 			internal void OnExitTimer(object state)
 			{
 				ExitTimer.Dispose();
-				LicenseSession.gqF986y0okfxJRfd3r.jakZEpsRBX();
+				LicenseSession.Manager.Shutdown();
 				try
 				{
 					TerminateProcess(GetCurrentProcess(), 1);
@@ -124,35 +125,35 @@ namespace Licensing
 					case XmlNodeType.Element:
 					{
 						string name = xmlTextReader.Name;
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9088), ref Modulus))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9088), ref Modulus))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9106), ref Exponent))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9106), ref Exponent))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9126), ref PrimeP))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9126), ref PrimeP))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9132), ref PrimeQ))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9132), ref PrimeQ))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9138), ref ExponentP))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9138), ref ExponentP))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9146), ref ExponentQ))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9146), ref ExponentQ))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(9154), ref Coefficient))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(9154), ref Coefficient))
 						{
 							continue;
 						}
-						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.ard(3992), ref PrivateExponent))
+						if (ReadXmlValue(xmlTextReader, name, FeatureFlags.GetString(3992), ref PrivateExponent))
 						{
 							continue;
 						}
@@ -183,16 +184,16 @@ namespace Licensing
 			public override RSAParameters ExportParameters(bool includePrivateParameters)
 			{
 				RSAParameters result = default(RSAParameters);
-				result.Modulus = Modulus.L1Z5PHSRxd();
-				result.Exponent = Exponent.L1Z5PHSRxd();
+				result.Modulus = Modulus.GetBytes();
+				result.Exponent = Exponent.GetBytes();
 				if (includePrivateParameters)
 				{
-					result.P = PrimeP.L1Z5PHSRxd();
-					result.Q = PrimeQ.L1Z5PHSRxd();
-					result.DP = ExponentP.L1Z5PHSRxd();
-					result.DQ = ExponentQ.L1Z5PHSRxd();
-					result.InverseQ = Coefficient.L1Z5PHSRxd();
-					result.D = PrivateExponent.L1Z5PHSRxd();
+					result.P = PrimeP.GetBytes();
+					result.Q = PrimeQ.GetBytes();
+					result.DP = ExponentP.GetBytes();
+					result.DQ = ExponentQ.GetBytes();
+					result.InverseQ = Coefficient.GetBytes();
+					result.D = PrivateExponent.GetBytes();
 				}
 				return result;
 			}
@@ -201,19 +202,19 @@ namespace Licensing
 			{
 				if (data.Length != KeySizeBytes)
 				{
-					throw new ArgumentException(FeatureFlags.ard(9174));
+					throw new ArgumentException(FeatureFlags.GetString(9174));
 				}
 				if (ReferenceEquals(Modulus, null))
 				{
-					throw new ArgumentException(FeatureFlags.ard(9246));
+					throw new ArgumentException(FeatureFlags.GetString(9246));
 				}
 				LicenseField value = new LicenseField(data);
 				if (value >= Modulus)
 				{
-					throw new ArgumentException(FeatureFlags.ard(9272));
+					throw new ArgumentException(FeatureFlags.GetString(9272));
 				}
-				value = value.iQC5ryeb72(Exponent, Modulus);
-				byte[] array = value.L1Z5PHSRxd();
+				value = value.ModPow(Exponent, Modulus);
+				byte[] array = value.GetBytes();
 				return PadToLength(array, KeySizeBytes);
 			}
 
@@ -221,19 +222,19 @@ namespace Licensing
 			{
 				if (data.Length != KeySizeBytes)
 				{
-					throw new ArgumentException(FeatureFlags.ard(9174));
+					throw new ArgumentException(FeatureFlags.GetString(9174));
 				}
 				if (ReferenceEquals(PrivateExponent, null))
 				{
-					throw new ArgumentException(FeatureFlags.ard(9318));
+					throw new ArgumentException(FeatureFlags.GetString(9318));
 				}
 				LicenseField value = new LicenseField(data);
 				if (value >= Modulus)
 				{
-					throw new ArgumentException(FeatureFlags.ard(9272));
+					throw new ArgumentException(FeatureFlags.GetString(9272));
 				}
-				value = value.iQC5ryeb72(PrivateExponent, Modulus);
-				byte[] array = value.L1Z5PHSRxd();
+				value = value.ModPow(PrivateExponent, Modulus);
+				byte[] array = value.GetBytes();
 				return PadToLength(array, KeySizeBytes);
 			}
 
@@ -282,7 +283,7 @@ namespace Licensing
 
 			public bool VerifySignature(byte[] data, byte[] signature)
 			{
-				byte[] digest = FeatureFlags.arb(data);
+				byte[] digest = FeatureFlags.ComputeDigest(data);
 				return VerifyDigest(digest, signature);
 			}
 
@@ -300,7 +301,7 @@ namespace Licensing
 			{
 				get
 				{
-					return FeatureFlags.ard(9360);
+					return FeatureFlags.GetString(9360);
 				}
 			}
 
@@ -308,7 +309,7 @@ namespace Licensing
 			{
 				get
 				{
-					return FeatureFlags.ard(9394);
+					return FeatureFlags.GetString(9394);
 				}
 			}
 
@@ -379,7 +380,7 @@ namespace Licensing
 
 			private uint[] words;
 
-			public LicenseField(VgxAptRX3bsN8gcEgn sign, uint size)
+			public LicenseField(FieldSign sign, uint size)
 			{
 				dataLength = 1u;
 				words = new uint[size];
@@ -403,15 +404,130 @@ namespace Licensing
 				}
 				dataLength = other.dataLength;
 			}
+
+			/// <summary>
+			/// A value from big-endian bytes, as RSA keys and blocks hold them.
+			/// </summary>
+			public LicenseField(byte[] data)
+			{
+				dataLength = 1u;
+				words = new uint[Math.Max((data.Length + 3) / 4, 1)];
+				for (int i = 0; i < data.Length; i++)
+				{
+					words[i / 4] |= (uint)data[data.Length - 1 - i] << (8 * (i % 4));
+				}
+				dataLength = (uint)words.Length;
+				while (dataLength > 1 && words[dataLength - 1] == 0)
+				{
+					dataLength--;
+				}
+			}
+
+			/// <summary>
+			/// The value as big-endian bytes without leading zeros.
+			/// </summary>
+			public byte[] GetBytes()
+			{
+				byte[] little = ToBigInteger().ToByteArray();
+				int length = little.Length;
+				while (length > 1 && little[length - 1] == 0)
+				{
+					length--;
+				}
+				byte[] result = new byte[length];
+				for (int i = 0; i < length; i++)
+				{
+					result[i] = little[length - 1 - i];
+				}
+				return result;
+			}
+
+			/// <summary>
+			/// this to the power exponent, modulo modulus.
+			/// </summary>
+			public LicenseField ModPow(LicenseField exponent, LicenseField modulus)
+			{
+				BigInteger result = BigInteger.ModPow(ToBigInteger(), exponent.ToBigInteger(), modulus.ToBigInteger());
+				byte[] little = result.ToByteArray();
+				Array.Reverse(little);
+				return new LicenseField(little);
+			}
+
+			private BigInteger ToBigInteger()
+			{
+				byte[] little = new byte[dataLength * 4 + 1];
+				for (uint i = 0u; i < dataLength; i++)
+				{
+					little[i * 4] = (byte)words[i];
+					little[i * 4 + 1] = (byte)(words[i] >> 8);
+					little[i * 4 + 2] = (byte)(words[i] >> 16);
+					little[i * 4 + 3] = (byte)(words[i] >> 24);
+				}
+				return new BigInteger(little);
+			}
+
+			public static bool operator >=(LicenseField first, LicenseField second)
+			{
+				return first.ToBigInteger() >= second.ToBigInteger();
+			}
+
+			public static bool operator <=(LicenseField first, LicenseField second)
+			{
+				return first.ToBigInteger() <= second.ToBigInteger();
+			}
+		}
+
+		internal enum FieldSign
+		{
+			Positive,
+			Negative
+		}
+
+		/// <summary>
+		/// The trial counters the run-count, launch and day checks keep: runs so far, the last run
+		/// checked, the last day counted and the days used.
+		/// </summary>
+		private class TrialCounters
+		{
+			internal int runCount;
+
+			internal DateTime lastRun;
+
+			internal DateTime lastDate;
+
+			internal int usedDays;
+		}
+
+		/// <summary>
+		/// The placeholders the licence's expiry messages carry, replaced by the counts before the
+		/// message is shown. The maker's own spelling is not known; these are this build's.
+		/// </summary>
+		private static class MessageTokens
+		{
+			internal const string RunsUsed = "%RunsUsed%";
+
+			internal const string RunsTotal = "%RunsTotal%";
+
+			internal const string RunsLeft = "%RunsLeft%";
+
+			internal const string ExpiryDate = "%ExpiryDate%";
+
+			internal const string CurrentDate = "%CurrentDate%";
+
+			internal const string DaysUsed = "%DaysUsed%";
+
+			internal const string DaysTotal = "%DaysTotal%";
+
+			internal const string DaysLeft = "%DaysLeft%";
 		}
 
 		private class RunCountChecker
 		{
 			internal Timer RunTimer;
 
-			private jd policy;
+			private LicenseDecoder policy;
 
-			private jc state;
+			private TrialCounters state;
 
 			internal RetryCounters Stats;
 
@@ -434,7 +550,7 @@ namespace Licensing
 				Instance = null;
 			}
 
-			public RunCountChecker(jd policy, jc state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
+			public RunCountChecker(LicenseDecoder policy, TrialCounters state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
 			{
 				this.primaryBytes = new byte[0];
 				this.secondaryBytes = new byte[0];
@@ -452,47 +568,47 @@ namespace Licensing
 				try
 				{
 					Monitor.Enter(syncObject = SyncLock, ref lockTaken);
-					state.bai++;
-					LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().zoBdv0NsW7(state.bai);
-					awm(ref state, targetType, true, null);
-					if (state.bai >= policy.bcl)
+					state.runCount++;
+					LicenseSession.Manager.GetCurrent().SetRunCount(state.runCount);
+					SaveCounters(ref state, targetType, true, null);
+					if (state.runCount >= policy.maxRuns)
 					{
 						if (!hasCounted)
 						{
 							Stats.attemptCount++;
 							hasCounted = true;
 						}
-						if ((policy.bcp && Stats.maxAttempts <= Stats.attemptCount) || (!policy.bcp && Stats.attemptCount > 0))
+						if ((policy.cycle && Stats.maxAttempts <= Stats.attemptCount) || (!policy.cycle && Stats.attemptCount > 0))
 						{
-							if (policy != null && policy.bbq)
+							if (policy != null && policy.blockOnExpiry)
 							{
-								LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Blocked);
+								LicenseSession.Manager.GetCurrent().SetState(LicenseState.Blocked);
 							}
 							else
 							{
-								LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Expired);
+								LicenseSession.Manager.GetCurrent().SetState(LicenseState.Expired);
 							}
-							if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.HDD)
+							if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.HDD)
 							{
-								LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().sRhDcdQaxy(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+								LicenseSession.Manager.GetCurrent().SaveToDisk(LicenseSession.Manager.GetCurrent().GetState());
 							}
-							if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.ExternalAssembly)
+							if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.ExternalAssembly)
 							{
-								LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().kjrDfGr3UK(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+								LicenseSession.Manager.GetCurrent().SaveToAssembly(LicenseSession.Manager.GetCurrent().GetState());
 							}
 							RunTimer.Dispose();
-							if (policy.bda)
+							if (policy.showRunsMessage)
 							{
-								int remaining = policy.bcl - state.bai;
+								int remaining = policy.maxRuns - state.runCount;
 								if (remaining < 0)
 								{
 									remaining = 0;
 								}
-								string text = policy.bdk;
-								text = text.Replace(jb.azo, state.bai.ToString());
-								text = text.Replace(jb.azp, policy.bcl.ToString());
-								text = text.Replace(jb.azg, remaining.ToString());
-								if (policy.bcs)
+								string text = policy.runsMessage;
+								text = text.Replace(MessageTokens.RunsUsed, state.runCount.ToString());
+								text = text.Replace(MessageTokens.RunsTotal, policy.maxRuns.ToString());
+								text = text.Replace(MessageTokens.RunsLeft, remaining.ToString());
+								if (policy.cleanup)
 								{
 									if (DrivesScanned)
 									{
@@ -508,8 +624,8 @@ namespace Licensing
 								}
 								ShowMessage(text);
 							}
-							LicenseSession.gqF986y0okfxJRfd3r.jakZEpsRBX();
-							if (policy.bcs)
+							LicenseSession.Manager.Shutdown();
+							if (policy.cleanup)
 							{
 								try
 								{
@@ -542,9 +658,9 @@ namespace Licensing
 
 			private bool hasCounted;
 
-			private jd policy;
+			private LicenseDecoder policy;
 
-			private jc state;
+			private TrialCounters state;
 
 			private Type targetType;
 
@@ -552,7 +668,7 @@ namespace Licensing
 
 			private byte[] secondaryBytes;
 
-			public LaunchCountChecker(jd policy, jc state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
+			public LaunchCountChecker(LicenseDecoder policy, TrialCounters state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
 			{
 				this.primaryBytes = new byte[0];
 				this.secondaryBytes = new byte[0];
@@ -579,45 +695,45 @@ namespace Licensing
 				try
 				{
 					Monitor.Enter(syncObject = SyncLock, ref lockTaken);
-					if (DateTime.Compare(DateTime.Now, state.bae) >= 0)
+					if (DateTime.Compare(DateTime.Now, state.lastRun) >= 0)
 					{
-						state.bae = DateTime.Now;
-						awm(ref state, targetType, true, null);
+						state.lastRun = DateTime.Now;
+						SaveCounters(ref state, targetType, true, null);
 					}
-					if (state.bae >= policy.bcf)
+					if (state.lastRun >= policy.expiryDate)
 					{
 						if (!hasCounted)
 						{
 							Stats.attemptCount++;
 							hasCounted = true;
 						}
-						if ((policy.bcp && Stats.maxAttempts <= Stats.attemptCount) || (!policy.bcp && Stats.attemptCount > 0))
+						if ((policy.cycle && Stats.maxAttempts <= Stats.attemptCount) || (!policy.cycle && Stats.attemptCount > 0))
 						{
 							try
 							{
-								if (policy != null && policy.bbq)
+								if (policy != null && policy.blockOnExpiry)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Blocked);
+									LicenseSession.Manager.GetCurrent().SetState(LicenseState.Blocked);
 								}
 								else
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Expired);
+									LicenseSession.Manager.GetCurrent().SetState(LicenseState.Expired);
 								}
-								if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.HDD)
+								if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.HDD)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().sRhDcdQaxy(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+									LicenseSession.Manager.GetCurrent().SaveToDisk(LicenseSession.Manager.GetCurrent().GetState());
 								}
-								if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.ExternalAssembly)
+								if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.ExternalAssembly)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().kjrDfGr3UK(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+									LicenseSession.Manager.GetCurrent().SaveToAssembly(LicenseSession.Manager.GetCurrent().GetState());
 								}
 								CheckTimer.Dispose();
-								if (policy.bcv)
+								if (policy.showDateMessage)
 								{
-									string text = policy.bdg;
-									text = text.Replace(jb.azi, policy.bcf.ToString());
-									text = text.Replace(jb.azj, DateTime.Now.ToString());
-									if (policy.bcs)
+									string text = policy.dateMessage;
+									text = text.Replace(MessageTokens.ExpiryDate, policy.expiryDate.ToString());
+									text = text.Replace(MessageTokens.CurrentDate, DateTime.Now.ToString());
+									if (policy.cleanup)
 									{
 										if (DrivesScanned)
 										{
@@ -633,8 +749,8 @@ namespace Licensing
 									}
 									ShowMessage(text);
 								}
-								LicenseSession.gqF986y0okfxJRfd3r.jakZEpsRBX();
-								if (policy.bcs)
+								LicenseSession.Manager.Shutdown();
+								if (policy.cleanup)
 								{
 									try
 									{
@@ -665,9 +781,9 @@ namespace Licensing
 		{
 			internal Timer DayTimer;
 
-			private jd policy;
+			private LicenseDecoder policy;
 
-			private jc state;
+			private TrialCounters state;
 
 			internal RetryCounters Stats;
 
@@ -688,7 +804,7 @@ namespace Licensing
 				Instance = null;
 			}
 
-			public DateExpiryChecker(jd policy, jc state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
+			public DateExpiryChecker(LicenseDecoder policy, TrialCounters state, Type targetType, byte[] primaryBytes, byte[] secondaryBytes)
 			{
 				this.primaryBytes = new byte[0];
 				this.secondaryBytes = new byte[0];
@@ -706,58 +822,58 @@ namespace Licensing
 				try
 				{
 					Monitor.Enter(syncObject = SyncLock, ref lockTaken);
-					int usedDays = state.baj;
-					if (usedDays != state.baj + Math.Abs(DateTime.Now.Subtract(state.baf).Days))
+					int usedDays = state.usedDays;
+					if (usedDays != state.usedDays + Math.Abs(DateTime.Now.Subtract(state.lastDate).Days))
 					{
 						DateTime now = DateTime.Now;
-						if (now.CompareTo(state.baf) > 0)
+						if (now.CompareTo(state.lastDate) > 0)
 						{
-							state.baj += Math.Abs(DateTime.Now.Subtract(state.baf).Days);
+							state.usedDays += Math.Abs(DateTime.Now.Subtract(state.lastDate).Days);
 						}
-						state.baf = DateTime.Now;
-						LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().o6yDtL6Ycy(state.baj);
-						awm(ref state, targetType, true, null);
+						state.lastDate = DateTime.Now;
+						LicenseSession.Manager.GetCurrent().SetUsedDays(state.usedDays);
+						SaveCounters(ref state, targetType, true, null);
 					}
-					if (state.baj > policy.bcd)
+					if (state.usedDays > policy.maxDays)
 					{
 						if (!hasCounted)
 						{
 							Stats.attemptCount++;
 							hasCounted = true;
 						}
-						if ((policy.bcp && Stats.maxAttempts <= Stats.attemptCount) || (!policy.bcp && Stats.attemptCount > 0))
+						if ((policy.cycle && Stats.maxAttempts <= Stats.attemptCount) || (!policy.cycle && Stats.attemptCount > 0))
 						{
 							try
 							{
-								if (policy != null && policy.bbq)
+								if (policy != null && policy.blockOnExpiry)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Blocked);
+									LicenseSession.Manager.GetCurrent().SetState(LicenseState.Blocked);
 								}
 								else
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().H2qD9kg9C3(LicenseState.Expired);
+									LicenseSession.Manager.GetCurrent().SetState(LicenseState.Expired);
 								}
-								if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.HDD)
+								if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.HDD)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().sRhDcdQaxy(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+									LicenseSession.Manager.GetCurrent().SaveToDisk(LicenseSession.Manager.GetCurrent().GetState());
 								}
-								if (LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ejeD2kBCnU() == KeySource.ExternalAssembly)
+								if (LicenseSession.Manager.GetCurrent().GetKeySource() == KeySource.ExternalAssembly)
 								{
-									LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().kjrDfGr3UK(LicenseSession.gqF986y0okfxJRfd3r.rHtZ84roRY().ywBDshNnie());
+									LicenseSession.Manager.GetCurrent().SaveToAssembly(LicenseSession.Manager.GetCurrent().GetState());
 								}
 								DayTimer.Dispose();
-								if (policy.bcu)
+								if (policy.showDaysMessage)
 								{
-									int remaining = policy.bcd - state.baj;
+									int remaining = policy.maxDays - state.usedDays;
 									if (remaining < 0)
 									{
 										remaining = 0;
 									}
-									string text = policy.bdf;
-									text = text.Replace(jb.aze, state.baj.ToString());
-									text = text.Replace(jb.azh, policy.bcd.ToString());
-									text = text.Replace(jb.azf, remaining.ToString());
-									if (policy.bcs)
+									string text = policy.daysMessage;
+									text = text.Replace(MessageTokens.DaysUsed, state.usedDays.ToString());
+									text = text.Replace(MessageTokens.DaysTotal, policy.maxDays.ToString());
+									text = text.Replace(MessageTokens.DaysLeft, remaining.ToString());
+									if (policy.cleanup)
 									{
 										if (DrivesScanned)
 										{
@@ -773,8 +889,8 @@ namespace Licensing
 									}
 									ShowMessage(text);
 								}
-								LicenseSession.gqF986y0okfxJRfd3r.jakZEpsRBX();
-								if (policy.bcs)
+								LicenseSession.Manager.Shutdown();
+								if (policy.cleanup)
 								{
 									try
 									{

@@ -7,6 +7,7 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
+using Licensing.Sources;
 
 namespace Licensing
 {
@@ -84,6 +85,7 @@ namespace Licensing
 		private static bool isExpired;
 		private static string productCode;
 		private static bool isActivated;
+		private static bool acquiringLicense;
 
 		[DllImport("user32.dll", EntryPoint = "EnableWindow")]
 		internal static extern bool EnableWindow(IntPtr hWnd, bool bEnable);
@@ -177,6 +179,7 @@ namespace Licensing
 			isExpired = false;
 			productCode = "";
 			isActivated = false;
+			acquiringLicense = false;
 		}
 
 		private static int GetExpectedTag()
@@ -200,7 +203,7 @@ namespace Licensing
 
 			lock (SyncLock)
 			{
-				e.Result = awo(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
+				e.Result = CheckLicense(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
 			}
 		}
 
@@ -212,13 +215,13 @@ namespace Licensing
 		{
 			lock (SyncLock)
 			{
-				LicenseSession.gqF986y0okfxJRfd3r.h63Z3iD24W();
+				LicenseSession.Manager.EndCheck();
 			}
 		}
 
 		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
 		{
-			LicenseSession.gqF986y0okfxJRfd3r.oyfI0YPqW9 = true;
+			LicenseSession.Manager.Checking = true;
 
 			// Guards against re-entry while a license pass is running, including one reached
 			// through nested GetLicense calls. Callers get a PendingLicense instead of starting a
@@ -249,11 +252,11 @@ namespace Licensing
 				}
 			}
 
-			License license = awo(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
+			License license = CheckLicense(context, type, instance, allowExceptions, false, false, false, "", "", null, false, false, false);
 			// The flag is cleared only on this synchronous path. The background path returns
 			// before reaching it.
 			isLicensing = false;
-			LicenseSession.gqF986y0okfxJRfd3r.h63Z3iD24W();
+			LicenseSession.Manager.EndCheck();
 
 			return license;
 		}
@@ -269,9 +272,9 @@ namespace Licensing
 				isInitialized = true;
 				lock (SyncLock)
 				{
-					new LicenseGuard().awo(null, Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554599)),
+					new LicenseGuard().CheckLicense(null, Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554599)),
 						true, true, false, false, false, "", "", null, false, false, false);
-					LicenseSession.gqF986y0okfxJRfd3r.h63Z3iD24W();
+					LicenseSession.Manager.EndCheck();
 				}
 			}
 		}
@@ -284,7 +287,7 @@ namespace Licensing
 		{
 			string directory = ResolveLicenseDirectory(LicenseManager.CurrentContext);
 			return string.Format(@"{0}\{1}.lpk", directory,
-				(Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
+				(Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
 		}
 
 		/// <summary>
@@ -294,7 +297,7 @@ namespace Licensing
 		{
 			string directory = ResolveLicenseDirectory(LicenseManager.CurrentContext);
 			return string.Format(@"{0}\{1}.lic.xml", directory,
-				(Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
+				(Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
 		}
 
 		/// <summary>
@@ -305,7 +308,7 @@ namespace Licensing
 		internal static string GetTempLicensePath(string name)
 		{
 			return string.Format(@"{0}\{1}.lpk", Path.GetTempPath(),
-				(Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
+				(Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Assembly.GetName().Name + ".Security" + "_Components" + "_" + name));
 		}
 
 		/// <summary>
@@ -318,7 +321,7 @@ namespace Licensing
 			// Encoding.Default is the machine's ANSI code page, so non-ASCII text can hash
 			// differently on machines with different code pages.
 			byte[] b = Encoding.Default.GetBytes(s);
-			byte[] hash = FeatureFlags.arb(b);
+			byte[] hash = FeatureFlags.ComputeDigest(b);
 			// BitConverter emits uppercase hex pairs joined by dashes. Removing the dashes leaves
 			// two characters per hash byte.
 			return BitConverter.ToString(hash).Replace("-", "");
@@ -338,14 +341,14 @@ namespace Licensing
 				{
 					path =
 						Path.GetDirectoryName(typeResolver.GetPathOfAssembly(
-							Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Assembly.GetName()));
+							Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Assembly.GetName()));
 				}
 			}
 
 			if (path != null)
 				return path;
 
-			path = Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Assembly.CodeBase;
+			path = Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Assembly.CodeBase;
 
 			if (path.StartsWith(@"file:///"))
 			{
@@ -353,7 +356,7 @@ namespace Licensing
 			}
 			else
 			{
-				path = Type.GetTypeFromHandle(HandleResolver.e53w34m968awCm9P85taUZe(33554592)).Module.FullyQualifiedName;
+				path = Type.GetTypeFromHandle(HandleResolver.ResolveTypeHandle(33554592)).Module.FullyQualifiedName;
 			}
 			return Path.GetDirectoryName(path);
 		}
@@ -409,13 +412,162 @@ namespace Licensing
 
 		internal int NextRandomClamped(int lowerBound, int upperBound)
 		{
-			int result = avm(lowerBound, upperBound);
+			int result = NextRandomInRange(lowerBound, upperBound);
 			// Any value avm returns outside the inclusive range is replaced by upperBound rather
 			// than redrawn.
 			if (result < lowerBound || result > upperBound)
 				return upperBound;
 
-			return result;
+						return result;
+		}
+
+		/// <summary>
+		/// One licence pass for the type. The licence is taken from licenseData, else from
+		/// licensePath, else from the files GetLicenseDirectoryPath, GetLicenseFilePath and
+		/// GetTempLicensePath name for licenseName (the type's name when empty). It counts only when
+		/// its signature verifies and its settings load; it then becomes CurrentState and the session
+		/// turns Valid. Otherwise the session turns NotFound (no licence) or Invalid, and the pass
+		/// fails: LicenseException when allowExceptions is set, else null. The flags the pieces
+		/// always pass as false (reserved1 to reserved6) have no use the callers show.
+		/// </summary>
+		internal License CheckLicense(LicenseContext context, Type type, object instance, bool allowExceptions,
+			bool reserved1, bool reserved2, bool reserved3, string licenseName, string licensePath, byte[] licenseData,
+			bool reserved4, bool reserved5, bool reserved6)
+		{
+			LicenseSession session = LicenseSession.Manager.GetCurrent();
+			KeySource source = KeySource.Inbuilt;
+			byte[] data = licenseData;
+			if (data == null)
+			{
+				if (string.IsNullOrEmpty(licenseName))
+				{
+					licenseName = (type != null) ? type.Name : "";
+				}
+				List<string> candidates = new List<string>();
+				if (!string.IsNullOrEmpty(licensePath))
+				{
+					candidates.Add(licensePath);
+				}
+				try
+				{
+					candidates.Add(GetLicenseDirectoryPath(licenseName));
+					candidates.Add(GetLicenseFilePath(licenseName));
+					candidates.Add(GetTempLicensePath(licenseName));
+				}
+				catch
+				{
+				}
+				foreach (string candidate in candidates)
+				{
+					try
+					{
+						if (File.Exists(candidate))
+						{
+							data = LoadFileBytes(candidate);
+							source = KeySource.HDD;
+							break;
+						}
+					}
+					catch
+					{
+					}
+				}
+			}
+			if (data != null)
+			{
+				LicenseDecoder decoder = new LicenseDecoder();
+				if (LicenseDecoder.ValidateLicense(data) && decoder.LoadSettings(data))
+				{
+					CurrentState = decoder;
+					session.SetKeySource(source);
+					session.SetState(LicenseState.Valid);
+					return new PendingLicense(this, "");
+				}
+				session.SetState(LicenseState.Invalid);
+			}
+			else
+			{
+				session.SetState(LicenseState.NotFound);
+			}
+			CurrentState = null;
+			if (allowExceptions)
+			{
+				throw new LicenseException(type, instance, "No valid licence was found for " + ((type != null) ? type.FullName : "the product") + ".");
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Copies the trial counters into the current session and, when persist is set, records the
+		/// session state with the licence's key source.
+		/// </summary>
+		private static void SaveCounters(ref TrialCounters state, Type type, bool persist, byte[] extra)
+		{
+			LicenseSession session = LicenseSession.Manager.GetCurrent();
+			session.SetRunCount(state.runCount);
+			session.SetUsedDays(state.usedDays);
+			if (persist)
+			{
+				if (session.GetKeySource() == KeySource.ExternalAssembly)
+				{
+					session.SaveToAssembly(session.GetState());
+				}
+				else
+				{
+					session.SaveToDisk(session.GetState());
+				}
+			}
+		}
+
+		/// <summary>
+		/// A value from lowerBound to upperBound, both included.
+		/// </summary>
+		internal int NextRandomInRange(int lowerBound, int upperBound)
+		{
+			if (upperBound < lowerBound)
+				return upperBound;
+			long range = (long)upperBound - lowerBound + 1;
+			if (range > int.MaxValue)
+				return (int)(lowerBound + (long)NextRandom());
+			return (int)(lowerBound + NextRandomBelow((int)range));
+		}
+
+		internal static void ShowMessage(string text)
+		{
+			try
+			{
+				System.Windows.Forms.MessageBox.Show(text, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+			}
+			catch
+			{
+				Console.Error.WriteLine(text);
+			}
+		}
+
+		/// <summary>
+		/// True when count bytes of first from firstOffset equal those of second from secondOffset;
+		/// false when either array is too short.
+		/// </summary>
+		internal static bool CompareBytes(byte[] first, byte[] second, int firstOffset, int secondOffset, int count)
+		{
+			if (first == null || second == null || first.Length < firstOffset + count || second.Length < secondOffset + count)
+				return false;
+			for (int i = 0; i < count; i++)
+			{
+				if (first[firstOffset + i] != second[secondOffset + i])
+					return false;
+			}
+			return true;
+		}
+
+		internal static void SetAcquiringLicense(bool value)
+		{
+			acquiringLicense = value;
+		}
+
+		internal static bool IsAcquiringLicense()
+		{
+			return acquiringLicense;
 		}
 	}
 }
