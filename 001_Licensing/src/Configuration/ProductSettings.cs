@@ -96,8 +96,8 @@ namespace Configuration
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ProductSettings(IProductInfo productInfo)
         {
-            // Default license file path; a LicenseFilePath app setting replaces it.
-            SetProductKey(@"D:\C#\DarGV8.Net.dll");
+            // No default license file; a LicenseFilePath app setting names one.
+            SetProductKey(null);
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             // Default cache folder under local application data; replaced only by a
             // CacheLicensesPath that exists.
@@ -116,7 +116,7 @@ namespace Configuration
             {
                 // Config errors are logged, not thrown. Defaults and any values already loaded
                 // stay in place, and the registry step still runs.
-                Logger.ls8JEpkoTq(ex.Message);
+                Logger.Error(ex.Message);
             }
             try
             {
@@ -126,7 +126,7 @@ namespace Configuration
             }
             catch (Exception ex2)
             {
-                Logger.ls8JEpkoTq(ex2.Message);
+                Logger.Error(ex2.Message);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Configuration
         private void LoadRegistrySettings(IProductInfo productInfo)
         {
             // Opened read-only (false). A null key leaves the flag false.
-            RegistryKey registryKey = RegistryLookup.ADv0YrKHHr(productInfo, false);
+            RegistryKey registryKey = RegistryLookup.OpenProductKey(productInfo, false);
             if (registryKey != null)
             {
                 try

@@ -180,6 +180,20 @@ namespace Licensing
 			}
 		}
 
+		[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+		internal delegate void ActivateCompletedEventHandler(object sender, ActivateCompletedEventArgs e);
+
+		/// <summary>
+		/// The net.tcp contract of the floating-licence server: one exchange of request bytes for
+		/// signed response bytes.
+		/// </summary>
+		[ServiceContract(Namespace = "http://tempuri.org/")]
+		internal interface IActivationChannel
+		{
+			[OperationContract]
+			byte[] Exchange(byte[] request);
+		}
+
 		[System.Diagnostics.DebuggerStepThroughAttribute()]
 		[System.ComponentModel.DesignerCategoryAttribute("code")]
 		[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]

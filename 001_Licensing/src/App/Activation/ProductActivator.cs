@@ -1,17 +1,9 @@
 using System;
 using System.IO;
 using System.Threading;
-using ai;
-using be;
-using bz;
-using cc;
-using cv;
+using Licensing;
 using Licensing.ActivationResults;
 using Licensing.Notifications;
-using m;
-using p;
-using s;
-using v;
 
 namespace App.Activation
 {

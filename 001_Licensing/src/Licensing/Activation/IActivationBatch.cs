@@ -12,7 +12,7 @@ namespace Licensing.Activation
 		/// Activates a product with the given numbers and returns one result per product; the token
 		/// can cancel the batch.
 		/// </summary>
-		IProductLicenseResult[] ActivateProducts(m.LicenseContext2 app, IProductInfo product, string licenseNumber, string serialNumber,
+		IProductLicenseResult[] ActivateProducts(App.Activation.LicenseContext2 app, IProductInfo product, string licenseNumber, string serialNumber,
 			Action<IProductInfo> onProgressChanged, bool displayMessagesWhenValidatedOnStart, CancellationToken cts);
 	}
 }

@@ -8,6 +8,6 @@ namespace Licensing.ActivationResults
 	interface IActivationResult : IResult
 	{
 		bool CanActivateManually { get; }
-		v.ErrorCode ErrorCode { get; }
+		App.Activation.ErrorCode ErrorCode { get; }
 	}
 }

@@ -13,8 +13,8 @@ namespace Licensing.Contracts
 		string LicenseNumber { get; }
 		bool Licensed { get; }
 		string Edition { get; }
-		cy.LicenseType Type { get; }
-		cy.LicenseType AnalyticsLicenseType { get; }
+		App.Activation.LicenseType Type { get; }
+		App.Activation.LicenseType AnalyticsLicenseType { get; }
 		bool EvaluationEnabled { get; }
 		DateTime? ExpirationDate { get; }
 		bool IsExpired { get; }

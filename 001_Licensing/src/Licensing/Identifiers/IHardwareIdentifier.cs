@@ -5,7 +5,7 @@ namespace Licensing.Identifiers
 	/// </summary>
 	interface IHardwareIdentifier
 	{
-		void Initialize(m.LicenseContext2 app);
+		void Initialize(App.Activation.LicenseContext2 app);
 		string GetHardwareId();
 	}
 }

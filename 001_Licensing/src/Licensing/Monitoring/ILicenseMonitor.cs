@@ -8,6 +8,6 @@ namespace Licensing.Monitoring
 	interface ILicenseMonitor : IDisposable
 	{
 		bool Enabled { get; set; }
-		event EventHandler<cd.LicenseChangedEventArgs> LicenseChanged;
+		event EventHandler<App.Activation.LicenseChangedEventArgs> LicenseChanged;
 	}
 }

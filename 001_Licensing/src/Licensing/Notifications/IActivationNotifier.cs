@@ -11,12 +11,12 @@ namespace Licensing.Notifications
 		/// Note that serial number comes before licence number here, unlike some other contracts in
 		/// this set.
 		/// </summary>
-		IActivationResult Activate(m.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber, CancellationToken cts, bool showErrorMessage);
-		IActivationResult Activate(m.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber);
+		IActivationResult Activate(App.Activation.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber, CancellationToken cts, bool showErrorMessage);
+		IActivationResult Activate(App.Activation.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber);
 
 		/// <summary>
 		/// Raised when a product becomes activated.
 		/// </summary>
-		event EventHandler<cc.ProductActivatedEventArgs> Activated;
+		event EventHandler<App.Activation.ProductActivatedEventArgs> Activated;
 	}
 }

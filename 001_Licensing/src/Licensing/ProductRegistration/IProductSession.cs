@@ -11,6 +11,6 @@ namespace Licensing.ProductRegistration
 		void Initialize(IProductInfo product, IProductStore store);
 		void Start();
 		void Stop();
-		void SetLicenseType(cy.LicenseType type, int value);
+		void SetLicenseType(App.Activation.LicenseType type, int value);
 	}
 }

@@ -9,15 +9,15 @@ namespace Licensing.ProductStore
 	{
 		bool IsActivated(IProductInfo product);
 		void SetActivated(IProductInfo product, bool value);
-		aa.ProductLicenseInfo GetLicense(IProductInfo product);
+		Licensing2.ProductLicense GetLicense(IProductInfo product);
 		bool IsTrial(IProductInfo product);
 		string GetKey(IProductInfo product);
 		void SetKey(IProductInfo product, string value);
 		/// <summary>
 		/// The hardware lock ties stored activation to this machine.
 		/// </summary>
-		bp.HardwareLock GetHardwareLock(IProductInfo product);
-		void SetHardwareLock(IProductInfo product, bp.HardwareLock value);
+		Devart.LicensingService.LockFlags GetHardwareLock(IProductInfo product);
+		void SetHardwareLock(IProductInfo product, Devart.LicensingService.LockFlags value);
 		/// <summary>
 		/// Removes all stored data for the product; RegisterProduct adds it.
 		/// </summary>

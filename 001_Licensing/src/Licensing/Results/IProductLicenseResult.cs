@@ -9,7 +9,7 @@ namespace Licensing.Results
 	interface IProductLicenseResult : IResult
 	{
 		IProductInfo Product { get; }
-		u.ServerErrorCode ErrorCode { get; }
+		App.Activation.ServerErrorCode ErrorCode { get; }
 		string HardwareId { get; }
 	}
 }

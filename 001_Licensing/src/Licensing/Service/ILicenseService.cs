@@ -10,6 +10,6 @@ namespace Licensing.Service
 	{
 		ProductLicense Activate(ActivationRequest request);
 		void Deactivate(LicenseDeactivationRequest request);
-		LisenseStatus GetStatus(LicenseStatusRequest request);
+		LisenseStatus GetStatus(Devart.LicensingService.LicenseStatusRequest request);
 	}
 }

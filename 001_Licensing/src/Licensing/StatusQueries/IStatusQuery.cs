@@ -9,6 +9,6 @@ namespace Licensing.StatusQueries
 		/// <summary>
 		/// Synchronous status query; licence number precedes serial number in this signature.
 		/// </summary>
-		LisenseStatus GetStatus(m.LicenseContext2 app, IProductInfo product, string licenseNumber, string serialNumber);
+		LisenseStatus GetStatus(App.Activation.LicenseContext2 app, IProductInfo product, string licenseNumber, string serialNumber);
 	}
 }

@@ -10,12 +10,12 @@ namespace Licensing.StatusTracking
 		/// <summary>
 		/// Asks the service for the status asynchronously; the result is a LisenseStatus value.
 		/// </summary>
-		Task<LisenseStatus> LoginForLicense(m.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber);
+		Task<LisenseStatus> LoginForLicense(App.Activation.LicenseContext2 app, IProductInfo product, string serialNumber, string licenseNumber);
 		void Reload();
 		LisenseStatus CurrentStatus { get; }
 		/// <summary>
 		/// Raised when CurrentStatus changes.
 		/// </summary>
-		event EventHandler<at.LisenseStatusChangedEventArgs> StatusChanged;
+		event EventHandler<App.Activation.LisenseStatusChangedEventArgs> StatusChanged;
 	}
 }
