@@ -47,7 +47,7 @@ namespace Devart.SytaTor.Common.MySql
 						variables[reader.GetString(0)] = reader.IsDBNull(1) ? string.Empty : reader.GetString(1);
 					}
 				}
-				command.CommandText = "SELECT COLLATION_NAME, CHARACTER_SET_NAME FROM information_schema.COLLATIONS";
+				command.CommandText = "SELECT COLLATION_NAME, CHARACTER_SET_NAME FROM information_schema.COLLATIONS WHERE CHARACTER_SET_NAME IS NOT NULL";
 				using (IDataReader reader = command.ExecuteReader())
 				{
 					while (reader.Read())

@@ -1,0 +1,234 @@
+using System;
+using System.Data;
+using System.Linq;
+using Devart.Data.MySql;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The MySQL core against the server in BACKEND_TEST_MYSQL: connections, server information, and a
+	/// small database read into models through the reader framework.
+	/// </summary>
+	public class MySqlCoreTests
+	{
+		private const string Database = "backend_mysql_core";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		[Fact]
+		public void ShellServesConnectionsFromAConnectionString()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
+			IDataConnection connection = service.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			connection.ConnectionSupport.Open();
+			try
+			{
+				IServerInformation info = connection.ConnectionSupport.ServerInformation;
+				string version = (string)QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT VERSION()", null);
+				Assert.Equal(version, info.ServerVersion);
+				Assert.True(info.ServerVersionNumber >= 50000);
+				MySqlServerType expected = version.Contains("MariaDB") ? MySqlServerType.MariaDB : MySqlServerType.MySql;
+				Assert.Equal(expected, info.GetProperty("MySqlServerType"));
+				Assert.Equal(expected == MySqlServerType.MariaDB && info.ServerVersionNumber >= 100300, info.IsPropertySupported("Sequence"));
+				Assert.True(info.IsPropertySupported("SupportsInformationSchema"));
+				Assert.Same(connection, service.GetDefaultConnection(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Contains("mysql", connection.ConnectionSupport.GetDatabaseNames(true));
+				Assert.DoesNotContain("mysql", connection.ConnectionSupport.GetDatabaseNames(false));
+			}
+			finally
+			{
+				service.RemoveConnection(connection);
+			}
+		}
+
+		[Fact]
+		public void BadPasswordEndsInTheProvidersError()
+		{
+			if (ConnectionString == null)
+				return;
+			MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(ConnectionString) { Password = "not-the-password" };
+			MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(builder.ConnectionString);
+			MySqlException error = Assert.Throws<MySqlException>(() => support.Open());
+			Assert.Equal(1045, error.Code);
+			Assert.True(support.IsFatalError(error));
+			Assert.Null(support.ServerInformation);
+		}
+
+		[Fact]
+		public void ReadsADatabasesObjectsIntoModels()
+		{
+			if (ConnectionString == null)
+				return;
+			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
+			{
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + Database,
+					"CREATE DATABASE " + Database,
+					"CREATE TABLE " + Database + ".customers (id INT NOT NULL PRIMARY KEY, name VARCHAR(40) NULL)",
+					"CREATE TABLE " + Database + ".orders (id INT NOT NULL, customer_id INT NOT NULL)",
+					"CREATE VIEW " + Database + ".named AS SELECT id, name FROM " + Database + ".customers",
+					"CREATE PROCEDURE " + Database + ".clear_orders() DELETE FROM " + Database + ".orders",
+					"CREATE FUNCTION " + Database + ".twice(x INT) RETURNS INT DETERMINISTIC RETURN x * 2",
+					"CREATE TRIGGER " + Database + ".orders_check BEFORE INSERT ON " + Database + ".orders FOR EACH ROW SET NEW.id = NEW.id"
+				})
+				{
+					QueryHelper.ExecuteNonQuery(support, statement, null);
+				}
+				try
+				{
+					ServerReaderContext context = new ServerModelReader(new TestReaderProvider()).Read(support, Database);
+
+					IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
+					Assert.Equal(Database, database.Name);
+					Assert.Equal(new[] { "customers", "orders" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
+					IDbObjectModel customers = database.Members.GetMember(DbObjectType.Table, "customers");
+					ColumnModel[] columns = customers.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().ToArray();
+					Assert.Equal(new[] { "id", "name" }, columns.Select(c => c.Name));
+					Assert.False(columns[0].Nullable);
+					Assert.True(columns[1].Nullable);
+					Assert.Equal("varchar(40)", columns[1].DataType.Name);
+					IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "named");
+					Assert.Equal(new[] { "id", "name" }, view.Members.Select(m => m.Name));
+					Assert.NotNull(database.Members.GetMember(DbObjectType.Procedure, "clear_orders"));
+					Assert.NotNull(database.Members.GetMember(DbObjectType.Function, "twice"));
+					IDbObjectModel trigger = database.Members.GetMember(DbObjectType.Trigger, "orders_check");
+					Assert.Equal("orders", trigger.References.Single().Name);
+					Assert.Equal(Database, trigger.References.Single().Parent.Name);
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(support, "DROP DATABASE " + Database, null);
+				}
+			}
+		}
+
+		[Fact]
+		public void DescribingCollationFollowsTheServer()
+		{
+			string query = "WHERE t.table_schema #if(collation)#COLLATE #collation# #endif#= 'db'";
+			Assert.Equal("WHERE t.table_schema COLLATE utf8mb3_general_ci = 'db'", DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, new MySqlServerInformation("10.11.6-MariaDB", MySqlServerType.MariaDB)));
+			Assert.Equal("WHERE t.table_schema COLLATE utf8_general_ci = 'db'", DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, new MySqlServerInformation("5.7.44", MySqlServerType.MySql)));
+			Assert.Equal("WHERE t.table_schema = 'db'", DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, null));
+			Assert.Equal(DbObjectType.Column | DbObjectType.Table, DbObjectType.FromString("Column|Table"));
+			Assert.NotEqual(DbObjectType.Column | DbObjectType.Table, DbObjectType.Column | DbObjectType.View);
+		}
+
+		/// <summary>
+		/// Tables and views with their columns, routines and triggers of the described database.
+		/// </summary>
+		private class TestReaderProvider : IServerReaderProvider
+		{
+			public IDbObjectModel GetServerModel(ILocation location)
+			{
+				return new MySqlServerModel(location);
+			}
+
+			public void PrepareReaders(IDataConnectionSupport connectionSupport, IServerReaderContext context)
+			{
+				MySqlDatabaseModel database = new MySqlDatabaseModel(new ObjectModelName(context.NameConverter) { Parts = { { "Database", context.DefaultDatabase } } }, context.Parent.Location, connectionSupport.ServerInformation);
+				database.RootUID = database.ParentUID = context.Parent.UID;
+				context.SetRootModel(database);
+				context.AddModel(database);
+			}
+
+			public void FillReaders(IServerReaderContext context)
+			{
+				ObjectsReader tables = new ObjectsReader("Tables", "SELECT table_name AS name FROM information_schema.tables WHERE table_type = 'BASE TABLE' AND table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlTableModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
+				ObjectsReader views = new ObjectsReader("Views", "SELECT table_name AS name FROM information_schema.views WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlViewModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
+				context.AddReader(new ColumnsReader(DbObjectType.Table, tables.Name));
+				context.AddReader(tables);
+				context.AddReader(views);
+				context.AddReader(new ColumnsReader(DbObjectType.View, views.Name));
+				context.AddReader(new ObjectsReader("Routines", "SELECT routine_name AS name, routine_type FROM information_schema.routines WHERE routine_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY routine_name", (c, r) => r.GetString(1) == "PROCEDURE"
+					? (IDbObjectModel)new MySqlProcedureModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)
+					: new MySqlFunctionModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)));
+				context.AddReader(new ObjectsReader("Triggers", "SELECT trigger_name AS name, event_object_table FROM information_schema.triggers WHERE trigger_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY trigger_name", (c, r) => new MySqlTriggerModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location), "event_object_table"));
+			}
+		}
+
+		private class ObjectsReader : ServerReaderBase
+		{
+			private readonly string query;
+			private readonly Func<IServerReaderContext, IDataReader, IDbObjectModel> create;
+			private readonly string tableColumn;
+
+			public ObjectsReader(string name, string query, Func<IServerReaderContext, IDataReader, IDbObjectModel> create, string tableColumn = null)
+				: base(name)
+			{
+				this.query = query;
+				this.create = create;
+				this.tableColumn = tableColumn;
+			}
+
+			public override string GetQuery(string database)
+			{
+				return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, ServerInfo), database.Replace("'", "''"));
+			}
+
+			public override void Read(IDataReader reader)
+			{
+				IDbObjectModel database = Context.GetRootModel(DbObjectType.Database);
+				IDbObjectModel model = create(Context, reader);
+				model.RootUID = model.ParentUID = database.UID;
+				model.Parent = GetReference(database.Name, DbObjectType.Database);
+				if (tableColumn != null)
+					ReadAndAddReference(model, DbObjectType.Table, DbObjectReferenceType.Normal, reader, tableColumn);
+				AddModel(model);
+			}
+		}
+
+		private class ColumnsReader : ServerReaderBase
+		{
+			private readonly DbObjectType parentType;
+			private IDescribeModelCollection parents;
+			private int position;
+
+			public ColumnsReader(DbObjectType parentType, string parentReader)
+				: base("Columns of " + parentType)
+			{
+				this.parentType = parentType;
+				AddDependency(parentReader);
+			}
+
+			public override string GetQuery(string database)
+			{
+				return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT table_name, column_name, column_type, is_nullable FROM information_schema.columns WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name, ordinal_position", ServerInfo), database.Replace("'", "''"));
+			}
+
+			public override void BeforeFetch()
+			{
+				base.BeforeFetch();
+				parents = Context.GetCollection(this, parentType);
+				position = 0;
+			}
+
+			public override void Read(IDataReader reader)
+			{
+				IDbObjectModel parent = FindModelByName(parents, GetValue<string>(reader, "table_name"), ref position);
+				if (parent == null)
+					return;
+				MySqlColumnModel column = new MySqlColumnModel(new ObjectModelName(Context.NameConverter, GetValue<string>(reader, "column_name")), ParentLocation);
+				column.Nullable = GetValue<string>(reader, "is_nullable") == "YES";
+				column.DataType = new DbObjectReference { Name = GetValue<string>(reader, "column_type"), ObjectType = DbObjectType.DataType };
+				column.RootUID = parent.RootUID;
+				column.ParentUID = parent.UID;
+				column.Parent = GetReference(parent.Name, parent.Type);
+				AddModel(column, parentType);
+			}
+		}
+	}
+}
