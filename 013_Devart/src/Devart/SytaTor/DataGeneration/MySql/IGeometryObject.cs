@@ -33,14 +33,14 @@ namespace Devart.SytaTor.DataGeneration.MySql
         /// </summary>
         public static GeometryCollection Parse(string val, ref int startIndex)
         {
-            if (startIndex >= val.Length || !val.Substring(startIndex, Geometry.GeometryCollectionTypeName.Length).Equals(Geometry.GeometryCollectionTypeName))
+            if (startIndex >= val.Length || !val.Substring(startIndex, GeometryHelper.GeometryCollectionTag.Length).Equals(GeometryHelper.GeometryCollectionTag))
             {
                 throw new ArgumentException("Invalid geometrycollection format");
             }
 
             // Advances by the length of the multipolygon type name, not the collection type name,
             // so the later search for '(' has to absorb the difference.
-            startIndex += Geometry.MultiPolygonTypeName.Length;
+            startIndex += GeometryHelper.MultiPolygonTag.Length;
 
             startIndex = val.IndexOf('(', startIndex);
             if (startIndex < 0)
@@ -54,9 +54,9 @@ namespace Devart.SytaTor.DataGeneration.MySql
             int nextPointIndex = startIndex;
             while (val.Length > startIndex)
             {
-                // Any shape type can be nested here. Geometry.Parse picks the shape type and
+                // Any shape type can be nested here. GeometryHelper.ParseGeometry picks the shape type and
                 // leaves startIndex on that shape's closing bracket.
-                var obj = Geometry.Parse(val, ref startIndex);
+                var obj = GeometryHelper.ParseGeometry(val, ref startIndex);
                 if (obj == null)
                 {
                     throw new ArgumentException("Invalid geometrycollection format");
@@ -100,15 +100,15 @@ namespace Devart.SytaTor.DataGeneration.MySql
 
         public static GeometryCollection Parse(byte[] val, ref int startIndex)
         {
-            Geometry.ParseByteArrayTypeAndSrid(GeometryType.GeometryCollection, val, ref startIndex, "Invalid geometrycollection WKB format");
+            GeometryHelper.ReadHeader(GeometryType.GeometryCollection, val, ref startIndex, "Invalid geometrycollection WKB format");
             // The item count comes from the stream. Each item carries its own byte order and type
-            // header, which Geometry.Parse reads.
-            int geometriesCount = Geometry.ParseByteArrayInt(val, ref startIndex, "Invalid geometrycollection WKB format");
+            // header, which GeometryHelper.ReadGeometry reads.
+            int geometriesCount = GeometryHelper.ReadCount(val, ref startIndex, "Invalid geometrycollection WKB format");
 
             var geometries = new List<IGeometryObject>();
             while (geometriesCount-- > 0)
             {
-                var geometryCollectionItem = Geometry.Parse(val, ref startIndex);
+                var geometryCollectionItem = GeometryHelper.ReadGeometry(val, ref startIndex);
                 geometries.Add(geometryCollectionItem);
             }
 
@@ -122,14 +122,14 @@ namespace Devart.SytaTor.DataGeneration.MySql
             var resultList = new List<byte>() { 1 };
             resultList.AddRange(BitConverter.GetBytes((int)GeometryType.GeometryCollection));
 
-            Geometry.AddBytesArray(resultList, _geometries);
+            GeometryHelper.AppendBinary(resultList, _geometries);
 
             return resultList.ToArray();
         }
 
         public override string ToString()
         {
-            return $"{Geometry.GeometryCollectionTypeName}({ContentToString()})";
+            return $"{GeometryHelper.GeometryCollectionTag}({ContentToString()})";
         }
 
         public string ContentToString()

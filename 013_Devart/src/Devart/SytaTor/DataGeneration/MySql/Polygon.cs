@@ -25,12 +25,12 @@ namespace Devart.SytaTor.DataGeneration.MySql
         /// </summary>
         public static Polygon Parse(string val, ref int startIndex)
         {
-            if (startIndex >= val.Length || !val.Substring(startIndex, Geometry.PolygonTypeName.Length).Equals(Geometry.PolygonTypeName))
+            if (startIndex >= val.Length || !val.Substring(startIndex, GeometryHelper.PolygonTag.Length).Equals(GeometryHelper.PolygonTag))
             {
                 throw new ArgumentException("Invalid geometry polygon format");
             }
 
-            startIndex += Geometry.PolygonTypeName.Length;
+            startIndex += GeometryHelper.PolygonTag.Length;
 
             var lineStrings = new List<LinearRing>();
             startIndex = val.IndexOf('(', startIndex);
@@ -43,8 +43,8 @@ namespace Devart.SytaTor.DataGeneration.MySql
 
             while (val.Length > startIndex)
             {
-                var lineString = Geometry.ParseLineString(val, ref startIndex); ;
-                lineStrings.Add(LinearRing.ParseRing(lineString));
+                var lineString = GeometryHelper.ReadParenthesized(val, ref startIndex);
+                lineStrings.Add(LinearRing.Parse(lineString));
 
                 startIndex++;
                 int commaIndex = val.IndexOf(',', startIndex);
@@ -75,15 +75,15 @@ namespace Devart.SytaTor.DataGeneration.MySql
 
         public static Polygon Parse(byte[] val, ref int startIndex)
         {
-            Geometry.ParseByteArrayTypeAndSrid(GeometryType.Polygon, val, ref startIndex, "Invalid geometry polygon WKB format");
-            int linestringCount = Geometry.ParseByteArrayInt(val, ref startIndex, "Invalid geometry polygon WKB format");
+            GeometryHelper.ReadHeader(GeometryType.Polygon, val, ref startIndex, "Invalid geometry polygon WKB format");
+            int linestringCount = GeometryHelper.ReadCount(val, ref startIndex, "Invalid geometry polygon WKB format");
 
             var lineList = new List<LinearRing>();
             while (linestringCount-- > 0)
             {
                 // Rings are read as bare point lists, which matches how WKB encodes the rings of a
                 // polygon.
-                var linestring = LinearRing.ParseRing(val, ref startIndex);
+                var linestring = LinearRing.FromBinary(val, ref startIndex);
                 lineList.Add(linestring);
             }
 
@@ -95,19 +95,19 @@ namespace Devart.SytaTor.DataGeneration.MySql
             var resultList = new List<byte>() { 1 };
             resultList.AddRange(BitConverter.GetBytes((int)GeometryType.Polygon));
 
-            Geometry.AddBytesArray(resultList, _lineStrings);
+            GeometryHelper.AppendBinary(resultList, _lineStrings);
 
             return resultList.ToArray();
         }
 
         public override string ToString()
         {
-            return $"{Geometry.PolygonTypeName}({ContentToString()})";
+            return $"{GeometryHelper.PolygonTag}({ContentToString()})";
         }
 
         public string ContentToString()
         {
-            return Geometry.GetContentString(_lineStrings);
+            return GeometryHelper.JoinContents(_lineStrings);
         }
     }
 }

@@ -1,0 +1,21 @@
+namespace Devart.SytaTor.DataGeneration
+{
+	/// <summary>
+	/// Texts of the data generator; generators name their display name and description here by property name (DgInfo).
+	/// </summary>
+	public static class DataGeneratorSR
+	{
+		public static string GeneratorNameInt => "int";
+		public static string GeneratorDescriptionInt => "Fills INT columns with random integers from the given range.";
+		public static string GeneratorNameSmallInt => "smallint";
+		public static string GeneratorDescriptionSmallInt => "Fills SMALLINT columns with random integers from the given range.";
+		public static string GeneratorNameTinyint => "tinyint";
+		public static string GeneratorDescriptionTinyint => "Fills TINYINT columns with random integers from the given range.";
+		public static string GeneratorNameBigint => "bigint";
+		public static string GeneratorDescriptionBigint => "Fills BIGINT columns with random integers from the given range.";
+		public static string GeneratorNameChar => "String";
+		public static string GeneratorDescriptionChar => "Fills character columns with random text of the given length.";
+		public static string ValidationMinCannotBeLessThanMinAllowed => "The minimum value cannot be less than {0}.";
+		public static string ValidationMaxCannotBeMoreThanMaxAllowed => "The maximum value cannot be greater than {0}.";
+	}
+}

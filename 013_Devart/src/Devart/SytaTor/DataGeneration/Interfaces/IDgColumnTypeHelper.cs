@@ -1,0 +1,12 @@
+namespace Devart.SytaTor.DataGeneration.Interfaces
+{
+	/// <summary>
+	/// Provider knowledge about column types that options and generators need.
+	/// </summary>
+	public interface IDgColumnTypeHelper
+	{
+		bool IsUnsigned(DgColumnType columnType);
+
+		int GetPreferredMaxSize(DgColumnType columnType);
+	}
+}
