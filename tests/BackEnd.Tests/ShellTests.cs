@@ -9,7 +9,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void LicenceCheckRefusesWithoutLicence ()
 		{
-			Licensing.TestLicence.Set(null);
+			ShellHost.SetLicence(null);
 			Assert.Throws<LicenseException>(() => LicenseManager.Validate(typeof(Startup.Program)));
 		}
 
