@@ -174,7 +174,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
                 case GeometryType.LineString:
                     return LineString.FromBinary(data, ref position);
                 case GeometryType.Polygon:
-                    return Polygon.Parse(data, ref position);
+                    return Polygon.FromBinary(data, ref position);
                 case GeometryType.MultiPoint:
                     return MultiPoint.FromBinary(data, ref position);
                 case GeometryType.MultiLineString:
@@ -182,7 +182,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
                 case GeometryType.MultiPolygon:
                     return MultiPolygon.FromBinary(data, ref position);
                 case GeometryType.GeometryCollection:
-                    return GeometryCollection.Parse(data, ref position);
+                    return GeometryCollection.FromBinary(data, ref position);
                 default:
                     throw new ArgumentException("Invalid geometry WKB format");
             }

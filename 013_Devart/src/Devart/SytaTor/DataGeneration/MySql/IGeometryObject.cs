@@ -92,13 +92,13 @@ namespace Devart.SytaTor.DataGeneration.MySql
         /// <summary>
         /// Parses a WKB geometry collection from the start of the array.
         /// </summary>
-        public static GeometryCollection Parse(byte[] val)
+        public static GeometryCollection FromBinary(byte[] val)
         {
             int startIndex = 0;
-            return Parse(val, ref startIndex);
+            return FromBinary(val, ref startIndex);
         }
 
-        public static GeometryCollection Parse(byte[] val, ref int startIndex)
+        public static GeometryCollection FromBinary(byte[] val, ref int startIndex)
         {
             GeometryHelper.ReadHeader(GeometryType.GeometryCollection, val, ref startIndex, "Invalid geometrycollection WKB format");
             // The item count comes from the stream. Each item carries its own byte order and type

@@ -89,7 +89,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
                 {
                     builder.Append(",");
                 }
-                builder.Append(point.ToString());
+                builder.Append(point.ContentToString());
             }
             return builder.ToString();
         }

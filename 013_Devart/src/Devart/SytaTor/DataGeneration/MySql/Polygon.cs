@@ -67,13 +67,13 @@ namespace Devart.SytaTor.DataGeneration.MySql
             return new Polygon(lineStrings);
         }
 
-        public static Polygon Parse(byte[] val)
+        public static Polygon FromBinary(byte[] val)
         {
             int startIndex = 0;
-            return Parse(val, ref startIndex);
+            return FromBinary(val, ref startIndex);
         }
 
-        public static Polygon Parse(byte[] val, ref int startIndex)
+        public static Polygon FromBinary(byte[] val, ref int startIndex)
         {
             GeometryHelper.ReadHeader(GeometryType.Polygon, val, ref startIndex, "Invalid geometry polygon WKB format");
             int linestringCount = GeometryHelper.ReadCount(val, ref startIndex, "Invalid geometry polygon WKB format");

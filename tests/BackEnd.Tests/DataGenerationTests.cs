@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Core.Generators;
+using Devart.SytaTor.DataGeneration.Generators;
+using Devart.SytaTor.DataGeneration.Generators.MySql;
+using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Serialization;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	public class DataGenerationTests
+	{
+		private sealed class TypeHelper : IDgColumnTypeHelper
+		{
+			public bool IsUnsigned (DgColumnType columnType) { return columnType.Unsigned; }
+
+			public int GetPreferredMaxSize (DgColumnType columnType) { return columnType.Length; }
+		}
+
+		private static IIocContainer Container ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new TypeHelper());
+			return container;
+		}
+
+		private static object[] Take (DataGenerator<short> generator, int count)
+		{
+			DgContext context = new DgContext();
+			return Enumerable.Range(0, count).Select(i => { context.RowIndex = i; return generator.Next(context); }).ToArray();
+		}
+
+		private static MySqlTinyIntegerGeneratorOptions TinyInt (bool unsigned, int precision = 4)
+		{
+			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new TypeHelper());
+			DgColumn column = new DgColumn("age", new DgColumnType("tinyint", precision: precision) { Unsigned = unsigned });
+			return new MySqlTinyIntegerGeneratorOptions(column, new DgSettings { Seed = 7, NullsPercentage = 0 });
+		}
+
+		[Fact]
+		public void IntegersStayInTheColumnsRange ()
+		{
+			object[] signed = Take(new MySqlTinyIntegerGenerator(TinyInt(false)), 2000);
+			Assert.All(signed, v => Assert.InRange((short)v, (short)-128, (short)127));
+			Assert.Contains(signed, v => (short)v < 0);
+
+			object[] unsigned = Take(new MySqlTinyIntegerGenerator(TinyInt(true)), 2000);
+			Assert.All(unsigned, v => Assert.InRange((short)v, (short)0, (short)255));
+			Assert.Contains(unsigned, v => (short)v > 127);
+
+			// tinyint(1) is a boolean column.
+			Assert.All(Take(new MySqlTinyIntegerGenerator(TinyInt(false, 1)), 200), v => Assert.InRange((short)v, (short)0, (short)1));
+		}
+
+		[Fact]
+		public void AskedRangeIsKeptAndBothEndsComeUp ()
+		{
+			MySqlTinyIntegerGeneratorOptions options = TinyInt(true);
+			options.MinValue = 10;
+			options.MaxValue = 12;
+			object[] values = Take(new MySqlTinyIntegerGenerator(options), 300);
+			Assert.Equal(new short[] { 10, 11, 12 }, values.Cast<short>().Distinct().OrderBy(v => v));
+		}
+
+		[Fact]
+		public void OneSeedGivesOneSequence ()
+		{
+			object[] first = Take(new MySqlTinyIntegerGenerator(TinyInt(false)), 100);
+			object[] second = Take(new MySqlTinyIntegerGenerator(TinyInt(false)), 100);
+			Assert.Equal(first, second);
+
+			MySqlTinyIntegerGeneratorOptions other = TinyInt(false);
+			other.Seed = 8;
+			Assert.NotEqual(first, Take(new MySqlTinyIntegerGenerator(other), 100));
+		}
+
+		[Fact]
+		public void NullsComeInTheAskedShare ()
+		{
+			MySqlTinyIntegerGeneratorOptions options = TinyInt(false);
+			options.NullsPercentage = 30;
+			int nulls = Take(new MySqlTinyIntegerGenerator(options), 4000).Count(v => v is DBNull);
+			Assert.InRange(nulls, 1000, 1400);
+		}
+
+		[Fact]
+		public void UniqueValuesRunOutWithAnError ()
+		{
+			MySqlTinyIntegerGeneratorOptions options = TinyInt(false, 1);
+			options.IsUnique = true;
+			MySqlTinyIntegerGenerator generator = new MySqlTinyIntegerGenerator(options);
+			Assert.Equal(2, Take(generator, 2).Distinct().Count());
+			Assert.Throws<InvalidOperationException>(() => generator.Next(new DgContext()));
+		}
+
+		[Fact]
+		public void StringsFitTheColumnsLength ()
+		{
+			DgColumn column = new DgColumn("name", new DgColumnType("varchar", length: 12));
+			MySqlVarcharGeneratorOptions options = new MySqlVarcharGeneratorOptions(Container(), column);
+			Assert.Equal(12, options.MaxLength);
+			MySqlVarcharGenerator generator = new MySqlVarcharGenerator(options);
+			string[] values = Enumerable.Range(0, 500).Select(i => (string)generator.Next(new DgContext())).ToArray();
+			Assert.All(values, v => Assert.InRange(v.Length, 1, 12));
+			Assert.All(values, v => Assert.False(v.EndsWith(" ")));
+
+			// TEXT takes up to 65535 characters whatever its declared length.
+			Assert.Equal(65535, new MySqlVarcharGeneratorOptions(Container(), new DgColumn("t", new DgColumnType("text"))).MaxAllowedLength);
+		}
+
+		[Theory]
+		[InlineData("POINT(1 2)")]
+		[InlineData("LINESTRING(0 0,1 1,2 3.5)")]
+		[InlineData("POLYGON((0 0,4 0,4 4,0 0),(1 1,2 1,2 2,1 1))")]
+		[InlineData("MULTIPOINT(1 2,3 4)")]
+		[InlineData("MULTILINESTRING((0 0,1 1),(2 2,3 3))")]
+		[InlineData("MULTIPOLYGON(((0 0,1 0,1 1,0 0)),((5 5,6 5,6 6,5 5)))")]
+		[InlineData("GEOMETRYCOLLECTION(POINT(1 2),LINESTRING(0 0,1 1))")]
+		public void GeometryWktAndWkbRoundTrip (string wkt)
+		{
+			int position = 0;
+			Geometry geometry = Geometry.Parse(wkt, ref position);
+			Assert.Equal(wkt, geometry.ToString());
+			Assert.Equal(wkt, Geometry.FromBinary(geometry.ToBinary()).ToString());
+		}
+
+		[Fact]
+		public void BadGeometryIsRefused ()
+		{
+			int position = 0;
+			Assert.Throws<ArgumentException>(() => Geometry.Parse("CIRCLE(1 2)", ref position));
+			Assert.Throws<ArgumentException>(() => Geometry.FromBinary(new byte[] { 1, 9, 0, 0, 0, 0, 0, 0, 0 }));
+		}
+
+		[Fact]
+		public void ProjectDocumentRoundTrip ()
+		{
+			MySqlTinyIntegerGeneratorOptions options = TinyInt(true);
+			options.MinValue = 3;
+			options.MaxValue = 9;
+			options.NullsPercentage = 5;
+			DgDocument document = new DgDocument { Connection = "Server=localhost", Database = "shop" };
+			document.Tables.Add(new DgDocumentTable { Name = "people", RowCount = 25 });
+			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "age", DataType = "tinyint unsigned", Generator = typeof(MySqlTinyIntegerGenerator).GUID.ToString(), Options = options });
+
+			StringWriter text = new StringWriter();
+			document.Save(text);
+			DgDocument loaded = DgDocument.Load(new StringReader(text.ToString()));
+
+			Assert.Equal("shop", loaded.Database);
+			DgDocumentTable table = Assert.Single(loaded.Tables);
+			Assert.Equal(25, table.RowCount);
+			MySqlTinyIntegerGeneratorOptions loadedOptions = Assert.IsType<MySqlTinyIntegerGeneratorOptions>(Assert.Single(table.Columns).Options);
+			Assert.Equal((short)3, loadedOptions.MinValue);
+			Assert.Equal((short)9, loadedOptions.MaxValue);
+			Assert.Equal(5, loadedOptions.NullsPercentage);
+			Assert.Throws<InvalidDataException>(() => DgDocument.Load(new StringReader("<Other />")));
+		}
+	}
+}
