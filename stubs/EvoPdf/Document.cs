@@ -1,0 +1,209 @@
+// Stand-in for EvoPdf (HTML-to-PDF renderer, not to be had): only the members the Documenter calls.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
+
+namespace EvoPdf
+{
+	/// <summary>
+	/// A PDF document built page by page; Save writes it through PDFsharp with its pages, text,
+	/// footer, outline and internal links.
+	/// </summary>
+	public class Document
+	{
+		private const float BaseFontSize = 14f;
+
+		private static readonly object FontLock = new object();
+
+		private readonly List<PdfPage> pages = new List<PdfPage>();
+
+		private readonly List<Bookmark> bookmarks = new List<Bookmark>();
+
+		private readonly XGraphics measure;
+
+		public Document()
+		{
+			lock (FontLock)
+			{
+				if (GlobalFontSettings.FontResolver == null)
+				{
+					StandInFontResolver resolver = new StandInFontResolver();
+					if (!resolver.HasFont)
+					{
+						throw new PdfDocumentException("No TrueType font was found to write the PDF with.", null);
+					}
+					GlobalFontSettings.FontResolver = resolver;
+				}
+			}
+			measure = XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards);
+		}
+
+		public ViewerPreferences ViewerPreferences { get; } = new ViewerPreferences();
+
+		public string LicenseKey { get; set; }
+
+		public Template Footer { get; private set; }
+
+		public PdfPage AddPage()
+		{
+			PdfPage page = new PdfPage(this);
+			pages.Add(page);
+			return page;
+		}
+
+		public Template AddFooterTemplate(float height)
+		{
+			Footer = new Template(height);
+			return Footer;
+		}
+
+		public Bookmark AddBookmark(string text, ExplicitDestination destination)
+		{
+			Bookmark bookmark = new Bookmark(text, destination);
+			bookmarks.Add(bookmark);
+			return bookmark;
+		}
+
+		public Bookmark AddBookmark(string text, ExplicitDestination destination, Bookmark parentBookmark)
+		{
+			Bookmark bookmark = new Bookmark(text, destination);
+			parentBookmark.ChildNodes.Add(bookmark);
+			return bookmark;
+		}
+
+		public void Save(string fileName)
+		{
+			try
+			{
+				using (PdfDocument pdf = new PdfDocument())
+				{
+					pdf.PageMode = ViewerPreferences.PageMode == ViewerPageMode.UseOutlines ? PdfPageMode.UseOutlines : PdfPageMode.UseNone;
+					Dictionary<PdfPage, PdfSharp.Pdf.PdfPage> written = new Dictionary<PdfPage, PdfSharp.Pdf.PdfPage>();
+					foreach (PdfPage page in pages)
+					{
+						PdfSharp.Pdf.PdfPage pdfPage = pdf.AddPage();
+						pdfPage.Width = XUnit.FromPoint(page.DrawnWidth);
+						pdfPage.Height = XUnit.FromPoint(page.DrawnHeight);
+						using (XGraphics graphics = XGraphics.FromPdfPage(pdfPage))
+						{
+							foreach (TextRun run in page.Runs)
+							{
+								graphics.DrawString(run.Text, CreateFont(run.Size, run.Bold), XBrushes.Black, run.X, run.Y, XStringFormats.TopLeft);
+							}
+							DrawFooter(graphics, page);
+						}
+						written[page] = pdfPage;
+					}
+					for (int i = 0; i < pages.Count; i++)
+					{
+						foreach (InternalLinkElement link in pages[i].Links.Where(l => l.LinkDestination.DestPage != null && written.ContainsKey(l.LinkDestination.DestPage)))
+						{
+							RectangleF r = link.LinkRectangle;
+							XRect area = new XRect(r.X, pages[i].DrawnHeight - r.Bottom, r.Width, r.Height);
+							written[pages[i]].AddDocumentLink(new PdfSharp.Pdf.PdfRectangle(area), pages.IndexOf(link.LinkDestination.DestPage) + 1);
+						}
+					}
+					AddOutlines(pdf.Outlines, bookmarks, written);
+					pdf.Save(fileName);
+				}
+			}
+			catch (PdfDocumentException)
+			{
+				throw;
+			}
+			catch (Exception exception)
+			{
+				throw new PdfDocumentException(exception.Message, exception);
+			}
+		}
+
+		public void Close()
+		{
+			measure.Dispose();
+		}
+
+		/// <summary>
+		/// Lays the element's text out from the top of the page at the page's width (the HTML
+		/// viewer width is scaled onto it), moving on to new pages as each fills.
+		/// </summary>
+		internal void LayOut(PdfPage page, HtmlToPdfElement element)
+		{
+			float left = page.Margins.Left + element.X;
+			float right = page.DrawnWidth - page.Margins.Right;
+			float bottom = page.DrawnHeight - page.Margins.Bottom - (Footer != null ? Footer.Height : 0f);
+			float scale = Math.Min(1f, (right - left) / Math.Max(1, element.HtmlViewerWidth));
+			float y = page.Margins.Top + element.Y;
+			float x = left;
+			float lineHeight = 0f;
+			Dictionary<string, string> noAttributes = new Dictionary<string, string>();
+			foreach (HtmlWord word in HtmlTextReader.Read(element.GetHtml()))
+			{
+				float size = Math.Max(5f, BaseFontSize * scale * word.SizeFactor);
+				XFont font = CreateFont(size, word.Bold);
+				float width = (float)measure.MeasureString(word.Text + " ", font).Width;
+				float height = size * 1.35f;
+				if (word.NewLine || x + width > right && x > left)
+				{
+					y += lineHeight == 0f && word.NewLine ? 0f : (lineHeight == 0f ? height : lineHeight);
+					x = left;
+					lineHeight = 0f;
+				}
+				if (y + height > bottom && y > page.Margins.Top)
+				{
+					PdfPage next = page.CreateNext();
+					pages.Insert(pages.IndexOf(page) + 1, next);
+					page = next;
+					y = page.Margins.Top;
+				}
+				page.Runs.Add(new TextRun { Text = word.Text, X = x, Y = y, Size = size, Bold = word.Bold });
+				if (!string.IsNullOrEmpty(word.Href) && word.Text.Trim().Length > 0)
+				{
+					noAttributes["href"] = word.Href;
+					element.HtmlElementsMappingOptions.HtmlElementsMappingResult.Add(new HtmlElementMapping(noAttributes, new[] { new PdfRectangle(page, new RectangleF(x, y, width, height)) }));
+				}
+				x += width;
+				lineHeight = Math.Max(lineHeight, height);
+			}
+		}
+
+		private void DrawFooter(XGraphics graphics, PdfPage page)
+		{
+			if (Footer == null)
+			{
+				return;
+			}
+			float left = page.Margins.Left;
+			float top = page.DrawnHeight - page.Margins.Bottom - Footer.Height;
+			foreach (HtmlToPdfElement element in Footer.Elements)
+			{
+				string text = string.Join(" ", HtmlTextReader.Read(element.GetHtml()).Select(w => w.Text));
+				float size = Math.Max(5f, BaseFontSize * Math.Min(1f, (page.DrawnWidth - left - page.Margins.Right) / Math.Max(1, element.HtmlViewerWidth)));
+				graphics.DrawString(text, CreateFont(size, false), XBrushes.Gray, left, top + (Footer.Height - size) / 2, XStringFormats.TopLeft);
+			}
+		}
+
+		private static void AddOutlines(PdfOutlineCollection outlines, List<Bookmark> items, Dictionary<PdfPage, PdfSharp.Pdf.PdfPage> written)
+		{
+			foreach (Bookmark bookmark in items)
+			{
+				PdfSharp.Pdf.PdfPage target;
+				if (bookmark.Destination == null || bookmark.Destination.DestPage == null || !written.TryGetValue(bookmark.Destination.DestPage, out target))
+				{
+					continue;
+				}
+				PdfOutline outline = outlines.Add(bookmark.Text ?? string.Empty, target, true);
+				AddOutlines(outline.Outlines, bookmark.ChildNodes, written);
+			}
+		}
+
+		private static XFont CreateFont(float size, bool bold)
+		{
+			return new XFont(StandInFontResolver.Family, size, bold ? XFontStyleEx.Bold : XFontStyleEx.Regular);
+		}
+	}
+}

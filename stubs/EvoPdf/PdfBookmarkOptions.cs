@@ -1,0 +1,8 @@
+// Stand-in for EvoPdf (HTML-to-PDF renderer, not to be had): only the members the Documenter calls.
+namespace EvoPdf
+{
+	public class PdfBookmarkOptions
+	{
+		public bool AutoBookmarksEnabled { get; set; }
+	}
+}

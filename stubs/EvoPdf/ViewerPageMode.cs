@@ -1,0 +1,9 @@
+// Stand-in for EvoPdf (HTML-to-PDF renderer, not to be had): only the members the Documenter calls.
+namespace EvoPdf
+{
+	public enum ViewerPageMode
+	{
+		UseNone,
+		UseOutlines
+	}
+}
