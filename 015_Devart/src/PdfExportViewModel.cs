@@ -14,6 +14,7 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
 using DocumenterOptions;
+using Devart.ComponentModel.MVVM;
 
 internal class PdfExportViewModel : ViewModelBase
 {

@@ -1,5 +1,5 @@
 using System.IO;
-using IKNhT3t3dLIvPp0ppgq;
+using DocModelOperations;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
 

@@ -7,6 +7,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.ComponentModel.MVVM;
 
 namespace DataConnectionSelection
 {

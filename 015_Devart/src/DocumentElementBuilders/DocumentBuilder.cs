@@ -10,7 +10,6 @@ using Documenter.Markdown.Links;
 using Documenter.Markdown.Tables;
 using Documenter.Markdown.Sections;
 using MarkdownTables;
-using TextBuilders;
 
 namespace DocumentElementBuilders
 {

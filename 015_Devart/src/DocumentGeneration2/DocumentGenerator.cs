@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Devart.SytaTor.Documenter;
 using Devart.Shell.Common;
+using Devart.ComponentModel.MVVM;
 namespace DocumentGeneration2 {
   /// <summary>
   /// Produces one HTML page as a string, either the cover page or the page of a single

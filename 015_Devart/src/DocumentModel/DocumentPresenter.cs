@@ -17,6 +17,7 @@ using Documenter.Events.Objects;
 using Preview;
 using ResourceUrls;
 using ViewInitialization;
+using Devart.ComponentModel.MVVM;
 
 namespace DocumentModel
 {

@@ -19,7 +19,7 @@ using DocumentElementBuilders;
 using OptionGroups;
 using PathResolution;
 using ProjectTitles;
-using tWOiKuwDaUlNc7bAo1;
+using GenerationWorkflow;
 
 namespace DocumentationGenerator
 {

@@ -7,7 +7,7 @@ using HtmlFooter;
 using HtmlRendering;
 using DocumentLayout;
 using Devart.SytaTor.Documenter;
-using Devart.Shell.ServiceManager;
+using Devart.Shell;
 
 namespace DocumenterHtml2
 {

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.Documenter.Model;
 using Devart.Shell.Common;
+using Devart.ComponentModel.MVVM;
 
 namespace DocumenterOptions
 {

@@ -18,6 +18,7 @@ using Devart.Shell.Common.Utils;
 using MarkdownViews;
 using NEojlbticQcCpMB0pXS;
 using OutputViews;
+using Devart.ComponentModel.MVVM;
 
 namespace DocumenterUI
 {

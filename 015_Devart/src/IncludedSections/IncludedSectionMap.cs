@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using Devart.SytaTor.Documenter;
-using Devart.SytaTor.Utils;
 using Devart.Shell;
 
 namespace IncludedSections

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using IKNhT3t3dLIvPp0ppgq;
+using DocModelOperations;
 using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.Model;
@@ -16,17 +16,17 @@ namespace MarkdownTables
 	/// </summary>
 	internal class MarkdownTableBuilder : IElementBuilder
 	{
-		private IKNhT3t3dLIvPp0ppgq.IDocNameFormatter linkResolver;
+		private IDocNameFormatter linkResolver;
 		private IHtmlImageProvider imageProvider;
 		private string descriptionHeader = DocumenterSR.DescriptionColumn;
         private IEnumerable<object> list;
 
-        public IKNhT3t3dLIvPp0ppgq.IDocNameFormatter GetLinkResolver()
+        public IDocNameFormatter GetLinkResolver()
         {
             return linkResolver;
         }
 
-        public void SetLinkResolver(IKNhT3t3dLIvPp0ppgq.IDocNameFormatter value)
+        public void SetLinkResolver(IDocNameFormatter value)
         {
             linkResolver = value;
         }

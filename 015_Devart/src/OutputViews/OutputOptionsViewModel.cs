@@ -7,6 +7,7 @@ using Devart.SytaTor.Documenter.Model;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
 using DocumenterOptions;
+using Devart.ComponentModel.MVVM;
 
 namespace OutputViews
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Devart.SytaTor.Documenter;
-using IKNhT3t3dLIvPp0ppgq;
+using DocModelOperations;
 
 namespace PathResolution
 {

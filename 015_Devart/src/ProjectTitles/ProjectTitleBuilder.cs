@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using IKNhT3t3dLIvPp0ppgq;
+using DocModelOperations;
 
 namespace ProjectTitles
 {

@@ -1,5 +1,6 @@
 using Devart.Shell.Common;
 using Devart.SytaTor.Documenter;
+using Devart.ComponentModel.MVVM;
 
 namespace PropertyWrappers
 {

@@ -1,5 +1,4 @@
 using Devart.SytaTor.Documenter;
-using Devart.SytaTor.Documenter.Elements;
 namespace App.Bindings
 {
     internal static class DocumentBindingExtensions

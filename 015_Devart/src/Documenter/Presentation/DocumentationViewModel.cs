@@ -10,6 +10,7 @@ namespace Documenter.Presentation
 	using Devart.Shell.Interfaces;
 	using App.Bindings;
 	using ResourceUrls;
+	using Devart.ComponentModel.MVVM;
 
 	class DocumentationViewModel : ViewModelBase, IBindable
 	{

@@ -10,6 +10,7 @@ using Devart.Shell;
 using DocumentationGenerator;
 using Documenter.Generation;
 using DocumenterPdfExport;
+using GenerationWorkflow;
 
 namespace App.Documentation.Export
 {

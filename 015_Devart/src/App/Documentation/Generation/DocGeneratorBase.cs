@@ -8,6 +8,7 @@ using App.Documentation.Utilities;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Repository;
 using ResourceUrls;
+using GenerationWorkflow;
 
 namespace App.Documentation.Generation
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Repository;
-using Devart.Shell.ServiceManager;
+using Devart.Shell;
 
 namespace App.Documentation.Utilities
 {

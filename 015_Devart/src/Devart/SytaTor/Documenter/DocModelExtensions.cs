@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Devart.SytaTor.Documenter.DocModels;
 
 namespace Devart.SytaTor.Documenter
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Devart.Shell.Wizards;
 
 namespace Devart.SytaTor.Documenter
 {

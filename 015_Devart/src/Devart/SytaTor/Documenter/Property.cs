@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Devart.SytaTor.Interfaces;
 
 namespace Devart.SytaTor.Documenter
 {

@@ -1,3 +1,5 @@
+using DocModelOperations;
+
 namespace Documenter.Markdown.Links
 {
     internal class ModelListBuilder : Devart.SytaTor.Documenter.IElementBuilder

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Devart.SytaTor.Documenter.Interfaces;
 using Devart.Shell.Common;
+using Devart.ComponentModel.MVVM;
 
 namespace Devart.SytaTor.Documenter.SectionToInclude
 {

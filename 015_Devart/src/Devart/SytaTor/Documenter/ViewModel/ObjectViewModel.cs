@@ -9,6 +9,7 @@ namespace Devart.SytaTor.Documenter.ViewModel
     using Devart.SytaTor.Documenter.SectionToInclude;
     using Devart.Shell;
     using Devart.Shell.Common;
+    using Devart.ComponentModel.MVVM;
     using global::App.Bindings;
     using global::Documenter.Events.ObjectViewModels;
     using global::Documenter.Inclusion;
