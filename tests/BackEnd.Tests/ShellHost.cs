@@ -21,6 +21,17 @@ namespace BackEnd.Tests
 			public string Error;
 		}
 
+		/// <summary>
+		/// The test's own licence: a valid one of the edition, or none for null.
+		/// </summary>
+		public static void SetLicence (string edition)
+		{
+			if (edition == null)
+				Licensing.LicenseSession.Manager.Reset();
+			else
+				Licensing.LicenseSession.Manager.SetCurrentState(Licensing.LicenseState.Valid, edition);
+		}
+
 		public static Run Start (string edition, params string[] args)
 		{
 			TextWriter output = Console.Out, error = Console.Error;
@@ -29,7 +40,7 @@ namespace BackEnd.Tests
 			Console.SetError(capturedError);
 			try
 			{
-				Licensing.TestLicence.Set(edition);
+				SetLicence(edition);
 				MainShell shell = new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args });
 				shell.Start();
 				return new Run { Shell = shell, ExitCode = shell.ExitCode, Output = capturedOutput.ToString(), Error = capturedError.ToString() };
