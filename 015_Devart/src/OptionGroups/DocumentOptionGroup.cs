@@ -1,6 +1,6 @@
 namespace OptionGroups
 {
-  using Devart.Shell.Common.OptionGroup;
+  using Devart.Shell;
 
   /// <summary>
   /// Option group for document settings; all behaviour comes from OptionGroup.

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Documenter
     /// <summary>
     /// Represents a strongly typed collections of objects that can be accessed by index
     /// </summary>
-    public class DocModelCollection : DocModel, IDocModelCollection
+    public class DocModelCollection : DocModel, IDocModelCollection, IEnumerable<IDocModel>
     {
         #region Ctor
 
