@@ -11,7 +11,7 @@ namespace Devart.Windows.Forms.XtraGrid
   /// Grid control showing an IDataSource: it shows the rows again when the source's structure changes, and while
   /// the source loads it counts as loading (an empty view then shows no status).
   /// </summary>
-  public class DGridControl : GridControl
+  public class DGridControl : GridControl, IDataView
   {
     private IDataSource data;
     private bool isDataLoading;

@@ -23,7 +23,7 @@ namespace Devart.Windows.Forms.XtraGrid.Views.Grid.Drawing
       var gridControl = View.GridControl as DGridControl;
       if (gridControl == null || View.RowCount != 0 || gridControl.IsDataLoading)
         return;
-      Status status = gridControl.EmptyViewStatusProvider?.GetEmptyViewStatus((DGridView)View);
+      Status status = gridControl.EmptyViewStatusProvider?.GetEmptyViewStatus(gridControl);
       if (string.IsNullOrEmpty(status?.Description))
         return;
       var vi = (GridViewInfo)ee.ViewInfo;
