@@ -51,7 +51,7 @@ namespace Devart.SytaTor.Copilot.History.LiteDB
 					// Messages are sorted by CreatedAt, so their stored order does not matter.
 					var messages = needParseMsgs
 						? d["Messages"].AsArray.Select(m => mapper.Deserialize<HistoryMessage>(m)).OrderBy(m => m.CreatedAt)
-						: Array.Empty<HistoryMessage>();
+						: Enumerable.Empty<HistoryMessage>();
 					// A stored "_type" is rewritten so the metadata always deserializes as
 					// HistorySessionMetadata, whatever type name was saved.
 					var metadata = mapper.Deserialize<HistorySessionMetadata>(ClearMetadataType(d["Metadata"]));
