@@ -1,0 +1,14 @@
+// Stand-in for the AI Assistant service client (the maker's AI service cannot be had): a rating of one answer.
+namespace Devart.SytaTor.Copilot.Client
+{
+	public class FeedbackRequest
+	{
+		public bool IsPositive { get; set; }
+
+		public string LicenseId { get; set; }
+
+		public string Question { get; set; }
+
+		public string Answer { get; set; }
+	}
+}

@@ -1,0 +1,26 @@
+// Stand-in for the AI Assistant service client (the maker's AI service cannot be had): the web search client. No search service is reachable, so a search finds nothing.
+using System;
+using System.Threading.Tasks;
+
+namespace Devart.SytaTor.Copilot.Client.WebSearch
+{
+	public class WebSearchClient
+	{
+		public WebSearchClient(string serviceUrl, string token)
+		{
+			ServiceUrl = serviceUrl;
+			Token = token;
+		}
+
+		public string ServiceUrl { get; }
+
+		public string Token { get; }
+
+		public Task<WebSearchResult> SearchAsync(WebSearchRequest request)
+		{
+			if (request == null || string.IsNullOrEmpty(request.Query))
+				throw new ArgumentException("A search needs a query.", nameof(request));
+			return Task.FromResult(new WebSearchResult { Items = Array.Empty<WebSearchResultItem>() });
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the AI Assistant service client (the maker's AI service cannot be had): one found page.
+namespace Devart.SytaTor.Copilot.Client.WebSearch
+{
+	public class WebSearchResultItem
+	{
+		public string Link { get; set; }
+
+		public string Title { get; set; }
+
+		public string Snippet { get; set; }
+	}
+}
