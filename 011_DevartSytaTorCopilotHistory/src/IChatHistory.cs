@@ -80,6 +80,21 @@ namespace Devart.SytaTor.Copilot.History
 		/// <summary>
 		/// Invalid file access rules
 		/// </summary>
-		UnauthorizedAccess
+		UnauthorizedAccess,
+
+		/// <summary>
+		/// The file could not be opened for another reason
+		/// </summary>
+		Unknown,
+
+		/// <summary>
+		/// The name the assistant's model gives to UnauthorizedAccess
+		/// </summary>
+		Unauthorized = UnauthorizedAccess,
+
+		/// <summary>
+		/// The name the assistant's model gives to FileIsNotReady
+		/// </summary>
+		Locked = FileIsNotReady
 	}
 }

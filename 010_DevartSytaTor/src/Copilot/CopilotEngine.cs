@@ -23,7 +23,7 @@ namespace Devart.SytaTor.Copilot
 			this.assistant = Argument.VerifyNotNull(assistant, "assistant");
 			this.productInfo = Argument.VerifyNotNull(productInfo, "productInfo");
 
-			this.messageRepository = new CopilotMessageRepository();
+			this.messageRepository = new Services.RecentChatMessageSelector();
 		}
 
 		public async Task<IMessageLoadResult> LoadMessageAsync(CopilotSessionModel session, CopilotContext context,
@@ -42,7 +42,7 @@ namespace Devart.SytaTor.Copilot
 			cancellationToken.ThrowIfCancellationRequested();
 
 			// The stored messages are sent as history; the current question is not added here.
-			var userMessages = messageRepository.GetMessages(session);
+			var userMessages = messageRepository.SelectMessages(session);
 
 			WebSearchResult webSearchResult = null;
 			if (webSearch)
@@ -119,7 +119,7 @@ namespace Devart.SytaTor.Copilot
 		{
 			progress.SetProgress(CopilotSR.WebSearchProgress);
 
-			var searcher = new GoogleWebSearcher(container);
+			var searcher = new Services.WebSearchService(container);
 			var webSearchResult = await searcher.SearchAsync(userQuery, conversationId, productInfo, loginToken);
 
 			string documentationSite = "https://docs.vendor.example";
@@ -131,8 +131,8 @@ namespace Devart.SytaTor.Copilot
 			{
 				progress.SetProgress(CopilotSR.DocumentationSearchProgress);
 
-				var searcher2 = new RagProcess(container);
-				var ragResult = await searcher2.RagQueryAsync(userQuery, productInfo, loginToken);
+				var searcher2 = new Services.DocumentationSearchService(container);
+				var ragResult = await searcher2.SearchAsync(userQuery, productInfo, loginToken);
 
 				List<WebSourceItem> items = new List<WebSourceItem>();
 				items.AddRange(ragResult.Items);
@@ -156,7 +156,7 @@ namespace Devart.SytaTor.Copilot
 
 			// NOTE: keep in mind that chat messages are updated from the call below
 			StringBuilder resultText = new StringBuilder();
-			var toolIndexTracker = new ToolCallIndexTracker();
+			var toolIndexTracker = new Services.ToolCallAccumulator();
 
 			IEnumerable<ICopilotChatTool> tools = context.CreateTools();
 
@@ -181,7 +181,7 @@ namespace Devart.SytaTor.Copilot
 				isFinished = false;
 				// Tool call indexes restart with each streamed response, so updates from the
 				// previous pass must not mix with this one.
-				toolIndexTracker.Reset();
+				toolIndexTracker.Clear();
 
 				// Counts characters since the last progress update, e.g. chunks of 1, 2 and 1
 				// characters trigger one update at 4, then the count starts again.
@@ -215,7 +215,7 @@ namespace Devart.SytaTor.Copilot
 
 					foreach (StreamingChatToolCallUpdate toolCallUpdate in result.Update.ToolCallUpdates)
 					{
-						toolIndexTracker.TrackIndex(toolCallUpdate);
+						toolIndexTracker.Append(toolCallUpdate);
 					}
 
 					switch (result.Update.FinishReason)
@@ -224,14 +224,14 @@ namespace Devart.SytaTor.Copilot
 						case null:
 							break;
 						case ChatFinishReason.Length:
-							throw ErrorMessages.ReachedMaximumContextLength();
+							throw CopilotServiceException.Length();
 						case ChatFinishReason.ContentFilter:
-							throw ErrorMessages.FailedToProcess();
+							throw CopilotServiceException.ContentFilter();
 						case ChatFinishReason.ToolCalls:
 							{
 								// Builds the complete tool calls from the partial updates gathered
 								// during this stream.
-								IReadOnlyList<ChatToolCall> toolCallUpdates = toolIndexTracker.FlushPendingMessages();
+								IReadOnlyList<ChatToolCall> toolCallUpdates = toolIndexTracker.GetToolCalls();
 
 								var pendingMessage = new AssistantChatMessage(toolCallUpdates);
 								// Streamed text is attached only when some exists, so a pure
@@ -258,13 +258,13 @@ namespace Devart.SytaTor.Copilot
 							}
 						case ChatFinishReason.FunctionCall:
 							// old models use this value: deprecated
-							throw ErrorMessages.DeprecatedServerApiUsed();
+							throw CopilotServiceException.FunctionCall();
 						case ChatFinishReason.Stop:
 							break;
 						case ChatFinishReason.TokenLimitExceeded:
-							throw ErrorMessages.TokenLimitExceeded();
+							throw CopilotServiceException.TokenLimitExceeded();
 						case ChatFinishReason.StringTooShort:
-							throw ErrorMessages.StringTooShort();
+							throw CopilotServiceException.FromFinishReason(ChatFinishReason.StringTooShort);
 						default:
 							break;
 					}
@@ -295,7 +295,7 @@ namespace Devart.SytaTor.Copilot
 				return tool;
 			}
 
-			throw ErrorMessages.ConcreteToolNotInitialized(toolCall.ToolName);
+			throw CopilotServiceException.UnknownFunction(toolCall.ToolName);
 		}
 
 		private static void AddWebSourcesToMessages(List<ChatMessage> messages, WebSearchResult webSearchResult)
@@ -315,6 +315,6 @@ namespace Devart.SytaTor.Copilot
 
 		private readonly string assistant;
 
-		private readonly ICopilotMessageRepository messageRepository;
+		private readonly Services.IChatMessageSelector messageRepository;
 	}
 }

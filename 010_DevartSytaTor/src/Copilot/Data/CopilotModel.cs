@@ -23,8 +23,8 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
   private readonly IIocContainer container;
   private readonly Lazy<PromptStorage> promptStorage;
 
-  private readonly ChatHistoryRepository chatHistoryRepository;
-  private CopilotClient copilotClient;
+  private readonly DbCopilotStandaloneCallback chatHistoryRepository;
+  private CopilotEngine copilotClient;
   private CopilotSessionModel activeSession;
   private CopilotModelLoadingStatus loadingStatus;
   private UserModel user;
@@ -41,7 +41,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
   public CopilotModel(IIocContainer container)
   {
     this.container = Argument.VerifyNotNull(container, nameof(container));
-    chatHistoryRepository = new ChatHistoryRepository(container);
+    chatHistoryRepository = new DbCopilotStandaloneCallback(container);
     promptStorage = new Lazy<PromptStorage>(() => container.Resolve<PromptStorage>());
   }
 
@@ -119,7 +119,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
 
     // Unauthorized, Locked and Unknown abort without starting a session; Corrupted still continues
     // and opens a session, but reports a Critical result afterwards.
-    var historyLoadStatus = chatHistoryRepository.Load();
+    var historyLoadStatus = chatHistoryRepository.OpenHistory();
     if (historyLoadStatus == ChatHistoryStatus.Unauthorized)
       return new Result(Severity.Error, CopilotSR.HistoryFileUnauthorizedAccess);
     if (historyLoadStatus == ChatHistoryStatus.Locked)
@@ -147,7 +147,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
       if (license.IsExpired)
         return new SignInResult(new LogInException(license.IsTrial ? LogInErrorCode.ExpiredTrial : LogInErrorCode.ExpiredLicense));
 
-      var result = await AuthorizationClient.LogInAsync(container, license.LicenseNumber, userConsent);
+      var result = await CopilotService.LoginAsync(container, license.LicenseNumber, userConsent);
       // The license is refreshed from the returned token before the user model is built, so User
       // always sees the updated license.
       license.UpdateFromToken(result.Token);
@@ -180,10 +180,10 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
       {
         if (User != null)
         {
-          await AuthorizationClient.LogOutAsync(container, User.License.LicenseNumber);
+          await CopilotService.LogoutAsync(container, User.License.LicenseNumber);
           // History is flushed only after a successful server logout; when LogOutAsync throws a
           // LogInException, the flush is skipped.
-          chatHistoryRepository.Flush();
+          chatHistoryRepository.CloseHistory();
         }
         return SignInResult.Success;
       }
@@ -220,7 +220,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
 
     // At most one session with the default name is reused; a new one is created only when none
     // exists.
-    await SetActiveSessionAsync(defaultSession ?? chatHistoryRepository.CreateSession(null));
+    await SetActiveSessionAsync(defaultSession ?? chatHistoryRepository.CreateSessionModell(null));
   }
 
   /// Sets the specified session as active and loads its messages.
@@ -291,7 +291,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
   /// <param name="id">The session to delete.</param>
   internal void DeleteSession(Guid id)
   {
-    chatHistoryRepository.RemoveSession(id);
+    chatHistoryRepository.DeleteSessionModell(id);
   }
 
   /// Retrieves the prompt with the specified name from the prompt storage.
@@ -311,7 +311,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
   }
 
   /// Creates an instance of the Copilot client for the current Assistant.
-  private CopilotClient CreateCopilotInstance() => new (container, Assistant, ServiceManager.Shell.ProductInfo);
+  private CopilotEngine CreateCopilotInstance() => new (container, Assistant, ServiceManager.Shell.ProductInfo);
 
   /// Handles property change notifications for the active session and updates the loading status accordingly.
   private void OnActiveSessionPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Devart.ComponentModel;
-using Devart.SytaTor.Copilot.Data.Account;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.Metadata;
 using Devart.Shell;
@@ -121,7 +120,7 @@ namespace Devart.SytaTor.Copilot.Data
         /// Adds the user message ("u"), then an empty assistant message ("a") filled in by
         /// account.SendMessage; throws if a request is running or the user has no token.
         /// </summary>
-        internal Task SendMessage(BaseAccountModel account, string message, UserModel user, bool isFaq)
+        internal Task SendMessage(CopilotEngine account, string message, UserModel user, bool isFaq)
         {
             if (IsBusy)
             {
@@ -251,7 +250,7 @@ namespace Devart.SytaTor.Copilot.Data
 
                 if (previousMessage != null)
                 {
-                    var feedback = new Devart.SytaTor.Copilot.Data.Account.SupportClient(_container);
+                    var feedback = new Devart.SytaTor.Copilot.Services.FeedbackService(_container);
                     feedback.SendFeedback(isPositive, previousMessage.Message, m.Message);
                 }
             }

@@ -53,7 +53,7 @@ namespace Devart.SytaTor.Copilot.Data
 			{
 				// The service returns null only when it has nothing; Licenses then becomes null,
 				// which SelectLicense does not guard against.
-				LicenseStatusResult status = await T8.seS.dep(this.container, licenseNumber);
+				LicenseStatusResult status = await CopilotService.CheckLicenseAsync(this.container, licenseNumber);
 				// Only LogInException is turned into a failed result; any other exception
 				// propagates to the caller.
 				Licenses = status != null ? status.Licenses.Select((License l) => new LicenseModel(l)).ToArray() : null;

@@ -36,7 +36,7 @@ namespace Devart.SytaTor.Copilot.Services {
         }
 
         internal static bool HasMetadata(CopilotMessageModel message) {
-            return message.QaW("Metadata") != null;
+            return message.GetData("Metadata") != null;
         }
     }
 }
