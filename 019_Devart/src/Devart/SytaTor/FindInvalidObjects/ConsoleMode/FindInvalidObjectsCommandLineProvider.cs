@@ -1,8 +1,6 @@
-using Devart.SytaTor.Definition;
 using Devart.SytaTor.FindInvalidObjects.Interfaces;
 using Devart.SytaTor.FindInvalidObjects.Models;
 using Devart.SytaTor.FindInvalidObjects.ViewModel;
-using Devart.SytaTor.UI;
 using Devart.SytaTor.Utils.ConsoleMode;
 using Devart.Shell;
 using Devart.Shell.Core.CommandLine;
@@ -72,7 +70,7 @@ namespace Devart.SytaTor.FindInvalidObjects.ConsoleMode
 		/// Initializes a new instance of the <see cref="FindInvalidObjectsCommandLineProvider"/> class.
 		/// </summary>
 		/// <param name="providerId">The command line provider extension id.</param>
-		protected FindInvalidObjectsCommandLineProvider(Guid providerId)
+		protected FindInvalidObjectsCommandLineProvider(string providerId)
 			: base(providerId, true)
 		{
 			// Short names are registered before any option is read, so "a" and "r" resolve to

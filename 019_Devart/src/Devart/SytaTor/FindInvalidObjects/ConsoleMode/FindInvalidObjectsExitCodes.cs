@@ -1,3 +1,5 @@
+using Devart.SytaTor.Utils.ConsoleMode;
+
 namespace Devart.SytaTor.FindInvalidObjects.ConsoleMode
 {
 	/// <summary>

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Holds the texts of the objects a task handles, kept by the object they belong to, for the task's length.
+	/// </summary>
+	public class TextCache : IDisposable
+	{
+		private Dictionary<object, string> texts = new Dictionary<object, string>();
+
+		public void AddObject (object owner, string text)
+		{
+			texts[owner] = text;
+		}
+
+		/// <summary>
+		/// Null for an object whose text was not added.
+		/// </summary>
+		public string GetObjectText (object owner)
+		{
+			string text;
+			return texts.TryGetValue(owner, out text) ? text : null;
+		}
+
+		public void Dispose ()
+		{
+			texts.Clear();
+		}
+	}
+}
