@@ -117,6 +117,7 @@ namespace Devart.Shell
 			container.RegisterInstance<IShell>(this);
 			container.RegisterInstance<IFeaturesContainer>(features);
 			container.RegisterSingletone<EventsService, IEventsService>();
+			container.RegisterInstance<IEventAggregator>(container.Resolve<IEventsService>());
 			container.RegisterSingletone<OptionService, IOptionService>();
 			integration = new ShellIntegration(container);
 

@@ -3,8 +3,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The shell's event aggregator: one instance of each event type.
 	/// </summary>
-	public interface IEventsService
+	public interface IEventsService : IEventAggregator
 	{
-		TEvent GetEvent<TEvent>() where TEvent : new();
 	}
 }

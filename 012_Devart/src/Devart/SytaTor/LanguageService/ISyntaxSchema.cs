@@ -1,0 +1,17 @@
+namespace Devart.SytaTor.LanguageService
+{
+	/// <summary>
+	/// What the SQL dialect says about a token type: keyword or not, its categories, function or not.
+	/// </summary>
+	public interface ISyntaxSchema
+	{
+		bool IsKeyword(int tokenType);
+
+		TokenCategory GetTokenCategories(int tokenType);
+
+		/// <summary>
+		/// With includeKeywords a keyword that is also a function name counts as a function.
+		/// </summary>
+		bool IsFunction(int tokenType, bool includeKeywords);
+	}
+}
