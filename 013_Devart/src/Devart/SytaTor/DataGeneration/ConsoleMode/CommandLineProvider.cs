@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using Devart.Shell;
+using Devart.Shell.Core.CommandLine;
+using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.Serialization;
+
+namespace Devart.SytaTor.DataGeneration.ConsoleMode
+{
+	/// <summary>
+	/// The "generatedata" verb: loads the .dgen project given by /projfile, connects to /connection (else the
+	/// project's connection; /password is put into it), and fills each checked table of the project with its row
+	/// count. Every table is checked before any row is written.
+	/// </summary>
+	internal abstract class CommandLineProvider : CommandLineProviderBase
+	{
+		public const string ProjectFileKey = "projfile";
+		public const string ConnectionKey = "connection";
+		public const string PasswordKey = "password";
+
+		public const int SuccessExitCode = 0;
+		public const int ErrorExitCode = 1;
+		public const int UsageErrorExitCode = 10;
+		public const int IllegalArgumentDuplicationExitCode = 11;
+		public const int ServerConnectionFailExitCode = 40;
+
+		private string projectFile;
+		private string connectionString;
+		private string password;
+
+		protected CommandLineProvider(string providerId)
+		{
+			ProviderId = providerId;
+		}
+
+		public string ProviderId { get; }
+
+		public override string OperationDescription
+		{
+			get { return "Populates the tables of a data generation project (.dgen) with generated data."; }
+		}
+
+		public override IDictionary<string, string> GetOptionsDescription(string argument, CommandLineOutputFormatType formatType)
+		{
+			return new Dictionary<string, string>
+			{
+				{ ProjectFileKey, "The data generation project file (.dgen)." },
+				{ ConnectionKey, "The connection string of the target server; the project's connection when not given." },
+				{ PasswordKey, "The password of the connection." },
+			};
+		}
+
+		public override List<ExitCodeInfo> GetExitCodes()
+		{
+			return new List<ExitCodeInfo>
+			{
+				new ExitCodeInfo(SuccessExitCode, "Success"),
+				new ExitCodeInfo(ErrorExitCode, "Data generation failed"),
+				new ExitCodeInfo(UsageErrorExitCode, "Command line usage error"),
+				new ExitCodeInfo(IllegalArgumentDuplicationExitCode, "Illegal argument duplication"),
+				new ExitCodeInfo(ServerConnectionFailExitCode, "Server connection failed"),
+			};
+		}
+
+		public override void ReadOption(string argument, ICommandLineOption option)
+		{
+			switch (option.Name.ToLowerInvariant())
+			{
+				case ProjectFileKey:
+					projectFile = RequireValue(option);
+					break;
+				case ConnectionKey:
+					connectionString = RequireValue(option);
+					break;
+				case PasswordKey:
+					password = option.Value ?? string.Empty;
+					break;
+				default:
+					base.ReadOption(argument, option);
+					break;
+			}
+		}
+
+		protected override string CheckForRequiredOptions(string argument)
+		{
+			return string.IsNullOrEmpty(projectFile) ? ProjectFileKey : null;
+		}
+
+		protected override int DoWorkInternal(ICommandLine commandLine)
+		{
+			DgDocument document = LoadProject();
+			IDataConnectionSupport connectionSupport = Connect(document);
+			try
+			{
+				string database = string.IsNullOrEmpty(document.Database) ? connectionSupport.Database : document.Database;
+				if (string.IsNullOrEmpty(database))
+					throw new CommandLineException(UsageErrorExitCode, "Neither the project nor the connection names a database.");
+				IIocContainer container = ServiceManager.GetContainer();
+				if (!container.IsRegistered<IDgColumnTypeHelper>())
+					container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+				MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
+				MySqlDgDataWriter writer = new MySqlDgDataWriter(connectionSupport);
+				var work = new List<Tuple<DgDocumentTable, List<DgColumn>, List<object>>>();
+				foreach (DgDocumentTable table in document.Tables.Where(t => t.Checked))
+				{
+					List<DgColumn> columns = writer.ReadColumns(database, table.Name);
+					if (columns.Count == 0)
+						throw new CommandLineException(ErrorExitCode, string.Format("The table '{0}.{1}' does not exist.", database, table.Name));
+					List<DgColumn> filled = new List<DgColumn>();
+					List<object> generators = new List<object>();
+					foreach (DgColumn column in columns)
+					{
+						object generator = CreateGenerator(registrator, document, table, column);
+						if (generator == null)
+							continue;
+						filled.Add(column);
+						generators.Add(generator);
+					}
+					work.Add(Tuple.Create(table, filled, generators));
+				}
+				foreach (var item in work)
+				{
+					int rows = writer.Insert(database, item.Item1.Name, item.Item2, item.Item3, item.Item1.RowCount);
+					Output.WriteMessage(string.Format("Table {0}.{1}: {2} rows inserted.", database, item.Item1.Name, rows));
+				}
+				return SuccessExitCode;
+			}
+			catch (Exception exception) when (!(exception is CommandLineException))
+			{
+				throw new CommandLineException(ErrorExitCode, "Data generation failed: " + (exception.InnerException ?? exception).Message, exception);
+			}
+			finally
+			{
+				connectionSupport.Close();
+			}
+		}
+
+		/// <summary>
+		/// The column's generator; null for a column that is left to the server (unchecked, computed,
+		/// auto-increment, or nullable with no generator for its type).
+		/// </summary>
+		private object CreateGenerator(MySqlDataGeneratorRegistrator registrator, DgDocument document, DgDocumentTable table, DgColumn column)
+		{
+			DgDocumentColumn projectColumn = table.Columns.FirstOrDefault(c => string.Equals(c.Name, column.Name, StringComparison.OrdinalIgnoreCase));
+			if (column.IsComputed || (projectColumn != null && !projectColumn.Checked) || (projectColumn == null && column.IsAutoIncrement))
+				return null;
+			Type generatorType;
+			Guid id;
+			if (projectColumn != null && Guid.TryParse(projectColumn.Generator, out id))
+			{
+				generatorType = registrator.FindGenerator(id);
+				if (generatorType == null)
+					throw new CommandLineException(ErrorExitCode, string.Format("The generator {0} of column '{1}.{2}' is unknown.", projectColumn.Generator, table.Name, column.Name));
+			}
+			else
+				generatorType = registrator.FindGenerator(table.Name, column);
+			if (generatorType == null)
+			{
+				if (column.IsNullable)
+					return null;
+				throw new CommandLineException(ErrorExitCode, string.Format("No generator makes values of type {0} for column '{1}.{2}'.", column.DataType.Name, table.Name, column.Name));
+			}
+			IGeneratorOptions options = registrator.CreateOptions(generatorType, column, document.Settings, projectColumn?.Options);
+			return registrator.CreateGenerator(generatorType, options);
+		}
+
+		private DgDocument LoadProject()
+		{
+			if (!File.Exists(projectFile))
+				throw new CommandLineException(UsageErrorExitCode, string.Format("The project file '{0}' is not found.", projectFile));
+			try
+			{
+				return DgDocument.Load(projectFile);
+			}
+			catch (InvalidDataException exception)
+			{
+				throw new CommandLineException(UsageErrorExitCode, exception.Message, exception);
+			}
+		}
+
+		/// <summary>
+		/// Opens the connection of /connection, else of the project; a server that cannot be reached ends the run
+		/// with exit code 40.
+		/// </summary>
+		private IDataConnectionSupport Connect(DgDocument document)
+		{
+			string value = string.IsNullOrEmpty(connectionString) ? document.Connection : connectionString;
+			if (string.IsNullOrEmpty(value))
+				throw new CommandLineException(UsageErrorExitCode, string.Format("The required option /{0} is missing.", ConnectionKey));
+			IDataConnectionSupport connectionSupport;
+			try
+			{
+				if (password != null)
+				{
+					DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = value };
+					builder["Password"] = password;
+					value = builder.ConnectionString;
+				}
+				connectionSupport = ServiceManager.GetContainer().Resolve<IDataConnectionService>().CreateConnection(ProviderId, value).ConnectionSupport;
+			}
+			catch (ArgumentException exception)
+			{
+				throw new CommandLineException(UsageErrorExitCode, "The connection string is not valid: " + exception.Message, exception);
+			}
+			try
+			{
+				connectionSupport.Open();
+			}
+			catch (Exception exception)
+			{
+				throw new CommandLineException(ServerConnectionFailExitCode, "Unable to connect to the server: " + exception.Message, exception);
+			}
+			return connectionSupport;
+		}
+
+		private static string RequireValue(ICommandLineOption option)
+		{
+			if (string.IsNullOrEmpty(option.Value))
+				throw new CommandLineException(UsageErrorExitCode, string.Format("The option /{0} needs a value.", option.Name));
+			return option.Value;
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using Devart.SytaTor.DataGeneration.Interfaces;
+
+namespace Devart.SytaTor.DataGeneration.MySql
+{
+	/// <summary>
+	/// Stand-in for MySqlColumnTypeHelper (registered under this name) while the object model's MySqlColumnType,
+	/// which that class reads, is not in the program: answers from the DgColumnType the writer reads from
+	/// information_schema.
+	/// </summary>
+	internal class MySqlDgColumnTypeHelper : IDgColumnTypeHelper
+	{
+		public bool IsUnsigned(DgColumnType columnType)
+		{
+			return columnType.Unsigned;
+		}
+
+		/// <summary>
+		/// The declared length of sized string and binary types; -1 (no limit) for TEXT, MEDIUMTEXT and LONGTEXT.
+		/// </summary>
+		public int GetPreferredMaxSize(DgColumnType columnType)
+		{
+			switch ((columnType.Name ?? string.Empty).ToUpperInvariant())
+			{
+				case "TEXT":
+				case "MEDIUMTEXT":
+				case "LONGTEXT":
+					return -1;
+				case "TINYBLOB":
+				case "TINYTEXT":
+					return 255;
+				default:
+					return columnType.Length > 0 ? columnType.Length : -1;
+			}
+		}
+
+		/// <summary>
+		/// The members of an ENUM or SET column, from its column type text.
+		/// </summary>
+		public string[] GetEnumValues(DgColumnType columnType)
+		{
+			if (string.Equals(columnType.Name, "ENUM", StringComparison.OrdinalIgnoreCase) || string.Equals(columnType.Name, "SET", StringComparison.OrdinalIgnoreCase))
+				return MySqlDgDataWriter.GetEnumValues(columnType.NativeType as string);
+			throw new InvalidOperationException("The type of column is not ENUM or SET.");
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using Devart.Data.MySql;
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Serialization;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The /generatedata verb behind the licence check, against the server in BACKEND_TEST_MYSQL.
+	/// </summary>
+	public class DataGenerationCommandTests
+	{
+		private const string Database = "backend_datagen";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static void Execute (string sql)
+		{
+			using (MySqlConnection connection = new MySqlConnection(ConnectionString))
+			{
+				connection.Open();
+				using (MySqlCommand command = new MySqlCommand(sql, connection))
+					command.ExecuteNonQuery();
+			}
+		}
+
+		private static object Scalar (string sql)
+		{
+			using (MySqlConnection connection = new MySqlConnection(ConnectionString))
+			{
+				connection.Open();
+				using (MySqlCommand command = new MySqlCommand(sql, connection))
+					return command.ExecuteScalar();
+			}
+		}
+
+		private static string Project (params DgDocumentTable[] tables)
+		{
+			DgDocument document = new DgDocument { Database = Database };
+			document.Settings.Seed = 3;
+			document.Tables.AddRange(tables);
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dgen");
+			document.Save(path);
+			return path;
+		}
+
+		[Fact]
+		public void GenerateDataFillsTheTable ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".people (id INT AUTO_INCREMENT PRIMARY KEY, age TINYINT UNSIGNED NOT NULL, score SMALLINT, name VARCHAR(12) NOT NULL)");
+			string project = Project(new DgDocumentTable { Name = "people", RowCount = 250 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal(250L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people")));
+				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE age > 255 OR CHAR_LENGTH(name) NOT BETWEEN 1 AND 12")));
+				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE score IS NULL")) > 0);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void MissingTableEndsWithTheErrorCode ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("CREATE DATABASE IF NOT EXISTS " + Database);
+			string project = Project(new DgDocumentTable { Name = "nowhere", RowCount = 5 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.Equal(1, run.ExitCode);
+				Assert.Contains("nowhere", run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void ProjectFileIsRequired ()
+		{
+			Assert.Equal(10, ShellHost.Start("Ent", "/generatedata").ExitCode);
+			// Only editions with the DataGeneratorCmd feature know the verb.
+			Assert.NotEqual(0, ShellHost.Start("Std", "/generatedata", "/projfile:x.dgen").ExitCode);
+		}
+	}
+}
