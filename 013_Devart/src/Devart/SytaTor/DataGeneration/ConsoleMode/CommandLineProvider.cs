@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using Devart.Shell;
@@ -8,6 +7,7 @@ using Devart.Shell.Core.CommandLine;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.Utils.ConsoleMode;
 
 namespace Devart.SytaTor.DataGeneration.ConsoleMode
 {
@@ -16,28 +16,17 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 	/// project's connection; /password is put into it), and fills each checked table of the project with its row
 	/// count. Every table is checked before any row is written.
 	/// </summary>
-	internal abstract class CommandLineProvider : CommandLineProviderBase
+	internal abstract class CommandLineProvider : ConnectableCommandLineProvider
 	{
 		public const string ProjectFileKey = "projfile";
-		public const string ConnectionKey = "connection";
-		public const string PasswordKey = "password";
-
-		public const int SuccessExitCode = 0;
-		public const int ErrorExitCode = 1;
-		public const int UsageErrorExitCode = 10;
-		public const int IllegalArgumentDuplicationExitCode = 11;
-		public const int ServerConnectionFailExitCode = 40;
 
 		private string projectFile;
-		private string connectionString;
-		private string password;
+		private DgDocument document;
 
 		protected CommandLineProvider(string providerId)
+			: base(providerId, true)
 		{
-			ProviderId = providerId;
 		}
-
-		public string ProviderId { get; }
 
 		public override string OperationDescription
 		{
@@ -46,38 +35,17 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 
 		public override IDictionary<string, string> GetOptionsDescription(string argument, CommandLineOutputFormatType formatType)
 		{
-			return new Dictionary<string, string>
-			{
-				{ ProjectFileKey, "The data generation project file (.dgen)." },
-				{ ConnectionKey, "The connection string of the target server; the project's connection when not given." },
-				{ PasswordKey, "The password of the connection." },
-			};
-		}
-
-		public override List<ExitCodeInfo> GetExitCodes()
-		{
-			return new List<ExitCodeInfo>
-			{
-				new ExitCodeInfo(SuccessExitCode, "Success"),
-				new ExitCodeInfo(ErrorExitCode, "Data generation failed"),
-				new ExitCodeInfo(UsageErrorExitCode, "Command line usage error"),
-				new ExitCodeInfo(IllegalArgumentDuplicationExitCode, "Illegal argument duplication"),
-				new ExitCodeInfo(ServerConnectionFailExitCode, "Server connection failed"),
-			};
+			IDictionary<string, string> options = base.GetOptionsDescription(argument, formatType);
+			options[ProjectFileKey] = "The data generation project file (.dgen).";
+			return options;
 		}
 
 		public override void ReadOption(string argument, ICommandLineOption option)
 		{
-			switch (option.Name.ToLowerInvariant())
+			switch (GetFullOptionName(option.Name))
 			{
 				case ProjectFileKey:
 					projectFile = RequireValue(option);
-					break;
-				case ConnectionKey:
-					connectionString = RequireValue(option);
-					break;
-				case PasswordKey:
-					password = option.Value ?? string.Empty;
 					break;
 				default:
 					base.ReadOption(argument, option);
@@ -85,20 +53,27 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 			}
 		}
 
+		/// <summary>
+		/// The project is read here, so its connection stands in for a missing /connection.
+		/// </summary>
 		protected override string CheckForRequiredOptions(string argument)
 		{
-			return string.IsNullOrEmpty(projectFile) ? ProjectFileKey : null;
+			if (string.IsNullOrEmpty(projectFile))
+				return ProjectFileKey;
+			document = LoadProject();
+			ProjectConnectionString = document.Connection;
+			return base.CheckForRequiredOptions(argument);
 		}
 
 		protected override int DoWorkInternal(ICommandLine commandLine)
 		{
-			DgDocument document = LoadProject();
-			IDataConnectionSupport connectionSupport = Connect(document);
+			CheckConnection();
+			IDataConnectionSupport connectionSupport = ConnectionSupport;
 			try
 			{
 				string database = string.IsNullOrEmpty(document.Database) ? connectionSupport.Database : document.Database;
 				if (string.IsNullOrEmpty(database))
-					throw new CommandLineException(UsageErrorExitCode, "Neither the project nor the connection names a database.");
+					throw new CommandLineException(CommandLineExitCodes.UsageError, "Neither the project nor the connection names a database.");
 				IIocContainer container = ServiceManager.GetContainer();
 				if (!container.IsRegistered<IDgColumnTypeHelper>())
 					container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
@@ -109,7 +84,7 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 				{
 					List<DgColumn> columns = writer.ReadColumns(database, table.Name);
 					if (columns.Count == 0)
-						throw new CommandLineException(ErrorExitCode, string.Format("The table '{0}.{1}' does not exist.", database, table.Name));
+						throw new CommandLineException(CommandLineExitCodes.Error, string.Format("The table '{0}.{1}' does not exist.", database, table.Name));
 					List<DgColumn> filled = new List<DgColumn>();
 					List<object> generators = new List<object>();
 					foreach (DgColumn column in columns)
@@ -127,11 +102,11 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 					int rows = writer.Insert(database, item.Item1.Name, item.Item2, item.Item3, item.Item1.RowCount);
 					Output.WriteMessage(string.Format("Table {0}.{1}: {2} rows inserted.", database, item.Item1.Name, rows));
 				}
-				return SuccessExitCode;
+				return CommandLineExitCodes.Success;
 			}
 			catch (Exception exception) when (!(exception is CommandLineException))
 			{
-				throw new CommandLineException(ErrorExitCode, "Data generation failed: " + (exception.InnerException ?? exception).Message, exception);
+				throw new CommandLineException(CommandLineExitCodes.Error, "Data generation failed: " + (exception.InnerException ?? exception).Message, exception);
 			}
 			finally
 			{
@@ -154,7 +129,7 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 			{
 				generatorType = registrator.FindGenerator(id);
 				if (generatorType == null)
-					throw new CommandLineException(ErrorExitCode, string.Format("The generator {0} of column '{1}.{2}' is unknown.", projectColumn.Generator, table.Name, column.Name));
+					throw new CommandLineException(CommandLineExitCodes.Error, string.Format("The generator {0} of column '{1}.{2}' is unknown.", projectColumn.Generator, table.Name, column.Name));
 			}
 			else
 				generatorType = registrator.FindGenerator(table.Name, column);
@@ -162,7 +137,7 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 			{
 				if (column.IsNullable)
 					return null;
-				throw new CommandLineException(ErrorExitCode, string.Format("No generator makes values of type {0} for column '{1}.{2}'.", column.DataType.Name, table.Name, column.Name));
+				throw new CommandLineException(CommandLineExitCodes.Error, string.Format("No generator makes values of type {0} for column '{1}.{2}'.", column.DataType.Name, table.Name, column.Name));
 			}
 			IGeneratorOptions options = registrator.CreateOptions(generatorType, column, document.Settings, projectColumn?.Options);
 			return registrator.CreateGenerator(generatorType, options);
@@ -171,56 +146,21 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 		private DgDocument LoadProject()
 		{
 			if (!File.Exists(projectFile))
-				throw new CommandLineException(UsageErrorExitCode, string.Format("The project file '{0}' is not found.", projectFile));
+				throw new CommandLineException(CommandLineExitCodes.UsageError, string.Format("The project file '{0}' is not found.", projectFile));
 			try
 			{
 				return DgDocument.Load(projectFile);
 			}
 			catch (InvalidDataException exception)
 			{
-				throw new CommandLineException(UsageErrorExitCode, exception.Message, exception);
+				throw new CommandLineException(CommandLineExitCodes.UsageError, exception.Message, exception);
 			}
-		}
-
-		/// <summary>
-		/// Opens the connection of /connection, else of the project; a server that cannot be reached ends the run
-		/// with exit code 40.
-		/// </summary>
-		private IDataConnectionSupport Connect(DgDocument document)
-		{
-			string value = string.IsNullOrEmpty(connectionString) ? document.Connection : connectionString;
-			if (string.IsNullOrEmpty(value))
-				throw new CommandLineException(UsageErrorExitCode, string.Format("The required option /{0} is missing.", ConnectionKey));
-			IDataConnectionSupport connectionSupport;
-			try
-			{
-				if (password != null)
-				{
-					DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = value };
-					builder["Password"] = password;
-					value = builder.ConnectionString;
-				}
-				connectionSupport = ServiceManager.GetContainer().Resolve<IDataConnectionService>().CreateConnection(ProviderId, value).ConnectionSupport;
-			}
-			catch (ArgumentException exception)
-			{
-				throw new CommandLineException(UsageErrorExitCode, "The connection string is not valid: " + exception.Message, exception);
-			}
-			try
-			{
-				connectionSupport.Open();
-			}
-			catch (Exception exception)
-			{
-				throw new CommandLineException(ServerConnectionFailExitCode, "Unable to connect to the server: " + exception.Message, exception);
-			}
-			return connectionSupport;
 		}
 
 		private static string RequireValue(ICommandLineOption option)
 		{
 			if (string.IsNullOrEmpty(option.Value))
-				throw new CommandLineException(UsageErrorExitCode, string.Format("The option /{0} needs a value.", option.Name));
+				throw new CommandLineException(CommandLineExitCodes.UsageError, string.Format("The option /{0} needs a value.", option.Name));
 			return option.Value;
 		}
 	}
