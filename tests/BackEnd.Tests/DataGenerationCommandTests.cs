@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using Devart.Data.MySql;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Generators.MySql;
+using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.Serialization;
 using Xunit;
 
@@ -99,6 +101,24 @@ namespace BackEnd.Tests
 			Assert.Equal(10, ShellHost.Start("Ent", "/generatedata").ExitCode);
 			// Only editions with the DataGeneratorCmd feature know the verb.
 			Assert.NotEqual(0, ShellHost.Start("Std", "/generatedata", "/projfile:x.dgen").ExitCode);
+		}
+	
+		[Fact]
+		public void ColumnsGetTheGeneratorOfTheirTypeOrTheProjects ()
+		{
+			MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
+			Assert.Equal(typeof(MySqlVarcharGenerator), registrator.FindGenerator("t", new DgColumn("name", new DgColumnType("varchar", 20))));
+			Assert.Equal(typeof(MySqlTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint") { Unsigned = true })));
+			Assert.Null(registrator.FindGenerator("t", new DgColumn("shape", new DgColumnType("no_such_type"))));
+			Assert.Equal(typeof(MySqlSmallIntegerGenerator), registrator.FindGenerator(typeof(MySqlSmallIntegerGenerator).GUID));
+		}
+
+		[Fact]
+		public void EnumMembersAreReadFromTheColumnType ()
+		{
+			Assert.Equal(new[] { "a", "b'c", "d,e" }, MySqlDgDataWriter.GetEnumValues("enum('a','b''c','d,e')"));
+			Assert.Equal(new[] { "x" }, MySqlDgDataWriter.GetEnumValues("set('x')"));
+			Assert.Empty(MySqlDgDataWriter.GetEnumValues("int(11)"));
 		}
 	}
 }
