@@ -50,6 +50,18 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void KnownSwitchRunsItsProvider ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:a.dgen", "/projfile:b.dgen");
+			using (run.Shell)
+			{
+				Assert.Contains("generatedata", run.Shell.CommandLineVerbs);
+				Assert.Equal(11, run.ExitCode);
+				Assert.DoesNotContain("Usage:", run.Output);
+			}
+		}
+
+		[Fact]
 		public void UnknownSwitchEndsWithUsageError ()
 		{
 			ShellHost.Run run = ShellHost.Start("Ent", "/nosuchverb");
