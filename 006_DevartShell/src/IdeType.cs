@@ -7,6 +7,10 @@ namespace Devart.Shell
 	{
 		Standalone,
 		VsPackage,
-		Ssms
+		Ssms,
+		/// <summary>
+		/// The studio's own window: the same as Standalone.
+		/// </summary>
+		Normal = Standalone
 	}
 }

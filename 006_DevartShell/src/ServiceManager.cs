@@ -5,7 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The running shell's services. The shell sets them when it starts; a service is resolved from the shell's container.
 	/// </summary>
-	public static class ServiceManager
+	public static partial class ServiceManager
 	{
 		private static IIocContainer container = new IocContainer();
 

@@ -31,7 +31,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace ErrorList
 {
-	internal class ErrorListControl : ToolWindowControlWithToolbar
+	internal class ErrorListControl : ToolWindowControlWithToolbar, IErrorSelectionSource
 	{
 		private const int ErrorImage = 20;
 		private const int WarningImage = 21;

@@ -23,7 +23,7 @@ internal partial class ErrorListService : IErrorListService, IService
     /// <summary>
     /// Gets the currently selected error in the Error List window.
     /// </summary>
-    public IError SelectedError => (errorListWindow?.HostedControl as ErrorListControl)?.SelectedError();
+    public IError SelectedError => (errorListWindow?.HostedControl as IErrorSelectionSource)?.SelectedError;
 
     /// <summary>
     /// Occurs when errors have been added.
@@ -134,7 +134,7 @@ internal partial class ErrorListService : IErrorListService, IService
         {
             foreach (IError error in errors)
             {
-                eqQ(error);
+                NotifyRemoved(error);
             }
 
             // Snapshot taken before Clear, because the event arguments must still hold the removed
@@ -158,7 +158,7 @@ internal partial class ErrorListService : IErrorListService, IService
         List<IError> list = new List<IError>(1);
         lock (SyncRoot)
         {
-            eqQ(e);
+            NotifyRemoved(e);
             // Only an error that was actually present is reported as removed; a missing error
             // raises nothing.
             if (errors.IndexOf(e) >= 0)
@@ -210,7 +210,7 @@ internal partial class ErrorListService : IErrorListService, IService
                 IError error = errors[index];
                 if (e(error))
                 {
-                    eqQ(error);
+                    NotifyRemoved(error);
                     errors.RemoveAt(index);
                     list.Add(error);
                 }

@@ -24,5 +24,24 @@ namespace Devart.Shell.Common.Utils
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// True where two monikers name the same document: file paths compare as full paths, ignoring case.
+		/// </summary>
+		public static bool CompareMonikers (string moniker1, string moniker2)
+		{
+			if (string.Equals(moniker1, moniker2, StringComparison.OrdinalIgnoreCase))
+				return true;
+			if (string.IsNullOrEmpty(moniker1) || string.IsNullOrEmpty(moniker2))
+				return false;
+			try
+			{
+				return string.Equals(Path.GetFullPath(moniker1), Path.GetFullPath(moniker2), StringComparison.OrdinalIgnoreCase);
+			}
+			catch (Exception exception) when (exception is ArgumentException || exception is NotSupportedException || exception is PathTooLongException)
+			{
+				return false;
+			}
+		}
 	}
 }

@@ -4,9 +4,6 @@ using System.Runtime.CompilerServices;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Integration.Interfaces;
-using Devart.Shell.Integration.Interfaces.Services.ToolWindows;
-using Devart.Shell.Settings;
-using Devart.Shell.Settings.Interfaces;
 using ErrorList;
 
 namespace Devart.Shell

@@ -13,6 +13,7 @@ namespace Devart.SytaTor.MySql
 		{
 			return new Type[]
 			{
+				typeof(Devart.Shell.ErrorListModule),
 			};
 		}
 	}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The table of command bars and their controls that modules fill; a window shell draws it.
+	/// </summary>
+	public class CommandBarService : ICommandBarService
+	{
+		private sealed class BarControl
+		{
+			public string Key;
+			public int Order;
+		}
+
+		private readonly Dictionary<string, List<BarControl>> bars = new Dictionary<string, List<BarControl>>(StringComparer.OrdinalIgnoreCase);
+
+		public void AddCommandBar (CommandBarType type, string name, string displayName = null, string parentBar = null, int order = -1, bool visible = false, string popupCommand = null, string popupCommandGroup = null, Guid menuId = default(Guid))
+		{
+			if (!bars.ContainsKey(name))
+				bars.Add(name, new List<BarControl>());
+		}
+
+		public void AddBarControl (CommandBarControlType type, string command, string commandGroup, string commandBar, int order, object data = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
+		{
+			if (!bars.TryGetValue(commandBar, out List<BarControl> controls))
+				throw new ArgumentException(string.Format("The command bar {0} is not added.", commandBar), nameof(commandBar));
+			controls.Add(new BarControl { Key = commandGroup + "." + command, Order = order });
+		}
+
+		public bool ContainsCommandBar (string name)
+		{
+			return bars.ContainsKey(name);
+		}
+
+		public IList<string> GetBarCommands (string commandBar)
+		{
+			return bars.TryGetValue(commandBar, out List<BarControl> controls) ? controls.OrderBy(c => c.Order).Select(c => c.Key).ToList() : new List<string>();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Devart.Shell
+{
+	public enum CommandBarType
+	{
+		Menu,
+		Toolbar,
+		Popup
+	}
+}

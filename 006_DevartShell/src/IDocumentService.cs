@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace Devart.Shell
+{
+	public interface IDocumentService
+	{
+		/// <summary>
+		/// A document's property changed; the sender is the document.
+		/// </summary>
+		event PropertyChangedEventHandler DocumentPropertyChanged;
+	}
+}

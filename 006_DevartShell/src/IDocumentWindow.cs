@@ -1,0 +1,7 @@
+namespace Devart.Shell
+{
+	public interface IDocumentWindow : IWindow
+	{
+		object Document { get; }
+	}
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// A tool window; HostedControl is the control its info created, null until the window is first shown.
+	/// </summary>
+	public interface IToolWindow : IWindow
+	{
+		Control HostedControl { get; }
+	}
+}

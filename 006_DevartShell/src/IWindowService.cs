@@ -1,0 +1,9 @@
+using System;
+
+namespace Devart.Shell
+{
+	public interface IWindowService
+	{
+		IToolWindow FindToolWindow(Guid id);
+	}
+}

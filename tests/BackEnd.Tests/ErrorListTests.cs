@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using Devart.Shell;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	public class ErrorListTests
+	{
+		private sealed class TestError : IError
+		{
+			public TestError (ErrorCategory category, string description, string moniker, IErrorProvider provider = null)
+			{
+				Category = category;
+				Description = description;
+				Moniker = moniker;
+				Location = moniker;
+				ErrorProvider = provider;
+			}
+
+			public ErrorCategory Category { get; }
+			public string Description { get; }
+			public int Line { get { return 1; } }
+			public int Column { get { return 1; } }
+			public TextSpan Span { get { return TextSpan.Empty; } }
+			public string Moniker { get; set; }
+			public string Location { get; set; }
+			public Guid EditorFactoryId { get; set; }
+			public IErrorProvider ErrorProvider { get; set; }
+			public List<ITextMarker> Markers { get { return new List<ITextMarker>(); } }
+		}
+
+		private sealed class TestProvider : IErrorProvider
+		{
+			public readonly List<IError> Removed = new List<IError>();
+
+			public IError AddError (ErrorCategory category, string message, string description, object data) { throw new NotSupportedException(); }
+			public bool CanNavigate (IError error) { return false; }
+			public void NavigateToError (IError error) { }
+			public void OnRemoveError (IError error) { Removed.Add(error); }
+		}
+
+		[Fact]
+		public void ErrorsReportedThroughTheShellAreListedAndCleared ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IErrorListService errorList = ServiceManager.ErrorList;
+				Assert.Same(errorList, ServiceManager.GetService<IErrorListService>());
+				Assert.Null(errorList.Window);
+				List<IError> added = new List<IError>(), removed = new List<IError>();
+				errorList.ErrorsAdded += (sender, e) => added.AddRange(e.Errors);
+				errorList.ErrorsRemoved += (sender, e) => removed.AddRange(e.Errors);
+
+				TestProvider provider = new TestProvider();
+				IError error = new TestError(ErrorCategory.Error, "Unknown column", "a.sql", provider);
+				IError warning = new TestError(ErrorCategory.Warning, "Implicit conversion", "b.sql");
+				errorList.Add(error);
+				errorList.Add(new List<IError> { warning });
+
+				Assert.Equal(new[] { error, warning }, errorList.GetErrors());
+				Assert.Equal(new[] { error, warning }, added);
+				Assert.True(errorList.HasErrors("a.sql"));
+				Assert.Equal(new[] { warning }, errorList.GetErrors("b.sql"));
+
+				errorList.Clear();
+				Assert.Empty(errorList.GetErrors());
+				Assert.False(errorList.HasErrors());
+				Assert.Equal(new[] { error, warning }, removed);
+				Assert.Equal(new[] { error }, provider.Removed);
+
+				// Clearing an empty list raises nothing.
+				errorList.Clear();
+				Assert.Equal(2, removed.Count);
+			}
+		}
+
+		[Fact]
+		public void ErrorListModuleAddsItsCommandsAndPopup ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				Assert.Equal(new[] { "ErrorList.GoToError", "Standard.Copy", "ErrorList.WordWrap", "ErrorList.ClearAll" }, ServiceManager.CommandBars.GetBarCommands("ErrorListPopup"));
+			}
+		}
+
+		[Fact]
+		public void RemovingByProviderOrMonikerTakesOnlyTheMatchingErrors ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IErrorListService errorList = ServiceManager.ErrorList;
+				TestProvider provider = new TestProvider();
+				IError first = new TestError(ErrorCategory.Error, "1", "a.sql", provider);
+				IError second = new TestError(ErrorCategory.Error, "2", "a.sql");
+				IError third = new TestError(ErrorCategory.Hint, "3", "c.sql", provider);
+				errorList.Add(new List<IError> { first, second, third });
+
+				errorList.RemoveErrors(provider);
+				Assert.Equal(new[] { second }, errorList.GetErrors());
+				Assert.Equal(new[] { first, third }, provider.Removed);
+
+				errorList.RemoveErrors("other.sql");
+				Assert.Single(errorList.GetErrors());
+				errorList.RemoveErrors("a.sql");
+				Assert.Empty(errorList.GetErrors());
+			}
+		}
+	}
+}
