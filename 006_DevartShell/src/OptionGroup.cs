@@ -121,5 +121,18 @@ namespace Devart.Shell
 				field.SetValue(clone, field.GetValue(this));
 			return clone;
 		}
+
+		/// <summary>
+		/// The default an option was added with, or its field's DefaultValue.
+		/// </summary>
+		public object GetDefaultValue (string optionName)
+		{
+			if (defaults.TryGetValue(optionName, out object value))
+				return value;
+			FieldInfo field = Field(optionName);
+			if (field != null)
+				return Convert(field.GetCustomAttribute<DefaultValueAttribute>()?.Value, field.FieldType);
+			throw new ArgumentException(string.Format("The option group {0} has no option {1}.", Name, optionName), nameof(optionName));
+		}
 	}
 }

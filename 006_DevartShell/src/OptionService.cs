@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Holds the registered option groups. An edit works on a copy of the group, which FinishEditGroup applies or drops.
+	/// Holds the registered option groups; each is read from and saved to the settings directory (OptionStore). An edit works on a copy of the group, which FinishEditGroup applies or drops.
 	/// </summary>
 	public class OptionService : IOptionService
 	{
@@ -16,6 +16,7 @@ namespace Devart.Shell
 		public void RegisterOptionGroup (IOptionGroup optionGroup)
 		{
 			groups[optionGroup.Name] = optionGroup;
+			OptionStore.Load(optionGroup);
 		}
 
 		public IOptionGroup GetOptionGroup (string groupName)
@@ -37,7 +38,9 @@ namespace Devart.Shell
 
 		public void SetValue (string groupName, string optionName, object value)
 		{
-			GetOptionGroup(groupName).SetValue(optionName, value);
+			IOptionGroup group = GetOptionGroup(groupName);
+			group.SetValue(optionName, value);
+			OptionStore.Save(group);
 			OnOptionsChanged(groupName);
 		}
 
@@ -58,7 +61,9 @@ namespace Devart.Shell
 			edits.Remove(groupName);
 			if (!apply)
 				return;
-			edit.CopyTo(GetOptionGroup(groupName));
+			IOptionGroup group = GetOptionGroup(groupName);
+			edit.CopyTo(group);
+			OptionStore.Save(group);
 			OnOptionsChanged(groupName);
 		}
 

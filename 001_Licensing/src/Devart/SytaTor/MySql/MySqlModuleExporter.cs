@@ -14,6 +14,7 @@ namespace Devart.SytaTor.MySql
 			return new Type[]
 			{
 				typeof(Devart.Shell.ErrorListModule),
+				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
 			};
 		}
 	}

@@ -1,0 +1,13 @@
+namespace Devart.Shell.Common.OptionGroup
+{
+	/// <summary>
+	/// An option group made only of options added with AddOption, each read back with its default.
+	/// </summary>
+	public class SimpleOptionGroup : Devart.Shell.OptionGroup
+	{
+		protected T GetDefaultValue<T> (string optionName)
+		{
+			return (T)GetDefaultValue(optionName);
+		}
+	}
+}
