@@ -1,31 +1,35 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A stretch of text from (StartColumn, StartLine) to (EndColumn, EndLine).
+	/// A stretch of a text: where it starts and how many characters it holds.
 	/// </summary>
 	public struct TextSpan
 	{
 		public static readonly TextSpan Empty = new TextSpan();
 
-		public TextSpan (int startColumn, int startLine, int endColumn, int endLine)
+		public TextSpan (int start, int length)
 		{
-			StartColumn = startColumn;
-			StartLine = startLine;
-			EndColumn = endColumn;
-			EndLine = endLine;
+			Start = start;
+			Length = length;
 		}
 
-		public int StartColumn { get; }
+		public int Start { get; }
 
-		public int StartLine { get; }
+		public int Length { get; }
 
-		public int EndColumn { get; }
-
-		public int EndLine { get; }
+		public int End
+		{
+			get { return Start + Length; }
+		}
 
 		public bool IsEmpty
 		{
-			get { return StartColumn == EndColumn && StartLine == EndLine; }
+			get { return Length == 0; }
+		}
+
+		public override string ToString ()
+		{
+			return string.Format("[{0}..{1})", Start, End);
 		}
 	}
 }

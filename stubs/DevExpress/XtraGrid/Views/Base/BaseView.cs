@@ -9,7 +9,7 @@ using DevExpress.Utils;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
-namespace DevExpress.XtraGrid.Views.Base
+namespace DevExpress.XtraGrid
 {
 	public enum DataControllerType
 	{
@@ -18,7 +18,10 @@ namespace DevExpress.XtraGrid.Views.Base
 		AsyncServerMode,
 		ServerMode
 	}
+}
 
+namespace DevExpress.XtraGrid.Views.Base
+{
 	public abstract class BaseView : Component
 	{
 		private GridControl gridControl;
