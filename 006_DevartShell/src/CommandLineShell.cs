@@ -118,6 +118,7 @@ namespace Devart.Shell
 			container.RegisterInstance<IFeaturesContainer>(features);
 			container.RegisterSingletone<EventsService, IEventsService>();
 			container.RegisterSingletone<OptionService, IOptionService>();
+			container.RegisterSingletone<MefService, IMefService>();
 			integration = new ShellIntegration(container);
 
 			(ProductInfo as ILicenseInfo)?.ValidateLicense(false);

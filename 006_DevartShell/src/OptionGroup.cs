@@ -121,5 +121,42 @@ namespace Devart.Shell
 				field.SetValue(clone, field.GetValue(this));
 			return clone;
 		}
+
+		/// <summary>
+		/// Writes each option's value under the key as a string.
+		/// </summary>
+		public virtual void Save (Microsoft.Win32.RegistryKey key)
+		{
+			foreach (string optionName in OptionNames)
+				key.SetValue(optionName, System.Convert.ToString(GetValue(optionName), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty);
+		}
+
+		public virtual void Load (Microsoft.Win32.RegistryKey key)
+		{
+			foreach (string optionName in OptionNames)
+			{
+				object value = key.GetValue(optionName);
+				if (value != null)
+					SetValue(optionName, value);
+			}
+		}
+
+		/// <summary>
+		/// Writes each option as an element named after it.
+		/// </summary>
+		public virtual void Save (System.Xml.XmlWriter xmlOut)
+		{
+			foreach (string optionName in OptionNames)
+				xmlOut.WriteElementString(optionName, System.Convert.ToString(GetValue(optionName), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty);
+		}
+
+		public virtual void Load (System.Xml.XmlReader xmlIn)
+		{
+			while (xmlIn.Read() && xmlIn.NodeType != System.Xml.XmlNodeType.EndElement)
+			{
+				if (xmlIn.NodeType == System.Xml.XmlNodeType.Element && IsOptionSupported(xmlIn.Name))
+					SetValue(xmlIn.Name, xmlIn.ReadElementContentAsString());
+			}
+		}
 	}
 }

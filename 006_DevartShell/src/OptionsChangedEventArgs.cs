@@ -10,5 +10,10 @@ namespace Devart.Shell
 		}
 
 		public string GroupName { get; }
+
+		public string OptionGroupId
+		{
+			get { return GroupName; }
+		}
 	}
 }

@@ -46,5 +46,32 @@ namespace Devart.Shell
 		{
 			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
 		}
+
+		public static IMessageService Messages
+		{
+			get { return GetService<IMessageService>(); }
+		}
+
+		private static readonly System.Collections.Generic.Dictionary<Guid, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<Guid, IIocContainer>();
+		private static IIocContainer providerContainersOwner;
+
+		/// <summary>
+		/// The container of one provider's services (its parser, its lexer...): one for each provider id, made on first use,
+		/// new again when the shell's container changes.
+		/// </summary>
+		public static IIocContainer GetContainer (Guid providerId)
+		{
+			lock (providerContainers)
+			{
+				if (providerContainersOwner != container)
+				{
+					providerContainers.Clear();
+					providerContainersOwner = container;
+				}
+				if (!providerContainers.TryGetValue(providerId, out IIocContainer providerContainer))
+					providerContainers[providerId] = providerContainer = new IocContainer();
+				return providerContainer;
+			}
+		}
 	}
 }

@@ -180,7 +180,7 @@ namespace Devart.SytaTor.ExecutionListener
 			if(args.Text.Length > Options.MaxScriptSize * 1024)
 				return;
 
-			var definitions = Options.GetActiveDefinitions(args.ProviderId, args.CategoryId).Select(v => v.CreateRule()).ToArray();
+			var definitions = Options.GetActiveDefinitions(args.ProviderId, args.CategoryId).ToArray();
 
 			// No active rules for this provider and category means no parser is resolved.
 			if(definitions.Length == 0)
@@ -191,7 +191,7 @@ namespace Devart.SytaTor.ExecutionListener
 
 			try
 			{
-				parser.Parse(args.Text, definitions);
+				parser.Parse(new ParsingContext(args.Text, args.ProviderId, args.CategoryId, Options));
 			}
 			catch(ExecutionWarningException e)
 			{

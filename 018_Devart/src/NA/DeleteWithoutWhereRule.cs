@@ -3,6 +3,7 @@ namespace NA
     #region Using Directives
 
     using System;
+    using Devart.SytaTor.ExecutionWarnings.MySql;
     using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
     using Devart.SytaTor.ExecutionListener.Interfaces;
     using Devart.SytaTor;
@@ -10,68 +11,68 @@ namespace NA
     #endregion
 
     [RuleAttribute("59F90733-4D68-4FDF-82A7-F0FCBF5460AA", "MySqlDelete", DescriptionProperty = "DeleteWithoutWhereRuleDescription", DescriptionResource = typeof(ExecutionWarningsSR), DisplayNameProperty = "DeleteRuleDisplayName", DisplayNameResource = typeof(ExecutionWarningsSR))]
-    internal class DeleteWithoutWhereRule : vp
+    internal class DeleteWithoutWhereRule : MySqlBaseRule
     {
-        private IPo deleteListener = new IPo();
-        private cPU tableNameListener = new cPU();
-        private eEV whereListener = new eEV();
-        private OEE fromListener = new OEE();
-        private LPN statementEndListener = new LPN();
-        private LPN incompleteStatementEndListener = new LPN();
-        private mPV blockStartListener = new mPV();
-        private PP8 blockCancelListener = new PP8();
-        private vP7 blockBodyListener = new vP7();
-        private LPN blockEndListener = new LPN();
+        private DeleteTokenRule deleteListener = new DeleteTokenRule();
+        private ObjectNameTokenRule tableNameListener = new ObjectNameTokenRule();
+        private WhereTokenRule whereListener = new WhereTokenRule();
+        private FromTokenRule fromListener = new FromTokenRule();
+        private StatementEndTokenRule statementEndListener = new StatementEndTokenRule();
+        private StatementEndTokenRule incompleteStatementEndListener = new StatementEndTokenRule();
+        private CreateTokenRule blockStartListener = new CreateTokenRule();
+        private TableTokenRule blockCancelListener = new TableTokenRule();
+        private BeginTokenRule blockBodyListener = new BeginTokenRule();
+        private StatementEndTokenRule blockEndListener = new StatementEndTokenRule();
 
         public DeleteWithoutWhereRule(IParsingContext parsingContext)
             : base(parsingContext)
         {
-            deleteListener.uPp(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnDelete));
-            fromListener.REb(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnFrom));
-            tableNameListener.CPO(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnTableName));
-            whereListener.bEK(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnWhere));
-            incompleteStatementEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementDelimiter));
-            incompleteStatementEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementEnd));
-            statementEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementDelimiter));
-            statementEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementEnd));
-            blockStartListener.ePK(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockStart));
-            blockCancelListener.jP6(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockCancel));
-            blockBodyListener.XPA(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockBody));
-            blockEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockDelimiter));
-            blockEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockEnd));
+            deleteListener.AddDeleteHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnDelete));
+            fromListener.AddFromHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnFrom));
+            tableNameListener.AddNameFoundHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnTableName));
+            whereListener.AddWhereHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnWhere));
+            incompleteStatementEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementDelimiter));
+            incompleteStatementEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementEnd));
+            statementEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementDelimiter));
+            statementEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementEnd));
+            blockStartListener.AddCreatedHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockStart));
+            blockCancelListener.AddTableFoundHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockCancel));
+            blockBodyListener.AddBeginHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockBody));
+            blockEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockDelimiter));
+            blockEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockEnd));
             // Starts by watching only for a block start or a DELETE keyword.
-            da(new nPE[]{blockStartListener,deleteListener});
+            AddTokenRules(new TokenRule[]{blockStartListener,deleteListener});
         }
         private void OnBlockEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockEndListener});
-            da(new nPE[]{deleteListener,blockStartListener});
+            RemoveTokenRules(new TokenRule[]{blockEndListener});
+            AddTokenRules(new TokenRule[]{deleteListener,blockStartListener});
         }
 
         private void OnBlockDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockEndListener});
-            da(new nPE[]{deleteListener,blockStartListener});
+            RemoveTokenRules(new TokenRule[]{blockEndListener});
+            AddTokenRules(new TokenRule[]{deleteListener,blockStartListener});
         }
 
         private void OnBlockBody(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{deleteListener,blockBodyListener,blockStartListener});
-            da(new nPE[]{blockEndListener});
+            RemoveTokenRules(new TokenRule[]{deleteListener,blockBodyListener,blockStartListener});
+            AddTokenRules(new TokenRule[]{blockEndListener});
         }
 
         private void OnBlockStart(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
             // Once a block starts, only its body or a cancel is watched, and DELETE is not
             // watched.
-            wq(new nPE[]{blockBodyListener,blockStartListener,deleteListener,blockCancelListener});
-            da(new nPE[]{blockBodyListener,blockCancelListener});
+            RemoveTokenRules(new TokenRule[]{blockBodyListener,blockStartListener,deleteListener,blockCancelListener});
+            AddTokenRules(new TokenRule[]{blockBodyListener,blockCancelListener});
         }
 
         private void OnBlockCancel(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockCancelListener});
-            da(new nPE[]{blockStartListener,deleteListener});
+            RemoveTokenRules(new TokenRule[]{blockCancelListener});
+            AddTokenRules(new TokenRule[]{blockStartListener,deleteListener});
         }
 
         /// <summary>
@@ -80,15 +81,15 @@ namespace NA
         /// </summary>
         private void OnDelete(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            q1(token.Start.Y);
-            wq(new nPE[]{tableNameListener,fromListener,whereListener,incompleteStatementEndListener,statementEndListener});
-            da(new nPE[]{fromListener,incompleteStatementEndListener});
+            SetLine(token.Start.Y);
+            RemoveTokenRules(new TokenRule[]{tableNameListener,fromListener,whereListener,incompleteStatementEndListener,statementEndListener});
+            AddTokenRules(new TokenRule[]{fromListener,incompleteStatementEndListener});
         }
 
         private void OnFrom(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{fromListener});
-            da(new nPE[]{tableNameListener});
+            RemoveTokenRules(new TokenRule[]{fromListener});
+            AddTokenRules(new TokenRule[]{tableNameListener});
         }
 
         /// <summary>
@@ -96,33 +97,33 @@ namespace NA
         /// </summary>
         private void OnTableName(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{tableNameListener ,incompleteStatementEndListener});
+            RemoveTokenRules(new TokenRule[]{tableNameListener ,incompleteStatementEndListener});
             // In some cases the warning is raised right away, at the table name, without waiting
             // for the end of the statement.
-            if (tableNameListener.KPb())
+            if (tableNameListener.IsFinished())
             {
-                jC(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.BPu(), "MySqlDelete");
+                RaiseWarning(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.GetName(), "MySqlDelete");
             }
-            da(new nPE[]{whereListener ,statementEndListener});
+            AddTokenRules(new TokenRule[]{whereListener ,statementEndListener});
         }
 
         private void OnWhere(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
             // WHERE turns off the end-of-statement listener, so no warning is raised for this
             // statement.
-            wq(new nPE[]{whereListener , statementEndListener});
+            RemoveTokenRules(new TokenRule[]{whereListener , statementEndListener});
         }
 
         private void OnIncompleteStatementEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
             // DELETE ended before a table name was found, so no warning; DELETE watching is not
             // switched back on here.
-            wq(new nPE[]{fromListener , tableNameListener , incompleteStatementEndListener});
+            RemoveTokenRules(new TokenRule[]{fromListener , tableNameListener , incompleteStatementEndListener});
         }
 
         private void OnIncompleteStatementDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]
+            RemoveTokenRules(new TokenRule[]
             {
                 fromListener ,
                 tableNameListener,
@@ -136,22 +137,22 @@ namespace NA
         /// </summary>
         private void OnStatementEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]
+            RemoveTokenRules(new TokenRule[]
             {
                 whereListener ,
                 statementEndListener
             });
-            jC(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.BPu(), "MySqlDelete");
+            RaiseWarning(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.GetName(), "MySqlDelete");
         }
 
         private void OnStatementDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]
+            RemoveTokenRules(new TokenRule[]
             {
                 whereListener,
                 statementEndListener
             });
-            jC(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.BPu(), "MySqlDelete");
+            RaiseWarning(Devart.SytaTor.ExecutionWarningsSR.DeleteWithoutWhere, tableNameListener.GetName(), "MySqlDelete");
         }
     }
 }

@@ -3,12 +3,13 @@ namespace NA
     #region Using Directives
 
     using System;
+    using Devart.SytaTor.ExecutionWarnings.MySql;
     using System.Text.RegularExpressions;
     using Devart.SytaTor.LanguageService.Lexer;
 
     #endregion
 
-    internal class NoWarnCommentListener : nPE
+    internal class NoWarnCommentListener : TokenRule
     {
 
         public event EventHandler<IToken> NoWarnFound;
@@ -19,9 +20,9 @@ namespace NA
         /// Raises events for comments that consist only of nowarn or endnowarn, in either comment
         /// style, case-insensitively.
         /// </summary>
-        public override void Mbm(IToken token)
+        public override void CommentTokenHandler(IToken token)
         {
-            base.Mbm(token);
+            base.CommentTokenHandler(token);
             // The pattern is anchored at the end only, so text after the keyword makes it fail,
             // but any text before the comment opener still lets it match.
             if (Regex.IsMatch(token.Text, string.Format("((/\\*)|(--))\\s*{0}\\s*(\\*/)?$", "nowarn"), RegexOptions.IgnoreCase))

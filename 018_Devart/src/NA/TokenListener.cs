@@ -3,6 +3,7 @@ namespace NA
     #region Using Directives
 
     using System;
+    using Devart.SytaTor.ExecutionWarnings.MySql;
     using Devart.SytaTor.LanguageService.Lexer;
 
     #endregion
@@ -11,13 +12,13 @@ namespace NA
     /// Forwards every token seen by the base listener to subscribers, after the base handling has
     /// run.
     /// </summary>
-    internal class TokenListener : nPE
+    internal class TokenListener : TokenRule
     {
         public event EventHandler<IToken> TokenMatched;
 
-        public override void rbT(IToken token)
+        public override void FirstTokenHandler(IToken token)
         {
-            base.rbT(token);
+            base.FirstTokenHandler(token);
             TokenMatched?.Invoke(this, token);
         }
     }

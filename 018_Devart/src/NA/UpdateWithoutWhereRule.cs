@@ -3,6 +3,7 @@ namespace NA
     #region Using Directives
 
     using System;
+    using Devart.SytaTor.ExecutionWarnings.MySql;
     using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
     using Devart.SytaTor.ExecutionListener.Interfaces;
     using Devart.SytaTor;
@@ -10,49 +11,49 @@ namespace NA
     #endregion
 
     [RuleAttribute("59F90733-4D68-4FDF-82A7-F0FCBF5460AA", "MySqlUpdate", DescriptionProperty = "UpdateWithoutWhereRuleDescription", DescriptionResource = typeof(ExecutionWarningsSR), DisplayNameProperty = "UpdateRuleDisplayName", DisplayNameResource = typeof(ExecutionWarningsSR))]
-    internal class UpdateWithoutWhereRule : vp
+    internal class UpdateWithoutWhereRule : MySqlBaseRule
     {
-        private cPU tableNameListener = new cPU();
-        private LPN statementEndListener = new LPN();
-        private LPN incompleteStatementEndListener = new LPN();
-        private nP9 setListener = new nP9();
-        private eEV whereListener = new eEV();
-        private WPY updateListener = new WPY();
-        private PP8 blockCancelListener = new PP8();
-        private mPV blockStartListener = new mPV();
-        private vP7 blockBodyListener = new vP7();
-        private LPN blockEndListener = new LPN();
+        private ObjectNameTokenRule tableNameListener = new ObjectNameTokenRule();
+        private StatementEndTokenRule statementEndListener = new StatementEndTokenRule();
+        private StatementEndTokenRule incompleteStatementEndListener = new StatementEndTokenRule();
+        private SetTokenRule setListener = new SetTokenRule();
+        private WhereTokenRule whereListener = new WhereTokenRule();
+        private UpdateTokenRule updateListener = new UpdateTokenRule();
+        private TableTokenRule blockCancelListener = new TableTokenRule();
+        private CreateTokenRule blockStartListener = new CreateTokenRule();
+        private BeginTokenRule blockBodyListener = new BeginTokenRule();
+        private StatementEndTokenRule blockEndListener = new StatementEndTokenRule();
 
         public UpdateWithoutWhereRule(IParsingContext parsingContext)
             : base(parsingContext)
         {
-            updateListener.kPr(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnUpdate));
-            tableNameListener.CPO(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnTableName));
-            whereListener.bEK(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnWhere));
-            setListener.sP4(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnSet));
-            statementEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementEnd));
-            statementEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementDelimiter));
-            incompleteStatementEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementEnd));
-            incompleteStatementEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementDelimiter));
-            blockCancelListener.jP6(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockCancel));
-            blockStartListener.ePK(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockStart));
-            blockBodyListener.XPA(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockBody));
-            blockEndListener.gPF(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockDelimiter));
-            blockEndListener.tP3(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockEnd));
+            updateListener.AddUpdateHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnUpdate));
+            tableNameListener.AddNameFoundHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnTableName));
+            whereListener.AddWhereHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnWhere));
+            setListener.AddSetHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnSet));
+            statementEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementEnd));
+            statementEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnStatementDelimiter));
+            incompleteStatementEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementEnd));
+            incompleteStatementEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnIncompleteStatementDelimiter));
+            blockCancelListener.AddTableFoundHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockCancel));
+            blockStartListener.AddCreatedHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockStart));
+            blockBodyListener.AddBeginHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockBody));
+            blockEndListener.AddStatementDelimiterHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockDelimiter));
+            blockEndListener.AddStatementEndHandler(new EventHandler<Devart.SytaTor.LanguageService.Lexer.IToken>(OnBlockEnd));
             // Starts by watching only for a block start or an UPDATE keyword.
-            da(new nPE[]{updateListener, blockStartListener});
+            AddTokenRules(new TokenRule[]{updateListener, blockStartListener});
             
         }
         private void OnBlockEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockEndListener});
-            da(new nPE[]{updateListener,blockStartListener});
+            RemoveTokenRules(new TokenRule[]{blockEndListener});
+            AddTokenRules(new TokenRule[]{updateListener,blockStartListener});
         }
 
         private void OnBlockDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockEndListener});
-            da(new nPE[]
+            RemoveTokenRules(new TokenRule[]{blockEndListener});
+            AddTokenRules(new TokenRule[]
             {
                 updateListener,
                 blockStartListener
@@ -61,8 +62,8 @@ namespace NA
 
         private void OnBlockBody(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{updateListener,blockBodyListener,blockStartListener});
-            da(new nPE[]{blockEndListener});
+            RemoveTokenRules(new TokenRule[]{updateListener,blockBodyListener,blockStartListener});
+            AddTokenRules(new TokenRule[]{blockEndListener});
         }
 
         /// <summary>
@@ -70,8 +71,8 @@ namespace NA
         /// </summary>
         private void OnBlockStart(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{blockBodyListener, updateListener, blockStartListener,blockCancelListener});
-            da(new nPE[]
+            RemoveTokenRules(new TokenRule[]{blockBodyListener, updateListener, blockStartListener,blockCancelListener});
+            AddTokenRules(new TokenRule[]
             {
                 blockBodyListener,
                 blockCancelListener
@@ -82,8 +83,8 @@ namespace NA
         {
             // Unlike the DELETE rule, this also switches off the body listener that the block
             // start switched on.
-            wq(new nPE[]{blockBodyListener, blockCancelListener});
-            da(new nPE[]{updateListener,blockStartListener});
+            RemoveTokenRules(new TokenRule[]{blockBodyListener, blockCancelListener});
+            AddTokenRules(new TokenRule[]{updateListener,blockStartListener});
         }
 
         /// <summary>
@@ -92,15 +93,15 @@ namespace NA
         /// </summary>
         private void OnUpdate(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            q1(token.Start.Y);
-            wq(new nPE[]{tableNameListener, setListener, whereListener, incompleteStatementEndListener, statementEndListener});
-            da(new nPE[]{tableNameListener, incompleteStatementEndListener});
+            SetLine(token.Start.Y);
+            RemoveTokenRules(new TokenRule[]{tableNameListener, setListener, whereListener, incompleteStatementEndListener, statementEndListener});
+            AddTokenRules(new TokenRule[]{tableNameListener, incompleteStatementEndListener});
         }
 
         private void OnTableName(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{tableNameListener});
-            da(new nPE[]
+            RemoveTokenRules(new TokenRule[]{tableNameListener});
+            AddTokenRules(new TokenRule[]
             {
                 setListener
             });
@@ -112,24 +113,24 @@ namespace NA
         /// </summary>
         private void OnSet(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{setListener, incompleteStatementEndListener});
-            da(new nPE[]{statementEndListener,whereListener});
+            RemoveTokenRules(new TokenRule[]{setListener, incompleteStatementEndListener});
+            AddTokenRules(new TokenRule[]{statementEndListener,whereListener});
         }
 
         private void OnWhere(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{whereListener,statementEndListener});
+            RemoveTokenRules(new TokenRule[]{whereListener,statementEndListener});
         }
 
         private void OnIncompleteStatementDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
             // UPDATE ended before SET, so the statement is dropped with no warning.
-            wq(new nPE[]{incompleteStatementEndListener,tableNameListener,setListener});
+            RemoveTokenRules(new TokenRule[]{incompleteStatementEndListener,tableNameListener,setListener});
         }
 
         private void OnIncompleteStatementEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{incompleteStatementEndListener,tableNameListener,setListener});
+            RemoveTokenRules(new TokenRule[]{incompleteStatementEndListener,tableNameListener,setListener});
         }
 
         /// <summary>
@@ -138,18 +139,18 @@ namespace NA
         /// </summary>
         private void OnStatementEnd(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]{statementEndListener,whereListener});
-            jC(Devart.SytaTor.ExecutionWarningsSR.UpdateWithoutWhere, tableNameListener.BPu(), "MySqlUpdate");
+            RemoveTokenRules(new TokenRule[]{statementEndListener,whereListener});
+            RaiseWarning(Devart.SytaTor.ExecutionWarningsSR.UpdateWithoutWhere, tableNameListener.GetName(), "MySqlUpdate");
         }
 
         private void OnStatementDelimiter(object sender, Devart.SytaTor.LanguageService.Lexer.IToken token)
         {
-            wq(new nPE[]
+            RemoveTokenRules(new TokenRule[]
             {
                 statementEndListener,
                 whereListener
             });
-            jC(Devart.SytaTor.ExecutionWarningsSR.UpdateWithoutWhere, tableNameListener.BPu(), "MySqlUpdate");
+            RaiseWarning(Devart.SytaTor.ExecutionWarningsSR.UpdateWithoutWhere, tableNameListener.GetName(), "MySqlUpdate");
         }
     }
 }

@@ -10,18 +10,26 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 	public class ExecutionWarningException : Exception
 	{
 		private readonly string ruleName;
+		private readonly Guid categoryId;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ExecutionWarningException(string message, string ruleName)
+		public ExecutionWarningException(string message, string ruleName, Guid categoryId)
 			: base(message)
 		{
 			this.ruleName = ruleName;
+			this.categoryId = categoryId;
 		}
 
 		public string RuleName
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return ruleName; }
+		}
+
+		public Guid CategoryId
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return categoryId; }
 		}
 	}
 }

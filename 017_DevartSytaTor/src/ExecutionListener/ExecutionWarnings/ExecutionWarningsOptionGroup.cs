@@ -8,10 +8,10 @@ using System.Xml;
 namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 {
     using Microsoft.Win32;
-    using Shell;
-    using Shell.Common.Category;
-    using Shell.Common.OptionGroup;
-    using Common;
+    using Devart.Shell;
+    using Devart.Shell.Common.Category;
+    using Devart.Shell.Common.OptionGroup;
+    using Devart.ComponentModel.Extensions;
     using Interfaces;
     using Resources;
     using System.Runtime.CompilerServices;

@@ -48,12 +48,12 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 		private Type RuleType { get { return _type; } }
 
 		/// <summary>
-		/// Each call builds a new rule instance, so the rule type needs a public parameterless
-		/// constructor.
+		/// Each call builds a new rule instance for the check, so the rule type needs a constructor
+		/// taking the parsing context.
 		/// </summary>
-		public IRule CreateRule()
+		public IRule CreateRule(IParsingContext context)
 		{
-			return (IRule)Activator.CreateInstance(RuleType);
+			return (IRule)Activator.CreateInstance(RuleType, context);
 		}
 	}
 }

@@ -13,6 +13,10 @@ namespace Devart.SytaTor.MySql
 		{
 			return new Type[]
 			{
+				typeof(Devart.SytaTor.ExecutionListener.IocModuleRegistration),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsOptionGroup),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.NotificationsOptionGroup),
+				typeof(Devart.SytaTor.ExecutionWarnings.MySql.ExecutionWarningsOptionsController),
 			};
 		}
 	}

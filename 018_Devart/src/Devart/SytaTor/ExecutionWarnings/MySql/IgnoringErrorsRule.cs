@@ -1,5 +1,6 @@
 using Devart.SytaTor.ExecutionListener.Interfaces;
 using Devart.SytaTor.LanguageService.Lexer;
+using NA;
 
 namespace Devart.SytaTor.ExecutionWarnings.MySql
 {
@@ -10,12 +11,12 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
     class IgnoringErrorsRule:
         MySqlBaseRule
     {
-        private IgnoreFragmentTokenRule ignoreToken = new IgnoreFragmentTokenRule();
+        private NoWarnCommentListener ignoreToken = new NoWarnCommentListener();
         public IgnoringErrorsRule(IParsingContext context)
             : base(context)
         {
-            ignoreToken.AddIgnoreStartedHandler(OnIgnoreStarted);
-            ignoreToken.AddIgnoreEndedHandler(OnIgnoreEnded);
+            ignoreToken.NoWarnFound += OnIgnoreStarted;
+            ignoreToken.EndNoWarnFound += OnIgnoreEnded;
             AddTokenRules(ignoreToken);
         }
 

@@ -1,0 +1,11 @@
+namespace Devart.Shell
+{
+	public enum MessageIcon
+	{
+		None,
+		Information,
+		Question,
+		Warning,
+		Error
+	}
+}

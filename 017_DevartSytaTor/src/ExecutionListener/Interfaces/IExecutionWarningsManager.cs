@@ -1,0 +1,8 @@
+using System;
+
+namespace Devart.SytaTor.ExecutionListener.Interfaces
+{
+	public interface IExecutionWarningsManager : IExecutionListener, IDisposable
+	{
+	}
+}

@@ -1,0 +1,14 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// How a run ended.
+	/// </summary>
+	public enum ExecutionStatus
+	{
+		Succeed,
+		Error,
+		Cancel,
+		Warning,
+		Disconnect
+	}
+}
