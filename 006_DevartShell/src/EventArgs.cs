@@ -2,6 +2,9 @@ using System;
 
 namespace Devart.Shell
 {
+	/// <summary>
+	/// Event arguments that carry one value.
+	/// </summary>
 	public class EventArgs<T> : EventArgs
 	{
 		public EventArgs (T value)

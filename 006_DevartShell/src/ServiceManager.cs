@@ -52,7 +52,7 @@ namespace Devart.Shell
 			get { return GetService<IMessageService>(); }
 		}
 
-		private static readonly System.Collections.Generic.Dictionary<Guid, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<Guid, IIocContainer>();
+		private static readonly System.Collections.Generic.Dictionary<string, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<string, IIocContainer>(StringComparer.OrdinalIgnoreCase);
 		private static IIocContainer providerContainersOwner;
 
 		/// <summary>
@@ -60,6 +60,11 @@ namespace Devart.Shell
 		/// new again when the shell's container changes.
 		/// </summary>
 		public static IIocContainer GetContainer (Guid providerId)
+		{
+			return GetContainer(providerId.ToString("D"));
+		}
+
+		public static IIocContainer GetContainer (string providerId)
 		{
 			lock (providerContainers)
 			{
@@ -72,6 +77,14 @@ namespace Devart.Shell
 					providerContainers[providerId] = providerContainer = new IocContainer();
 				return providerContainer;
 			}
+		}
+
+		/// <summary>
+		/// Null where no image repository is registered (the command line).
+		/// </summary>
+		public static IImageRepository Images
+		{
+			get { return container.IsRegistered<IImageRepository>() ? GetService<IImageRepository>() : null; }
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -8,9 +6,8 @@ namespace Devart.SytaTor
 	public static class Constants
 	{
 		/// <summary>
-		/// The MySQL provider's id: the execution-warning rules are exported under it, and its services live in
-		/// ServiceManager.GetContainer(MySqlProviderId).
+		/// The MySQL provider's id: its document factories, tool windows and console verbs are keyed by it.
 		/// </summary>
-		public static readonly Guid MySqlProviderId = new Guid("59F90733-4D68-4FDF-82A7-F0FCBF5460AA");
+		public const string MySqlProviderId = "MySql";
 	}
 }
