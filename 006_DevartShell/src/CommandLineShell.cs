@@ -128,7 +128,7 @@ namespace Devart.Shell
 
 		private void LoadModules ()
 		{
-			Type[] assemblyTypes = GetType().Assembly.GetTypes();
+			Type[] assemblyTypes = typeof(CommandLineShell).Assembly.GetTypes();
 			List<IExportModule> exportModules = assemblyTypes
 				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
 				.Select(t => (IExportModule)Activator.CreateInstance(t))

@@ -10,7 +10,7 @@ using System.Reflection;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// The exports of the shell's assembly, read with MEF's attributed model: [Export] classes and the metadata of their
+	/// The exports of the program's assembly, read with MEF's attributed model: [Export] classes and the metadata of their
 	/// metadata attributes.
 	/// </summary>
 	public class MefService : IMefService
@@ -18,7 +18,7 @@ namespace Devart.Shell
 		private readonly Lazy<ComposablePartCatalog> catalog;
 
 		public MefService ()
-			: this(ServiceManager.Shell != null ? ServiceManager.Shell.GetType().Assembly : Assembly.GetEntryAssembly())
+			: this(typeof(MefService).Assembly)
 		{
 		}
 

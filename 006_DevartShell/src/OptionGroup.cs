@@ -9,7 +9,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// Options added with AddOption, and the public fields of a derived group, each with the default that AddOption or its DefaultValue attribute gives.
 	/// </summary>
-	public class OptionGroup : IOptionGroup
+	public class OptionGroup : IOptionGroup, ICloneable
 	{
 		private readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
 		private readonly Dictionary<string, object> values = new Dictionary<string, object>();

@@ -84,7 +84,7 @@ namespace Devart.SytaTor.LanguageService.MySql
 					ReadDelimiterCommand(start, startPoint);
 					return;
 				}
-				if (text.Length - position >= delimiter.Length && string.CompareOrdinal(text, position, delimiter, 0, delimiter.Length) == 0)
+				if (AtDelimiter())
 				{
 					AdvanceBy(delimiter.Length);
 					Add(MySqlTokens.Delimiter, start, startPoint);
@@ -285,7 +285,7 @@ namespace Devart.SytaTor.LanguageService.MySql
 					ReadQuoted('\'', first == 'N' ? MySqlTokens.String : MySqlTokens.Number, start, startPoint);
 					return;
 				}
-				while (IsWordChar(Peek()))
+				while (IsWordChar(Peek()) && !AtDelimiter())
 					Advance();
 				string word = text.Substring(start, position - start);
 				int type = lastSignificantType == MySqlTokens.Dot ? MySqlTokens.Identifier : MySqlTokens.GetKeywordType(word);
@@ -329,6 +329,14 @@ namespace Devart.SytaTor.LanguageService.MySql
 				}
 				Advance();
 				Add("+-*/%=<>!~^&|?:".IndexOf(c) >= 0 || ignoreErrors ? MySqlTokens.Operator : MySqlTokens.Error, start, startPoint);
+			}
+
+			/// <summary>
+			/// The client splits statements before the server reads them, so the delimiter ends a word too (END$$).
+			/// </summary>
+			private bool AtDelimiter ()
+			{
+				return text.Length - position >= delimiter.Length && string.CompareOrdinal(text, position, delimiter, 0, delimiter.Length) == 0;
 			}
 
 			private bool StartsWithWord (string word)
