@@ -17,6 +17,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsOptionGroup),
 				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.NotificationsOptionGroup),
 				typeof(Devart.SytaTor.ExecutionWarnings.MySql.ExecutionWarningsOptionsController),
+				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 			};
 		}
 	}
