@@ -119,6 +119,7 @@ namespace Devart.Shell
 			container.RegisterSingletone<EventsService, IEventsService>();
 			container.RegisterInstance<IEventAggregator>(container.Resolve<IEventsService>());
 			container.RegisterSingletone<OptionService, IOptionService>();
+			container.RegisterSingletone<MefService, IMefService>();
 			integration = new ShellIntegration(container);
 
 			(ProductInfo as ILicenseInfo)?.ValidateLicense(false);
@@ -128,7 +129,7 @@ namespace Devart.Shell
 
 		private void LoadModules ()
 		{
-			Type[] assemblyTypes = GetType().Assembly.GetTypes();
+			Type[] assemblyTypes = typeof(CommandLineShell).Assembly.GetTypes();
 			List<IExportModule> exportModules = assemblyTypes
 				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
 				.Select(t => (IExportModule)Activator.CreateInstance(t))

@@ -9,7 +9,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// Options added with AddOption, and the public fields of a derived group, each with the default that AddOption or its DefaultValue attribute gives.
 	/// </summary>
-	public class OptionGroup : IOptionGroup
+	public class OptionGroup : IOptionGroup, ICloneable
 	{
 		private readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
 		private readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -133,6 +133,43 @@ namespace Devart.Shell
 			if (field != null)
 				return Convert(field.GetCustomAttribute<DefaultValueAttribute>()?.Value, field.FieldType);
 			throw new ArgumentException(string.Format("The option group {0} has no option {1}.", Name, optionName), nameof(optionName));
+		}
+
+		/// <summary>
+		/// Writes each option's value under the key as a string.
+		/// </summary>
+		public virtual void Save (Microsoft.Win32.RegistryKey key)
+		{
+			foreach (string optionName in OptionNames)
+				key.SetValue(optionName, System.Convert.ToString(GetValue(optionName), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty);
+		}
+
+		public virtual void Load (Microsoft.Win32.RegistryKey key)
+		{
+			foreach (string optionName in OptionNames)
+			{
+				object value = key.GetValue(optionName);
+				if (value != null)
+					SetValue(optionName, value);
+			}
+		}
+
+		/// <summary>
+		/// Writes each option as an element named after it.
+		/// </summary>
+		public virtual void Save (System.Xml.XmlWriter xmlOut)
+		{
+			foreach (string optionName in OptionNames)
+				xmlOut.WriteElementString(optionName, System.Convert.ToString(GetValue(optionName), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty);
+		}
+
+		public virtual void Load (System.Xml.XmlReader xmlIn)
+		{
+			while (xmlIn.Read() && xmlIn.NodeType != System.Xml.XmlNodeType.EndElement)
+			{
+				if (xmlIn.NodeType == System.Xml.XmlNodeType.Element && IsOptionSupported(xmlIn.Name))
+					SetValue(xmlIn.Name, xmlIn.ReadElementContentAsString());
+			}
 		}
 	}
 }

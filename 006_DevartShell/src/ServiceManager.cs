@@ -47,6 +47,33 @@ namespace Devart.Shell
 			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
 		}
 
+		private static readonly System.Collections.Generic.Dictionary<string, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<string, IIocContainer>(StringComparer.OrdinalIgnoreCase);
+		private static IIocContainer providerContainersOwner;
+
+		/// <summary>
+		/// The container of one provider's services (its parser, its lexer...): one for each provider id, made on first use,
+		/// new again when the shell's container changes.
+		/// </summary>
+		public static IIocContainer GetContainer (Guid providerId)
+		{
+			return GetContainer(providerId.ToString("D"));
+		}
+
+		public static IIocContainer GetContainer (string providerId)
+		{
+			lock (providerContainers)
+			{
+				if (providerContainersOwner != container)
+				{
+					providerContainers.Clear();
+					providerContainersOwner = container;
+				}
+				if (!providerContainers.TryGetValue(providerId, out IIocContainer providerContainer))
+					providerContainers[providerId] = providerContainer = new IocContainer();
+				return providerContainer;
+			}
+		}
+
 		/// <summary>
 		/// Null where no image repository is registered (the command line).
 		/// </summary>
