@@ -129,15 +129,13 @@ namespace Devart.Shell
 
 		private void LoadModules ()
 		{
-			Type[] assemblyTypes = typeof(CommandLineShell).Assembly.GetTypes();
-			List<IExportModule> exportModules = assemblyTypes
-				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)
-				.Select(t => (IExportModule)Activator.CreateInstance(t))
-				.ToList();
-			HashSet<Type> listed = new HashSet<Type>(exportModules.SelectMany(m => m.GetExports() ?? Enumerable.Empty<Type>()));
+			Dictionary<Type, Type[]> exports = typeof(CommandLineShell).Assembly.GetTypes()
+				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface)
+				.ToDictionary(t => t, t => ((IExportModule)Activator.CreateInstance(t, true)).GetExports()?.ToArray() ?? Type.EmptyTypes);
+			HashSet<Type> listed = new HashSet<Type>(exports.Values.SelectMany(types => types));
 			HashSet<Type> seen = new HashSet<Type>();
-			foreach (IExportModule root in exportModules.Where(m => !listed.Contains(m.GetType())))
-				Collect(root, seen);
+			foreach (Type root in exports.Keys.Where(t => !listed.Contains(t)))
+				Collect(root, exports, seen);
 
 			foreach (Type type in exportedTypes)
 			{
@@ -169,15 +167,19 @@ namespace Devart.Shell
 				module.RegisterCommands(integration);
 		}
 
-		private void Collect (IExportModule exportModule, HashSet<Type> seen)
+		/// <summary>
+		/// Adds the types an export module lists, following each export module it lists through; exports holds each export
+		/// module's list, read once.
+		/// </summary>
+		private void Collect (Type exportModule, Dictionary<Type, Type[]> exports, HashSet<Type> seen)
 		{
-			foreach (Type type in exportModule.GetExports() ?? Enumerable.Empty<Type>())
+			foreach (Type type in exports[exportModule])
 			{
 				if (type == null || !seen.Add(type))
 					continue;
-				if (typeof(IExportModule).IsAssignableFrom(type))
+				if (exports.ContainsKey(type))
 				{
-					Collect((IExportModule)Activator.CreateInstance(type, true), seen);
+					Collect(type, exports, seen);
 					continue;
 				}
 				exportedTypes.Add(type);

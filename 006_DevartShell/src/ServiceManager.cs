@@ -44,7 +44,7 @@ namespace Devart.Shell
 		/// </summary>
 		public static IVisualStyleService VisualStyle
 		{
-			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
+			get { return TryGetService<IVisualStyleService>(); }
 		}
 
 		private static readonly System.Collections.Generic.Dictionary<string, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<string, IIocContainer>(StringComparer.OrdinalIgnoreCase);
@@ -79,7 +79,7 @@ namespace Devart.Shell
 		/// </summary>
 		public static IImageRepository Images
 		{
-			get { return container.IsRegistered<IImageRepository>() ? GetService<IImageRepository>() : null; }
+			get { return TryGetService<IImageRepository>(); }
 		}
 	}
 }

@@ -28,8 +28,7 @@ namespace DevExpress.XtraBars
 
 		public BarItemLink AddItem(BarItem item)
 		{
-			BarItemLink link = item.CreateLink(ItemLinks, this);
-			ItemLinks.Add(link);
+			BarItemLink link = ItemLinks.AddLink(item);
 			ToolStrip.Items.Add(link.ToolStripItem);
 			return link;
 		}

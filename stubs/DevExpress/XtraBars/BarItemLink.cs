@@ -15,6 +15,16 @@ namespace DevExpress.XtraBars
 		}
 
 		public object Owner { get; }
+
+		/// <summary>
+		/// Links the item into this collection, its owner being the link's linked object.
+		/// </summary>
+		internal BarItemLink AddLink(BarItem item)
+		{
+			BarItemLink link = item.CreateLink(this, Owner);
+			Add(link);
+			return link;
+		}
 	}
 
 	public class BarItemLink

@@ -197,9 +197,7 @@ namespace DevExpress.XtraBars
 
 		public BarItemLink AddItem(BarItem item)
 		{
-			BarItemLink link = item.CreateLink(ItemLinks, this);
-			ItemLinks.Add(link);
-			return link;
+			return ItemLinks.AddLink(item);
 		}
 
 		public void AddItems(BarItem[] items)
