@@ -13,5 +13,10 @@ namespace Devart.Shell
 		bool IsRegistered<T>();
 
 		bool IsRegistered<T>(string name);
+
+		/// <summary>
+		/// The provider id the container was made for (ServiceManager.GetContainer); null for the shell's own.
+		/// </summary>
+		string Id { get; }
 	}
 }

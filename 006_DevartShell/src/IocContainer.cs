@@ -128,5 +128,7 @@ namespace Devart.Shell
 			}
 			return false;
 		}
+
+		public string Id { get; internal set; }
 	}
 }

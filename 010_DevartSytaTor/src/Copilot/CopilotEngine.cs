@@ -76,6 +76,16 @@ namespace Devart.SytaTor.Copilot
 			return result;
 		}
 
+		/// <summary>
+		/// The welcome page is the chat window's greeting to the user (CopilotSR.GreetingTextLine1
+		/// and 2), which the chat view shows from the model; nothing is asked of the service.
+		/// </summary>
+		public Task DisplayWelcomePageAsync(UserModel user)
+		{
+			Argument.VerifyNotNull(user, "user");
+			return Task.CompletedTask;
+		}
+
 		public async Task QueryMoreTokensAsync(UserModel user)
 		{
 			await CreateChatClient(user.Token).QueryMoreTokensAsync(new QueryMoreTokensRequest { LicenseNumber = user.License.LicenseNumber, Email = user.License.Email });
@@ -273,7 +283,7 @@ namespace Devart.SytaTor.Copilot
 			}
 			while (isFinished);
 
-			return new ChatCompletionResult(resultText.ToString(), toolCalls, tokenBalance, webSearchResult);
+			return new Data.ChatCompletionResult(resultText.ToString(), toolCalls, tokenBalance, webSearchResult);
 		}
 
 		private async Task<ICopilotChatTool> MakeToolCall(List<ChatMessage> messages, ChatToolCall toolCall, IEnumerable<ICopilotChatTool> tools, CancellationToken cancellationToken)

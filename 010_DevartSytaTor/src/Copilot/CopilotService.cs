@@ -28,11 +28,4 @@ namespace Devart.SytaTor.Copilot
 		public static Task<Devart.SytaTor.Copilot.Data.LicenseStatusResult> CheckLicenseAsync(IIocContainer container, string licenseNumber) =>
 			container.Resolve<AiAssistantClientFactory>().CreateLoginClient().CheckLicenseAsync(new LogInRequest {LicenseNumber = licenseNumber});
 	}
-
-	internal class CopilotServiceException: Exception
-	{
-		public CopilotServiceException(string message) : base(message)
-		{
-		}
-	}
 }

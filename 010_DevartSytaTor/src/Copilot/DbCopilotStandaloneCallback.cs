@@ -97,7 +97,7 @@ namespace Devart.SytaTor.Copilot
 			if (e.PropertyName == "Name" || e.PropertyName == "ModifiedDate")
 			{
 				var session = (CopilotSessionModel)sender;
-				session.SaveMetaData(false);
+				session.Save(false);
 			}
 		}
 		#endregion

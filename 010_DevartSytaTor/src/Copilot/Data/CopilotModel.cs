@@ -234,7 +234,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
       // while ChatHistoryLoad is shown; LoadingStatus returns to None even if loading throws.
       LoadingStatus = CopilotModelLoadingStatus.ChatHistoryLoad;
       ActiveSession = session;
-      await ActiveSession.LoadMessagesAsync();
+      await ActiveSession.Load();
     }
     finally
     {
@@ -259,7 +259,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
 
     try
     {
-      await ActiveSession.CreateNewPromptAsync(copilotClient, message, User, webSearch);
+      await ActiveSession.SendMessage(copilotClient, message, User, webSearch);
     }
     catch (UnauthorizedAccessException)
     {
@@ -269,7 +269,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
       if (!(await SignInAsync(User.License, false)).Severity.IsOK())
         await SignOutAsync();
       else
-        await ActiveSession.CreateNewPromptAsync(copilotClient, message, User, webSearch);
+        await ActiveSession.SendMessage(copilotClient, message, User, webSearch);
     }
   }
 

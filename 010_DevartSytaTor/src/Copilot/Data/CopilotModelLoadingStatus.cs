@@ -7,6 +7,7 @@ namespace Devart.SytaTor.Copilot.Data {
         SignIn,
         SignOut,
         ChatHistoryLoad,
-        ChatSessionOperation
+        ChatSessionOperation,
+        AssistantPrompting = ChatSessionOperation
     }
 }

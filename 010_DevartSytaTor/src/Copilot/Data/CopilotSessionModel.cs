@@ -143,7 +143,7 @@ namespace Devart.SytaTor.Copilot.Data
                 new MessageParameters(
                     "a",
                     string.Empty,
-                    (messageLoadProgress, cancellationToken) => account.SendMessage(this, context, isFaq, message, user.Token, messageLoadProgress, cancellationToken)));
+                    (messageLoadProgress, cancellationToken) => account.LoadMessageAsync(this, context, isFaq, message, user.Token, messageLoadProgress, cancellationToken)));
             _request = request;
 
             return request.Start();
@@ -157,6 +157,15 @@ namespace Devart.SytaTor.Copilot.Data
         internal void Cancel()
         {
             _request?.Cancel();
+        }
+
+        /// <summary>
+        /// Cancels any running request and drops the loaded messages; Load reads them again.
+        /// </summary>
+        internal void Clear()
+        {
+            Cancel();
+            _messages.Clear();
         }
 
         /// <summary>
@@ -201,7 +210,7 @@ namespace Devart.SytaTor.Copilot.Data
 
             // The last match is the latest database message; an index of -1 means there is none to
             // remove.
-            var index = _messages.FindLastIndex(m => ((CopilotMessageModel)m).GetDataValue("Metadata") != null);
+            var index = _messages.FindLastIndex(m => ((CopilotMessageModel)m).GetData("Metadata") != null);
             if (index >= 0)
             {
                 var message = _messages[index];
@@ -378,7 +387,7 @@ namespace Devart.SytaTor.Copilot.Data
                         {
                             // Loading starts before the message is added, so the list receives the
                             // message while its content is still arriving.
-                            loadTask = _message.Load(Context, meta.LoadMethod, _tokenSource.Token);
+                            loadTask = _message.LoadAsync(Context, meta.LoadMethod, _tokenSource.Token);
                         }
 
                         _addedMessages.Add(_message);

@@ -170,9 +170,9 @@ namespace Devart.SytaTor.Copilot.Data
 		/// </summary>
 		public void UpdateFromToken(string jwtToken)
 		{
-			T8.Qgp jwtTokenParser = new T8.Qgp(jwtToken);
-			LicenseNumber = jwtTokenParser.jgA();
-			Dictionary<string, string> dictionary = jwtTokenParser.TgN().ToDictionary((Claim k) => k.Type, (Claim c) => c.Value);
+			JwtTokenParser jwtTokenParser = new JwtTokenParser(jwtToken);
+			LicenseNumber = jwtTokenParser.LicenseNumber;
+			Dictionary<string, string> dictionary = jwtTokenParser.Claims.ToDictionary((Claim k) => k.Type, (Claim c) => c.Value);
 			if (dictionary.TryGetValue("given_name", out var value))
 			{
 				FirstName = value;

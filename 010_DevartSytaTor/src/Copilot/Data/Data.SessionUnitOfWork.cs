@@ -43,7 +43,7 @@ namespace Devart.SytaTor.Copilot.Data
 			for (int i = 0; i < pendingMessages.Count; i++)
 			{
 				CopilotMessageModel copilotMessageModel = pendingMessages[i];
-				copilotMessageModel.aaj(session.AddMessage(copilotMessageModel.Role, copilotMessageModel.Message, copilotMessageModel.Data, copilotMessageModel.Storable));
+				copilotMessageModel.InitFromHistory(session.AddMessage(copilotMessageModel.Role, copilotMessageModel.Message, copilotMessageModel.Data, copilotMessageModel.Storable));
 			}
 			history.SaveChatSession(session, true);
 		}

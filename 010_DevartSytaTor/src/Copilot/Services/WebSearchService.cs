@@ -35,7 +35,7 @@ namespace Devart.SytaTor.Copilot.Services {
             };
 
             // The same token authorizes both the chat client and the search client.
-            ChatCompletionResult chatResult = await clientFactory.CreateChatClient(jwtToken).CompleteChatAsync(chatRequest);
+            Client.ChatCompletionResult chatResult = await clientFactory.CreateChatClient(jwtToken).CompleteChatAsync(chatRequest);
             // The assistant's whole completion text becomes the search query, without trimming or
             // parsing.
             var webSearchRequest = new Client.WebSearch.WebSearchRequest { Query = chatResult.ChatCompletion.ToString() };

@@ -56,5 +56,10 @@ namespace Devart.SytaTor
 		void LockConnection();
 
 		void UnlockConnection();
+
+		/// <summary>
+		/// The connection's lasting identity (its id is kept with saved work, e.g. a chat's attached database).
+		/// </summary>
+		IDataConnectionModel DataConnectionModel { get; }
 	}
 }

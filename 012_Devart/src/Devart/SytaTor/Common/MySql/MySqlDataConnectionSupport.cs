@@ -162,5 +162,12 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			connection.Dispose();
 		}
+
+		public IDataConnectionModel DataConnectionModel
+		{
+			get { return dataConnectionModel ?? (dataConnectionModel = new MySqlDataConnectionModel(this)); }
+		}
+
+		private IDataConnectionModel dataConnectionModel;
 	}
 }

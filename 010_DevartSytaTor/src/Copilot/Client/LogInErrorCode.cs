@@ -1,0 +1,15 @@
+namespace Devart.SytaTor.Copilot.Client
+{
+	public enum LogInErrorCode
+	{
+		Unknown,
+		InvalidLicenseNumber,
+		SubscriptionExpired,
+		TrialExpired,
+		NetworkError,
+		TrialStartFailure,
+		ServerUnavailable,
+		ExpiredTrial,
+		ExpiredLicense
+	}
+}

@@ -1,0 +1,7 @@
+namespace Devart.SytaTor.Copilot.Client.WebSearch
+{
+	public class WebSearchRequest
+	{
+		public string Query { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Devart.SytaTor.Copilot.Data
+{
+	public class LicenseStatusResult
+	{
+		public Devart.SytaTor.Copilot.Client.License[] Licenses { get; set; }
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Devart.SytaTor.Common.MySql
+{
+	/// <summary>
+	/// A MySQL connection's lasting identity: the id is made from its server identity
+	/// ("user@host:port"), so the same server and login get the same id in every run.
+	/// </summary>
+	public class MySqlDataConnectionModel : IDataConnectionModel
+	{
+		private readonly MySqlDataConnectionSupport connectionSupport;
+
+		public MySqlDataConnectionModel(MySqlDataConnectionSupport connectionSupport)
+		{
+			this.connectionSupport = connectionSupport;
+			using (MD5 md5 = MD5.Create())
+			{
+				Id = new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(connectionSupport.ServerIdentity.ToLowerInvariant())));
+			}
+		}
+
+		public Guid Id { get; }
+
+		public string Name
+		{
+			get { return connectionSupport.Name; }
+		}
+	}
+}
