@@ -82,8 +82,10 @@ namespace Devart.Shell
 		{
 			lock (sync)
 			{
-				return registrations.ContainsKey(Key(typeof(T), name));
+				if (registrations.ContainsKey(Key(typeof(T), name)))
+					return true;
 			}
+			return Parent != null && Parent.CanResolve(typeof(T), name);
 		}
 
 		private object Resolve (Type serviceType, string name)
@@ -95,6 +97,10 @@ namespace Devart.Shell
 			}
 			if (registration == null)
 			{
+				if (name == null && serviceType == typeof(IIocContainer))
+					return this;
+				if (Parent != null && Parent.CanResolve(serviceType, name))
+					return Parent.Resolve(serviceType, name);
 				if (name == null && !serviceType.IsAbstract && !serviceType.IsInterface)
 					return Create(serviceType);
 				throw new InvalidOperationException(string.Format("No type is registered for {0}{1}.", serviceType.FullName, name == null ? string.Empty : " (" + name + ")"));
@@ -121,14 +127,24 @@ namespace Devart.Shell
 
 		private bool CanResolve (Type type)
 		{
+			return type == typeof(IIocContainer) || CanResolve(type, null);
+		}
+
+		private bool CanResolve (Type type, string name)
+		{
 			lock (sync)
 			{
-				if (registrations.ContainsKey(Key(type, null)))
+				if (registrations.ContainsKey(Key(type, name)))
 					return true;
 			}
-			return false;
+			return Parent != null && Parent.CanResolve(type, name);
 		}
 
 		public string Id { get; internal set; }
+
+		/// <summary>
+		/// The container a provider's container falls back to for the services it has no registration of.
+		/// </summary>
+		internal IocContainer Parent { get; set; }
 	}
 }

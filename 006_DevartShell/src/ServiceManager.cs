@@ -69,7 +69,7 @@ namespace Devart.Shell
 					providerContainersOwner = container;
 				}
 				if (!providerContainers.TryGetValue(providerId, out IIocContainer providerContainer))
-					providerContainers[providerId] = providerContainer = new IocContainer { Id = providerId };
+					providerContainers[providerId] = providerContainer = new IocContainer { Id = providerId, Parent = container as IocContainer };
 				return providerContainer;
 			}
 		}
