@@ -11,8 +11,10 @@ namespace Features
 			features.AddFeature("CommonServicesModule");
 			features.AddFeature("Provider");
 			features.AddFeature("ComparerScriptsFolder");
+			features.AddFeature("SchemaComparer");
 			features.AddFeature("SchemaComparerCmd");
 			features.AddFeature("VersionedFolder");
+			features.AddFeature("DataComparer");
 			features.AddFeature("DataComparerCommandLine");
 			features.AddFeature("DatabaseExplorer");
 			features.AddFeature("SummaryWindow");
@@ -66,7 +68,9 @@ namespace Features
 			features.AddFeature("TextEditorAdvancedFontsColors");
 			features.AddFeature("CommonServicesModule");
 			features.AddFeature("Provider");
+			features.AddFeature("SchemaComparer");
 			features.AddFeature("SchemaComparerCmd");
+			features.AddFeature("DataComparer");
 			features.AddFeature("DataComparerCommandLine");
 			features.AddFeature("SchemaTools");
 			features.AddFeature("SchemaToolsCmd");

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// Matches the two databases' tables by name and, within each table both sides have, the rows by
+	/// key. Both sides must be live databases.
+	/// </summary>
+	public class DataComparison : DatabaseComparison, IDataComparison
+	{
+		public DataComparison(IIocContainer container)
+			: base(container)
+		{
+		}
+
+		public override string[] SupportedObjectTypes
+		{
+			get { return new[] { "Table" }; }
+		}
+
+		/// <summary>
+		/// The tables to compare; all tables of either side when empty.
+		/// </summary>
+		public IList<string> Tables { get; } = new List<string>();
+
+		protected override IOptionGroup CreateDefaultOptions()
+		{
+			return new DataComparisonOptions();
+		}
+
+		public override CompareSerializer CreateSerializer()
+		{
+			return new DataCompareSerializer(Container);
+		}
+
+		protected override IList<IComparisonObject> Compare()
+		{
+			IDatabaseMetadataProvider source = SourceProvider as IDatabaseMetadataProvider;
+			IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
+			if (source == null || target == null)
+				throw new InvalidOperationException("A data comparison reads two databases.");
+			IList<string> sourceTables = source.GetTableNames();
+			IList<string> targetTables = target.GetTableNames();
+			IEnumerable<string> names = sourceTables.Concat(targetTables.Where(t => !sourceTables.Contains(t, StringComparer.OrdinalIgnoreCase)));
+			if (Tables.Count > 0)
+				names = names.Where(n => Tables.Contains(n, StringComparer.OrdinalIgnoreCase));
+			List<IComparisonObject> result = new List<IComparisonObject>();
+			foreach (string name in names.ToList())
+			{
+				if (IsCancelRequested)
+					break;
+				string sourceName = sourceTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+				string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+				TableRecords sourceRecords = sourceName == null ? null : source.ReadRecords(sourceName);
+				TableRecords targetRecords = targetName == null ? null : target.ReadRecords(targetName);
+				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+			}
+			ApplyExcludedObjects(result);
+			return result;
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// Statements that make the target's rows like the source's for the marked tables: DELETE for
+	/// target-only rows, UPDATE of the changed columns for different rows, INSERT for source-only
+	/// rows, each kind as the options' CheckOnlyInTarget, CheckDifferent, CheckOnlyInSource allow.
+	/// </summary>
+	public class DataSynchronization : DatabaseSynchronization<DataComparisonObject>, IDataSynchronization
+	{
+		public DataSynchronization(IDmlGenerator generator)
+			: base(generator)
+		{
+		}
+
+		protected override IOptionGroup CreateDefaultOptions()
+		{
+			return new DataComparisonOptions();
+		}
+
+		protected override IList<string> GetStatements()
+		{
+			bool deleteRows = GetOption("CheckOnlyInTarget", true);
+			bool updateRows = GetOption("CheckDifferent", true);
+			bool insertRows = GetOption("CheckOnlyInSource", true);
+			List<string> statements = new List<string>();
+			foreach (DataComparisonObject table in ComparisonObjects.Where(o => o.IncludeInScript))
+			{
+				int[] keyIndexes = table.KeyColumns.Select(k => IndexOf(table.Columns, k)).ToArray();
+				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
+				{
+					if (record.State == ComparisonState.Target && deleteRows)
+						statements.Add(Generator.GetDeleteStatement(table.Name, table.KeyColumns, keyIndexes.Select(i => record.TargetValues[i]).ToArray()));
+					else if (record.State == ComparisonState.Different && updateRows)
+						statements.Add(Generator.GetUpdateStatement(table.Name, table.Columns, record.SourceValues, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => record.TargetValues[i]).ToArray()));
+					else if (record.State == ComparisonState.Source && insertRows)
+						statements.Add(Generator.GetInsertStatement(table.Name, table.Columns, record.SourceValues));
+				}
+			}
+			return statements;
+		}
+
+		private static int IndexOf(IList<string> columns, string name)
+		{
+			for (int i = 0; i < columns.Count; i++)
+			{
+				if (string.Equals(columns[i], name, System.StringComparison.OrdinalIgnoreCase))
+					return i;
+			}
+			return -1;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// One matched pair of a comparison: the source's object or table, the target's, or both, and how
+	/// they stand to each other.
+	/// </summary>
+	public interface IComparisonObject
+	{
+		string ObjectType { get; }
+
+		string Name { get; }
+
+		object Source { get; }
+
+		object Target { get; }
+
+		ComparisonState State { get; }
+
+		/// <summary>
+		/// Whether the synchronization script takes this object; only objects that differ can be taken.
+		/// </summary>
+		bool IncludeInScript { get; set; }
+
+		bool CanIncludeInScript { get; }
+
+		string GetObjectFullName();
+	}
+}

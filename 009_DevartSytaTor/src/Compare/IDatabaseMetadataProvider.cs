@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// A live database as a comparison side: besides its objects, its tables' rows, and the
+	/// connection a synchronization script runs on.
+	/// </summary>
+	public interface IDatabaseMetadataProvider : IMetadataProvider
+	{
+		IDataConnectionSupport ConnectionSupport { get; set; }
+
+		new string SchemaName { get; set; }
+
+		IList<string> GetTableNames();
+
+		TableRecords ReadRecords(string tableName);
+
+		/// <summary>
+		/// Runs the statements one by one in the provider's schema.
+		/// </summary>
+		void Execute(IEnumerable<string> statements);
+	}
+}

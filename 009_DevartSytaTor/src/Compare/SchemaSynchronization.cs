@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// DDL that makes the target's schema like the source's: target-only objects are dropped first
+	/// (triggers and views before the tables they stand on), then source-only objects are created and
+	/// changed ones altered, tables before the views, routines, triggers and events that use them.
+	/// </summary>
+	public class SchemaSynchronization : DatabaseSynchronization<SchemaComparisonObject>, ISchemaSynchronization
+	{
+		private static readonly string[] CreateOrder = { "Table", "View", "Function", "Procedure", "Trigger", "Event" };
+
+		public SchemaSynchronization(IDmlGenerator generator)
+			: base(generator)
+		{
+		}
+
+		protected override IOptionGroup CreateDefaultOptions()
+		{
+			return new SchemaComparisonOptions();
+		}
+
+		protected override IList<string> GetStatements()
+		{
+			List<SchemaComparisonObject> included = ComparisonObjects.Where(o => o.IncludeInScript).ToList();
+			bool dropTargetOnly = GetOption("DropTargetOnlyObjects", true);
+			List<string> statements = new List<string>();
+			foreach (SchemaComparisonObject obj in included.Where(o => o.State == ComparisonState.Target && dropTargetOnly).OrderByDescending(o => Rank(o.ObjectType)))
+				statements.AddRange(Generator.GetDropStatements(obj.Target));
+			foreach (SchemaComparisonObject obj in included.Where(o => o.State != ComparisonState.Target).OrderBy(o => Rank(o.ObjectType)))
+			{
+				if (obj.State == ComparisonState.Source)
+					statements.AddRange(Generator.GetCreateStatements(obj.Source));
+				else
+					statements.AddRange(Generator.GetAlterStatements(obj.Source, obj.Target));
+			}
+			return statements;
+		}
+
+		private static int Rank(string objectType)
+		{
+			int index = Array.IndexOf(CreateOrder, objectType);
+			return index < 0 ? CreateOrder.Length : index;
+		}
+
+		public void UpdateAdditionalDependencies()
+		{
+			List<SchemaComparisonObject> objects = ComparisonObjects.ToList();
+			bool added;
+			do
+			{
+				added = false;
+				foreach (SchemaComparisonObject obj in objects.Where(o => o.IncludeInScript && o.Source != null).ToList())
+				{
+					foreach (SchemaComparisonObject needed in objects.Where(o => !o.IncludeInScript && o.State == ComparisonState.Source && o != obj))
+					{
+						if (obj.SourceText.IndexOf(Generator.QuoteIdentifier(needed.Name), StringComparison.OrdinalIgnoreCase) >= 0)
+						{
+							needed.IncludeInScript = true;
+							needed.IncludedAsDependency = true;
+							added = true;
+						}
+					}
+				}
+			}
+			while (added);
+		}
+
+		public List<ISchemaComparisonObject> GetAdditionalDependencies()
+		{
+			return ComparisonObjects.Where(o => o.IncludedAsDependency && o.IncludeInScript).Cast<ISchemaComparisonObject>().ToList();
+		}
+	}
+}

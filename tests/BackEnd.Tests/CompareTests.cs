@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.MySql;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The comparison engine as the shell serves it for MySQL: schema and data comparison of two
+	/// databases of the server in BACKEND_TEST_MYSQL, their synchronization scripts, and the rules
+	/// under them (row matching, literal quoting, table alteration).
+	/// </summary>
+	public class CompareTests
+	{
+		private const string SourceDb = "backend_cmp_src";
+		private const string TargetDb = "backend_cmp_tgt";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static IIocContainer StartEngine(out IDataConnection connection)
+		{
+			ShellHost.Start("Ent");
+			connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			return ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+		}
+
+		private static void Run(IDataConnection connection, params string[] statements)
+		{
+			foreach (string statement in statements)
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+		}
+
+		private static T Compare<T>(IIocContainer container, IDataConnection connection) where T : IStorageComparison
+		{
+			T comparison = container.Resolve<T>();
+			comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, SourceDb);
+			comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, TargetDb);
+			comparison.Start();
+			return comparison;
+		}
+
+		private static ComparisonState StateOf(IStorageComparison comparison, string name)
+		{
+			return comparison.Result.ComparisonObjects.Single(o => o.Name == name).State;
+		}
+
+		[Fact]
+		public void SchemaSynchronizationLeavesNoDifference()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".same (id INT NOT NULL PRIMARY KEY, name VARCHAR(20))",
+				"CREATE TABLE " + TargetDb + ".same (id INT NOT NULL PRIMARY KEY, name VARCHAR(20))",
+				"CREATE TABLE " + SourceDb + ".changed (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, amount BIGINT NOT NULL, note VARCHAR(30) DEFAULT 'it''s', KEY ix_amount (amount))",
+				"CREATE TABLE " + TargetDb + ".changed (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, amount INT NOT NULL, old_flag TINYINT)",
+				"INSERT INTO " + TargetDb + ".changed (amount, old_flag) VALUES (5, 1), (7, 0)",
+				"CREATE TABLE " + SourceDb + ".added (id INT NOT NULL PRIMARY KEY, same_id INT, CONSTRAINT fk_same FOREIGN KEY (same_id) REFERENCES same (id))",
+				"CREATE TABLE " + TargetDb + ".dropped (id INT NOT NULL PRIMARY KEY)",
+				"CREATE VIEW " + SourceDb + ".names AS SELECT id, name FROM " + SourceDb + ".same",
+				"CREATE FUNCTION " + SourceDb + ".twice(x INT) RETURNS INT DETERMINISTIC BEGIN DECLARE y INT; SET y = x * 2; RETURN y; END");
+			try
+			{
+				ISchemaComparison comparison = Compare<ISchemaComparison>(container, connection);
+				Assert.Equal(ComparisonState.Equal, StateOf(comparison, "same"));
+				Assert.Equal(ComparisonState.Different, StateOf(comparison, "changed"));
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "added"));
+				Assert.Equal(ComparisonState.Target, StateOf(comparison, "dropped"));
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "names"));
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "twice"));
+
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmp_schema.sql");
+				ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();
+				synchronization.Initialize(comparison);
+				synchronization.Options.SetValue("SynchronizationFileName", file);
+				SynchronizationScript saved = synchronization.Synchronize();
+				string text = File.ReadAllText(file);
+				Assert.Equal(saved.Text, text);
+				Assert.Contains("DROP TABLE IF EXISTS `dropped`;", text);
+				Assert.Contains("ALTER TABLE `changed` DROP COLUMN `old_flag`, MODIFY COLUMN `amount` bigint(20) NOT NULL AFTER `id`, ADD COLUMN `note` varchar(30) DEFAULT 'it''s' AFTER `amount`, ADD KEY `ix_amount` (`amount`)", text);
+				Assert.Contains("DELIMITER $$", text);
+				Assert.True(text.IndexOf("CREATE TABLE `added`", StringComparison.Ordinal) < text.IndexOf("VIEW `names`", StringComparison.Ordinal));
+
+				synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
+				synchronization.Synchronize();
+				Assert.True(synchronization.IsDone);
+
+				ISchemaComparison again = Compare<ISchemaComparison>(container, connection);
+				Assert.All(again.Result.ComparisonObjects, o => Assert.Equal(ComparisonState.Equal, o.State));
+				Assert.Equal(6, QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT " + TargetDb + ".twice(3)", null));
+				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + TargetDb + ".changed", null)));
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void DataSynchronizationInsertsUpdatesAndDeletesRows()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			string table = " (id INT NOT NULL PRIMARY KEY, name VARCHAR(40), price DECIMAL(10,2), note TEXT NULL, data VARBINARY(8), made DATETIME)";
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".items" + table, "CREATE TABLE " + TargetDb + ".items" + table,
+				"CREATE TABLE " + SourceDb + ".nokey (a INT)", "CREATE TABLE " + TargetDb + ".nokey (a INT)",
+				"INSERT INTO " + SourceDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05'), (2, 'O''Brien \\\\ back', 2.00, 'line\\nnext', NULL, NULL), (3, 'only source', 3.25, 'x', X'', NULL)",
+				"INSERT INTO " + TargetDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05'), (2, 'old', 2.00, NULL, X'01', NULL), (4, 'only target', 4.00, NULL, NULL, NULL)");
+			try
+			{
+				IDataComparison comparison = Compare<IDataComparison>(container, connection);
+				DataComparisonObject items = (DataComparisonObject)comparison.Result.ComparisonObjects.Single(o => o.Name == "items");
+				Assert.Equal(ComparisonState.Different, items.State);
+				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Equal));
+				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Different));
+				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Source));
+				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Target));
+				Assert.Equal(new[] { "name", "note", "data" }, items.Records.Single(r => r.State == ComparisonState.Different).DifferentColumns.Select(i => items.Columns[i]));
+				Assert.Equal(ComparisonState.NotComparable, StateOf(comparison, "nokey"));
+
+				IDataSynchronization synchronization = container.Resolve<IDataSynchronization>();
+				synchronization.Initialize(comparison);
+				synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
+				SynchronizationScript script = synchronization.Synchronize();
+				Assert.Contains("DELETE FROM `items` WHERE `id` = 4", script.Statements);
+				Assert.Contains("UPDATE `items` SET `name` = 'O\\'Brien \\\\ back', `note` = 'line\\nnext', `data` = NULL WHERE `id` = 2", script.Statements);
+				Assert.Contains("INSERT INTO `items` (`id`, `name`, `price`, `note`, `data`, `made`) VALUES (3, 'only source', 3.25, 'x', '', NULL)", script.Statements);
+
+				IDataComparison again = Compare<IDataComparison>(container, connection);
+				DataComparisonObject synced = (DataComparisonObject)again.Result.ComparisonObjects.Single(o => o.Name == "items");
+				Assert.Equal(ComparisonState.Equal, synced.State);
+				Assert.Equal(3, synced.GetRecordsCount(ComparisonState.Equal));
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void ComparisonDocumentSavesAndOpensAgain()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".a (id INT PRIMARY KEY)", "CREATE TABLE " + SourceDb + ".b (id INT PRIMARY KEY)");
+			try
+			{
+				ISchemaComparison comparison = Compare<ISchemaComparison>(container, connection);
+				comparison.Result.ComparisonObjects.Single(o => o.Name == "b").IncludeInScript = false;
+				comparison.Options.SetValue("CompareViews", false);
+				StringWriter document = new StringWriter();
+				using (XmlWriter writer = XmlWriter.Create(document))
+					comparison.SaveToXml(writer);
+				Assert.DoesNotContain("Password", document.ToString(), StringComparison.OrdinalIgnoreCase);
+
+				ISchemaComparison opened = container.Resolve<ISchemaComparison>();
+				using (XmlReader reader = XmlReader.Create(new StringReader(document.ToString())))
+					opened.LoadFromXml(reader);
+				Assert.Equal(SourceDb, opened.SourceProvider.SchemaName);
+				Assert.Equal(TargetDb, opened.TargetProvider.SchemaName);
+				Assert.Equal(false, opened.Options.GetValue("CompareViews"));
+				opened.Start();
+				Assert.True(opened.Result.ComparisonObjects.Single(o => o.Name == "a").IncludeInScript);
+				Assert.False(opened.Result.ComparisonObjects.Single(o => o.Name == "b").IncludeInScript);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void RowsAreMatchedByKey()
+		{
+			TableRecords source = new TableRecords("t", new[] { "k1", "k2", "v" }, new[] { "k1", "k2" });
+			TableRecords target = new TableRecords("t", new[] { "k2", "k1", "v", "extra" }, new[] { "k1", "k2" });
+			source.Rows.Add(new object[] { 1, "a", 10 });
+			source.Rows.Add(new object[] { 1, "b", new byte[] { 1, 2 } });
+			source.Rows.Add(new object[] { 2, "a", DBNull.Value });
+			target.Rows.Add(new object[] { "a", 1L, 10, "x" });
+			target.Rows.Add(new object[] { "b", 1L, new byte[] { 1, 3 }, "x" });
+			target.Rows.Add(new object[] { "c", 9L, null, "x" });
+			DataComparisonObject table = new DataComparisonObject(source, target);
+			Assert.Equal(new[] { "k1", "k2", "v" }, table.Columns);
+			Assert.Equal(new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Cast<int>(), table.Records.Select(r => (int)r.State));
+			Assert.Equal(new[] { 2 }, table.Records[1].DifferentColumns);
+			Assert.True(table.IncludeInScript);
+
+			TableRecords keyless = new TableRecords("t", new[] { "v" }, new string[0]);
+			DataComparisonObject notCompared = new DataComparisonObject(keyless, keyless);
+			Assert.Equal(ComparisonState.NotComparable, notCompared.State);
+			Assert.False(notCompared.CanIncludeInScript);
+			Assert.Equal(ComparisonState.Target, new DataComparisonObject(null, target).State);
+		}
+
+		[Fact]
+		public void LiteralsAreQuotedAsMySqlReadsThem()
+		{
+			MySqlDmlGenerator generator = new MySqlDmlGenerator();
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			Assert.Equal("NULL", generator.FormatLiteral(DBNull.Value));
+			Assert.Equal("'a\\'b\\\\c\\n\\0\\Z'", generator.FormatLiteral("a'b\\c\n\0\u001a"));
+			Assert.Equal("1.5", generator.FormatLiteral(1.5m));
+			Assert.Equal("X'00FF'", generator.FormatLiteral(new byte[] { 0, 255 }));
+			Assert.Equal("'2024-01-02 03:04:05.250000'", generator.FormatLiteral(new DateTime(2024, 1, 2, 3, 4, 5, 250)));
+			Assert.Equal("'-26:00:01'", generator.FormatLiteral(-new TimeSpan(1, 2, 0, 1)));
+			Assert.Equal("1", generator.FormatLiteral(true));
+			Assert.Equal("`we``ird`", generator.QuoteIdentifier("we`ird"));
+			Assert.Equal("DELETE FROM `t` WHERE `a` IS NULL AND `b` = 'x'", generator.GetDeleteStatement("t", new[] { "a", "b" }, new object[] { null, "x" }));
+		}
+
+		[Fact]
+		public void ChangedTableIsAlteredKeepingItsRows()
+		{
+			MySqlDmlGenerator generator = new MySqlDmlGenerator();
+			SchemaObjectDefinition target = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `b` int(11) DEFAULT NULL,\n  `a` int(11) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix_b` (`b`),\n  CONSTRAINT `fk` FOREIGN KEY (`b`) REFERENCES `p` (`id`)\n) ENGINE=InnoDB AUTO_INCREMENT=5 DEFAULT CHARSET=latin1", null);
+			SchemaObjectDefinition source = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `a` int(11) DEFAULT NULL,\n  `b` int(11) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix_b` (`b`,`a`)\n) ENGINE=InnoDB AUTO_INCREMENT=9 DEFAULT CHARSET=latin1", null);
+			Assert.Equal(new[]
+			{
+				"ALTER TABLE `t` DROP FOREIGN KEY `fk`",
+				"ALTER TABLE `t` DROP INDEX `ix_b`, MODIFY COLUMN `a` int(11) DEFAULT NULL AFTER `id`, ADD KEY `ix_b` (`b`,`a`)",
+			}, generator.GetAlterStatements(source, target));
+			SchemaObjectDefinition view = new SchemaObjectDefinition("View", "v", "CREATE VIEW `v` AS select 1", null);
+			Assert.Equal(new[] { "DROP VIEW IF EXISTS `v`", "CREATE VIEW `v` AS select 1" }, generator.GetAlterStatements(view, view));
+		}
+	}
+}
