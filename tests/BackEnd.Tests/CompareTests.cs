@@ -8,6 +8,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.MySql;
+using Devart.SytaTor.Compare.Report;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -93,6 +94,17 @@ namespace BackEnd.Tests
 				Assert.Contains("ALTER TABLE `changed` DROP COLUMN `old_flag`, MODIFY COLUMN `amount` bigint(20) NOT NULL AFTER `id`, ADD COLUMN `note` varchar(30) DEFAULT 'it''s' AFTER `amount`, ADD KEY `ix_amount` (`amount`)", text);
 				Assert.Contains("DELIMITER $$", text);
 				Assert.True(text.IndexOf("CREATE TABLE `added`", StringComparison.Ordinal) < text.IndexOf("VIEW `names`", StringComparison.Ordinal));
+
+				ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup { FilePath = Path.Combine(Path.GetTempPath(), "backend_cmp_report") };
+				IReportRenderer renderer = new SchemaComparisonHtmlReportRenderer(reportOptions, comparison, (SchemaSynchronization)synchronization, container);
+				renderer.Render();
+				string report = File.ReadAllText(renderer.ReportPath);
+				Assert.EndsWith("backend_cmp_report.html", renderer.ReportPath);
+				Assert.Contains("<td>Table</td><td>changed</td><td>Different</td>", report);
+				Assert.Contains("<td>Table</td><td>dropped</td><td>Only in target</td>", report);
+				Assert.DoesNotContain("<td>same</td>", report);
+				Assert.Contains("DEFAULT &#39;it&#39;&#39;s&#39;", report);
+				Assert.Contains("DROP TABLE IF EXISTS `dropped`;", report);
 
 				synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
 				synchronization.Synchronize();

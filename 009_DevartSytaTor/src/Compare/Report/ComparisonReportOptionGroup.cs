@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare.Report
+{
+	/// <summary>
+	/// What a comparison report holds and where it goes.
+	/// </summary>
+	[OptionGroup(Name = "ComparisonReport")]
+	public class ComparisonReportOptionGroup : OptionGroup
+	{
+		[DefaultValue("")]
+		public string FilePath;
+
+		[DefaultValue(ReportType.Html)]
+		public ReportType ReportType;
+
+		[DefaultValue(ReportType.Html)]
+		public ReportType EnabledReports;
+
+		[DefaultValue(false)]
+		public bool AppendTimestamp;
+
+		[DefaultValue(false)]
+		public bool ViewReportAfterGeneration;
+
+		[DefaultValue(false)]
+		public bool IncludeIdenticalObjects;
+
+		[DefaultValue(true)]
+		public bool IncludeSyncScript;
+
+		/// <summary>
+		/// FilePath with the format's extension, and the time of day after the name when
+		/// AppendTimestamp is set.
+		/// </summary>
+		public string GetReportPath(string extension, DateTime now)
+		{
+			if (string.IsNullOrEmpty(FilePath))
+				throw new InvalidOperationException("No file is named for the report.");
+			string path = string.Equals(Path.GetExtension(FilePath), extension, StringComparison.OrdinalIgnoreCase) ? FilePath.Substring(0, FilePath.Length - extension.Length) : FilePath;
+			if (AppendTimestamp)
+				path += now.ToString("_yyyyMMdd_HHmmss");
+			return path + extension;
+		}
+	}
+}
