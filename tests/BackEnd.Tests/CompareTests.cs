@@ -7,6 +7,7 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.ConsoleMode;
 using Devart.SytaTor.Compare.MySql;
 using Devart.SytaTor.Compare.Report;
 using Xunit;
@@ -200,6 +201,87 @@ namespace BackEnd.Tests
 			{
 				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
+		}
+
+		private static string WithDatabase(string database)
+		{
+			return ConnectionString + ";Database=" + database;
+		}
+
+		[Fact]
+		public void SchemaCompareVerbReportsAndSynchronizes()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".a (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".a (id INT PRIMARY KEY)",
+				"CREATE TABLE " + TargetDb + ".old (id INT PRIMARY KEY)");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.html");
+			string script = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.sql");
+			string document = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.scomp");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/syncfile:" + script);
+				Assert.Equal(CompareCommandLineProvider.DifferencesFound, run.ExitCode);
+				Assert.Contains("2 objects compared, 0 equal, 1 different, 0 only in the source, 1 only in the target.", run.Output);
+				Assert.Contains("<td>Table</td><td>old</td><td>Only in target</td>", File.ReadAllText(report));
+				Assert.Contains("ALTER TABLE `a` ADD COLUMN `v` varchar(10) DEFAULT NULL AFTER `id`;", File.ReadAllText(script));
+
+				ISchemaComparison comparison = Compare<ISchemaComparison>(StartEngine(out connection), connection);
+				using (XmlWriter writer = XmlWriter.Create(document))
+					comparison.SaveToXml(writer);
+				run = ShellHost.Start("Ent", "/schemacompare", "/compfile:" + document, "/password:" + new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString }["Password"], "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("The target is synchronized", run.Output);
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb));
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("1 objects compared, 1 equal", run.Output);
+
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb));
+				Assert.Equal(10, run.ExitCode);
+				Assert.Contains("/target", run.Error + run.Output);
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void DataCompareVerbSynchronizesRows()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
+				"INSERT INTO " + SourceDb + ".t VALUES (1, 'a'), (2, 'b')", "INSERT INTO " + TargetDb + ".t VALUES (2, 'c'), (3, 'd')");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_data.html");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/datacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("(1 different, 1 only in the source, 1 only in the target)", run.Output);
+				Assert.Contains("<td class=\"d\">c</td>", File.ReadAllText(report));
+				run = ShellHost.Start("Ent", "/datacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb));
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("1 objects compared, 1 equal", run.Output);
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		private static IDataConnection StartEngineConnection()
+		{
+			StartEngine(out IDataConnection connection);
+			return connection;
 		}
 
 		[Fact]

@@ -21,6 +21,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
 			};
 		}
 	}
