@@ -73,6 +73,7 @@ namespace BackEnd.Tests
 				"CREATE TABLE " + SourceDb + ".added (id INT NOT NULL PRIMARY KEY, same_id INT, CONSTRAINT fk_same FOREIGN KEY (same_id) REFERENCES same (id))",
 				"CREATE TABLE " + TargetDb + ".dropped (id INT NOT NULL PRIMARY KEY)",
 				"CREATE VIEW " + SourceDb + ".names AS SELECT id, name FROM " + SourceDb + ".same",
+				"CREATE VIEW " + SourceDb + ".a_names AS SELECT id FROM " + SourceDb + ".names",
 				"CREATE FUNCTION " + SourceDb + ".twice(x INT) RETURNS INT DETERMINISTIC BEGIN DECLARE y INT; SET y = x * 2; RETURN y; END");
 			try
 			{
@@ -83,6 +84,7 @@ namespace BackEnd.Tests
 				Assert.Equal(ComparisonState.Target, StateOf(comparison, "dropped"));
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "names"));
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "twice"));
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "a_names"));
 
 				string file = Path.Combine(Path.GetTempPath(), "backend_cmp_schema.sql");
 				ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();

@@ -31,7 +31,7 @@ namespace Devart.SytaTor.Compare
 			List<string> statements = new List<string>();
 			foreach (SchemaComparisonObject obj in included.Where(o => o.State == ComparisonState.Target && dropTargetOnly).OrderByDescending(o => Rank(o.ObjectType)))
 				statements.AddRange(Generator.GetDropStatements(obj.Target));
-			foreach (SchemaComparisonObject obj in included.Where(o => o.State != ComparisonState.Target).OrderBy(o => Rank(o.ObjectType)))
+			foreach (SchemaComparisonObject obj in DependenciesFirst(included.Where(o => o.State != ComparisonState.Target).OrderBy(o => Rank(o.ObjectType)).ToList()))
 			{
 				if (obj.State == ComparisonState.Source)
 					statements.AddRange(Generator.GetCreateStatements(obj.Source));
@@ -39,6 +39,32 @@ namespace Devart.SytaTor.Compare
 					statements.AddRange(Generator.GetAlterStatements(obj.Source, obj.Target));
 			}
 			return statements;
+		}
+
+		/// <summary>
+		/// Keeps the kind order, but moves an object after the objects of its kind whose quoted names
+		/// its definition holds (a view on another view, a routine calling another), where that makes
+		/// no cycle.
+		/// </summary>
+		private List<SchemaComparisonObject> DependenciesFirst(List<SchemaComparisonObject> objects)
+		{
+			List<SchemaComparisonObject> ordered = new List<SchemaComparisonObject>();
+			HashSet<SchemaComparisonObject> visiting = new HashSet<SchemaComparisonObject>();
+			Action<SchemaComparisonObject> visit = null;
+			visit = obj =>
+			{
+				if (ordered.Contains(obj) || !visiting.Add(obj))
+					return;
+				if (obj.ObjectType != "Table")
+				{
+					foreach (SchemaComparisonObject needed in objects.Where(o => o != obj && Rank(o.ObjectType) == Rank(obj.ObjectType) && obj.SourceText.IndexOf(Generator.QuoteIdentifier(o.Name), StringComparison.OrdinalIgnoreCase) >= 0))
+						visit(needed);
+				}
+				ordered.Add(obj);
+			};
+			foreach (SchemaComparisonObject obj in objects)
+				visit(obj);
+			return ordered;
 		}
 
 		private static int Rank(string objectType)
