@@ -8,5 +8,14 @@ namespace Devart.Shell
 	public interface IImageRepository
 	{
 		Image GetImage(int index);
+
+		/// <summary>
+		/// The images as an image list, for controls that show images by index.
+		/// </summary>
+		object ImageList { get; }
+
+		int GetImageIndex(int index);
+
+		int GetImageIndex(int index, SkinColors colors);
 	}
 }

@@ -58,6 +58,42 @@ namespace Devart.Shell
 			Add(instance?.GetType() ?? typeof(TService), typeof(TService), null, true, instance);
 		}
 
+		/// <summary>
+		/// A new instance of the implementation registered for the service (under the name), built through the constructor
+		/// whose first parameters take the arguments given; its other parameters are resolved from the container.
+		/// </summary>
+		public object ResolveWithArguments (Type serviceType, string name, object[] arguments)
+		{
+			Registration registration;
+			lock (sync)
+			{
+				registrations.TryGetValue(Key(serviceType, name), out registration);
+			}
+			if (registration == null && Parent != null)
+				return Parent.ResolveWithArguments(serviceType, name, arguments);
+			if (registration == null)
+				throw new InvalidOperationException(string.Format("No type is registered for {0}.", serviceType.FullName));
+			if (registration.Instance != null)
+				return registration.Instance;
+			foreach (ConstructorInfo constructor in registration.Implementation.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(c => !c.IsPrivate).OrderByDescending(c => c.GetParameters().Length))
+			{
+				ParameterInfo[] parameters = constructor.GetParameters();
+				if (parameters.Length < arguments.Length)
+					continue;
+				bool fits = true;
+				for (int i = 0; i < parameters.Length && fits; i++)
+				{
+					if (i < arguments.Length)
+						fits = arguments[i] == null ? !parameters[i].ParameterType.IsValueType : parameters[i].ParameterType.IsInstanceOfType(arguments[i]);
+					else
+						fits = CanResolve(parameters[i].ParameterType);
+				}
+				if (fits)
+					return constructor.Invoke(parameters.Select((p, i) => i < arguments.Length ? arguments[i] : Resolve(p.ParameterType, null)).ToArray());
+			}
+			throw new InvalidOperationException(string.Format("No constructor of {0} takes the arguments given.", registration.Implementation.FullName));
+		}
+
 		public T Resolve<T> ()
 		{
 			return (T)Resolve(typeof(T), null);

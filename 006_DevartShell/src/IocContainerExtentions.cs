@@ -13,6 +13,14 @@ namespace Devart.Shell
 		{
 			if (arguments == null || arguments.Length == 0)
 				return container.Resolve<T>();
+			// A registered service is built from its registered implementation; a first string argument that names a
+			// registration of T picks that registration and is not passed on.
+			IocContainer iocContainer = container as IocContainer;
+			string name = arguments[0] as string;
+			if (iocContainer != null && name != null && container.IsRegistered<T>(name))
+				return arguments.Length == 1 ? container.Resolve<T>(name) : (T)iocContainer.ResolveWithArguments(typeof(T), name, arguments.Skip(1).ToArray());
+			if (iocContainer != null && container.IsRegistered<T>())
+				return (T)iocContainer.ResolveWithArguments(typeof(T), null, arguments);
 			Type type = typeof(T);
 			var constructor = type.GetConstructors()
 				.OrderByDescending(c => c.GetParameters().Length)

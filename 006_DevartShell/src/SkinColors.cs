@@ -8,6 +8,7 @@ namespace Devart.Shell
 		TrialDeveloper,
 		ExpressLogo,
 		StandardLogo,
-		EnterpriseLogo
+		EnterpriseLogo,
+		PackageDirty
 	}
 }

@@ -1,9 +1,20 @@
+using System;
 using System.Data;
 using System.IO;
 using System.Linq;
 using Devart.Shell;
 using Devart.Shell.Core.CommandLine;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.FindInvalidObjects;
+using Devart.SytaTor.FindInvalidObjects.Interfaces;
+using Devart.SytaTor.FindInvalidObjects.Models;
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.ScriptSupport.MySql;
 using Devart.SytaTor.Utils.ConsoleMode;
+using InvalidObjectReaders;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -99,6 +110,225 @@ namespace BackEnd.Tests
 			Assert.StartsWith("| View | The object 'gone' ", lines[3]);
 			Assert.StartsWith("|      | does not exist.", lines[4]);
 			Assert.Equal(6, lines.Length);
+		}
+	
+		private const string Database = "backend_findinvalid";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static void Execute (params string[] statements)
+		{
+			ExecuteIn(null, statements);
+		}
+
+		private static void ExecuteIn (string database, params string[] statements)
+		{
+			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
+			{
+				foreach (string statement in statements)
+					QueryHelper.ExecuteNonQuery(support, statement, database);
+			}
+		}
+
+		/// <summary>
+		/// A valid view, a view whose table was dropped, and routines and a trigger (with a missing routine and a missing
+		/// table) beside valid ones.
+		/// </summary>
+		private static void CreateDatabase ()
+		{
+			Execute("DROP DATABASE IF EXISTS " + Database,
+				"CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".customers (id INT PRIMARY KEY, name VARCHAR(40))",
+				"CREATE TABLE " + Database + ".gone (id INT)",
+				"CREATE VIEW " + Database + ".named AS SELECT id, UPPER(name) AS name FROM " + Database + ".customers",
+				"CREATE VIEW " + Database + ".broken AS SELECT id FROM " + Database + ".gone",
+				"DROP TABLE " + Database + ".gone");
+		}
+
+		[Fact]
+		public void ViewWhoseTableWasDroppedIsFoundThroughTheShell ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			string report = Path.Combine(Path.GetTempPath(), "findinvalid-" + Guid.NewGuid().ToString("N") + ".csv");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database, "/report:" + report);
+				Assert.True(run.ExitCode == 101, run.Error + run.Output);
+				Assert.Contains("broken", run.Output);
+				Assert.DoesNotContain("named", run.Output);
+				string[] lines = File.ReadAllLines(report);
+				Assert.Equal("Type,ObjectName,InvalidReason", lines[0]);
+				Assert.Equal(2, lines.Length);
+				Assert.StartsWith("View,broken,", lines[1]);
+				Assert.Contains("gone", lines[1]);
+
+				Execute("DROP VIEW " + Database + ".broken");
+				run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(report);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void RoutinesAndTriggersNamingWhatIsMissingAreFound ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			try
+			{
+				ExecuteIn(Database, "CREATE TABLE " + Database + ".audit (id INT)",
+					"CREATE FUNCTION " + Database + ".twice(x INT) RETURNS INT DETERMINISTIC RETURN x * 2",
+					"CREATE FUNCTION " + Database + ".calls_missing(x INT) RETURNS INT DETERMINISTIC RETURN no_such_function(x) + twice(x)",
+					"CREATE PROCEDURE " + Database + ".fill(IN amount INT) BEGIN DECLARE i INT DEFAULT 0; CREATE TEMPORARY TABLE scratch (n INT); " +
+						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
+						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
+					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
+				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
+				Assert.True(run.ExitCode == 101, run.Error + run.Output);
+				Assert.Contains("no_such_function", run.Output);
+				Assert.Contains("no_such_procedure", run.Output);
+				Assert.Contains("missing_log", run.Output);
+				Assert.DoesNotContain("twice ", run.Output);
+				Assert.DoesNotContain("scratch", run.Output);
+				Assert.DoesNotContain("recent", run.Output);
+				Assert.DoesNotContain("audit", run.Output);
+			}
+			finally
+			{
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void UnknownDatabaseEndsTheRunUnderAbortOnWarnings ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:backend_no_such_db", "/abortonwarnings");
+			Assert.True(run.ExitCode == 105, run.Error + run.Output);
+			Assert.Contains("backend_no_such_db", run.Error + run.Output);
+			run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:backend_no_such_db");
+			Assert.True(run.ExitCode == 0, run.Error + run.Output);
+			Assert.Contains("backend_no_such_db", run.Output);
+		}
+
+		[Fact]
+		public void ReportOtherThanCsvIsAUsageError ()
+		{
+			Assert.Equal(10, ShellHost.Start("Ent", "/findinvalidobjects", "/connection:Server=127.0.0.1", "/database:x", "/report:out.xml").ExitCode);
+		}
+
+		/// <summary>
+		/// A model as the readers give it: its text read by the script mapper, with the references it holds.
+		/// </summary>
+		private static SourceObjectModel Parse (string text, bool ansiQuotes = false)
+		{
+			ScriptSourceConnection connection = new ScriptSourceConnection(text, new ScriptLocation(Devart.SytaTor.Constants.MySqlProviderId, "test", LocationType.Type))
+			{
+				ScriptState = new SqlScriptState(ansiQuotes, "db", string.Empty)
+			};
+			connection.DefaultOwners.Add(DbObjectType.Database, "db");
+			IDbObjectModel database = new MySqlScriptMapper().Load(null, new RepositoryOptions(connection), null).Single();
+			return (SourceObjectModel)database.Members.Single();
+		}
+
+		private static string[] Names (SourceObjectModel model, DbObjectType kind)
+		{
+			return model.References.Where(r => r.ObjectType == kind).Select(r => r.Parent == null ? r.Name : r.Parent.Name + "." + r.Name).ToArray();
+		}
+
+		[Fact]
+		public void DefinitionsNameTheTablesAndRoutinesTheyUse ()
+		{
+			SourceObjectModel view = Parse("CREATE ALGORITHM=UNDEFINED DEFINER=`root`@`localhost` SQL SECURITY DEFINER VIEW `v` AS select `c`.`id` AS `id`, " +
+				"trim(both ' ' from `c`.`name`) AS `n`, extract(year from `c`.`born`) AS `y` from (`db`.`customers` `c` join `other`.`orders` `o` on(`o`.`cid` = `c`.`id`)) " +
+				"where `c`.`id` in (select `k`.`id` from `kept` `k`) and fmt(`c`.`id`) > 0");
+			Assert.IsType<MySqlViewModel>(view);
+			Assert.Equal(new[] { "db.customers", "other.orders", "kept" }, Names(view, DbObjectType.TableSource));
+			Assert.Contains("fmt", Names(view, DbObjectType.Function));
+
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p(IN a INT, OUT b VARCHAR(20)) BEGIN DECLARE c CURSOR FOR SELECT x FROM src; " +
+				"UPDATE t1 JOIN t2 ON t1.id = t2.id SET t1.v = 1; INSERT INTO t3 (a) VALUES (a) ON DUPLICATE KEY UPDATE a = a; " +
+				"REPLACE INTO t4 SELECT * FROM t5, t6 AS six; DELETE FROM t7; TRUNCATE TABLE t8; CALL other.q(a); END");
+			Assert.Equal(new[] { "a", "b" }, procedure.Members.GetMembersOfType(DbObjectType.Parameter).Select(m => m.Name));
+			Assert.Equal(new[] { "src", "t1", "t2", "t3", "t4", "t5", "t6", "t7", "t8" }, Names(procedure, DbObjectType.TableSource));
+			Assert.Equal(new[] { "other.q" }, Names(procedure, DbObjectType.Procedure));
+
+			SourceObjectModel trigger = Parse("CREATE TRIGGER tr BEFORE UPDATE ON \"orders\" FOR EACH ROW SET NEW.total = \"calc\"(NEW.id)", true);
+			Assert.Equal(new[] { "orders" }, Names(trigger, DbObjectType.Table));
+			Assert.Equal(new[] { "calc" }, Names(trigger, DbObjectType.Function));
+		}
+
+		[Fact]
+		public void VersionedCommentsRunUpToTheServersVersion ()
+		{
+			MySqlLanguageService service = new MySqlLanguageService();
+			string text = "SELECT 1 /*!50700 + 2 */ /*!110000 + 3 */ /*M!100100 + 4 */";
+			Assert.True(service.IsSourceCompiled(text, true));
+			Assert.False(service.IsSourceCompiled("SELECT '/*!50700 x */'", true));
+			ISqlScriptState maria = new SqlScriptState(false, "db", string.Empty, new MySqlServerInformation("10.11.6-MariaDB", MySqlServerType.MariaDB));
+			Assert.Equal("SELECT 1   + 2        + 4  ", service.GetCompiledSource(text, maria));
+			ISqlScriptState mysql = new SqlScriptState(false, "db", string.Empty, new MySqlServerInformation("8.0.36", MySqlServerType.MySql));
+			Assert.Equal("SELECT 1   + 2        ", service.GetCompiledSource(text, mysql));
+		}
+
+		/// <summary>
+		/// The references of one model, as the server repository leaves them for the searchers.
+		/// </summary>
+		private static IDbObjectModel InDatabase (SourceObjectModel model)
+		{
+			MySqlDatabaseModel database = new MySqlDatabaseModel(new ObjectModelName(null, "db"), null, null);
+			database.AddMember(model);
+			return database;
+		}
+
+		private static IDbObjectReference Unresolved (string name, DbObjectType kind)
+		{
+			return new DbObjectReference { Name = name, ObjectType = kind, ReferenceType = DbObjectReferenceType.Unresolved, Location = new ScriptLocation(null, null, LocationType.Object) };
+		}
+
+		private static InvalidObjectModel[] Search (Searcher searcher, IDbObjectModel database)
+		{
+			using (FindInvalidObjectProvider progress = new FindInvalidObjectProvider())
+				return searcher.SearchObjects(progress, "db", database).ToArray();
+		}
+
+		[Fact]
+		public void SearchersReportUnresolvedObjectsButNotColumnsLabelsParametersOrNewRows ()
+		{
+			ShellHost.Start("Ent");
+			TextCache cache = new TextCache();
+			MySqlViewModel view = new MySqlViewModel(new ObjectModelName(null, "v"), null) { DefinitionText = "select a from t" };
+			view.AddReference(Unresolved("t", DbObjectType.TableSource));
+			view.AddReference(Unresolved("a", DbObjectType.Column));
+			view.AddReference(Unresolved("x", DbObjectType.Column | DbObjectType.Variable));
+			view.AddReference(new DbObjectReference { Name = "found", ObjectType = DbObjectType.Table, ReferenceType = DbObjectReferenceType.Unresolved, Object = view });
+			InvalidObjectModel found = Search(new ViewSearcher(ServiceManager.Container, cache), InDatabase(view)).Single();
+			Assert.Equal("v", found.FullName);
+			Assert.Equal(new[] { "t" }, found.Errors.Select(e => e.BrokenObjectName));
+
+			MySqlProcedureModel procedure = new MySqlProcedureModel(new ObjectModelName(null, "p"), null) { DefinitionText = "BEGIN lbl: LOOP LEAVE lbl; END LOOP; END" };
+			procedure.AddMember(new MySqlParameterModel(new ObjectModelName(null, "Amount"), null));
+			procedure.AddReference(Unresolved("amount", DbObjectType.Variable));
+			procedure.AddReference(Unresolved("lbl", DbObjectType.Procedure));
+			Assert.Empty(Search(new ProcedureSearcher(ServiceManager.Container, cache), InDatabase(procedure)));
+			procedure.AddReference(Unresolved("gone", DbObjectType.Function));
+			Assert.Equal("gone", Search(new ProcedureSearcher(ServiceManager.Container, cache), InDatabase(procedure)).Single().Errors.Single().BrokenObjectName);
+
+			MySqlTriggerModel trigger = new MySqlTriggerModel(new ObjectModelName(null, "tr"), null) { DefinitionText = "SET NEW.total = 1" };
+			trigger.AddReference(Unresolved("total", DbObjectType.Table | DbObjectType.Variable));
+			trigger.AddReference(Unresolved("total", DbObjectType.Table));
+			Assert.Empty(Search(new TriggerSearcher(ServiceManager.Container, cache), InDatabase(trigger)));
 		}
 	}
 }

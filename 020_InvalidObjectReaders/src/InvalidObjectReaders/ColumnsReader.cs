@@ -8,6 +8,8 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>
@@ -41,12 +43,12 @@ WHERE
   c.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
 ORDER BY
   c.table_name #if(collation)#COLLATE #collation# #endif#
-, c.ORDINAL_POSITION;", SdqU()), QuoteName(databaseName));
+, c.ORDINAL_POSITION;", ServerInfo), QuoteName(databaseName));
 		}
 
 		public override void Read(IDataReader reader)
 		{
-			MySqlColumnModel model = new MySqlColumnModel(new ObjectModelName(Context.NameConverter), edq2());
+			MySqlColumnModel model = new MySqlColumnModel(new ObjectModelName(Context.NameConverter), ParentLocation);
 			string tableName = reader.GetString(reader.GetOrdinal("table_name"));
 			model.Name = reader.GetString(reader.GetOrdinal("column_name"));
 			// The column type text, such as "varchar(20)", is parsed into a data type model rather
@@ -55,7 +57,7 @@ ORDER BY
 			MySqlDataTypeModel dataTypeModel = (MySqlDataTypeModel)model.DataType.Object;
 			// The charset is looked up from the collation only when a collation is present;
 			// non-character types have none.
-			dataTypeModel.Collate = (string)Context.ServerInfo.GetProperty("Utf8Collation", reader.GetString(reader.GetOrdinal("COLLATION_NAME")));
+			dataTypeModel.Collate = (string)Context.ServerInfo.GetProperty("Utf8Collation", GetValue<string>(reader, "COLLATION_NAME"));
 			if(!string.IsNullOrEmpty(dataTypeModel.Collate))
 			{
 				dataTypeModel.CharSet = (string)Context.ServerInfo.GetProperty("CharsetByCollation", dataTypeModel.Collate);
@@ -86,7 +88,7 @@ ORDER BY
 				LocationType.Type);
 			IScriptSourceConnection connection = container.Resolve<IScriptSourceConnection>(columnTypeDefinition, location);
 			connection.StartRule = StartParseRule.DataType;
-			connection.ServerInformation = SdqU();
+			connection.ServerInformation = ServerInfo;
 
 			IList<IDbObjectModel> dataTypeModelList = mapper.Load(null, new RepositoryOptions(connection), null);
 			// An empty or missing parse result leaves the column without a data type.

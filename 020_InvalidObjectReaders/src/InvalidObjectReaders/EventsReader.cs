@@ -42,7 +42,7 @@ WHERE
   e.event_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
   AND e.EVENT_DEFINITION IS NOT NULL
 ORDER BY
-  e.event_name;", SdqU()), QuoteName(databaseName));
+  e.event_name;", ServerInfo), QuoteName(databaseName));
 		}
 
 		public override void BeforeFetch()
@@ -67,7 +67,7 @@ ORDER BY
 			SourceObjectModel eventModel = (SourceObjectModel)ParseSource(eventSource, databaseModel.Name, sqlMode).GetRootObjects(DbObjectType.Database).FirstOrDefault().Members.GetMembersOfType(DbObjectType.Event).FirstOrDefault();
 #pragma warning restore CS0612 // Type or member is obsolete
 			Argument.VerifyNotNull(eventModel, string.Format("Could not get a event model in the {0}.", "EventsReader"));
-			kdqH(eventModel, null);
+			FetchSingleObjectResult(eventModel, null);
 		}
 		#endregion
 	}

@@ -8,6 +8,8 @@ using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>
@@ -46,7 +48,7 @@ WHERE
   AND routine_type = 'FUNCTION'
   AND f.ROUTINE_DEFINITION IS NOT NULL
 ORDER BY
-  routine_name;", SdqU()), QuoteName(databaseName));
+  routine_name;", ServerInfo), QuoteName(databaseName));
 		}
 
 		public override void BeforeFetch()
@@ -84,7 +86,7 @@ ORDER BY
 				IDbObjectModel functionModel = ParseSource(testSource, databaseModel.Name, sqlMode).GetRootObjects(DbObjectType.Database).FirstOrDefault().Members.GetMembersOfType(DbObjectType.Function).FirstOrDefault();
 #pragma warning restore CS0612 // Type or member is obsolete
 				Argument.VerifyNotNull(functionModel, string.Format("Could not get a function model in the {0}.", "FunctionsReader"));
-				kdqH(functionModel, null);
+				FetchSingleObjectResult(functionModel, null);
 			}
 		}
 		#endregion

@@ -91,8 +91,8 @@ namespace InvalidObjectReaders
 			int position = cache.Position;
 
 			model = ownerName == null
-				? ModelRepositoryBase.wdq8(cache.Models, name, ref position)
-				: ModelRepositoryBase.UdqG(cache.Models, name, ownerName, ref position);
+				? ServerReaderBase.FindModelByName(cache.Models, name, ref position)
+				: ServerReaderBase.FindModelByParent(cache.Models, ownerName, name, ref position);
 
 			if(model != null)
 			{

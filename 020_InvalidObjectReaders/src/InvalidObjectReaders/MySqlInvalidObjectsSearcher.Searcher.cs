@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Devart.SytaTor;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.DbObjectModels.Common;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.FindInvalidObjects.Interfaces;

@@ -8,14 +8,15 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
-using Devart.Shell.UI;
+
+using Constants = Devart.SytaTor.Constants;
 
 namespace InvalidObjectReaders
 {
 	/// <summary>
 	/// Base class for all MySQL readers for use with server reader.
 	/// </summary>
-	internal abstract class ObjectReaderBase : ModelRepositoryBase, ICategorizedErrorHandler
+	internal abstract class ObjectReaderBase : ServerReaderBase, ICategorizedErrorHandler
 	{
 		#region Constructors
 
@@ -46,12 +47,6 @@ namespace InvalidObjectReaders
 			return Context.ServerInfo.ServerVersionNumber >= 100005;
 		}
 
-		[SpecialName]
-		protected bool HasCustomServerProperty()
-		{
-			return !string.IsNullOrEmpty(Context.Info.Model.Properties.GetProperty<string>(0x0F, null));
-		}
-
 		protected string QuoteName(string name)
 		{
 			// Escapes the name for use inside the single-quoted literals of the catalog queries.
@@ -64,9 +59,9 @@ namespace InvalidObjectReaders
 			{
 				ReferenceType = referenceType,
 				Name = name,
-				Location = edq2(),
+				Location = ParentLocation,
 				ObjectType = objectType,
-				Parent = Udq9(databaseName, DbObjectType.Database, DbObjectReferenceType.None) 
+				Parent = GetReference(databaseName, DbObjectType.Database, DbObjectReferenceType.None) 
 			};
 		}
 
@@ -76,7 +71,7 @@ namespace InvalidObjectReaders
 			{
 				ReferenceType = referenceType,
 				Name = name,
-				Location = edq2(),
+				Location = ParentLocation,
 				Parent = BuildDatabaseReference(databaseName, parentName, DbObjectType.TableSource, DbObjectReferenceType.None),
 				ObjectType = objectType
 			};
@@ -89,9 +84,9 @@ namespace InvalidObjectReaders
 			IScriptSourceConnection conn = container.Resolve<IScriptSourceConnection>(source,
 				new ScriptLocation(Constants.MySqlProviderId, Guid.NewGuid().ToString(), TextSpan.Empty, LocationType.Type));
 			conn.ScriptState = container.Resolve<ISqlScriptState>(
-				MySqlCommonUtils.IsAnsiQuotesEnabled(sqlMode, null), string.Empty, string.Empty, SdqU()
+				MySqlCommonUtils.IsAnsiQuotesEnabled(sqlMode, null), string.Empty, string.Empty, ServerInfo
 			);
-			conn.ServerInformation = SdqU();
+			conn.ServerInformation = ServerInfo;
 			RepositoryOptions options = new RepositoryOptions(conn)
 			{
 				DetectDependencies = true,
@@ -105,11 +100,32 @@ namespace InvalidObjectReaders
 			return repo;
 		}
 
+		/// <summary>
+		/// The view and trigger readers' name for ParseSource.
+		/// </summary>
+		protected IObjectRepository ParseModel(string source, string databaseName, string sqlMode)
+		{
+			return ParseSource(source, databaseName, sqlMode);
+		}
+
+		/// <summary>
+		/// Adds a model read from its own text (a separate repository) as a member of the database described: its
+		/// place in the tree is set to the database's.
+		/// </summary>
+		protected void FetchSingleObjectResult(IDbObjectModel model, DbObjectType collectionType)
+		{
+			IDbObjectModel database = Context.GetRootModel(DbObjectType.Database);
+			model.RootUID = database.RootUID;
+			model.ParentUID = database.UID;
+			model.Parent = GetReference(database.Name, DbObjectType.Database);
+			AddModel(model, collectionType);
+		}
+
 		protected string ExecuteShowCreate(string databaseName, string query, string columnName)
 		{
 			string result = null;
 			// Only the first row is used; when there is no row the result stays null.
-			QueryHelper.ExecuteReader(edq2().FindConnectionSupport(), query, null,
+			QueryHelper.ExecuteReader(ParentLocation.FindConnectionSupport(), query,
 				showCreateReader => {
 					if(showCreateReader.Read())
 					{

@@ -11,6 +11,8 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>
@@ -48,7 +50,7 @@ WHERE
   AND routine_type = 'PROCEDURE'
   AND p.ROUTINE_DEFINITION IS NOT NULL
 ORDER BY
-  routine_name;", SdqU()), QuoteName(databaseName));
+  routine_name;", ServerInfo), QuoteName(databaseName));
 		}
 
 
@@ -86,7 +88,7 @@ ORDER BY
 				IDbObjectModel procedureModel = ParseSource(testSource, databaseModel.Name, sqlMode).GetRootObjects(DbObjectType.Database).FirstOrDefault().Members.GetMembersOfType(DbObjectType.Procedure).FirstOrDefault();
 #pragma warning restore CS0612 // Type or member is obsolete
 				Argument.VerifyNotNull(procedureModel, string.Format("Could not get a procedure model in the {0}.", "ProceduresReader"));
-				kdqH(procedureModel, null);
+				FetchSingleObjectResult(procedureModel, null);
 			}
 		}
 

@@ -2,9 +2,9 @@ using Devart.SytaTor;
 
 namespace InvalidObjectReaders
 {
-    internal abstract class ServerObjectNode : CachedObjectReader
+    internal abstract class ServerObjectNode : SingleParentReaderBase
     {
-        protected CachedObjectReader.ParentCache Cursor;
+        protected SingleParentReaderBase.ParentCache Cursor;
 
         protected ServerObjectNode(DbObjectType type, string name) : base(type, name)
         {
@@ -16,14 +16,14 @@ namespace InvalidObjectReaders
             // Cursor is rebuilt on every fetch so lookups start at position zero against the
             // collection for this object type; a cursor from an earlier fetch would resume
             // mid-list.
-            Cursor = new CachedObjectReader.ParentCache(Context.GetCollection(this, objectType), 0);
+            Cursor = new SingleParentReaderBase.ParentCache(Context.GetCollection(this, objectType), 0);
         }
 
         protected override IDbObjectModel FindObjectModel(string name)
         {
             // Position is passed by reference so each lookup resumes where the previous one
             // stopped.
-            return ModelRepositoryBase.FindByName(Cursor.Models, name, ref Cursor.Position);
+            return FindModelByName(Cursor.Models, name, ref Cursor.Position);
         }
 
         protected IDbObjectModel FindChildModel(string name, string parentName)
@@ -32,7 +32,7 @@ namespace InvalidObjectReaders
             if (Cursor.Models == null)
                 return null;
 
-            return ModelRepositoryBase.FindByParentAndName(Cursor.Models, parentName, name, ref Cursor.Position);
+            return FindModelByParent(Cursor.Models, parentName, name, ref Cursor.Position);
         }
     }
 }

@@ -111,7 +111,7 @@ namespace InvalidObjectReaders
 			// the models already read.
 			ColumnsReader columns = new ColumnsReader(DbObjectType.Table);
 			// Ties the columns reader to the tables reader by the tables reader's name.
-			columns.qdqM(reader.Name);
+			columns.AddDependency(reader.Name);
 			context.AddReader(columns);
 		}
 

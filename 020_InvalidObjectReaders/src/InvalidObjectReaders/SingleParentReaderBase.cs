@@ -39,8 +39,8 @@ namespace InvalidObjectReaders
 			{
 				model.RootUID = parentModel.RootUID;
 				model.ParentUID = parentModel.UID;
-				model.Parent = Udq9(parentName, parentModel.Type, DbObjectReferenceType.None);
-				kdqH(model, objectType);
+				model.Parent = GetReference(parentName, parentModel.Type, DbObjectReferenceType.None);
+				AddModel(model, objectType);
 			}
 		}
 		#endregion

@@ -9,6 +9,8 @@ using Devart.SytaTor.ScriptSupport.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>
@@ -38,12 +40,12 @@ namespace InvalidObjectReaders
 		public override string GetQuery(string databaseName)
 		{
 			Dictionary<string, object> replacingKeys = new Dictionary<string, object>();
-			object servertype = SdqU().GetProperty("MySqlServerType");
+			object servertype = ServerInfo.GetProperty("MySqlServerType");
 			// MariaDB 10.10.1 and later (101001) join on full_collation_name instead of
 			// collation_name.
 			if (servertype is MySqlServerType &&
 				(MySqlServerType)servertype == MySqlServerType.MariaDB &&
-				SdqU().ServerVersionNumber >= 101001)
+				ServerInfo.ServerVersionNumber >= 101001)
 			{
 				replacingKeys.Add("mariadb", 1);
 			}
@@ -61,27 +63,27 @@ WHERE
   t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
   AND t.create_options IS NOT NULL
 ORDER BY
-  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", replacingKeys, SdqU()), QuoteName(databaseName));
+  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", replacingKeys, ServerInfo), QuoteName(databaseName));
 		}
 
 		public override void Read(IDataReader reader)
 		{
-			MySqlTableModel model = new MySqlTableModel(new ObjectModelName(Context.NameConverter), edq2());
+			MySqlTableModel model = new MySqlTableModel(new ObjectModelName(Context.NameConverter), ParentLocation);
 			model.Name = reader.GetString(reader.GetOrdinal("name"));
-			model.Engine = reader.GetString(reader.GetOrdinal("engine"));
-			model.Collation = reader.GetString(reader.GetOrdinal("collation"));
-			model.Charset = reader.GetString(reader.GetOrdinal("character_set_name"));
+			model.Engine = GetValue<string>(reader, "engine");
+			model.Collation = GetValue<string>(reader, "collation");
+			model.Charset = GetValue<string>(reader, "character_set_name");
 			// Only FEDERATED tables have their connection read, at the cost of one SHOW CREATE
 			// TABLE per such table.
 			if(string.Equals(model.Engine, "FEDERATED", StringComparison.InvariantCultureIgnoreCase))
 			{
-				model.Connection = GetFederatedConnection(edq2().FindConnectionSupport(), model);
+				model.Connection = GetFederatedConnection(ParentLocation.FindConnectionSupport(), model);
 			}
 
 			// Tables hang directly under the root database model.
 			model.RootUID = model.ParentUID = databaseModel.UID;
-			model.Parent = Udq9(databaseModel.Name, DbObjectType.Database, DbObjectReferenceType.None);
-			kdqH(model, null);
+			model.Parent = GetReference(databaseModel.Name, DbObjectType.Database, DbObjectReferenceType.None);
+			AddModel(model, null);
 		}
 		#endregion
 
@@ -102,7 +104,7 @@ ORDER BY
 					{
 						// The second column of SHOW CREATE TABLE holds the CREATE statement; with
 						// no row the connection stays empty.
-						TableOptions options = new MySqlTableOptionParser(ServiceManager.GetContainer(connectionSupport.Provider)).ParseOptions(showCreateReader.GetString(1));
+						TableOptions options = new MySqlTableOptionParser(ServiceManager.GetContainer(Constants.MySqlProviderId)).ParseOptions(showCreateReader.GetString(1));
 						result = options.Connection;
 					}
 				}, databaseModel.Name);

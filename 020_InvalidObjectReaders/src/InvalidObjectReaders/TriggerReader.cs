@@ -8,6 +8,8 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace InvalidObjectReaders
 {
   /// <summary>
@@ -59,7 +61,7 @@ FROM
     t.action_order = f.action_order + 1
   WHERE t.event_object_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
   AND t.ACTION_STATEMENT IS NOT NULL
-  ORDER BY t.TRIGGER_NAME #if(collation)#COLLATE #collation# #endif#;", ConnectionDatabase);
+  ORDER BY t.TRIGGER_NAME #if(collation)#COLLATE #collation# #endif#;", ServerInfo);
       #endregion
 
       return String.Format(parametrized_query, QuoteName(connectionDatabase));

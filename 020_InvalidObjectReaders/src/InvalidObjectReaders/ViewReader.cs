@@ -8,6 +8,10 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor;
 using Devart.Shell;
+using Devart.SytaTor.FindInvalidObjects;
+using Devart.SytaTor.LanguageService;
+
+using Constants = Devart.SytaTor.Constants;
 
 namespace InvalidObjectReaders
 {
@@ -45,7 +49,7 @@ WHERE
   table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
   AND v.VIEW_DEFINITION IS NOT NULL
 ORDER BY
-  v.table_name #if(collation)#COLLATE #collation# #endif#;", ConnectionDatabase);
+  v.table_name #if(collation)#COLLATE #collation# #endif#;", ServerInfo);
       #endregion
 
       return String.Format(parametrized_query, QuoteName(connectionDatabase));
@@ -64,7 +68,7 @@ ORDER BY
 
       try
       {
-        string query = String.Format(CultureInfo.InvariantCulture, "SHOW CREATE VIEW {0}", this.Context.NameConverter.Validate(viewName));
+        string query = String.Format(CultureInfo.InvariantCulture, "SHOW CREATE VIEW {0}", this.Context.NameConverter.Validate(viewName, ValidateOptions.WithBackQuotes));
         string viewText = ExecuteShowCreate(this.rootModel.Name, query, "Create View");
 
         Argument.VerifyNotNull(viewText, String.Format("Could not get the definition text for the view {0} in the {1}.", viewName, "ViewsReader"));
@@ -87,12 +91,12 @@ ORDER BY
           // The warning is shown only when the host is not SSMS and the error list window exists.
           if (ServiceManager.Shell.IdeType != IdeType.SSMS
               && ServiceManager.ErrorList.Window != null
-              && ServiceManager.ErrorList.Window.HostedControl != null)
+              && (ServiceManager.ErrorList.Window as IToolWindow)?.HostedControl != null)
           {
             string format = FindInvalidObjectsSR.CouldNotInvestigateWarning;
             string message = string.Format(format, viewName, exception.Message);
             ServiceManager.ErrorList.Add(
-              new Devart.Shell.Common.Error(
+              new Devart.Shell.Error(
                 null,
                 ErrorCategory.Warning,
                 message,

@@ -29,5 +29,13 @@ namespace Devart.Shell.Common.Utils
 				return scaleFactor.Value;
 			}
 		}
+
+		/// <summary>
+		/// The pixel count at the screen's DPI.
+		/// </summary>
+		public static int Scale(int value)
+		{
+			return (int)System.Math.Round(value * ScaleFactor);
+		}
 	}
 }

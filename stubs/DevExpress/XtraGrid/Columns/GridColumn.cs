@@ -53,6 +53,23 @@ namespace DevExpress.XtraGrid.Columns
 		public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
 
 		public override string ToString() => GetCaption();
+
+		public ColumnFilterMode FilterMode { get; set; }
+
+		public int MinWidth { get; set; } = 20;
+
+		public int ImageIndex { get; set; } = -1;
+
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
+		/// <summary>The index among the grouped columns; -1 when the rows are not grouped by this column.</summary>
+		public int GroupIndex { get; set; } = -1;
+
+		/// <summary>The width the caption needs (about 7 pixels a character, with the padding).</summary>
+		public int GetBestWidth() => System.Math.Max(MinWidth, (GetCaption() ?? string.Empty).Length * 7 + 16);
+
+		/// <summary>Groups the view's rows by this column.</summary>
+		public void Group() => GroupIndex = 0;
 	}
 
 	public class GridColumnCollection : Collection<GridColumn>

@@ -23,6 +23,9 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.Common.MySql.MySqlRepositoryIocRegistration),
+				typeof(InvalidObjectReaders.MySqlFindInvalidObjectsCommandLine),
+				typeof(Devart.SytaTor.FindInvalidObjects.MySql.IocModuleRegistration),
 			};
 		}
 	}

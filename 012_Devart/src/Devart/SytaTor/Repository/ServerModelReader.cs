@@ -50,15 +50,23 @@ namespace Devart.SytaTor.Repository
 					continue;
 				}
 				reader.BeforeFetch();
+				// The rows are read to the end before the reader sees them: a reader may run queries of its own on the
+				// connection (SHOW CREATE), which takes one open result at a time.
+				DataTable rows = new DataTable();
 				using (IDbCommand command = connectionSupport.CreateCommand())
 				{
 					command.CommandText = query;
 					using (IDataReader dataReader = command.ExecuteReader())
 					{
-						while (dataReader.Read())
-						{
-							reader.Read(dataReader);
-						}
+						rows.BeginLoadData();
+						rows.Load(dataReader);
+					}
+				}
+				using (IDataReader dataReader = rows.CreateDataReader())
+				{
+					while (dataReader.Read())
+					{
+						reader.Read(dataReader);
 					}
 				}
 				reader.AfterFetch();

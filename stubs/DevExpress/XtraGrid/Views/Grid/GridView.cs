@@ -108,6 +108,19 @@ namespace DevExpress.XtraGrid.Views.Grid
 				height += row.Height;
 			return sizeByBounds ? System.Math.Min(height, bounds.Height) : height;
 		}
+
+		/// <summary>The image list the column headers take their ImageIndex from.</summary>
+		public object Images { get; set; }
+
+		/// <summary>How many rows BestFitColumns measures; -1 for all.</summary>
+		public int BestFitMaxRowCount { get; set; } = -1;
+
+		/// <summary>Sets each column to the width its caption needs.</summary>
+		public void BestFitColumns()
+		{
+			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
+				column.Width = column.GetBestWidth();
+		}
 	}
 }
 

@@ -21,6 +21,15 @@ namespace Devart.SytaTor.Common.MySql
 		}
 
 		/// <summary>
+		/// As above, after each "#if(key)# … #endif#" block of another key is kept when the key is given, dropped when not.
+		/// </summary>
+		public static string EnsureCorrectDescribingCollation(string query, System.Collections.Generic.IDictionary<string, object> keys, IServerInformation serverInformation)
+		{
+			string kept = Regex.Replace(query, @"#if\((?!collation\))(\w+)\)#(.*?)#endif#", match => keys != null && keys.ContainsKey(match.Groups[1].Value) ? match.Groups[2].Value : string.Empty, RegexOptions.Singleline);
+			return EnsureCorrectDescribingCollation(kept, serverInformation);
+		}
+
+		/// <summary>
 		/// The collation of information_schema's utf8 columns: utf8mb3_general_ci where utf8 became an
 		/// alias of utf8mb3 (MariaDB 10.6, MySQL 8.0.30), utf8_general_ci before.
 		/// </summary>

@@ -14,5 +14,16 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		{
 			get { return DbObjectType.Table; }
 		}
+
+		public string Engine { get; set; }
+
+		public string Collation { get; set; }
+
+		public string Charset { get; set; }
+
+		/// <summary>
+		/// The CONNECTION of a FEDERATED table.
+		/// </summary>
+		public string Connection { get; set; }
 	}
 }

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a trigger in a MySQL database.
 	/// </summary>
-	public class MySqlTriggerModel : DbObjectModel
+	public class MySqlTriggerModel : SourceObjectModel
 	{
 		public MySqlTriggerModel(ObjectModelName name, ILocation location)
 			: base(name, location)

@@ -11,7 +11,6 @@ using Devart.SytaTor.FindInvalidObjects.Models;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
-using Devart.Shell.Core.Interfaces.Extensions;
 
 namespace Devart.SytaTor.FindInvalidObjects.ViewModel
 {

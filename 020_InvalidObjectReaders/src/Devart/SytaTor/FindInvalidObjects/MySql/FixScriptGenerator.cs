@@ -10,6 +10,8 @@ using System.Linq;
 using Devart.SytaTor;
 using Devart.Shell;
 
+using Constants = Devart.SytaTor.Constants;
+
 namespace Devart.SytaTor.FindInvalidObjects.MySql
 {
   public class FixScriptGenerator : IFixScriptGenerator
@@ -27,10 +29,10 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
     public async void AlterScriptToNewDocument(IDataConnectionSupport connectionSupport, IEnumerable<InvalidObjectModel> invalidObjectModel)
     {
       var distinctInvalidObjectModel = invalidObjectModel.ToArray();
-      var docProvider = Shell.IocContainerExtentions.Resolve<IOpenDocumentProvider>(Shell.ServiceManager.Container[connectionSupport.Provider]);
+      var docProvider = IocContainerExtentions.Resolve<IOpenDocumentProvider>(ServiceManager.GetContainer(Constants.MySqlProviderId));
       var document = await docProvider.OpenSqlDocumentAsync(ConstructAlterStatement(distinctInvalidObjectModel, connectionSupport.ServerInformation), 
         connectionSupport.DataConnectionModel, connectionSupport.Database);
-      var errorProvider = document as Shell.IErrorProvider;
+      var errorProvider = document as IErrorProvider;
       if (errorProvider != null)
       {
         foreach (var item in distinctInvalidObjectModel)
@@ -41,7 +43,7 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
             {
               // The positions come from ConstructAlterStatement, so they point into this
               // document's text.
-              errorProvider.AddError(Shell.ErrorCategory.Warning, error.ToString(), document.Moniker, error.ScriptPosition);
+              errorProvider.AddError(ErrorCategory.Warning, error.ToString(), document.Moniker, error.ScriptPosition);
             }
           }
         }
@@ -58,7 +60,7 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
     /// </summary>
     public void DropScriptToNewDocument(IDataConnectionSupport connectionSupport, IEnumerable<InvalidObjectModel> invalidObjectModels)
     {
-      var docProvider = Shell.IocContainerExtentions.Resolve<IOpenDocumentProvider>(Shell.ServiceManager.Container[connectionSupport.Provider]);
+      var docProvider = IocContainerExtentions.Resolve<IOpenDocumentProvider>(ServiceManager.GetContainer(Constants.MySqlProviderId));
       docProvider.OpenSqlDocumentAsync(ConstructDropStatement(invalidObjectModels, connectionSupport.ServerInformation), 
         connectionSupport.DataConnectionModel, connectionSupport.Database);
     }
@@ -85,9 +87,9 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
 
           if (!String.Equals(previousDbName, item.FullNameParts["database"]))
           {
-            var nameConverter = Shell.IocContainerExtentions.Resolve<ISchemaObjectNameConverter>(Shell.ServiceManager.Container[info.Provider]);
+            var nameConverter = IocContainerExtentions.Resolve<ISchemaObjectNameConverter>(ServiceManager.GetContainer(Constants.MySqlProviderId));
               previousDbName = item.FullNameParts["database"];
-            scriptBuilder.AppendUseDatabase(nameConverter.Validate(previousDbName));
+            scriptBuilder.AppendUseDatabase(nameConverter.Validate(previousDbName, ValidateOptions.WithBackQuotes));
           }
 
           scriptBuilder.AppendAlterHeader(model);
@@ -128,9 +130,9 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
 
         if (!String.Equals(previousDbName, item.FullNameParts["database"]))
         {
-          var nameConverter = Shell.IocContainerExtentions.Resolve<ISchemaObjectNameConverter>(Shell.ServiceManager.Container[info.Provider]);
+          var nameConverter = IocContainerExtentions.Resolve<ISchemaObjectNameConverter>(ServiceManager.GetContainer(Constants.MySqlProviderId));
             previousDbName = item.FullNameParts["database"];
-          scriptBuilder.AppendUseDatabase(nameConverter.Validate(previousDbName));
+          scriptBuilder.AppendUseDatabase(nameConverter.Validate(previousDbName, ValidateOptions.WithBackQuotes));
         }
 
         scriptBuilder.AppendDropHeader(item.DbObjectModel);

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.DataExport
+{
+	public enum RowExportAction
+	{
+		Continue,
+		Skip,
+		Cancel
+	}
+}

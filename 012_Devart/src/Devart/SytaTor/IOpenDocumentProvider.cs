@@ -1,0 +1,13 @@
+using System.Threading.Tasks;
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Opens SQL text in a new document of the shell, connected to the connection's database.
+	/// </summary>
+	public interface IOpenDocumentProvider
+	{
+		Task<IDocument> OpenSqlDocumentAsync(string text, IDataConnectionModel connection, string database);
+	}
+}

@@ -1,0 +1,19 @@
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// How a repository is filled: its source, whether references are resolved (DetectDependencies) and who takes errors.
+	/// </summary>
+	public class RepositoryOptions
+	{
+		public RepositoryOptions(IDbObjectSourceConnection connection)
+		{
+			Connection = connection;
+		}
+
+		public IDbObjectSourceConnection Connection { get; }
+
+		public bool DetectDependencies { get; set; }
+
+		public ICategorizedErrorHandler ErrorHandler { get; set; }
+	}
+}

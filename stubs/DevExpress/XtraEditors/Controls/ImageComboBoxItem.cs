@@ -1,0 +1,33 @@
+// Stand-in for DevExpress.XtraEditors.Controls.ImageComboBoxItem and ImageComboBoxItemCollection (DevExpress WinForms
+// is not served): an item of an image combo box, its text, value and image.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraEditors.Controls
+{
+	public class ImageComboBoxItem
+	{
+		public ImageComboBoxItem(string description, object value, int imageIndex)
+		{
+			Description = description;
+			Value = value;
+			ImageIndex = imageIndex;
+		}
+
+		public string Description { get; set; }
+
+		public object Value { get; set; }
+
+		public int ImageIndex { get; set; }
+
+		public override string ToString() => Description;
+	}
+
+	public class ImageComboBoxItemCollection : Collection<ImageComboBoxItem>
+	{
+		public void AddRange(ImageComboBoxItem[] items)
+		{
+			foreach (ImageComboBoxItem item in items)
+				Add(item);
+		}
+	}
+}

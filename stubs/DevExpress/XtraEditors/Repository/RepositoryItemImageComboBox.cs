@@ -1,0 +1,11 @@
+// Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox (DevExpress WinForms is not served): the
+// settings of a combo box whose items show an image beside their text.
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+	public class RepositoryItemImageComboBox : RepositoryItem
+	{
+		public ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
+	}
+}
