@@ -144,6 +144,7 @@ namespace BackEnd.Tests
 				"CREATE TABLE " + Database + ".customers (id INT PRIMARY KEY, name VARCHAR(40))",
 				"CREATE TABLE " + Database + ".gone (id INT)",
 				"CREATE VIEW " + Database + ".named AS SELECT id, UPPER(name) AS name FROM " + Database + ".customers",
+				"CREATE VIEW " + Database + ".catalog AS SELECT table_name FROM information_schema.tables WHERE table_schema = DATABASE()",
 				"CREATE VIEW " + Database + ".broken AS SELECT id FROM " + Database + ".gone",
 				"DROP TABLE " + Database + ".gone");
 		}
@@ -161,6 +162,7 @@ namespace BackEnd.Tests
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
 				Assert.Contains("broken", run.Output);
 				Assert.DoesNotContain("named", run.Output);
+				Assert.DoesNotContain("catalog", run.Output);
 				string[] lines = File.ReadAllLines(report);
 				Assert.Equal("Type,ObjectName,InvalidReason", lines[0]);
 				Assert.Equal(2, lines.Length);

@@ -100,9 +100,70 @@ namespace Devart.SytaTor.Repository
 				if (found != null)
 					return found;
 			}
+			else if (ExistsOnServer(database, reference))
+			{
+				return new ExternalObjectModel(reference);
+			}
 			if (reference.Parent == null || reference.Parent.ObjectType != DbObjectType.Database)
 				return builtIns.FirstOrDefault(m => reference.ObjectType.Contains(m.Type) && string.Equals(m.Name, reference.Name, StringComparison.OrdinalIgnoreCase));
 			return null;
+		}
+
+		private readonly Dictionary<string, bool> serverObjects = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>
+		/// An object of a database this repository did not read (another database, information_schema) is looked up on
+		/// the server the repository's models were read from.
+		/// </summary>
+		private bool ExistsOnServer(string database, IDbObjectReference reference)
+		{
+			IDataConnectionSupport connectionSupport = (Options.Connection as ServerSourceConnection)?.ConnectionSupport;
+			if (connectionSupport == null || string.IsNullOrEmpty(database))
+				return false;
+			bool routine = reference.ObjectType.Contains(DbObjectType.Function) || reference.ObjectType.Contains(DbObjectType.Procedure);
+			string key = (routine ? "R|" : "T|") + database + "|" + reference.Name;
+			bool exists;
+			if (serverObjects.TryGetValue(key, out exists))
+				return exists;
+			using (System.Data.IDbCommand command = connectionSupport.CreateCommand())
+			{
+				command.CommandText = routine
+					? "SELECT COUNT(*) FROM information_schema.routines WHERE routine_schema = @database AND routine_name = @name"
+					: "SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = @database AND table_name = @name";
+				AddParameter(command, "@database", database);
+				AddParameter(command, "@name", reference.Name);
+				exists = Convert.ToInt64(command.ExecuteScalar()) > 0;
+			}
+			serverObjects[key] = exists;
+			return exists;
+		}
+
+		private static void AddParameter(System.Data.IDbCommand command, string name, string value)
+		{
+			System.Data.IDbDataParameter parameter = command.CreateParameter();
+			parameter.ParameterName = name;
+			parameter.Value = value;
+			command.Parameters.Add(parameter);
+		}
+
+		/// <summary>
+		/// An object that exists on the server outside the databases read: only its name is known.
+		/// </summary>
+		private sealed class ExternalObjectModel : DbObjectModels.DbObjectModel
+		{
+			private readonly DbObjectType type;
+
+			public ExternalObjectModel(IDbObjectReference reference)
+				: base(new DbObjectModels.ObjectModelName(null, reference.Name), null)
+			{
+				type = reference.ObjectType;
+				Parent = reference.Parent;
+			}
+
+			public override DbObjectType Type
+			{
+				get { return type; }
+			}
 		}
 
 		private string DefaultDatabase
