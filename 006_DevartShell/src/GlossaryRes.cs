@@ -9,5 +9,10 @@ namespace Devart.Shell
 		{
 			get { return "Version"; }
 		}
+
+		public static string General
+		{
+			get { return "General"; }
+		}
 	}
 }

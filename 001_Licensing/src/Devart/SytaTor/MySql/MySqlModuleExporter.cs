@@ -20,6 +20,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
+				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
 			};
 		}
 	}

@@ -4,7 +4,7 @@ namespace Devart.Windows.Forms
 {
   /// <summary>
   /// The margins and paddings screens share: a default margin around controls, a default padding inside pages, and
-  /// indents and sticks for single sides.
+  /// indents and sticks for single sides; IndentLeft indents a control.
   /// </summary>
   public static class Paddings
   {
@@ -13,8 +13,16 @@ namespace Devart.Windows.Forms
     public static readonly Padding Stick = new Padding(0);
     public static readonly Padding StickLeft = new Padding(0, 3, 3, 3);
     public static readonly Padding Indent = new Padding(12);
-    public static readonly Padding IndentLeft = new Padding(12, 0, 0, 0);
     public static readonly Padding IndentTop = new Padding(0, 12, 0, 0);
     public static readonly Padding IndentBottom = new Padding(0, 0, 0, 12);
+
+    /// <summary>
+    /// Moves the control right by the given number of indents (12 pixels each) and returns it.
+    /// </summary>
+    public static Control IndentLeft(Control control, int level)
+    {
+      control.Margin = new Padding(control.Margin.Left + Indent.Left * level, control.Margin.Top, control.Margin.Right, control.Margin.Bottom);
+      return control;
+    }
   }
 }
