@@ -115,6 +115,7 @@ namespace Devart.Shell
 			ServiceManager.Container = container;
 			ServiceManager.Features = features;
 			container.RegisterInstance<IShell>(this);
+			container.RegisterInstance<IIocContainer>(container);
 			container.RegisterInstance<IFeaturesContainer>(features);
 			container.RegisterSingletone<EventsService, IEventsService>();
 			container.RegisterInstance<IEventAggregator>(container.Resolve<IEventsService>());

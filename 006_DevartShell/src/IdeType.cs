@@ -11,6 +11,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// The studio's own window: the same as Standalone.
 		/// </summary>
-		Normal = Standalone
+		Normal = Standalone,
+		VisualStudio = VsPackage
 	}
 }

@@ -5,6 +5,11 @@ namespace Devart.SytaTor
 	/// </summary>
 	public interface ISchemaObjectNameConverter
 	{
+		/// <summary>
+		/// The name as SQL can take it: quoted where it is no plain identifier.
+		/// </summary>
+		string Validate(string name, IServerInformation serverInformation);
+
 		string Build(SchemaObjectNameFormat format, params string[] parts);
 
 		string QuoteName(string name);

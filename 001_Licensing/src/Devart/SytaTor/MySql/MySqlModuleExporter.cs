@@ -21,6 +21,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
 				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
+				typeof(Devart.SytaTor.Common.MySql.MySqlNameConverterRegistration),
+				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
 			};
 		}
 	}

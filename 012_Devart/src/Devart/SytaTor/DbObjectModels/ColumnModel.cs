@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels
 	/// <summary>
 	/// A column of a table or a view.
 	/// </summary>
-	public class ColumnModel : DbObjectModel
+	public class ColumnModel : DbObjectModel, IColumnModel
 	{
 		public ColumnModel(ObjectModelName name, ILocation location)
 			: base(name, location)
@@ -23,5 +23,20 @@ namespace Devart.SytaTor.DbObjectModels
 		public IDbObjectReference DataType { get; set; }
 
 		public string DefaultValue { get; set; }
+
+		private string typeName;
+
+		/// <summary>
+		/// The type as SQL writes it; the data type's name when none is given.
+		/// </summary>
+		public string TypeName
+		{
+			get { return typeName ?? DataType?.Name; }
+			set { typeName = value; }
+		}
+
+		public bool IsPrimary { get; set; }
+
+		public bool IsAutoIncrement { get; set; }
 	}
 }

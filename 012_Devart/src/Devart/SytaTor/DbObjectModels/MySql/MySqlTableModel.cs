@@ -1,18 +1,18 @@
 namespace Devart.SytaTor.DbObjectModels.MySql
 {
 	/// <summary>
-	/// The model of a table in a MySQL database.
+	/// The model of a table in a MySQL database; its valid name is its name, quoted where it needs to be.
 	/// </summary>
-	public class MySqlTableModel : DbObjectModel
+	public class MySqlTableModel : TableModel
 	{
 		public MySqlTableModel(ObjectModelName name, ILocation location)
 			: base(name, location)
 		{
 		}
 
-		public override DbObjectType Type
+		public override string ValidName
 		{
-			get { return DbObjectType.Table; }
+			get { return new Common.MySql.MySqlSchemaObjectNameConverter().Validate(Name, null); }
 		}
 	}
 }

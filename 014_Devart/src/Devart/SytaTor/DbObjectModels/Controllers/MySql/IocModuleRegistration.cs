@@ -23,7 +23,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.MySql
 			builder.Register<UpdateScriptBuilder, IScriptBuilder>("CRUD.UpdateScriptBuilder");
 			builder.Register<DeleteScriptBuilder, IScriptBuilder>("CRUD.DeleteScriptBuilder");
 			// The validator is registered as a single shared instance, unlike the builders.
-			builder.RegisterSingletone<TemplateValidator, ITemplateValidator>();
+			builder.RegisterSingletone<Controllers.Crud.MySql.Internal.TemplateValidator, ITemplateValidator>();
 		}
 	}
 }

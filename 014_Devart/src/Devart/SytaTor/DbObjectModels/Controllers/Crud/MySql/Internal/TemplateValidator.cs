@@ -30,7 +30,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.Crud.MySql.Internal
                     // The builder is constructed only for its side effect: defining the templates
                     // compiles them, and the compile errors reach errorProvider through the group
                     // listener.
-                    new InsertScriptBuilder(insert, _schemaNameConverter, errorProvider);
+                    new MySqlInsertScriptBuilder(insert, _schemaNameConverter, errorProvider);
                     // Compiling succeeded here, but a result of false can still come from an empty
                     // template.
                     return !errors;
@@ -48,7 +48,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.Crud.MySql.Internal
             {
                 try
                 {
-                    new SelectScriptBuilder(select, _schemaNameConverter, errorProvider);
+                    new MySqlSelectScriptBuilder(select, _schemaNameConverter, errorProvider);
                     return !errors;
                 }
                 catch (TemplateException)
@@ -76,7 +76,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.Crud.MySql.Internal
             {
                 try
                 {
-                    new DeleteScriptBuilder(delete, _schemaNameConverter, errorProvider);
+                    new MySqlDeleteScriptCompiler(delete, _schemaNameConverter, errorProvider);
                     return !errors;
                 }
                 catch (TemplateException)

@@ -1,0 +1,129 @@
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.Controllers.Crud;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The CRUD procedure scripts (part 014) as the shell registers their builders and validator.
+	/// </summary>
+	[Collection("Windows Forms")]
+	public class CrudScriptTests
+	{
+		private static MySqlTableModel Table ()
+		{
+			MySqlTableModel table = new MySqlTableModel(null, null) { Name = "customers" };
+			table.Parent = new DbObjectReference { Name = "shop", ObjectType = DbObjectType.Database };
+			table.AddMember(new MySqlColumnModel(null, null) { Name = "id", TypeName = "INT", IsPrimary = true });
+			table.AddMember(new MySqlColumnModel(null, null) { Name = "name", TypeName = "VARCHAR(50)" });
+			table.AddMember(new MySqlColumnModel(null, null) { Name = "e-mail", TypeName = "VARCHAR(100)" });
+			return table;
+		}
+
+		private static string Build (string name)
+		{
+			return ServiceManager.Container.Resolve<IScriptBuilder>(name).Build(Table());
+		}
+
+		[Fact]
+		public void EachBuilderTakenByItsNameWritesItsProcedure ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				string insert = Build("CRUD.InsertScriptBuilder");
+				Assert.Contains("CREATE PROCEDURE usp_customers_Insert", insert);
+				Assert.Contains("(IN p_id INT,", insert);
+				Assert.Contains("INSERT INTO customers (id, name, `e-mail`)", insert);
+				Assert.Contains("VALUES (p_id, p_name, `p_e-mail`);", insert);
+				Assert.Contains("WHERE  id = p_id AND name = p_name AND `e-mail` = `p_e-mail`;", insert);
+				Assert.DoesNotContain("/*", insert);
+
+				string select = Build("CRUD.SelectScriptBuilder");
+				Assert.Contains("CREATE PROCEDURE usp_customers_Select", select);
+				Assert.Contains("(IN p_id INT)", select);
+				Assert.Contains("SELECT id, name, `e-mail`", select);
+				Assert.Contains("WHERE  id = p_id", select);
+
+				string update = Build("CRUD.UpdateScriptBuilder");
+				Assert.Contains("CREATE PROCEDURE usp_customers_Update", update);
+				Assert.Contains("SET    name = p_name, `e-mail` = `p_e-mail`", update);
+				Assert.Contains("WHERE  id = p_id;", update);
+
+				string delete = Build("CRUD.DeleteScriptBuilder");
+				Assert.Contains("CREATE PROCEDURE usp_customers_Delete", delete);
+				Assert.Contains("(p_id INT)", delete);
+				Assert.Contains("FROM   customers", delete);
+				Assert.Contains("WHERE  id = p_id;", delete);
+			}
+		}
+
+		[Fact]
+		public void AutoIncrementAndMissingKeyChangeTheScripts ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				MySqlTableModel table = Table();
+				((MySqlColumnModel)table.Columns.First()).IsAutoIncrement = true;
+				string insert = ServiceManager.Container.Resolve<IScriptBuilder>("CRUD.InsertScriptBuilder").Build(table);
+				Assert.Contains("INSERT INTO customers (name, `e-mail`)", insert);
+				Assert.Contains("WHERE  id = LAST_INSERT_ID();", insert);
+
+				foreach (IColumnModel column in table.Columns)
+					((MySqlColumnModel)column).IsPrimary = false;
+				Assert.Equal("-- The [customers] table in the [shop] database does not contain the PRIMARY KEY for DELETE",
+					ServiceManager.Container.Resolve<IScriptBuilder>("CRUD.DeleteScriptBuilder").Build(table));
+			}
+		}
+
+		[Fact]
+		public void TheValidatorRefusesABrokenOrEmptyTemplate ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ITemplateValidator validator = ServiceManager.Container.Resolve<ITemplateValidator>();
+				CrudOptions options = (CrudOptions)ServiceManager.Options.GetOptionGroup("CRUD");
+				Assert.True(validator.Validate(options.UpdateOptions, new TemplateErrorProvider()));
+
+				SelectOptions broken = new SelectOptions { ProcedureNameTemplate = "usp_$table$", ProcedureTemplate = "SELECT $columns$ FROM $table" };
+				TemplateErrorProvider errors = new TemplateErrorProvider();
+				Assert.False(validator.Validate(broken, errors));
+				Assert.Contains(errors.Errors, e => e.TemplateName == "procedure code");
+
+				DeleteOptions empty = new DeleteOptions { ProcedureNameTemplate = " ", ProcedureTemplate = "DELETE FROM $table$" };
+				errors = new TemplateErrorProvider();
+				Assert.False(validator.Validate(empty, errors));
+				Assert.Equal("procedure name: Template cannot be empty", errors.Errors.Single().ToString());
+			}
+		}
+
+		[Fact]
+		public void TheOptionsPageShowsTheTemplatesAndKeepsABrokenOneOut ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			using (Devart.SytaTor.DbObjectModels.Controllers.Crud.MySql.MySqlCrudOptionsPage page = new Devart.SytaTor.DbObjectModels.Controllers.Crud.MySql.MySqlCrudOptionsPage())
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form { Width = 600, Height = 500 })
+			{
+				page.Dock = System.Windows.Forms.DockStyle.Fill;
+				form.Controls.Add(page);
+				form.Show();
+				page.LoadToControls();
+				System.Windows.Forms.Application.DoEvents();
+				System.Windows.Forms.Control name = page.Controls.Find("txtSelectProcedureName", true).Single();
+				Assert.Equal("usp_$table$_Select", name.Text);
+				page.Controls.Find("txtSelectProcedureTemplate", true).Single().Text = "SELECT $columns$ FROM $table";
+				page.ApplyChanges();
+				Assert.Contains("Select, procedure code", page.ErrorText);
+				page.DiscardChanges();
+				Assert.Contains("WHERE  $where$;", ((CrudOptions)ServiceManager.Options.GetOptionGroup("CRUD")).SelectOptions.ProcedureTemplate);
+			}
+		}
+	}
+}
