@@ -149,7 +149,7 @@ namespace Devart.Shell
 			{
 				OptionGroupAttribute optionGroup = type.GetCustomAttribute<OptionGroupAttribute>();
 				if (optionGroup != null && features.IsAvailable(optionGroup.Feature) && typeof(IOptionGroup).IsAssignableFrom(type) && !type.IsAbstract)
-					options.RegisterOptionGroup((IOptionGroup)Activator.CreateInstance(type, true));
+					options.RegisterOptionGroup((IOptionGroup)container.Resolve(type));
 			}
 			foreach (Type type in exportedTypes)
 			{
@@ -166,6 +166,7 @@ namespace Devart.Shell
 				module.Attach(integration);
 			foreach (IModuleCommands module in modules.OfType<IModuleCommands>())
 				module.RegisterCommands(integration);
+			container.RegisterInstance<Core.Interfaces.Services.Command.ICommandService>(new Core.Interfaces.Services.Command.CommandService(integration, modules.OfType<Core.Interfaces.Services.Command.ICommandTarget>()));
 		}
 
 		/// <summary>

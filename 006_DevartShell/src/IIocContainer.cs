@@ -13,5 +13,11 @@ namespace Devart.Shell
 		bool IsRegistered<T>();
 
 		bool IsRegistered<T>(string name);
+
+		/// <summary>
+		/// A new T (or the implementation registered for it) built with the arguments given for the constructor parameters
+		/// they fit, in order, and the container's services for the others.
+		/// </summary>
+		T Resolve<T>(params object[] arguments);
 	}
 }

@@ -128,5 +128,37 @@ namespace Devart.Shell
 			}
 			return false;
 		}
+
+		public T Resolve<T> (params object[] arguments)
+		{
+			if (arguments == null || arguments.Length == 0)
+				return Resolve<T>();
+			Registration registration;
+			lock (sync)
+			{
+				registrations.TryGetValue(Key(typeof(T), null), out registration);
+			}
+			Type type = registration?.Implementation ?? typeof(T);
+			foreach (ConstructorInfo constructor in type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(c => !c.IsPrivate).OrderByDescending(c => c.GetParameters().Length))
+			{
+				ParameterInfo[] parameters = constructor.GetParameters();
+				object[] values = new object[parameters.Length];
+				int next = 0;
+				bool fits = true;
+				for (int i = 0; i < parameters.Length && fits; i++)
+				{
+					Type parameterType = parameters[i].ParameterType;
+					if (next < arguments.Length && (arguments[next] == null ? !parameterType.IsValueType : parameterType.IsInstanceOfType(arguments[next])))
+						values[i] = arguments[next++];
+					else if (CanResolve(parameterType))
+						values[i] = Resolve(parameterType, null);
+					else
+						fits = false;
+				}
+				if (fits && next == arguments.Length)
+					return (T)constructor.Invoke(values);
+			}
+			throw new InvalidOperationException(string.Format("No constructor of {0} takes the arguments given.", type.FullName));
+		}
 	}
 }

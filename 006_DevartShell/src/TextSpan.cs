@@ -1,35 +1,57 @@
+using System.Drawing;
+
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A stretch of a text: where it starts and how many characters it holds.
+	/// A stretch of a text from Start to End: X the column, Y the line, both from 0; End's column is not included.
 	/// </summary>
 	public struct TextSpan
 	{
 		public static readonly TextSpan Empty = new TextSpan();
 
-		public TextSpan (int start, int length)
+		public TextSpan (Point start, Point end)
 		{
 			Start = start;
-			Length = length;
+			End = end;
 		}
 
-		public int Start { get; }
-
-		public int Length { get; }
-
-		public int End
+		public TextSpan (int left, int top, int right, int bottom)
+			: this(new Point(left, top), new Point(right, bottom))
 		{
-			get { return Start + Length; }
+		}
+
+		public Point Start { get; }
+
+		public Point End { get; }
+
+		public int Left
+		{
+			get { return Start.X; }
+		}
+
+		public int Top
+		{
+			get { return Start.Y; }
+		}
+
+		public int Right
+		{
+			get { return End.X; }
+		}
+
+		public int Bottom
+		{
+			get { return End.Y; }
 		}
 
 		public bool IsEmpty
 		{
-			get { return Length == 0; }
+			get { return Start == End; }
 		}
 
 		public override string ToString ()
 		{
-			return string.Format("[{0}..{1})", Start, End);
+			return string.Format("({0}, {1})-({2}, {3})", Start.X, Start.Y, End.X, End.Y);
 		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Devart.SytaTor;
 using Devart.SytaTor.CodeAnalysis;
-using Devart.SytaTor.Documents;
 using Devart.Shell;
 using Devart.Shell.Common;
 
@@ -62,11 +61,11 @@ namespace AnalysisSupport
 			ServiceManager.Output.OutputString("General", document.Moniker + ": " + CodeAnalysisSR.AnalyzeCompleteOutputMessage, false);
 			if (ServiceManager.ErrorList.HasErrors(document.Moniker))
 			{
-				ServiceManager.ErrorList.Window.ShowNoActivate();
+				ServiceManager.ErrorList.Window?.ShowNoActivate();
 			}
 			else
 			{
-                IWindow outputWindow = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
+                IWindow outputWindow = ServiceManager.Windows?.FindToolWindow(ToolWindows.Output);
 				outputWindow?.ShowNoActivate();
 			}
 			// Exceptions are reported only after the results are published, so partial results

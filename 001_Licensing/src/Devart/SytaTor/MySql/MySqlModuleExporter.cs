@@ -23,6 +23,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
 				typeof(Devart.SytaTor.Common.MySql.MySqlNameConverterRegistration),
 				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
+				typeof(Devart.SytaTor.CodeAnalysis.MySql.ExportModule),
 			};
 		}
 	}

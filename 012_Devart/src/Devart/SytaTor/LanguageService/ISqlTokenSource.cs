@@ -19,5 +19,10 @@ namespace Devart.SytaTor.LanguageService
 		/// All the tokens of the text, from the first, whatever the current position.
 		/// </summary>
 		IEnumerable<IToken> AsEnumerable();
+
+		/// <summary>
+		/// The text the tokens were read from.
+		/// </summary>
+		string TextSource { get; }
 	}
 }

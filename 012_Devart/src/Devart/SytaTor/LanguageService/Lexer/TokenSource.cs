@@ -27,6 +27,8 @@ namespace Devart.SytaTor.LanguageService.Lexer
 			return position < tokens.Count;
 		}
 
+		public string TextSource { get; set; }
+
 		public IEnumerable<IToken> AsEnumerable ()
 		{
 			return tokens;

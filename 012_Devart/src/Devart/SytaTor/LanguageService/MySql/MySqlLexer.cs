@@ -24,7 +24,7 @@ namespace Devart.SytaTor.LanguageService.MySql
 
 		public ISqlTokenSource GetTokens (string text, bool ignoreErrors = false)
 		{
-			return new TokenSource(new Reader(text ?? string.Empty, ignoreErrors).ReadAll());
+			return new TokenSource(new Reader(text ?? string.Empty, ignoreErrors).ReadAll()) { TextSource = text ?? string.Empty };
 		}
 
 		private sealed class Reader
