@@ -115,7 +115,6 @@ namespace Devart.Shell
 			ServiceManager.Container = container;
 			ServiceManager.Features = features;
 			container.RegisterInstance<IShell>(this);
-			container.RegisterInstance<IIocContainer>(container);
 			container.RegisterInstance<IFeaturesContainer>(features);
 			container.RegisterSingletone<EventsService, IEventsService>();
 			container.RegisterInstance<IEventAggregator>(container.Resolve<IEventsService>());

@@ -19,5 +19,10 @@ namespace Devart.Shell
 		/// they fit, in order, and the container's services for the others.
 		/// </summary>
 		T Resolve<T>(params object[] arguments);
+
+		/// <summary>
+		/// The provider id the container was made for (ServiceManager.GetContainer); null for the shell's own.
+		/// </summary>
+		string Id { get; }
 	}
 }

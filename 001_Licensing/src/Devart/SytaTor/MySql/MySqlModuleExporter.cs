@@ -24,6 +24,9 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Common.MySql.MySqlNameConverterRegistration),
 				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
 				typeof(Devart.SytaTor.CodeAnalysis.MySql.ExportModule),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
 			};
 		}
 	}

@@ -23,7 +23,6 @@ namespace Devart.SytaTor.CodeAnalysis.MySql
 
 		public void RegisterServices(IServicesIntegration services)
 		{
-			Container.RegisterInstance<IIocContainer>(Container);
 			Container.RegisterSingletone<CodeAnalysisService, ICodeAnalysisService>();
 			Container.Register<MySqlSyntaxTreeBuilder, ISyntaxTreeBuilder>();
 			Container.Register<SyntaxTreeWalker, ISyntaxTreeWalker>();
