@@ -35,6 +35,31 @@ namespace BackEnd.Tests
 			public ISqlTokenSource GetTokenSource () { return new MySqlLexer().GetTokens(text); }
 		}
 
+		/// <summary>
+		/// A rule of the test's own (the project ships none): each * in the script.
+		/// </summary>
+		public sealed class StarAnalyzer : Devart.SytaTor.CodeAnalysis.ICodeAnalyzer
+		{
+			private Devart.SytaTor.CodeAnalysis.CodeAnalysisRule rule;
+			private Devart.SytaTor.CodeAnalysis.ICodeAnalysisContext context;
+
+			public StarAnalyzer (IIocContainer container) { }
+			public void Initialize (Devart.SytaTor.CodeAnalysis.CodeAnalysisRule rule, Devart.SytaTor.CodeAnalysis.ICodeAnalysisContext context) { this.rule = rule; this.context = context; }
+			public void EnterEveryRule (Antlr4.Runtime.ParserRuleContext ctx) { }
+			public void ExitEveryRule (Antlr4.Runtime.ParserRuleContext ctx) { }
+			public void VisitErrorNode (Antlr4.Runtime.Tree.IErrorNode node) { }
+			public void HandleException (System.Exception exception) { context.AddException(exception); }
+
+			public void VisitTerminal (Antlr4.Runtime.Tree.ITerminalNode node)
+			{
+				if (node.Symbol.Text == "*")
+				{
+					System.Drawing.Point start = new System.Drawing.Point(node.Symbol.Column, node.Symbol.Line - 1);
+					context.AddAnalysisUnit(rule, new TextSpan(start, new System.Drawing.Point(start.X + 1, start.Y)));
+				}
+			}
+		}
+
 		private static IError[] Analyze (string moniker, string text)
 		{
 			ScriptDocument document = new ScriptDocument(moniker, text);
@@ -96,6 +121,26 @@ namespace BackEnd.Tests
 			Assert.Equal("SELECT1;", tree.GetChild(0).GetText());
 			Assert.Equal("SELECT3$$", tree.GetChild(3).GetText());
 			Assert.Same(tree.GetChild(1), tree.GetChild(1).GetChild(0).Parent);
+		}
+
+		[Fact]
+		public void TheRulesTheActiveProfileEnablesWalkTheTree ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				var profile = (Devart.SytaTor.CodeAnalysis.CodeAnalysisProfile)((Devart.SytaTor.Utils.Profiles.IProfileOptionGroup)ServiceManager.Options.GetOptionGroup("CodeAnalysisProfiles")).ActiveProfile;
+				profile.Rules.Add(new Devart.SytaTor.CodeAnalysis.CodeAnalysisRule("ST0001", "No star", "Name the columns.", Devart.SytaTor.CodeAnalysis.CodeAnalysisRuleGroup.BestPractice, typeof(StarAnalyzer)) { Enabled = true, Status = ErrorCategory.Warning });
+				profile.Rules.Add(new Devart.SytaTor.CodeAnalysis.CodeAnalysisRule("ST0002", "Off", "Never reported.", Devart.SytaTor.CodeAnalysis.CodeAnalysisRuleGroup.Naming, typeof(StarAnalyzer)) { Enabled = false });
+
+				IError[] errors = Analyze("star.sql", "SELECT a FROM t;\nSELECT * FROM t;");
+				IError warning = Assert.Single(errors);
+				Assert.Equal(ErrorCategory.Warning, warning.Category);
+				Assert.Equal("Name the columns.", warning.Description);
+				Assert.Equal(2, warning.Line);
+				Assert.Equal(8, warning.Column);
+				Assert.Equal("ST0001", ((Devart.SytaTor.CodeAnalysis.ICodeAnalysisError)warning).Rule.Id);
+			}
 		}
 	}
 }
