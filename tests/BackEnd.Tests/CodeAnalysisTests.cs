@@ -142,5 +142,33 @@ namespace BackEnd.Tests
 				Assert.Equal("ST0001", ((Devart.SytaTor.CodeAnalysis.ICodeAnalysisError)warning).Rule.Id);
 			}
 		}
+
+		[Fact]
+		public void AProfileFileUnderShellDataSetsTheStateOfItsRules ()
+		{
+			string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ShellData", "CodeAnalysisProfiles");
+			string fileName = System.IO.Path.Combine(folder, "strict.xml");
+			System.IO.Directory.CreateDirectory(folder);
+			System.IO.File.WriteAllText(fileName, "<Profile Signature='SqlAnalyzer.AnalyzerProfiles' Name='Strict'><Rule Id='ST0001'><Status>1</Status><Enabled>True</Enabled></Rule><Rule Id='ST0002'><Status>3</Status><Enabled>False</Enabled></Rule></Profile>");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					var profile = (Devart.SytaTor.CodeAnalysis.CodeAnalysisProfile)((Devart.SytaTor.Utils.Profiles.IProfileOptionGroup)ServiceManager.Options.GetOptionGroup("CodeAnalysisProfiles")).ActiveProfile;
+					Assert.Equal("Strict", profile.Name);
+					profile.Rules.Add(new Devart.SytaTor.CodeAnalysis.CodeAnalysisRule("ST0001", "No star", "Name the columns.", Devart.SytaTor.CodeAnalysis.CodeAnalysisRuleGroup.BestPractice, typeof(StarAnalyzer)) { Status = ErrorCategory.Warning });
+					profile.Rules.Add(new Devart.SytaTor.CodeAnalysis.CodeAnalysisRule("ST0002", "Star again", "Never reported.", Devart.SytaTor.CodeAnalysis.CodeAnalysisRuleGroup.Naming, typeof(StarAnalyzer)) { Enabled = true });
+
+					IError error = Assert.Single(Analyze("strict.sql", "SELECT * FROM t;"));
+					Assert.Equal(ErrorCategory.Error, error.Category);
+					Assert.Equal("Name the columns.", error.Description);
+				}
+			}
+			finally
+			{
+				System.IO.File.Delete(fileName);
+			}
+		}
 	}
 }

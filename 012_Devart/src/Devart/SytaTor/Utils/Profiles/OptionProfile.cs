@@ -1,7 +1,9 @@
+using System.Xml.Linq;
+
 namespace Devart.SytaTor.Utils.Profiles
 {
 	/// <summary>
-	/// A named set of settings of a profile option group.
+	/// A named set of settings of a profile option group; Load reads the settings a profile file holds.
 	/// </summary>
 	public abstract class OptionProfile
 	{
@@ -13,5 +15,9 @@ namespace Devart.SytaTor.Utils.Profiles
 		public ProfileKind Kind { get; }
 
 		public string Name { get; set; }
+
+		public virtual void Load(XElement profile)
+		{
+		}
 	}
 }

@@ -1,15 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Utils.Profiles
 {
 	/// <summary>
-	/// An option group of profiles kept as files under ProfilesLocation, named by the signature; its option
-	/// "ActiveProfile" names the active profile. Until a profile file is read the active profile is the default profile.
+	/// An option group of profiles: the product's profiles are the files under ProfilesLocation whose root element
+	/// (Profile) carries the group's signature (Signature attribute) and a Name; without any, one default profile. The
+	/// option "ActiveProfile" names the active profile; an empty or unknown name means the first one.
 	/// </summary>
 	public abstract class ProfileOptionGroup : OptionGroup, IProfileOptionGroup
 	{
 		protected readonly IIocContainer container;
-		private OptionProfile activeProfile;
+		private List<OptionProfile> profiles;
 
 		protected ProfileOptionGroup(IIocContainer container)
 		{
@@ -28,28 +35,64 @@ namespace Devart.SytaTor.Utils.Profiles
 			get { return RetrieveDefaltProfilesLocation(); }
 		}
 
+		public IList<OptionProfile> Profiles
+		{
+			get { return profiles ?? (profiles = ReadProfiles()); }
+		}
+
 		public OptionProfile ActiveProfile
 		{
 			get
 			{
-				if (activeProfile == null)
-				{
-					activeProfile = CreateProfileInstance(ProfileKind.Default);
-					activeProfile.Name = ProfileSignature + ".Default";
-				}
-				return activeProfile;
+				string name = GetValue("ActiveProfile") as string;
+				return Profiles.FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)) ?? Profiles[0];
 			}
 		}
 
+		private List<OptionProfile> ReadProfiles()
+		{
+			List<OptionProfile> result = new List<OptionProfile>();
+			string location = ProfilesLocation;
+			if (Directory.Exists(location))
+			{
+				foreach (string fileName in Directory.GetFiles(location, "*.xml").OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+				{
+					XElement root;
+					try
+					{
+						root = XElement.Load(fileName);
+					}
+					catch (XmlException exception)
+					{
+						global::Devart.Shell.Common.Tracer.WriteException(exception);
+						continue;
+					}
+					if (root.Name.LocalName != "Profile" || (string)root.Attribute("Signature") != ProfileSignature)
+						continue;
+					OptionProfile profile = CreateProfileInstance(ProfileKind.Default);
+					profile.Name = (string)root.Attribute("Name") ?? Path.GetFileNameWithoutExtension(fileName);
+					profile.Load(root);
+					result.Add(profile);
+				}
+			}
+			if (result.Count == 0)
+			{
+				OptionProfile profile = CreateProfileInstance(ProfileKind.Default);
+				profile.Name = "Default";
+				result.Add(profile);
+			}
+			return result;
+		}
+
 		/// <summary>
-		/// A copy made through the container, as the group takes it in its constructor; it shares the active profile.
+		/// A copy made through the container, as the group takes it in its constructor; it shares the profiles.
 		/// </summary>
 		public override object Clone()
 		{
 			ProfileOptionGroup clone = (ProfileOptionGroup)container.Resolve(GetType());
 			clone.Name = Name;
 			CopyTo(clone);
-			clone.activeProfile = activeProfile;
+			clone.profiles = profiles;
 			return clone;
 		}
 	}
