@@ -46,5 +46,26 @@ namespace Devart.Shell
 		{
 			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
 		}
+			/// <summary>
+		/// Runs background results on the UI thread; until the shell sets one, calls run on the caller's thread.
+		/// </summary>
+		public static System.ComponentModel.ISynchronizeInvoke SyncInvoke { get; set; } = new DirectSynchronizeInvoke();
+
+		/// <summary>
+		/// The container of a server type's services. The program serves one server type, so all share the shell's container.
+		/// </summary>
+		public static IIocContainer GetContainer (string provider)
+		{
+			return container;
+		}
+
+		/// <summary>
+		/// Reports an error raised away from its caller (a background operation).
+		/// </summary>
+		public static void HandleException (object sender, Exception exception)
+		{
+			Common.Utils.Tracer.WriteException(exception);
+			Console.Error.WriteLine(exception.Message);
+		}
 	}
 }

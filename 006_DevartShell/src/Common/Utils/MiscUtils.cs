@@ -24,5 +24,61 @@ namespace Devart.Shell.Common.Utils
 			}
 			return null;
 		}
+			/// <summary>
+		/// The regular expression for a search text. With wildcards '*' is any text and '?' one character ("\*" and "\?" are
+		/// themselves); a whole word may not touch letters, digits or '_'; with anyTextAround the pattern matches a whole
+		/// string that holds the text.
+		/// </summary>
+		public static string GetRegexpPattern (string text, bool useWildCards, bool matchWholeWord, bool anyTextAround = true)
+		{
+			var pattern = new System.Text.StringBuilder();
+			bool escaped = false;
+			foreach (char ch in text ?? string.Empty)
+			{
+				if (useWildCards)
+				{
+					if (ch == '\\' && !escaped)
+					{
+						escaped = true;
+						continue;
+					}
+					if (!escaped && (ch == '*' || ch == '?'))
+					{
+						pattern.Append(ch == '*' ? ".*" : ".");
+						continue;
+					}
+					escaped = false;
+				}
+				pattern.Append(System.Text.RegularExpressions.Regex.Escape(ch.ToString()));
+			}
+			string result = pattern.ToString();
+			if (matchWholeWord)
+			{
+				result = @"(?<!\w)" + result + @"(?!\w)";
+			}
+			return anyTextAround ? ".*" + result + ".*" : result;
+		}
+
+		/// <summary>
+		/// True when the text holds a '*' or '?' that no backslash escapes.
+		/// </summary>
+		public static bool WildCardExist (string text)
+		{
+			bool escaped = false;
+			foreach (char ch in text ?? string.Empty)
+			{
+				if (ch == '\\' && !escaped)
+				{
+					escaped = true;
+					continue;
+				}
+				if (!escaped && (ch == '*' || ch == '?'))
+				{
+					return true;
+				}
+				escaped = false;
+			}
+			return false;
+		}
 	}
 }

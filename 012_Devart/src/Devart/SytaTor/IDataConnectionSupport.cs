@@ -56,5 +56,22 @@ namespace Devart.SytaTor
 		void LockConnection();
 
 		void UnlockConnection();
+	
+		/// <summary>
+		/// The server type's id (Constants.MySqlProviderId): it picks the container of its services.
+		/// </summary>
+		string Provider { get; }
+
+		/// <summary>
+		/// A command with the given text on this connection.
+		/// </summary>
+		Data.IDbCommandExtension CreateCommand(string commandText);
+
+		/// <summary>
+		/// A session of its own on this server, set up as the context says; give it back with UnlockConnection.
+		/// </summary>
+		Data.IDbConnectionExtension LockConnection(Data.LockConnectionContext context);
+
+		void UnlockConnection(Data.IDbConnectionExtension connection);
 	}
 }

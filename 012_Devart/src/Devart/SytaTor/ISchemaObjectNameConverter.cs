@@ -8,5 +8,22 @@ namespace Devart.SytaTor
 		string Build(SchemaObjectNameFormat format, params string[] parts);
 
 		string QuoteName(string name);
+	
+		/// <summary>
+		/// The qualified name of the parts, each part written as the options say.
+		/// </summary>
+		string Build(SchemaObjectNameFormat format, ValidateOptions options, System.Collections.Generic.IEnumerable<string> parts);
+
+		string Build(SchemaObjectNameFormat format, ValidateOptions options, params string[] parts);
+
+		/// <summary>
+		/// One name written as the options say: quoted (WithBackQuotes) or with its quotes taken off.
+		/// </summary>
+		string Validate(string name, ValidateOptions options);
+
+		/// <summary>
+		/// The text with its quotes and backslashes doubled, to put between single quotes in SQL.
+		/// </summary>
+		string DoubleStringQuote(string text);
 	}
 }

@@ -3,6 +3,7 @@ using Devart.Shell.Common.AsyncOperation;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.SytaTor.Data;
+using Devart.ComponentModel.Extensions;
 
 namespace Devart.SytaTor
 {
@@ -93,7 +94,7 @@ namespace Devart.SytaTor
 			commands = Databases.ToDictionary(database => database, c =>
 			{
 				var cmd = connectionSupport.CreateCommand(string.Empty);
-				var container = Shell.ServiceManager.GetContainer(connectionSupport.Provider);
+				var container = ServiceManager.GetContainer(connectionSupport.Provider);
 				cmd.Connection = (System.Data.IDbConnection)this.connectionSupport.LockConnection(container.Resolve<LockConnectionContext>(container).SetDatabase(c, null).AddLocker("ReadUncommitedConnectionLocker"));
 				return cmd;
 			});

@@ -4,7 +4,9 @@ using System.Data;
 using System.Data.Common;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Linq;
 using Devart.Data.MySql;
+using Devart.SytaTor.Data;
 
 namespace Devart.SytaTor.Common.MySql
 {
@@ -161,6 +163,47 @@ namespace Devart.SytaTor.Common.MySql
 		public void Dispose()
 		{
 			connection.Dispose();
+		}
+	
+		public string Provider
+		{
+			get { return Constants.MySqlProviderId; }
+		}
+
+		public IDbCommandExtension CreateCommand(string commandText)
+		{
+			MySqlCommand command = connection.CreateCommand();
+			command.CommandText = commandText;
+			return new MySqlCommandExtension(command);
+		}
+
+		/// <summary>
+		/// Opens a new session with this connection's login, in the context's database; the
+		/// "ReadUncommitedConnectionLocker" reads without waiting for other sessions' locks.
+		/// </summary>
+		public IDbConnectionExtension LockConnection(LockConnectionContext context)
+		{
+			MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(connection.ConnectionString);
+			if (!string.IsNullOrEmpty(context?.Database))
+			{
+				builder.Database = context.Database;
+			}
+			MySqlConnection session = new MySqlConnection(builder.ConnectionString);
+			session.Open();
+			if (context != null && context.Lockers.Contains("ReadUncommitedConnectionLocker"))
+			{
+				using (MySqlCommand command = session.CreateCommand())
+				{
+					command.CommandText = "SET SESSION TRANSACTION ISOLATION LEVEL READ UNCOMMITTED";
+					command.ExecuteNonQuery();
+				}
+			}
+			return new MySqlConnectionExtension(session, context);
+		}
+
+		public void UnlockConnection(IDbConnectionExtension connection)
+		{
+			connection?.Dispose();
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Devart.SytaTor.Common.MySql
@@ -24,6 +25,61 @@ namespace Devart.SytaTor.Common.MySql
 		public string QuoteName(string name)
 		{
 			return "`" + (name ?? string.Empty).Replace("`", "``") + "`";
+		}
+	
+		/// <summary>
+		/// Quoted parts with WithBackQuotes or a quoting format (Normal); with ValidateSafe, quoted only where
+		/// a part is no plain identifier; with RemoveQuotes or an unquoted format, bare parts.
+		/// </summary>
+		public string Build(SchemaObjectNameFormat format, ValidateOptions options, IEnumerable<string> parts)
+		{
+			string[] present = (parts ?? new string[0]).Where(p => !string.IsNullOrEmpty(p)).ToArray();
+			bool quote = (options & ValidateOptions.WithBackQuotes) != 0 || ((options & ValidateOptions.RemoveQuotes) == 0 && format == SchemaObjectNameFormat.Normal);
+			bool safe = (options & ValidateOptions.ValidateSafe) != 0;
+			return string.Join(".", present.Select(p => quote && (!safe || !PlainIdentifier.IsMatch(p)) ? QuoteName(Unquote(p)) : p));
+		}
+
+		public string Build(SchemaObjectNameFormat format, ValidateOptions options, params string[] parts)
+		{
+			return Build(format, options, (IEnumerable<string>)parts);
+		}
+
+		public string Validate(string name, ValidateOptions options)
+		{
+			if (name == null)
+			{
+				return null;
+			}
+			if ((options & ValidateOptions.Trim) != 0)
+			{
+				name = name.Trim();
+			}
+			if ((options & (ValidateOptions.RemoveQuotes | ValidateOptions.RemoveSquare)) != 0)
+			{
+				name = Unquote(name);
+			}
+			if ((options & ValidateOptions.WithBackQuotes) != 0)
+			{
+				name = QuoteName(Unquote(name));
+			}
+			return name;
+		}
+
+		public string DoubleStringQuote(string text)
+		{
+			return (text ?? string.Empty).Replace("\\", "\\\\").Replace("'", "''");
+		}
+
+		private static readonly System.Text.RegularExpressions.Regex PlainIdentifier = new System.Text.RegularExpressions.Regex(@"^(?!\d+$)[A-Za-z0-9_$]+$");
+
+		private static string Unquote(string name)
+		{
+			if (name.Length >= 2 && ((name[0] == '`' && name[name.Length - 1] == '`') || (name[0] == '[' && name[name.Length - 1] == ']') || (name[0] == '"' && name[name.Length - 1] == '"')))
+			{
+				string quote = name[0] == '[' ? "]" : name[0].ToString();
+				return name.Substring(1, name.Length - 2).Replace(quote + quote, quote);
+			}
+			return name;
 		}
 	}
 }

@@ -1,0 +1,15 @@
+using System;
+
+namespace Devart.Shell.Common.AsyncOperation
+{
+	public class AsyncExceptionEventArgs : AsyncOperationEventArgs
+	{
+		public AsyncExceptionEventArgs (IAsyncOperation asyncOperation, Exception exception)
+			: base(asyncOperation)
+		{
+			Exception = exception;
+		}
+
+		public Exception Exception { get; }
+	}
+}

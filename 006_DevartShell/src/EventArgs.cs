@@ -1,0 +1,17 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Event data holding one value.
+	/// </summary>
+	public class EventArgs<T> : EventArgs
+	{
+		public EventArgs (T value)
+		{
+			Value = value;
+		}
+
+		public T Value { get; }
+	}
+}

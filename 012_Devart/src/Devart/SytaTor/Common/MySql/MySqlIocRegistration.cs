@@ -1,0 +1,27 @@
+using Devart.Shell;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.LanguageService.Lexer;
+
+namespace Devart.SytaTor.Common.MySql
+{
+	/// <summary>
+	/// The MySQL services of the object model: names, objects, their scripts and the SQL lexer.
+	/// </summary>
+	[IocRegistration]
+	public class MySqlIocRegistration : IIocModuleRegistration
+	{
+		public void Register(IIocContainerBuilder builder)
+		{
+			builder.RegisterSingletone<MySqlSchemaObjectNameConverter, ISchemaObjectNameConverter>();
+			builder.RegisterSingletone<MySqlDbObjectCache, IDbObjectCache>();
+			builder.RegisterSingletone<MySqlDbObjectDescriberFactory, IDbObjectDescriberFactory>();
+			builder.RegisterSingletone<MySqlComparisonService, IComparisonService>();
+			builder.Register<MySqlSchemaComparisonOptions, ISchemaComparisonOptions>();
+			builder.RegisterSingletone<MySqlScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
+			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
+			builder.RegisterSingletone<MySqlTokenSourceProvider, ITokenSourceProvider>();
+		}
+	}
+}

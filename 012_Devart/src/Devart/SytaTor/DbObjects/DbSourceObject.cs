@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.DbObjects
+{
+	/// <summary>
+	/// An object whose definition is source text kept as written (a routine body).
+	/// </summary>
+	public interface DbSourceObject : IDbObject
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.DbObjects
+{
+	public enum ErrorAction
+	{
+		Abort,
+		Retry,
+		Ignore
+	}
+}

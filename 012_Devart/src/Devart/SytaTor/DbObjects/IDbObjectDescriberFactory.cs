@@ -1,0 +1,7 @@
+namespace Devart.SytaTor.DbObjects
+{
+	public interface IDbObjectDescriberFactory
+	{
+		IDbObjectDescriber Create();
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor.DbObjects
+{
+	public interface IDbTable : IDbObject
+	{
+		IList<IDbObject> Triggers { get; }
+	}
+}

@@ -1,0 +1,15 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Finds and makes the objects of one connection's server.
+	/// </summary>
+	public interface IDbObjectManager
+	{
+		IDbObject FindDatabase(string name);
+
+		/// <summary>
+		/// The object of the given type and qualified name ("database.name").
+		/// </summary>
+		IDbObject CreateObjectByType(string fullName, bool validate, bool describe, bool useCache, string objectType);
+	}
+}

@@ -1,0 +1,11 @@
+namespace Devart.SytaTor.LanguageService.Lexer
+{
+	public enum TokenType
+	{
+		Text,
+		LineComment,
+		BlockComment,
+		String,
+		QuotedIdentifier
+	}
+}

@@ -1,0 +1,39 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// What a search looks at: object names, object definitions (DDL), or table data. The search
+	/// UI's generations name the same three modes differently; those names are aliases here.
+	/// </summary>
+	public enum ObjectSearchMode
+	{
+		/// <summary>Object names.</summary>
+		Metadata = 0,
+		Database = Metadata,
+		DBObjects = Metadata,
+		Name = Metadata,
+		ObjectName = Metadata,
+		Object = Metadata,
+		Simple = Metadata,
+		Programmability = Metadata,
+
+		/// <summary>Object definitions: each object's script.</summary>
+		ObjectByDefinition = 1,
+		Common = ObjectByDefinition,
+		DataSource = ObjectByDefinition,
+		Source = ObjectByDefinition,
+		Text = ObjectByDefinition,
+		Body = ObjectByDefinition,
+		DdlOnly = ObjectByDefinition,
+		Program = ObjectByDefinition,
+		Inclusive = ObjectByDefinition,
+
+		/// <summary>Table and view data.</summary>
+		Data = 2,
+		Specific = Data,
+		DataByValue = Data,
+		DataOnly = Data,
+		TablesOnly = Data,
+
+		ObjectByDependency = 3
+	}
+}
