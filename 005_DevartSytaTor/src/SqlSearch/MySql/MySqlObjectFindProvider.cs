@@ -10,7 +10,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjects;
-using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 

@@ -16,7 +16,6 @@ using Devart.Data;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Data;
 using Devart.SytaTor.DbObjects;// DbSourceObject, etc.
-using Devart.SytaTor.DbObjects.Services;
 using Devart.SytaTor.LanguageService;
 using Devart.SytaTor.LanguageService.Lexer;
 using Devart.SytaTor.Utils;

@@ -12,13 +12,11 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.Data;
 using Devart.Shell.Common.Utils;
-using Devart.Shell.UI.Controls;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Data;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjects;
-using Devart.SytaTor.SqlParser;
 using Devart.SytaTor.SqlSearch;
 using Devart.Shell;
 

@@ -9,12 +9,12 @@ namespace Devart.SytaTor.Common.MySql
 	/// An object of a MySQL database, named by database, type and name; its definition is what the
 	/// server's SHOW CREATE gives.
 	/// </summary>
-	public class MySqlDbObject : IDbTable
+	public class MySqlDbObject : DbObject, IDbTable
 	{
 		private static readonly ISchemaObjectNameConverter NameConverter = new MySqlSchemaObjectNameConverter();
 		private string ddl;
 
-		public MySqlDbObject(IDataConnectionSupport connectionSupport, string database, string name, string objectType, IDbObject ownerObject = null)
+		public MySqlDbObject(IDataConnectionSupport connectionSupport, string database, string name, string objectType, MySqlDbObject ownerObject = null)
 		{
 			ConnectionSupport = connectionSupport;
 			Owner = database;
@@ -23,29 +23,37 @@ namespace Devart.SytaTor.Common.MySql
 			OwnerObject = ownerObject;
 		}
 
-		public string Name { get; }
+		public override string Name { get; }
 
-		public string Owner { get; }
+		public override string Owner { get; }
 
-		public string SchemaName
+		public override string SchemaName
 		{
 			get { return string.Empty; }
 		}
 
-		public string ObjectType { get; }
+		public override string ObjectType { get; }
 
-		public string FullName
+		public override string FullName
 		{
 			get { return OwnerObject != null ? NameConverter.Build(SchemaObjectNameFormat.Normal, Owner, OwnerObject.Name, Name) : NameConverter.Build(SchemaObjectNameFormat.Normal, Owner, Name); }
 		}
 
-		public IDbObject OwnerObject { get; }
+		public override DbObject OwnerObject { get; }
 
-		public IDataConnectionSupport ConnectionSupport { get; }
+		public override IDataConnectionSupport ConnectionSupport { get; }
+
+		/// <summary>
+		/// The database object this object lives in.
+		/// </summary>
+		public override DbObject Database
+		{
+			get { return ObjectType == "Database" ? this : new MySqlDbObject(ConnectionSupport, Owner, Owner, "Database"); }
+		}
 
 		public IList<IDbObject> Triggers { get; } = new List<IDbObject>();
 
-		public string GetObjectId()
+		public override string GetObjectId()
 		{
 			return ObjectType + ":" + FullName;
 		}
@@ -53,7 +61,7 @@ namespace Devart.SytaTor.Common.MySql
 		/// <summary>
 		/// Reads the definition from the server (again when force is set).
 		/// </summary>
-		public void Describe(bool force)
+		public override void Describe(bool force)
 		{
 			if (force || ddl == null)
 			{
@@ -61,7 +69,7 @@ namespace Devart.SytaTor.Common.MySql
 			}
 		}
 
-		public string GetDdlText(object options)
+		public override string GetDdlText(object options)
 		{
 			Describe(false);
 			return ddl;

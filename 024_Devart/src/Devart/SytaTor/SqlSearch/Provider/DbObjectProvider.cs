@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Devart.SytaTor.Interfaces;
-using Devart.SytaTor.SqlSearch.Commands;
 using Devart.SytaTor.Utils;
-using Devart.SytaTor.Utils.Logic;
 using Devart.Shell;
 
 namespace Devart.SytaTor.SqlSearch.Provider
