@@ -3,7 +3,7 @@ using System;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Event data holding one value.
+	/// Event arguments that carry one value.
 	/// </summary>
 	public class EventArgs<T> : EventArgs
 	{

@@ -46,7 +46,16 @@ namespace Devart.Shell
 		{
 			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
 		}
-			/// <summary>
+
+		/// <summary>
+		/// Null where no image repository is registered (the command line).
+		/// </summary>
+		public static IImageRepository Images
+		{
+			get { return container.IsRegistered<IImageRepository>() ? GetService<IImageRepository>() : null; }
+		}
+
+		/// <summary>
 		/// Runs background results on the UI thread; until the shell sets one, calls run on the caller's thread.
 		/// </summary>
 		public static System.ComponentModel.ISynchronizeInvoke SyncInvoke { get; set; } = new DirectSynchronizeInvoke();

@@ -5,12 +5,12 @@ namespace Devart.SytaTor
 	/// </summary>
 	public interface ITextCache
 	{
-		void AddObject(string objectId, string text);
+		void AddObject(object objectId, string text);
 
 		/// <summary>
 		/// The kept text; null when there is none.
 		/// </summary>
-		string GetObjectText(string objectId);
+		string GetObjectText(object objectId);
 
 		void Clear();
 	}

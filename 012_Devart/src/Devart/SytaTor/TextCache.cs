@@ -4,39 +4,34 @@ using System.Collections.Generic;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts kept in memory by object id; safe to use from several threads.
+	/// Holds the texts of the objects a task handles, kept by the object they belong to, for the task's length.
 	/// </summary>
 	public class TextCache : ITextCache, IDisposable
 	{
-		private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+		private Dictionary<object, string> texts = new Dictionary<object, string>();
 
-		public void AddObject(string objectId, string text)
+		public void AddObject (object owner, string text)
 		{
-			lock (texts)
-			{
-				texts[objectId] = text;
-			}
+			texts[owner] = text;
 		}
 
-		public string GetObjectText(string objectId)
+		/// <summary>
+		/// Null for an object whose text was not added.
+		/// </summary>
+		public string GetObjectText (object owner)
 		{
-			lock (texts)
-			{
-				return texts.TryGetValue(objectId, out string text) ? text : null;
-			}
+			string text;
+			return texts.TryGetValue(owner, out text) ? text : null;
 		}
 
-		public void Clear()
+		public void Clear ()
 		{
-			lock (texts)
-			{
-				texts.Clear();
-			}
+			texts.Clear();
 		}
 
-		public void Dispose()
+		public void Dispose ()
 		{
-			Clear();
+			texts.Clear();
 		}
 	}
 }
