@@ -7,6 +7,7 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The shell's container. A registered implementation is built through its public constructor with the most parameters, each parameter resolved from the container.
+	/// A provider's container hands what it does not hold on to the shell's container it was made under.
 	/// </summary>
 	public class IocContainer : IIocContainer
 	{
@@ -19,6 +20,16 @@ namespace Devart.Shell
 
 		private readonly Dictionary<string, Registration> registrations = new Dictionary<string, Registration>();
 		private readonly object sync = new object();
+		private readonly IocContainer parent;
+
+		public IocContainer ()
+		{
+		}
+
+		public IocContainer (IocContainer parent)
+		{
+			this.parent = parent;
+		}
 
 		private static string Key (Type service, string name)
 		{
@@ -82,8 +93,10 @@ namespace Devart.Shell
 		{
 			lock (sync)
 			{
-				return registrations.ContainsKey(Key(typeof(T), name));
+				if (registrations.ContainsKey(Key(typeof(T), name)))
+					return true;
 			}
+			return parent != null && parent.IsRegistered<T>(name);
 		}
 
 		private object Resolve (Type serviceType, string name)
@@ -93,6 +106,8 @@ namespace Devart.Shell
 			{
 				registrations.TryGetValue(Key(serviceType, name), out registration);
 			}
+			if (registration == null && parent != null && parent.Holds(serviceType, name))
+				return parent.Resolve(serviceType, name);
 			if (registration == null)
 			{
 				if (name == null && !serviceType.IsAbstract && !serviceType.IsInterface)
@@ -121,12 +136,17 @@ namespace Devart.Shell
 
 		private bool CanResolve (Type type)
 		{
+			return Holds(type, null);
+		}
+
+		private bool Holds (Type type, string name)
+		{
 			lock (sync)
 			{
-				if (registrations.ContainsKey(Key(type, null)))
+				if (registrations.ContainsKey(Key(type, name)))
 					return true;
 			}
-			return false;
+			return parent != null && parent.Holds(type, name);
 		}
 	}
 }

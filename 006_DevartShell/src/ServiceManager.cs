@@ -5,7 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The running shell's services. The shell sets them when it starts; a service is resolved from the shell's container.
 	/// </summary>
-	public static class ServiceManager
+	public static partial class ServiceManager
 	{
 		private static IIocContainer container = new IocContainer();
 
@@ -44,7 +44,34 @@ namespace Devart.Shell
 		/// </summary>
 		public static IVisualStyleService VisualStyle
 		{
-			get { return container.IsRegistered<IVisualStyleService>() ? GetService<IVisualStyleService>() : null; }
+			get { return TryGetService<IVisualStyleService>(); }
+		}
+
+		private static readonly System.Collections.Generic.Dictionary<string, IIocContainer> providerContainers = new System.Collections.Generic.Dictionary<string, IIocContainer>(StringComparer.OrdinalIgnoreCase);
+		private static IIocContainer providerContainersOwner;
+
+		/// <summary>
+		/// The container of one provider's services (its parser, its lexer...): one for each provider id, made on first use,
+		/// new again when the shell's container changes.
+		/// </summary>
+		public static IIocContainer GetContainer (Guid providerId)
+		{
+			return GetContainer(providerId.ToString("D"));
+		}
+
+		public static IIocContainer GetContainer (string providerId)
+		{
+			lock (providerContainers)
+			{
+				if (providerContainersOwner != container)
+				{
+					providerContainers.Clear();
+					providerContainersOwner = container;
+				}
+				if (!providerContainers.TryGetValue(providerId, out IIocContainer providerContainer))
+					providerContainers[providerId] = providerContainer = new IocContainer(container as IocContainer);
+				return providerContainer;
+			}
 		}
 
 		/// <summary>
@@ -52,29 +79,7 @@ namespace Devart.Shell
 		/// </summary>
 		public static IImageRepository Images
 		{
-			get { return container.IsRegistered<IImageRepository>() ? GetService<IImageRepository>() : null; }
-		}
-
-		/// <summary>
-		/// Runs background results on the UI thread; until the shell sets one, calls run on the caller's thread.
-		/// </summary>
-		public static System.ComponentModel.ISynchronizeInvoke SyncInvoke { get; set; } = new DirectSynchronizeInvoke();
-
-		/// <summary>
-		/// The container of a server type's services. The program serves one server type, so all share the shell's container.
-		/// </summary>
-		public static IIocContainer GetContainer (string provider)
-		{
-			return container;
-		}
-
-		/// <summary>
-		/// Reports an error raised away from its caller (a background operation).
-		/// </summary>
-		public static void HandleException (object sender, Exception exception)
-		{
-			Common.Utils.Tracer.WriteException(exception);
-			Console.Error.WriteLine(exception.Message);
+			get { return TryGetService<IImageRepository>(); }
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace Devart.Shell.Common.Utils
 			}
 			return null;
 		}
-			/// <summary>
+		/// <summary>
 		/// The regular expression for a search text. With wildcards '*' is any text and '?' one character ("\*" and "\?" are
 		/// themselves); a whole word may not touch letters, digits or '_'; with anyTextAround the pattern matches a whole
 		/// string that holds the text.
@@ -79,6 +79,25 @@ namespace Devart.Shell.Common.Utils
 				escaped = false;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// True where two monikers name the same document: file paths compare as full paths, ignoring case.
+		/// </summary>
+		public static bool CompareMonikers (string moniker1, string moniker2)
+		{
+			if (string.Equals(moniker1, moniker2, StringComparison.OrdinalIgnoreCase))
+				return true;
+			if (string.IsNullOrEmpty(moniker1) || string.IsNullOrEmpty(moniker2))
+				return false;
+			try
+			{
+				return string.Equals(Path.GetFullPath(moniker1), Path.GetFullPath(moniker2), StringComparison.OrdinalIgnoreCase);
+			}
+			catch (Exception exception) when (exception is ArgumentException || exception is NotSupportedException || exception is PathTooLongException)
+			{
+				return false;
+			}
 		}
 	}
 }

@@ -18,6 +18,7 @@ using Devart.SytaTor.Data;
 using Devart.SytaTor.DbObjects;// DbSourceObject, etc.
 using Devart.SytaTor.LanguageService;
 using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common;

@@ -13,7 +13,13 @@ namespace Devart.SytaTor.MySql
 		{
 			return new Type[]
 			{
+				typeof(Devart.SytaTor.ExecutionListener.IocModuleRegistration),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsOptionGroup),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.NotificationsOptionGroup),
+				typeof(Devart.SytaTor.ExecutionWarnings.MySql.ExecutionWarningsOptionsController),
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
+				typeof(Devart.Shell.ErrorListModule),
+				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
 			};
 		}
 	}

@@ -2,7 +2,7 @@ using Devart.Shell;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.LanguageService;
-using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.MySql;
 
 namespace Devart.SytaTor.Common.MySql
 {
@@ -21,7 +21,9 @@ namespace Devart.SytaTor.Common.MySql
 			builder.Register<MySqlSchemaComparisonOptions, ISchemaComparisonOptions>();
 			builder.RegisterSingletone<MySqlScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
 			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
-			builder.RegisterSingletone<MySqlTokenSourceProvider, ITokenSourceProvider>();
+			IIocContainer container = ServiceManager.GetContainer(Constants.MySqlProviderId);
+			if (!container.IsRegistered<ITokenSourceProvider>())
+				container.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
 		}
 	}
 }
