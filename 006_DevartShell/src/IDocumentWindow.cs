@@ -3,5 +3,11 @@ namespace Devart.Shell
 	public interface IDocumentWindow : IWindow
 	{
 		object Document { get; }
+
+		IDocumentViewCollection Views { get; }
+
+		IDocumentView ActiveView { get; }
+
+		void ShowView(IDocumentView view, bool activate);
 	}
 }

@@ -7,7 +7,8 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The shell's container. A registered implementation is built through its public constructor with the most parameters, each parameter resolved from the container.
-	/// A provider's container hands what it does not hold on to the shell's container it was made under.
+	/// A provider's container hands what it does not hold on to the shell's container it was made under. An unregistered
+	/// IIocContainer is the container itself.
 	/// </summary>
 	public class IocContainer : IIocContainer
 	{
@@ -106,6 +107,8 @@ namespace Devart.Shell
 			{
 				registrations.TryGetValue(Key(serviceType, name), out registration);
 			}
+			if (registration == null && name == null && serviceType == typeof(IIocContainer))
+				return this;
 			if (registration == null && parent != null && parent.Holds(serviceType, name))
 				return parent.Resolve(serviceType, name);
 			if (registration == null)
@@ -136,7 +139,7 @@ namespace Devart.Shell
 
 		private bool CanResolve (Type type)
 		{
-			return Holds(type, null);
+			return type == typeof(IIocContainer) || Holds(type, null);
 		}
 
 		private bool Holds (Type type, string name)

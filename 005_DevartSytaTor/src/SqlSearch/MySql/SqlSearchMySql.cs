@@ -10,21 +10,6 @@ using Devart.SytaTor.MySql;
 
 namespace Devart.SytaTor.SqlSearch.MySql
 {
-	public class ExportModule : IExportModule
-	{
-		/// <summary>
-		/// Lists the types the shell loads from this module: the container registration and the
-		/// MySQL search tool window.
-		/// </summary>
-		public IEnumerable<Type> GetExports()
-		{
-			return new Type[] {
-				typeof(IocModuleRegistration),
-				typeof(ComposedToolWindows.SqlSearchToolWindowMySql)
-			};
-		}
-	}
-	
 	[IocRegistration]
 	internal class IocModuleRegistration : IIocModuleRegistration
 	{
@@ -32,7 +17,7 @@ namespace Devart.SytaTor.SqlSearch.MySql
 		{
 			// Each service is registered as a single shared instance for its interface, so every
 			// consumer of the search gets the same provider objects.
-			builder.RegisterSingletone<MySqlDbObjectFindProvider, IDbObjectFindProvider>();
+			builder.RegisterSingletone<MySqlObjectFindProvider, IDbObjectFindProvider>();
 			builder.RegisterSingletone<MySqlSearchResultItemProvider, ISearchResultItemProvider>();
 			builder.RegisterSingletone<DbObjectProvider, IDbObjectProvider>();
 		}

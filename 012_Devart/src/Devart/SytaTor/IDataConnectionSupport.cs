@@ -73,5 +73,7 @@ namespace Devart.SytaTor
 		Data.IDbConnectionExtension LockConnection(Data.LockConnectionContext context);
 
 		void UnlockConnection(Data.IDbConnectionExtension connection);
+
+		SchemaType SchemaType { get; }
 	}
 }

@@ -38,6 +38,13 @@ namespace Devart.SytaTor
 		/// </summary>
 		void Describe(bool force);
 
+		void Describe(bool force, object options);
+
+		/// <summary>
+		/// The names from the object's database down to the object, as the Database Explorer nests them.
+		/// </summary>
+		string[] GetPath();
+
 		/// <summary>
 		/// The object's definition as the server writes it.
 		/// </summary>

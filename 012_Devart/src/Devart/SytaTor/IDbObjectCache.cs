@@ -6,5 +6,10 @@ namespace Devart.SytaTor
 	public interface IDbObjectCache
 	{
 		IDbObjectManager GetManager(IDataConnectionSupport connectionSupport);
+
+		/// <summary>
+		/// The names of the databases the connection's server shows, system databases included.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connectionSupport);
 	}
 }

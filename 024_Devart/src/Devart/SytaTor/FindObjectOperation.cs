@@ -55,7 +55,7 @@ namespace Devart.SytaTor
 		/// Called per scanned object; only found ones raise MatchCount, but the status text
 		/// refreshes every time so Data mode can show the table being scanned.
 		/// </summary>
-		public void StatusBarText(string schema, string name, bool isFound)
+		public void StatusBarText(string schema, string name, bool isFound = true)
 		{
 			if (isFound)
 			{

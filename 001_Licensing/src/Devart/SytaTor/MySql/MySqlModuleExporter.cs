@@ -20,6 +20,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
+				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
+				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 			};
 		}
 	}

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjects
 	/// <summary>
 	/// The base of the program's server objects: an object knows its owner object and its database.
 	/// </summary>
-	public abstract class DbObject : IDbObject
+	public abstract class DbObject : IDbObject, IConnectionProvider
 	{
 		public abstract string Name { get; }
 
@@ -32,6 +32,20 @@ namespace Devart.SytaTor.DbObjects
 		public abstract string GetObjectId();
 
 		public abstract void Describe(bool force);
+
+		public void Describe(bool force, object options)
+		{
+			Describe(force);
+		}
+
+		public string[] GetPath()
+		{
+			var path = new System.Collections.Generic.List<string>();
+			for (DbObject current = this; current != null && current.ObjectType != "Database"; current = current.OwnerObject)
+				path.Insert(0, current.Name);
+			path.Insert(0, Owner);
+			return path.ToArray();
+		}
 
 		public abstract string GetDdlText(object options);
 	}

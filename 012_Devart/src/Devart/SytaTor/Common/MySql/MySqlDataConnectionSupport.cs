@@ -170,6 +170,11 @@ namespace Devart.SytaTor.Common.MySql
 			get { return Constants.MySqlProviderId; }
 		}
 
+		public SchemaType SchemaType
+		{
+			get { return default(SchemaType); }
+		}
+
 		public IDbCommandExtension CreateCommand(string commandText)
 		{
 			MySqlCommand command = connection.CreateCommand();

@@ -13,5 +13,10 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			return managers.GetValue(connectionSupport, c => new MySqlDbObjectManager(c));
 		}
+
+		public System.Collections.Generic.IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connectionSupport)
+		{
+			return connectionSupport.GetDatabaseNames(true);
+		}
 	}
 }

@@ -53,5 +53,19 @@ namespace Devart.SytaTor.Common.MySql
 			command.CommandText = query;
 			return command;
 		}
+
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, Action<IDataReader> read, string database)
+		{
+			ExecuteReader(connectionSupport, query, database, read);
+		}
+
+		/// <summary>
+		/// Runs query on an existing command (its connection already set); the caller closes the reader.
+		/// </summary>
+		public static IDataReader ExecuteReader(IDbCommand command, string query)
+		{
+			command.CommandText = query;
+			return command.ExecuteReader();
+		}
 	}
 }

@@ -1,4 +1,4 @@
-namespace Devart.SytaTor.Utils
+namespace Devart.SytaTor
 {
 	public static class SytaTorUtils
 	{

@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The marks laid over an editor's text.
+	/// </summary>
+	public interface ITextMarkerCollection
+	{
+		ITextMarker Add(TextMarkerType type, TextSpan span);
+	}
+}

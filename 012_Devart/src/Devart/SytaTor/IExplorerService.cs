@@ -1,0 +1,14 @@
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The Database Explorer: the tree of each connection's objects. Window is null where the program shows no explorer.
+	/// </summary>
+	public interface IExplorerService
+	{
+		IToolWindow Window { get; }
+
+		IHierarchy GetHierarchy(IDataConnectionSupport connectionSupport);
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The window that shows a hierarchy's nodes.
+	/// </summary>
+	public interface IHierarchyWindow
+	{
+		IList<INode> SelectedNodes { get; }
+
+		void SelectNode(INode node, bool ensureVisible);
+	}
+}

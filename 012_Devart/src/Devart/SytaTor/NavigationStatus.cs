@@ -1,0 +1,8 @@
+namespace Devart.SytaTor
+{
+	public enum NavigationStatus
+	{
+		Success,
+		Error
+	}
+}

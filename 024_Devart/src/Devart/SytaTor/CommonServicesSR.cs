@@ -1,0 +1,133 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The texts of the search commands and the search window.
+	/// </summary>
+	public static class CommonServicesSR
+	{
+		public static string DatabaseFindCmdText
+		{
+			get { return "Search"; }
+		}
+
+		public static string DatabaseFindCmdTooltip
+		{
+			get { return "Find database objects by name, by definition or by data"; }
+		}
+
+		public static string FindObjectForm_Invalid_DataMask
+		{
+			get { return "The search text is empty or not valid."; }
+		}
+
+		public static string FindObjectQuestionToStop
+		{
+			get { return "A search is running. Stop it?"; }
+		}
+
+		public static string FindOptions
+		{
+			get { return "Find options"; }
+		}
+
+		public static string NavigateToDataHint
+		{
+			get { return "Double-click a row to open the data it holds"; }
+		}
+
+		public static string NavigateToSourceHint
+		{
+			get { return "Double-click a row to open the object"; }
+		}
+
+		public static string SqlSearchBody
+		{
+			get { return "Search"; }
+		}
+
+		public static string SqlSearchCaption
+		{
+			get { return "Search"; }
+		}
+
+		public static string SqlSearchColumnDatabase
+		{
+			get { return "Database"; }
+		}
+
+		public static string SqlSearchDataModeTooltip
+		{
+			get { return "Search in data"; }
+		}
+
+		public static string SqlSearchFoundMatchesPattern
+		{
+			get { return "Found {0} matches"; }
+		}
+
+		public static string SqlSearchGroupByTooltip
+		{
+			get { return "Group by object type"; }
+		}
+
+		public static string SqlSearchName
+		{
+			get { return "Name"; }
+		}
+
+		public static string SqlSearchNameSourceTooltip
+		{
+			get { return "Search in object names and definitions"; }
+		}
+
+		public static string SqlSearchNoGroupTooltip
+		{
+			get { return "Do not group"; }
+		}
+
+		public static string SqlSearchNoMatchesFound
+		{
+			get { return "No matches found."; }
+		}
+
+		public static string SqlSearchNoObjectsFound
+		{
+			get { return "No objects found."; }
+		}
+
+		public static string SqlSearchObjectTypesString
+		{
+			get { return "Object types"; }
+		}
+
+		public static string SqlSearchObjectsString
+		{
+			get { return "Objects"; }
+		}
+
+		public static string SqlSearchOptionMatchCase
+		{
+			get { return "Match case"; }
+		}
+
+		public static string SqlSearchOptionMatchWholeWord
+		{
+			get { return "Match whole word"; }
+		}
+
+		public static string SqlSearchOptionSearchInComments
+		{
+			get { return "Search in comments"; }
+		}
+
+		public static string SqlSearchOptionUseWildCards
+		{
+			get { return "Use wildcards"; }
+		}
+
+		public static string SqlSearchTextBeforeSearch
+		{
+			get { return "Enter the text to search for and press Enter."; }
+		}
+	}
+}
