@@ -21,9 +21,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.Register<MySqlSchemaComparisonOptions, ISchemaComparisonOptions>();
 			builder.RegisterSingletone<MySqlScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
 			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
-			IIocContainer container = ServiceManager.GetContainer(Constants.MySqlProviderId);
-			if (!container.IsRegistered<ITokenSourceProvider>())
-				container.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
+			builder.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
 		}
 	}
 }
