@@ -6,5 +6,20 @@ namespace Devart.Shell
 	public interface IDocument
 	{
 		IDocumentWindow Window { get; }
+
+		string Moniker { get; }
+
+		string Name { get; }
+
+		bool Modified { get; }
+
+		bool IsNew { get; }
+
+		bool ReadOnly { get; }
+
+		/// <summary>
+		/// Reads the document from the file given.
+		/// </summary>
+		void Load(string fileName);
 	}
 }

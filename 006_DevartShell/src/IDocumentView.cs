@@ -1,14 +1,21 @@
-using System.Windows.Forms;
-
 namespace Devart.Shell
 {
 	/// <summary>
-	/// One view of a document window ("Code", "Data"...): its name and the control that shows it.
+	/// One view of a document window ("Text", "Code", "Data"...): its name and whether it shows.
 	/// </summary>
 	public interface IDocumentView
 	{
 		string Name { get; }
 
-		Control Control { get; }
+		string Caption { get; }
+
+		bool Visible { get; set; }
+
+		IDocument Document { get; }
+
+		/// <summary>
+		/// The control that shows the view (a text editor for "Code").
+		/// </summary>
+		IDocumentViewControl Control { get; }
 	}
 }

@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace Devart.Shell
 {
 	public static partial class ServiceManager
@@ -12,14 +10,6 @@ namespace Devart.Shell
 		public static IWaitService Wait
 		{
 			get { return TryGetService<IWaitService>() ?? waitCursor; }
-		}
-
-		/// <summary>
-		/// The program's first open form; null where none is open (the command line).
-		/// </summary>
-		public static IWin32Window MainWindow
-		{
-			get { return Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null; }
 		}
 	}
 }
