@@ -49,7 +49,9 @@ namespace BackEnd.Tests
 					"Column:invoice_no", "Function:invoice_total", "Procedure:close_invoice", "Table:invoices", "View:open_invoices"
 				}, Found(provider));
 				Assert.All(provider.Results, r => Assert.Equal(Database, r.Owner));
-				Assert.Equal("invoices", provider.Results.Single(r => r.ObjectType == "Column").OwnerObject);
+				IFindObjectResult column = provider.Results.Single(r => r.ObjectType == "Column");
+				Assert.Equal("invoices", column.OwnerObject);
+				Assert.Contains("CREATE TABLE `invoices`", column.GenerateDDL());
 			});
 		}
 
@@ -68,6 +70,7 @@ namespace BackEnd.Tests
 				IFindObjectResult procedure = provider.Results.Single(r => r.Name == "close_invoice");
 				Assert.Contains(procedure.DDLMatches, m => m.Item2.Contains("UPDATE ledger"));
 				Assert.Contains("CREATE", procedure.MatchData);
+				Assert.Contains("UPDATE ledger", procedure.GenerateDDL());
 			});
 		}
 
@@ -168,9 +171,8 @@ namespace BackEnd.Tests
 			Assert.False(MiscUtils.WildCardExist("ab"));
 		}
 
-		private static IDbObjectFindProvider NewProvider(MySqlDataConnectionSupport support, string text, FindOptions options)
+		private static IDbObjectFindProvider NewProvider(IDataConnectionSupport support, string text, FindOptions options)
 		{
-			ShellHost.Start("Ent");
 			IDbObjectFindProvider provider = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IDbObjectFindProvider>();
 			provider.ConnectionSupport = support;
 			provider.FindWhat = text;
@@ -212,33 +214,35 @@ namespace BackEnd.Tests
 			return provider.Results.Select(r => r.ObjectType + ":" + r.Name).OrderBy(s => s, StringComparer.Ordinal).ToArray();
 		}
 
-		private static void WithDatabase(Action<MySqlDataConnectionSupport> test)
+		private static void WithDatabase(Action<IDataConnectionSupport> test)
 		{
-			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
+			ShellHost.Start("Ent");
+			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+			IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IDataConnectionSupport support = connection.ConnectionSupport;
+			foreach (string statement in new[]
 			{
-				foreach (string statement in new[]
-				{
-					"DROP DATABASE IF EXISTS " + Database,
-					"CREATE DATABASE " + Database,
-					"CREATE TABLE " + Database + ".invoices (id INT NOT NULL PRIMARY KEY, invoice_no VARCHAR(20) NOT NULL, customer VARCHAR(40) NULL, paid TINYINT NOT NULL DEFAULT 0)",
-					"CREATE TABLE " + Database + ".ledger (id INT NOT NULL PRIMARY KEY, amount DECIMAL(10,2) NULL)",
-					"CREATE VIEW " + Database + ".open_invoices AS SELECT i.id, i.customer FROM " + Database + ".invoices i JOIN " + Database + ".ledger l ON l.id = i.id WHERE i.paid = 0",
-					"CREATE PROCEDURE " + Database + ".close_invoice(p_id INT)\nBEGIN\n  /* audited by the night job */\n  UPDATE ledger SET amount = 0 WHERE id = p_id;\n  UPDATE invoices SET paid = 1 WHERE id = p_id;\nEND",
-					"CREATE FUNCTION " + Database + ".invoice_total(x DECIMAL(10,2)) RETURNS DECIMAL(10,2) DETERMINISTIC RETURN round(x * 1.2, 2)",
-					"INSERT INTO " + Database + ".invoices VALUES (1, 'A-1', 'ACME Ltd', 0), (2, 'A-2', 'Globex', 0), (3, 'A-3', 'acme gmbh', 1)",
-					"INSERT INTO " + Database + ".ledger VALUES (1, 10), (2, 20), (3, 30)"
-				})
-				{
-					QueryHelper.ExecuteNonQuery(support, statement, null);
-				}
-				try
-				{
-					test(support);
-				}
-				finally
-				{
-					QueryHelper.ExecuteNonQuery(support, "DROP DATABASE " + Database, null);
-				}
+				"DROP DATABASE IF EXISTS " + Database,
+				"CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".invoices (id INT NOT NULL PRIMARY KEY, invoice_no VARCHAR(20) NOT NULL, customer VARCHAR(40) NULL, paid TINYINT NOT NULL DEFAULT 0)",
+				"CREATE TABLE " + Database + ".ledger (id INT NOT NULL PRIMARY KEY, amount DECIMAL(10,2) NULL)",
+				"CREATE VIEW " + Database + ".open_invoices AS SELECT i.id, i.customer FROM " + Database + ".invoices i JOIN " + Database + ".ledger l ON l.id = i.id WHERE i.paid = 0",
+				"CREATE PROCEDURE " + Database + ".close_invoice(p_id INT)\nBEGIN\n  /* audited by the night job */\n  UPDATE ledger SET amount = 0 WHERE id = p_id;\n  UPDATE invoices SET paid = 1 WHERE id = p_id;\nEND",
+				"CREATE FUNCTION " + Database + ".invoice_total(x DECIMAL(10,2)) RETURNS DECIMAL(10,2) DETERMINISTIC RETURN round(x * 1.2, 2)",
+				"INSERT INTO " + Database + ".invoices VALUES (1, 'A-1', 'ACME Ltd', 0), (2, 'A-2', 'Globex', 0), (3, 'A-3', 'acme gmbh', 1)",
+				"INSERT INTO " + Database + ".ledger VALUES (1, 10), (2, 20), (3, 30)"
+			})
+			{
+				QueryHelper.ExecuteNonQuery(support, statement, null);
+			}
+			try
+			{
+				test(support);
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE " + Database, null);
+				connections.RemoveConnection(connection);
 			}
 		}
 	}

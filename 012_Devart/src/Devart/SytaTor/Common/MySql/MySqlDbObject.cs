@@ -9,7 +9,7 @@ namespace Devart.SytaTor.Common.MySql
 	/// An object of a MySQL database, named by database, type and name; its definition is what the
 	/// server's SHOW CREATE gives.
 	/// </summary>
-	public class MySqlDbObject : DbObject, IDbTable
+	public class MySqlDbObject : DbObject, IDbTable, IDbObjectCollectionProvider
 	{
 		private static readonly ISchemaObjectNameConverter NameConverter = new MySqlSchemaObjectNameConverter();
 		private string ddl;
@@ -73,6 +73,14 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			Describe(false);
 			return ddl;
+		}
+
+		/// <summary>
+		/// The children of that type (columns, indexes, triggers) under this table or view.
+		/// </summary>
+		public IDbObjectCollection GetCollection(string objectType)
+		{
+			return new MySqlDbObjectCollection(this, objectType);
 		}
 
 		public override string ToString()
