@@ -171,6 +171,42 @@ namespace BackEnd.Tests
 			Assert.False(MiscUtils.WildCardExist("ab"));
 		}
 
+		[Fact]
+		public void SearchHistoryKeepsTheMostUsedTermsFirstAcrossRuns()
+		{
+			ShellHost.Start("Ent");
+			string directory = ServiceManager.Shell.GetDirectory(ShellDirectoryType.UserData);
+			string file = System.IO.Path.Combine(directory, "ObjectSearchHistory.xml");
+			System.IO.Directory.CreateDirectory(directory);
+			string saved = System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : null;
+			try
+			{
+				System.IO.File.Delete(file);
+				var history = new Devart.SytaTor.SqlSearch.SuggestCache();
+				for (int i = 0; i < 105; i++)
+					history.Add("term" + i);
+				var terms = (List<Devart.SytaTor.SqlSearch.SuggestInfo>)history.Source;
+				history.Remove(terms.Single(t => t.Value == "term3"));
+				history.Save();
+
+				terms = (List<Devart.SytaTor.SqlSearch.SuggestInfo>)new Devart.SytaTor.SqlSearch.SuggestCache().Source;
+				Assert.Equal(100, terms.Count);
+				Assert.Equal("term3", terms[0].Value);
+				Assert.Equal(1u, terms[0].Count);
+
+				System.IO.File.WriteAllText(file, "not xml");
+				Assert.Empty((List<Devart.SytaTor.SqlSearch.SuggestInfo>)new Devart.SytaTor.SqlSearch.SuggestCache().Source);
+				Assert.False(System.IO.File.Exists(file));
+			}
+			finally
+			{
+				if (saved != null)
+					System.IO.File.WriteAllText(file, saved);
+				else
+					System.IO.File.Delete(file);
+			}
+		}
+
 		private static IDbObjectFindProvider NewProvider(IDataConnectionSupport support, string text, FindOptions options)
 		{
 			IDbObjectFindProvider provider = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IDbObjectFindProvider>();
