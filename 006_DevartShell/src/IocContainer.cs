@@ -7,8 +7,6 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The shell's container. A registered implementation is built through its public constructor with the most parameters, each parameter resolved from the container.
-	/// A provider's container hands what it does not hold on to the shell's container it was made under. An unregistered
-	/// IIocContainer is the container itself.
 	/// </summary>
 	public class IocContainer : IIocContainer
 	{
@@ -21,16 +19,6 @@ namespace Devart.Shell
 
 		private readonly Dictionary<string, Registration> registrations = new Dictionary<string, Registration>();
 		private readonly object sync = new object();
-		private readonly IocContainer parent;
-
-		public IocContainer ()
-		{
-		}
-
-		public IocContainer (IocContainer parent)
-		{
-			this.parent = parent;
-		}
 
 		private static string Key (Type service, string name)
 		{
@@ -97,7 +85,7 @@ namespace Devart.Shell
 				if (registrations.ContainsKey(Key(typeof(T), name)))
 					return true;
 			}
-			return parent != null && parent.IsRegistered<T>(name);
+			return Parent != null && Parent.CanResolve(typeof(T), name);
 		}
 
 		private object Resolve (Type serviceType, string name)
@@ -107,12 +95,12 @@ namespace Devart.Shell
 			{
 				registrations.TryGetValue(Key(serviceType, name), out registration);
 			}
-			if (registration == null && name == null && serviceType == typeof(IIocContainer))
-				return this;
-			if (registration == null && parent != null && parent.Holds(serviceType, name))
-				return parent.Resolve(serviceType, name);
 			if (registration == null)
 			{
+				if (name == null && serviceType == typeof(IIocContainer))
+					return this;
+				if (Parent != null && Parent.CanResolve(serviceType, name))
+					return Parent.Resolve(serviceType, name);
 				if (name == null && !serviceType.IsAbstract && !serviceType.IsInterface)
 					return Create(serviceType);
 				throw new InvalidOperationException(string.Format("No type is registered for {0}{1}.", serviceType.FullName, name == null ? string.Empty : " (" + name + ")"));
@@ -139,17 +127,24 @@ namespace Devart.Shell
 
 		private bool CanResolve (Type type)
 		{
-			return type == typeof(IIocContainer) || Holds(type, null);
+			return type == typeof(IIocContainer) || CanResolve(type, null);
 		}
 
-		private bool Holds (Type type, string name)
+		private bool CanResolve (Type type, string name)
 		{
 			lock (sync)
 			{
 				if (registrations.ContainsKey(Key(type, name)))
 					return true;
 			}
-			return parent != null && parent.Holds(type, name);
+			return Parent != null && Parent.CanResolve(type, name);
 		}
+
+		public string Id { get; internal set; }
+
+		/// <summary>
+		/// The container a provider's container falls back to for the services it has no registration of.
+		/// </summary>
+		internal IocContainer Parent { get; set; }
 	}
 }

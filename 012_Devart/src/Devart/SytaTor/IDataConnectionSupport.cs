@@ -75,5 +75,10 @@ namespace Devart.SytaTor
 		void UnlockConnection(Data.IDbConnectionExtension connection);
 
 		SchemaType SchemaType { get; }
+
+		/// <summary>
+		/// The connection's lasting identity (its id is kept with saved work, e.g. a chat's attached database).
+		/// </summary>
+		IDataConnectionModel DataConnectionModel { get; }
 	}
 }
