@@ -7,7 +7,7 @@ using System.Reflection;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Options added with AddOption, and the public fields of a derived group, each with the default that AddOption or its DefaultValue attribute gives.
+	/// Options added with AddOption, and the public fields and [Persistent] properties of a derived group, each with the default that AddOption or its DefaultValue attribute gives.
 	/// </summary>
 	public class OptionGroup : IOptionGroup, ICloneable
 	{
@@ -17,11 +17,11 @@ namespace Devart.Shell
 		public OptionGroup ()
 		{
 			Name = GetType().GetCustomAttribute<OptionGroupAttribute>()?.Name ?? GetType().Name;
-			foreach (FieldInfo field in OptionFields())
+			foreach (MemberInfo field in OptionFields())
 			{
 				DefaultValueAttribute attribute = field.GetCustomAttribute<DefaultValueAttribute>();
 				if (attribute != null)
-					field.SetValue(this, Convert(attribute.Value, field.FieldType));
+					SetMember(field, Convert(attribute.Value, MemberType(field)));
 			}
 		}
 
@@ -32,14 +32,34 @@ namespace Devart.Shell
 			get { return defaults.Keys.Concat(OptionFields().Select(f => f.Name)).ToArray(); }
 		}
 
-		private IEnumerable<FieldInfo> OptionFields ()
+		private IEnumerable<MemberInfo> OptionFields ()
 		{
-			return GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
+			return GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Cast<MemberInfo>()
+				.Concat(GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
+					.Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.IsDefined(typeof(Common.OptionGroup.PersistentAttribute))));
 		}
 
-		private FieldInfo Field (string optionName)
+		private MemberInfo Field (string optionName)
 		{
-			return GetType().GetField(optionName, BindingFlags.Instance | BindingFlags.Public);
+			return OptionFields().FirstOrDefault(f => f.Name == optionName);
+		}
+
+		private static Type MemberType (MemberInfo member)
+		{
+			return member is FieldInfo field ? field.FieldType : ((PropertyInfo)member).PropertyType;
+		}
+
+		private object GetMember (MemberInfo member)
+		{
+			return member is FieldInfo field ? field.GetValue(this) : ((PropertyInfo)member).GetValue(this);
+		}
+
+		private void SetMember (MemberInfo member, object value, object target = null)
+		{
+			if (member is FieldInfo field)
+				field.SetValue(target ?? this, value);
+			else
+				((PropertyInfo)member).SetValue(target ?? this, value);
 		}
 
 		private static object Convert (object value, Type type)
@@ -69,9 +89,9 @@ namespace Devart.Shell
 
 		public virtual object GetValue (string optionName)
 		{
-			FieldInfo field = Field(optionName);
+			MemberInfo field = Field(optionName);
 			if (field != null)
-				return field.GetValue(this);
+				return GetMember(field);
 			if (values.TryGetValue(optionName, out object value))
 				return value;
 			throw new ArgumentException(string.Format("The option group {0} has no option {1}.", Name, optionName), nameof(optionName));
@@ -79,9 +99,9 @@ namespace Devart.Shell
 
 		public virtual void SetValue (string optionName, object value)
 		{
-			FieldInfo field = Field(optionName);
+			MemberInfo field = Field(optionName);
 			if (field != null)
-				field.SetValue(this, Convert(value, field.FieldType));
+				SetMember(field, Convert(value, MemberType(field)));
 			else if (defaults.ContainsKey(optionName))
 				values[optionName] = defaults[optionName] != null && value != null ? Convert(value, defaults[optionName].GetType()) : value;
 			else
@@ -92,7 +112,7 @@ namespace Devart.Shell
 		{
 			foreach (KeyValuePair<string, object> option in defaults.ToArray())
 				SetValue(option.Key, option.Value);
-			foreach (FieldInfo field in OptionFields())
+			foreach (MemberInfo field in OptionFields())
 			{
 				DefaultValueAttribute attribute = field.GetCustomAttribute<DefaultValueAttribute>();
 				if (attribute != null)
@@ -117,8 +137,8 @@ namespace Devart.Shell
 				clone.defaults[option.Key] = option.Value;
 			foreach (KeyValuePair<string, object> option in values)
 				clone.values[option.Key] = option.Value;
-			foreach (FieldInfo field in OptionFields())
-				field.SetValue(clone, field.GetValue(this));
+			foreach (MemberInfo field in OptionFields())
+				SetMember(field, GetMember(field), clone);
 			return clone;
 		}
 
@@ -129,9 +149,9 @@ namespace Devart.Shell
 		{
 			if (defaults.TryGetValue(optionName, out object value))
 				return value;
-			FieldInfo field = Field(optionName);
+			MemberInfo field = Field(optionName);
 			if (field != null)
-				return Convert(field.GetCustomAttribute<DefaultValueAttribute>()?.Value, field.FieldType);
+				return Convert(field.GetCustomAttribute<DefaultValueAttribute>()?.Value, MemberType(field));
 			throw new ArgumentException(string.Format("The option group {0} has no option {1}.", Name, optionName), nameof(optionName));
 		}
 
@@ -155,20 +175,50 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Writes each option as an element named after it.
+		/// Writes each option whose value differs from its default as an element named after it, its value as invariant text.
 		/// </summary>
 		public virtual void Save (System.Xml.XmlWriter xmlOut)
 		{
-			foreach (string optionName in OptionNames)
-				xmlOut.WriteElementString(optionName, System.Convert.ToString(GetValue(optionName), System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty);
+			foreach (string optionName in OptionNames.Distinct())
+			{
+				object value = GetValue(optionName);
+				if (value == null || Equals(value, GetDefaultValue(optionName)))
+					continue;
+				xmlOut.WriteElementString(optionName, TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value));
+			}
 		}
 
+		/// <summary>
+		/// Reads the option elements inside the element the reader is on, up to its end: an option the group no longer has,
+		/// or a value that no longer reads, keeps its value.
+		/// </summary>
 		public virtual void Load (System.Xml.XmlReader xmlIn)
 		{
-			while (xmlIn.Read() && xmlIn.NodeType != System.Xml.XmlNodeType.EndElement)
+			if (xmlIn.IsEmptyElement)
+				return;
+			int depth = xmlIn.Depth;
+			xmlIn.Read();
+			while (!xmlIn.EOF && !(xmlIn.NodeType == System.Xml.XmlNodeType.EndElement && xmlIn.Depth == depth))
 			{
-				if (xmlIn.NodeType == System.Xml.XmlNodeType.Element && IsOptionSupported(xmlIn.Name))
-					SetValue(xmlIn.Name, xmlIn.ReadElementContentAsString());
+				if (xmlIn.NodeType != System.Xml.XmlNodeType.Element)
+					xmlIn.Read();
+				else if (!IsOptionSupported(xmlIn.Name))
+					xmlIn.Skip();
+				else
+				{
+					string optionName = xmlIn.Name;
+					string text = xmlIn.ReadElementContentAsString();
+					object current = GetValue(optionName) ?? GetDefaultValue(optionName);
+					try
+					{
+						SetValue(optionName, current == null ? text : TypeDescriptor.GetConverter(current.GetType()).ConvertFromInvariantString(text));
+					}
+					catch (Exception exception)
+					{
+						// Type converters throw a bare Exception around a FormatException.
+						Common.Tracer.WriteException(exception);
+					}
+				}
 			}
 		}
 	}

@@ -1,15 +1,14 @@
 using System;
-using System.ComponentModel;
-using System.Globalization;
 using System.IO;
-using System.Linq;
-using System.Xml.Linq;
+using System.Xml;
 
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Keeps option groups in the shell's settings directory, one file a group (Options\&lt;group&gt;.xml): each option whose
-	/// value differs from its default, as invariant text. Without a running shell nothing is read or written.
+	/// Keeps option groups in the shell's settings directory, one file a group (Options\&lt;group&gt;.xml): the group writes
+	/// its own content inside the file's Options element through OptionGroup.Save(XmlWriter) and reads it back through
+	/// OptionGroup.Load(XmlReader), so a group that overrides them keeps its own data. Without a running shell nothing is read
+	/// or written.
 	/// </summary>
 	public static class OptionStore
 	{
@@ -22,54 +21,37 @@ namespace Devart.Shell
 		public static void Save (IOptionGroup group)
 		{
 			string fileName = GetFileName(group.Name);
-			if (fileName == null)
+			if (fileName == null || !(group is OptionGroup optionGroup))
 				return;
-			OptionGroup defaults = group as OptionGroup;
-			XElement root = new XElement("Options", new XAttribute("Group", group.Name));
-			foreach (string optionName in group.OptionNames.Distinct())
-			{
-				object value = group.GetValue(optionName);
-				if (value == null || (defaults != null && Equals(value, defaults.GetDefaultValue(optionName))))
-					continue;
-				root.Add(new XElement("Option", new XAttribute("Name", optionName), TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value)));
-			}
 			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
-			root.Save(fileName);
+			using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+			{
+				writer.WriteStartElement("Options");
+				writer.WriteAttributeString("Group", group.Name);
+				optionGroup.Save(writer);
+				writer.WriteEndElement();
+			}
 		}
 
 		/// <summary>
-		/// Sets the saved values on the group; an option the group no longer has, or a value that no longer reads, keeps its default.
+		/// Hands the saved file to the group; a file that does not read leaves the group with what it read up to the fault.
 		/// </summary>
 		public static void Load (IOptionGroup group)
 		{
 			string fileName = GetFileName(group.Name);
-			if (fileName == null || !File.Exists(fileName))
+			if (fileName == null || !File.Exists(fileName) || !(group is OptionGroup optionGroup))
 				return;
-			XElement root;
 			try
 			{
-				root = XElement.Load(fileName);
+				using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { IgnoreWhitespace = true, IgnoreComments = true }))
+				{
+					reader.MoveToContent();
+					optionGroup.Load(reader);
+				}
 			}
-			catch (System.Xml.XmlException exception)
+			catch (Exception exception) when (exception is XmlException || exception is FormatException || exception is ArgumentException || exception is OverflowException || exception is InvalidOperationException)
 			{
 				Common.Tracer.WriteException(exception);
-				return;
-			}
-			foreach (XElement option in root.Elements("Option"))
-			{
-				string optionName = (string)option.Attribute("Name");
-				if (optionName == null || !group.IsOptionSupported(optionName))
-					continue;
-				object current = group.GetValue(optionName) ?? (group as OptionGroup)?.GetDefaultValue(optionName);
-				try
-				{
-					object value = current == null ? option.Value : TypeDescriptor.GetConverter(current.GetType()).ConvertFromInvariantString(option.Value);
-					group.SetValue(optionName, value);
-				}
-				catch (Exception exception) when (exception is FormatException || exception is NotSupportedException || exception is ArgumentException)
-				{
-					Common.Tracer.WriteException(exception);
-				}
 			}
 		}
 	}

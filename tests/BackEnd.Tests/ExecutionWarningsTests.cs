@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common.Category;
@@ -169,6 +170,45 @@ namespace BackEnd.Tests
 			Assert.Null(warnings[0]);
 			Assert.Contains("rows of b", warnings[1]);
 			Assert.Contains("rows of a", warnings[2]);
+		}
+
+		[Fact]
+		public void PerCategoryRulesAreSavedAndReadBack ()
+		{
+			Guid category = Guid.NewGuid();
+			string fileName = null;
+			string[] rules;
+			try
+			{
+				ShellHost.SetLicence("Ent");
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					fileName = OptionStore.GetFileName("ExecutionWarningsOptions");
+					IExecutionWarningsOptions edit = (IExecutionWarningsOptions)ServiceManager.Options.StartEditGroup("ExecutionWarningsOptions");
+					rules = edit.GetAvailableDefinitions(MySqlRulesProvider).Select(rule => rule.Name).Take(2).ToArray();
+					Assert.Equal(2, rules.Length);
+					edit.AddCategoryRule(category, rules[0]);
+					edit.AddCategoryRule(category, rules[1]);
+					edit.RemoveCategoryRule(category, rules[0]);
+					edit.MaxScriptSize = 1234;
+					ServiceManager.Options.FinishEditGroup("ExecutionWarningsOptions", true);
+				}
+
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					IExecutionWarningsOptions options = (IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions");
+					Assert.Equal(1234, options.MaxScriptSize);
+					Assert.Equal(new[] { rules[1] }, options.GetActiveDefinitions(MySqlRulesProvider, category).Select(rule => rule.Name));
+				}
+			}
+			finally
+			{
+				Environment.ExitCode = 0;
+				if (fileName != null)
+					System.IO.File.Delete(fileName);
+			}
 		}
 	}
 }

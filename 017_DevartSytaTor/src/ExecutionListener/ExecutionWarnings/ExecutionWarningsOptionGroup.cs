@@ -192,8 +192,8 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
         public override void Load(XmlReader xmlIn)
         {
             // Skips forward to the ParseScriptSize element; the reader must already be at or
-            // before it, otherwise this loops past the end of the stream.
-            while (xmlIn.Name != "ParseScriptSize")
+            // before it, otherwise the loop stops at the end of the stream and the parse below throws.
+            while (xmlIn.Name != "ParseScriptSize" && !xmlIn.EOF)
                 xmlIn.Read();
 
             // Steps from the element start onto its text node so that Value holds the number
@@ -204,7 +204,7 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
             // load before any rules are read.
             MaxScriptSize = int.Parse(xmlIn.Value);
 
-            while (xmlIn.Name != "CategoryRules")
+            while (xmlIn.Name != "CategoryRules" && !xmlIn.EOF)
                 xmlIn.Read();
             xmlIn.Read();
 
