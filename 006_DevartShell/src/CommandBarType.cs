@@ -4,6 +4,7 @@ namespace Devart.Shell
 	{
 		Menu,
 		Toolbar,
-		Popup
+		Popup,
+		ToolStrip = Toolbar
 	}
 }

@@ -3,7 +3,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// Common words of the shell's texts.
 	/// </summary>
-	public static class GlossaryRes
+	public static partial class GlossaryRes
 	{
 		public static string Version
 		{

@@ -8,5 +8,12 @@ namespace Devart.Shell
 	public interface IVisualStyleService
 	{
 		Color GetColor(SkinColors skinColor);
+
+		VisualStyle Style { get; }
+
+		/// <summary>
+		/// Style changed; the sender is the service.
+		/// </summary>
+		event System.EventHandler StyleChanged;
 	}
 }

@@ -5,5 +5,15 @@ namespace Devart.Shell
 	public interface IWindowService
 	{
 		IToolWindow FindToolWindow(Guid id);
+
+		/// <summary>
+		/// The window dialogs are shown over.
+		/// </summary>
+		System.Windows.Forms.IWin32Window DialogOwner { get; }
+
+		/// <summary>
+		/// A window of the shell became the active one.
+		/// </summary>
+		event WindowEventHandler WindowActivated;
 	}
 }

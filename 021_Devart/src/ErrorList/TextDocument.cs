@@ -252,7 +252,9 @@ internal class TextDocument : Document, IPersistFileFormat, ISupportEncoding, IR
 
         try
         {
-            using (new MemoryFailPoint(num))
+            // Mono has no MemoryFailPoint (its constructor throws NotImplementedException): there the
+            // read goes on without the reservation.
+            using (Type.GetType("Mono.Runtime") == null ? new MemoryFailPoint(num) : null)
             {
                 Encoding fileEncoding = encoding;
                 if (fileEncoding == null)
@@ -300,6 +302,14 @@ internal class TextDocument : Document, IPersistFileFormat, ISupportEncoding, IR
         }
 
         return string.Empty;
+    }
+
+    /// <summary>
+    /// Whether the text read from a file can be shown; a refusal cancels opening.
+    /// </summary>
+    protected virtual bool CanOpenText(string e)
+    {
+        return true;
     }
 
     private void OnEditorTextChanged(object e, TextChangedEventArgs a)

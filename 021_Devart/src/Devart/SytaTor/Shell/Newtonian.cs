@@ -66,10 +66,10 @@ namespace ErrorList {
         }
 
         public IDocument CreateDocument( string filePath, IDocumentData documentData ) {
-            // A file that exists and is longer than 50 bytes is opened as a plain TextDocument and
+            // A file that exists and is larger than 50 MB is opened as a plain TextDocument and
             // a warning goes to the error list; new or short files get the XML editor.
             if( System.IO.File.Exists( filePath ) && FileUtils.GetFileLength( filePath ) > 50L ) {
-                ServiceManager.ErrorList.Add( new Error( null, ErrorCategory.Warning, TextEditorSR.FileOpenWithoutHighlight, filePath, new TextSpan( 0, 0, 0, 0 ) ) );
+                ServiceManager.ErrorList.Add( new Error( null, ErrorCategory.Warning, TextEditorSR.FileOpenWithoutHighlight, filePath, TextSpan.Empty ) );
                 return new TextDocument( filePath, documentData );
             }
             return new XmlDocumentEditor( filePath, documentData );
@@ -79,7 +79,7 @@ namespace ErrorList {
     [DocumentFileVerifier( Extension = "xml", Priority = 0 )]
     internal sealed class XmlFileVerifier : IDocumentFileVerifier {
         public bool Verify( string filePath ) {
-            // Returns false only when the file exists, is longer than 50 bytes and the user picks
+            // Returns false only when the file exists, is larger than 50 MB and the user picks
             // anything but the first button; index 0 is Open, and index 1 (Cancel) is the value
             // passed for dismissing the dialog.
             if( System.IO.File.Exists( filePath ) && FileUtils.GetFileLength( filePath ) > 50L && ServiceManager.Messages.ShowMessage( ServiceManager.Windows.DialogOwner, string.Format( System.Globalization.CultureInfo.CurrentCulture, ShellSR.OpenBigXmlFileWarning, filePath ), null, new string[] { GlossaryRes.OpenButton, GlossaryRes.CancelButton }, 0, 1, MessageIcon.Question ) != 0 ) {

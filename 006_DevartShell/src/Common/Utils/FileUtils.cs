@@ -1,0 +1,42 @@
+using System.IO;
+using System.Text;
+
+namespace Devart.Shell.Common.Utils
+{
+	/// <summary>
+	/// Facts about files on disk.
+	/// </summary>
+	public static class FileUtils
+	{
+		/// <summary>
+		/// The file's length in megabytes, rounded up (0 for an empty or missing file).
+		/// </summary>
+		public static int GetFileLength (string fileName)
+		{
+			FileInfo file = new FileInfo(fileName);
+			if (!file.Exists)
+				return 0;
+			return (int)((file.Length + 1048575) / 1048576);
+		}
+
+		/// <summary>
+		/// The encoding the file's byte order mark names; Encoding.Default where it has none.
+		/// </summary>
+		public static Encoding GetFileEncoding (string fileName)
+		{
+			byte[] bom = new byte[4];
+			int count;
+			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				count = stream.Read(bom, 0, 4);
+			if (count >= 3 && bom[0] == 0xEF && bom[1] == 0xBB && bom[2] == 0xBF)
+				return Encoding.UTF8;
+			if (count >= 4 && bom[0] == 0xFF && bom[1] == 0xFE && bom[2] == 0 && bom[3] == 0)
+				return Encoding.UTF32;
+			if (count >= 2 && bom[0] == 0xFF && bom[1] == 0xFE)
+				return Encoding.Unicode;
+			if (count >= 2 && bom[0] == 0xFE && bom[1] == 0xFF)
+				return Encoding.BigEndianUnicode;
+			return Encoding.Default;
+		}
+	}
+}

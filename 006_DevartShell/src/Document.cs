@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Devart.ComponentModel;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The base of the shell's documents: the moniker that names it (a rename is raised as a PropertyValueChangedEventArgs
+	/// of the old and new moniker), its state (new, modified, read-only), the views it registers and the controls it makes
+	/// for them.
+	/// </summary>
+	public abstract class Document : IDocument, INotifyPropertyChanged, IDisposable
+	{
+		private readonly List<IDocumentView> views = new List<IDocumentView>();
+		private string moniker;
+		private string name;
+		private bool modified;
+		private bool isNew = true;
+		private bool readOnly;
+
+		protected Document (IDocumentData documentData)
+		{
+			DocumentData = documentData;
+			InitialView = documentData?.View;
+		}
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		public IDocumentData DocumentData { get; }
+
+		public IDocumentWindow Window { get; set; }
+
+		public string InitialView { get; set; }
+
+		public int ImageId { get; set; }
+
+		public IList<IDocumentView> Views
+		{
+			get { return views.AsReadOnly(); }
+		}
+
+		public string Moniker
+		{
+			get { return moniker; }
+			protected set
+			{
+				if (moniker == value)
+					return;
+				string oldValue = moniker;
+				moniker = value;
+				OnPropertyChanged(new PropertyValueChangedEventArgs<string>("Moniker", oldValue, value));
+			}
+		}
+
+		public string Name
+		{
+			get { return name; }
+			set
+			{
+				if (name == value)
+					return;
+				name = value;
+				OnPropertyChanged("Name");
+			}
+		}
+
+		public virtual bool Modified
+		{
+			get { return modified; }
+		}
+
+		public bool IsNew
+		{
+			get { return isNew; }
+			protected set { isNew = value; }
+		}
+
+		public bool ReadOnly
+		{
+			get { return readOnly; }
+			protected set
+			{
+				if (readOnly == value)
+					return;
+				readOnly = value;
+				OnPropertyChanged("ReadOnly");
+			}
+		}
+
+		protected void RegisterView (IDocumentView view)
+		{
+			views.Add(view);
+		}
+
+		/// <summary>
+		/// Called by a derived document once it has read the file.
+		/// </summary>
+		public virtual void Load (string fileName)
+		{
+			OnPropertyChanged("Loaded");
+		}
+
+		public virtual void SetModified (bool value)
+		{
+			if (modified == value)
+				return;
+			modified = value;
+			OnPropertyChanged("Modified");
+		}
+
+		/// <summary>
+		/// The control that shows the view; the document keeps it for the view's life.
+		/// </summary>
+		public abstract IDocumentViewControl CreateViewControl (IDocumentView view);
+
+		/// <summary>
+		/// The document's window is closing.
+		/// </summary>
+		public virtual void OnClosing ()
+		{
+		}
+
+		protected void OnPropertyChanged (string propertyName)
+		{
+			OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+		}
+
+		protected virtual void OnPropertyChanged (PropertyChangedEventArgs e)
+		{
+			PropertyChanged?.Invoke(this, e);
+		}
+
+		public void Dispose ()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose (bool disposing)
+		{
+			Window = null;
+		}
+	}
+}

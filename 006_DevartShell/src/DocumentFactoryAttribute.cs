@@ -1,0 +1,18 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Marks a document factory and gives its id.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class DocumentFactoryAttribute : Attribute
+	{
+		public DocumentFactoryAttribute (string id)
+		{
+			Id = new Guid(id);
+		}
+
+		public Guid Id { get; }
+	}
+}

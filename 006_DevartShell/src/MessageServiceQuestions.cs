@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// IMessageService.ShowMessage without details and check box.
+	/// </summary>
+	public static class MessageServiceQuestions
+	{
+		/// <summary>
+		/// Returns the index of the button chosen, cancelButton when the message is closed.
+		/// </summary>
+		public static int ShowMessage (this IMessageService service, IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon)
+		{
+			bool checkBoxValue = false;
+			return service.ShowMessage(owner, text, caption, null, buttons, defaultButton, cancelButton, icon, null, ref checkBoxValue);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The language a text editor highlights.
+	/// </summary>
+	public enum TextEditorType
+	{
+		Text,
+		XML,
+		SQL
+	}
+}

@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Common.Document;
+using ErrorList;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// Text and XML documents opened from files through their factories, behind the licence check.
+	/// </summary>
+	public class DocumentsTests : IDisposable
+	{
+		private readonly string directory = Path.Combine(Path.GetTempPath(), "documents-" + Guid.NewGuid().ToString("N"));
+
+		private sealed class Answers : IMessageService
+		{
+			public int Answer;
+			public string Asked;
+
+			public int ShowMessage (IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked = text;
+				return Answer;
+			}
+
+			public void ShowError (IWin32Window owner, string text)
+			{
+				Asked = text;
+			}
+		}
+
+		private sealed class Windows : IWindowService
+		{
+			public event WindowEventHandler WindowActivated;
+
+			public IWin32Window DialogOwner
+			{
+				get { return null; }
+			}
+
+			public IToolWindow FindToolWindow (Guid id)
+			{
+				return null;
+			}
+		}
+
+		public DocumentsTests ()
+		{
+			Directory.CreateDirectory(directory);
+		}
+
+		public void Dispose ()
+		{
+			Directory.Delete(directory, true);
+		}
+
+		private string File (string name, string text, Encoding encoding)
+		{
+			string fileName = Path.Combine(directory, name);
+			System.IO.File.WriteAllText(fileName, text, encoding);
+			return fileName;
+		}
+
+		/// <summary>
+		/// A file of more than 50 MB (sparse: nothing is written).
+		/// </summary>
+		private string BigFile (string name)
+		{
+			string fileName = Path.Combine(directory, name);
+			using (FileStream stream = new FileStream(fileName, FileMode.Create))
+				stream.SetLength(51L * 1024 * 1024);
+			return fileName;
+		}
+
+		[Fact]
+		public void TextAndXmlDocumentsOpenFromFilesThroughTheirFactories ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				string textFile = File("notes.txt", "first line\nsecond line", new UTF8Encoding(true));
+				TextDocumentFactory textFactory = new TextDocumentFactory();
+				Assert.Equal(typeof(TextDocument), textFactory.GetDocumentType(textFile));
+				TextDocument text = (TextDocument)textFactory.CreateDocument(textFile, new DocumentData());
+				text.Load(textFile);
+				Assert.Equal("first line\nsecond line", text.Text);
+				Assert.Equal("notes.txt", text.Name);
+				Assert.Equal(textFile, text.Moniker);
+				Assert.Equal(Encoding.UTF8, text.Encoding);
+				Assert.False(text.IsNew);
+				Assert.False(text.Modified);
+
+				string xmlFile = File("data.xml", "<?xml version=\"1.0\"?><rows><row id=\"1\"/></rows>", new UTF8Encoding(false));
+				XmlDocumentFactory xmlFactory = new XmlDocumentFactory();
+				IDocument xml = xmlFactory.CreateDocument(xmlFile, new DocumentData());
+				Assert.IsType<XmlDocumentEditor>(xml);
+				xml.Load(xmlFile);
+				Assert.Equal("<?xml version=\"1.0\"?><rows><row id=\"1\"/></rows>", ((ITextDocument)xml).Text);
+				// A file without a byte order mark reads as UTF-8, the XML default.
+				Assert.Equal(Encoding.UTF8, ((ISupportEncoding)xml).Encoding);
+				Assert.Empty(ServiceManager.ErrorList.GetErrors());
+			}
+		}
+
+		[Fact]
+		public void SavedTextDocumentKeepsItsEncodingAndLeavesACopyUnnamed ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				string fileName = File("a.txt", "abc", Encoding.Unicode);
+				TextDocument document = (TextDocument)new TextDocumentFactory().CreateDocument(fileName, new DocumentData());
+				document.Load(fileName);
+				document.Text = "changed";
+				string copy = Path.Combine(directory, "copy.txt");
+				document.Save(copy, -1, true);
+				Assert.Equal(fileName, document.FileName);
+				string renamed = Path.Combine(directory, "b.txt");
+				document.Save(renamed, -1, false);
+				Assert.Equal(renamed, document.Moniker);
+				Assert.Equal("b.txt", document.Name);
+				Assert.Equal("changed", System.IO.File.ReadAllText(copy, Encoding.Unicode));
+				Assert.Equal(Encoding.Unicode, FileUtilsEncoding(renamed));
+			}
+		}
+
+		private static Encoding FileUtilsEncoding (string fileName)
+		{
+			return Devart.Shell.Common.Utils.FileUtils.GetFileEncoding(fileName);
+		}
+
+		[Fact]
+		public void BigXmlFileIsRefusedUnlessTheUserOpensItAndThenOpensAsPlainText ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				Answers answers = new Answers { Answer = 1 };
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+				ServiceManager.Container.RegisterInstance<IWindowService>(new Windows());
+				XmlFileVerifier verifier = new XmlFileVerifier();
+
+				string small = File("small.xml", "<a/>", Encoding.UTF8);
+				Assert.True(verifier.Verify(small));
+				Assert.Null(answers.Asked);
+
+				string big = BigFile("big.xml");
+				Assert.False(verifier.Verify(big));
+				Assert.Contains(big, answers.Asked);
+				answers.Answer = 0;
+				Assert.True(verifier.Verify(big));
+
+				IDocument document = new XmlDocumentFactory().CreateDocument(big, new DocumentData());
+				Assert.IsType<TextDocument>(document);
+				IError warning = ServiceManager.ErrorList.GetErrors(big).Single();
+				Assert.Equal(ErrorCategory.Warning, warning.Category);
+				Assert.Equal(TextEditorSR.FileOpenWithoutHighlight, warning.Description);
+			}
+		}
+	}
+}
