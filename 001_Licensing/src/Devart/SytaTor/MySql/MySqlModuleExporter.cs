@@ -20,6 +20,9 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
 			};
 		}
 	}
