@@ -1,30 +1,17 @@
-using System;
-using System.Collections.Generic;
-
 namespace Devart.Shell
 {
 	/// <summary>
 	/// An error of a document at a span (X the column, Y the line); Line and Column are the span's start. Its HTML
 	/// description is the plain one unless set.
 	/// </summary>
-	public class HtmlError : IHtmlError
+	public class HtmlError : Error, IHtmlError
 	{
-		private readonly List<ITextMarker> markers = new List<ITextMarker>();
 		private string htmlDescription;
 
 		public HtmlError(IErrorProvider errorProvider, ErrorCategory category, string description, string moniker, TextSpan span)
+			: base(errorProvider, category, description, moniker, span)
 		{
-			ErrorProvider = errorProvider;
-			Category = category;
-			Description = description;
-			Moniker = moniker;
-			Location = moniker;
-			Span = span;
 		}
-
-		public ErrorCategory Category { get; }
-
-		public string Description { get; }
 
 		public string HtmlDescription
 		{
@@ -32,34 +19,14 @@ namespace Devart.Shell
 			set { htmlDescription = value; }
 		}
 
-		public TextSpan Span { get; }
-
-		public int Line
+		public override int Line
 		{
 			get { return Span.Top; }
 		}
 
-		public int Column
+		public override int Column
 		{
 			get { return Span.Left; }
-		}
-
-		public string Moniker { get; set; }
-
-		public string Location { get; set; }
-
-		public Guid EditorFactoryId { get; set; }
-
-		public IErrorProvider ErrorProvider { get; set; }
-
-		public List<ITextMarker> Markers
-		{
-			get { return markers; }
-		}
-
-		public override string ToString()
-		{
-			return Description;
 		}
 	}
 }

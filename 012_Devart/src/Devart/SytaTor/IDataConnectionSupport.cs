@@ -56,6 +56,25 @@ namespace Devart.SytaTor
 		void LockConnection();
 
 		void UnlockConnection();
+	
+		/// <summary>
+		/// The server type's id (Constants.MySqlProviderId): it picks the container of its services.
+		/// </summary>
+		string Provider { get; }
+
+		/// <summary>
+		/// A command with the given text on this connection.
+		/// </summary>
+		Data.IDbCommandExtension CreateCommand(string commandText);
+
+		/// <summary>
+		/// A session of its own on this server, set up as the context says; give it back with UnlockConnection.
+		/// </summary>
+		Data.IDbConnectionExtension LockConnection(Data.LockConnectionContext context);
+
+		void UnlockConnection(Data.IDbConnectionExtension connection);
+
+		SchemaType SchemaType { get; }
 
 		/// <summary>
 		/// The connection's lasting identity (its id is kept with saved work, e.g. a chat's attached database).

@@ -3,6 +3,7 @@ using Devart.Shell.Common.AsyncOperation;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.SytaTor.Data;
+using Devart.ComponentModel.Extensions;
 
 namespace Devart.SytaTor
 {
@@ -54,7 +55,7 @@ namespace Devart.SytaTor
 		/// Called per scanned object; only found ones raise MatchCount, but the status text
 		/// refreshes every time so Data mode can show the table being scanned.
 		/// </summary>
-		public void StatusBarText(string schema, string name, bool isFound)
+		public void StatusBarText(string schema, string name, bool isFound = true)
 		{
 			if (isFound)
 			{
@@ -93,7 +94,7 @@ namespace Devart.SytaTor
 			commands = Databases.ToDictionary(database => database, c =>
 			{
 				var cmd = connectionSupport.CreateCommand(string.Empty);
-				var container = Shell.ServiceManager.GetContainer(connectionSupport.Provider);
+				var container = ServiceManager.GetContainer(connectionSupport.Provider);
 				cmd.Connection = (System.Data.IDbConnection)this.connectionSupport.LockConnection(container.Resolve<LockConnectionContext>(container).SetDatabase(c, null).AddLocker("ReadUncommitedConnectionLocker"));
 				return cmd;
 			});
