@@ -125,5 +125,42 @@ namespace BackEnd.Tests
 				Assert.Contains("WHERE  $where$;", ((CrudOptions)ServiceManager.Options.GetOptionGroup("CRUD")).SelectOptions.ProcedureTemplate);
 			}
 		}
+
+		[Fact]
+		public void ChangedCrudOptionsAreSavedAndReadBack ()
+		{
+			string fileName = null;
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					fileName = OptionStore.GetFileName("CRUD");
+					System.IO.File.Delete(fileName);
+					CrudOptions edit = (CrudOptions)ServiceManager.Options.StartEditGroup("CRUD");
+					edit.SelectOptions.ReturnAllData = true;
+					edit.DeleteOptions.ProcedureNameTemplate = "del_$table$";
+					edit.InsertOptions.ColumnsOrder = ColumnsOrder.Alphabetical;
+					ServiceManager.Options.FinishEditGroup("CRUD", true);
+				}
+
+				run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					CrudOptions options = (CrudOptions)ServiceManager.Options.GetOptionGroup("CRUD");
+					Assert.True(options.SelectOptions.ReturnAllData);
+					Assert.Equal("del_$table$", options.DeleteOptions.ProcedureNameTemplate);
+					Assert.Equal(ColumnsOrder.Alphabetical, options.InsertOptions.ColumnsOrder);
+					Assert.Contains("WHERE  $where$;", options.DeleteOptions.ProcedureTemplate);
+					Assert.Contains("CREATE PROCEDURE del_customers", Build("CRUD.DeleteScriptBuilder"));
+					Assert.Contains("INSERT INTO customers (`e-mail`, id, name)", Build("CRUD.InsertScriptBuilder"));
+				}
+			}
+			finally
+			{
+				if (fileName != null)
+					System.IO.File.Delete(fileName);
+			}
+		}
 	}
 }
