@@ -7,6 +7,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
+using Devart.SytaTor.Parser;
 
 using Constants = Devart.SytaTor.Constants;
 

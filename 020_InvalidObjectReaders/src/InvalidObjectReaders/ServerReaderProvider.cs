@@ -11,6 +11,8 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using TextSpan = Devart.Shell.TextSpan;
 
+using IPropertyProvider = Devart.SytaTor.IPropertyProvider;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>

@@ -1,19 +1,19 @@
-using System.Collections.Generic;
-
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// What is known of each connection's server: the names of its databases, kept until reset.
+	/// The objects read from each connection's server.
 	/// </summary>
 	public interface IDbObjectCache
 	{
-		/// <summary>
-		/// The databases of the connection's server, system databases included.
-		/// </summary>
-		IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connectionSupport);
+		IDbObjectManager GetManager(IDataConnectionSupport connectionSupport);
 
 		/// <summary>
-		/// Forgets the names, so the next call reads them again (databases made or dropped since show).
+		/// The names of the databases the connection's server shows, system databases included; read once until reset.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connectionSupport);
+
+		/// <summary>
+		/// Forgets the names, so the next call reads them again (databases made or dropped since).
 		/// </summary>
 		void ResetDatabaseNamesCache(IDataConnectionSupport connectionSupport);
 	}

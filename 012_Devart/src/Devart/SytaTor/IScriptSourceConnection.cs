@@ -1,4 +1,5 @@
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.Parser;
 
 namespace Devart.SytaTor
 {

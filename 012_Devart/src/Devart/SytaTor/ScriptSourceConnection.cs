@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Devart.SytaTor.Parser;
 
 namespace Devart.SytaTor
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.Parser;
 
 namespace Devart.SytaTor.ScriptSupport.MySql
 {
