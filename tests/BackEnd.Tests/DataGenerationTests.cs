@@ -8,7 +8,9 @@ using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Generators.MySql;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.MySql.Generators;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Serialization;
 using Xunit;
 
@@ -21,6 +23,8 @@ namespace BackEnd.Tests
 			public bool IsUnsigned (DgColumnType columnType) { return columnType.Unsigned; }
 
 			public int GetPreferredMaxSize (DgColumnType columnType) { return columnType.Length; }
+
+			public bool IsBlob (DgColumnType columnType) { return false; }
 		}
 
 		private static IIocContainer Container ()
@@ -112,6 +116,80 @@ namespace BackEnd.Tests
 
 			// TEXT takes up to 65535 characters whatever its declared length.
 			Assert.Equal(65535, new MySqlVarcharGeneratorOptions(Container(), new DgColumn("t", new DgColumnType("text"))).MaxAllowedLength);
+		}
+
+		private static object[] Take<T> (DataGenerator<T> generator, int count)
+		{
+			DgContext context = new DgContext();
+			return Enumerable.Range(0, count).Select(i => { context.RowIndex = i; return generator.Next(context); }).ToArray();
+		}
+
+		[Fact]
+		public void DecimalsFitPrecisionAndScale ()
+		{
+			DgColumn column = new DgColumn("price", new DgColumnType("DECIMAL", precision: 5, scale: 2) { Unsigned = true });
+			DecimalGeneratorOptions options = new DecimalGeneratorOptions(column, new DgSettings { NullsPercentage = 0 }) { Container = Container() };
+			Assert.Equal(0m, options.MinValue);
+			Assert.Equal(999.99m, options.MaxValue);
+			object[] values = Take(new MySqlDecimalGenerator(options), 1000);
+			Assert.All(values, v => Assert.InRange((decimal)v, 0m, 999.99m));
+			Assert.All(values, v => Assert.Equal((decimal)v, Math.Round((decimal)v, 2)));
+			Assert.Contains(values, v => (decimal)v != Math.Round((decimal)v, 1));
+		}
+
+		[Fact]
+		public void DatesStayInTheirRange ()
+		{
+			MySqlDateGeneratorOptions options = new MySqlDateGeneratorOptions(new DgColumn("born", new DgColumnType("DATE")), new DgSettings { NullsPercentage = 0 });
+			options.MinDate = new DateTime(2020, 2, 27);
+			options.MaxDate = new DateTime(2020, 3, 1);
+			object[] values = Take(new MySqlDateGenerator(options), 300);
+			Assert.Equal(new[] { 27, 28, 29, 1 }, values.Cast<DateTime>().Distinct().OrderBy(d => d).Select(d => d.Day));
+			Assert.All(values, v => Assert.Equal(TimeSpan.Zero, ((DateTime)v).TimeOfDay));
+
+			options.MinDate = new DateTime(2021, 1, 1);
+			Assert.NotEmpty(options.Validate());
+		}
+
+		[Fact]
+		public void EnumMembersComeByTheirWeights ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			MySqlEnumGeneratorOptions options = new MySqlEnumGeneratorOptions { Container = container };
+			options.Assign(new DgColumn("size", new DgColumnType("ENUM") { NativeType = "enum('S','M','L')" }), new DgSettings { NullsPercentage = 0 });
+			Assert.Equal(new[] { 10, 20, 30 }, options.Values.Select(v => v.Weight));
+			var counts = Take(new MySqlEnumGenerator(options), 6000).GroupBy(v => (string)v).ToDictionary(g => g.Key, g => g.Count());
+			Assert.InRange(counts["S"], 800, 1200);
+			Assert.InRange(counts["L"], 2700, 3300);
+
+			// A SET column draws each non-empty combination of its members.
+			MySqlEnumGeneratorOptions set = new MySqlEnumGeneratorOptions { Container = container };
+			set.Assign(new DgColumn("tags", new DgColumnType("SET") { NativeType = "set('a','b','c')" }), new DgSettings());
+			Assert.Equal(new[] { "a", "b", "a,b", "c", "a,c", "b,c", "a,b,c" }, set.Values.Select(v => v.Value.ToString()));
+		}
+
+		[Fact]
+		public void PatternsMakeMatchingText ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			MySqlRegularExpressionGeneratorOptions options = new MySqlRegularExpressionGeneratorOptions { Container = container };
+			options.Assign(new DgColumn("code", new DgColumnType("VARCHAR", 30)), new DgSettings { NullsPercentage = 0 });
+			Assert.Equal("[0-9A-Z]+", options.Expression);
+			options.Expression = @"[A-C]{3}-\D\d{,2}(x|y$""0"")";
+			Assert.All(Take(new MySqlStringRegularExpressionGenerator(options), 300), v => Assert.Matches(@"^[A-C]{3}-[1-9]\d{0,2}x$", (string)v));
+			Assert.Throws<ArgumentException>(() => RegularExpressionGenerator.Parse("[a-"));
+			Assert.Throws<ArgumentException>(() => RegularExpressionGenerator.Parse("(ab"));
+		}
+
+		[Fact]
+		public void CheckDigitsFollowTheirSchemes ()
+		{
+			Assert.Equal(1, EAN13Generator.CheckDigit("400638133393"));
+			Assert.Equal(0, CUSIPGenerator.CheckDigit("03783310"));
+			Assert.Equal(8, CheckDigitGeneratorBase.LuhnCheckDigit("49015420323751"));
+			Assert.Equal(9, IMOGenerator.CheckDigit("907472"));
 		}
 
 		[Theory]

@@ -6,6 +6,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration.Extentions;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.MySql.Options;
 using Devart.SytaTor.DataGeneration.Views;
 using Devart.SytaTor.MySql;
@@ -51,7 +52,7 @@ namespace KLPr
             }
 
             // A non-byte[] argument reaches the converter as null through the "as" cast.
-            return nR48.gR4G(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -69,7 +70,7 @@ namespace KLPr
                 return arg;
             }
 
-            return YRCo.xRCC(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -87,7 +88,7 @@ namespace KLPr
                 return arg;
             }
 
-            return QR4j.UR45(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -105,7 +106,7 @@ namespace KLPr
                 return arg;
             }
 
-            return pR4K.UR4A(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -122,7 +123,7 @@ namespace KLPr
             {
                 return arg;
             }
-            return AR4J.SR4a(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -140,7 +141,7 @@ namespace KLPr
                 return arg;
             }
 
-            return pR4W.vR4q(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -158,7 +159,7 @@ namespace KLPr
                 return arg;
             }
 
-            return qR4U.XR4y(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion
@@ -176,7 +177,7 @@ namespace KLPr
                 return arg;
             }
 
-            return lR4p.sR4Z(arg as byte[]).ToString();
+            return BitValueConverter.ToUInt64(arg as byte[]).ToString();
         }
 
         #endregion

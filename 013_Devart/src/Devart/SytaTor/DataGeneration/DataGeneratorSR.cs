@@ -16,6 +16,13 @@ namespace Devart.SytaTor.DataGeneration
 		public static string GeneratorNameChar => "String";
 		public static string GeneratorDescriptionChar => "Fills character columns with random text of the given length.";
 		public static string ValidationMinCannotBeLessThanMinAllowed => "The minimum value cannot be less than {0}.";
+		public static string ValidationMinDateMustBeLessOrEqualToTheMaxDate => "The minimum date must be less than or equal to the maximum date.";
+		public static string ValidationMinXCannotBeLessThan => "The minimum X cannot be less than {0}.";
+		public static string ValidationMaxXCannotBeMoreThan => "The maximum X cannot be greater than {0}.";
+		public static string ValidationMinYCannotBeLessThan => "The minimum Y cannot be less than {0}.";
+		public static string ValidationMaxYCannotBeMoreThan => "The maximum Y cannot be greater than {0}.";
+		public static string ValidationMinXMustBeLessOrEqualToTheMaxX => "The minimum X must be less than or equal to the maximum X.";
+		public static string ValidationMinYMustBeLessOrEqualToTheMaxY => "The minimum Y must be less than or equal to the maximum Y.";
 		public static string ValidationMaxCannotBeMoreThanMaxAllowed => "The maximum value cannot be greater than {0}.";
 	}
 }

@@ -30,6 +30,8 @@ namespace Devart.SytaTor.DataGeneration
 
 		public bool IsComputed { get; set; }
 
+		public string DefaultValue { get; set; }
+
 		public object DbObject { get; set; }
 	}
 }

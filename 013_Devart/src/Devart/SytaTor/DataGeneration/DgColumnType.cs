@@ -12,7 +12,7 @@ namespace Devart.SytaTor.DataGeneration
 		{
 		}
 
-		public DgColumnType(string name, int length = 0, int precision = 0, int scale = 0)
+		public DgColumnType(string name, int length = 0, int? precision = null, int? scale = null)
 		{
 			Name = name;
 			Length = length;
@@ -24,9 +24,12 @@ namespace Devart.SytaTor.DataGeneration
 
 		public int Length { get; set; }
 
-		public int Precision { get; set; }
+		/// <summary>
+		/// Digits (numbers), display width (integers), fraction digits (times) or bits (BIT); null when the type has none.
+		/// </summary>
+		public int? Precision { get; set; }
 
-		public int Scale { get; set; }
+		public int? Scale { get; set; }
 
 		public bool Unsigned { get; set; }
 

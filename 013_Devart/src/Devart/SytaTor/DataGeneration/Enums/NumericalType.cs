@@ -1,12 +1,14 @@
 namespace Devart.SytaTor.DataGeneration.Enums
 {
 	/// <summary>
-	/// How numeric values are drawn: Auto by the column's range, or explicitly signed/unsigned.
+	/// How numeric values are drawn: Auto by the column's range, explicitly signed/unsigned, or as whole or fractional numbers.
 	/// </summary>
 	public enum NumericalType
 	{
 		Auto,
 		Signed,
-		Unsigned
+		Unsigned,
+		Integer,
+		Float
 	}
 }

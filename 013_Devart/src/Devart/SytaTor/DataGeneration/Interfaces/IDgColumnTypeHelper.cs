@@ -8,5 +8,7 @@ namespace Devart.SytaTor.DataGeneration.Interfaces
 		bool IsUnsigned(DgColumnType columnType);
 
 		int GetPreferredMaxSize(DgColumnType columnType);
+
+		bool IsBlob(DgColumnType columnType);
 	}
 }

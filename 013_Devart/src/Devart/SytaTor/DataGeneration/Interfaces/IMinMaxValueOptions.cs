@@ -1,12 +1,16 @@
 namespace Devart.SytaTor.DataGeneration.Interfaces
 {
 	/// <summary>
-	/// A numeric range, inclusive at both ends.
+	/// A range, inclusive at both ends, inside the allowed limits.
 	/// </summary>
 	public interface IMinMaxValueOptions
 	{
-		object MinValue { get; }
+		object MinValue { get; set; }
 
-		object MaxValue { get; }
+		object MaxValue { get; set; }
+
+		object MinAllowedValue { get; }
+
+		object MaxAllowedValue { get; }
 	}
 }

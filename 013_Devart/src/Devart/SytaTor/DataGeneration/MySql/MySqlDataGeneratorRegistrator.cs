@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using Devart.Shell;
+using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.MySql

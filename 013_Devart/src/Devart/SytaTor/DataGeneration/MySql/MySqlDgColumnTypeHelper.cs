@@ -34,6 +34,28 @@ namespace Devart.SytaTor.DataGeneration.MySql
 			}
 		}
 
+		public bool IsBlob(DgColumnType columnType)
+		{
+			return (columnType.Name ?? string.Empty).EndsWith("BLOB", StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
+		/// BLOB, BINARY and VARBINARY columns hold bytes.
+		/// </summary>
+		public bool IsBinary(DgColumnType columnType)
+		{
+			string name = (columnType.Name ?? string.Empty).ToUpperInvariant();
+			return IsBlob(columnType) || name == "BINARY" || name == "VARBINARY";
+		}
+
+		/// <summary>
+		/// The members of an ENUM or SET column, as the alternatives of a default pattern.
+		/// </summary>
+		public string[] GetValueList(DgColumnType columnType)
+		{
+			return GetEnumValues(columnType);
+		}
+
 		/// <summary>
 		/// The members of an ENUM or SET column, from its column type text.
 		/// </summary>

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.ComponentModel.Runtime;
 using System.Xml.Serialization;
 using Devart.Shell;
 using Devart.Data.Generators.Options;
@@ -69,6 +72,23 @@ namespace Devart.SytaTor.DataGeneration.Options
 			else if (!column.IsNullable)
 				NullsPercentage = 0;
 			IsUnique = column.IsUnique || column.IsAutoIncrement;
+		}
+
+		/// <summary>
+		/// The options' errors; null or empty when they are valid.
+		/// </summary>
+		protected virtual List<ValidationResult> GetValidateResults()
+		{
+			return new List<ValidationResult>();
+		}
+
+		/// <summary>
+		/// The error texts of GetValidateResults.
+		/// </summary>
+		public IList<string> Validate()
+		{
+			List<ValidationResult> results = GetValidateResults();
+			return results == null ? new List<string>() : results.Where(r => r.Severity == Severity.Error).Select(r => r.Description).ToList();
 		}
 
 		/// <summary>

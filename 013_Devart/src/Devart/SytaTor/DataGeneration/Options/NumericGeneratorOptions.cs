@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
@@ -71,11 +72,23 @@ namespace Devart.SytaTor.DataGeneration.Options
 		object IMinMaxValueOptions.MinValue
 		{
 			get { return MinValue; }
+			set { MinValue = (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture); }
 		}
 
 		object IMinMaxValueOptions.MaxValue
 		{
 			get { return MaxValue; }
+			set { MaxValue = (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture); }
+		}
+
+		object IMinMaxValueOptions.MinAllowedValue
+		{
+			get { return MinAllowedValue; }
+		}
+
+		object IMinMaxValueOptions.MaxAllowedValue
+		{
+			get { return MaxAllowedValue; }
 		}
 	}
 }

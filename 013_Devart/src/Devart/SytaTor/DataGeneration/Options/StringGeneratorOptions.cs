@@ -18,6 +18,11 @@ namespace Devart.SytaTor.DataGeneration.Options
 		{
 		}
 
+		public StringGeneratorOptions(DgColumn column, DgSettings settings)
+			: base(column, settings)
+		{
+		}
+
 		public int MinLength { get; set; } = 1;
 
 		public int MaxLength { get; set; } = 50;

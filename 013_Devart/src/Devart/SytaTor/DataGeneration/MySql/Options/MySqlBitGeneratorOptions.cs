@@ -1,7 +1,6 @@
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Options;
 using System;
-using System.Diagnostics.Eventing.Reader;
 using System.Xml.Serialization;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Options

@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors.Filtering;
 using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.DataGeneration.Options;
 using System;

@@ -39,7 +39,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 
 		private void InitializeEnumValues(DgColumnType columnType)
 		{
-			var helper = (MySqlColumnTypeHelper)this.Container.Resolve<IDgColumnTypeHelper>();
+			var helper = (MySqlDgColumnTypeHelper)this.Container.Resolve<IDgColumnTypeHelper>();
 			string[] enumValues = helper.GetEnumValues(columnType);
 			Values = new List<WeightedListItem>();
 			int weight;

@@ -5,6 +5,8 @@ using Devart.ComponentModel.Runtime;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
+using Devart.Data.Generators.Options;
+using Devart.SytaTor.DataGeneration.Core.Settings;
 using Devart.Shell;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Options

@@ -1,6 +1,6 @@
 using System;
 
-namespace Devart.SytaTor.DataGeneration
+namespace Devart.SytaTor.DataGeneration.Generators
 {
 	/// <summary>
 	/// Keeps a class out of the registrator's scan.
