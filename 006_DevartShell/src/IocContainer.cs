@@ -128,5 +128,17 @@ namespace Devart.Shell
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The type registered for the service; null when none is.
+		/// </summary>
+		public Type GetImplementation (Type service, string name)
+		{
+			lock (sync)
+			{
+				Registration registration;
+				return registrations.TryGetValue(Key(service, name), out registration) ? registration.Implementation : null;
+			}
+		}
 	}
 }

@@ -117,6 +117,72 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ReadsTablesViewsAndColumnsThroughTheProvidersReaders()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IDataConnectionSupport support = connection.ConnectionSupport;
+			support.Open();
+			try
+			{
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + Database + "_dg",
+					"CREATE DATABASE " + Database + "_dg",
+					"CREATE TABLE " + Database + "_dg.items (id INT UNSIGNED NOT NULL, price DECIMAL(6,2), size ENUM('S','M''s') NOT NULL, name VARCHAR(40) COLLATE utf8mb4_bin)",
+					"CREATE TABLE " + Database + "_dg.notes (body TEXT)",
+					"CREATE VIEW " + Database + "_dg.cheap AS SELECT id, price FROM " + Database + "_dg.items WHERE price < 10"
+				})
+				{
+					QueryHelper.ExecuteNonQuery(support, statement, null);
+				}
+				ServerReaderContext context = new ServerModelReader(new UV.MySqlServerReaderProvider()).Read(support, Database + "_dg");
+
+				IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
+				Assert.Equal(new[] { "items", "notes" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
+				ColumnModel[] columns = database.Members.GetMember(DbObjectType.Table, "items").Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().ToArray();
+				// information_schema gives the columns by name.
+				Assert.Equal(new[] { "id", "name", "price", "size" }, columns.Select(c => c.Name));
+				Assert.False(columns[0].Nullable);
+				Assert.True(columns[2].Nullable);
+				MySqlDataTypeModel id = Assert.IsType<MySqlDataTypeModel>(columns[0].DataType.Object);
+				Assert.Equal("int", id.Name);
+				Assert.True(id.IsUnsigned);
+				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[2].DataType.Object;
+				Assert.Equal(new int?[] { 6, 2 }, new[] { price.Precision, price.Scale });
+				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[3].DataType.Object).Values);
+				Assert.Equal(40, ((MySqlDataTypeModel)columns[1].DataType.Object).Length);
+				IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "cheap");
+				Assert.Equal(new[] { "id", "price" }, view.Members.Select(m => m.Name));
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS " + Database + "_dg", null);
+				support.Close();
+			}
+		}
+
+		[Theory]
+		[InlineData("int(10) unsigned zerofill", "int", null, null, null, "int(10) unsigned zerofill")]
+		[InlineData("DECIMAL(6, 2)", "decimal", null, 6, 2, "decimal(6,2)")]
+		[InlineData("datetime(3)", "datetime", null, 3, null, "datetime(3)")]
+		[InlineData("national varchar(20) character set utf8 collate utf8_bin", "national varchar", 20, null, null, "national varchar(20)")]
+		[InlineData("double precision", "double", null, null, null, "double")]
+		public void DataTypeTextIsParsedIntoAModel(string text, string name, int? length, int? precision, int? scale, string definition)
+		{
+			MySqlDataTypeModel model = MySqlScriptObjectMapper.ParseDataType(text, null);
+			Assert.Equal(name, model.Name);
+			Assert.Equal(name == "int" ? 10 : length, model.Length);
+			Assert.Equal(precision, model.Precision);
+			Assert.Equal(scale, model.Scale);
+			Assert.Equal(definition, model.Definition);
+			Assert.Null(MySqlScriptObjectMapper.ParseDataType("enum('a", null));
+			Assert.Null(MySqlScriptObjectMapper.ParseDataType("(1)", null));
+		}
+
+		[Fact]
 		public void DescribingCollationFollowsTheServer()
 		{
 			string query = "WHERE t.table_schema #if(collation)#COLLATE #collation# #endif#= 'db'";

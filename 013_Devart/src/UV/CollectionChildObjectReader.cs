@@ -39,11 +39,11 @@ protected override IDbObjectModel FindParent(string parentName)
 {
 // Parents sorted differently from the rows would be missed, because the scan never goes back
 // before cursor.Index.
-return ServerReaderBase.FindByName(cursor.Collection, parentName, ref cursor.Index);
+return ServerReaderBase.FindModelByName(cursor.Collection, parentName, ref cursor.Index);
 }
 protected IDbObjectModel FindChild(string name, string parentName)
 {
-return ServerReaderBase.FindByParentAndName(cursor.Collection, parentName, name, ref cursor.Index);
+return ServerReaderBase.FindModelByParent(cursor.Collection, parentName, name, ref cursor.Index);
 }
 }
 }

@@ -32,7 +32,7 @@ public override string GetQuery(string database)
 {
 // Rows come sorted by table name, then column name, so FindParent can resume its forward scan from
 // the last match instead of starting over.
-string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , GetServerInformation());
+string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
 string tableFilter;
 tableFilter = string.Empty;
 if ((parentModel != null))
@@ -47,7 +47,7 @@ return string.Format(query, database, tableFilter);
 public override void Read(IDataReader reader)
 {
 MySqlColumnModel column;
-column = new MySqlColumnModel(new ObjectModelName(base.Context.NameConverter, null), GetLocation());
+column = new MySqlColumnModel(new ObjectModelName(base.Context.NameConverter, null), ParentLocation);
 string tableName = reader.GetString(reader.GetOrdinal("table_name"));
 ((DbObjectModel)(column)).Name = reader.GetString(reader.GetOrdinal("column_name"));
 this.SetDataType(column, reader.GetString(reader.GetOrdinal("column_type")));

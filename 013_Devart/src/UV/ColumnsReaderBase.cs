@@ -23,8 +23,8 @@ public static ColumnsReaderBase CreateForModel(IServerInformation serverInfo, ID
 {
 if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
 {
-// Without information_schema, a single object is read through gg4 instead.
-return new gg4(parent);
+// Without information_schema, a single object is read through LegacyColumnsReader instead.
+return new LegacyColumnsReader(parent);
 }
 else
 {
@@ -84,7 +84,7 @@ location = new ScriptLocation(Devart.SytaTor.Constants.MySqlProviderId, "{5ED31D
 IScriptSourceConnection connection;
 connection = IocContainerExtentions.Resolve<IScriptSourceConnection>(container, new object[] { dataType, location });
 connection.StartRule = StartParseRule.StartColumnDataType;
-((IDbObjectSourceConnection)(connection)).ServerInformation = GetServerInformation();
+((IDbObjectSourceConnection)(connection)).ServerInformation = ServerInfo;
 IList<IDbObjectModel> models;
 models = mapper.Load(null, new RepositoryOptions(connection), null);
 bool hasModels;

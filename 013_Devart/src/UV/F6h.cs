@@ -43,10 +43,10 @@ if ((parent != null))
 {
 model.RootUID = parent.RootUID;
 model.ParentUID = parent.UID;
-model.Parent = this.CreateLocalReference(parentName, parent.Type);
+model.Parent = this.GetReference(parentName, parent.Type);
 // The collection key joins the model type with the parent type, so columns of tables and columns
 // of views stay apart.
-this.AddToCollection(model, collectionType);
+this.AddModel(model, collectionType);
 }
 }
 /// <summary>

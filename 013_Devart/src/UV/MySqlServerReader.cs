@@ -37,7 +37,7 @@ return !(string.IsNullOrEmpty(base.Context.Info.Model.Properties.GetProperty<str
 protected IDbObjectReference CreateDatabaseObjectReference(string database, string name, DbObjectType objectType, DbObjectReferenceType referenceType = default(DbObjectReferenceType))
 {
 // The reference's parent is the named database, found by name at the current location.
-return new DbObjectReference() { ReferenceType = referenceType, Name = name, Location = this.GetLocation(), ObjectType = objectType, Parent = this.CreateLocalReference(database, DbObjectType.Database) };
+return new DbObjectReference() { ReferenceType = referenceType, Name = name, Location = this.ParentLocation, ObjectType = objectType, Parent = this.GetReference(database, DbObjectType.Database) };
 }
 protected IDbObjectReference CreateTableChildReference(string database, string table, string name, DbObjectType objectType, DbObjectReferenceType referenceType)
 {
@@ -45,7 +45,7 @@ IDbObjectReference tableReference;
 // The table is referenced as TableSource, so the child resolves whether its owner is a table or a
 // view.
 tableReference = this.CreateDatabaseObjectReference(database, table, DbObjectType.TableSource);
-return new DbObjectReference() { ReferenceType = referenceType, Name = name, Location = this.GetLocation(), Parent = tableReference, ObjectType = objectType };
+return new DbObjectReference() { ReferenceType = referenceType, Name = name, Location = this.ParentLocation, Parent = tableReference, ObjectType = objectType };
 }
 }
 }

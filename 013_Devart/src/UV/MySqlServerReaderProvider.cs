@@ -5,6 +5,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.MySql;
 using Devart.Shell;
 using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
@@ -70,8 +71,8 @@ context.AddModel(database);
 }
 private void AddTableReaders(IServerReaderContext context)
 {
-s6g tablesReader;
-tablesReader = new s6g();
+TablesServerDbObjectProvider tablesReader;
+tablesReader = new TablesServerDbObjectProvider();
 context.AddReader(tablesReader);
 // Columns of tables are read only where information_schema exists, and only after the tables
 // reader has produced the parents.

@@ -30,7 +30,7 @@ if (!base.Context.ServerInfo.IsPropertySupported("SupportsInformationSchema"))
 {
 return string.Empty;
 }
-return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT v.table_name as name\r\nFROM information_schema.views AS v \r\nWHERE\r\n  table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'\r\nORDER BY\r\n  v.table_name #if(collation)#COLLATE #collation# #endif#;" , GetServerInformation()), database);
+return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT v.table_name as name\r\nFROM information_schema.views AS v \r\nWHERE\r\n  table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'\r\nORDER BY\r\n  v.table_name #if(collation)#COLLATE #collation# #endif#;" , ServerInfo), database);
 }
 public override void Read(IDataReader reader)
 {
@@ -42,11 +42,11 @@ name = new ObjectModelName(base.Context.NameConverter, null);
 name.Parts.Add("Database", database.Name);
 name.Parts.Add("Table", reader.GetString(reader.GetOrdinal("name")));
 MySqlViewModel view;
-view = new MySqlViewModel(name, GetLocation());
+view = new MySqlViewModel(name, ParentLocation);
 ((DbObjectModel)(view)).RootUID = ((DbObjectModel)(view)).ParentUID = database.UID;
-((DbObjectModel)(view)).Parent = CreateLocalReference(database.Name, DbObjectType.Database);
+((DbObjectModel)(view)).Parent = GetReference(database.Name, DbObjectType.Database);
 // No parent type is passed, so views are kept under the view type alone.
-this.AddToCollection(view, null);
+this.AddModel(view, null);
 }
 }
 }

@@ -22,6 +22,7 @@ namespace Devart.SytaTor.MySql
 		public virtual void RegisterServices(IServicesIntegration services)
 		{
 			services.RegisterService<IDataConnectionService>(new MySqlDataConnectionService());
+			MySqlProviderServices.Register(Devart.Shell.ServiceManager.GetContainer(Constants.MySqlProviderId));
 		}
 	}
 }

@@ -43,5 +43,10 @@ namespace Devart.SytaTor.Repository
 		/// The models read so far under the key (a kind, or kinds joined with |); null when none.
 		/// </summary>
 		IDescribeModelCollection GetCollection(IServerReader reader, DbObjectType type);
+
+		/// <summary>
+		/// The describe these readers take part in.
+		/// </summary>
+		DescribeInfo Info { get; }
 	}
 }

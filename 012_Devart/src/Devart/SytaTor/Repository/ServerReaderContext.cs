@@ -132,5 +132,7 @@ namespace Devart.SytaTor.Repository
 				}
 			}
 		}
+
+		public DescribeInfo Info { get; } = new DescribeInfo();
 	}
 }

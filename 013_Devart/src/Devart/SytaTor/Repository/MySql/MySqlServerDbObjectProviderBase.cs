@@ -5,7 +5,7 @@ namespace Devart.SytaTor.Repository.MySql {
   using Devart.SytaTor.Repository;
   #region MySqlServerDbObjectProviderBase
   /// <summary>Represents base class for server db object provider</summary>
-  internal abstract class MySqlServerDbObjectProviderBase: ServerDbObjectProviderBase {
+  internal abstract class MySqlServerDbObjectProviderBase: ServerReaderBase {
   /// <summary>
   /// Id of the model property that holds the collation; Collate is true only when that property is
   /// a non-empty string.
@@ -49,9 +49,9 @@ namespace Devart.SytaTor.Repository.MySql {
       return new DbObjectReference {
           ReferenceType = referenceType,
           Name = name,
-          Location = this.Location, 
+          Location = this.ParentLocation, 
           ObjectType = objectType,
-          Parent = this.GetObjectReference(parentName, DbObjectType.Database, DbObjectReferenceType.Default)
+          Parent = this.GetReference(parentName, DbObjectType.Database, DbObjectReferenceType.Default)
       };
   }
   #endregion
@@ -64,7 +64,7 @@ namespace Devart.SytaTor.Repository.MySql {
       return new DbObjectReference {
           ReferenceType = referenceType,
           Name = name,
-          Location = this.Location, 
+          Location = this.ParentLocation, 
           Parent = tableRef,
           ObjectType = objectType
       };

@@ -45,13 +45,13 @@ IDbObjectModel databaseModel = Context.GetRootModel(DbObjectType.Database);
             // Only the "name" column is read. The SHOW TABLE STATUS fallback must therefore also
             // produce a column named "name", or GetOrdinal fails.
             objectName.Parts.Add("Table",  reader.GetString(reader.GetOrdinal("name")));
-MySqlTableModel model = new MySqlTableModel(objectName, Location);
+MySqlTableModel model = new MySqlTableModel(objectName, ParentLocation);
                 model.RootUID = databaseModel.UID;
                 model.ParentUID = databaseModel.UID;
-                model.Parent = GetObjectReference(databaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Default);
+                model.Parent = GetReference(databaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Default);
                    // Null context type: tables are top-level under the database, unlike columns,
                    // which pass their parent's type.
-                   InitModel(model, null);
+                   AddModel(model, null);
   }
   #endregion
   } // TablesServerDbObjectProvider

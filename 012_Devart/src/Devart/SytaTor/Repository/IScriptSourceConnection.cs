@@ -1,0 +1,14 @@
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// Script text as a model source, parsed from StartRule.
+	/// </summary>
+	public interface IScriptSourceConnection : IDbObjectSourceConnection
+	{
+		string Text { get; }
+
+		ILocation Location { get; }
+
+		StartParseRule StartRule { get; set; }
+	}
+}

@@ -1,0 +1,29 @@
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// Where script text comes from when it is not a server: the provider that parses it, an id and its kind.
+	/// </summary>
+	public class ScriptLocation : ILocation
+	{
+		public ScriptLocation(string providerId, string id, LocationType type)
+		{
+			ProviderId = providerId;
+			Id = id;
+			Type = type;
+		}
+
+		public string ProviderId { get; }
+
+		public string Id { get; }
+
+		public LocationType Type { get; }
+
+		/// <summary>
+		/// Script text is read without a server.
+		/// </summary>
+		public IDataConnectionSupport ConnectionSupport
+		{
+			get { return null; }
+		}
+	}
+}
