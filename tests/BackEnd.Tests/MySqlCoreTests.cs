@@ -191,6 +191,8 @@ namespace BackEnd.Tests
 			Assert.Equal("WHERE t.table_schema = 'db'", DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, null));
 			Assert.Equal(DbObjectType.Column | DbObjectType.Table, DbObjectType.FromString("Column|Table"));
 			Assert.NotEqual(DbObjectType.Column | DbObjectType.Table, DbObjectType.Column | DbObjectType.View);
+			Assert.True(MySqlCommonUtils.IsAnsiQuotesEnabled("STRICT_TRANS_TABLES,ansi"));
+			Assert.False(MySqlCommonUtils.IsAnsiQuotesEnabled("NO_ANSI_QUOTES_LIKE,STRICT_ALL_TABLES"));
 		}
 
 		/// <summary>
