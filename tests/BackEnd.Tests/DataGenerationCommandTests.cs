@@ -118,13 +118,5 @@ namespace BackEnd.Tests
 			Assert.Null(registrator.FindGenerator("t", new DgColumn("shape", new DgColumnType("no_such_type"))));
 			Assert.Equal(typeof(MySqlSmallIntegerGenerator), registrator.FindGenerator(typeof(MySqlSmallIntegerGenerator).GUID));
 		}
-
-		[Fact]
-		public void EnumMembersAreReadFromTheColumnType ()
-		{
-			Assert.Equal(new[] { "a", "b'c", "d,e" }, MySqlDgDataWriter.GetEnumValues("enum('a','b''c','d,e')"));
-			Assert.Equal(new[] { "x" }, MySqlDgDataWriter.GetEnumValues("set('x')"));
-			Assert.Empty(MySqlDgDataWriter.GetEnumValues("int(11)"));
-		}
 	}
 }

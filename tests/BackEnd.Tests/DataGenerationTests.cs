@@ -12,6 +12,7 @@ using Devart.SytaTor.DataGeneration.MySql.Generators;
 using Devart.SytaTor.DataGeneration.MySql.Options;
 using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.DbObjects.MySql;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -157,7 +158,7 @@ namespace BackEnd.Tests
 			IocContainer container = new IocContainer();
 			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
 			MySqlEnumGeneratorOptions options = new MySqlEnumGeneratorOptions { Container = container };
-			options.Assign(new DgColumn("size", new DgColumnType("ENUM") { NativeType = "enum('S','M','L')" }), new DgSettings { NullsPercentage = 0 });
+			options.Assign(new DgColumn("size", new DgColumnType("ENUM") { NativeType = MySqlColumnType.Parse("enum('S','M','L')") }), new DgSettings { NullsPercentage = 0 });
 			Assert.Equal(new[] { 10, 20, 30 }, options.Values.Select(v => v.Weight));
 			var counts = Take(new MySqlEnumGenerator(options), 6000).GroupBy(v => (string)v).ToDictionary(g => g.Key, g => g.Count());
 			Assert.InRange(counts["S"], 800, 1200);
@@ -165,7 +166,7 @@ namespace BackEnd.Tests
 
 			// A SET column draws each non-empty combination of its members.
 			MySqlEnumGeneratorOptions set = new MySqlEnumGeneratorOptions { Container = container };
-			set.Assign(new DgColumn("tags", new DgColumnType("SET") { NativeType = "set('a','b','c')" }), new DgSettings());
+			set.Assign(new DgColumn("tags", new DgColumnType("SET") { NativeType = MySqlColumnType.Parse("set('a','b','c')") }), new DgSettings());
 			Assert.Equal(new[] { "a", "b", "a,b", "c", "a,c", "b,c", "a,b,c" }, set.Values.Select(v => v.Value.ToString()));
 		}
 

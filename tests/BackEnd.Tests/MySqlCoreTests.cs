@@ -7,6 +7,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Repository;
 using Xunit;
 
@@ -179,6 +180,7 @@ namespace BackEnd.Tests
 			Assert.Equal(scale, model.Scale);
 			Assert.Equal(definition, model.Definition);
 			Assert.Null(MySqlScriptObjectMapper.ParseDataType("enum('a", null));
+			Assert.Equal(new[] { "a", "b'c", "d,e" }, MySqlColumnType.Parse("enum('a','b''c','d,e')").Values);
 			Assert.Null(MySqlScriptObjectMapper.ParseDataType("(1)", null));
 		}
 

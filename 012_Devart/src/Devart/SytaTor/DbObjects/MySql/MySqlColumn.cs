@@ -10,6 +10,10 @@ namespace Devart.SytaTor.DbObjects.MySql
 
 		public object OwnerObject { get; set; }
 
+		public MySqlColumnType DataType { get; set; }
+
+		public string DefaultValue { get; set; }
+
 		public int Srid { get; set; }
 
 		public bool IsHistorical { get; set; }

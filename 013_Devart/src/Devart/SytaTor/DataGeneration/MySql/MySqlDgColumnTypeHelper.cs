@@ -1,12 +1,14 @@
 using System;
+using System.Linq;
+using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.MySql
 {
 	/// <summary>
-	/// Stand-in for MySqlColumnTypeHelper (registered under this name) while the object model's MySqlColumnType,
-	/// which that class reads, is not in the program: answers from the DgColumnType the writer reads from
-	/// information_schema.
+	/// The MySQL column-type knowledge the generators and options ask for, from the DgColumnType the writer reads
+	/// from information_schema (its NativeType is the MySqlColumnType). MySqlColumnTypeHelper, the fuller copy, waits
+	/// for the rest of the object model.
 	/// </summary>
 	internal class MySqlDgColumnTypeHelper : IDgColumnTypeHelper
 	{
@@ -57,12 +59,12 @@ namespace Devart.SytaTor.DataGeneration.MySql
 		}
 
 		/// <summary>
-		/// The members of an ENUM or SET column, from its column type text.
+		/// The members of an ENUM or SET column, from its MySqlColumnType.
 		/// </summary>
 		public string[] GetEnumValues(DgColumnType columnType)
 		{
 			if (string.Equals(columnType.Name, "ENUM", StringComparison.OrdinalIgnoreCase) || string.Equals(columnType.Name, "SET", StringComparison.OrdinalIgnoreCase))
-				return MySqlDgDataWriter.GetEnumValues(columnType.NativeType as string);
+				return ((MySqlColumnType)columnType.NativeType).Values.ToArray();
 			throw new InvalidOperationException("The type of column is not ENUM or SET.");
 		}
 	}
