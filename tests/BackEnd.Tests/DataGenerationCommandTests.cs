@@ -59,7 +59,8 @@ namespace BackEnd.Tests
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
 			Execute("CREATE TABLE " + Database + ".people (id INT AUTO_INCREMENT PRIMARY KEY, age TINYINT UNSIGNED NOT NULL, score SMALLINT, name VARCHAR(12) NOT NULL, "
-				+ "visits INT NOT NULL, born DATE NOT NULL, price DECIMAL(6,2) NOT NULL, size ENUM('S','M','L') NOT NULL)");
+				+ "visits INT NOT NULL, born DATE NOT NULL, price DECIMAL(6,2) NOT NULL, size ENUM('S','M','L') NOT NULL, "
+				+ "big BIGINT UNSIGNED NOT NULL, at TIME(2) NOT NULL, yr YEAR NOT NULL)");
 			string project = Project(new DgDocumentTable { Name = "people", RowCount = 250 });
 			try
 			{
@@ -68,7 +69,8 @@ namespace BackEnd.Tests
 				Assert.Equal(250L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people")));
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE age > 255 OR CHAR_LENGTH(name) NOT BETWEEN 1 AND 12")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE score IS NULL")) > 0);
-				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE born NOT BETWEEN '1000-01-01' AND '9999-12-31' OR ABS(price) > 9999.99 OR size NOT IN ('S','M','L')")));
+				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE born NOT BETWEEN '1000-01-01' AND '9999-12-31' OR ABS(price) > 9999.99 OR size NOT IN ('S','M','L') "
+					+ "OR at NOT BETWEEN '00:00:00' AND '23:59:59.99' OR yr NOT BETWEEN 1901 AND 2155")));
 				// Each member and many days, prices and numbers come up.
 				Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT size) FROM " + Database + ".people")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT born) + COUNT(DISTINCT price) + COUNT(DISTINCT visits) FROM " + Database + ".people")) > 600);
@@ -114,7 +116,8 @@ namespace BackEnd.Tests
 			MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
 			// The pattern generator (priority 1) goes before the word generator (priority 0) for text columns.
 			Assert.Equal(typeof(MySqlStringRegularExpressionGenerator), registrator.FindGenerator("t", new DgColumn("name", new DgColumnType("varchar", 20))));
-			Assert.Equal(typeof(MySqlTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint") { Unsigned = true })));
+			Assert.Equal(typeof(MySqlTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint"))));
+			Assert.Equal(typeof(MySqlUnsignedTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint") { Unsigned = true })));
 			Assert.Null(registrator.FindGenerator("t", new DgColumn("shape", new DgColumnType("no_such_type"))));
 			Assert.Equal(typeof(MySqlSmallIntegerGenerator), registrator.FindGenerator(typeof(MySqlSmallIntegerGenerator).GUID));
 		}

@@ -17,6 +17,7 @@ namespace Devart.SytaTor.DataGeneration
 		public static string GeneratorDescriptionChar => "Fills character columns with random text of the given length.";
 		public static string ValidationMinCannotBeLessThanMinAllowed => "The minimum value cannot be less than {0}.";
 		public static string ValidationMinDateMustBeLessOrEqualToTheMaxDate => "The minimum date must be less than or equal to the maximum date.";
+		public static string ValidationMinTimeMustBeLessOrEqualToTheMaxTime => "The minimum time must be less than or equal to the maximum time.";
 		public static string ValidationMinXCannotBeLessThan => "The minimum X cannot be less than {0}.";
 		public static string ValidationMaxXCannotBeMoreThan => "The maximum X cannot be greater than {0}.";
 		public static string ValidationMinYCannotBeLessThan => "The minimum Y cannot be less than {0}.";

@@ -1,7 +1,7 @@
 namespace Devart.SytaTor.DataGeneration.Enums
 {
 	/// <summary>
-	/// How numeric values are drawn: Auto by the column's range, explicitly signed/unsigned, or as whole or fractional numbers.
+	/// How numeric values are drawn: Auto by the column's range, explicitly signed/unsigned, or as whole (of a width) or fractional numbers.
 	/// </summary>
 	public enum NumericalType
 	{
@@ -9,6 +9,7 @@ namespace Devart.SytaTor.DataGeneration.Enums
 		Signed,
 		Unsigned,
 		Integer,
+		Int16,
 		Float
 	}
 }

@@ -3,7 +3,6 @@ using Devart.Common;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
-using Devart.SytaTor.DataGeneration.GeneralGenerator;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Views;
 using Devart.SytaTor.Repository;

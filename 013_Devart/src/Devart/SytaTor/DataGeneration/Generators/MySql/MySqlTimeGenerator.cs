@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Devart.Data.Generators.Options;
-using Devart.SytaTor.DataGeneration.Core.Common;
 using Devart.SytaTor.DataGeneration.Core.Generators;
 using Devart.SytaTor.DataGeneration.Core.Settings;
 using Devart.SytaTor.DataGeneration.Generators.Base;
