@@ -185,6 +185,17 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void BytesAndGuidsFitTheirColumns ()
+		{
+			BinaryGeneratorOptions options = new BinaryGeneratorOptions(new DgColumn("b", new DgColumnType("VARBINARY", 6)), new DgSettings { NullsPercentage = 0 });
+			Assert.All(Take(new BinaryGenerator(options), 300), v => Assert.InRange(((byte[])v).Length, 1, 6));
+			VarbinaryMaxGeneratorOptions blob = new VarbinaryMaxGeneratorOptions(new DgColumn("b", new DgColumnType("BLOB")), new DgSettings());
+			Assert.Equal(1024, blob.MaxLength);
+			Assert.All(Take(new UniqueidentifierGenerator(new StringGeneratorOptions(new DgColumn("u", new DgColumnType("UUID")), new DgSettings { NullsPercentage = 0 })), 100),
+				v => Assert.Matches("^[0-9a-f]{8}-[0-9a-f]{4}-4[0-9a-f]{3}-[89ab][0-9a-f]{3}-[0-9a-f]{12}$", (string)v));
+		}
+
+		[Fact]
 		public void CheckDigitsFollowTheirSchemes ()
 		{
 			Assert.Equal(1, EAN13Generator.CheckDigit("400638133393"));

@@ -1,5 +1,4 @@
 using System;
-using Devart.SytaTor.DataGeneration.GeneralGenerator;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Generators;

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
-using Devart.SytaTor.DataGeneration.MySql.Views;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor.DataGeneration.Views;
 
