@@ -238,6 +238,9 @@ namespace BackEnd.Tests
 			DgDocument document = new DgDocument { Connection = "Server=localhost", Database = "shop" };
 			document.Tables.Add(new DgDocumentTable { Name = "people", RowCount = 25 });
 			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "age", DataType = "tinyint unsigned", Generator = typeof(MySqlTinyIntegerGenerator).GUID.ToString(), Options = options });
+			MySqlEnumGeneratorOptions sizes = new MySqlEnumGeneratorOptions { Values = new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(new EnumItem { Name = "S", Checked = true }, 10) } };
+			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "size", Generator = typeof(MySqlEnumGenerator).GUID.ToString(), Options = sizes });
+			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "born", Options = new MySqlDateGeneratorOptions { MinDate = new DateTime(2001, 2, 3) } });
 
 			StringWriter text = new StringWriter();
 			document.Save(text);
@@ -246,7 +249,11 @@ namespace BackEnd.Tests
 			Assert.Equal("shop", loaded.Database);
 			DgDocumentTable table = Assert.Single(loaded.Tables);
 			Assert.Equal(25, table.RowCount);
-			MySqlTinyIntegerGeneratorOptions loadedOptions = Assert.IsType<MySqlTinyIntegerGeneratorOptions>(Assert.Single(table.Columns).Options);
+			MySqlTinyIntegerGeneratorOptions loadedOptions = Assert.IsType<MySqlTinyIntegerGeneratorOptions>(table.Columns[0].Options);
+			WeightedListItem size = Assert.Single(Assert.IsType<MySqlEnumGeneratorOptions>(table.Columns[1].Options).Values);
+			Assert.Equal(10, size.Weight);
+			Assert.Equal("S", Assert.IsType<EnumItem>(size.Value).Name);
+			Assert.Equal(new DateTime(2001, 2, 3), Assert.IsType<MySqlDateGeneratorOptions>(table.Columns[2].Options).MinDate);
 			Assert.Equal((short)3, loadedOptions.MinValue);
 			Assert.Equal((short)9, loadedOptions.MaxValue);
 			Assert.Equal(5, loadedOptions.NullsPercentage);
