@@ -5,6 +5,7 @@ using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.MySql;
 using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.Utils.ConsoleMode;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -99,6 +100,25 @@ namespace BackEnd.Tests
 			{
 				File.Delete(project);
 				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void BadPasswordEndsWithTheServersRefusal ()
+		{
+			if (ConnectionString == null)
+				return;
+			string connection = new MySqlConnectionStringBuilder(ConnectionString) { Password = "not-the-password" }.ConnectionString;
+			string project = Project(new DgDocumentTable { Name = "people", RowCount = 5 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + connection);
+				Assert.Equal(CommandLineExitCodes.ServerConnectionFail, run.ExitCode);
+				Assert.Contains("Access denied", run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(project);
 			}
 		}
 
