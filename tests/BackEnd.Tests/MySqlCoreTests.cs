@@ -9,6 +9,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.MySql;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -73,6 +74,8 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
+			// The column readers parse types with the MySQL provider's Script mapper, which the shell registers.
+			ShellHost.Start("Ent");
 			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
 			{
 				foreach (string statement in new[]
@@ -101,7 +104,7 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "id", "name" }, columns.Select(c => c.Name));
 					Assert.False(columns[0].Nullable);
 					Assert.True(columns[1].Nullable);
-					Assert.Equal("varchar(40)", columns[1].DataType.Name);
+					Assert.Equal("varchar(40)", ((MySqlDataTypeModel)columns[1].DataType.Object).Definition);
 					IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "named");
 					Assert.Equal(new[] { "id", "name" }, view.Members.Select(m => m.Name));
 					Assert.NotNull(database.Members.GetMember(DbObjectType.Procedure, "clear_orders"));
@@ -217,12 +220,16 @@ namespace BackEnd.Tests
 
 			public void FillReaders(IServerReaderContext context)
 			{
-				ObjectsReader tables = new ObjectsReader("Tables", "SELECT table_name AS name FROM information_schema.tables WHERE table_type = 'BASE TABLE' AND table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlTableModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
-				ObjectsReader views = new ObjectsReader("Views", "SELECT table_name AS name FROM information_schema.views WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlViewModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
-				context.AddReader(new ColumnsReader(DbObjectType.Table, tables.Name));
+				TablesServerDbObjectProvider tables = new TablesServerDbObjectProvider();
+				UV.ViewsReader views = new UV.ViewsReader();
+				UV.ColumnsReaderBase tableColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
+				tableColumns.AddDependency(tables.Name);
+				UV.ColumnsReaderBase viewColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);
+				viewColumns.AddDependency(views.Name);
+				context.AddReader(tableColumns);
 				context.AddReader(tables);
 				context.AddReader(views);
-				context.AddReader(new ColumnsReader(DbObjectType.View, views.Name));
+				context.AddReader(viewColumns);
 				context.AddReader(new ObjectsReader("Routines", "SELECT routine_name AS name, routine_type FROM information_schema.routines WHERE routine_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY routine_name", (c, r) => r.GetString(1) == "PROCEDURE"
 					? (IDbObjectModel)new MySqlProcedureModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)
 					: new MySqlFunctionModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)));
@@ -258,46 +265,6 @@ namespace BackEnd.Tests
 				if (tableColumn != null)
 					ReadAndAddReference(model, DbObjectType.Table, DbObjectReferenceType.Normal, reader, tableColumn);
 				AddModel(model);
-			}
-		}
-
-		private class ColumnsReader : ServerReaderBase
-		{
-			private readonly DbObjectType parentType;
-			private IDescribeModelCollection parents;
-			private int position;
-
-			public ColumnsReader(DbObjectType parentType, string parentReader)
-				: base("Columns of " + parentType)
-			{
-				this.parentType = parentType;
-				AddDependency(parentReader);
-			}
-
-			public override string GetQuery(string database)
-			{
-				return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT table_name, column_name, column_type, is_nullable FROM information_schema.columns WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name, ordinal_position", ServerInfo), database.Replace("'", "''"));
-			}
-
-			public override void BeforeFetch()
-			{
-				base.BeforeFetch();
-				parents = Context.GetCollection(this, parentType);
-				position = 0;
-			}
-
-			public override void Read(IDataReader reader)
-			{
-				IDbObjectModel parent = FindModelByName(parents, GetValue<string>(reader, "table_name"), ref position);
-				if (parent == null)
-					return;
-				MySqlColumnModel column = new MySqlColumnModel(new ObjectModelName(Context.NameConverter, GetValue<string>(reader, "column_name")), ParentLocation);
-				column.Nullable = GetValue<string>(reader, "is_nullable") == "YES";
-				column.DataType = new DbObjectReference { Name = GetValue<string>(reader, "column_type"), ObjectType = DbObjectType.DataType };
-				column.RootUID = parent.RootUID;
-				column.ParentUID = parent.UID;
-				column.Parent = GetReference(parent.Name, parent.Type);
-				AddModel(column, parentType);
 			}
 		}
 	}
