@@ -23,6 +23,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
+				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 			};
 		}
 	}

@@ -28,5 +28,22 @@ namespace Devart.SytaTor.Compare.MySql
 		}
 
 		public IIocContainer Container { get; }
+
+		/// <summary>
+		/// With no target, the script of the source: its create script, the server's SHOW CREATE text.
+		/// </summary>
+		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options)
+		{
+			if (target != null)
+			{
+				throw new System.NotSupportedException("Scripts between two single objects are written by a schema comparison.");
+			}
+			return source.GetDdlText(options);
+		}
+
+		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeDependent, bool useTransaction, bool includeComments)
+		{
+			return GetAlterScript(source, target, options);
+		}
 	}
 }
