@@ -10,6 +10,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
