@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Devart.SytaTor.DataGeneration.Extentions
 {
-	public static class ListExtensions
+	public static class ShuffleExtensions
 	{
 		/// <summary>
 		/// Puts the items in random order (Fisher-Yates) drawn from the given Random, so one seed gives one order.
