@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Devart.Common;
 using Devart.Shell;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor.DataGeneration.Options;
