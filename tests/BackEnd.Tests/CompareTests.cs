@@ -280,6 +280,50 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void ScriptsFolderIsWrittenFromADatabaseAndBuildsOne()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_folder");
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
+				"CREATE VIEW " + SourceDb + ".tv AS SELECT v FROM " + SourceDb + ".t",
+				"CREATE PROCEDURE " + SourceDb + ".p() BEGIN SELECT 1; SELECT 2; END");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.True(File.Exists(Path.Combine(folder, "Tables", "t.sql")));
+				Assert.StartsWith("DELIMITER $$", File.ReadAllText(Path.Combine(folder, "Procedures", "p.sql")));
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder);
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("3 objects compared, 3 equal", run.Output);
+
+				File.WriteAllText(Path.Combine(folder, "Tables", "extra.sql"), "-- written by hand\nCREATE TABLE IF NOT EXISTS extra (\n  id int NOT NULL\n);\nINSERT INTO extra VALUES (1);\n");
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + folder, "/target:" + WithDatabase(TargetDb), "/sync");
+				Assert.Equal(0, run.ExitCode);
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb));
+				Assert.Contains("4 objects compared, 3 equal, 0 different, 0 only in the source, 1 only in the target.", run.Output);
+
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(TargetDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.StartsWith("CREATE TABLE `extra`", File.ReadAllText(Path.Combine(folder, "Tables", "extra.sql")));
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.Equal("INSERT INTO extra VALUES (1);", File.ReadAllText(Path.Combine(folder, "Tables", "extra.sql")).Trim());
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
 		private static IDataConnection StartEngineConnection()
 		{
 			StartEngine(out IDataConnection connection);

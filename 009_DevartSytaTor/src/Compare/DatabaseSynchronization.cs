@@ -104,6 +104,9 @@ namespace Devart.SytaTor.Compare
 			SynchronizeType type = GetOption("SynchronizeType", SynchronizeType.SaveToFile);
 			switch (type)
 			{
+				case SynchronizeType.ExecuteAgainstServer when TargetProvider is IScriptFolderMetadataProvider folder:
+					UpdateFolder(folder);
+					break;
 				case SynchronizeType.ExecuteAgainstServer:
 					IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
 					if (target == null)
@@ -124,6 +127,14 @@ namespace Devart.SytaTor.Compare
 			}
 			IsDone = true;
 			return script;
+		}
+
+		/// <summary>
+		/// Makes a scripts folder target like the source.
+		/// </summary>
+		protected virtual void UpdateFolder(IScriptFolderMetadataProvider folder)
+		{
+			throw new NotSupportedException("A scripts folder cannot be the target of this synchronization.");
 		}
 
 		public void Cancel()

@@ -67,6 +67,25 @@ namespace Devart.SytaTor.Compare
 			return ordered;
 		}
 
+		/// <summary>
+		/// Writes the file of each taken object of the source and deletes the file of each taken
+		/// object only the target has.
+		/// </summary>
+		protected override void UpdateFolder(IScriptFolderMetadataProvider folder)
+		{
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript))
+			{
+				if (obj.State == ComparisonState.Target)
+					folder.DeleteObject(obj.Target);
+				else
+				{
+					if (obj.Target != null)
+						folder.DeleteObject(obj.Target);
+					folder.WriteObject(obj.Source);
+				}
+			}
+		}
+
 		private static int Rank(string objectType)
 		{
 			int index = Array.IndexOf(CreateOrder, objectType);

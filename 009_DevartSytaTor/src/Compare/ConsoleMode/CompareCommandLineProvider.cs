@@ -11,7 +11,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 {
 	/// <summary>
 	/// The /schemacompare and /datacompare verbs: compares /source with /target (connection strings
-	/// naming their database) or the sides of a saved /compfile document, prints what differs,
+	/// naming their database, or for a schema comparison scripts folders) or the sides of a saved /compfile document, prints what differs,
 	/// writes a /report, and with /sync runs the synchronization script on the target or with
 	/// /syncfile saves it. Exit codes: 0 when the sides are equal or were synchronized, 100 when
 	/// differences stay, 40 when a server cannot be reached, 10 for a usage error.
@@ -57,8 +57,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 		{
 			return new Dictionary<string, string>
 			{
-				{ "source", "The source: a connection string with its Database." },
-				{ "target", "The target: a connection string with its Database." },
+				{ "source", "The source: a connection string with its Database, or a scripts folder." },
+				{ "target", "The target: a connection string with its Database, or a scripts folder." },
 				{ "compfile", "A comparison document whose sides and options are used." },
 				{ "password", "The password of the document's connections." },
 				{ "report", "The file the HTML report is written to." },
@@ -139,7 +139,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			{
 				throw new CommandLineException(ConnectionFailed, exception.Message);
 			}
-			catch (XmlSerializationException exception)
+			catch (Exception exception) when (exception is XmlSerializationException || exception is InvalidOperationException)
 			{
 				throw new CommandLineException(10, exception.Message);
 			}
@@ -197,8 +197,17 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			Output.WriteMessage("The report is written to " + renderer.ReportPath + ".");
 		}
 
-		private IDatabaseMetadataProvider CreateProvider(IIocContainer container, string connectionString)
+		/// <summary>
+		/// A value with no "=" in it is the path of a scripts folder.
+		/// </summary>
+		private IMetadataProvider CreateProvider(IIocContainer container, string connectionString)
 		{
+			if (connectionString.IndexOf('=') < 0)
+			{
+				IScriptFolderMetadataProvider folder = container.Resolve<IScriptFolderMetadataProvider>();
+				folder.FolderPath = Path.GetFullPath(connectionString);
+				return folder;
+			}
 			IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(providerId, connectionString).ConnectionSupport;
 			if (string.IsNullOrEmpty(connection.Database))
 				throw new CommandLineException(10, "The connection string names no database: " + connectionString);

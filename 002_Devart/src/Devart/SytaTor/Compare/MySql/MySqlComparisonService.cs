@@ -17,6 +17,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.RegisterInstance<IComparisonService>(this);
 			Container.Register<MySqlDmlGenerator, IDmlGenerator>();
 			Container.Register<MySqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
+			Container.Register<MySqlScriptsFolderMetadataProvider, IScriptFolderMetadataProvider>();
 			Container.Register<SchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();

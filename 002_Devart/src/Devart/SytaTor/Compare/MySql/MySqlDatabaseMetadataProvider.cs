@@ -121,7 +121,18 @@ namespace Devart.SytaTor.Compare.MySql
 				if (reader.Read())
 					text = Convert.ToString(reader.GetValue(column));
 			});
-			text = Definer.Replace(text ?? string.Empty, string.Empty).Replace(generator.QuoteIdentifier(SchemaName) + ".", string.Empty);
+			return CreateDefinition(objectType, name, text, SchemaName);
+		}
+
+		/// <summary>
+		/// The object's DDL without a DEFINER clause and without the schema's own name, and the
+		/// definition it is compared by (a table's without its next AUTO_INCREMENT value).
+		/// </summary>
+		internal static SchemaObjectDefinition CreateDefinition(string objectType, string name, string text, string schemaName)
+		{
+			text = Definer.Replace(text ?? string.Empty, string.Empty).Trim();
+			if (!string.IsNullOrEmpty(schemaName))
+				text = text.Replace(new MySqlDmlGenerator().QuoteIdentifier(schemaName) + ".", string.Empty);
 			string definition = objectType == "Table" ? AutoIncrement.Replace(text, string.Empty) : text;
 			return new SchemaObjectDefinition(objectType, name, text, definition.Trim());
 		}

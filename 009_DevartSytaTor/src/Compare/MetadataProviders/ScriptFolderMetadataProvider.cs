@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare.MetadataProviders
+{
+	/// <summary>
+	/// Reads every .sql file under the folder (a missing folder is an empty one) and takes each
+	/// statement that creates an object; writes an object to "&lt;Kind&gt;s\&lt;name&gt;.sql", ahead of the other
+	/// statements a file there holds. How statements
+	/// are split, and which object a statement makes, the server type says.
+	/// </summary>
+	public abstract class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
+	{
+		private readonly Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+		protected ScriptFolderMetadataProvider(IIocContainer container)
+		{
+			Container = container;
+		}
+
+		protected IIocContainer Container { get; }
+
+		public StorageTypes Type
+		{
+			get { return StorageTypes.ScriptsFolder; }
+		}
+
+		public string FolderPath { get; set; }
+
+		public string SchemaName { get; set; }
+
+		public abstract IServerInformation ServerInformation { get; }
+
+		public abstract void SetServerInformation(IServerInformation serverInformation);
+
+		public void Open()
+		{
+			if (string.IsNullOrEmpty(FolderPath))
+				throw new InvalidOperationException("The scripts folder is not named.");
+		}
+
+		public IList<SchemaObjectDefinition> GetObjects()
+		{
+			Open();
+			files.Clear();
+			List<SchemaObjectDefinition> objects = new List<SchemaObjectDefinition>();
+			if (!Directory.Exists(FolderPath))
+				return objects;
+			foreach (string file in Directory.GetFiles(FolderPath, "*.sql", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+			{
+				foreach (string statement in SplitStatements(File.ReadAllText(file)))
+				{
+					SchemaObjectDefinition definition = ReadStatement(statement);
+					if (definition == null)
+						continue;
+					objects.Add(definition);
+					files[Key(definition)] = file;
+				}
+			}
+			return objects;
+		}
+
+		public void WriteObject(SchemaObjectDefinition definition)
+		{
+			Open();
+			DeleteObject(definition);
+			string file = Path.Combine(FolderPath, definition.ObjectType + "s", SafeFileName(definition.Name) + ".sql");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			IEnumerable<string> others = File.Exists(file) ? SplitStatements(File.ReadAllText(file)) : Enumerable.Empty<string>();
+			File.WriteAllText(file, FormatStatements(new[] { definition.Text }.Concat(others)), new UTF8Encoding(false));
+			files[Key(definition)] = file;
+		}
+
+		public void DeleteObject(SchemaObjectDefinition definition)
+		{
+			if (!files.TryGetValue(Key(definition), out string file))
+				return;
+			files.Remove(Key(definition));
+			if (!File.Exists(file))
+				return;
+			List<string> others = SplitStatements(File.ReadAllText(file)).Where(s => !IsStatementOf(s, definition)).ToList();
+			if (others.Count == 0)
+				File.Delete(file);
+			else
+				File.WriteAllText(file, FormatStatements(others), new UTF8Encoding(false));
+		}
+
+		private bool IsStatementOf(string statement, SchemaObjectDefinition definition)
+		{
+			SchemaObjectDefinition read = ReadStatement(statement);
+			return read != null && Key(read) == Key(definition);
+		}
+
+		private static string Key(SchemaObjectDefinition definition)
+		{
+			return definition.ObjectType + "\u0001" + definition.Name;
+		}
+
+		private static string SafeFileName(string name)
+		{
+			return string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+		}
+
+		/// <summary>
+		/// The statements of a script, without their delimiters.
+		/// </summary>
+		protected abstract IList<string> SplitStatements(string script);
+
+		/// <summary>
+		/// The object a statement creates, or null for any other statement.
+		/// </summary>
+		protected abstract SchemaObjectDefinition ReadStatement(string statement);
+
+		protected abstract string FormatStatements(IEnumerable<string> statements);
+	}
+}
