@@ -229,6 +229,7 @@ namespace BackEnd.Tests
 				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/syncfile:" + script);
 				Assert.Equal(CompareCommandLineProvider.DifferencesFound, run.ExitCode);
 				Assert.Contains("2 objects compared, 0 equal, 1 different, 0 only in the source, 1 only in the target.", run.Output);
+				Assert.Contains("Only in target  Table      old", run.Output);
 				Assert.Contains("<td>Table</td><td>old</td><td>Only in target</td>", File.ReadAllText(report));
 				Assert.Contains("ALTER TABLE `a` ADD COLUMN `v` varchar(10) DEFAULT NULL AFTER `id`;", File.ReadAllText(script));
 

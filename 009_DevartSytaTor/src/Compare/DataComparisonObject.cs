@@ -105,7 +105,7 @@ namespace Devart.SytaTor.Compare
 
 		public override string ToString()
 		{
-			return Name + ": " + State;
+			return Name + ": " + CompareUtils.GetComparisonStateName(State);
 		}
 
 		private void CompareRecords()

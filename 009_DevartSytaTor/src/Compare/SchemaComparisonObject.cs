@@ -80,7 +80,7 @@ namespace Devart.SytaTor.Compare
 
 		public override string ToString()
 		{
-			return GetObjectFullName() + ": " + State;
+			return GetObjectFullName() + ": " + CompareUtils.GetComparisonStateName(State);
 		}
 	}
 }

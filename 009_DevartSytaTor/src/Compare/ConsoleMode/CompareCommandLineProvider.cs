@@ -145,7 +145,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			}
 			List<IComparisonObject> different = comparison.Result.ComparisonObjects.Where(o => o.State != ComparisonState.Equal).ToList();
 			foreach (IComparisonObject obj in different)
-				Output.WriteMessage(string.Format("{0,-12} {1,-10} {2}", obj.State, obj.ObjectType, obj.Name) + Details(obj));
+				Output.WriteMessage(string.Format("{0,-15} {1,-10} {2}", CompareUtils.GetComparisonStateName(obj.State), obj.ObjectType, obj.Name) + Details(obj));
 			Output.WriteMessage(string.Format("{0} objects compared, {1} equal, {2} different, {3} only in the source, {4} only in the target.",
 				comparison.Result.ComparisonObjects.Count, Count(comparison, ComparisonState.Equal), Count(comparison, ComparisonState.Different), Count(comparison, ComparisonState.Source), Count(comparison, ComparisonState.Target)));
 

@@ -37,7 +37,7 @@ namespace Devart.SytaTor.Compare.Report
 			html.AppendLine("<table><tr><th>Table</th><th>State</th><th>Equal</th><th>Different</th><th>Only in source</th><th>Only in target</th></tr>");
 			foreach (DataComparisonObject table in comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Where(t => options.IncludeIdenticalObjects || t.State != ComparisonState.Equal))
 			{
-				html.AppendLine("<tr><td>" + Encode(table.Name) + "</td><td>" + table.State + "</td><td>" + table.GetRecordsCount(ComparisonState.Equal) + "</td><td>" + table.GetRecordsCount(ComparisonState.Different)
+				html.AppendLine("<tr><td>" + Encode(table.Name) + "</td><td>" + CompareUtils.GetComparisonStateName(table.State) + "</td><td>" + table.GetRecordsCount(ComparisonState.Equal) + "</td><td>" + table.GetRecordsCount(ComparisonState.Different)
 					+ "</td><td>" + table.GetRecordsCount(ComparisonState.Source) + "</td><td>" + table.GetRecordsCount(ComparisonState.Target) + "</td></tr>");
 			}
 			html.AppendLine("</table>");

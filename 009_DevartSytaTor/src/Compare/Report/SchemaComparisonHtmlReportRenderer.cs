@@ -40,14 +40,14 @@ namespace Devart.SytaTor.Compare.Report
 			html.AppendLine("<p>Source: " + Encode(Side(comparison.SourceProvider)) + "<br>Target: " + Encode(Side(comparison.TargetProvider)) + "<br>Date: " + Encode(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")) + "</p>");
 			html.AppendLine("<h2>Summary</h2><table><tr><th>State</th><th>Objects</th></tr>");
 			foreach (ComparisonState state in new[] { ComparisonState.Source, ComparisonState.Different, ComparisonState.Target, ComparisonState.Equal })
-				html.AppendLine("<tr><td>" + StateName(state) + "</td><td>" + comparison.Result.ComparisonObjects.Count(o => o.State == state) + "</td></tr>");
+				html.AppendLine("<tr><td>" + CompareUtils.GetComparisonStateName(state) + "</td><td>" + comparison.Result.ComparisonObjects.Count(o => o.State == state) + "</td></tr>");
 			html.AppendLine("</table>");
 			html.AppendLine("<h2>Objects</h2><table><tr><th>Type</th><th>Name</th><th>State</th><th>Source</th><th>Target</th></tr>");
 			foreach (IComparisonObject obj in comparison.Result.ComparisonObjects.Where(o => options.IncludeIdenticalObjects || o.State != ComparisonState.Equal).OrderBy(o => o.State).ThenBy(o => o.ObjectType).ThenBy(o => o.Name))
 			{
 				ISchemaComparisonObject schemaObject = obj as ISchemaComparisonObject;
 				bool showText = obj.State == ComparisonState.Different;
-				html.Append("<tr><td>" + Encode(obj.ObjectType) + "</td><td>" + Encode(obj.Name) + "</td><td>" + StateName(obj.State) + "</td>");
+				html.Append("<tr><td>" + Encode(obj.ObjectType) + "</td><td>" + Encode(obj.Name) + "</td><td>" + CompareUtils.GetComparisonStateName(obj.State) + "</td>");
 				html.Append("<td>" + (showText ? "<pre>" + Encode(schemaObject?.SourceText) + "</pre>" : string.Empty) + "</td>");
 				html.AppendLine("<td>" + (showText ? "<pre>" + Encode(schemaObject?.TargetText) + "</pre>" : string.Empty) + "</td></tr>");
 			}
@@ -64,23 +64,6 @@ namespace Devart.SytaTor.Compare.Report
 				return string.Empty;
 			string server = (provider as IDatabaseMetadataProvider)?.ConnectionSupport?.ServerIdentity;
 			return string.IsNullOrEmpty(server) ? provider.SchemaName : provider.SchemaName + " (" + server + ")";
-		}
-
-		private static string StateName(ComparisonState state)
-		{
-			switch (state)
-			{
-				case ComparisonState.Source:
-					return "Only in source";
-				case ComparisonState.Target:
-					return "Only in target";
-				case ComparisonState.Different:
-					return "Different";
-				case ComparisonState.Equal:
-					return "Equal";
-				default:
-					return state.ToString();
-			}
 		}
 
 		private static string Encode(string text)
