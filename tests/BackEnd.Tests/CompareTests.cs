@@ -325,6 +325,36 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void ScriptsFolderVerbWritesObjectsAndRows()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_verbfolder");
+			Directory.CreateDirectory(Path.Combine(folder, "Tables"));
+			File.WriteAllText(Path.Combine(folder, "Tables", "stale.sql"), "CREATE TABLE stale (id INT);");
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "CREATE DATABASE " + SourceDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
+				"INSERT INTO " + SourceDb + ".t VALUES (1, 'x''y')");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata");
+				Assert.Equal(0, run.ExitCode);
+				Assert.False(File.Exists(Path.Combine(folder, "Tables", "stale.sql")));
+				Assert.StartsWith("CREATE TABLE `t`", File.ReadAllText(Path.Combine(folder, "Tables", "t.sql")));
+				Assert.Equal("INSERT INTO `t` (`id`, `v`) VALUES (1, 'x\\'y');", File.ReadAllText(Path.Combine(folder, "Data", "t.sql")).Trim());
+
+				run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb);
+				Assert.Equal(10, run.ExitCode);
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb);
+			}
+		}
+
 		private static IDataConnection StartEngineConnection()
 		{
 			StartEngine(out IDataConnection connection);
