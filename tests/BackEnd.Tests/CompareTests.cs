@@ -362,6 +362,42 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ObjectScriptAltersTheTargetIntoTheSource()
+		{
+			IComparisonService service = new MySqlComparisonService();
+			DdlObject target = new DdlObject("CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB AUTO_INCREMENT=3");
+			DdlObject source = new DdlObject("CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `v` text DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB AUTO_INCREMENT=7");
+			Assert.Equal(source.Ddl, service.GetAlterScript(source, null, null));
+			Assert.Equal("ALTER TABLE `t` ADD COLUMN `v` text DEFAULT NULL AFTER `id`;" + Environment.NewLine, service.GetAlterScript(source, target, null));
+			Assert.Equal(string.Empty, service.GetAlterScript(target, new DdlObject(target.Ddl.Replace("=3", "=9")), null));
+		}
+
+		/// <summary>
+		/// A table of the "db" schema known by its DDL alone.
+		/// </summary>
+		private class DdlObject : IDbObject
+		{
+			public DdlObject(string ddl)
+			{
+				Ddl = ddl;
+			}
+
+			public string Ddl { get; }
+			public string Name => "t";
+			public string Owner => null;
+			public string SchemaName => "db";
+			public string ObjectType => "TABLE";
+			public string FullName => "db.t";
+			public IDbObject OwnerObject => null;
+			public IDataConnectionSupport ConnectionSupport => null;
+			public string GetObjectId() => FullName;
+			public void Describe(bool force) { }
+			public void Describe(bool force, object options) { }
+			public string[] GetPath() => new[] { SchemaName, Name };
+			public string GetDdlText(object options) => Ddl;
+		}
+
+		[Fact]
 		public void RowsAreMatchedByKey()
 		{
 			TableRecords source = new TableRecords("t", new[] { "k1", "k2", "v" }, new[] { "k1", "k2" });

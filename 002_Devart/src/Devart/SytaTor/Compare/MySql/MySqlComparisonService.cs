@@ -29,5 +29,32 @@ namespace Devart.SytaTor.Compare.MySql
 		}
 
 		public IIocContainer Container { get; }
+
+		/// <summary>
+		/// With no target, the script of the source: its create script, the server's SHOW CREATE text.
+		/// With a target, the statements that turn the target into the source as a schema
+		/// synchronization writes them (an ALTER TABLE for a table); empty when the two are equal.
+		/// </summary>
+		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options)
+		{
+			if (target == null)
+			{
+				return source.GetDdlText(options);
+			}
+			string objectType = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase((source.ObjectType ?? string.Empty).ToLowerInvariant());
+			SchemaObjectDefinition from = MySqlDatabaseMetadataProvider.CreateDefinition(objectType, target.Name, target.GetDdlText(options), target.SchemaName);
+			SchemaObjectDefinition to = MySqlDatabaseMetadataProvider.CreateDefinition(objectType, source.Name, source.GetDdlText(options), source.SchemaName);
+			if (from.Definition == to.Definition)
+			{
+				return string.Empty;
+			}
+			MySqlDmlGenerator generator = new MySqlDmlGenerator();
+			return generator.FormatScript(generator.GetAlterStatements(to, from));
+		}
+
+		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeDependent, bool useTransaction, bool includeComments)
+		{
+			return GetAlterScript(source, target, options);
+		}
 	}
 }
