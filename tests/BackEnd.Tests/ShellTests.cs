@@ -14,9 +14,9 @@ namespace BackEnd.Tests
 		}
 
 		[Theory]
-		[InlineData("Ent", 39, true)]
-		[InlineData("Ru", 39, true)]
-		[InlineData("Pro", 29, false)]
+		[InlineData("Ent", 37, true)]
+		[InlineData("Ru", 37, true)]
+		[InlineData("Pro", 27, false)]
 		public void EditionTurnsOnItsFeatures (string edition, int count, bool documenter)
 		{
 			ShellHost.Run run = ShellHost.Start(edition);

@@ -11,10 +11,8 @@ namespace Features
 			features.AddFeature("CommonServicesModule");
 			features.AddFeature("Provider");
 			features.AddFeature("ComparerScriptsFolder");
-			features.AddFeature("SchemaComparer");
 			features.AddFeature("SchemaComparerCmd");
 			features.AddFeature("VersionedFolder");
-			features.AddFeature("DataComparer");
 			features.AddFeature("DataComparerCommandLine");
 			features.AddFeature("DatabaseExplorer");
 			features.AddFeature("SummaryWindow");
@@ -68,9 +66,7 @@ namespace Features
 			features.AddFeature("TextEditorAdvancedFontsColors");
 			features.AddFeature("CommonServicesModule");
 			features.AddFeature("Provider");
-			features.AddFeature("SchemaComparer");
 			features.AddFeature("SchemaComparerCmd");
-			features.AddFeature("DataComparer");
 			features.AddFeature("DataComparerCommandLine");
 			features.AddFeature("SchemaTools");
 			features.AddFeature("SchemaToolsCmd");
