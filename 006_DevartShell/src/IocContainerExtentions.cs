@@ -13,8 +13,10 @@ namespace Devart.Shell
 		{
 			if (arguments == null || arguments.Length == 0)
 				return container.Resolve<T>();
-			// A registered service is built as its registered implementation.
-			Type type = (container as IocContainer)?.GetImplementation(typeof(T), null) ?? typeof(T);
+			// The program's container builds a registered service as its registered implementation.
+			if (container is IocContainer iocContainer)
+				return iocContainer.Resolve<T>(arguments);
+			Type type = typeof(T);
 			var constructor = type.GetConstructors()
 				.OrderByDescending(c => c.GetParameters().Length)
 				.FirstOrDefault(c => c.GetParameters().Length >= arguments.Length

@@ -17,6 +17,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.RegisterInstance<IComparisonService>(this);
 			Container.Register<MySqlDmlGenerator, IDmlGenerator>();
 			Container.Register<MySqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
+			Container.Register<MySqlScriptsFolderMetadataProvider, IScriptFolderMetadataProvider>();
 			Container.Register<SchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();
@@ -31,14 +32,24 @@ namespace Devart.SytaTor.Compare.MySql
 
 		/// <summary>
 		/// With no target, the script of the source: its create script, the server's SHOW CREATE text.
+		/// With a target, the statements that turn the target into the source as a schema
+		/// synchronization writes them (an ALTER TABLE for a table); empty when the two are equal.
 		/// </summary>
 		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options)
 		{
-			if (target != null)
+			if (target == null)
 			{
-				throw new System.NotSupportedException("Scripts between two single objects are written by a schema comparison.");
+				return source.GetDdlText(options);
 			}
-			return source.GetDdlText(options);
+			string objectType = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase((source.ObjectType ?? string.Empty).ToLowerInvariant());
+			SchemaObjectDefinition from = MySqlDatabaseMetadataProvider.CreateDefinition(objectType, target.Name, target.GetDdlText(options), target.SchemaName);
+			SchemaObjectDefinition to = MySqlDatabaseMetadataProvider.CreateDefinition(objectType, source.Name, source.GetDdlText(options), source.SchemaName);
+			if (from.Definition == to.Definition)
+			{
+				return string.Empty;
+			}
+			MySqlDmlGenerator generator = new MySqlDmlGenerator();
+			return generator.FormatScript(generator.GetAlterStatements(to, from));
 		}
 
 		public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeDependent, bool useTransaction, bool includeComments)
