@@ -61,7 +61,8 @@ namespace BackEnd.Tests
 			Execute("CREATE DATABASE " + Database);
 			Execute("CREATE TABLE " + Database + ".people (id INT AUTO_INCREMENT PRIMARY KEY, age TINYINT UNSIGNED NOT NULL, score SMALLINT, name VARCHAR(12) NOT NULL, "
 				+ "visits INT NOT NULL, born DATE NOT NULL, price DECIMAL(6,2) NOT NULL, size ENUM('S','M','L') NOT NULL, "
-				+ "big BIGINT UNSIGNED NOT NULL, at TIME(2) NOT NULL, yr YEAR NOT NULL, doc JSON NOT NULL)");
+				+ "big BIGINT UNSIGNED NOT NULL, at TIME(2) NOT NULL, yr YEAR NOT NULL, doc JSON NOT NULL, "
+				+ "seen DATETIME(3) NOT NULL, stamp TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP, ratio DOUBLE NOT NULL)");
 			string project = Project(new DgDocumentTable { Name = "people", RowCount = 250 });
 			try
 			{
@@ -71,7 +72,8 @@ namespace BackEnd.Tests
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE age > 255 OR CHAR_LENGTH(name) NOT BETWEEN 1 AND 12")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE score IS NULL")) > 0);
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE born NOT BETWEEN '1000-01-01' AND '9999-12-31' OR ABS(price) > 9999.99 OR size NOT IN ('S','M','L') "
-					+ "OR at NOT BETWEEN '00:00:00' AND '23:59:59.99' OR yr NOT BETWEEN 1901 AND 2155 OR NOT JSON_VALID(doc)")));
+					+ "OR at NOT BETWEEN '00:00:00' AND '23:59:59.99' OR yr NOT BETWEEN 1901 AND 2155 OR NOT JSON_VALID(doc) "
+					+ "OR seen < '1000-01-01' OR stamp NOT BETWEEN '1971-01-01' AND '2038-01-19'")));
 				// Each member and many days, prices and numbers come up.
 				Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT size) FROM " + Database + ".people")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT born) + COUNT(DISTINCT price) + COUNT(DISTINCT visits) FROM " + Database + ".people")) > 600);
