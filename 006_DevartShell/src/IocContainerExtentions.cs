@@ -13,9 +13,9 @@ namespace Devart.Shell
 		{
 			if (arguments == null || arguments.Length == 0)
 				return container.Resolve<T>();
-			// A registered service is built by the container from its registered implementation.
-			if (container.IsRegistered<T>() || arguments[0] is string name && container.IsRegistered<T>(name))
-				return container.Resolve<T>(arguments);
+			// The program's container builds a registered service as its registered implementation.
+			if (container is IocContainer iocContainer)
+				return iocContainer.Resolve<T>(arguments);
 			Type type = typeof(T);
 			var constructor = type.GetConstructors()
 				.OrderByDescending(c => c.GetParameters().Length)

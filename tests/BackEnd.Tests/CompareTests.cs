@@ -229,6 +229,7 @@ namespace BackEnd.Tests
 				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/syncfile:" + script);
 				Assert.Equal(CompareCommandLineProvider.DifferencesFound, run.ExitCode);
 				Assert.Contains("2 objects compared, 0 equal, 1 different, 0 only in the source, 1 only in the target.", run.Output);
+				Assert.Contains("Only in target  Table      old", run.Output);
 				Assert.Contains("<td>Table</td><td>old</td><td>Only in target</td>", File.ReadAllText(report));
 				Assert.Contains("ALTER TABLE `a` ADD COLUMN `v` varchar(10) DEFAULT NULL AFTER `id`;", File.ReadAllText(script));
 
@@ -280,10 +281,120 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void ScriptsFolderIsWrittenFromADatabaseAndBuildsOne()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_folder");
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
+				"CREATE VIEW " + SourceDb + ".tv AS SELECT v FROM " + SourceDb + ".t",
+				"CREATE PROCEDURE " + SourceDb + ".p() BEGIN SELECT 1; SELECT 2; END");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.True(File.Exists(Path.Combine(folder, "Tables", "t.sql")));
+				Assert.StartsWith("DELIMITER $$", File.ReadAllText(Path.Combine(folder, "Procedures", "p.sql")));
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder);
+				Assert.Equal(0, run.ExitCode);
+				Assert.Contains("3 objects compared, 3 equal", run.Output);
+
+				File.WriteAllText(Path.Combine(folder, "Tables", "extra.sql"), "-- written by hand\nCREATE TABLE IF NOT EXISTS extra (\n  id int NOT NULL\n);\nINSERT INTO extra VALUES (1);\n");
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + folder, "/target:" + WithDatabase(TargetDb), "/sync");
+				Assert.Equal(0, run.ExitCode);
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb));
+				Assert.Contains("4 objects compared, 3 equal, 0 different, 0 only in the source, 1 only in the target.", run.Output);
+
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(TargetDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.StartsWith("CREATE TABLE `extra`", File.ReadAllText(Path.Combine(folder, "Tables", "extra.sql")));
+				run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + folder, "/sync");
+				Assert.Equal(0, run.ExitCode);
+				Assert.Equal("INSERT INTO extra VALUES (1);", File.ReadAllText(Path.Combine(folder, "Tables", "extra.sql")).Trim());
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void ScriptsFolderVerbWritesObjectsAndRows()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_verbfolder");
+			Directory.CreateDirectory(Path.Combine(folder, "Tables"));
+			File.WriteAllText(Path.Combine(folder, "Tables", "stale.sql"), "CREATE TABLE stale (id INT);");
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "CREATE DATABASE " + SourceDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
+				"INSERT INTO " + SourceDb + ".t VALUES (1, 'x''y')");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata");
+				Assert.Equal(0, run.ExitCode);
+				Assert.False(File.Exists(Path.Combine(folder, "Tables", "stale.sql")));
+				Assert.StartsWith("CREATE TABLE `t`", File.ReadAllText(Path.Combine(folder, "Tables", "t.sql")));
+				Assert.Equal("INSERT INTO `t` (`id`, `v`) VALUES (1, 'x\\'y');", File.ReadAllText(Path.Combine(folder, "Data", "t.sql")).Trim());
+
+				run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb);
+				Assert.Equal(10, run.ExitCode);
+			}
+			finally
+			{
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb);
+			}
+		}
+
 		private static IDataConnection StartEngineConnection()
 		{
 			StartEngine(out IDataConnection connection);
 			return connection;
+		}
+
+		[Fact]
+		public void ObjectScriptAltersTheTargetIntoTheSource()
+		{
+			IComparisonService service = new MySqlComparisonService();
+			DdlObject target = new DdlObject("CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB AUTO_INCREMENT=3");
+			DdlObject source = new DdlObject("CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `v` text DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB AUTO_INCREMENT=7");
+			Assert.Equal(source.Ddl, service.GetAlterScript(source, null, null));
+			Assert.Equal("ALTER TABLE `t` ADD COLUMN `v` text DEFAULT NULL AFTER `id`;" + Environment.NewLine, service.GetAlterScript(source, target, null));
+			Assert.Equal(string.Empty, service.GetAlterScript(target, new DdlObject(target.Ddl.Replace("=3", "=9")), null));
+		}
+
+		/// <summary>
+		/// A table of the "db" schema known by its DDL alone.
+		/// </summary>
+		private class DdlObject : IDbObject
+		{
+			public DdlObject(string ddl)
+			{
+				Ddl = ddl;
+			}
+
+			public string Ddl { get; }
+			public string Name => "t";
+			public string Owner => null;
+			public string SchemaName => "db";
+			public string ObjectType => "TABLE";
+			public string FullName => "db.t";
+			public IDbObject OwnerObject => null;
+			public IDataConnectionSupport ConnectionSupport => null;
+			public string GetObjectId() => FullName;
+			public void Describe(bool force) { }
+			public void Describe(bool force, object options) { }
+			public string[] GetPath() => new[] { SchemaName, Name };
+			public string GetDdlText(object options) => Ddl;
 		}
 
 		[Fact]

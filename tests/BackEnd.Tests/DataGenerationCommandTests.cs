@@ -5,6 +5,7 @@ using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Generators.MySql;
 using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.Utils.ConsoleMode;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -58,7 +59,10 @@ namespace BackEnd.Tests
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".people (id INT AUTO_INCREMENT PRIMARY KEY, age TINYINT UNSIGNED NOT NULL, score SMALLINT, name VARCHAR(12) NOT NULL)");
+			Execute("CREATE TABLE " + Database + ".people (id INT AUTO_INCREMENT PRIMARY KEY, age TINYINT UNSIGNED NOT NULL, score SMALLINT, name VARCHAR(12) NOT NULL, "
+				+ "visits INT NOT NULL, born DATE NOT NULL, price DECIMAL(6,2) NOT NULL, size ENUM('S','M','L') NOT NULL, "
+				+ "big BIGINT UNSIGNED NOT NULL, at TIME(2) NOT NULL, yr YEAR NOT NULL, doc JSON NOT NULL, "
+				+ "seen DATETIME(3) NOT NULL, stamp TIMESTAMP NOT NULL DEFAULT CURRENT_TIMESTAMP, ratio DOUBLE NOT NULL)");
 			string project = Project(new DgDocumentTable { Name = "people", RowCount = 250 });
 			try
 			{
@@ -67,6 +71,12 @@ namespace BackEnd.Tests
 				Assert.Equal(250L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people")));
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE age > 255 OR CHAR_LENGTH(name) NOT BETWEEN 1 AND 12")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE score IS NULL")) > 0);
+				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE born NOT BETWEEN '1000-01-01' AND '9999-12-31' OR ABS(price) > 9999.99 OR size NOT IN ('S','M','L') "
+					+ "OR at NOT BETWEEN '00:00:00' AND '23:59:59.99' OR yr NOT BETWEEN 1901 AND 2155 OR NOT JSON_VALID(doc) "
+					+ "OR seen < '1000-01-01' OR stamp NOT BETWEEN '1971-01-01' AND '2038-01-19'")));
+				// Each member and many days, prices and numbers come up.
+				Assert.Equal(3L, Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT size) FROM " + Database + ".people")));
+				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT born) + COUNT(DISTINCT price) + COUNT(DISTINCT visits) FROM " + Database + ".people")) > 600);
 			}
 			finally
 			{
@@ -96,6 +106,25 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void BadPasswordEndsWithTheServersRefusal ()
+		{
+			if (ConnectionString == null)
+				return;
+			string connection = new MySqlConnectionStringBuilder(ConnectionString) { Password = "not-the-password" }.ConnectionString;
+			string project = Project(new DgDocumentTable { Name = "people", RowCount = 5 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + connection);
+				Assert.Equal(CommandLineExitCodes.ServerConnectionFail, run.ExitCode);
+				Assert.Contains("Access denied", run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(project);
+			}
+		}
+
+		[Fact]
 		public void ProjectFileIsRequired ()
 		{
 			Assert.Equal(10, ShellHost.Start("Ent", "/generatedata").ExitCode);
@@ -107,18 +136,12 @@ namespace BackEnd.Tests
 		public void ColumnsGetTheGeneratorOfTheirTypeOrTheProjects ()
 		{
 			MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
-			Assert.Equal(typeof(MySqlVarcharGenerator), registrator.FindGenerator("t", new DgColumn("name", new DgColumnType("varchar", 20))));
-			Assert.Equal(typeof(MySqlTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint") { Unsigned = true })));
+			// The pattern generator (priority 1) goes before the word generator (priority 0) for text columns.
+			Assert.Equal(typeof(MySqlStringRegularExpressionGenerator), registrator.FindGenerator("t", new DgColumn("name", new DgColumnType("varchar", 20))));
+			Assert.Equal(typeof(MySqlTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint"))));
+			Assert.Equal(typeof(MySqlUnsignedTinyIntegerGenerator), registrator.FindGenerator("t", new DgColumn("age", new DgColumnType("tinyint") { Unsigned = true })));
 			Assert.Null(registrator.FindGenerator("t", new DgColumn("shape", new DgColumnType("no_such_type"))));
 			Assert.Equal(typeof(MySqlSmallIntegerGenerator), registrator.FindGenerator(typeof(MySqlSmallIntegerGenerator).GUID));
-		}
-
-		[Fact]
-		public void EnumMembersAreReadFromTheColumnType ()
-		{
-			Assert.Equal(new[] { "a", "b'c", "d,e" }, MySqlDgDataWriter.GetEnumValues("enum('a','b''c','d,e')"));
-			Assert.Equal(new[] { "x" }, MySqlDgDataWriter.GetEnumValues("set('x')"));
-			Assert.Empty(MySqlDgDataWriter.GetEnumValues("int(11)"));
 		}
 	}
 }

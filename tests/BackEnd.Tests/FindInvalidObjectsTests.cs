@@ -240,7 +240,7 @@ namespace BackEnd.Tests
 				ScriptState = new SqlScriptState(ansiQuotes, "db", string.Empty)
 			};
 			connection.DefaultOwners.Add(DbObjectType.Database, "db");
-			IDbObjectModel database = new MySqlScriptMapper().Load(null, new RepositoryOptions(connection), null).Single();
+			IDbObjectModel database = new MySqlScriptObjectMapper().Load(null, new RepositoryOptions(connection)).Single();
 			return (SourceObjectModel)database.Members.Single();
 		}
 
@@ -296,7 +296,7 @@ namespace BackEnd.Tests
 
 		private static IDbObjectReference Unresolved (string name, DbObjectType kind)
 		{
-			return new DbObjectReference { Name = name, ObjectType = kind, ReferenceType = DbObjectReferenceType.Unresolved, Location = new ScriptLocation(null, null, LocationType.Object) };
+			return new DbObjectReference { Name = name, ObjectType = kind, ReferenceType = DbObjectReferenceType.Unresolved, Location = new ScriptLocation(null, null, LocationType.Inner) };
 		}
 
 		private static InvalidObjectModel[] Search (Searcher searcher, IDbObjectModel database)

@@ -1,9 +1,14 @@
 namespace Devart.SytaTor.DbObjectModels
 {
 	/// <summary>
-	/// A data type as a column or parameter declares it.
+	/// A data type: its name and sizes (null where the type has none).
 	/// </summary>
 	public interface IDataTypeModel : IDbObjectModel
 	{
+		int? Length { get; }
+
+		int? Precision { get; }
+
+		int? Scale { get; }
 	}
 }

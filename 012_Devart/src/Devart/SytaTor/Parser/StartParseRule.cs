@@ -5,11 +5,6 @@ namespace Devart.SytaTor.Parser
 	/// </summary>
 	public enum StartParseRule
 	{
-		Script = 0,
-
-		/// <summary>
-		/// A data type alone ("varchar(20)").
-		/// </summary>
-		DataType = 1
+		Script = 0
 	}
 }

@@ -45,7 +45,7 @@ namespace Devart.SytaTor.Repository
 			{
 				try
 				{
-					IList<IDbObjectModel> models = mapper.Load(this, Options, parent) ?? new List<IDbObjectModel>();
+					IList<IDbObjectModel> models = mapper.Load(parent, Options) ?? new List<IDbObjectModel>();
 					(mapper is IBuiltInMapper ? builtIns : roots).AddRange(models);
 				}
 				catch (Exception exception) when (Options.ErrorHandler != null && !(exception is OperationCanceledException))

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// Turns a source into models.
+	/// Loads object models from a source (the options' connection); a provider registers its mappers by name ("Script"...).
 	/// </summary>
 	public interface IObjectMapper
 	{
-		/// <summary>
-		/// The root models read (for a database: its model, the objects as its members).
-		/// </summary>
-		IList<IDbObjectModel> Load(IObjectRepository repository, RepositoryOptions options, IDbObjectModel parent);
+		IList<IDbObjectModel> Load(IDbObjectModel parent, RepositoryOptions options, IProgress progress = null);
 	}
 }

@@ -1,7 +1,8 @@
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// How a repository is filled: its source, whether references are resolved (DetectDependencies) and who takes errors.
+	/// What a mapper loads models from; for a repository, whether references are resolved (DetectDependencies) and who
+	/// takes errors.
 	/// </summary>
 	public class RepositoryOptions
 	{

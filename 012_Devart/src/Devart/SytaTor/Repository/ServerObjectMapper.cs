@@ -19,7 +19,7 @@ namespace Devart.SytaTor.Repository
 
 		public IServerReaderProvider ReaderProvider { get; set; }
 
-		public IList<IDbObjectModel> Load(IObjectRepository repository, RepositoryOptions options, IDbObjectModel parent)
+		public IList<IDbObjectModel> Load(IDbObjectModel parent, RepositoryOptions options, IProgress progress = null)
 		{
 			ServerReaderContext context = new ServerModelReader(ReaderProvider).Read(connection.ConnectionSupport, connection.Database, container);
 			IDbObjectModel database = context.GetRootModel(DbObjectType.Database);

@@ -21,8 +21,6 @@ namespace Devart.SytaTor.Common.MySql
 			builder.Register<ServerSourceConnection, IDbObjectSourceConnection>("Server");
 			builder.Register<ServerObjectMapper, IServerObjectMapper>();
 			builder.Register<MySqlBuiltInMapper, IBuiltInMapper>();
-			builder.Register<MySqlScriptMapper, IObjectMapper>("Script");
-			builder.Register<ScriptSourceConnection, IScriptSourceConnection>();
 			builder.Register<SqlScriptState, ISqlScriptState>();
 			builder.Register<DataExportCsv, IDataExportCsv>();
 		}

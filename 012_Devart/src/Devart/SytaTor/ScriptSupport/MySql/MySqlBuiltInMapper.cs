@@ -36,7 +36,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			"WEEKDAY WEEKOFYEAR WEIGHT_STRING YEAR YEARWEEK ST_ASTEXT ST_ASWKT ST_GEOMFROMTEXT ST_DISTANCE ST_CONTAINS ST_WITHIN ST_X ST_Y " +
 			"POINT LINESTRING POLYGON MULTIPOINT GEOMETRYCOLLECTION NEXTVAL LASTVAL SETVAL").Split(' ');
 
-		public IList<IDbObjectModel> Load(IObjectRepository repository, RepositoryOptions options, IDbObjectModel parent)
+		public IList<IDbObjectModel> Load(IDbObjectModel parent, RepositoryOptions options, IProgress progress = null)
 		{
 			return Functions.Select(name => (IDbObjectModel)new MySqlFunctionModel(new ObjectModelName(null, name), null)).ToList();
 		}

@@ -7,6 +7,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.LanguageService.Lexer;
 using Devart.SytaTor.LanguageService.MySql;
+using Devart.SytaTor.Repository;
 
 namespace Devart.SytaTor.ScriptSupport.MySql
 {
@@ -427,7 +428,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		private void AddReference(SourceObjectModel model, string name, string database, DbObjectType kind, int first, int last)
 		{
 			TextSpan span = new TextSpan(tokens[first].Start, tokens[last].End);
-			ScriptLocation location = new ScriptLocation(connection.Location?.ProviderId, connection.Location?.Id, span, LocationType.Object);
+			ScriptLocation script = connection.Location as ScriptLocation;
+			ScriptLocation location = new ScriptLocation(script?.ProviderId, script?.Id, span, LocationType.Inner);
 			model.AddReference(new DbObjectReference
 			{
 				Name = name,

@@ -1,12 +1,14 @@
 using System;
+using System.Linq;
+using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.MySql
 {
 	/// <summary>
-	/// Stand-in for MySqlColumnTypeHelper (registered under this name) while the object model's MySqlColumnType,
-	/// which that class reads, is not in the program: answers from the DgColumnType the writer reads from
-	/// information_schema.
+	/// The MySQL column-type knowledge the generators and options ask for, from the DgColumnType the writer reads
+	/// from information_schema (its NativeType is the MySqlColumnType). MySqlColumnTypeHelper, the fuller copy, waits
+	/// for the rest of the object model.
 	/// </summary>
 	internal class MySqlDgColumnTypeHelper : IDgColumnTypeHelper
 	{
@@ -34,13 +36,35 @@ namespace Devart.SytaTor.DataGeneration.MySql
 			}
 		}
 
+		public bool IsBlob(DgColumnType columnType)
+		{
+			return (columnType.Name ?? string.Empty).EndsWith("BLOB", StringComparison.OrdinalIgnoreCase);
+		}
+
 		/// <summary>
-		/// The members of an ENUM or SET column, from its column type text.
+		/// BLOB, BINARY and VARBINARY columns hold bytes.
+		/// </summary>
+		public bool IsBinary(DgColumnType columnType)
+		{
+			string name = (columnType.Name ?? string.Empty).ToUpperInvariant();
+			return IsBlob(columnType) || name == "BINARY" || name == "VARBINARY";
+		}
+
+		/// <summary>
+		/// The members of an ENUM or SET column, as the alternatives of a default pattern.
+		/// </summary>
+		public string[] GetValueList(DgColumnType columnType)
+		{
+			return GetEnumValues(columnType);
+		}
+
+		/// <summary>
+		/// The members of an ENUM or SET column, from its MySqlColumnType.
 		/// </summary>
 		public string[] GetEnumValues(DgColumnType columnType)
 		{
 			if (string.Equals(columnType.Name, "ENUM", StringComparison.OrdinalIgnoreCase) || string.Equals(columnType.Name, "SET", StringComparison.OrdinalIgnoreCase))
-				return MySqlDgDataWriter.GetEnumValues(columnType.NativeType as string);
+				return ((MySqlColumnType)columnType.NativeType).Values.ToArray();
 			throw new InvalidOperationException("The type of column is not ENUM or SET.");
 		}
 	}
