@@ -47,6 +47,11 @@ namespace InvalidObjectReaders
 			return Context.ServerInfo.ServerVersionNumber >= 100005;
 		}
 
+		protected bool HasCustomServerProperty()
+		{
+			return !string.IsNullOrEmpty(Context.Info.Model.Properties.GetProperty<string>(0x0F, null));
+		}
+
 		protected string QuoteName(string name)
 		{
 			// Escapes the name for use inside the single-quoted literals of the catalog queries.
