@@ -125,6 +125,7 @@ namespace Devart.Shell
 			(ProductInfo as ILicenseInfo)?.ValidateLicense(false);
 			InitializeFeatures(features);
 			LoadModules();
+			RegisterToolWindows();
 		}
 
 		private void LoadModules ()
@@ -165,6 +166,7 @@ namespace Devart.Shell
 				module.Attach(integration);
 			foreach (IModuleCommands module in modules.OfType<IModuleCommands>())
 				module.RegisterCommands(integration);
+			container.RegisterInstance<Core.Interfaces.Services.Command.ICommandService>(new Core.Interfaces.Services.Command.CommandService(integration, modules.OfType<Core.Interfaces.Services.Command.ICommandTarget>()));
 		}
 
 		/// <summary>
@@ -219,6 +221,17 @@ namespace Devart.Shell
 			Console.WriteLine("Commands:");
 			foreach (KeyValuePair<string, Type> provider in commandLineProviders)
 				Console.WriteLine("  /{0}", provider.Key);
+		}
+
+		/// <summary>
+		/// Gives the shell a window service over the exported [ToolWindow] controls whose feature is on, unless one is registered.
+		/// </summary>
+		private void RegisterToolWindows ()
+		{
+			if (container.IsRegistered<IWindowService>())
+				return;
+			container.RegisterInstance<IWindowService>(new ToolWindowService(exportedTypes.Where(type => typeof(System.Windows.Forms.Control).IsAssignableFrom(type) && !type.IsAbstract
+				&& type.GetCustomAttribute<ToolWindowAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<ToolWindowAttribute>().Feature))));
 		}
 
 		public void Dispose ()

@@ -1,11 +1,13 @@
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A module that keeps the integration object it is attached with; derived modules add services and commands.
+	/// A module that keeps the integration object it is attached with; derived modules add services and commands, and the
+	/// handlers of their commands through CommandTarget.
 	/// </summary>
-	public abstract class ModuleBase : IModuleBase, IModuleServices, IModuleCommands
+	public abstract class ModuleBase : IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
 	{
 		protected IShellIntegration ShellIntegration { get; private set; }
 
@@ -25,6 +27,18 @@ namespace Devart.Shell
 
 		public virtual void RegisterCommands (ICommandsIntegration commands)
 		{
+		}
+
+		protected CommandTargetHelper CommandTarget { get; } = new CommandTargetHelper();
+
+		public virtual CommandStatus InvokeCommand (ICommand command, object instance)
+		{
+			return CommandTarget.InvokeCommand(command, instance);
+		}
+
+		public virtual CommandStatus UpdateCommand (ICommand command, object instance)
+		{
+			return CommandTarget.UpdateCommand(command, instance);
 		}
 	}
 }

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Devart.Shell.Core.Interfaces.Services.Command
+{
+	/// <summary>
+	/// The commands the modules registered with the shell and the targets that run them. A command is updated before it
+	/// runs; a disabled one does not run and is NotHandled.
+	/// </summary>
+	public class CommandService : ICommandService
+	{
+		private sealed class Command : ICommand
+		{
+			public string Name { get; set; }
+
+			public string Group { get; set; }
+
+			public bool Enabled { get; set; }
+
+			public bool Checked { get; set; }
+		}
+
+		private readonly ShellIntegration integration;
+		private readonly List<ICommandTarget> targets;
+
+		public CommandService(ShellIntegration integration, IEnumerable<ICommandTarget> targets)
+		{
+			this.integration = integration;
+			this.targets = targets.ToList();
+		}
+
+		public ICommand FindCommand(string name, string group)
+		{
+			CommandInfo info = integration.RegisteredCommands.FirstOrDefault(c => string.Equals(c.Name, name, System.StringComparison.OrdinalIgnoreCase) && string.Equals(c.Group, group, System.StringComparison.OrdinalIgnoreCase));
+			if (info == null)
+				return null;
+			return new Command { Name = info.Name, Group = info.Group, Enabled = (info.Behaviour & CommandBehaviour.DefaultDisabled) == 0 };
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				if (target.UpdateCommand(command, instance) != CommandStatus.NotSupported)
+					return CommandStatus.Handled;
+			}
+			return CommandStatus.NotSupported;
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance)
+		{
+			UpdateCommand(command, instance);
+			if (!command.Enabled)
+				return CommandStatus.NotHandled;
+			foreach (ICommandTarget target in targets)
+			{
+				if (target.InvokeCommand(command, instance) != CommandStatus.NotSupported)
+					return CommandStatus.Handled;
+			}
+			return CommandStatus.NotSupported;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace Devart.Shell.Core.Interfaces.Services.Command
+{
+	/// <summary>
+	/// The shell's commands: FindCommand gives a registered command, InvokeCommand and UpdateCommand hand it to the
+	/// command targets (the loaded modules that are ones) until one handles it.
+	/// </summary>
+	public interface ICommandService
+	{
+		ICommand FindCommand(string name, string group);
+
+		CommandStatus InvokeCommand(ICommand command, object instance);
+
+		CommandStatus UpdateCommand(ICommand command, object instance);
+	}
+}

@@ -1,0 +1,15 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The output window's panes, by name.
+	/// </summary>
+	public interface IOutputService
+	{
+		void OutputString(string paneName, string text, bool activate);
+
+		/// <summary>
+		/// Writes a line that stands for an error; choosing it goes to the error.
+		/// </summary>
+		void OutputErrorString(string paneName, string text, IError error);
+	}
+}
