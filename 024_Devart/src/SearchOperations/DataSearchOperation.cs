@@ -17,11 +17,11 @@ internal class DataSearchOperation : AsyncUIOperation
 
 	private IDbObjectFindProvider findProvider;
 
-	private SearchResultCallback resultCallback;
+	private kr.DatabaseObjectsHandler resultCallback;
 
 	private ISynchronizeInvoke syncInvoke;
 
-	public DataSearchOperation(SearchResultCallback findResult)
+	public DataSearchOperation(kr.DatabaseObjectsHandler findResult)
 	{
         // The field is always null here, so ServiceManager.SyncInvoke is always used.
         syncInvoke ??= ServiceManager.SyncInvoke;

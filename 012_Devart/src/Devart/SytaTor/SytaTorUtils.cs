@@ -10,5 +10,22 @@ namespace Devart.SytaTor
 		{
 			return 0;
 		}
+
+		/// <summary>
+		/// The display text of an object type, its name split into words (StoredProcedure: "Stored procedure"), plural when asked.
+		/// </summary>
+		public static string GetStringResourceByType(string objectType, bool plural)
+		{
+			if (string.IsNullOrEmpty(objectType))
+				return objectType;
+			string text = objectType.Substring(0, 1) + System.Text.RegularExpressions.Regex.Replace(objectType.Substring(1), "(?<=[a-z])([A-Z])", m => " " + m.Value.ToLowerInvariant());
+			if (!plural)
+				return text;
+			if (text.EndsWith("x") || text.EndsWith("s") || text.EndsWith("ch"))
+				return text + "es";
+			if (text.EndsWith("y") && !"aeiou".Contains(text[text.Length - 2].ToString()))
+				return text.Substring(0, text.Length - 1) + "ies";
+			return text + "s";
+		}
 	}
 }

@@ -37,5 +37,13 @@ namespace Devart.SytaTor
 		string GenerateDDL();
 
 		IDbObject CreateDbObject();
+
+		bool Drop();
+
+		void Navigate();
+
+		void NavigateToSource(ObjectSearchMode searchMode);
+
+		void Edit(ObjectSearchMode searchMode);
 	}
 }

@@ -30,5 +30,10 @@ namespace Devart.Shell.Core.Interfaces.Attributes
 				return property?.GetValue(null) as string ?? resourceName;
 			}
 		}
+
+		protected string ResourceName
+		{
+			get { return resourceName; }
+		}
 	}
 }

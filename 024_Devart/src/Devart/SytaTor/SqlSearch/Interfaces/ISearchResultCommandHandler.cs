@@ -1,5 +1,3 @@
-using Devart.SytaTor.Interfaces;
-using Devart.SytaTor.SqlSearch.Commands;
 using System.Collections.Generic;
 using System.Security.Principal;
 

@@ -42,7 +42,7 @@ namespace Devart.SytaTor.SqlSearch.ViewModel
             get { return findResult.Schema; }
         }
 
-        [ResourceDisplay(typeof(CommonServicesSR), "SqlSearchColumnDatabase")]
+        [ResourceDisplayName(typeof(CommonServicesSR), "SqlSearchColumnDatabase")]
         public string Database
         {
             get { return findResult.Owner; }

@@ -45,7 +45,7 @@ namespace Devart.SytaTor.SqlSearch.ViewModel
             get { return findResult.Schema; }
         }
 
-        [ResourceDisplay(typeof(CommonServicesSR), "SqlSearchColumnDatabase")]
+        [ResourceDisplayName(typeof(CommonServicesSR), "SqlSearchColumnDatabase")]
         public string Database
         {
             get { return findResult.Owner; }
