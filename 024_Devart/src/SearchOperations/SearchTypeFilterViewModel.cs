@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Devart.SytaTor;
 using Devart.SytaTor.UI;
 using Devart.Shell;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace SearchOperations
 {
@@ -17,7 +18,7 @@ namespace SearchOperations
     internal class SearchTypeFilterViewModel : INotifyPropertyChanged
     {
         private SearchView view;
-        private SearchModel model;
+        private SqlSearchSettings model;
         private ICollection<string> selectedTypes;
         private CheckState selectAllTypes = CheckState.Checked;
         private ICollection<SearchTypeNode> typeNodes;
@@ -27,7 +28,7 @@ namespace SearchOperations
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
 
-        public SearchTypeFilterViewModel(SearchModel searchModel, SearchView searchView)
+        public SearchTypeFilterViewModel(SqlSearchSettings searchModel, SearchView searchView)
         {
             view = searchView;
             view.SetViewModel(this);

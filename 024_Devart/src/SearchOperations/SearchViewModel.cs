@@ -4,11 +4,12 @@ using System.Runtime.CompilerServices;
 
 using Devart.SytaTor;
 using Devart.Shell;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace SearchOperations
 {
     /// <summary>
-    /// Binds the search panel to SearchModel. Option getters and setters pass straight through to
+    /// Binds the search panel to SqlSearchSettings. Option getters and setters pass straight through to
     /// the model.
     /// </summary>
     internal class SearchViewModel : INotifyPropertyChanged
@@ -16,13 +17,13 @@ namespace SearchOperations
         private SearchPanel searchPanel;
         private EventHandler searchExecuted;
         private EventHandler processingBlocked;
-        private SearchModel searchModel;
+        private SqlSearchSettings searchModel;
         private bool searchAllowed;
         private SuggestionHistory suggestionHistory;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public SearchViewModel(SearchModel model, SearchPanel panel)
+        public SearchViewModel(SqlSearchSettings model, SearchPanel panel)
         {
             searchPanel = panel;
             searchPanel.SetViewModel(this);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Devart.SytaTor;
 using Devart.Shell;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace kr
 {
@@ -12,7 +13,7 @@ namespace kr
     /// </summary>
     internal class ObjectsFilter
     {
-        public ObjectsFilter(hRC manager, RvQ presenter)
+        public ObjectsFilter(SqlSearchSettings manager, RvQ presenter)
         {
             this.Enabled = true;
             this.presenter = presenter;
@@ -42,7 +43,7 @@ namespace kr
                 StringBuilder stringBuilder = new StringBuilder();
                 int num = 10;
                 bool truncated = false;
-                foreach (KeyValuePair<string, ICollection<string>> keyValuePair in manager.URy())
+                foreach (KeyValuePair<string, ICollection<string>> keyValuePair in manager.DatabaseSchemas)
                 {
                     foreach (string text in keyValuePair.Value)
                     {
@@ -97,14 +98,14 @@ namespace kr
         {
             if (objects.Count > 0)
             {
-                this.manager.URy()[database] = objects;
+                this.manager.DatabaseSchemas[database] = objects;
                 return;
             }
-            this.manager.URy().Remove(database);
+            this.manager.DatabaseSchemas.Remove(database);
         }
         private void RefreshPresenter() => this.presenter.ivs(true);
         private RvQ presenter;
-        private hRC manager;
+        private SqlSearchSettings manager;
         private bool selectAll;
         private int databaseCount;
         private bool enabled;

@@ -10,6 +10,7 @@ using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlSearch.ViewModel;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace Devart.SytaTor.SqlSearch
 {
@@ -20,7 +21,7 @@ namespace Devart.SytaTor.SqlSearch
     /// </summary>
     internal class SearchManager : IDisposable, ISearchManager
     {
-        private SearchStatement _searchStatement;
+        private SqlSearchSettings _searchStatement;
         private SqlSearchToolWindow _toolWindow;
         private IDbObjectFindProvider _dbObjectController;
         private IDataConnectionSupport _connectionSupport;
@@ -52,7 +53,7 @@ namespace Devart.SytaTor.SqlSearch
             _searchInDataAsyncOperation = new SearchInDataAsyncOperation(OnDataFound);
             _searchInDataAsyncOperation.Done += OnSearchInDataDone;
             _searchInDataAsyncOperation.Failed += OnSearchInDataFailed;
-            _searchStatement = new SearchStatement();
+            _searchStatement = new SqlSearchSettings();
             // Must run after _searchStatement is created, because every view model is built around
             // that same statement object.
             InitializeViewModels();

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace Devart.SytaTor.SqlSearch.Common
 {
 	/// <summary>
-	/// Search options with defaults of a metadata search, wildcards on and all objects searched.
+	/// Search options with defaults of a metadata search, wildcards on and all objects searched. The one search model of
+	/// the search window's generations (SearchModel, SearchStatement, SearchConfig): a change of an option is notified.
 	/// </summary>
-	internal class SqlSearchSettings
+	internal class SqlSearchSettings : INotifyPropertyChanged
 	{
 		private string searchString;
 
@@ -26,6 +28,10 @@ namespace Devart.SytaTor.SqlSearch.Common
 		private bool searchInAllObjects;
 
 		private bool searchProcessing;
+
+		private bool searchInComments;
+
+		private bool showSystemObjects;
 
 		public SqlSearchSettings()
 		{
@@ -53,7 +59,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				searchString = value;
+				if (searchString != value)
+				{
+					searchString = value;
+					OnPropertyChanged("SearchString");
+				}
 			}
 		}
 
@@ -65,7 +75,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				objectSearchMode = value;
+				if (objectSearchMode != value)
+				{
+					objectSearchMode = value;
+					OnPropertyChanged("ObjectSearchMode");
+				}
 			}
 		}
 
@@ -113,7 +127,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				matchCase = value;
+				if (matchCase != value)
+				{
+					matchCase = value;
+					OnPropertyChanged("MatchCase");
+				}
 			}
 		}
 
@@ -125,7 +143,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				matchWholeWord = value;
+				if (matchWholeWord != value)
+				{
+					matchWholeWord = value;
+					OnPropertyChanged("MatchWholeWord");
+				}
 			}
 		}
 
@@ -137,7 +159,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				useWildcards = value;
+				if (useWildcards != value)
+				{
+					useWildcards = value;
+					OnPropertyChanged("UseWildcards");
+				}
 			}
 		}
 
@@ -149,7 +175,11 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				searchInAllObjects = value;
+				if (searchInAllObjects != value)
+				{
+					searchInAllObjects = value;
+					OnPropertyChanged("SearchInAllObjects");
+				}
 			}
 		}
 
@@ -161,8 +191,127 @@ namespace Devart.SytaTor.SqlSearch.Common
 			}
 			set
 			{
-				searchProcessing = value;
+				if (searchProcessing != value)
+				{
+					searchProcessing = value;
+					OnPropertyChanged("SearchProcessing");
+				}
 			}
+		}
+	
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		/// <summary>
+		/// Comments of the objects' definitions are searched too; off by default.
+		/// </summary>
+		public bool SearchInComments
+		{
+			get
+			{
+				return searchInComments;
+			}
+			set
+			{
+				if (searchInComments != value)
+				{
+					searchInComments = value;
+					OnPropertyChanged("SearchInComments");
+				}
+			}
+		}
+
+		public bool ShowSystemObjects
+		{
+			get
+			{
+				return showSystemObjects;
+			}
+			set
+			{
+				if (showSystemObjects != value)
+				{
+					showSystemObjects = value;
+					OnPropertyChanged("ShowSystemObjects");
+				}
+			}
+		}
+
+		public bool UseWildCards
+		{
+			get
+			{
+				return UseWildcards;
+			}
+			set
+			{
+				UseWildcards = value;
+			}
+		}
+
+		/// <summary>
+		/// The tables of a data search by database: the database schemas.
+		/// </summary>
+		public IDictionary<string, ICollection<string>> Tables
+		{
+			get
+			{
+				return DatabaseSchemas;
+			}
+		}
+
+		public bool GetMatchCase()
+		{
+			return MatchCase;
+		}
+
+		public void SetMatchCase(bool value)
+		{
+			MatchCase = value;
+		}
+
+		public bool GetWholeWords()
+		{
+			return MatchWholeWord;
+		}
+
+		public void SetWholeWords(bool value)
+		{
+			MatchWholeWord = value;
+		}
+
+		public bool GetUseWildCards()
+		{
+			return UseWildcards;
+		}
+
+		public void SetUseWildCards(bool value)
+		{
+			UseWildcards = value;
+		}
+
+		public bool GetShowSystemObjects()
+		{
+			return ShowSystemObjects;
+		}
+
+		public void SetShowSystemObjects(bool value)
+		{
+			ShowSystemObjects = value;
+		}
+
+		public List<string> GetSelectedTypes()
+		{
+			return ObjectTypes;
+		}
+
+		public ICollection<string> GetDatabases()
+		{
+			return Databases;
+		}
+
+		private void OnPropertyChanged(string propertyName)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using Devart.SytaTor;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace Devart.SytaTor.SqlSearch.View
 {
@@ -15,7 +16,7 @@ namespace Devart.SytaTor.SqlSearch.View
 	/// </summary>
 	internal class DatabaseListOwner
     {
-		public DatabaseListOwner(SearchConfig config, DatabaseListPresenter presenter, DatabaseServices ip)
+		public DatabaseListOwner(SqlSearchSettings config, DatabaseListPresenter presenter, DatabaseServices ip)
 		{
             this.services = ip;
 
@@ -30,7 +31,7 @@ namespace Devart.SytaTor.SqlSearch.View
 
         private DatabaseListPresenter presenter;
         private bool updateEnabled = false;
-        private SearchConfig config;
+        private SqlSearchSettings config;
         private DatabaseServices services;
 
         [Bindable(true)]

@@ -4,6 +4,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.SqlSearch.Interfaces;
 using Devart.SytaTor.SqlSearch.View;
 using Devart.Shell;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace Devart.SytaTor.SqlSearch.ViewModel
 {
@@ -13,12 +14,12 @@ namespace Devart.SytaTor.SqlSearch.ViewModel
     internal class SearchResultDetailsViewModel : INotifyPropertyChanged
     {
         private SearchResultDetailsView searchResultDetailsView;
-        private SearchOperations.SearchModel model;
+        private SqlSearchSettings model;
         private ISearchResultItem searchResultItem;
         private IDataConnectionSupport connectionSupport;
         private int foundObjectsCount;
 
-        public SearchResultDetailsViewModel(IIocContainer container, SearchOperations.SearchModel model, SearchResultDetailsView view)
+        public SearchResultDetailsViewModel(IIocContainer container, SqlSearchSettings model, SearchResultDetailsView view)
         {
             Container = container;
             searchResultDetailsView = view;

@@ -15,6 +15,7 @@ using Devart.SytaTor.SqlSearch.View;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Attributes;
 using SearchOperations;
+using Devart.SytaTor.SqlSearch.Common;
 
 namespace Devart.SytaTor.SqlSearch.ViewModel;
 
@@ -30,7 +31,7 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
 
 	private ISearchResultItem selectedItem;
 
-	private readonly SearchModel searchModel;
+	private readonly SqlSearchSettings searchModel;
 
 	private IDataConnectionSupport connectionSupport;
 
@@ -104,7 +105,7 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
 
 	}
 
-	public SearchResultViewModel(IIocContainer container, SearchModel searchModel, SearchResultView view)
+	public SearchResultViewModel(IIocContainer container, SqlSearchSettings searchModel, SearchResultView view)
 	{
 		searchResultView = view;
 		searchResultView.ViewModel = this;
