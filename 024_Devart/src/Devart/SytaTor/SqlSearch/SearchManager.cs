@@ -86,6 +86,11 @@ namespace Devart.SytaTor.SqlSearch
 
         public string Error { get; private set; }
 
+        public SqlSearchSettings Settings
+        {
+            get { return _searchStatement; }
+        }
+
         public string ServerName
         {
             get { return _serverName; }
