@@ -149,7 +149,7 @@ namespace Devart.Shell
 			{
 				OptionGroupAttribute optionGroup = type.GetCustomAttribute<OptionGroupAttribute>();
 				if (optionGroup != null && features.IsAvailable(optionGroup.Feature) && typeof(IOptionGroup).IsAssignableFrom(type) && !type.IsAbstract)
-					options.RegisterOptionGroup((IOptionGroup)Activator.CreateInstance(type, true));
+					options.RegisterOptionGroup((IOptionGroup)container.Resolve(type));
 			}
 			foreach (Type type in exportedTypes)
 			{
