@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Devart.SytaTor;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch;
 
 namespace SearchOperations
 {
@@ -19,7 +20,7 @@ namespace SearchOperations
         private EventHandler processingBlocked;
         private SqlSearchSettings searchModel;
         private bool searchAllowed;
-        private SuggestionHistory suggestionHistory;
+        private SuggestCache suggestionHistory;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -28,7 +29,7 @@ namespace SearchOperations
             searchPanel = panel;
             searchPanel.SetViewModel(this);
             searchModel = model;
-            suggestionHistory = new SuggestionHistory();
+            suggestionHistory = new SuggestCache();
         }
 
         public bool GetMatchCase() { return searchModel.GetMatchCase(); }

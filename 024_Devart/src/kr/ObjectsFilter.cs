@@ -4,6 +4,7 @@ using System.Text;
 using Devart.SytaTor;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch.View;
 
 namespace kr
 {
@@ -13,13 +14,13 @@ namespace kr
     /// </summary>
     internal class ObjectsFilter
     {
-        public ObjectsFilter(SqlSearchSettings manager, RvQ presenter)
+        public ObjectsFilter(SqlSearchSettings manager, TablesView presenter)
         {
             this.Enabled = true;
             this.presenter = presenter;
             // The presenter receives this filter before the manager and the select-all flag are
             // set.
-            this.presenter.pvE(this);
+            this.presenter.Filter = this;
             this.manager = manager;
             this.SelectAll = true;
         }
@@ -81,14 +82,14 @@ namespace kr
                 ServiceManager.SyncInvoke.Invoke(new Action(this.RefreshPresenter), null);
                 return;
             }
-            this.presenter.ivs(true);
+            this.presenter.NotifyObjectsChanged(true);
         }
 
         public void AddDatabase(string database, IEnumerable<string> tables, IEnumerable<string> views)
         {
             int num = this.DatabaseCount;
             this.DatabaseCount = num + 1;
-            this.presenter.Fv1(database, tables, views);
+            this.presenter.AddDatabase(database, tables, views);
         }
         /// <summary>
         /// An empty collection removes the database entry instead of storing it, so the summary
@@ -103,8 +104,8 @@ namespace kr
             }
             this.manager.DatabaseSchemas.Remove(database);
         }
-        private void RefreshPresenter() => this.presenter.ivs(true);
-        private RvQ presenter;
+        private void RefreshPresenter() => this.presenter.NotifyObjectsChanged(true);
+        private TablesView presenter;
         private SqlSearchSettings manager;
         private bool selectAll;
         private int databaseCount;

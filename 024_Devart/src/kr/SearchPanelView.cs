@@ -13,6 +13,7 @@ using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Shell.UI.Accessibility;
 using Devart.Windows.Forms;
+using SearchOperations;
 
 using Paddings = Devart.Windows.Forms.Paddings;
 using SystemPalette = Devart.Shell.SkinColors;
@@ -31,10 +32,10 @@ namespace kr
         private readonly CheckButton searchByObjectsButton;
 
         private readonly DTableLayoutPanel layoutPanel;
-        private readonly B40 searchEdit;
+        private readonly LimitedLookUpEdit searchEdit;
         private readonly ProgressPanel waitPanel;
 
-        private Ok2 model;
+        private SearchViewModel model;
 
         public SearchPanelView()
         {
@@ -88,10 +89,10 @@ namespace kr
             //
             // edSearch
             //
-            B40 searchEditor = new B40();
+            LimitedLookUpEdit searchEditor = new LimitedLookUpEdit();
             searchEditor.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            searchEditor.w4L(true);
-            searchEditor.h42(15);
+            searchEditor.AutoPopup = true;
+            searchEditor.MaxRowCount = 15;
             searchEditor.Margin = Paddings.DefaultMargin;
             searchEditor.Name = "edSearch";
             searchEditor.Size = new Size(WinUtils.Scale(132), WinUtils.Scale(20));
@@ -111,7 +112,7 @@ namespace kr
             // With UseDropDownRowsAsMaxCount at most 15 history rows are listed, matching
             // DropDownRows.
             searchEdit.Properties.CaseSensitiveSearch = true;
-            searchEdit.Properties.DisplayMember = tRw.QRs;
+            searchEdit.Properties.DisplayMember = SuggestCache.ValueField;
             searchEdit.Properties.DropDownRows = 15;
             searchEdit.Properties.ImmediatePopup = true;
             searchEdit.Properties.NullText = "";
@@ -123,7 +124,7 @@ namespace kr
             searchEdit.Properties.UseDropDownRowsAsMaxCount = true;
 
             searchEdit.Properties.ButtonClick += OnSearchEditButtonClick;
-            searchEdit.Properties.Columns.Add(new LookUpColumnInfo(tRw.QRs));
+            searchEdit.Properties.Columns.Add(new LookUpColumnInfo(SuggestCache.ValueField));
             searchEdit.Properties.ProcessNewValue += OnSearchEditProcessNewValue;
             searchEdit.KeyPress += OnSearchEditKeyPress;
 
@@ -184,7 +185,7 @@ namespace kr
             Size = layoutPanel.PreferredSize;
         }
 
-        public Ok2 Model
+        public SearchViewModel Model
         {
             get
             {
@@ -208,7 +209,7 @@ namespace kr
         {
             // Rebuilds the history list from the model; call again whenever the model's history
             // changes.
-            searchEdit.Properties.DataSource = Model.SVs();
+            searchEdit.Properties.DataSource = Model.GetSuggestion();
         }
 
         public void UpdateButtonsState()
@@ -238,7 +239,7 @@ namespace kr
 
             // The glyph button both starts and stops a search; the model decides which from its
             // own state, so this handler passes the current edit value either way.
-            Model.Nk5( searchEdit.EditValue );
+            Model.SelectSuggestion( searchEdit.EditValue );
         }
 
         private void OnSearchEditKeyPress( object c, KeyPressEventArgs e )
@@ -250,7 +251,7 @@ namespace kr
             // Marking Enter handled keeps the editor from acting on it after the search has been
             // started.
             e.Handled = true;
-            Model.Nk5( searchEdit.EditValue );
+            Model.SelectSuggestion( searchEdit.EditValue );
         }
 
         private void OnSearchEditProcessNewValue( object c, ProcessNewValueEventArgs e )

@@ -10,6 +10,7 @@ using Devart.Windows.Forms.XtraEditors;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using kr;
 using Res = Devart.SytaTor.SqlSearchRes;
 
 namespace Devart.SytaTor.SqlSearch
@@ -24,7 +25,7 @@ namespace Devart.SytaTor.SqlSearch
     private IContainer components;
     private DCheckEdit chkSelectAll;
     private TableLayoutPanel tableLayoutPanel;
-    private DatabasesTreeView tlDatabasesView;
+    private FilteredTree tlDatabasesView;
     private SimpleButton btCancel;
     private SimpleButton btOk;
 
@@ -205,7 +206,7 @@ namespace Devart.SytaTor.SqlSearch
       this.tableLayoutPanel = new TableLayoutPanel();
       this.btOk = new SimpleButton();
       this.btCancel = new SimpleButton();
-      this.tlDatabasesView = new DatabasesTreeView();
+      this.tlDatabasesView = new FilteredTree();
       ((ISupportInitialize)(this.chkSelectAll.Properties)).BeginInit();
       this.tableLayoutPanel.SuspendLayout();
       this.SuspendLayout();

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.ViewModel;
+using Devart.SytaTor.SqlSearch.View;
 
 namespace Devart.SytaTor.SqlSearch
 {
@@ -78,7 +79,7 @@ namespace Devart.SytaTor.SqlSearch
 			manager.ObjectSearchMode = mode;
 		}
 
-		public DatabasesViewModel GetDataModel()
+		public DatabaseListOwner GetDataModel()
 		{
 			return manager.Databases;
 		}

@@ -11,6 +11,8 @@ using Devart.Shell.Common.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlSearch.ViewModel;
 using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch.View;
+using SearchOperations;
 
 namespace Devart.SytaTor.SqlSearch
 {
@@ -26,7 +28,7 @@ namespace Devart.SytaTor.SqlSearch
         private IDbObjectFindProvider _dbObjectController;
         private IDataConnectionSupport _connectionSupport;
         private IDataConnectionSupport _searchDataConnection;
-        private SearchInDataAsyncOperation _searchInDataAsyncOperation;
+        private DataSearchOperation _searchInDataAsyncOperation;
         private bool _cancelSearch;
         private string _serverName;
         /// <summary>
@@ -50,7 +52,7 @@ namespace Devart.SytaTor.SqlSearch
             _toolWindow = toolWindow;
             // The data search reports rows through OnDataFound and signals completion or failure
             // through the events below.
-            _searchInDataAsyncOperation = new SearchInDataAsyncOperation(OnDataFound);
+            _searchInDataAsyncOperation = new DataSearchOperation(OnDataFound);
             _searchInDataAsyncOperation.Done += OnSearchInDataDone;
             _searchInDataAsyncOperation.Failed += OnSearchInDataFailed;
             _searchStatement = new SqlSearchSettings();
@@ -72,13 +74,13 @@ namespace Devart.SytaTor.SqlSearch
 
         #region ISearchManager Members
 
-        public ObjectTypesViewModel ObjectTypes { get; private set; }
+        public SearchTypeFilterViewModel ObjectTypes { get; private set; }
 
-        public DatabasesViewModel Databases { get; private set; }
+        public DatabaseListOwner Databases { get; private set; }
 
         public TablesViewModel Tables { get; private set; }
 
-        public SearchPanelViewModel SearchPanel { get; private set; }
+        public SearchViewModel SearchPanel { get; private set; }
 
         public SearchResultViewModel SearchResult { get; private set; }
 
@@ -426,10 +428,10 @@ namespace Devart.SytaTor.SqlSearch
 
         private void InitializeViewModels()
         {
-            ObjectTypes = new ObjectTypesViewModel(_searchStatement, _toolWindow.ObjectsTypeView);
-            Databases = new DatabasesViewModel(_searchStatement, _toolWindow.DatabasesView, this);
+            ObjectTypes = new SearchTypeFilterViewModel(_searchStatement, _toolWindow.ObjectsTypeView);
+            Databases = new DatabaseListOwner(_searchStatement, _toolWindow.DatabasesView, this);
             Tables = new TablesViewModel(_searchStatement, _toolWindow.TablesView);
-            SearchPanel = new SearchPanelViewModel(_searchStatement, _toolWindow.SearchPanelView);
+            SearchPanel = new SearchViewModel(_searchStatement, _toolWindow.SearchPanelView);
             SearchResultDetails = new SearchResultDetailsViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultDetailsView);
             SearchResult = new SearchResultViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultView);
 

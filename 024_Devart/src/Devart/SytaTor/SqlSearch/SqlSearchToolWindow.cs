@@ -47,7 +47,7 @@ namespace Devart.SytaTor.SqlSearch
 
 		private readonly CheckDatabasesControlEdit _cbDatabase;
 
-		private readonly CheckSearchObjectsTypeControlEdit _cbObjectsType;
+		private readonly WindowsFormsEditObjectSearchMode _cbObjectsType;
 
 		private readonly DropDownButton _btOptions;
 
@@ -166,7 +166,7 @@ namespace Devart.SytaTor.SqlSearch
 				SearchResultItemProviders.Register(container.Resolve<ISearchResultItemProvider>());
 			}
 			components = new Container();
-			_cbObjectsType = new CheckSearchObjectsTypeControlEdit
+			_cbObjectsType = new WindowsFormsEditObjectSearchMode
 			{
 				Name = "edCheckObjectsTypeControl",
 				ToolTip = SqlSearchSR.ChooseObjectTypesForSearchTooltip

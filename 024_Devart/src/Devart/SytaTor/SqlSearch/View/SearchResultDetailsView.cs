@@ -257,8 +257,8 @@ namespace Devart.SytaTor.SqlSearch.View
 
         private StandaloneBarDockControl standaloneBarDockControl;
 
-        private DataDetailsViewer dataViewer;
-        private SqlDetailsViewer sqlViewer;
+        private SearchResultDetailsViewer dataViewer;
+        private global::SytaTor.SqlSearch.SqlViewer sqlViewer;
         private BorderControl border;
 
         /// <summary> 
@@ -269,8 +269,8 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             this.components = new System.ComponentModel.Container();
             this.standaloneBarDockControl = new global::DevExpress.XtraBars.StandaloneBarDockControl();
-            this.sqlViewer = new SqlDetailsViewer();
-            this.dataViewer = new DataDetailsViewer();
+            this.sqlViewer = new global::SytaTor.SqlSearch.SqlViewer();
+            this.dataViewer = new SearchResultDetailsViewer();
             this.border = new Devart.Shell.Controls.BorderControl();
             this.barManager = new global::Devart.Shell.UI.XtraBars.BitmapBarManager(this.components);
             this.tbObjectActions = new Devart.Windows.Forms.XtraBars.DBar();

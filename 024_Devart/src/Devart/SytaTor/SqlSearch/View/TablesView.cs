@@ -6,6 +6,7 @@ using Devart.Shell.Controls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using kr;
 
 namespace Devart.SytaTor.SqlSearch.View
 {
@@ -21,9 +22,9 @@ namespace Devart.SytaTor.SqlSearch.View
             this.tlObjectTypeView.GetTreeList().AfterCheckNode += treeList_AfterCheckNode;
         }
 
-        private DatasetFilter filter;
+        private ObjectsFilter filter;
 
-        public DatasetFilter Filter
+        public ObjectsFilter Filter
         {
             get
             {

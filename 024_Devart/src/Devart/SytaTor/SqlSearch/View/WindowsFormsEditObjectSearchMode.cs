@@ -24,7 +24,7 @@ namespace Devart.SytaTor.SqlSearch.View
         private global::Devart.SytaTor.SqlSearch.View.TypeViewBase currentView;
 
         private readonly ObjectsTypeView typesView;
-        private readonly SearchResultsTablesView tablesView;
+        private readonly TablesView tablesView;
 
         /// <summary>
         /// initializes a new instance of the <see cref="WindowsFormsEditObjectSearchMode"/> class.
@@ -45,7 +45,7 @@ namespace Devart.SytaTor.SqlSearch.View
             ObjectsTypeView.CloseRequested += new EventHandler<global::Devart.Shell.EventArgs<bool>>(OnEditorLeave);
 
             // Tables view 
-            SearchResultsTablesView searchResultsTablesView = new SearchResultsTablesView();
+            TablesView searchResultsTablesView = new TablesView();
             searchResultsTablesView.Dock = DockStyle.Fill;
             searchResultsTablesView.Visible = false;
 
@@ -69,7 +69,7 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             get { return typesView; }
         }
-        internal SearchResultsTablesView TablesView
+        internal TablesView TablesView
         {
             get { return tablesView; }
         }
