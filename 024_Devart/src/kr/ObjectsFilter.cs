@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using Devart.SytaTor;
 using Devart.Shell;
+using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch.View;
 
 namespace kr
 {
@@ -12,13 +14,13 @@ namespace kr
     /// </summary>
     internal class ObjectsFilter
     {
-        public ObjectsFilter(hRC manager, RvQ presenter)
+        public ObjectsFilter(SqlSearchSettings manager, TablesView presenter)
         {
             this.Enabled = true;
             this.presenter = presenter;
             // The presenter receives this filter before the manager and the select-all flag are
             // set.
-            this.presenter.pvE(this);
+            this.presenter.Filter = this;
             this.manager = manager;
             this.SelectAll = true;
         }
@@ -42,7 +44,7 @@ namespace kr
                 StringBuilder stringBuilder = new StringBuilder();
                 int num = 10;
                 bool truncated = false;
-                foreach (KeyValuePair<string, ICollection<string>> keyValuePair in manager.URy())
+                foreach (KeyValuePair<string, ICollection<string>> keyValuePair in manager.DatabaseSchemas)
                 {
                     foreach (string text in keyValuePair.Value)
                     {
@@ -80,14 +82,14 @@ namespace kr
                 ServiceManager.SyncInvoke.Invoke(new Action(this.RefreshPresenter), null);
                 return;
             }
-            this.presenter.ivs(true);
+            this.presenter.NotifyObjectsChanged(true);
         }
 
         public void AddDatabase(string database, IEnumerable<string> tables, IEnumerable<string> views)
         {
             int num = this.DatabaseCount;
             this.DatabaseCount = num + 1;
-            this.presenter.Fv1(database, tables, views);
+            this.presenter.AddDatabase(database, tables, views);
         }
         /// <summary>
         /// An empty collection removes the database entry instead of storing it, so the summary
@@ -97,14 +99,14 @@ namespace kr
         {
             if (objects.Count > 0)
             {
-                this.manager.URy()[database] = objects;
+                this.manager.DatabaseSchemas[database] = objects;
                 return;
             }
-            this.manager.URy().Remove(database);
+            this.manager.DatabaseSchemas.Remove(database);
         }
-        private void RefreshPresenter() => this.presenter.ivs(true);
-        private RvQ presenter;
-        private hRC manager;
+        private void RefreshPresenter() => this.presenter.NotifyObjectsChanged(true);
+        private TablesView presenter;
+        private SqlSearchSettings manager;
         private bool selectAll;
         private int databaseCount;
         private bool enabled;
