@@ -14,8 +14,8 @@ namespace BackEnd.Tests
 		}
 
 		[Theory]
-		[InlineData("Ent", 39, true)]
-		[InlineData("Ru", 39, true)]
+		[InlineData("Ent", 40, true)]
+		[InlineData("Ru", 40, true)]
 		[InlineData("Pro", 29, false)]
 		public void EditionTurnsOnItsFeatures (string edition, int count, bool documenter)
 		{

@@ -44,6 +44,7 @@ namespace Features
 			features.AddFeature("IgnoreDatabaseSuggesions");
 			features.AddFeature("SyntaxCheck");
 			features.AddFeature("VersionControl");
+			features.AddFeature("SourceControl");
 			features.AddFeature("PartitionColumns");
 		}
 

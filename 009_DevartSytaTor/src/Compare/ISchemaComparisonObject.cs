@@ -10,5 +10,10 @@ namespace Devart.SytaTor.Compare
 		string SourceText { get; }
 
 		string TargetText { get; }
+
+		/// <summary>
+		/// Left out by the comparison's object filter: shown, but taken into no change list.
+		/// </summary>
+		bool ExcludedByFilter { get; }
 	}
 }

@@ -82,5 +82,7 @@ namespace Devart.SytaTor.Compare
 		{
 			return GetObjectFullName() + ": " + State;
 		}
+
+		public bool ExcludedByFilter { get; set; }
 	}
 }

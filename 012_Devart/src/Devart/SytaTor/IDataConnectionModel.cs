@@ -11,5 +11,10 @@ namespace Devart.SytaTor
 		Guid Id { get; }
 
 		string Name { get; }
+
+		/// <summary>
+		/// The id of the database provider ("MySql"), whose container serves the connection.
+		/// </summary>
+		string Provider { get; }
 	}
 }

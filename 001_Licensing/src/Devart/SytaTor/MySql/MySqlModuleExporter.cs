@@ -23,6 +23,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
 			};
 		}
 	}

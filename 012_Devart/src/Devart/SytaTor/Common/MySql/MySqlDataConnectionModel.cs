@@ -27,5 +27,10 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			get { return connectionSupport.Name; }
 		}
+
+		public string Provider
+		{
+			get { return Constants.MySqlProviderId; }
+		}
 	}
 }

@@ -54,7 +54,6 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     case ComparisonState.TargetOnly:
                         SourceControlModel.ComparedDatabaseRevisions.Add(new SourceControlRevisionItem(item));
                         break;
-                    case ComparisonState.NotEqual:
                     case ComparisonState.NotComparable:
                     case ComparisonState.Skipped:
                     case ComparisonState.Equal:

@@ -1,0 +1,19 @@
+using System;
+
+namespace Devart.SytaTor.VersionControl
+{
+	/// <summary>
+	/// Where a linked repository is: its kind, its server and path there, and the local folder that
+	/// holds its working copy.
+	/// </summary>
+	public interface IRepositoryInfo : ICloneable
+	{
+		VersionControlType VersionControl { get; }
+
+		string Server { get; set; }
+
+		string RepositoryPath { get; set; }
+
+		string LocalFolder { get; set; }
+	}
+}

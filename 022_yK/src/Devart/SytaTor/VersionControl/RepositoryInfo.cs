@@ -1,0 +1,36 @@
+namespace Devart.SytaTor.VersionControl
+{
+	public class RepositoryInfo : IRepositoryInfo
+	{
+		public RepositoryInfo(VersionControlType versionControl)
+		{
+			VersionControl = versionControl;
+		}
+
+		public VersionControlType VersionControl { get; }
+
+		public string Server { get; set; }
+
+		public string RepositoryPath { get; set; }
+
+		public string LocalFolder { get; set; }
+
+		/// <summary>
+		/// A working folder: the folder is the repository and its own working copy.
+		/// </summary>
+		public static RepositoryInfo CreateWorkingFolder(string folder)
+		{
+			return new RepositoryInfo(VersionControlType.WorkingFolder) { RepositoryPath = folder, LocalFolder = folder };
+		}
+
+		public object Clone()
+		{
+			return MemberwiseClone();
+		}
+
+		public override string ToString()
+		{
+			return VersionControl + ": " + (string.IsNullOrEmpty(Server) ? RepositoryPath : Server + " " + RepositoryPath);
+		}
+	}
+}

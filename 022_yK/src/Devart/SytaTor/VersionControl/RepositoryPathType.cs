@@ -1,0 +1,8 @@
+namespace Devart.SytaTor.VersionControl
+{
+	public enum RepositoryPathType
+	{
+		Local = 0,
+		Server = 1,
+	}
+}

@@ -1,0 +1,232 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.SourceControl;
+using Devart.SytaTor.SourceControl.Actions.Logic;
+using Devart.SytaTor.VersionControl;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// Database source control as the shell serves it behind the licence check: a database of the
+	/// server in BACKEND_TEST_MYSQL linked to a working folder (commit, changes, get latest), and
+	/// the rules under it (three-way classification, the scripts folder layout, the working folder
+	/// client, the refusing server clients).
+	/// </summary>
+	public class SourceControlTests
+	{
+		private const string Db = "backend_sc";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static string NewFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "backend-sc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		private static void Run(IDataConnection connection, params string[] statements)
+		{
+			foreach (string statement in statements)
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+		}
+
+		private static SourceControlRevisionItem Row(System.Collections.Generic.IEnumerable<SourceControlRevisionItem> rows, string name)
+		{
+			return rows.SingleOrDefault(r => r.Name == name);
+		}
+
+		[Fact]
+		public void LinkedDatabaseCommitsShowsChangesAndGetsLatest()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			Run(connection, "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+				"CREATE TABLE " + Db + ".customers (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, name VARCHAR(40))",
+				"INSERT INTO " + Db + ".customers (name) VALUES ('a'), ('b')",
+				"CREATE VIEW " + Db + ".customer_names AS SELECT name FROM " + Db + ".customers");
+			string root = NewFolder();
+			try
+			{
+				string workingFolder = Path.Combine(root, "repo");
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(workingFolder) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				SourceControlEngine engine = new SourceControlEngine(model);
+
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.True(Directory.Exists(workingFolder));
+				Assert.Equal(new[] { "customer_names", "customers" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
+				Assert.All(model.ComparedDatabaseRevisions, r => Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, r.ChangeState));
+
+				CommitAction commit = engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+				string tableScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "customers");
+				Assert.StartsWith("CREATE TABLE `customers`", File.ReadAllText(tableScript));
+				Assert.DoesNotContain("AUTO_INCREMENT=", File.ReadAllText(tableScript));
+				Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names")));
+				Assert.Equal(2, commit.RevisionItems.Count(i => i.ChangeType == ChangeType.Add));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+				Assert.Empty(model.Revisions);
+
+				Run(connection, "ALTER TABLE " + Db + ".customers ADD COLUMN email VARCHAR(60)");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				SourceControlRevisionItem changed = Assert.Single(model.ComparedDatabaseRevisions);
+				Assert.Equal("customers", changed.Name);
+				Assert.Equal(SourceControlComparisonState.Different, changed.State);
+				engine.CommitAsync(null, "email", CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Contains("`email` varchar(60)", File.ReadAllText(tableScript));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+
+				// The working copy moves on (a new table's script, the view's script changed) while a
+				// table made in the database alone stays uncommitted.
+				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "orders"),
+					"CREATE TABLE `orders` (\n  `id` int(11) NOT NULL,\n  `customer_id` int(11) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
+				string viewScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names");
+				File.WriteAllText(viewScript, File.ReadAllText(viewScript).Replace("select `customers`.`name` AS `name`", "select `customers`.`name` AS `name`,`customers`.`email` AS `email`"));
+				Run(connection, "CREATE TABLE " + Db + ".local_only (id INT NOT NULL PRIMARY KEY)");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "orders").ChangeState);
+				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "customer_names").ChangeState);
+				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, Row(model.ComparedDatabaseRevisions, "local_only").ChangeState);
+
+				GetLatestAction getLatest = engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(new[] { "customer_names", "orders" }, getLatest.AppliedObjects.Select(o => o.Name).OrderBy(n => n, StringComparer.Ordinal));
+				Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'customer_names' AND COLUMN_NAME = 'email'", null)));
+				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME IN ('orders', 'local_only')", null)));
+				Assert.Empty(model.Revisions);
+				Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
+				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + Db);
+				Directory.Delete(root, true);
+			}
+		}
+
+		private static SchemaObjectDefinition Def(string text)
+		{
+			return text == null ? null : new SchemaObjectDefinition("Table", "t", text, text);
+		}
+
+		[Theory]
+		[InlineData("v1", "v2", "v1", SourceControlComparisonState.RemoteChangedLocalUnlinked)]
+		[InlineData("v1", "v2", "v2", SourceControlComparisonState.LocalChangedRemoteUnlinked)]
+		[InlineData("v1", "v2", "v0", SourceControlComparisonState.BothChanged)]
+		[InlineData("v1", null, null, SourceControlComparisonState.LocalChangedRemoteUnlinked)]
+		[InlineData(null, "v1", null, SourceControlComparisonState.RemoteChangedLocalUnlinked)]
+		[InlineData(null, "v1", "v1", SourceControlComparisonState.LocalChangedRemoteUnlinked)]
+		[InlineData("v1", null, "v1", SourceControlComparisonState.RemoteChangedLocalUnlinked)]
+		[InlineData("v1", "v2", null, SourceControlComparisonState.BothChanged)]
+		public void ThreeWayClassificationNamesTheSideThatChanged(string database, string workingCopy, string baseText, SourceControlComparisonState expected)
+		{
+			Assert.Equal(expected, RevisionClassifier.Classify(Def(database), Def(workingCopy), Def(baseText)));
+		}
+
+		[Fact]
+		public void ScriptsFolderLayoutRoundTripsNamesAndIgnoresAutoIncrement()
+		{
+			string root = NewFolder();
+			try
+			{
+				string path = ScriptFolderUtils.GetObjectFilePath(root, "Table", "a/b:c%");
+				Assert.Equal(Path.Combine(root, "Tables"), Path.GetDirectoryName(path));
+				Assert.Equal(Tuple.Create("Table", "a/b:c%"), ScriptFolderUtils.GetObjectByFilePath(root, path));
+				Assert.Null(ScriptFolderUtils.GetObjectByFilePath(root, Path.Combine(root, "Other", "x.sql")));
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				File.WriteAllText(path, "CREATE TABLE `a/b:c%` (\r\n  `id` int\r\n) AUTO_INCREMENT=7 ;\r\n");
+				SchemaObjectDefinition read = Assert.Single(new WorkingFolderMetadataProvider(root, "db", null).GetObjects());
+				Assert.Equal("a/b:c%", read.Name);
+				Assert.Equal("CREATE TABLE `a/b:c%` (\n  `id` int\n) AUTO_INCREMENT=7", read.Text);
+				Assert.Equal("CREATE TABLE `a/b:c%` (\n  `id` int\n)", read.Definition);
+				Assert.Empty(new WorkingFolderMetadataProvider(Path.Combine(root, "missing"), "db", null).GetObjects());
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void CleanupDeletesEmptiedFoldersButNotTheRoot()
+		{
+			string root = NewFolder();
+			try
+			{
+				string views = Directory.CreateDirectory(Path.Combine(root, "Views")).FullName;
+				string tables = Directory.CreateDirectory(Path.Combine(root, "Tables")).FullName;
+				File.WriteAllText(Path.Combine(tables, "t.sql"), "x");
+				Assert.Equal(new[] { views }, ScriptFolderUtils.CleanupScriptFolder(root, new[] { views, tables, root }));
+				Assert.True(Directory.Exists(tables));
+				Assert.True(Directory.Exists(root));
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void WorkingFolderCheckInRemovesDeletedItemsAndRefusesMissingFiles()
+		{
+			string root = NewFolder();
+			try
+			{
+				IVersionControlClient client = VersionControlFactory.CreateClient(RepositoryInfo.CreateWorkingFolder(root));
+				client.ConnectAsync(CancellationToken.None).GetAwaiter().GetResult();
+				string kept = Path.Combine(root, "kept.sql"), deleted = Path.Combine(root, "deleted.sql");
+				File.WriteAllText(kept, "x");
+				File.WriteAllText(deleted, "y");
+				client.CheckInAsync(CancellationToken.None, new[]
+				{
+					VersionControlUtils.CreateRevisionItem(RevisionItemType.File, ChangeType.Add, null, kept, null),
+					VersionControlUtils.CreateRevisionItem(RevisionItemType.File, ChangeType.Delete, null, deleted, null),
+				}, "c").GetAwaiter().GetResult();
+				Assert.True(File.Exists(kept));
+				Assert.False(File.Exists(deleted));
+				Assert.Throws<VersionControlException>(() => client.CheckInAsync(CancellationToken.None, new[] { VersionControlUtils.CreateRevisionItem(RevisionItemType.File, ChangeType.Update, null, "missing.sql", null) }, "c").GetAwaiter().GetResult());
+				Assert.Throws<NotSupportedException>(() => client.RevertAsync(CancellationToken.None).GetAwaiter().GetResult());
+				Assert.Throws<VersionControlException>(() => VersionControlFactory.CreateClient(RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "no", "such"))).ConnectAsync(CancellationToken.None).GetAwaiter().GetResult());
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Theory]
+		[InlineData(VersionControlType.TFS)]
+		[InlineData(VersionControlType.Vault)]
+		[InlineData(VersionControlType.DBVC)]
+		public void ServerVersionControlsRefuseThroughTheClientManager(VersionControlType type)
+		{
+			IVersionControlClientManager manager = new VersionControlClientManager();
+			RepositoryInfo info = new RepositoryInfo(type) { Server = "http://server", RepositoryPath = "$/db", LocalFolder = Path.GetTempPath() };
+			Assert.Throws<VersionControlException>(() => manager.LeaseClientAsync(info, false, CancellationToken.None).GetAwaiter().GetResult());
+			// The failed lease gave the repository's lock back.
+			Assert.Throws<VersionControlException>(() => manager.LeaseClientAsync(info, false, CancellationToken.None).GetAwaiter().GetResult());
+		}
+
+		[Fact]
+		public void RepositoryPathsTranslateToTheWorkingCopy()
+		{
+			string local = Path.Combine(Path.GetTempPath(), "wc");
+			IVersionControlPath path = VersionControlFactory.CreatePath(new RepositoryInfo(VersionControlType.TFS) { RepositoryPath = "$/proj/db" }, local);
+			Assert.Equal(Path.Combine(local, "Tables", "t.sql"), path.TranslatePath("$/proj/db/Tables/t.sql", RepositoryPathType.Local));
+			Assert.Equal("$/proj/db/Tables/t.sql", path.TranslatePath(Path.Combine(local, "Tables", "t.sql"), RepositoryPathType.Server));
+			Assert.Equal(Path.Combine(local, "x.sql"), path.TranslatePath(Path.Combine(local, "x.sql"), RepositoryPathType.Local));
+		}
+	}
+}
