@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
@@ -80,12 +81,13 @@ namespace BackEnd.Tests
 				Assert.Empty(model.ComparedDatabaseRevisions);
 				Assert.Empty(model.Revisions);
 
+				// The module's commands run the engine of the document they are given.
 				Run(connection, "ALTER TABLE " + Db + ".customers ADD COLUMN email VARCHAR(60)");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Invoke("Refresh", engine);
 				SourceControlRevisionItem changed = Assert.Single(model.ComparedDatabaseRevisions);
 				Assert.Equal("customers", changed.Name);
 				Assert.Equal(SourceControlComparisonState.Different, changed.State);
-				engine.CommitAsync(null, "email", CancellationToken.None).GetAwaiter().GetResult();
+				Invoke("CommitChanges", engine);
 				Assert.Contains("`email` varchar(60)", File.ReadAllText(tableScript));
 				Assert.Empty(model.ComparedDatabaseRevisions);
 
@@ -114,6 +116,15 @@ namespace BackEnd.Tests
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
+		}
+
+		private static void Invoke(string name, SourceControlEngine engine)
+		{
+			ICommand command = ServiceManager.Commands.FindCommand(name, "SourceControl");
+			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
+			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, engine));
+			SpinWait.SpinUntil(() => !engine.IsBusy, 30000);
+			Assert.False(engine.IsBusy);
 		}
 
 		private static SchemaObjectDefinition Def(string text)

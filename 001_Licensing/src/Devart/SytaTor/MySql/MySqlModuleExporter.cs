@@ -29,6 +29,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
+				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
 			};
 		}
 	}

@@ -3,7 +3,7 @@ using Devart.Shell;
 
 namespace Devart.SytaTor.SourceControl.MySql
 {
-  [Shell.ModuleDependency("7033E00C-8B11-4A4D-AA7D-236B3DD9505D")]
+  [global::Devart.Shell.ModuleDependency("7033E00C-8B11-4A4D-AA7D-236B3DD9505D")]
   [ModuleAttribute("0AA7D3BB-3407-489D-A0E6-32DC3D224431", false, Feature = "SourceControl")]
   [Guid("0AA7D3BB-3407-489D-A0E6-32DC3D224431")]
   internal class MySqlSourceControlModule : SourceControlModule
