@@ -118,6 +118,59 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void ConflictWaitsForTheUsersSideAndUndoRestoresTheCommittedTable()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_conflict";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".items (id INT NOT NULL PRIMARY KEY)");
+			string root = NewFolder();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				SourceControlEngine engine = new SourceControlEngine(model);
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+
+				string script = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "items");
+				File.WriteAllText(script, File.ReadAllText(script).Replace("`id` int(11) NOT NULL,", "`id` int(11) NOT NULL,\n  `theirs` int(11) DEFAULT NULL,"));
+				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN mine INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(SourceControlComparisonState.BothChanged, Assert.Single(model.ComparedDatabaseRevisions).ChangeState);
+				Assert.Same(model.ComparedDatabaseRevisions[0], Assert.Single(model.Revisions));
+				Assert.Throws<InvalidOperationException>(() => engine.CommitAsync(null, "none", CancellationToken.None).GetAwaiter().GetResult());
+				Assert.Empty(engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult().AppliedObjects);
+
+				// Taking theirs applies the working copy's table, and the database's own column goes.
+				engine.GetLatestAsync(model.Revisions.ToList(), CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal("id,theirs", Columns(connection, db));
+
+				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN scratch INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				SourceControlRevisionItem local = Assert.Single(model.ComparedDatabaseRevisions);
+				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, local.ChangeState);
+				engine.UndoAsync(new[] { local }, CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal("id,theirs", Columns(connection, db));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+				Assert.Empty(model.Revisions);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				Directory.Delete(root, true);
+			}
+		}
+
+		private static string Columns(IDataConnection connection, string db)
+		{
+			return Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + db + "' AND TABLE_NAME = 'items'", null));
+		}
+
 		private static void Invoke(string name, SourceControlEngine engine)
 		{
 			ICommand command = ServiceManager.Commands.FindCommand(name, "SourceControl");

@@ -12,7 +12,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 	/// The operations of one linked database, one at a time: a call while another runs throws
 	/// rather than waits. Refresh fills the model's lists: ComparedDatabaseRevisions holds the
 	/// changes made in the database (and the conflicts), Revisions the changes made in the working
-	/// copy (and the conflicts). Commit and get latest refresh the lists when they are done.
+	/// copy (and the conflicts). Commit, get latest and undo refresh the lists when they are done.
 	/// </summary>
 	internal class SourceControlEngine
 	{
@@ -85,6 +85,20 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 				await getLatest.ExecuteAsync(cancellationToken);
 				await RefreshCoreAsync(cancellationToken);
 				return getLatest;
+			});
+		}
+
+		/// <summary>
+		/// Undoes the database's changes to the rows given.
+		/// </summary>
+		public Task<UndoAction> UndoAsync(IEnumerable<SourceControlRevisionItem> items, CancellationToken cancellationToken)
+		{
+			return RunExclusiveAsync(async () =>
+			{
+				UndoAction undo = new UndoAction(Model, VisualModel, items);
+				await undo.ExecuteAsync(cancellationToken);
+				await RefreshCoreAsync(cancellationToken);
+				return undo;
 			});
 		}
 
