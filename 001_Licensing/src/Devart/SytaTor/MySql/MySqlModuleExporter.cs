@@ -26,6 +26,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
