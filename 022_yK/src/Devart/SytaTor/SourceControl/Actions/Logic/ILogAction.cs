@@ -1,14 +1,14 @@
 namespace Devart.SytaTor.SourceControl.Actions.Logic
 {
-	/// <summary>
-	/// One logged step of an action.
-	/// </summary>
-	internal interface ILogAction
-	{
-		CompareOptions Operation { get; }
+    /// <summary>
+    /// One logged step of an action.
+    /// </summary>
+    internal interface ILogAction
+    {
+        CompareOptions Operation { get; }
 
-		LogActionState State { get; }
+        LogActionState State { get; }
 
-		string Message { get; }
-	}
+        string Message { get; }
+    }
 }

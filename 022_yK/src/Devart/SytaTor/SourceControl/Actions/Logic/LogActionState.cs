@@ -1,10 +1,10 @@
 namespace Devart.SytaTor.SourceControl.Actions.Logic
 {
-	internal enum LogActionState
-	{
-		Waiting = 0,
-		Running = 1,
-		Done = 2,
-		Failed = 3,
-	}
+    internal enum LogActionState
+    {
+        Waiting = 0,
+        Running = 1,
+        Done = 2,
+        Failed = 3,
+    }
 }

@@ -5,44 +5,44 @@ using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.SourceControl.Actions.Logic
 {
-	/// <summary>
-	/// The three-way rule: an object that differs between the database and the working copy was
-	/// changed in the database when the working copy still holds it as it was last synchronized
-	/// (the base), in the working copy when the database does, and on both sides otherwise. An
-	/// object absent from a side counts as equal to an object absent from the base.
-	/// </summary>
-	internal static class RevisionClassifier
-	{
-		public static void Classify(IEnumerable<SourceControlRevisionItem> items, IList<SchemaObjectDefinition> baseObjects, IServerInformation namingContext, bool databaseIsSource)
-		{
-			StringComparer names = namingContext != null && namingContext.IsDatabaseNameCaseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase;
-			Dictionary<string, SchemaObjectDefinition> byKey = new Dictionary<string, SchemaObjectDefinition>(names);
-			foreach (SchemaObjectDefinition obj in baseObjects)
-				byKey[obj.ObjectType + "\u0001" + obj.Name] = obj;
-			foreach (SourceControlRevisionItem item in items)
-			{
-				SchemaComparisonObject obj = item.ComparisonObject as SchemaComparisonObject;
-				if (obj == null)
-					continue;
-				byKey.TryGetValue(obj.ObjectType + "\u0001" + obj.Name, out SchemaObjectDefinition baseObject);
-				item.ChangeState = Classify(databaseIsSource ? obj.Source : obj.Target, databaseIsSource ? obj.Target : obj.Source, baseObject);
-			}
-		}
+    /// <summary>
+    /// The three-way rule: an object that differs between the database and the working copy was
+    /// changed in the database when the working copy still holds it as it was last synchronized
+    /// (the base), in the working copy when the database does, and on both sides otherwise. An
+    /// object absent from a side counts as equal to an object absent from the base.
+    /// </summary>
+    internal static class RevisionClassifier
+    {
+        public static void Classify(IEnumerable<SourceControlRevisionItem> items, IList<SchemaObjectDefinition> baseObjects, IServerInformation namingContext, bool databaseIsSource)
+        {
+            StringComparer names = namingContext != null && namingContext.IsDatabaseNameCaseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase;
+            Dictionary<string, SchemaObjectDefinition> byKey = new Dictionary<string, SchemaObjectDefinition>(names);
+            foreach (SchemaObjectDefinition obj in baseObjects)
+                byKey[obj.ObjectType + "\u0001" + obj.Name] = obj;
+            foreach (SourceControlRevisionItem item in items)
+            {
+                SchemaComparisonObject obj = item.ComparisonObject as SchemaComparisonObject;
+                if (obj == null)
+                    continue;
+                byKey.TryGetValue(obj.ObjectType + "\u0001" + obj.Name, out SchemaObjectDefinition baseObject);
+                item.ChangeState = Classify(databaseIsSource ? obj.Source : obj.Target, databaseIsSource ? obj.Target : obj.Source, baseObject);
+            }
+        }
 
-		public static SourceControlComparisonState Classify(SchemaObjectDefinition database, SchemaObjectDefinition workingCopy, SchemaObjectDefinition baseObject)
-		{
-			if (AreEqual(database, baseObject))
-				return SourceControlComparisonState.RemoteChangedLocalUnlinked;
-			if (AreEqual(workingCopy, baseObject))
-				return SourceControlComparisonState.LocalChangedRemoteUnlinked;
-			return SourceControlComparisonState.BothChanged;
-		}
+        public static SourceControlComparisonState Classify(SchemaObjectDefinition database, SchemaObjectDefinition workingCopy, SchemaObjectDefinition baseObject)
+        {
+            if (AreEqual(database, baseObject))
+                return SourceControlComparisonState.RemoteChangedLocalUnlinked;
+            if (AreEqual(workingCopy, baseObject))
+                return SourceControlComparisonState.LocalChangedRemoteUnlinked;
+            return SourceControlComparisonState.BothChanged;
+        }
 
-		private static bool AreEqual(SchemaObjectDefinition first, SchemaObjectDefinition second)
-		{
-			if (first == null || second == null)
-				return first == second;
-			return first.Definition == second.Definition;
-		}
-	}
+        private static bool AreEqual(SchemaObjectDefinition first, SchemaObjectDefinition second)
+        {
+            if (first == null || second == null)
+                return first == second;
+            return first.Definition == second.Definition;
+        }
+    }
 }

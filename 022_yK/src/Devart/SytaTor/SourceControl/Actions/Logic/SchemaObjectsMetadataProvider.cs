@@ -3,34 +3,34 @@ using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.SourceControl.Actions.Logic
 {
-	/// <summary>
-	/// Objects already read, as a comparison side.
-	/// </summary>
-	internal class SchemaObjectsMetadataProvider : IMetadataProvider
-	{
-		private readonly IList<SchemaObjectDefinition> objects;
+    /// <summary>
+    /// Objects already read, as a comparison side.
+    /// </summary>
+    internal class SchemaObjectsMetadataProvider : IMetadataProvider
+    {
+        private readonly IList<SchemaObjectDefinition> objects;
 
-		public SchemaObjectsMetadataProvider(IList<SchemaObjectDefinition> objects, IServerInformation serverInformation, StorageTypes type, string schemaName)
-		{
-			this.objects = objects;
-			ServerInformation = serverInformation;
-			Type = type;
-			SchemaName = schemaName;
-		}
+        public SchemaObjectsMetadataProvider(IList<SchemaObjectDefinition> objects, IServerInformation serverInformation, StorageTypes type, string schemaName)
+        {
+            this.objects = objects;
+            ServerInformation = serverInformation;
+            Type = type;
+            SchemaName = schemaName;
+        }
 
-		public StorageTypes Type { get; }
+        public StorageTypes Type { get; }
 
-		public string SchemaName { get; }
+        public string SchemaName { get; }
 
-		public IServerInformation ServerInformation { get; }
+        public IServerInformation ServerInformation { get; }
 
-		public void Open()
-		{
-		}
+        public void Open()
+        {
+        }
 
-		public IList<SchemaObjectDefinition> GetObjects()
-		{
-			return objects;
-		}
-	}
+        public IList<SchemaObjectDefinition> GetObjects()
+        {
+            return objects;
+        }
+    }
 }

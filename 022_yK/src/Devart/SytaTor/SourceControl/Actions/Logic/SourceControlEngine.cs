@@ -8,131 +8,131 @@ using Devart.SytaTor.VersionControl;
 
 namespace Devart.SytaTor.SourceControl.Actions.Logic
 {
-	/// <summary>
-	/// The operations of one linked database, one at a time: a call while another runs throws
-	/// rather than waits. Refresh fills the model's lists: ComparedDatabaseRevisions holds the
-	/// changes made in the database (and the conflicts), Revisions the changes made in the working
-	/// copy (and the conflicts). Commit, get latest and undo refresh the lists when they are done.
-	/// </summary>
-	internal class SourceControlEngine
-	{
-		private int busy;
+    /// <summary>
+    /// The operations of one linked database, one at a time: a call while another runs throws
+    /// rather than waits. Refresh fills the model's lists: ComparedDatabaseRevisions holds the
+    /// changes made in the database (and the conflicts), Revisions the changes made in the working
+    /// copy (and the conflicts). Commit, get latest and undo refresh the lists when they are done.
+    /// </summary>
+    internal class SourceControlEngine
+    {
+        private int busy;
 
-		public SourceControlEngine(ISourceControlModel model, SourceControlPanelModel visualModel = null)
-		{
-			Model = model;
-			VisualModel = visualModel ?? new SourceControlPanelModel();
-		}
+        public SourceControlEngine(ISourceControlModel model, SourceControlPanelModel visualModel = null)
+        {
+            Model = model;
+            VisualModel = visualModel ?? new SourceControlPanelModel();
+        }
 
-		public ISourceControlModel Model { get; }
+        public ISourceControlModel Model { get; }
 
-		public SourceControlPanelModel VisualModel { get; }
+        public SourceControlPanelModel VisualModel { get; }
 
-		public bool IsBusy
-		{
-			get { return busy != 0; }
-		}
+        public bool IsBusy
+        {
+            get { return busy != 0; }
+        }
 
-		/// <summary>
-		/// Connects to the repository and makes its working copy, then refreshes.
-		/// </summary>
-		public Task InitializeAsync(CancellationToken cancellationToken)
-		{
-			return RunExclusiveAsync(async () =>
-			{
-				IVersionControlClientManager manager = ServiceManager.Container.Resolve<IVersionControlClientManager>();
-				using (ILease<IVersionControlClient> lease = await manager.LeaseClientAsync(Model.Link.RepositoryInfo, false, cancellationToken))
-					await lease.Value.InitializeLocalRepositoryAsync(cancellationToken);
-				await RefreshCoreAsync(cancellationToken);
-				return true;
-			});
-		}
+        /// <summary>
+        /// Connects to the repository and makes its working copy, then refreshes.
+        /// </summary>
+        public Task InitializeAsync(CancellationToken cancellationToken)
+        {
+            return RunExclusiveAsync(async () =>
+            {
+                IVersionControlClientManager manager = ServiceManager.Container.Resolve<IVersionControlClientManager>();
+                using (ILease<IVersionControlClient> lease = await manager.LeaseClientAsync(Model.Link.RepositoryInfo, false, cancellationToken))
+                    await lease.Value.InitializeLocalRepositoryAsync(cancellationToken);
+                await RefreshCoreAsync(cancellationToken);
+                return true;
+            });
+        }
 
-		public Task RefreshAsync(CancellationToken cancellationToken)
-		{
-			return RunExclusiveAsync(async () =>
-			{
-				await RefreshCoreAsync(cancellationToken);
-				return true;
-			});
-		}
+        public Task RefreshAsync(CancellationToken cancellationToken)
+        {
+            return RunExclusiveAsync(async () =>
+            {
+                await RefreshCoreAsync(cancellationToken);
+                return true;
+            });
+        }
 
-		/// <summary>
-		/// Commits the rows given, or every change made in the database when none are given.
-		/// </summary>
-		public Task<CommitAction> CommitAsync(IEnumerable<SourceControlRevisionItem> items, string comment, CancellationToken cancellationToken)
-		{
-			return RunExclusiveAsync(async () =>
-			{
-				List<SourceControlRevisionItem> chosen = (items ?? Model.ComparedDatabaseRevisions.Where(i => i.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)).ToList();
-				if (chosen.Count == 0)
-					throw new InvalidOperationException("There are no changes to commit.");
-				CommitAction commit = new CommitAction(Model, VisualModel, chosen, comment);
-				await commit.ExecuteAsync(cancellationToken);
-				await RefreshCoreAsync(cancellationToken);
-				return commit;
-			});
-		}
+        /// <summary>
+        /// Commits the rows given, or every change made in the database when none are given.
+        /// </summary>
+        public Task<CommitAction> CommitAsync(IEnumerable<SourceControlRevisionItem> items, string comment, CancellationToken cancellationToken)
+        {
+            return RunExclusiveAsync(async () =>
+            {
+                List<SourceControlRevisionItem> chosen = (items ?? Model.ComparedDatabaseRevisions.Where(i => i.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)).ToList();
+                if (chosen.Count == 0)
+                    throw new InvalidOperationException("There are no changes to commit.");
+                CommitAction commit = new CommitAction(Model, VisualModel, chosen, comment);
+                await commit.ExecuteAsync(cancellationToken);
+                await RefreshCoreAsync(cancellationToken);
+                return commit;
+            });
+        }
 
-		/// <summary>
-		/// Applies the rows given, or every change made in the working copy when none are given.
-		/// </summary>
-		public Task<GetLatestAction> GetLatestAsync(IEnumerable<SourceControlRevisionItem> items, CancellationToken cancellationToken)
-		{
-			return RunExclusiveAsync(async () =>
-			{
-				GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items);
-				await getLatest.ExecuteAsync(cancellationToken);
-				await RefreshCoreAsync(cancellationToken);
-				return getLatest;
-			});
-		}
+        /// <summary>
+        /// Applies the rows given, or every change made in the working copy when none are given.
+        /// </summary>
+        public Task<GetLatestAction> GetLatestAsync(IEnumerable<SourceControlRevisionItem> items, CancellationToken cancellationToken)
+        {
+            return RunExclusiveAsync(async () =>
+            {
+                GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items);
+                await getLatest.ExecuteAsync(cancellationToken);
+                await RefreshCoreAsync(cancellationToken);
+                return getLatest;
+            });
+        }
 
-		/// <summary>
-		/// Undoes the database's changes to the rows given.
-		/// </summary>
-		public Task<UndoAction> UndoAsync(IEnumerable<SourceControlRevisionItem> items, CancellationToken cancellationToken)
-		{
-			return RunExclusiveAsync(async () =>
-			{
-				UndoAction undo = new UndoAction(Model, VisualModel, items);
-				await undo.ExecuteAsync(cancellationToken);
-				await RefreshCoreAsync(cancellationToken);
-				return undo;
-			});
-		}
+        /// <summary>
+        /// Undoes the database's changes to the rows given.
+        /// </summary>
+        public Task<UndoAction> UndoAsync(IEnumerable<SourceControlRevisionItem> items, CancellationToken cancellationToken)
+        {
+            return RunExclusiveAsync(async () =>
+            {
+                UndoAction undo = new UndoAction(Model, VisualModel, items);
+                await undo.ExecuteAsync(cancellationToken);
+                await RefreshCoreAsync(cancellationToken);
+                return undo;
+            });
+        }
 
-		private async Task RefreshCoreAsync(CancellationToken cancellationToken)
-		{
-			Model.ComparedDatabaseRevisions.Clear();
-			Model.FilteredRevisions.Clear();
-			Model.Revisions.Clear();
-			CompareAction compare = new CompareAction(Model, VisualModel);
-			await compare.ExecuteAsync(cancellationToken);
-			WorkingSchemaMetadataProvider sides = compare.WorkingSchemaMetadataProvider;
-			RevisionClassifier.Classify(Model.ComparedDatabaseRevisions, sides.BaseSchemaMetadata.DbObjects, sides.NamingContext, true);
-			foreach (SourceControlRevisionItem item in Model.ComparedDatabaseRevisions.ToList())
-			{
-				if (item.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)
-					continue;
-				Model.Revisions.Add(item);
-				if (item.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked)
-					Model.ComparedDatabaseRevisions.Remove(item);
-			}
-		}
+        private async Task RefreshCoreAsync(CancellationToken cancellationToken)
+        {
+            Model.ComparedDatabaseRevisions.Clear();
+            Model.FilteredRevisions.Clear();
+            Model.Revisions.Clear();
+            CompareAction compare = new CompareAction(Model, VisualModel);
+            await compare.ExecuteAsync(cancellationToken);
+            WorkingSchemaMetadataProvider sides = compare.WorkingSchemaMetadataProvider;
+            RevisionClassifier.Classify(Model.ComparedDatabaseRevisions, sides.BaseSchemaMetadata.DbObjects, sides.NamingContext, true);
+            foreach (SourceControlRevisionItem item in Model.ComparedDatabaseRevisions.ToList())
+            {
+                if (item.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)
+                    continue;
+                Model.Revisions.Add(item);
+                if (item.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked)
+                    Model.ComparedDatabaseRevisions.Remove(item);
+            }
+        }
 
-		private async Task<T> RunExclusiveAsync<T>(Func<Task<T>> operation)
-		{
-			if (Interlocked.CompareExchange(ref busy, 1, 0) != 0)
-				throw new InvalidOperationException("Another source control operation is running.");
-			try
-			{
-				return await operation();
-			}
-			finally
-			{
-				busy = 0;
-			}
-		}
-	}
+        private async Task<T> RunExclusiveAsync<T>(Func<Task<T>> operation)
+        {
+            if (Interlocked.CompareExchange(ref busy, 1, 0) != 0)
+                throw new InvalidOperationException("Another source control operation is running.");
+            try
+            {
+                return await operation();
+            }
+            finally
+            {
+                busy = 0;
+            }
+        }
+    }
 }
