@@ -8,8 +8,13 @@ namespace Devart.SytaTor
 		IDbObjectManager GetManager(IDataConnectionSupport connectionSupport);
 
 		/// <summary>
-		/// The names of the databases the connection's server shows, system databases included.
+		/// The names of the databases the connection's server shows, system databases included; read once until reset.
 		/// </summary>
 		System.Collections.Generic.IEnumerable<string> GetDatabaseNames(IDataConnectionSupport connectionSupport);
+
+		/// <summary>
+		/// Forgets the names, so the next call reads them again (databases made or dropped since).
+		/// </summary>
+		void ResetDatabaseNamesCache(IDataConnectionSupport connectionSupport);
 	}
 }

@@ -10,5 +10,10 @@ namespace Devart.SytaTor.Repository
 		ILocation Location { get; }
 
 		StartParseRule StartRule { get; set; }
+
+		/// <summary>
+		/// The session the script is read in (ANSI_QUOTES, the current database).
+		/// </summary>
+		ISqlScriptState ScriptState { get; set; }
 	}
 }

@@ -1,7 +1,8 @@
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// What a mapper loads models from.
+	/// What a mapper loads models from; for a repository, whether references are resolved (DetectDependencies) and who
+	/// takes errors.
 	/// </summary>
 	public class RepositoryOptions
 	{
@@ -11,5 +12,9 @@ namespace Devart.SytaTor.Repository
 		}
 
 		public IDbObjectSourceConnection Connection { get; }
+
+		public bool DetectDependencies { get; set; }
+
+		public ICategorizedErrorHandler ErrorHandler { get; set; }
 	}
 }

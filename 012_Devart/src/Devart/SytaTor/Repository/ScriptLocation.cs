@@ -12,6 +12,20 @@ namespace Devart.SytaTor.Repository
 			Type = type;
 		}
 
+		/// <summary>
+		/// A part of the script: the span given.
+		/// </summary>
+		public ScriptLocation(string providerId, string id, Devart.Shell.TextSpan span, LocationType type)
+			: this(providerId, id, type)
+		{
+			Span = span;
+		}
+
+		/// <summary>
+		/// The part of the script; null for the whole script.
+		/// </summary>
+		public Devart.Shell.TextSpan? Span { get; }
+
 		public string ProviderId { get; }
 
 		public string Id { get; }

@@ -15,5 +15,9 @@ namespace Devart.SytaTor.Repository
 		public StartParseRule StartRule { get; set; }
 
 		public IServerInformation ServerInformation { get; set; }
+
+		public ISqlScriptState ScriptState { get; set; }
+
+		public System.Collections.Generic.IDictionary<DbObjectType, string> DefaultOwners { get; } = new System.Collections.Generic.Dictionary<DbObjectType, string>();
 	}
 }

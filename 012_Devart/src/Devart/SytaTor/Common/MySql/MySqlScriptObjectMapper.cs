@@ -10,8 +10,8 @@ namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
 	/// The MySQL provider's "Script" mapper: turns script text into models. It parses the data type rules (a
-	/// column's type as information_schema or a declaration writes it) into a MySqlDataTypeModel; whole scripts
-	/// are not parsed here.
+	/// column's type as information_schema or a declaration writes it) into a MySqlDataTypeModel, and a script's
+	/// CREATE statement of a view, routine, trigger or event through MySqlDefinitionParser.
 	/// </summary>
 	public class MySqlScriptObjectMapper : IObjectMapper
 	{
@@ -33,6 +33,8 @@ namespace Devart.SytaTor.Common.MySql
 				case StartParseRule.DomainName:
 					MySqlDataTypeModel model = ParseDataType(connection.Text, connection.Location);
 					return model == null ? new List<IDbObjectModel>() : new List<IDbObjectModel> { model };
+				case StartParseRule.Script:
+					return new ScriptSupport.MySql.MySqlDefinitionParser(connection).Parse();
 				default:
 					throw new NotSupportedException(string.Format("Script text is parsed here from the data type rules only, not from {0}.", connection.StartRule));
 			}
