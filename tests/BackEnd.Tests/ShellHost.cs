@@ -32,7 +32,33 @@ namespace BackEnd.Tests
 				Licensing.LicenseSession.Manager.SetCurrentState(Licensing.LicenseState.Valid, edition);
 		}
 
+		/// <summary>
+		/// A shell that also turns on features no edition's list in FeatureRegistrar holds (the studio shell of 021 adds its own).
+		/// </summary>
+		private sealed class FeaturedShell : MainShell
+		{
+			private readonly string[] features;
+
+			public FeaturedShell (string[] features, string[] args)
+				: base(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args })
+			{
+				this.features = features;
+			}
+
+			protected override void InitializeFeatures (IFeaturesContainer featuresContainer)
+			{
+				base.InitializeFeatures(featuresContainer);
+				foreach (string feature in features)
+					featuresContainer.AddFeature(feature);
+			}
+		}
+
 		public static Run Start (string edition, params string[] args)
+		{
+			return StartWithFeatures(edition, new string[0], args);
+		}
+
+		public static Run StartWithFeatures (string edition, string[] features, params string[] args)
 		{
 			TextWriter output = Console.Out, error = Console.Error;
 			StringWriter capturedOutput = new StringWriter(), capturedError = new StringWriter();
@@ -41,7 +67,7 @@ namespace BackEnd.Tests
 			try
 			{
 				SetLicence(edition);
-				MainShell shell = new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args });
+				MainShell shell = features.Length == 0 ? new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args }) : new FeaturedShell(features, args);
 				shell.Start();
 				return new Run { Shell = shell, ExitCode = shell.ExitCode, Output = capturedOutput.ToString(), Error = capturedError.ToString() };
 			}

@@ -14,8 +14,8 @@ namespace BackEnd.Tests
 		}
 
 		[Theory]
-		[InlineData("Ent", 38, true)]
-		[InlineData("Ru", 38, true)]
+		[InlineData("Ent", 37, true)]
+		[InlineData("Ru", 37, true)]
 		[InlineData("Pro", 27, false)]
 		public void EditionTurnsOnItsFeatures (string edition, int count, bool documenter)
 		{

@@ -52,7 +52,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.Start("Ent");
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
 				"CREATE TABLE " + Db + ".customers (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, name VARCHAR(40))",
@@ -123,7 +123,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.Start("Ent");
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			const string db = "backend_sc_conflict";
 			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".items (id INT NOT NULL PRIMARY KEY)");

@@ -42,7 +42,6 @@ namespace Features
 			features.AddFeature("IgnoreDatabaseSuggesions");
 			features.AddFeature("SyntaxCheck");
 			features.AddFeature("VersionControl");
-			features.AddFeature("SourceControl");
 			features.AddFeature("PartitionColumns");
 		}
 
