@@ -13,5 +13,14 @@ namespace Devart.Shell
 				throw new ArgumentNullException(argumentName);
 			return value;
 		}
+
+		public static string ArgumentNotNullOrEmpty (string value, string argumentName)
+		{
+			if (value == null)
+				throw new ArgumentNullException(argumentName);
+			if (value.Length == 0)
+				throw new ArgumentException("The value is empty.", argumentName);
+			return value;
+		}
 	}
 }

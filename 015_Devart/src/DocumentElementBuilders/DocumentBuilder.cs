@@ -9,6 +9,7 @@ using Documenter.Markdown.Headings;
 using Documenter.Markdown.Links;
 using Documenter.Markdown.Tables;
 using Documenter.Markdown.Sections;
+using Documenter.Markdown.Paragraphs;
 using MarkdownTables;
 
 namespace DocumentElementBuilders
@@ -126,12 +127,12 @@ namespace DocumentElementBuilders
 		IElementBuilder ConvertPropertyTableToElement(IEnumerable<IProperty> properties)
 		{
 			var builder = new PropertyTableBuilder();
-			builder.ImageProvider(GetImageProvider());
-			builder.Resolver(GetStyleSheet());
+			builder.ImageProvider = GetImageProvider();
+			builder.Resolver = GetStyleSheet();
 			builder.List = properties;
-			builder.FirstHeader(DocumenterSR.NameColumn);
-			builder.SecondHeader(DocumenterSR.ValueColumn);
-			builder.Title(DocumenterSR.IncludeColumn);
+			builder.FirstHeader = DocumenterSR.NameColumn;
+			builder.SecondHeader = DocumenterSR.ValueColumn;
+			builder.Title = DocumenterSR.IncludeColumn;
 
 			// With no visible properties, nothing is written, not even the heading.
 			if (!builder.HasVisibleProperties())
@@ -140,9 +141,9 @@ namespace DocumentElementBuilders
 			}
 
 			var b = new HeadingBuilder();
-			b.Resolver(GetStyleSheet());
-			b.Title(string.Format("<a name=\"#{0}\"></a>{1}", Devart.SytaTor.DocumenterSR.Properties, Devart.SytaTor.DocumenterSR.Properties));
-			b.Body(builder);
+			b.Resolver = GetStyleSheet();
+			b.Title = string.Format("<a name=\"#{0}\"></a>{1}", Devart.SytaTor.DocumenterSR.Properties, Devart.SytaTor.DocumenterSR.Properties);
+			b.Body = builder;
 
 			return b;
 		}
@@ -156,13 +157,13 @@ namespace DocumentElementBuilders
 		IElementBuilder ConvertListOfIncludedValuesToElement(IProperty property, ref string content)
 		{
 			var builder = new ModelListBuilder();
-			builder.ImageProvider(GetImageProvider());
-			builder.Resolver(GetStyleSheet());
-			builder.FilterIncluded(property.PresentationType == PresentationType.ListOfIncluded);
+			builder.ImageProvider = GetImageProvider();
+			builder.Resolver = GetStyleSheet();
+			builder.FilterIncluded = property.PresentationType == PresentationType.ListOfIncluded;
 			builder.List = (IEnumerable<object>)property.Value;
 			// content becomes the count of included items and is passed to the section heading's
 			// Anchor. It is null when nothing counts.
-			content = NormalizeContent(builder.List, builder.FilterIncluded());
+			content = NormalizeContent(builder.List, builder.FilterIncluded);
 
 			if (!builder.HasIncludedItems())
 			{
@@ -181,13 +182,13 @@ namespace DocumentElementBuilders
 		IElementBuilder ConvertPropertyTableToElement(IProperty property, ref string content)
 		{
             var builder = new PropertyTableBuilder();
-			builder.ImageProvider(GetImageProvider());
-			builder.Resolver(GetStyleSheet());
+			builder.ImageProvider = GetImageProvider();
+			builder.Resolver = GetStyleSheet();
 			// This converter leaves content as the empty string it was given.
 			builder.List = (IEnumerable<object>)property.Value;
-			builder.FirstHeader(DocumenterSR.NameColumn);
-			builder.SecondHeader(DocumenterSR.ValueColumn);
-			builder.Title(DocumenterSR.IncludeColumn);
+			builder.FirstHeader = DocumenterSR.NameColumn;
+			builder.SecondHeader = DocumenterSR.ValueColumn;
+			builder.Title = DocumenterSR.IncludeColumn;
 
 			if (!builder.HasVisibleProperties())
 			{
@@ -246,7 +247,7 @@ namespace DocumentElementBuilders
 		IElementBuilder ConvertTableNameDescription(IProperty property, ref string content)
 		{
 			var builder = new ModelSectionBuilder();
-			builder.Resolver(GetStyleSheet());
+			builder.Resolver = GetStyleSheet();
 			builder.List = (IEnumerable<object>)property.Value;
 			content = NormalizeContent(builder.List, true);
 
@@ -315,12 +316,12 @@ namespace DocumentElementBuilders
 			}
 
 			var sectionBuilder = new HeadingBuilder();
-			sectionBuilder.Resolver(GetStyleSheet());
+			sectionBuilder.Resolver = GetStyleSheet();
 			// For example, Name "Columns" with DisplayName "Columns" gives <a
 			// name="#Columns"></a>Columns.
-			sectionBuilder.Title(string.Format("<a name=\"#{0}\"></a>{1}", property.Name, property.DisplayName));
-			sectionBuilder.Anchor(content);
-			sectionBuilder.Body(builder);
+			sectionBuilder.Title = string.Format("<a name=\"#{0}\"></a>{1}", property.Name, property.DisplayName);
+			sectionBuilder.Anchor = content;
+			sectionBuilder.Body = builder;
 
 			return sectionBuilder;
 		}

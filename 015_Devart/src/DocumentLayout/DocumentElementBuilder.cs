@@ -304,7 +304,7 @@ namespace DocumentLayout
 				editor.SetIsEditing(this.IncludeFilter);
 				editor.Text = property.Value.ToString();
 				editor.Id = App.Bindings.DocumentBindingExtensions.PropertyKey(property);
-				editor.SetDisplayName(property.DisplayName);
+				editor.SetPlaceholder(property.DisplayName);
 				builder = editor;
 			}
 			else if (property.PresentationType == PresentationType.Code)

@@ -281,7 +281,7 @@ namespace DocumentationGenerator
                 pageBuilder.Header = coverModel.Header;
                 pageBuilder.SetBreadcrumbModels(DocumentationUtils.GetAncestorsAndSelf(itemModel));
                 pageBuilder.SetPathResolver(PathResolver);
-                pageBuilder.SetDescriptionBuilder(descriptionBuilder);
+                pageBuilder.SetContentBuilder(descriptionBuilder);
                 pageBuilder.Build(writer);
             }
         }

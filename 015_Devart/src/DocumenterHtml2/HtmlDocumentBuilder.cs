@@ -246,12 +246,23 @@ namespace DocumenterHtml2
             b.WriteEndTag("html");
         }
 
+        /// <summary>
+        /// The menu of a trial's cover page: the product it was made with.
+        /// </summary>
+        public static void WriteMenu(HtmlTextWriter b)
+        {
+            HtmlWriterHelper.BeginTagWithClass(b, "div", "menu");
+            b.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
+            b.WriteEndTag("div");
+            b.WriteLine();
+        }
+
         public static void WriteTrialWatermark(HtmlTextWriter b)
         {
             HtmlWriterHelper.BeginTagWithClass(b, "div", "watermark");
             // The product name comes from the shell's product info, not from GetProductName, so
             // the watermark and the footer can name different things.
-            b.Write(string.Format("{0} Trial", Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
+            b.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
             b.WriteEndTag("div");
             b.WriteLine();
         }
@@ -512,10 +523,10 @@ namespace DocumenterHtml2
 
         private static void WriteStyles(HtmlTextWriter b, string c, IResourceUrlProvider e, string[] i)
         {
-            HtmlWriterHelper.WriteStyleReference(b, ResolveResource(e, ResourceType.Style, c));
+            HtmlWriterHelper.WriteStylesheetReference(b, ResolveResource(e, ResourceType.Style, c));
             foreach (string m in i)
             {
-                HtmlWriterHelper.WriteStyleReference(b, ResolveResource(e, ResourceType.Style, m));
+                HtmlWriterHelper.WriteStylesheetReference(b, ResolveResource(e, ResourceType.Style, m));
             }
         }
 

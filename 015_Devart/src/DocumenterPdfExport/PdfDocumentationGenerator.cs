@@ -235,7 +235,7 @@ namespace DocumenterPdfExport {
                 builder.AreScriptsEnabled = false;
 
                 var page = new HtmlDocumentBuilder();
-                page.SetIsTrial(ServiceManager.Shell.ProductInfo.IsTrial());
+                page.SetShowTrialWatermark(ServiceManager.Shell.ProductInfo.IsTrial());
                 page.SetResourceProvider(DocWriter);
                 // The per-page footer is hidden because a single footer template is added to every
                 // PDF page instead.
@@ -319,7 +319,7 @@ namespace DocumenterPdfExport {
             PdfFormatOptions pdfFormat = (PdfFormatOptions)_options.FormatOptions;
             PdfPage pdfPage = pdfDocument.AddPage();
 
-            pdfPage.Orientation = pdfFormat.IsLandscape() ? PdfPageOrientation.Landscape : PdfPageOrientation.Portrait;
+            pdfPage.Orientation = pdfFormat.GetLandscape() ? PdfPageOrientation.Landscape : PdfPageOrientation.Portrait;
             pdfPage.PageSize.Width = pdfFormat.GetPaperSize().Width;
             pdfPage.PageSize.Height = pdfFormat.GetPaperSize().Height;
 
@@ -367,7 +367,7 @@ namespace DocumenterPdfExport {
             {
                 // The cover page is sized to fill one sheet: 768 in landscape, or 1536 in
                 // portrait, minus the 30 used by the footer, which gives 738 or 1506.
-                htmlToItemPdfElement.HtmlViewerHeight = pdfFormat.IsLandscape() ? htmlViewerHeight : htmlViewerHeight * 2;
+                htmlToItemPdfElement.HtmlViewerHeight = pdfFormat.GetLandscape() ? htmlViewerHeight : htmlViewerHeight * 2;
                 htmlToItemPdfElement.HtmlViewerHeight -= footerHeight;
             }
             else

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using DocModelOperations;
+using Documenter.Markdown.Paragraphs;
 
 namespace ProjectTitles
 {
@@ -99,7 +100,7 @@ namespace ProjectTitles
 
 			if (!string.IsNullOrEmpty(Description))
 			{
-				new Paragraph { Text = Description }.Build(writer);
+				new ParagraphElementBuilder { Text = Description }.Build(writer);
 			}
 
 			if (GetShowDetails())

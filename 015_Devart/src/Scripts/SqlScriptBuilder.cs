@@ -92,7 +92,7 @@ namespace Scripts
             // Text must not be null, and Model must be set because its server picks the tokenizer.
             ISqlTokenSource tokenSource = container.Resolve<DocModelUtils>()
                 .GetTokenSourceProvider(Model.GetServer())
-                .ParseTokens(Text, false);
+                .GetTokens(Text, false);
             int line = 0;
 
             while (tokenSource.NextToken())

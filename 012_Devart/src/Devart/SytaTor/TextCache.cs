@@ -6,7 +6,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Holds the texts of the objects a task handles, kept by the object they belong to, for the task's length.
 	/// </summary>
-	public class TextCache : IDisposable
+	public class TextCache : ITextCache, IDisposable
 	{
 		private Dictionary<object, string> texts = new Dictionary<object, string>();
 
@@ -22,6 +22,11 @@ namespace Devart.SytaTor
 		{
 			string text;
 			return texts.TryGetValue(owner, out text) ? text : null;
+		}
+
+		public void Clear ()
+		{
+			texts.Clear();
 		}
 
 		public void Dispose ()

@@ -8,6 +8,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.Shell;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
 
 namespace Devart.SytaTor
 {

@@ -197,11 +197,11 @@ namespace Documenter.Generation
         {
             // The base path is cleared before the file name is resolved, so the name is relative
             // to the output root.
-            DocWriter.SetBasePath(string.Empty);
+            DocWriter.SetBaseUrl(string.Empty);
 
             using (var sw = CreateDocumentationFile(docModel, OutputFolder))
             {
-                DocWriter.SetBasePath(GetBasePath(docModel));
+                DocWriter.SetBaseUrl(GetBasePath(docModel));
 
                 var overviewPageContent = new DocumentElementBuilder(container);
                 overviewPageContent.ImageProvider = ImageProvider;
@@ -210,7 +210,7 @@ namespace Documenter.Generation
                 overviewPageContent.AreScriptsEnabled = true;
 
                 var overviewPageTemplate = new HtmlDocumentBuilder();
-                overviewPageTemplate.SetTrial(ServiceManager.Shell.ProductInfo.IsTrial());
+                overviewPageTemplate.SetShowTrialWatermark(ServiceManager.Shell.ProductInfo.IsTrial());
                 overviewPageTemplate.SetResourceProvider(DocWriter);
                 overviewPageTemplate.Autor = generationModel.Author;
                 overviewPageTemplate.Copyright = generationModel.Copyright;
@@ -267,7 +267,7 @@ namespace Documenter.Generation
         /// <param name="generationModel">Модель генерации.</param>
         private void GenerateGenerationModel(GenerationModel generationModel)
         {
-            DocWriter.SetBasePath(string.Empty);
+            DocWriter.SetBaseUrl(string.Empty);
 
             using (StreamWriter sw = CreateDocumentationFile(generationModel, OutputFolder))
             {

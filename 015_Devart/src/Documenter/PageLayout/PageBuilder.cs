@@ -298,7 +298,7 @@ namespace Documenter.PageLayout
             TextAreaElement title = new TextAreaElement();
             // Outside edit mode the element writes only the text, so the id and placeholder matter
             // only while editing.
-            title.SetUseInput(_isEditMode);
+            title.SetIsMultiline(_isEditMode);
             title.Id = "Title";
             title.SetCssClass("title-main");
             title.SetPlaceholder(DocumenterSR.Title);
@@ -307,9 +307,9 @@ namespace Documenter.PageLayout
             html.WriteLine();
 
             TextAreaElement description = new TextAreaElement();
-            description.SetUseInput(_isEditMode);
+            description.SetIsMultiline(_isEditMode);
             description.Id = "Description";
-            description.SetRows(4);
+            description.SetRowCount(4);
             description.SetCssClass("title-description");
             description.SetPlaceholder(DocumenterSR.ProjectDescription);
             description.Text = Description;

@@ -221,9 +221,9 @@ namespace Documenter.TreeView2
 
 		private void AddStyleLinks(HtmlTextWriter writer)
 		{
-			HtmlWriterHelper.WriteStyleReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, GetCustomStyleFileName()));
-			HtmlWriterHelper.WriteStyleReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, "bootstrap-treeview.css"));
-			HtmlWriterHelper.WriteStyleReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, "main.css"));
+			HtmlWriterHelper.WriteStylesheetReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, GetCustomStyleFileName()));
+			HtmlWriterHelper.WriteStylesheetReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, "bootstrap-treeview.css"));
+			HtmlWriterHelper.WriteStylesheetReference(writer, GetResourceProvider().ResolveUrl(ResourceType.Style, "main.css"));
 		}
 
 		/// <summary>

@@ -176,7 +176,7 @@ namespace Html.Tables
 						{
 							var cell = new InlineEditorBuilder();
 							cell.Id = DocumentBindingExtensions.ModelKey(item);
-							cell.SetTitle(descProp.DisplayName);
+							cell.SetPlaceholder(descProp.DisplayName);
 							// Editing is switched on by the same flag that forces every object
 							// link.
 							cell.SetIsEditing(GetIncludeAllLinks());

@@ -37,11 +37,11 @@ namespace App.Documentation.Utilities
 					// caught.
 					if (ex.NativeErrorCode == -2147221003)
 					{
-						Messages.ShowWarning(null, path);
+						ServiceManager.Messages.ShowWarning(null, path);
 					}
 					else
 					{
-						Messages.ShowWarning(null, ex.Message);
+						ServiceManager.Messages.ShowWarning(null, ex.Message);
 					}
 				}
 			}

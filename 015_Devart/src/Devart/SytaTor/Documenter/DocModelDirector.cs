@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Devart.SytaTor.Documenter.DocModels;
 
 namespace Devart.SytaTor.Documenter
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Devart.SytaTor.Interfaces;
+using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.SytaTor.LanguageService;
 
@@ -60,7 +60,7 @@ namespace Devart.SytaTor.Documenter
                         }
                         // Repeated object types append to the same list, so merging several
                         // branches concatenates them.
-                        collectionValues.AddRange(collection.Objects.ToArray());
+                        foreach (var item in collection.Objects.ToArray()) collectionValues.Add(item);
 
                         continue;
                     }

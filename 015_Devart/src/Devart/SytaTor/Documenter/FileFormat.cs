@@ -8,6 +8,7 @@ namespace Devart.SytaTor.Documenter
         /// </summary>
         Html = 0,
         Pdf,
-        Markdown
+        Markdown,
+        Excel
     }
 }

@@ -1,4 +1,3 @@
-using Devart.Shell.Dependency;
 
 namespace Devart.SytaTor.Documenter
 {

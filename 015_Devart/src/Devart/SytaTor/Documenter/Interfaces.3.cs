@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.UI.Controls.SqlDocumentation;
 
 namespace Devart.SytaTor.Documenter
 {

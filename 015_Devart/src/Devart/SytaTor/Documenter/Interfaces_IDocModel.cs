@@ -67,7 +67,49 @@ namespace Devart.SytaTor.Documenter
         /// <summary>
         /// Code
         /// </summary>
-        Code
+        Code,
+
+        Appendable,
+
+        Collection,
+
+        CollectionTable,
+
+        Content,
+
+        CustomContent,
+
+        Dependencies,
+
+        DependencyList,
+
+        Description,
+
+        DocModelList,
+
+        DocModels,
+
+        Header,
+
+        InlineText,
+
+        MemberList,
+
+        Object,
+
+        Permissions,
+
+        RefPropertyGrid,
+
+        Reference,
+
+        References,
+
+        Role,
+
+        ShortHands,
+
+        SqlScript
     }
 
     /// <summary>

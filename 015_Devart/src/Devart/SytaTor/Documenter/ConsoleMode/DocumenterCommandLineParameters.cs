@@ -1,4 +1,5 @@
 using Devart.SytaTor;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
 
 namespace Devart.SytaTor.Documenter.ConsoleMode
 {

@@ -47,7 +47,7 @@ namespace Devart.SytaTor.Documenter.Html
                 htmlWriter.WriteLine();
                 // "280,*" makes the left column 280 pixels wide and gives the remainder to the
                 // second frame, so the frame order below matters.
-                HtmlWriterHelper.rAcle8sC3d(htmlWriter, "frameset", "cols", "280,*");
+                HtmlWriterHelper.BeginTagWithAttribute(htmlWriter, "frameset", "cols", "280,*");
                 htmlWriter.Indent++;
 
                 // frameset

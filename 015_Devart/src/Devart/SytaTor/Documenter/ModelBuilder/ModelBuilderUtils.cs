@@ -1,11 +1,11 @@
 using System;
-using Devart.SytaTor.Data.Interfaces;
 using Devart.SytaTor.Documenter.Model;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.SytaTor.DbObjects;
 using TextCaching;
 using IComparisonService = Devart.SytaTor.Compare.IComparisonService;
+using ISchemaComparisonOptions = Devart.SytaTor.Compare.ISchemaComparisonOptions;
 
 namespace Devart.SytaTor.Documenter.ModelBuilder
 {

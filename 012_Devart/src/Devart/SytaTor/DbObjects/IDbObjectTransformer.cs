@@ -1,0 +1,12 @@
+using Devart.Shell;
+
+namespace Devart.SytaTor.DbObjects
+{
+	/// <summary>
+	/// Turns a model read from the server back into the server object it describes (to write its script).
+	/// </summary>
+	public interface IDbObjectTransformer
+	{
+		IDbObject ToDbObjectFromModel(IIocContainer container, IDbObjectModel model, IServerInformation serverInformation);
+	}
+}

@@ -1,0 +1,46 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// An object on a server (database, table, view, routine, trigger, event…), with its definition.
+	/// </summary>
+	public interface IDbObject
+	{
+		string Name { get; }
+
+		/// <summary>
+		/// The database the object lives in.
+		/// </summary>
+		string Owner { get; }
+
+		string SchemaName { get; }
+
+		/// <summary>
+		/// The type name: "Table", "View", "Procedure", "Function", "Trigger", "Event", "Database"…
+		/// </summary>
+		string ObjectType { get; }
+
+		string FullName { get; }
+
+		/// <summary>
+		/// The table of a column, index or trigger; null for objects of a database.
+		/// </summary>
+		IDbObject OwnerObject { get; }
+
+		IDataConnectionSupport ConnectionSupport { get; }
+
+		/// <summary>
+		/// A key that names the object alone on its server.
+		/// </summary>
+		string GetObjectId();
+
+		/// <summary>
+		/// Reads the object from the server.
+		/// </summary>
+		void Describe(bool force);
+
+		/// <summary>
+		/// The object's definition as the server writes it.
+		/// </summary>
+		string GetDdlText(object options);
+	}
+}

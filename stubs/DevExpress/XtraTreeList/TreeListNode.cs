@@ -1,0 +1,80 @@
+// Stand-in for DevExpress.XtraTreeList.Nodes.TreeListNode (DevExpress WinForms is not served): a node of the TreeList
+// stand-in, with its values by column, image indexes and check state, over a Windows Forms TreeNode.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList.Nodes
+{
+	public class TreeListNode
+	{
+		private readonly Dictionary<int, object> values = new Dictionary<int, object>();
+
+		public TreeListNode ()
+		{
+			NativeNode = new TreeNode { Tag = this };
+		}
+
+		public TreeNode NativeNode { get; }
+
+		public TreeList TreeList
+		{
+			get { return NativeNode.TreeView as TreeList; }
+		}
+
+		public TreeListNode ParentNode
+		{
+			get { return NativeNode.Parent?.Tag as TreeListNode; }
+		}
+
+		public int ImageIndex
+		{
+			get { return NativeNode.ImageIndex; }
+			set { NativeNode.ImageIndex = value; }
+		}
+
+		public int SelectImageIndex
+		{
+			get { return NativeNode.SelectedImageIndex; }
+			set { NativeNode.SelectedImageIndex = value; }
+		}
+
+		public int StateImageIndex { get; set; }
+
+		/// <summary>
+		/// What the node stands for, set by its owner.
+		/// </summary>
+		public object Tag { get; set; }
+
+		/// <summary>
+		/// Shows the expand button before the children are added.
+		/// </summary>
+		public bool HasChildren { get; set; }
+
+		public bool Expanded
+		{
+			get { return NativeNode.IsExpanded; }
+			set
+			{
+				if (value)
+					NativeNode.Expand();
+				else
+					NativeNode.Collapse();
+			}
+		}
+
+		public CheckState CheckState { get; set; }
+
+		public object GetValue (int column)
+		{
+			object value;
+			return values.TryGetValue(column, out value) ? value : null;
+		}
+
+		public void SetValue (int column, object value)
+		{
+			values[column] = value;
+			if (column == 0)
+				NativeNode.Text = value as string;
+		}
+	}
+}
