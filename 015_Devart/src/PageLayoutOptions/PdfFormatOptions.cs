@@ -29,11 +29,10 @@ namespace PageLayoutOptions
     {
       // Defaults: 100 percent font scale, A4 portrait, 20 on every margin.
       SetFontScale(100);
-      PageSettings pageSettings = new PageSettings();
-      // Sizes here are read as millimetres because LoadLayoutInfo is called with
-      // isDocumentSizeDetermined true.
-      pageSettings.PaperSize = new PaperSize("A4", 210, 297);
-      LoadLayoutInfo(pageSettings, true);
+      // A4 (210 x 297 mm, about 595 x 842 points) is set without a PageSettings, whose margins
+      // and orientation are asked of a printer, and a machine may have none.
+      SetLandscape(false);
+      SetPaperSize(new SizeF(GraphicsUnitConverter.Convert(210, GraphicsUnit.Millimeter, GraphicsUnit.Point), GraphicsUnitConverter.Convert(297, GraphicsUnit.Millimeter, GraphicsUnit.Point)));
       SetMargins(new MarginsF(20, 20, 20, 20));
       SetPaperKind(PaperKind.A4);
     }

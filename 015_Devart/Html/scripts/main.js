@@ -1,0 +1,1 @@
+// The documentation pages' own script, in its plainest form: the pages work without it.

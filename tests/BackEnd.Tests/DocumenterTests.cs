@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ConsoleProgress;
+using Devart.Shell;
+using Devart.SytaTor.Documenter;
+using Devart.SytaTor.Documenter.Model;
+using DocumentationGenerator;
+using Documenter.Generation;
+using DocumenterPdfExport;
+using GenerationWorkflow;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The Documenter's writers (HTML, Markdown, PDF) over a documentation model of a database with a table, a view, a
+	/// procedure and a trigger, as the describer builds it; run behind the licence check.
+	/// </summary>
+	public class DocumenterTests : IDisposable
+	{
+		private readonly string folder = Path.Combine(Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
+
+		public DocumenterTests ()
+		{
+			ShellHost.Start("Ent");
+			ServiceManager.Container.RegisterInstance<IHtmlImageProvider>(new HtmlImageProvider());
+		}
+
+		public void Dispose ()
+		{
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+		}
+
+		private static DocModel Column (string name, string dataType)
+		{
+			DocModel column = new DocModel("Column") { Name = name, DisplayName = name, Included = true };
+			column.AddProperty(new IncludableProperty("Name", name, PresentationType.Property, "Name"));
+			column.AddProperty(new IncludableProperty("DataType", dataType, PresentationType.Property, "Data Type"));
+			return column;
+		}
+
+		private static DocModel Object (string objectType, string name, params DocModel[] columns)
+		{
+			DocModel model = new DocModel(objectType) { Name = name, DisplayName = name, Included = true };
+			model.AddProperty(new IncludableProperty("Definer", "root@localhost", PresentationType.Text, "Definer"));
+			if (columns.Length > 0)
+				model.AddMember(new IncludableProperty("Columns", columns, PresentationType.Table, true, "Columns"));
+			return model;
+		}
+
+		private static DocModelCollection Collection (string name, DocModel owner, params DocModel[] models)
+		{
+			DocModelCollection collection = new DocModelCollection { Name = name, DisplayName = name, Included = true };
+			collection.AddObjects(models, name, PresentationType.ListOfIncluded, true);
+			owner.AddMember(new IncludableProperty(name, collection, PresentationType.ListOfIncluded, true, name));
+			return collection;
+		}
+
+		/// <summary>
+		/// Project → Servers → localhost → Databases → shop → Tables/Views/Procedures/Triggers, as DocModelDirector builds it.
+		/// </summary>
+		private static DocModel Model ()
+		{
+			DocModel root = new DocModel("Root") { Id = "Project", Name = "Project", DisplayName = "Project" };
+			GenerationModel coverPage = new GenerationModel { Included = true, Title = "Shop documentation", Author = "Tester" };
+			root.AddProperty(new Property("CoverPage", coverPage, false));
+
+			DocModel database = new DocModel("Database") { Name = "shop", DisplayName = "shop", Included = true };
+			Collection("Tables", database, Object("Table", "customers", Column("customer_id", "int(11)"), Column("email", "varchar(100)")));
+			Collection("Views", database, Object("View", "active_customers", Column("customer_id", "int(11)")));
+			Collection("Procedures", database, Object("Procedure", "add_customer"));
+			Collection("Triggers", database, Object("Trigger", "customers_bi"));
+
+			DocModel server = new DocModel("Server") { Name = "localhost", DisplayName = "localhost", Included = true };
+			Collection("Databases", server, database);
+
+			DocModelCollection servers = new DocModelCollection { Name = "Servers", DisplayName = "Servers", Included = true };
+			servers.AddObjects(new[] { server }, "Servers", PresentationType.List, false);
+			root.AddMember(new IncludableProperty("Servers", servers, PresentationType.List, true, "Servers"));
+			return root;
+		}
+
+		private void Run (IGenerationRunner generator)
+		{
+			StringWriter output = new StringWriter();
+			ConsoleProgressReporter progress = new ConsoleProgressReporter("Generating", new ConsoleOutput(output, output));
+			generator.RunAsync(Model(), progress).GetAwaiter().GetResult();
+		}
+
+		private string AllText (string extension)
+		{
+			return string.Join("\n", Directory.GetFiles(folder, "*." + extension, SearchOption.AllDirectories).Select(File.ReadAllText));
+		}
+
+		private static void AssertNamesEachObject (string text)
+		{
+			foreach (string name in new[] { "shop", "customers", "customer_id", "email", "varchar(100)", "active_customers", "add_customer", "customers_bi" })
+				Assert.Contains(name, text);
+		}
+
+		[Fact]
+		public void HtmlNamesEachObjectWithItsColumnsAndShipsTheAssets ()
+		{
+			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }));
+
+			AssertNamesEachObject(AllText("html"));
+			Assert.True(File.Exists(Path.Combine(folder, "main.html")));
+			Assert.True(File.Exists(Path.Combine(folder, "styles", "main.css")));
+		}
+
+		[Fact]
+		public void MarkdownNamesEachObjectWithItsColumns ()
+		{
+			Run(new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }));
+
+			AssertNamesEachObject(AllText("md"));
+		}
+
+		[Fact]
+		public void PdfWritesOneDocument ()
+		{
+			string file = Path.Combine(folder, "shop.pdf");
+			Directory.CreateDirectory(folder);
+			Run(new PdfDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Pdf, FileName = file }));
+
+			byte[] pdf = File.ReadAllBytes(file);
+			Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+		}
+
+		[Fact]
+		public void AnInvalidOutputPathEndsTheRunWithTheDocumenterError ()
+		{
+			GenerationOptions options = new GenerationOptions { FileFormat = FileFormat.Html, FileName = string.Empty };
+
+			Exception error = Record.Exception(() => Run(new DocumentationGenerator2(ServiceManager.Container, options)));
+
+			Assert.IsType<DocumenterException>(error);
+		}
+	}
+}
