@@ -5,7 +5,7 @@ using Devart.Shell;
 using Devart.SytaTor.DbObjects;
 using TextCaching;
 using IComparisonService = Devart.SytaTor.Compare.IComparisonService;
-using ISchemaComparisonOptions = Devart.SytaTor.Compare.ISchemaComparisonOptions;
+using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.Documenter.ModelBuilder
 {
