@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -11,6 +12,14 @@ namespace Devart.Shell
 		{
 			bool checkBoxValue = false;
 			messages.ShowMessage(owner, text, null, null, new[] { "OK" }, 0, 0, MessageIcon.Warning, null, ref checkBoxValue);
+		}
+
+		/// <summary>
+		/// Shows the error's message.
+		/// </summary>
+		public static void ShowError (this IMessageService messages, IWin32Window owner, Exception exception)
+		{
+			messages.ShowError(owner, exception.Message);
 		}
 	}
 }

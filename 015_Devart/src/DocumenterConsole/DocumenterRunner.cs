@@ -9,8 +9,10 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Core.CommandLine;
 using IncludedSections;
 using App.Documentation.Export;
+using App.Describer;
 using DataGenerator;
 using ConsoleProgress;
 using TaskExtensions;
@@ -44,11 +46,11 @@ namespace DocumenterConsole
 
 		private IncludedSectionMap inclusionMap;
 
-		public DocumenterRunner(Guid serviceId, IOutput output)
+		public DocumenterRunner(string serviceId, IOutput output)
 		{
 			this.output = output;
 			this.container = ServiceManager.GetContainer(serviceId);
-			this.textCache = new TextCache(this.container.Resolve<IProductInfo>());
+			this.textCache = new TextCache();
 			this.SetInclusionMap(new IncludedSectionMap());
 			this.describer = new DescriberController(this.container, this.textCache);
 			this.describer.ErrorOccurred += this.OnDescriberError;
@@ -90,13 +92,12 @@ namespace DocumenterConsole
 
 		public void LoadConnection(string cxnString)
 		{
-			IDataConnection dataConnection = SytaTorUtils.CreateConnection(this.container.Id, string.Empty, cxnString, string.Empty, ConnectionCreationOptions.SilentMode);
+			IDataConnection dataConnection = this.container.Resolve<IDataConnectionService>().CreateConnection(this.container.Id, cxnString);
 			if (dataConnection == null)
 			{
 				throw new CommandLineException(15, DbStringsRes.ConnectionNotFound);
 			}
-			dataConnection.SuppressConnectForm = true;
-			dataConnection.Open();
+			dataConnection.ConnectionSupport.Open();
 			List<IDataConnection> list = new List<IDataConnection>
 			{
 				dataConnection
@@ -136,7 +137,7 @@ namespace DocumenterConsole
 			{
 				// Connections are opened one at a time. A failed open does not stop the rest; only
 				// the last error is kept and thrown after all of them.
-				if (!current.IsOpen)
+				if (!current.ConnectionSupport.IsOpen)
 				{
 					current.ConnectionSupport.OpenAsyncCompleted += new EventHandler<AsyncCompletedEventArgs>(this.OnConnectionOpened);
 					this.openWaitHandle.Reset();
@@ -253,7 +254,7 @@ namespace DocumenterConsole
 			{
 				((IIncludable)current).Included = true;
 				DocModelCollection docModelCollection = current as DocModelCollection;
-				genOption.Add(current.CreateUid(), true);
+				genOption.Add(UidHelper.CreateUid(current), true);
 				if (docModelCollection != null)
 				{
 					foreach (global::Devart.SytaTor.Documenter.DocModel current2 in docModelCollection)
@@ -264,13 +265,13 @@ namespace DocumenterConsole
 						if (hashSet.Count == 0 || hashSet.Contains(current2.Name.ToLowerInvariant()))
 						{
 							current2.Included = true;
-							genOption.Add(current2.CreateUid(), true);
+							genOption.Add(UidHelper.CreateUid(current2), true);
 							result.Add(current2);
 						}
 						else if (current2.Included)
 						{
 							current2.Included = false;
-							genOption.Remove(current2.CreateUid());
+							genOption.Remove(UidHelper.CreateUid(current2));
 						}
 					}
 					return result.ToArray();
@@ -285,13 +286,13 @@ namespace DocumenterConsole
 							if (hashSet.Count == 0 || hashSet.Contains(current4.Name.ToLowerInvariant()))
 							{
 								current4.Included = true;
-								genOption.Add(current4.CreateUid(), true);
+								genOption.Add(UidHelper.CreateUid(current4), true);
 								result.Add(current4);
 							}
 							else if (current4.Included)
 							{
 								current4.Included = false;
-								genOption.Remove(current4.CreateUid());
+								genOption.Remove(UidHelper.CreateUid(current4));
 							}
 						}
 					}

@@ -53,7 +53,7 @@ namespace App.Describer {
       Task<Devart.SytaTor.IDbObjectModel>[] tasks;
       Devart.SytaTor.Documenter.DocModel result;
 
-      Devart.Guard.ArgumentNotNull(progress, "progress");
+      Devart.Shell.Guard.ArgumentNotNull(progress, "progress");
       // Each controller needs its own progress item, and they are paired by index.
       if (progress.Length != controllers.Length) {
         throw new InvalidOperationException();
@@ -115,7 +115,7 @@ namespace App.Describer {
           if (serverNames[index] != null) {
             serverNames[index] = server.Name;
           }
-          server.AddProperty(new Devart.SytaTor.Documenter.Property("ConnectionName", controllers[index].DataConnection().DataConnection.Id, false));
+          server.AddProperty(new Devart.SytaTor.Documenter.Property("ConnectionName", controllers[index].DataConnection.DataConnection.Id, false));
           Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyObjectsIncluded(server, includedSection);
           Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyDatabaseObjectsIncluded(server, includedSection);
           // FinishProgress is called only for connections whose servers appear in the built
@@ -288,12 +288,12 @@ namespace App.Describer {
               continue;
             }
 
-            DecryptSource(models[i].Controller.DataConnection(), models[i].DbObject);
+            DecryptSource(models[i].Controller.DataConnection, models[i].DbObject);
             Devart.SytaTor.Documenter.DocModel model;
             Devart.SytaTor.Documenter.IDocModel owner;
             model = (Devart.SytaTor.Documenter.DocModel)models[i].Model;
             owner = model.Owner;
-            ((Devart.SytaTor.Documenter.DocModel)director.Build(models[i].DbObject, model.Owner, new Devart.SytaTor.Documenter.BuilderContext(container, models[i].Controller.DataConnection()))).CopyTo(model);
+            ((Devart.SytaTor.Documenter.DocModel)director.Build(models[i].DbObject, model.Owner, new Devart.SytaTor.Documenter.BuilderContext(container, models[i].Controller.DataConnection))).CopyTo(model);
             // Copying the built model overwrites the Owner property, so the owner from before the
             // build is restored.
             model.GetProperty("Owner").Value = owner;
@@ -330,7 +330,7 @@ namespace App.Describer {
           if (!IsDescribed(models[i].Model)) {
             Devart.SytaTor.Documenter.DependeciesBuilder dependenciesBuilder = this.container.Resolve<Devart.SytaTor.Documenter.DependeciesBuilder>();
             try {
-              dependenciesBuilder.Build(models[i].DbObject, models[i].Model, models[i].Model.Name, models[i].Controller.DataConnection());
+              dependenciesBuilder.Build(models[i].DbObject, models[i].Model, models[i].Model.Name, models[i].Controller.DataConnection);
               // The Described property is what IsDescribed checks, so the model is skipped in
               // later runs.
               models[i].Model.AddProperty(new Devart.SytaTor.Documenter.Property("Described", true, false));

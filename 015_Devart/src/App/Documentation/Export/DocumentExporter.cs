@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DataGenerator;
+using App.Describer;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.Model;
 using Devart.SytaTor.Repository;

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.SytaTor.DbObjects;
-using Devart.SytaTor.Data;
 using DocModelLookup;
 using RelationGraphs;
 

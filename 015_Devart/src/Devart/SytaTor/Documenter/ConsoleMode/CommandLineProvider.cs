@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Globalization;
 using System.IO;
-using Devart.Common.Help;
 using Devart.SytaTor.Documenter.Model;
 using Devart.Shell;
+using Devart.Shell.Core.CommandLine;
+using Devart.SytaTor.Utils.ConsoleMode;
 using DocumenterConsole;
 
 namespace Devart.SytaTor.Documenter.ConsoleMode
@@ -40,8 +41,8 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
         /// <summary>
         /// Initializes a new instance of the <see cref="CommandLineProvider"/> class.
         /// </summary>
-        /// <param name="provider">The provider id.</param>
-        public CommandLineProvider(Guid provider)
+        /// <param name="provider">The provider id (Constants.MySqlProviderId).</param>
+        public CommandLineProvider(string provider)
             : base(provider)
         {
         }
@@ -156,7 +157,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                 case "breadcrumbs":
                     // ConvertToBool returns null for a value it cannot read as a boolean; that is
                     // reported as exit code 15, like an unknown format.
-                    bool? breadcrumbsEnabledValue = BaseCommandLineProvider.ConvertToBool(option.Value);
+                    bool? breadcrumbsEnabledValue = ConvertToBool(option.Value);
                     if (!breadcrumbsEnabledValue.HasValue)
                     {
                         throw new CommandLineException(15, string.Format(CultureInfo.CurrentCulture,
@@ -270,14 +271,14 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                 // With no database switch, the connection's own target database is used.
                 if (string.IsNullOrEmpty(databaseString))
                 {
-                    databaseString = worker.GetTargetDatabase();
+                    databaseString = worker.GetDatabase();
                 }
             }
 
             if (string.IsNullOrEmpty(databaseString))
             {
                 // With no database at all, null is passed, and the runner decides the selection.
-                worker.PrepareTargetDatabase(null);
+                worker.DescribeDatabases(null);
             }
             else
             {
@@ -287,11 +288,11 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                 // gives two names.
                 if (string.Equals(databaseString, "ALLDATABASES", StringComparison.Ordinal))
                 {
-                    worker.PrepareTargetDatabases();
+                    worker.DescribeAllDatabases();
                 }
                 else
                 {
-                    worker.PrepareTargetDatabase(targetDatabases);
+                    worker.DescribeDatabases(targetDatabases);
                 }
             }
 
@@ -353,7 +354,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
             IProperty memberProperty = docModel.GetMember(memberName);
             if (memberProperty != null)
             {
-                ((Model.IIncludable)memberProperty).Included = include;
+                ((IIncludable)memberProperty).Included = include;
             }
 
             DocModelCollection collectionobject = docModel as DocModelCollection;

@@ -1,0 +1,13 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Texts about database connections.
+	/// </summary>
+	public static class DbStringsRes
+	{
+		public static string ConnectionNotFound
+		{
+			get { return "Connection not found."; }
+		}
+	}
+}
