@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text;
 using ConsoleProgress;
 using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.Model;
 using DocumentationGenerator;
@@ -139,6 +141,62 @@ namespace BackEnd.Tests
 			Exception error = Record.Exception(() => Run(new DocumentationGenerator2(ServiceManager.Container, options)));
 
 			Assert.IsType<DocumenterException>(error);
+		}
+		/// <summary>
+		/// Builds a model named after the object it is given (the cover page when there is none) and counts its calls.
+		/// </summary>
+		private sealed class NamingBuilder : IModelBuilder
+		{
+			public int Calls;
+
+			public IDocModel Build (IDbObjectModel dbObject, IDocModel owner, BuilderContext builderContext)
+			{
+				Calls++;
+				return dbObject == null ? new GenerationModel() : new DocModel("Server") { Name = dbObject.Name };
+			}
+
+			public void BuildDependencies (IDocModel docModel, IDictionary<DbObjectType, IEnumerable<IDocModel>> docCollections)
+			{
+			}
+		}
+
+		private static MySqlServerModel Server (string name)
+		{
+			return new MySqlServerModel(null) { Name = name };
+		}
+
+		[Fact]
+		public void TheDirectorPutsEachServerUnderTheProjectAndBuildsTheCoverPageOnce ()
+		{
+			NamingBuilder coverPages = new NamingBuilder(), servers = new NamingBuilder();
+			DocModelDirector director = new DocModelDirector(new TextCache());
+			director.Register(DbObjectType.Unknown, coverPages);
+			director.Register(DbObjectType.Server, servers);
+
+			DocModel first = director.Build(new[] { Server("alpha"), Server("beta") });
+			DocModel second = director.Build(new[] { Server("gamma") });
+
+			Assert.Equal("Project", first.Name);
+			Assert.Equal(new[] { "alpha", "beta" }, first.GetMemberValue<IEnumerable<IDocModel>>("Servers").Select(m => m.Name));
+			Assert.Same(first.GetPropertyValue<GenerationModel>("CoverPage"), second.GetPropertyValue<GenerationModel>("CoverPage"));
+			Assert.Equal(1, coverPages.Calls);
+			Assert.Equal(3, servers.Calls);
+		}
+
+		[Fact]
+		public void TheDirectorRefusesAKindWithNoBuilderAndTheLastRegistrationWins ()
+		{
+			DocModelDirector director = new DocModelDirector(new TextCache());
+			Assert.Throws<InvalidOperationException>(() => director.Build(new IDbObjectModel[0]));
+
+			NamingBuilder first = new NamingBuilder(), second = new NamingBuilder();
+			director.Register(DbObjectType.Unknown, new NamingBuilder());
+			director.Register(DbObjectType.Server, first);
+			director.Register(DbObjectType.Server, second);
+
+			Assert.Throws<InvalidOperationException>(() => director.Build(new MySqlDatabaseModel(null, null, null), null, null));
+			Assert.Same(second, director.GetBuilder(DbObjectType.Server));
+			Assert.Null(director.GetBuilder(DbObjectType.Table));
 		}
 	}
 }
