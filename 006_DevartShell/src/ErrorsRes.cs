@@ -1,18 +1,13 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Texts of the shell's error messages.
+	/// The shell's error texts.
 	/// </summary>
-	public static class ErrorsRes
+	public static partial class ErrorsRes
 	{
-		public static string CmdLineUnknownSwitch
+		public static string FileSizeTooLarge
 		{
-			get { return "The value of the /{0} switch is not valid."; }
-		}
-
-		public static string FileNotExists
-		{
-			get { return "The file {0} does not exist."; }
+			get { return "The file '{0}' is too large to be opened."; }
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace DocumenterPdfExport {
         private readonly string _tempFolder = ".temp";
 
         private GenerationOptions _options;
-        private Document pdfDocument;
+        private EvoPdf.Document pdfDocument;
         private Boolean FooterCreated { get; set; } = false;
 
         public string PathToResultFile { get; set; }
@@ -306,7 +306,7 @@ namespace DocumenterPdfExport {
             // outline showing.
             if (pdfDocument == null)
             {
-                pdfDocument = new Document();
+                pdfDocument = new EvoPdf.Document();
                 pdfDocument.ViewerPreferences.PageMode = ViewerPageMode.UseOutlines;
                 pdfDocument.LicenseKey = "YOUR_EVOPDF_LICENSE_KEY";
             }
