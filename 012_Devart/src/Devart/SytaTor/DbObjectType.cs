@@ -145,6 +145,15 @@ namespace Devart.SytaTor
 			return name;
 		}
 
+		/// <summary>
+		/// The kind's name, as type names are written where they are matched (ignoreCase: matched without regard to
+		/// case, the name is the same).
+		/// </summary>
+		public static string ToString(DbObjectType type, bool ignoreCase)
+		{
+			return type.ToString();
+		}
+
 		private static bool IsSingle(ulong value)
 		{
 			return (value & (value - 1)) == 0;

@@ -72,7 +72,7 @@ namespace Devart.SytaTor.Documenter
 		{
 			FillDescribedObject(model, describedObjects, serverInformation);
 			// The whole model tree is walked depth first, each node checked before its members.
-			foreach (IDbObjectModel member in model.Members.GetMembers())
+			foreach (IDbObjectModel member in model.Members)
 			{
 				FillDescribedObjects(member, describedObjects, serverInformation);
 			}
