@@ -69,8 +69,8 @@ ORDER BY
 , gc.SRID
 FROM information_schema.columns c
 LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc
-  ON (c.table_name #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME COLLATE #if(collation)#COLLATE #collation# #endif#
-    AND c.column_name = gc.G_GEOMETRY_COLUMN COLLATE)
+  ON (c.table_name #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#
+    AND c.column_name = gc.G_GEOMETRY_COLUMN #if(collation)#COLLATE #collation# #endif#)
 LEFT JOIN information_schema.Tables ts
   ON (c.table_name #if(collation)#COLLATE #collation# #endif# = ts.table_name #if(collation)#COLLATE #collation# #endif#
     AND c.table_schema #if(collation)#COLLATE #collation# #endif# = ts.table_schema #if(collation)#COLLATE #collation# #endif#)

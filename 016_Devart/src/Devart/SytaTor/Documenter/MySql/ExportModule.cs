@@ -25,7 +25,7 @@ namespace Devart.SytaTor.Documenter.MySql
 		{
 			return new[]
 		   {
-			   typeof(CommandLineProvider),
+			   typeof(MySqlProvider),
 			   typeof(DocumentVerifier),
 			   typeof(SytaTor.Documenter.MySql.DocumentFactory),
 			   typeof(IocModuleRegistration),
@@ -67,7 +67,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			// is resolved.
 			builder.RegisterSingletone<DocModelUtilsEx, DocModelUtils>();
 
-			builder.RegisterSingletone<CommandLineProvider, ICommandLineProvider>();
+			builder.RegisterSingletone<MySqlProvider, ICommandLineProvider>();
 			builder.Register<DocumenterCmdEditorBuilder, DocumenterCmdEditorBuilder>();
 			builder.RegisterSingletone<DocumenterCommandLineParameters, DocumenterCommandLineParameters>();
 			builder.RegisterSingletone<ModelDdlScriptBuilder, IModelDdlScriptBuilder>();
