@@ -8,8 +8,11 @@ using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Generators.MySql;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.MySql.Generators;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.DbObjects.MySql;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -21,6 +24,8 @@ namespace BackEnd.Tests
 			public bool IsUnsigned (DgColumnType columnType) { return columnType.Unsigned; }
 
 			public int GetPreferredMaxSize (DgColumnType columnType) { return columnType.Length; }
+
+			public bool IsBlob (DgColumnType columnType) { return false; }
 		}
 
 		private static IIocContainer Container ()
@@ -114,6 +119,91 @@ namespace BackEnd.Tests
 			Assert.Equal(65535, new MySqlVarcharGeneratorOptions(Container(), new DgColumn("t", new DgColumnType("text"))).MaxAllowedLength);
 		}
 
+		private static object[] Take<T> (DataGenerator<T> generator, int count)
+		{
+			DgContext context = new DgContext();
+			return Enumerable.Range(0, count).Select(i => { context.RowIndex = i; return generator.Next(context); }).ToArray();
+		}
+
+		[Fact]
+		public void DecimalsFitPrecisionAndScale ()
+		{
+			DgColumn column = new DgColumn("price", new DgColumnType("DECIMAL", precision: 5, scale: 2) { Unsigned = true });
+			DecimalGeneratorOptions options = new DecimalGeneratorOptions(column, new DgSettings { NullsPercentage = 0 }) { Container = Container() };
+			Assert.Equal(0m, options.MinValue);
+			Assert.Equal(999.99m, options.MaxValue);
+			object[] values = Take(new MySqlDecimalGenerator(options), 1000);
+			Assert.All(values, v => Assert.InRange((decimal)v, 0m, 999.99m));
+			Assert.All(values, v => Assert.Equal((decimal)v, Math.Round((decimal)v, 2)));
+			Assert.Contains(values, v => (decimal)v != Math.Round((decimal)v, 1));
+		}
+
+		[Fact]
+		public void DatesStayInTheirRange ()
+		{
+			MySqlDateGeneratorOptions options = new MySqlDateGeneratorOptions(new DgColumn("born", new DgColumnType("DATE")), new DgSettings { NullsPercentage = 0 });
+			options.MinDate = new DateTime(2020, 2, 27);
+			options.MaxDate = new DateTime(2020, 3, 1);
+			object[] values = Take(new MySqlDateGenerator(options), 300);
+			Assert.Equal(new[] { 27, 28, 29, 1 }, values.Cast<DateTime>().Distinct().OrderBy(d => d).Select(d => d.Day));
+			Assert.All(values, v => Assert.Equal(TimeSpan.Zero, ((DateTime)v).TimeOfDay));
+
+			options.MinDate = new DateTime(2021, 1, 1);
+			Assert.NotEmpty(options.Validate());
+		}
+
+		[Fact]
+		public void EnumMembersComeByTheirWeights ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			MySqlEnumGeneratorOptions options = new MySqlEnumGeneratorOptions { Container = container };
+			options.Assign(new DgColumn("size", new DgColumnType("ENUM") { NativeType = MySqlColumnType.Parse("enum('S','M','L')") }), new DgSettings { NullsPercentage = 0 });
+			Assert.Equal(new[] { 10, 20, 30 }, options.Values.Select(v => v.Weight));
+			var counts = Take(new MySqlEnumGenerator(options), 6000).GroupBy(v => (string)v).ToDictionary(g => g.Key, g => g.Count());
+			Assert.InRange(counts["S"], 800, 1200);
+			Assert.InRange(counts["L"], 2700, 3300);
+
+			// A SET column draws each non-empty combination of its members.
+			MySqlEnumGeneratorOptions set = new MySqlEnumGeneratorOptions { Container = container };
+			set.Assign(new DgColumn("tags", new DgColumnType("SET") { NativeType = MySqlColumnType.Parse("set('a','b','c')") }), new DgSettings());
+			Assert.Equal(new[] { "a", "b", "a,b", "c", "a,c", "b,c", "a,b,c" }, set.Values.Select(v => v.Value.ToString()));
+		}
+
+		[Fact]
+		public void PatternsMakeMatchingText ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			MySqlRegularExpressionGeneratorOptions options = new MySqlRegularExpressionGeneratorOptions { Container = container };
+			options.Assign(new DgColumn("code", new DgColumnType("VARCHAR", 30)), new DgSettings { NullsPercentage = 0 });
+			Assert.Equal("[0-9A-Z]+", options.Expression);
+			options.Expression = @"[A-C]{3}-\D\d{,2}(x|y$""0"")";
+			Assert.All(Take(new MySqlStringRegularExpressionGenerator(options), 300), v => Assert.Matches(@"^[A-C]{3}-[1-9]\d{0,2}x$", (string)v));
+			Assert.Throws<ArgumentException>(() => RegularExpressionGenerator.Parse("[a-"));
+			Assert.Throws<ArgumentException>(() => RegularExpressionGenerator.Parse("(ab"));
+		}
+
+		[Fact]
+		public void BytesAndGuidsFitTheirColumns ()
+		{
+			BinaryGeneratorOptions options = new BinaryGeneratorOptions(new DgColumn("b", new DgColumnType("VARBINARY", 6)), new DgSettings { NullsPercentage = 0 });
+			Assert.All(Take(new BinaryGenerator(options), 300), v => Assert.InRange(((byte[])v).Length, 1, 6));
+			VarbinaryMaxGeneratorOptions blob = new VarbinaryMaxGeneratorOptions(new DgColumn("b", new DgColumnType("BLOB")), new DgSettings());
+			Assert.Equal(1024, blob.MaxLength);
+			Assert.All(Take(new UniqueidentifierGenerator(new StringGeneratorOptions(new DgColumn("u", new DgColumnType("UUID")), new DgSettings { NullsPercentage = 0 })), 100),
+				v => Assert.Matches("^[0-9a-f]{8}-[0-9a-f]{4}-4[0-9a-f]{3}-[89ab][0-9a-f]{3}-[0-9a-f]{12}$", (string)v));
+		}
+
+		[Fact]
+		public void CheckDigitsFollowTheirSchemes ()
+		{
+			Assert.Equal(1, EAN13Generator.CheckDigit("400638133393"));
+			Assert.Equal(0, CUSIPGenerator.CheckDigit("03783310"));
+			Assert.Equal(8, CheckDigitGeneratorBase.LuhnCheckDigit("49015420323751"));
+			Assert.Equal(9, IMOGenerator.CheckDigit("907472"));
+		}
+
 		[Theory]
 		[InlineData("POINT(1 2)")]
 		[InlineData("LINESTRING(0 0,1 1,2 3.5)")]
@@ -148,6 +238,9 @@ namespace BackEnd.Tests
 			DgDocument document = new DgDocument { Connection = "Server=localhost", Database = "shop" };
 			document.Tables.Add(new DgDocumentTable { Name = "people", RowCount = 25 });
 			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "age", DataType = "tinyint unsigned", Generator = typeof(MySqlTinyIntegerGenerator).GUID.ToString(), Options = options });
+			MySqlEnumGeneratorOptions sizes = new MySqlEnumGeneratorOptions { Values = new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(new EnumItem { Name = "S", Checked = true }, 10) } };
+			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "size", Generator = typeof(MySqlEnumGenerator).GUID.ToString(), Options = sizes });
+			document.Tables[0].Columns.Add(new DgDocumentColumn { Name = "born", Options = new MySqlDateGeneratorOptions { MinDate = new DateTime(2001, 2, 3) } });
 
 			StringWriter text = new StringWriter();
 			document.Save(text);
@@ -156,7 +249,11 @@ namespace BackEnd.Tests
 			Assert.Equal("shop", loaded.Database);
 			DgDocumentTable table = Assert.Single(loaded.Tables);
 			Assert.Equal(25, table.RowCount);
-			MySqlTinyIntegerGeneratorOptions loadedOptions = Assert.IsType<MySqlTinyIntegerGeneratorOptions>(Assert.Single(table.Columns).Options);
+			MySqlTinyIntegerGeneratorOptions loadedOptions = Assert.IsType<MySqlTinyIntegerGeneratorOptions>(table.Columns[0].Options);
+			WeightedListItem size = Assert.Single(Assert.IsType<MySqlEnumGeneratorOptions>(table.Columns[1].Options).Values);
+			Assert.Equal(10, size.Weight);
+			Assert.Equal("S", Assert.IsType<EnumItem>(size.Value).Name);
+			Assert.Equal(new DateTime(2001, 2, 3), Assert.IsType<MySqlDateGeneratorOptions>(table.Columns[2].Options).MinDate);
 			Assert.Equal((short)3, loadedOptions.MinValue);
 			Assert.Equal((short)9, loadedOptions.MaxValue);
 			Assert.Equal(5, loadedOptions.NullsPercentage);

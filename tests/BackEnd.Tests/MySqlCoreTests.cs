@@ -7,7 +7,9 @@ using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.Repository.MySql;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -72,6 +74,8 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
+			// The column readers parse types with the MySQL provider's Script mapper, which the shell registers.
+			ShellHost.Start("Ent");
 			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
 			{
 				foreach (string statement in new[]
@@ -100,7 +104,7 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "id", "name" }, columns.Select(c => c.Name));
 					Assert.False(columns[0].Nullable);
 					Assert.True(columns[1].Nullable);
-					Assert.Equal("varchar(40)", columns[1].DataType.Name);
+					Assert.Equal("varchar(40)", ((MySqlDataTypeModel)columns[1].DataType.Object).Definition);
 					IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "named");
 					Assert.Equal(new[] { "id", "name" }, view.Members.Select(m => m.Name));
 					Assert.NotNull(database.Members.GetMember(DbObjectType.Procedure, "clear_orders"));
@@ -117,6 +121,73 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ReadsTablesViewsAndColumnsThroughTheProvidersReaders()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IDataConnectionSupport support = connection.ConnectionSupport;
+			support.Open();
+			try
+			{
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + Database + "_dg",
+					"CREATE DATABASE " + Database + "_dg",
+					"CREATE TABLE " + Database + "_dg.items (id INT UNSIGNED NOT NULL, price DECIMAL(6,2), size ENUM('S','M''s') NOT NULL, name VARCHAR(40) COLLATE utf8mb4_bin)",
+					"CREATE TABLE " + Database + "_dg.notes (body TEXT)",
+					"CREATE VIEW " + Database + "_dg.cheap AS SELECT id, price FROM " + Database + "_dg.items WHERE price < 10"
+				})
+				{
+					QueryHelper.ExecuteNonQuery(support, statement, null);
+				}
+				ServerReaderContext context = new ServerModelReader(new UV.MySqlServerReaderProvider()).Read(support, Database + "_dg");
+
+				IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
+				Assert.Equal(new[] { "items", "notes" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
+				ColumnModel[] columns = database.Members.GetMember(DbObjectType.Table, "items").Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().ToArray();
+				// information_schema gives the columns by name.
+				Assert.Equal(new[] { "id", "name", "price", "size" }, columns.Select(c => c.Name));
+				Assert.False(columns[0].Nullable);
+				Assert.True(columns[2].Nullable);
+				MySqlDataTypeModel id = Assert.IsType<MySqlDataTypeModel>(columns[0].DataType.Object);
+				Assert.Equal("int", id.Name);
+				Assert.True(id.IsUnsigned);
+				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[2].DataType.Object;
+				Assert.Equal(new int?[] { 6, 2 }, new[] { price.Precision, price.Scale });
+				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[3].DataType.Object).Values);
+				Assert.Equal(40, ((MySqlDataTypeModel)columns[1].DataType.Object).Length);
+				IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "cheap");
+				Assert.Equal(new[] { "id", "price" }, view.Members.Select(m => m.Name));
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS " + Database + "_dg", null);
+				support.Close();
+			}
+		}
+
+		[Theory]
+		[InlineData("int(10) unsigned zerofill", "int", null, null, null, "int(10) unsigned zerofill")]
+		[InlineData("DECIMAL(6, 2)", "decimal", null, 6, 2, "decimal(6,2)")]
+		[InlineData("datetime(3)", "datetime", null, 3, null, "datetime(3)")]
+		[InlineData("national varchar(20) character set utf8 collate utf8_bin", "national varchar", 20, null, null, "national varchar(20)")]
+		[InlineData("double precision", "double", null, null, null, "double")]
+		public void DataTypeTextIsParsedIntoAModel(string text, string name, int? length, int? precision, int? scale, string definition)
+		{
+			MySqlDataTypeModel model = MySqlScriptObjectMapper.ParseDataType(text, null);
+			Assert.Equal(name, model.Name);
+			Assert.Equal(name == "int" ? 10 : length, model.Length);
+			Assert.Equal(precision, model.Precision);
+			Assert.Equal(scale, model.Scale);
+			Assert.Equal(definition, model.Definition);
+			Assert.Null(MySqlScriptObjectMapper.ParseDataType("enum('a", null));
+			Assert.Equal(new[] { "a", "b'c", "d,e" }, MySqlColumnType.Parse("enum('a','b''c','d,e')").Values);
+			Assert.Null(MySqlScriptObjectMapper.ParseDataType("(1)", null));
+		}
+
+		[Fact]
 		public void DescribingCollationFollowsTheServer()
 		{
 			string query = "WHERE t.table_schema #if(collation)#COLLATE #collation# #endif#= 'db'";
@@ -125,6 +196,8 @@ namespace BackEnd.Tests
 			Assert.Equal("WHERE t.table_schema = 'db'", DescribingQueriesTweaker.EnsureCorrectDescribingCollation(query, null));
 			Assert.Equal(DbObjectType.Column | DbObjectType.Table, DbObjectType.FromString("Column|Table"));
 			Assert.NotEqual(DbObjectType.Column | DbObjectType.Table, DbObjectType.Column | DbObjectType.View);
+			Assert.True(MySqlCommonUtils.IsAnsiQuotesEnabled("STRICT_TRANS_TABLES,ansi"));
+			Assert.False(MySqlCommonUtils.IsAnsiQuotesEnabled("NO_ANSI_QUOTES_LIKE,STRICT_ALL_TABLES"));
 		}
 
 		/// <summary>
@@ -147,12 +220,16 @@ namespace BackEnd.Tests
 
 			public void FillReaders(IServerReaderContext context)
 			{
-				ObjectsReader tables = new ObjectsReader("Tables", "SELECT table_name AS name FROM information_schema.tables WHERE table_type = 'BASE TABLE' AND table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlTableModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
-				ObjectsReader views = new ObjectsReader("Views", "SELECT table_name AS name FROM information_schema.views WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name", (c, r) => new MySqlViewModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location));
-				context.AddReader(new ColumnsReader(DbObjectType.Table, tables.Name));
+				TablesServerDbObjectProvider tables = new TablesServerDbObjectProvider();
+				UV.ViewsReader views = new UV.ViewsReader();
+				UV.ColumnsReaderBase tableColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
+				tableColumns.AddDependency(tables.Name);
+				UV.ColumnsReaderBase viewColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);
+				viewColumns.AddDependency(views.Name);
+				context.AddReader(tableColumns);
 				context.AddReader(tables);
 				context.AddReader(views);
-				context.AddReader(new ColumnsReader(DbObjectType.View, views.Name));
+				context.AddReader(viewColumns);
 				context.AddReader(new ObjectsReader("Routines", "SELECT routine_name AS name, routine_type FROM information_schema.routines WHERE routine_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY routine_name", (c, r) => r.GetString(1) == "PROCEDURE"
 					? (IDbObjectModel)new MySqlProcedureModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)
 					: new MySqlFunctionModel(new ObjectModelName(c.NameConverter, r.GetString(0)), c.Parent.Location)));
@@ -188,46 +265,6 @@ namespace BackEnd.Tests
 				if (tableColumn != null)
 					ReadAndAddReference(model, DbObjectType.Table, DbObjectReferenceType.Normal, reader, tableColumn);
 				AddModel(model);
-			}
-		}
-
-		private class ColumnsReader : ServerReaderBase
-		{
-			private readonly DbObjectType parentType;
-			private IDescribeModelCollection parents;
-			private int position;
-
-			public ColumnsReader(DbObjectType parentType, string parentReader)
-				: base("Columns of " + parentType)
-			{
-				this.parentType = parentType;
-				AddDependency(parentReader);
-			}
-
-			public override string GetQuery(string database)
-			{
-				return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT table_name, column_name, column_type, is_nullable FROM information_schema.columns WHERE table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' ORDER BY table_name, ordinal_position", ServerInfo), database.Replace("'", "''"));
-			}
-
-			public override void BeforeFetch()
-			{
-				base.BeforeFetch();
-				parents = Context.GetCollection(this, parentType);
-				position = 0;
-			}
-
-			public override void Read(IDataReader reader)
-			{
-				IDbObjectModel parent = FindModelByName(parents, GetValue<string>(reader, "table_name"), ref position);
-				if (parent == null)
-					return;
-				MySqlColumnModel column = new MySqlColumnModel(new ObjectModelName(Context.NameConverter, GetValue<string>(reader, "column_name")), ParentLocation);
-				column.Nullable = GetValue<string>(reader, "is_nullable") == "YES";
-				column.DataType = new DbObjectReference { Name = GetValue<string>(reader, "column_type"), ObjectType = DbObjectType.DataType };
-				column.RootUID = parent.RootUID;
-				column.ParentUID = parent.UID;
-				column.Parent = GetReference(parent.Name, parent.Type);
-				AddModel(column, parentType);
 			}
 		}
 	}

@@ -26,6 +26,10 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.Common.MySql.MySqlRepositoryIocRegistration),
+				typeof(InvalidObjectReaders.MySqlFindInvalidObjectsCommandLine),
+				typeof(Devart.SytaTor.FindInvalidObjects.MySql.IocModuleRegistration),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 			};

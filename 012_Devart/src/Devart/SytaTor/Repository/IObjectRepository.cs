@@ -5,25 +5,32 @@ using System.Threading.Tasks;
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// The models read from one source (a server): first its roots (the server and its databases), then, on demand,
-	/// the members of chosen models.
+	/// The models its mappers read; with DetectDependencies the references among them are resolved.
 	/// </summary>
 	public interface IObjectRepository : IDisposable
 	{
+		void AddMapper(IObjectMapper mapper);
+
+		/// <summary>
+		/// Runs the mappers and then resolves the references.
+		/// </summary>
+		void Fill(IDbObjectModel parent = null);
+
+		IList<IDbObjectModel> GetRootObjects(DbObjectType type);
+
+		/// <summary>
+		/// The server mapper the repository reads through (the one the caller chose); setting it puts it in place of
+		/// the server mappers added before.
+		/// </summary>
 		IServerObjectMapper Mapper { get; set; }
 
 		/// <summary>
-		/// Reads the root models; progress may be null.
+		/// Fill, off the caller's thread; progress may be null.
 		/// </summary>
 		Task FillAsync(IProgress progress);
 
 		/// <summary>
-		/// The root models of the kind read so far.
-		/// </summary>
-		IList<IDbObjectModel> GetRootObjects(DbObjectType type);
-
-		/// <summary>
-		/// Reads the members of the models.
+		/// Reads the members of each model (Fill with the model as parent), off the caller's thread.
 		/// </summary>
 		Task LoadUpAsync(IEnumerable<ModelLoadUpInfo> models, IProgress progress);
 	}

@@ -1,9 +1,9 @@
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// Reads a server's models for a repository, through the readers its reader provider chooses.
+	/// Reads a server database through the readers its reader provider chooses.
 	/// </summary>
-	public interface IServerObjectMapper
+	public interface IServerObjectMapper : IObjectMapper
 	{
 		IServerReaderProvider ReaderProvider { get; set; }
 	}

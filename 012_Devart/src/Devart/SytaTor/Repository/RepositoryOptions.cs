@@ -1,7 +1,8 @@
 namespace Devart.SytaTor.Repository
 {
 	/// <summary>
-	/// What a mapper loads models from.
+	/// What a mapper loads models from; for a repository, whether references are resolved (DetectDependencies) and who
+	/// takes errors.
 	/// </summary>
 	public class RepositoryOptions
 	{
@@ -12,14 +13,8 @@ namespace Devart.SytaTor.Repository
 
 		public IDbObjectSourceConnection Connection { get; }
 
-		/// <summary>
-		/// Told of each error while reading; it says whether the read goes on. Null: every error ends the read.
-		/// </summary>
-		public IErrorHandler ErrorHandler { get; set; }
-
-		/// <summary>
-		/// Whether the references between the models read (depends on, used by) are found too.
-		/// </summary>
 		public bool DetectDependencies { get; set; }
+
+		public ICategorizedErrorHandler ErrorHandler { get; set; }
 	}
 }
