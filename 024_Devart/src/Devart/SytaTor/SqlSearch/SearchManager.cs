@@ -10,6 +10,9 @@ using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlSearch.ViewModel;
+using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch.View;
+using SearchOperations;
 
 namespace Devart.SytaTor.SqlSearch
 {
@@ -20,12 +23,12 @@ namespace Devart.SytaTor.SqlSearch
     /// </summary>
     internal class SearchManager : IDisposable, ISearchManager
     {
-        private SearchStatement _searchStatement;
+        private SqlSearchSettings _searchStatement;
         private SqlSearchToolWindow _toolWindow;
         private IDbObjectFindProvider _dbObjectController;
         private IDataConnectionSupport _connectionSupport;
         private IDataConnectionSupport _searchDataConnection;
-        private SearchInDataAsyncOperation _searchInDataAsyncOperation;
+        private DataSearchOperation _searchInDataAsyncOperation;
         private bool _cancelSearch;
         private string _serverName;
         /// <summary>
@@ -49,10 +52,10 @@ namespace Devart.SytaTor.SqlSearch
             _toolWindow = toolWindow;
             // The data search reports rows through OnDataFound and signals completion or failure
             // through the events below.
-            _searchInDataAsyncOperation = new SearchInDataAsyncOperation(OnDataFound);
+            _searchInDataAsyncOperation = new DataSearchOperation(OnDataFound);
             _searchInDataAsyncOperation.Done += OnSearchInDataDone;
             _searchInDataAsyncOperation.Failed += OnSearchInDataFailed;
-            _searchStatement = new SearchStatement();
+            _searchStatement = new SqlSearchSettings();
             // Must run after _searchStatement is created, because every view model is built around
             // that same statement object.
             InitializeViewModels();
@@ -71,19 +74,24 @@ namespace Devart.SytaTor.SqlSearch
 
         #region ISearchManager Members
 
-        public ObjectTypesViewModel ObjectTypes { get; private set; }
+        public SearchTypeFilterViewModel ObjectTypes { get; private set; }
 
-        public DatabasesViewModel Databases { get; private set; }
+        public DatabaseListOwner Databases { get; private set; }
 
         public TablesViewModel Tables { get; private set; }
 
-        public SearchPanelViewModel SearchPanel { get; private set; }
+        public SearchViewModel SearchPanel { get; private set; }
 
         public SearchResultViewModel SearchResult { get; private set; }
 
         public SearchResultDetailsViewModel SearchResultDetails { get; private set; }
 
         public string Error { get; private set; }
+
+        public SqlSearchSettings Settings
+        {
+            get { return _searchStatement; }
+        }
 
         public string ServerName
         {
@@ -420,10 +428,10 @@ namespace Devart.SytaTor.SqlSearch
 
         private void InitializeViewModels()
         {
-            ObjectTypes = new ObjectTypesViewModel(_searchStatement, _toolWindow.ObjectsTypeView);
-            Databases = new DatabasesViewModel(_searchStatement, _toolWindow.DatabasesView, this);
+            ObjectTypes = new SearchTypeFilterViewModel(_searchStatement, _toolWindow.ObjectsTypeView);
+            Databases = new DatabaseListOwner(_searchStatement, _toolWindow.DatabasesView, this);
             Tables = new TablesViewModel(_searchStatement, _toolWindow.TablesView);
-            SearchPanel = new SearchPanelViewModel(_searchStatement, _toolWindow.SearchPanelView);
+            SearchPanel = new SearchViewModel(_searchStatement, _toolWindow.SearchPanelView);
             SearchResultDetails = new SearchResultDetailsViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultDetailsView);
             SearchResult = new SearchResultViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultView);
 
