@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 namespace App.ObjectRepository
 {
-    internal sealed class ObjectRepositoryController : IDisposable, IErrorHandler
+    internal sealed class ObjectRepositoryController : IDisposable, ICategorizedErrorHandler
     {
         private IObjectRepository serverRepository;
         private object syncRoot = new object();
@@ -273,7 +273,7 @@ namespace App.ObjectRepository
         /// <summary>
         /// A true result from this handler marks the error as recoverable.
         /// </summary>
-        bool IErrorHandler.ProcessException(Exception exception, ErrorCategory category)
+        bool ICategorizedErrorHandler.ProcessException(Exception exception, ErrorCategory category)
         {
             if (exception is DbException)
             {

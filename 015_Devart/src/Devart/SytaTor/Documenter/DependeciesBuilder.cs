@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.SytaTor.DbObjects;
-using Devart.SytaTor.Data;
 using DocModelLookup;
 using RelationGraphs;
 
@@ -73,7 +72,7 @@ namespace Devart.SytaTor.Documenter
 		{
 			FillDescribedObject(model, describedObjects, serverInformation);
 			// The whole model tree is walked depth first, each node checked before its members.
-			foreach (IDbObjectModel member in model.Members.GetMembers())
+			foreach (IDbObjectModel member in model.Members)
 			{
 				FillDescribedObjects(member, describedObjects, serverInformation);
 			}
