@@ -14,6 +14,7 @@ namespace Devart.SytaTor.Common.MySql
 			container.RegisterSingletone<MySqlSchemaObjectNameConverter, ISchemaObjectNameConverter>();
 			container.RegisterSingletone<MySqlScriptObjectMapper, IObjectMapper>("Script");
 			container.Register<ScriptSourceConnection, IScriptSourceConnection>();
+			container.Register<MySqlConnectionModelBuilder, IConnectionModelBuilder>();
 		}
 	}
 }
