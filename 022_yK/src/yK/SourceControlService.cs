@@ -20,13 +20,13 @@ namespace yK;
 
 internal class SourceControlService : ISourceControlService
 {
-	private List<z7N> linksPendingRemoval;
+	private List<DatabaseToVersionControlLink> linksPendingRemoval;
 
 	private readonly List<IDatabaseToVersionControlLink> links = new List<IDatabaseToVersionControlLink>();
 
 	private readonly NFC linkTracker;
 
-	private readonly IDictionary<Guid, string> linksFilePaths;
+	private readonly IDictionary<string, string> linksFilePaths;
 
 	private NotifyCollectionChangedEventHandler linksChanged;
 
@@ -62,9 +62,9 @@ internal class SourceControlService : ISourceControlService
 
 	public SourceControlService()
 	{
-		// One links file exists per database provider, keyed by provider Guid. Links must be
-		// loaded after this map is built.
-		linksFilePaths = ServiceManager.GetService<IDatabaseProviderService>().ToDictionary((IDatabaseProvider provider) => provider.Guid, (IDatabaseProvider provider) => Path.Combine(GetSourceControlDirectory(), ServiceManager.GetContainer(provider.Guid).Resolve<ILinksFileNameProvider>().LinksFileName));
+		// One links file exists per database provider (the program serves MySQL alone), keyed by
+		// provider id. Links must be loaded after this map is built.
+		linksFilePaths = new[] { Constants.MySqlProviderId }.ToDictionary((string provider) => provider, (string provider) => Path.Combine(GetSourceControlDirectory(), ServiceManager.GetContainer(provider).Resolve<ILinksFileNameProvider>().LinksFileName));
 		LoadLinks();
 		if (ServiceManager.Shell.IdeType == IdeType.Standalone)
 		{
@@ -85,9 +85,9 @@ internal class SourceControlService : ISourceControlService
 		return Path.Combine(GetSourceControlDirectory(), linkId.ToString() + ".xml");
 	}
 
-	public IEnumerable<IDatabaseToVersionControlLink> GetLinks(Guid providerGuid)
+	public IEnumerable<IDatabaseToVersionControlLink> GetLinks(string providerId)
 	{
-		return links.Where((IDatabaseToVersionControlLink l) => l != null && l.ConnectionModel.Provider == providerGuid);
+		return links.Where((IDatabaseToVersionControlLink l) => l != null && l.ConnectionModel.Provider == providerId);
 	}
 
 	public void AddLink(IDatabaseToVersionControlLink link)
@@ -139,7 +139,7 @@ internal class SourceControlService : ISourceControlService
 			sourceControlOptions.DatabaseFolderPath = Path.Combine(text2, "DF");
 			SaveLinkOptions(link.Id, sourceControlOptions);
 		}
-		((SourceControlOptionsBase)sourceControlOptions).sj5(link.WorkflowType == DatabaseDevelopmentModelType.PECR);
+		((SourceControlOptionsBase)sourceControlOptions).SetPecrWorkflow(link.WorkflowType == DatabaseDevelopmentModelType.PECR);
 		return sourceControlOptions;
 	}
 
@@ -182,7 +182,7 @@ internal class SourceControlService : ISourceControlService
 		{
 			return;
 		}
-		((z7N)link).RepositoryInfo = clone;
+		((DatabaseToVersionControlLink)link).RepositoryInfo = clone;
 		SaveLinks();
 		OnLinksChanged(link, NotifyCollectionChangedAction.Replace);
 	}
@@ -217,7 +217,7 @@ internal class SourceControlService : ISourceControlService
 		{
 			Directory.CreateDirectory(GetSourceControlDirectory());
 		}
-		foreach (KeyValuePair<Guid, string> item in linksFilePaths)
+		foreach (KeyValuePair<string, string> item in linksFilePaths)
 		{
 			LinkListSerializationModel.Serialize(links.Where((IDatabaseToVersionControlLink l) => l.ConnectionModel.Provider == item.Key), item.Value);
 		}
@@ -225,7 +225,7 @@ internal class SourceControlService : ISourceControlService
 
 	private void LoadLinks()
 	{
-		foreach (KeyValuePair<Guid, string> item in linksFilePaths)
+		foreach (KeyValuePair<string, string> item in linksFilePaths)
 		{
 			LoadLinksFromFile(item.Value);
 		}
@@ -431,17 +431,17 @@ internal class SourceControlService : ISourceControlService
 		}
 	}
 
-	private List<z7N> FindLinksForConnection(IDataConnectionSupport connectionSupport)
+	private List<DatabaseToVersionControlLink> FindLinksForConnection(IDataConnectionSupport connectionSupport)
 	{
 		// Null is returned rather than an empty list when no link uses the connection.
-		List<z7N> list = null;
-		foreach (z7N link in GetLinks(connectionSupport.Provider))
+		List<DatabaseToVersionControlLink> list = null;
+		foreach (DatabaseToVersionControlLink link in GetLinks(connectionSupport.Provider))
 		{
 			if (connectionSupport.DataConnectionModel.Id == link.ConnectionModel.Id)
 			{
 				if (list == null)
 				{
-					list = new List<z7N>();
+					list = new List<DatabaseToVersionControlLink>();
 				}
 				list.Add(link);
 			}
@@ -454,12 +454,12 @@ internal class SourceControlService : ISourceControlService
 	/// gone ahead. Button 0 deletes them, button 1 keeps them, and button 2 or Esc cancels the
 	/// whole connection removal.
 	/// </summary>
-	private void OnConnectionRemoving(object sender, ConnectionsRemovingEventArgs args)
+	private void OnConnectionRemoving(object sender, DataConnectionEventArgs args)
 	{
 		linksPendingRemoval = null;
 		foreach (IDataConnection connection in args.Connections)
 		{
-			List<z7N> list = FindLinksForConnection(connection.ConnectionSupport);
+			List<DatabaseToVersionControlLink> list = FindLinksForConnection(connection.ConnectionSupport);
 			if (list == null)
 			{
 				continue;
@@ -494,7 +494,7 @@ internal class SourceControlService : ISourceControlService
 		}
 	}
 
-	private void OnConnectionRemoved(object sender, ConnectionEventArgs args)
+	private void OnConnectionRemoved(object sender, DataConnectionEventArgs args)
 	{
 		if (linksPendingRemoval != null)
 		{

@@ -13,7 +13,7 @@ namespace yK
 	/// </summary>
 	internal class NFC
 	{
-		public NFC(HIK sourceControlService)
+		public NFC(SourceControlService sourceControlService)
 		{
 			sourceControlService.LinksChanged += this.OnLinksChanged;
 		}

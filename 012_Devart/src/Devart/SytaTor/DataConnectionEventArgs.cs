@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace Devart.SytaTor
 {
-	public class DataConnectionEventArgs : EventArgs
+	/// <summary>
+	/// A connection being removed (a ConnectionRemoving handler may cancel the removal) or removed.
+	/// </summary>
+	public class DataConnectionEventArgs : CancelEventArgs
 	{
 		public DataConnectionEventArgs(IDataConnection connection)
 		{
@@ -10,5 +15,10 @@ namespace Devart.SytaTor
 		}
 
 		public IDataConnection Connection { get; }
+
+		public IEnumerable<IDataConnection> Connections
+		{
+			get { return new[] { Connection }; }
+		}
 	}
 }

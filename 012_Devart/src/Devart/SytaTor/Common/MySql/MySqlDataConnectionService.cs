@@ -45,7 +45,10 @@ namespace Devart.SytaTor.Common.MySql
 
 		public void RemoveConnection(IDataConnection connection)
 		{
-			ConnectionRemoving?.Invoke(this, new DataConnectionEventArgs(connection));
+			DataConnectionEventArgs removing = new DataConnectionEventArgs(connection);
+			ConnectionRemoving?.Invoke(this, removing);
+			if (removing.Cancel)
+				return;
 			connections.Remove(connection);
 			connection.ConnectionSupport.Close();
 			ConnectionRemoved?.Invoke(this, new DataConnectionEventArgs(connection));
