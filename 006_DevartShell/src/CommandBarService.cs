@@ -39,5 +39,20 @@ namespace Devart.Shell
 		{
 			return bars.TryGetValue(commandBar, out List<BarControl> controls) ? controls.OrderBy(c => c.Order).Select(c => c.Key).ToList() : new List<string>();
 		}
+
+		/// <summary>
+		/// A context menu of the bar's commands ("group.name"); a bar without commands shows nothing.
+		/// </summary>
+		public void ShowPopup (string commandBar, System.Drawing.Point screenPoint, System.Windows.Forms.Control owner)
+		{
+			IList<string> commands = GetBarCommands(commandBar);
+			if (commands.Count == 0)
+				return;
+			System.Windows.Forms.ContextMenuStrip menu = new System.Windows.Forms.ContextMenuStrip();
+			foreach (string command in commands)
+				menu.Items.Add(command);
+			menu.Closed += (sender, e) => menu.Dispose();
+			menu.Show(screenPoint);
+		}
 	}
 }

@@ -18,5 +18,10 @@ namespace Devart.Shell
 		/// The commands on a bar as "group.name", in their order.
 		/// </summary>
 		IList<string> GetBarCommands(string commandBar);
+
+		/// <summary>
+		/// Shows the popup bar at the screen point, over the owner control.
+		/// </summary>
+		void ShowPopup(string commandBar, System.Drawing.Point screenPoint, System.Windows.Forms.Control owner);
 	}
 }

@@ -8,5 +8,10 @@ namespace Devart.Shell
 		/// A document's property changed; the sender is the document.
 		/// </summary>
 		event PropertyChangedEventHandler DocumentPropertyChanged;
+
+		/// <summary>
+		/// A document was closed.
+		/// </summary>
+		event DocumentEventHandler DocumentClosed;
 	}
 }

@@ -2,6 +2,6 @@ namespace Devart.Shell
 {
 	public interface IDocumentWindow : IWindow
 	{
-		object Document { get; }
+		IDocument Document { get; }
 	}
 }

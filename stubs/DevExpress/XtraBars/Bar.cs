@@ -11,6 +11,7 @@ namespace DevExpress.XtraBars
 			BarName = name;
 			ToolStrip = new ToolStrip { Name = name };
 			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+			LinksPersistInfo = new LinksInfo(this);
 			manager.Bars.Add(this);
 			if (manager.Form != null)
 				AttachTo(manager.Form);
@@ -25,6 +26,9 @@ namespace DevExpress.XtraBars
 		public ToolStrip ToolStrip { get; }
 
 		public BarItemLinkReadOnlyCollection ItemLinks { get; }
+
+		/// <summary>The links the designer lists; each added one is put on the bar.</summary>
+		public LinksInfo LinksPersistInfo { get; }
 
 		public BarItemLink AddItem(BarItem item)
 		{

@@ -76,6 +76,10 @@ namespace DevExpress.XtraBars
 
 		public string Hint { get; set; }
 
+		public int Id { get; set; }
+
+		public string AccessibleDescription { get; set; }
+
 		public int ImageIndex { get; set; } = -1;
 
 		public BarShortcut ItemShortcut { get; set; }

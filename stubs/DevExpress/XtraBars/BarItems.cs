@@ -26,6 +26,9 @@ namespace DevExpress.XtraBars
 		}
 
 		public BarButtonStyle ButtonStyle { get; set; }
+
+		/// <summary>Whether a check-style button is pressed.</summary>
+		public bool Down { get; set; }
 	}
 
 	public class BarButtonItem : BarBaseButtonItem
@@ -175,6 +178,8 @@ namespace DevExpress.XtraBars
 
 	public class BarStaticItem : BarItem
 	{
+		public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+
 		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
 		{
 			return new BarStaticItemLink(links, item, linkedObject, false);

@@ -32,6 +32,16 @@ namespace DevExpress.XtraBars
 		public bool AllowMoveBarOnToolbar { get; set; } = true;
 		public bool ShowFullMenus { get; set; }
 
+		public int MaxItemId { get; set; }
+
+		public void BeginUpdate()
+		{
+		}
+
+		public void EndUpdate()
+		{
+		}
+
 		public BarAndDockingController Controller { get; set; } = new BarAndDockingController();
 
 		public ToolTipController ToolTipController { get; set; }

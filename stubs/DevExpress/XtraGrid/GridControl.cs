@@ -40,6 +40,13 @@ namespace DevExpress.XtraGrid
 
 		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
 
+		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+
+		public BaseView FocusedView => mainView;
+
+		/// <summary>True while the control is being disposed.</summary>
+		public bool GridDisposing { get; private set; }
+
 		public ToolTipController ToolTipController { get; set; } = new ToolTipController();
 
 		/// <summary>The registrators of the view kinds, by view name.</summary>
@@ -186,6 +193,7 @@ namespace DevExpress.XtraGrid
 
 		protected override void Dispose(bool disposing)
 		{
+			GridDisposing = true;
 			if (disposing)
 			{
 				toolTip?.Dispose();

@@ -43,5 +43,14 @@ namespace Devart.Shell.Common.Utils
 				return false;
 			}
 		}
+
+		/// <summary>
+		/// Opens the link in a new window of the user's browser.
+		/// </summary>
+		public static void OpenLinkNewWindow (string link)
+		{
+			if (!string.IsNullOrEmpty(link))
+				System.Diagnostics.Process.Start(link);
+		}
 	}
 }

@@ -20,6 +20,12 @@ namespace DevExpress.XtraGrid.Columns
 
 		public int Width { get; set; } = 100;
 
+		public int MinWidth { get; set; }
+
+		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
+
+		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+
 		public RepositoryItem ColumnEdit { get; set; }
 
 		public object Tag { get; set; }

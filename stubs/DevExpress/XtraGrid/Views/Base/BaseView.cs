@@ -22,7 +22,7 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-	public abstract class BaseView : Component
+	public abstract class BaseView : Component, ISupportInitialize
 	{
 		private GridControl gridControl;
 		private BaseGridController dataController;
@@ -87,7 +87,21 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		protected virtual BaseViewInfo CreateDefaultViewInfo() => new BaseViewInfo(this);
 
+		public virtual void BeginInit()
+		{
+		}
+
+		public virtual void EndInit()
+		{
+		}
+
 		public void RefreshData()
+		{
+			gridControl?.BindRows();
+		}
+
+		/// <summary>Shows the view again after its layout (columns, appearances) changed.</summary>
+		public void LayoutChanged()
 		{
 			gridControl?.BindRows();
 		}

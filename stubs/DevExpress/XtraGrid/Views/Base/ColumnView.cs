@@ -192,9 +192,48 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public virtual string GetGroupRowDisplayText(int rowHandle) => DataController.GroupInfo.GetGroupRowInfoByHandle(rowHandle)?.GroupValue?.ToString() ?? string.Empty;
 
-		/// <summary>Makes a visible column for each public property of the rows.</summary>
+		public int SelectedRowsCount => GetSelectedRows().Length;
+
+		/// <summary>
+		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2"); it filters rows that come from a
+		/// data table.
+		/// </summary>
+		public string ActiveFilterString
+		{
+			get { return activeFilterString; }
+			set
+			{
+				activeFilterString = value;
+				if (DataController.ListSource is System.Data.DataView dataView)
+					dataView.RowFilter = value ?? string.Empty;
+				GridControl?.BindRows();
+			}
+		}
+
+		private string activeFilterString;
+		private int dataUpdateLock;
+
+		public void BeginDataUpdate()
+		{
+			dataUpdateLock++;
+		}
+
+		public void EndDataUpdate()
+		{
+			if (dataUpdateLock > 0 && --dataUpdateLock == 0)
+				GridControl?.BindRows();
+		}
+
+		/// <summary>The data row of a row that comes from a data table; null for others.</summary>
+		public System.Data.DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as System.Data.DataRowView)?.Row;
+
+		/// <summary>Makes a visible column for each column of the table.</summary>
+		public void PopulateColumns(System.Data.DataTable table) => PopulateColumns(table.DefaultView);
+
+		/// <summary>Makes a visible column for each public property of the rows, in place of the columns there were.</summary>
 		public void PopulateColumns(IList rows)
 		{
+			Columns.Clear();
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)

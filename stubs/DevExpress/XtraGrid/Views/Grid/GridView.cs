@@ -16,6 +16,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowAutoFilterRow { get; set; }
 		public bool ShowGroupPanel { get; set; } = true;
 		public bool ShowIndicator { get; set; } = true;
+		public DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
 		public bool RowAutoHeight { get; set; }
 		public bool ColumnAutoWidth { get; set; } = true;
 	}
@@ -49,6 +50,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridColumn Column { get; set; }
 		public bool InRow { get; set; }
 		public bool InRowCell { get; set; }
+		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest HitTest { get; set; }
 	}
 
 	public class GridView : ColumnView
@@ -60,6 +62,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
 
 		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
+
+		public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+		public DrawFocusRectStyle FocusRectStyle { get; set; }
+
+		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+
+		public event PopupMenuShowingEventHandler PopupMenuShowing;
+
+		/// <summary>Raises PopupMenuShowing; false where a handler kept the menu hidden.</summary>
+		public bool RaisePopupMenuShowing(GridHitInfo hitInfo, Point screenPoint)
+		{
+			PopupMenuShowingEventArgs e = new PopupMenuShowingEventArgs(hitInfo, screenPoint);
+			PopupMenuShowing?.Invoke(this, e);
+			return e.Allow;
+		}
 
 		public int RowHeight { get; set; } = -1;
 

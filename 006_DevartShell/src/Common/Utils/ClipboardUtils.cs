@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace Devart.Shell.Common.Utils
+{
+	/// <summary>
+	/// Puts text on the clipboard.
+	/// </summary>
+	public static class ClipboardUtils
+	{
+		/// <summary>
+		/// Sets the text; copy keeps it there after the program ends.
+		/// </summary>
+		public static void SetDataToClipboard (string text, bool copy)
+		{
+			Clipboard.SetDataObject(new DataObject(DataFormats.UnicodeText, text), copy);
+		}
+	}
+}

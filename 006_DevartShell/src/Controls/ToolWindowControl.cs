@@ -1,0 +1,32 @@
+using System.Windows.Forms;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.UI;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// The base of the controls tool windows host: the help keyword of the window and the handlers of the commands it runs
+	/// while it has the focus.
+	/// </summary>
+	public class ToolWindowControl : UserControl, IToolWindowControl, ICommandTarget
+	{
+		private readonly CommandTargetHelper commandHandlers = new CommandTargetHelper();
+
+		public string HelpKeyword { get; set; }
+
+		protected void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			commandHandlers.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
+		public virtual CommandStatus InvokeCommand (ICommand command, object instance)
+		{
+			return commandHandlers.InvokeCommand(command, instance);
+		}
+
+		public virtual CommandStatus UpdateCommand (ICommand command, object instance)
+		{
+			return commandHandlers.UpdateCommand(command, instance);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace Devart.Shell.Core.Interfaces.Services.Command
+{
+	/// <summary>
+	/// What a command target did with a command: nothing (the next target is asked) or handled it.
+	/// </summary>
+	public enum CommandStatus
+	{
+		NotSupported = 0,
+		NotHandled = NotSupported,
+		Continue = NotSupported,
+		Handled = 1,
+		Executed = Handled
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for DevExpress.Utils.HorzAlignment (DevExpress WinForms is not served).
+namespace DevExpress.Utils
+{
+	public enum HorzAlignment
+	{
+		Default,
+		Near,
+		Center,
+		Far
+	}
+}

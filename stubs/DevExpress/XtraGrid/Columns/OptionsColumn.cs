@@ -1,0 +1,17 @@
+// Stand-in for DevExpress.XtraGrid.Columns.OptionsColumn (DevExpress WinForms is not served): what the user may do
+// with a column.
+namespace DevExpress.XtraGrid.Columns
+{
+	public class OptionsColumn
+	{
+		public bool AllowSize { get; set; } = true;
+
+		public bool FixedWidth { get; set; }
+
+		public bool AllowEdit { get; set; } = true;
+
+		public bool AllowMove { get; set; } = true;
+
+		public bool ShowCaption { get; set; } = true;
+	}
+}
