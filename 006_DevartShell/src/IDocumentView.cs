@@ -12,5 +12,10 @@ namespace Devart.Shell
 		bool Visible { get; set; }
 
 		IDocument Document { get; }
+
+		/// <summary>
+		/// The control that shows the view (a text editor for "Code").
+		/// </summary>
+		IDocumentViewControl Control { get; }
 	}
 }

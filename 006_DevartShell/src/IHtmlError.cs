@@ -1,7 +1,7 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// An error whose description has an HTML form (with links) for the error list.
+	/// An error whose description may carry simple HTML tags (links) for the error list.
 	/// </summary>
 	public interface IHtmlError : IError
 	{

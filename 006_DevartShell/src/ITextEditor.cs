@@ -18,5 +18,9 @@ namespace Devart.Shell
 		event EventHandler<TextChangedEventArgs> TextChanged;
 
 		void ReplaceText(Point start, Point end, string text);
+
+		ITextMarkerCollection Markers { get; }
+
+		Point CaretPosition { get; set; }
 	}
 }

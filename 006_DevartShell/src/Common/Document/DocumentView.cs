@@ -28,5 +28,7 @@ namespace Devart.Shell.Common.Document
 		public int ImageId { get; }
 
 		public bool Visible { get; set; }
+
+		public IDocumentViewControl Control { get; set; }
 	}
 }

@@ -20,9 +20,15 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),
+				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
+				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
+				typeof(Devart.SytaTor.CodeAnalysis.MySql.ExportModule),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlComparisonServiceRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
+				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
+				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 			};
 		}
 	}
