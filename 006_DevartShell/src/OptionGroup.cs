@@ -221,5 +221,10 @@ namespace Devart.Shell
 				}
 			}
 		}
+
+		public T GetValue<T> (string optionName)
+		{
+			return (T)GetValue(optionName);
+		}
 	}
 }

@@ -81,5 +81,22 @@ namespace Devart.Shell.UI.Forms.Options
 			}
 			UpdateFromGroup(optionGroup);
 		}
+
+		private System.ComponentModel.IContainer components;
+
+		/// <summary>
+		/// The components of the page (bindings, contexts), disposed with it.
+		/// </summary>
+		protected System.ComponentModel.IContainer Components
+		{
+			get { return components ?? (components = new System.ComponentModel.Container()); }
+		}
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposing)
+				components?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

@@ -12,5 +12,13 @@ namespace Devart.Windows.Forms
       AutoSize = true;
       AutoSizeMode = AutoSizeMode.GrowAndShrink;
     }
+
+    /// <summary>
+    /// Starts placing controls in the cells; EndLayout of the builder ends it.
+    /// </summary>
+    public TableLayoutBuilder BeginLayout()
+    {
+      return new TableLayoutBuilder(this);
+    }
   }
 }

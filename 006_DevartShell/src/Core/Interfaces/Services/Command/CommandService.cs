@@ -18,6 +18,8 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			public bool Enabled { get; set; }
 
 			public bool Checked { get; set; }
+
+			public bool Visible { get; set; } = true;
 		}
 
 		private readonly ShellIntegration integration;
@@ -59,5 +61,15 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			}
 			return CommandStatus.NotSupported;
 		}
+
+		/// <summary>
+		/// Filters are asked before the targets, in the order they were added.
+		/// </summary>
+		public void AddCommandsFilter(ICommandTarget filter)
+		{
+			targets.Insert(filterCount++, filter);
+		}
+
+		private int filterCount;
 	}
 }

@@ -12,5 +12,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		bool Enabled { get; set; }
 
 		bool Checked { get; set; }
+
+		bool Visible { get; set; }
 	}
 }

@@ -11,5 +11,10 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		CommandStatus InvokeCommand(ICommand command, object instance);
 
 		CommandStatus UpdateCommand(ICommand command, object instance);
+
+		/// <summary>
+		/// A target asked before all others; a command it handles goes no further.
+		/// </summary>
+		void AddCommandsFilter(ICommandTarget filter);
 	}
 }

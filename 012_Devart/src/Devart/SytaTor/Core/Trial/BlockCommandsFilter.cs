@@ -1,4 +1,5 @@
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace Devart.SytaTor.Core.Trial
 {

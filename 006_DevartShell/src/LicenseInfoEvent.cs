@@ -1,0 +1,9 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The licence's state changed.
+	/// </summary>
+	public class LicenseInfoEvent : CompositePresentationEvent<LicenseInfoEventArgs>
+	{
+	}
+}

@@ -1,0 +1,64 @@
+using System.Windows.Forms;
+
+namespace Devart.Windows.Forms
+{
+  /// <summary>
+  /// Places controls in the cells of a layout table, one call after another: Add puts a control in a cell, IndentLeft
+  /// indents the control added last, FillHorizontally and FillVertically give the last column, or a row, a share of
+  /// the free space in percent.
+  /// </summary>
+  public class TableLayoutBuilder
+  {
+    private readonly TableLayoutPanel panel;
+    private Control last;
+    private int lastColumn;
+
+    public TableLayoutBuilder(TableLayoutPanel panel)
+    {
+      this.panel = panel;
+      panel.SuspendLayout();
+    }
+
+    public TableLayoutBuilder Add(Control control, int column, int row)
+    {
+      if (panel.ColumnCount <= column)
+        panel.ColumnCount = column + 1;
+      if (panel.RowCount <= row)
+        panel.RowCount = row + 1;
+      panel.Controls.Add(control, column, row);
+      last = control;
+      lastColumn = column;
+      return this;
+    }
+
+    public TableLayoutBuilder IndentLeft(int level)
+    {
+      Paddings.IndentLeft(last, level);
+      return this;
+    }
+
+    public TableLayoutBuilder FillHorizontally(float percent)
+    {
+      while (panel.ColumnStyles.Count <= lastColumn)
+        panel.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+      panel.ColumnStyles[lastColumn] = new ColumnStyle(SizeType.Percent, percent);
+      return this;
+    }
+
+    public TableLayoutBuilder FillVertically(int row, float percent)
+    {
+      if (panel.RowCount <= row)
+        panel.RowCount = row + 1;
+      while (panel.RowStyles.Count <= row)
+        panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+      panel.RowStyles[row] = new RowStyle(SizeType.Percent, percent);
+      return this;
+    }
+
+    public TableLayoutPanel EndLayout()
+    {
+      panel.ResumeLayout(true);
+      return panel;
+    }
+  }
+}

@@ -1,0 +1,20 @@
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+
+namespace Devart.Windows.Forms.XtraEditors
+{
+  /// <summary>
+  /// A caption that heads a group of controls on a page.
+  /// </summary>
+  public class DSeparator : LabelControl
+  {
+    public DSeparator(string text, HorzAlignment alignment)
+    {
+      Text = text;
+      Alignment = alignment;
+      AutoSize = true;
+    }
+
+    public HorzAlignment Alignment { get; set; }
+  }
+}
