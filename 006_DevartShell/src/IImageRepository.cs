@@ -10,12 +10,14 @@ namespace Devart.Shell
 		Image GetImage(int index);
 
 		/// <summary>
-		/// The index in ImageList of the image with the shell's image id.
+		/// The images as an image list, for controls that show images by index.
 		/// </summary>
-		int GetImageIndex(int imageId);
+		object ImageList { get; }
+
+		int GetImageIndex(int index);
+
+		int GetImageIndex(int index, SkinColors colors);
 
 		Size ImageSize { get; }
-
-		System.Windows.Forms.ImageList ImageList { get; }
 	}
 }

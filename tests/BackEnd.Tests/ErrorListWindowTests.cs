@@ -48,7 +48,12 @@ namespace BackEnd.Tests
 				return null;
 			}
 
-			public int GetImageIndex (int imageId)
+			public int GetImageIndex (int index)
+			{
+				return -1;
+			}
+
+			public int GetImageIndex (int index, SkinColors colors)
 			{
 				return -1;
 			}
@@ -58,7 +63,7 @@ namespace BackEnd.Tests
 				get { return new Size(16, 16); }
 			}
 
-			public ImageList ImageList
+			public object ImageList
 			{
 				get { return imageList; }
 			}

@@ -1,5 +1,7 @@
-// Stand-in for DevExpress.XtraEditors.Controls.ImageComboBoxItem (DevExpress WinForms is not served): an item of an
-// image combo box: its text, its value and the index of its image.
+// Stand-in for DevExpress.XtraEditors.Controls.ImageComboBoxItem and ImageComboBoxItemCollection (DevExpress WinForms
+// is not served): an item of an image combo box, its text, value and image.
+using System.Collections.ObjectModel;
+
 namespace DevExpress.XtraEditors.Controls
 {
 	public class ImageComboBoxItem
@@ -16,5 +18,16 @@ namespace DevExpress.XtraEditors.Controls
 		public object Value { get; set; }
 
 		public int ImageIndex { get; set; }
+
+		public override string ToString() => Description;
+	}
+
+	public class ImageComboBoxItemCollection : Collection<ImageComboBoxItem>
+	{
+		public void AddRange(ImageComboBoxItem[] items)
+		{
+			foreach (ImageComboBoxItem item in items)
+				Add(item);
+		}
 	}
 }

@@ -1,17 +1,16 @@
 // Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox (DevExpress WinForms is not served): the
-// settings of a cell that shows the image of the item whose value it holds.
-using System.Collections.Generic;
-using DevExpress.Utils;
+// settings of a combo box whose items show an image beside their text.
 using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
 {
 	public class RepositoryItemImageComboBox : RepositoryItem
 	{
-		public HorzAlignment GlyphAlignment { get; set; }
+		public ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
 
-		public List<ImageComboBoxItem> Items { get; } = new List<ImageComboBoxItem>();
+		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
 
+		/// <summary>The images the items' indexes point into.</summary>
 		public object SmallImages { get; set; }
 	}
 }

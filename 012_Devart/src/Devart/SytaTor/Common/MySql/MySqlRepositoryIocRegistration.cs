@@ -1,0 +1,28 @@
+using Devart.Shell;
+using Devart.SytaTor.DataExport;
+using Devart.SytaTor.Repository;
+using Devart.SytaTor.ScriptSupport.MySql;
+
+namespace Devart.SytaTor.Common.MySql
+{
+	/// <summary>
+	/// The MySQL services for reading databases and scripts into models (beside MySqlIocRegistration's names, objects and
+	/// formatter): server information, the repository with its server, built-in and script mappers, the language
+	/// service, and the CSV export.
+	/// </summary>
+	[IocRegistration]
+	public class MySqlRepositoryIocRegistration : IIocModuleRegistration
+	{
+		public void Register(IIocContainerBuilder builder)
+		{
+			builder.Register<MySqlServerInformation, IServerInformation>();
+			builder.RegisterSingletone<MySqlLanguageService, ILanguageService>();
+			builder.Register<DbObjectRepository, IObjectRepository>();
+			builder.Register<ServerSourceConnection, IDbObjectSourceConnection>("Server");
+			builder.Register<ServerObjectMapper, IServerObjectMapper>();
+			builder.Register<MySqlBuiltInMapper, IBuiltInMapper>();
+			builder.Register<SqlScriptState, ISqlScriptState>();
+			builder.Register<DataExportCsv, IDataExportCsv>();
+		}
+	}
+}
