@@ -21,5 +21,7 @@ namespace Devart.Shell.Common
 					webTopics[pair.Key] = pair.Value;
 			}
 		}
+
+		public const string ErrorList = "ErrorList";
 	}
 }
