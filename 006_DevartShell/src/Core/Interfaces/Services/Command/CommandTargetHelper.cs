@@ -7,7 +7,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 	/// The handlers a command target registered for its commands by name and group; a command without handlers is
 	/// NotSupported.
 	/// </summary>
-	public class CommandTargetHelper
+	public class CommandTargetHelper : ICommandHandlerRegistrator
 	{
 		private readonly Dictionary<string, CommandHandler[]> handlers = new Dictionary<string, CommandHandler[]>(StringComparer.OrdinalIgnoreCase);
 
