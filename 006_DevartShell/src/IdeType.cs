@@ -12,6 +12,10 @@ namespace Devart.Shell
 		/// The studio's own window: the same as Standalone.
 		/// </summary>
 		Normal = Standalone,
-		VisualStudio = VsPackage
+		VisualStudio = VsPackage,
+		/// <summary>
+		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
+		/// </summary>
+		DevartStudio = Standalone
 	}
 }

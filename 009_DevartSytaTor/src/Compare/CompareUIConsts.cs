@@ -9,6 +9,6 @@ namespace Devart.SytaTor.Compare
     {
         public abstract string CommandGroup { get; }
         public abstract string ContextPrefix { get; }
-        public abstract Guid ProviderId { get; }
+        public abstract string ProviderId { get; }
     }
 }

@@ -1,10 +1,7 @@
 using Devart.SytaTor.Controls;
-using Devart.SytaTor.ObjectBrowser;
-using Devart.SytaTor.Wizards;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.ServiceFoundation;
 
 namespace Devart.SytaTor.Compare
 {
@@ -37,10 +34,10 @@ namespace Devart.SytaTor.Compare
         {
             // Like schema comparison, Studio also gets an entry in the shared "DatabaseCompare"
             // group.
-            this.commandTarget.RegisterCommandHandlers("DataComparison", commandGroup, this.DataComparison_Invoke, this.Comparison_Update);
+            this.commandTarget.RegisterCommandHandlers("DataComparison", commandGroup, this.DataComparison_Invoke, Comparison_Update);
             if (isIdeTypeStudio)
             {
-                this.commandTarget.RegisterCommandHandlers("DataComparisonMenu", "DatabaseCompare", this.DataComparison_Invoke, this.Comparison_Update);
+                this.commandTarget.RegisterCommandHandlers("DataComparisonMenu", "DatabaseCompare", this.DataComparison_Invoke, Comparison_Update);
             }
         }
 

@@ -1,8 +1,4 @@
 using Devart.SytaTor.Controls;
-using Devart.SytaTor.Diagram;
-using Devart.SytaTor.IntelliPrompt.Vsx;
-using Devart.SytaTor.ObjectBrowser;
-using Devart.SytaTor.Wizards;
 using System;
 using System.Collections.Generic;
 using Devart.SytaTor;
@@ -10,9 +6,6 @@ using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.IntegrationStudio.Common;
-using Devart.Shell.ServiceFoundation;
-using Devart.SytaTor.IntelliPrompt;
 using Devart.SytaTor.Utils;
 
 namespace Devart.SytaTor.Compare
@@ -74,7 +67,7 @@ namespace Devart.SytaTor.Compare
         /// Shared with data comparison: resolves the wizard and comparison from the provider's
         /// container, fills in source and target, then shows it.
         /// </summary>
-        public static void ShowWizard<TWizard, TComparison>(Guid providerId, object instance)
+        public static void ShowWizard<TWizard, TComparison>(string providerId, object instance)
         {
             IWizard wizard = null;
             IComparisonService ms = Devart.Shell.ServiceManager.GetContainer(providerId).Resolve<IComparisonService>();

@@ -10,5 +10,10 @@ namespace Devart.SytaTor
 		IToolWindow Window { get; }
 
 		IHierarchy GetHierarchy(IDataConnectionSupport connectionSupport);
+
+		/// <summary>
+		/// The explorer's tree and its selected nodes; null where no explorer is shown.
+		/// </summary>
+		IHierarchyWindow HierarchyWindow { get; }
 	}
 }

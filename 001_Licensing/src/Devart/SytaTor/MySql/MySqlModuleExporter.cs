@@ -27,6 +27,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlSchemaCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlDataCompareCommandLine),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
+				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlSchemaCompareModule),
+				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlDataCompareModule),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),

@@ -26,6 +26,6 @@ namespace Devart.SytaTor.Compare.MySql
 		/// </summary>
 		public override string ContextPrefix => "MySql";
 
-		public override Guid ProviderId => Devart.SytaTor.Constants.MySqlProviderId;
+		public override string ProviderId => Devart.SytaTor.Constants.MySqlProviderId;
 	}
 }

@@ -23,6 +23,6 @@ namespace Devart.SytaTor.Compare.MySql
 
 		public override string ContextPrefix => "MySql";
 
-		public override Guid ProviderId => Devart.SytaTor.Constants.MySqlProviderId;
+		public override string ProviderId => Devart.SytaTor.Constants.MySqlProviderId;
     }
 }
