@@ -16,6 +16,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>
-		DevartStudio = Standalone
+		DevartStudio = Standalone,
+		SSMS = Ssms
 	}
 }

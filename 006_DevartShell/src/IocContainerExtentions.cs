@@ -13,6 +13,9 @@ namespace Devart.Shell
 		{
 			if (arguments == null || arguments.Length == 0)
 				return container.Resolve<T>();
+			// The program's container builds a registered service as its registered implementation.
+			if (container is IocContainer iocContainer)
+				return iocContainer.Resolve<T>(arguments);
 			Type type = typeof(T);
 			var constructor = type.GetConstructors()
 				.OrderByDescending(c => c.GetParameters().Length)
