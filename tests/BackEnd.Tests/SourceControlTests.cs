@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
@@ -51,7 +52,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.Start("Ent");
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
 				"CREATE TABLE " + Db + ".customers (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, name VARCHAR(40))",
@@ -80,12 +81,13 @@ namespace BackEnd.Tests
 				Assert.Empty(model.ComparedDatabaseRevisions);
 				Assert.Empty(model.Revisions);
 
+				// The module's commands run the engine of the document they are given.
 				Run(connection, "ALTER TABLE " + Db + ".customers ADD COLUMN email VARCHAR(60)");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Invoke("Refresh", engine);
 				SourceControlRevisionItem changed = Assert.Single(model.ComparedDatabaseRevisions);
 				Assert.Equal("customers", changed.Name);
 				Assert.Equal(SourceControlComparisonState.Different, changed.State);
-				engine.CommitAsync(null, "email", CancellationToken.None).GetAwaiter().GetResult();
+				Invoke("CommitChanges", engine);
 				Assert.Contains("`email` varchar(60)", File.ReadAllText(tableScript));
 				Assert.Empty(model.ComparedDatabaseRevisions);
 
@@ -114,6 +116,68 @@ namespace BackEnd.Tests
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
+		}
+
+		[Fact]
+		public void ConflictWaitsForTheUsersSideAndUndoRestoresTheCommittedTable()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_conflict";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".items (id INT NOT NULL PRIMARY KEY)");
+			string root = NewFolder();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				SourceControlEngine engine = new SourceControlEngine(model);
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+
+				string script = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "items");
+				File.WriteAllText(script, File.ReadAllText(script).Replace("`id` int(11) NOT NULL,", "`id` int(11) NOT NULL,\n  `theirs` int(11) DEFAULT NULL,"));
+				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN mine INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(SourceControlComparisonState.BothChanged, Assert.Single(model.ComparedDatabaseRevisions).ChangeState);
+				Assert.Same(model.ComparedDatabaseRevisions[0], Assert.Single(model.Revisions));
+				Assert.Throws<InvalidOperationException>(() => engine.CommitAsync(null, "none", CancellationToken.None).GetAwaiter().GetResult());
+				Assert.Empty(engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult().AppliedObjects);
+
+				// Taking theirs applies the working copy's table, and the database's own column goes.
+				engine.GetLatestAsync(model.Revisions.ToList(), CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal("id,theirs", Columns(connection, db));
+
+				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN scratch INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				SourceControlRevisionItem local = Assert.Single(model.ComparedDatabaseRevisions);
+				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, local.ChangeState);
+				engine.UndoAsync(new[] { local }, CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal("id,theirs", Columns(connection, db));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+				Assert.Empty(model.Revisions);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				Directory.Delete(root, true);
+			}
+		}
+
+		private static string Columns(IDataConnection connection, string db)
+		{
+			return Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + db + "' AND TABLE_NAME = 'items'", null));
+		}
+
+		private static void Invoke(string name, SourceControlEngine engine)
+		{
+			ICommand command = ServiceManager.Commands.FindCommand(name, "SourceControl");
+			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
+			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, engine));
+			SpinWait.SpinUntil(() => !engine.IsBusy, 30000);
+			Assert.False(engine.IsBusy);
 		}
 
 		private static SchemaObjectDefinition Def(string text)

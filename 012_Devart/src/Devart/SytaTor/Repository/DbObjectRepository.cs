@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Repository
@@ -184,6 +185,44 @@ namespace Devart.SytaTor.Repository
 				foreach (IDbObjectModel descendant in Descendants(member))
 					yield return descendant;
 			}
+		}
+
+		public IServerObjectMapper Mapper
+		{
+			get { return mappers.OfType<IServerObjectMapper>().FirstOrDefault(); }
+			set
+			{
+				mappers.RemoveAll(m => m is IServerObjectMapper);
+				if (value != null)
+					mappers.Add(value);
+			}
+		}
+
+		public Task FillAsync(IProgress progress)
+		{
+			return Task.Run(() => Fill());
+		}
+
+		public Task LoadUpAsync(IEnumerable<ModelLoadUpInfo> models, IProgress progress)
+		{
+			List<ModelLoadUpInfo> list = models.ToList();
+			return Task.Run(() =>
+			{
+				foreach (ModelLoadUpInfo info in list)
+				{
+					progress?.CancellationToken.ThrowIfCancellationRequested();
+					Fill(info.Model);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Lets go of the models read.
+		/// </summary>
+		public void Dispose()
+		{
+			roots.Clear();
+			builtIns.Clear();
 		}
 	}
 }
