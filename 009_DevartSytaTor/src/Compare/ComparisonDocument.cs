@@ -23,7 +23,7 @@ namespace Devart.SytaTor.Compare
     private readonly Lazy<ComparisonControl<TComparisonObject>> _lazyComparisonControl;
     private DatabaseComparison _comparison;
     private string _deferredLoadFile;
-    private Guid _comparisonProvider;
+    private string _comparisonProvider;
     private readonly string _fileFormatName;
     private bool _dirty;
     private readonly IIocContainer _container;
@@ -32,7 +32,7 @@ namespace Devart.SytaTor.Compare
     private TComparisonObject _focusedObject;
     private bool _hasChanges;
 
-    public ComparisonDocument(IIocContainer container, string moniker, Guid provider, IDocumentData docData)
+    public ComparisonDocument(IIocContainer container, string moniker, string provider, IDocumentData docData)
       : base(docData)
     {
       Tracer.WriteInfoLine("ComparisonDocument: Create.");
@@ -123,7 +123,7 @@ namespace Devart.SytaTor.Compare
       }
     }
 
-    public Guid Provider
+    public string Provider
     {
       get
       {

@@ -11,9 +11,9 @@ namespace Devart.SytaTor.Compare.UI;
 public class ComparisonDocumentFactory<T> : IDocumentFactory
 	where T : class, IComparisonObject
 {
-	private readonly Guid provider;
+	private readonly string provider;
 
-	public ComparisonDocumentFactory(Guid provider)
+	public ComparisonDocumentFactory(string provider)
 	{
 		this.provider = provider;
 	}

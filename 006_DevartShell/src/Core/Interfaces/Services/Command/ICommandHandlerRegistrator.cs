@@ -1,7 +1,7 @@
 namespace Devart.Shell.Core.Interfaces.Services.Command
 {
 	/// <summary>
-	/// Takes the handlers that run (invoke) and update a command, found by its name and group.
+	/// A command target that takes handlers for its commands by name and group.
 	/// </summary>
 	public interface ICommandHandlerRegistrator
 	{

@@ -12,15 +12,15 @@ namespace Devart.SytaTor.Compare.UI.MySql
     /// <summary>
     /// Lists the types this assembly exports to the shell's integration loader.
     /// </summary>
-    public class ExportModule : Shell.Integration.Interfaces.IExportModule
+    public class ExportModule : global::Devart.Shell.Integration.Interfaces.IExportModule
     {
         #region IExportModule Members
 
         public System.Collections.Generic.IEnumerable<System.Type> GetExports()
         {
             return new[] {
-                typeof(LCB6.hCVD),
-                typeof(LCB6.HCVs),
+                typeof(MySqlDataComparisonDocumentFactory),
+                typeof(MySqlSchemaComparisonDocumentFactory),
                 typeof(IocModuleRegistration),
                 typeof(MySqlDataCompareModule),
                 typeof(MySqlSchemaCompareModule),
