@@ -1,11 +1,14 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// How a wizard ended: cancelled, or run to its last page.
+	/// How a wizard ended: its state, and the summary and description its result page shows.
 	/// </summary>
-	public enum WizardResult
+	public class WizardResult
 	{
-		Cancel = 0,
-		Finish = 1
+		public WizardResultState State { get; set; } = WizardResultState.Cancel;
+
+		public string Summary { get; set; } = string.Empty;
+
+		public string Description { get; set; } = string.Empty;
 	}
 }

@@ -55,7 +55,7 @@ namespace BackEnd.Tests
 			public WizardResult Execute ()
 			{
 				Shown++;
-				return WizardResult.Cancel;
+				return new WizardResult();
 			}
 		}
 

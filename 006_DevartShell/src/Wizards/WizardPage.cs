@@ -1,0 +1,67 @@
+using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace Devart.Shell.Wizards
+{
+	/// <summary>
+	/// A page of a wizard. The wizard creates it with itself as owner when the page is first shown, loads its state each time
+	/// it is shown (LoadStateInternal, firstTime on the first) and saves it when the user leaves it (SaveState).
+	/// </summary>
+	[ToolboxItem(false)]
+	public class WizardPage : UserControl
+	{
+		public WizardPage()
+		{
+		}
+
+		public WizardPage(IWizard wizard)
+		{
+			Wizard = wizard;
+		}
+
+		public IWizard Wizard { get; }
+
+		public string PageId { get; internal set; }
+
+		public string Caption { get; internal set; }
+
+		public string Description { get; internal set; }
+
+		public string HelpKeyword { get; internal set; }
+
+		/// <summary>
+		/// False keeps the user on the page: Next and Finish are off.
+		/// </summary>
+		public virtual bool CanContinue
+		{
+			get { return true; }
+		}
+
+		internal bool Loaded { get; private set; }
+
+		internal void LoadState()
+		{
+			bool firstTime = !Loaded;
+			Loaded = true;
+			LoadStateInternal(firstTime);
+		}
+
+		protected virtual void LoadStateInternal(bool firstTime)
+		{
+		}
+
+		public virtual void SaveState()
+		{
+		}
+
+		/// <summary>
+		/// Runs before the wizard leaves the page forward; a fault keeps the user on it.
+		/// </summary>
+		public virtual Task BeforeLeavePageAsync(CancellationToken cancellationToken)
+		{
+			return Task.FromResult(0);
+		}
+	}
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Wizards;
+using Devart.SytaTor.Wizards;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The wizard framework under Xvfb: a two-page wizard driven through its window as the user would, its page rules,
+	/// the validation messages, the work and the result.
+	/// </summary>
+	public class WizardTests
+	{
+		private sealed class RecordingMessages : IMessageService
+		{
+			public readonly List<string> Errors = new List<string>();
+
+			public int ShowMessage (IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				return 0;
+			}
+
+			public void ShowError (IWin32Window owner, string text)
+			{
+				Errors.Add(text);
+			}
+		}
+
+		private sealed class SourcePage : WizardPage
+		{
+			public readonly TextBox Source = new TextBox();
+			public int Loads;
+
+			public SourcePage (IWizard wizard)
+				: base(wizard)
+			{
+				Controls.Add(Source);
+			}
+
+			protected override void LoadStateInternal (bool firstTime)
+			{
+				Loads++;
+				if (firstTime)
+					Source.Text = ((TestWizard)Wizard).Source;
+			}
+
+			public override void SaveState ()
+			{
+				((TestWizard)Wizard).Source = Source.Text;
+			}
+		}
+
+		private sealed class OptionsPage : WizardPage
+		{
+			public OptionsPage (IWizard wizard)
+				: base(wizard)
+			{
+			}
+		}
+
+		private sealed class TestWizard : SytaTorWizard
+		{
+			public Action<TestWizard, WizardForm> Script;
+			public Exception Failure;
+			public bool SkipOptions;
+			public readonly List<string> Work = new List<string>();
+
+			public TestWizard ()
+				: base(null)
+			{
+				Caption = "Test";
+				actionText = "Run";
+			}
+
+			public string Source { get; set; }
+
+			protected override void RegisterPages ()
+			{
+				RegisterPage(typeof(SourcePage), "PageSource", "Source", "Choose the source", null);
+				RegisterPage(typeof(OptionsPage), "PageOptions", "Options", "Set the options", null);
+			}
+
+			protected override bool CanShowPage (bool forward, string currentPageId, string candidateId)
+			{
+				return !(SkipOptions && candidateId == "PageOptions");
+			}
+
+			protected override bool IsPageValid (string pageId)
+			{
+				if (pageId == "PageSource" && string.IsNullOrEmpty(Source))
+					throw new MessageException("Choose a source.");
+				return base.IsPageValid(pageId);
+			}
+
+			protected override void DoExecuteInternal ()
+			{
+				if (Failure != null)
+					throw Failure;
+				Work.Add(Source);
+			}
+
+			protected override WizardForm CreateWizardForm ()
+			{
+				WizardForm form = base.CreateWizardForm();
+				form.Shown += (sender, e) => Script(this, form);
+				return form;
+			}
+		}
+
+		private static RecordingMessages StartShell ()
+		{
+			ShellHost.Start("Ent");
+			RecordingMessages messages = new RecordingMessages();
+			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+			return messages;
+		}
+
+		private static void Click (WizardForm form, string button)
+		{
+			((Button)form.Controls.Find(button, true)[0]).PerformClick();
+		}
+
+		[Fact]
+		public void PagesAreValidatedBeforeTheWizardMovesOnAndRuns ()
+		{
+			RecordingMessages messages = StartShell();
+			using (TestWizard wizard = new TestWizard())
+			{
+				List<string> seen = new List<string>();
+				wizard.Script = (w, form) =>
+				{
+					seen.Add(w.CurrentPageId);
+					Assert.False(w.CanGoBack);
+					Click(form, "btnNext");
+					seen.Add(w.CurrentPageId);
+					((SourcePage)w.CurrentPage).Source.Text = "sakila";
+					Click(form, "btnNext");
+					seen.Add(w.CurrentPageId);
+					Click(form, "btnBack");
+					seen.Add(w.CurrentPageId);
+					Assert.Equal(2, ((SourcePage)w.CurrentPage).Loads);
+					Assert.Equal("sakila", ((SourcePage)w.CurrentPage).Source.Text);
+					Click(form, "btnFinish");
+				};
+				wizard.SetProperty("Source", null);
+
+				WizardResult result = wizard.Execute();
+
+				Assert.Equal(new[] { "PageSource", "PageSource", "PageOptions", "PageSource" }, seen);
+				Assert.Equal(new[] { "Choose a source." }, messages.Errors);
+				Assert.Equal(WizardResultState.Success, result.State);
+				Assert.Equal(new[] { "sakila" }, wizard.Work);
+			}
+		}
+
+		[Fact]
+		public void AWizardClosedBeforeItsWorkIsCancelledAndAFailedWorkKeepsTheWindow ()
+		{
+			RecordingMessages messages = StartShell();
+			using (TestWizard wizard = new TestWizard { SkipOptions = true })
+			{
+				wizard.Script = (w, form) =>
+				{
+					Assert.False(w.CanGoNext);
+					Click(form, "btnCancel");
+				};
+				wizard.SetProperty("Source", "world");
+				Assert.Equal(WizardResultState.Cancel, wizard.Execute().State);
+				Assert.Empty(wizard.Work);
+				Assert.True(wizard.Aborted);
+			}
+
+			using (TestWizard wizard = new TestWizard { Failure = new InvalidOperationException("The server went away.") })
+			{
+				wizard.Source = "world";
+				wizard.Script = (w, form) =>
+				{
+					Click(form, "btnFinish");
+					Assert.True(form.Visible);
+					Click(form, "btnCancel");
+				};
+				Assert.Equal(WizardResultState.Error, wizard.Execute().State);
+				Assert.Equal(new[] { "The server went away." }, messages.Errors);
+			}
+		}
+	}
+}
