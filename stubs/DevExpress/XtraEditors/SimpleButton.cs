@@ -1,0 +1,34 @@
+// Stand-in for DevExpress.XtraEditors.SimpleButton (DevExpress WinForms is not served): a Windows Forms Button with
+// the image options and tooltip callers set.
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+	public class SimpleButton : Button
+	{
+		public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
+
+		public new object ImageList
+		{
+			get { return ImageOptions.ImageList; }
+			set { ImageOptions.ImageList = value; }
+		}
+
+		public new int ImageIndex
+		{
+			get { return ImageOptions.ImageIndex; }
+			set { ImageOptions.ImageIndex = value; }
+		}
+
+		public bool AllowFocus
+		{
+			get { return GetStyle(ControlStyles.Selectable); }
+			set { SetStyle(ControlStyles.Selectable, value); }
+		}
+
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+		public string ToolTip { get; set; }
+	}
+}

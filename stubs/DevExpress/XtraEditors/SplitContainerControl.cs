@@ -1,0 +1,52 @@
+// Stand-in for DevExpress.XtraEditors.SplitContainerControl (DevExpress WinForms is not served): a Windows Forms
+// SplitContainer; Horizontal places the panels side by side, SplitterPosition is the fixed panel's size.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+	public class SplitContainerControl : SplitContainer
+	{
+		private readonly SplitGroupPanel panel1;
+		private readonly SplitGroupPanel panel2;
+
+		public SplitContainerControl()
+		{
+			panel1 = new SplitGroupPanel(this, base.Panel1);
+			panel2 = new SplitGroupPanel(this, base.Panel2);
+		}
+
+		public new SplitGroupPanel Panel1
+		{
+			get { return panel1; }
+		}
+
+		public new SplitGroupPanel Panel2
+		{
+			get { return panel2; }
+		}
+
+		public bool Horizontal
+		{
+			get { return Orientation == Orientation.Vertical; }
+			set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+		}
+
+		public new SplitFixedPanel FixedPanel
+		{
+			get { return (SplitFixedPanel)base.FixedPanel; }
+			set { base.FixedPanel = (FixedPanel)value; }
+		}
+
+		public SplitCollapsePanel CollapsePanel { get; set; }
+
+		public int SplitterPosition
+		{
+			get { return SplitterDistance; }
+			set
+			{
+				if (value > 0)
+					SplitterDistance = value;
+			}
+		}
+	}
+}

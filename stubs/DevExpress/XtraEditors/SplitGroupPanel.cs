@@ -1,0 +1,35 @@
+// Stand-in for DevExpress.XtraEditors.SplitGroupPanel (DevExpress WinForms is not served): one side of a
+// SplitContainerControl; MinSize is that panel's minimum size.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+	public class SplitGroupPanel
+	{
+		private readonly SplitContainer owner;
+		private readonly SplitterPanel panel;
+
+		internal SplitGroupPanel(SplitContainer owner, SplitterPanel panel)
+		{
+			this.owner = owner;
+			this.panel = panel;
+		}
+
+		public Control.ControlCollection Controls
+		{
+			get { return panel.Controls; }
+		}
+
+		public int MinSize
+		{
+			get { return panel == owner.Panel1 ? owner.Panel1MinSize : owner.Panel2MinSize; }
+			set
+			{
+				if (panel == owner.Panel1)
+					owner.Panel1MinSize = value;
+				else
+					owner.Panel2MinSize = value;
+			}
+		}
+	}
+}
