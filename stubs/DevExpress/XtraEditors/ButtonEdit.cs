@@ -1,0 +1,70 @@
+// Stand-in for DevExpress.XtraEditors.ButtonEdit (DevExpress WinForms is not served): a text editor with its editor
+// buttons as small Windows Forms buttons at its right; the inner text box's keys reach the editor's own key
+// handlers and events.
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public class ButtonEdit : TextEdit
+	{
+		private readonly FlowLayoutPanel buttonPanel;
+
+		public ButtonEdit()
+		{
+			buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
+			Controls.Add(buttonPanel);
+			TextBox.KeyDown += (sender, e) => OnKeyDown(e);
+			TextBox.KeyPress += (sender, e) => OnKeyPress(e);
+			TextBox.GotFocus += (sender, e) => OnGotFocus(e);
+			TextBox.LostFocus += (sender, e) => OnLostFocus(e);
+		}
+
+		public new RepositoryItemButtonEdit Properties
+		{
+			get { return (RepositoryItemButtonEdit)base.Properties; }
+		}
+
+		protected override RepositoryItemTextEdit CreateProperties()
+		{
+			return new RepositoryItemButtonEdit();
+		}
+
+		public string ToolTip { get; set; }
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			buttonPanel.Controls.Clear();
+			foreach (EditorButton editorButton in Properties.Buttons)
+			{
+				if (!editorButton.Visible)
+					continue;
+				EditorButton current = editorButton;
+				Button button = new Button { Width = 20, Dock = DockStyle.Right, Text = current.Kind == ButtonPredefines.DropDown || current.Kind == ButtonPredefines.Combo ? "v" : "…", Margin = Padding.Empty };
+				button.Click += (sender, args) => OnPressButton(new EditorButtonObjectInfoArgs(current));
+				buttonPanel.Controls.Add(button);
+			}
+			TextBox.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+			TextBox.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle == TextEditStyles.DisableTextEditor;
+		}
+
+		protected virtual void OnPressButton(EditorButtonObjectInfoArgs e)
+		{
+			PerformClick(e.Button);
+		}
+
+		protected virtual void OnClickButton(EditorButtonObjectInfoArgs e)
+		{
+		}
+
+		public virtual void PerformClick(EditorButton button)
+		{
+			OnClickButton(new EditorButtonObjectInfoArgs(button));
+			Properties.RaiseButtonClick(this, button);
+		}
+	}
+}

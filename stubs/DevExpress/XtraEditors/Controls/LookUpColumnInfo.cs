@@ -1,0 +1,20 @@
+// Stand-in for DevExpress.XtraEditors.Controls.LookUpColumnInfo (DevExpress WinForms is not served): a column of a
+// lookup editor's drop-down, by the data field it shows.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraEditors.Controls
+{
+	public class LookUpColumnInfo
+	{
+		public LookUpColumnInfo(string fieldName)
+		{
+			FieldName = fieldName;
+		}
+
+		public string FieldName { get; set; }
+	}
+
+	public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo>
+	{
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for DevExpress.XtraEditors.Popup.PopupLookUpEditForm (DevExpress WinForms is not served): the drop-down
+// list of a LookUpEdit, the rows its data adapter lets through; a double click or Enter takes the row.
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.ListControls;
+
+namespace DevExpress.XtraEditors.Popup
+{
+	public class PopupLookUpEditForm : PopupBaseForm
+	{
+		private readonly ListBox list;
+		private readonly PopupLookUpEditFormViewInfo viewInfo = new PopupLookUpEditFormViewInfo();
+
+		public PopupLookUpEditForm(LookUpEdit ownerEdit)
+			: base(ownerEdit)
+		{
+			list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+			list.Format += (sender, e) => e.Value = ownerEdit.Properties.GetDisplayText(e.ListItem);
+			list.DoubleClick += (sender, e) => OwnerEdit.ClosePopup();
+			list.KeyDown += (sender, e) =>
+			{
+				if (e.KeyCode == Keys.Enter)
+					OwnerEdit.ClosePopup();
+			};
+			Controls.Add(list);
+			Height = ownerEdit.Properties.DropDownRows * viewInfo.RowHeight;
+			Filter.FilteredListChanged += (sender, e) => FillList();
+		}
+
+		public new LookUpEdit OwnerEdit
+		{
+			get { return (LookUpEdit)base.OwnerEdit; }
+		}
+
+		public ILookUpDataFilter Filter
+		{
+			get { return OwnerEdit.Properties.DataAdapter; }
+		}
+
+		public PopupLookUpEditFormViewInfo ViewInfo
+		{
+			get { return viewInfo; }
+		}
+
+		public override object ResultValue
+		{
+			get { return list.SelectedItem ?? OwnerEdit.EditValue; }
+		}
+
+		public override void OnShowing()
+		{
+			FillList();
+		}
+
+		private void FillList()
+		{
+			list.BeginUpdate();
+			list.Items.Clear();
+			foreach (object row in OwnerEdit.Properties.DataAdapter.VisibleRows)
+				list.Items.Add(row);
+			list.EndUpdate();
+		}
+	}
+}

@@ -1,0 +1,145 @@
+// Stand-in for DevExpress.XtraEditors.PopupBaseEdit (DevExpress WinForms is not served): a button editor that drops
+// down its popup content in a Windows Forms ToolStripDropDown under itself. QueryPopUp can refuse the popup;
+// closing it normally asks QueryResultValue for the new EditValue.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Popup;
+using DevExpress.XtraEditors.Registrator;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public abstract class PopupBaseEdit : ButtonEdit
+	{
+		private ToolStripDropDown dropDown;
+		private PopupBaseForm popupForm;
+
+		public event CancelEventHandler QueryPopUp;
+
+		public event QueryResultValueEventHandler QueryResultValue;
+
+		public event CustomDisplayTextEventHandler CustomDisplayText;
+
+		public event ChangingEventHandler EditValueChanging;
+
+		public new RepositoryItemPopupBaseEdit Properties
+		{
+			get { return (RepositoryItemPopupBaseEdit)base.Properties; }
+		}
+
+		protected virtual EditorClassInfo EditorClassInfo
+		{
+			get { return null; }
+		}
+
+		protected override RepositoryItemTextEdit CreateProperties()
+		{
+			return (RepositoryItemTextEdit)EditorClassInfo?.CreateRepositoryItem() ?? CreateDefaultProperties();
+		}
+
+		protected abstract RepositoryItemTextEdit CreateDefaultProperties();
+
+		public bool IsPopupOpen
+		{
+			get { return dropDown != null && dropDown.Visible; }
+		}
+
+		protected virtual bool CanShowPopup
+		{
+			get { return Enabled && !Properties.ReadOnly; }
+		}
+
+		protected PopupBaseForm PopupForm
+		{
+			get { return popupForm; }
+		}
+
+		protected abstract PopupBaseForm CreatePopupForm();
+
+		public override object EditValue
+		{
+			get { return base.EditValue; }
+			set
+			{
+				if (Equals(base.EditValue, value))
+					return;
+				ChangingEventArgs e = new ChangingEventArgs(base.EditValue, value);
+				EditValueChanging?.Invoke(this, e);
+				if (e.Cancel)
+					return;
+				base.EditValue = e.NewValue;
+				TextBox.Text = GetDisplayText(e.NewValue);
+			}
+		}
+
+		protected virtual string GetDisplayText(object value)
+		{
+			CustomDisplayTextEventArgs e = new CustomDisplayTextEventArgs(value, value?.ToString() ?? string.Empty);
+			CustomDisplayText?.Invoke(this, e);
+			return e.DisplayText;
+		}
+
+		public virtual void ShowPopup()
+		{
+			if (IsPopupOpen || !CanShowPopup)
+				return;
+			CancelEventArgs e = new CancelEventArgs();
+			QueryPopUp?.Invoke(this, e);
+			if (e.Cancel)
+				return;
+			if (popupForm == null)
+				popupForm = CreatePopupForm();
+			if (dropDown == null)
+			{
+				dropDown = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
+				dropDown.Items.Add(new ToolStripControlHost(popupForm) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
+			}
+			Size minSize = popupForm.MinimumFormSize;
+			popupForm.Size = new Size(Math.Max(minSize.Width, Width), Math.Max(minSize.Height, popupForm.Height));
+			dropDown.Items[0].Size = popupForm.Size;
+			popupForm.OnShowing();
+			dropDown.Show(this, new Point(0, Height));
+		}
+
+		public void ClosePopup()
+		{
+			DoClosePopup(PopupCloseMode.Normal);
+		}
+
+		public void CancelPopup()
+		{
+			DoClosePopup(PopupCloseMode.Cancel);
+		}
+
+		protected virtual void DoClosePopup(PopupCloseMode closeMode)
+		{
+			if (closeMode == PopupCloseMode.Normal)
+			{
+				QueryResultValueEventArgs e = new QueryResultValueEventArgs { Value = popupForm != null ? popupForm.ResultValue : EditValue };
+				QueryResultValue?.Invoke(this, e);
+				AcceptPopupValue(e.Value);
+			}
+			dropDown?.Close();
+		}
+
+		protected virtual void AcceptPopupValue(object value)
+		{
+			EditValue = value;
+		}
+
+		public override void PerformClick(EditorButton button)
+		{
+			base.PerformClick(button);
+			if (button != null && (button.Kind == ButtonPredefines.DropDown || button.Kind == ButtonPredefines.Combo))
+			{
+				if (IsPopupOpen)
+					CancelPopup();
+				else
+					ShowPopup();
+			}
+		}
+	}
+}

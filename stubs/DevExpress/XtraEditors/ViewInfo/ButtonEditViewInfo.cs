@@ -1,0 +1,12 @@
+// Stand-ins for DevExpress.XtraEditors.ViewInfo types (DevExpress WinForms is not served): named by editor
+// registrations only.
+namespace DevExpress.XtraEditors.ViewInfo
+{
+	public class ButtonEditViewInfo
+	{
+	}
+
+	public class LookUpEditViewInfo : ButtonEditViewInfo
+	{
+	}
+}
