@@ -19,5 +19,19 @@ namespace Devart.Shell
 				return (TEvent)value;
 			}
 		}
+
+		private readonly Dictionary<Type, Type> modules = new Dictionary<Type, Type>();
+
+		public void MapModule<TEvent, TModule> ()
+		{
+			lock (modules)
+				modules[typeof(TEvent)] = typeof(TModule);
+		}
+
+		public Type GetModule (Type eventType)
+		{
+			lock (modules)
+				return modules.TryGetValue(eventType, out Type module) ? module : null;
+		}
 	}
 }

@@ -5,5 +5,9 @@ namespace Devart.Shell
 	/// </summary>
 	public interface IEventsService : IEventAggregator
 	{
+		/// <summary>
+		/// Names the module that handles an event type.
+		/// </summary>
+		void MapModule<TEvent, TModule>();
 	}
 }
