@@ -1,0 +1,72 @@
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using Devart.Windows.Forms.Data;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// A filter box over a list: each change of its text raises ApplyFilter with the text; the handlers report the total
+	/// and filtered counts, shown beside the box when ShowCount is set.
+	/// </summary>
+	public class FilterEdit : UserControl
+	{
+		private readonly TextBox textBox;
+		private readonly Label countLabel;
+
+		public FilterEdit()
+		{
+			textBox = new TextBox { Dock = DockStyle.Fill };
+			countLabel = new Label { Dock = DockStyle.Right, AutoSize = true, Visible = false };
+			Controls.Add(textBox);
+			Controls.Add(countLabel);
+			Height = textBox.PreferredHeight;
+			textBox.TextChanged += (sender, e) => OnApplyFilter();
+		}
+
+		public event EventHandler<ApplyFilterEventArgs> ApplyFilter;
+
+		public BorderStyles BorderStyle { get; set; }
+
+		public bool ReadOnly
+		{
+			get { return textBox.ReadOnly; }
+			set { textBox.ReadOnly = value; }
+		}
+
+		public bool ShowCount
+		{
+			get { return countLabel.Visible; }
+			set { countLabel.Visible = value; }
+		}
+
+		public string FilterText
+		{
+			get { return textBox.Text; }
+		}
+
+		public void ClearFilter()
+		{
+			textBox.Text = string.Empty;
+		}
+
+		/// <summary>
+		/// Types the key's character into the box, as if it had been pressed there.
+		/// </summary>
+		public void SendKey(object sender, KeyPressEventArgs e)
+		{
+			textBox.Focus();
+			if (!char.IsControl(e.KeyChar))
+			{
+				textBox.SelectedText = e.KeyChar.ToString();
+			}
+		}
+
+		private void OnApplyFilter()
+		{
+			ApplyFilterEventArgs e = new ApplyFilterEventArgs(textBox.Text);
+			ApplyFilter?.Invoke(this, e);
+			countLabel.Text = e.FilteredCount + "/" + e.TotalCount;
+		}
+	}
+}
