@@ -1,12 +1,208 @@
 // Stand-in for DevExpress.XtraTreeList.TreeList (DevExpress WinForms is not served): a Windows Forms TreeView whose
-// nodes are TreeListNodes.
+// nodes are TreeListNodes. With OptionsView.ShowCheckBoxes the nodes carry check boxes: a click toggles a node (the
+// TreeView's own state image; hit tests report it as the node's cell), recursively when
+// OptionsBehavior.AllowRecursiveNodeChecking is set, and raises AfterCheckNode. FindFilterText focuses the first node
+// whose text holds it; nodes are not hidden.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList
 {
-	public class TreeList : TreeView
+	public class TreeList : TreeView, ISupportInitialize
 	{
+		private static readonly TreeListNode autoFilterNode = new TreeListNode();
+		private readonly TreeListOptionsView optionsView;
+		private string findFilterText = string.Empty;
+		private bool checking;
+
+		public TreeList ()
+		{
+			Nodes = new TreeListNodes(base.Nodes);
+			optionsView = new TreeListOptionsView(this);
+			NodesIterator = new TreeListNodesIterator(this);
+		}
+
+		public new TreeListNodes Nodes { get; }
+
+		public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();
+
+		public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
+
+		public TreeListOptionsView OptionsView
+		{
+			get { return optionsView; }
+		}
+
+		public TreeListOptionsFind OptionsFind { get; } = new TreeListOptionsFind();
+
+		public TreeListOptionsClipboard OptionsClipboard { get; } = new TreeListOptionsClipboard();
+
+		public TreeListNodesIterator NodesIterator { get; }
+
+		public LineStyle TreeLineStyle { get; set; }
+
+		public new BorderStyles BorderStyle
+		{
+			get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; }
+			set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D; }
+		}
+
+		public object SelectImageList
+		{
+			get { return ImageList; }
+			set { ImageList = value as ImageList; }
+		}
+
+		public TreeListNode AutoFilterNode
+		{
+			get { return autoFilterNode; }
+		}
+
+		public TreeListNode FocusedNode
+		{
+			get { return SelectedNode?.Tag as TreeListNode; }
+			set { SelectedNode = value?.NativeNode; }
+		}
+
+		public IList<TreeListNode> Selection
+		{
+			get { return FocusedNode != null ? new[] { FocusedNode } : new TreeListNode[0]; }
+		}
+
+		public string FindFilterText
+		{
+			get { return findFilterText; }
+			set
+			{
+				findFilterText = value ?? string.Empty;
+				if (findFilterText.Length == 0)
+					return;
+				foreach (TreeListNode node in GetAllNodes())
+				{
+					if (Convert.ToString(node.GetValue(0)).IndexOf(findFilterText, StringComparison.OrdinalIgnoreCase) >= 0)
+					{
+						FocusedNode = node;
+						break;
+					}
+				}
+			}
+		}
+
+		public event NodeEventHandler AfterCheckNode;
+
+		public event CheckNodeEventHandler BeforeCheckNode;
+
+		public void BeginInit ()
+		{
+		}
+
+		public void EndInit ()
+		{
+		}
+
+		public TreeListNode AppendNode (object nodeData, TreeListNode parentNode)
+		{
+			return AppendNode(nodeData, parentNode, CheckState.Unchecked);
+		}
+
+		public TreeListNode AppendNode (object nodeData, TreeListNode parentNode, CheckState checkState)
+		{
+			TreeListNode node = new TreeListNode();
+			object[] values = nodeData as object[];
+			if (values != null)
+			{
+				for (int i = 0; i < values.Length; i++)
+					node.SetValue(i, values[i]);
+			}
+			else
+			{
+				node.SetValue(0, nodeData);
+			}
+			(parentNode != null ? parentNode.NativeNode.Nodes : base.Nodes).Add(node.NativeNode);
+			node.CheckState = checkState;
+			return node;
+		}
+
+		public void ClearNodes ()
+		{
+			Nodes.Clear();
+		}
+
+		public void SetFocusedNode (TreeListNode node)
+		{
+			FocusedNode = node;
+		}
+
+		public void MakeNodeVisible (TreeListNode node)
+		{
+			node?.NativeNode.EnsureVisible();
+		}
+
+		public void CheckAll ()
+		{
+			foreach (TreeListNode node in GetAllNodes())
+				node.CheckState = CheckState.Checked;
+		}
+
+		public void UncheckAll ()
+		{
+			foreach (TreeListNode node in GetAllNodes())
+				node.CheckState = CheckState.Unchecked;
+		}
+
+		public List<TreeListNode> GetAllCheckedNodes ()
+		{
+			return GetAllNodes().FindAll(node => node.CheckState == CheckState.Checked);
+		}
+
+		/// <summary>
+		/// Sets the node's state; recursively, the children take it and the parents show whether all their children are
+		/// checked, none, or some.
+		/// </summary>
+		public void SetNodeCheckState (TreeListNode node, CheckState state, bool recursive)
+		{
+			node.CheckState = state;
+			if (!recursive)
+				return;
+			foreach (TreeListNode child in GetAllNodes(node.Nodes))
+				child.CheckState = state;
+			for (TreeListNode parent = node.ParentNode; parent != null; parent = parent.ParentNode)
+			{
+				bool anyChecked = false, anyUnchecked = false;
+				foreach (TreeListNode child in parent.Nodes)
+				{
+					anyChecked |= child.CheckState != CheckState.Unchecked;
+					anyUnchecked |= child.CheckState != CheckState.Checked;
+				}
+				parent.CheckState = anyChecked && anyUnchecked ? CheckState.Indeterminate : anyChecked ? CheckState.Checked : CheckState.Unchecked;
+			}
+		}
+
+		public TreeListHitInfo CalcHitInfo (Point point)
+		{
+			TreeNode native = GetNodeAt(point);
+			return new TreeListHitInfo(native?.Tag as TreeListNode, native != null ? HitInfoType.Cell : HitInfoType.None);
+		}
+
+		protected CheckNodeEventArgs RaiseBeforeCheckNode (TreeListNode node, CheckState prevState, CheckState state)
+		{
+			CheckNodeEventArgs e = new CheckNodeEventArgs(node, prevState, state);
+			BeforeCheckNode?.Invoke(this, e);
+			return e;
+		}
+
+		protected void RaiseAfterCheckNode (TreeListNode node)
+		{
+			AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
+		}
+
 		/// <summary>
 		/// Shows the node's first value as its text again.
 		/// </summary>
@@ -14,6 +210,49 @@ namespace DevExpress.XtraTreeList
 		{
 			if (node != null && node.NativeNode != null)
 				node.NativeNode.Text = node.GetValue(0) as string;
+		}
+
+		protected override void OnBeforeCheck (TreeViewCancelEventArgs e)
+		{
+			base.OnBeforeCheck(e);
+			TreeListNode node = e.Node.Tag as TreeListNode;
+			if (checking || node == null || e.Action == TreeViewAction.Unknown)
+				return;
+			e.Cancel = !RaiseBeforeCheckNode(node, node.CheckState, node.Checked ? CheckState.Unchecked : CheckState.Checked).CanCheck;
+		}
+
+		protected override void OnAfterCheck (TreeViewEventArgs e)
+		{
+			base.OnAfterCheck(e);
+			TreeListNode node = e.Node.Tag as TreeListNode;
+			if (checking || node == null || e.Action == TreeViewAction.Unknown)
+				return;
+			checking = true;
+			try
+			{
+				SetNodeCheckState(node, e.Node.Checked ? CheckState.Checked : CheckState.Unchecked, OptionsBehavior.AllowRecursiveNodeChecking);
+			}
+			finally
+			{
+				checking = false;
+			}
+			RaiseAfterCheckNode(node);
+		}
+
+		internal List<TreeListNode> GetAllNodes ()
+		{
+			return GetAllNodes(Nodes);
+		}
+
+		private static List<TreeListNode> GetAllNodes (TreeListNodes nodes)
+		{
+			List<TreeListNode> all = new List<TreeListNode>();
+			foreach (TreeListNode node in nodes)
+			{
+				all.Add(node);
+				all.AddRange(GetAllNodes(node.Nodes));
+			}
+			return all;
 		}
 	}
 }

@@ -62,7 +62,41 @@ namespace DevExpress.XtraTreeList.Nodes
 			}
 		}
 
-		public CheckState CheckState { get; set; }
+		private CheckState checkState;
+
+		public TreeListNodes Nodes
+		{
+			get { return new TreeListNodes(NativeNode.Nodes); }
+		}
+
+		/// <summary>
+		/// The TreeView shows an indeterminate node as checked.
+		/// </summary>
+		public CheckState CheckState
+		{
+			get { return checkState; }
+			set
+			{
+				checkState = value;
+				NativeNode.Checked = value != CheckState.Unchecked;
+			}
+		}
+
+		public bool Checked
+		{
+			get { return checkState == CheckState.Checked; }
+			set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+		}
+
+		/// <summary>
+		/// A Windows Forms TreeView cannot hide a node: the flag is kept for the callers.
+		/// </summary>
+		public bool Visible { get; set; } = true;
+
+		public int Id
+		{
+			get { return NativeNode.Index; }
+		}
 
 		public object GetValue (int column)
 		{

@@ -1,0 +1,30 @@
+// Stand-in for DevExpress.XtraTreeList.Columns.TreeListColumn and its collection (DevExpress WinForms is not served):
+// the tree shows its first column's values as node text.
+using System.Collections.ObjectModel;
+
+namespace DevExpress.XtraTreeList.Columns
+{
+	public class TreeListColumn
+	{
+		public string Name { get; set; }
+
+		public string FieldName { get; set; }
+
+		public string Caption { get; set; }
+
+		public int MinWidth { get; set; }
+
+		public bool Visible { get; set; }
+
+		public int VisibleIndex { get; set; }
+	}
+
+	public class TreeListColumnCollection : Collection<TreeListColumn>
+	{
+		public void AddRange(TreeListColumn[] columns)
+		{
+			foreach (TreeListColumn column in columns)
+				Add(column);
+		}
+	}
+}

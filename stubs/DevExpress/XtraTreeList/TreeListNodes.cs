@@ -1,0 +1,44 @@
+// Stand-in for DevExpress.XtraTreeList.Nodes.TreeListNodes (DevExpress WinForms is not served): the TreeListNodes over a
+// Windows Forms TreeNodeCollection.
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTreeList.Nodes
+{
+	public class TreeListNodes : IEnumerable<TreeListNode>
+	{
+		private readonly TreeNodeCollection nodes;
+
+		internal TreeListNodes(TreeNodeCollection nodes)
+		{
+			this.nodes = nodes;
+		}
+
+		public int Count
+		{
+			get { return nodes.Count; }
+		}
+
+		public TreeListNode this[int index]
+		{
+			get { return (TreeListNode)nodes[index].Tag; }
+		}
+
+		public void Clear()
+		{
+			nodes.Clear();
+		}
+
+		public IEnumerator<TreeListNode> GetEnumerator()
+		{
+			foreach (TreeNode node in nodes)
+				yield return (TreeListNode)node.Tag;
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
+}
