@@ -10,12 +10,12 @@ using Devart.Shell;
 namespace yK
 {
     /// <summary>
-    /// Edits a z7N link; most values are written straight into the link, but the workflow type is
+    /// Edits a DatabaseToVersionControlLink link; most values are written straight into the link, but the workflow type is
     /// only copied back in BuildLink.
     /// </summary>
     internal class DatabaseLinkViewModel : ViewModelBase, IDisposable
     {
-        private z7N link;
+        private DatabaseToVersionControlLink link;
 
         private DatabaseDevelopmentModelType? workflowType;
 
@@ -34,7 +34,7 @@ namespace yK
         /// <summary>
         /// The workflow type is copied so edits do not touch the link until BuildLink.
         /// </summary>
-        public DatabaseLinkViewModel(z7N link)
+        public DatabaseLinkViewModel(DatabaseToVersionControlLink link)
         {
             this.link = link;
             workflowType = link.WorkflowType;
@@ -85,7 +85,7 @@ namespace yK
             }
         }
 
-        public z7N Link => link;
+        public DatabaseToVersionControlLink Link => link;
 
         [Bindable(true)]
         public IDataConnectionSupport Connection
@@ -101,7 +101,7 @@ namespace yK
                 if (connection != value)
                 {
                     connection = value;
-                    Link.o7H(connection?.DataConnectionModel);
+                    Link.SetConnectionModel(connection?.DataConnectionModel);
                     OnPropertyChanged("Connection");
                 }
             }
@@ -210,7 +210,7 @@ namespace yK
         /// The repository info is cloned so later edits in the view model do not alter the built
         /// link; the local folder is set on the clone only.
         /// </summary>
-        public z7N BuildLink()
+        public DatabaseToVersionControlLink BuildLink()
         {
             if (workflowType.HasValue)
             {

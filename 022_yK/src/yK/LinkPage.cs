@@ -40,7 +40,7 @@ namespace yK
 
 		private LabelControl lbSharedDescription;
 
-		private dkL linkWizard;
+		private LinkWizard linkWizard;
 
 		private ImageComboBoxWithActiveItem versionControlSelectorControl;
 
@@ -73,7 +73,7 @@ namespace yK
 			InitializeComponent();
 			LocalizeComponent();
 			InitializeImages();
-			linkWizard = (dkL)owner;
+			linkWizard = (LinkWizard)owner;
 			// The database list stays empty and disabled until a connection exists; if the wizard
 			// already carries one, the presenter is set up with system databases hidden.
 			cbDatabase.ConnectionSupport = null;
@@ -122,7 +122,7 @@ namespace yK
 		{
 			get
 			{
-				lEl model = linkWizard.Okh();
+				DatabaseLinkViewModel model = linkWizard.Okh();
 				if (base.CanContinue && model.VES().RepositoryViewModel != null)
 				{
 					if (model.PEe().HasValue && model.Connection != null && !string.IsNullOrEmpty(model.Database))
@@ -620,7 +620,7 @@ namespace yK
 
 		private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == lEl.CE5 || e.PropertyName == lEl.QEx || e.PropertyName == "Database")
+			if (e.PropertyName == DatabaseLinkViewModel.CE5 || e.PropertyName == DatabaseLinkViewModel.QEx || e.PropertyName == "Database")
 			{
 				UpdateButtons();
 				return;

@@ -25,7 +25,7 @@ namespace yK
 
 		private IDatabaseToVersionControlLink existingLink;
 
-		private readonly lEl linkModel;
+		private readonly DatabaseLinkViewModel linkModel;
 
 		public LinkWizard(IIocContainer container, IDataConnectionSupport connection) : base(container)
 		{
@@ -40,11 +40,11 @@ namespace yK
 			{
 				this.LinkModel.Connection = connection;
 			}
-			this.LinkModel.NED(null);
+			this.LinkModel.SetWorkflowType(null);
 			base.ConnectionSupport = connection;
 		}
 
-		public lEl LinkModel
+		public DatabaseLinkViewModel LinkModel
 		{
 			get
 			{
@@ -52,12 +52,12 @@ namespace yK
 			}
 		}
 
-		private lEl CreateLinkModel(IDataConnectionSupport connection)
+		private DatabaseLinkViewModel CreateLinkModel(IDataConnectionSupport connection)
 		{
-			z7N z7N = new z7N();
+			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink();
 			if (connection != null)
 			{
-				z7N.o7H(connection.DataConnectionModel);
+				link.SetConnectionModel(connection.DataConnectionModel);
 			}
 			string text = this.LoadLastLinkedRepository();
 			if (!string.IsNullOrEmpty(text))
@@ -67,10 +67,10 @@ namespace yK
 				IRepositoryInfo repositoryInfo = ServiceManager.Container.Resolve<IVersionControlService>(new object[0]).Repositories.FirstOrDefault((IRepositoryInfo ri) => string.Equals(ri.Name, text, StringComparison.InvariantCultureIgnoreCase));
 				if (repositoryInfo != null)
 				{
-					z7N.RepositoryInfo = repositoryInfo;
+					link.RepositoryInfo = repositoryInfo;
 				}
 			}
-			return new lEl(z7N);
+			return new DatabaseLinkViewModel(link);
 		}
 
 		public override bool Sizable
@@ -168,7 +168,7 @@ namespace yK
 				{
 					throw new MessageException(SourceControlSR.ErrorNoRepositorySelected);
 				}
-				z7N linkData = this.LinkModel.zEA();
+				DatabaseToVersionControlLink linkData = this.LinkModel.BuildLink();
 				ISourceControlService sourceControlService = ServiceManager.Container.Resolve<ISourceControlService>(new object[0]);
 				IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
 				IDataConnectionSupport connection = service.CreateConnection(linkData.ConnectionModel, true, null, true).ConnectionSupport;
@@ -188,7 +188,7 @@ namespace yK
 					// A matching link is replaced only when z7W returns null and the user agrees.
 					// Declining throws OperationCanceledException, which keeps the wizard on this
 					// page. Any other matching link blocks linking.
-					if (((z7N)this.existingLink).z7W() == null)
+					if (((DatabaseToVersionControlLink)this.existingLink).GetDataConnectionSupport() == null)
 					{
 						if (!ServiceManager.Messages.AskQuestion(base.Window, SourceControlSR.UnusedLinkFound))
 						{
@@ -206,7 +206,7 @@ namespace yK
 
 		protected override void RegisterPages()
 		{
-			base.RegisterPage(typeof(f1U), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, HmN.qma);
+			base.RegisterPage(typeof(LinkPage), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, HmN.qma);
 			base.RegisterPage(typeof(ProgressPage), "PageProgress", SourceControlSR.LinkWizard_ProgressPage_Caption, SR.ProgressPage_Description, HmN.tmZ);
 			base.RegisterPage(typeof(FinishPage), "PageFinish", SourceControlSR.LinkWizard_FinishPage_Caption, SourceControlSR.LinkWizard_FinishPage_Description, HmN.Fmu);
 		}
@@ -256,7 +256,7 @@ namespace yK
 				ServiceManager.Container.Resolve<ISourceControlService>(new object[0]).RemoveLink(this.existingLink);
 				this.existingLink = null;
 			}
-			IRepositoryInfo repositoryInfo = this.LinkModel.zEA().RepositoryInfo;
+			IRepositoryInfo repositoryInfo = this.LinkModel.BuildLink().RepositoryInfo;
 			this.ReportProgress(true);
 			// A fresh token source is created for each run, so a retry after cancellation starts
 			// with an uncanceled token. Abort reads this field and cancels it only while execution
@@ -300,7 +300,7 @@ namespace yK
 			}
 			// The folder from TEO is created before execution. Any I/O or access error is rethrown
 			// as a MessageException, so it appears as a validation message.
-			string text = this.LinkModel.TEO();
+			string text = this.LinkModel.GetLocalFolder();
 			try
 			{
 				if (!Directory.Exists(text))
@@ -474,7 +474,7 @@ namespace yK
 
 		private void LoadStaticDataLinks()
 		{
-			z7N link = this.LinkModel.Link;
+			DatabaseToVersionControlLink link = this.LinkModel.Link;
 			// Static data links are read from StaticData.xml in the source folder only for the
 			// Forward workflow. Other workflows keep LinkedData unchanged.
 			if (link.WorkflowType == DatabaseDevelopmentModelType.Forward)
