@@ -11,5 +11,13 @@ namespace Devart.Shell
 		{
 			(self as IDisposable)?.Dispose();
 		}
+
+		/// <summary>
+		/// Whether the value equals one of the values given.
+		/// </summary>
+		public static bool IsOneOf<T> (this T self, params T[] values)
+		{
+			return Array.IndexOf(values, self) >= 0;
+		}
 	}
 }

@@ -475,12 +475,12 @@ internal class SourceControlService : ISourceControlService
 		{
 			return;
 		}
-		switch (ServiceManager.Messages.ShowMessage(owner: ServiceManager.Windows.DialogOwner, text: SourceControlSR.DeleteLinksWithConnectionQuestion, caption: ServiceManager.Messages.DefaultCaption, buttonCaptions: new string[3]
+		switch (ServiceManager.Messages.ShowMessage(owner: ServiceManager.Windows.DialogOwner, text: SourceControlSR.DeleteLinksWithConnectionQuestion, caption: ServiceManager.Messages.DefaultCaption, buttons: new string[3]
 		{
 			GlossaryRes.DeleteButton,
 			SourceControlSR.LeaveButtonText,
 			GlossaryRes.CancelButtonText
-		}, defaultButton: 0, escButton: 2, icon: MessageIcon.Warning))
+		}, defaultButton: 0, cancelButton: 2, icon: MessageIcon.Warning))
 		{
 		case 0:
 			break;

@@ -71,5 +71,19 @@ namespace Devart.Shell.Common.Utils
 			Directory.CreateDirectory(path);
 			return path;
 		}
+
+		/// <summary>
+		/// Deletes the folder with all it holds, read-only files too.
+		/// </summary>
+		public static void ForceDeleteDirectory (string path)
+		{
+			DirectoryInfo directory = new DirectoryInfo(path);
+			if (!directory.Exists)
+				return;
+			foreach (FileSystemInfo entry in directory.GetFileSystemInfos("*", SearchOption.AllDirectories))
+				entry.Attributes = FileAttributes.Normal;
+			directory.Attributes = FileAttributes.Normal;
+			directory.Delete(true);
+		}
 	}
 }

@@ -79,5 +79,15 @@ namespace Devart.SytaTor.SourceControl
 		{
 			get { return "Another source control operation is running."; }
 		}
+
+		public static string DeleteLinksWithConnectionQuestion
+		{
+			get { return "Databases of the connections being removed are linked to source control. Delete their links as well?"; }
+		}
+
+		public static string LeaveButtonText
+		{
+			get { return "Leave"; }
+		}
 	}
 }

@@ -1,0 +1,15 @@
+namespace Devart.Shell
+{
+	public static partial class GlossaryRes
+	{
+		public static string DeleteButton
+		{
+			get { return "Delete"; }
+		}
+
+		public static string CancelButtonText
+		{
+			get { return "Cancel"; }
+		}
+	}
+}
