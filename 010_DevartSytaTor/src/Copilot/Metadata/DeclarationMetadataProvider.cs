@@ -8,7 +8,6 @@ using Devart.Shell.Integration;
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.DeclarationRepository;
 using Devart.SytaTor.LanguageService;
-using Devart.SytaTor.LanguageService.QuickInfo;
 using Devart.SytaTor.SqlComplete;
 using Devart.SytaTor.SqlComplete.Core;
 using Devart.SytaTor.SqlComplete.Core.Contexts;
@@ -85,7 +84,7 @@ namespace Devart.SytaTor.Copilot.Metadata
         /// Builds a member search with no editor position: criteria come only from the tool
         /// parameters, in order schema first, then the object's simple name.
         /// </summary>
-        protected IDeclarationSearchStrategy<IList<IDeclaration>> CreateSearchStrategy(CopilotContext context, Guid provider, string scopeMoniker, ICodeContext codeContext, ParametersMap parameters)
+        protected IDeclarationSearchStrategy<IList<IDeclaration>> CreateSearchStrategy(CopilotContext context, string provider, string scopeMoniker, ICodeContext codeContext, ParametersMap parameters)
         {
             ISyntaxContext syntaxContext = new SyntaxContextEmpty();
 
@@ -356,18 +355,18 @@ namespace Devart.SytaTor.Copilot.Metadata
         /// </summary>
         internal class SqlCompleteEnvirinmentDescriptor : ISqlCompleteEnvironmentDescriptor
         {
-            private readonly Guid provider;
+            private readonly string provider;
             private readonly string scopeMoniker;
             private readonly IList<string> legalScopes;
 
-            public SqlCompleteEnvirinmentDescriptor(Guid provider, string scopeMoniker)
+            public SqlCompleteEnvirinmentDescriptor(string provider, string scopeMoniker)
             {
                 this.provider = provider;
                 this.scopeMoniker = scopeMoniker;
                 this.legalScopes = new List<string> { scopeMoniker };
             }
 
-            public Guid FactoryId => provider;
+            public string FactoryId => provider;
 
             public string ActiveScope => scopeMoniker;
 

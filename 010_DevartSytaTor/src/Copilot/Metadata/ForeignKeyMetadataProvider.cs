@@ -90,7 +90,7 @@ namespace Devart.SytaTor.Copilot.Metadata
 			{
 				var repository = ServiceManager.GetService<IDeclarationRepository>();
 				var connectionMoniker = SqlCompleteUtils.GetConnectionScopeMoniker(context.Metadata.Connection);
-				var resolver = Container.Resolve<IDeclarationResolver>(new DeclarationMetadataProvider.ConnectionIdArgument(Container.Id, connectionMoniker));
+				var resolver = Container.Resolve<IDeclarationResolver>(new ConnectionIdArgument(Container.Id, connectionMoniker));
 				var serverScopeProvider = Container.Resolve<IScopeProviderFactory>().GetScopeProvider(nameof(ServerScopeProvider), new ServerScopeSettings(context.Metadata.Connection, context.Metadata.Database));
 
 				// The scope is keyed by the connection moniker. Its foreign keys cover the whole

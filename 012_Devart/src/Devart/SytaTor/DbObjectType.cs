@@ -149,5 +149,21 @@ namespace Devart.SytaTor
 		{
 			return (value & (value - 1)) == 0;
 		}
+
+		/// <summary>
+		/// The declaration kinds of the type, so an object type can key the declaration providers.
+		/// </summary>
+		public static implicit operator Devart.Shell.Common.BitSet(DbObjectType type)
+		{
+			return DeclarationRepository.DeclarationType.FromDbObjectType(type);
+		}
+
+		/// <summary>
+		/// The type's name as the object model writes it ("Table"); ignoreCase is kept for callers that pass it.
+		/// </summary>
+		public static string ToString(DbObjectType type, bool ignoreCase)
+		{
+			return ReferenceEquals(type, null) ? Unknown.name : type.name;
+		}
 	}
 }

@@ -45,5 +45,49 @@ namespace Devart.SytaTor.DeclarationRepository
 		public static readonly BitSet Routine = Procedure | Function;
 
 		public static readonly BitSet TablesSourceTypes = Table | View;
+
+		public static readonly BitSet All = Database | Schema | Table | View | Column | Index | ForeignKey | Procedure | Function | Parameter | CursorParameter | Trigger | Event | Sequence | Package;
+
+		private static readonly System.Collections.Generic.KeyValuePair<BitSet, DbObjectType>[] dbObjectTypes =
+		{
+			Pair(Database, DbObjectType.Database), Pair(Schema, DbObjectType.Schema), Pair(Table, DbObjectType.Table), Pair(View, DbObjectType.View),
+			Pair(Column, DbObjectType.Column), Pair(Index, DbObjectType.Index), Pair(ForeignKey, DbObjectType.ForeignKey), Pair(Procedure, DbObjectType.Procedure),
+			Pair(Function, DbObjectType.Function), Pair(Parameter, DbObjectType.Parameter), Pair(Trigger, DbObjectType.Trigger), Pair(Event, DbObjectType.Event),
+			Pair(Sequence, DbObjectType.Sequence), Pair(Package, DbObjectType.Package)
+		};
+
+		/// <summary>
+		/// The object type name of a kind ("Table"), kinds joined by "|" for a set of several.
+		/// </summary>
+		public static string ToDbObjectConstant(BitSet type)
+		{
+			return FromBitSet(type).ToString();
+		}
+
+		public static DbObjectType FromBitSet(BitSet type)
+		{
+			DbObjectType result = null;
+			foreach (var pair in dbObjectTypes)
+				if (type.Contains(pair.Key))
+					result = result | pair.Value;
+			return result ?? DbObjectType.Unknown;
+		}
+
+		/// <summary>
+		/// The kinds of an object type; None for kinds declarations do not have.
+		/// </summary>
+		public static BitSet FromDbObjectType(DbObjectType type)
+		{
+			BitSet result = None;
+			foreach (var pair in dbObjectTypes)
+				if (!ReferenceEquals(type, null) && type.Contains(pair.Value) && pair.Value != DbObjectType.Unknown)
+					result = result | pair.Key;
+			return result;
+		}
+
+		private static System.Collections.Generic.KeyValuePair<BitSet, DbObjectType> Pair(BitSet type, DbObjectType dbObjectType)
+		{
+			return new System.Collections.Generic.KeyValuePair<BitSet, DbObjectType>(type, dbObjectType);
+		}
 	}
 }

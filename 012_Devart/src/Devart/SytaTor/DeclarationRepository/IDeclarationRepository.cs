@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
 namespace Devart.SytaTor.DeclarationRepository
 {
 	/// <summary>
@@ -9,5 +12,13 @@ namespace Devart.SytaTor.DeclarationRepository
 		/// Drops every scope read so far, so the next search reads the server again.
 		/// </summary>
 		void Clear();
+
+		IDeclarationScope AddScope(string moniker, IScopeProvider provider);
+
+		Task AddScopeAsync(string moniker, IScopeProvider provider);
+
+		IRepositorySearchResult<T> GetDeclarations<T>(IDeclarationSearchStrategy<T> searchStrategy, IList<string> scopeMonikers);
+
+		Task LoadUpAsync(IncompleteInfo incompleteInfo);
 	}
 }

@@ -11,7 +11,7 @@ namespace Devart.SytaTor.Common.MySql
 	{
 		public IEnumerable<Type> GetExports()
 		{
-			return new Type[] { typeof(MySqlIocRegistration) };
+			return new Type[] { typeof(MySqlIocRegistration), typeof(DeclarationRepository.DeclarationRepositoryIocRegistration) };
 		}
 	}
 }

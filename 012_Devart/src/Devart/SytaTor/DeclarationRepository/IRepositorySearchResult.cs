@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.DeclarationRepository
+{
+	public interface IRepositorySearchResult<T>
+	{
+		T Result { get; }
+
+		IncompleteInfo IncompleteInfo { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Devart.SytaTor.DeclarationRepository
+{
+	public enum ReferenceState
+	{
+		NotResolved,
+		Resolved
+	}
+}

@@ -1,0 +1,8 @@
+namespace Devart.SytaTor
+{
+	public enum GenerateContentType
+	{
+		ObjectsOnly,
+		ObjectsAndData
+	}
+}

@@ -1,0 +1,7 @@
+namespace Devart.SytaTor.SqlComplete.Core.Search
+{
+	public enum MemberModifier
+	{
+		None
+	}
+}
