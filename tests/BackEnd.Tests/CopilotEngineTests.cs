@@ -159,7 +159,7 @@ namespace BackEnd.Tests
 		/// The running shell, with the setting that points the assistant at the stand-in server (what the program's
 		/// .exe.config gives it).
 		/// </summary>
-		private sealed class ConfiguredShell : IShell
+		internal sealed class ConfiguredShell : IShell
 		{
 			private readonly IShell shell;
 			private readonly string serviceUrl;

@@ -12,7 +12,7 @@ namespace Devart.SytaTor.Copilot.Metadata
     public virtual string Format(BitSet declarationType, IEnumerable<IDeclaration> declarations)
     {
       if (declarationType == DeclarationType.Column)
-        return FormatObjectList(declarations, d => FormatColumn((ColumnDeclaration)d));
+        return string.Join(",", declarations.Select(d => FormatColumn((ColumnDeclaration)d)));
 
       if (declarationType == DeclarationType.ForeignKey)
         return FormatForeignKeys(declarations);
@@ -21,7 +21,7 @@ namespace Devart.SytaTor.Copilot.Metadata
         return FormatDeclarationReferences(declarations);
 
       if (declarationType == DeclarationType.Parameter)
-        return FormatObjectList(declarations, d => FormatRoutineParameter((ParameterDeclaration)d));
+        return string.Join(",", declarations.Select(d => FormatRoutineParameter((ParameterDeclaration)d)));
 
       if (declarationType == DeclarationType.Index)
         return FormatIndexes(declarations);

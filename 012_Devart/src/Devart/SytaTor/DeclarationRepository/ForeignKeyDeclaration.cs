@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Devart.SytaTor.DeclarationRepository
 {
 	/// <summary>
-	/// A foreign key of a table; ReferenceNames are the referenced table's database and name.
+	/// A foreign key of a table; ReferenceNames are the referenced table's name, after its database where that is another.
 	/// </summary>
 	public class ForeignKeyDeclaration : Declaration, IForeignKey
 	{

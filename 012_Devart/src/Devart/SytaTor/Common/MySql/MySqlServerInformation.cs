@@ -185,6 +185,8 @@ namespace Devart.SytaTor.Common.MySql
 					return charsetByCollation.Keys.OrderBy(c => c, StringComparer.OrdinalIgnoreCase).ToList();
 				case "ServerVersion":
 					return serverVersion;
+				case "ServerNameAndVersion":
+					return (ServerType == MySqlServerType.MariaDB ? "MariaDB " : "MySQL ") + serverVersion;
 				default:
 					return null;
 			}
