@@ -159,9 +159,9 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
-		/// The type's name as the object model writes it ("Table"); ignoreCase is kept for callers that pass it.
+		/// The type's name as the object manager takes it ("Table"); Unknown's for none.
 		/// </summary>
-		public static string ToString(DbObjectType type, bool ignoreCase)
+		public static string ToString(DbObjectType type, bool singleName)
 		{
 			return ReferenceEquals(type, null) ? Unknown.name : type.name;
 		}
