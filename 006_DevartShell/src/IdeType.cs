@@ -12,6 +12,7 @@ namespace Devart.Shell
 		/// The studio's own window: the same as Standalone.
 		/// </summary>
 		Normal = Standalone,
-		VisualStudio = VsPackage
+		VisualStudio = VsPackage,
+		SSMS = Ssms
 	}
 }

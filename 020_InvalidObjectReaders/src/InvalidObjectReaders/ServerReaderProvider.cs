@@ -11,6 +11,8 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using TextSpan = Devart.Shell.TextSpan;
 
+using IPropertyProvider = Devart.SytaTor.IPropertyProvider;
+
 namespace InvalidObjectReaders
 {
 	/// <summary>
@@ -111,7 +113,7 @@ namespace InvalidObjectReaders
 			// the models already read.
 			ColumnsReader columns = new ColumnsReader(DbObjectType.Table);
 			// Ties the columns reader to the tables reader by the tables reader's name.
-			columns.qdqM(reader.Name);
+			columns.AddDependency(reader.Name);
 			context.AddReader(columns);
 		}
 
