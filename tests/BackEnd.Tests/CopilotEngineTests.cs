@@ -121,6 +121,17 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void SelectionPromptIsFilledByTheShellsTemplateEngine ()
+		{
+			string prompt = new Devart.SytaTor.Copilot.Data.Prompts.PromptStorage(container).GetPrompt(Devart.SytaTor.Copilot.Data.Prompts.PromptStorage.ExplainSelection)
+				.FormatTemplate(new[] { new KeyValuePair<string, object>(Devart.SytaTor.Copilot.Data.Prompts.PromptStorage.SelectionParameter, "SELECT * FROM actor") });
+
+			Assert.StartsWith(CopilotSR.PromptExplain, prompt);
+			// StringTemplate writes the template's line breaks as the platform's.
+			Assert.EndsWith(Environment.NewLine + "```sql" + Environment.NewLine + "SELECT * FROM actor" + Environment.NewLine + "```", prompt);
+		}
+
+		[Fact]
 		public void StreamedToolCallPiecesAreJoinedByIndex ()
 		{
 			var accumulator = new ToolCallAccumulator();
