@@ -145,6 +145,15 @@ namespace Devart.SytaTor
 			return name;
 		}
 
+		/// <summary>
+		/// The kind's name, as type names are written where they are matched (ignoreCase: matched without regard to
+		/// case, the name is the same).
+		/// </summary>
+		public static string ToString(DbObjectType type, bool ignoreCase)
+		{
+			return type.ToString();
+		}
+
 		private static bool IsSingle(ulong value)
 		{
 			return (value & (value - 1)) == 0;
@@ -156,14 +165,6 @@ namespace Devart.SytaTor
 		public static implicit operator Devart.Shell.Common.BitSet(DbObjectType type)
 		{
 			return DeclarationRepository.DeclarationType.FromDbObjectType(type);
-		}
-
-		/// <summary>
-		/// The type's name as the object manager takes it ("Table"); Unknown's for none.
-		/// </summary>
-		public static string ToString(DbObjectType type, bool singleName)
-		{
-			return ReferenceEquals(type, null) ? Unknown.name : type.name;
 		}
 	}
 }

@@ -32,6 +32,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
+				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
+				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
 			};
 		}
 	}

@@ -12,14 +12,18 @@ namespace Devart.SytaTor.DeclarationRepository
 		private readonly Dictionary<string, IDeclarationScope> scopes = new Dictionary<string, IDeclarationScope>();
 
 		/// <summary>
-		/// The scope kept under the moniker, made from the provider when there is none.
+		/// The scope kept under the moniker, made from the provider when there is none (a null provider only finds one).
 		/// </summary>
 		public IDeclarationScope AddScope(string moniker, IScopeProvider provider)
 		{
 			lock (scopes)
 			{
 				if (!scopes.TryGetValue(moniker, out IDeclarationScope scope))
+				{
+					if (provider == null)
+						throw new System.InvalidOperationException("No declarations are kept for " + moniker + ".");
 					scopes[moniker] = scope = new DeclarationScope(provider);
+				}
 				return scope;
 			}
 		}
