@@ -56,6 +56,7 @@ namespace BackEnd.Tests
 				Assert.Contains("Database name: " + Database, session.Messages[0].Message);
 				Assert.Contains("Table(3):`actor`,`film`,`film_actor`", session.Messages[0].Message);
 				Assert.Contains("Procedure(1):`add_actor`", session.Messages[0].Message);
+				Assert.Contains("Event(1):`nightly`", session.Messages[0].Message);
 
 				string columns = await AskAsync(model, "What are the Columns of table `actor`?");
 				Assert.Contains("`actor_id`:unsigned smallint,`first_name`:varchar(45),`last_name`:varchar(45),`rating`:decimal(4,2)", columns);
@@ -91,6 +92,8 @@ namespace BackEnd.Tests
 			ShellHost.Start("Ent");
 			ServiceManager.Shell = new CopilotEngineTests.ConfiguredShell(ServiceManager.Shell, server.Url);
 			container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			// What 003's IocModuleRegistration registers; it stands in MySqlCopilotModule.cs with the tool window, out of the
+			// build until 010's view layer compiles.
 			container.RegisterSingletone<LicenseManagerModel, LicenseManagerModel>();
 			container.RegisterSingletone<MySqlCopilotModel, CopilotModel>();
 			container.RegisterSingletone<AiAssistantClientFactory, AiAssistantClientFactory>();
@@ -100,6 +103,7 @@ namespace BackEnd.Tests
 			container.RegisterSingletone<MySqlDbObjectTypeConverter, Devart.SytaTor.Copilot.Metadata.IDbObjectTypeConverter>();
 			container.RegisterSingletone<Devart.SytaTor.Copilot.Data.Prompts.PromptStorage, Devart.SytaTor.Copilot.Data.Prompts.PromptStorage>();
 			container.RegisterSingletone<Devart.SytaTor.Copilot.Metadata.DefaultNameMapFactory, Devart.SytaTor.Copilot.Metadata.IDefaultNameMapFactory>();
+			container.RegisterSingletone<Devart.SytaTor.Copilot.Resources.UiResources, Devart.SytaTor.Copilot.Resources.IUiResources>();
 			connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			connection.ConnectionSupport.Open();
 
@@ -135,6 +139,7 @@ namespace BackEnd.Tests
 					"CREATE TABLE " + Database + ".film_actor (actor_id SMALLINT UNSIGNED NOT NULL, film_id INT NOT NULL, PRIMARY KEY (actor_id, film_id),"
 						+ " CONSTRAINT fk_film_actor_actor FOREIGN KEY (actor_id) REFERENCES actor (actor_id), CONSTRAINT fk_film_actor_film FOREIGN KEY (film_id) REFERENCES film (film_id))",
 					"CREATE PROCEDURE " + Database + ".add_actor (IN p_first VARCHAR(45), OUT p_id INT UNSIGNED) SELECT 1",
+					"CREATE EVENT " + Database + ".nightly ON SCHEDULE EVERY 1 DAY DISABLE DO SELECT 1",
 				})
 					QueryHelper.ExecuteNonQuery(support, statement, null);
 			}

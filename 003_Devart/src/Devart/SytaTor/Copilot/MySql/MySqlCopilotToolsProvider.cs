@@ -87,9 +87,7 @@ namespace Devart.SytaTor.Copilot.MySql
 
                                   if (context.Metadata.Connection.ServerInformation.IsPropertySupported("Trigger"))
                                           types.Add(DeclarationType.Trigger);
-                                  // Events are gated on the "Trigger" capability, so a server that
-                                  // supports triggers also gets events listed.
-                                  if (context.Metadata.Connection.ServerInformation.IsPropertySupported("Trigger"))
+                                  if (context.Metadata.Connection.ServerInformation.IsPropertySupported("Event"))
                                           types.Add(DeclarationType.Event);
                                   if (context.Metadata.Connection.ServerInformation.IsPropertySupported("Sequence"))
                                           types.Add(DeclarationType.Sequence);
