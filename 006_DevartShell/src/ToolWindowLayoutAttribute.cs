@@ -1,0 +1,15 @@
+using System;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Where a [ToolWindow] control is first shown: the side it docks to and its width.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, Inherited = false)]
+	public sealed class ToolWindowLayoutAttribute : Attribute
+	{
+		public int Width { get; set; }
+
+		public DockingSide DockingSide { get; set; } = DockingSide.Right;
+	}
+}
