@@ -2,7 +2,7 @@ namespace Devart.Shell
 {
 	public interface IDocumentWindow : IWindow
 	{
-		object Document { get; }
+		IDocument Document { get; }
 
 		IDocumentViewCollection Views { get; }
 
