@@ -8,26 +8,13 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The comparison commands as the shell joins them: no edition turns on SchemaComparer or DataComparer (the window shell
-	/// does), so the shell here is MainShell with those features on top of the edition's.
+	/// does), so the tests add those features on top of the edition's.
 	/// </summary>
 	public class CompareUITests
 	{
 		private const string Group = "MySqlDatabaseCompare";
 
-		private sealed class CompareShell : Shell2.MainShell
-		{
-			public CompareShell ()
-				: base(new ShellInitParameters(new Product.ProductInfo()))
-			{
-			}
-
-			protected override void InitializeFeatures (IFeaturesContainer featuresContainer)
-			{
-				base.InitializeFeatures(featuresContainer);
-				featuresContainer.AddFeature("SchemaComparer");
-				featuresContainer.AddFeature("DataComparer");
-			}
-		}
+		private static readonly string[] Features = { "SchemaComparer", "DataComparer" };
 
 		/// <summary>
 		/// Stands in for the MySQL comparison wizard: keeps what the command set on it and that it was shown.
@@ -62,10 +49,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ComparisonCommandsCameWithTheirFeatures ()
 		{
-			ShellHost.SetLicence("Ent");
-			using (CompareShell shell = new CompareShell())
+			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
 			{
-				shell.Start();
 				foreach (string name in new[] { "SchemaComparison", "DataComparison" })
 				{
 					ICommand command = ServiceManager.Commands.FindCommand(name, Group);
@@ -86,10 +71,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void SchemaComparisonCommandShowsItsWizardWithAComparisonAndBothSides ()
 		{
-			ShellHost.SetLicence("Ent");
-			using (CompareShell shell = new CompareShell())
+			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
 			{
-				shell.Start();
 				RecordingWizard wizard = new RecordingWizard();
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				container.RegisterInstance<ISchemaComparisonWizard>(wizard);
@@ -109,10 +92,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void DataComparisonCommandWithoutASelectionShowsAnEmptyWizard ()
 		{
-			ShellHost.SetLicence("Ent");
-			using (CompareShell shell = new CompareShell())
+			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
 			{
-				shell.Start();
 				RecordingWizard wizard = new RecordingWizard();
 				ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container.RegisterInstance<IDataComparisonWizard>(wizard);
 

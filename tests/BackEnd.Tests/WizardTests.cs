@@ -66,6 +66,7 @@ namespace BackEnd.Tests
 			public Action<TestWizard, WizardForm> Script;
 			public Exception Failure;
 			public bool SkipOptions;
+			public bool WithResultPages;
 			public readonly List<string> Work = new List<string>();
 
 			public TestWizard ()
@@ -81,6 +82,11 @@ namespace BackEnd.Tests
 			{
 				RegisterPage(typeof(SourcePage), "PageSource", "Source", "Choose the source", null);
 				RegisterPage(typeof(OptionsPage), "PageOptions", "Options", "Set the options", null);
+				if (WithResultPages)
+				{
+					RegisterPage(typeof(ProgressPage), "PageProgress", "Progress", "The work runs", null);
+					RegisterPage(typeof(FinishPage), "PageFinish", "Finish", "The work is over", null);
+				}
 			}
 
 			protected override bool CanShowPage (bool forward, string currentPageId, string candidateId)
@@ -99,7 +105,9 @@ namespace BackEnd.Tests
 			{
 				if (Failure != null)
 					throw Failure;
+				Work.Add(CurrentPageId);
 				Work.Add(Source);
+				wizardResult.Summary = "Done with " + Source;
 			}
 
 			protected override WizardForm CreateWizardForm ()
@@ -152,7 +160,7 @@ namespace BackEnd.Tests
 				Assert.Equal(new[] { "PageSource", "PageSource", "PageOptions", "PageSource" }, seen);
 				Assert.Equal(new[] { "Choose a source." }, messages.Errors);
 				Assert.Equal(WizardResultState.Success, result.State);
-				Assert.Equal(new[] { "sakila" }, wizard.Work);
+				Assert.Equal(new[] { "PageSource", "sakila" }, wizard.Work);
 			}
 		}
 
@@ -184,6 +192,32 @@ namespace BackEnd.Tests
 				};
 				Assert.Equal(WizardResultState.Error, wizard.Execute().State);
 				Assert.Equal(new[] { "The server went away." }, messages.Errors);
+			}
+		}
+
+		[Fact]
+		public void TheWorkRunsOnTheProgressPageAndItsResultStaysOnTheFinishPage ()
+		{
+			StartShell();
+			using (TestWizard wizard = new TestWizard { WithResultPages = true, Source = "sakila" })
+			{
+				List<string> seen = new List<string>();
+				wizard.Script = (w, form) =>
+				{
+					Click(form, "btnNext");
+					seen.Add(w.CurrentPageId);
+					Assert.False(w.CanGoNext);
+					Click(form, "btnFinish");
+					seen.Add(w.CurrentPageId);
+					Assert.True(form.Visible);
+					Assert.False(w.CanGoBack || w.CanGoNext || w.CanFinish);
+					Assert.Equal("Done with sakila", ((FinishPage)w.CurrentPage).Summary);
+					Click(form, "btnCancel");
+				};
+
+				Assert.Equal(WizardResultState.Success, wizard.Execute().State);
+				Assert.Equal(new[] { "PageOptions", "PageFinish" }, seen);
+				Assert.Equal(new[] { "PageProgress", "sakila" }, wizard.Work);
 			}
 		}
 	}

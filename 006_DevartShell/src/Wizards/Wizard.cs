@@ -13,7 +13,9 @@ namespace Devart.Shell.Wizards
 	/// (DoExecuteInternal). A page is shown only when CanShowPage lets it; the user leaves a page forward only when it is
 	/// valid (IsPageValid), and the work starts only when the whole wizard is (IsWizardValid). A validation that throws a
 	/// MessageException shows its message; an OperationCanceledException keeps the user where he is. Execute returns the
-	/// result: Cancel when the window closed before the work ran. The wizard's settings are its properties, set by name.
+	/// result: Cancel when the window closed before the work ran. A registered ProgressPage is shown while the work runs
+	/// and a FinishPage, with the result, when it is over; they are not pages the user steps through. The wizard's settings
+	/// are its properties, set by name.
 	/// </summary>
 	public abstract class Wizard : IWizard, IDisposable
 	{
@@ -281,14 +283,14 @@ namespace Devart.Shell.Wizards
 
 		public bool CanGoNext
 		{
-			get { return !ExecutionStarted && (CurrentPage == null || CurrentPage.CanContinue) && FindNext() != null; }
+			get { return !ExecutionStarted && !(CurrentPage is FinishPage) && (CurrentPage == null || CurrentPage.CanContinue) && FindNext() != null; }
 		}
 
 		public bool CanFinish
 		{
 			get
 			{
-				if (ExecutionStarted || (CurrentPage != null && !CurrentPage.CanContinue))
+				if (ExecutionStarted || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanContinue))
 					return false;
 				UISequenceSteps step = current == null ? UISequenceSteps.None : GetUISequenceStep(current.Id);
 				return (step & (UISequenceSteps.Finish | UISequenceSteps.AllowFinish)) != 0 || (step & UISequenceSteps.Required) == 0 || FindNext() == null;
@@ -330,6 +332,13 @@ namespace Devart.Shell.Wizards
 			workRan = true;
 			Aborted = false;
 			wizardResult.State = WizardResultState.Success;
+			PageInfo progress = pages.FirstOrDefault(p => typeof(ProgressPage).IsAssignableFrom(p.PageType));
+			if (progress != null && progress != current)
+			{
+				if (current != null)
+					history.Push(current);
+				ShowPage(progress);
+			}
 			UpdateButtons();
 			try
 			{
@@ -348,14 +357,21 @@ namespace Devart.Shell.Wizards
 		}
 
 		/// <summary>
-		/// The work ended: AfterWork runs, and on success the window closes; an error is shown and the window stays.
+		/// The work ended: AfterWork runs; a wizard with a finish page shows it with the result, another closes its
+		/// window on success, and shows an error and stays.
 		/// </summary>
 		protected void OnExecutionDone(WizardExecutionDoneEventArgs e)
 		{
 			ExecutionStarted = false;
 			AfterWork(e.Success);
 			ExecutionDone?.Invoke(this, e);
-			if (e.Error != null)
+			PageInfo finish = pages.FirstOrDefault(p => typeof(FinishPage).IsAssignableFrom(p.PageType));
+			if (finish != null && form != null)
+			{
+				history.Clear();
+				ShowPage(finish);
+			}
+			else if (e.Error != null)
 			{
 				ShowError(e.Error.Message);
 				UpdateButtons();
@@ -384,7 +400,7 @@ namespace Devart.Shell.Wizards
 			try
 			{
 				form.Attach(this);
-				PageInfo first = pages.FirstOrDefault(p => CanShowPage(true, null, p.Id));
+				PageInfo first = pages.FirstOrDefault(p => !typeof(ProgressPage).IsAssignableFrom(p.PageType) && !typeof(FinishPage).IsAssignableFrom(p.PageType) && CanShowPage(true, null, p.Id));
 				if (first != null)
 					ShowPage(first);
 				if (ImmediateExecution)
@@ -484,7 +500,7 @@ namespace Devart.Shell.Wizards
 		private PageInfo FindNext()
 		{
 			int index = current == null ? -1 : pages.IndexOf(current);
-			return pages.Skip(index + 1).FirstOrDefault(p => CanShowPage(true, current?.Id, p.Id));
+			return pages.Skip(index + 1).FirstOrDefault(p => !typeof(ProgressPage).IsAssignableFrom(p.PageType) && !typeof(FinishPage).IsAssignableFrom(p.PageType) && CanShowPage(true, current?.Id, p.Id));
 		}
 
 		private bool LeaveCurrentPage()
