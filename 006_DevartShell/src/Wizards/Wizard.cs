@@ -48,7 +48,7 @@ namespace Devart.Shell.Wizards
 
 		public string Caption { get; set; }
 
-		public virtual string WizardCaption
+		protected virtual string WizardCaption
 		{
 			get { return Caption; }
 		}
@@ -80,6 +80,19 @@ namespace Devart.Shell.Wizards
 		protected virtual bool IsAsynchronous
 		{
 			get { return false; }
+		}
+
+		/// <summary>
+		/// Whether the list of pages is on (a wizard that supports navigation turns it off while it cannot jump).
+		/// </summary>
+		public bool NavigationPanelEnabled { get; set; } = true;
+
+		/// <summary>
+		/// Whether the user may jump to a page of the list.
+		/// </summary>
+		protected virtual bool AllowNavigation
+		{
+			get { return IsNavigationSupported && NavigationPanelEnabled; }
 		}
 
 		/// <summary>
@@ -155,7 +168,7 @@ namespace Devart.Shell.Wizards
 
 		protected virtual bool IsPageValid(string pageId)
 		{
-			return CurrentPage == null || CurrentPage.CanContinue;
+			return CurrentPage == null || CurrentPage.CanLeave;
 		}
 
 		protected virtual bool IsWizardValid()
@@ -283,14 +296,14 @@ namespace Devart.Shell.Wizards
 
 		public bool CanGoNext
 		{
-			get { return !ExecutionStarted && !(CurrentPage is FinishPage) && (CurrentPage == null || CurrentPage.CanContinue) && FindNext() != null; }
+			get { return !ExecutionStarted && !(CurrentPage is FinishPage) && (CurrentPage == null || CurrentPage.CanLeave) && FindNext() != null; }
 		}
 
 		public bool CanFinish
 		{
 			get
 			{
-				if (ExecutionStarted || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanContinue))
+				if (ExecutionStarted || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanLeave))
 					return false;
 				UISequenceSteps step = current == null ? UISequenceSteps.None : GetUISequenceStep(current.Id);
 				return (step & (UISequenceSteps.Finish | UISequenceSteps.AllowFinish)) != 0 || (step & UISequenceSteps.Required) == 0 || FindNext() == null;
@@ -418,6 +431,11 @@ namespace Devart.Shell.Wizards
 		}
 
 		#region Form side
+
+		internal string Title
+		{
+			get { return WizardCaption; }
+		}
 
 		internal string ButtonText(WizardButtons button)
 		{

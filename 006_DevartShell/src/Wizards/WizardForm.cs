@@ -49,7 +49,7 @@ namespace Devart.Shell.Wizards
 		{
 			wizard = owner;
 			Name = owner.Name ?? GetType().Name;
-			Text = owner.WizardCaption;
+			Text = owner.Title;
 			btnFinish.Text = owner.ActionText;
 			FormBorderStyle = owner.Sizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
 			ClientSize = new Size(ClientSize.Width + owner.MinimalSizeCorrection.X, ClientSize.Height + owner.MinimalSizeCorrection.Y);

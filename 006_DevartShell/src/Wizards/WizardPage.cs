@@ -34,9 +34,14 @@ namespace Devart.Shell.Wizards
 		/// <summary>
 		/// False keeps the user on the page: Next and Finish are off.
 		/// </summary>
-		public virtual bool CanContinue
+		protected virtual bool CanContinue
 		{
 			get { return true; }
+		}
+
+		internal bool CanLeave
+		{
+			get { return CanContinue; }
 		}
 
 		internal bool Loaded { get; private set; }

@@ -37,7 +37,7 @@ namespace Devart.SytaTor.Wizards
 		{
 		}
 
-		protected virtual void SaveAsCommandLine()
+		public virtual void SaveAsCommandLine()
 		{
 		}
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace Devart.Shell.Wizards
+namespace Devart.Shell
 {
 	/// <summary>
 	/// What a wizard page is in the wizard's sequence: which buttons it offers (Next, Finish, going back) and the step it
