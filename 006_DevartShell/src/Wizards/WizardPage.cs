@@ -31,12 +31,19 @@ namespace Devart.Shell.Wizards
 
 		public string HelpKeyword { get; internal set; }
 
+		private bool canContinue = true;
+
 		/// <summary>
-		/// False keeps the user on the page: Next and Finish are off.
+		/// False keeps the user on the page: Next and Finish are off. Setting it works the wizard's buttons out again.
 		/// </summary>
 		protected virtual bool CanContinue
 		{
-			get { return true; }
+			get { return canContinue; }
+			set
+			{
+				canContinue = value;
+				(Wizard as Wizard)?.UpdateButtons();
+			}
 		}
 
 		internal bool CanLeave

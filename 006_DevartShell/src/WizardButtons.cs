@@ -1,4 +1,4 @@
-namespace Devart.Shell.Wizards
+namespace Devart.Shell
 {
 	/// <summary>
 	/// The buttons of a wizard's window: the navigation buttons, the finish (execute) button and its group, and the
