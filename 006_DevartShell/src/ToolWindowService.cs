@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Devart.Shell.Controls;
 
 namespace Devart.Shell
 {

@@ -28,5 +28,28 @@ namespace Devart.Shell.Controls
 		{
 			return commandHandlers.UpdateCommand(command, instance);
 		}
+
+		public virtual void OnToolWindowActivated ()
+		{
+		}
+
+		protected virtual bool OnToolWindowClosing ()
+		{
+			return true;
+		}
+
+		protected virtual void OnToolWindowClosed ()
+		{
+		}
+
+		internal bool CanClose ()
+		{
+			return OnToolWindowClosing();
+		}
+
+		internal void NotifyClosed ()
+		{
+			OnToolWindowClosed();
+		}
 	}
 }
