@@ -26,6 +26,18 @@ namespace BackEnd.Tests
 			public int GetPreferredMaxSize (DgColumnType columnType) { return columnType.Length; }
 
 			public bool IsBlob (DgColumnType columnType) { return false; }
+
+			public bool IsBinary (DgColumnType columnType) { return false; }
+
+			public bool IsInteger (DgColumnType columnType) { return columnType.Name.EndsWith("int"); }
+
+			public bool IsFloat (DgColumnType columnType) { return false; }
+
+			public bool IsNumeric (DgColumnType columnType) { return false; }
+
+			public bool IsDateTime (DgColumnType columnType) { return false; }
+
+			public bool IsDateTimeOffset (DgColumnType columnType) { return false; }
 		}
 
 		private static IIocContainer Container ()
@@ -101,7 +113,7 @@ namespace BackEnd.Tests
 			options.IsUnique = true;
 			MySqlTinyIntegerGenerator generator = new MySqlTinyIntegerGenerator(options);
 			Assert.Equal(2, Take(generator, 2).Distinct().Count());
-			Assert.Throws<InvalidOperationException>(() => generator.Next(new DgContext()));
+			Assert.ThrowsAny<InvalidOperationException>(() => generator.Next(new DgContext()));
 		}
 
 		[Fact]

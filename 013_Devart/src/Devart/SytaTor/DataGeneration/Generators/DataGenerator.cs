@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Devart.SytaTor.DataGeneration.Exceptions;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.Generators
@@ -23,6 +24,14 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		public IGeneratorOptions Options { get; }
 
 		protected Random Random { get; private set; }
+
+		/// <summary>
+		/// Every value must differ from the ones before.
+		/// </summary>
+		protected bool IsUniqueMode
+		{
+			get { return Options.IsUnique; }
+		}
 
 		/// <summary>
 		/// Starts the sequence over from the seed.
@@ -75,7 +84,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		/// </summary>
 		protected void ThrowCollisionException()
 		{
-			throw new InvalidOperationException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
+			throw new DgCollisionException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
 		}
 	}
 }

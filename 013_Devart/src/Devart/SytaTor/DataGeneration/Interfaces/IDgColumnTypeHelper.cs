@@ -10,5 +10,17 @@ namespace Devart.SytaTor.DataGeneration.Interfaces
 		int GetPreferredMaxSize(DgColumnType columnType);
 
 		bool IsBlob(DgColumnType columnType);
+
+		bool IsBinary(DgColumnType columnType);
+
+		bool IsInteger(DgColumnType columnType);
+
+		bool IsFloat(DgColumnType columnType);
+
+		bool IsNumeric(DgColumnType columnType);
+
+		bool IsDateTime(DgColumnType columnType);
+
+		bool IsDateTimeOffset(DgColumnType columnType);
 	}
 }

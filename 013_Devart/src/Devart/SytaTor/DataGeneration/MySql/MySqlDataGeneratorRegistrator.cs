@@ -25,7 +25,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
 				.Where(t => !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("Devart.SytaTor.DataGeneration", StringComparison.Ordinal)
 					&& t.GetCustomAttribute<DgRegisterIgnoreAttribute>() == null
 					&& t.GetCustomAttribute<GuidAttribute>() != null
-					&& t.GetCustomAttributes<DgGeneratedTypeAttribute>().Any()
+					&& DescribingType(t) != null
 					&& GetNextMethod(t) != null)
 				.ToList();
 		}
@@ -53,7 +53,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
 			int bestPriority = int.MinValue;
 			foreach (Type type in generators.Where(t => GeneratesType(t, typeName)))
 			{
-				foreach (DgMatchPatternAttribute pattern in type.GetCustomAttributes<DgMatchPatternAttribute>())
+				foreach (DgMatchPatternAttribute pattern in DescribingType(type).GetCustomAttributes<DgMatchPatternAttribute>())
 				{
 					if (pattern.Priority > bestPriority && IsMatch(pattern.Table, tableName) && IsMatch(pattern.Column, column.Name))
 					{
@@ -115,9 +115,23 @@ namespace Devart.SytaTor.DataGeneration.MySql
 			return type.GetMethod("Next", new[] { typeof(IDgContext) });
 		}
 
+		/// <summary>
+		/// The generator's own class, or the nearest base, that names the generated types: a provider's generator
+		/// without [DgGeneratedType] generates its general base generator's types by its patterns.
+		/// </summary>
+		private static Type DescribingType(Type type)
+		{
+			for (; type != null; type = type.BaseType)
+			{
+				if (type.GetCustomAttributes<DgGeneratedTypeAttribute>().Any())
+					return type;
+			}
+			return null;
+		}
+
 		private static bool GeneratesType(Type type, string typeName)
 		{
-			return type.GetCustomAttributes<DgGeneratedTypeAttribute>().Any(a => string.Equals(a.TypeName, typeName, StringComparison.OrdinalIgnoreCase));
+			return DescribingType(type).GetCustomAttributes<DgGeneratedTypeAttribute>().Any(a => string.Equals(a.TypeName, typeName, StringComparison.OrdinalIgnoreCase));
 		}
 
 		private static bool IsMatch(string pattern, string name)

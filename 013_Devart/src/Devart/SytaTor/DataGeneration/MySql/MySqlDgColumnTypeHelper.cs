@@ -50,6 +50,42 @@ namespace Devart.SytaTor.DataGeneration.MySql
 			return IsBlob(columnType) || name == "BINARY" || name == "VARBINARY";
 		}
 
+		public bool IsInteger(DgColumnType columnType)
+		{
+			return Is(columnType, "TINYINT", "SMALLINT", "MEDIUMINT", "INT", "INTEGER", "BIGINT", "YEAR", "BOOL", "BIT");
+		}
+
+		public bool IsFloat(DgColumnType columnType)
+		{
+			return Is(columnType, "FLOAT", "DOUBLE", "REAL");
+		}
+
+		public bool IsNumeric(DgColumnType columnType)
+		{
+			return Is(columnType, "DECIMAL", "NUMERIC", "DEC", "FIXED");
+		}
+
+		/// <summary>
+		/// DATE, DATETIME, TIMESTAMP and TIME.
+		/// </summary>
+		public bool IsDateTime(DgColumnType columnType)
+		{
+			return Is(columnType, "DATE", "DATETIME", "TIMESTAMP", "TIME");
+		}
+
+		/// <summary>
+		/// MySQL has no type with a time-zone offset.
+		/// </summary>
+		public bool IsDateTimeOffset(DgColumnType columnType)
+		{
+			return false;
+		}
+
+		private static bool Is(DgColumnType columnType, params string[] names)
+		{
+			return names.Contains((columnType.Name ?? string.Empty).ToUpperInvariant());
+		}
+
 		/// <summary>
 		/// The members of an ENUM or SET column, as the alternatives of a default pattern.
 		/// </summary>

@@ -68,7 +68,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.MySql
     [DgGeneratedType("text")]
     [DgGeneratedType("longtext")]
     [DgGeneratedType("tinytext")]
-    [DgOptionView(typeof(WeightedListView), ViewModelType = typeof(MySqlWeightedListViewModel))]
+    [DgOptionView(typeof(WeightedListView), ViewModelType = typeof(MySqlWeightedListOptionsViewModel))]
     public class MySqlWeightedListGeneratorSingleValues : WeightedListGeneratorSingleValues
     {
         // Only forwards the options to the base class.
