@@ -50,7 +50,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 			}
 			// A column too short for one whole word gets the start of one.
 			if (text.Length == 0)
-				return Words[0].Substring(0, Math.Min(length, Words[0].Length));
+				return "Lorem".Substring(0, Math.Min(length, 5));
 			return text.ToString();
 		}
 	}

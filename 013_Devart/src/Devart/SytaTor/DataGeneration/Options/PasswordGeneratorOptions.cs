@@ -18,6 +18,8 @@ namespace Devart.SytaTor.DataGeneration.Options
 		public PasswordGeneratorOptions(IIocContainer container, DgColumn column)
 			: base(container, column)
 		{
+			MinLength = 8;
+			MaxLength = 16;
 		}
 
 		public bool UseUpperCase { get; set; } = true;

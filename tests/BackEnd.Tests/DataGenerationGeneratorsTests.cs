@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Core.Common;
+using Devart.SytaTor.DataGeneration.Core.Generators;
+using Devart.SytaTor.DataGeneration.Exceptions;
+using Devart.SytaTor.DataGeneration.GeneralGenerator;
+using Devart.SytaTor.DataGeneration.Generators;
+using Devart.SytaTor.DataGeneration.Generators.MySql;
+using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.MySql.Generators;
+using Devart.SytaTor.DataGeneration.MySql.Generators.Base;
+using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Options;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The rules of the general generators (lists, two-valued columns, passwords, identification numbers, text) and
+	/// how the registrator picks them by a column's type and name.
+	/// </summary>
+	public class DataGenerationGeneratorsTests
+	{
+		private static readonly DgSettings NoNulls = new DgSettings { NullsPercentage = 0 };
+
+		private static object[] Take<T> (DataGenerator<T> generator, int count)
+		{
+			DgContext context = new DgContext();
+			return Enumerable.Range(0, count).Select(i => { context.RowIndex = i; return generator.Next(context); }).ToArray();
+		}
+
+		private static IocContainer Container ()
+		{
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			return container;
+		}
+
+		private static object Create (string table, string column, DgColumnType type)
+		{
+			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
+			DgColumn dgColumn = new DgColumn(column, type);
+			Type generatorType = registrator.FindGenerator(table, dgColumn);
+			return generatorType == null ? null : registrator.CreateGenerator(generatorType, registrator.CreateOptions(generatorType, dgColumn, NoNulls, null));
+		}
+
+		[Fact]
+		public void ColumnNamesChooseTheGeneralGenerators ()
+		{
+			DgColumnType varchar = new DgColumnType("varchar", 40);
+			Assert.IsType<MySqlPasswordGenerator>(Create("users", "user_password", varchar));
+			Assert.IsType<MySqlIbanGenerator>(Create("accounts", "IBAN", varchar));
+			Assert.IsType<MySqlISBNGenerator>(Create("books", "isbn", varchar));
+			Assert.IsType<MySqlISBN13Generator>(Create("books", "isbn13", varchar));
+			Assert.IsType<MySqlCreditCardGenerator>(Create("payments", "card_number", varchar));
+			Assert.IsType<MySqlIP4AddressGenerator>(Create("hits", "ip_address", varchar));
+			Assert.IsNotType<MySqlIP4AddressGenerator>(Create("addresses", "zip", varchar));
+			Assert.IsType<MySqlBoolGenerator>(Create("users", "active", new DgColumnType("bool")));
+
+			// Every made value is a password of the default 8 to 16 characters.
+			object password = ((DataGenerator<string>)Create("users", "pwd", varchar)).Next(new DgContext());
+			Assert.InRange(((string)password).Length, 8, 16);
+		}
+
+		[Fact]
+		public void PasswordsHoldEachChosenKindOfCharacter ()
+		{
+			PasswordGeneratorOptions options = new PasswordGeneratorOptions { Container = Container() };
+			options.Assign(new DgColumn("pwd", new DgColumnType("VARCHAR", 12)), NoNulls);
+			Assert.Equal(12, options.MaxLength);
+			Assert.All(Take(new MySqlPasswordGenerator(options), 200).Cast<string>(), p =>
+			{
+				Assert.InRange(p.Length, 8, 12);
+				Assert.Contains(p, c => char.IsUpper(c));
+				Assert.Contains(p, c => char.IsLower(c));
+				Assert.Contains(p, c => char.IsDigit(c));
+				Assert.Contains(p, c => PasswordGenerator.SpecialChars.IndexOf(c) >= 0);
+			});
+
+			options.UseUpperCase = options.UseLowerCase = options.UseSpecialChars = false;
+			Assert.All(Take(new MySqlPasswordGenerator(options), 50).Cast<string>(), p => Assert.True(p.All(char.IsDigit)));
+		}
+
+		[Fact]
+		public void IdentificationNumbersCarryValidCheckCharacters ()
+		{
+			StringGeneratorOptions options = new StringGeneratorOptions(new DgColumn("n", new DgColumnType("VARCHAR", 40)), NoNulls);
+
+			Assert.All(Take(new MySqlCreditCardGenerator(options), 200).Cast<string>(), card =>
+			{
+				Assert.Matches(@"^(4\d{15}|5[1-5]\d{14}|3[47]\d{13}|6011\d{12})$", card);
+				Assert.Equal(card[card.Length - 1] - '0', CheckDigitGeneratorBase.LuhnCheckDigit(card.Substring(0, card.Length - 1)));
+			});
+
+			Assert.Equal("82", IbanGenerator.CheckDigits("GB", "WEST12345698765432"));
+			Assert.True(IbanGenerator.IsValid("DE89370400440532013000"));
+			Assert.False(IbanGenerator.IsValid("DE88370400440532013000"));
+			Assert.All(Take(new MySqlIbanGenerator(options), 200).Cast<string>(), iban =>
+			{
+				Assert.Matches(@"^[A-Z]{2}\d{2}[0-9A-Z]{12,30}$", iban);
+				Assert.True(IbanGenerator.IsValid(iban), iban);
+			});
+
+			// ISBN 0-306-40615-2; a check of 10 is written X.
+			Assert.Equal('2', CheckDigitCalculator.Modulo11("030640615"));
+			Assert.Equal('X', CheckDigitCalculator.Modulo11("080442957"));
+			Assert.All(Take(new MySqlISBNGenerator(options), 200).Cast<string>(), isbn =>
+			{
+				Assert.Matches(@"^\d{9}[\dX]$", isbn);
+				Assert.Equal(isbn[9], CheckDigitCalculator.Modulo11(isbn.Substring(0, 9)));
+			});
+			Assert.All(Take(new MySqlISBN13Generator(options), 200).Cast<string>(), isbn =>
+			{
+				Assert.Matches(@"^97[89]\d{10}$", isbn);
+				Assert.Equal(isbn[12] - '0', EAN13Generator.CheckDigit(isbn.Substring(0, 12)));
+			});
+
+			Assert.All(Take(new MySqlIP4AddressGenerator(options), 200).Cast<string>(), ip =>
+			{
+				int[] octets = ip.Split('.').Select(int.Parse).ToArray();
+				Assert.Equal(4, octets.Length);
+				Assert.InRange(octets[0], 1, 223);
+				Assert.All(octets, o => Assert.InRange(o, 0, 255));
+			});
+		}
+
+		[Fact]
+		public void LoremIpsumFitsTheColumnInWholeWords ()
+		{
+			MySqlLoremIpsumGeneratorOptions options = new MySqlLoremIpsumGeneratorOptions { Container = Container() };
+			options.Assign(new DgColumn("note", new DgColumnType("VARCHAR", 30)), NoNulls);
+			options.MinLength = 12;
+			Assert.All(Take(new MySqlLoremIpsumGenerator(options), 200).Cast<string>(), text =>
+			{
+				Assert.InRange(text.Length, 1, 30);
+				Assert.False(text.EndsWith(" "));
+				Assert.True(char.IsUpper(text[0]), text);
+				Assert.All(text.TrimEnd('.').Split(' '), w => Assert.Contains(w.TrimEnd('.').ToLowerInvariant(), LoremIpsumGenerator.Words));
+			});
+		}
+
+		[Fact]
+		public void BoolsFollowTheirShareOfTrue ()
+		{
+			BitGeneratorOptions options = new BitGeneratorOptions(new IocContainer(), new DgColumn("active", new DgColumnType("BOOL")));
+			options.TrueProbability = 1;
+			Assert.All(Take(new MySqlBoolGenerator(options), 50), v => Assert.Equal((short)1, v));
+			options.TrueProbability = 0.25;
+			int trues = Take(new MySqlBoolGenerator(options), 4000).Count(v => (short)v == 1);
+			Assert.InRange(trues, 850, 1150);
+
+			// A unique two-valued column has room for two rows.
+			options.IsUnique = true;
+			MySqlBoolGenerator unique = new MySqlBoolGenerator(options);
+			Assert.Equal(new short[] { 0, 1 }, Take(unique, 2).Cast<short>().OrderBy(v => v));
+			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+		}
+
+		[Fact]
+		public void WeightedListsUseTheirTypeDefaultsAndWeights ()
+		{
+			MySqlWeightedListGeneratorSingleValuesOptions options = new MySqlWeightedListGeneratorSingleValuesOptions(Container());
+			options.Assign(new DgColumn("n", new DgColumnType("INT")), NoNulls);
+			Assert.Equal(new object[] { 11, 22, 33 }, options.Values.Select(v => v.Value));
+			var counts = Take(new MySqlWeightedListGeneratorSingleValues(options), 5000).GroupBy(v => (int)v).ToDictionary(g => g.Key, g => g.Count());
+			Assert.InRange(counts[11], 2300, 2700);
+			Assert.InRange(counts[33], 800, 1200);
+
+			// DECIMAL(2,2) has no integer digits, so its defaults stay below one.
+			MySqlWeightedListGeneratorSingleValuesOptions fraction = new MySqlWeightedListGeneratorSingleValuesOptions(Container());
+			fraction.Assign(new DgColumn("f", new DgColumnType("DECIMAL", precision: 2, scale: 2)), NoNulls);
+			Assert.Equal(new object[] { 0.1m, 0.2m, 0.3m }, fraction.Values.Select(v => v.Value));
+
+			// In unique mode every item is given once; a zero weight is never given.
+			options.Values = new List<WeightedListItem> { new WeightedListItem("a", 1), new WeightedListItem("b", 100), new WeightedListItem("c", 0) };
+			options.IsUnique = true;
+			MySqlWeightedListGeneratorSingleValues unique = new MySqlWeightedListGeneratorSingleValues(options);
+			Assert.Equal(new[] { "a", "b" }, Take(unique, 2).Cast<string>().OrderBy(v => v));
+			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+		}
+
+		[Fact]
+		public void UniqueRandomDrawsEachStepOfTheRangeOnce ()
+		{
+			UniqueRandom<double> random = new UniqueRandom<double>(new Random(3), -1, 1, 1);
+			List<double> values = new List<double>();
+			while (random.CanGenerateNext)
+				values.Add(random.Next());
+			Assert.Equal(Enumerable.Range(-10, 21).Select(i => i / 10.0), values.OrderBy(v => v));
+			Assert.Throws<InvalidOperationException>(() => random.Next());
+		}
+	}
+}
