@@ -17,5 +17,7 @@ namespace Devart.Shell
 		int GetImageIndex(int index);
 
 		int GetImageIndex(int index, SkinColors colors);
+
+		Size ImageSize { get; }
 	}
 }

@@ -7,5 +7,10 @@ namespace DevExpress.XtraEditors.Repository
 	public class RepositoryItemImageComboBox : RepositoryItem
 	{
 		public ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
+
+		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
+
+		/// <summary>The images the items' indexes point into.</summary>
+		public object SmallImages { get; set; }
 	}
 }
