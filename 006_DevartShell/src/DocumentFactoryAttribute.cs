@@ -14,5 +14,10 @@ namespace Devart.Shell
 		}
 
 		public Guid Id { get; }
+
+		/// <summary>
+		/// The feature that must be on for the factory to open documents.
+		/// </summary>
+		public string Feature { get; set; }
 	}
 }

@@ -13,6 +13,10 @@ namespace Devart.Shell
 		Export = 2,
 		Import = 4,
 		ExportImport = Export | Import,
-		All = Open | ExportImport
+		All = Open | ExportImport,
+		/// <summary>
+		/// Offered in the Save dialog's file types.
+		/// </summary>
+		AsSaveLookInFilter = 8
 	}
 }

@@ -37,6 +37,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
+				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
+				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
 			};
 		}
 	}

@@ -25,5 +25,17 @@ namespace Devart.SytaTor.DataGeneration
 		public static string ValidationMinXMustBeLessOrEqualToTheMaxX => "The minimum X must be less than or equal to the maximum X.";
 		public static string ValidationMinYMustBeLessOrEqualToTheMaxY => "The minimum Y must be less than or equal to the maximum Y.";
 		public static string ValidationMaxCannotBeMoreThanMaxAllowed => "The maximum value cannot be greater than {0}.";
+		public static string DocumentDataGeneratorFileFilter => "Data Generator Documents (*.dgen)|*.dgen";
+		public static string DataGenerationCommandGroup => "Data Generation";
+		public static string NewDataGenerationCmdText => "New Data Generation...";
+		public static string NewDataGenerationCmdToolTip => "Creates a data generation project";
+		public static string NewDocumentName => "Data Generation{0}.dgen";
+		public static string DesignViewCaption => "Design";
+		public static string ColumnTable => "Table";
+		public static string ColumnRowCount => "Rows";
+		public static string ColumnGenerate => "Generate";
+		public static string ColumnColumn => "Column";
+		public static string ColumnDataType => "Data type";
+		public static string ColumnGenerator => "Generator";
 	}
 }

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Common.Document;
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.DataGeneration.Views;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The data generator's module and .dgen document behind the licence check: the document factory the program
+	/// exports opens a project file, the New Data Generation command opens a project window (under the X display).
+	/// </summary>
+	public class DataGenerationDocumentTests : IDisposable
+	{
+		private readonly string directory = Path.Combine(Path.GetTempPath(), "dgen-" + Guid.NewGuid().ToString("N"));
+
+		public DataGenerationDocumentTests ()
+		{
+			Directory.CreateDirectory(directory);
+		}
+
+		public void Dispose ()
+		{
+			Directory.Delete(directory, true);
+		}
+
+		private string Project ()
+		{
+			DgDocument document = new DgDocument { Connection = "Server=127.0.0.1;User Id=root", Database = "shop" };
+			document.Tables.Add(new DgDocumentTable
+			{
+				Name = "orders",
+				RowCount = 250,
+				Columns = new List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "id", DataType = "int", Checked = false },
+					new DgDocumentColumn { Name = "amount", DataType = "tinyint", Options = new MySqlTinyIntegerGeneratorOptions { MinValue = 1, MaxValue = 9 } }
+				}
+			});
+			document.Tables.Add(new DgDocumentTable { Name = "customers", RowCount = 40, Checked = false });
+			string fileName = Path.Combine(directory, "shop.dgen");
+			document.Save(fileName);
+			return fileName;
+		}
+
+		private static IDocumentFactory Factory (ShellHost.Run run)
+		{
+			Type type = run.Shell.ExportedTypes.Single(t => typeof(IDocumentFactory).IsAssignableFrom(t)
+				&& t.GetCustomAttributes<DocumentFactoryExtensionAttribute>().Any(e => e.Extension == "dgen"));
+			Assert.Equal("DataGenerator", type.GetCustomAttribute<DocumentFactoryAttribute>().Feature);
+			return (IDocumentFactory)Activator.CreateInstance(type, true);
+		}
+
+		[Fact]
+		public void DgenFilesOpenThroughTheExportedFactory ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IDocumentFactory factory = Factory(run);
+				string fileName = Project();
+				Assert.Equal(typeof(DataGenerationDocument), factory.GetDocumentType(fileName.ToUpperInvariant()));
+				Assert.Null(factory.GetDocumentType("notes.txt"));
+
+				DataGenerationDocument document = (DataGenerationDocument)factory.CreateDocument(fileName, new DocumentData());
+				Assert.True(document.IsNew);
+				document.Load(fileName);
+				Assert.Equal("MySql", document.ProviderId);
+				Assert.Equal("shop.dgen", document.Name);
+				Assert.False(document.IsNew);
+				Assert.Equal(new[] { "orders", "customers" }, document.Project.Tables.Select(t => t.Name));
+				Assert.Equal(9, Assert.IsType<MySqlTinyIntegerGeneratorOptions>(document.Project.Tables[0].Columns[1].Options).MaxValue);
+
+				// A file that is no project leaves the document as it was.
+				string other = Path.Combine(directory, "other.dgen");
+				File.WriteAllText(other, "<Other />");
+				Assert.Throws<InvalidDataException>(() => document.Load(other));
+				Assert.Equal(fileName, document.Moniker);
+			}
+		}
+
+		[Fact]
+		public void NewDataGenerationOpensAProjectWindowAndTheDesignViewEditsTheProject ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ICommand command = ServiceManager.Commands.FindCommand(DgModule.NewDataGenerationCommand, DgModule.CommandGroup);
+				Assert.NotNull(command);
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, "Server=127.0.0.1"));
+				Form window = Application.OpenForms.Cast<Form>().Single(f => f.Tag is DataGenerationDocument);
+				try
+				{
+					DataGenerationDocument created = (DataGenerationDocument)window.Tag;
+					Assert.Equal("Data Generation1.dgen", window.Text);
+					Assert.Equal("Server=127.0.0.1", created.Project.Connection);
+					Assert.True(created.IsNew);
+					Assert.Empty(window.Controls.OfType<DataGenerationProjectView>().Single().Tables.Items);
+				}
+				finally
+				{
+					window.Close();
+				}
+
+				DataGenerationDocument document = (DataGenerationDocument)Factory(run).CreateDocument(null, new DocumentData());
+				document.Load(Project());
+				Form projectWindow = DgModule.ShowDocument(document);
+				try
+				{
+					DataGenerationProjectView view = projectWindow.Controls.OfType<DataGenerationProjectView>().Single();
+					Assert.Equal(new[] { "orders 250 True", "customers 40 False" }, view.Tables.Items.Cast<ListViewItem>()
+						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
+					Assert.Equal(new[] { "id int False", "amount tinyint True" }, view.Columns.Items.Cast<ListViewItem>()
+						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
+					Assert.Equal("MySqlTinyIntegerGeneratorOptions", view.Columns.Items[1].SubItems[2].Text);
+
+					// Checking a table in the view puts it into the project and marks the document changed.
+					Assert.False(document.Modified);
+					view.Tables.Items[1].Checked = true;
+					Assert.True(document.Project.Tables[1].Checked);
+					Assert.True(document.Modified);
+					view.Tables.Items[1].Selected = true;
+					Assert.Empty(view.Columns.Items);
+
+					string saved = Path.Combine(directory, "saved.dgen");
+					document.Save(saved);
+					Assert.False(document.Modified);
+					Assert.True(DgDocument.Load(saved).Tables[1].Checked);
+				}
+				finally
+				{
+					projectWindow.Close();
+				}
+			}
+		}
+
+		[Fact]
+		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
+		{
+			ShellHost.Run run = ShellHost.Start("Std");
+			using (run.Shell)
+				Assert.Null(ServiceManager.Commands.FindCommand(DgModule.NewDataGenerationCommand, DgModule.CommandGroup));
+		}
+	}
+}
