@@ -31,6 +31,11 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		public int MaxLength { get; set; }
 		public char PasswordChar { get; set; }
+		public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
+		public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
+		public FormatInfo DisplayFormat { get; } = new FormatInfo();
+		public bool ValidateOnEnterKey { get; set; }
+		public DefaultBoolean AllowNullInput { get; set; } = DefaultBoolean.Default;
 	}
 
 	public class RepositoryItemMemoEdit : RepositoryItemTextEdit
