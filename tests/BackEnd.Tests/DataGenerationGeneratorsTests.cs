@@ -194,5 +194,46 @@ namespace BackEnd.Tests
 			Assert.Equal(Enumerable.Range(-10, 21).Select(i => i / 10.0), values.OrderBy(v => v));
 			Assert.Throws<InvalidOperationException>(() => random.Next());
 		}
+			[Fact]
+		public void PointsAndMultipointsAreWkbWithinTheirRanges ()
+		{
+			MySqlMultiPointGeneratorOptions options = new MySqlMultiPointGeneratorOptions(Container(), null);
+			options.Assign(new DgColumn("route", new DgColumnType("MULTIPOINT")), NoNulls);
+			options.MinX = 10;
+			options.MaxX = 12;
+			options.MinY = -5;
+			options.MaxY = -5;
+			options.MinPointCount = 2;
+			options.MaxPointCount = 4;
+			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
+			Assert.All(Take(new MySqlMultiPointGenerator(options), 100).Cast<byte[]>(), wkb =>
+			{
+				// Byte order, type 4 (multipoint), the count, then the points: each 21 bytes of WKB.
+				Assert.Equal(1, wkb[0]);
+				Assert.Equal(4, BitConverter.ToInt32(wkb, 1));
+				int count = BitConverter.ToInt32(wkb, 5);
+				Assert.InRange(count, 2, 3);
+				Assert.Equal(9 + count * 21, wkb.Length);
+				for (int i = 0; i < count; i++)
+				{
+					Assert.Equal(1, BitConverter.ToInt32(wkb, 9 + i * 21 + 1));
+					Assert.InRange(BitConverter.ToDouble(wkb, 9 + i * 21 + MySqlPointGenerator.XStartByteIndex), 10, 12);
+					Assert.Equal(-5, BitConverter.ToDouble(wkb, 9 + i * 21 + MySqlPointGenerator.YStartByteIndex));
+				}
+				Assert.StartsWith("MULTIPOINT(", (string)formatter.Format(wkb));
+			});
+
+			// Unique points draw each X and Y step of the range once.
+			MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(Container(), null);
+			point.Assign(new DgColumn("spot", new DgColumnType("POINT")), NoNulls);
+			point.MinX = point.MinY = 0;
+			point.MaxX = point.MaxY = 1;
+			point.Unique = true;
+			MySqlPointGenerator unique = new MySqlPointGenerator(point);
+			double[] xs = Take(unique, 1001).Cast<byte[]>().Select(w => BitConverter.ToDouble(w, MySqlPointGenerator.XStartByteIndex)).ToArray();
+			Assert.Equal(1001, xs.Distinct().Count());
+			Assert.Equal("POINT(1 -5)", formatter.Format(new MySqlPointGenerator(new MySqlPointGeneratorOptions { MinX = 1, MaxX = 1, MinY = -5, MaxY = -5 }).Next(new DgContext())));
+			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+		}
 	}
 }

@@ -15,7 +15,7 @@ namespace PreviewFormatters {
 			if (Convert.IsDBNull(value) || value == null) {
 				return value;
 			}
-			return J6CyZCcC5lQre9otYDX.GeometryHexConverter.E28GNNq549(value as Byte[]).ToString();
+			return Devart.SytaTor.DataGeneration.MySql.Geometry.FromBinary(value as Byte[]).ToString();
 		}
 	}
 }

@@ -61,6 +61,14 @@ namespace Devart.SytaTor.DataGeneration.Generators
 			return null;
 		}
 
+		/// <summary>
+		/// The next value, for a generator that builds its values from another's (a multipoint from points).
+		/// </summary>
+		public object Generate(IDgContext context)
+		{
+			return Next(context);
+		}
+
 		protected abstract T GenerateNextRandom(IDgContext context);
 
 		/// <summary>

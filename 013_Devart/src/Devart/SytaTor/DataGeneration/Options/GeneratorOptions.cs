@@ -45,6 +45,12 @@ namespace Devart.SytaTor.DataGeneration.Options
 
 		public bool IsUnique { get; set; }
 
+		/// <summary>
+		/// The rows the run asks of the generator.
+		/// </summary>
+		[XmlIgnore]
+		public int RowsCountToGenerate { get; set; }
+
 		[XmlIgnore]
 		public DgColumn Column
 		{

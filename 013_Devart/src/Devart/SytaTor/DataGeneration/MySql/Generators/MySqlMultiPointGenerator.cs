@@ -19,9 +19,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [DgInfo(Name = "GeneratorNameMultiPoint", Description = "GeneratorDescriptionMultiPoint", ResourceSource = typeof(MySqlDataGeneratorSR), IsBaseGenerator = true)]
     [DgGeneratedType("multipoint")]
     [DgOptionsType(typeof(MySqlMultiPointGeneratorOptions))]
-    [DgOptionView(typeof(MySqlMultiPointGeneratorView), ViewModelType = typeof(MySqlMultiPointGeneratorViewModel))]
+    [DgOptionView(typeof(MySqlMultiPointGeneratorView), ViewModelType = typeof(DataGeneration.Views.MySqlMultiPointGeneratorViewModel))]
     [DgMatchPattern(Table = ".*", Column = ".*", Priority = 1)]
-    [DgPreviewFormatter(typeof(MySqlMultiPointValuePreviewFormatter))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [Guid("fecf9896-94ea-445f-9172-4b893cd22b61")]
     public class MySqlMultiPointGenerator : DataGenerator<byte[]>
     {

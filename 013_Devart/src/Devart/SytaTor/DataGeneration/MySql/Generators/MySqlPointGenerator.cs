@@ -24,9 +24,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [Guid("10640df8-7f9a-4c94-836e-754d5798182f")]
     [DgGeneratedType("point")]
     [DgOptionsType(typeof(MySqlPointGeneratorOptions))]
-    [DgPreviewFormatter(typeof(PointToStringFormatter))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [DgOptionView(typeof(Views.MySqlPointGeneratorView),
-		ViewModelType = typeof(PointGeneratorOptionsViewModel))]
+		ViewModelType = typeof(DataGeneration.Views.MySqlPointGeneratorViewModel))]
     public class MySqlPointGenerator : DataGenerator<byte[]>
     {
         /// <summary>
@@ -82,10 +82,10 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
             }
             else
             {
-                var curX = Random.Next(_geometryOptions.MinX, _geometryOptions.MaxX);
+                var curX = (short)Random.Next(_geometryOptions.MinX, _geometryOptions.MaxX);
                 x = (double)CreateDoubleOutOfRange(curX, _geometryOptions.MaxX, _geometryOptions.MinX);
 
-                var curY = Random.Next(_geometryOptions.MinY, _geometryOptions.MaxY);
+                var curY = (short)Random.Next(_geometryOptions.MinY, _geometryOptions.MaxY);
                 y = (double)CreateDoubleOutOfRange(curY, _geometryOptions.MaxY, _geometryOptions.MinY);
             }
             

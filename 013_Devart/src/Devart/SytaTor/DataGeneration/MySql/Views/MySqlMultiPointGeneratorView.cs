@@ -65,16 +65,16 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			this.ClearBindings();
 			// Limits are set before binding so a model value is not clamped by the designer range
 			// of -99 to 99.
-			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)model.GetMinTotalXCoord();
-			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)model.GetMaxTotalXCoord();
+			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)model.MinAllowedX;
+			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)model.MaxAllowedX;
 
-			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)model.GetMinTotalYCoord();
-			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)model.GetMaxTotalYCoord();
+			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)model.MinAllowedY;
+			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)model.MaxAllowedY;
 
 			// Both point editors share the same range, so the min editor can exceed the max
 			// editor; the editors do not enforce MinPointCount <= MaxPointCount.
-			seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)model.GetMinTotalPointCount();
-			seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)model.GetMaxTotalPointCount();
+			seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)model.MinAllowedPointCount;
+			seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)model.MaxAllowedPointCount;
 
 			// OnPropertyChanged writes each spin change to the model at once rather than on focus
 			// loss.

@@ -1,0 +1,18 @@
+namespace Devart.SytaTor.MySql
+{
+	/// <summary>
+	/// Label texts of the MySQL geometry generators' option views.
+	/// </summary>
+	public static class MySqlDataGeneratorRes
+	{
+		public static string MySqlPointGeneratorView_lbMin_Text => "Min";
+		public static string MySqlPointGeneratorView_lbMax_Text => "Max";
+		public static string MySqlPointGeneratorView_lbX_Text => "X:";
+		public static string MySqlPointGeneratorView_lbY_Text => "Y:";
+		public static string MySqlMultiPointGeneratorView_lbMin_Text => "Min";
+		public static string MySqlMultiPointGeneratorView_lbMax_Text => "Max";
+		public static string MySqlMultiPointGeneratorView_lbX_Text => "X:";
+		public static string MySqlMultiPointGeneratorView_lbY_Text => "Y:";
+		public static string MySqlMultiPointGeneratorView_lbPoint_Text => "Points:";
+	}
+}
