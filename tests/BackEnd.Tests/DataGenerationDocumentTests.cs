@@ -8,7 +8,10 @@ using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common.Document;
 using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql.Generators;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using DevExpress.XtraEditors;
 using Devart.SytaTor.DataGeneration.Serialization;
 using Devart.SytaTor.DataGeneration.Views;
 using Xunit;
@@ -139,6 +142,59 @@ namespace BackEnd.Tests
 				finally
 				{
 					projectWindow.Close();
+				}
+			}
+		}
+
+		private static SpinEdit Spin (Control view, string name)
+		{
+			return (SpinEdit)view.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The option page a generator names, bound to its view model over the options, in a window.
+		/// </summary>
+		private static Control OptionView (Type generatorType, IGeneratorOptions options, Form window)
+		{
+			DgOptionViewAttribute optionView = generatorType.GetCustomAttribute<DgOptionViewAttribute>();
+			Control view = (Control)Activator.CreateInstance(optionView.ViewType);
+			((IGeneratorOptionsView)view).ViewModel = (GeneratorOptionsViewModel)Activator.CreateInstance(optionView.ViewModelType, options);
+			window.Controls.Add(view);
+			window.Show();
+			((IGeneratorOptionsView)view).OnReady();
+			Application.DoEvents();
+			return view;
+		}
+
+		[Fact]
+		public void GeometryOptionViewsEditTheirGeneratorsOptions ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				MySqlMultiPointGeneratorOptions options = new MySqlMultiPointGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiPointGenerator), options, window);
+					Assert.Equal(new decimal[] { -90, 90, 2, 10 }, new[] { Spin(view, "seMinX").Value, Spin(view, "seMaxX").Value, Spin(view, "seMinPoint").Value, Spin(view, "seMaxPoint").Value });
+					Assert.Equal("Points:", view.Controls.Find("lbPoint", true).Single().Text);
+
+					Spin(view, "seMaxX").Value = 45;
+					Spin(view, "seMaxPoint").Value = 5;
+					Assert.Equal(45, options.MaxX);
+					Assert.Equal(5, options.MaxPointCount);
+					// The editors keep to the allowed ranges.
+					Spin(view, "seMinY").Value = -500;
+					Assert.Equal(-90, options.MinY);
+				}
+
+				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlPointGenerator), point, window);
+					Assert.Equal(90m, Spin(view, "seMaxY").Value);
+					Spin(view, "seMinX").Value = 7;
+					Assert.Equal(7, point.MinX);
 				}
 			}
 		}
