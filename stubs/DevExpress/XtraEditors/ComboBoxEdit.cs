@@ -1,0 +1,71 @@
+// Stand-in for DevExpress.XtraEditors.ComboBoxEdit (DevExpress WinForms is not served): a ComboBox over
+// Properties.Items; EditValue is the selected item (or the typed text when typing is allowed).
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	public class ComboBoxEdit : BaseEdit
+	{
+		private readonly RepositoryItemComboBox properties = new RepositoryItemComboBox();
+
+		public ComboBoxEdit()
+		{
+			ComboBox.DropDown += (sender, e) => FillItems();
+			ComboBox.SelectedIndexChanged += (sender, e) =>
+			{
+				if (ComboBox.SelectedIndex >= 0)
+					base.EditValue = ComboBox.SelectedItem;
+			};
+			ComboBox.TextChanged += (sender, e) =>
+			{
+				if (properties.TextEditStyle == TextEditStyles.Standard && ComboBox.SelectedIndex < 0)
+					base.EditValue = ComboBox.Text;
+			};
+		}
+
+		public ComboBox ComboBox => (ComboBox)InnerControl;
+
+		protected override Control CreateInnerControl() => new ComboBox();
+
+		public new RepositoryItemComboBox Properties => properties;
+
+		protected override RepositoryItem PropertiesCore => properties;
+
+		public int SelectedIndex
+		{
+			get { FillItems(); return ComboBox.SelectedIndex; }
+			set { FillItems(); ComboBox.SelectedIndex = value; }
+		}
+
+		public override object EditValue
+		{
+			get { return base.EditValue; }
+			set
+			{
+				FillItems();
+				int index = value == null ? -1 : ComboBox.Items.IndexOf(value);
+				if (index >= 0)
+					ComboBox.SelectedIndex = index;
+				else
+					ComboBox.Text = Convert.ToString(value);
+				base.EditValue = value;
+			}
+		}
+
+		/// <summary>
+		/// Shows Properties.Items, which callers fill after the editor is made.
+		/// </summary>
+		private void FillItems()
+		{
+			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+			if (ComboBox.Items.Count == properties.Items.Count)
+				return;
+			ComboBox.Items.Clear();
+			foreach (object item in properties.Items)
+				ComboBox.Items.Add(item);
+		}
+	}
+}
