@@ -200,6 +200,46 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TheConstantViewGivesTheEditorOfTheColumnsType ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
+				Func<DgColumnType, Form, ConstantGeneratorView> open = (type, window) =>
+				{
+					MySqlConstantGeneratorOptions options = new MySqlConstantGeneratorOptions(ServiceManager.Container, null);
+					options.Assign(new DgColumn("c", type), new DgSettings());
+					return (ConstantGeneratorView)OptionView(typeof(MySqlConstantGenerator), options, window);
+				};
+				using (Form window = new Form())
+				{
+					ConstantGeneratorView view = open(new DgColumnType("TINYINT") { Unsigned = true }, window);
+					SpinEdit spin = Assert.IsType<SpinEdit>(view.Editor);
+					Assert.Equal(new decimal[] { 0, 255 }, new[] { spin.Properties.MinValue, spin.Properties.MaxValue });
+					Assert.Equal(0m, spin.Value);
+					spin.Value = 300;
+					Assert.Equal(255m, ((MySqlConstantGeneratorOptions)view.ViewModel.Options).UserDefinedConstant);
+				}
+				using (Form window = new Form())
+				{
+					SpinEdit spin = Assert.IsType<SpinEdit>(open(new DgColumnType("DECIMAL", precision: 5, scale: 2), window).Editor);
+					Assert.Equal(new decimal[] { 0.01m, 999.99m }, new[] { spin.Properties.Increment, spin.Properties.MaxValue });
+					Assert.Equal("###.##", spin.Properties.EditMask);
+				}
+				using (Form window = new Form())
+				{
+					ComboBoxEdit combo = Assert.IsType<ComboBoxEdit>(open(new DgColumnType("BOOL"), window).Editor);
+					Assert.Equal(new object[] { true, false }, combo.Properties.Items);
+					combo.SelectedIndex = 0;
+					Assert.Equal(true, combo.EditValue);
+				}
+				using (Form window = new Form())
+					Assert.IsType<Devart.Windows.Forms.XtraEditors.DDateEdit>(open(new DgColumnType("DATE"), window).Editor);
+			}
+		}
+
+		[Fact]
 		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
 		{
 			ShellHost.Run run = ShellHost.Start("Std");

@@ -235,5 +235,31 @@ namespace BackEnd.Tests
 			Assert.Equal("POINT(1 -5)", formatter.Format(new MySqlPointGenerator(new MySqlPointGeneratorOptions { MinX = 1, MaxX = 1, MinY = -5, MaxY = -5 }).Next(new DgContext())));
 			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
 		}
+			[Fact]
+		public void ConstantsDefaultByTheColumnType ()
+		{
+			Func<DgColumnType, object> first = type =>
+			{
+				MySqlConstantGeneratorOptions options = new MySqlConstantGeneratorOptions(Container(), null);
+				options.Assign(new DgColumn("c", type), NoNulls);
+				return new MySqlConstantGenerator(options).Next(new DgContext());
+			};
+			Assert.Equal(0, first(new DgColumnType("INT")));
+			Assert.Equal(2000, first(new DgColumnType("YEAR")));
+			Assert.Equal((short)0, first(new DgColumnType("BOOL")));
+			Assert.Equal("a", first(new DgColumnType("VARCHAR", 10)));
+			Assert.Equal(new byte[] { (byte)'0' }, first(new DgColumnType("BLOB")));
+			Assert.Equal("POINT(1 1)", first(new DgColumnType("GEOMETRY")));
+			Assert.Equal("M", first(new DgColumnType("ENUM") { NativeType = Devart.SytaTor.DbObjects.MySql.MySqlColumnType.Parse("enum('M','F')") }));
+
+			// A chosen constant fills every row; a unique column has room for one.
+			MySqlConstantGeneratorOptions given = new MySqlConstantGeneratorOptions(Container(), null) { UserDefinedConstant = "new" };
+			given.Assign(new DgColumn("status", new DgColumnType("VARCHAR", 10)), NoNulls);
+			Assert.All(Take(new MySqlConstantGenerator(given), 20), v => Assert.Equal("new", v));
+			given.IsUnique = true;
+			MySqlConstantGenerator unique = new MySqlConstantGenerator(given);
+			Assert.Equal("new", unique.Next(new DgContext()));
+			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+		}
 	}
 }

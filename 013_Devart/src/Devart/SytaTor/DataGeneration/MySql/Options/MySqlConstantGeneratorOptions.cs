@@ -13,7 +13,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 		public MySqlConstantGeneratorOptions()
 		{
 		}
-		public MySqlConstantGeneratorOptions(Shell.IIocContainer container, DgColumn column)
+		public MySqlConstantGeneratorOptions(IIocContainer container, DgColumn column)
 			: base(container, column)
 		{
 		}
@@ -25,7 +25,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 		{
 			if (this.ColumnType == null)
 				return string.Empty;
-			var typeHelper = (MySqlColumnTypeHelper)this.Container.Resolve<IDgColumnTypeHelper>();
+			var typeHelper = (MySqlDgColumnTypeHelper)this.Container.Resolve<IDgColumnTypeHelper>();
 			// The order matters: BOOL and YEAR are checked before the integer test, TIME before
 			// the general date-time test, and offsets before plain date-times.
 			if (String.Equals(ColumnType.Name, "BOOL", StringComparison.OrdinalIgnoreCase))
