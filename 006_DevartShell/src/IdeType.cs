@@ -13,6 +13,10 @@ namespace Devart.Shell
 		/// </summary>
 		Normal = Standalone,
 		VisualStudio = VsPackage,
+		/// <summary>
+		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
+		/// </summary>
+		DevartStudio = Standalone,
 		SSMS = Ssms
 	}
 }
