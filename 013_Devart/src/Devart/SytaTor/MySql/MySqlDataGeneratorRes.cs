@@ -14,5 +14,10 @@ namespace Devart.SytaTor.MySql
 		public static string MySqlMultiPointGeneratorView_lbX_Text => "X:";
 		public static string MySqlMultiPointGeneratorView_lbY_Text => "Y:";
 		public static string MySqlMultiPointGeneratorView_lbPoint_Text => "Points:";
+		public static string MySqlLineStringGeneratorView_lbMin_Text => "Min";
+		public static string MySqlLineStringGeneratorView_lbMax_Text => "Max";
+		public static string MySqlLineStringGeneratorView_lbX_Text => "X:";
+		public static string MySqlLineStringGeneratorView_lbY_Text => "Y:";
+		public static string MySqlLineStringGeneratorView_lbPoint_Text => "Points:";
 	}
 }

@@ -7,6 +7,7 @@ using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.GeneralGenerator;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Randomizers;
 using Devart.SytaTor.MySql;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Generators
@@ -28,9 +29,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
 	[Guid("e1f269fa-471f-4662-a919-d919f664f54a")]
 	[DgGeneratedType("linestring")]
 	[DgOptionsType(typeof(MySqlLineStringGeneratorOptions))]
-	[DgPreviewFormatter(typeof(LineToStringFormatter))]
+	[DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
 	[DgOptionView(typeof(Views.MySqlLineStringGeneratorView),
-		ViewModelType = typeof(LineStringGeneratorOptionsViewModel))]
+		ViewModelType = typeof(DataGeneration.Views.MySqlLineStringGeneratorViewModel))]
 	public class MySqlLineStringGenerator : DataGenerator<byte[]>
 	{
 		#region Constructors
@@ -120,13 +121,13 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
 			// Происходит некоторая проблема с получением аргументов для Random.Next, возвращаемых дробных значений внутри цикла, если метод вызывается с Options.MinX(например, -4 и Options.MaxX = 4).
 			// Для устичения этой проблемы данный фрагмент кода был добавлен.
 			double x;
-			var curX = Random.Next(_options.MinX, _options.MaxX);
+			var curX = (short)Random.Next(_options.MinX, _options.MaxX);
 			x = (double)CreateDoubleOutOfRange(curX, _options.MaxX, _options.MinX);
 			result.AddRange(BitConverter.GetBytes(x));
 
 			// Аналогично для Y координаты.
 			double y;
-			var curY = Random.Next(_options.MinY, _options.MaxY);
+			var curY = (short)Random.Next(_options.MinY, _options.MaxY);
 			y = (double)CreateDoubleOutOfRange(curY, _options.MaxY, _options.MinY);
 			result.AddRange(BitConverter.GetBytes(y));
 

@@ -1,11 +1,11 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.SytaTor.DataGeneration.Interfaces;
-using Devart.SytaTor.DataGeneration.MySql.ViewModels;
+using Devart.SytaTor.DataGeneration.Views;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Views
 {
-    public partial class MySqlLineStringGeneratorView : Shell.Controls.ScalableControl, IGeneratorOptionsView
+    public partial class MySqlLineStringGeneratorView : Devart.Shell.Controls.ScalableControl, IGeneratorOptionsView
     {
         private DataGeneration.Views.GeneratorOptionsViewModel viewModel;
 
@@ -26,18 +26,18 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
         {
             // The cast throws if ViewModel is not a MySqlLineStringOptionsViewModel, so OnReady
             // must only run after that model is assigned.
-            MySqlLineStringOptionsViewModel lineVM = (MySqlLineStringOptionsViewModel)(object)ViewModel;
+            MySqlLineStringGeneratorViewModel lineVM = (MySqlLineStringGeneratorViewModel)ViewModel;
             RefreshBinding();
             
             // Limits come from the view model and replace the designer's fixed ranges; they are
             // set before binding so a bound value is not clamped to the old range. Min and Max
             // editors of each axis share the same limits.
-            seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)lineVM.MinMinX;
-            seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)lineVM.MaxMinX;
-            seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)lineVM.MinMinY;
-            seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)lineVM.MaxMinY;
-            seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)lineVM.MinMinPoint;
-            seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)lineVM.MaxMinPoint;
+            seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)lineVM.MinAllowedX;
+            seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)lineVM.MaxAllowedX;
+            seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)lineVM.MinAllowedY;
+            seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)lineVM.MaxAllowedY;
+            seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)lineVM.MinAllowedPointCount;
+            seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)lineVM.MaxAllowedPointCount;
 
             // OnPropertyChanged pushes each spin change to the view model at once, not only when
             // focus leaves the editor.
