@@ -188,6 +188,16 @@ namespace BackEnd.Tests
 					Assert.Equal(-90, options.MinY);
 				}
 
+				MySqlLineStringGeneratorOptions line = new MySqlLineStringGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlLineStringGenerator), line, window);
+					Assert.Equal(new decimal[] { 2, 10 }, new[] { Spin(view, "seMinPoint").Value, Spin(view, "seMaxPoint").Value });
+					Assert.Equal("Points:", view.Controls.Find("lbPoint", true).Single().Text);
+					Spin(view, "seMinPoint").Value = 4;
+					Assert.Equal(4, line.MinPointCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

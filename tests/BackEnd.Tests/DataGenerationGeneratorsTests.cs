@@ -261,5 +261,27 @@ namespace BackEnd.Tests
 			Assert.Equal("new", unique.Next(new DgContext()));
 			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
 		}
+			[Fact]
+		public void LineStringsHaveTheirPointCountsAndRanges ()
+		{
+			MySqlLineStringGeneratorOptions options = new MySqlLineStringGeneratorOptions(Container(), null);
+			options.Assign(new DgColumn("path", new DgColumnType("LINESTRING")), NoNulls);
+			options.MinX = options.MinY = 0;
+			options.MaxX = options.MaxY = 3;
+			options.MinPointCount = 3;
+			options.MaxPointCount = 5;
+			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
+			Assert.All(Take(new MySqlLineStringGenerator(options), 100).Cast<byte[]>(), wkb =>
+			{
+				// Byte order, type 2 (linestring), the count, then X and Y of each point.
+				Assert.Equal(2, BitConverter.ToInt32(wkb, 1));
+				int count = BitConverter.ToInt32(wkb, 5);
+				Assert.InRange(count, 3, 4);
+				Assert.Equal(9 + count * 16, wkb.Length);
+				for (int i = 0; i < count * 2; i++)
+					Assert.InRange(BitConverter.ToDouble(wkb, 9 + i * 8), 0, 3);
+				Assert.StartsWith("LINESTRING(", (string)formatter.Format(wkb));
+			});
+		}
 	}
 }
