@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Common.Document;
+using Devart.SytaTor.DataGeneration;
+using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.MySql.Generators;
+using Devart.SytaTor.DataGeneration.MySql.Options;
+using DevExpress.XtraEditors;
+using Devart.SytaTor.DataGeneration.Serialization;
+using Devart.SytaTor.DataGeneration.Views;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The data generator's module and .dgen document behind the licence check: the document factory the program
+	/// exports opens a project file, the New Data Generation command opens a project window (under the X display).
+	/// </summary>
+	public class DataGenerationDocumentTests : IDisposable
+	{
+		private readonly string directory = Path.Combine(Path.GetTempPath(), "dgen-" + Guid.NewGuid().ToString("N"));
+
+		public DataGenerationDocumentTests ()
+		{
+			Directory.CreateDirectory(directory);
+		}
+
+		public void Dispose ()
+		{
+			Directory.Delete(directory, true);
+		}
+
+		private string Project ()
+		{
+			DgDocument document = new DgDocument { Connection = "Server=127.0.0.1;User Id=root", Database = "shop" };
+			document.Tables.Add(new DgDocumentTable
+			{
+				Name = "orders",
+				RowCount = 250,
+				Columns = new List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "id", DataType = "int", Checked = false },
+					new DgDocumentColumn { Name = "amount", DataType = "tinyint", Options = new MySqlTinyIntegerGeneratorOptions { MinValue = 1, MaxValue = 9 } }
+				}
+			});
+			document.Tables.Add(new DgDocumentTable { Name = "customers", RowCount = 40, Checked = false });
+			string fileName = Path.Combine(directory, "shop.dgen");
+			document.Save(fileName);
+			return fileName;
+		}
+
+		private static IDocumentFactory Factory (ShellHost.Run run)
+		{
+			Type type = run.Shell.ExportedTypes.Single(t => typeof(IDocumentFactory).IsAssignableFrom(t)
+				&& t.GetCustomAttributes<DocumentFactoryExtensionAttribute>().Any(e => e.Extension == "dgen"));
+			Assert.Equal("DataGenerator", type.GetCustomAttribute<DocumentFactoryAttribute>().Feature);
+			return (IDocumentFactory)Activator.CreateInstance(type, true);
+		}
+
+		[Fact]
+		public void DgenFilesOpenThroughTheExportedFactory ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IDocumentFactory factory = Factory(run);
+				string fileName = Project();
+				Assert.Equal(typeof(DataGenerationDocument), factory.GetDocumentType(fileName.ToUpperInvariant()));
+				Assert.Null(factory.GetDocumentType("notes.txt"));
+
+				DataGenerationDocument document = (DataGenerationDocument)factory.CreateDocument(fileName, new DocumentData());
+				Assert.True(document.IsNew);
+				document.Load(fileName);
+				Assert.Equal("MySql", document.ProviderId);
+				Assert.Equal("shop.dgen", document.Name);
+				Assert.False(document.IsNew);
+				Assert.Equal(new[] { "orders", "customers" }, document.Project.Tables.Select(t => t.Name));
+				Assert.Equal(9, Assert.IsType<MySqlTinyIntegerGeneratorOptions>(document.Project.Tables[0].Columns[1].Options).MaxValue);
+
+				// A file that is no project leaves the document as it was.
+				string other = Path.Combine(directory, "other.dgen");
+				File.WriteAllText(other, "<Other />");
+				Assert.Throws<InvalidDataException>(() => document.Load(other));
+				Assert.Equal(fileName, document.Moniker);
+			}
+		}
+
+		[Fact]
+		public void NewDataGenerationOpensAProjectWindowAndTheDesignViewEditsTheProject ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ICommand command = ServiceManager.Commands.FindCommand(DgModule.NewDataGenerationCommand, DgModule.CommandGroup);
+				Assert.NotNull(command);
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, "Server=127.0.0.1"));
+				Form window = Application.OpenForms.Cast<Form>().Single(f => f.Tag is DataGenerationDocument);
+				try
+				{
+					DataGenerationDocument created = (DataGenerationDocument)window.Tag;
+					Assert.Equal("Data Generation1.dgen", window.Text);
+					Assert.Equal("Server=127.0.0.1", created.Project.Connection);
+					Assert.True(created.IsNew);
+					Assert.Empty(window.Controls.OfType<DataGenerationProjectView>().Single().Tables.Items);
+				}
+				finally
+				{
+					window.Close();
+				}
+
+				DataGenerationDocument document = (DataGenerationDocument)Factory(run).CreateDocument(null, new DocumentData());
+				document.Load(Project());
+				Form projectWindow = DgModule.ShowDocument(document);
+				try
+				{
+					DataGenerationProjectView view = projectWindow.Controls.OfType<DataGenerationProjectView>().Single();
+					Assert.Equal(new[] { "orders 250 True", "customers 40 False" }, view.Tables.Items.Cast<ListViewItem>()
+						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
+					Assert.Equal(new[] { "id int False", "amount tinyint True" }, view.Columns.Items.Cast<ListViewItem>()
+						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
+					Assert.Equal("MySqlTinyIntegerGeneratorOptions", view.Columns.Items[1].SubItems[2].Text);
+
+					// Checking a table in the view puts it into the project and marks the document changed.
+					Assert.False(document.Modified);
+					view.Tables.Items[1].Checked = true;
+					Assert.True(document.Project.Tables[1].Checked);
+					Assert.True(document.Modified);
+					view.Tables.Items[1].Selected = true;
+					Assert.Empty(view.Columns.Items);
+
+					string saved = Path.Combine(directory, "saved.dgen");
+					document.Save(saved);
+					Assert.False(document.Modified);
+					Assert.True(DgDocument.Load(saved).Tables[1].Checked);
+				}
+				finally
+				{
+					projectWindow.Close();
+				}
+			}
+		}
+
+		private static SpinEdit Spin (Control view, string name)
+		{
+			return (SpinEdit)view.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The option page a generator names, bound to its view model over the options, in a window.
+		/// </summary>
+		private static Control OptionView (Type generatorType, IGeneratorOptions options, Form window)
+		{
+			DgOptionViewAttribute optionView = generatorType.GetCustomAttribute<DgOptionViewAttribute>();
+			Control view = (Control)Activator.CreateInstance(optionView.ViewType);
+			((IGeneratorOptionsView)view).ViewModel = (GeneratorOptionsViewModel)Activator.CreateInstance(optionView.ViewModelType, options);
+			window.Controls.Add(view);
+			window.Show();
+			((IGeneratorOptionsView)view).OnReady();
+			Application.DoEvents();
+			return view;
+		}
+
+		[Fact]
+		public void GeometryOptionViewsEditTheirGeneratorsOptions ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				MySqlMultiPointGeneratorOptions options = new MySqlMultiPointGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiPointGenerator), options, window);
+					Assert.Equal(new decimal[] { -90, 90, 2, 10 }, new[] { Spin(view, "seMinX").Value, Spin(view, "seMaxX").Value, Spin(view, "seMinPoint").Value, Spin(view, "seMaxPoint").Value });
+					Assert.Equal("Points:", view.Controls.Find("lbPoint", true).Single().Text);
+
+					Spin(view, "seMaxX").Value = 45;
+					Spin(view, "seMaxPoint").Value = 5;
+					Assert.Equal(45, options.MaxX);
+					Assert.Equal(5, options.MaxPointCount);
+					// The editors keep to the allowed ranges.
+					Spin(view, "seMinY").Value = -500;
+					Assert.Equal(-90, options.MinY);
+				}
+
+				MySqlLineStringGeneratorOptions line = new MySqlLineStringGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlLineStringGenerator), line, window);
+					Assert.Equal(new decimal[] { 2, 10 }, new[] { Spin(view, "seMinPoint").Value, Spin(view, "seMaxPoint").Value });
+					Assert.Equal("Points:", view.Controls.Find("lbPoint", true).Single().Text);
+					Spin(view, "seMinPoint").Value = 4;
+					Assert.Equal(4, line.MinPointCount);
+				}
+
+				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlPointGenerator), point, window);
+					Assert.Equal(90m, Spin(view, "seMaxY").Value);
+					Spin(view, "seMinX").Value = 7;
+					Assert.Equal(7, point.MinX);
+				}
+			}
+		}
+
+		[Fact]
+		public void TheConstantViewGivesTheEditorOfTheColumnsType ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
+				Func<DgColumnType, Form, ConstantGeneratorView> open = (type, window) =>
+				{
+					MySqlConstantGeneratorOptions options = new MySqlConstantGeneratorOptions(ServiceManager.Container, null);
+					options.Assign(new DgColumn("c", type), new DgSettings());
+					return (ConstantGeneratorView)OptionView(typeof(MySqlConstantGenerator), options, window);
+				};
+				using (Form window = new Form())
+				{
+					ConstantGeneratorView view = open(new DgColumnType("TINYINT") { Unsigned = true }, window);
+					SpinEdit spin = Assert.IsType<SpinEdit>(view.Editor);
+					Assert.Equal(new decimal[] { 0, 255 }, new[] { spin.Properties.MinValue, spin.Properties.MaxValue });
+					Assert.Equal(0m, spin.Value);
+					spin.Value = 300;
+					Assert.Equal(255m, ((MySqlConstantGeneratorOptions)view.ViewModel.Options).UserDefinedConstant);
+				}
+				using (Form window = new Form())
+				{
+					SpinEdit spin = Assert.IsType<SpinEdit>(open(new DgColumnType("DECIMAL", precision: 5, scale: 2), window).Editor);
+					Assert.Equal(new decimal[] { 0.01m, 999.99m }, new[] { spin.Properties.Increment, spin.Properties.MaxValue });
+					Assert.Equal("###.##", spin.Properties.EditMask);
+				}
+				using (Form window = new Form())
+				{
+					ComboBoxEdit combo = Assert.IsType<ComboBoxEdit>(open(new DgColumnType("BOOL"), window).Editor);
+					Assert.Equal(new object[] { true, false }, combo.Properties.Items);
+					combo.SelectedIndex = 0;
+					Assert.Equal(true, combo.EditValue);
+				}
+				using (Form window = new Form())
+					Assert.IsType<Devart.Windows.Forms.XtraEditors.DDateEdit>(open(new DgColumnType("DATE"), window).Editor);
+			}
+		}
+
+		[Fact]
+		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
+		{
+			ShellHost.Run run = ShellHost.Start("Std");
+			using (run.Shell)
+				Assert.Null(ServiceManager.Commands.FindCommand(DgModule.NewDataGenerationCommand, DgModule.CommandGroup));
+		}
+	}
+}
