@@ -164,6 +164,8 @@ namespace Devart.Shell
 				module.RegisterServices(integration);
 			foreach (IModuleBase module in modules.OfType<IModuleBase>())
 				module.Attach(integration);
+			foreach (IModule module in modules.OfType<IModule>())
+				module.Attach();
 			foreach (IModuleCommands module in modules.OfType<IModuleCommands>())
 				module.RegisterCommands(integration);
 			container.RegisterInstance<Core.Interfaces.Services.Command.ICommandService>(new Core.Interfaces.Services.Command.CommandService(integration, modules.OfType<Core.Interfaces.Services.Command.ICommandTarget>()));
@@ -236,11 +238,19 @@ namespace Devart.Shell
 
 		public void Dispose ()
 		{
+			ModulesUnloading?.Invoke();
 			foreach (IModuleBase module in modules.OfType<IModuleBase>())
+				module.Detach();
+			foreach (IModule module in modules.OfType<IModule>())
 				module.Detach();
 			modules.Clear();
 			if (ServiceManager.Shell == this)
 				ServiceManager.Shell = null;
 		}
+
+		/// <summary>
+		/// Raised when the shell closes, before its modules are detached.
+		/// </summary>
+		public event Action ModulesUnloading;
 	}
 }

@@ -18,5 +18,10 @@ namespace Devart.Shell
 		string GetConfigurationSetting(string name);
 
 		string GetDirectory(ShellDirectoryType directoryType);
+
+		/// <summary>
+		/// Raised when the shell closes, before its modules are detached.
+		/// </summary>
+		event System.Action ModulesUnloading;
 	}
 }

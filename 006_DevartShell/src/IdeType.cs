@@ -17,6 +17,16 @@ namespace Devart.Shell
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>
 		DevartStudio = Standalone,
-		SSMS = Ssms
+		SSMS = Ssms,
+		/// <summary>
+		/// The studio's own window, as the listeners name it: the same as Standalone.
+		/// </summary>
+		FullShell = Standalone,
+		/// <summary>
+		/// Integrated into another program's shell: option pages of their own are not shown there.
+		/// </summary>
+		ShellIntegrated,
+		VisualStudio2012,
+		VisualStudio2013
 	}
 }

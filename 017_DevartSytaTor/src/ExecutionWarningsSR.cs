@@ -70,5 +70,80 @@ namespace Devart.SytaTor
 		{
 			get { return "Any category"; }
 		}
+
+		public static string CategoryColumnDisplayName
+		{
+			get { return "Category"; }
+		}
+
+		public static string CategoryColumnDescription
+		{
+			get { return "The connection category the warnings apply to. Categories are set up in {0}."; }
+		}
+
+		public static string ExecutionNotificationsTextDocument
+		{
+			get { return "Document: {0}"; }
+		}
+
+		public static string ExecutionNotificationsTextDuration
+		{
+			get { return "Duration: {0}"; }
+		}
+
+		public static string ExecutionNotificationsTextTransaction
+		{
+			get { return "Open transactions: {0}"; }
+		}
+
+		public static string ExecutionTransactionCaption
+		{
+			get { return "Transaction is still open"; }
+		}
+
+		public static string ExecutionWarningsOptionsBranch
+		{
+			get { return "Execution Warnings"; }
+		}
+
+		public static string ExecutionWarningsOptionsDescription
+		{
+			get { return "Warnings shown before a script that changes all rows runs"; }
+		}
+
+		public static string NotificationsOptionsPage
+		{
+			get { return "Notifications"; }
+		}
+
+		public static string UserSettings_NotificationsCaption
+		{
+			get { return "Notifications"; }
+		}
+
+		public static string UserSettings_NotificationsDescription
+		{
+			get { return "Notifications shown after a query runs"; }
+		}
+
+		public static string NotificationsEnable
+		{
+			get { return "Notify when a query execution ends"; }
+		}
+
+		public static string NotificationsMinTime
+		{
+			get { return "Only for queries running at least (seconds):"; }
+		}
+
+		public static string NotificationsDuration
+		{
+			get { return "Hide the notification after (seconds):"; }
+		}
+
+		public static string NotificationsTransactionReminder
+		{
+			get { return "Remind of transactions left open"; }
+		}
 	}
 }

@@ -24,5 +24,10 @@ namespace Devart.SytaTor
 		/// Null when the run left no connection (it failed to connect).
 		/// </summary>
 		public IDbConnection Connection { get; set; }
+
+		/// <summary>
+		/// The document's connection: its provider picks the container of the services the listeners use.
+		/// </summary>
+		public IDataConnectionSupport ConnectionSupport { get; set; }
 	}
 }

@@ -189,6 +189,12 @@ namespace BackEnd.Tests
 
 			public System.Globalization.CultureInfo Culture => shell.Culture;
 
+			public event Action ModulesUnloading
+			{
+				add { shell.ModulesUnloading += value; }
+				remove { shell.ModulesUnloading -= value; }
+			}
+
 			public string GetConfigurationSetting (string name)
 			{
 				return name == "AiAssistantServiceUrl" ? serviceUrl : shell.GetConfigurationSetting(name);

@@ -37,6 +37,13 @@ namespace BackEnd.Tests
 			public event PropertyChangedEventHandler DocumentPropertyChanged;
 
 			public event DocumentEventHandler DocumentClosed;
+
+			public IDocument ActiveDocument { get; set; }
+
+			public IDocument FindDocument (string moniker)
+			{
+				return null;
+			}
 		}
 
 		private sealed class BlankImages : IImageRepository

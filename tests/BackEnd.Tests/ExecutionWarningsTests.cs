@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common.Category;
+using Devart.Shell.UI.Forms.Options;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.ExecutionListener;
 using Devart.SytaTor.ExecutionListener.Interfaces;
 using Xunit;
@@ -20,8 +23,16 @@ namespace BackEnd.Tests
 	{
 		private static readonly Guid MySqlRulesProvider = new Guid("59F90733-4D68-4FDF-82A7-F0FCBF5460AA");
 
+		/// <summary>
+		/// The studio's services the listeners use (messages, connection categories, notifications) are there before the
+		/// shell loads its modules, as in the studio shell.
+		/// </summary>
 		private sealed class WarningsShell : Shell2.MainShell
 		{
+			public readonly RecordingMessages Messages = new RecordingMessages();
+			public readonly Categories Categories = new Categories();
+			public readonly Notifications Notifications = new Notifications();
+
 			public WarningsShell ()
 				: base(new ShellInitParameters(new Product.ProductInfo()))
 			{
@@ -33,7 +44,24 @@ namespace BackEnd.Tests
 				featuresContainer.AddFeature("ExecutionListener");
 				featuresContainer.AddFeature("ExecutionWarnings");
 				featuresContainer.AddFeature("ExecutionWarningsIgnoreCodeFragments");
+				featuresContainer.AddFeature("NotificationsOptionsPage");
 				featuresContainer.AddFeature("Autotest");
+				ServiceManager.Container.RegisterInstance<IMessageService>(Messages);
+				ServiceManager.Container.RegisterInstance<ICategoryService>(Categories);
+				ServiceManager.Container.RegisterInstance<INotificationService>(Notifications);
+			}
+		}
+
+		/// <summary>
+		/// Keeps the notifications shown.
+		/// </summary>
+		private sealed class Notifications : INotificationService
+		{
+			public readonly System.Collections.Concurrent.BlockingCollection<NotificationInfo> Shown = new System.Collections.Concurrent.BlockingCollection<NotificationInfo>();
+
+			public void ShowNotivication (NotificationInfo notification)
+			{
+				Shown.Add(notification);
 			}
 		}
 
@@ -84,7 +112,7 @@ namespace BackEnd.Tests
 		private static readonly ICategory Production = new Category(Guid.NewGuid(), "Production", CategoryShape.Circle, System.Drawing.Color.Red);
 
 		/// <summary>
-		/// Starts the shell, wires the listener service as the module does and adds a Production connection category (which
+		/// Starts the shell (which attaches the execution listener module) and adds a Production connection category (which
 		/// turns on every rule for it); returns the texts of the warnings shown for each script, null where none was.
 		/// </summary>
 		private static string[] Warnings (params string[] scripts)
@@ -93,26 +121,18 @@ namespace BackEnd.Tests
 			using (WarningsShell shell = new WarningsShell())
 			{
 				shell.Start();
-				RecordingMessages messages = new RecordingMessages();
-				Categories categories = new Categories();
-				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				ServiceManager.Container.RegisterInstance<ICategoryService>(categories);
-				using (ExecutionListenerService service = new ExecutionListenerService())
+				shell.Categories.Add(Production);
+				string[] result = new string[scripts.Length];
+				for (int i = 0; i < scripts.Length; i++)
 				{
-					service.RegistrateListener(ServiceManager.Container.Resolve<IExecutionWarningsManager>());
-					categories.Add(Production);
-					string[] result = new string[scripts.Length];
-					for (int i = 0; i < scripts.Length; i++)
-					{
-						messages.Texts.Clear();
-						BeforeScriptExecuteEventArgs args = new BeforeScriptExecuteEventArgs(scripts[i], MySqlRulesProvider, Production.Id);
-						ServiceManager.Events.GetEvent<BeforeScriptExecuteEvent>().Publish(args);
-						Assert.Equal(messages.Texts.Count > 0, args.CancelExecution);
-						result[i] = messages.Texts.Count > 0 ? messages.Texts[0] : null;
-					}
-					Environment.ExitCode = 0;
-					return result;
+					shell.Messages.Texts.Clear();
+					BeforeScriptExecuteEventArgs args = new BeforeScriptExecuteEventArgs(scripts[i], MySqlRulesProvider, Production.Id);
+					ServiceManager.Events.GetEvent<BeforeScriptExecuteEvent>().Publish(args);
+					Assert.Equal(shell.Messages.Texts.Count > 0, args.CancelExecution);
+					result[i] = shell.Messages.Texts.Count > 0 ? shell.Messages.Texts[0] : null;
 				}
+				Environment.ExitCode = 0;
+				return result;
 			}
 		}
 
@@ -201,6 +221,173 @@ namespace BackEnd.Tests
 					IExecutionWarningsOptions options = (IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions");
 					Assert.Equal(1234, options.MaxScriptSize);
 					Assert.Equal(new[] { rules[1] }, options.GetActiveDefinitions(MySqlRulesProvider, category).Select(rule => rule.Name));
+				}
+			}
+			finally
+			{
+				Environment.ExitCode = 0;
+				if (fileName != null)
+					System.IO.File.Delete(fileName);
+			}
+		}
+		[Fact]
+		public void LongRunShowsANotificationAfterItEnds ()
+		{
+			ShellHost.SetLicence("Ent");
+			using (WarningsShell shell = new WarningsShell())
+			{
+				shell.Start();
+				QueryExecutedEventArgs args = new QueryExecutedEventArgs
+				{
+					FileName = System.IO.Path.Combine("scripts", "a.sql"),
+					Status = ExecutionStatus.Disconnect,
+					Duration = TimeSpan.FromSeconds(3),
+					ConnectionSupport = new MySqlDataConnectionSupport("Server=127.0.0.1")
+				};
+				// Shorter than the ten seconds a run must last.
+				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(args);
+				Assert.Equal(0, shell.Notifications.Shown.Count);
+
+				args.Duration = new TimeSpan(0, 1, 2, 5);
+				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(args);
+				NotificationInfo notification = shell.Notifications.Shown.Single();
+				Assert.Equal("Disconnected", notification.Caption);
+				Assert.Equal("Document: a.sql" + Environment.NewLine + "Duration: 01:02:05", notification.Text);
+				Assert.Equal(7000, notification.AutoHideDelay);
+				Environment.ExitCode = 0;
+			}
+		}
+
+		[Fact]
+		public void OpenTransactionIsRemindedOfAfterARun ()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.SetLicence("Ent");
+			using (WarningsShell shell = new WarningsShell())
+			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
+			{
+				shell.Start();
+				connection.Open();
+				Execute(connection, "CREATE DATABASE IF NOT EXISTS backend_execl");
+				Execute(connection, "CREATE OR REPLACE TABLE backend_execl.t (id INT PRIMARY KEY) ENGINE=InnoDB");
+				Execute(connection, "START TRANSACTION");
+				Execute(connection, "INSERT INTO backend_execl.t VALUES (1)");
+				QueryExecutedEventArgs args = new QueryExecutedEventArgs
+				{
+					FileName = "b.sql",
+					QueryText = "INSERT INTO backend_execl.t VALUES (1)",
+					Status = ExecutionStatus.Succeed,
+					Duration = TimeSpan.FromSeconds(1),
+					Connection = connection.Connection,
+					ConnectionSupport = connection
+				};
+				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(args);
+				Assert.True(shell.Notifications.Shown.TryTake(out NotificationInfo notification, 20000));
+				Assert.Equal("Transaction is still open", notification.Caption);
+				Assert.Equal("Document: b.sql" + Environment.NewLine + "Open transactions: 1", notification.Text);
+
+				Execute(connection, "COMMIT");
+				// The server refreshes its INNODB_TRX view at most every tenth of a second.
+				System.Threading.Thread.Sleep(300);
+				IExecutionTransactionService transactions = ServiceManager.GetContainer(connection.Provider).Resolve<IExecutionTransactionService>();
+				Assert.Equal(0, transactions.GetOpenTransactionCount(connection.Connection, null, null));
+				Execute(connection, "DROP DATABASE backend_execl");
+				Environment.ExitCode = 0;
+			}
+		}
+
+		private static void Execute (MySqlDataConnectionSupport connection, string sql)
+		{
+			using (System.Data.IDbCommand command = connection.Connection.CreateCommand())
+			{
+				command.CommandText = sql;
+				command.ExecuteNonQuery();
+			}
+		}
+
+		[Fact]
+		public void ScriptSizeSetOnTheOptionPageIsSavedAndReadBack ()
+		{
+			string fileName = null;
+			try
+			{
+				ShellHost.SetLicence("Ent");
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					shell.Categories.Add(Production);
+					fileName = OptionStore.GetFileName("ExecutionWarningsOptions");
+					Type pageType = shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "ExecutionWarningsOptionsPage");
+					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
+					using (Form form = new Form { Width = 500, Height = 350 })
+					{
+						page.Dock = DockStyle.Fill;
+						form.Controls.Add(page);
+						form.Show();
+						page.LoadToControls();
+						Application.DoEvents();
+						DevExpress.XtraGrid.GridControl grid = (DevExpress.XtraGrid.GridControl)page.Controls.Find("gcWarnings", true).Single();
+						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+						// A row for "any category" and one for Production; a column for each MySQL rule.
+						Assert.Equal(2, grid.ListSource.Count);
+						Assert.Equal("Category", view.Columns["CategoryName"].Caption);
+						Assert.Contains(view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>(), c => c.FieldName == "MySqlDelete");
+						DevExpress.XtraEditors.SpinEdit size = (DevExpress.XtraEditors.SpinEdit)page.Controls.Find("udMaxScriptSize", true).Single();
+						size.Value = 2048;
+						Application.DoEvents();
+						page.ApplyChanges();
+					}
+					Assert.Equal(2048, ((IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions")).MaxScriptSize);
+				}
+
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					Assert.Equal(2048, ((IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions")).MaxScriptSize);
+				}
+			}
+			finally
+			{
+				Environment.ExitCode = 0;
+				if (fileName != null)
+					System.IO.File.Delete(fileName);
+			}
+		}
+
+		[Fact]
+		public void NotificationsPageTurnsTheTransactionReminderOff ()
+		{
+			string fileName = null;
+			try
+			{
+				ShellHost.SetLicence("Ent");
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					fileName = OptionStore.GetFileName("ExecutionNotificationsOptions");
+					Type pageType = shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "Notifications" && t.GetCustomAttribute<OptionPageAttribute>().Feature == "NotificationsOptionsPage");
+					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
+					using (Form form = new Form())
+					{
+						page.Dock = DockStyle.Fill;
+						form.Controls.Add(page);
+						form.Show();
+						page.LoadToControls();
+						Application.DoEvents();
+						Devart.Windows.Forms.XtraEditors.DCheckEdit reminder = (Devart.Windows.Forms.XtraEditors.DCheckEdit)page.Controls.Find("chkEnableTransactionReminder", true).Single();
+						Assert.True(reminder.Checked);
+						reminder.Checked = false;
+						page.ApplyChanges();
+					}
+				}
+
+				using (WarningsShell shell = new WarningsShell())
+				{
+					shell.Start();
+					Assert.False(ServiceManager.Options.GetValue<bool>("ExecutionNotificationsOptions", "EnableTransactionReminder"));
+					Assert.True(ServiceManager.Options.GetValue<bool>("ExecutionNotificationsOptions", "EnableNotifications"));
 				}
 			}
 			finally

@@ -17,6 +17,9 @@ namespace DevExpress.XtraEditors
 
 		public ToolTipController ToolTipController { get; set; }
 
+		/// <summary>The control whose look this one takes (a layout control); kept, not applied.</summary>
+		public object StyleController { get; set; }
+
 		internal static void ApplyAppearance(Control control, AppearanceObject appearance)
 		{
 			if (appearance.Options.UseFont && appearance.Font != null)

@@ -9,5 +9,10 @@ namespace Devart.SytaTor
 	public interface IOpenDocumentProvider
 	{
 		Task<IDocument> OpenSqlDocumentAsync(string text, IDataConnectionModel connection, string database);
+
+		/// <summary>
+		/// Opens a saved SQL file in a new document connected by the connection string of the provider given.
+		/// </summary>
+		Task<IDocument> OpenDocumentFromFileAsync(string fileName, string connectionString, string providerId, string database);
 	}
 }

@@ -63,7 +63,7 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 			set { this.warningsView.CategoryColumnDescription = value; }
 		}
 
-		public override void LoadToControls(Shell.IOptionGroup optionGroup)
+		public override void LoadToControls(Devart.Shell.IOptionGroup optionGroup)
 		{
 			base.LoadToControls(optionGroup);
 			this.warningsView.LoadOptions((IExecutionWarningsOptions) optionGroup, this.providerId);
@@ -95,7 +95,7 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 			Devart.Shell.ServiceManager.Options.FinishEditGroup("ExecutionWarningsOptions", false);
 		}
 
-		public override void ResetPageToDefault(Shell.IOptionGroup optionGroup)
+		public override void ResetPageToDefault(Devart.Shell.IOptionGroup optionGroup)
 		{
 			// Defaults are written into the group before the base reset and before the view
 			// reloads, so the grid is rebuilt from the reset values rather than the old ones.

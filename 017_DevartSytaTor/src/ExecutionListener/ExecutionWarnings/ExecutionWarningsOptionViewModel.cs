@@ -6,6 +6,7 @@ using System.Linq;
 using Devart.SytaTor.ExecutionListener.Interfaces;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.ComponentModel.MVVM;
 
 namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 {

@@ -16,7 +16,7 @@ namespace Devart.SytaTor.ExecutionListener.ExecutionWarnings
 	[DocumentsUserSettingsCategory]
 	[UserSettingsProvider(Feature = "ExecutionListener")]
 	[UserSettingsOption("ExecutionWarningsOptions", Category = "Documents", Name = "ExecutionWarningsOptionsBranch", Order = 80, Resource = typeof(ExecutionWarningsSR), Description = "ExecutionWarningsOptionsDescription")]
-	internal class ExecutionWarningsSettingsProvider : UserSettingsProvider
+	internal class ExecutionWarningsSettingsProvider : Devart.Shell.Common.UserSettingsProvider
 	{
         #region Constructor
 

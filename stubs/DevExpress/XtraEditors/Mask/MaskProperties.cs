@@ -6,5 +6,7 @@ namespace DevExpress.XtraEditors.Mask
 		public string EditMask { get; set; } = string.Empty;
 
 		public bool UseMaskAsDisplayFormat { get; set; }
+
+		public MaskType MaskType { get; set; }
 	}
 }

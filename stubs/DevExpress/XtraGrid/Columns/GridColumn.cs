@@ -24,6 +24,10 @@ namespace DevExpress.XtraGrid.Columns
 
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
+		public DevExpress.Utils.AppearanceObjectEx AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObjectEx();
+
+		public string ToolTip { get; set; }
+
 		public RepositoryItem ColumnEdit { get; set; }
 
 		public object Tag { get; set; }

@@ -13,5 +13,7 @@ namespace DevExpress.XtraGrid.Columns
 		public bool AllowMove { get; set; } = true;
 
 		public bool ShowCaption { get; set; } = true;
+
+		public bool ReadOnly { get; set; }
 	}
 }

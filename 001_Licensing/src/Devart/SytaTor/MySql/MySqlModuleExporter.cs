@@ -13,10 +13,14 @@ namespace Devart.SytaTor.MySql
 		{
 			return new Type[]
 			{
-				typeof(Devart.SytaTor.ExecutionListener.IocModuleRegistration),
+				typeof(Devart.SytaTor.ExecutionWarnings.MySql.ExportModule),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionListenerModule),
 				typeof(Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsOptionGroup),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsSettingsProvider),
 				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.NotificationsOptionGroup),
-				typeof(Devart.SytaTor.ExecutionWarnings.MySql.ExecutionWarningsOptionsController),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.StudioNotificationsOptionsPage),
+				typeof(Devart.SytaTor.ExecutionListener.ExecutionNotifications.AddinNotificationsOptionsPage),
+				typeof(NotificationsOptionsSettingsProvider),
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.Shell.ErrorListModule),
 				typeof(Devart.SytaTor.Shell.Options.TabsAndWindowsOptionGroup),

@@ -14,5 +14,30 @@ namespace Devart.SytaTor.Resources
 		{
 			get { return "Sandbox"; }
 		}
+
+		public static string DocumentStateExecutedSuccessfully
+		{
+			get { return "Query executed successfully."; }
+		}
+
+		public static string DocumentStateExecutedWithErrors
+		{
+			get { return "Query executed with errors."; }
+		}
+
+		public static string DocumentStateCanceled
+		{
+			get { return "Query canceled."; }
+		}
+
+		public static string DocumentStateExecutedWithWarnings
+		{
+			get { return "Query executed with warnings."; }
+		}
+
+		public static string DocumentStateDisconnected
+		{
+			get { return "Disconnected."; }
+		}
 	}
 }

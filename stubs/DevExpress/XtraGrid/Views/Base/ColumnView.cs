@@ -230,10 +230,23 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>Makes a visible column for each column of the table.</summary>
 		public void PopulateColumns(System.Data.DataTable table) => PopulateColumns(table.DefaultView);
 
-		/// <summary>Makes a visible column for each public property of the rows, in place of the columns there were.</summary>
+		/// <summary>Makes a visible column for each public property of the grid's rows.</summary>
+		public void PopulateColumns()
+		{
+			if (GridControl?.ListSource != null)
+				PopulateColumns(GridControl.ListSource);
+		}
+
+		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries), in place of the columns there were.</summary>
 		public void PopulateColumns(IList rows)
 		{
 			Columns.Clear();
+			if (rows.Count > 0 && rows[0] is System.Collections.Generic.IDictionary<string, object> dictionary)
+			{
+				foreach (string key in dictionary.Keys)
+					Columns.AddVisible(key);
+				return;
+			}
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)

@@ -9,6 +9,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableFooterMenu { get; set; } = true;
 
 		public bool EnableGroupPanelMenu { get; set; } = true;
+
+		public bool ShowAutoFilterRowItem { get; set; } = true;
 	}
 
 	public enum DrawFocusRectStyle

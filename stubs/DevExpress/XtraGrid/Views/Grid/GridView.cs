@@ -28,6 +28,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowFilter { get; set; } = true;
 		public bool AllowSort { get; set; } = true;
 		public bool AllowGroup { get; set; } = true;
+		public bool AllowQuickHideColumns { get; set; } = true;
 	}
 
 	public class GridOptionsSelection
@@ -42,6 +43,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool Editable { get; set; } = true;
 		public bool ReadOnly { get; set; }
 		public bool AllowIncrementalSearch { get; set; }
+		public DefaultBoolean AllowAddRows { get; set; }
+		public DefaultBoolean AllowDeleteRows { get; set; }
+	}
+
+	public class GridOptionsNavigation
+	{
+		public bool UseTabKey { get; set; } = true;
 	}
 
 	public class GridHitInfo
@@ -64,6 +72,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
 
 		public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+		public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
+
+		/// <summary>The column of the grid's current cell; null when there is none.</summary>
+		public GridColumn FocusedColumn
+		{
+			get { return GridControl?.CurrentCell?.OwningColumn?.Tag as GridColumn; }
+		}
+
+		/// <summary>Raised before a cell's editor opens; a handler cancels to keep it closed.</summary>
+		public event System.ComponentModel.CancelEventHandler ShowingEditor;
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 

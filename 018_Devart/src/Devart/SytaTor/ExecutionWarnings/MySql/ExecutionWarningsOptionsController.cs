@@ -8,7 +8,7 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
     /// <summary>
     /// Puts the MySQL checker of scripts in the container of the provider id the MySQL rules are exported under (where the
     /// warnings manager looks for it), and the MySQL lexer it reads scripts with in the MySQL provider's container when
-    /// the provider has registered none.
+    /// the provider has registered none, and the count of open transactions there.
     /// </summary>
     [IocRegistration(Feature = "ExecutionListener")]
     class ExecutionWarningsOptionsController : IIocModuleRegistration
@@ -26,6 +26,7 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
             {
                 container.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
             }
+            container.Register<NA.MySqlExecutionTransactionService, IExecutionTransactionService>();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
+using Devart.SytaTor.ExecutionListener;
 namespace Devart.SytaTor.ExecutionWarnings.MySql
 {
     public class ExportModule:

@@ -1,5 +1,4 @@
 using Devart.SytaTor.ExecutionListener.ExecutionWarnings;
-using Devart.SytaTor.Interfaces.Constants;
 using Devart.Shell;
 
 namespace Devart.SytaTor.ExecutionWarnings.MySql
@@ -16,7 +15,7 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
         Devart.SytaTor.ExecutionListener.ExecutionWarnings.ExecutionWarningsOptionPage
     {
         public MySqlExecutionWarningsOptionPage():
-            base(Constants.MySqlProviderId)
+            base(new System.Guid(ExecutionWarningsOptionsController.RulesProviderId))
         {
         }
     }

@@ -1,0 +1,15 @@
+namespace Devart.Shell
+{
+	public static class DocumentActivationExtensions
+	{
+		/// <summary>
+		/// Brings the document forward: it becomes the document service's active document.
+		/// </summary>
+		public static void OnActivate(this IDocument document)
+		{
+			IDocumentService documents = ServiceManager.Documents;
+			if (documents != null)
+				documents.ActiveDocument = document;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for DevExpress.XtraLayout.Utils.Padding (DevExpress WinForms is not served): a layout item's margins.
+namespace DevExpress.XtraLayout.Utils
+{
+	public struct Padding
+	{
+		public Padding(int left, int right, int top, int bottom)
+		{
+			Left = left;
+			Right = right;
+			Top = top;
+			Bottom = bottom;
+		}
+
+		public int Left { get; set; }
+
+		public int Right { get; set; }
+
+		public int Top { get; set; }
+
+		public int Bottom { get; set; }
+	}
+}
