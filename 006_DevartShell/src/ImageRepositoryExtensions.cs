@@ -2,15 +2,18 @@ using System.Drawing;
 
 namespace Devart.Shell
 {
+	/// <summary>
+	/// Images of the shell's image repository at a size.
+	/// </summary>
 	public static class ImageRepositoryExtensions
 	{
 		/// <summary>
-		/// The image of the index drawn at the size given; null when the repository has none.
+		/// The image by its id drawn at width by height; null for an id the repository has no image for.
 		/// </summary>
 		public static Image GetImage(this IImageRepository images, int index, int width, int height)
 		{
-			Image image = images?.GetImage(index);
-			return image == null ? null : new Bitmap(image, width, height);
+			Image image = images.GetImage(index);
+			return image == null || image.Width == width && image.Height == height ? image : new Bitmap(image, width, height);
 		}
 	}
 }

@@ -32,6 +32,7 @@ namespace BackEnd.Tests
 			public readonly RecordingMessages Messages = new RecordingMessages();
 			public readonly Categories Categories = new Categories();
 			public readonly Notifications Notifications = new Notifications();
+			public readonly Images Images = new Images();
 
 			public WarningsShell ()
 				: base(new ShellInitParameters(new Product.ProductInfo()))
@@ -49,6 +50,38 @@ namespace BackEnd.Tests
 				ServiceManager.Container.RegisterInstance<IMessageService>(Messages);
 				ServiceManager.Container.RegisterInstance<ICategoryService>(Categories);
 				ServiceManager.Container.RegisterInstance<INotificationService>(Notifications);
+				ServiceManager.Container.RegisterInstance<IImageRepository>(Images);
+			}
+		}
+
+		/// <summary>
+		/// Blank 16 by 16 images.
+		/// </summary>
+		private sealed class Images : IImageRepository
+		{
+			public System.Drawing.Image GetImage (int index)
+			{
+				return new System.Drawing.Bitmap(16, 16);
+			}
+
+			public object ImageList
+			{
+				get { return null; }
+			}
+
+			public int GetImageIndex (int index)
+			{
+				return index;
+			}
+
+			public int GetImageIndex (int index, SkinColors colors)
+			{
+				return index;
+			}
+
+			public System.Drawing.Size ImageSize
+			{
+				get { return new System.Drawing.Size(16, 16); }
 			}
 		}
 
@@ -254,6 +287,7 @@ namespace BackEnd.Tests
 				Assert.Equal("Disconnected", notification.Caption);
 				Assert.Equal("Document: a.sql" + Environment.NewLine + "Duration: 01:02:05", notification.Text);
 				Assert.Equal(7000, notification.AutoHideDelay);
+				Assert.Equal(new System.Drawing.Size(48, 48), notification.Image.Size);
 				Environment.ExitCode = 0;
 			}
 		}

@@ -22,9 +22,11 @@ namespace DevExpress.XtraGrid.Columns
 
 		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
 
-		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-
 		public DevExpress.Utils.AppearanceObjectEx AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObjectEx();
+
+		public int MaxWidth { get; set; }
+
+		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
 		public string ToolTip { get; set; }
 

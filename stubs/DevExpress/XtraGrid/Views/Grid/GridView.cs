@@ -47,11 +47,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowDeleteRows { get; set; }
 	}
 
-	public class GridOptionsNavigation
-	{
-		public bool UseTabKey { get; set; } = true;
-	}
-
 	public class GridHitInfo
 	{
 		public int RowHandle { get; set; } = GridControl.InvalidRowHandle;
@@ -74,12 +69,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
 
 		public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
-
-		/// <summary>The column of the grid's current cell; null when there is none.</summary>
-		public GridColumn FocusedColumn
-		{
-			get { return GridControl?.CurrentCell?.OwningColumn?.Tag as GridColumn; }
-		}
 
 		/// <summary>Raised before a cell's editor opens; a handler cancels to keep it closed.</summary>
 		public event System.ComponentModel.CancelEventHandler ShowingEditor;
