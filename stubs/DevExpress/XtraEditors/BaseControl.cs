@@ -17,9 +17,6 @@ namespace DevExpress.XtraEditors
 
 		public ToolTipController ToolTipController { get; set; }
 
-		/// <summary>The control whose look this one takes (a layout control); kept, not applied.</summary>
-		public object StyleController { get; set; }
-
 		internal static void ApplyAppearance(Control control, AppearanceObject appearance)
 		{
 			if (appearance.Options.UseFont && appearance.Font != null)
@@ -29,5 +26,8 @@ namespace DevExpress.XtraEditors
 			if (appearance.Options.UseBackColor)
 				control.BackColor = appearance.BackColor;
 		}
+
+		/// <summary>The control whose look this one takes (a layout control); kept, not applied.</summary>
+		public object StyleController { get; set; }
 	}
 }
