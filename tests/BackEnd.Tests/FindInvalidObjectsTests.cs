@@ -332,5 +332,43 @@ namespace BackEnd.Tests
 			trigger.AddReference(Unresolved("total", DbObjectType.Table));
 			Assert.Empty(Search(new TriggerSearcher(ServiceManager.Container, cache), InDatabase(trigger)));
 		}
+	
+
+		/// <summary>
+		/// The ALTER script drops the object and creates it again from its text between DELIMITER lines; each error is
+		/// written above it and its position moved from the object's text onto the script (1-based line and column).
+		/// </summary>
+		[Fact]
+		public void FixScriptsDropAndRecreateTheObjectWithItsErrorsPointingIntoTheScript ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			MySqlViewModel view = new MySqlViewModel(new ObjectModelName(null, "broken"), null) { DefinitionText = "CREATE VIEW broken AS\nSELECT id FROM gone" };
+			InvalidObjectModel model = new InvalidObjectModel(new TextCache()) { FullName = "broken", Type = "View", DbObjectModel = view };
+			model.FullNameParts["database"] = "db";
+			InvalidObjectError error = new InvalidObjectError { Type = ErrorType.Critical, Message = "The object 'gone' does not exist.", BrokenObjectName = "gone", Position = new TextSpan(15, 1, 19, 1) };
+			model.Errors.Add(error);
+			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
+			{
+				support.Open();
+				Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.AlterScriptToClipboard(support, new[] { model });
+				string[] lines = System.Windows.Forms.Clipboard.GetText().Replace("\r\n", "\n").Split('\n');
+				Assert.Equal("USE `db`;", lines[0]);
+				Assert.Equal("-- Alter View: broken", lines[3]);
+				Assert.Equal("-- Critical Error: The object 'gone' does not exist.", lines[5]);
+				Assert.Equal("DROP VIEW broken;", lines[7]);
+				Assert.Equal("DELIMITER $$", lines[9]);
+				Assert.Equal("CREATE VIEW broken AS", lines[11]);
+				Assert.Equal(new[] { "$$", "", "DELIMITER ;" }, lines.Skip(13));
+				Assert.Equal(new TextSpan(16, 13, 20, 13), error.ScriptPosition);
+				Assert.Equal("gone", lines[error.ScriptPosition.Top - 1].Substring(error.ScriptPosition.Left - 1, 4));
+
+				Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.DropScriptToClipboard(support, new[] { model });
+				lines = System.Windows.Forms.Clipboard.GetText().Replace("\r\n", "\n").Split('\n');
+				Assert.Equal(new[] { "USE `db`;", "", "--", "-- Drop View: broken", "--", "-- Critical Error: The object 'gone' does not exist.", "", "DROP VIEW broken;" }, lines);
+			}
+		}
+
 	}
 }

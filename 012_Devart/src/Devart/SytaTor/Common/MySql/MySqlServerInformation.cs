@@ -185,6 +185,9 @@ namespace Devart.SytaTor.Common.MySql
 					return charsetByCollation.Keys.OrderBy(c => c, StringComparer.OrdinalIgnoreCase).ToList();
 				case "ServerVersion":
 					return serverVersion;
+				case "Delimiter":
+					// What scripts switch to around routine, trigger and event bodies.
+					return "$$";
 				default:
 					return null;
 			}

@@ -286,7 +286,7 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
         {
           if (this._fixScript[this._indexOfCurrentSymbol] == '\r' || this._fixScript[this._indexOfCurrentSymbol] == '\n')
           {
-            if (this._indexOfCurrentSymbol + 1 < this._fixScript.Length && this._fixScript[this._indexOfCurrentSymbol + 1] == '\n')
+            if (this._fixScript[this._indexOfCurrentSymbol] == '\r' && this._indexOfCurrentSymbol + 1 < this._fixScript.Length && this._fixScript[this._indexOfCurrentSymbol + 1] == '\n')
             {
               this._indexOfCurrentSymbol++;
             }
