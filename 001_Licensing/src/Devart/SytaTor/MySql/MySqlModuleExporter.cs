@@ -30,6 +30,8 @@ namespace Devart.SytaTor.MySql
 				typeof(InvalidObjectReaders.MySqlFindInvalidObjectsCommandLine),
 				typeof(Devart.SytaTor.FindInvalidObjects.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.Compare.MySql.MySqlScriptsFolderCommandLine),
+				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlSchemaCompareModule),
+				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlDataCompareModule),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
 				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
