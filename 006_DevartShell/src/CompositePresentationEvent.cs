@@ -28,6 +28,11 @@ namespace Devart.Shell
 			Subscribe(action, threadOption, false);
 		}
 
+		public void Subscribe (Action<TPayload> action, bool keepSubscriberReferenceAlive)
+		{
+			Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
+		}
+
 		public void Subscribe (Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
 		{
 			lock (subscriptions)

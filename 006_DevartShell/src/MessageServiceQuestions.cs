@@ -15,5 +15,13 @@ namespace Devart.Shell
 			bool checkBoxValue = false;
 			return service.ShowMessage(owner, text, caption, null, buttons, defaultButton, cancelButton, icon, null, ref checkBoxValue);
 		}
+
+		/// <summary>
+		/// A Yes/No question; true for Yes.
+		/// </summary>
+		public static bool AskQuestion (this IMessageService service, IWin32Window owner, string text)
+		{
+			return service.ShowMessage(owner, text, null, new[] { "Yes", "No" }, 0, 1, MessageIcon.Question) == 0;
+		}
 	}
 }

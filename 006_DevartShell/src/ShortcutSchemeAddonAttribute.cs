@@ -14,5 +14,7 @@ namespace Devart.Shell
 		}
 
 		public string SchemeName { get; }
+
+		public string Feature { get; set; }
 	}
 }

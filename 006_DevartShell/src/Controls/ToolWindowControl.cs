@@ -8,7 +8,7 @@ namespace Devart.Shell.Controls
 	/// The base of the controls tool windows host: the help keyword of the window and the handlers of the commands it runs
 	/// while it has the focus.
 	/// </summary>
-	public class ToolWindowControl : UserControl, IToolWindowControl, ICommandTarget
+	public class ToolWindowControl : Devart.Shell.ToolWindowControl, IToolWindowControl, ICommandTarget, ICommandHandlerRegistrator
 	{
 		private readonly CommandTargetHelper commandHandlers = new CommandTargetHelper();
 
@@ -27,6 +27,19 @@ namespace Devart.Shell.Controls
 		public virtual CommandStatus UpdateCommand (ICommand command, object instance)
 		{
 			return commandHandlers.UpdateCommand(command, instance);
+		}
+
+		void ICommandHandlerRegistrator.RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
+		/// <summary>
+		/// The shortcut context of the window's commands; null for none.
+		/// </summary>
+		public virtual string ShortcutContext
+		{
+			get { return null; }
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using Devart.SytaTor;
+using Devart.SytaTor.FindInvalidObjects;
 using Devart.Shell;
 
 namespace In;

@@ -15,6 +15,7 @@ using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Shell.UI.XtraBars;
 using Devart.Windows.Forms.XtraBars;
+using Devart.Windows.Forms.XtraEditors;
 
 namespace In {
 /// <summary>
@@ -32,7 +33,7 @@ private static readonly ButtonPredefines CollapsedKind = (ButtonPredefines)(-2);
 
 private ICodeEditor ICodeEditor;
 private Control pgCodeEdit;
-private W6H mInvalidObjectViewModel;
+private FindInvalidObjectsPresentation.SqlViewerState mInvalidObjectViewModel;
 private char[] LineSeparator = new char[] { '\n' };
 private char[] TrimSpaceSeparator = new char[] { ' ', '\t' };
 
@@ -91,7 +92,7 @@ public event EventHandler ExpandedChanged;
 /// Set view model for current instance of Invalid object SQL viewer
 /// </summary>
 /// <param name="viewModel">Model to be setup</param>
-public void SetViewModel(W6H viewModel) {
+public void SetViewModel(FindInvalidObjectsPresentation.SqlViewerState viewModel) {
     // The handler is unhooked from the previous model so the viewer does not keep reacting to it
     // after being switched.
     if (mInvalidObjectViewModel != null) {
@@ -221,7 +222,7 @@ void SetShowWhiteSpace(bool value) {
 }
 
 void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {
-    if (e.PropertyName == nameof(W6H.SelectedItems)) {
+    if (e.PropertyName == nameof(FindInvalidObjectsPresentation.SqlViewerState.SelectedItems)) {
         // Markers and text are cleared before rebuilding, so a null selection leaves the viewer
         // empty rather than showing the previous objects.
         ICodeEditor.Markers.RemoveAll();

@@ -2,6 +2,7 @@ using Devart.SytaTor.FindInvalidObjects.MySql.ViewModel;
 using Devart.SytaTor.FindInvalidObjects.ViewModel;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor;
+using Devart.SytaTor.FindInvalidObjects;
 using Devart.Shell;
 
 namespace InvalidObjectReaders

@@ -5,6 +5,16 @@ namespace DevExpress.XtraBars
 {
 	public class Bar
 	{
+		private StandaloneBarDockControl standaloneBarDockControl;
+
+		/// <summary>A bar the designer makes; it goes into its manager's Bars and shows in its StandaloneBarDockControl.</summary>
+		public Bar()
+		{
+			ToolStrip = new ToolStrip();
+			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+			LinksPersistInfo = new LinksInfo(this);
+		}
+
 		public Bar(BarManager manager, string name)
 		{
 			Manager = manager;
@@ -37,9 +47,32 @@ namespace DevExpress.XtraBars
 			return link;
 		}
 
+		public int DockCol { get; set; }
+
+		public int DockRow { get; set; }
+
+		public BarDockStyle DockStyle { get; set; }
+
+		public OptionsBar OptionsBar { get; } = new OptionsBar();
+
+		/// <summary>The control the bar shows in when DockStyle is Standalone.</summary>
+		public StandaloneBarDockControl StandaloneBarDockControl
+		{
+			get { return standaloneBarDockControl; }
+			set
+			{
+				standaloneBarDockControl = value;
+				if (value != null && ToolStrip.Parent != value)
+				{
+					ToolStrip.Dock = System.Windows.Forms.DockStyle.Fill;
+					value.Controls.Add(ToolStrip);
+				}
+			}
+		}
+
 		internal void AttachTo(Control form)
 		{
-			if (form != null && ToolStrip.Parent != form)
+			if (form != null && ToolStrip.Parent != form && standaloneBarDockControl == null)
 				form.Controls.Add(ToolStrip);
 		}
 	}

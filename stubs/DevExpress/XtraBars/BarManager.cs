@@ -26,6 +26,8 @@ namespace DevExpress.XtraBars
 
 		public List<Bar> Bars { get; } = new List<Bar>();
 
+		public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
+
 		public bool AllowCustomization { get; set; } = true;
 		public bool AllowQuickCustomization { get; set; } = true;
 		public bool AllowShowToolbarsPopup { get; set; } = true;

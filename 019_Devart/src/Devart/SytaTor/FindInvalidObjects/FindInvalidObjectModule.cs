@@ -1,5 +1,4 @@
 using System;
-using Devart.SytaTor.FindInvalidObjects.Windows;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Core.Interfaces.Services.Command;

@@ -14,7 +14,7 @@ namespace Devart.SytaTor.FindInvalidObjects;
 /// Hosts the view inside a scrollable panel so the layout keeps a minimum size when the window is
 /// small.
 /// </summary>
-public class FindInvalidObjectsToolWindow : ToolWindowControl
+public class FindInvalidObjectsToolWindow : Devart.Shell.Controls.ToolWindowControl
 {
     private FindInvalidObjectsView view;
     private XtraScrollableControl scrollableControl;

@@ -10,5 +10,18 @@ namespace Devart.SytaTor.UI.ProgressControl
 		public bool IsCompleted { get; set; }
 
 		public bool IsCurrent { get; set; }
+
+		public Controls.TaskState Status { get; set; }
+
+		public int Minimum { get; set; }
+
+		public int Maximum { get; set; } = 100;
+
+		public int Position { get; set; }
+
+		/// <summary>
+		/// What the step is doing now, or why it failed.
+		/// </summary>
+		public string ProgressDescription { get; set; }
 	}
 }

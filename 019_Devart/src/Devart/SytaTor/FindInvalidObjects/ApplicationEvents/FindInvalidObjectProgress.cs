@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using Devart.Shell;
 using Devart.SytaTor.Controls;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.FindInvalidObjects.Interfaces;
 using Devart.SytaTor.FindInvalidObjects.Models;

@@ -6,7 +6,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace Devart.SytaTor.FindInvalidObjects.View
 {
-    public partial class FindInvalidObjectsView : Shell.Controls.ScalableControl, Presentation.IFindInvalidObjectsView, System.ComponentModel.ISynchronizeInvoke
+    public partial class FindInvalidObjectsView : Devart.Shell.Controls.ScalableControl, In.IFindInvalidObjectsView, System.ComponentModel.ISynchronizeInvoke
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TableLayoutPanel mainPanel;
@@ -20,31 +20,31 @@ namespace Devart.SytaTor.FindInvalidObjects.View
         private PictureBox pbLogo;
         private Devart.Windows.Forms.XtraBars.DPopupMenu popupMenu;
         private Devart.Windows.Forms.XtraBars.DPopupMenu popupMenu2;
-        private Shell.Controls.BorderControl pnToolBarBorder;
+        private Devart.Shell.Controls.BorderControl pnToolBarBorder;
         private DevExpress.XtraEditors.SplitContainerControl splitContainer;
-        private Parameters.ParametersView parametersView;
-        private SqlViewer.SqlViewer sqlViewer;
+        private In.InvalidObjectParametersView parametersView;
+        private In.InvalidObjectSqlViewer sqlViewer;
         private DevExpress.XtraEditors.PanelControl pnResults;
         private DevExpress.XtraEditors.LabelControl lbInformation;
         private readonly int _sqlBoxMinHeight;
         private int _lastSplitterPosition;
-        private readonly Shell.IIocContainer _container;
-        private readonly Presentation.FindInvalidObjectsPresenter _presenter;
+        private readonly Devart.Shell.IIocContainer _container;
+        private readonly UI.DockContent.FindInvalidObjectDockContentViewModelPresenter _presenter;
         private DevExpress.XtraBars.BarDockControl barDockControlBottom;
         private DevExpress.XtraBars.BarDockControl barDockControlLeft;
         private DevExpress.XtraBars.BarDockControl barDockControlRight;
         private InvalidObjectResultView resultView;
         private SytaTor.Controls.ProgressControl _waitView;
 
-        public FindInvalidObjectsView(Shell.IIocContainer container, ICommandHandlerRegistrator commandHandler)
+        public FindInvalidObjectsView(Devart.Shell.IIocContainer container, ICommandHandlerRegistrator commandHandler)
         {
             _container = container;
 
-            var presenter = new Presentation.FindInvalidObjectsPresenter(container);
-            presenter.BindView(this);
+            var presenter = new UI.DockContent.FindInvalidObjectDockContentViewModelPresenter(container);
+            presenter.View = this;
             _presenter = presenter;
 
-            parametersView = new Parameters.ParametersView(_presenter.GetParameters());
+            parametersView = new In.InvalidObjectParametersView(_presenter.Parameters);
 
             InitializeComponent();
             InitializeLocalization();
@@ -55,25 +55,25 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
             _sqlBoxMinHeight = splitContainer.Panel2.MinSize;
 
-            if (Shell.ServiceManager.IsUnloading)
+            if (Devart.Shell.ServiceManager.IsUnloading)
                 return;
 
             lbInformation.Text = FindInvalidObjectsSR.FeatureManual;
-            if (Shell.ServiceManager.Shell != null)
+            if (Devart.Shell.ServiceManager.Shell != null)
             {
-                if (Shell.ServiceManager.Shell.IdeType == Shell.IdeType.VisualStudio ||
-                    Shell.ServiceManager.Shell.IdeType == Shell.IdeType.VisualStudioF1Help)
+                if (Devart.Shell.ServiceManager.Shell.IdeType == Devart.Shell.IdeType.VisualStudio ||
+                    Devart.Shell.ServiceManager.Shell.IdeType == Devart.Shell.IdeType.VisualStudioF1Help)
                 {
-                    pbLogo.BackgroundImage = Shell.Common.XamlImage.Load(SytaTor.Resources.Resources.Devart);
-                    lbInformation.Appearance.ImageList = Shell.ServiceManager.Images.ImageList;
-                    lbInformation.Appearance.ImageIndex = Shell.ServiceManager.Images.GetImageIndex(22);
+                    pbLogo.BackgroundImage = Devart.Shell.Common.XamlImage.Load(SytaTor.Resources.Resources.Devart);
+                    lbInformation.Appearance.ImageList = Devart.Shell.ServiceManager.Images.ImageList;
+                    lbInformation.Appearance.ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(22);
                     lbInformation.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
                 }
             }
 
             lbInformation.Text = FindInvalidObjectsSR.FindInvalidObjectsViewInformationText;
 
-            sqlViewer.Options = _presenter.GetSqlViewerOptions();
+            sqlViewer.SetViewModel(_presenter.ResultToolbarViewModel);
             InitializeCommands(commandHandler);
         }
 
@@ -91,7 +91,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         public void OnReady(string infoMessage)
         {
-            resultView.OnReady(_container, _presenter.GetPageConfigurationProvider());
+            resultView.OnReady(_container, _presenter.ResultViewModel);
 
             if (!string.IsNullOrEmpty(infoMessage))
             {
@@ -171,40 +171,40 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             }
         }
 
-        protected override void OnVisualStyleChanged(Shell.IVisualStyleService styleService)
+        protected override void OnVisualStyleChanged(Devart.Shell.IVisualStyleService styleService)
         {
             base.OnVisualStyleChanged(styleService);
 
-            btnAnalize.LargeGlyph = Shell.ServiceManager.Images.GetImage(4303, 24, 24);
-            btnScriptAsAlter.LargeGlyph = Shell.ServiceManager.Images.GetImage(4301, 24, 24);
-            btnScriptAsDrop.LargeGlyph = Shell.ServiceManager.Images.GetImage(4302, 24, 24);
-            btnSaveCommandLine.LargeGlyph = Shell.ServiceManager.Images.GetImage(1, 24, 24);
+            btnAnalize.LargeGlyph = Devart.Shell.ServiceManager.Images.GetImage(4303, 24, 24);
+            btnScriptAsAlter.LargeGlyph = Devart.Shell.ServiceManager.Images.GetImage(4301, 24, 24);
+            btnScriptAsDrop.LargeGlyph = Devart.Shell.ServiceManager.Images.GetImage(4302, 24, 24);
+            btnSaveCommandLine.LargeGlyph = Devart.Shell.ServiceManager.Images.GetImage(1, 24, 24);
 
-            splitContainer.BackColor = mainPanel.BackColor = styleService.GetColor(Shell.SkinColors.ToolWindowBackgroundColor);
-            splitContainer.ForeColor = mainPanel.ForeColor = styleService.GetColor(Shell.SkinColors.ToolWindowTextColor);
-            pnResults.BackColor = styleService.GetColor(Shell.SkinColors.InfoBackgroundColor);
-            pnResults.ForeColor = styleService.GetColor(Shell.SkinColors.InfoTextColor);
+            splitContainer.BackColor = mainPanel.BackColor = styleService.GetColor(Devart.Shell.SkinColors.ToolWindowBackgroundColor);
+            splitContainer.ForeColor = mainPanel.ForeColor = styleService.GetColor(Devart.Shell.SkinColors.ToolWindowTextColor);
+            pnResults.BackColor = styleService.GetColor(Devart.Shell.SkinColors.InfoBackgroundColor);
+            pnResults.ForeColor = styleService.GetColor(Devart.Shell.SkinColors.InfoTextColor);
         }
 
 
         private void InitializeCommands()
         {
-            var command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsAnalyze", "FindInvalidObjects");
+            var command = Devart.Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsAnalyze", "FindInvalidObjects");
             btnAnalize.Caption = command.Text;
             btnAnalize.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
             btnAnalize.Hint = command.ToolTip;
 
-            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsAlter", "FindInvalidObjects");
+            command = Devart.Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsAlter", "FindInvalidObjects");
             btnScriptAsAlter.Caption = command.Text;
             btnScriptAsAlter.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
             btnScriptAsAlter.Hint = command.ToolTip;
 
-            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsDrop", "FindInvalidObjects");
+            command = Devart.Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsScriptAsDrop", "FindInvalidObjects");
             btnScriptAsDrop.Caption = command.Text;
             btnScriptAsDrop.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
             btnScriptAsDrop.Hint = command.ToolTip;
 
-            command = Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsSaveCommandLine", "FindInvalidObjects");
+            command = Devart.Shell.ServiceManager.Commands.FindCommand("FindInvalidObjectsSaveCommandLine", "FindInvalidObjects");
             btnSaveCommandLine.Caption = command.Text;
             btnSaveCommandLine.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
             btnSaveCommandLine.Hint = command.ToolTip;
@@ -215,7 +215,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             {
                 Caption = CommonServicesSR.ScriptChangesToQueryCmdText,
                 Hint = CommonServicesSR.ScriptChangesToQueryCmdTooltip,
-                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1116),
+                ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(1116),
             };
             childItem.ItemClick += B_copyToNewQueryWindow_ItemClick;
             popupMenu.AddItem(childItem);
@@ -223,7 +223,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             {
                 Caption = CommonServicesSR.ScriptChangesToClipboardCmdText,
                 Hint = CommonServicesSR.ScriptChangesToClipboardCmdTooltip,
-                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1115),
+                ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(1115),
             };
             childItem.ItemClick += B_copyToClipboard_ItemClick;
             popupMenu.AddItem(childItem);
@@ -234,7 +234,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             {
                 Caption = CommonServicesSR.ScriptChangesToQueryCmdText,
                 Hint = CommonServicesSR.ScriptChangesToQueryCmdTooltip,
-                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1116),
+                ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(1116),
             };
             childItem.ItemClick += B_copyDropToNewQueryWindow_ItemClick;
             popupMenu2.AddItem(childItem);
@@ -242,7 +242,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             {
                 Caption = CommonServicesSR.ScriptChangesToClipboardCmdText,
                 Hint = CommonServicesSR.ScriptChangesToClipboardCmdTooltip,
-                ImageIndex = Shell.ServiceManager.Images.GetImageIndex(1115),
+                ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(1115),
             };
             childItem.ItemClick += B_copyDropToClipboard_ItemClick;
             popupMenu2.AddItem(childItem);
@@ -252,20 +252,20 @@ namespace Devart.SytaTor.FindInvalidObjects.View
         private void InitializeCommands(ICommandHandlerRegistrator commandHandler)
         {
             commandHandler.RegisterCommandHandlers("FindInvalidObjectsAnalyze", "FindInvalidObjects",
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnAnalize.PerformClick(); c = Shell.CommandStatus.Executed; },
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = _presenter.CanAnalyze(); c = Shell.CommandStatus.Executed; });
+                (ICommand a, ref CommandStatus c, object d) => { btnAnalize.PerformClick(); c = CommandStatus.Executed; },
+                (ICommand a, ref CommandStatus c, object d) => { a.Enabled = _presenter.IsAbleToAnalysis; c = CommandStatus.Executed; });
 
             commandHandler.RegisterCommandHandlers("FindInvalidObjectsScriptAsAlter", "FindInvalidObjects",
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnScriptAsAlter.PerformClick(); c = Shell.CommandStatus.Executed; },
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = btnScriptAsAlter.Enabled; c = Shell.CommandStatus.Executed; });
+                (ICommand a, ref CommandStatus c, object d) => { btnScriptAsAlter.PerformClick(); c = CommandStatus.Executed; },
+                (ICommand a, ref CommandStatus c, object d) => { a.Enabled = btnScriptAsAlter.Enabled; c = CommandStatus.Executed; });
 
             commandHandler.RegisterCommandHandlers("FindInvalidObjectsScriptAsDrop", "FindInvalidObjects",
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnScriptAsDrop.PerformClick(); c = Shell.CommandStatus.Executed; },
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = btnScriptAsDrop.Enabled; c = Shell.CommandStatus.Executed; });
+                (ICommand a, ref CommandStatus c, object d) => { btnScriptAsDrop.PerformClick(); c = CommandStatus.Executed; },
+                (ICommand a, ref CommandStatus c, object d) => { a.Enabled = btnScriptAsDrop.Enabled; c = CommandStatus.Executed; });
 
             commandHandler.RegisterCommandHandlers("FindInvalidObjectsSaveCommandLine", "FindInvalidObjects",
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { btnSaveCommandLine.PerformClick(); c = Shell.CommandStatus.Executed; },
-                (Shell.ICommand a, ref Shell.CommandStatus c, object d) => { a.Enabled = _presenter.CanAnalyze(); c = Shell.CommandStatus.Executed; });
+                (ICommand a, ref CommandStatus c, object d) => { btnSaveCommandLine.PerformClick(); c = CommandStatus.Executed; },
+                (ICommand a, ref CommandStatus c, object d) => { a.Enabled = _presenter.IsAbleToAnalysis; c = CommandStatus.Executed; });
         }
 
         private void parametersPanel_SizeChanged(object sender, EventArgs e)
@@ -291,10 +291,10 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         private void btnrun_ItemClick(object sender, EventArgs e)
         {
-            if (_presenter.CanAnalyze())
+            if (_presenter.IsAbleToAnalysis)
             {
                 resultView.OnLeave();
-                _presenter.Analyze();
+                _presenter.StartAnalyze();
             }
         }
 
@@ -305,12 +305,12 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         private void B_copyToNewQueryWindow_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _presenter.ScriptAsAlter();
+            _presenter.GenerateAlterNewDocumentAction();
         }
 
         private void B_copyToClipboard_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _presenter.ScriptAsAlterToClipboard();
+            _presenter.GenerateAlterCopyAction();
         }
 
         private void btnCopyQueryDropSql_ItemClick(object sender, ItemClickEventArgs e)
@@ -320,17 +320,17 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         private void B_copyDropToNewQueryWindow_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _presenter.ScriptAsDrop();
+            _presenter.GenerateDropNewDocumentAction();
         }
 
         private void B_copyDropToClipboard_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _presenter.ScriptAsDropToClipboard();
+            _presenter.GenerateDropCopyAction();
         }
 
         private void btnSaveCommandLine_ItemClick(object sender, ItemClickEventArgs e)
         {
-            _presenter.ShowCommandLineDialog();
+            _presenter.Export();
         }
 
         private void standaloneBarDockControl_SizeChanged(object sender, EventArgs e)
@@ -340,7 +340,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         private void pbLogo_Click(object sender, EventArgs e)
         {
-            Shell.Common.Utils.MiscUtils.OpenLinkNewWindow("https://www.vendor.example", "Logo");
+            Devart.Shell.Common.Utils.MiscUtils.OpenLinkNewWindow("https://www.vendor.example", "Logo");
         }
 
         private void lbInformation_HyperlinkClick(object sender, DevExpress.Utils.HyperlinkClickEventArgs e)

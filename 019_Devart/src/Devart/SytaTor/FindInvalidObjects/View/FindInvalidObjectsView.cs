@@ -16,7 +16,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            standaloneBarDockControl1_Manager = new Shell.UI.XtraBars.BitmapBarManager(components);
+            standaloneBarDockControl1_Manager = new Devart.Shell.UI.XtraBars.BitmapBarManager(components);
             bar4_1 = new DBar();
             btnAnalize = new DBarLargeButtonItem();
             btnScriptAsAlter = new DBarLargeButtonItem();
@@ -26,13 +26,13 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
-            pnToolBarBorder = new Shell.Controls.BorderControl();
+            pnToolBarBorder = new Devart.Shell.Controls.BorderControl();
             pbLogo = new PictureBox();
             mainPanel = new System.Windows.Forms.TableLayoutPanel();
             this.pnResults = new DevExpress.XtraEditors.PanelControl();
             this.splitContainer = new DevExpress.XtraEditors.SplitContainerControl();
             this.resultView = new Devart.SytaTor.FindInvalidObjects.View.InvalidObjectResultView();
-            this.sqlViewer = new Devart.SytaTor.FindInvalidObjects.View.SqlViewer.SqlViewer();
+            this.sqlViewer = new In.InvalidObjectSqlViewer();
             this.lbInformation = new DevExpress.XtraEditors.LabelControl();
 
             ((ISupportInitialize)standaloneBarDockControl1_Manager).BeginInit();

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Devart.ComponentModel;
 using Devart.ComponentModel.Data;
 using Devart.ComponentModel.MVVM;
 using Devart.SytaTor.FindInvalidObjects.Model;
@@ -28,7 +29,7 @@ namespace Devart.SytaTor.FindInvalidObjects.ViewModel
         public void Dispose()
         {
             this.parameters.PropertyChanged -= this.OnParametersPropertyChanged;
-            this.Databases.PropertyChanged -= this.OnDatabasesPropertyChanged;
+            this.parameters.Databases.PropertyChanged -= this.OnDatabasesPropertyChanged;
         }
 
         public IDataSource Databases => parameters.Databases;

@@ -7,6 +7,7 @@ namespace Devart.Windows.Forms.Data
   {
     Normal,
     Info,
+    Information = Info,
     Warning,
     Error
   }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.DataAnnotations;
-using DevExpress.Mvvm.Native;
 using DevExpress.XtraBars;
 using Devart.ComponentModel;
 using Devart.ComponentModel.Data;
@@ -12,21 +10,14 @@ using Devart.SytaTor.Controls;
 using Devart.SytaTor.Progress;
 using Devart.SytaTor.FindInvalidObjects.Actions;
 using Devart.SytaTor.FindInvalidObjects.ApplicationEvents;
-using Devart.SytaTor.FindInvalidObjects.FindInvalidObjectView;
 using Devart.SytaTor.FindInvalidObjects.Model;
-using Devart.SytaTor.FindInvalidObjects.Properties;
 using Devart.SytaTor.FindInvalidObjects.Srategies;
-using Devart.SytaTor.UI.DependenciesDockContent.Actions;
-using Devart.SytaTor.UI.Viewing;
 using Devart.Shell;
 using Devart.Shell.UI;
-using Devart.Shell.UI.ViewModel;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.Common;
-using Devart.SytaTor.Objects.DbObjectModels;
-using Devart.SytaTor.DbObjectModels.Objects;
 using Devart.SytaTor.FindInvalidObjects.Interfaces;
 using Devart.SytaTor.FindInvalidObjects.Models;
-using Devart.SytaTor.Needs;
 using EventArgs = System.EventArgs;
 
 namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
@@ -53,7 +44,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             ResultViewModel = container.Resolve<IInvalidObjectResultViewModel>();
             ResultViewModel.OnNavigateToExplorer += ResultViewModel_OnNavigateToExplorer;
             ResultViewModel.PropertyChanged += ResultViewModel_PropertyChanged;
-            ResultToolbarViewModel = new InvalidResultToolbarViewModel(container);
+            ResultToolbarViewModel = new FindInvalidObjectsPresentation.SqlViewerState(container);
 
             Parameters = new Model.Parameters(container);
             Parameters.PropertyChanged += ParametersOnPropertyChanged;
@@ -61,7 +52,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             _exportPresenter = new ExportPresenter(container);
 
             // The explorer selection decides which connection and databases are scanned.
-            ServiceManager.Events.GetEvent<ObjectsExplorerSelectionChangedEvent>().Subscribe(OnObjectsExplorerSelectionChanged, true);
+            ServiceManager.Events.GetEvent<InvalidObjectsRequestedEvent>().Subscribe(OnObjectsExplorerSelectionChanged, true);
         }
 
         public void Dispose()
@@ -69,13 +60,13 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             Dispose(true);
         }
         
-        public IFindInvalidObjectDockContentViewModel View { get; set; }
+        public In.IFindInvalidObjectsView View { get; set; }
         
         public Model.Parameters Parameters { get; }
 
         public IInvalidObjectResultViewModel ResultViewModel { get; set; }
 
-        public InvalidResultToolbarViewModel ResultToolbarViewModel { get; set; }
+        public FindInvalidObjectsPresentation.SqlViewerState ResultToolbarViewModel { get; set; }
 
         public bool IsAbleToAnalysis
         {
@@ -136,9 +127,9 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
                 // An empty message is sent when results were found. A cancelled run shows the
                 // initial prompt instead of "none found", even when nothing was found.
                 if (cancelled)
-                    ready = SytaTor.FindInvalidObjectsSR.FeatureManual;
+                    ready = FindInvalidObjectsSR.FeatureManual;
                 else if (ResultViewModel.Items.Count == 0)
-                    ready = SytaTor.FindInvalidObjectsSR.NoneInvalidObjectsFound;
+                    ready = FindInvalidObjectsSR.NoneInvalidObjectsFound;
 
                 View.OnReady(ready);
             }
@@ -210,17 +201,17 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             ResultViewModel.ClearAll();
             ResultToolbarViewModel.SelectedItems = null;
             View.CanGenerateScript = false;
-            View.OnReady(SytaTor.FindInvalidObjectsSR.FeatureManual);
+            View.OnReady(FindInvalidObjectsSR.FeatureManual);
             View.CanAnalyze = IsAbleToAnalysis;
         }
 
-        private void OnObjectsExplorerSelectionChanged(ObjectsExplorerSelectionChangedEventArgs args)
+        private void OnObjectsExplorerSelectionChanged(InvalidObjectsRequest args)
         {
             // A running scan is stopped only if the user agrees. If the user declines, the
             // selection change is ignored and the parameters stay as they were.
             if (_progressPresenter.IsRunning)
             {
-                bool answer = ServiceManager.Messages.AskQuestion(ServiceManager.MainWindow, SytaTor.FindInvalidObjectsSR.WantToStopAnalyzing);
+                bool answer = ServiceManager.Messages.AskQuestion(ServiceManager.MainWindow, FindInvalidObjectsSR.WantToStopAnalyzing);
                 if (answer)
                 {
                     // Checked again because the scan may finish while the question dialog is open.
@@ -264,7 +255,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
     /// <summary>
     /// Shows one progress row per database and owns the progress object for the current run.
     /// </summary>
-    internal class ProgressPresenter : IFindInvalidObjectProgressPresenter, IProgressControlPresenter, IDisposable
+    internal class ProgressPresenter : In.IProgressController, IProgressControlPresenter, IDisposable
     {
         private readonly BindingList<TaskViewModel> _dataSource;
         private FindInvalidObjectProgress _findInvalidObjectProgress;
@@ -282,7 +273,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
 
         public string Title
         {
-            get { return SytaTor.FindInvalidObjectsSR.FindInvalidObjectsProgressTitle; }
+            get { return FindInvalidObjectsSR.FindInvalidObjectsProgressTitle; }
         }
 
         public IBindingList DataSource

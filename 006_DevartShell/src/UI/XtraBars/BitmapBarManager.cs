@@ -1,0 +1,20 @@
+using System.ComponentModel;
+using DevExpress.XtraBars;
+
+namespace Devart.Shell.UI.XtraBars
+{
+	/// <summary>
+	/// The shell's bar manager: the bars of a control, drawn with the shell's bitmaps.
+	/// </summary>
+	public class BitmapBarManager : BarManager
+	{
+		public BitmapBarManager()
+		{
+		}
+
+		public BitmapBarManager(IContainer container)
+			: base(container)
+		{
+		}
+	}
+}

@@ -1,0 +1,159 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Devart.ComponentModel.Data
+{
+    /// <summary>
+    /// A list of model objects for views to show. StructureChanged follows each change of the list, once for a batch between
+    /// BeginUpdate and EndUpdate; StateChanged follows BeginLoad and EndLoad. The list listens to its items' property changes
+    /// (OnPropertyChanged).
+    /// </summary>
+    public class DataModel<T> : IDataSource, IEnumerable<T>, INotifyPropertyChanged, IDisposable where T : class
+    {
+        private readonly List<T> items = new List<T>();
+        private readonly object sync = new object();
+        private int updateCount;
+        private bool changedInUpdate;
+        private int loadCount;
+
+        public event EventHandler StateChanged;
+
+        public event EventHandler StructureChanged;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public int Count
+        {
+            get { lock (sync) return items.Count; }
+        }
+
+        public T this[int index]
+        {
+            get { lock (sync) return items[index]; }
+        }
+
+        public bool IsLoading
+        {
+            get { return loadCount > 0; }
+        }
+
+        public virtual void Add(T toAdd)
+        {
+            lock (sync)
+                items.Add(toAdd);
+            if (toAdd is INotifyPropertyChanged notifying)
+                notifying.PropertyChanged += OnPropertyChanged;
+            OnStructureChanged();
+        }
+
+        public virtual void Remove(T toRemove)
+        {
+            bool removed;
+            lock (sync)
+                removed = items.Remove(toRemove);
+            if (!removed)
+                return;
+            if (toRemove is INotifyPropertyChanged notifying)
+                notifying.PropertyChanged -= OnPropertyChanged;
+            OnStructureChanged();
+        }
+
+        public virtual void Clear()
+        {
+            T[] removed;
+            lock (sync)
+            {
+                removed = items.ToArray();
+                items.Clear();
+            }
+            foreach (INotifyPropertyChanged notifying in removed.OfType<INotifyPropertyChanged>())
+                notifying.PropertyChanged -= OnPropertyChanged;
+            OnStructureChanged();
+        }
+
+        public bool Contains(T item)
+        {
+            lock (sync)
+                return items.Contains(item);
+        }
+
+        public void BeginUpdate()
+        {
+            if (updateCount++ == 0)
+                OnBeginUpdate();
+        }
+
+        public void EndUpdate()
+        {
+            if (updateCount == 0 || --updateCount > 0)
+                return;
+            OnEndUpdate();
+            if (changedInUpdate)
+            {
+                changedInUpdate = false;
+                StructureChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public void BeginLoad()
+        {
+            loadCount++;
+            StateChanged?.Invoke(this, EventArgs.Empty);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsLoading)));
+        }
+
+        public void EndLoad()
+        {
+            if (loadCount > 0)
+                loadCount--;
+            StateChanged?.Invoke(this, EventArgs.Empty);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsLoading)));
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            lock (sync)
+                return items.ToList().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        protected virtual void OnBeginUpdate()
+        {
+        }
+
+        protected virtual void OnEndUpdate()
+        {
+        }
+
+        /// <summary>
+        /// An item's property changed.
+        /// </summary>
+        protected virtual void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+        }
+
+        private void OnStructureChanged()
+        {
+            if (updateCount > 0)
+                changedInUpdate = true;
+            else
+                StructureChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.SytaTor.UI.ProgressControl;
+
+namespace Devart.SytaTor.Controls
+{
+	/// <summary>
+	/// A progress panel: its title, one row a step (the presenter's TaskViewModel rows: description, state, position and
+	/// message) and a Cancel button, which turns into OK once the run ended with errors to read.
+	/// </summary>
+	public class ProgressControl : UserControl
+	{
+		private readonly Label titleLabel = new Label { Dock = DockStyle.Top, AutoSize = false, Height = 24, Name = "lbTitle" };
+		private readonly ListView tasksView = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HeaderStyle = ColumnHeaderStyle.None, Name = "lvTasks" };
+		private readonly Button cancelButton = new Button { Text = "Cancel", Name = "btnCancel" };
+		private readonly Button okButton = new Button { Text = "OK", Name = "btnOk", Visible = false };
+		private IProgressControlPresenter presenter;
+		private int updateCount;
+
+		public ProgressControl()
+		{
+			Dock = DockStyle.Fill;
+			tasksView.Columns.Add("Task", 250);
+			tasksView.Columns.Add("State", 80);
+			tasksView.Columns.Add("Progress", 300);
+			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32, FlowDirection = FlowDirection.RightToLeft };
+			buttons.Controls.Add(cancelButton);
+			buttons.Controls.Add(okButton);
+			Controls.Add(tasksView);
+			Controls.Add(buttons);
+			Controls.Add(titleLabel);
+			cancelButton.Click += (sender, e) => presenter?.Cancel();
+			okButton.Click += (sender, e) => OkClick?.Invoke(this, EventArgs.Empty);
+		}
+
+		public event EventHandler OkClick;
+
+		public IProgressControlPresenter Presenter
+		{
+			get { return presenter; }
+			set
+			{
+				if (presenter?.DataSource != null)
+					presenter.DataSource.ListChanged -= DataSource_ListChanged;
+				presenter = value;
+				if (presenter?.DataSource != null)
+					presenter.DataSource.ListChanged += DataSource_ListChanged;
+				okButton.Visible = false;
+				cancelButton.Visible = true;
+				RefreshTasks();
+			}
+		}
+
+		public string Title
+		{
+			get { return titleLabel.Text; }
+			set { titleLabel.Text = value; }
+		}
+
+		public bool CancelEnabled
+		{
+			get { return cancelButton.Enabled; }
+			set { cancelButton.Enabled = value; }
+		}
+
+		/// <summary>
+		/// The steps as shown: description, state and message (or position) of each.
+		/// </summary>
+		public string[][] Rows
+		{
+			get { return tasksView.Items.Cast<ListViewItem>().Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray()).ToArray(); }
+		}
+
+		public void BeginUpdate()
+		{
+			updateCount++;
+		}
+
+		public void EndUpdate()
+		{
+			if (updateCount > 0 && --updateCount == 0)
+				RefreshTasks();
+		}
+
+		/// <summary>
+		/// The run ended with errors: OK takes Cancel's place and closes the panel.
+		/// </summary>
+		public void SetOkVisible()
+		{
+			cancelButton.Visible = false;
+			okButton.Visible = true;
+			RefreshTasks();
+		}
+
+		private void DataSource_ListChanged(object sender, ListChangedEventArgs e)
+		{
+			if (updateCount == 0)
+				RefreshTasks();
+		}
+
+		private void RefreshTasks()
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(RefreshTasks));
+				return;
+			}
+			tasksView.BeginUpdate();
+			tasksView.Items.Clear();
+			if (presenter?.DataSource != null)
+			{
+				foreach (TaskViewModel task in presenter.DataSource.OfType<TaskViewModel>())
+				{
+					string progress = !string.IsNullOrEmpty(task.ProgressDescription) ? task.ProgressDescription : task.Maximum > task.Minimum ? string.Format("{0}%", 100 * (task.Position - task.Minimum) / (task.Maximum - task.Minimum)) : string.Empty;
+					tasksView.Items.Add(new ListViewItem(new[] { task.Description, task.Status.ToString(), progress }));
+				}
+			}
+			tasksView.EndUpdate();
+		}
+	}
+}
