@@ -18,3 +18,13 @@ namespace DevExpress.XtraEditors.Controls
 {
 	internal static class NamespaceAnchor { }
 }
+
+namespace DevExpress.Mvvm.POCO
+{
+	internal static class NamespaceAnchor { }
+}
+
+namespace DevExpress.Utils.Menu
+{
+	internal static class NamespaceAnchor { }
+}

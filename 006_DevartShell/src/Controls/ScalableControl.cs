@@ -14,5 +14,37 @@ namespace Devart.Shell.Controls
 			AutoScaleDimensions = new SizeF(96F, 96F);
 			AutoScaleMode = AutoScaleMode.Dpi;
 		}
+
+		private bool loaded;
+
+		protected bool IsDesignerHosted
+		{
+			get { return DesignMode; }
+		}
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			base.OnLoad(e);
+			if (loaded)
+				return;
+			loaded = true;
+			OnFirstLoad();
+			if (ServiceManager.VisualStyle != null)
+				OnVisualStyleChanged(ServiceManager.VisualStyle);
+		}
+
+		/// <summary>
+		/// The control is loaded for the first time.
+		/// </summary>
+		protected virtual void OnFirstLoad()
+		{
+		}
+
+		/// <summary>
+		/// Takes the colours and images of the shell's visual style; first called when the control loads.
+		/// </summary>
+		protected virtual void OnVisualStyleChanged(IVisualStyleService styleService)
+		{
+		}
 	}
 }

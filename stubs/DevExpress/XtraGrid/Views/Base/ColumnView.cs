@@ -44,8 +44,40 @@ namespace DevExpress.XtraGrid.Views.Base
 		public override int GetHashCode() => RowHandle;
 	}
 
+	public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
+
+	public class FocusedColumnChangedEventArgs : EventArgs
+	{
+		public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn)
+		{
+			PrevFocusedColumn = prevFocusedColumn;
+			FocusedColumn = focusedColumn;
+		}
+
+		public GridColumn PrevFocusedColumn { get; }
+
+		public GridColumn FocusedColumn { get; }
+	}
+
 	public abstract class ColumnView : BaseView
 	{
+		private GridColumn focusedColumn;
+
+		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
+
+		public GridColumn FocusedColumn
+		{
+			get { return focusedColumn; }
+			set
+			{
+				if (focusedColumn == value)
+					return;
+				GridColumn previous = focusedColumn;
+				focusedColumn = value;
+				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
+			}
+		}
+
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
 		private int selectionLock;
 		private bool syncing;

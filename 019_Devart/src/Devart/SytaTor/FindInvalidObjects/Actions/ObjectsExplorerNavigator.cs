@@ -10,7 +10,6 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjects;
 using Devart.Shell;
 using Devart.ComponentModel;
-using Devart.SytaTor.Actions;
 using Devart.SytaTor.DbObjectModels;
 
 namespace Devart.SytaTor.FindInvalidObjects.Actions

@@ -1,0 +1,18 @@
+using DevExpress.XtraGrid;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// The shell's grid control: the grid, with its paging offset, popup menu and editing options.
+	/// </summary>
+	public class CustomGridControl : GridControl
+	{
+		public int CurrentPageOffset { get; set; }
+
+		public bool EditImmediatelly { get; set; }
+
+		public object PopupMenu { get; set; }
+
+		public bool UseDisabledStatePainter { get; set; } = true;
+	}
+}
