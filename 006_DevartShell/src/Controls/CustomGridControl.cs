@@ -14,5 +14,10 @@ namespace Devart.Shell.Controls
 		public object PopupMenu { get; set; }
 
 		public bool UseDisabledStatePainter { get; set; } = true;
+
+		/// <summary>
+		/// The record navigator under the grid (not shown).
+		/// </summary>
+		public System.Windows.Forms.Control EmbeddedNavigator { get; } = new System.Windows.Forms.Control { Visible = false };
 	}
 }

@@ -22,6 +22,10 @@ namespace DevExpress.XtraGrid.Columns
 
 		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
 
+		public DevExpress.Utils.AppearanceObjectEx AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObjectEx();
+
+		public int MaxWidth { get; set; }
+
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
 		public RepositoryItem ColumnEdit { get; set; }

@@ -6,6 +6,10 @@ namespace DevExpress.XtraGrid.Columns
 	{
 		public bool AllowSize { get; set; } = true;
 
+		public DevExpress.Utils.DefaultBoolean AllowSort { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
+
+		public bool AllowFocus { get; set; } = true;
+
 		public bool FixedWidth { get; set; }
 
 		public bool AllowEdit { get; set; } = true;

@@ -20,5 +20,31 @@ namespace Devart.Windows.Forms
     {
       return new TableLayoutBuilder(this);
     }
+
+    /// <summary>
+    /// count columns sized to their controls, but those given: for example (1, (0, Percent 100)) is one stretched column.
+    /// </summary>
+    public void InitColumnStyles(int count, params (int Index, ColumnStyle Style)[] styles)
+    {
+      ColumnCount = count;
+      ColumnStyles.Clear();
+      for (int i = 0; i < count; i++)
+        ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+      foreach ((int index, ColumnStyle style) in styles)
+        ColumnStyles[index] = style;
+    }
+
+    /// <summary>
+    /// count rows sized to their controls, but those given.
+    /// </summary>
+    public void InitRowStyles(int count, params (int Index, RowStyle Style)[] styles)
+    {
+      RowCount = count;
+      RowStyles.Clear();
+      for (int i = 0; i < count; i++)
+        RowStyles.Add(new RowStyle(SizeType.AutoSize));
+      foreach ((int index, RowStyle style) in styles)
+        RowStyles[index] = style;
+    }
   }
 }

@@ -19,6 +19,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
 		public bool RowAutoHeight { get; set; }
 		public bool ColumnAutoWidth { get; set; } = true;
+		public DefaultBoolean ShowVerticalLines { get; set; } = DefaultBoolean.Default;
+		public DefaultBoolean ShowHorizontalLines { get; set; } = DefaultBoolean.Default;
 	}
 
 	public class GridOptionsCustomization
@@ -42,6 +44,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool Editable { get; set; } = true;
 		public bool ReadOnly { get; set; }
 		public bool AllowIncrementalSearch { get; set; }
+		public DevExpress.XtraEditors.Controls.EditorShowMode EditorShowMode { get; set; }
+		public bool FocusLeaveOnTab { get; set; }
 	}
 
 	public class GridHitInfo
@@ -50,6 +54,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridColumn Column { get; set; }
 		public bool InRow { get; set; }
 		public bool InRowCell { get; set; }
+		public bool InGroupRow { get; set; }
+		public bool InDataRow => InRow && !InGroupRow;
 		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest HitTest { get; set; }
 	}
 
@@ -64,6 +70,54 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
 
 		public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+		public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
+
+		public GridOptionsNavigation OptionsNavigation { get; } = new GridOptionsNavigation();
+
+		/// <summary>The grid control's mouse and key events, as the view's.</summary>
+		public event System.Windows.Forms.MouseEventHandler MouseUp;
+
+		public event System.EventHandler DoubleClick;
+
+		public event System.Windows.Forms.KeyEventHandler KeyDown;
+
+		protected override void OnGridControlChanged(GridControl previous)
+		{
+			base.OnGridControlChanged(previous);
+			GridControl current = GridControl;
+			if (previous != null)
+			{
+				previous.MouseUp -= GridControl_MouseUp;
+				previous.DoubleClick -= GridControl_DoubleClick;
+				previous.KeyDown -= GridControl_KeyDown;
+			}
+			if (current != null)
+			{
+				current.MouseUp += GridControl_MouseUp;
+				current.DoubleClick += GridControl_DoubleClick;
+				current.KeyDown += GridControl_KeyDown;
+			}
+		}
+
+		private void GridControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
+
+		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
+
+		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		/// <summary>Groups are not drawn here: every row shows.</summary>
+		public void ExpandAllGroups()
+		{
+		}
+
+		public void ClearColumnsFilter() => ActiveFilterString = string.Empty;
+
+		public void BeginUpdate() => BeginDataUpdate();
+
+		public void EndUpdate() => EndDataUpdate();
+
+		public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 

@@ -1,0 +1,10 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.GridOptionsFind (DevExpress WinForms is not served): the find panel's options.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public class GridOptionsFind
+	{
+		public bool AllowFindPanel { get; set; } = true;
+
+		public string FindFilterColumns { get; set; } = "*";
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.GridOptionsNavigation (DevExpress WinForms is not served).
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public class GridOptionsNavigation
+	{
+		public bool UseTabKey { get; set; } = true;
+	}
+}
