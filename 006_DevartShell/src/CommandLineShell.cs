@@ -236,11 +236,13 @@ namespace Devart.Shell
 
 		public void Dispose ()
 		{
+			ServiceManager.IsUnloading = true;
 			foreach (IModuleBase module in modules.OfType<IModuleBase>())
 				module.Detach();
 			modules.Clear();
 			if (ServiceManager.Shell == this)
 				ServiceManager.Shell = null;
+			ServiceManager.IsUnloading = false;
 		}
 	}
 }

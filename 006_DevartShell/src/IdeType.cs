@@ -17,6 +17,8 @@ namespace Devart.Shell
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>
 		DevartStudio = Standalone,
-		SSMS = Ssms
+		SSMS = Ssms,
+		SqlServerManagementStudio = Ssms,
+		VisualStudioF1Help = VsPackage
 	}
 }

@@ -9,6 +9,10 @@ namespace Devart.Shell
 		ExpressLogo,
 		StandardLogo,
 		EnterpriseLogo,
-		PackageDirty
+		PackageDirty,
+		ToolWindowBackgroundColor,
+		ToolWindowTextColor,
+		InfoBackgroundColor,
+		InfoTextColor
 	}
 }

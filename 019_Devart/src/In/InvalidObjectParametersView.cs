@@ -47,11 +47,11 @@ namespace In
       connectionComboBox.Provider = parameters.Container.Id;
       ((BaseControl) connectionComboBox).ToolTipController = (ToolTipController) d;
       this.cbConnection = connectionComboBox;
-      lX lxView = new lX(parameters);
+      DatabasesView lxView = new DatabasesView(parameters);
       ((Control) lxView).Dock = DockStyle.Fill;
       ((Control) lxView).Margin = Padding.Empty;
       ((Control) lxView).Name = "databasesView";
-      lX lx = lxView;
+      DatabasesView lx = lxView;
       DTableLayoutPanel local1 = new DTableLayoutPanel();
       ((Control) local1).Name = "tableLayoutPanel";
       ((Control) local1).Padding = Paddings.DefaultPadding;

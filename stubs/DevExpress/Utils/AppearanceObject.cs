@@ -15,6 +15,16 @@ namespace DevExpress.Utils
 
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
+		public TextOptions TextOptions { get; } = new TextOptions();
+
+		/// <summary>The image list ImageIndex picks from (an ImageList or an image collection).</summary>
+		public object ImageList { get; set; }
+
+		public int ImageIndex { get; set; } = -1;
+
+		/// <summary>The style added to the font, e.g. Bold.</summary>
+		public FontStyle FontStyleDelta { get; set; }
+
 		public Font Font
 		{
 			get { return font; }
@@ -44,5 +54,6 @@ namespace DevExpress.Utils
 		public bool UseFont { get; set; }
 		public bool UseForeColor { get; set; }
 		public bool UseBackColor { get; set; }
+		public bool UseTextOptions { get; set; }
 	}
 }

@@ -87,6 +87,15 @@ namespace DevExpress.XtraBars
 		public BarLargeButtonItem(BarManager manager, string caption, int imageIndex, BarShortcut shortcut) : base(manager, caption, imageIndex, shortcut)
 		{
 		}
+
+		/// <summary>The large image, shown on the item's links.</summary>
+		public System.Drawing.Image LargeGlyph
+		{
+			get { return ImageOptions.Image; }
+			set { ImageOptions.Image = value; }
+		}
+
+		public BarItemCaptionAlignment CaptionAlignment { get; set; }
 	}
 
 	public class BarCheckItem : BarBaseButtonItem

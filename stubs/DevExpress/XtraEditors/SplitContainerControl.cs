@@ -39,6 +39,8 @@ namespace DevExpress.XtraEditors
 
 		public SplitCollapsePanel CollapsePanel { get; set; }
 
+		public System.Drawing.Rectangle SplitterBounds => SplitterRectangle;
+
 		public int SplitterPosition
 		{
 			get { return SplitterDistance; }

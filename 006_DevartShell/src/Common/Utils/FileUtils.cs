@@ -71,5 +71,24 @@ namespace Devart.Shell.Common.Utils
 			Directory.CreateDirectory(path);
 			return path;
 		}
+	
+
+		/// <summary>
+		/// The name with the current time appended ("_" and the time in format), e.g. InvalidObjects_202612131250; local
+		/// time unless utc.
+		/// </summary>
+		public static string AppendTimestamp (string name, bool local, string format)
+		{
+			System.DateTime now = local ? System.DateTime.Now : System.DateTime.UtcNow;
+			return name + "_" + now.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// The name with the characters a file name cannot hold replaced by "_".
+		/// </summary>
+		public static string ValidateDocumentName (string name)
+		{
+			return new string((name ?? string.Empty).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
+		}
 	}
 }

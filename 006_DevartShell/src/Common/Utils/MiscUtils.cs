@@ -103,6 +103,14 @@ namespace Devart.Shell.Common.Utils
 		/// <summary>
 		/// Opens the link in a new window of the user's browser.
 		/// </summary>
+		/// <summary>
+		/// Opens the link; name tells where it was opened from.
+		/// </summary>
+		public static void OpenLinkNewWindow (string link, string name)
+		{
+			OpenLinkNewWindow(link);
+		}
+
 		public static void OpenLinkNewWindow (string link)
 		{
 			if (!string.IsNullOrEmpty(link))

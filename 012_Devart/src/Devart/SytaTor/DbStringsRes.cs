@@ -9,5 +9,26 @@ namespace Devart.SytaTor
 		{
 			get { return "Connection not found."; }
 		}
+	
+
+		public static string FindInDbExplorerCmdText
+		{
+			get { return "Find in Database Explorer"; }
+		}
+
+		public static string FindInDbExplorerCmdTooltip
+		{
+			get { return "Show the object in Database Explorer"; }
+		}
+
+		public static string FindInObjectExplorerCmdText
+		{
+			get { return "Find in Object Explorer"; }
+		}
+
+		public static string FindInObjectExplorerCmdTooltip
+		{
+			get { return "Show the object in Object Explorer"; }
+		}
 	}
 }

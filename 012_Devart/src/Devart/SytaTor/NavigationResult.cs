@@ -5,6 +5,11 @@ namespace Devart.SytaTor
 	/// </summary>
 	public class NavigationResult
 	{
+		public NavigationResult(NavigationStatus status)
+			: this(status, null)
+		{
+		}
+
 		public NavigationResult(NavigationStatus status, string message)
 		{
 			Status = status;

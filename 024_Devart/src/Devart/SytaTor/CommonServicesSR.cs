@@ -129,5 +129,26 @@ namespace Devart.SytaTor
 		{
 			get { return "Enter the text to search for and press Enter."; }
 		}
+	
+
+		public static string ScriptChangesToQueryCmdText
+		{
+			get { return "To New SQL Window"; }
+		}
+
+		public static string ScriptChangesToQueryCmdTooltip
+		{
+			get { return "Open the script in a new SQL window"; }
+		}
+
+		public static string ScriptChangesToClipboardCmdText
+		{
+			get { return "To Clipboard"; }
+		}
+
+		public static string ScriptChangesToClipboardCmdTooltip
+		{
+			get { return "Copy the script to the clipboard"; }
+		}
 	}
 }

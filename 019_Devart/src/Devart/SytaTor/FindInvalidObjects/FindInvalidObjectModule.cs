@@ -14,11 +14,11 @@ namespace Devart.SytaTor.FindInvalidObjects;
 /// </summary>
 public abstract class FindInvalidObjectModule : ModuleBase, IShortcutContextProvider
 {
-    protected Guid Provider { get; private set; }
+    protected string Provider { get; private set; }
 
     public string ShortcutContext => "FindInvalidObjects";
 
-    public FindInvalidObjectModule(Guid provider)
+    public FindInvalidObjectModule(string provider)
     {
         Provider = provider;
     }

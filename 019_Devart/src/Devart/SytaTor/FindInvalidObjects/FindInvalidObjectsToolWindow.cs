@@ -34,7 +34,7 @@ public class FindInvalidObjectsToolWindow : Devart.Shell.Controls.ToolWindowCont
 
     public override string ShortcutContext => "FindInvalidObjects";
 
-    public FindInvalidObjectsToolWindow(Guid provider)
+    public FindInvalidObjectsToolWindow(string provider)
     {
         IocContainer = ServiceManager.GetContainer(provider);
         InitializeComponent();

@@ -16,6 +16,6 @@ internal class IocModuleRegistration : IIocModuleRegistration
     {
         // The navigator is a single shared instance; the progress object is created per resolve.
         builder.RegisterSingletone<ObjectsExplorerNavigator, IObjectsExplorerNavigator>();
-        builder.Register<In.FindInvalidObjectProgress, IFindInvalidObjectProgress>();
+        builder.Register<ApplicationEvents.FindInvalidObjectProgress, IFindInvalidObjectProgress>();
     }
 }

@@ -44,7 +44,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool Editable { get; set; } = true;
 		public bool ReadOnly { get; set; }
 		public bool AllowIncrementalSearch { get; set; }
-		public DevExpress.XtraEditors.Controls.EditorShowMode EditorShowMode { get; set; }
+		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool FocusLeaveOnTab { get; set; }
 	}
 

@@ -8,6 +8,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		NotSupported = 0,
 		NotHandled = NotSupported,
 		Continue = NotSupported,
+		None = NotSupported,
 		Handled = 1,
 		Executed = Handled
 	}

@@ -13,6 +13,15 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 
 		bool Checked { get; set; }
 
+		/// <summary>
+		/// The caption, tooltip and image the command was registered with.
+		/// </summary>
+		string Text { get; }
+
+		string ToolTip { get; }
+
+		int ImageId { get; }
+
 		bool Visible { get; set; }
 	}
 }

@@ -67,7 +67,7 @@ namespace Devart.SytaTor.FindInvalidObjects.Actions
                     NavigationPath navigationPath = dbObjectPathBuilder.BuildPath(connectionSupport, invalidObjectModel.DbObjectModel);
                     if (navigationPath != null)
                     {
-                        NavigationResult navigationResult = await navigator.Navigate(navigationPath);
+                        NavigationResult navigationResult = await navigator.Navigate(navigationPath, null);
                         // Only errors that carry a message are shown; other failures pass
                         // silently.
                         if (navigationResult.Status == NavigationStatus.Error && !string.IsNullOrEmpty(navigationResult.Message))
@@ -116,7 +116,7 @@ namespace Devart.SytaTor.FindInvalidObjects.Actions
         /// </summary>
         private NavigationResult NavigateToExist(InvalidObjectModel invalidObjectModel, IDataConnectionSupport connectionSupport)
         {
-            IDbObject dbObject = dbObjectTransformer.ToDbObjectFromModel(invalidObjectModel.DbObjectModel, connectionSupport.ServerInformation);
+            IDbObject dbObject = dbObjectTransformer.ToDbObjectFromModel(container, invalidObjectModel.DbObjectModel, connectionSupport.ServerInformation);
             if (dbObject == null)
                 return new NavigationResult(NavigationStatus.Error, string.Format(CultureInfo.CurrentCulture, DbErrorsRes.ObjectNotExists, invalidObjectModel.FullName));
             IHierarchy hierarchy = ServiceManager.Container.Resolve<IExplorerService>().GetHierarchy(connectionSupport);

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 
 
@@ -64,7 +65,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
                 if (Devart.Shell.ServiceManager.Shell.IdeType == Devart.Shell.IdeType.VisualStudio ||
                     Devart.Shell.ServiceManager.Shell.IdeType == Devart.Shell.IdeType.VisualStudioF1Help)
                 {
-                    pbLogo.BackgroundImage = Devart.Shell.Common.XamlImage.Load(SytaTor.Resources.Resources.Devart);
+                    pbLogo.BackgroundImage = Devart.Windows.Forms.Drawing.XamlImage.Load(Resource.Devart, 96, 96);
                     lbInformation.Appearance.ImageList = Devart.Shell.ServiceManager.Images.ImageList;
                     lbInformation.Appearance.ImageIndex = Devart.Shell.ServiceManager.Images.GetImageIndex(22);
                     lbInformation.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
@@ -140,6 +141,15 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             }
 
             mainPanel.Enabled = true;
+        }
+
+        /// <summary>
+        /// Lets go of the results the grid holds (the window closed); the window can show again and search anew. Safe to
+        /// call twice.
+        /// </summary>
+        public void ReleaseResources()
+        {
+            resultView.OnLeave();
         }
 
         internal void OnResultsViewActivated()
@@ -270,7 +280,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
 
         private void parametersPanel_SizeChanged(object sender, EventArgs e)
         {
-            if (sqlViewer.IsExpanded)
+            if (!sqlViewer.IsCollapsed)
             {
                 splitContainer.SuspendLayout();
                 splitContainer.IsSplitterFixed = false;
@@ -283,7 +293,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
                 splitContainer.SuspendLayout();
                 splitContainer.Panel2.MinSize = 0;
                 _lastSplitterPosition = splitContainer.SplitterPosition;
-                splitContainer.SplitterPosition = splitContainer.Height - (splitContainer.SplitterBounds.Height + sqlViewer.HeaderHeight + 1);
+                splitContainer.SplitterPosition = splitContainer.Height - (splitContainer.SplitterBounds.Height + sqlViewer.ToolbarHeight + 1);
                 splitContainer.IsSplitterFixed = true;
                 splitContainer.ResumeLayout(true);
             }

@@ -249,7 +249,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             this.sqlViewer.Size = new System.Drawing.Size(779, 257);
             this.sqlViewer.TabIndex = 0;
             this.sqlViewer.TabStop = false;
-            this.sqlViewer.ActiveLineChanged += new System.EventHandler(this.parametersPanel_SizeChanged);
+            this.sqlViewer.ExpandedChanged += new System.EventHandler(this.parametersPanel_SizeChanged);
             //
             // lbInformation
             //

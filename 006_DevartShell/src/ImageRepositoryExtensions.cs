@@ -1,0 +1,19 @@
+using System.Drawing;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Images of the shell's image repository at a size.
+	/// </summary>
+	public static class ImageRepositoryExtensions
+	{
+		/// <summary>
+		/// The image by its id drawn at width by height; null for an id the repository has no image for.
+		/// </summary>
+		public static Image GetImage(this IImageRepository images, int index, int width, int height)
+		{
+			Image image = images.GetImage(index);
+			return image == null || image.Width == width && image.Height == height ? image : new Bitmap(image, width, height);
+		}
+	}
+}
