@@ -22,11 +22,11 @@ namespace In;
 /// </summary>
 internal class DatabasesView : ScalableControl
 {
-	private readonly SelectedDatabasesControl tableEditForm;
+	private readonly Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl tableEditForm;
 
-	private readonly SelectDatabasesAccordion databasesAccordionControl;
+	private readonly SelectedObjectsAccordion databasesAccordionControl;
 
-	private readonly DatabasesFlyoutPanel flyoutPanel;
+	private readonly BeakFlyoutPanel flyoutPanel;
 
 	private readonly DButtonEdit btShowBeakForm;
 
@@ -53,7 +53,7 @@ internal class DatabasesView : ScalableControl
 		btShowBeakForm.Properties.CustomDrawButton += OnCustomDrawButton;
 		btShowBeakForm.ButtonClick += OnButtonClick;
 		btShowBeakForm.KeyDown += OnKeyDown;
-		SelectDatabasesAccordion accordion = new SelectDatabasesAccordion();
+		SelectedObjectsAccordion accordion = new SelectedObjectsAccordion();
 		accordion.Dock = DockStyle.Fill;
 		accordion.Margin = System.Windows.Forms.Padding.Empty;
 		accordion.Name = "selectDatabasesAccordionControl";
@@ -72,7 +72,7 @@ internal class DatabasesView : ScalableControl
 		dTableLayoutPanel.Controls.Add(databasesAccordionControl, 0, 1);
 		dTableLayoutPanel.SetColumnSpan(databasesAccordionControl, 2);
 		dTableLayoutPanel.ResumeLayout();
-		SelectedDatabasesControl selectedDatabases = new SelectedDatabasesControl(parameters);
+		Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl selectedDatabases = new Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl(parameters);
 		selectedDatabases.Dock = DockStyle.Fill;
 		selectedDatabases.Margin = Paddings.DefaultMargin;
 		selectedDatabases.Name = "selectedDatabases";
@@ -90,7 +90,7 @@ internal class DatabasesView : ScalableControl
 		flyoutPanelControl.SuspendLayout();
 		flyoutPanelControl.Controls.Add(tableEditForm);
 		flyoutPanelControl.ResumeLayout();
-		DatabasesFlyoutPanel databasesFlyoutPanel = new DatabasesFlyoutPanel();
+		BeakFlyoutPanel databasesFlyoutPanel = new BeakFlyoutPanel();
 		// Beak position 0 is a starting value; ShowBeakForm sets the real one each time it opens.
 		databasesFlyoutPanel.SetBeakPosition(0);
 		databasesFlyoutPanel.Margin = Paddings.DefaultMargin;
@@ -114,7 +114,7 @@ internal class DatabasesView : ScalableControl
 			ViewModelConstructorParameter = parameters
 		}.OfType<DatabasesViewModel>();
 		fluent.SetBinding(dLabelControl, (DLabelControl lb) => lb.Text, (DatabasesViewModel viewModel) => viewModel.DatabasesText);
-		fluent.SetBinding(databasesAccordionControl, (SelectDatabasesAccordion ac) => ac.Data, (DatabasesViewModel viewModel) => viewModel.Databases);
+		fluent.SetBinding(databasesAccordionControl, (SelectedObjectsAccordion ac) => ac.Data, (DatabasesViewModel viewModel) => viewModel.Databases);
 		// Whenever the database list changes, the flyout opens automatically.
 		fluent.SetTrigger((DatabasesViewModel viewModel) => viewModel.Databases, Databases_OnDataSource);
 	}

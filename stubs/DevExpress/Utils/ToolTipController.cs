@@ -31,15 +31,24 @@ namespace DevExpress.Utils
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
-	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+	public class ToolTipControllerEventArgsBase : EventArgs
 	{
-		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point point)
+		public ToolTipControllerEventArgsBase(Control control)
 		{
 			SelectedControl = control;
-			ControlMousePosition = point;
 		}
 
 		public Control SelectedControl { get; }
+	}
+
+	public class ToolTipControllerGetActiveObjectInfoEventArgs : ToolTipControllerEventArgsBase
+	{
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point point)
+			: base(control)
+		{
+			ControlMousePosition = point;
+		}
+
 		public Point ControlMousePosition { get; }
 		public ToolTipControlInfo Info { get; set; }
 	}
@@ -53,6 +62,17 @@ namespace DevExpress.Utils
 
 	public class ToolTipControlInfo
 	{
+		public ToolTipControlInfo()
+		{
+		}
+
+		public ToolTipControlInfo(object obj, string text)
+		{
+			Object = obj;
+			Text = text;
+		}
+
+		public Image ToolTipImage { get; set; }
 		public object Object { get; set; }
 		public string Text { get; set; }
 		public string Title { get; set; }

@@ -5,5 +5,16 @@ namespace DevExpress.XtraEditors
 {
 	public class XtraUserControl : UserControl
 	{
+		private System.ComponentModel.IContainer components;
+
+		/// <summary>The components disposed with the control.</summary>
+		protected System.ComponentModel.IContainer Components => components ?? (components = new System.ComponentModel.Container());
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				components?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

@@ -22,6 +22,9 @@ namespace DevExpress.Utils.MVVM
 
 		public Type ViewModelType { get; set; }
 
+		/// <summary>The argument the view model is made with, when it takes one.</summary>
+		public object ViewModelConstructorParameter { get; set; }
+
 		public void SetViewModel(Type viewModelType, object viewModel)
 		{
 			ViewModelType = viewModelType;
@@ -33,7 +36,7 @@ namespace DevExpress.Utils.MVVM
 			if (viewModel == null)
 			{
 				ViewModelType = ViewModelType ?? viewModelType;
-				viewModel = Activator.CreateInstance(ViewModelType, true);
+				viewModel = ViewModelConstructorParameter == null ? Activator.CreateInstance(ViewModelType, true) : Activator.CreateInstance(ViewModelType, ViewModelConstructorParameter);
 			}
 			return viewModel;
 		}

@@ -54,6 +54,56 @@ namespace DevExpress.Utils.MVVM
 				changed.AddEventHandler(target, toSource);
 		}
 
+		/// <summary>Calls trigger with the view model's value now and each time the property changes.</summary>
+		public void SetTrigger<TValue>(Expression<Func<TViewModel, TValue>> viewModelProperty, Action<TValue> trigger)
+		{
+			PropertyInfo sourceInfo = Property(viewModelProperty.Body);
+			TViewModel viewModel = ViewModel;
+			trigger((TValue)sourceInfo.GetValue(viewModel));
+			if (viewModel is INotifyPropertyChanged notifying)
+				notifying.PropertyChanged += (sender, e) =>
+				{
+					if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == sourceInfo.Name)
+						trigger((TValue)sourceInfo.GetValue(viewModel));
+				};
+		}
+
+		/// <summary>The source's event, for binding a view model property to a value taken from its arguments.</summary>
+		public EventBinding<TEventArgs> WithEvent<TEventArgs>(object source, string eventName) where TEventArgs : EventArgs
+		{
+			return new EventBinding<TEventArgs>(this, source, eventName);
+		}
+
+		/// <summary>A click on the control runs the view model's method.</summary>
+		public void BindCommand(object control, Expression<Action<TViewModel>> command)
+		{
+			Action<TViewModel> run = command.Compile();
+			EventInfo click = control.GetType().GetEvent("Click");
+			click?.AddEventHandler(control, new EventHandler((sender, e) => run(ViewModel)));
+		}
+
+		public class EventBinding<TEventArgs> where TEventArgs : EventArgs
+		{
+			private readonly MVVMContextFluentAPI<TViewModel> fluent;
+			private readonly object source;
+			private readonly EventInfo eventInfo;
+
+			internal EventBinding(MVVMContextFluentAPI<TViewModel> fluent, object source, string eventName)
+			{
+				this.fluent = fluent;
+				this.source = source;
+				eventInfo = source.GetType().GetEvent(eventName) ?? throw new ArgumentException("No event " + eventName, nameof(eventName));
+			}
+
+			/// <summary>On the event the view model's property takes the value converter makes of its arguments.</summary>
+			public void SetBinding<TValue>(Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TEventArgs, TValue> converter)
+			{
+				PropertyInfo sourceInfo = Property(viewModelProperty.Body);
+				EventHandler handler = (sender, e) => sourceInfo.SetValue(fluent.ViewModel, converter(e as TEventArgs));
+				eventInfo.AddEventHandler(source, Delegate.CreateDelegate(eventInfo.EventHandlerType, handler.Target, handler.Method));
+			}
+		}
+
 		private static PropertyInfo Property(Expression body)
 		{
 			if (body is UnaryExpression unary)
