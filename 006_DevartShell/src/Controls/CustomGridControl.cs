@@ -1,11 +1,11 @@
-using DevExpress.XtraGrid;
+using Devart.Windows.Forms.XtraGrid;
 
 namespace Devart.Shell.Controls
 {
 	/// <summary>
 	/// The shell's grid control: the grid, with its paging offset, popup menu and editing options.
 	/// </summary>
-	public class CustomGridControl : GridControl
+	public class CustomGridControl : DGridControl
 	{
 		public int CurrentPageOffset { get; set; }
 

@@ -28,6 +28,22 @@ namespace Devart.Shell.Controls
 
 		public BorderStyles BorderStyle { get; set; }
 
+		private ToolTip toolTip;
+
+		/// <summary>
+		/// The hint the filter box shows under the mouse.
+		/// </summary>
+		public string ToolTip
+		{
+			get { return toolTip?.GetToolTip(textBox); }
+			set
+			{
+				if (toolTip == null)
+					toolTip = new ToolTip();
+				toolTip.SetToolTip(textBox, value);
+			}
+		}
+
 		public bool ReadOnly
 		{
 			get { return textBox.ReadOnly; }

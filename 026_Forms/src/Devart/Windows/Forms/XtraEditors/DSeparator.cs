@@ -15,6 +15,19 @@ namespace Devart.Windows.Forms.XtraEditors
       AutoSize = true;
     }
 
+    /// <summary>
+    /// A separator line across (or down) its cell.
+    /// </summary>
+    public DSeparator(LabelLineOrientation orientation)
+    {
+      LineOrientation = orientation;
+      AutoSize = false;
+      Height = 2;
+      Dock = System.Windows.Forms.DockStyle.Fill;
+    }
+
     public HorzAlignment Alignment { get; set; }
+
+    public LabelLineOrientation LineOrientation { get; set; }
   }
 }
