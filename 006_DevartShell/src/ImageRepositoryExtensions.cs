@@ -10,6 +10,14 @@ namespace Devart.Shell
 		/// <summary>
 		/// The image by its id drawn at width by height; null for an id the repository has no image for.
 		/// </summary>
+		/// <summary>
+		/// The image by its id for the colours given (the repository keeps one image an id).
+		/// </summary>
+		public static Image GetImage(this IImageRepository images, int index, SkinColors colors)
+		{
+			return images.GetImage(index);
+		}
+
 		public static Image GetImage(this IImageRepository images, int index, int width, int height)
 		{
 			Image image = images.GetImage(index);

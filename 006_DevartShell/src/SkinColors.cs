@@ -13,6 +13,8 @@ namespace Devart.Shell
 		ToolWindowBackgroundColor,
 		ToolWindowTextColor,
 		InfoBackgroundColor,
-		InfoTextColor
+		InfoTextColor,
+		Black,
+		ControlBackground
 	}
 }

@@ -35,6 +35,14 @@ namespace Devart.ComponentModel.Data
             get { lock (sync) return items[index]; }
         }
 
+        /// <summary>
+        /// The items, as a collection of T.
+        /// </summary>
+        public object DataSource
+        {
+            get { return new ItemsView(this); }
+        }
+
         public bool IsLoading
         {
             get { return loadCount > 0; }
@@ -146,6 +154,39 @@ namespace Devart.ComponentModel.Data
         /// </summary>
         protected virtual void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+        }
+
+        private sealed class ItemsView : ICollection<T>
+        {
+            private readonly DataModel<T> model;
+
+            public ItemsView(DataModel<T> model)
+            {
+                this.model = model;
+            }
+
+            public int Count => model.Count;
+
+            public bool IsReadOnly => false;
+
+            public void Add(T item) => model.Add(item);
+
+            public bool Remove(T item)
+            {
+                bool contained = model.Contains(item);
+                model.Remove(item);
+                return contained;
+            }
+
+            public void Clear() => model.Clear();
+
+            public bool Contains(T item) => model.Contains(item);
+
+            public void CopyTo(T[] array, int arrayIndex) => model.ToList().CopyTo(array, arrayIndex);
+
+            public IEnumerator<T> GetEnumerator() => model.GetEnumerator();
+
+            IEnumerator IEnumerable.GetEnumerator() => model.GetEnumerator();
         }
 
         private void OnStructureChanged()

@@ -10,6 +10,11 @@ namespace Devart.ComponentModel.Data
     {
         bool IsLoading { get; }
 
+        /// <summary>
+        /// The collection of the source's items.
+        /// </summary>
+        object DataSource { get; }
+
         event EventHandler StateChanged;
 
         event EventHandler StructureChanged;

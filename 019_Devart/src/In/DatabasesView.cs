@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Devart.ComponentModel.Data;
 using Devart.SytaTor;
+using Devart.SytaTor.FindInvalidObjects;
 using Devart.SytaTor.FindInvalidObjects.Model;
 using Devart.SytaTor.FindInvalidObjects.ViewModel;
 using Devart.Shell;
@@ -92,7 +93,7 @@ internal class DatabasesView : ScalableControl
 		flyoutPanelControl.ResumeLayout();
 		BeakFlyoutPanel databasesFlyoutPanel = new BeakFlyoutPanel();
 		// Beak position 0 is a starting value; ShowBeakForm sets the real one each time it opens.
-		databasesFlyoutPanel.SetBeakPosition(0);
+		databasesFlyoutPanel.BeakPosition = 0;
 		databasesFlyoutPanel.Margin = Paddings.DefaultMargin;
 		databasesFlyoutPanel.Name = "flyoutPanel";
 		databasesFlyoutPanel.OwnerControl = btShowBeakForm;
@@ -135,13 +136,13 @@ internal class DatabasesView : ScalableControl
 		Point location = Parent.Parent.PointToScreen(new Point(Parent.Right, (Parent.Parent.Bottom - Parent.Parent.Top) / 2));
 		Point point = btShowBeakForm.PointToScreen(Point.Empty);
 		// Lines the beak up with the button centre, in the parent's coordinates.
-		flyoutPanel.SetBeakPosition(Parent.PointToClient(new Point(0, point.Y + btShowBeakForm.Height / 2)).Y);
+		flyoutPanel.BeakPosition = Parent.PointToClient(new Point(0, point.Y + btShowBeakForm.Height / 2)).Y;
 		// Matching the parent's height makes the flyout cover the whole column.
 		flyoutPanel.Height = Parent.Height;
 		flyoutPanel.Width = ScaleDPI.ScaleHorizontal(flyoutPanel.MinimumSize.Width);
 		flyoutPanel.ShowBeakForm(location);
 		// Focus moves into the selection control so keyboard input goes there at once.
-		tableEditForm.Activate();
+		tableEditForm.Focus();
 	}
 
 	private void OnCustomDrawButton(object sender, CustomDrawButtonEventArgs e)

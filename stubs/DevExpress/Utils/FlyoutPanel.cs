@@ -22,6 +22,8 @@ namespace DevExpress.Utils
 
 	public class BeakFlyoutPanelOptions : FlyoutPanelOptions
 	{
+		public System.Drawing.Color BackColor { get; set; }
+
 		public int BeakSize { get; set; } = 10;
 	}
 
@@ -62,6 +64,15 @@ namespace DevExpress.Utils
 			if (!form.ShowToolWindow())
 				return false;
 			Shown?.Invoke(this, new FlyoutPanelEventArgs());
+			return true;
+		}
+
+		/// <summary>Shows the panel with its beak at the screen point given.</summary>
+		public bool ShowBeakForm(System.Drawing.Point location)
+		{
+			if (!ShowBeakForm())
+				return false;
+			form.Location = location;
 			return true;
 		}
 

@@ -35,6 +35,13 @@ namespace DevExpress.XtraEditors
 
 		public string ToolTip { get; set; }
 
+		/// <summary>A button of the editor was pressed (Properties.ButtonClick).</summary>
+		public event ButtonPressedEventHandler ButtonClick
+		{
+			add { Properties.ButtonClick += value; }
+			remove { Properties.ButtonClick -= value; }
+		}
+
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);
@@ -44,7 +51,8 @@ namespace DevExpress.XtraEditors
 				if (!editorButton.Visible)
 					continue;
 				EditorButton current = editorButton;
-				Button button = new Button { Width = 20, Dock = DockStyle.Right, Text = current.Kind == ButtonPredefines.DropDown || current.Kind == ButtonPredefines.Combo ? "v" : "…", Margin = Padding.Empty };
+				Button button = new Button { Width = 20, Dock = DockStyle.Right, Text = current.Kind == ButtonPredefines.DropDown || current.Kind == ButtonPredefines.Combo ? "v" : "…", Margin = Padding.Empty, Enabled = current.Enabled };
+				Properties.RaiseCustomDrawButton(this, new CustomDrawButtonEventArgs(current));
 				button.Click += (sender, args) => OnPressButton(new EditorButtonObjectInfoArgs(current));
 				buttonPanel.Controls.Add(button);
 			}

@@ -28,6 +28,8 @@ namespace DevExpress.XtraEditors.Controls
 
 		public bool Visible { get; set; } = true;
 
+		public bool Enabled { get; set; } = true;
+
 		public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
 	}
 

@@ -22,6 +22,16 @@ namespace DevExpress.XtraEditors.Repository
 
 		public event ButtonPressedEventHandler ButtonClick;
 
+		/// <summary>Raised as a button is drawn; a handler may change how.</summary>
+		public event CustomDrawButtonEventHandler CustomDrawButton;
+
+		public BorderStyles BorderStyle { get; set; }
+
+		internal void RaiseCustomDrawButton(object sender, CustomDrawButtonEventArgs e)
+		{
+			CustomDrawButton?.Invoke(sender, e);
+		}
+
 		protected virtual EditorClassInfo EditorClassInfo
 		{
 			get { return null; }
