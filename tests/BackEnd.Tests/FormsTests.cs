@@ -33,6 +33,8 @@ namespace BackEnd.Tests
 
 			public bool IsLoading { get; set; }
 
+			public object DataSource => Items;
+
 			public event EventHandler StateChanged;
 
 			public event EventHandler StructureChanged;
