@@ -71,7 +71,20 @@ namespace Devart.Shell.Common.Utils
 			Directory.CreateDirectory(path);
 			return path;
 		}
-	
+
+		/// <summary>
+		/// Deletes the folder with all it holds, read-only files too.
+		/// </summary>
+		public static void ForceDeleteDirectory (string path)
+		{
+			DirectoryInfo directory = new DirectoryInfo(path);
+			if (!directory.Exists)
+				return;
+			foreach (FileSystemInfo entry in directory.GetFileSystemInfos("*", SearchOption.AllDirectories))
+				entry.Attributes = FileAttributes.Normal;
+			directory.Attributes = FileAttributes.Normal;
+			directory.Delete(true);
+		}
 
 		/// <summary>
 		/// The name with the current time appended ("_" and the time in format), e.g. InvalidObjects_202612131250; local
