@@ -27,6 +27,8 @@ namespace Devart.Shell
 		/// </summary>
 		ShellIntegrated,
 		VisualStudio2012,
-		VisualStudio2013
+		VisualStudio2013,
+		SqlServerManagementStudio = Ssms,
+		VisualStudioF1Help = VsPackage
 	}
 }

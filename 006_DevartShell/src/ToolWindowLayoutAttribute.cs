@@ -11,5 +11,7 @@ namespace Devart.Shell
 		public int Width { get; set; }
 
 		public DockingSide DockingSide { get; set; } = DockingSide.Right;
+
+		public ToolWindowStyle Style { get; set; }
 	}
 }
