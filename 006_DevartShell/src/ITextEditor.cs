@@ -22,5 +22,40 @@ namespace Devart.Shell
 		ITextMarkerCollection Markers { get; }
 
 		Point CaretPosition { get; set; }
+
+		string SelectedText { get; }
+
+		/// <summary>
+		/// A client point of the text position (column, line).
+		/// </summary>
+		Point PosToClient(int column, int line);
+
+		/// <summary>
+		/// Sets one of the editor's options by name (GutterVisible, ShowLineNumbers, WordWrap...).
+		/// </summary>
+		void SetProperty(string name, object value);
+
+		Core.Interfaces.Services.Command.CommandStatus InvokeCommand(Core.Interfaces.Services.Command.ICommand command, object instance);
+
+		event EventHandler<TextMouseEventArgs> MouseAction;
+
+		event System.Windows.Forms.KeyEventHandler KeyUp;
+
+		event System.Windows.Forms.KeyEventHandler KeyDown;
+
+		/// <summary>
+		/// The number of lines of the text.
+		/// </summary>
+		int LinesCount { get; }
+
+		/// <summary>
+		/// The range, position and page of the vertical (vertical true: in lines) or horizontal (in columns) scroll.
+		/// </summary>
+		void GetScrollInfo(bool vertical, out int minimum, out int maximum, out int position, out int pageSize);
+
+		/// <summary>
+		/// Scrolls the text so the line (vertical) or column given is the first shown.
+		/// </summary>
+		void SetScrollPosition(bool vertical, int position);
 	}
 }

@@ -7,6 +7,11 @@ namespace Devart.Shell
 	{
 		Text,
 		XML,
-		SQL
+		SQL,
+
+		/// <summary>
+		/// An SQL editor placed inside another control (no document around it).
+		/// </summary>
+		Inplace
 	}
 }

@@ -33,6 +33,23 @@ namespace BackEnd.Tests
 			public object EditorSource { get { return this; } }
 			public void Load (string fileName) { }
 			public ISqlTokenSource GetTokenSource () { return new MySqlLexer().GetTokens(text); }
+			public string Text { get { return text; } set { } }
+			bool ITextEditor.Modified { get { return false; } set { } }
+			public bool IsEmpty { get { return text.Length == 0; } }
+			public event System.EventHandler<TextChangedEventArgs> TextChanged { add { } remove { } }
+			public void ReplaceText (System.Drawing.Point start, System.Drawing.Point end, string newText) { }
+			public ITextMarkerCollection Markers { get { return null; } }
+			public System.Drawing.Point CaretPosition { get; set; }
+			public string SelectedText { get { return string.Empty; } }
+			public System.Drawing.Point PosToClient (int column, int line) { return System.Drawing.Point.Empty; }
+			public void SetProperty (string name, object value) { }
+			public CommandStatus InvokeCommand (ICommand command, object instance) { return CommandStatus.NotHandled; }
+			public event System.EventHandler<TextMouseEventArgs> MouseAction { add { } remove { } }
+			public event System.Windows.Forms.KeyEventHandler KeyUp { add { } remove { } }
+			public event System.Windows.Forms.KeyEventHandler KeyDown { add { } remove { } }
+			public int LinesCount { get { return text.Split('\n').Length; } }
+			public void GetScrollInfo (bool vertical, out int minimum, out int maximum, out int position, out int pageSize) { minimum = maximum = position = pageSize = 0; }
+			public void SetScrollPosition (bool vertical, int position) { }
 		}
 
 		/// <summary>

@@ -13,6 +13,7 @@ using Devart.SytaTor.FindInvalidObjects.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.UI.XtraBars;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.XtraEditors;
@@ -103,7 +104,7 @@ public void SetViewModel(FindInvalidObjectsPresentation.SqlViewerState viewModel
     // The editor source is created once, on the first model, and is kept across later calls.
     if (ICodeEditor.EditorSource == null) {
         ServiceManager.GetService<ILanguageService>().CreateEditorSource(ICodeEditor);
-        ((LanguageService.IIdentifiedByMoniker)ICodeEditor.EditorSource).Moniker = "70F6F492-6BAE-448A-82D2-BCA9D00F9454";
+        ((Devart.Shell.LanguageService.IIdentifiedByMoniker)ICodeEditor.EditorSource).Moniker = "70F6F492-6BAE-448A-82D2-BCA9D00F9454";
     }
 }
 
@@ -176,14 +177,14 @@ void InitializeEditor() {
         return;
     }
     ICodeEditor = (ICodeEditor)ServiceManager.TextEditors.CreateEditor(TextEditorType.Inplace, null);
-    ((IPropertyProvider)ICodeEditor).SetProperty("Inplaced", true);
-    ((IPropertyProvider)ICodeEditor).SetProperty("GutterVisible", false);
-    ((IPropertyProvider)ICodeEditor).SetProperty("AllowOutlining", true);
-    ((IPropertyProvider)ICodeEditor).SetProperty("DrawLineModifiers", false);
-    ((IPropertyProvider)ICodeEditor).SetProperty("DrawStatementContours", false);
-    ((IPropertyProvider)ICodeEditor).SetProperty("BorderVisible", true);
-    ((IPropertyProvider)ICodeEditor).SetProperty("PopupMenuId", null);
-    ((IPropertyProvider)ICodeEditor).SetProperty("HighlightCurrentLine", false);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("Inplaced", true);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("GutterVisible", false);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("AllowOutlining", true);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("DrawLineModifiers", false);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("DrawStatementContours", false);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("BorderVisible", true);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("PopupMenuId", null);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("HighlightCurrentLine", false);
     // Despite its name, SetViewWhiteSpaces toggles line numbers, so line numbers start on and
     // whitespace display starts off.
     SetViewWhiteSpaces(true);
@@ -206,19 +207,19 @@ void InitializeEditor() {
 void SetViewWhiteSpaces(bool value) {
     btnShowNumbers.Pushed = value;
     barButtonItemShowNumbers.Checked = value;
-    ((IPropertyProvider)ICodeEditor).SetProperty("ShowLineNumbers", value);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("ShowLineNumbers", value);
 }
 
 void SetWordWrap(bool value) {
     btnWrap.Pushed = value;
     barButtonItemWrap.Checked = value;
-    ((IPropertyProvider)ICodeEditor).SetProperty("WordWrap", value);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("WordWrap", value);
 }
 
 void SetShowWhiteSpace(bool value) {
     btnShowWhiteSpace.Pushed = value;
     barButtonItemWhiteSpaces.Checked = value;
-    ((IPropertyProvider)ICodeEditor).SetProperty("ViewWhiteSpaces", value);
+    ((Devart.Shell.IPropertyProvider)ICodeEditor).SetProperty("ViewWhiteSpaces", value);
 }
 
 void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e) {

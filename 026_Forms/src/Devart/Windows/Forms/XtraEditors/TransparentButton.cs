@@ -25,5 +25,33 @@ namespace Devart.Windows.Forms.XtraEditors
         FlatAppearance.BorderSize = pushed ? 1 : 0;
       }
     }
+
+    /// <summary>
+    /// The predefined glyph kind the button draws (Glyph: its image).
+    /// </summary>
+    public DevExpress.XtraEditors.Controls.ButtonPredefines Kind { get; set; }
+
+    /// <summary>
+    /// How the button acts (Check: it stays pushed, see Pushed).
+    /// </summary>
+    public DevExpress.XtraEditors.ViewInfo.CalcButtonType ButtonType { get; set; }
+
+    /// <summary>
+    /// The caption's colour; Empty takes the control's fore colour.
+    /// </summary>
+    public System.Drawing.Color TextColor
+    {
+      get { return ForeColor; }
+      set { ForeColor = value.IsEmpty ? DefaultForeColor : value; }
+    }
+
+    /// <summary>
+    /// Whether the parent shows through the button.
+    /// </summary>
+    public bool Transparent
+    {
+      get { return BackColor == System.Drawing.Color.Transparent; }
+      set { BackColor = value ? System.Drawing.Color.Transparent : DefaultBackColor; }
+    }
   }
 }
