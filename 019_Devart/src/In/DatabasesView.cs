@@ -167,6 +167,9 @@ internal class DatabasesView : ScalableControl
 
 	private void Databases_OnDataSource(IDataSource dataSource)
 	{
+		// The trigger also fires once as it is bound, before the view is placed: only a list that arrives later opens the flyout.
+		if (Parent == null)
+			return;
 		ShowBeakForm();
 	}
 }
