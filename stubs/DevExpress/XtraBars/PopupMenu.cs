@@ -8,7 +8,7 @@ using DevExpress.XtraBars.Forms;
 
 namespace DevExpress.XtraBars
 {
-	public class PopupMenu : Component
+	public class PopupMenu : Component, ISupportInitialize
 	{
 		private PopupMenuBarControl popupControl;
 
@@ -91,6 +91,15 @@ namespace DevExpress.XtraBars
 		protected virtual void OnCloseUp(CustomPopupBarControl prevControl)
 		{
 			CloseUp?.Invoke(this, System.EventArgs.Empty);
+		}
+
+		/// <summary>Designer code brackets the menu's set-up; nothing waits for it.</summary>
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 }
