@@ -370,5 +370,54 @@ namespace BackEnd.Tests
 			}
 		}
 
+			/// <summary>
+		/// The FindInvalidObjects command (feature FindInvalidObjects) shows the tool window with its view, whose SQL viewer
+		/// holds the shell's text editor.
+		/// </summary>
+		[Fact]
+		public void CommandShowsTheWindowWithItsSqlViewer ()
+		{
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+			ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
+			using (run.Shell)
+			{
+				// The studio shell (021) adds the standard commands, its images and text editors; here they are added as it would.
+				Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
+				commands.AddGroup("Standard");
+				commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
+				commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
+				ServiceManager.Container.RegisterInstance<ITextEditorService>(new Devart.Shell.TextEditors.PlainTextEditorService());
+				ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
+				Devart.Shell.Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects");
+				ServiceManager.Commands.InvokeCommand(command, null);
+				Pump(300);
+				System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+				Assert.True(host.FindForm().Visible);
+				Assert.IsType<InvalidObjectReaders.FindInvalidObjectsWindow>(host);
+				Assert.Single(Descendants(host).OfType<Devart.Shell.TextEditors.PlainTextEditor>());
+				host.FindForm().Close();
+			}
+		}
+
+		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants (System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
+
+		private static void Pump (int milliseconds)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < milliseconds)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+		}
 	}
 }

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Devart.Shell.Core.Interfaces.Services.Command;
+
+namespace Devart.Shell.TextEditors
+{
+	/// <summary>
+	/// The text editor the shell makes where the studio's code editor is not had: a rich text box whose lines and columns
+	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands.
+	/// </summary>
+	public class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget
+	{
+		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+		private readonly MarkerList markers;
+		private EventHandler<TextChangedEventArgs> textChanged;
+
+		public PlainTextEditor()
+		{
+			markers = new MarkerList(this);
+			EditorSource = new Source();
+			HideSelection = false;
+			WordWrap = false;
+			Font = new Font(FontFamily.GenericMonospace, 9f);
+		}
+
+		public object EditorSource { get; }
+
+		public bool IsEmpty
+		{
+			get { return TextLength == 0; }
+		}
+
+		public ITextMarkerCollection Markers
+		{
+			get { return markers; }
+		}
+
+		public int LinesCount
+		{
+			get { return GetLineFromCharIndex(TextLength) + 1; }
+		}
+
+		public Point CaretPosition
+		{
+			get
+			{
+				int line = GetLineFromCharIndex(SelectionStart);
+				return new Point(SelectionStart - GetFirstCharIndexFromLine(line), line);
+			}
+			set
+			{
+				Select(CharIndex(value), 0);
+			}
+		}
+
+		event EventHandler<TextChangedEventArgs> ITextEditor.TextChanged
+		{
+			add { textChanged += value; }
+			remove { textChanged -= value; }
+		}
+
+		public event EventHandler<TextMouseEventArgs> MouseAction;
+
+		public void ReplaceText(Point start, Point end, string text)
+		{
+			int first = CharIndex(start);
+			Select(first, CharIndex(end) - first);
+			SelectedText = text;
+		}
+
+		public Point PosToClient(int column, int line)
+		{
+			return GetPositionFromCharIndex(CharIndex(new Point(column, line)));
+		}
+
+		public bool IsPropertySupported(string name)
+		{
+			return true;
+		}
+
+		public object GetProperty(string name)
+		{
+			if (name == "WordWrap")
+				return WordWrap;
+			object value;
+			return properties.TryGetValue(name, out value) ? value : null;
+		}
+
+		/// <summary>
+		/// WordWrap wraps the lines; the other options (line numbers, gutter, white space...) are kept but not drawn.
+		/// </summary>
+		public void SetProperty(string name, object value)
+		{
+			if (name == "WordWrap")
+				WordWrap = Convert.ToBoolean(value);
+			else
+				properties[name] = value;
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance)
+		{
+			if (command == null)
+				return CommandStatus.NotHandled;
+			if (command.Name == "SelectAll")
+				SelectAll();
+			else if (command.Name == "Copy")
+				Copy();
+			else
+				return CommandStatus.NotHandled;
+			return CommandStatus.Handled;
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance)
+		{
+			if (command == null || (command.Name != "SelectAll" && command.Name != "Copy"))
+				return CommandStatus.NotHandled;
+			command.Enabled = command.Name == "SelectAll" ? !IsEmpty : SelectionLength > 0;
+			return CommandStatus.Handled;
+		}
+
+		/// <summary>
+		/// Vertically in lines (the first shown and how many fit), horizontally in columns (of the widest line).
+		/// </summary>
+		public void GetScrollInfo(bool vertical, out int minimum, out int maximum, out int position, out int pageSize)
+		{
+			minimum = 0;
+			int lineHeight = Math.Max(1, Font.Height);
+			int charWidth = Math.Max(1, TextRenderer.MeasureText("M", Font).Width);
+			if (vertical)
+			{
+				maximum = LinesCount - 1;
+				position = GetLineFromCharIndex(GetCharIndexFromPosition(new Point(1, 1)));
+				pageSize = Math.Max(1, ClientSize.Height / lineHeight);
+			}
+			else
+			{
+				maximum = 0;
+				foreach (string line in Lines)
+					maximum = Math.Max(maximum, line.Length);
+				position = 0;
+				pageSize = Math.Max(1, ClientSize.Width / charWidth);
+			}
+		}
+
+		/// <summary>
+		/// Brings the line (vertical) into view; columns follow the caret.
+		/// </summary>
+		public void SetScrollPosition(bool vertical, int position)
+		{
+			if (!vertical)
+				return;
+			int line = Math.Max(0, Math.Min(position, LinesCount - 1));
+			int caret = SelectionStart, length = SelectionLength;
+			Select(GetFirstCharIndexFromLine(line), 0);
+			ScrollToCaret();
+			Select(caret, length);
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			textChanged?.Invoke(this, new TextChangedEventArgs());
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			MouseAction?.Invoke(this, new TextMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta));
+		}
+
+		private int CharIndex(Point position)
+		{
+			int line = Math.Max(0, Math.Min(position.Y, LinesCount - 1));
+			int first = GetFirstCharIndexFromLine(line);
+			int next = line + 1 < LinesCount ? GetFirstCharIndexFromLine(line + 1) - 1 : TextLength;
+			return Math.Min(first + Math.Max(0, position.X), next);
+		}
+
+		private sealed class Source : LanguageService.IIdentifiedByMoniker
+		{
+			public string Moniker { get; set; }
+		}
+
+		private sealed class Marker : ITextMarker
+		{
+			public Marker(TextSpan span)
+			{
+				Span = span;
+			}
+
+			public TextSpan Span { get; }
+		}
+
+		/// <summary>
+		/// Each marker gives its span a highlight background.
+		/// </summary>
+		private sealed class MarkerList : List<ITextMarker>, ITextMarkerCollection
+		{
+			private readonly PlainTextEditor editor;
+
+			public MarkerList(PlainTextEditor editor)
+			{
+				this.editor = editor;
+			}
+
+			public ITextMarker Add(TextMarkerType type, TextSpan span)
+			{
+				Marker marker = new Marker(span);
+				Add(marker);
+				Paint(span, SystemColors.Info);
+				return marker;
+			}
+
+			public void RemoveAll()
+			{
+				foreach (ITextMarker marker in this)
+					Paint(marker.Span, editor.BackColor);
+				Clear();
+			}
+
+			private void Paint(TextSpan span, Color color)
+			{
+				int caret = editor.SelectionStart, length = editor.SelectionLength;
+				int start = editor.CharIndex(span.Start);
+				editor.Select(start, Math.Max(0, editor.CharIndex(span.End) - start));
+				editor.SelectionBackColor = color;
+				editor.Select(caret, length);
+			}
+		}
+	}
+}
