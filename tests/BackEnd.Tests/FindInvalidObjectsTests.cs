@@ -400,6 +400,64 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The command, given the database, shows the window on the default MySQL connection with the database ticked; Analyze
+		/// fills the result grid with the view whose table was dropped, and only with it.
+		/// </summary>
+		[Fact]
+		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+			ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
+			using (run.Shell)
+			{
+				Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
+				commands.AddGroup("Standard");
+				commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
+				commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
+				ServiceManager.Container.RegisterInstance<ITextEditorService>(new Devart.Shell.TextEditors.PlainTextEditorService());
+				ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				try
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
+					System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+					Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view = Descendants(host).OfType<Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView>().Single();
+					DevExpress.XtraBars.BarItem analyze = (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("btnAnalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+					Assert.True(PumpUntil(() => analyze.Enabled), "The database was not ticked.");
+					analyze.PerformClick();
+					DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
+					Assert.True(PumpUntil(() => grid.Rows.Count > 0), "No invalid object was listed.");
+					Pump(300);
+					string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)))).ToArray();
+					Assert.Single(rows);
+					Assert.Contains("broken", rows[0]);
+					host.FindForm().Close();
+				}
+				finally
+				{
+					ServiceManager.GetService<IDataConnectionService>().RemoveConnection(connection);
+				}
+			}
+		}
+
+		private static bool PumpUntil (Func<bool> condition)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.ElapsedMilliseconds > 15000)
+					return false;
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return true;
+		}
+
 		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants (System.Windows.Forms.Control control)
 		{
 			foreach (System.Windows.Forms.Control child in control.Controls)

@@ -10,18 +10,19 @@ namespace DevExpress.XtraEditors
 	public class ComboBoxEdit : BaseEdit
 	{
 		private readonly RepositoryItemComboBox properties = new RepositoryItemComboBox();
+		private bool setting;
 
 		public ComboBoxEdit()
 		{
 			ComboBox.DropDown += (sender, e) => FillItems();
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
-				if (ComboBox.SelectedIndex >= 0)
+				if (!setting && ComboBox.SelectedIndex >= 0)
 					base.EditValue = ComboBox.SelectedItem;
 			};
 			ComboBox.TextChanged += (sender, e) =>
 			{
-				if (properties.TextEditStyle == TextEditStyles.Standard && ComboBox.SelectedIndex < 0)
+				if (!setting && properties.TextEditStyle == TextEditStyles.Standard && ComboBox.SelectedIndex < 0)
 					base.EditValue = ComboBox.Text;
 			};
 		}
@@ -51,12 +52,21 @@ namespace DevExpress.XtraEditors
 			get { return base.EditValue; }
 			set
 			{
-				FillItems();
-				int index = value == null ? -1 : ComboBox.Items.IndexOf(value);
-				if (index >= 0)
-					ComboBox.SelectedIndex = index;
-				else
-					ComboBox.Text = Convert.ToString(value);
+				// The list shows the value given; its own change events don't write a value back meanwhile.
+				setting = true;
+				try
+				{
+					FillItems();
+					int index = value == null ? -1 : ComboBox.Items.IndexOf(value);
+					if (index >= 0)
+						ComboBox.SelectedIndex = index;
+					else
+						ComboBox.Text = Convert.ToString(value);
+				}
+				finally
+				{
+					setting = false;
+				}
 				base.EditValue = value;
 			}
 		}
