@@ -31,7 +31,7 @@ namespace App.ObjectRepository
                 throw new InvalidOperationException("The connection is not specified.");
             this.iocContainer = iocContainer;
             this.dataConnection = dataConnection;
-            var dataSource = iocContainer.Resolve<IDbObjectSourceConnection>("ServerSource", dataConnection,
+            var dataSource = iocContainer.Resolve<IDbObjectSourceConnection>("Server", dataConnection,
                 string.Empty);
             RepositoryOptions repositoryOptions = new RepositoryOptions(dataSource);
             repositoryOptions.ErrorHandler = this;
@@ -149,7 +149,7 @@ namespace App.ObjectRepository
                 {
                     if (this.describeRepository == null)
                     {
-                        var dataSource = this.iocContainer.Resolve<IDbObjectSourceConnection>("ServerSource",
+                        var dataSource = this.iocContainer.Resolve<IDbObjectSourceConnection>("Server",
                             this.dataConnection,
                             string.Empty);
                         RepositoryOptions repositoryOptions = new RepositoryOptions(dataSource);
