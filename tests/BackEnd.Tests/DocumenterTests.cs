@@ -88,9 +88,14 @@ namespace BackEnd.Tests
 
 		private void Run (IGenerationRunner generator)
 		{
+			Run(generator, Model());
+		}
+
+		private void Run (IGenerationRunner generator, DocModel model)
+		{
 			StringWriter output = new StringWriter();
 			ConsoleProgressReporter progress = new ConsoleProgressReporter("Generating", new ConsoleOutput(output, output));
-			generator.RunAsync(Model(), progress).GetAwaiter().GetResult();
+			generator.RunAsync(model, progress).GetAwaiter().GetResult();
 		}
 
 		private string AllText (string extension)
@@ -131,6 +136,24 @@ namespace BackEnd.Tests
 
 			byte[] pdf = File.ReadAllBytes(file);
 			Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+		}
+
+		[Fact]
+		public void TheMySqlDocumentersPresentationsDrawAsTheOnesTheyStandFor ()
+		{
+			DocModel root = Model();
+			DocModel database = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+				.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single();
+			DocModel table = Object("Table", "orders");
+			table.AddMember(new IncludableProperty("Columns", new[] { Column("order_id", "bigint(20)") }, PresentationType.DocModels, true, "Columns"));
+			table.AddMember(new IncludableProperty("Definition", "orders of the shop", PresentationType.Content, true, "Definition"));
+			Collection("Other tables", database, table);
+
+			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			string html = AllText("html");
+			Assert.Contains("bigint(20)", html);
+			Assert.Contains("orders of the shop", html);
 		}
 
 		[Fact]

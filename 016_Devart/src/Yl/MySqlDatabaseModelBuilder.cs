@@ -33,7 +33,7 @@ namespace Yl
     /// Created once on first use and shared by all instances; the two null arguments mean it
     /// carries no provider or text cache.
     /// </summary>
-    private static rEI emptyBuilderProvider;
+    private static Devart.SytaTor.Documenter.MySql.DocModelDirector emptyBuilderProvider;
     public MySqlDatabaseModelBuilder(
       IModelBuilderProvider c,
       ITextCache m) => 
@@ -52,7 +52,7 @@ namespace Yl
     {
       // The builder for the type is cast to IEnumerable-free IEmptyModelBuilder; a builder that
       // does not implement it makes this line throw.
-      IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new rEI(null, null))).GetBuilder(c);
+      IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new Devart.SytaTor.Documenter.MySql.DocModelDirector(null, null))).GetBuilder(c);
       DocModel docModel = (DocModel) (builder as IEmptyModelBuilder).Build(r);
       return (IEnumerable<DocModel>) new DocModel[1]
       {

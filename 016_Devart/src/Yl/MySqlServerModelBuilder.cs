@@ -31,7 +31,7 @@ internal class MySqlServerModelBuilder : IModelBuilder, IEmptyModelBuilder
 
         // The database placeholder is built with a null argument, and it takes this server
         // template as its owner.
-        var databaseModelBuilder = new rEQ(null, this.textCache);
+        var databaseModelBuilder = new MySqlDatabaseModelBuilder(null, this.textCache);
         var modelDatabase = (DocModel)databaseModelBuilder.Build((IDocModel)result);
         var databaseList = new List<DocModel>(1)
         {

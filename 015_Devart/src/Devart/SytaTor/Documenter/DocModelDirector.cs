@@ -14,6 +14,14 @@ namespace Devart.SytaTor.Documenter
 			this.cache = cache;
 		}
 
+		/// <summary>
+		/// The providers' directors are made by the container, which hands itself in.
+		/// </summary>
+		public DocModelDirector(Devart.Shell.IIocContainer container, ITextCache cache)
+			: this(cache)
+		{
+		}
+
 		public DocModel Build(IEnumerable<IDbObjectModel> servers)
 		{
 			DocModel root = new DocModel("Root");

@@ -69,47 +69,49 @@ namespace Devart.SytaTor.Documenter
         /// </summary>
         Code,
 
-        Appendable,
+        // The members below are the names the MySQL documenter gives the presentations above; each
+        // is drawn as the one it stands for.
+        Appendable = Property,
 
-        Collection,
+        Collection = List,
 
-        CollectionTable,
+        CollectionTable = Table,
 
-        Content,
+        Content = Text,
 
-        CustomContent,
+        CustomContent = Property,
 
-        Dependencies,
+        Dependencies = TableNameDescription,
 
-        DependencyList,
+        DependencyList = TableNameDescription,
 
-        Description,
+        Description = Text,
 
-        DocModelList,
+        DocModelList = Table,
 
-        DocModels,
+        DocModels = Table,
 
-        Header,
+        Header = PropertyTable,
 
-        InlineText,
+        InlineText = Property,
 
-        MemberList,
+        MemberList = Table,
 
-        Object,
+        Object = List,
 
-        Permissions,
+        Permissions = Table,
 
-        RefPropertyGrid,
+        RefPropertyGrid = List,
 
-        Reference,
+        Reference = Property,
 
-        References,
+        References = TableNameDescription,
 
-        Role,
+        Role = TableNameDescription,
 
-        ShortHands,
+        ShortHands = PropertyTable,
 
-        SqlScript
+        SqlScript = Script
     }
 
     /// <summary>

@@ -1,6 +1,11 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
+using Devart.SytaTor.Documenter.MySql.ModelBuilder;
+using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Package;
+using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role;
+using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Sequence;
+using Yl;
 
 namespace Devart.SytaTor.Documenter.MySql
 {
@@ -12,23 +17,22 @@ namespace Devart.SytaTor.Documenter.MySql
 		public DocModelDirector(IIocContainer container, ITextCache textCache)
 			: base(container, textCache)
 		{
-			// Unknown object types get a builder that produces nothing, so unsupported objects do
-			// not stop model generation.
-			Register(DbObjectType.Unknown, new VoidModelBuilder());
+			// The builder under Unknown makes the cover page, which stands for no database object.
+			Register(DbObjectType.Unknown, new GenerationModelBuilder());
 			// Server and database builders receive the director itself so they can build their
 			// child objects through it.
-			Register(DbObjectType.Server, new ServerBuilder(this, textCache));
-			Register(DbObjectType.Database, new DatabaseBuilder(this, textCache));
-			Register(DbObjectType.Table, new TableBuilder(textCache));
-			Register(DbObjectType.View, new ViewBuilder(textCache));
-			Register(DbObjectType.Procedure, new ProcedureBuilder(textCache));
-			Register(DbObjectType.Function, new FunctionBuilder(textCache));
-			Register(DbObjectType.Trigger, new TriggerBuilder(textCache));
-			Register(DbObjectType.Event, new EventBuilder(textCache));
-			Register(DbObjectType.User, new UserBuilder(textCache));
-			Register(DbObjectType.DatabaseRole, new MysqlRoleBuilder(textCache));
-			Register(DbObjectType.Sequence, new SequenceBuilder(textCache));
-			Register(DbObjectType.Package, new MysqlPackageBuilder(textCache));
+			Register(DbObjectType.Server, new MySqlServerModelBuilder(this, textCache));
+			Register(DbObjectType.Database, new MySqlDatabaseModelBuilder(this, textCache));
+			Register(DbObjectType.Table, new TableModelBuilder(textCache));
+			Register(DbObjectType.View, new ViewModelBuilder(textCache));
+			Register(DbObjectType.Procedure, new MySqlProcedureModelBuilder(textCache));
+			Register(DbObjectType.Function, new MySqlFunctionModelBuilder(textCache));
+			Register(DbObjectType.Trigger, new TriggerModelBuilder(textCache));
+			Register(DbObjectType.Event, new EventModelBuilder(textCache));
+			Register(DbObjectType.User, new UserModelBuilder(textCache));
+			Register(DbObjectType.DatabaseRole, new RoleModelBuilder(textCache));
+			Register(DbObjectType.Sequence, new SequenceModelBuilder(textCache));
+			Register(DbObjectType.Package, new PackageModelBuilder(textCache));
 		}
 	}
 }
