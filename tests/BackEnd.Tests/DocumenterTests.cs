@@ -147,6 +147,7 @@ namespace BackEnd.Tests
 			DocModel table = Object("Table", "orders");
 			table.AddMember(new IncludableProperty("Columns", new[] { Column("order_id", "bigint(20)") }, PresentationType.DocModels, true, "Columns"));
 			table.AddMember(new IncludableProperty("Definition", "orders of the shop", PresentationType.Content, true, "Definition"));
+			table.AddMember(new IncludableProperty("SqlScript", "CREATE TABLE orders (order_id bigint)", PresentationType.SqlScript, true, "Script"));
 			Collection("Other tables", database, table);
 
 			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
@@ -154,6 +155,8 @@ namespace BackEnd.Tests
 			string html = AllText("html");
 			Assert.Contains("bigint(20)", html);
 			Assert.Contains("orders of the shop", html);
+			Assert.Contains("<font color=\"Blue\">TABLE</font>", html);
+			Assert.Contains("<font color=\"Black\">orders</font>", html);
 		}
 
 		[Fact]

@@ -7,7 +7,7 @@ using Devart.SytaTor.LanguageService.MySql;
 namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
-	/// The MySQL services of the object model: names, objects, their scripts and the SQL lexer.
+	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer and its syntax and colours.
 	/// </summary>
 	[IocRegistration]
 	public class MySqlIocRegistration : IIocModuleRegistration
@@ -20,6 +20,8 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
 			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
 			builder.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
+			builder.RegisterSingletone<MySqlSyntaxSchema, ISyntaxSchema>();
+			builder.RegisterSingletone<SqlLexerStyleColorer, ISqlLexerStyleColorer>();
 		}
 	}
 }

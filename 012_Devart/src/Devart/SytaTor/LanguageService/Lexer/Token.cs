@@ -3,7 +3,7 @@ using Devart.SytaTor.LanguageService.MySql;
 
 namespace Devart.SytaTor.LanguageService.Lexer
 {
-	public class Token : IToken
+	public class Token : IToken, Devart.Shell.LanguageService.ICodeToken
 	{
 		public Token (int type, int realType, string text, Point start, Point end)
 		{

@@ -1,0 +1,31 @@
+namespace Devart.SytaTor.LanguageService.MySql
+{
+	/// <summary>
+	/// What the MySQL lexer's token table says of a token type: a keyword's categories are those it has besides being a
+	/// keyword (a plain keyword has none). The lexer gives function names no types of their own (they are identifiers), so
+	/// no token type is a function.
+	/// </summary>
+	public class MySqlSyntaxSchema : ISyntaxSchema
+	{
+		public bool IsKeyword (int tokenType)
+		{
+			return (Category(tokenType) & TokenCategory.Keyword) != 0;
+		}
+
+		public TokenCategory GetTokenCategories (int tokenType)
+		{
+			return Category(tokenType) & ~TokenCategory.Keyword;
+		}
+
+		public bool IsFunction (int tokenType, bool includeKeywords)
+		{
+			return false;
+		}
+
+		private static TokenCategory Category (int tokenType)
+		{
+			TokenInfo[] categories = MySqlTokens.Categories;
+			return tokenType >= 0 && tokenType < categories.Length ? categories[tokenType].Category : TokenCategory.None;
+		}
+	}
+}
