@@ -52,7 +52,7 @@ internal class MySqlServerModelBuilder : IModelBuilder, IEmptyModelBuilder
 
         #region Users
 
-        var userModelBuilder = new eEi(this.textCache);
+        var userModelBuilder = new Devart.SytaTor.Documenter.MySql.ModelBuilder.UserModelBuilder(this.textCache);
         var modelDatabaseUser = (DocModel)userModelBuilder.Build((IDocModel)result);
         var databaseUserList = new List<DocModel>(1)
         {
@@ -73,7 +73,7 @@ internal class MySqlServerModelBuilder : IModelBuilder, IEmptyModelBuilder
 
         #region Roles
 
-        var databaseRoleModelBuilder = new CE6(this.textCache);
+        var databaseRoleModelBuilder = new Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role.RoleModelBuilder(this.textCache);
         var modelDatabaseRole = (DocModel)databaseRoleModelBuilder.Build((IDocModel)result);
         var databaseRoleList = new List<DocModel>(1)
         {

@@ -33,7 +33,7 @@ namespace c3Kb
 		/// Builds one row per partition, or one per partition and subpartition pair. A null clause
 		/// gives an empty list.
 		/// </summary>
-		public IncludableList<IDocModel> R3cx(MySqlPartitionClauseModel partitionClause, IDocModel model)
+		public IncludableList<IDocModel> Build(MySqlPartitionClauseModel partitionClause, IDocModel model)
 		{
 			if (partitionClause is null)
 			{
@@ -100,10 +100,10 @@ namespace c3Kb
 		}
 
 		/// <summary>
-		/// Like R3cx, but a partition and each of its subpartitions get separate rows instead of
+		/// Like Build, but a partition and each of its subpartitions get separate rows instead of
 		/// being combined into one row per pair.
 		/// </summary>
-		public IncludableList<IDocModel> x3ce(MySqlPartitionClauseModel partitionClause, IDocModel model)
+		public IncludableList<IDocModel> BuildPartitionsMembers(MySqlPartitionClauseModel partitionClause, IDocModel model)
 		{
 			if (partitionClause is null)
 			{

@@ -33,5 +33,10 @@ namespace Devart.SytaTor
 		/// A reference to this model.
 		/// </summary>
 		IDbObjectReference GetReference(DbObjectReferenceType referenceType = DbObjectReferenceType.None);
+
+		/// <summary>
+		/// An object the server keeps for itself (a system column, a system table).
+		/// </summary>
+		bool IsSystem { get; }
 	}
 }

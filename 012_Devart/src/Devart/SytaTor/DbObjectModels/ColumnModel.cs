@@ -38,5 +38,15 @@ namespace Devart.SytaTor.DbObjectModels
 		public bool IsPrimary { get; set; }
 
 		public bool IsAutoIncrement { get; set; }
+
+		/// <summary>
+		/// The expression of a generated column.
+		/// </summary>
+		public string ComputeExpression { get; set; }
+
+		public virtual bool IsVirtual
+		{
+			get { return false; }
+		}
 	}
 }

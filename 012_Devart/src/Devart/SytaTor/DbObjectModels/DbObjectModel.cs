@@ -74,5 +74,7 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 			return Type + " " + Name;
 		}
+
+		public bool IsSystem { get; set; }
 	}
 }

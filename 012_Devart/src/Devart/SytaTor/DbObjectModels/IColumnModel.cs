@@ -13,5 +13,7 @@ namespace Devart.SytaTor.DbObjectModels
 		bool IsPrimary { get; }
 
 		bool IsAutoIncrement { get; }
+
+		bool IsVirtual { get; }
 	}
 }

@@ -27,5 +27,12 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 			get { return Members.OfType<IColumnModel>(); }
 		}
+
+		public IList<IIndexModel> Indexes { get; } = new List<IIndexModel>();
+
+		/// <summary>
+		/// The primary key, if the table has one.
+		/// </summary>
+		public IDbObjectModel PrimaryKey { get; set; }
 	}
 }

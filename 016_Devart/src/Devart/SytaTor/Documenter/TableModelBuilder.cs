@@ -154,25 +154,25 @@ namespace Devart.SytaTor.Documenter
 			// reach it without it showing in the output.
 			result.AddProperty(new IncludableProperty("DbObjectModel", model, PresentationType.List, false, null));
 
-			var columnMemberModelBuilder = new TableColumnMemberDocModelBuilder();
-			result.AddMember(new IncludableProperty("Columns", columnMemberModelBuilder.Build(tableModel.Columns, result, context), PresentationType.DocModels, true, DocumenterSR.PropertyNameColumns));
+			var columnMemberModelBuilder = new DocModelBuilders.MySqlColumnModelBuilder();
+			result.AddMember(new IncludableProperty("Columns", columnMemberModelBuilder.BuildColumnsCollection(tableModel.Columns, result, context), PresentationType.DocModels, true, DocumenterSR.PropertyNameColumns));
 			// This overload receives the server information rather than the owning entry, so
 			// virtual columns are filtered from the same column list by what the server supports.
-			result.AddMember(new IncludableProperty("VirtualColumns", columnMemberModelBuilder.Build(tableModel.Columns, context.ConnectionSupport.ServerInformation), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameVirtualColumns));
+			result.AddMember(new IncludableProperty("VirtualColumns", columnMemberModelBuilder.BuildComputedColumnsList(tableModel.Columns, context.ConnectionSupport.ServerInformation), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameVirtualColumns));
 
-			var indexMemberModelBuilder = new TableIndexMemberDocModelBuilder();
-			result.AddMember(new IncludableProperty("Indexes", indexMemberModelBuilder.Build(tableModel.Indexes, result), PresentationType.DocModels, true, DocumenterSR.PropertyNameIndexes));
+			var indexMemberModelBuilder = new DocModelBuilders.MySqlIndexModelBuilder();
+			result.AddMember(new IncludableProperty("Indexes", indexMemberModelBuilder.BuildIndexesCollection(tableModel.Indexes, result), PresentationType.DocModels, true, DocumenterSR.PropertyNameIndexes));
 
-			var constraintModelBuilder = new CheckConstraintMemberDocModelBuilder();
-			result.AddMember(new IncludableProperty("CheckConstraints", constraintModelBuilder.Build(tableModel.Members.GetMembersOfType(DbObjectType.CheckConstraint), result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameCheckConstraints));
+			var constraintModelBuilder = new CheckConstraintModelBuilder();
+			result.AddMember(new IncludableProperty("CheckConstraints", constraintModelBuilder.BuildList(tableModel.Members.GetMembersOfType(DbObjectType.CheckConstraint), result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameCheckConstraints));
 
-			var triggerMemberModelBuilder = new TriggerMemberDocModelBuilder();
-			result.AddMember(new IncludableProperty("Triggers", triggerMemberModelBuilder.Build(tableModel.Triggers, result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameTriggers));
+			var triggerMemberModelBuilder = new MySql.DmlTriggerModelBuilder();
+			result.AddMember(new IncludableProperty("Triggers", triggerMemberModelBuilder.BuildList(tableModel.Triggers, result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameTriggers));
 
-			var foreignKeyMemberModelBuilder = new TableForeignKeyMemberDocModelBuilder();
-			result.AddMember(new IncludableProperty("ForeignKeys", foreignKeyMemberModelBuilder.Build(tableModel.Members.GetMembersOfType(DbObjectType.ForeignKey), result), PresentationType.DocModels, true, DocumenterSR.PropertyNameForeignKeys));
+			var foreignKeyMemberModelBuilder = new DocModelBuilders.MySqlForeignKeyModelBuilder();
+			result.AddMember(new IncludableProperty("ForeignKeys", foreignKeyMemberModelBuilder.BuildForeignKeysCollection(tableModel.Members.GetMembersOfType(DbObjectType.ForeignKey), result), PresentationType.DocModels, true, DocumenterSR.PropertyNameForeignKeys));
 
-			var partitionModelBuilder = new TablePartitionDocModelBuilder();
+			var partitionModelBuilder = new global::c3Kb.R3ct();
 			// Both partition members are built from the same clause; IsPartitioned above is true
 			// exactly when that clause is not null.
 			result.AddMember(new IncludableProperty("PartitionsProperties", partitionModelBuilder.Build(tableModel.PartitionClause, result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNamePartitionsProperties));

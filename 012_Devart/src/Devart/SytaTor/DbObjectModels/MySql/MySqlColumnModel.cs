@@ -9,5 +9,26 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 			: base(name, location)
 		{
 		}
+
+		public MySqlComputedValuesStorageType ComputedValuesStorageType { get; set; }
+
+		public bool Invisible { get; set; }
+
+		/// <summary>
+		/// The ROW START and ROW END columns of a system-versioned table.
+		/// </summary>
+		public bool IsRowStart { get; set; }
+
+		public bool IsRowEnd { get; set; }
+
+		public bool WithoutSystemVersioning { get; set; }
+
+		/// <summary>
+		/// A generated column (VIRTUAL, STORED or PERSISTENT).
+		/// </summary>
+		public override bool IsVirtual
+		{
+			get { return ComputedValuesStorageType != MySqlComputedValuesStorageType.None && ComputedValuesStorageType != MySqlComputedValuesStorageType.NotSupported; }
+		}
 	}
 }

@@ -17,5 +17,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		}
 
 		public IServerInformation ServerInformation { get; }
+
+		public string Collation { get; set; }
 	}
 }

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a stored function in a MySQL database.
 	/// </summary>
-	public class MySqlFunctionModel : SourceObjectModel
+	public class MySqlFunctionModel : MySqlStoredRoutineModel
 	{
 		public MySqlFunctionModel(ObjectModelName name, ILocation location)
 			: base(name, location)

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a stored procedure in a MySQL database.
 	/// </summary>
-	public class MySqlProcedureModel : SourceObjectModel
+	public class MySqlProcedureModel : MySqlStoredRoutineModel
 	{
 		public MySqlProcedureModel(ObjectModelName name, ILocation location)
 			: base(name, location)

@@ -32,5 +32,9 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public string CollationName { get; set; }
 
 		public string RootDirectory { get; set; }
+
+		public string Platform { get; set; }
+
+		public string VersionCompileMachine { get; set; }
 	}
 }

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a trigger in a MySQL database.
 	/// </summary>
-	public class MySqlTriggerModel : SourceObjectModel
+	public class MySqlTriggerModel : MySqlSourceObjectModel
 	{
 		public MySqlTriggerModel(ObjectModelName name, ILocation location)
 			: base(name, location)
@@ -14,5 +14,19 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		{
 			get { return DbObjectType.Trigger; }
 		}
+
+		/// <summary>
+		/// BEFORE or AFTER.
+		/// </summary>
+		public string ExecutionTime { get; set; }
+
+		/// <summary>
+		/// INSERT, UPDATE or DELETE.
+		/// </summary>
+		public string Event { get; set; }
+
+		public IDbObjectReference Follows { get; set; }
+
+		public IDbObjectReference Precedes { get; set; }
 	}
 }

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
+
 namespace Devart.SytaTor.DbObjectModels.MySql
 {
 	/// <summary>
 	/// The model of a view in a MySQL database.
 	/// </summary>
-	public class MySqlViewModel : SourceObjectModel
+	public class MySqlViewModel : MySqlSourceObjectModel
 	{
 		public MySqlViewModel(ObjectModelName name, ILocation location)
 			: base(name, location)
@@ -14,5 +16,11 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		{
 			get { return DbObjectType.View; }
 		}
+
+		public string CheckOptionValue { get; set; }
+
+		public IList<IColumnModel> Columns { get; } = new List<IColumnModel>();
+
+		public string Security { get; set; }
 	}
 }

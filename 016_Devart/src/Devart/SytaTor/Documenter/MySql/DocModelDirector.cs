@@ -27,7 +27,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			Register(DbObjectType.View, new ViewModelBuilder(textCache));
 			Register(DbObjectType.Procedure, new MySqlProcedureModelBuilder(textCache));
 			Register(DbObjectType.Function, new MySqlFunctionModelBuilder(textCache));
-			Register(DbObjectType.Trigger, new TriggerModelBuilder(textCache));
+			Register(DbObjectType.Trigger, new ModelBuilder.TriggerModelBuilder(textCache));
 			Register(DbObjectType.Event, new EventModelBuilder(textCache));
 			Register(DbObjectType.User, new UserModelBuilder(textCache));
 			Register(DbObjectType.DatabaseRole, new RoleModelBuilder(textCache));

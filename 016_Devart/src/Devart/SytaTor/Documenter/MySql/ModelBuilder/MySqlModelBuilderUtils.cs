@@ -14,17 +14,17 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
         /// </summary>
         public static void AddPermissionProperties(Devart.SytaTor.IDbObjectModel dbObjectModel, Devart.SytaTor.IDbObjectModel dbModel, IDocModel model)
         {
-            var permissionBuilder = new PermissionModelBuilder(dbObjectModel);
+            var permissionBuilder = new global::Yl.MySqlPermissionModelBuilder(dbObjectModel);
 
             model.AddMember(new IncludableProperty("Permissions",
-                permissionBuilder.BuildPermissionList(dbModel.Members.GetMembersOfType(DbObjectType.Permission), model.GetOwnerOfType("Server")),
+                permissionBuilder.BuildObjectPermissions(dbModel.Members.GetMembersOfType(DbObjectType.Permission), model.GetOwnerOfType("Server")),
                 PresentationType.DocModelList, true,
                 DocumenterSR.PropertyNamePermissions));
         }
 
         public static void BuildPermissionDependencies(IDocModel docModel)
         {
-            var permissionBuilder = new PermissionModelBuilder(null);
+            var permissionBuilder = new global::Yl.MySqlPermissionModelBuilder(null);
 
             // Expects AddPermissionProperties to have run first; otherwise the "Permissions"
             // member or its value is missing.

@@ -60,10 +60,10 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
             result.AddProperty(new IncludableProperty("Authentication", userModel.Authentication, PresentationType.Text, MySqlDocumenterSR.PropertyNameAuthentication));
             result.AddProperty(new IncludableProperty("AuthenticationString", userModel.AuthenticationString, PresentationType.Text, MySqlDocumenterSR.PropertyNameAuthenticationString));
 
-            var builderUtils = new BuilderUtils(userModel);
-            result.AddMember(new IncludableProperty("DatabaseLevelPermissions", builderUtils.GetServerPermissions(), PresentationType.Permissions, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
-            result.AddMember(new IncludableProperty("ObjectLevelPermissions", builderUtils.GetObjectPermissions(), PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
-            result.AddMember(new IncludableProperty("RolePrivileges", builderUtils.GetRolePrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));
+            var builderUtils = new global::Yl.MySqlPermissionModelBuilder(userModel);
+            result.AddMember(new IncludableProperty("DatabaseLevelPermissions", builderUtils.BuildSystemPrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
+            result.AddMember(new IncludableProperty("ObjectLevelPermissions", builderUtils.BuildObjectPrivileges(), PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
+            result.AddMember(new IncludableProperty("RolePrivileges", builderUtils.BuildRolePrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));
             // DefaultRoles is only shown when the server supports default roles. At this point its
             // value is the raw role reference list, which BuildDependencies later replaces.
             result.AddMember(new IncludableProperty("DefaultRoles", userModel.DefaultRoles, PresentationType.Role, CheckDefaultRoleEnabled(model.GetServer()), MySqlDocumenterSR.MemberNameDefaultRoles));

@@ -92,10 +92,10 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Package
             // Always added, even when empty, so the section keeps its place next to the template.
             resultModel.AddMember(new IncludableProperty("PackageBodyProperties", packageBodyProperties, PresentationType.Header, true, MySqlDocumenterSR.MemberNamePackageBodyProperties));
 
-            var routinesModelBuilder = new RoutinesModelBuilder();
+            var routinesModelBuilder = new MySqlPackageModelBuilder();
             // Routines are built with resultModel as their owner, so resultModel must already have
             // its id and name set at this point.
-            var routines = routinesModelBuilder.Build(packageModel, resultModel);
+            var routines = routinesModelBuilder.BuildRoutines(packageModel, resultModel);
             resultModel.AddMember(new IncludableProperty("RoutinesList", routines, PresentationType.Collection, true, MySqlDocumenterSR.MemberNamePackageRoutinesList));
 
             ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, _textCache, packageModel, resultModel);

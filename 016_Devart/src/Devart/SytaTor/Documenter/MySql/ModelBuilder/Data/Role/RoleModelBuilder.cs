@@ -54,7 +54,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role
 
             resultModel.AddMember(new IncludableProperty("UserMembers", GetMemberUsers(rootItem.GetServer(), roleModel), PresentationType.List, MySqlDocumenterSR.MemberNameUserMembers));
 
-            var permissionsModelBuilder = new MySqlPermissionModelBuilder(roleModel);
+            var permissionsModelBuilder = new global::Yl.MySqlPermissionModelBuilder(roleModel);
             resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.GetGlobalPermissions(), PresentationType.Collection, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
             resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.GetObjectPermissions(), PresentationType.Collection, true, DocumenterSR.PropertyNameObjectLevelPermissions));
             resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.GetPrivilegesPermissions(), PresentationType.Collection, true, MySqlDocumenterSR.MemberNameRolePrivileges));
