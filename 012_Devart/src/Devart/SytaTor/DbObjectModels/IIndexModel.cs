@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace Devart.SytaTor.DbObjectModels
 {
 	/// <summary>
-	/// An index of a table, seen for its columns.
+	/// An index of a table, seen for its columns (references to the table's columns).
 	/// </summary>
 	public interface IIndexModel : IDbObjectModel
 	{
-		IList<IColumnModel> Columns { get; }
+		IList<IDbObjectReference> Columns { get; }
 	}
 }

@@ -17,7 +17,7 @@ namespace Devart.SytaTor.DbObjectModels
 			get { return DbObjectType.Index; }
 		}
 
-		public IList<IColumnModel> Columns { get; } = new List<IColumnModel>();
+		public IList<IDbObjectReference> Columns { get; } = new List<IDbObjectReference>();
 
 		public bool IsUnique { get; set; }
 

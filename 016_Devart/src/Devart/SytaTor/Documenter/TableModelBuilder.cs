@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
@@ -155,10 +156,10 @@ namespace Devart.SytaTor.Documenter
 			result.AddProperty(new IncludableProperty("DbObjectModel", model, PresentationType.List, false, null));
 
 			var columnMemberModelBuilder = new DocModelBuilders.MySqlColumnModelBuilder();
-			result.AddMember(new IncludableProperty("Columns", columnMemberModelBuilder.BuildColumnsCollection(tableModel.Columns, result, context), PresentationType.DocModels, true, DocumenterSR.PropertyNameColumns));
+			result.AddMember(new IncludableProperty("Columns", columnMemberModelBuilder.BuildColumnsCollection(tableModel.Columns.ToList(), result, context), PresentationType.DocModels, true, DocumenterSR.PropertyNameColumns));
 			// This overload receives the server information rather than the owning entry, so
 			// virtual columns are filtered from the same column list by what the server supports.
-			result.AddMember(new IncludableProperty("VirtualColumns", columnMemberModelBuilder.BuildComputedColumnsList(tableModel.Columns, context.ConnectionSupport.ServerInformation), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameVirtualColumns));
+			result.AddMember(new IncludableProperty("VirtualColumns", columnMemberModelBuilder.BuildComputedColumnsList(tableModel.Columns.ToList(), context.ConnectionSupport.ServerInformation), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNameVirtualColumns));
 
 			var indexMemberModelBuilder = new DocModelBuilders.MySqlIndexModelBuilder();
 			result.AddMember(new IncludableProperty("Indexes", indexMemberModelBuilder.BuildIndexesCollection(tableModel.Indexes, result), PresentationType.DocModels, true, DocumenterSR.PropertyNameIndexes));

@@ -1,9 +1,11 @@
+using System;
+
 namespace Devart.SytaTor.DbObjectModels.MySql
 {
 	/// <summary>
 	/// The model of a trigger in a MySQL database.
 	/// </summary>
-	public class MySqlTriggerModel : MySqlSourceObjectModel
+	public class MySqlTriggerModel : TriggerModel
 	{
 		public MySqlTriggerModel(ObjectModelName name, ILocation location)
 			: base(name, location)
@@ -28,5 +30,18 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public IDbObjectReference Follows { get; set; }
 
 		public IDbObjectReference Precedes { get; set; }
+
+		public string Comment { get; set; }
+
+		public string SqlMode { get; set; }
+
+		/// <summary>
+		/// The definer.
+		/// </summary>
+		public IDbObjectReference Owner { get; set; }
+
+		public DateTime CreateDate { get; set; }
+
+		public DateTime ModifyDate { get; set; }
 	}
 }

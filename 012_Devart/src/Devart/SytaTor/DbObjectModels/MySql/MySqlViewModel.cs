@@ -19,7 +19,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public string CheckOptionValue { get; set; }
 
-		public IList<IColumnModel> Columns { get; } = new List<IColumnModel>();
+		public IList<IDbObjectModel> Columns { get; } = new List<IDbObjectModel>();
 
 		public string Security { get; set; }
 	}

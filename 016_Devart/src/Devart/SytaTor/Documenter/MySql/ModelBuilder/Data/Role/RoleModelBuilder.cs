@@ -55,9 +55,9 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role
             resultModel.AddMember(new IncludableProperty("UserMembers", GetMemberUsers(rootItem.GetServer(), roleModel), PresentationType.List, MySqlDocumenterSR.MemberNameUserMembers));
 
             var permissionsModelBuilder = new global::Yl.MySqlPermissionModelBuilder(roleModel);
-            resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.GetGlobalPermissions(), PresentationType.Collection, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
-            resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.GetObjectPermissions(), PresentationType.Collection, true, DocumenterSR.PropertyNameObjectLevelPermissions));
-            resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.GetPrivilegesPermissions(), PresentationType.Collection, true, MySqlDocumenterSR.MemberNameRolePrivileges));
+            resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.BuildSystemPrivileges(), PresentationType.Collection, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
+            resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.BuildObjectPrivileges(), PresentationType.Collection, true, DocumenterSR.PropertyNameObjectLevelPermissions));
+            resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.BuildRolePrivileges(), PresentationType.Collection, true, MySqlDocumenterSR.MemberNameRolePrivileges));
 
             ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, _textCache, roleModel, resultModel);
             return resultModel;
