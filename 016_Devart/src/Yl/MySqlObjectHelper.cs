@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Utils;
 using Devart.ComponentModel;
 

@@ -23,5 +23,23 @@ namespace Devart.SytaTor
 		{
 			return this.FirstOrDefault(m => m.Type == type && string.Equals(m.Name, name, StringComparison.Ordinal));
 		}
+
+		/// <summary>
+		/// The members of any of the kinds in mask (kinds joined by |).
+		/// </summary>
+		public DbObjectModelCollection GetMembersByMask(DbObjectType mask)
+		{
+			DbObjectModelCollection result = new DbObjectModelCollection();
+			foreach (IDbObjectModel member in this.Where(m => mask.Contains(m.Type)))
+			{
+				result.Add(member);
+			}
+			return result;
+		}
+
+		public bool IsEmpty
+		{
+			get { return Count == 0; }
+		}
 	}
 }

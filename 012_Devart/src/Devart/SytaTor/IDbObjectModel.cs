@@ -38,5 +38,10 @@ namespace Devart.SytaTor
 		/// An object the server keeps for itself (a system column, a system table).
 		/// </summary>
 		bool IsSystem { get; }
+
+		/// <summary>
+		/// The name with its owners, quoted: `db`.`table`.
+		/// </summary>
+		string FullName { get; }
 	}
 }

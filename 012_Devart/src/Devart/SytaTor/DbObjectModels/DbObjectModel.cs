@@ -76,5 +76,10 @@ namespace Devart.SytaTor.DbObjectModels
 		}
 
 		public bool IsSystem { get; set; }
+
+		public string FullName
+		{
+			get { return ModelName == null ? Name : ModelName.ToString(); }
+		}
 	}
 }

@@ -19,6 +19,12 @@ namespace Devart.SytaTor.Documenter
             Included = true;
         }
 
+        public IncludableList(IEnumerable<T> items)
+            : base(items)
+        {
+            Included = true;
+        }
+
         #region INotifyPropertyChanged Members
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion

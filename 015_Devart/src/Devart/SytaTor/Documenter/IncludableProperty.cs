@@ -17,6 +17,14 @@ namespace Devart.SytaTor.Documenter
         {
         }
 
+        /// <summary>
+        /// A property with no display name of its own.
+        /// </summary>
+        public IncludableProperty(string name, object value, PresentationType presentationType, bool visible)
+            : this(name, value, presentationType, visible, null)
+        {
+        }
+
         public bool Included { get; set; }
     }
 }

@@ -161,6 +161,11 @@ namespace Devart.SytaTor.Documenter
         string ObjectType { get; }
 
         /// <summary>
+        /// Gets the id of the object (the UID of the database object it documents)
+        /// </summary>
+        string Id { get; }
+
+        /// <summary>
         /// Gets owner of the object or <b>null</b> if the object has no owner
         /// </summary>
         IDocModel Owner { get; }

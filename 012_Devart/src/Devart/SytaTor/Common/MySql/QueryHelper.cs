@@ -67,5 +67,26 @@ namespace Devart.SytaTor.Common.MySql
 			command.CommandText = query;
 			return command.ExecuteReader();
 		}
+
+		/// <summary>
+		/// Runs query with its parameters (none when null) in database.
+		/// </summary>
+		public static void ExecuteReader(IDataConnectionSupport connectionSupport, string query, IDataParameter[] parameters, Action<IDataReader> read, string database)
+		{
+			using (IDbCommand command = CreateCommand(connectionSupport, query, database))
+			{
+				if (parameters != null)
+				{
+					foreach (IDataParameter parameter in parameters)
+					{
+						command.Parameters.Add(parameter);
+					}
+				}
+				using (IDataReader reader = command.ExecuteReader())
+				{
+					read(reader);
+				}
+			}
+		}
 	}
 }

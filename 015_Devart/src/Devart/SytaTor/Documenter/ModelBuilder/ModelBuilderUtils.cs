@@ -215,5 +215,21 @@ namespace Devart.SytaTor.Documenter.ModelBuilder
             }
             return NotSupportedValue.Value;
         }
+
+        /// <summary>
+        /// Puts the models of one kind under owner as the collection name (Tables, Views…), shown as displayName with the
+        /// kind's image.
+        /// </summary>
+        public static DocModelCollection CreateDocModels(System.Collections.Generic.IEnumerable<IDocModel> models, IDocModel owner, string name, string displayName, int imageId)
+        {
+            DocModelCollection collection = new DocModelCollection();
+            collection.Name = name;
+            collection.DisplayName = displayName;
+            collection.ImageId = imageId;
+            collection.Owner = owner;
+            collection.AddObjects(models, displayName, PresentationType.ListOfIncluded, true);
+            owner.AddMember(new IncludableProperty(name, collection, PresentationType.ListOfIncluded, true, displayName));
+            return collection;
+        }
     }
 }

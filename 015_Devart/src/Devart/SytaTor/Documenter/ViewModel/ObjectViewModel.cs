@@ -71,6 +71,8 @@ namespace Devart.SytaTor.Documenter.ViewModel
 
         public string ObjectType { get { return model.ObjectType; } }
 
+        public string Id { get { return model.Id; } }
+
         public IDocModel Owner { get { return model.Owner; } }
 
         public IEnumerable<IProperty> Properties { get { return protectedProperties; } }
