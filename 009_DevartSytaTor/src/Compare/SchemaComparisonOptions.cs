@@ -38,5 +38,50 @@ namespace Devart.SytaTor.Compare
 
 		[DefaultValue("")]
 		public string SynchronizationFileName;
+
+		[DefaultValue(false)]
+		public bool ExcludeComments;
+
+		[DefaultValue(true)]
+		public bool IncludeUseDatabase;
+
+		[DefaultValue(true)]
+		public bool ExecuteAsSingleTransaction;
+
+		[DefaultValue(false)]
+		public bool ExcludeDependencies;
+
+		[DefaultValue(false)]
+		public bool DisableDependencyAnalysis;
+
+		/// <summary>
+		/// The script alone, without the header and settings statements around it.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool PureScript;
+
+		[DefaultValue(false)]
+		public bool UsePrecedesTrigger;
+
+		[DefaultValue(true)]
+		public bool IgnoreSqlSecurity;
+
+		[DefaultValue(true)]
+		public bool SetDelimiter;
+
+		[DefaultValue(true)]
+		public bool UseDelimiter;
+
+		[DefaultValue(true)]
+		public bool IgnoreAvgRowLength;
+
+		[DefaultValue(false)]
+		public bool IgnoreAppTimeColumns;
+
+		[DefaultValue(false)]
+		public bool IgnoreAppTimePeriodsName;
+
+		[DefaultValue(false)]
+		public bool IgnoreSystemVersionColumns;
 	}
 }

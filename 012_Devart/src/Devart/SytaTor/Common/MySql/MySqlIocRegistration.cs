@@ -7,7 +7,7 @@ using Devart.SytaTor.LanguageService.MySql;
 namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
-	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer and its syntax and colours.
+	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer and its syntax and colours, and the objects models describe.
 	/// </summary>
 	[IocRegistration]
 	public class MySqlIocRegistration : IIocModuleRegistration
@@ -22,6 +22,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
 			builder.RegisterSingletone<MySqlSyntaxSchema, ISyntaxSchema>();
 			builder.RegisterSingletone<SqlLexerStyleColorer, ISqlLexerStyleColorer>();
+			builder.RegisterSingletone<MySqlDbObjectTransformer, IDbObjectTransformer>();
 		}
 	}
 }

@@ -43,7 +43,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public long? MaxRows { get; set; }
 
-		public string RowFormat { get; set; }
+		public MySqlRowFormat RowFormat { get; set; }
 
 		public bool IsChecksum { get; set; }
 

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Documenter;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The MySQL documenter's builders (016) over the models of a database, as the describer hands them a database with
+	/// its connection; against the server in BACKEND_TEST_MYSQL.
+	/// </summary>
+	public class DocumenterBuilderTests
+	{
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static IDbObjectReference Reference (IDbObjectModel model)
+		{
+			return new DbObjectReference { Name = model.Name, ObjectType = model.Type, Object = model };
+		}
+
+		private static T Member<T> (IDbObjectModel owner, T member) where T : IDbObjectModel
+		{
+			member.Parent = Reference(owner);
+			owner.AddMember(member);
+			return member;
+		}
+
+		[Fact]
+		public void TheDatabaseBuilderListsEachTableWithItsColumns ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Constants.MySqlProviderId);
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Constants.MySqlProviderId, ConnectionString);
+			connection.ConnectionSupport.Open();
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS backend_doc", "CREATE DATABASE backend_doc", "CREATE TABLE backend_doc.customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))" })
+				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			ISchemaObjectNameConverter names = container.Resolve<ISchemaObjectNameConverter>();
+			ILocation location = new ServerLocation(connection.ConnectionSupport);
+
+			MySqlServerModel server = new MySqlServerModel(location) { Name = "localhost", ServerName = "localhost", ServerVersion = 100500 };
+			MySqlDatabaseModel database = Member(server, new MySqlDatabaseModel(new ObjectModelName(names, "backend_doc"), location, connection.ConnectionSupport.ServerInformation));
+			MySqlTableModel table = Member(database, new MySqlTableModel(new ObjectModelName(names, "customers"), location) { Engine = "InnoDB", Collation = "utf8mb4_general_ci" });
+			Member(table, new MySqlColumnModel(new ObjectModelName(names, "customer_id"), location) { IsPrimary = true, DataType = Reference(new MySqlDataTypeModel(new ObjectModelName(names, "int"), location)) });
+			Member(table, new MySqlColumnModel(new ObjectModelName(names, "email"), location) { Nullable = true, DataType = Reference(new MySqlDataTypeModel(new ObjectModelName(names, "varchar"), location) { Length = 100 }) });
+
+			Devart.SytaTor.Documenter.MySql.DocModelDirector director = new Devart.SytaTor.Documenter.MySql.DocModelDirector(container, new TextCache());
+			IDocModel model = director.Build(database, null, new BuilderContext(container, connection.ConnectionSupport));
+
+			Assert.Equal("backend_doc", model.Name);
+			IDocModel customers = model.GetMemberValue<IEnumerable<IDocModel>>("Tables").Single();
+			Assert.Equal("customers", customers.Name);
+			Assert.Equal(new[] { "customer_id", "email" }, customers.GetMemberValue<IEnumerable<IDocModel>>("Columns").Select(c => c.Name));
+			Assert.Contains("CREATE TABLE `customers`", customers.GetMember("SqlScript").Value.ToString());
+		}
+	}
+}
