@@ -7,7 +7,8 @@ using Devart.SytaTor.LanguageService.MySql;
 namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
-	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer and its syntax and colours, and the objects models describe.
+	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer with its syntax and colours,
+	/// the template engine, and the objects models describe.
 	/// </summary>
 	[IocRegistration]
 	public class MySqlIocRegistration : IIocModuleRegistration
@@ -23,6 +24,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlSyntaxSchema, ISyntaxSchema>();
 			builder.RegisterSingletone<SqlLexerStyleColorer, ISqlLexerStyleColorer>();
 			builder.RegisterSingletone<MySqlDbObjectTransformer, IDbObjectTransformer>();
+			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
 		}
 	}
 }
