@@ -42,7 +42,10 @@ namespace BackEnd.Tests
 			IIocContainer container = ServiceManager.GetContainer(Constants.MySqlProviderId);
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Constants.MySqlProviderId, ConnectionString);
 			connection.ConnectionSupport.Open();
-			foreach (string statement in new[] { "DROP DATABASE IF EXISTS backend_doc", "CREATE DATABASE backend_doc", "CREATE TABLE backend_doc.customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))" })
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS backend_doc", "CREATE DATABASE backend_doc", "CREATE TABLE backend_doc.customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))",
+				"CREATE VIEW backend_doc.active_customers AS SELECT customer_id FROM backend_doc.customers",
+				"CREATE PROCEDURE backend_doc.add_customer(IN id INT) INSERT INTO customers (customer_id) VALUES (id)",
+				"CREATE TRIGGER backend_doc.customers_bi BEFORE INSERT ON backend_doc.customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)" })
 				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			ISchemaObjectNameConverter names = container.Resolve<ISchemaObjectNameConverter>();
 			ILocation location = new ServerLocation(connection.ConnectionSupport);
@@ -53,6 +56,12 @@ namespace BackEnd.Tests
 			Member(table, new MySqlColumnModel(new ObjectModelName(names, "customer_id"), location) { IsPrimary = true, DataType = Reference(new MySqlDataTypeModel(new ObjectModelName(names, "int"), location)) });
 			Member(table, new MySqlColumnModel(new ObjectModelName(names, "email"), location) { Nullable = true, DataType = Reference(new MySqlDataTypeModel(new ObjectModelName(names, "varchar"), location) { Length = 100 }) });
 
+			MySqlViewModel view = Member(database, new MySqlViewModel(new ObjectModelName(names, "active_customers"), location));
+			view.Columns.Add(Member(view, new MySqlColumnModel(new ObjectModelName(names, "customer_id"), location) { DataType = Reference(new MySqlDataTypeModel(new ObjectModelName(names, "int"), location)) }));
+			Member(database, new MySqlProcedureModel(new ObjectModelName(names, "add_customer"), location));
+			MySqlTriggerModel trigger = Member(database, new MySqlTriggerModel(new ObjectModelName(names, "customers_bi"), location) { ExecutionTime = "BEFORE", Event = "INSERT" });
+			table.Triggers.Add(trigger);
+
 			Devart.SytaTor.Documenter.MySql.DocModelDirector director = new Devart.SytaTor.Documenter.MySql.DocModelDirector(container, new TextCache());
 			IDocModel model = director.Build(database, null, new BuilderContext(container, connection.ConnectionSupport));
 
@@ -61,6 +70,9 @@ namespace BackEnd.Tests
 			Assert.Equal("customers", customers.Name);
 			Assert.Equal(new[] { "customer_id", "email" }, customers.GetMemberValue<IEnumerable<IDocModel>>("Columns").Select(c => c.Name));
 			Assert.Contains("CREATE TABLE `customers`", customers.GetMember("SqlScript").Value.ToString());
+			Assert.Equal("active_customers", model.GetMemberValue<IEnumerable<IDocModel>>("Views").Single().Name);
+			Assert.Equal("add_customer", model.GetMemberValue<IEnumerable<IDocModel>>("Procedures").Single().Name);
+			Assert.Equal("customers_bi", model.GetMemberValue<IEnumerable<IDocModel>>("Triggers").Single().Name);
 		}
 	}
 }
