@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Devart.ComponentModel;
@@ -14,7 +15,7 @@ namespace Devart.Shell
 	{
 		private readonly List<IDocumentView> views = new List<IDocumentView>();
 		private string moniker;
-		private string name;
+		protected string name;
 		private bool modified;
 		private bool isNew = true;
 		private bool readOnly;
@@ -33,7 +34,7 @@ namespace Devart.Shell
 
 		public string InitialView { get; set; }
 
-		public int ImageId { get; set; }
+		public virtual int ImageId { get; set; }
 
 		public IList<IDocumentView> Views
 		{
@@ -112,7 +113,10 @@ namespace Devart.Shell
 		/// <summary>
 		/// The control that shows the view; the document keeps it for the view's life.
 		/// </summary>
-		public abstract IDocumentViewControl CreateViewControl (IDocumentView view);
+		public virtual IDocumentViewControl CreateViewControl (IDocumentView view)
+		{
+			return view.Control;
+		}
 
 		/// <summary>
 		/// The document's window is closing.
@@ -134,12 +138,71 @@ namespace Devart.Shell
 		public void Dispose ()
 		{
 			Dispose(true);
+			Disposed = true;
 			GC.SuppressFinalize(this);
 		}
 
 		protected virtual void Dispose (bool disposing)
 		{
 			Window = null;
+		}
+		/// <summary>
+		/// The form documents that pass their name and register views with their controls use (factory and data unused).
+		/// </summary>
+		protected Document (IDocumentData documentData, object factory, string name)
+			: this(documentData)
+		{
+			this.name = name;
+		}
+
+		/// <summary>
+		/// The file the document was read from or saved to: its moniker.
+		/// </summary>
+		public string FileName
+		{
+			get { return Moniker; }
+			set { Moniker = value; }
+		}
+
+		public bool IsDisposing { get; protected set; }
+
+		public bool Disposed { get; private set; }
+
+		public virtual bool CanUndo
+		{
+			get { return false; }
+		}
+
+		public virtual bool CanRedo
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// The document's window has closed.
+		/// </summary>
+		public virtual void OnClose ()
+		{
+		}
+
+		/// <summary>
+		/// Adds the file filters the document saves to and sets the default one's index.
+		/// </summary>
+		public virtual void GetFormatList (IList formatList, ref int defIndex)
+		{
+		}
+
+		public string[] GetFormatList ()
+		{
+			var formats = new List<string>();
+			int defIndex = -1;
+			GetFormatList(formats, ref defIndex);
+			return formats.ToArray();
+		}
+
+		public virtual void Save (string fileName, int formatIndex, bool remember)
+		{
+			throw new NotSupportedException();
 		}
 	}
 }

@@ -9,5 +9,10 @@ namespace Devart.Shell
 		IDocumentView ActiveView { get; }
 
 		void ShowView(IDocumentView view, bool activate);
+
+		/// <summary>
+		/// The document's name or state changed: the window updates its caption.
+		/// </summary>
+		void OnDocumentStateChanged();
 	}
 }

@@ -6,6 +6,7 @@ namespace DataGenerator
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Threading.Tasks;
     using System.Xml;
     using Devart;
     using Devart.SytaTor;
@@ -481,6 +482,12 @@ namespace DataGenerator
                     this.DeserializeInternal(originalFileName);
                 }
             }
+        }
+
+        Task IRestorableDocument.RestoreDocument(string originalFile, string restoredFile)
+        {
+            this.RestoreDocument(restoredFile, originalFile);
+            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -15,6 +15,14 @@ namespace Devart.Shell.Common.Document
 			ImageId = imageId;
 		}
 
+		/// <summary>
+		/// A view whose document is not named; the document registering it holds it.
+		/// </summary>
+		public DocumentView (string name, string caption, string helpKeyword, string description, int imageId)
+			: this(null, name, caption, helpKeyword, description, imageId)
+		{
+		}
+
 		public IDocument Document { get; }
 
 		public string Name { get; }
