@@ -15,15 +15,12 @@ namespace DataGenerator
     using Devart.Shell;
     using Devart.Shell.Common;
     using Devart.Shell.Common.Document;
+    using Devart.Shell.Core.Interfaces.Services.Command;
     using cQHSEutsc0Rybq4RhOq;
     using ConnectionSelection;
     using DataConnectionSelection;
     using DocumenterUi;
-    using gFwnhrsrQiDk1jujOl;
     using IncludedSections;
-    using JVGwwVUyOF6myP0dB7;
-    using MQZD44HUMN0eSS5nix;
-    using z8tsbXtFKrIZ5tTkOZ0;
 
     internal class DataGeneratorDocument : Document, IPersistFileFormat, IRestorableDocument, IErrorProvider, ICommandTarget
     {
@@ -37,7 +34,7 @@ namespace DataGenerator
 
         private GenerationModel _coverPageModel;
 
-        private DocumenterPresenter _presenter;
+        private RootPresenter _presenter;
 
         private DocumenterDocumentView _view;
 
@@ -74,12 +71,12 @@ namespace DataGenerator
             return this._container;
         }
 
-        public DocumenterPresenter GetPresenter()
+        public RootPresenter GetPresenter()
         {
             return this._presenter;
         }
 
-        private void SetPresenter(DocumenterPresenter presenter)
+        private void SetPresenter(RootPresenter presenter)
         {
             this._presenter = presenter;
         }
@@ -139,7 +136,7 @@ namespace DataGenerator
             this.GetIncludedItems().Add(string.Format("{0}.{1}[{2}]", "Root[Project]", "CoverPage", "CoverPage"), true);
             // The presenter, view and document view must be created and wired before commands are
             // registered and InitializeViews is called.
-            this.SetPresenter(new DocumenterPresenter(this));
+            this.SetPresenter(new RootPresenter(this));
             this.SetView(new DocumenterDocumentView(this.GetPresenter()));
             this.GetPresenter().SetActionsView(this.GetView());
             this.GetView().Document = this;

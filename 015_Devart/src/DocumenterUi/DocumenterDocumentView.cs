@@ -20,10 +20,10 @@ namespace DocumenterUi
     {
         private IDocument _document;
         private bool _modified;
-        private cQHSEutsc0Rybq4RhOq.rIvStFtomENohdeRFhr _model;
+        private cQHSEutsc0Rybq4RhOq.RootPresenter _model;
         private System.ComponentModel.IContainer components;
 
-        public DocumenterDocumentView(cQHSEutsc0Rybq4RhOq.rIvStFtomENohdeRFhr model)
+        public DocumenterDocumentView(cQHSEutsc0Rybq4RhOq.RootPresenter model)
         {
             // The model is assigned first because CreateStylesMenuItems, at the end of the
             // constructor, reads its style files.
@@ -106,7 +106,7 @@ namespace DocumenterUi
             btnStyle.Caption = value;
         }
 
-        private cQHSEutsc0Rybq4RhOq.rIvStFtomENohdeRFhr Model
+        private cQHSEutsc0Rybq4RhOq.RootPresenter Model
         {
             get => _model;
             set => _model = value;
