@@ -126,6 +126,7 @@ namespace Devart.Shell
 			InitializeFeatures(features);
 			LoadModules();
 			RegisterToolWindows();
+			RegisterDocuments();
 		}
 
 		private void LoadModules ()
@@ -234,6 +235,17 @@ namespace Devart.Shell
 				return;
 			container.RegisterInstance<IWindowService>(new ToolWindowService(exportedTypes.Where(type => typeof(System.Windows.Forms.Control).IsAssignableFrom(type) && !type.IsAbstract
 				&& type.GetCustomAttribute<ToolWindowAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<ToolWindowAttribute>().Feature))));
+		}
+
+		/// <summary>
+		/// Gives the shell a document service over the exported [DocumentFactory] classes whose feature is on, unless one is registered.
+		/// </summary>
+		private void RegisterDocuments ()
+		{
+			if (container.IsRegistered<IDocumentService>())
+				return;
+			container.RegisterInstance<IDocumentService>(new DocumentService(exportedTypes.Where(type => typeof(IDocumentFactory).IsAssignableFrom(type) && !type.IsAbstract
+				&& type.GetCustomAttribute<DocumentFactoryAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>().Feature))));
 		}
 
 		public void Dispose ()

@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace Devart.Shell
 {
-	public interface IDocumentService
+	/// <summary>
+	/// The open documents, in the order they were opened.
+	/// </summary>
+	public interface IDocumentService : IEnumerable<IDocument>
 	{
 		/// <summary>
 		/// A document's property changed; the sender is the document.
@@ -23,5 +27,15 @@ namespace Devart.Shell
 		/// The open document the moniker names; null when none is open.
 		/// </summary>
 		IDocument FindDocument(string moniker);
+
+		/// <summary>
+		/// Opens the document the moniker names through the factory of its extension (read from the file when one exists).
+		/// </summary>
+		IDocument CreateDocument(string moniker, IDocumentData documentData);
+
+		/// <summary>
+		/// Closes the documents given; with DontSave (NoSave) their changes are dropped.
+		/// </summary>
+		void CloseDocuments(IEnumerable<IDocument> documents, SaveOptions options);
 	}
 }

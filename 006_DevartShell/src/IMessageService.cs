@@ -14,5 +14,10 @@ namespace Devart.Shell
 		int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue);
 
 		void ShowError(IWin32Window owner, string text);
+
+		/// <summary>
+		/// The caption messages carry when their caller names none.
+		/// </summary>
+		string DefaultCaption { get; }
 	}
 }

@@ -32,6 +32,11 @@ namespace BackEnd.Tests
 			{
 				Asked = text;
 			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
 		}
 
 		private sealed class Windows : IWindowService

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
@@ -43,6 +44,25 @@ namespace BackEnd.Tests
 			public IDocument FindDocument (string moniker)
 			{
 				return null;
+			}
+
+			public IDocument CreateDocument (string moniker, IDocumentData documentData)
+			{
+				return null;
+			}
+
+			public void CloseDocuments (IEnumerable<IDocument> documents, SaveOptions options)
+			{
+			}
+
+			public IEnumerator<IDocument> GetEnumerator ()
+			{
+				return Enumerable.Empty<IDocument>().GetEnumerator();
+			}
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator ()
+			{
+				return GetEnumerator();
 			}
 		}
 

@@ -115,6 +115,11 @@ namespace BackEnd.Tests
 			{
 				Texts.Add(text);
 			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
 		}
 
 		private sealed class Categories : ICategoryService, ICategoryProvider

@@ -27,6 +27,11 @@ namespace BackEnd.Tests
 			{
 				Errors.Add(text);
 			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
 		}
 
 		private sealed class SourcePage : WizardPage

@@ -1,0 +1,94 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The documents the shell keeps open without a studio window: each opens through the exported [DocumentFactory] whose
+	/// [DocumentFactoryExtension] matches its moniker and whose feature is on.
+	/// </summary>
+	internal sealed class DocumentService : IDocumentService
+	{
+		private readonly List<IDocument> documents = new List<IDocument>();
+		private readonly Dictionary<string, IDocumentFactory> factories = new Dictionary<string, IDocumentFactory>(StringComparer.OrdinalIgnoreCase);
+
+		public DocumentService (IEnumerable<Type> factoryTypes)
+		{
+			foreach (Type type in factoryTypes)
+			{
+				IDocumentFactory factory = (IDocumentFactory)Activator.CreateInstance(type, true);
+				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
+				{
+					if (!factories.ContainsKey(extension.Extension))
+						factories.Add(extension.Extension, factory);
+				}
+			}
+		}
+
+		public event PropertyChangedEventHandler DocumentPropertyChanged;
+
+		public event DocumentEventHandler DocumentClosed;
+
+		public IDocument CreateDocument (string moniker, IDocumentData documentData)
+		{
+			if (!factories.TryGetValue(Path.GetExtension(moniker).TrimStart('.'), out IDocumentFactory factory))
+				throw new NotSupportedException(moniker);
+			IDocument document = factory.CreateDocument(moniker, documentData);
+			if (document == null)
+				return null;
+			if (File.Exists(moniker))
+				document.Load(moniker);
+			if (document is INotifyPropertyChanged notifying)
+				notifying.PropertyChanged += OnDocumentPropertyChanged;
+			documents.Add(document);
+			ActiveDocument = document;
+			return document;
+		}
+
+		/// <summary>
+		/// The last document opened unless another is set; null once it closes.
+		/// </summary>
+		public IDocument ActiveDocument { get; set; }
+
+		public IDocument FindDocument (string moniker)
+		{
+			return documents.FirstOrDefault(document => string.Equals(document.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
+		}
+
+		public void CloseDocuments (IEnumerable<IDocument> closing, SaveOptions options)
+		{
+			foreach (IDocument document in closing.ToList())
+			{
+				if (!documents.Remove(document))
+					continue;
+				if (ActiveDocument == document)
+					ActiveDocument = null;
+				(document as Document)?.OnClosing();
+				if (document is INotifyPropertyChanged notifying)
+					notifying.PropertyChanged -= OnDocumentPropertyChanged;
+				DocumentClosed?.Invoke(document);
+				(document as IDisposable)?.Dispose();
+			}
+		}
+
+		private void OnDocumentPropertyChanged (object sender, PropertyChangedEventArgs e)
+		{
+			DocumentPropertyChanged?.Invoke(sender, e);
+		}
+
+		public IEnumerator<IDocument> GetEnumerator ()
+		{
+			return documents.ToList().GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator ()
+		{
+			return GetEnumerator();
+		}
+	}
+}
