@@ -10,6 +10,7 @@ using Devart.Shell.Common.Document;
 
 namespace yK
 {
+#if false // z7N stands twice: Devart.SytaTor.SourceControl.DatabaseToVersionControlLink is the copy built
 	/// <summary>
 	/// A link between one database on a connection and a repository. Each new instance gets a fresh
 	/// Id and starts with the Dedicated workflow.
@@ -168,6 +169,7 @@ namespace yK
 
 		private global::System.Guid id;
 	}
+#endif
 	
 	/// <summary>
 	/// Document that shows the pending changes for one link. It reports errors to the shell error

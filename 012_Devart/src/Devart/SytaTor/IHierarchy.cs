@@ -17,5 +17,15 @@ namespace Devart.SytaTor
 		/// Expands the nodes along path (the names from the connection down to the object); the node reached, or null.
 		/// </summary>
 		INode ExpandPath(string[] path, bool refresh, bool expandLast, bool createNodes);
+
+		/// <summary>
+		/// The children of the node; null: the hierarchy's top nodes.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<INode> GetChildren(INode parent);
+
+		/// <summary>
+		/// Redraws the node's status (its source-control link, say).
+		/// </summary>
+		void UpdateNodeStatus(INode node);
 	}
 }

@@ -10,5 +10,10 @@ namespace Devart.SytaTor
 		IList<INode> SelectedNodes { get; }
 
 		void SelectNode(INode node, bool ensureVisible);
+
+		/// <summary>
+		/// The node that shows the object (a connection, a database object), or null.
+		/// </summary>
+		INode FindNode(object nodeObject);
 	}
 }

@@ -10,5 +10,14 @@ namespace Devart.SytaTor
 		object NodeObject { get; }
 
 		IHierarchy ParentHierarchy { get; }
+
+		bool IsExpanded { get; }
+
+		string DisplayText { get; }
+
+		/// <summary>
+		/// The hierarchy the node roots (a connection's databases), or null.
+		/// </summary>
+		IHierarchy NestedHierarchy { get; }
 	}
 }
