@@ -15,6 +15,10 @@ namespace DevExpress.Utils
 
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
+		public TextOptions TextOptions { get; } = new TextOptions();
+
+		public Image Image { get; set; }
+
 		public Font Font
 		{
 			get { return font; }
@@ -44,5 +48,7 @@ namespace DevExpress.Utils
 		public bool UseFont { get; set; }
 		public bool UseForeColor { get; set; }
 		public bool UseBackColor { get; set; }
+		public bool UseTextOptions { get; set; }
+		public bool UseImage { get; set; }
 	}
 }

@@ -17,6 +17,8 @@ namespace DevExpress.XtraEditors
 
 		public ToolTipController ToolTipController { get; set; }
 
+		public SuperToolTip SuperTip { get; set; }
+
 		internal static void ApplyAppearance(Control control, AppearanceObject appearance)
 		{
 			if (appearance.Options.UseFont && appearance.Font != null)

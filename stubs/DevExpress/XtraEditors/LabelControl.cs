@@ -30,6 +30,11 @@ namespace DevExpress.XtraEditors
 
 		public LabelAutoSizeMode AutoSizeMode { get; set; }
 
+		/// <summary>
+		/// Text too long for the label ends in an ellipsis.
+		/// </summary>
+		public bool AutoEllipsis { get; set; }
+
 		public event HyperlinkClickEventHandler HyperlinkClick;
 
 		/// <summary>The text as shown: without tags when HTML is allowed.</summary>

@@ -6,6 +6,7 @@ using Devart.SytaTor.UI;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Windows.Forms.Utils;
+using Devart.Windows.Forms.XtraEditors;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

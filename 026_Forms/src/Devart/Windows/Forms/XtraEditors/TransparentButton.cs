@@ -25,5 +25,33 @@ namespace Devart.Windows.Forms.XtraEditors
         FlatAppearance.BorderSize = pushed ? 1 : 0;
       }
     }
+
+    public CalcButtonType ButtonType { get; set; }
+
+    public DevExpress.XtraEditors.Controls.ButtonPredefines Kind { get; set; }
+
+    public ImageLocation ImageLocation
+    {
+      get { return ImageOptions.Location; }
+      set { ImageOptions.Location = value; }
+    }
+
+    /// <summary>
+    /// The text colour; empty: the control's own.
+    /// </summary>
+    public System.Drawing.Color TextColor
+    {
+      get { return ForeColor; }
+      set { ForeColor = value; }
+    }
+
+    /// <summary>
+    /// Drawn over its parent's background.
+    /// </summary>
+    public bool Transparent
+    {
+      get { return BackColor == System.Drawing.Color.Transparent; }
+      set { BackColor = value ? System.Drawing.Color.Transparent : System.Drawing.SystemColors.Control; }
+    }
   }
 }
