@@ -238,14 +238,14 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Gives the shell a document service over the exported [DocumentFactory] classes whose feature is on, unless one is registered.
+		/// Gives the shell a document service over the exported document factories whose feature is on, unless one is registered.
 		/// </summary>
 		private void RegisterDocuments ()
 		{
 			if (container.IsRegistered<IDocumentService>())
 				return;
 			container.RegisterInstance<IDocumentService>(new DocumentService(exportedTypes.Where(type => typeof(IDocumentFactory).IsAssignableFrom(type) && !type.IsAbstract
-				&& type.GetCustomAttribute<DocumentFactoryAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>().Feature))));
+				&& features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>()?.Feature))));
 		}
 
 		public void Dispose ()

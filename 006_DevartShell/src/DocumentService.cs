@@ -9,13 +9,13 @@ using System.Reflection;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// The documents the shell keeps open without a studio window: each opens through the exported [DocumentFactory] whose
-	/// [DocumentFactoryExtension] matches its moniker and whose feature is on.
+	/// The documents the shell keeps open without a studio window: each opens through the exported factory whose
+	/// [DocumentFactoryExtension] matches its moniker (the lowest Order first; "*" stands for any extension).
 	/// </summary>
 	internal sealed class DocumentService : IDocumentService
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
-		private readonly Dictionary<string, IDocumentFactory> factories = new Dictionary<string, IDocumentFactory>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, KeyValuePair<int, IDocumentFactory>> factories = new Dictionary<string, KeyValuePair<int, IDocumentFactory>>(StringComparer.OrdinalIgnoreCase);
 
 		public DocumentService (IEnumerable<Type> factoryTypes)
 		{
@@ -24,8 +24,8 @@ namespace Devart.Shell
 				IDocumentFactory factory = (IDocumentFactory)Activator.CreateInstance(type, true);
 				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
 				{
-					if (!factories.ContainsKey(extension.Extension))
-						factories.Add(extension.Extension, factory);
+					if (!factories.TryGetValue(extension.Extension, out KeyValuePair<int, IDocumentFactory> known) || extension.Order < known.Key)
+						factories[extension.Extension] = new KeyValuePair<int, IDocumentFactory>(extension.Order, factory);
 				}
 			}
 		}
@@ -36,9 +36,9 @@ namespace Devart.Shell
 
 		public IDocument CreateDocument (string moniker, IDocumentData documentData)
 		{
-			if (!factories.TryGetValue(Path.GetExtension(moniker).TrimStart('.'), out IDocumentFactory factory))
+			if (!factories.TryGetValue(Path.GetExtension(moniker).TrimStart('.'), out KeyValuePair<int, IDocumentFactory> factory) && !factories.TryGetValue("*", out factory))
 				throw new NotSupportedException(moniker);
-			IDocument document = factory.CreateDocument(moniker, documentData);
+			IDocument document = factory.Value.CreateDocument(moniker, documentData);
 			if (document == null)
 				return null;
 			if (File.Exists(moniker))

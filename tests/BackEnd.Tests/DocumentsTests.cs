@@ -167,5 +167,32 @@ namespace BackEnd.Tests
 				Assert.Equal(TextEditorSR.FileOpenWithoutHighlight, warning.Description);
 			}
 		}
+
+		[Fact]
+		public void ShellKeepsTheDocumentsItOpensByExtensionAndClosesThemWithoutSaving ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				Assert.IsType<DocumentService>(ServiceManager.Documents);
+				DocumentService documents = new DocumentService(new[] { typeof(TextDocumentFactory), typeof(XmlDocumentFactory) });
+				string xmlFile = File("data.xml", "<a/>", Encoding.UTF8);
+				string logFile = File("run.log", "line", Encoding.UTF8);
+				IDocument xml = documents.CreateDocument(xmlFile, new DocumentData());
+				// No factory names .log: the text factory's "*" opens it.
+				IDocument log = documents.CreateDocument(logFile, new DocumentData());
+				Assert.IsType<XmlDocumentEditor>(xml);
+				Assert.Equal("line", ((TextDocument)log).Text);
+				Assert.Equal(new[] { xml, log }, documents.ToArray());
+
+				IDocument closed = null;
+				documents.DocumentClosed += document => closed = document;
+				((TextDocument)log).Text = "changed";
+				documents.CloseDocuments(new[] { log }, SaveOptions.NoSave);
+				Assert.Same(log, closed);
+				Assert.Equal(new[] { xml }, documents.ToArray());
+				Assert.Equal("line", System.IO.File.ReadAllText(logFile));
+			}
+		}
 	}
 }
