@@ -19,8 +19,8 @@ namespace kB4N
 	internal class DocumentView : ToolWindowControl, IDocumentViewControl, IDisposable
 	{
 		// Fields
-		private lEZ5 currentView;
-		private OEgW model;
+		private IRefreshableView currentView;
+		private SourceControlDocumentController model;
 		private Font largeFont;
 		private bool handleOk;
 		private IDocumentView documentView;
@@ -151,7 +151,7 @@ namespace kB4N
 			return base.UpdateCommand(command, parameter);
 		}
 
-		public OEgW Model
+		public SourceControlDocumentController Model
 		{
 			get
 			{
@@ -164,7 +164,7 @@ namespace kB4N
 				{
 					// Switches to the first registered view, so at least one AddView call must
 					// come before assigning the model for a view to appear.
-					this.CurrentView = (lEZ5)this.GetView(this.views[0].Type);
+					this.CurrentView = (IRefreshableView)this.GetView(this.views[0].Type);
 				}
 			}
 		}
@@ -208,7 +208,7 @@ namespace kB4N
 				// Views are created lazily, once per type, and each view type needs a constructor
 				// that takes the model.
 				Control view = (Control)Activator.CreateInstance(info.Type, this.Model);
-				((lEZ5)view).OnDefaultStyleChanged(ServiceManager.VisualStyle);
+				((IRefreshableView)view).OnDefaultStyleChanged(ServiceManager.VisualStyle);
 				view.Dock = DockStyle.Fill;
 				info.Control = view;
 			}
@@ -235,7 +235,7 @@ namespace kB4N
 		}
 
 		/// <summary>Current view</summary>
-		public lEZ5 CurrentView
+		public IRefreshableView CurrentView
 		{
 			get
 			{
@@ -300,22 +300,22 @@ namespace kB4N
 			// creation in GetView.
 			foreach (object control in this.pnHost.Controls)
 			{
-				(control as lEZ5)?.OnDefaultStyleChanged(visualStyle);
+				(control as IRefreshableView)?.OnDefaultStyleChanged(visualStyle);
 			}
-			this.Model?.NEgo();
+			this.Model?.UpdateImages();
 		}
 
 		private void progressControl_OkClick(object sender, EventArgs e)
 		{
 			if (this.handleOk)
 			{
-				this.model.kEgB();
+				this.model.EndOperation();
 			}
 		}
 
 		private void pnTopPanel_SettingsClick(object sender, EventArgs e)
 		{
-			this.Model.uEgq();
+			this.Model.ShowOptions();
 		}
 
 		private void tmDelay_Tick(object sender, EventArgs e)
@@ -336,7 +336,7 @@ namespace kB4N
 		private void viewButton_Click(object sender, EventArgs e)
 		{
 			var button = (TransparentButton)sender;
-			this.CurrentView = (lEZ5)this.GetView(((ViewInfo)button.Tag).Type);
+			this.CurrentView = (IRefreshableView)this.GetView(((ViewInfo)button.Tag).Type);
 		}
 
 		private void DocumentView_SizeChanged(object sender, EventArgs e)

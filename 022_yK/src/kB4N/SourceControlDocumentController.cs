@@ -22,17 +22,17 @@ namespace kB4N
 	/// </summary>
 	internal class SourceControlDocumentController : IDisposable
 	{
-		private vBL3 host;
+		private yK.U7D host;
 
 		private hEIz taskListener;
 
-		private rBbb sourceControl;
+		private yK.QueuedOperationsManager sourceControl;
 
 		private bool isBusy;
 
-		private HBzP view;
+		private DocumentView view;
 
-		internal SourceControlDocumentController(vBL3 host, HBzP view)
+		internal SourceControlDocumentController(yK.U7D host, DocumentView view)
 		{
 			this.host = host;
 			View = view;
@@ -47,15 +47,15 @@ namespace kB4N
 			}
 			// The listener must be attached before RBHM hands the engine the host, so tasks
 			// reported from then on have a receiver.
-			taskListener = new hEIz(view.vBzn(), SourceControl);
+			taskListener = new hEIz(view.Progress, SourceControl);
 			SourceControl.Listener = taskListener;
 			SourceControl.RBHM(host);
-			IDataConnectionSupport dataConnectionSupport = Document.Link.uBTT();
-			UpdateTopPanel(view.NBzK(), Document.Link, dataConnectionSupport);
+			IDataConnectionSupport dataConnectionSupport = Document.Link.GetDataConnectionSupport();
+			UpdateTopPanel(view.TopPanel, Document.Link, dataConnectionSupport);
 			// The subscription lets the header be filled again once the connection opens, since a
 			// closed connection gives less to show.
 			dataConnectionSupport.StateChanged += OnConnectionStateChanged;
-			view.vBzO(SourceControlSR.ActivityViewCaption, 2707, typeof(LBUj));
+			view.AddView(SourceControlSR.ActivityViewCaption, 2707, typeof(LBUj));
 			// Busy stays set until the first refresh runs; the constructor never clears it itself.
 			IsBusy = true;
 			// The first refresh runs on a worker thread, which waits and then hands Refresh back
@@ -67,7 +67,7 @@ namespace kB4N
 		{
 			// Unsubscribes here as well, because OnConnectionStateChanged only unsubscribes itself
 			// when it fires.
-			Document.Link.uBTT().StateChanged -= OnConnectionStateChanged;
+			Document.Link.GetDataConnectionSupport().StateChanged -= OnConnectionStateChanged;
 			// The engine is released before the host is cleared, and Document and IocContainer
 			// read through the host, so nothing may use them after this.
 			DisposeSourceControl();
@@ -80,13 +80,13 @@ namespace kB4N
 		/// </summary>
 		private void OnConnectionStateChanged(object sender, EventArgs e)
 		{
-			IDataConnectionSupport dataConnectionSupport = Document.Link.uBTT();
+			IDataConnectionSupport dataConnectionSupport = Document.Link.GetDataConnectionSupport();
 			dataConnectionSupport.StateChanged -= OnConnectionStateChanged;
 			// The panel may already be closed by the time the connection opens, so a disposed
 			// panel is left alone.
-			if (dataConnectionSupport.IsOpen && !View.NBzK().IsDisposed)
+			if (dataConnectionSupport.IsOpen && !View.TopPanel.IsDisposed)
 			{
-				UpdateTopPanel(View.NBzK(), Document.Link, dataConnectionSupport);
+				UpdateTopPanel(View.TopPanel, Document.Link, dataConnectionSupport);
 			}
 		}
 
@@ -94,19 +94,19 @@ namespace kB4N
 		{
 			get
 			{
-				return host.RBLM();
+				return host.v79();
 			}
 		}
 
-		public nBnL Document
+		public LinkWizardModel Document
 		{
 			get
 			{
-				return host.aBLa();
+				return host.I7z();
 			}
 		}
 
-		public rBbb SourceControl
+		public yK.QueuedOperationsManager SourceControl
 		{
 			get
 			{
@@ -130,7 +130,7 @@ namespace kB4N
 			}
 		}
 
-		private HBzP View
+		private DocumentView View
 		{
 			get
 			{
@@ -144,8 +144,8 @@ namespace kB4N
 
 		public void UpdateImages()
 		{
-			View.NBzK().SourceImage = ServiceManager.Images.GetImage((Document.Link.WorkflowType == DatabaseDevelopmentModelType.Dedicated) ? 2715 : 2714, 32, 32);
-			View.NBzK().TargetImage = ServiceManager.Images.GetImage(1821, 32, 32);
+			View.TopPanel.SourceImage = ServiceManager.Images.GetImage((Document.Link.WorkflowType == DatabaseDevelopmentModelType.Dedicated) ? 2715 : 2714, 32, 32);
+			View.TopPanel.TargetImage = ServiceManager.Images.GetImage(1821, 32, 32);
 		}
 
 		/// <summary>
@@ -177,7 +177,7 @@ namespace kB4N
 				sourceControlDocumentOptionsForm.Options = Document.Options;
 				sourceControlDocumentOptionsForm.ShowDialog();
 			}
-			((cBbN)ServiceManager.Container.Resolve<ISourceControlService>()).JBbt(Document.Link.Id, Document.Options);
+			((yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).SaveLinkOptions(Document.Link.Id, Document.Options);
 		}
 
 		/// <summary>
@@ -187,7 +187,7 @@ namespace kB4N
 		{
 			IsBusy = true;
 			taskListener.lEg3(value);
-			View.WBzG(value);
+			View.StartWaiting(value);
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace kB4N
 		internal void EndOperation()
 		{
 			IsBusy = false;
-			View.QBze();
+			View.StopWaiting();
 			if (taskListener.nEgZ() && taskListener.KEgg())
 			{
 				Refresh();
@@ -206,9 +206,9 @@ namespace kB4N
 
 		internal void Refresh()
 		{
-			View.FBz7();
-			IDataConnectionSupport connection = Document.Link.uBTT();
-			UpdateTopPanel(View.NBzK(), Document.Link, connection);
+			View.RefreshView();
+			IDataConnectionSupport connection = Document.Link.GetDataConnectionSupport();
+			UpdateTopPanel(View.TopPanel, Document.Link, connection);
 		}
 
 		/// <summary>

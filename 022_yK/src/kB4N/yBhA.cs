@@ -13,7 +13,7 @@ using WBqU;
 /// Routes repository refreshes and database commits to their own synchronizers; single-object
 /// compare and sync, and the override taking a database comparison, throw NotSupportedException.
 /// </summary>
-internal class YBha : rBbb
+internal class YBha : yK.QueuedOperationsManager
 {
     private readonly pBhg refreshSynchronizer;
     private readonly lBl3 commitSynchronizer;

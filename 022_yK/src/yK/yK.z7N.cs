@@ -175,11 +175,11 @@ namespace yK
 	/// Document that shows the pending changes for one link. It reports errors to the shell error
 	/// list and refreshes itself when its own link changes.
 	/// </summary>
-	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, Devart.SytaTor.Interfaces.Documents.IIntegratedDocument, global::Devart.Shell.IDocumentViewProvider, global::Devart.Shell.IDocument
+	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, Devart.SytaTor.Interfaces.Documents.IIntegratedDocument, global::Devart.Shell.IDocumentViewProvider, global::Devart.Shell.IDocument
 	{
-		private readonly qkl model;
+		private readonly global::kB4N.LinkWizardModel model;
 
-		private readonly ofm viewControl;
+		private readonly global::kB4N.DocumentView viewControl;
 
 		private readonly global::Devart.Shell.SubscriptionToken linkChangedToken;
 
@@ -190,9 +190,9 @@ namespace yK
 		public U7D(string moniker, IDocumentData documentData) : base(documentData)
 		{
 			base.Moniker = moniker;
-			model = new qkl();
+			model = new global::kB4N.LinkWizardModel();
 			DocumentView documentView = new DocumentView(this, "Design", global::Devart.Shell.GlossaryRes.Design, "SourceControl", "SourceControl", -1);
-			viewControl = new ofm(documentView);
+			viewControl = new global::kB4N.DocumentView(documentView);
 			documentView.Control = viewControl;
 			documentView.Visible = true;
 			base.RegisterView(documentView);
@@ -212,16 +212,16 @@ namespace yK
 			container = value;
 		}
 
-		public qkl I7z()
+		public global::kB4N.LinkWizardModel I7z()
 		{
 			return model;
 		}
 
-		private bpk ActivityView
+		private global::kB4N.LBUj ActivityView
 		{
 			get
 			{
-				return (bpk)viewControl.MfP(typeof(bpk));
+				return (global::kB4N.LBUj)viewControl.GetView(typeof(global::kB4N.LBUj));
 			}
 		}
 
@@ -252,16 +252,16 @@ namespace yK
 		public override void OnSaving(ref SaveOptions options)
 		{
 			// Calls JIB on the view's source-control part before the base save runs.
-			if (viewControl != null && viewControl.jfA() != null)
+			if (viewControl != null && viewControl.Model != null)
 			{
-				viewControl.jfA().SourceControl.JIB();
+				viewControl.Model.SourceControl.JIB();
 			}
 			base.OnSaving(ref options);
 		}
 
 		/// <summary>
 		/// Assigning the same link again is a no-op, so the view is not rebuilt. The link must be a
-		/// z7N, or the cast throws.
+		/// DatabaseToVersionControlLink, or the cast throws.
 		/// </summary>
 		public void A7g(global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink link)
 		{
@@ -269,14 +269,14 @@ namespace yK
 			{
 				return;
 			}
-			z7N linkImpl = (z7N)link;
+			DatabaseToVersionControlLink linkImpl = (DatabaseToVersionControlLink)link;
 			// The container is set from the link's provider before the view is rebuilt.
 			SetContainer(ServiceManager.GetContainer(link.ConnectionModel.Provider));
 			model.Link = linkImpl;
-			model.Options = ((HIK)ServiceManager.Container.Resolve<global::Devart.SytaTor.SourceControl.ISourceControlService>(global::System.Array.Empty<object>())).GIp(link);
-			viewControl.WfS(new tm3(this, viewControl));
+			model.Options = ((SourceControlService)ServiceManager.Container.Resolve<global::Devart.SytaTor.SourceControl.ISourceControlService>(global::System.Array.Empty<object>())).GetLinkOptions(link);
+			viewControl.Model = new global::kB4N.SourceControlDocumentController(this, viewControl);
 			// Opens the connection so its server identity is available for the document category.
-			IDataConnectionSupport idataConnectionSupport = linkImpl.z7W();
+			IDataConnectionSupport idataConnectionSupport = linkImpl.GetDataConnectionSupport();
 			CategoryId = CategoryHelper.Instances[link.ConnectionModel.Provider].GetCategoryId(idataConnectionSupport.ServerIdentity, link.Database, false);
 		}
 
@@ -301,10 +301,10 @@ namespace yK
 			{
 				// The view's content is disposed before it is detached, and the event unsubscribe
 				// runs only on an explicit dispose.
-				if (viewControl.jfA() != null)
+				if (viewControl.Model != null)
 				{
-					viewControl.jfA().Dispose();
-					viewControl.WfS(null);
+					viewControl.Model.Dispose();
+					viewControl.Model = null;
 				}
 				ServiceManager.Events.GetEvent<mR>().Unsubscribe(linkChangedToken);
 			}
@@ -339,7 +339,7 @@ namespace yK
 					span = value.Item2;
 				}
 				span = (span ?? ((data as TextSpan) ?? TextSpan.Empty));
-				ba error = new ba(this, category, description, base.Moniker, location, span, fragment);
+				ErrorItem error = new ErrorItem(this, category, description, base.Moniker, location, span, fragment);
 				ActivityView.VQL().SLK(error);
 				result = error;
 			}
@@ -365,18 +365,18 @@ namespace yK
 
 		public bool CanNavigate(IError error)
 		{
-			ba sourceError = error as ba;
-			// Errors whose tu() value is "stored:fragment" have no file to open, so navigation is
+			ErrorItem sourceError = error as ErrorItem;
+			// Errors whose location is "stored:fragment" have no file to open, so navigation is
 			// refused for them.
-			return sourceError != null && !string.IsNullOrEmpty(sourceError.tu()) && sourceError.tu() != "stored:fragment";
+			return sourceError != null && !string.IsNullOrEmpty(sourceError.Location) && sourceError.Location != "stored:fragment";
 		}
 
 		public void NavigateToError(IError error)
 		{
-			ba sourceError = error as ba;
+			ErrorItem sourceError = error as ErrorItem;
 			if (sourceError != null && !string.IsNullOrEmpty(sourceError.Location))
 			{
-				IDocumentWindow documentWindow = ServiceManager.UIShell.OpenEditor(sourceError.tu(), error.EditorFactoryId, new DocumentData
+				IDocumentWindow documentWindow = ServiceManager.UIShell.OpenEditor(sourceError.Location, error.EditorFactoryId, new DocumentData
 				{
 					View = "Code"
 				}, true);
@@ -386,7 +386,7 @@ namespace yK
 					IErrorProvider errorProvider = documentWindow.Document as IErrorProvider;
 					if (errorProvider != null)
 					{
-						errorProvider.NavigateToError(new global::Devart.Shell.Common.Error(this, error.Category, error.Description, sourceError.tu(), error.Span));
+						errorProvider.NavigateToError(new global::Devart.Shell.Common.Error(this, error.Category, error.Description, sourceError.Location, error.Span));
 					}
 				}
 			}
@@ -396,7 +396,7 @@ namespace yK
 		{
 		}
 
-		public global::Devart.Shell.CommandStatus UpdateCommand(global::Devart.Shell.ICommand command, object parameter)
+		public global::Devart.Shell.Core.Interfaces.Services.Command.CommandStatus UpdateCommand(global::Devart.Shell.Core.Interfaces.Services.Command.ICommand command, object parameter)
 		{
 			string name = command.Name;
 			// These five commands need a link. Without one they report NotSupported instead of
@@ -407,32 +407,32 @@ namespace yK
 				{
 					return this.ActivityView.UpdateCommand(command, parameter);
 				}
-				return global::Devart.Shell.CommandStatus.NotSupported;
+				return global::Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotSupported;
 			}
 			else
 			{
-				var target = viewControl.Ff4() as ICommandTarget;
+				var target = viewControl.CurrentView as global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget;
 				if (target != null)
 					return target.UpdateCommand(command, parameter);
 				
-				return global::Devart.Shell.CommandStatus.NotSupported;
+				return global::Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotSupported;
 			}
 		}
 
-		public global::Devart.Shell.CommandStatus InvokeCommand(global::Devart.Shell.ICommand command, object parameter)
+		public global::Devart.Shell.Core.Interfaces.Services.Command.CommandStatus InvokeCommand(global::Devart.Shell.Core.Interfaces.Services.Command.ICommand command, object parameter)
 		{
 			string name = command.Name;
 			if (name == "Refresh" || name == "CommitChanges" || name == "GetLatestChanges" || name == "ObjectCommitChanges" || name == "ObjectGetLatestChanges")
 			{
 				// Switches to the activity view first, so the active target that handles the
 				// command is that view.
-				viewControl.MfV(this.ActivityView);
+				viewControl.CurrentView = this.ActivityView;
 			}
-			var target = viewControl.Ff4() as ICommandTarget;
+			var target = viewControl.CurrentView as global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget;
 			if (target != null)
 				return target.InvokeCommand(command, parameter);
 			
-			return global::Devart.Shell.CommandStatus.NotSupported;
+			return global::Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotSupported;
 		}
 
 		public string GetAboutInfo()
@@ -443,7 +443,7 @@ namespace yK
 				{
 					return string.Format(global::System.Globalization.CultureInfo.InvariantCulture, "{0}\r\n{1}\r\n{2}", new object[]
 					{
-						I7z().Link.z7W().GetConnectionAboutInfo(),
+						I7z().Link.GetDataConnectionSupport().GetConnectionAboutInfo(),
 						I7z().Link.ToString(),
 						I7z().Link.RepositoryInfo.ToString()
 					});

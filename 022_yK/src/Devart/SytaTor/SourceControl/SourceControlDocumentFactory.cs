@@ -22,7 +22,7 @@ namespace Devart.SytaTor.SourceControl
         {
             if (section.StartsWith("Source Control"))
             {
-                return typeof(SourceControlDocument);
+                return typeof(yK.U7D);
             }
             else if (section.StartsWith("History"))
             {
@@ -51,7 +51,7 @@ namespace Devart.SytaTor.SourceControl
             {
                 if (section.StartsWith("Source Control"))
                 {
-                    document = new SourceControlDocument(section, data);
+                    document = new yK.U7D(section, data);
                 }
                 else if (section.StartsWith("History"))
                 {
