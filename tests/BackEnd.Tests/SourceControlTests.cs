@@ -7,6 +7,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Controls;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
@@ -45,6 +46,44 @@ namespace BackEnd.Tests
 		private static SourceControlRevisionItem Row(System.Collections.Generic.IEnumerable<SourceControlRevisionItem> rows, string name)
 		{
 			return rows.SingleOrDefault(r => r.Name == name);
+		}
+
+		[Fact]
+		public void UnlinkDialogShowsTheLinkedDatabaseAndRepositoryAndAnswersNo()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "sales-repo")) };
+			link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+			connection.ConnectionSupport.Open();
+			string serverIdentity = connection.ConnectionSupport.ServerIdentity;
+			using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
+			{
+				SourceTargetPanelLarge panel = null;
+				dialog.Shown += (sender, e) =>
+				{
+					panel = Descendants(dialog).OfType<SourceTargetPanelLarge>().Single();
+					Descendants(dialog).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.DialogResult == System.Windows.Forms.DialogResult.No).PerformClick();
+				};
+				Assert.Equal(System.Windows.Forms.DialogResult.No, dialog.ShowDialog());
+				Assert.Equal(serverIdentity, panel.SourceServer);
+				Assert.Equal("sales", panel.SourceDatabase);
+				Assert.Equal("Working Folder", panel.TargetServer);
+				Assert.Equal(link.RepositoryInfo.RepositoryPath, panel.TargetDatabase);
+				Assert.Equal("Unlink Database From Source Control", dialog.Text);
+			}
+		}
+
+		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
 		}
 
 		[Fact]

@@ -14,5 +14,25 @@ namespace Devart.SytaTor
 		{
 			get { return "Settings"; }
 		}
+
+		public static string UnlinkDialogForm_lbQuestion_Text
+		{
+			get { return "Are you sure you want to delete Source Control link?"; }
+		}
+
+		public static string UnlinkDialogForm_btYes_Text
+		{
+			get { return "&Yes"; }
+		}
+
+		public static string UnlinkDialogForm_btNo_Text
+		{
+			get { return "&No"; }
+		}
+
+		public static string UnlinkDialogForm_this_Text
+		{
+			get { return "Unlink Database From Source Control"; }
+		}
 	}
 }

@@ -15,5 +15,10 @@ namespace Devart.SytaTor.VersionControl
 		string RepositoryPath { get; set; }
 
 		string LocalFolder { get; set; }
+
+		/// <summary>
+		/// The name the repository is listed by.
+		/// </summary>
+		string Name { get; set; }
 	}
 }

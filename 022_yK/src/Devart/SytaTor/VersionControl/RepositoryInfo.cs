@@ -15,6 +15,17 @@ namespace Devart.SytaTor.VersionControl
 
 		public string LocalFolder { get; set; }
 
+		private string name;
+
+		/// <summary>
+		/// The name given to the repository; without one, its path.
+		/// </summary>
+		public string Name
+		{
+			get { return string.IsNullOrEmpty(name) ? RepositoryPath : name; }
+			set { name = value; }
+		}
+
 		/// <summary>
 		/// A working folder: the folder is the repository and its own working copy.
 		/// </summary>

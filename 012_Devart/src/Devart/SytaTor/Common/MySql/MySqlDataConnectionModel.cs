@@ -32,5 +32,13 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			get { return Constants.MySqlProviderId; }
 		}
+
+		/// <summary>
+		/// What a new connection for the model opens with.
+		/// </summary>
+		internal string OpeningConnectionString
+		{
+			get { return connectionSupport.OpeningConnectionString; }
+		}
 	}
 }

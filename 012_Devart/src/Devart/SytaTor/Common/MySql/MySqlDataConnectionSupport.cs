@@ -29,6 +29,7 @@ namespace Devart.SytaTor.Common.MySql
 
 		public MySqlDataConnectionSupport(string connectionString)
 		{
+			openingConnectionString = connectionString;
 			connection = new MySqlConnection(connectionString);
 			connection.StateChange += (sender, e) => StateChanged?.Invoke(this, EventArgs.Empty);
 		}
@@ -36,6 +37,24 @@ namespace Devart.SytaTor.Common.MySql
 		public MySqlDataConnectionSupport(string host, int port, string userId, string password, string database)
 			: this(new MySqlConnectionStringBuilder { Host = host, Port = port, UserId = userId, Password = password, Database = database ?? string.Empty }.ConnectionString)
 		{
+		}
+
+		/// <summary>
+		/// A new connection to the server, login and database of a connection model.
+		/// </summary>
+		public MySqlDataConnectionSupport(MySqlDataConnectionModel model)
+			: this(model.OpeningConnectionString)
+		{
+		}
+
+		private readonly string openingConnectionString;
+
+		/// <summary>
+		/// The connection string the connection was made with, the password included.
+		/// </summary>
+		internal string OpeningConnectionString
+		{
+			get { return openingConnectionString; }
 		}
 
 		public event EventHandler StateChanged;

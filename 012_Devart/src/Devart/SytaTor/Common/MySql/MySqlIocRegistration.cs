@@ -21,6 +21,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
 			builder.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
 			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
+			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
 		}
 	}
 }

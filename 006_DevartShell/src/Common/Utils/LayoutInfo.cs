@@ -1,0 +1,20 @@
+using System;
+
+namespace Devart.Shell.Common.Utils
+{
+	/// <summary>
+	/// How a dialog lays itself out and what of its placement it keeps.
+	/// </summary>
+	[Flags]
+	public enum LayoutInfo
+	{
+		None = 0,
+		Location = 1,
+		Size = 2,
+		State = 4,
+		Resizable = 8,
+		MoveWithParent = 16,
+		RemoveCancelButton = 32,
+		MaximizeHeight = 64
+	}
+}

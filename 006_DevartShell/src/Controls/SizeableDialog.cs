@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using Devart.Shell.Common.Utils;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// The base of the shell's dialogs: no taskbar button, minimize or maximize box; centred on its owner. LayoutInfo.Resizable
+	/// gives it a sizable border.
+	/// </summary>
+	public class SizeableDialog : Form
+	{
+		private LayoutInfo layoutInfo;
+
+		public SizeableDialog()
+		{
+			ShowInTaskbar = false;
+			MinimizeBox = false;
+			MaximizeBox = false;
+			ShowIcon = false;
+			StartPosition = FormStartPosition.CenterParent;
+			AutoScaleMode = AutoScaleMode.Font;
+			Font = VisualStyleConstants.FontUI;
+		}
+
+		public LayoutInfo LayoutInfo
+		{
+			get { return layoutInfo; }
+			set
+			{
+				layoutInfo = value;
+				FormBorderStyle = (value & LayoutInfo.Resizable) != 0 ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
+			}
+		}
+	}
+}

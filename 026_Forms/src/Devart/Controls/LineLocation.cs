@@ -1,0 +1,12 @@
+namespace Devart.Controls
+{
+  /// <summary>
+  /// Where a LineControl draws its line.
+  /// </summary>
+  public enum LineLocation
+  {
+    Top,
+    Center,
+    Bottom
+  }
+}
