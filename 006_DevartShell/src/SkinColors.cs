@@ -9,6 +9,12 @@ namespace Devart.Shell
 		ExpressLogo,
 		StandardLogo,
 		EnterpriseLogo,
-		PackageDirty
+		PackageDirty,
+		ToolWindowBackgroundColor,
+		ToolWindowTextColor,
+		InfoBackgroundColor,
+		InfoTextColor,
+		Black,
+		ControlBackground
 	}
 }

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Devart.ComponentModel.Data;
 using Devart.SytaTor;
+using Devart.SytaTor.FindInvalidObjects;
 using Devart.SytaTor.FindInvalidObjects.Model;
 using Devart.SytaTor.FindInvalidObjects.ViewModel;
 using Devart.Shell;
@@ -22,11 +23,11 @@ namespace In;
 /// </summary>
 internal class DatabasesView : ScalableControl
 {
-	private readonly SelectedDatabasesControl tableEditForm;
+	private readonly Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl tableEditForm;
 
-	private readonly SelectDatabasesAccordion databasesAccordionControl;
+	private readonly SelectedObjectsAccordion databasesAccordionControl;
 
-	private readonly DatabasesFlyoutPanel flyoutPanel;
+	private readonly BeakFlyoutPanel flyoutPanel;
 
 	private readonly DButtonEdit btShowBeakForm;
 
@@ -53,7 +54,7 @@ internal class DatabasesView : ScalableControl
 		btShowBeakForm.Properties.CustomDrawButton += OnCustomDrawButton;
 		btShowBeakForm.ButtonClick += OnButtonClick;
 		btShowBeakForm.KeyDown += OnKeyDown;
-		SelectDatabasesAccordion accordion = new SelectDatabasesAccordion();
+		SelectedObjectsAccordion accordion = new SelectedObjectsAccordion();
 		accordion.Dock = DockStyle.Fill;
 		accordion.Margin = System.Windows.Forms.Padding.Empty;
 		accordion.Name = "selectDatabasesAccordionControl";
@@ -72,7 +73,7 @@ internal class DatabasesView : ScalableControl
 		dTableLayoutPanel.Controls.Add(databasesAccordionControl, 0, 1);
 		dTableLayoutPanel.SetColumnSpan(databasesAccordionControl, 2);
 		dTableLayoutPanel.ResumeLayout();
-		SelectedDatabasesControl selectedDatabases = new SelectedDatabasesControl(parameters);
+		Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl selectedDatabases = new Devart.SytaTor.FindInvalidObjects.Views.SelectDatabasesPopupControl(parameters);
 		selectedDatabases.Dock = DockStyle.Fill;
 		selectedDatabases.Margin = Paddings.DefaultMargin;
 		selectedDatabases.Name = "selectedDatabases";
@@ -90,9 +91,9 @@ internal class DatabasesView : ScalableControl
 		flyoutPanelControl.SuspendLayout();
 		flyoutPanelControl.Controls.Add(tableEditForm);
 		flyoutPanelControl.ResumeLayout();
-		DatabasesFlyoutPanel databasesFlyoutPanel = new DatabasesFlyoutPanel();
+		BeakFlyoutPanel databasesFlyoutPanel = new BeakFlyoutPanel();
 		// Beak position 0 is a starting value; ShowBeakForm sets the real one each time it opens.
-		databasesFlyoutPanel.SetBeakPosition(0);
+		databasesFlyoutPanel.BeakPosition = 0;
 		databasesFlyoutPanel.Margin = Paddings.DefaultMargin;
 		databasesFlyoutPanel.Name = "flyoutPanel";
 		databasesFlyoutPanel.OwnerControl = btShowBeakForm;
@@ -114,7 +115,7 @@ internal class DatabasesView : ScalableControl
 			ViewModelConstructorParameter = parameters
 		}.OfType<DatabasesViewModel>();
 		fluent.SetBinding(dLabelControl, (DLabelControl lb) => lb.Text, (DatabasesViewModel viewModel) => viewModel.DatabasesText);
-		fluent.SetBinding(databasesAccordionControl, (SelectDatabasesAccordion ac) => ac.Data, (DatabasesViewModel viewModel) => viewModel.Databases);
+		fluent.SetBinding(databasesAccordionControl, (SelectedObjectsAccordion ac) => ac.Data, (DatabasesViewModel viewModel) => viewModel.Databases);
 		// Whenever the database list changes, the flyout opens automatically.
 		fluent.SetTrigger((DatabasesViewModel viewModel) => viewModel.Databases, Databases_OnDataSource);
 	}
@@ -135,13 +136,13 @@ internal class DatabasesView : ScalableControl
 		Point location = Parent.Parent.PointToScreen(new Point(Parent.Right, (Parent.Parent.Bottom - Parent.Parent.Top) / 2));
 		Point point = btShowBeakForm.PointToScreen(Point.Empty);
 		// Lines the beak up with the button centre, in the parent's coordinates.
-		flyoutPanel.SetBeakPosition(Parent.PointToClient(new Point(0, point.Y + btShowBeakForm.Height / 2)).Y);
+		flyoutPanel.BeakPosition = Parent.PointToClient(new Point(0, point.Y + btShowBeakForm.Height / 2)).Y;
 		// Matching the parent's height makes the flyout cover the whole column.
 		flyoutPanel.Height = Parent.Height;
 		flyoutPanel.Width = ScaleDPI.ScaleHorizontal(flyoutPanel.MinimumSize.Width);
 		flyoutPanel.ShowBeakForm(location);
 		// Focus moves into the selection control so keyboard input goes there at once.
-		tableEditForm.Activate();
+		tableEditForm.Focus();
 	}
 
 	private void OnCustomDrawButton(object sender, CustomDrawButtonEventArgs e)

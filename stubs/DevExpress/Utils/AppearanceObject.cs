@@ -19,6 +19,14 @@ namespace DevExpress.Utils
 
 		public Image Image { get; set; }
 
+		/// <summary>The image list ImageIndex picks from (an ImageList or an image collection).</summary>
+		public object ImageList { get; set; }
+
+		public int ImageIndex { get; set; } = -1;
+
+		/// <summary>The style added to the font, e.g. Bold.</summary>
+		public FontStyle FontStyleDelta { get; set; }
+
 		public Font Font
 		{
 			get { return font; }

@@ -40,6 +40,12 @@ namespace DevExpress.XtraEditors
 			set { FillItems(); ComboBox.SelectedIndex = value; }
 		}
 
+		public object SelectedItem
+		{
+			get { return ComboBox.SelectedItem; }
+			set { EditValue = value; }
+		}
+
 		public override object EditValue
 		{
 			get { return base.EditValue; }
