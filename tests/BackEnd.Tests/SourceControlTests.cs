@@ -49,7 +49,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void UnlinkDialogShowsTheLinkedDatabaseAndRepositoryAndAnswersNo()
+		public void UnlinkDialogShowsTheLinkedDatabaseAndRepositoryAndTheUnlinkCommandAsksWithIt()
 		{
 			if (ConnectionString == null)
 				return;
@@ -74,6 +74,25 @@ namespace BackEnd.Tests
 				Assert.Equal(link.RepositoryInfo.RepositoryPath, panel.TargetDatabase);
 				Assert.Equal("Unlink Database From Source Control", dialog.Text);
 			}
+
+			// The module's UnlinkDatabase command asks with the same dialog; No leaves the link.
+			ICommand unlink = ServiceManager.Commands.FindCommand("UnlinkDatabase", "SourceControl");
+			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(unlink, null));
+			string asked = null;
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+			answer.Tick += (sender, e) =>
+			{
+				UnlinkDialogForm shown = System.Windows.Forms.Application.OpenForms.OfType<UnlinkDialogForm>().FirstOrDefault();
+				if (shown == null)
+					return;
+				answer.Stop();
+				asked = Descendants(shown).OfType<SourceTargetPanelLarge>().Single().SourceDatabase;
+				shown.DialogResult = System.Windows.Forms.DialogResult.No;
+			};
+			answer.Start();
+			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(unlink, link));
+			answer.Dispose();
+			Assert.Equal("sales", asked);
 		}
 
 		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)

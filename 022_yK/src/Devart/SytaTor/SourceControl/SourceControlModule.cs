@@ -45,6 +45,7 @@ namespace Devart.SytaTor.SourceControl
 			commandTargetHelper.RegisterCommandHandlers("CommitChanges", "SourceControl", Commit_Invoke, Operation_Update);
 			commandTargetHelper.RegisterCommandHandlers("GetLatestChanges", "SourceControl", GetLatest_Invoke, Operation_Update);
 			commandTargetHelper.RegisterCommandHandlers("Refresh", "SourceControl", Refresh_Invoke, Operation_Update);
+			new LinkCommandHandlers().Register(commandTargetHelper);
 		}
 
 		public CommandStatus InvokeCommand(ICommand command, object instance)
