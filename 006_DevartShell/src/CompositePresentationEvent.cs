@@ -14,6 +14,8 @@ namespace Devart.Shell
 			public Action<TPayload> Action;
 			public ThreadOption Option;
 			public SynchronizationContext Context;
+			public Predicate<TPayload> Filter;
+			public SubscriptionToken Token;
 		}
 
 		private readonly List<Subscription> subscriptions = new List<Subscription>();
@@ -66,6 +68,8 @@ namespace Devart.Shell
 			}
 			foreach (Subscription subscription in current)
 			{
+				if (subscription.Filter != null && !subscription.Filter(payload))
+					continue;
 				Action<TPayload> action = subscription.Action;
 				switch (subscription.Option)
 				{
@@ -79,6 +83,29 @@ namespace Devart.Shell
 						action(payload);
 						break;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Subscribes for the payloads the filter passes; the token returned ends this subscription alone.
+		/// </summary>
+		public SubscriptionToken Subscribe (Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive, Predicate<TPayload> filter)
+		{
+			SubscriptionToken token = new SubscriptionToken();
+			lock (subscriptions)
+			{
+				subscriptions.Add(new Subscription { Action = action, Option = threadOption, Context = SynchronizationContext.Current, Filter = filter, Token = token });
+			}
+			return token;
+		}
+
+		public void Unsubscribe (SubscriptionToken token)
+		{
+			if (token == null)
+				return;
+			lock (subscriptions)
+			{
+				subscriptions.RemoveAll(s => s.Token == token);
 			}
 		}
 	}

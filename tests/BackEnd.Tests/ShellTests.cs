@@ -71,5 +71,22 @@ namespace BackEnd.Tests
 				Assert.Contains("/nosuchverb", run.Error);
 			}
 		}
+
+		[Fact]
+		public void FilteredSubscriptionGetsWhatItsFilterPassesAndItsTokenEndsItAlone ()
+		{
+			Devart.Shell.CompositePresentationEvent<int> numbers = new Devart.Shell.CompositePresentationEvent<int>();
+			System.Collections.Generic.List<int> even = new System.Collections.Generic.List<int>();
+			System.Collections.Generic.List<int> all = new System.Collections.Generic.List<int>();
+			Devart.Shell.SubscriptionToken token = numbers.Subscribe(even.Add, Devart.Shell.ThreadOption.PublisherThread, false, n => n % 2 == 0);
+			numbers.Subscribe(all.Add);
+			numbers.Publish(1);
+			numbers.Publish(2);
+			numbers.Unsubscribe(token);
+			numbers.Unsubscribe((Devart.Shell.SubscriptionToken)null);
+			numbers.Publish(4);
+			Assert.Equal(new[] { 2 }, even);
+			Assert.Equal(new[] { 1, 2, 4 }, all);
+		}
 	}
 }
