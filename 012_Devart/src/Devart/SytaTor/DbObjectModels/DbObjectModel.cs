@@ -74,5 +74,12 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 			return Type + " " + Name;
 		}
+
+		public bool IsSystem { get; set; }
+
+		public string FullName
+		{
+			get { return ModelName == null ? Name : ModelName.ToString(); }
+		}
 	}
 }
