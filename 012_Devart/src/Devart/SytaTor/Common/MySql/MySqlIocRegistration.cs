@@ -25,6 +25,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<SqlLexerStyleColorer, ISqlLexerStyleColorer>();
 			builder.RegisterSingletone<MySqlDbObjectTransformer, IDbObjectTransformer>();
 			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
+			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
 		}
 	}
 }
