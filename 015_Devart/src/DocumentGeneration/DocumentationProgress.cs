@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Documenter;

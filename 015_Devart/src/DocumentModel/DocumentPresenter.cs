@@ -16,7 +16,7 @@ using Documenter.Events.ObjectViewModels;
 using Documenter.Events.Objects;
 using Preview;
 using ResourceUrls;
-using ViewInitialization;
+using ControlBinding;
 using Devart.ComponentModel.MVVM;
 
 namespace DocumentModel

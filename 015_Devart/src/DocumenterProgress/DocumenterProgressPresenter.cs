@@ -3,14 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
+using ControlBinding;
 using Documenter.Events.General;
 using DocumentGeneration;
-using iXIDoybKs56WeeWsWp;
 
 namespace DocumenterProgress
 {

@@ -21,7 +21,7 @@ namespace DocumenterTree
   {
     #region Fields
     private TreeView _treeView;
-    private AutoGeneratePresenter _autoGeneratePresenter;
+    private RootPresenter _autoGeneratePresenter;
     private List<TreeNodeViewModel> _nodesCache;
     private TreeViewModel _tree;
     private IIocContainer _iocContainer;
@@ -31,7 +31,7 @@ namespace DocumenterTree
     #endregion
 
     #region Ctors
-    public DocumentTreeController(IIocContainer container, TreeView treeView, AutoGeneratePresenter autoGeneratePresenter)
+    public DocumentTreeController(IIocContainer container, TreeView treeView, RootPresenter autoGeneratePresenter)
     {
       _iocContainer = container;
       _treeView = treeView;

@@ -16,7 +16,6 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
 using MarkdownViews;
-using NEojlbticQcCpMB0pXS;
 using OutputViews;
 using Devart.ComponentModel.MVVM;
 

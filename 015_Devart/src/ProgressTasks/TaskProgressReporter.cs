@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Repository;
 using Devart.Shell;

@@ -1,3 +1,4 @@
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Documenter.Presenter;

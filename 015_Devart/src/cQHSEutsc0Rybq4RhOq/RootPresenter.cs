@@ -19,6 +19,7 @@ using Devart.SytaTor.Documenter.ViewModel;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 using Devart.Shell.Common;
+using App.Describer;
 using App.Documentation.Export;
 using ConnectionSelection;
 using DataConnectionSelection;
@@ -36,11 +37,8 @@ using Documenter.Events.Objects;
 using Documenter.Events.TreeNodes;
 using Documenter.Events.TreeNodeSelection;
 using Extensions;
-using JVGwwVUyOF6myP0dB7;
-using MQZD44HUMN0eSS5nix;
 using Preview;
 using ShellErrors;
-using XGkSGrZk40vNnDmB0W;
 
 using TreeView = Devart.SytaTor.Documenter.Views.TreeView;
 
