@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// One match of a find-all: the document it is in.
+	/// </summary>
+	public interface ISearchResult
+	{
+		string Moniker { get; }
+	}
+}
