@@ -198,6 +198,15 @@ namespace BackEnd.Tests
 					Assert.Equal(4, line.MinPointCount);
 				}
 
+				MySqlPolygonGeneratorOptions polygon = new MySqlPolygonGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlPolygonGenerator), polygon, window);
+					Assert.Equal("Vertices:", view.Controls.Find("lbVertex", true).Single().Text);
+					Spin(view, "seMaxVertex").Value = 6;
+					Assert.Equal(6, polygon.MaxVertexCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

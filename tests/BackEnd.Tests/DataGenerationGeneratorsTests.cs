@@ -283,5 +283,27 @@ namespace BackEnd.Tests
 				Assert.StartsWith("LINESTRING(", (string)formatter.Format(wkb));
 			});
 		}
+			[Fact]
+		public void PolygonsAreClosedRingsAroundTheirFirstPoint ()
+		{
+			MySqlPolygonGeneratorOptions options = new MySqlPolygonGeneratorOptions(Container(), null);
+			options.Assign(new DgColumn("area", new DgColumnType("POLYGON")), NoNulls);
+			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
+			Assert.All(Take(new MySqlPolygonGenerator(options), 100).Cast<byte[]>(), wkb =>
+			{
+				// Byte order, type 3 (polygon), one ring, its point count, then the points; the ring ends where it begins.
+				Assert.Equal(3, BitConverter.ToInt32(wkb, 1));
+				Assert.Equal(1, BitConverter.ToInt32(wkb, 5));
+				int count = BitConverter.ToInt32(wkb, 9);
+				Assert.InRange(count, options.MinVertexCount + 1, options.MaxVertexCount);
+				Assert.Equal(13 + count * 16, wkb.Length);
+				Assert.Equal(BitConverter.ToDouble(wkb, 13), BitConverter.ToDouble(wkb, 13 + (count - 1) * 16));
+				Assert.Equal(BitConverter.ToDouble(wkb, 21), BitConverter.ToDouble(wkb, 21 + (count - 1) * 16));
+				// The ring starts at its leftmost point.
+				for (int i = 0; i < count; i++)
+					Assert.True(BitConverter.ToDouble(wkb, 13 + i * 16) >= BitConverter.ToDouble(wkb, 13));
+				Assert.StartsWith("POLYGON((", (string)formatter.Format(wkb));
+			});
+		}
 	}
 }

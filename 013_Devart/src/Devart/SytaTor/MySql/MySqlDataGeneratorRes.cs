@@ -19,5 +19,10 @@ namespace Devart.SytaTor.MySql
 		public static string MySqlLineStringGeneratorView_lbX_Text => "X:";
 		public static string MySqlLineStringGeneratorView_lbY_Text => "Y:";
 		public static string MySqlLineStringGeneratorView_lbPoint_Text => "Points:";
+		public static string MySqlPolygonGeneratorView_lbMin_Text => "Min";
+		public static string MySqlPolygonGeneratorView_lbMax_Text => "Max";
+		public static string MySqlPolygonGeneratorView_lbX_Text => "X:";
+		public static string MySqlPolygonGeneratorView_lbY_Text => "Y:";
+		public static string MySqlPolygonGeneratorView_lbVertex_Text => "Vertices:";
 	}
 }

@@ -8,6 +8,7 @@ using Devart.SytaTor.DataGeneration.GeneralGenerator;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Randomizers;
 using Devart.SytaTor.DataGeneration.MySql.Views;
 using Devart.SytaTor.MySql;
 
@@ -20,9 +21,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [DgInfo(Name = "GeneratorNamePolygon", Description = "GeneratorDescriptionPolygon", ResourceSource = typeof(MySqlDataGeneratorSR), IsBaseGenerator = true)]
     [DgGeneratedType("polygon")]
     [DgOptionsType(typeof(MySqlPolygonGeneratorOptions))]
-    [DgOptionView(typeof(MySqlPolygonGeneratorView), ViewModelType = typeof(MySqlPolygonGeneratorViewModel))]
+    [DgOptionView(typeof(MySqlPolygonGeneratorView), ViewModelType = typeof(DataGeneration.Views.MySqlPolygonGeneratorViewModel))]
     [DgMatchPattern(Table = ".*", Column = ".*", Priority = 1)]
-    [DgPreviewFormatter(typeof(MySqlPolygonValuePreviewFormatter))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [Guid("507223ce-2abd-4854-8ab6-a7cc70cc107b")]
     public class MySqlPolygonGenerator : DataGenerator<byte[]>
     {
@@ -110,10 +111,10 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
             var points = new List<Tuple<double, double>>(count);
             for (var i = 0; i < count; ++i)
             {
-                var coordinateX = Random.Next(_options.MinX, _options.MaxX);
+                var coordinateX = (short)Random.Next(_options.MinX, _options.MaxX);
                 double x = (double)GeneratePoint(coordinateX, _options.MaxX, _options.MinX);
 
-                var coordinateY = Random.Next(_options.MinY, _options.MaxY);
+                var coordinateY = (short)Random.Next(_options.MinY, _options.MaxY);
                 double y = (double)GeneratePoint(coordinateY, _options.MaxY, _options.MinY);
 
                 points.Add(new Tuple<double, double>(x, y));

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Generators;
 using Devart.SytaTor.DataGeneration.Views;
-using Devart.SytaTor.DataGeneration.Views.GroupManager;
 using Devart.SytaTor.MySql;
 using Devart.Shell.Controls;
 
@@ -30,21 +29,21 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
     {
       // The cast assumes the host always assigns a PolygonOptionsViewModel; any other view model
       // throws InvalidCastException here.
-      PolygonOptionsViewModel viewModel = (PolygonOptionsViewModel)this.ViewModel;
+      MySqlPolygonGeneratorViewModel viewModel = (MySqlPolygonGeneratorViewModel)this.ViewModel;
       // OnReady may run more than once, so old bindings are removed first; adding a second binding
       // to the same Value property would throw.
       this.ClearDataBindings();
 
       // Limits are set before binding so a bound value is checked against the view model's range
       // rather than the designer's -99..99 default.
-      this.seMinX.Properties.MinValue = this.seMaxX.Properties.MinValue = (decimal)viewModel.GetMinXLimit();
-      this.seMinX.Properties.MaxValue = this.seMaxX.Properties.MaxValue = (decimal)viewModel.GetMaxXLimit();
-      this.seMinY.Properties.MinValue = this.seMaxY.Properties.MinValue = (decimal)viewModel.GetMinYLimit();
-      this.seMinY.Properties.MaxValue = this.seMaxY.Properties.MaxValue = (decimal)viewModel.GetMaxYLimit();
+      this.seMinX.Properties.MinValue = this.seMaxX.Properties.MinValue = (decimal)viewModel.MinAllowedX;
+      this.seMinX.Properties.MaxValue = this.seMaxX.Properties.MaxValue = (decimal)viewModel.MaxAllowedX;
+      this.seMinY.Properties.MinValue = this.seMaxY.Properties.MinValue = (decimal)viewModel.MinAllowedY;
+      this.seMinY.Properties.MaxValue = this.seMaxY.Properties.MaxValue = (decimal)viewModel.MaxAllowedY;
       // The vertex limits replace the designer range of 3..10 for both the minimum and maximum
       // editors.
-      this.seMinVertex.Properties.MinValue = this.seMaxVertex.Properties.MinValue = (decimal)viewModel.GetMinVertexLimit();
-      this.seMinVertex.Properties.MaxValue = this.seMaxVertex.Properties.MaxValue = (decimal)viewModel.GetMaxVertexLimit();
+      this.seMinVertex.Properties.MinValue = this.seMaxVertex.Properties.MinValue = (decimal)viewModel.MinAllowedVertexCount;
+      this.seMinVertex.Properties.MaxValue = this.seMaxVertex.Properties.MaxValue = (decimal)viewModel.MaxAllowedVertexCount;
 
       // OnPropertyChanged pushes each spin change to the view model at once instead of waiting for
       // focus to leave the editor.
