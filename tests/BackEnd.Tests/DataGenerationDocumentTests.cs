@@ -207,6 +207,15 @@ namespace BackEnd.Tests
 					Assert.Equal(6, polygon.MaxVertexCount);
 				}
 
+				MySqlMultiLineStringGeneratorOptions lines = new MySqlMultiLineStringGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiLineStringGenerator), lines, window);
+					Assert.Equal("Lines:", view.Controls.Find("lbLine", true).Single().Text);
+					Spin(view, "seMaxLine").Value = 3;
+					Assert.Equal(3, lines.MaxLineCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

@@ -19,6 +19,12 @@ namespace Devart.SytaTor.MySql
 		public static string MySqlLineStringGeneratorView_lbX_Text => "X:";
 		public static string MySqlLineStringGeneratorView_lbY_Text => "Y:";
 		public static string MySqlLineStringGeneratorView_lbPoint_Text => "Points:";
+		public static string MySqlMultiLineStringGeneratorView_lbMin_Text => "Min";
+		public static string MySqlMultiLineStringGeneratorView_lbMax_Text => "Max";
+		public static string MySqlMultiLineStringGeneratorView_lbX_Text => "X:";
+		public static string MySqlMultiLineStringGeneratorView_lbY_Text => "Y:";
+		public static string MySqlMultiLineStringGeneratorView_lbPoint_Text => "Points:";
+		public static string MySqlMultiLineStringGeneratorView_lbLine_Text => "Lines:";
 		public static string MySqlPolygonGeneratorView_lbMin_Text => "Min";
 		public static string MySqlPolygonGeneratorView_lbMax_Text => "Max";
 		public static string MySqlPolygonGeneratorView_lbX_Text => "X:";

@@ -25,9 +25,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [Guid("896b2a2f-e58f-42bd-bc3c-c76cfd4593e7")]
     [DgGeneratedType("multilinestring")]
     [DgOptionsType(typeof(MySqlMultiLineStringGeneratorOptions))]
-    [DgPreviewFormatter(typeof(MultiLineToStringFormatter))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [DgOptionView(typeof(Views.MySqlMultiLineStringGeneratorView),
-        ViewModelType = typeof(MultiLineStringGeneratorOptionsViewModel))]
+        ViewModelType = typeof(DataGeneration.Views.MySqlMultiLineStringGeneratorViewModel))]
     public class MySqlMultiLineStringGenerator : DataGenerator<byte[]>
     {
         #region Constructors

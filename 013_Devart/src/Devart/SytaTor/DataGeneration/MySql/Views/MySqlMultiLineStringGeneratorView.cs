@@ -9,18 +9,13 @@ using DevExpress.XtraEditors.Repository;
 
 using Devart.SytaTor.MySql;
 
-using Devart.SytaTor.DataGeneration.Constraints;
-using Devart.SytaTor.DataGeneration.Generators.Options;
-using Devart.SytaTor.DataGeneration.Generators.Views;
 using Devart.SytaTor.DataGeneration.Interfaces;
-using Devart.SytaTor.DataGeneration.IO.Options;
 using Devart.SytaTor.DataGeneration.Views;
-using Devart.SytaTor.DataGeneration.Wizards.TableView;
 using ViewModel = Devart.SytaTor.DataGeneration.Views.GeneratorOptionsViewModel;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Views
 {
-	public class MySqlMultiLineStringGeneratorView: Shell.Controls.ScalableControl, IGeneratorOptionsView
+	public class MySqlMultiLineStringGeneratorView: Devart.Shell.Controls.ScalableControl, IGeneratorOptionsView
 	{
 		/// <summary>
 		/// Assigned from outside through the ViewModel property; OnReady reads it and expects it to
@@ -70,7 +65,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			// Cast without a type check: OnReady only works when ViewModel holds a
 			// MySqlMultiLineStringOptionsViewModel, and throws InvalidCastException for any other
 			// view model or when ViewModel is null.
-			var viewModel = (MySqlMultiLineStringOptionsViewModel)ViewModel;
+			var viewModel = (MySqlMultiLineStringGeneratorViewModel)ViewModel;
 
 			// OnReady can run more than once for the same control; DataBindings.Add throws when a
 			// second binding targets the same "Value" property, so existing bindings are cleared
@@ -78,23 +73,23 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			UnbindControls();
 
 			// set constraints first
-			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)viewModel.MinMultiLineXDefault;
+			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)viewModel.MinAllowedX;
 			// Limits are set before binding because binding pushes the view model value into Value
 			// at once; a value outside the designer range of -99..99 would otherwise be clamped by
 			// the editor and, with OnPropertyChanged updates, the clamped number would be written
 			// back over the stored setting.
-			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)viewModel.MaxMultiLineXDefault;
+			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)viewModel.MaxAllowedX;
 			
-			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)viewModel.MinMultiLineYDefault;
-			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)viewModel.MaxMultiLineYDefault;
+			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)viewModel.MinAllowedY;
+			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)viewModel.MaxAllowedY;
 			
 			// Min and max editors of a pair share one range, so either can take any allowed value;
 			// nothing here stops the minimum from exceeding the maximum.
-			seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)viewModel.MinPointCountDefault;
-			seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)viewModel.MaxPointCountDefault;
+			seMinPoint.Properties.MinValue = seMaxPoint.Properties.MinValue = (decimal)viewModel.MinAllowedPointCount;
+			seMinPoint.Properties.MaxValue = seMaxPoint.Properties.MaxValue = (decimal)viewModel.MaxAllowedPointCount;
 			
-			seMinLine.Properties.MinValue = seMaxLine.Properties.MinValue = (decimal)viewModel.MinLineCountDefault;
-			seMinLine.Properties.MaxValue = seMaxLine.Properties.MaxValue = (decimal)viewModel.MaxLineCountDefault;
+			seMinLine.Properties.MinValue = seMaxLine.Properties.MinValue = (decimal)viewModel.MinAllowedLineCount;
+			seMinLine.Properties.MaxValue = seMaxLine.Properties.MaxValue = (decimal)viewModel.MaxAllowedLineCount;
 
 			// then bind
 			seMinX.DataBindings.Add("Value", viewModel, "MinX", false, DataSourceUpdateMode.OnPropertyChanged);
