@@ -216,6 +216,15 @@ namespace BackEnd.Tests
 					Assert.Equal(3, lines.MaxLineCount);
 				}
 
+				MySqlMultiPolygonGeneratorOptions zones = new MySqlMultiPolygonGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiPolygonGenerator), zones, window);
+					Assert.Equal("Polygons:", view.Controls.Find("lbPolygon", true).Single().Text);
+					Spin(view, "seMaxPolygon").Value = 3;
+					Assert.Equal(3, zones.MaxPolygonCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

@@ -158,7 +158,7 @@ namespace BackEnd.Tests
 			options.IsUnique = true;
 			MySqlBoolGenerator unique = new MySqlBoolGenerator(options);
 			Assert.Equal(new short[] { 0, 1 }, Take(unique, 2).Cast<short>().OrderBy(v => v));
-			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+			Assert.Throws<DataCollisionException>(() => unique.Next(new DgContext()));
 		}
 
 		[Fact]
@@ -181,7 +181,7 @@ namespace BackEnd.Tests
 			options.IsUnique = true;
 			MySqlWeightedListGeneratorSingleValues unique = new MySqlWeightedListGeneratorSingleValues(options);
 			Assert.Equal(new[] { "a", "b" }, Take(unique, 2).Cast<string>().OrderBy(v => v));
-			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+			Assert.Throws<DataCollisionException>(() => unique.Next(new DgContext()));
 		}
 
 		[Fact]
@@ -233,7 +233,7 @@ namespace BackEnd.Tests
 			double[] xs = Take(unique, 1001).Cast<byte[]>().Select(w => BitConverter.ToDouble(w, MySqlPointGenerator.XStartByteIndex)).ToArray();
 			Assert.Equal(1001, xs.Distinct().Count());
 			Assert.Equal("POINT(1 -5)", formatter.Format(new MySqlPointGenerator(new MySqlPointGeneratorOptions { MinX = 1, MaxX = 1, MinY = -5, MaxY = -5 }).Next(new DgContext())));
-			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+			Assert.Throws<DataCollisionException>(() => unique.Next(new DgContext()));
 		}
 			[Fact]
 		public void ConstantsDefaultByTheColumnType ()
@@ -259,7 +259,7 @@ namespace BackEnd.Tests
 			given.IsUnique = true;
 			MySqlConstantGenerator unique = new MySqlConstantGenerator(given);
 			Assert.Equal("new", unique.Next(new DgContext()));
-			Assert.Throws<DgCollisionException>(() => unique.Next(new DgContext()));
+			Assert.Throws<DataCollisionException>(() => unique.Next(new DgContext()));
 		}
 			[Fact]
 		public void LineStringsHaveTheirPointCountsAndRanges ()
@@ -303,6 +303,37 @@ namespace BackEnd.Tests
 				for (int i = 0; i < count; i++)
 					Assert.True(BitConverter.ToDouble(wkb, 13 + i * 16) >= BitConverter.ToDouble(wkb, 13));
 				Assert.StartsWith("POLYGON((", (string)formatter.Format(wkb));
+			});
+		}
+			[Fact]
+		public void MultipolygonsPutEachPolygonInARegionOfItsOwn ()
+		{
+			MySqlMultiPolygonGeneratorOptions options = new MySqlMultiPolygonGeneratorOptions(Container(), null);
+			options.Assign(new DgColumn("zones", new DgColumnType("MULTIPOLYGON")), NoNulls);
+			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
+			Assert.All(Take(new MySqlMultiPolygonGenerator(options), 50).Cast<byte[]>(), wkb =>
+			{
+				Assert.Equal(6, BitConverter.ToInt32(wkb, 1));
+				int count = BitConverter.ToInt32(wkb, 5);
+				Assert.InRange(count, options.MinPolygonCount, options.MaxPolygonCount);
+				string text = (string)formatter.Format(wkb);
+				Assert.StartsWith("MULTIPOLYGON(((", text);
+				// The polygons' boxes do not overlap.
+				var boxes = new List<double[]>();
+				int offset = 9;
+				for (int i = 0; i < count; i++)
+				{
+					Assert.Equal(3, BitConverter.ToInt32(wkb, offset + 1));
+					int points = BitConverter.ToInt32(wkb, offset + 9);
+					double[] xs = Enumerable.Range(0, points).Select(p => BitConverter.ToDouble(wkb, offset + 13 + p * 16)).ToArray();
+					double[] ys = Enumerable.Range(0, points).Select(p => BitConverter.ToDouble(wkb, offset + 21 + p * 16)).ToArray();
+					boxes.Add(new[] { xs.Min(), xs.Max(), ys.Min(), ys.Max() });
+					offset += 13 + points * 16;
+				}
+				Assert.Equal(wkb.Length, offset);
+				for (int i = 0; i < boxes.Count; i++)
+					for (int j = i + 1; j < boxes.Count; j++)
+						Assert.True(boxes[i][1] <= boxes[j][0] || boxes[j][1] <= boxes[i][0] || boxes[i][3] <= boxes[j][2] || boxes[j][3] <= boxes[i][2]);
 			});
 		}
 	}

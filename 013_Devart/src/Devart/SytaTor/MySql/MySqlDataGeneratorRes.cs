@@ -25,6 +25,12 @@ namespace Devart.SytaTor.MySql
 		public static string MySqlMultiLineStringGeneratorView_lbY_Text => "Y:";
 		public static string MySqlMultiLineStringGeneratorView_lbPoint_Text => "Points:";
 		public static string MySqlMultiLineStringGeneratorView_lbLine_Text => "Lines:";
+		public static string MySqlMultiPolygonGeneratorView_lbMin_Text => "Min";
+		public static string MySqlMultiPolygonGeneratorView_lbMax_Text => "Max";
+		public static string MySqlMultiPolygonGeneratorView_lbX_Text => "X:";
+		public static string MySqlMultiPolygonGeneratorView_lbY_Text => "Y:";
+		public static string MySqlMultiPolygonGeneratorView_lbVertex_Text => "Vertices:";
+		public static string MySqlMultiPolygonGeneratorView_lbPolygon_Text => "Polygons:";
 		public static string MySqlPolygonGeneratorView_lbMin_Text => "Min";
 		public static string MySqlPolygonGeneratorView_lbMax_Text => "Max";
 		public static string MySqlPolygonGeneratorView_lbX_Text => "X:";

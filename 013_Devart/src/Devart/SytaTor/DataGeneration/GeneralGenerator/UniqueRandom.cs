@@ -15,7 +15,7 @@ namespace Devart.SytaTor.DataGeneration.GeneralGenerator
 		private readonly Dictionary<long, long> swapped = new Dictionary<long, long>();
 		private long remaining;
 
-		public UniqueRandom(Random random, decimal min, decimal max, int decimals)
+		public UniqueRandom(Random random, decimal min, decimal max, int decimals = 0)
 		{
 			if (max < min)
 				throw new ArgumentException("The maximum is less than the minimum.");

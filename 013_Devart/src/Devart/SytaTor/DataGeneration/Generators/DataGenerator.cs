@@ -92,7 +92,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		/// </summary>
 		protected void ThrowCollisionException()
 		{
-			throw new DgCollisionException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
+			throw new DataCollisionException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
 		}
 	}
 }

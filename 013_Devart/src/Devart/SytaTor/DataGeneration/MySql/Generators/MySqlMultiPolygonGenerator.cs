@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Devart.ComponentModel;
+using Devart.SytaTor.DataGeneration.Exceptions;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.GeneralGenerator;
 using Devart.SytaTor.DataGeneration.Interfaces;
@@ -28,9 +29,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [Guid("f2cc2376-8951-49ad-9e15-5f513450c57e")]
     [DgGeneratedType("multipolygon")]
     [DgOptionsType(typeof(MySqlMultiPolygonGeneratorOptions))]
-    [DgPreviewFormatter(typeof(MultiPolygonToStringFormatter))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [DgOptionView(typeof(Views.MySqlMultiPolygonGeneratorView),
-        ViewModelType = typeof(MultiPolygonGeneratorOptionsViewModel))]
+        ViewModelType = typeof(DataGeneration.Views.MySqlMultiPolygonGeneratorViewModel))]
     public class MySqlMultiPolygonGenerator : DataGenerator<byte[]>
     {
         #region Constructors

@@ -1,5 +1,4 @@
 using Devart.SytaTor.DataGeneration.Views;
-using Devart.SytaTor.DbObjectModels.MySql.Generator;
 using DevExpress.XtraEditors;
 using Devart.Shell.Controls;
 using Devart.SytaTor.DataGeneration.Generators.MySql;
@@ -8,8 +7,6 @@ using Devart.SytaTor.MySql;
 using System.Windows.Forms;
 
 using Devart.Shell.Core;
-using Devart.Shell.Core.Controls;
-using Devart.Shell.Core.Forms;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Views
 {
@@ -68,14 +65,14 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			// Ranges are set before binding so the first value pushed from the model is checked
 			// against the model's own bounds, not the designer's placeholder limits. Min and max
 			// editors share one range, so the spin boxes alone do not keep min at or below max.
-			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)viewModel.MinXLowerBound;
-			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)viewModel.MaxXUpperBound;
-			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)viewModel.MinYLowerBound;
-			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)viewModel.MaxYUpperBound;
-			seMinVertex.Properties.MinValue = seMaxVertex.Properties.MinValue = (decimal)viewModel.MinVertexCountLowerBound;
-			seMinVertex.Properties.MaxValue = seMaxVertex.Properties.MaxValue = (decimal)viewModel.MaxVertexCountUpperBound;
-			seMinPolygon.Properties.MinValue = seMaxPolygon.Properties.MinValue = (decimal)viewModel.MinPolygonCountLowerBound;
-			seMinPolygon.Properties.MaxValue = seMaxPolygon.Properties.MaxValue = (decimal)viewModel.MaxPolygonCountUpperBound;
+			seMinX.Properties.MinValue = seMaxX.Properties.MinValue = (decimal)viewModel.MinAllowedX;
+			seMinX.Properties.MaxValue = seMaxX.Properties.MaxValue = (decimal)viewModel.MaxAllowedX;
+			seMinY.Properties.MinValue = seMaxY.Properties.MinValue = (decimal)viewModel.MinAllowedY;
+			seMinY.Properties.MaxValue = seMaxY.Properties.MaxValue = (decimal)viewModel.MaxAllowedY;
+			seMinVertex.Properties.MinValue = seMaxVertex.Properties.MinValue = (decimal)viewModel.MinAllowedVertexCount;
+			seMinVertex.Properties.MaxValue = seMaxVertex.Properties.MaxValue = (decimal)viewModel.MaxAllowedVertexCount;
+			seMinPolygon.Properties.MinValue = seMaxPolygon.Properties.MinValue = (decimal)viewModel.MinAllowedPolygonCount;
+			seMinPolygon.Properties.MaxValue = seMaxPolygon.Properties.MaxValue = (decimal)viewModel.MaxAllowedPolygonCount;
 
 			// OnPropertyChanged writes every spin step straight into the view model, so the
 			// settings change live without a separate apply step.

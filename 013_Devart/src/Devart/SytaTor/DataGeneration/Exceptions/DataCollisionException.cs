@@ -6,9 +6,14 @@ namespace Devart.SytaTor.DataGeneration.Exceptions
 	/// A unique column asks for more values than its generator's range holds.
 	/// </summary>
 	[Serializable]
-	public class DgCollisionException : InvalidOperationException
+	public class DataCollisionException : InvalidOperationException
 	{
-		public DgCollisionException(string message)
+		public DataCollisionException()
+			: base("The values of the range are used up.")
+		{
+		}
+
+		public DataCollisionException(string message)
 			: base(message)
 		{
 		}
