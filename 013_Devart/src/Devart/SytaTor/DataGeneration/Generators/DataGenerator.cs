@@ -9,7 +9,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 	/// Makes a column's values from its options: the Random is seeded from the options, so one seed gives one sequence.
 	/// NULLs come first by NullsPercentage; unique options redraw repeated values.
 	/// </summary>
-	public abstract class DataGenerator<T>
+	public abstract class DataGenerator<T> : IGenerator
 	{
 		private const int MaxUniqueAttempts = 1000;
 

@@ -1,66 +1,48 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Exceptions;
 
 namespace Devart.SytaTor.DataGeneration.Generators
 {
 	/// <summary>
-	/// Picks values from a list, each as often as its weight asks. In unique mode every item is given once, then the
-	/// list is used up.
+	/// Picks items from a list, each as often as its weight asks. Unique, it gives every item once and is then used up.
+	/// Items of no weight are never given.
 	/// </summary>
-	public abstract class WeightedListGenerator<T> : DataGenerator<T>
+	public class WeightedListGenerator<T>
 	{
-		private List<WeightedListItem> items;
-		private List<WeightedListItem> unused;
+		private readonly List<Tuple<T, double>> items;
+		private readonly bool unique;
+		private readonly Random random;
 
-		protected WeightedListGenerator(IGeneratorOptions options)
-			: base(options)
+		public WeightedListGenerator(IEnumerable<Tuple<T, double>> items, bool unique, Random random)
 		{
+			this.items = items.Where(i => i.Item2 > 0).ToList();
+			this.unique = unique;
+			this.random = random;
 		}
 
-		protected abstract IEnumerable<WeightedListItem> GetItems();
-
-		/// <summary>
-		/// The column's value of a list item.
-		/// </summary>
-		protected abstract T GetValue(WeightedListItem item);
-
-		public override void Reset()
+		public bool CanGenerateNext
 		{
-			base.Reset();
-			items = null;
-			unused = null;
+			get { return items.Count > 0; }
 		}
 
-		protected override T GenerateNextRandom(IDgContext context)
+		public T Next()
 		{
-			if (items == null)
-			{
-				items = (GetItems() ?? Enumerable.Empty<WeightedListItem>()).Where(i => i != null && i.Weight > 0).ToList();
-				unused = new List<WeightedListItem>(items);
-			}
 			if (items.Count == 0)
-				throw new InvalidOperationException(string.Format("The value list of column '{0}' is empty.", Options.Column?.Name));
-			if (!IsUniqueMode)
-				return GetValue(Pick(items));
-			if (unused.Count == 0)
-				ThrowCollisionException();
-			WeightedListItem item = Pick(unused);
-			unused.Remove(item);
-			return GetValue(item);
-		}
-
-		private WeightedListItem Pick(List<WeightedListItem> list)
-		{
-			long point = (long)(Random.NextDouble() * list.Sum(i => (long)i.Weight));
-			foreach (WeightedListItem item in list)
+				throw new DataCollisionException();
+			double point = random.NextDouble() * items.Sum(i => i.Item2);
+			int index = 0;
+			for (; index < items.Count - 1; index++)
 			{
-				if (point < item.Weight)
-					return item;
-				point -= item.Weight;
+				if (point < items[index].Item2)
+					break;
+				point -= items[index].Item2;
 			}
-			return list[list.Count - 1];
+			T item = items[index].Item1;
+			if (unique)
+				items.RemoveAt(index);
+			return item;
 		}
 	}
 }
