@@ -225,6 +225,18 @@ namespace BackEnd.Tests
 					Assert.Equal(3, zones.MaxPolygonCount);
 				}
 
+				MySqlGeometryGeneratorOptions shapes = new MySqlGeometryGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlGeometryGenerator), shapes, window);
+					DevExpress.XtraTab.XtraTabControl tabs = view.Controls.OfType<DevExpress.XtraTab.XtraTabControl>().Single();
+					Assert.Equal(new[] { "Point", "Linestring", "Polygon", "MultiPoint", "MultiLinestring", "MultiPolygon" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+					tabs.SelectedTabPageIndex = 5;
+					Application.DoEvents();
+					Spin(tabs.TabPages[5], "seMaxPolygon").Value = 4;
+					Assert.Equal(4, shapes.MultiPolygonGeneratorOptions.MaxPolygonCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

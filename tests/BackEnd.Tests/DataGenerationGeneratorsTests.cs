@@ -336,5 +336,14 @@ namespace BackEnd.Tests
 						Assert.True(boxes[i][1] <= boxes[j][0] || boxes[j][1] <= boxes[i][0] || boxes[i][3] <= boxes[j][2] || boxes[j][3] <= boxes[i][2]);
 			});
 		}
+			[Fact]
+		public void GeometriesComeOfEachKind ()
+		{
+			MySqlGeometryGeneratorOptions options = new MySqlGeometryGeneratorOptions(Container(), null);
+			options.Assign(new DgColumn("shape", new DgColumnType("GEOMETRY")), NoNulls);
+			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
+			string[] kinds = Take(new MySqlGeometryGenerator(options), 200).Select(w => ((string)formatter.Format(w)).Split('(')[0]).Distinct().OrderBy(k => k).ToArray();
+			Assert.Equal(new[] { "LINESTRING", "MULTILINESTRING", "MULTIPOINT", "MULTIPOLYGON", "POINT", "POLYGON" }, kinds);
+		}
 	}
 }

@@ -100,6 +100,16 @@ namespace Devart.SytaTor.DataGeneration.Options
 		/// <summary>
 		/// Auto-increment and unsigned columns start at zero.
 		/// </summary>
+		/// <summary>
+		/// False with the first error when the options are not valid.
+		/// </summary>
+		public bool Validate(out ValidationResult validationResult)
+		{
+			List<ValidationResult> results = GetValidateResults();
+			validationResult = results?.FirstOrDefault(r => r.Severity == Severity.Error);
+			return validationResult == null;
+		}
+
 		protected bool IsDefaultMinValueZero(DgColumn column)
 		{
 			if (column.IsAutoIncrement || column.DataType.Unsigned)

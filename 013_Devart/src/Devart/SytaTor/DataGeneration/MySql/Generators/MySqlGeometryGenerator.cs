@@ -28,9 +28,9 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
 	[Guid("d59933ab-9526-40a4-a5b3-a1c083fae9c1")]
 	[DgGeneratedType("geometry")]
 	[DgOptionsType(typeof(MySqlGeometryGeneratorOptions))]
-	[DgPreviewFormatter(typeof(GeometryToStringFormatter))]
+	[DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [DgOptionView(typeof(Views.MySqlGeometryGeneratorView),
-        ViewModelType = typeof(GeometryGeneratorOptionsViewModel))]
+        ViewModelType = typeof(DataGeneration.Views.MySqlGeometryGeneratorViewModel))]
     public class MySqlGeometryGenerator : DataGenerator<byte[]>
 	{
 		#region Constructors

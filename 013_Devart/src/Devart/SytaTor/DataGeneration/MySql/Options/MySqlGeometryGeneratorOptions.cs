@@ -6,7 +6,8 @@ using Devart.ComponentModel.Runtime;
 using Devart.SytaTor.DataGeneration.Enums;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
-using Devart.SytaTor.DataGeneration.Setting;
+using Devart.SytaTor.DataGeneration.Core.Settings;
+using Devart.Data.Generators.Options;
 using Devart.Shell;
 
 namespace Devart.SytaTor.DataGeneration.MySql.Options

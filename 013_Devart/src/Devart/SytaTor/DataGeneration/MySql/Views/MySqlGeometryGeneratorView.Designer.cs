@@ -39,7 +39,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 
 		public void OnReady()
 		{
-			var vm = (IMySqlGeometryColumnGeneratorViews)this.ViewModel;
+			var vm = (MySqlGeometryGeneratorViewModel)this.ViewModel;
 
 			if (xtraTabControl.TabPages.Count == 0)
 			{
@@ -111,22 +111,22 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 				this.ResumeLayout(true);
 			}
 
-			this.pointView.ViewModel = vm.MySqlPointViewModel();
+			this.pointView.ViewModel = vm.PointGeneratorViewModel;
 			this.pointView.OnReady();
 
-			this.linestringView.ViewModel = vm.MySqlLineStringViewModel();
+			this.linestringView.ViewModel = vm.LineStringGeneratorViewModel;
 			this.linestringView.OnReady();
 
-			this.polygonView.ViewModel = vm.MySqlPolygonViewModel();
+			this.polygonView.ViewModel = vm.PolygonGeneratorViewModel;
 			this.polygonView.OnReady();
 
-			this.multipointView.ViewModel = vm.MySqlMultiPointViewModel();
+			this.multipointView.ViewModel = vm.MultiPointGeneratorViewModel;
 			this.multipointView.OnReady();
 
-			this.multilineView.ViewModel = vm.MySqlMultiLineStringViewModel();
+			this.multilineView.ViewModel = vm.MultiLineStringGeneratorViewModel;
 			this.multilineView.OnReady();
 
-			this.multipolygonView.ViewModel = vm.MySqlMultiPolygonViewModel();
+			this.multipolygonView.ViewModel = vm.MultiPolygonGeneratorViewModel;
 			this.multipolygonView.OnReady();
 
 			this.xtraTabControl.SelectedTabPageIndex = 0;

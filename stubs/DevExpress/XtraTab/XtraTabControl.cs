@@ -1,0 +1,41 @@
+// Stand-in for DevExpress.XtraTab.XtraTabControl (DevExpress WinForms is not served): a TabControl of XtraTabPages.
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTab
+{
+	public class XtraTabControl : TabControl, ISupportInitialize
+	{
+		public XtraTabControl()
+		{
+			XtraTabPages = new XtraTabPageCollection(this);
+		}
+
+		private XtraTabPageCollection XtraTabPages { get; }
+
+		public new XtraTabPageCollection TabPages
+		{
+			get { return XtraTabPages; }
+		}
+
+		public int SelectedTabPageIndex
+		{
+			get { return SelectedIndex; }
+			set { SelectedIndex = value; }
+		}
+
+		public XtraTabPage SelectedTabPage
+		{
+			get { return (XtraTabPage)SelectedTab; }
+			set { SelectedTab = value; }
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for DevExpress.XtraTab.XtraTabPage (DevExpress WinForms is not served): a TabPage.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTab
+{
+	public class XtraTabPage : TabPage
+	{
+		public XtraTabPage()
+		{
+		}
+
+		public XtraTabPage(string text)
+			: base(text)
+		{
+		}
+	}
+}
