@@ -92,7 +92,7 @@ namespace BackEnd.Tests
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".places (id INT AUTO_INCREMENT PRIMARY KEY, spot POINT NOT NULL, route MULTIPOINT NOT NULL, path LINESTRING NOT NULL, area POLYGON NOT NULL, roads MULTILINESTRING NOT NULL, zones MULTIPOLYGON NOT NULL, shape GEOMETRY NOT NULL, "
+			Execute("CREATE TABLE " + Database + ".places (id INT AUTO_INCREMENT PRIMARY KEY, spot POINT NOT NULL, route MULTIPOINT NOT NULL, path LINESTRING NOT NULL, area POLYGON NOT NULL, roads MULTILINESTRING NOT NULL, zones MULTIPOLYGON NOT NULL, shape GEOMETRY NOT NULL, things GEOMETRYCOLLECTION NOT NULL, "
 				+ "user_password VARCHAR(16) NOT NULL, iban VARCHAR(34) NOT NULL, ip_address VARCHAR(15) NOT NULL)");
 			string project = Project(new DgDocumentTable { Name = "places", RowCount = 120 });
 			try
@@ -103,7 +103,7 @@ namespace BackEnd.Tests
 				// Points and the points of multipoints lie within the default -90..90 ranges; a multipoint has 2 to 9 points.
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".places WHERE ABS(ST_X(spot)) > 90 OR ABS(ST_Y(spot)) > 90 "
 					+ "OR ST_NumGeometries(route) NOT BETWEEN 2 AND 9 OR ABS(ST_X(ST_GeometryN(route, 1))) > 90 "
-					+ "OR ST_NumPoints(path) NOT BETWEEN 2 AND 9 OR NOT ST_IsClosed(ST_ExteriorRing(area)) OR ST_NumGeometries(roads) < 1 OR ST_NumGeometries(zones) < 1")));
+					+ "OR ST_NumPoints(path) NOT BETWEEN 2 AND 9 OR NOT ST_IsClosed(ST_ExteriorRing(area)) OR ST_NumGeometries(roads) < 1 OR ST_NumGeometries(zones) < 1 OR ST_NumGeometries(things) < 1")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT ST_GeometryType(shape)) FROM " + Database + ".places")) >= 5);
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT ST_AsText(spot)) FROM " + Database + ".places")) > 100);
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".places WHERE CHAR_LENGTH(user_password) NOT BETWEEN 8 AND 16 "

@@ -237,6 +237,15 @@ namespace BackEnd.Tests
 					Assert.Equal(4, shapes.MultiPolygonGeneratorOptions.MaxPolygonCount);
 				}
 
+				MySqlGeometryCollectionGeneratorOptions things = new MySqlGeometryCollectionGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlGeometryCollectionGenerator), things, window);
+					Assert.Equal("Geometry objects:", view.Controls.Find("lbGeometryObjects", true).Single().Text);
+					Spin(view, "seMaxGeometryObjects").Value = 3;
+					Assert.Equal(3, things.MaxSpatialObjectsCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{

@@ -344,6 +344,16 @@ namespace BackEnd.Tests
 			PreviewFormatters.DbValueFormatter formatter = new PreviewFormatters.DbValueFormatter();
 			string[] kinds = Take(new MySqlGeometryGenerator(options), 200).Select(w => ((string)formatter.Format(w)).Split('(')[0]).Distinct().OrderBy(k => k).ToArray();
 			Assert.Equal(new[] { "LINESTRING", "MULTILINESTRING", "MULTIPOINT", "MULTIPOLYGON", "POINT", "POLYGON" }, kinds);
+
+			// A collection holds from the least to the most objects asked for.
+			MySqlGeometryCollectionGeneratorOptions collection = new MySqlGeometryCollectionGeneratorOptions(Container(), null);
+			collection.Assign(new DgColumn("things", new DgColumnType("GEOMETRYCOLLECTION")), NoNulls);
+			Assert.All(Take(new MySqlGeometryCollectionGenerator(collection), 50).Cast<byte[]>(), wkb =>
+			{
+				Assert.Equal(7, BitConverter.ToInt32(wkb, 1));
+				Assert.InRange(BitConverter.ToInt32(wkb, 5), collection.MinSpatialObjectsCount, collection.MaxSpatialObjectsCount);
+				Assert.StartsWith("GEOMETRYCOLLECTION(", (string)formatter.Format(wkb));
+			});
 		}
 	}
 }

@@ -31,6 +31,9 @@ namespace Devart.SytaTor.MySql
 		public static string MySqlMultiPolygonGeneratorView_lbY_Text => "Y:";
 		public static string MySqlMultiPolygonGeneratorView_lbVertex_Text => "Vertices:";
 		public static string MySqlMultiPolygonGeneratorView_lbPolygon_Text => "Polygons:";
+		public static string MySqlGeometryCollectionGeneratorView_lbMin_Text => "Min";
+		public static string MySqlGeometryCollectionGeneratorView_lbMax_Text => "Max";
+		public static string MySqlGeometryCollectionGeneratorView_lbGeometryObjects_Text => "Geometry objects:";
 		public static string MySqlPolygonGeneratorView_lbMin_Text => "Min";
 		public static string MySqlPolygonGeneratorView_lbMax_Text => "Max";
 		public static string MySqlPolygonGeneratorView_lbX_Text => "X:";

@@ -5,6 +5,7 @@ using System.Text;
 using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
+using Devart.SytaTor.DataGeneration.Randomizers;
 using Devart.SytaTor.DataGeneration.MySql.Views;
 using Devart.SytaTor.DataGeneration.Views;
 using Devart.SytaTor.MySql;
@@ -19,8 +20,8 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [DgInfo(Name = "GeneratorNameGeometryCollection", Description = "GeneratorDescriptionGeometryCollection", ResourceSource = typeof(MySqlDataGeneratorSR), IsBaseGenerator = true)]
     [DgMatchPattern(Column = ".*", Table = ".*", Priority = 1)]
     [DgOptionsType(typeof(MySqlGeometryCollectionGeneratorOptions))]
-    [DgOptionView(typeof(MySqlGeometryCollectionGeneratorView), ViewModelType = typeof(MySqlGeometryCollectionViewModel))]
-    [DgPreviewFormatter(typeof(MySqlGeometryCollectionPreviewFormatter))]
+    [DgOptionView(typeof(MySqlGeometryCollectionGeneratorView), ViewModelType = typeof(MySqlGeometryCollectionGeneratorViewModel))]
+    [DgPreviewFormatter(typeof(PreviewFormatters.DbValueFormatter))]
     [Guid("e321e681-def0-4b78-b2af-f65ad251375c")]
     public class MySqlGeometryCollectionGenerator : DataGenerator<byte[]>
     {

@@ -5,7 +5,6 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 	using System.Windows.Forms;
 	using System.Windows.Forms.Layout;
 	using Devart.SytaTor.DataGeneration.Interfaces;
-	using Devart.SytaTor.DataGeneration.MySql.ViewModels;
 	using Devart.SytaTor.DataGeneration.Options;
 	using Devart.SytaTor.DataGeneration.Views;
 	using Devart.SytaTor.MySql;
@@ -66,8 +65,8 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			this.seMaxGeometryObjects.DataBindings.Clear();
 			// The limits are set before binding so the bound counts are checked against the view
 			// model's limits and not the designer's 2..10.
-			this.seMinGeometryObjects.Properties.MinValue = this.seMaxGeometryObjects.Properties.MinValue = (decimal)viewModel.GetMinSpatialObjectsLimit();
-			this.seMinGeometryObjects.Properties.MaxValue = this.seMaxGeometryObjects.Properties.MaxValue = (decimal)viewModel.GetMaxSpatialObjectsLimit();
+			this.seMinGeometryObjects.Properties.MinValue = this.seMaxGeometryObjects.Properties.MinValue = (decimal)viewModel.MinAllowedSpatialObjectsCount;
+			this.seMinGeometryObjects.Properties.MaxValue = this.seMaxGeometryObjects.Properties.MaxValue = (decimal)viewModel.MaxAllowedSpatialObjectsCount;
 			this.seMinGeometryObjects.DataBindings.Add("Value", viewModel, "MinSpatialObjectsCount", false, DataSourceUpdateMode.OnPropertyChanged);
 			this.seMaxGeometryObjects.DataBindings.Add("Value", viewModel, "MaxSpatialObjectsCount", false, DataSourceUpdateMode.OnPropertyChanged);
 
@@ -142,17 +141,17 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 
 			// Every child gets its view model before its own OnReady, since OnReady reads
 			// ViewModel.
-			_pointView.ViewModel = viewModel.GetPointViewModel();
+			_pointView.ViewModel = viewModel.PointGeneratorViewModel;
 			_pointView.OnReady();
-			_lineStringView.ViewModel = viewModel.GetLineStringViewModel();
+			_lineStringView.ViewModel = viewModel.LineStringGeneratorViewModel;
 			_lineStringView.OnReady();
-			_polygonView.ViewModel = viewModel.GetPolygonViewModel();
+			_polygonView.ViewModel = viewModel.PolygonGeneratorViewModel;
 			_polygonView.OnReady();
-			_multiPointView.ViewModel = viewModel.GetMultiPointViewModel();
+			_multiPointView.ViewModel = viewModel.MultiPointGeneratorViewModel;
 			_multiPointView.OnReady();
-			_multiLineStringView.ViewModel = viewModel.GetMultiLineStringViewModel();
+			_multiLineStringView.ViewModel = viewModel.MultiLineStringGeneratorViewModel;
 			_multiLineStringView.OnReady();
-			_multiPolygonView.ViewModel = viewModel.GetMultiPolygonViewModel();
+			_multiPolygonView.ViewModel = viewModel.MultiPolygonGeneratorViewModel;
 			_multiPolygonView.OnReady();
 			// The first tab, Point, is selected again on each call.
 			this.xtraTabControl.SelectedTabPageIndex = 0;
