@@ -145,6 +145,26 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ShuffledTextMixesTheWordsOfItsText ()
+		{
+			MySqlShuffledTextGeneratorOptions options = new MySqlShuffledTextGeneratorOptions(Container(), null) { Text = "red green blue" };
+			options.Assign(new DgColumn("colours", new DgColumnType("TINYTEXT")), NoNulls);
+			Assert.Equal(255, options.MaxAllowedLength);
+			options.MinLength = 14;
+			options.MaxLength = 30;
+			string[] values = Take(new MySqlShuffledTextGenerator(options), 100).Cast<string>().ToArray();
+			Assert.All(values, text =>
+			{
+				Assert.InRange(text.Length, 1, 30);
+				string[] words = text.Split(' ');
+				Assert.All(words, w => Assert.Contains(w, new[] { "red", "green", "blue" }));
+				// Each round of the three words comes whole before the next begins.
+				Assert.Equal(3, words.Take(3).Distinct().Count());
+			});
+			Assert.True(values.Distinct().Count() > 3);
+		}
+
+		[Fact]
 		public void BoolsFollowTheirShareOfTrue ()
 		{
 			BitGeneratorOptions options = new BitGeneratorOptions(new IocContainer(), new DgColumn("active", new DgColumnType("BOOL")));
