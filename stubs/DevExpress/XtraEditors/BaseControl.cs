@@ -26,5 +26,8 @@ namespace DevExpress.XtraEditors
 			if (appearance.Options.UseBackColor)
 				control.BackColor = appearance.BackColor;
 		}
+
+		/// <summary>The control whose look this one takes (a layout control); kept, not applied.</summary>
+		public object StyleController { get; set; }
 	}
 }

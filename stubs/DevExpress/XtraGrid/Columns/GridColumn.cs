@@ -22,7 +22,13 @@ namespace DevExpress.XtraGrid.Columns
 
 		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
 
+		public DevExpress.Utils.AppearanceObjectEx AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObjectEx();
+
+		public int MaxWidth { get; set; }
+
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+
+		public string ToolTip { get; set; }
 
 		public RepositoryItem ColumnEdit { get; set; }
 
