@@ -130,6 +130,31 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void SecuritiesAndSerialNumbersFollowTheirSchemes ()
+		{
+			// Published examples: SEDOL B0YBKJ7, NHS 943 476 5919, ISIN US0378331005, ABA 011000015, ISSN 0317-8471,
+			// UPC 036000291452, ISMN M-2306-7118-7.
+			Assert.Equal(7, SEDOLGenerator.CheckDigit("B0YBKJ"));
+			Assert.Equal(9, NHSGenerator.CheckDigit("943476591"));
+			Assert.Equal(5, ISINGenerator.CheckDigit("US037833100"));
+			Assert.Equal(5, AbaRtnGenerator.CheckDigit("01100001"));
+			Assert.Equal('1', CheckDigitCalculator.Modulo11("0317847"));
+			Assert.Equal(2, EAN13Generator.CheckDigit("0" + "03600029145"));
+			Assert.Equal(7, EAN13Generator.CheckDigit("9790" + "23067118"));
+
+			StringGeneratorOptions options = new StringGeneratorOptions(new DgColumn("n", new DgColumnType("VARCHAR", 20)), NoNulls);
+			Assert.All(Take(new MySqlSEDOLGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[6] - '0', SEDOLGenerator.CheckDigit(v.Substring(0, 6))));
+			Assert.All(Take(new MySqlNHSGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[9] - '0', NHSGenerator.CheckDigit(v.Substring(0, 9))));
+			Assert.All(Take(new MySqlISINGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[11] - '0', ISINGenerator.CheckDigit(v.Substring(0, 11))));
+			Assert.All(Take(new MySqlAbaRtnGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[8] - '0', AbaRtnGenerator.CheckDigit(v.Substring(0, 8))));
+			Assert.All(Take(new MySqlISSNGenerator(options), 100).Cast<string>(), v => Assert.Matches(@"^\d{4}-\d{3}[\dX]$", v));
+			Assert.All(Take(new MySqlISSN13Generator(options), 100).Cast<string>(), v => Assert.Matches(@"^977\d{7}00\d$", v));
+			Assert.All(Take(new MySqlISMNGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[9] - '0', EAN13Generator.CheckDigit("9790" + v.Substring(1, 8))));
+			Assert.All(Take(new MySqlISMN13Generator(options), 100).Cast<string>(), v => Assert.StartsWith("9790", v));
+			Assert.All(Take(new MySqlUPCGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[11] - '0', EAN13Generator.CheckDigit("0" + v.Substring(0, 11))));
+		}
+
+		[Fact]
 		public void LoremIpsumFitsTheColumnInWholeWords ()
 		{
 			MySqlLoremIpsumGeneratorOptions options = new MySqlLoremIpsumGeneratorOptions { Container = Container() };
