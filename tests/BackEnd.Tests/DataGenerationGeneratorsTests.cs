@@ -230,6 +230,29 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void WeightedRangesGiveValuesWithinTheChosenRange ()
+		{
+			MySqlWeightedListGeneratorRangeValuesOptions options = new MySqlWeightedListGeneratorRangeValuesOptions(new DgColumn("n", new DgColumnType("INT")), NoNulls);
+			Assert.Equal(3, options.Values.Count);
+			int[] values = Take(new MySqlWeightedListGeneratorRangeValues(options), 5000).Cast<int>().ToArray();
+			Assert.All(values, v => Assert.InRange(v, 11, 44));
+			// The first range (11 to 22, weight 25 of 50) gives about half the values; its ends come up.
+			Assert.InRange(values.Count(v => v < 22), 2000, 2600);
+			Assert.Contains(11, values);
+			Assert.Contains(44, values);
+
+			MySqlWeightedListGeneratorRangeValuesOptions dates = new MySqlWeightedListGeneratorRangeValuesOptions(new DgColumn("d", new DgColumnType("DATE")), NoNulls);
+			Assert.All(Take(new MySqlWeightedListGeneratorRangeValues(dates), 500).Cast<DateTime>(), d => Assert.InRange(d, new DateTime(1970, 1, 1), new DateTime(2011, 11, 11)));
+
+			MySqlWeightedListGeneratorRangeValuesOptions money = new MySqlWeightedListGeneratorRangeValuesOptions(new DgColumn("m", new DgColumnType("DECIMAL", precision: 6, scale: 2)), NoNulls);
+			Assert.All(Take(new MySqlWeightedListGeneratorRangeValues(money), 500).Cast<decimal>(), m =>
+			{
+				Assert.InRange(m, 11m, 44m);
+				Assert.Equal(m, Math.Round(m, 2));
+			});
+		}
+
+		[Fact]
 		public void UniqueRandomDrawsEachStepOfTheRangeOnce ()
 		{
 			UniqueRandom<double> random = new UniqueRandom<double>(new Random(3), -1, 1, 1);
