@@ -190,6 +190,38 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TwaddleBirthDatesAndTrackingNumbersFollowTheirRules ()
+		{
+			MySqlTwaddleGeneratorOptions twaddle = new MySqlTwaddleGeneratorOptions(Container(), null);
+			twaddle.Assign(new DgColumn("blurb", new DgColumnType("VARCHAR", 60)), NoNulls);
+			twaddle.MinLength = 40;
+			Assert.All(Take(new MySqlTwaddleGenerator(twaddle), 100).Cast<string>(), text =>
+			{
+				Assert.InRange(text.Length, 30, 60);
+				Assert.StartsWith("The ", text);
+				Assert.All(text.Replace(".", string.Empty).Split(' ').Where(w => w != "The" && w != "the"), w =>
+					Assert.True(TwaddleGenerator.Adjectives.Concat(TwaddleGenerator.Nouns).Concat(TwaddleGenerator.Verbs).Concat(TwaddleGenerator.Adverbs).Contains(w), w));
+			});
+
+			Assert.IsType<MySqlBirthDateGenerator>(Create("people", "birth_date", new DgColumnType("date")));
+			BirthDateGeneratorOptions born = new BirthDateGeneratorOptions(Container(), null) { MinAge = 18, MaxAge = 20 };
+			born.Assign(new DgColumn("dob", new DgColumnType("DATE")), NoNulls);
+			Assert.All(Take(new MySqlBirthDateGenerator(born), 300).Cast<DateTime>(), d =>
+			{
+				Assert.InRange(d, DateTime.Today.AddYears(-21).AddDays(1), DateTime.Today.AddYears(-18));
+			});
+
+			// The UPU's example RR 473 124 829 GB.
+			Assert.Equal(9, PostTrackingNumberGenerator.CheckDigit("47312482"));
+			StringGeneratorOptions options = new StringGeneratorOptions(new DgColumn("tracking", new DgColumnType("VARCHAR", 20)), NoNulls);
+			Assert.All(Take(new MySqlPostTrackingNumberGenerator(options), 100).Cast<string>(), v =>
+			{
+				Assert.Matches("^[A-Z]{2}[0-9]{9}[A-Z]{2}$", v);
+				Assert.Equal(v[10] - '0', PostTrackingNumberGenerator.CheckDigit(v.Substring(2, 8)));
+			});
+		}
+
+		[Fact]
 		public void BoolsFollowTheirShareOfTrue ()
 		{
 			BitGeneratorOptions options = new BitGeneratorOptions(new IocContainer(), new DgColumn("active", new DgColumnType("BOOL")));
