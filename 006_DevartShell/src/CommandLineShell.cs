@@ -239,6 +239,7 @@ namespace Devart.Shell
 		public void Dispose ()
 		{
 			ModulesUnloading?.Invoke();
+			ServiceManager.IsUnloading = true;
 			foreach (IModuleBase module in modules.OfType<IModuleBase>())
 				module.Detach();
 			foreach (IModule module in modules.OfType<IModule>())
@@ -246,6 +247,7 @@ namespace Devart.Shell
 			modules.Clear();
 			if (ServiceManager.Shell == this)
 				ServiceManager.Shell = null;
+			ServiceManager.IsUnloading = false;
 		}
 
 		/// <summary>

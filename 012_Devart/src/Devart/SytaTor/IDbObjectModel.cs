@@ -33,5 +33,15 @@ namespace Devart.SytaTor
 		/// A reference to this model.
 		/// </summary>
 		IDbObjectReference GetReference(DbObjectReferenceType referenceType = DbObjectReferenceType.None);
+
+		/// <summary>
+		/// An object the server keeps for itself (a system column, a system table).
+		/// </summary>
+		bool IsSystem { get; }
+
+		/// <summary>
+		/// The name with its owners, quoted: `db`.`table`.
+		/// </summary>
+		string FullName { get; }
 	}
 }

@@ -14,7 +14,7 @@ namespace Devart.SytaTor.FindInvalidObjects;
 /// Hosts the view inside a scrollable panel so the layout keeps a minimum size when the window is
 /// small.
 /// </summary>
-public class FindInvalidObjectsToolWindow : ToolWindowControl
+public class FindInvalidObjectsToolWindow : Devart.Shell.Controls.ToolWindowControl
 {
     private FindInvalidObjectsView view;
     private XtraScrollableControl scrollableControl;
@@ -34,7 +34,7 @@ public class FindInvalidObjectsToolWindow : ToolWindowControl
 
     public override string ShortcutContext => "FindInvalidObjects";
 
-    public FindInvalidObjectsToolWindow(Guid provider)
+    public FindInvalidObjectsToolWindow(string provider)
     {
         IocContainer = ServiceManager.GetContainer(provider);
         InitializeComponent();
