@@ -222,6 +222,26 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TextFilesGiveTheirLinesCutToTheColumn ()
+		{
+			string file = System.IO.Path.GetTempFileName();
+			try
+			{
+				System.IO.File.WriteAllLines(file, new[] { "Oslo", "", "Reykjavik", "Kuala Lumpur" });
+				MySqlTextFileGeneratorOptions options = new MySqlTextFileGeneratorOptions { FileName = file };
+				options.Assign(new DgColumn("city", new DgColumnType("VARCHAR", 9)), NoNulls);
+				Assert.Equal(new[] { "Kuala Lum", "Oslo", "Reykjavik" }, Take(new MySqlTextFileGenerator(options), 100).Cast<string>().Distinct().OrderBy(v => v));
+
+				options.FileName = file + ".missing";
+				Assert.Throws<System.IO.FileNotFoundException>(() => new MySqlTextFileGenerator(options).Next(new DgContext()));
+			}
+			finally
+			{
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void BoolsFollowTheirShareOfTrue ()
 		{
 			BitGeneratorOptions options = new BitGeneratorOptions(new IocContainer(), new DgColumn("active", new DgColumnType("BOOL")));
