@@ -305,6 +305,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void WeightedPatternsWriteMatchingText ()
+		{
+			MySqlWeightedListGeneratorRegexValuesOptions dates = new MySqlWeightedListGeneratorRegexValuesOptions(new DgColumn("d", new DgColumnType("DATE")), NoNulls);
+			Assert.All(Take(new MySqlWeightedListGeneratorRegexValues(dates), 300).Cast<string>(), d =>
+			{
+				Assert.Matches(@"^(19|20)\d\d-([1-9]|1[0-2])-(0[1-9]|1[1-9]|2[0-8])$", d);
+				DateTime.ParseExact(d, "yyyy-M-dd", System.Globalization.CultureInfo.InvariantCulture);
+			});
+
+			MySqlWeightedListGeneratorRegexValuesOptions codes = new MySqlWeightedListGeneratorRegexValuesOptions(new DgColumn("c", new DgColumnType("VARCHAR", 3)), NoNulls);
+			string[] values = Take(new MySqlWeightedListGeneratorRegexValues(codes), 2000).Cast<string>().ToArray();
+			Assert.All(values, v => Assert.Matches("^([a-z]{1,3}|[A-Z]{1,3}|[0-9]{1,3})$", v));
+			// Lower case comes by weight 25 of 50.
+			Assert.InRange(values.Count(v => char.IsLower(v[0])), 850, 1150);
+		}
+
+		[Fact]
 		public void UniqueRandomDrawsEachStepOfTheRangeOnce ()
 		{
 			UniqueRandom<double> random = new UniqueRandom<double>(new Random(3), -1, 1, 1);

@@ -52,7 +52,7 @@ namespace Devart.SytaTor.DataGeneration.Generators.MySql
 	[DgGeneratedType("text")]
 	[DgGeneratedType("longtext")]
 	[DgGeneratedType("tinytext")]
-	[DgOptionView(typeof(WeightedListView), ViewModelType=typeof(MySqlWeightedListViewModel))]
+	[DgOptionView(typeof(WeightedListView), ViewModelType=typeof(MySqlWeightedListOptionsViewModel))]
 	public class MySqlWeightedListGeneratorRegexValues : WeightedListGeneratorRegexValues
 	{
 		/// <summary>
