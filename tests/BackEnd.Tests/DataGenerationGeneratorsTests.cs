@@ -322,6 +322,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void GeometryPatternsWriteWellKnownText ()
+		{
+			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			foreach (string type in new[] { "POINT", "LINESTRING", "POLYGON", "MULTIPOINT", "MULTILINESTRING", "MULTIPOLYGON", "GEOMETRYCOLLECTION" })
+			{
+				MySqlGeometryRegularExpressionGeneratorOptions options = new MySqlGeometryRegularExpressionGeneratorOptions(new DgColumn("g", new DgColumnType(type)), NoNulls);
+				Assert.Equal(1000, options.ColumnMaxSize);
+				Assert.All(Take(new MySqlGeometryRegularExpressionGenerator(options), 50).Cast<string>(), wkt =>
+				{
+					Assert.StartsWith(type + "(", wkt.Replace(" (", "("));
+					int position = 0;
+					Assert.StartsWith(type, Geometry.Parse(wkt, ref position).ToString().Replace(" (", "("));
+				});
+			}
+		}
+
+		[Fact]
 		public void UniqueRandomDrawsEachStepOfTheRangeOnce ()
 		{
 			UniqueRandom<double> random = new UniqueRandom<double>(new Random(3), -1, 1, 1);

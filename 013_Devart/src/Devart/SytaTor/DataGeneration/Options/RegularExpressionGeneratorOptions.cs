@@ -20,6 +20,16 @@ namespace Devart.SytaTor.DataGeneration.Options
 
 		public string Expression { get; set; }
 
+		/// <summary>
+		/// The length a generated text is cut to (MaxLength).
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
+		public int ColumnMaxSize
+		{
+			get { return MaxLength; }
+			set { MaxLength = value; }
+		}
+
 		public override void Assign(DgColumn column, DgSettings settings)
 		{
 			base.Assign(column, settings);
