@@ -92,9 +92,20 @@ namespace BackEnd.Tests
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".places (id INT AUTO_INCREMENT PRIMARY KEY, spot POINT NOT NULL, route MULTIPOINT NOT NULL, path LINESTRING NOT NULL, area POLYGON NOT NULL, roads MULTILINESTRING NOT NULL, zones MULTIPOLYGON NOT NULL, shape GEOMETRY NOT NULL, things GEOMETRYCOLLECTION NOT NULL, "
+			Execute("CREATE TABLE " + Database + ".places (id INT AUTO_INCREMENT PRIMARY KEY, spot POINT NOT NULL, route MULTIPOINT NOT NULL, path LINESTRING NOT NULL, area POLYGON NOT NULL, roads MULTILINESTRING NOT NULL, zones MULTIPOLYGON NOT NULL, shape GEOMETRY NOT NULL, things GEOMETRYCOLLECTION NOT NULL, status VARCHAR(10) NOT NULL, tier INT NOT NULL, "
 				+ "user_password VARCHAR(16) NOT NULL, iban VARCHAR(34) NOT NULL, ip_address VARCHAR(15) NOT NULL)");
-			string project = Project(new DgDocumentTable { Name = "places", RowCount = 120 });
+			// The project names the generators of two columns by their ids, with their options.
+			string project = Project(new DgDocumentTable
+			{
+				Name = "places",
+				RowCount = 120,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "status", Generator = "d3c7005a-0447-49ef-83d4-7fe194f9809b", Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlConstantGeneratorOptions { UserDefinedConstant = "new" } },
+					new DgDocumentColumn { Name = "tier", Generator = "0a3ca9a4-2c1e-4a5a-b343-7b14d8e2431d", Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlWeightedListGeneratorSingleValuesOptions
+						{ Values = new System.Collections.Generic.List<Devart.SytaTor.DataGeneration.WeightedListItem> { new Devart.SytaTor.DataGeneration.WeightedListItem(5, 1), new Devart.SytaTor.DataGeneration.WeightedListItem(7, 1) } } }
+				}
+			});
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
@@ -105,6 +116,8 @@ namespace BackEnd.Tests
 					+ "OR ST_NumGeometries(route) NOT BETWEEN 2 AND 9 OR ABS(ST_X(ST_GeometryN(route, 1))) > 90 "
 					+ "OR ST_NumPoints(path) NOT BETWEEN 2 AND 9 OR NOT ST_IsClosed(ST_ExteriorRing(area)) OR ST_NumGeometries(roads) < 1 OR ST_NumGeometries(zones) < 1 OR ST_NumGeometries(things) < 1")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT ST_GeometryType(shape)) FROM " + Database + ".places")) >= 5);
+				Assert.Equal("new", Scalar("SELECT GROUP_CONCAT(DISTINCT status) FROM " + Database + ".places"));
+				Assert.Equal("5,7", Scalar("SELECT GROUP_CONCAT(DISTINCT tier ORDER BY tier) FROM " + Database + ".places"));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT ST_AsText(spot)) FROM " + Database + ".places")) > 100);
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".places WHERE CHAR_LENGTH(user_password) NOT BETWEEN 8 AND 16 "
 					+ "OR user_password NOT REGEXP '[0-9]' OR iban NOT REGEXP '^[A-Z]{2}[0-9]{2}[0-9A-Z]+$' "
