@@ -298,6 +298,36 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TheWeightedListViewEditsValuesAndWeights ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
+				MySqlWeightedListGeneratorSingleValuesOptions options = new MySqlWeightedListGeneratorSingleValuesOptions(ServiceManager.Container);
+				options.Assign(new DgColumn("n", new DgColumnType("INT")), new DgSettings());
+				using (Form window = new Form())
+				{
+					DgOptionViewAttribute optionView = typeof(Devart.SytaTor.DataGeneration.Generators.MySql.MySqlWeightedListGeneratorSingleValues).GetCustomAttribute<DgOptionViewAttribute>();
+					WeightedListView view = Assert.IsType<WeightedListView>(Activator.CreateInstance(optionView.ViewType));
+					view.ViewModel = (GeneratorOptionsViewModel)Activator.CreateInstance(optionView.ViewModelType, (IGeneratorOptions)options, new DgSettings());
+					window.Controls.Add(view);
+					window.Show();
+					view.OnReady();
+					Assert.Equal(new[] { "11 25", "22 15", "33 10" }, view.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " " + r.Cells[1].Value));
+
+					view.Grid.Rows[0].Cells[1].Value = "40";
+					view.Grid.Rows[1].Cells[0].Value = "42";
+					Assert.Equal(40, options.Values[0].Weight);
+					Assert.Equal(42, options.Values[1].Value);
+					view.AddItem();
+					Assert.Equal(4, view.Grid.Rows.Count);
+					Assert.Equal(0, options.Values[3].Value);
+				}
+			}
+		}
+
+		[Fact]
 		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
 		{
 			ShellHost.Run run = ShellHost.Start("Std");

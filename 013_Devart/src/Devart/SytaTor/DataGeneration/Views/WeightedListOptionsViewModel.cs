@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Devart.Shell;
 using Devart.SytaTor.DataGeneration.Interfaces;
+using Devart.SytaTor.DataGeneration.Options;
 
 namespace Devart.SytaTor.DataGeneration.Views
 {
@@ -9,20 +11,39 @@ namespace Devart.SytaTor.DataGeneration.Views
 	/// The view model of the weighted-list options page: what a new row holds and how typed text becomes a value of
 	/// the column's type.
 	/// </summary>
-	public abstract class WeightedListOptionsViewModel
+	public abstract class WeightedListOptionsViewModel : GeneratorOptionsViewModel
 	{
 		protected WeightedListOptionsViewModel(IGeneratorOptions options, DgSettings settings)
+			: base(options)
 		{
-			Options = options;
 			Settings = settings;
 		}
 
 		protected WeightedListOptionsViewModel(IIocContainer resolver, IGeneratorOptions options)
+			: base(options)
 		{
-			Options = options;
 		}
 
-		public IGeneratorOptions Options { get; }
+		/// <summary>
+		/// The list the options hold: values, ranges or patterns with their weights.
+		/// </summary>
+		public List<WeightedListItem> Values
+		{
+			get
+			{
+				switch (Options)
+				{
+					case WeightedListGeneratorSingleValuesOptions single:
+						return single.Values ?? (single.Values = new List<WeightedListItem>());
+					case WeightedListGeneratorRangeValuesOptions ranges:
+						return ranges.Values ?? (ranges.Values = new List<WeightedListItem>());
+					case WeightedListGeneratorRegexValuesOptions patterns:
+						return patterns.Values ?? (patterns.Values = new List<WeightedListItem>());
+					default:
+						return new List<WeightedListItem>();
+				}
+			}
+		}
 
 		public DgSettings Settings { get; }
 
