@@ -198,6 +198,54 @@ namespace BackEnd.Tests
 					Assert.Equal(4, line.MinPointCount);
 				}
 
+				MySqlPolygonGeneratorOptions polygon = new MySqlPolygonGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlPolygonGenerator), polygon, window);
+					Assert.Equal("Vertices:", view.Controls.Find("lbVertex", true).Single().Text);
+					Spin(view, "seMaxVertex").Value = 6;
+					Assert.Equal(6, polygon.MaxVertexCount);
+				}
+
+				MySqlMultiLineStringGeneratorOptions lines = new MySqlMultiLineStringGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiLineStringGenerator), lines, window);
+					Assert.Equal("Lines:", view.Controls.Find("lbLine", true).Single().Text);
+					Spin(view, "seMaxLine").Value = 3;
+					Assert.Equal(3, lines.MaxLineCount);
+				}
+
+				MySqlMultiPolygonGeneratorOptions zones = new MySqlMultiPolygonGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlMultiPolygonGenerator), zones, window);
+					Assert.Equal("Polygons:", view.Controls.Find("lbPolygon", true).Single().Text);
+					Spin(view, "seMaxPolygon").Value = 3;
+					Assert.Equal(3, zones.MaxPolygonCount);
+				}
+
+				MySqlGeometryGeneratorOptions shapes = new MySqlGeometryGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlGeometryGenerator), shapes, window);
+					DevExpress.XtraTab.XtraTabControl tabs = view.Controls.OfType<DevExpress.XtraTab.XtraTabControl>().Single();
+					Assert.Equal(new[] { "Point", "Linestring", "Polygon", "MultiPoint", "MultiLinestring", "MultiPolygon" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+					tabs.SelectedTabPageIndex = 5;
+					Application.DoEvents();
+					Spin(tabs.TabPages[5], "seMaxPolygon").Value = 4;
+					Assert.Equal(4, shapes.MultiPolygonGeneratorOptions.MaxPolygonCount);
+				}
+
+				MySqlGeometryCollectionGeneratorOptions things = new MySqlGeometryCollectionGeneratorOptions(ServiceManager.Container, null);
+				using (Form window = new Form())
+				{
+					Control view = OptionView(typeof(MySqlGeometryCollectionGenerator), things, window);
+					Assert.Equal("Geometry objects:", view.Controls.Find("lbGeometryObjects", true).Single().Text);
+					Spin(view, "seMaxGeometryObjects").Value = 3;
+					Assert.Equal(3, things.MaxSpatialObjectsCount);
+				}
+
 				MySqlPointGeneratorOptions point = new MySqlPointGeneratorOptions(ServiceManager.Container, null);
 				using (Form window = new Form())
 				{
@@ -246,6 +294,36 @@ namespace BackEnd.Tests
 				}
 				using (Form window = new Form())
 					Assert.IsType<Devart.Windows.Forms.XtraEditors.DDateEdit>(open(new DgColumnType("DATE"), window).Editor);
+			}
+		}
+
+		[Fact]
+		public void TheWeightedListViewEditsValuesAndWeights ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
+				MySqlWeightedListGeneratorSingleValuesOptions options = new MySqlWeightedListGeneratorSingleValuesOptions(ServiceManager.Container);
+				options.Assign(new DgColumn("n", new DgColumnType("INT")), new DgSettings());
+				using (Form window = new Form())
+				{
+					DgOptionViewAttribute optionView = typeof(Devart.SytaTor.DataGeneration.Generators.MySql.MySqlWeightedListGeneratorSingleValues).GetCustomAttribute<DgOptionViewAttribute>();
+					WeightedListView view = Assert.IsType<WeightedListView>(Activator.CreateInstance(optionView.ViewType));
+					view.ViewModel = (GeneratorOptionsViewModel)Activator.CreateInstance(optionView.ViewModelType, (IGeneratorOptions)options, new DgSettings());
+					window.Controls.Add(view);
+					window.Show();
+					view.OnReady();
+					Assert.Equal(new[] { "11 25", "22 15", "33 10" }, view.Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " " + r.Cells[1].Value));
+
+					view.Grid.Rows[0].Cells[1].Value = "40";
+					view.Grid.Rows[1].Cells[0].Value = "42";
+					Assert.Equal(40, options.Values[0].Weight);
+					Assert.Equal(42, options.Values[1].Value);
+					view.AddItem();
+					Assert.Equal(4, view.Grid.Rows.Count);
+					Assert.Equal(0, options.Values[3].Value);
+				}
 			}
 		}
 
