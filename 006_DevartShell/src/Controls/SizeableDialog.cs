@@ -31,5 +31,13 @@ namespace Devart.Shell.Controls
 				FormBorderStyle = (value & LayoutInfo.Resizable) != 0 ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
 			}
 		}
+
+		/// <summary>
+		/// The help topic of the dialog; null for none.
+		/// </summary>
+		protected virtual string HelpKeyword
+		{
+			get { return null; }
+		}
 	}
 }

@@ -64,5 +64,12 @@ namespace Devart.Shell.Controls
 		{
 			get { return null; }
 		}
+
+		/// <summary>
+		/// The visual style changed: a control drawing with the style's images takes them again.
+		/// </summary>
+		protected virtual void OnDefaultStyleChanged (IVisualStyleService styleService)
+		{
+		}
 	}
 }

@@ -199,9 +199,12 @@ namespace DocumentModel
             _view.ShowControl(owner);
         }
 
+        public bool IsInitialized { get; private set; }
+
         public void Initialize()
         {
             _areCommandsEnabled = false;
+            IsInitialized = true;
 
             _view.HideControl();
         }

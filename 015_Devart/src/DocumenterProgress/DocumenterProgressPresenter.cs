@@ -41,6 +41,22 @@ namespace DocumenterProgress
 			}
 		}
 
+		string IProgressControlPresenter.Title
+		{
+			get
+			{
+				return progressControl.Title;
+			}
+		}
+
+		IBindingList IProgressControlPresenter.DataSource
+		{
+			get
+			{
+				return dataSource;
+			}
+		}
+
 		public DocumenterProgressPresenter(IViewInitializer feedback, IEventAggregator eventAggregator)
 		{
 			this.feedback = feedback;
