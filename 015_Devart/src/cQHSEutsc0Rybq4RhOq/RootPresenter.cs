@@ -812,7 +812,7 @@ namespace cQHSEutsc0Rybq4RhOq
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private async void DataConnectionService_ConnectionRemoving(object sender, ConnectionsCancelEventArgs e)
+        private async void DataConnectionService_ConnectionRemoving(object sender, DataConnectionEventArgs e)
         {
             if (document.Properties != null)
             {
