@@ -23,8 +23,10 @@ namespace Devart.Shell
 		private readonly IocContainer container = new IocContainer();
 		private readonly List<Type> exportedTypes = new List<Type>();
 		private readonly List<object> modules = new List<object>();
+		private readonly List<Core.Interfaces.Services.Window.IToolWindowsProvider> toolWindowsProviders = new List<Core.Interfaces.Services.Window.IToolWindowsProvider>();
 		private readonly SortedDictionary<string, Type> commandLineProviders = new SortedDictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 		private ShellIntegration integration;
+		private ToolWindowService toolWindows;
 
 		protected CommandLineShell (ShellInitParameters parameters)
 		{
@@ -134,6 +136,8 @@ namespace Devart.Shell
 				.Where(t => typeof(IExportModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface)
 				.ToDictionary(t => t, t => ((IExportModule)Activator.CreateInstance(t, true)).GetExports()?.ToArray() ?? Type.EmptyTypes);
 			HashSet<Type> listed = new HashSet<Type>(exports.Values.SelectMany(types => types));
+			toolWindowsProviders.AddRange(exports.Keys.Where(t => typeof(Core.Interfaces.Services.Window.IToolWindowsProvider).IsAssignableFrom(t))
+				.Select(t => (Core.Interfaces.Services.Window.IToolWindowsProvider)Activator.CreateInstance(t, true)));
 			HashSet<Type> seen = new HashSet<Type>();
 			foreach (Type root in exports.Keys.Where(t => !listed.Contains(t)))
 				Collect(root, exports, seen);
@@ -226,14 +230,30 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Gives the shell a window service over the exported [ToolWindow] controls whose feature is on, unless one is registered.
+		/// Gives the shell a window service over the exported [ToolWindow] controls and the export modules' tool-window infos
+		/// whose feature is on, unless one is registered; their images are blank placeholders unless an image repository is
+		/// registered.
 		/// </summary>
 		private void RegisterToolWindows ()
 		{
 			if (container.IsRegistered<IWindowService>())
 				return;
-			container.RegisterInstance<IWindowService>(new ToolWindowService(exportedTypes.Where(type => typeof(System.Windows.Forms.Control).IsAssignableFrom(type) && !type.IsAbstract
-				&& type.GetCustomAttribute<ToolWindowAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<ToolWindowAttribute>().Feature))));
+			if (!container.IsRegistered<IImageRepository>())
+				container.RegisterInstance<IImageRepository>(new BlankImageRepository());
+			ToolWindowInfos infos = new ToolWindowInfos();
+			foreach (Core.Interfaces.Services.Window.IToolWindowsProvider provider in toolWindowsProviders)
+				provider.ProvideToolWindows(infos);
+			container.RegisterInstance<IWindowService>(toolWindows = new ToolWindowService(exportedTypes.Where(type => typeof(System.Windows.Forms.Control).IsAssignableFrom(type) && !type.IsAbstract
+				&& type.GetCustomAttribute<ToolWindowAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<ToolWindowAttribute>().Feature)),
+				infos.Where(info => features.IsAvailable(info.Feature))));
+		}
+
+		private sealed class ToolWindowInfos : List<Core.Interfaces.Services.Window.IToolWindowInfo>, Core.Interfaces.Services.Window.IToolWindowsContributor
+		{
+			public void Append (params Core.Interfaces.Services.Window.IToolWindowInfo[] toolWindows)
+			{
+				AddRange(toolWindows);
+			}
 		}
 
 		public void Dispose ()
@@ -245,6 +265,7 @@ namespace Devart.Shell
 			foreach (IModule module in modules.OfType<IModule>())
 				module.Detach();
 			modules.Clear();
+			toolWindows?.Dispose();
 			if (ServiceManager.Shell == this)
 				ServiceManager.Shell = null;
 			ServiceManager.IsUnloading = false;

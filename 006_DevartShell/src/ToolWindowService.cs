@@ -1,23 +1,39 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Window;
 
 namespace Devart.Shell
 {
 	/// <summary>
 	/// The shell's tool windows: each exported [ToolWindow] control, created the first time its window is shown and hosted in
-	/// a form of its own. Closing the form hides it; the control is kept.
+	/// a form of its own. Closing the form hides it; the control is kept until the service is disposed. The windows belong to
+	/// the thread the service was made on: a call from another thread is posted to that thread's synchronization context,
+	/// and dropped where it has none (no message loop runs there).
 	/// </summary>
-	public class ToolWindowService : IWindowService
+	public class ToolWindowService : IWindowService, IDisposable
 	{
 		private readonly Dictionary<Guid, ToolWindow> windows = new Dictionary<Guid, ToolWindow>();
+		private readonly Thread thread = Thread.CurrentThread;
+		private SynchronizationContext context = SynchronizationContext.Current;
 
 		public ToolWindowService (IEnumerable<Type> controlTypes)
 		{
 			foreach (Type type in controlTypes)
 				windows[type.GetCustomAttribute<ToolWindowAttribute>().Guid] = new ToolWindow(this, type);
+		}
+
+		/// <summary>
+		/// Also the windows the export modules' tool-window infos describe.
+		/// </summary>
+		public ToolWindowService (IEnumerable<Type> controlTypes, IEnumerable<IToolWindowInfo> infos)
+			: this(controlTypes)
+		{
+			foreach (IToolWindowInfo info in infos)
+				windows[info.Id] = new ToolWindow(this, info);
 		}
 
 		public event WindowEventHandler WindowActivated;
@@ -36,26 +52,54 @@ namespace Devart.Shell
 			return windows.TryGetValue(id, out window) ? window : null;
 		}
 
+		/// <summary>
+		/// False, with the action posted to the service's thread, when called from another thread (a context that runs it
+		/// elsewhere drops it).
+		/// </summary>
+		private bool OnThread (Action action)
+		{
+			if (Thread.CurrentThread == thread)
+			{
+				context = context ?? SynchronizationContext.Current;
+				return true;
+			}
+			context?.Post(state =>
+			{
+				if (Thread.CurrentThread == thread)
+					action();
+			}, null);
+			return false;
+		}
+
+		public void Dispose ()
+		{
+			foreach (ToolWindow window in windows.Values)
+				window.Dispose();
+		}
+
 		private sealed class ToolWindow : IToolWindow
 		{
 			private readonly ToolWindowService service;
-			private readonly Type controlType;
-			private readonly ToolWindowAttribute info;
+			private readonly Func<Control> createControl;
 			private Form form;
 
 			public ToolWindow (ToolWindowService service, Type controlType)
 			{
 				this.service = service;
-				this.controlType = controlType;
-				info = controlType.GetCustomAttribute<ToolWindowAttribute>();
+				createControl = () => (Control)Activator.CreateInstance(controlType, true);
+				Caption = controlType.GetCustomAttribute<ToolWindowAttribute>().Caption;
+			}
+
+			public ToolWindow (ToolWindowService service, IToolWindowInfo info)
+			{
+				this.service = service;
+				createControl = () => (Control)info.CreateToolWindowControl();
+				Caption = info.Caption;
 			}
 
 			public Control HostedControl { get; private set; }
 
-			public string Caption
-			{
-				get { return info.Caption; }
-			}
+			public string Caption { get; }
 
 			public bool Visible
 			{
@@ -64,15 +108,19 @@ namespace Devart.Shell
 
 			public void Show ()
 			{
+				if (!service.OnThread(Show))
+					return;
 				ShowNoActivate();
 				Activate();
 			}
 
 			public void ShowNoActivate ()
 			{
+				if (!service.OnThread(ShowNoActivate))
+					return;
 				if (form == null)
 				{
-					HostedControl = (Control)Activator.CreateInstance(controlType, true);
+					HostedControl = createControl();
 					HostedControl.Dock = DockStyle.Fill;
 					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(900, 600) };
 					form.Controls.Add(HostedControl);
@@ -84,7 +132,7 @@ namespace Devart.Shell
 
 			public void Activate ()
 			{
-				if (form == null)
+				if (!service.OnThread(Activate) || form == null)
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
@@ -93,7 +141,18 @@ namespace Devart.Shell
 
 			public void Close ()
 			{
-				form?.Close();
+				if (service.OnThread(Close))
+					form?.Close();
+			}
+
+			public void Dispose ()
+			{
+				if (form == null)
+					return;
+				form.FormClosing -= Form_FormClosing;
+				form.Dispose();
+				form = null;
+				HostedControl = null;
 			}
 
 			private void Form_FormClosing (object sender, FormClosingEventArgs e)

@@ -48,7 +48,7 @@ namespace BackEnd.Tests
 			{
 				IErrorListService errorList = ServiceManager.ErrorList;
 				Assert.Same(errorList, ServiceManager.GetService<IErrorListService>());
-				Assert.Null(errorList.Window);
+				Assert.False(errorList.Window.Visible);
 				List<IError> added = new List<IError>(), removed = new List<IError>();
 				errorList.ErrorsAdded += (sender, e) => added.AddRange(e.Errors);
 				errorList.ErrorsRemoved += (sender, e) => removed.AddRange(e.Errors);

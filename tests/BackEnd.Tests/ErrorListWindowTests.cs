@@ -12,70 +12,11 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The error-list window under the X display: the studio's window, document and image services are stood in by the
-	/// test, as the window shell would register its own.
+	/// The error-list window under the X display, opened through the shell's window service as the ShowErrorList command
+	/// does.
 	/// </summary>
 	public class ErrorListWindowTests
 	{
-		private sealed class Windows : IWindowService
-		{
-			public event WindowEventHandler WindowActivated;
-
-			public IWin32Window DialogOwner
-			{
-				get { return null; }
-			}
-
-			public IToolWindow FindToolWindow (Guid id)
-			{
-				return null;
-			}
-		}
-
-		private sealed class Documents : IDocumentService
-		{
-			public event PropertyChangedEventHandler DocumentPropertyChanged;
-
-			public event DocumentEventHandler DocumentClosed;
-
-			public IDocument ActiveDocument { get; set; }
-
-			public IDocument FindDocument (string moniker)
-			{
-				return null;
-			}
-		}
-
-		private sealed class BlankImages : IImageRepository
-		{
-			private readonly ImageList imageList = new ImageList();
-
-			public Image GetImage (int index)
-			{
-				return null;
-			}
-
-			public int GetImageIndex (int index)
-			{
-				return -1;
-			}
-
-			public int GetImageIndex (int index, SkinColors colors)
-			{
-				return -1;
-			}
-
-			public Size ImageSize
-			{
-				get { return new Size(16, 16); }
-			}
-
-			public object ImageList
-			{
-				get { return imageList; }
-			}
-		}
-
 		private static void Pump (int milliseconds)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
@@ -98,19 +39,19 @@ namespace BackEnd.Tests
 			ShellHost.Run run = ShellHost.Start("Ent");
 			using (run.Shell)
 			{
-				ServiceManager.Container.RegisterInstance<IWindowService>(new Windows());
-				ServiceManager.Container.RegisterInstance<IDocumentService>(new Documents());
-				ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImages());
 				IErrorListService errorList = ServiceManager.ErrorList;
 				errorList.Add(new Error(null, ErrorCategory.Error, "Unknown column 'a'", "a.sql", TextSpan.Empty));
 				errorList.Add(new Error(null, ErrorCategory.Warning, "Implicit conversion", "b.sql", TextSpan.Empty));
 
-				using (Form form = new Form())
+				IWindow window = errorList.Window;
+				Assert.Same(ServiceManager.Windows.FindToolWindow(ToolWindows.ErrorList), window);
+				Assert.Equal("Error List", window.Caption);
+				window.Show();
+				try
 				{
-					ErrorListControl control = new ErrorListControl { Dock = DockStyle.Fill };
-					form.Controls.Add(control);
-					form.Show();
 					Pump(100);
+					Assert.True(window.Visible);
+					ErrorListControl control = Assert.IsType<ErrorListControl>(((IToolWindow)window).HostedControl);
 					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
 					Assert.Equal(new[] { "Unknown column 'a'", "Implicit conversion" }, Descriptions(grid));
 
@@ -128,6 +69,11 @@ namespace BackEnd.Tests
 					Pump(600);
 					Assert.Equal(0, grid.Rows.Count);
 				}
+				finally
+				{
+					window.Close();
+				}
+				Assert.False(window.Visible);
 			}
 		}
 	}

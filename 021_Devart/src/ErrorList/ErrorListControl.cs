@@ -127,8 +127,12 @@ namespace ErrorList
 			}
 
 			ServiceManager.Windows.WindowActivated += new WindowEventHandler(Windows_WindowActivated);
-			ServiceManager.Documents.DocumentClosed += new DocumentEventHandler(Documents_DocumentClosed);
-			ServiceManager.Documents.DocumentPropertyChanged += new PropertyChangedEventHandler(Documents_DocumentPropertyChanged);
+			// The command-line shell has no documents.
+			if (ServiceManager.Documents != null)
+			{
+				ServiceManager.Documents.DocumentClosed += new DocumentEventHandler(Documents_DocumentClosed);
+				ServiceManager.Documents.DocumentPropertyChanged += new PropertyChangedEventHandler(Documents_DocumentPropertyChanged);
+			}
 		}
 
 		protected override void Dispose(bool disposing)

@@ -1,7 +1,11 @@
 // Stand-in for DevExpress.XtraEditors.SimpleButton (DevExpress WinForms is not served): a Windows Forms Button with
 // the image options and tooltip callers set.
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors
 {
@@ -30,5 +34,29 @@ namespace DevExpress.XtraEditors
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 
 		public string ToolTip { get; set; }
+
+		public PaintStyles PaintStyle { get; set; }
+
+		/// <summary>
+		/// The scale of the screen the button is drawn on.
+		/// </summary>
+		protected ScaleDPI ScaleDPI
+		{
+			get
+			{
+				using (Graphics graphics = CreateGraphics())
+					return new ScaleDPI(graphics);
+			}
+		}
+
+		public virtual Size CalcBestSize()
+		{
+			return GetPreferredSize(Size.Empty);
+		}
+
+		protected virtual BaseStyleControlViewInfo CreateViewInfo()
+		{
+			return new BaseStyleControlViewInfo(this);
+		}
 	}
 }

@@ -28,6 +28,8 @@ namespace DevExpress.Utils.Drawing
 		public int ScaleHorizontal(int value) => (int)(value * scaleX);
 
 		public int ScaleVertical(int value) => (int)(value * scaleY);
+
+		public Size ScaleSize(Size size) => new Size(ScaleHorizontal(size.Width), ScaleVertical(size.Height));
 	}
 
 	public class GraphicsCache

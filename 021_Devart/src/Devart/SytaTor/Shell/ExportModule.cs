@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Devart.SytaTor.Core.Analytics;
 using Devart.SytaTor.Shell.Options;
-using Devart.SytaTor.Shell.RestoreDocuments;
-using Devart.SytaTor.Shell.Windows;
-using Devart.ComponentModel.Contribution;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Window;
 using Devart.Shell.Integration.Interfaces;
-using Devart.Shell.Studio.OptionPages;
 using ErrorList;
 
 namespace Devart.SytaTor.Shell
@@ -29,25 +24,10 @@ namespace Devart.SytaTor.Shell
 		{
 			return new Type[]
 			{
-				typeof(IocModuleRegistration),
-				typeof(PropertyBrowser.PropertyBrowserModule),
-				typeof(AnalyticsModule),
 				typeof(ErrorListModule),
-				typeof(GeneralOutputPane),
 				typeof(TabsAndWindowsOptionGroup),
 				typeof(ScrollBarOptionGroup),
-				typeof(EnvShortcutOptionsPage),
-				typeof(RestoreDocumentsOptionsPage),
-				typeof(TabsAndWindowsOptionPage),
-				typeof(GeneralOptionPage),
-				typeof(OutputOptionPage),
 				typeof(ScrollBarOptionPage),
-				typeof(SqlEditorOptionsPage),
-				typeof(SytaTorStudioToolbarsUserSettingsController),
-				typeof(SytaTorStudioWindowsUserSettingsController),
-				typeof(DocumentsSettingsProvider),
-				typeof(RestoreDocumentsSettingsProvider),
-				typeof(GridOptionsPage),
 				typeof(ScrollBarUserSettingsProvider),
 				typeof(XmlDocumentFactory),
 				typeof(TextDocumentFactory),
@@ -72,8 +52,7 @@ namespace Devart.SytaTor.Shell
 				new ErrorListToolWindowInfo(),
 				new OutputToolWindowInfo(),
 				new PropertyBrowserToolWindowInfo(),
-				new FindReplaceToolWindowInfo(),
-				new FindResultsToolWindowInfo()
+				new FindReplaceToolWindowInfo()
 			});
 		}
 
