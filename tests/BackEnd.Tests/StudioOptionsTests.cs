@@ -69,6 +69,56 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ShellOptionsChangedOnTheOutputPageAreSavedAndReadBack ()
+		{
+			string[] fileNames = null;
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					fileNames = new[] { OptionStore.GetFileName("Shell"), OptionStore.GetFileName("Document") };
+					foreach (string fileName in fileNames)
+						File.Delete(fileName);
+					Assert.Equal(System.Diagnostics.TraceLevel.Off, ServiceManager.Options.GetValue<System.Diagnostics.TraceLevel>("Shell", "TraceLevel"));
+					Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "EnvOutput");
+					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
+					using (Form form = new Form { Width = 400, Height = 300 })
+					{
+						page.Dock = DockStyle.Fill;
+						form.Controls.Add(page);
+						form.Show();
+						page.LoadToControls();
+						Application.DoEvents();
+						DevExpress.XtraEditors.CheckEdit eventTime = (DevExpress.XtraEditors.CheckEdit)page.Controls.Find("chkShowEventTime", true).Single();
+						DevExpress.XtraEditors.CheckEdit logging = (DevExpress.XtraEditors.CheckEdit)page.Controls.Find("chkEnableLogging", true).Single();
+						Assert.False(eventTime.Checked);
+						Assert.False(logging.Checked);
+						eventTime.Checked = true;
+						logging.Checked = true;
+						page.ApplyChanges();
+					}
+					Assert.True(ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"));
+				}
+
+				run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					Assert.True(ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"));
+					// The box maps to two levels only: ticked is Verbose.
+					Assert.Equal(System.Diagnostics.TraceLevel.Verbose, ServiceManager.Options.GetValue<System.Diagnostics.TraceLevel>("Shell", "TraceLevel"));
+					Assert.False(ServiceManager.Options.GetValue<bool>("Shell", "DeleteAppLogFile"));
+				}
+			}
+			finally
+			{
+				if (fileNames != null)
+					foreach (string fileName in fileNames)
+						File.Delete(fileName);
+			}
+		}
+
+		[Fact]
 		public void UserSettingsProviderCarriesItsGroupToAnotherShell ()
 		{
 			string fileName = null;

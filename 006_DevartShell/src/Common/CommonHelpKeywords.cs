@@ -23,5 +23,7 @@ namespace Devart.Shell.Common
 		}
 
 		public const string ErrorList = "ErrorList";
+
+		public const string OptionsEnvironmentOutput = "OptionsEnvironmentOutput";
 	}
 }

@@ -14,6 +14,9 @@ namespace Devart.Shell.Studio
 			AddOption("VisualStyle", VisualStyle.Light);
 			AddOption("UseEncodingFileDialog", false);
 			AddOption("AnalyticsEnabled", true);
+			AddOption("ShowEventTime", false);
+			AddOption("TraceLevel", System.Diagnostics.TraceLevel.Off);
+			AddOption("DeleteAppLogFile", false);
 		}
 	}
 }

@@ -32,6 +32,16 @@ namespace DevExpress.XtraEditors
 
 		public LabelAutoSizeMode AutoSizeMode { get; set; }
 
+		/// <summary>
+		/// Text too long for the label ends in an ellipsis.
+		/// </summary>
+		public bool AutoEllipsis { get; set; }
+
+		public LabelLineOrientation LineOrientation { get; set; }
+
+		/// <summary>Draws a line across the label (down it when vertical) where it has no text.</summary>
+		public bool LineVisible { get; set; }
+
 		public event HyperlinkClickEventHandler HyperlinkClick;
 
 		/// <summary>The text as shown: without tags when HTML is allowed.</summary>
@@ -46,6 +56,15 @@ namespace DevExpress.XtraEditors
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			if (LineVisible && string.IsNullOrEmpty(DisplayText))
+			{
+				Rectangle r = ClientRectangle;
+				if (LineOrientation == LabelLineOrientation.Vertical)
+					e.Graphics.DrawLine(SystemPens.ControlDark, r.Width / 2, 0, r.Width / 2, r.Height);
+				else
+					e.Graphics.DrawLine(SystemPens.ControlDark, 0, r.Height / 2, r.Width, r.Height / 2);
+				return;
+			}
 			TextRenderer.DrawText(e.Graphics, DisplayText, Font, ClientRectangle, ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.Left);
 		}
 
@@ -58,5 +77,8 @@ namespace DevExpress.XtraEditors
 				HyperlinkClick(this, new HyperlinkClickEventArgs { Link = match.Success ? match.Groups[1].Value : null, Text = DisplayText });
 			}
 		}
+
+		/// <summary>Where the line LineVisible asks for is drawn (the stand-in draws it across the middle).</summary>
+		public LineLocation LineLocation { get; set; }
 	}
 }

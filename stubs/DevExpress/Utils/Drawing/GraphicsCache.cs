@@ -25,11 +25,11 @@ namespace DevExpress.Utils.Drawing
 			scaleY = graphics == null ? 1f : graphics.DpiY / 96f;
 		}
 
+		public Size ScaleSize(Size size) => new Size(ScaleHorizontal(size.Width), ScaleVertical(size.Height));
+
 		public int ScaleHorizontal(int value) => (int)(value * scaleX);
 
 		public int ScaleVertical(int value) => (int)(value * scaleY);
-
-		public Size ScaleSize(Size size) => new Size(ScaleHorizontal(size.Width), ScaleVertical(size.Height));
 	}
 
 	public class GraphicsCache

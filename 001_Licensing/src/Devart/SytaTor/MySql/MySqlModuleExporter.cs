@@ -23,6 +23,8 @@ namespace Devart.SytaTor.MySql
 				typeof(NotificationsOptionsSettingsProvider),
 				typeof(Devart.SytaTor.DataGeneration.ConsoleMode.MySqlCommandLineProvider),
 				typeof(Devart.SytaTor.Shell.ExportModule),
+				typeof(Options2.ShellOptionGroup),
+				typeof(Devart.Shell.DocumentsOptionGroup),
 				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
 				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
 				typeof(Devart.SytaTor.CodeAnalysis.MySql.ExportModule),

@@ -27,6 +27,7 @@ namespace Devart.SytaTor.Shell
 				typeof(ErrorListModule),
 				typeof(TabsAndWindowsOptionGroup),
 				typeof(ScrollBarOptionGroup),
+				typeof(OutputOptionPage),
 				typeof(ScrollBarOptionPage),
 				typeof(ScrollBarUserSettingsProvider),
 				typeof(XmlDocumentFactory),

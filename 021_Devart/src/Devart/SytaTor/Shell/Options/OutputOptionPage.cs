@@ -19,7 +19,7 @@ namespace Devart.SytaTor.Shell.Options
 	// OutputOptionPage
 	[OptionPage(Id = "EnvOutput", Category = "Environment", Resource = typeof(CommonServicesSR), Name = "OptionsForm_Output", Order = 20)]
 	[EnvironmentOptionPageCategory]
-	public class OutputOptionPage : BaseOptionsControl
+	public class OutputOptionPage : Devart.Shell.UI.Forms.Options.OptionPage
 	{
 		#region Constructors
 

@@ -22,7 +22,7 @@ namespace Devart.SytaTor.Shell.RestoreDocuments
     Category = "Documents",
     Resource = typeof(ShellSR),
     Order = 30)]
-  internal class RestoreDocumentsOptionsPage : BaseOptionsControl
+  internal class RestoreDocumentsOptionsPage : Devart.Shell.UI.Forms.Options.OptionPage
   {
     public RestoreDocumentsOptionsPage()
     {
