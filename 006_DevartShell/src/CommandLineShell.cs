@@ -128,6 +128,7 @@ namespace Devart.Shell
 			InitializeFeatures(features);
 			LoadModules();
 			RegisterToolWindows();
+			RegisterDocuments();
 		}
 
 		private void LoadModules ()
@@ -254,6 +255,17 @@ namespace Devart.Shell
 			{
 				AddRange(toolWindows);
 			}
+		}
+
+		/// <summary>
+		/// Gives the shell a document service over the exported document factories whose feature is on, unless one is registered.
+		/// </summary>
+		private void RegisterDocuments ()
+		{
+			if (container.IsRegistered<IDocumentService>())
+				return;
+			container.RegisterInstance<IDocumentService>(new DocumentService(exportedTypes.Where(type => typeof(IDocumentFactory).IsAssignableFrom(type) && !type.IsAbstract
+				&& features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>()?.Feature))));
 		}
 
 		public void Dispose ()

@@ -17,6 +17,8 @@ namespace DevExpress.Utils
 
 		public TextOptions TextOptions { get; } = new TextOptions();
 
+		public Image Image { get; set; }
+
 		/// <summary>The image list ImageIndex picks from (an ImageList or an image collection).</summary>
 		public object ImageList { get; set; }
 
@@ -55,5 +57,6 @@ namespace DevExpress.Utils
 		public bool UseForeColor { get; set; }
 		public bool UseBackColor { get; set; }
 		public bool UseTextOptions { get; set; }
+		public bool UseImage { get; set; }
 	}
 }
