@@ -174,8 +174,8 @@ namespace BackEnd.Tests
 			ShellHost.Run run = ShellHost.Start("Ent");
 			using (run.Shell)
 			{
-				Assert.IsType<DocumentService>(ServiceManager.Documents);
-				DocumentService documents = new DocumentService(new[] { typeof(TextDocumentFactory), typeof(XmlDocumentFactory) });
+				// 021's export module lists the text and XML factories.
+				DocumentService documents = Assert.IsType<DocumentService>(ServiceManager.Documents);
 				string xmlFile = File("data.xml", "<a/>", Encoding.UTF8);
 				string logFile = File("run.log", "line", Encoding.UTF8);
 				IDocument xml = documents.CreateDocument(xmlFile, new DocumentData());
