@@ -7,7 +7,6 @@ namespace Documenter.Presentation
 	using Devart.SytaTor.Documenter;
 	using Devart.Shell;
 	using Devart.Shell.Common;
-	using Devart.Shell.Interfaces;
 	using App.Bindings;
 	using ResourceUrls;
 	using Devart.ComponentModel.MVVM;
