@@ -26,32 +26,32 @@ namespace Devart.Windows.Forms.XtraEditors
       }
     }
 
-    /// <summary>
-    /// The predefined glyph kind the button draws (Glyph: its image).
-    /// </summary>
+    public CalcButtonType ButtonType { get; set; }
+
     public DevExpress.XtraEditors.Controls.ButtonPredefines Kind { get; set; }
 
-    /// <summary>
-    /// How the button acts (Check: it stays pushed, see Pushed).
-    /// </summary>
-    public DevExpress.XtraEditors.ViewInfo.CalcButtonType ButtonType { get; set; }
+    public ImageLocation ImageLocation
+    {
+      get { return ImageOptions.Location; }
+      set { ImageOptions.Location = value; }
+    }
 
     /// <summary>
-    /// The caption's colour; Empty takes the control's fore colour.
+    /// The text colour; empty: the control's own.
     /// </summary>
     public System.Drawing.Color TextColor
     {
       get { return ForeColor; }
-      set { ForeColor = value.IsEmpty ? DefaultForeColor : value; }
+      set { ForeColor = value; }
     }
 
     /// <summary>
-    /// Whether the parent shows through the button.
+    /// Drawn over its parent's background.
     /// </summary>
     public bool Transparent
     {
       get { return BackColor == System.Drawing.Color.Transparent; }
-      set { BackColor = value ? System.Drawing.Color.Transparent : DefaultBackColor; }
+      set { BackColor = value ? System.Drawing.Color.Transparent : System.Drawing.SystemColors.Control; }
     }
   }
 }
