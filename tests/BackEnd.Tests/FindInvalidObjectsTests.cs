@@ -379,6 +379,8 @@ namespace BackEnd.Tests
 		{
 			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
+			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
 			try
 			{
 				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
@@ -403,6 +405,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 			}
 		}
@@ -411,7 +414,7 @@ namespace BackEnd.Tests
 		/// The command, given the database, shows the window on the default MySQL connection with the database ticked; Analyze
 		/// fills the result grid with the view whose table was dropped, and only with it.
 		/// </summary>
-		[Fact(Skip = "Passes alone and in most full runs; about one full run in three the database is not ticked within 15 s (race not yet found)")]
+		[Fact]
 		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
 		{
 			if (ConnectionString == null)
@@ -419,6 +422,8 @@ namespace BackEnd.Tests
 			CreateDatabase();
 			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
+			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
 			try
 			{
 				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
@@ -459,6 +464,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 			}
 		}
