@@ -99,7 +99,7 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// Includes the model and everything under it, as a project that documents all of it does.
 		/// </summary>
-		private static void IncludeAll (DocModel model)
+		internal static void IncludeAll (DocModel model)
 		{
 			model.Included = true;
 			foreach (IProperty member in model.Members)

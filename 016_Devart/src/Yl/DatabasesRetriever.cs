@@ -3,6 +3,7 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
 
 namespace Yl
 {
@@ -10,7 +11,7 @@ namespace Yl
 	/// Lists the server's databases with their collations and character sets and attaches them to
 	/// the server model.
 	/// </summary>
-	class DatabasesRetriever : ImD
+	class DatabasesRetriever : ServerReaderBase
 	{
 		private IDbObjectModel serverModel;
 		private string currentDatabase;
@@ -48,7 +49,7 @@ namespace Yl
 
 		public override void Read(IDataReader reader)
 		{
-			var database = new MySqlDatabaseModel(new ObjectModelName(Context.NameConverter), J4(), Context.ServerInfo);
+			var database = new MySqlDatabaseModel(new ObjectModelName(Context.NameConverter), ParentLocation, Context.ServerInfo);
 			database.Members.LoadUpMask = DbObjectType.Schema;
 			// Column 0 holds the name in both query forms.
 			database.Name = (reader.GetString(0));
@@ -81,7 +82,7 @@ namespace Yl
 
 			database.RootUID = database.ParentUID = serverModel.UID;
 			database.Parent = new DbObjectReference() { ObjectType = DbObjectType.Server };
-			ET(database);
+			AddModel(database);
 		}
 	}
 }

@@ -41,5 +41,11 @@ namespace Devart.SytaTor
 		{
 			get { return Count == 0; }
 		}
+
+		/// <summary>
+		/// The kinds of members the collection is known to hold in full once loaded (a database read
+		/// from the server's list: its schema members still to be described).
+		/// </summary>
+		public DbObjectType LoadUpMask { get; set; }
 	}
 }

@@ -27,8 +27,17 @@ namespace Devart.SytaTor.Repository
 		{
 			connectionSupport.Open();
 			ILocation location = new ServerLocation(connectionSupport);
-			IDbObjectModel server = readerProvider.GetServerModel(location);
-			ServerReaderContext context = new ServerReaderContext(connectionSupport, server, database, container ?? ServiceManager.Container);
+			return Read(connectionSupport, readerProvider.GetServerModel(location), database, container);
+		}
+
+		/// <summary>
+		/// Reads what the provider reads for the model given (a database of a server read before): the
+		/// models read become its members.
+		/// </summary>
+		public ServerReaderContext Read(IDataConnectionSupport connectionSupport, IDbObjectModel parent, string database, IIocContainer container = null)
+		{
+			connectionSupport.Open();
+			ServerReaderContext context = new ServerReaderContext(connectionSupport, parent, database, container ?? ServiceManager.Container);
 			readerProvider.PrepareReaders(connectionSupport, context);
 			readerProvider.FillReaders(context);
 			foreach (IServerReader reader in Order(context.Readers))

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Repository
@@ -21,9 +22,21 @@ namespace Devart.SytaTor.Repository
 
 		public IList<IDbObjectModel> Load(IDbObjectModel parent, RepositoryOptions options, IProgress progress = null)
 		{
+			if (parent != null)
+			{
+				// A model loaded up (a database of the server read before): its objects join it.
+				new ServerModelReader(ReaderProvider).Read(connection.ConnectionSupport, parent, parent.Type == DbObjectType.Database ? parent.Name : connection.Database, container);
+				return new List<IDbObjectModel> { parent };
+			}
 			ServerReaderContext context = new ServerModelReader(ReaderProvider).Read(connection.ConnectionSupport, connection.Database, container);
 			IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
-			return database == null ? new List<IDbObjectModel>() : new List<IDbObjectModel> { database };
+			List<IDbObjectModel> roots = database == null ? new List<IDbObjectModel>() : new List<IDbObjectModel> { database };
+			// A provider that reads the server itself (its databases as its members) gives the server too.
+			if (context.Parent.Members.Count > 0 && context.Parent.Members.Any(m => m != database))
+			{
+				roots.Add(context.Parent);
+			}
+			return roots;
 		}
 	}
 }

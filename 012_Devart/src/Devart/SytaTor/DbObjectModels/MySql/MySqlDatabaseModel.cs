@@ -19,5 +19,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public IServerInformation ServerInformation { get; }
 
 		public string Collation { get; set; }
+
+		public string CharacterSet { get; set; }
 	}
 }

@@ -36,5 +36,10 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public string Platform { get; set; }
 
 		public string VersionCompileMachine { get; set; }
+
+		/// <summary>
+		/// The server's global sql_mode; the mode of objects stored without their own.
+		/// </summary>
+		public string SqlMode { get; set; }
 	}
 }

@@ -10,12 +10,13 @@ using System;
     using Devart.SytaTor.DbObjectModels;
     using Devart.SytaTor.DbObjectModels.MySql;
     using Devart.Shell;
+    using Devart.SytaTor.Repository;
     
     /// <summary>
     /// Fills the single server root model with connection details and with selected server
     /// variables.
     /// </summary>
-    internal class ServerReader : ObjectFetcher {
+    internal class ServerReader : ServerReaderBase {
         public ServerReader() : 
                 base("Server") {
         }

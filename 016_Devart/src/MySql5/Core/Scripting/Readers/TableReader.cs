@@ -10,12 +10,13 @@ using System;
     using Devart.SytaTor.DbObjectModels;
     using Devart.SytaTor.DbObjectModels.MySql;
     using Devart.Shell;
+    using Devart.SytaTor.Repository;
     
     /// <summary>
     /// Reads the tables of one schema together with their collation, engine, timestamps and
     /// comment.
     /// </summary>
-    internal class TableReader : ObjectFetcher {
+    internal class TableReader : ServerReaderBase {
         public TableReader() : 
                 base("Tables") {
         }
@@ -23,15 +24,18 @@ using System;
         public override string GetQuery(string schemaName) {
             // When sequences are supported, SEQUENCE rows are left out because SequenceReader
             // reads them. Rows with a null create_options are always excluded.
-            string sqlFormat = ((SupportsSequences() == true) ? DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.TABLE_NAME as name,\r\n  t.TABLE_COLLATION as collation,\r\n  t.ENGINE,\r\n  t.CREATE_TIME,\r\n  t.UPDATE_TIME,\r\n  t.TABLE_COMMENT as comment,\r\n  ccsa.character_set_name,\r\n  @@sql_mode AS sql_mode\r\nFROM information_schema.TABLES t,\r\n     information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa\r\nWHERE\r\n  ccsa.collation_name = t.table_collation\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = \u0027{0}\u0027\r\n  AND t.create_options IS NOT NULL\r\n  AND t.table_type != \u0027SEQUENCE\u0027\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", this.GetServerProperties()) : DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.TABLE_NAME as name,\r\n  t.TABLE_COLLATION as collation,\r\n  t.ENGINE,\r\n  t.CREATE_TIME,\r\n  t.UPDATE_TIME,\r\n  t.TABLE_COMMENT as comment,\r\n  ccsa.character_set_name,\r\n  @@sql_mode AS sql_mode\r\nFROM information_schema.TABLES t,\r\n     information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa\r\nWHERE\r\n  ccsa.collation_name = t.table_collation\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = \u0027{0}\u0027\r\n  AND t.create_options IS NOT NULL\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", this.GetServerProperties()));
-            return string.Format(sqlFormat, this.SchemaNameLiteral(schemaName));
+            string sqlFormat = ((this.ServerInfo.IsPropertySupported("Sequence") == true) ? DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.TABLE_NAME as name,\r\n  t.TABLE_COLLATION as collation,\r\n  t.ENGINE,\r\n  t.CREATE_TIME,\r\n  t.UPDATE_TIME,\r\n  t.TABLE_COMMENT as comment,\r\n  ccsa.character_set_name,\r\n  @@sql_mode AS sql_mode\r\nFROM information_schema.TABLES t,\r\n     information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa\r\nWHERE\r\n  ccsa.collation_name = t.table_collation\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = \u0027{0}\u0027\r\n  AND t.create_options IS NOT NULL\r\n  AND t.table_type != \u0027SEQUENCE\u0027\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", this.ServerInfo) : DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.TABLE_NAME as name,\r\n  t.TABLE_COLLATION as collation,\r\n  t.ENGINE,\r\n  t.CREATE_TIME,\r\n  t.UPDATE_TIME,\r\n  t.TABLE_COMMENT as comment,\r\n  ccsa.character_set_name,\r\n  @@sql_mode AS sql_mode\r\nFROM information_schema.TABLES t,\r\n     information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa\r\nWHERE\r\n  ccsa.collation_name = t.table_collation\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = \u0027{0}\u0027\r\n  AND t.create_options IS NOT NULL\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;", this.ServerInfo));
+            return string.Format(sqlFormat, this.Context.NameConverter.DoubleStringQuote(schemaName));
         }
         
         public override void Read(IDataReader reader) {
             string tableName = reader.GetString(reader.GetOrdinal("name"));
             string sqlMode = reader.GetString(reader.GetOrdinal("sql_mode"));
-            MySqlTableModel table = ((MySqlTableModel)(this.GetSchemaMember(DbObjectType.Table, this.Context.NameConverter.Build(SchemaObjectNameFormat.WithoutQuotes, this.m_catalogModel.Name, tableName), sqlMode)));
-            Argument.VerifyNotNull(table, string.Format("Could not get a table model in the {0}.", "TablesReader"));
+            // The table's columns, keys and partitions come from the readers that follow this one.
+            IDbObjectModel database = this.Context.GetRootModel(DbObjectType.Database);
+            MySqlTableModel table = new MySqlTableModel(new ObjectModelName(this.Context.NameConverter) { Parts = { { "Database", database.Name }, { "Table", tableName } } }, this.ParentLocation);
+            table.RootUID = table.ParentUID = database.UID;
+            table.Parent = this.GetReference(database.Name, DbObjectType.Database, DbObjectReferenceType.Default);
             table.Comment = reader.GetString(reader.GetOrdinal("comment"));
             // Creation and update times fall back to DateTime.MinValue when a value cannot be
             // read, for example when UPDATE_TIME is null.
@@ -48,7 +52,7 @@ using System;
             // This must stay set, because ColumnReader calls Engine.Equals and would throw on
             // null.
             table.Engine = reader.GetString(reader.GetOrdinal("engine"));
-            this.AddModelToCurrentCollection(table, null);
+            this.AddModel(table, null);
         }
     }
 }

@@ -1,0 +1,49 @@
+using System.Data;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
+
+namespace ServerReaders
+{
+	/// <summary>
+	/// The columns of the indexes read before, in their order in each index, as references to the columns
+	/// of the index's table.
+	/// </summary>
+	internal class IndexColumnsReader : ServerReaderBase
+	{
+		private readonly DbObjectType parentType;
+
+		private int position;
+
+		public IndexColumnsReader(DbObjectType parentType)
+			: base(string.Format("Index Columns of {0}", parentType))
+		{
+			this.parentType = parentType;
+		}
+
+		public override string GetQuery(string database)
+		{
+			return string.Format(@"SELECT s.table_name, s.index_name, s.column_name
+FROM information_schema.statistics s
+WHERE s.table_schema = '{0}'
+ORDER BY s.table_name, s.index_name, s.seq_in_index", Context.NameConverter.DoubleStringQuote(database));
+		}
+
+		public override void BeforeFetch()
+		{
+			base.BeforeFetch();
+			position = 0;
+		}
+
+		public override void Read(IDataReader reader)
+		{
+			string table = GetValue<string>(reader, "table_name");
+			IndexModel index = FindModelByParent(Context.GetCollection(this, DbObjectType.Index | parentType), table, GetValue<string>(reader, "index_name"), ref position) as IndexModel;
+			if (index != null)
+			{
+				index.Columns.Add(new DbObjectReference { Name = GetValue<string>(reader, "column_name"), ObjectType = DbObjectType.Column, Location = ParentLocation, Parent = index.Parent });
+			}
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System.Data;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
+
+namespace ServerReaders
+{
+	/// <summary>
+	/// Indexes of the database's tables (information_schema.statistics), each under its table; the primary
+	/// key's index is named PRIMARY. Their columns come from the index column reader.
+	/// </summary>
+	internal class IndexesReader : ServerReaderBase
+	{
+		private int position;
+
+		public IndexesReader()
+			: base("Indexes")
+		{
+		}
+
+		public override string GetQuery(string database)
+		{
+			return string.Format(@"SELECT s.table_name, s.index_name, MIN(s.non_unique) AS non_unique, MIN(s.index_type) AS index_type, MIN(s.index_comment) AS index_comment
+FROM information_schema.statistics s
+WHERE s.table_schema = '{0}'
+GROUP BY s.table_name, s.index_name
+ORDER BY s.table_name, s.index_name", Context.NameConverter.DoubleStringQuote(database));
+		}
+
+		public override void BeforeFetch()
+		{
+			base.BeforeFetch();
+			position = 0;
+		}
+
+		public override void Read(IDataReader reader)
+		{
+			string table = GetValue<string>(reader, "table_name");
+			IDbObjectModel parent = FindModelByName(Context.GetCollection(this, DbObjectType.Table), table, ref position);
+			if (parent == null)
+			{
+				return;
+			}
+			MySqlIndexModel index = new MySqlIndexModel(new ObjectModelName(Context.NameConverter, GetValue<string>(reader, "index_name")), ParentLocation)
+			{
+				IsUnique = GetValue<long>(reader, "non_unique") == 0,
+				Description = GetValue<string>(reader, "index_comment")
+			};
+			index.RootUID = parent.RootUID;
+			index.ParentUID = parent.UID;
+			index.Parent = new DbObjectReference { Name = table, ObjectType = DbObjectType.Table, Object = parent };
+			AddModel(index, DbObjectType.Table);
+		}
+	}
+}

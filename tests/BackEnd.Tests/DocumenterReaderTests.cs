@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.DbObjectModels;
+using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Documenter;
+using Devart.SytaTor.Repository;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The MySQL documenter's reader provider (016) against the server in BACKEND_TEST_MYSQL: the server with its
+	/// databases first, then a database with its objects, as the describer loads them; then the builders and the HTML.
+	/// </summary>
+	public class DocumenterReaderTests
+	{
+		private const string Database = "backend_docread";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		[Fact]
+		public void TheProviderReadsADatabaseWhoseHtmlNamesEachObjectWithItsColumns ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IDataConnectionSupport support = connection.ConnectionSupport;
+			support.Open();
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100), UNIQUE KEY email_uq (email))",
+				"CREATE TABLE " + Database + ".orders (order_id INT NOT NULL, line INT NOT NULL, customer_id INT, PRIMARY KEY (order_id, line), "
+					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id) ON DELETE CASCADE)",
+				"CREATE TABLE " + Database + ".log (id INT NOT NULL) PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100), PARTITION p1 VALUES LESS THAN MAXVALUE)",
+				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
+				"CREATE PROCEDURE " + Database + ".add_order(IN in_customer INT, OUT out_order INT) SET out_order = in_customer",
+				"CREATE FUNCTION " + Database + ".twice(x INT) RETURNS INT DETERMINISTIC RETURN x * 2",
+				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)" })
+				QueryHelper.ExecuteNonQuery(support, statement, null);
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				ServerReaders.ServerReaderProvider provider = new ServerReaders.ServerReaderProvider();
+				ServerReaderContext serverContext = new ServerModelReader(provider).Read(support, Database, container);
+				MySqlServerModel server = Assert.IsType<MySqlServerModel>(serverContext.Parent);
+				Assert.StartsWith("10.", server.Version);
+				Assert.Equal("MariaDB", server.ProductName);
+				MySqlDatabaseModel database = Assert.IsType<MySqlDatabaseModel>(server.Members.GetMember(DbObjectType.Database, Database));
+				Assert.Same(database, serverContext.GetRootModel(DbObjectType.Database));
+				Assert.Empty(database.Members);
+
+				new ServerModelReader(provider).Read(support, database, Database, container);
+				Assert.Equal(new[] { "customers", "log", "orders" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
+				IDbObjectModel orders = database.Members.GetMember(DbObjectType.Table, "orders");
+				Assert.Equal(new[] { "customer_id", "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Select(m => m.Name));
+				Assert.Equal(new[] { "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().Where(c => c.IsPrimary).Select(c => c.Name));
+				MySqlIndexModel primary = (MySqlIndexModel)orders.Members.GetMember(DbObjectType.Index, "PRIMARY");
+				Assert.True(primary.IsUnique);
+				Assert.Equal(new[] { "order_id", "line" }, primary.Columns.Select(c => c.Name));
+				MySqlForeignKeyModel foreignKey = (MySqlForeignKeyModel)orders.Members.GetMember(DbObjectType.ForeignKey, "fk_orders_customers");
+				Assert.Equal("CASCADE", foreignKey.DeleteRule);
+				Assert.Equal("customers", foreignKey.TargetTable.Name);
+				Assert.Equal(new[] { "customer_id" }, foreignKey.GetOwnColumns().Select(c => c.Name));
+				Assert.False(((MySqlIndexModel)database.Members.GetMember(DbObjectType.Table, "customers").Members.GetMember(DbObjectType.Index, "email_uq")).Columns.Count == 0);
+				MySqlTableModel log = (MySqlTableModel)database.Members.GetMember(DbObjectType.Table, "log");
+				Assert.Equal("RANGE", log.PartitionClause.PartitionType);
+				Assert.Equal(new[] { "p0", "p1" }, log.PartitionClause.Partitions.Select(p => p.Name));
+				Assert.Equal(new[] { "customer_id", "email" }, database.Members.GetMember(DbObjectType.View, "active_customers").Members.Select(m => m.Name));
+				IDbObjectModel procedure = database.Members.GetMember(DbObjectType.Procedure, "add_order");
+				Assert.Equal(new[] { "in_customer IN", "out_order OUT" }, procedure.Members.Cast<ParameterModel>().Select(p => p.Name + " " + p.Direction));
+				Assert.Equal(new[] { "x" }, database.Members.GetMember(DbObjectType.Function, "twice").Members.Select(m => m.Name));
+				MySqlTriggerModel trigger = (MySqlTriggerModel)database.Members.GetMember(DbObjectType.Trigger, "customers_bi");
+				Assert.Equal("BEFORE INSERT", trigger.ExecutionTime + " " + trigger.Event);
+				Assert.Contains(trigger, ((MySqlTableModel)database.Members.GetMember(DbObjectType.Table, "customers")).Triggers);
+
+				// As the describer does: the servers first, then the database with its objects, copied into its place.
+				Devart.SytaTor.Documenter.MySql.DocModelDirector director = new Devart.SytaTor.Documenter.MySql.DocModelDirector(container, new TextCache());
+				ServiceManager.Container.RegisterInstance<IHtmlImageProvider>(new HtmlImageProvider());
+				List<IDbObjectModel> described = database.Members.ToList();
+				database.Members.Clear();
+				DocModel root = director.Build(new[] { server });
+				DocModel target = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+					.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single(d => d.Name == Database);
+				IDocModel owner = target.Owner;
+				foreach (IDbObjectModel member in described)
+					database.Members.Add(member);
+				((DocModel)director.Build(database, owner, new BuilderContext(container, support))).CopyTo(target);
+				target.GetProperty("Owner").Value = owner;
+				DocumenterBuilderTests.IncludeAll(root);
+				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", new ConsoleOutput(new System.IO.StringWriter(), new System.IO.StringWriter()))).GetAwaiter().GetResult();
+				string html = string.Join("\n", System.IO.Directory.GetFiles(folder, "*.html", System.IO.SearchOption.AllDirectories).Select(System.IO.File.ReadAllText));
+				foreach (string name in new[] { "customers", "customer_id", "email", "orders", "order_id", "email_uq", "fk_orders_customers", "active_customers", "add_order", "in_customer", "out_order", "customers_bi" })
+					Assert.Contains(name, html);
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS " + Database, null);
+				if (System.IO.Directory.Exists(folder))
+					System.IO.Directory.Delete(folder, true);
+			}
+		}
+	}
+}
