@@ -108,5 +108,63 @@ namespace BackEnd.Tests
 					System.IO.Directory.Delete(folder, true);
 			}
 		}
+
+		/// <summary>
+		/// The describer's repository with the provider as DocumenterReaderProvider: the server first (its databases listed,
+		/// not read), then the database asked for with its objects; a database the server lacks is an error naming it.
+		/// </summary>
+		[Fact]
+		public void TheRepositoryLoadsTheServerThenDescribesTheDatabaseAskedFor ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			container.Register<ServerReaders.ServerReaderProvider, IServerReaderProvider>("DocumenterReaderProvider");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IDataConnectionSupport support = connection.ConnectionSupport;
+			support.Open();
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))" })
+				QueryHelper.ExecuteNonQuery(support, statement, null);
+			try
+			{
+				App.ObjectRepository.ObjectRepositoryController controller = new App.ObjectRepository.ObjectRepositoryController(container, support);
+				IDbObjectModel server = controller.LoadServerAsync(new Progress()).GetAwaiter().GetResult();
+				Assert.Contains(Database, server.Members.GetMembersOfType(DbObjectType.Database).Select(d => d.Name));
+				Assert.Empty(server.Members.GetMember(DbObjectType.Database, Database).Members);
+
+				IDbObjectModel database = controller.DescribeAsync(Database, DbObjectType.Database, new Progress()).GetAwaiter().GetResult();
+				Assert.Equal(Database, database.Name);
+				IDbObjectModel customers = database.Members.GetMember(DbObjectType.Table, "customers");
+				Assert.Equal(new[] { "customer_id", "email" }, customers.Members.GetMembersOfType(DbObjectType.Column).Select(c => c.Name));
+
+				MessageException missing = Assert.Throws<MessageException>(() => controller.DescribeAsync("backend_no_such_db", DbObjectType.Database, new Progress()).GetAwaiter().GetResult());
+				Assert.Contains("backend_no_such_db", missing.Message);
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS " + Database, null);
+			}
+		}
+
+		private class Progress : IProgress
+		{
+			public System.Threading.CancellationToken CancellationToken { get; set; }
+
+			public int CurrentValue { get; set; }
+
+			public int MaxValue { get; set; }
+
+			public int StartValue { get; set; }
+
+			public void StartProgress (string message) { }
+
+			public void SetMessage (string message) { }
+
+			public void SetMessage (Exception exception) { }
+
+			public void FinishProgress () { }
+		}
 	}
 }
