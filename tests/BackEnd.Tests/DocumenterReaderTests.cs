@@ -65,6 +65,10 @@ namespace BackEnd.Tests
 				MySqlIndexModel primary = (MySqlIndexModel)orders.Members.GetMember(DbObjectType.Index, "PRIMARY");
 				Assert.True(primary.IsUnique);
 				Assert.Equal(new[] { "order_id", "line" }, primary.Columns.Select(c => c.Name));
+				UniqueKeyModel primaryKey = (UniqueKeyModel)((TableModel)orders).PrimaryKey;
+				Assert.True(primaryKey.IsPrimary);
+				Assert.Equal(new[] { "order_id", "line" }, primaryKey.Columns.Select(c => c.Name));
+				Assert.Contains(primary, ((TableModel)orders).Indexes);
 				MySqlForeignKeyModel foreignKey = (MySqlForeignKeyModel)orders.Members.GetMember(DbObjectType.ForeignKey, "fk_orders_customers");
 				Assert.Equal("CASCADE", foreignKey.DeleteRule);
 				Assert.Equal("customers", foreignKey.TargetTable.Name);

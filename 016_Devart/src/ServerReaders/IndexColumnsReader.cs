@@ -7,8 +7,8 @@ using Devart.SytaTor.Repository;
 namespace ServerReaders
 {
 	/// <summary>
-	/// The columns of the indexes read before, in their order in each index, as references to the columns
-	/// of the index's table.
+	/// The columns of the indexes read before, in their order in each index (and of the keys they back), as
+	/// references to the columns of the index's table.
 	/// </summary>
 	internal class IndexColumnsReader : ServerReaderBase
 	{
@@ -39,10 +39,13 @@ ORDER BY s.table_name, s.index_name, s.seq_in_index", Context.NameConverter.Doub
 		public override void Read(IDataReader reader)
 		{
 			string table = GetValue<string>(reader, "table_name");
-			IndexModel index = FindModelByParent(Context.GetCollection(this, DbObjectType.Index | parentType), table, GetValue<string>(reader, "index_name"), ref position) as IndexModel;
+			MySqlIndexModel index = FindModelByParent(Context.GetCollection(this, DbObjectType.Index | parentType), table, GetValue<string>(reader, "index_name"), ref position) as MySqlIndexModel;
 			if (index != null)
 			{
-				index.Columns.Add(new DbObjectReference { Name = GetValue<string>(reader, "column_name"), ObjectType = DbObjectType.Column, Location = ParentLocation, Parent = index.Parent });
+				string column = GetValue<string>(reader, "column_name");
+				index.Columns.Add(new DbObjectReference { Name = column, ObjectType = DbObjectType.Column, Location = ParentLocation, Parent = index.Parent });
+				// The key the index backs has the same columns.
+				(index.RelatedKey?.Object as UniqueKeyModel)?.Columns.Add(new DbObjectReference { Name = column, ObjectType = DbObjectType.Column, Location = ParentLocation, Parent = index.Parent });
 			}
 		}
 	}

@@ -7,8 +7,9 @@ using Devart.SytaTor.Repository;
 namespace ServerReaders
 {
 	/// <summary>
-	/// Indexes of the database's tables (information_schema.statistics), each under its table; the primary
-	/// key's index is named PRIMARY. Their columns come from the index column reader.
+	/// Indexes of the database's tables (information_schema.statistics), each under its table and in its list of
+	/// indexes; a unique index backs a unique key, the one named PRIMARY the table's primary key. Their columns
+	/// come from the index column reader.
 	/// </summary>
 	internal class IndexesReader : ServerReaderBase
 	{
@@ -47,9 +48,23 @@ ORDER BY s.table_name, s.index_name", Context.NameConverter.DoubleStringQuote(da
 				IsUnique = GetValue<long>(reader, "non_unique") == 0,
 				Description = GetValue<string>(reader, "index_comment")
 			};
+			string indexType = GetValue<string>(reader, "index_type");
+			index.IndexType = (index.IsUnique ? MySqlIndexModificatorType.Unique : MySqlIndexModificatorType.None)
+				| (indexType == "FULLTEXT" ? MySqlIndexModificatorType.Fulltext : indexType == "SPATIAL" ? MySqlIndexModificatorType.Spatial : MySqlIndexModificatorType.None);
 			index.RootUID = parent.RootUID;
 			index.ParentUID = parent.UID;
 			index.Parent = new DbObjectReference { Name = table, ObjectType = DbObjectType.Table, Object = parent };
+			TableModel tableModel = parent as TableModel;
+			if (index.IsUnique)
+			{
+				MySqlUniqueKeyModel key = new MySqlUniqueKeyModel(new ObjectModelName(Context.NameConverter, index.Name), ParentLocation) { IsPrimary = index.Name == "PRIMARY", Parent = index.Parent };
+				index.RelatedKey = new DbObjectReference { Name = key.Name, ObjectType = key.Type, Object = key };
+				if (key.IsPrimary && tableModel != null)
+				{
+					tableModel.PrimaryKey = key;
+				}
+			}
+			tableModel?.Indexes.Add(index);
 			AddModel(index, DbObjectType.Table);
 		}
 	}
