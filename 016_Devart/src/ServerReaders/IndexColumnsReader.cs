@@ -1,5 +1,6 @@
 using System.Data;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
@@ -24,10 +25,10 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(@"SELECT s.table_name, s.index_name, s.column_name
+			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, s.column_name
 FROM information_schema.statistics s
-WHERE s.table_schema = '{0}'
-ORDER BY s.table_name, s.index_name, s.seq_in_index", Context.NameConverter.DoubleStringQuote(database));
+WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
+ORDER BY s.table_name, s.index_name, s.seq_in_index", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
 		}
 
 		public override void BeforeFetch()

@@ -1,5 +1,6 @@
 using System.Data;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
@@ -22,11 +23,11 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(@"SELECT s.table_name, s.index_name, MIN(s.non_unique) AS non_unique, MIN(s.index_type) AS index_type, MIN(s.index_comment) AS index_comment
+			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, MIN(s.non_unique) AS non_unique, MIN(s.index_type) AS index_type, MIN(s.index_comment) AS index_comment
 FROM information_schema.statistics s
-WHERE s.table_schema = '{0}'
+WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
 GROUP BY s.table_name, s.index_name
-ORDER BY s.table_name, s.index_name", Context.NameConverter.DoubleStringQuote(database));
+ORDER BY s.table_name, s.index_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
 		}
 
 		public override void BeforeFetch()

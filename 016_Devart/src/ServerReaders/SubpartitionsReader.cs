@@ -1,5 +1,6 @@
 using System.Data;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
@@ -20,10 +21,10 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(@"SELECT p.table_name, p.partition_name, p.subpartition_name
+			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.subpartition_name
 FROM information_schema.partitions p
-WHERE p.table_schema = '{0}' AND p.subpartition_name IS NOT NULL
-ORDER BY p.table_name, p.partition_ordinal_position, p.subpartition_ordinal_position", Context.NameConverter.DoubleStringQuote(database));
+WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' AND p.subpartition_name IS NOT NULL
+ORDER BY p.table_name, p.partition_ordinal_position, p.subpartition_ordinal_position", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
 		}
 
 		public override void BeforeFetch()
