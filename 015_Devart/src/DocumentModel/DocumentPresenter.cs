@@ -16,7 +16,7 @@ using Documenter.Events.ObjectViewModels;
 using Documenter.Events.Objects;
 using Preview;
 using ResourceUrls;
-using ViewInitialization;
+using ControlBinding;
 using Devart.ComponentModel.MVVM;
 
 namespace DocumentModel
@@ -199,9 +199,12 @@ namespace DocumentModel
             _view.ShowControl(owner);
         }
 
+        public bool IsInitialized { get; private set; }
+
         public void Initialize()
         {
             _areCommandsEnabled = false;
+            IsInitialized = true;
 
             _view.HideControl();
         }
