@@ -21,11 +21,11 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT e.event_name, e.definer, e.status, e.event_type, e.execute_at, e.interval_value, e.interval_field, e.starts, e.ends,
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT e.event_name, e.definer, e.status, e.event_type, e.execute_at, e.interval_value, e.interval_field, e.starts, e.ends,
   e.on_completion, e.event_comment, e.sql_mode, e.created, e.last_altered
 FROM information_schema.events e
-WHERE e.event_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
-ORDER BY e.event_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+WHERE e.event_schema #if(collation)#COLLATE #collation# #endif#= @database
+ORDER BY e.event_name", ServerInfo);
 		}
 
 		public override void Read(IDataReader reader)

@@ -22,10 +22,10 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT r.table_name, r.constraint_name, r.referenced_table_name, r.unique_constraint_schema, r.delete_rule, r.update_rule
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT r.table_name, r.constraint_name, r.referenced_table_name, r.unique_constraint_schema, r.delete_rule, r.update_rule
 FROM information_schema.referential_constraints r
-WHERE r.constraint_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
-ORDER BY r.table_name, r.constraint_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+WHERE r.constraint_schema #if(collation)#COLLATE #collation# #endif#= @database
+ORDER BY r.table_name, r.constraint_name", ServerInfo);
 		}
 
 		public override void BeforeFetch()

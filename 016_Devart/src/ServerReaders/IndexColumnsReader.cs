@@ -25,10 +25,10 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, s.column_name
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, s.column_name
 FROM information_schema.statistics s
-WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
-ORDER BY s.table_name, s.index_name, s.seq_in_index", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= @database
+ORDER BY s.table_name, s.index_name, s.seq_in_index", ServerInfo);
 		}
 
 		public override void BeforeFetch()

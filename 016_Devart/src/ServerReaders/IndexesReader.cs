@@ -23,11 +23,11 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, MIN(s.non_unique) AS non_unique, MIN(s.index_type) AS index_type, MIN(s.index_comment) AS index_comment
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT s.table_name, s.index_name, MIN(s.non_unique) AS non_unique, MIN(s.index_type) AS index_type, MIN(s.index_comment) AS index_comment
 FROM information_schema.statistics s
-WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
+WHERE s.table_schema #if(collation)#COLLATE #collation# #endif#= @database
 GROUP BY s.table_name, s.index_name
-ORDER BY s.table_name, s.index_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+ORDER BY s.table_name, s.index_name", ServerInfo);
 		}
 
 		public override void BeforeFetch()

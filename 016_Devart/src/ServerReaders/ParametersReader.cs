@@ -28,8 +28,8 @@ namespace ServerReaders
 		{
 			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.specific_name, p.parameter_name, p.parameter_mode, p.dtd_identifier
 FROM information_schema.parameters p
-WHERE p.specific_schema #if(collation)#COLLATE #collation# #endif#= '{0}' AND p.routine_type = '{1}' AND p.ordinal_position > 0
-ORDER BY p.specific_name, p.ordinal_position", ServerInfo), Context.NameConverter.DoubleStringQuote(database), routineType == DbObjectType.Function ? "FUNCTION" : "PROCEDURE");
+WHERE p.specific_schema #if(collation)#COLLATE #collation# #endif#= @database AND p.routine_type = '{0}' AND p.ordinal_position > 0
+ORDER BY p.specific_name, p.ordinal_position", ServerInfo), routineType == DbObjectType.Function ? "FUNCTION" : "PROCEDURE");
 		}
 
 		public override void BeforeFetch()

@@ -23,12 +23,12 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description,
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description,
   MIN(p.subpartition_method) AS subpartition_method, MIN(p.subpartition_expression) AS subpartition_expression, COUNT(p.subpartition_name) AS subpartitions
 FROM information_schema.partitions p
-WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' AND p.partition_name IS NOT NULL
+WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= @database AND p.partition_name IS NOT NULL
 GROUP BY p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description, p.partition_ordinal_position
-ORDER BY p.table_name, p.partition_ordinal_position", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+ORDER BY p.table_name, p.partition_ordinal_position", ServerInfo);
 		}
 
 		public override void BeforeFetch()

@@ -25,8 +25,8 @@ namespace ServerReaders
 		{
 			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT r.routine_name, r.sql_data_access, r.security_type, r.is_deterministic, r.external_language, r.sql_mode, r.created, r.last_altered, r.routine_comment
 FROM information_schema.routines r
-WHERE r.routine_schema #if(collation)#COLLATE #collation# #endif#= '{0}' AND r.routine_type = '{1}'
-ORDER BY r.routine_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database), routineType == DbObjectType.Function ? "FUNCTION" : "PROCEDURE");
+WHERE r.routine_schema #if(collation)#COLLATE #collation# #endif#= @database AND r.routine_type = '{0}'
+ORDER BY r.routine_name", ServerInfo), routineType == DbObjectType.Function ? "FUNCTION" : "PROCEDURE");
 		}
 
 		public override void Read(IDataReader reader)

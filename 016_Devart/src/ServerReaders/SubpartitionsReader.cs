@@ -21,10 +21,10 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.subpartition_name
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.subpartition_name
 FROM information_schema.partitions p
-WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= '{0}' AND p.subpartition_name IS NOT NULL
-ORDER BY p.table_name, p.partition_ordinal_position, p.subpartition_ordinal_position", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= @database AND p.subpartition_name IS NOT NULL
+ORDER BY p.table_name, p.partition_ordinal_position, p.subpartition_ordinal_position", ServerInfo);
 		}
 
 		public override void BeforeFetch()

@@ -20,15 +20,15 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT t.trigger_name, t.event_object_table, t.action_timing, t.event_manipulation, t.sql_mode, t.created,
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT t.trigger_name, t.event_object_table, t.action_timing, t.event_manipulation, t.sql_mode, t.created,
   p.trigger_name AS precedes_trigger_name, f.trigger_name AS follows_trigger_name
 FROM information_schema.triggers t
   LEFT JOIN information_schema.triggers p ON t.event_object_schema = p.event_object_schema AND t.event_object_table = p.event_object_table
     AND t.event_manipulation = p.event_manipulation AND t.action_timing = p.action_timing AND t.action_order = p.action_order - 1
   LEFT JOIN information_schema.triggers f ON t.event_object_schema = f.event_object_schema AND t.event_object_table = f.event_object_table
     AND t.event_manipulation = f.event_manipulation AND t.action_timing = f.action_timing AND t.action_order = f.action_order + 1
-WHERE t.event_object_schema #if(collation)#COLLATE #collation# #endif#= '{0}'
-ORDER BY t.trigger_name", ServerInfo), Context.NameConverter.DoubleStringQuote(database));
+WHERE t.event_object_schema #if(collation)#COLLATE #collation# #endif#= @database
+ORDER BY t.trigger_name", ServerInfo);
 		}
 
 		public override void Read(IDataReader reader)

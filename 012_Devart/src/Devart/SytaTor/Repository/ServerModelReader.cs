@@ -65,6 +65,14 @@ namespace Devart.SytaTor.Repository
 				using (IDbCommand command = connectionSupport.CreateCommand())
 				{
 					command.CommandText = query;
+					// A query that names @database takes the database read as a parameter.
+					if (query.Contains("@database"))
+					{
+						IDbDataParameter parameter = command.CreateParameter();
+						parameter.ParameterName = "@database";
+						parameter.Value = context.GetDatabaseName();
+						command.Parameters.Add(parameter);
+					}
 					using (IDataReader dataReader = command.ExecuteReader())
 					{
 						rows.BeginLoadData();
