@@ -258,10 +258,13 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Gives the shell a document service over the exported document factories whose feature is on, unless one is registered.
+		/// Gives the shell a text editor service and a document service over the exported document factories whose feature is on,
+		/// unless they are registered.
 		/// </summary>
 		private void RegisterDocuments ()
 		{
+			if (!container.IsRegistered<ITextEditorService>())
+				container.RegisterInstance<ITextEditorService>(new TextEditors.PlainTextEditorService());
 			if (container.IsRegistered<IDocumentService>())
 				return;
 			container.RegisterInstance<IDocumentService>(new DocumentService(exportedTypes.Where(type => typeof(IDocumentFactory).IsAssignableFrom(type) && !type.IsAbstract

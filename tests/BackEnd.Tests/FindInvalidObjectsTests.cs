@@ -386,12 +386,11 @@ namespace BackEnd.Tests
 				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
 				using (run.Shell)
 				{
-					// The studio shell (021) adds the standard commands, its images and text editors; here they are added as it would.
+					// The studio shell (021) adds the standard commands and its images; here they are added as it would.
 					Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
 					commands.AddGroup("Standard");
 					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
 					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
-					ServiceManager.Container.RegisterInstance<ITextEditorService>(new Devart.Shell.TextEditors.PlainTextEditorService());
 					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects");
 					ServiceManager.Commands.InvokeCommand(command, null);
@@ -433,7 +432,6 @@ namespace BackEnd.Tests
 					commands.AddGroup("Standard");
 					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
 					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
-					ServiceManager.Container.RegisterInstance<ITextEditorService>(new Devart.Shell.TextEditors.PlainTextEditorService());
 					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
 					// The window opens on the default connection: connections earlier tests left are put away first.
 					IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
