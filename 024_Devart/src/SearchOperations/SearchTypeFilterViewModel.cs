@@ -8,6 +8,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.UI;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
+using Devart.SytaTor.SqlSearch.View;
 
 namespace SearchOperations
 {
@@ -17,24 +18,24 @@ namespace SearchOperations
     /// </summary>
     internal class SearchTypeFilterViewModel : INotifyPropertyChanged
     {
-        private SearchView view;
+        private ObjectsTypeView view;
         private SqlSearchSettings model;
         private ICollection<string> selectedTypes;
         private CheckState selectAllTypes = CheckState.Checked;
-        private ICollection<SearchTypeNode> typeNodes;
+        private ICollection<TreeItem> typeNodes;
 
         /// <summary>
         /// Starts with an empty handler, so PropertyChanged can be raised without a null check.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
 
-        public SearchTypeFilterViewModel(SqlSearchSettings searchModel, SearchView searchView)
+        public SearchTypeFilterViewModel(SqlSearchSettings searchModel, ObjectsTypeView searchView)
         {
             view = searchView;
-            view.SetViewModel(this);
+            view.Node = this;
             model = searchModel;
             selectedTypes = searchModel.GetSelectedTypes();
-            SetTypeNodes(new List<SearchTypeNode>());
+            SetTypeNodes(new List<TreeItem>());
             SelectAllTypes = CheckState.Checked;
         }
 
@@ -48,8 +49,8 @@ namespace SearchOperations
             }
         }
 
-        public ICollection<SearchTypeNode> GetTypeNodes() { return typeNodes; }
-        private void SetTypeNodes(ICollection<SearchTypeNode> nodes) { typeNodes = nodes; }
+        public ICollection<TreeItem> GetTypeNodes() { return typeNodes; }
+        private void SetTypeNodes(ICollection<TreeItem> nodes) { typeNodes = nodes; }
 
         /// <summary>
         /// Checked returns the single "all types" label. Otherwise it joins the selected type names
@@ -79,10 +80,10 @@ namespace SearchOperations
 
             foreach (var group in GetTypeNodes())
             {
-                foreach (var node in group.GetChildren())
+                foreach (var node in group.SubNodes)
                 {
-                    if (node.GetCheckState() == CheckState.Checked)
-                        selectedTypes.Add(node.GetTypeName());
+                    if (node.State == CheckState.Checked)
+                        selectedTypes.Add(node.Value);
                     else
                         hasUnchecked = true;
                 }
@@ -107,9 +108,9 @@ namespace SearchOperations
             
             foreach (var group in typeGroups)
             {
-                var groupNode = new SearchTypeNode(
-                    group.Key,
+                var groupNode = new TreeItem(
                     findProvider.GetDisplayGroupNameByType(group.Key),
+                    group.Key,
                     ServiceManager.Images.GetImageIndex(SytaTorUtils.GetImageByTypeCollection(group.Key + "Folder"), SkinColors.Medium),
                     CheckState.Unchecked);
                     
@@ -139,9 +140,9 @@ namespace SearchOperations
                     if (SelectAllTypes == CheckState.Checked)
                         model.GetSelectedTypes().Add(type);
 
-                    groupNode.GetChildren().Add(new SearchTypeNode(
-                        type,
+                    groupNode.SubNodes.Add(new TreeItem(
                         SytaTorUtils.GetStringResourceByType(type, true),
+                        type,
                         ServiceManager.Images.GetImageIndex(SytaTorUtils.GetImageByType(type), SkinColors.Medium),
                         model.GetSelectedTypes().Contains(type) ? CheckState.Checked : CheckState.Unchecked
                     ));
@@ -151,7 +152,7 @@ namespace SearchOperations
             // Group states are derived only after all children exist. Mixed children give
             // Indeterminate, and an empty group gives Unchecked.
             foreach (var node in GetTypeNodes())
-                node.SetCheckState(GetGroupCheckState(node.GetChildren()));
+                node.State = GetGroupCheckState(node.SubNodes);
 
             // view.OnReady touches controls, so when loading runs off the UI thread it is
             // marshalled there.
@@ -164,16 +165,16 @@ namespace SearchOperations
         /// <summary>
         /// Indeterminate children count as neither checked nor unchecked.
         /// </summary>
-        private CheckState GetGroupCheckState(ICollection<SearchTypeNode> nodes)
+        private CheckState GetGroupCheckState(ICollection<TreeItem> nodes)
         {
             bool hasChecked = false, hasUnchecked = false;
 
             foreach (var node in nodes)
             {
-                if (node.GetCheckState() == CheckState.Checked)
+                if (node.State == CheckState.Checked)
                     hasChecked = true;
 
-                if (node.GetCheckState() == CheckState.Unchecked)
+                if (node.State == CheckState.Unchecked)
                     hasUnchecked = true;
             }
 

@@ -6,6 +6,7 @@ using Devart.SytaTor;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch;
+using kr;
 
 namespace SearchOperations
 {
@@ -15,7 +16,7 @@ namespace SearchOperations
     /// </summary>
     internal class SearchViewModel : INotifyPropertyChanged
     {
-        private SearchPanel searchPanel;
+        private SearchPanelView searchPanel;
         private EventHandler searchExecuted;
         private EventHandler processingBlocked;
         private SqlSearchSettings searchModel;
@@ -24,10 +25,10 @@ namespace SearchOperations
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public SearchViewModel(SqlSearchSettings model, SearchPanel panel)
+        public SearchViewModel(SqlSearchSettings model, SearchPanelView panel)
         {
             searchPanel = panel;
-            searchPanel.SetViewModel(this);
+            searchPanel.Model = this;
             searchModel = model;
             suggestionHistory = new SuggestCache();
         }
@@ -107,7 +108,7 @@ namespace SearchOperations
             }
         }
 
-        public object GetSuggestion() { return suggestionHistory.GetSuggestions(); }
+        public object GetSuggestion() { return suggestionHistory.Source; }
 
         /// <summary>
         /// While a search is running, it only raises processingBlocked and leaves the search string
@@ -129,7 +130,7 @@ namespace SearchOperations
                 SearchString = suggestion.Value;
                 // The history is saved before searchExecuted fires, so a failing search handler
                 // does not lose the chosen term.
-                suggestionHistory.AddSuggestion(suggestion);
+                suggestionHistory.Remove(suggestion);
                 suggestionHistory.Save();
             }
             else
@@ -150,7 +151,7 @@ namespace SearchOperations
             if (string.IsNullOrEmpty(term))
                 return;
 
-            suggestionHistory.AddSearchTerm(term);
+            suggestionHistory.Add(term);
         }
 
         public void AddSearchExecutedHandler(EventHandler handler) { searchExecuted += handler; }

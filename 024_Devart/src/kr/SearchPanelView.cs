@@ -259,7 +259,7 @@ namespace kr
             // Handling the event lets typed text that is not in the history list pass to the model
             // instead of being rejected by the lookup editor.
             e.Handled = true;
-            Model.lkg( e.DisplayValue.ToString() );
+            Model.RememberSearchTerm( e.DisplayValue.ToString() );
         }
 
         /// <summary>

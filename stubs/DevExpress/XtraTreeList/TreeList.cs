@@ -21,6 +21,7 @@ namespace DevExpress.XtraTreeList
 		private readonly TreeListOptionsView optionsView;
 		private string findFilterText = string.Empty;
 		private bool checking;
+		private int nextId;
 
 		public TreeList ()
 		{
@@ -112,9 +113,26 @@ namespace DevExpress.XtraTreeList
 			return AppendNode(nodeData, parentNode, CheckState.Unchecked);
 		}
 
+		public TreeListNode AppendNode (object nodeData, TreeListNode parentNode, object tag)
+		{
+			TreeListNode node = AppendNode(nodeData, parentNode, CheckState.Unchecked);
+			node.Tag = tag;
+			return node;
+		}
+
+		public TreeListNode AppendNode (object nodeData, int parentNodeId, object tag)
+		{
+			return AppendNode(nodeData, FindNodeByID(parentNodeId), tag);
+		}
+
+		public TreeListNode FindNodeByID (int id)
+		{
+			return GetAllNodes().Find(node => node.Id == id);
+		}
+
 		public TreeListNode AppendNode (object nodeData, TreeListNode parentNode, CheckState checkState)
 		{
-			TreeListNode node = new TreeListNode();
+			TreeListNode node = new TreeListNode { Id = nextId++ };
 			object[] values = nodeData as object[];
 			if (values != null)
 			{

@@ -48,7 +48,13 @@ namespace DevExpress.XtraTreeList.Nodes
 		/// <summary>
 		/// Shows the expand button before the children are added.
 		/// </summary>
-		public bool HasChildren { get; set; }
+		public bool HasChildren
+		{
+			get { return hasChildren || NativeNode.Nodes.Count > 0; }
+			set { hasChildren = value; }
+		}
+
+		private bool hasChildren;
 
 		public bool Expanded
 		{
@@ -93,9 +99,14 @@ namespace DevExpress.XtraTreeList.Nodes
 		/// </summary>
 		public bool Visible { get; set; } = true;
 
-		public int Id
+		/// <summary>
+		/// Unique in its tree, given when the node is appended.
+		/// </summary>
+		public int Id { get; internal set; } = -1;
+
+		public string GetDisplayText (int column)
 		{
-			get { return NativeNode.Index; }
+			return System.Convert.ToString(GetValue(column));
 		}
 
 		public object GetValue (int column)

@@ -15,6 +15,7 @@ namespace Devart.SytaTor
 		Object = Metadata,
 		Simple = Metadata,
 		Programmability = Metadata,
+		DdlOnly = Metadata,
 
 		/// <summary>Object definitions: each object's script.</summary>
 		ObjectByDefinition = 1,
@@ -23,7 +24,6 @@ namespace Devart.SytaTor
 		Source = ObjectByDefinition,
 		Text = ObjectByDefinition,
 		Body = ObjectByDefinition,
-		DdlOnly = ObjectByDefinition,
 		Program = ObjectByDefinition,
 		Inclusive = ObjectByDefinition,
 

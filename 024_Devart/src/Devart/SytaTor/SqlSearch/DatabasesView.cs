@@ -10,6 +10,7 @@ using Devart.Windows.Forms.XtraEditors;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using Devart.SytaTor.SqlSearch.View;
 using kr;
 using Res = Devart.SytaTor.SqlSearchRes;
 
@@ -19,7 +20,7 @@ namespace Devart.SytaTor.SqlSearch
   {
     #region Fields
     private bool isSelectionConfirmed;
-    private SearchDatabasesHandler databasesHandler;
+    private DatabaseListOwner databasesHandler;
     private EventHandler<EventArgs<bool>> selectedDatabasesForNext;
 
     private IContainer components;
@@ -38,8 +39,8 @@ namespace Devart.SytaTor.SqlSearch
       InitializeComponent();
       InitLocalizedProperties();
 
-      tlDatabasesView.GetTreeList().SelectImageList = ServiceManager.Images.ImageList;
-      tlDatabasesView.GetTreeList().AfterCheckNode += new NodeEventHandler(OnAfterCheckNode);
+      tlDatabasesView.Tree.SelectImageList = ServiceManager.Images.ImageList;
+      tlDatabasesView.Tree.AfterCheckNode += new NodeEventHandler(OnAfterCheckNode);
       // OK stays enabled only while the select-all box's Checked property is true. It is updated
       // as soon as the check changes.
       btOk.DataBindings.Add("Enabled", chkSelectAll, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
@@ -47,7 +48,7 @@ namespace Devart.SytaTor.SqlSearch
 
     #region Public methods
 
-    public SearchDatabasesHandler DatabasesHandler
+    public DatabaseListOwner DatabasesHandler
     {
       get { return databasesHandler; }
       set { databasesHandler = value; }
@@ -60,22 +61,22 @@ namespace Devart.SytaTor.SqlSearch
     public string GetDataBaseList()
     {
       if (!isSelectionConfirmed)
-        return DatabasesHandler.GetSelectedDatabasesText();
+        return DatabasesHandler.Text;
 
       List<string> connectionInfos = new List<string>();
       // Only second-level nodes are collected. The top level holds the two group nodes, not
       // databases.
-      foreach (TreeListNode serverNode in tlDatabasesView.GetTreeList().Nodes)
+      foreach (TreeListNode serverNode in tlDatabasesView.Tree.Nodes)
         foreach (TreeListNode databaseNode in serverNode.Nodes)
           if (databaseNode.Checked)
             connectionInfos.Add(databaseNode.GetDisplayText(0));
 
-      DatabasesHandler.SetSelectedDatabases(connectionInfos);
+      DatabasesHandler.SetValues(connectionInfos);
       // The flag is cleared so that later value queries return the stored text without re-reading
       // the tree.
       isSelectionConfirmed = false;
 
-      return DatabasesHandler.GetSelectedDatabasesText();
+      return DatabasesHandler.Text;
     }
 
     /// <summary>
@@ -84,9 +85,9 @@ namespace Devart.SytaTor.SqlSearch
     /// </summary>
     public void FillNodeList()
     {
-      tlDatabasesView.Reset();
-      ShowObjects(DatabasesHandler.GetConnections(), DatabasesHandler.GetActiveDatabases());
-      chkSelectAll.Properties.Caption = DatabasesHandler.GetSelectAllCaption();
+      tlDatabasesView.ClearFilter();
+      ShowObjects(DatabasesHandler.AllValues(), DatabasesHandler.SelectedValues());
+      chkSelectAll.Properties.Caption = DatabasesHandler.AllString();
       chkSelectAll.CheckState = DatabasesHandler.SelectAll;
     }
 
@@ -100,12 +101,12 @@ namespace Devart.SytaTor.SqlSearch
     /// </summary>
     private void ShowObjects(IEnumerable<string> objectConnActiveOrded, IEnumerable<string> activatedDatabases)
     {
-      tlDatabasesView.GetTreeList().BeginUpdate();
-      tlDatabasesView.GetTreeList().ClearNodes();
+      tlDatabasesView.Tree.BeginUpdate();
+      tlDatabasesView.Tree.ClearNodes();
       TreeListNode firstCheck = null;
 
-      TreeListNode primaryGroupNode = tlDatabasesView.GetTreeList().AppendNode(new[] { DatabasesHandler.GetPrimaryGroupCaption() }, null);
-      TreeListNode secondaryGroupNode = tlDatabasesView.GetTreeList().AppendNode(new[] { DatabasesHandler.GetSecondaryGroupCaption() }, null);
+      TreeListNode primaryGroupNode = tlDatabasesView.Tree.AppendNode(new[] { DatabasesHandler.DisplayText() }, null);
+      TreeListNode secondaryGroupNode = tlDatabasesView.Tree.AppendNode(new[] { DatabasesHandler.SystemString() }, null);
 
       primaryGroupNode.ImageIndex = primaryGroupNode.SelectImageIndex = groupImageIndex;
       secondaryGroupNode.ImageIndex = secondaryGroupNode.SelectImageIndex = groupImageIndex;
@@ -115,13 +116,13 @@ namespace Devart.SytaTor.SqlSearch
 
       foreach (string objInfo in objectConnActiveOrded)
       {
-        TreeListNode serverNode = DatabasesHandler.IsInPrimaryGroup(objInfo) ? primaryGroupNode : secondaryGroupNode;
+        TreeListNode serverNode = !DatabasesHandler.IsSystemValue(objInfo) ? primaryGroupNode : secondaryGroupNode;
         // A database starts checked when the stored select-all state is Checked or its name is in
         // the active list.
         isChecked = DatabasesHandler.SelectAll == CheckState.Checked || activatedDatabases.Contains(objInfo);
-        TreeListNode databaseNode = tlDatabasesView.GetTreeList().AppendNode(new[] { objInfo }, serverNode);
+        TreeListNode databaseNode = tlDatabasesView.Tree.AppendNode(new[] { objInfo }, serverNode);
         databaseNode.ImageIndex = databaseNode.SelectImageIndex = databaseImageIndex;
-        tlDatabasesView.GetTreeList().SetNodeCheckState(databaseNode, isChecked ? CheckState.Checked : CheckState.Unchecked, true);
+        tlDatabasesView.Tree.SetNodeCheckState(databaseNode, isChecked ? CheckState.Checked : CheckState.Unchecked, true);
 
         // The first checked database receives focus after expanding, so the current selection is
         // scrolled into view.
@@ -136,10 +137,10 @@ namespace Devart.SytaTor.SqlSearch
       chkSelectAll.Visible = cnt > 1;
       isSelectionConfirmed = false;
 
-      tlDatabasesView.GetTreeList().ExpandAll();
+      tlDatabasesView.Tree.ExpandAll();
       if (firstCheck != null)
-        tlDatabasesView.GetTreeList().SetFocusedNode(firstCheck);
-      tlDatabasesView.GetTreeList().EndUpdate();
+        tlDatabasesView.Tree.SetFocusedNode(firstCheck);
+      tlDatabasesView.Tree.EndUpdate();
     }
 
     #endregion
@@ -149,7 +150,7 @@ namespace Devart.SytaTor.SqlSearch
     private void OnAfterCheckNode(object sender, NodeEventArgs e)
     {
       // Keeps the tri-state select-all box in step with the tree after any node check.
-      chkSelectAll.CheckState = tlDatabasesView.GetTreeList().GetCheckState();
+      chkSelectAll.CheckState = tlDatabasesView.Tree.GetCheckState();
     }
 
     /// <summary>
@@ -159,9 +160,9 @@ namespace Devart.SytaTor.SqlSearch
     private void OnSelectAllCheckedChanged(object sender, EventArgs e)
     {
       if (chkSelectAll.CheckState == CheckState.Checked)
-        tlDatabasesView.GetTreeList().CheckAll();
+        tlDatabasesView.Tree.CheckAll();
       else if (chkSelectAll.CheckState == CheckState.Unchecked)
-        tlDatabasesView.GetTreeList().UncheckAll();
+        tlDatabasesView.Tree.UncheckAll();
     }
 
     private void OnCancelClick(object sender, EventArgs e)
@@ -176,7 +177,7 @@ namespace Devart.SytaTor.SqlSearch
     /// </summary>
     private void OnOkClick(object sender, EventArgs e)
     {
-      if (tlDatabasesView.GetTreeList().GetAllCheckedNodes().Count > 0)
+      if (tlDatabasesView.Tree.GetAllCheckedNodes().Count > 0)
       {
         if (selectedDatabasesForNext != null)
         {

@@ -13,6 +13,7 @@ using Devart.SytaTor.SqlSearch.ViewModel;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.View;
 using SearchOperations;
+using kr;
 
 namespace Devart.SytaTor.SqlSearch
 {
@@ -21,7 +22,7 @@ namespace Devart.SytaTor.SqlSearch
     /// name, source-text and table-data searches, and relays results, errors and busy state to the
     /// view models built in the constructor.
     /// </summary>
-    internal class SearchManager : IDisposable, ISearchManager
+    internal class SearchManager : IDisposable
     {
         private SqlSearchSettings _searchStatement;
         private SqlSearchToolWindow _toolWindow;
@@ -78,7 +79,7 @@ namespace Devart.SytaTor.SqlSearch
 
         public DatabaseListOwner Databases { get; private set; }
 
-        public TablesViewModel Tables { get; private set; }
+        public ObjectsFilter Tables { get; private set; }
 
         public SearchViewModel SearchPanel { get; private set; }
 
@@ -169,7 +170,7 @@ namespace Devart.SytaTor.SqlSearch
             {
                 Error = string.Empty;
                 SearchPanel.SearchAllowed = false;
-                Databases.CreateDatabaseItems(new List<string>(), string.Empty);
+                Databases.SetAndValidate(new List<string>(), string.Empty);
                 return true;
             }
 
@@ -385,7 +386,7 @@ namespace Devart.SytaTor.SqlSearch
             };
             // The provider searches all owners only when "select all" is checked and more than one
             // database is selected; one database is passed as a normal owner.
-            findOptions.CheckAllOwners = Databases.SelectAll == CheckState.Checked && Databases.SelectedDatabases.Count > 1;
+            findOptions.CheckAllOwners = Databases.SelectAll == CheckState.Checked && Databases.SelectedValues().Count() > 1;
             _dbObjectController.FindOptions = findOptions;
             _dbObjectController.OwnerObjects = _searchStatement.Databases.ToArray();
             _dbObjectController.FindWhat = _searchStatement.SearchString;
@@ -430,38 +431,38 @@ namespace Devart.SytaTor.SqlSearch
         {
             ObjectTypes = new SearchTypeFilterViewModel(_searchStatement, _toolWindow.ObjectsTypeView);
             Databases = new DatabaseListOwner(_searchStatement, _toolWindow.DatabasesView, this);
-            Tables = new TablesViewModel(_searchStatement, _toolWindow.TablesView);
+            Tables = new ObjectsFilter(_searchStatement, _toolWindow.TablesView);
             SearchPanel = new SearchViewModel(_searchStatement, _toolWindow.SearchPanelView);
             SearchResultDetails = new SearchResultDetailsViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultDetailsView);
             SearchResult = new SearchResultViewModel(_iocContainer, _searchStatement, _toolWindow.SearchResultView);
 
             SearchResult.PropertyChanged += OnSearchResultPropertyChanged;
             SearchPanel.PropertyChanged += OnSearchPanelPropertyChanged;
-            SearchPanel.SearchRequested += OnSearchRequested;
-            SearchPanel.CancelRequested += OnCancelRequested;
-            Databases.SelectionChanged += OnDatabasesChanged;
+            SearchPanel.AddSearchExecutedHandler(OnSearchRequested);
+            SearchPanel.AddProcessingBlockedHandler(OnCancelRequested);
+            Databases.ValueListChanged += OnDatabasesChanged;
         }
 
         private async Task SearchInDataAsync()
         {
             // Nothing happens while a BeginProcess/EndProcess batch is still open; the final
             // EndProcess triggers the search again.
-            if (!Tables.CanSearch() || IsInProcess)
+            if (!Tables.Enabled || IsInProcess)
                 return;
 
             // Outside data mode this only marks the tables view as needing a search, so switching
             // to data mode runs it later.
             if (SearchPanel.ObjectSearchMode != ObjectSearchMode.Data)
             {
-                Tables.InvokeSearch(true);
+                Tables.Enabled = true;
                 return;
             }
 
-            Tables.Clear();
+            Tables.Reset();
             _toolWindow.BeginWait();
             try
             {
-                await _searchInDataAsyncOperation.StartAsync(Databases.CheckedDatabases.ToArray(), _dbObjectController);
+                await _searchInDataAsyncOperation.StartAsync(Databases.SelectedValues().ToArray(), _dbObjectController);
             }
             finally
             {
@@ -474,8 +475,8 @@ namespace Devart.SytaTor.SqlSearch
 
         private async void OnDatabasesChanged(object sender, EventArgs e)
         {
-            Tables.InvokeSearch(true);
-            SearchPanel.SearchAllowed = Databases.CheckedDatabases.Count() > 0;
+            Tables.Enabled = true;
+            SearchPanel.SearchAllowed = Databases.SelectedValues().Count() > 0;
             await SearchInDataAsync();
         }
 
@@ -508,7 +509,7 @@ namespace Devart.SytaTor.SqlSearch
             // Preselects the stored server name when it is among the available databases;
             // otherwise the connection's own database.
             string connectedDatabase = string.IsNullOrEmpty(ServerName) || !availableDatabases.Contains(ServerName) ? _dbObjectController.ConnectionSupport.Database : ServerName;
-            Databases.CreateDatabaseItems(availableDatabases, connectedDatabase);
+            Databases.SetAndValidate(availableDatabases, connectedDatabase);
         }
 
         private void FillObjectTypes()
@@ -523,7 +524,7 @@ namespace Devart.SytaTor.SqlSearch
                 categorizedTypes[group].Add(type);
             }
 
-            ObjectTypes.CreateObjectTypeItems(categorizedTypes, _dbObjectController);
+            ObjectTypes.LoadTypeGroups(categorizedTypes, _dbObjectController);
         }
 
         private bool ValidateSearchStatement(string search, ObjectSearchMode searchMode, bool useWildCards, bool matchWholeWord)
@@ -606,16 +607,16 @@ namespace Devart.SytaTor.SqlSearch
 
         #region EventHandlers
 
-        private void OnDataFound(string table, IEnumerable<string> columns, IEnumerable<string> values)
+        private void OnDataFound(string database, IEnumerable<string> tables, IEnumerable<string> views)
         {
-            Tables.AddResult(table, columns, values);
+            Tables.AddDatabase(database, tables, views);
         }
 
         private void OnSearchInDataDone(object sender, AsyncOperationEventArgs e)
         {
             // A cancelled or superseded data search does not mark the tables view as finished.
             if (!_cancelSearch)
-                Tables.InvokeSearch(false);
+                Tables.Enabled = false;
         }
 
         private void OnConnectionStateChanged(object sender, EventArgs e)

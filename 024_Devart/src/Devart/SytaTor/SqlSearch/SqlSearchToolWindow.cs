@@ -5,13 +5,10 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Devart.SytaTor.Common;
-using Devart.SytaTor.Common.View;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.SqlSearch;
-using Devart.SytaTor.SqlSearch.Core;
-using Devart.SytaTor.SqlSearch.Properties;
 using Devart.SytaTor.SqlSearch.View;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
@@ -23,7 +20,6 @@ using Devart.Windows.Forms.Drawing;
 using Devart.Windows.Forms.Utils;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.XtraEditors;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -35,7 +31,7 @@ namespace Devart.SytaTor.SqlSearch
 	/// through the search controller. Controls in the option bar are enabled or disabled as a
 	/// group, depending on the connection state and on whether a search is running.
 	/// </summary>
-	public abstract class SqlSearchToolWindow : ToolWindowControl
+	public abstract class SqlSearchToolWindow : Devart.Shell.ToolWindowControl
 	{
 		private readonly IContainer components;
 
@@ -171,7 +167,7 @@ namespace Devart.SytaTor.SqlSearch
 				Name = "edCheckObjectsTypeControl",
 				ToolTip = SqlSearchSR.ChooseObjectTypesForSearchTooltip
 			};
-			_cbObjectsType.CheckPopupAllowed += _cbObjectsType_CheckPopupAllowed;
+			_cbObjectsType.QueryAllowPopup += _cbObjectsType_CheckPopupAllowed;
 			_cbDatabase = new CheckDatabasesControlEdit
 			{
 				Name = "edCheckDatabasesControl",
@@ -358,7 +354,7 @@ namespace Devart.SytaTor.SqlSearch
 			base.Padding = System.Windows.Forms.Padding.Empty;
 			// The search panel's Enabled state follows SearchAllowed on the active object in one
 			// direction only. The binding never writes back to the source.
-			_searchPanelView.DataBindings.Add(new System.Windows.Forms.Binding("Enabled", _searchPanelView.GetActiveObject(), "SearchAllowed", formattingEnabled: false, DataSourceUpdateMode.Never));
+			_searchPanelView.DataBindings.Add(new System.Windows.Forms.Binding("Enabled", _searchPanelView.Model, "SearchAllowed", formattingEnabled: false, DataSourceUpdateMode.Never));
 			// These checked states are set after all handlers are attached, so each assignment
 			// writes back into the same settings value it came from. Match case was already set in
 			// its initializer.
@@ -411,7 +407,7 @@ namespace Devart.SytaTor.SqlSearch
 				// accepted the requested one.
 				if (!string.IsNullOrEmpty(database) && !sameDatabase && sameConnection && string.Equals(searchController.GetSettingsDatabase(), database))
 				{
-					searchController.GetDataModel()?.SetDatabases(new List<string> { database });
+					searchController.GetDataModel()?.SetValues(new List<string> { database });
 					GetDatabasesType();
 				}
 			}
@@ -428,8 +424,8 @@ namespace Devart.SytaTor.SqlSearch
 		public void UpdateObjectsTypeContainer()
 		{
 			_cbObjectsType.ToolTip = ((searchController.Settings.ObjectSearchMode == ObjectSearchMode.Simple) ? SqlSearchSR.ChooseObjectsForSearchTooltip : SqlSearchSR.ChooseObjectTypesForSearchTooltip);
-			_cbObjectsType.SetItemsForMode(searchController.Settings.ObjectSearchMode);
-			_cbObjectsType.EditValue = _cbObjectsType.GetSelectedItems();
+			_cbObjectsType.ChangeTypeView(searchController.Settings.ObjectSearchMode);
+			_cbObjectsType.EditValue = _cbObjectsType.CurrentDisplayText;
 			UpdateBtExportToCsv();
 		}
 
@@ -439,7 +435,8 @@ namespace Devart.SytaTor.SqlSearch
 		/// </summary>
 		public void UpdateViews()
 		{
-			SearchPanelView.SetData();
+			SearchPanelView.UpdateDataSource();
+			SearchPanelView.UpdateButtonsState();
 			_btGroupFilter.Pushed = searchController.GetResultGroupFilter().UseGroup;
 			_btOptions.Enabled = (_btGroupFilter.Enabled = (_cbConnection.Enabled = !searchController.Settings.SearchProcessing));
 			_cbDatabase.Enabled = (_cbObjectsType.Enabled = _btOptions.Enabled);
@@ -472,7 +469,7 @@ namespace Devart.SytaTor.SqlSearch
 				searchController.Dispose();
 				if (_cbObjectsType != null)
 				{
-					_cbObjectsType.CheckPopupAllowed -= _cbObjectsType_CheckPopupAllowed;
+					_cbObjectsType.QueryAllowPopup -= _cbObjectsType_CheckPopupAllowed;
 					_cbObjectsType.Dispose();
 				}
 				if (_cbDatabase != null)
@@ -534,7 +531,7 @@ namespace Devart.SytaTor.SqlSearch
 			_btExportToCsv.Enabled = !flag && searchController.GetResultGroupFilter().CanExportToCsv;
 			ObjectsTypeView.OnReady();
 			TablesView.OnReady();
-			SearchPanelView.OnReady();
+			SearchPanelView.UpdateDataSource();
 			SearchResultDetailsView.OnReady();
 			SearchResultView.OnReady(false);
 		}
@@ -545,8 +542,8 @@ namespace Devart.SytaTor.SqlSearch
 		/// </summary>
 		private void GetDatabasesType()
 		{
-			_cbObjectsType.EditValue = _cbObjectsType.GetSelectedItems();
-			_cbDatabase.EditValue = searchController.GetDataModel().GetDatabaseNames();
+			_cbObjectsType.EditValue = _cbObjectsType.CurrentDisplayText;
+			_cbDatabase.EditValue = searchController.GetDataModel().Text;
 			_cbConnection.EditValue = _connectionSupport;
 			// When no connection is selected, the tooltip falls back to the generic hint instead
 			// of a connection name.
@@ -587,7 +584,7 @@ namespace Devart.SytaTor.SqlSearch
 			TablesView.UpdateControls();
 			TablesView.SetShowPopup(false);
 			TablesView.OnLeave();
-			_cbObjectsType.EditValue = _cbObjectsType.GetSelectedItems();
+			_cbObjectsType.EditValue = _cbObjectsType.CurrentDisplayText;
 		}
 
 		/// <summary>

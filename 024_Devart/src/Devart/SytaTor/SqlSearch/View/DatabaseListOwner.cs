@@ -16,23 +16,23 @@ namespace Devart.SytaTor.SqlSearch.View
 	/// </summary>
 	internal class DatabaseListOwner
     {
-		public DatabaseListOwner(SqlSearchSettings config, DatabaseListPresenter presenter, DatabaseServices ip)
+		public DatabaseListOwner(SqlSearchSettings config, DatabasesView presenter, SearchManager ip)
 		{
             this.services = ip;
 
             
             this.presenter = presenter;
-            presenter.Attach(this);
+            presenter.DatabasesHandler = this;
             this.config = config;
             this.selectedValues = new List<string>();
 		}
 
         private readonly IList<string> selectedValues;
 
-        private DatabaseListPresenter presenter;
+        private DatabasesView presenter;
         private bool updateEnabled = false;
         private SqlSearchSettings config;
-        private DatabaseServices services;
+        private SearchManager services;
 
         [Bindable(true)]
         public bool UpdateEnabled

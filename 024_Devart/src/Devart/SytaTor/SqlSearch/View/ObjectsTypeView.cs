@@ -5,18 +5,19 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList;
 using System;
+using SearchOperations;
 
 namespace Devart.SytaTor.SqlSearch.View
 {
     /// <summary>
     /// A drop-down page that shows object types as a two-level tree of check boxes. Ticks are
-    /// written back to the ObjectTypeItem objects only on OK.
+    /// written back to the TreeItem objects only on OK.
     /// </summary>
     internal class ObjectsTypeView : TypeViewBase
     {
         #region Fields
 
-        private ObjectTypesNode node;
+        private SearchTypeFilterViewModel node;
 
         #endregion
 
@@ -25,8 +26,8 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             InitializeComponent();
             this.localize();
-            this.tlObjectTypeView.GetTreeList().SelectImageList = ServiceManager.Images.ImageList;
-            this.tlObjectTypeView.GetTreeList().AfterCheckNode += node_AfterCheck;
+            this.tlObjectTypeView.Tree.SelectImageList = ServiceManager.Images.ImageList;
+            this.tlObjectTypeView.Tree.AfterCheckNode += node_AfterCheck;
 
             // OK is enabled only while "select all" is fully checked; unchecked or indeterminate
             // turns it off, and the grid's own check state keeps that box in step.
@@ -36,14 +37,14 @@ namespace Devart.SytaTor.SqlSearch.View
         #endregion
         #region Properties
 
-        public ObjectTypesNode Node
+        public SearchTypeFilterViewModel Node
         {
             get { return node; }
             set { node = value; }
         }
         public override string DisplayText
         {
-            get { return this.Node.GetDisplayText(); }
+            get { return this.Node.GetSelectedTypesText(); }
         }
         #endregion
 
@@ -51,23 +52,23 @@ namespace Devart.SytaTor.SqlSearch.View
 
         public override void OnReady()
         {
-            tlObjectTypeView.GetTreeList().BeginUpdate();
-            this.tlObjectTypeView.GetTreeList().ClearNodes();
+            tlObjectTypeView.Tree.BeginUpdate();
+            this.tlObjectTypeView.Tree.ClearNodes();
             chkSelectAll.CheckState = this.Node.SelectAllTypes;
 
             // Only two levels are built: top items and their direct children. OnLeave and
             // UpdateControls walk exactly the same two levels.
-            foreach (ObjectTypeItem insertedNode in this.Node.GetItems())
+            foreach (TreeItem insertedNode in this.Node.GetTypeNodes())
             {
-                TreeListNode n = this.tlObjectTypeView.GetTreeList().AppendNode(new object[] { insertedNode.GetCaption() }, null, insertedNode.GetCheckState());
-                n.ImageIndex = n.SelectImageIndex = insertedNode.GetImageIndex();
-                // Tag holds the ObjectTypeItem so the check state can be written back in OnLeave
+                TreeListNode n = this.tlObjectTypeView.Tree.AppendNode(new object[] { insertedNode.Text }, null, insertedNode.State);
+                n.ImageIndex = n.SelectImageIndex = insertedNode.ImageIndex;
+                // Tag holds the TreeItem so the check state can be written back in OnLeave
                 // and read in UpdateControls.
                 n.Tag = insertedNode;
-                foreach (ObjectTypeItem childItem in insertedNode.GetChildren())
+                foreach (TreeItem childItem in insertedNode.SubNodes)
                 {
-                    TreeListNode nn = this.tlObjectTypeView.GetTreeList().AppendNode(new object[] { childItem.GetCaption() }, n, childItem.GetCheckState());
-                    nn.ImageIndex = nn.SelectImageIndex = childItem.GetImageIndex();
+                    TreeListNode nn = this.tlObjectTypeView.Tree.AppendNode(new object[] { childItem.Text }, n, childItem.State);
+                    nn.ImageIndex = nn.SelectImageIndex = childItem.ImageIndex;
                     nn.Tag = childItem;
                 }
             }
@@ -75,9 +76,9 @@ namespace Devart.SytaTor.SqlSearch.View
             // A fresh load discards any earlier OK, so leaving without OK writes nothing back.
             canApply = false;
 
-            this.tlObjectTypeView.GetTreeList().ExpandAll();
+            this.tlObjectTypeView.Tree.ExpandAll();
 
-            tlObjectTypeView.GetTreeList().EndUpdate();
+            tlObjectTypeView.Tree.EndUpdate();
         }
 
         public override void OnLeave()
@@ -86,28 +87,28 @@ namespace Devart.SytaTor.SqlSearch.View
             // stored state.
             if (!canApply)
             {
-                tlObjectTypeView.RefreshState();
+                tlObjectTypeView.ClearFilter();
                 return;
             }
 
-            foreach (TreeListNode item in tlObjectTypeView.GetTreeList().Nodes)
+            foreach (TreeListNode item in tlObjectTypeView.Tree.Nodes)
             {
-                ((ObjectTypeItem)item.Tag).SetCheckState(item.CheckState);
+                ((TreeItem)item.Tag).State = item.CheckState;
                 foreach (TreeListNode subItem in item.Nodes)
-                    ((ObjectTypeItem)subItem.Tag).SetCheckState(subItem.CheckState);
+                    ((TreeItem)subItem.Tag).State = subItem.CheckState;
             }
             // Cleared before ApplyChanges, so a later leave without OK cannot apply the same ticks
             // again.
             this.canApply = false;
 
-            this.Node.ApplyChanges();
+            this.Node.UpdateSelectAllState();
         }
 
         public override void UpdateControls()
         {
-            tlObjectTypeView.RefreshState();
+            tlObjectTypeView.ClearFilter();
 
-            this.tlObjectTypeView.GetTreeList().BeginUpdate();
+            this.tlObjectTypeView.Tree.BeginUpdate();
 
             try
             {
@@ -115,21 +116,21 @@ namespace Devart.SytaTor.SqlSearch.View
 
                 // Children are set before their parent, so the parent's own stored state is the
                 // last one written to it.
-                foreach (TreeListNode item in this.tlObjectTypeView.GetTreeList().Nodes)
+                foreach (TreeListNode item in this.tlObjectTypeView.Tree.Nodes)
                 {
                     foreach (TreeListNode subItem in item.Nodes)
                     {
-                        subItem.CheckState = ((ObjectTypeItem)subItem.Tag).GetCheckState();
+                        subItem.CheckState = ((TreeItem)subItem.Tag).State;
                         subItem.Visible = true;
                     }
 
-                    item.CheckState = ((ObjectTypeItem)item.Tag).GetCheckState();
+                    item.CheckState = ((TreeItem)item.Tag).State;
                     item.Visible = true;
                 }
             }
             finally
             {
-                this.tlObjectTypeView.GetTreeList().EndUpdate();
+                this.tlObjectTypeView.Tree.EndUpdate();
             }
         }
 
@@ -142,7 +143,7 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             // Keeps the "select all" box in step with the tree, which may be indeterminate when
             // only some nodes are checked.
-            chkSelectAll.CheckState = this.tlObjectTypeView.GetTreeList().GetCheckState();
+            chkSelectAll.CheckState = this.tlObjectTypeView.Tree.GetRootCheckState();
         }
 
 
@@ -151,10 +152,10 @@ namespace Devart.SytaTor.SqlSearch.View
             switch (chkSelectAll.CheckState)
             {
                 case CheckState.Checked:
-                    tlObjectTypeView.GetTreeList().CheckAll();
+                    tlObjectTypeView.Tree.CheckAll();
                     break;
                 case CheckState.Unchecked:
-                    tlObjectTypeView.GetTreeList().UncheckAll();
+                    tlObjectTypeView.Tree.UncheckAll();
                     break;
                 // Indeterminate is set only from the tree, so it must not change any node.
                 case CheckState.Indeterminate:
@@ -167,7 +168,7 @@ namespace Devart.SytaTor.SqlSearch.View
             // OK does nothing while no node is checked, and it also needs a CloseRequested
             // subscriber. canApply is set before the event so that OnLeave, run while the popup
             // closes, stores the ticks.
-            if (tlObjectTypeView.GetTreeList().GetAllCheckedNodes().Count > 0)
+            if (tlObjectTypeView.Tree.GetAllCheckedNodes().Count > 0)
             {
                 if (CloseRequested != null)
                 {
@@ -212,7 +213,7 @@ namespace Devart.SytaTor.SqlSearch.View
 
 
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
-        private ObjectTypesTreeList tlObjectTypeView;
+        private kr.FilteredTree tlObjectTypeView;
         private Devart.Windows.Forms.XtraEditors.DCheckEdit chkSelectAll;
         private DevExpress.XtraEditors.SimpleButton btOk;
         private DevExpress.XtraEditors.SimpleButton btCancel;
@@ -222,7 +223,7 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.chkSelectAll = new Devart.Windows.Forms.XtraEditors.DCheckEdit();
-            this.tlObjectTypeView = new ObjectTypesTreeList();
+            this.tlObjectTypeView = new kr.FilteredTree();
             this.btOk = new DevExpress.XtraEditors.SimpleButton();
             this.btCancel = new DevExpress.XtraEditors.SimpleButton();
             this.tableLayoutPanel.SuspendLayout();

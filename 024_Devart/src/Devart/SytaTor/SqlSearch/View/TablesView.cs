@@ -18,8 +18,8 @@ namespace Devart.SytaTor.SqlSearch.View
 
             this.LocalizeComponent();
 
-            this.tlObjectTypeView.GetTreeList().SelectImageList = ServiceManager.Images.ImageList;
-            this.tlObjectTypeView.GetTreeList().AfterCheckNode += treeList_AfterCheckNode;
+            this.tlObjectTypeView.Tree.SelectImageList = ServiceManager.Images.ImageList;
+            this.tlObjectTypeView.Tree.AfterCheckNode += treeList_AfterCheckNode;
         }
 
         private ObjectsFilter filter;
@@ -44,20 +44,20 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             get
             {
-                return Filter.GetObjectCount() > 0;
+                return Filter.DatabaseCount > 0;
             }
         }
 
         /// <summary>
-        /// Rebuilds each node's check state from the stored DbObjectItem states. A database node is
+        /// Rebuilds each node's check state from the stored CheckedObject states. A database node is
         /// Checked only when both groups are fully checked, and Unchecked only when both are fully
         /// unchecked.
         /// </summary>
         public override void UpdateControls()
         {
-            this.tlObjectTypeView.GetTreeList().BeginUpdate();
+            this.tlObjectTypeView.Tree.BeginUpdate();
 
-            foreach (TreeListNode node in this.tlObjectTypeView.GetTreeList().Nodes)
+            foreach (TreeListNode node in this.tlObjectTypeView.Tree.Nodes)
             {
                 TreeListNode tablesNode = FindChildNode(node, GlossaryRes.Tables);
 
@@ -95,8 +95,8 @@ namespace Devart.SytaTor.SqlSearch.View
             }
 
             // EndUpdate must follow BeginUpdate, or the tree stays frozen and does not repaint.
-            this.tlObjectTypeView.GetTreeList().ExpandAll();
-            this.tlObjectTypeView.GetTreeList().EndUpdate();
+            this.tlObjectTypeView.Tree.ExpandAll();
+            this.tlObjectTypeView.Tree.EndUpdate();
         }
 
         // tables/views get changed
@@ -106,14 +106,14 @@ namespace Devart.SytaTor.SqlSearch.View
             // object lists changed, and AddDatabase is then expected to refill it.
             canApply = true;
             if (changed)
-                this.tlObjectTypeView.GetTreeList().ClearNodes();
+                this.tlObjectTypeView.Tree.ClearNodes();
         }
 
         public override string DisplayText
         {
             get
             {
-                return Filter.GetDisplayText();
+                return Filter.Text;
             }
         }
 
@@ -133,7 +133,7 @@ namespace Devart.SytaTor.SqlSearch.View
             bool selectAll = true;
 
             // parse check flags
-            foreach (TreeListNode rootNode in this.tlObjectTypeView.GetTreeList().Nodes)
+            foreach (TreeListNode rootNode in this.tlObjectTypeView.Tree.Nodes)
             {
                 selectAll &= rootNode.CheckState == CheckState.Checked;
 
@@ -149,10 +149,9 @@ namespace Devart.SytaTor.SqlSearch.View
             }
 
             Filter.SelectAll = selectAll;
-            // Table and view names are collected into sets without their database, so equal names
-            // from different databases merge into one entry.
-            Filter.SetCheckedObjects("Table", tChecked);
-            Filter.SetCheckedObjects("View", vChecked);
+            // Table and view names are collected into sets as "database.name".
+            Filter.SetSelectedObjects("Table", tChecked);
+            Filter.SetSelectedObjects("View", vChecked);
 
             canApply = false;
         }
@@ -163,9 +162,9 @@ namespace Devart.SytaTor.SqlSearch.View
         /// </summary>
         public void AddDatabase(string dbName, IEnumerable<string> tableNames, IEnumerable<string> viewNames)
         {
-            this.tlObjectTypeView.GetTreeList().BeginUpdate();
+            this.tlObjectTypeView.Tree.BeginUpdate();
 
-            TreeListNode dbNode = this.tlObjectTypeView.GetTreeList().AppendNode(new[] { dbName }, null, true);
+            TreeListNode dbNode = this.tlObjectTypeView.Tree.AppendNode(new[] { dbName }, null, true);
 
             TreeListNode tablesNode = null;
             TreeListNode viewsNode = null;
@@ -177,32 +176,32 @@ namespace Devart.SytaTor.SqlSearch.View
             {
                 if (tablesNode == null)
                 {
-                    tablesNode = this.tlObjectTypeView.GetTreeList().AppendNode(new[] { GlossaryRes.Tables }, dbNode.Id, true);
+                    tablesNode = this.tlObjectTypeView.Tree.AppendNode(new[] { GlossaryRes.Tables }, dbNode.Id, true);
                     tablesNode.SelectImageIndex = tablesNode.ImageIndex = imgRepo.GetImageIndex(828, SkinColors.Database);
                 }
 
-                this.AddObjectNode(tablesNode, Filter.GetTableImageIndex(), dbName, tableName);
+                this.AddObjectNode(tablesNode, Filter.PrimaryImageIndex, dbName, tableName);
             }
 
             foreach (string viewName in viewNames)
             {
                 if (viewsNode == null)
                 {
-                    viewsNode = this.tlObjectTypeView.GetTreeList().AppendNode(new[] { GlossaryRes.Views }, dbNode.Id, true);
+                    viewsNode = this.tlObjectTypeView.Tree.AppendNode(new[] { GlossaryRes.Views }, dbNode.Id, true);
                     viewsNode.SelectImageIndex = viewsNode.ImageIndex = imgRepo.GetImageIndex(828, SkinColors.Database);
                 }
 
-                AddObjectNode(viewsNode, Filter.GetViewImageIndex() , dbName, viewName);
+                AddObjectNode(viewsNode, Filter.SecondaryImageIndex , dbName, viewName);
             }
 
-            this.tlObjectTypeView.GetTreeList().EndUpdate();
+            this.tlObjectTypeView.Tree.EndUpdate();
 
             // Made visible after EndUpdate, so the node is shown once the batch is complete.
             dbNode.Visible = true;
         }
 
         /// <summary>
-        /// Every child must carry a DbObjectItem tag, or the cast yields null and GetCheckState
+        /// Every child must carry a CheckedObject tag, or the cast yields null and GetCheckState
         /// throws. A group with no children counts as Checked, because 0 equals Count.
         /// </summary>
         private void UpdateGroupNode(TreeListNode tlTablesNode)
@@ -210,8 +209,8 @@ namespace Devart.SytaTor.SqlSearch.View
             int full = 0;
             foreach (TreeListNode colNode in tlTablesNode.Nodes)
             {
-                DbObjectItem oc = colNode.Tag as DbObjectItem;
-                colNode.CheckState = oc.GetCheckState();
+                CheckedObject oc = colNode.Tag as CheckedObject;
+                colNode.CheckState = oc.CheckState;
                 colNode.Visible = true;
 
                 if (colNode.CheckState == CheckState.Checked)
@@ -224,23 +223,23 @@ namespace Devart.SytaTor.SqlSearch.View
         }
 
         /// <summary>
-        /// Writes each child's tree state back to its DbObjectItem. Indeterminate counts as
+        /// Writes each child's tree state back to its CheckedObject. Indeterminate counts as
         /// unchecked, and only checked names are added to the set.
         /// </summary>
         private void CollectChecked(TreeListNode tablesNode, HashSet<string> oids)
         {
             foreach (TreeListNode node in tablesNode.Nodes)
             {
-                DbObjectItem t = (DbObjectItem)node.Tag;
+                CheckedObject t = (CheckedObject)node.Tag;
 
                 if (node.CheckState == CheckState.Checked)
                 {
-                    t.SetCheckState(CheckState.Checked);
-                    oids.Add(t.GetName());
+                    t.CheckState = CheckState.Checked;
+                    oids.Add(t.FullName);
                 }
                 else
                 {
-                    t.SetCheckState(CheckState.Unchecked);
+                    t.CheckState = CheckState.Unchecked;
                 }
 
             }
@@ -261,11 +260,11 @@ namespace Devart.SytaTor.SqlSearch.View
 
         private void AddObjectNode(TreeListNode parentNode, int kind, string dbName, string objName)
         {
-            TreeListNode tablesTableNode = this.tlObjectTypeView.GetTreeList().AppendNode(new[] { objName }, parentNode, true);
+            TreeListNode tablesTableNode = this.tlObjectTypeView.Tree.AppendNode(new[] { objName }, parentNode, true);
 
             tablesTableNode.ImageIndex = tablesTableNode.SelectImageIndex = kind;
 
-            DbObjectItem t = new DbObjectItem(dbName, objName);
+            CheckedObject t = new CheckedObject(dbName, objName);
             tablesTableNode.Tag = t;
         }
 
@@ -276,7 +275,7 @@ namespace Devart.SytaTor.SqlSearch.View
         /// </summary>
         private void btOk_Click(object sender, EventArgs e)
         {
-            if (this.tlObjectTypeView.GetTreeList().GetAllCheckedNodes().Count <= 0)
+            if (this.tlObjectTypeView.Tree.GetAllCheckedNodes().Count <= 0)
                 return;
 
             if (this.DialogResult == null)
@@ -301,7 +300,7 @@ namespace Devart.SytaTor.SqlSearch.View
         /// </summary>
         private void treeList_AfterCheckNode(object sender, NodeEventArgs e)
         {
-            this.btOk.Enabled = this.tlObjectTypeView.GetTreeList().GetAllCheckedNodes().Count > 0;
+            this.btOk.Enabled = this.tlObjectTypeView.Tree.GetAllCheckedNodes().Count > 0;
         }
 
         public event EventHandler<Devart.Shell.EventArgs<bool>> DialogResult;
