@@ -42,11 +42,13 @@ namespace DevExpress.XtraEditors
 			get { return value; }
 			set
 			{
-				this.value = value;
 				settingText = true;
 				try
 				{
 					base.EditValue = value;
+					if (!Equals(base.EditValue, value))
+						return;
+					this.value = value;
 					TextBox.Text = Properties.GetDisplayText(value);
 				}
 				finally

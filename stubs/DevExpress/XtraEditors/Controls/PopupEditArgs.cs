@@ -5,15 +5,6 @@ using System.ComponentModel;
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum PopupCloseMode
-	{
-		Normal,
-		Cancel,
-		Immediate,
-		ButtonClick,
-		CloseUpKey
-	}
-
 	public enum TextEditStyles
 	{
 		Standard,
@@ -116,4 +107,16 @@ namespace DevExpress.XtraEditors.Controls
 	}
 
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+}
+
+namespace DevExpress.XtraEditors
+{
+	public enum PopupCloseMode
+	{
+		Normal,
+		Cancel,
+		Immediate,
+		ButtonClick,
+		CloseUpKey
+	}
 }

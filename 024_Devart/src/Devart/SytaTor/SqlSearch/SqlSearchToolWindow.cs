@@ -10,6 +10,7 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.SqlSearch;
 using Devart.SytaTor.SqlSearch.View;
+using kr;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
@@ -152,7 +153,7 @@ namespace Devart.SytaTor.SqlSearch
 			}
 		}
 
-		public SqlSearchToolWindow(Guid provider)
+		public SqlSearchToolWindow(string provider)
 		{
 			string databasesTitle = SqlSearchSR.Databases;
 			IIocContainer container = ServiceManager.GetContainer(provider);

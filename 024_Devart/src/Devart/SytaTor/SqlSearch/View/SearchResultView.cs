@@ -2,6 +2,7 @@ using Devart.SytaTor.SqlSearch.Interfaces;
 using Devart.SytaTor.SqlSearch.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

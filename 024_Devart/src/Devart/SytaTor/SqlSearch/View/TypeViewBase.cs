@@ -1,5 +1,3 @@
-using Devart.SytaTor.SqlSearch.Core;
-using Devart.SytaTor.SqlSearch.ResultsGrids;
 using Devart.Shell.Controls;
 
 namespace Devart.SytaTor.SqlSearch.View
