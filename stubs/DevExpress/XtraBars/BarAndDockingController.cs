@@ -57,5 +57,6 @@ namespace DevExpress.XtraBars
 	{
 		public bool AllowLinkLighting { get; set; } = true;
 		public int MostRecentItemsPercent { get; set; }
+		public bool ScaleIcons { get; set; } = true;
 	}
 }

@@ -121,6 +121,22 @@ namespace DevExpress.XtraBars
 			foreach (BarItemLink link in Links)
 				link.Update();
 		}
+
+		private BarItemVisibility visibility;
+
+		/// <summary>
+		/// Never hides the item's links.
+		/// </summary>
+		public BarItemVisibility Visibility
+		{
+			get { return visibility; }
+			set
+			{
+				visibility = value;
+				foreach (BarItemLink link in Links)
+					link.ToolStripItem.Visible = value != BarItemVisibility.Never;
+			}
+		}
 	}
 
 	public class BarItemImageOptions : ImageOptions

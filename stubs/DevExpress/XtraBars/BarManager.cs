@@ -67,6 +67,26 @@ namespace DevExpress.XtraBars
 		public virtual void EndInit()
 		{
 		}
+
+		/// <summary>The image list the items' ImageIndex values point into.</summary>
+		public object Images { get; set; }
+
+		public BarAndDockingController GetController()
+		{
+			return Controller;
+		}
+
+		/// <summary>
+		/// A right click on the control shows the menu there.
+		/// </summary>
+		public void SetPopupContextMenu(Control control, PopupMenu menu)
+		{
+			control.MouseUp += (sender, e) =>
+			{
+				if (e.Button == MouseButtons.Right)
+					menu.ShowPopup(control.PointToScreen(e.Location));
+			};
+		}
 	}
 
 	public class BarManagerItems : List<BarItem>
