@@ -158,5 +158,13 @@ namespace Devart.SytaTor
 		{
 			return (value & (value - 1)) == 0;
 		}
+
+		/// <summary>
+		/// The declaration kinds of the type, so an object type can key the declaration providers.
+		/// </summary>
+		public static implicit operator Devart.Shell.Common.BitSet(DbObjectType type)
+		{
+			return DeclarationRepository.DeclarationType.FromDbObjectType(type);
+		}
 	}
 }

@@ -188,6 +188,8 @@ namespace Devart.SytaTor.Common.MySql
 				case "Delimiter":
 					// What scripts switch to around routine, trigger and event bodies.
 					return "$$";
+				case "ServerNameAndVersion":
+					return (ServerType == MySqlServerType.MariaDB ? "MariaDB " : "MySQL ") + serverVersion;
 				default:
 					return null;
 			}
