@@ -349,5 +349,18 @@ namespace DevExpress.XtraGrid.Views.Base
 			}
 			GridControl?.BindRows();
 		}
+
+		/// <summary>Raised for handlers that draw over a cell; the DataGridView draws the cells itself.</summary>
+		public event RowCellCustomDrawEventHandler CustomDrawCell;
+
+		public event RowFilterEventHandler CustomRowFilter;
+
+		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+		/// <summary>The columns the filter editor offers conditions on.</summary>
+		protected virtual DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			return new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
+		}
 	}
 }

@@ -139,6 +139,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
 				column.Width = column.GetBestWidth();
 		}
+
+		/// <summary>Raised for handlers that draw over a group row; the DataGridView draws the rows itself.</summary>
+		public event DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+
+		protected override DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
+		}
 	}
 }
 
