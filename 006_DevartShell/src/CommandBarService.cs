@@ -54,5 +54,59 @@ namespace Devart.Shell
 			menu.Closed += (sender, e) => menu.Dispose();
 			menu.Show(screenPoint);
 		}
+
+		private sealed class PopupCommand : Core.Interfaces.Services.Command.ICommand
+		{
+			public string Name { get; set; }
+
+			public string Group { get; set; }
+
+			public bool Enabled { get; set; } = true;
+
+			public bool Checked { get; set; }
+
+			public bool Visible { get; set; } = true;
+		}
+
+		public void ShowPopup (System.Drawing.Point screenPoint, object instance, Common.IPopupProvider provider)
+		{
+			System.Windows.Forms.ContextMenuStrip menu = new System.Windows.Forms.ContextMenuStrip();
+			foreach (CommandInfo info in provider.GetPopupCommands(instance, null))
+			{
+				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(info.Name, info.Group) ?? new PopupCommand { Name = info.Name, Group = info.Group };
+				UpdateCommand(command, instance, provider);
+				if (!command.Visible)
+					continue;
+				System.Windows.Forms.ToolStripItem item = menu.Items.Add(info.Text ?? info.Name);
+				item.Enabled = command.Enabled;
+				item.Click += (sender, e) => InvokeCommand(command, instance, provider);
+			}
+			if (menu.Items.Count == 0)
+			{
+				menu.Dispose();
+				return;
+			}
+			menu.Closed += (sender, e) => menu.BeginInvoke(new System.Action(menu.Dispose));
+			menu.Show(screenPoint);
+		}
+
+		public Core.Interfaces.Services.Command.CommandStatus UpdateCommand (Core.Interfaces.Services.Command.ICommand command, object instance, Common.IPopupProvider provider)
+		{
+			Core.Interfaces.Services.Command.CommandStatus status = provider.UpdateCommand(command, instance);
+			if (status == Core.Interfaces.Services.Command.CommandStatus.NotSupported && ServiceManager.Commands != null)
+				status = ServiceManager.Commands.UpdateCommand(command, instance);
+			return status;
+		}
+
+		public Core.Interfaces.Services.Command.CommandStatus InvokeCommand (Core.Interfaces.Services.Command.ICommand command, object instance, Common.IPopupProvider provider)
+		{
+			UpdateCommand(command, instance, provider);
+			if (!command.Enabled)
+				return Core.Interfaces.Services.Command.CommandStatus.NotHandled;
+			Core.Interfaces.Services.Command.CommandStatus status = provider.InvokeCommand(command, instance);
+			if (status == Core.Interfaces.Services.Command.CommandStatus.NotSupported && ServiceManager.Commands != null)
+				status = ServiceManager.Commands.InvokeCommand(command, instance);
+			return status;
+		}
 	}
 }

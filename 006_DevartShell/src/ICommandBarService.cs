@@ -23,5 +23,21 @@ namespace Devart.Shell
 		/// Shows the popup bar at the screen point, over the owner control.
 		/// </summary>
 		void ShowPopup(string commandBar, System.Drawing.Point screenPoint, System.Windows.Forms.Control owner);
+
+		/// <summary>
+		/// Shows the provider's commands for the objects (instance) at the screen point.
+		/// </summary>
+		void ShowPopup(System.Drawing.Point screenPoint, object instance, Common.IPopupProvider provider);
+
+		/// <summary>
+		/// The provider's handler updates the command; a command it has none for goes to the command service.
+		/// </summary>
+		Core.Interfaces.Services.Command.CommandStatus UpdateCommand(Core.Interfaces.Services.Command.ICommand command, object instance, Common.IPopupProvider provider);
+
+		/// <summary>
+		/// Updates the command, then runs it through the provider's handler, or the command service's; a disabled command
+		/// does not run and is NotHandled.
+		/// </summary>
+		Core.Interfaces.Services.Command.CommandStatus InvokeCommand(Core.Interfaces.Services.Command.ICommand command, object instance, Common.IPopupProvider provider);
 	}
 }
