@@ -9,6 +9,14 @@ namespace Devart.Shell
 		ExpressLogo,
 		StandardLogo,
 		EnterpriseLogo,
-		PackageDirty
+		PackageDirty,
+		Default,
+		White,
+		Medium,
+		Database,
+		ContentBG,
+		GlyphForecolor,
+		MessagePanelForebG,
+		ResultsPanelHintForecolor
 	}
 }

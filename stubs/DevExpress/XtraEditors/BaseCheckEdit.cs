@@ -7,11 +7,20 @@ namespace DevExpress.XtraEditors
 {
 	public class BaseCheckEdit : BaseEdit
 	{
-		private readonly RepositoryItem properties = new RepositoryItem();
+		private readonly RepositoryItemCheckEdit properties = new RepositoryItemCheckEdit();
 
 		public BaseCheckEdit()
 		{
 			CheckBox.CheckedChanged += (sender, e) => base.EditValue = CheckBox.Checked;
+			properties.CheckBox = CheckBox;
+		}
+
+		public new RepositoryItemCheckEdit Properties => properties;
+
+		public CheckState CheckState
+		{
+			get { return CheckBox.CheckState; }
+			set { CheckBox.CheckState = value; }
 		}
 
 		public CheckBox CheckBox => (CheckBox)InnerControl;

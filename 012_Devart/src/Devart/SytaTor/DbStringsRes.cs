@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts about database connections.
 	/// </summary>
-	public static class DbStringsRes
+	public static partial class DbStringsRes
 	{
 		public static string ConnectionNotFound
 		{

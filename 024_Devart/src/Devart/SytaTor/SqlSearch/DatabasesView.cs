@@ -150,7 +150,7 @@ namespace Devart.SytaTor.SqlSearch
     private void OnAfterCheckNode(object sender, NodeEventArgs e)
     {
       // Keeps the tri-state select-all box in step with the tree after any node check.
-      chkSelectAll.CheckState = tlDatabasesView.Tree.GetCheckState();
+      chkSelectAll.CheckState = tlDatabasesView.Tree.GetRootCheckState();
     }
 
     /// <summary>

@@ -39,6 +39,7 @@ namespace Devart.SytaTor.SqlSearch
 		public void Configure(string databasesTitle)
 		{
 			DatabasesTitle = databasesTitle;
+			manager.DatabasesCaption = databasesTitle;
 		}
 
 		public Task<bool> SetConnection(IDataConnectionSupport connection)

@@ -90,6 +90,11 @@ namespace Devart.SytaTor.SqlSearch
 
         public string Error { get; private set; }
 
+        /// <summary>
+        /// What the provider calls the databases ("Databases", "Schemas"), set by the window's controller.
+        /// </summary>
+        public string DatabasesCaption { get; set; }
+
         public SqlSearchSettings Settings
         {
             get { return _searchStatement; }

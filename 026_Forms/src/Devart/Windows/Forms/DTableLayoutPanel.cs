@@ -20,5 +20,31 @@ namespace Devart.Windows.Forms
     {
       return new TableLayoutBuilder(this);
     }
+
+    /// <summary>
+    /// Makes count columns sized to their controls, but for the given (index, style) ones.
+    /// </summary>
+    public void InitColumnStyles(int count, params (int Index, ColumnStyle Style)[] styles)
+    {
+      ColumnCount = count;
+      ColumnStyles.Clear();
+      for (int i = 0; i < count; i++)
+        ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+      foreach ((int Index, ColumnStyle Style) style in styles)
+        ColumnStyles[style.Index] = style.Style;
+    }
+
+    /// <summary>
+    /// Makes count rows sized to their controls, but for the given (index, style) ones.
+    /// </summary>
+    public void InitRowStyles(int count, params (int Index, RowStyle Style)[] styles)
+    {
+      RowCount = count;
+      RowStyles.Clear();
+      for (int i = 0; i < count; i++)
+        RowStyles.Add(new RowStyle(SizeType.AutoSize));
+      foreach ((int Index, RowStyle Style) style in styles)
+        RowStyles[style.Index] = style.Style;
+    }
   }
 }

@@ -77,17 +77,17 @@ namespace Devart.SytaTor.SqlSearch.View
 
         public string AllString()
         {
-            return string.Format("{0} {1}", SqlSearchSR.AllCaption, this.services.GetDatabasesCaption());
+            return string.Format("{0} {1}", SqlSearchSR.AllCaption, this.services.DatabasesCaption);
         }
 
         public string SystemString()
         {
-            return string.Format("{0} {1}", SqlSearchSR.SystemCaptionPrefix, this.services.GetDatabasesCaption());
+            return string.Format("{0} {1}", SqlSearchSR.SystemCaptionPrefix, this.services.DatabasesCaption);
         }
 
         public string DisplayText()
         {
-            return this.services.GetDatabasesCaption();
+            return this.services.DatabasesCaption;
         }
 
         public bool IsSystemValue(string value)
@@ -117,7 +117,8 @@ namespace Devart.SytaTor.SqlSearch.View
         public void SetAndValidate(IEnumerable<string> values, string validValue)
         {
             this.AllValues().Clear();
-            this.AllValues().AddRange(values);
+            foreach (string value in values)
+                this.AllValues().Add(value);
             this.config.GetDatabases().Clear();
 
             if (AllValues().Contains(validValue))
