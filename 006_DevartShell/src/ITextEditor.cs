@@ -22,5 +22,25 @@ namespace Devart.Shell
 		ITextMarkerCollection Markers { get; }
 
 		Point CaretPosition { get; set; }
+
+		string SelectedText { get; }
+
+		/// <summary>
+		/// A client point of the text position (column, line).
+		/// </summary>
+		Point PosToClient(int column, int line);
+
+		/// <summary>
+		/// Sets one of the editor's options by name (GutterVisible, ShowLineNumbers, WordWrap...).
+		/// </summary>
+		void SetProperty(string name, object value);
+
+		Core.Interfaces.Services.Command.CommandStatus InvokeCommand(Core.Interfaces.Services.Command.ICommand command, object instance);
+
+		event EventHandler<TextMouseEventArgs> MouseAction;
+
+		event System.Windows.Forms.KeyEventHandler KeyUp;
+
+		event System.Windows.Forms.KeyEventHandler KeyDown;
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Popup;
 
 namespace kr

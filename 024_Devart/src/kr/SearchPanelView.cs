@@ -14,6 +14,7 @@ using Devart.Shell.Controls;
 using Devart.Shell.UI.Accessibility;
 using Devart.Windows.Forms;
 using SearchOperations;
+using Devart.SytaTor.SqlSearch;
 
 using Paddings = Devart.Windows.Forms.Paddings;
 using SystemPalette = Devart.Shell.SkinColors;

@@ -25,6 +25,14 @@ namespace DevExpress.XtraBars
 			Add(link);
 			return link;
 		}
+
+		/// <summary>
+		/// Links the item here, as AddLink.
+		/// </summary>
+		public BarItemLink Add(BarItem item)
+		{
+			return AddLink(item);
+		}
 	}
 
 	public class BarItemLink

@@ -53,6 +53,9 @@ namespace DevExpress.XtraBars
 
 		public bool ActAsDropDown { get; set; }
 
+		/// <summary>The shortcut text the item shows beside its caption.</summary>
+		public string ShortcutKeyDisplayString { get; set; }
+
 		/// <summary>The popup (a PopupMenu) a drop-down button opens.</summary>
 		public PopupMenu DropDownControl { get; set; }
 
@@ -107,6 +110,8 @@ namespace DevExpress.XtraBars
 		}
 
 		public event ItemClickEventHandler CheckedChanged;
+
+		public CheckBoxVisibility CheckBoxVisibility { get; set; }
 
 		public bool Checked
 		{
@@ -179,6 +184,10 @@ namespace DevExpress.XtraBars
 	public class BarStaticItem : BarItem
 	{
 		public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+
+		public bool AllowHtmlText { get; set; }
+
+		public BarItemLinkAlignment Alignment { get; set; }
 
 		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
 		{

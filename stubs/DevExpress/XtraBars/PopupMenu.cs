@@ -29,6 +29,8 @@ namespace DevExpress.XtraBars
 
 		public BarManager Manager { get; set; }
 
+		public string Name { get; set; }
+
 		public BarItemLinkReadOnlyCollection ItemLinks { get; }
 
 		public bool Opened => popupControl != null && popupControl.Visible;

@@ -42,5 +42,21 @@ namespace Devart.SytaTor
 				return text.Substring(0, text.Length - 1) + "ies";
 			return text + "s";
 		}
+
+		/// <summary>
+		/// The image of a folder of objects of a type (e.g. "TableFolder"): the blank placeholder, as for single objects.
+		/// </summary>
+		public static int GetImageByTypeCollection(string folderType)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The shortcut text of a command on a shortcut page; the shell registers no keyboard shortcuts, so it is empty.
+		/// </summary>
+		public static string GetShortcut(string shortcutPage, Devart.Shell.Core.Interfaces.Services.Command.ICommand command)
+		{
+			return string.Empty;
+		}
 	}
 }

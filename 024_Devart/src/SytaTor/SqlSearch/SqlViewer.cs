@@ -13,6 +13,7 @@ using Devart.SytaTor.SqlSearch.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.UI.XtraBars;
 using DevExpress.XtraBars;
 using Devart.Windows.Forms.XtraBars;
@@ -40,10 +41,10 @@ namespace SytaTor.SqlSearch
 			{
 				// The language-bound editor source is created only when the container actually
 				// changes, so repeated assignment of the same container does nothing.
-				if (this.container != value)
+				if (this.container != value && this.codeEditor != null)
 				{
-					ServiceManager.GetService<ILanguageService>().CreateEditorSource(this.codeEditor);
-					((Devart.Shell.LanguageService.IIdentifiedByMoniker)this.codeEditor.EditorSource).Moniker = "FF7474C8-BF82-43FD-8350-FD93500328B5";
+					ServiceManager.GetService<ILanguageService>().CreateEditorSource((ICodeEditor)this.codeEditor);
+					((Devart.Shell.LanguageService.IIdentifiedByMoniker)((ICodeEditor)this.codeEditor).EditorSource).Moniker = "FF7474C8-BF82-43FD-8350-FD93500328B5";
 				}
 				this.container = value;
 			}
@@ -52,6 +53,10 @@ namespace SytaTor.SqlSearch
 		public void OnReady(ISearchResultItem p_item)
 		{
 			this.currentItem = p_item;
+			if (this.codeEditor == null)
+			{
+				return;
+			}
 			if (p_item == null)
 			{
 				this.codeEditor.Text = string.Empty;
@@ -276,7 +281,7 @@ namespace SytaTor.SqlSearch
 		private void InitializeEditor()
 		{
 			// Safe to call more than once; an existing editor is kept. With no editor service,
-			// codeEditor stays null and later calls on it would fail.
+			// codeEditor stays null and the viewer shows nothing.
 			if (this.codeEditor != null)
 			{
 				return;
@@ -285,7 +290,7 @@ namespace SytaTor.SqlSearch
 			{
 				return;
 			}
-			this.codeEditor = (ICodeEditor)ServiceManager.TextEditors.CreateEditor(TextEditorType.Sql, null);
+			this.codeEditor = (ITextEditor)ServiceManager.TextEditors.CreateEditor(TextEditorType.SQL, null);
 			this.codeEditor.SetProperty("Inplaced", true);
 			this.codeEditor.SetProperty("GutterVisible", false);
 			this.codeEditor.SetProperty("AllowOutlining", true);
@@ -298,7 +303,7 @@ namespace SytaTor.SqlSearch
 			this.codeEditor.SetProperty("ShowLineNumbers", true);
 			this.codeEditor.SetProperty("AllowSplitHorz", false);
 			this.codeEditor.SetProperty("AllowSplitVert", false);
-			this.codeEditor.ReadOnly = true;
+			((ICodeEditor)this.codeEditor).ReadOnly = true;
 			this.codeEditor.MouseAction += this.OnEditorMouseAction;
 			this.codeEditor.KeyUp += this.OnEditorKeyUp;
 			this.codeEditor.KeyDown += this.OnEditorKeyDown;
@@ -438,7 +443,7 @@ namespace SytaTor.SqlSearch
 			this.ResumeLayout(false);
 		}
 
-		private ICodeEditor codeEditor;
+		private ITextEditor codeEditor;
 
 		private IIocContainer container;
 

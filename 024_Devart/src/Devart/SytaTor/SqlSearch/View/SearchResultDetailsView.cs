@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Shell.UI.XtraBars;
 using Devart.Windows.Forms.XtraBars;
@@ -63,7 +64,7 @@ namespace Devart.SytaTor.SqlSearch.View
 
         public void UpdateFilter(string filter, bool matchCase, bool wholeWords, bool useWildCards)
         {
-            this.dataViewer.SetQueryFilter(filter, matchCase, wholeWords, useWildCards);
+            this.dataViewer.AppendRegExpr(string.IsNullOrEmpty(filter) ? string.Empty : MiscUtils.GetRegexpPattern(filter, useWildCards, wholeWords), matchCase, false, true);
         }
 
         /// <summary>
@@ -105,7 +106,7 @@ namespace Devart.SytaTor.SqlSearch.View
             if (this.viewModel.ObjectSearchMode == ObjectSearchMode.Program ||
                 this.viewModel.ObjectSearchMode == ObjectSearchMode.Inclusive)
             {
-                this.sqlViewer.Initialize(this.viewModel.Container);
+                this.sqlViewer.IocContainer = this.viewModel.Container;
                 viewer = sqlViewer;
             }
             else if (this.viewModel.ObjectSearchMode == ObjectSearchMode.Data)
