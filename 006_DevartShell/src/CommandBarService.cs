@@ -66,6 +66,12 @@ namespace Devart.Shell
 			public bool Checked { get; set; }
 
 			public bool Visible { get; set; } = true;
+
+			public string Text { get; set; }
+
+			public string ToolTip { get; set; }
+
+			public int ImageId { get; set; }
 		}
 
 		public void ShowPopup (System.Drawing.Point screenPoint, object instance, Common.IPopupProvider provider)
@@ -73,11 +79,12 @@ namespace Devart.Shell
 			System.Windows.Forms.ContextMenuStrip menu = new System.Windows.Forms.ContextMenuStrip();
 			foreach (CommandInfo info in provider.GetPopupCommands(instance, null))
 			{
-				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(info.Name, info.Group) ?? new PopupCommand { Name = info.Name, Group = info.Group };
+				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(info.Name, info.Group) ?? new PopupCommand { Name = info.Name, Group = info.Group, Text = info.Text };
 				UpdateCommand(command, instance, provider);
 				if (!command.Visible)
 					continue;
-				System.Windows.Forms.ToolStripItem item = menu.Items.Add(info.Text ?? info.Name);
+				System.Windows.Forms.ToolStripItem item = menu.Items.Add(command.Text ?? info.Text ?? info.Name);
+				item.ToolTipText = command.ToolTip;
 				item.Enabled = command.Enabled;
 				item.Click += (sender, e) => InvokeCommand(command, instance, provider);
 			}

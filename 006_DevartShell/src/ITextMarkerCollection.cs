@@ -6,5 +6,7 @@ namespace Devart.Shell
 	public interface ITextMarkerCollection
 	{
 		ITextMarker Add(TextMarkerType type, TextSpan span);
+
+		void RemoveAll();
 	}
 }

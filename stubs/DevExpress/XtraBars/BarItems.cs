@@ -185,7 +185,7 @@ namespace DevExpress.XtraBars
 	{
 		public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
 
-		public bool AllowHtmlText { get; set; }
+		public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
 
 		public BarItemLinkAlignment Alignment { get; set; }
 

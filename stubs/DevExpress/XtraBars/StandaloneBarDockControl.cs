@@ -4,5 +4,6 @@ namespace DevExpress.XtraBars
 {
 	public class StandaloneBarDockControl : BarDockControl
 	{
+		public bool AutoSizeInLayoutControl { get; set; }
 	}
 }

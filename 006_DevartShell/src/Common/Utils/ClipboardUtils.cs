@@ -14,5 +14,13 @@ namespace Devart.Shell.Common.Utils
 		{
 			Clipboard.SetDataObject(new DataObject(DataFormats.UnicodeText, text), copy);
 		}
+
+		/// <summary>
+		/// Sets the text in the clipboard format given (DataFormats.Text...); it stays there after the program ends.
+		/// </summary>
+		public static void SetDataToClipboard (string text, string format)
+		{
+			Clipboard.SetDataObject(new DataObject(format, text), true);
+		}
 	}
 }

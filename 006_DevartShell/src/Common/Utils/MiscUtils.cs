@@ -108,5 +108,13 @@ namespace Devart.Shell.Common.Utils
 			if (!string.IsNullOrEmpty(link))
 				System.Diagnostics.Process.Start(link);
 		}
+
+		/// <summary>
+		/// Opens the link in a new window of the user's browser; source names the place it was opened from.
+		/// </summary>
+		public static void OpenLinkNewWindow (string link, string source)
+		{
+			OpenLinkNewWindow(link);
+		}
 	}
 }

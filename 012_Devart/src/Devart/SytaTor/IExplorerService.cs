@@ -15,5 +15,10 @@ namespace Devart.SytaTor
 		/// The explorer's tree and its selected nodes; null where no explorer is shown.
 		/// </summary>
 		IHierarchyWindow HierarchyWindow { get; }
+
+		/// <summary>
+		/// The connection of the explorer's selection; null for none.
+		/// </summary>
+		IDataConnection CurrentConnection { get; }
 	}
 }

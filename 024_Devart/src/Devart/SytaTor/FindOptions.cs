@@ -23,5 +23,10 @@ namespace Devart.SytaTor
 		/// When true, the owner list does not narrow the search.
 		/// </summary>
 		public bool CheckAllOwners { get; set; }
+
+		/// <summary>
+		/// Results are wanted as text (a command line's output) rather than for the search window.
+		/// </summary>
+		public bool OutputAsText { get; set; }
 	}
 }

@@ -42,6 +42,10 @@ namespace DevExpress.XtraEditors.Repository
 		public bool PopupSizeable { get; set; } = true;
 	}
 
+	public class RepositoryItemMemoPopupEdit : RepositoryItemPopupBaseEdit
+	{
+	}
+
 	public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBaseEdit
 	{
 		public PopupContainerControl PopupControl { get; set; }

@@ -468,7 +468,7 @@ namespace Devart.SytaTor.SqlSearch
             _toolWindow.BeginWait();
             try
             {
-                await _searchInDataAsyncOperation.StartAsync(Databases.SelectedValues().ToArray(), _dbObjectController);
+                await _searchInDataAsyncOperation.StartSearch(Databases.SelectedValues().ToArray(), _dbObjectController);
             }
             finally
             {
@@ -595,7 +595,7 @@ namespace Devart.SytaTor.SqlSearch
 
                 // A reply other than Yes (index 0), including closing the dialog, keeps the search
                 // running.
-                if (ServiceManager.Messages.ShowMessage(null, CommonServicesSR.FindObjectQuestionToStop, ServiceManager.Messages.DefaultCaption,
+                if (ServiceManager.Messages.ShowMessage(null, CommonServicesSR.FindObjectQuestionToStop, null,
                     new string[] { GlossaryRes.YesButton, GlossaryRes.NoButton }, 0, 1, MessageIcon.Question) != 0)
                 {
                     _allowSearch = false;

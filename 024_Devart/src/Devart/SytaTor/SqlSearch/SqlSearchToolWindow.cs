@@ -9,6 +9,7 @@ using Devart.SytaTor.Controls;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.SqlSearch;
+using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.View;
 using kr;
 using Devart.Shell;
@@ -160,7 +161,7 @@ namespace Devart.SytaTor.SqlSearch
 			if (container.IsRegistered<ISearchResultItemProvider>())
 			{
 				databasesTitle = container.Resolve<ISearchResultItemProvider>().GetPropertyDisplayName("SqlSearchColumnDatabases");
-				SearchResultItemProviders.Register(container.Resolve<ISearchResultItemProvider>());
+				SearchResultDisplayNameAttribute.SetProvider(container.Resolve<ISearchResultItemProvider>());
 			}
 			components = new Container();
 			_cbObjectsType = new WindowsFormsEditObjectSearchMode
@@ -583,7 +584,7 @@ namespace Devart.SytaTor.SqlSearch
 		public void UpdateTypeList()
 		{
 			TablesView.UpdateControls();
-			TablesView.SetShowPopup(false);
+			TablesView.NotifyObjectsChanged(false);
 			TablesView.OnLeave();
 			_cbObjectsType.EditValue = _cbObjectsType.CurrentDisplayText;
 		}

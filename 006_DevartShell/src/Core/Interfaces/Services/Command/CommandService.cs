@@ -20,6 +20,12 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			public bool Checked { get; set; }
 
 			public bool Visible { get; set; } = true;
+
+			public string Text { get; set; }
+
+			public string ToolTip { get; set; }
+
+			public int ImageId { get; set; }
 		}
 
 		private readonly ShellIntegration integration;
@@ -36,7 +42,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			CommandInfo info = integration.RegisteredCommands.FirstOrDefault(c => string.Equals(c.Name, name, System.StringComparison.OrdinalIgnoreCase) && string.Equals(c.Group, group, System.StringComparison.OrdinalIgnoreCase));
 			if (info == null)
 				return null;
-			return new Command { Name = info.Name, Group = info.Group, Enabled = (info.Behaviour & CommandBehaviour.DefaultDisabled) == 0 };
+			return new Command { Name = info.Name, Group = info.Group, Text = info.Text, ToolTip = info.ToolTip, ImageId = info.ImageId, Enabled = (info.Behaviour & CommandBehaviour.DefaultDisabled) == 0 };
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)

@@ -9,6 +9,8 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		NotHandled = NotSupported,
 		Continue = NotSupported,
 		Handled = 1,
-		Executed = Handled
+		Executed = Handled,
+		Default = Handled,
+		InvokeFailed = 2
 	}
 }

@@ -14,5 +14,11 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		bool Checked { get; set; }
 
 		bool Visible { get; set; }
+
+		string Text { get; set; }
+
+		string ToolTip { get; set; }
+
+		int ImageId { get; set; }
 	}
 }

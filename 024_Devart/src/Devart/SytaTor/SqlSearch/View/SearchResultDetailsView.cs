@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using Devart.ComponentModel.Extensions;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;

@@ -50,7 +50,7 @@ namespace Devart.SytaTor.SqlSearch.View
             searchResultsTablesView.Visible = false;
 
             tablesView = searchResultsTablesView;
-            TablesView.CloseRequested += new EventHandler<global::Devart.Shell.EventArgs<bool>>(OnEditorLeave);
+            TablesView.DialogResult += new EventHandler<global::Devart.Shell.EventArgs<bool>>(OnEditorLeave);
 
             this.Properties.PopupControl = new PopupContainerControl();
             // Both pages share one popup container; ChangeTypeView makes only one of them visible.
