@@ -1,11 +1,29 @@
+using DevExpress.Utils;
+using DevExpress.XtraBars;
 using Devart.Windows.Forms.XtraGrid;
 
 namespace Devart.Shell.Controls
 {
 	/// <summary>
-	/// The grid of the shell's result panes.
+	/// The grid of the shell's result panes: its own context menu and tooltips; paging and editing settings are kept for
+	/// the callers.
 	/// </summary>
 	public class CustomGridControl : DGridControl
 	{
+		public int CurrentPageOffset { get; set; }
+
+		public bool EditImmediatelly { get; set; }
+
+		/// <summary>The grid's context menu; null for none.</summary>
+		public PopupMenu PopupMenu { get; set; }
+
+		public bool UseDisabledStatePainter { get; set; } = true;
+
+		public bool UseEmbeddedNavigator { get; set; }
+
+		public ToolTipController GetToolTipController()
+		{
+			return ToolTipController;
+		}
 	}
 }

@@ -12,11 +12,28 @@ namespace Devart.Shell.Controls
 	public class ScalableControl : XtraUserControl
 	{
 		private IVisualStyleService visualStyle;
+		private DevExpress.Utils.Drawing.ScaleDPI scaleDpi;
 
 		public ScalableControl()
 		{
 			AutoScaleDimensions = new SizeF(96F, 96F);
 			AutoScaleMode = AutoScaleMode.Dpi;
+		}
+
+		/// <summary>
+		/// Scales pixel sizes laid out at 96 DPI to the screen's DPI.
+		/// </summary>
+		public DevExpress.Utils.Drawing.ScaleDPI ScaleDPI
+		{
+			get
+			{
+				if (scaleDpi == null)
+				{
+					using (Graphics graphics = CreateGraphics())
+						scaleDpi = new DevExpress.Utils.Drawing.ScaleDPI(graphics);
+				}
+				return scaleDpi;
+			}
 		}
 
 		protected virtual void OnVisualStyleChanged(IVisualStyleService styleService)

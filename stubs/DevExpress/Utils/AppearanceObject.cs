@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Utils.AppearanceObject and AppearanceOptions (DevExpress WinForms is not served):
-// font and colours a control takes over; the control applies them when they change.
+// font and colours a control takes over; the control applies them when they change. Without a font of its own the
+// appearance has the default font.
 using System;
 using System.Drawing;
 
@@ -17,7 +18,7 @@ namespace DevExpress.Utils
 
 		public Font Font
 		{
-			get { return font; }
+			get { return font ?? System.Drawing.SystemFonts.DefaultFont; }
 			set { font = value; Options.UseFont = value != null; OnChanged(); }
 		}
 
@@ -31,6 +32,31 @@ namespace DevExpress.Utils
 		{
 			get { return backColor; }
 			set { backColor = value; Options.UseBackColor = !value.IsEmpty; OnChanged(); }
+		}
+
+		public TextOptions TextOptions { get; } = new TextOptions();
+
+		/// <summary>The image list ImageIndex points into.</summary>
+		public object ImageList { get; set; }
+
+		public int ImageIndex { get; set; } = -1;
+
+		/// <summary>The string format of the text options: alignment and trimming.</summary>
+		public StringFormat GetStringFormat()
+		{
+			StringFormat format = new StringFormat(StringFormatFlags.NoWrap);
+			format.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
+			format.Trimming = TextOptions.Trimming == Trimming.EllipsisCharacter ? StringTrimming.EllipsisCharacter : TextOptions.Trimming == Trimming.EllipsisWord ? StringTrimming.EllipsisWord : StringTrimming.Character;
+			return format;
+		}
+
+		/// <summary>Draws the text in the bounds with the font and colour of this appearance.</summary>
+		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)
+		{
+			using (StringFormat format = GetStringFormat())
+			using (Brush brush = new SolidBrush(ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor))
+				cache.Graphics.DrawString(text ?? string.Empty, Font ?? SystemFonts.DefaultFont, brush, bounds, format);
 		}
 
 		private void OnChanged()

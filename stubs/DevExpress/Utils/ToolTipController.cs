@@ -53,6 +53,16 @@ namespace DevExpress.Utils
 
 	public class ToolTipControlInfo
 	{
+		public ToolTipControlInfo()
+		{
+		}
+
+		public ToolTipControlInfo(object obj, string text)
+		{
+			Object = obj;
+			Text = text;
+		}
+
 		public object Object { get; set; }
 		public string Text { get; set; }
 		public string Title { get; set; }

@@ -8,8 +8,16 @@ using DevExpress.XtraBars.Forms;
 
 namespace DevExpress.XtraBars
 {
-	public class PopupMenu : Component
+	public class PopupMenu : Component, ISupportInitialize
 	{
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
 		private PopupMenuBarControl popupControl;
 
 		public PopupMenu()

@@ -28,6 +28,10 @@ namespace DevExpress.XtraEditors
 
 		public bool AllowHtmlString { get; set; }
 
+		public string ToolTip { get; set; }
+
+		public ImageAlignToText ImageAlignToText { get; set; }
+
 		public LabelAutoSizeMode AutoSizeMode { get; set; }
 
 		public event HyperlinkClickEventHandler HyperlinkClick;

@@ -42,6 +42,9 @@ namespace DevExpress.XtraGrid
 
 		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
 
+		/// <summary>The record navigator under the grid: the stand-in shows none; its settings are kept.</summary>
+		public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+
 		public BaseView FocusedView => mainView;
 
 		/// <summary>True while the control is being disposed.</summary>

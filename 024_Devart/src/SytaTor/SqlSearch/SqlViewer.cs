@@ -227,13 +227,17 @@ namespace SytaTor.SqlSearch
 
 		private void InitializePopupMenuIcons()
 		{
-			// Without the image service the popup menu gets no items at all, so right-click shows
-			// an empty menu.
+			// Without the image service, or without the shell's standard commands, the popup menu
+			// gets no items at all, so right-click shows an empty menu.
 			if (ServiceManager.Images == null)
 			{
 				return;
 			}
 			ICommand command = ServiceManager.Commands.FindCommand("SelectAll", "Standard");
+			if (command == null || ServiceManager.Commands.FindCommand("Copy", "Standard") == null)
+			{
+				return;
+			}
 			this.selectAllItem.Caption = command.Text;
 			this.selectAllItem.Hint = command.ToolTip;
 			this.selectAllItem.ImageIndex = ServiceManager.Images.GetImageIndex(command.ImageId);

@@ -74,6 +74,12 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>Groups the view's rows by this column.</summary>
 		public void Group() => GroupIndex = 0;
+
+		/// <summary>Shows the view's rows ungrouped by this column.</summary>
+		public void UnGroup() => GroupIndex = -1;
+
+		/// <summary>The type of the column's values, found when the view makes its columns from the rows.</summary>
+		public System.Type ColumnType { get; set; } = typeof(object);
 	}
 
 	public class GridColumnCollection : Collection<GridColumn>

@@ -36,7 +36,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlSchemaCompareModule),
 				typeof(Devart.SytaTor.Compare.UI.MySql.MySqlDataCompareModule),
 				typeof(Devart.SytaTor.Common.MySql.MySqlCoreExportModule),
-				typeof(Devart.SytaTor.SqlSearch.MySql.IocModuleRegistration),
+				typeof(Devart.SytaTor.SqlSearch.MySql.ExportModule),
+				typeof(Devart.SytaTor.SqlSearch.ExportModule),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
 			};

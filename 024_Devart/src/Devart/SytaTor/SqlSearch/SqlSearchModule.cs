@@ -66,7 +66,7 @@ namespace Devart.SytaTor.SqlSearch
 			connection = null;
 			database = null;
 
-			if (ServiceManager.Container.Resolve<IExplorerService>() is IExplorerService explorerService)
+			if (ServiceManager.Container.IsRegistered<IExplorerService>() && ServiceManager.Container.Resolve<IExplorerService>() is IExplorerService explorerService)
 			{
 				if (explorerService.CurrentConnection != null)
 				{

@@ -237,8 +237,32 @@ namespace DevExpress.XtraGrid.Views.Base
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)
-					Columns.AddVisible(property.Name);
+					Columns.AddVisible(property.Name).ColumnType = property.PropertyType;
 		}
+
+		/// <summary>Makes the columns from the rows the grid shows.</summary>
+		public void PopulateColumns()
+		{
+			PopulateColumns(DataController.ListSource ?? new object[0]);
+		}
+
+		public bool IsValidRowHandle(int rowHandle) => DataController.IsValidControllerRowHandle(rowHandle) || IsGroupRow(rowHandle);
+
+		/// <summary>The focused row's value in the focused column (its first column); null without a focused row.</summary>
+		public object FocusedValue => IsDataRow(FocusedRowHandle) && Columns.Count > 0 ? GetRowCellValue(FocusedRowHandle, Columns[0]) : null;
+
+		public void ClearColumnsFilter()
+		{
+			ActiveFilterString = string.Empty;
+		}
+
+		public event System.Windows.Forms.MouseEventHandler MouseUp;
+
+		public event EventHandler DoubleClick;
+
+		private void Grid_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
+
+		private void Grid_DoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		protected override void OnGridControlChanged(GridControl prevControl)
 		{
@@ -247,12 +271,16 @@ namespace DevExpress.XtraGrid.Views.Base
 			{
 				prevControl.CurrentCellChanged -= Grid_CurrentCellChanged;
 				prevControl.SelectionChanged -= Grid_SelectionChanged;
+				prevControl.MouseUp -= Grid_MouseUp;
+				prevControl.DoubleClick -= Grid_DoubleClick;
 			}
 			if (GridControl != null)
 			{
 				GridControl.MultiSelect = IsMultiSelect;
 				GridControl.CurrentCellChanged += Grid_CurrentCellChanged;
 				GridControl.SelectionChanged += Grid_SelectionChanged;
+				GridControl.MouseUp += Grid_MouseUp;
+				GridControl.DoubleClick += Grid_DoubleClick;
 			}
 		}
 

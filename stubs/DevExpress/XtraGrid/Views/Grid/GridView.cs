@@ -30,11 +30,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowGroup { get; set; } = true;
 	}
 
+	public class GridOptionsClipboard
+	{
+		public DefaultBoolean CopyColumnHeaders { get; set; } = DefaultBoolean.Default;
+	}
+
+	public class GridOptionsHint
+	{
+		public bool ShowCellHints { get; set; } = true;
+	}
+
 	public class GridOptionsSelection
 	{
 		public bool MultiSelect { get; set; }
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool EnableAppearanceHideSelection { get; set; } = true;
 	}
 
 	public class GridOptionsBehavior
@@ -64,6 +75,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
 
 		public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
+
+		public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 

@@ -21,7 +21,7 @@ namespace Devart.Windows.Forms.XtraEditors
       }
     }
 
-    public string ToolTip
+    public new string ToolTip
     {
       get { return toolTip.GetToolTip(this); }
       set { toolTip.SetToolTip(this, value); }

@@ -1,0 +1,66 @@
+using System;
+using System.Drawing;
+using System.Text.RegularExpressions;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// Draws a cell's text with the parts that match a filter highlighted.
+	/// </summary>
+	public static class FilterControlUtils
+	{
+		/// <summary>
+		/// Draws the text in the bounds, each match of the filter (a regular expression when regexpr, else plain text)
+		/// on a highlight. False, drawing nothing, when the filter finds no match; isColumnName matches only whole text.
+		/// </summary>
+		public static bool DrawColorEntrances(string text, string filter, CustomDrawEventArgs e, Rectangle bounds, StringFormat format, bool ignoreCase, bool isColumnName, bool regexpr)
+		{
+			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(filter))
+				return false;
+			string pattern = regexpr ? filter : Regex.Escape(filter);
+			if (isColumnName)
+				pattern = "^(?:" + pattern + ")$";
+			MatchCollection matches;
+			try
+			{
+				matches = Regex.Matches(text, pattern, ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
+			}
+			catch (ArgumentException)
+			{
+				return false;
+			}
+			if (matches.Count == 0)
+				return false;
+			Font font = e.Appearance.Font ?? SystemFonts.DefaultFont;
+			Color foreColor = e.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : e.Appearance.ForeColor;
+			float x = bounds.Left;
+			int position = 0;
+			using (Brush textBrush = new SolidBrush(foreColor))
+			{
+				foreach (Match match in matches)
+				{
+					if (match.Length == 0)
+						continue;
+					x = DrawPart(e.Graphics, text.Substring(position, match.Index - position), font, textBrush, null, x, bounds, format);
+					x = DrawPart(e.Graphics, match.Value, font, textBrush, Brushes.Yellow, x, bounds, format);
+					position = match.Index + match.Length;
+				}
+				DrawPart(e.Graphics, text.Substring(position), font, textBrush, null, x, bounds, format);
+			}
+			return true;
+		}
+
+		private static float DrawPart(Graphics graphics, string part, Font font, Brush textBrush, Brush highlight, float x, Rectangle bounds, StringFormat format)
+		{
+			if (part.Length == 0 || x >= bounds.Right)
+				return x;
+			float width = graphics.MeasureString(part, font, PointF.Empty, StringFormat.GenericTypographic).Width;
+			RectangleF area = new RectangleF(x, bounds.Top, Math.Min(width, bounds.Right - x), bounds.Height);
+			if (highlight != null)
+				graphics.FillRectangle(highlight, area);
+			graphics.DrawString(part, font, textBrush, area, StringFormat.GenericTypographic);
+			return x + width;
+		}
+	}
+}
