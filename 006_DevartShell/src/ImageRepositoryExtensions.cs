@@ -8,9 +8,6 @@ namespace Devart.Shell
 	public static class ImageRepositoryExtensions
 	{
 		/// <summary>
-		/// The image by its id drawn at width by height; null for an id the repository has no image for.
-		/// </summary>
-		/// <summary>
 		/// The image by its id for the colours given (the repository keeps one image an id).
 		/// </summary>
 		public static Image GetImage(this IImageRepository images, int index, SkinColors colors)

@@ -15,6 +15,14 @@ namespace Devart.Shell
 		InfoBackgroundColor,
 		InfoTextColor,
 		Black,
-		ControlBackground
+		ControlBackground,
+		Default,
+		White,
+		Medium,
+		Database,
+		ContentBG,
+		GlyphForecolor,
+		MessagePanelForebG,
+		ResultsPanelHintForecolor
 	}
 }

@@ -4,6 +4,7 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// A mouse action in a text editor, at a text position.
+	/// A mouse action in a text editor: the button and where it was.
 	/// </summary>
 	public class TextMouseEventArgs : MouseEventArgs
 	{

@@ -3,7 +3,7 @@ using System;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Where a [ToolWindow] control is first shown: the side it docks to and its width.
+	/// The layout an exported tool window asks for: its style, the side it docks to and its width.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, Inherited = false)]
 	public sealed class ToolWindowLayoutAttribute : Attribute

@@ -1,9 +1,12 @@
+using DevExpress.Utils;
+using DevExpress.XtraBars;
 using Devart.Windows.Forms.XtraGrid;
 
 namespace Devart.Shell.Controls
 {
 	/// <summary>
-	/// The shell's grid control: the grid, with its paging offset, popup menu and editing options.
+	/// The grid of the shell's result panes: its own context menu and tooltips; paging and editing settings are kept for
+	/// the callers.
 	/// </summary>
 	public class CustomGridControl : DGridControl
 	{
@@ -11,13 +14,16 @@ namespace Devart.Shell.Controls
 
 		public bool EditImmediatelly { get; set; }
 
-		public object PopupMenu { get; set; }
+		/// <summary>The grid's context menu; null for none.</summary>
+		public PopupMenu PopupMenu { get; set; }
 
 		public bool UseDisabledStatePainter { get; set; } = true;
 
-		/// <summary>
-		/// The record navigator under the grid (not shown).
-		/// </summary>
-		public System.Windows.Forms.Control EmbeddedNavigator { get; } = new System.Windows.Forms.Control { Visible = false };
+		public bool UseEmbeddedNavigator { get; set; }
+
+		public ToolTipController GetToolTipController()
+		{
+			return ToolTipController;
+		}
 	}
 }

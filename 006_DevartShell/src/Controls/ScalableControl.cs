@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -5,10 +6,14 @@ using DevExpress.XtraEditors;
 namespace Devart.Shell.Controls
 {
 	/// <summary>
-	/// A user control that scales with the screen's DPI: it is laid out at 96 DPI and scaled by the font.
+	/// A user control that scales with the screen's DPI: it is laid out at 96 DPI and scaled by the font. Once its handle
+	/// exists it follows the shell's visual style: OnVisualStyleChanged runs then and on each change of style.
 	/// </summary>
 	public class ScalableControl : XtraUserControl
 	{
+		private IVisualStyleService visualStyle;
+		private DevExpress.Utils.Drawing.ScaleDPI scaleDpi;
+
 		public ScalableControl()
 		{
 			AutoScaleDimensions = new SizeF(96F, 96F);
@@ -29,8 +34,6 @@ namespace Devart.Shell.Controls
 				return;
 			loaded = true;
 			OnFirstLoad();
-			if (ServiceManager.VisualStyle != null)
-				OnVisualStyleChanged(ServiceManager.VisualStyle);
 		}
 
 		/// <summary>
@@ -41,10 +44,50 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Takes the colours and images of the shell's visual style; first called when the control loads.
+		/// Scales pixel sizes laid out at 96 DPI to the screen's DPI.
 		/// </summary>
+		public DevExpress.Utils.Drawing.ScaleDPI ScaleDPI
+		{
+			get
+			{
+				if (scaleDpi == null)
+				{
+					using (Graphics graphics = CreateGraphics())
+						scaleDpi = new DevExpress.Utils.Drawing.ScaleDPI(graphics);
+				}
+				return scaleDpi;
+			}
+		}
+
 		protected virtual void OnVisualStyleChanged(IVisualStyleService styleService)
 		{
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			if (visualStyle != null)
+				return;
+			visualStyle = ServiceManager.VisualStyle;
+			if (visualStyle == null)
+				return;
+			visualStyle.StyleChanged += VisualStyle_StyleChanged;
+			OnVisualStyleChanged(visualStyle);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && visualStyle != null)
+			{
+				visualStyle.StyleChanged -= VisualStyle_StyleChanged;
+				visualStyle = null;
+			}
+			base.Dispose(disposing);
+		}
+
+		private void VisualStyle_StyleChanged(object sender, EventArgs e)
+		{
+			OnVisualStyleChanged(visualStyle);
 		}
 	}
 }

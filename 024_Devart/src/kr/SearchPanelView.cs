@@ -14,6 +14,7 @@ using Devart.Shell.Controls;
 using Devart.Shell.UI.Accessibility;
 using Devart.Windows.Forms;
 using SearchOperations;
+using Devart.SytaTor.SqlSearch;
 
 using Paddings = Devart.Windows.Forms.Paddings;
 using SystemPalette = Devart.Shell.SkinColors;
@@ -259,7 +260,7 @@ namespace kr
             // Handling the event lets typed text that is not in the history list pass to the model
             // instead of being rejected by the lookup editor.
             e.Handled = true;
-            Model.lkg( e.DisplayValue.ToString() );
+            Model.RememberSearchTerm( e.DisplayValue.ToString() );
         }
 
         /// <summary>

@@ -10,6 +10,14 @@ namespace DevExpress.XtraBars
 {
 	public class PopupMenu : Component, ISupportInitialize
 	{
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
 		private PopupMenuBarControl popupControl;
 
 		public PopupMenu()
@@ -91,15 +99,6 @@ namespace DevExpress.XtraBars
 		protected virtual void OnCloseUp(CustomPopupBarControl prevControl)
 		{
 			CloseUp?.Invoke(this, System.EventArgs.Empty);
-		}
-
-		/// <summary>Designer code brackets the menu's set-up; nothing waits for it.</summary>
-		public void BeginInit()
-		{
-		}
-
-		public void EndInit()
-		{
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.ImageAlignToText (DevExpress WinForms is not served): where a label's image goes beside
 // its text.
+// Stand-in for DevExpress.XtraEditors.ImageAlignToText (DevExpress WinForms is not served).
 namespace DevExpress.XtraEditors
 {
 	public enum ImageAlignToText

@@ -47,6 +47,38 @@ namespace Devart.SytaTor.Controls
 		}
 
 		/// <summary>
+		/// The hint shown over the box.
+		/// </summary>
+		public string ToolTip { get; set; }
+
+		/// <summary>
+		/// Raised before another connection is chosen; a handler cancels to keep the one there is.
+		/// </summary>
+		public event ChangingEventHandler EditValueChanging;
+
+		public override object EditValue
+		{
+			get { return base.EditValue; }
+			set
+			{
+				if (Equals(base.EditValue, value))
+					return;
+				ChangingEventArgs e = new ChangingEventArgs(base.EditValue, value);
+				EditValueChanging?.Invoke(this, e);
+				if (!e.Cancel)
+					base.EditValue = e.NewValue;
+			}
+		}
+
+		/// <summary>
+		/// Lists the connections the connection service holds now.
+		/// </summary>
+		public void InitializeConnections()
+		{
+			RefreshConnections();
+		}
+
+		/// <summary>
 		/// Lists the connections the connection service has for the provider, keeping the one chosen.
 		/// </summary>
 		public void RefreshConnections()

@@ -282,8 +282,26 @@ namespace DevExpress.XtraGrid.Views.Base
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)
-					Columns.AddVisible(property.Name);
+					Columns.AddVisible(property.Name).ColumnType = property.PropertyType;
 		}
+
+		public bool IsValidRowHandle(int rowHandle) => DataController.IsValidControllerRowHandle(rowHandle) || IsGroupRow(rowHandle);
+
+		/// <summary>The focused row's value in the focused column (its first column); null without a focused row.</summary>
+		public object FocusedValue => IsDataRow(FocusedRowHandle) && Columns.Count > 0 ? GetRowCellValue(FocusedRowHandle, Columns[0]) : null;
+
+		public void ClearColumnsFilter()
+		{
+			ActiveFilterString = string.Empty;
+		}
+
+		public event System.Windows.Forms.MouseEventHandler MouseUp;
+
+		public event EventHandler DoubleClick;
+
+		private void Grid_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
+
+		private void Grid_DoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		protected override void OnGridControlChanged(GridControl prevControl)
 		{
@@ -292,12 +310,16 @@ namespace DevExpress.XtraGrid.Views.Base
 			{
 				prevControl.CurrentCellChanged -= Grid_CurrentCellChanged;
 				prevControl.SelectionChanged -= Grid_SelectionChanged;
+				prevControl.MouseUp -= Grid_MouseUp;
+				prevControl.DoubleClick -= Grid_DoubleClick;
 			}
 			if (GridControl != null)
 			{
 				GridControl.MultiSelect = IsMultiSelect;
 				GridControl.CurrentCellChanged += Grid_CurrentCellChanged;
 				GridControl.SelectionChanged += Grid_SelectionChanged;
+				GridControl.MouseUp += Grid_MouseUp;
+				GridControl.DoubleClick += Grid_DoubleClick;
 			}
 		}
 
@@ -393,6 +415,19 @@ namespace DevExpress.XtraGrid.Views.Base
 				column.Width = (int)element.Attribute("Width");
 			}
 			GridControl?.BindRows();
+		}
+
+		/// <summary>Raised for handlers that draw over a cell; the DataGridView draws the cells itself.</summary>
+		public event RowCellCustomDrawEventHandler CustomDrawCell;
+
+		public event RowFilterEventHandler CustomRowFilter;
+
+		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+		/// <summary>The columns the filter editor offers conditions on.</summary>
+		protected virtual DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			return new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
 		}
 	}
 }

@@ -33,11 +33,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowQuickHideColumns { get; set; } = true;
 	}
 
+	public class GridOptionsClipboard
+	{
+		public DefaultBoolean CopyColumnHeaders { get; set; } = DefaultBoolean.Default;
+	}
+
+	public class GridOptionsHint
+	{
+		public bool ShowCellHints { get; set; } = true;
+	}
+
 	public class GridOptionsSelection
 	{
 		public bool MultiSelect { get; set; }
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool EnableAppearanceHideSelection { get; set; } = true;
 	}
 
 	public class GridOptionsBehavior
@@ -124,6 +135,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public void EndUpdate() => EndDataUpdate();
 
 		public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
+		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
+
+		public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 
@@ -198,6 +212,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
 				column.Width = column.GetBestWidth();
+		}
+
+		/// <summary>Raised for handlers that draw over a group row; the DataGridView draws the rows itself.</summary>
+		public event DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+
+		protected override DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
 		}
 	}
 }

@@ -43,6 +43,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			if (info == null)
 				return null;
 			return new Command { Name = info.Name, Group = info.Group, Enabled = (info.Behaviour & CommandBehaviour.DefaultDisabled) == 0, Text = info.Text, ToolTip = info.ToolTip, ImageId = info.ImageId };
+			return new Command { Name = info.Name, Group = info.Group, Text = info.Text, ToolTip = info.ToolTip, ImageId = info.ImageId, Enabled = (info.Behaviour & CommandBehaviour.DefaultDisabled) == 0 };
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)

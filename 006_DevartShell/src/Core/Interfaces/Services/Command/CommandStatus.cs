@@ -10,6 +10,8 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		Continue = NotSupported,
 		None = NotSupported,
 		Handled = 1,
-		Executed = Handled
+		Executed = Handled,
+		Default = Handled,
+		InvokeFailed = 2
 	}
 }

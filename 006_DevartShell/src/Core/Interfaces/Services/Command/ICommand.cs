@@ -16,11 +16,11 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		/// <summary>
 		/// The caption, tooltip and image the command was registered with.
 		/// </summary>
-		string Text { get; }
+		string Text { get; set; }
 
-		string ToolTip { get; }
+		string ToolTip { get; set; }
 
-		int ImageId { get; }
+		int ImageId { get; set; }
 
 		bool Visible { get; set; }
 	}

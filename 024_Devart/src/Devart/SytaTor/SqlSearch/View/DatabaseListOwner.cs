@@ -16,23 +16,23 @@ namespace Devart.SytaTor.SqlSearch.View
 	/// </summary>
 	internal class DatabaseListOwner
     {
-		public DatabaseListOwner(SqlSearchSettings config, DatabaseListPresenter presenter, DatabaseServices ip)
+		public DatabaseListOwner(SqlSearchSettings config, DatabasesView presenter, SearchManager ip)
 		{
             this.services = ip;
 
             
             this.presenter = presenter;
-            presenter.Attach(this);
+            presenter.DatabasesHandler = this;
             this.config = config;
             this.selectedValues = new List<string>();
 		}
 
         private readonly IList<string> selectedValues;
 
-        private DatabaseListPresenter presenter;
+        private DatabasesView presenter;
         private bool updateEnabled = false;
         private SqlSearchSettings config;
-        private DatabaseServices services;
+        private SearchManager services;
 
         [Bindable(true)]
         public bool UpdateEnabled
@@ -77,17 +77,17 @@ namespace Devart.SytaTor.SqlSearch.View
 
         public string AllString()
         {
-            return string.Format("{0} {1}", SqlSearchSR.AllCaption, this.services.GetDatabasesCaption());
+            return string.Format("{0} {1}", SqlSearchSR.AllCaption, this.services.DatabasesCaption);
         }
 
         public string SystemString()
         {
-            return string.Format("{0} {1}", SqlSearchSR.SystemCaptionPrefix, this.services.GetDatabasesCaption());
+            return string.Format("{0} {1}", SqlSearchSR.SystemCaptionPrefix, this.services.DatabasesCaption);
         }
 
         public string DisplayText()
         {
-            return this.services.GetDatabasesCaption();
+            return this.services.DatabasesCaption;
         }
 
         public bool IsSystemValue(string value)
@@ -117,7 +117,8 @@ namespace Devart.SytaTor.SqlSearch.View
         public void SetAndValidate(IEnumerable<string> values, string validValue)
         {
             this.AllValues().Clear();
-            this.AllValues().AddRange(values);
+            foreach (string value in values)
+                this.AllValues().Add(value);
             this.config.GetDatabases().Clear();
 
             if (AllValues().Contains(validValue))

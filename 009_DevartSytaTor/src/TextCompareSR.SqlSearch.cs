@@ -1,0 +1,7 @@
+namespace Devart.SytaTor
+{
+	public static partial class TextCompareSR
+	{
+
+	}
+}
