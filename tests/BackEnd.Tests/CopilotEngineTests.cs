@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -168,12 +169,21 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// The running shell, with the setting that points the assistant at the stand-in server (what the program's
-		/// .exe.config gives it).
+		/// .exe.config gives it), and a user data folder of this test run's own: sessions.db in the real one is shared
+		/// with every other test run on the machine, whose chats these tests would reuse and delete.
 		/// </summary>
 		internal sealed class ConfiguredShell : IShell
 		{
+			private static readonly string userData = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "BackEnd.Tests-" + Guid.NewGuid().ToString("N"))).FullName;
 			private readonly IShell shell;
 			private readonly string serviceUrl;
+
+			static ConfiguredShell ()
+			{
+				EventHandler removeUserData = (sender, e) => { if (Directory.Exists(userData)) Directory.Delete(userData, true); };
+				AppDomain.CurrentDomain.DomainUnload += removeUserData;
+				AppDomain.CurrentDomain.ProcessExit += removeUserData;
+			}
 
 			public ConfiguredShell (IShell shell, string serviceUrl)
 			{
@@ -202,7 +212,7 @@ namespace BackEnd.Tests
 
 			public string GetDirectory (ShellDirectoryType directoryType)
 			{
-				return shell.GetDirectory(directoryType);
+				return directoryType == ShellDirectoryType.UserData ? userData : shell.GetDirectory(directoryType);
 			}
 		}
 
