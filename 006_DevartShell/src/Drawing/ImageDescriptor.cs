@@ -22,6 +22,14 @@ namespace Devart.Shell.Drawing
 			ImageId = imageId;
 		}
 
+		/// <summary>
+		/// An image drawn for the given skin background; the placeholder is blank whatever the background.
+		/// </summary>
+		public ImageDescriptor(int imageId, Size size, SkinColors background)
+			: this(imageId, size)
+		{
+		}
+
 		public int ImageId { get; }
 
 		public override Image GetBitmap(Func<int, int> scaleX = null, Func<int, int> scaleY = null)

@@ -18,5 +18,17 @@ namespace Devart.ComponentModel.Data
         {
             RaisePropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>
+        /// Stores the value and raises PropertyChanged when it differs from the field; returns whether it changed.
+        /// </summary>
+        protected bool SetPropertyValue<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (System.Collections.Generic.EqualityComparer<T>.Default.Equals(field, value))
+                return false;
+            field = value;
+            RaisePropertyChanged(propertyName);
+            return true;
+        }
     }
 }

@@ -4,7 +4,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 	/// The shell's commands: FindCommand gives a registered command, InvokeCommand and UpdateCommand hand it to the
 	/// command targets (the loaded modules that are ones) until one handles it.
 	/// </summary>
-	public interface ICommandService
+	public interface ICommandService : ICommandTarget
 	{
 		ICommand FindCommand(string name, string group);
 

@@ -2,6 +2,7 @@ using Devart.ComponentModel.Data;
 using Devart.ComponentModel.MVVM;
 using Devart.SytaTor.Shell.RecentFiles.Model;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Windows.Forms.XtraGrid;
 using ErrorList;
 
