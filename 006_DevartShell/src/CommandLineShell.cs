@@ -86,14 +86,15 @@ namespace Devart.Shell
 			if (string.IsNullOrEmpty(product))
 				product = ProductInfo.GetString("ProductShortName");
 			string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Devart", product);
+			// The user's folders exist once asked for, as the program's stores (settings, chat history) write into them.
 			switch (directoryType)
 			{
 				case ShellDirectoryType.Settings:
-					return Path.Combine(root, "Settings");
+					return Directory.CreateDirectory(Path.Combine(root, "Settings")).FullName;
 				case ShellDirectoryType.ShellData:
 					return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShellData");
 				default:
-					return root;
+					return Directory.CreateDirectory(root).FullName;
 			}
 		}
 
