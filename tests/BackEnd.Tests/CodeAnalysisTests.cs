@@ -133,7 +133,7 @@ namespace BackEnd.Tests
 		public void TheTreeHoldsOneNodeAStatement ()
 		{
 			Antlr4.Runtime.Tree.IParseTree tree = new Devart.SytaTor.CodeAnalysis.MySql.MySqlSyntaxTreeBuilder()
-				.BuildTree(new MySqlLexer().GetTokens("SELECT 1; -- one\nSELECT 2;\nDELIMITER $$\nSELECT 3$$\n"), default(Devart.SytaTor.Parser.StartParseRule));
+				.BuildTree(new MySqlLexer().GetTokens("SELECT 1; -- one\nSELECT 2;\nDELIMITER $$\nSELECT 3$$\n"), default(Devart.SytaTor.Repository.StartParseRule));
 			Assert.Equal(4, tree.ChildCount);
 			Assert.Equal("SELECT1;", tree.GetChild(0).GetText());
 			Assert.Equal("SELECT3$$", tree.GetChild(3).GetText());

@@ -14,6 +14,7 @@ using Devart.SytaTor.Progress;
 using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor.Utils.Profiles;
 using Devart.Shell;
+using StartParseRule = Devart.SytaTor.Repository.StartParseRule;
 
 namespace Devart.SytaTor.CodeAnalysis
 {

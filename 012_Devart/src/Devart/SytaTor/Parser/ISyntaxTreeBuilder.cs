@@ -1,6 +1,7 @@
 using System;
 using Antlr4.Runtime.Tree;
 using Devart.SytaTor.LanguageService;
+using StartParseRule = Devart.SytaTor.Repository.StartParseRule;
 
 namespace Devart.SytaTor.Parser
 {

@@ -7,6 +7,7 @@ using Devart.Shell;
 using Devart.SytaTor.LanguageService;
 using Devart.SytaTor.LanguageService.MySql;
 using Devart.SytaTor.Parser;
+using StartParseRule = Devart.SytaTor.Repository.StartParseRule;
 using SqlToken = Devart.SytaTor.LanguageService.Lexer.IToken;
 
 namespace Devart.SytaTor.CodeAnalysis.MySql
