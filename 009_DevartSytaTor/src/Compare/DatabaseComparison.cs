@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common.AsyncOperation;
 
 namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// A comparison of two storages. Start reads both sides and matches them into the Result; Done
-	/// follows a run that ended, Error one that failed.
+	/// follows every run (its sender the ComparisonOperation that ran), Error and Failed one that failed.
+	/// Start(type, wait) runs it as a ComparisonOperation: on a worker thread, or on the caller's with wait.
 	/// </summary>
 	public abstract class DatabaseComparison : IStorageComparison
 	{
@@ -20,9 +22,17 @@ namespace Devart.SytaTor.Compare
 			Container = container;
 		}
 
-		public event EventHandler Done;
+		public event EventHandler<AsyncOperationEventArgs> Done;
+
+		public event EventHandler<AsyncExceptionEventArgs> Failed;
 
 		public event EventHandler<ComparisonErrorEventArgs> Error;
+
+		public event EventHandler<ProgressEventArgs> Progress;
+
+		public event EventHandler<OutputMessageEventArgs> Output;
+
+		public event EventHandler<ComparisonProgressEventArgs> OperationProgress;
 
 		public event EventHandler SourceStorageChanged;
 
@@ -65,6 +75,21 @@ namespace Devart.SytaTor.Compare
 
 		public IComparisonResult Result { get; protected set; }
 
+		/// <summary>
+		/// False keeps the events of the runs (Done, Failed, Progress, Output) silent.
+		/// </summary>
+		public bool RaiseEvents { get; set; } = true;
+
+		/// <summary>
+		/// The document the comparison belongs to, named in its output.
+		/// </summary>
+		public string Moniker { get; set; }
+
+		/// <summary>
+		/// The operation of the last run started; null before the first.
+		/// </summary>
+		public ComparisonOperation CurrentOperation { get; private set; }
+
 		public bool IsRunning
 		{
 			get { return isRunning; }
@@ -81,35 +106,36 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Runs the comparison on the calling thread. A failure is raised through Error and thrown.
+		/// Runs the comparison on the calling thread. A failure is raised through Error and Failed and thrown.
 		/// </summary>
 		public void Start()
 		{
+			ComparisonOperation operation = Start(ComparisonOperationType.Compare, true);
+			if (operation.Exception != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(operation.Exception).Throw();
+		}
+
+		/// <summary>
+		/// Starts a run of the given kind as an operation: with wait on the calling thread (returning once it is over),
+		/// else on a worker thread. The events come from the operation.
+		/// </summary>
+		public ComparisonOperation Start(ComparisonOperationType operationType, bool wait)
+		{
 			if (SourceProvider == null || TargetProvider == null)
 				throw new InvalidOperationException("The comparison needs a source and a target.");
+			if (isRunning)
+				throw new InvalidOperationException("The comparison is already running.");
 			if (Options == null)
 				Options = CreateDefaultOptions();
 			cancelRequested = false;
 			isRunning = true;
-			try
-			{
-				SourceProvider.Open();
-				TargetProvider.Open();
-				IList<IComparisonObject> objects = Compare();
-				if (cancelRequested)
-					return;
-				Result = new ComparisonResult(objects);
-			}
-			catch (Exception exception)
-			{
-				Error?.Invoke(this, new ComparisonErrorEventArgs(exception));
-				throw;
-			}
-			finally
-			{
-				isRunning = false;
-			}
-			Done?.Invoke(this, EventArgs.Empty);
+			ComparisonOperation operation = new ComparisonOperation(this, operationType) { RaiseEvents = RaiseEvents };
+			CurrentOperation = operation;
+			if (wait)
+				operation.Invoke();
+			else
+				operation.Start(false);
+			return operation;
 		}
 
 		public Task StartAsync()
@@ -117,9 +143,71 @@ namespace Devart.SytaTor.Compare
 			return Task.Run(new Action(Start));
 		}
 
+		/// <summary>
+		/// The work of a run (on the operation's thread): both sides are opened and matched into the Result.
+		/// </summary>
+		internal void Run(ComparisonOperation operation)
+		{
+			try
+			{
+				OnOperationProgress(operation, new ComparisonProgressEventArgs(-1));
+				OnProgress(operation, new ProgressEventArgs(0));
+				SourceProvider.Open();
+				TargetProvider.Open();
+				IList<IComparisonObject> objects = Compare();
+				if (cancelRequested)
+					return;
+				Result = new ComparisonResult(objects);
+				OnProgress(operation, new ProgressEventArgs(100));
+			}
+			catch (Exception exception)
+			{
+				if (Error != null && RaiseEvents)
+					ServiceManager.SyncInvoke.Invoke(Error, new object[] { this, new ComparisonErrorEventArgs(exception) });
+				throw;
+			}
+			finally
+			{
+				isRunning = false;
+			}
+		}
+
+		internal void OnFailed(ComparisonOperation operation, AsyncExceptionEventArgs e)
+		{
+			Raise(Failed, operation, e);
+		}
+
+		internal void OnDone(ComparisonOperation operation, AsyncOperationEventArgs e)
+		{
+			isRunning = false;
+			Raise(Done, operation, e);
+		}
+
+		protected void OnProgress(object sender, ProgressEventArgs e)
+		{
+			Raise(Progress, sender, e);
+		}
+
+		protected void OnOutput(object sender, OutputMessageEventArgs e)
+		{
+			Raise(Output, sender, e);
+		}
+
+		protected void OnOperationProgress(object sender, ComparisonProgressEventArgs e)
+		{
+			Raise(OperationProgress, sender, e);
+		}
+
+		private void Raise<TArgs>(EventHandler<TArgs> handler, object sender, TArgs args)
+		{
+			if (handler != null && RaiseEvents)
+				ServiceManager.SyncInvoke.Invoke(handler, new object[] { sender, args });
+		}
+
 		public void Cancel()
 		{
 			cancelRequested = true;
+			CurrentOperation?.Cancel();
 		}
 
 		protected abstract IList<IComparisonObject> Compare();
@@ -157,7 +245,11 @@ namespace Devart.SytaTor.Compare
 		{
 			Result = null;
 			Done = null;
+			Failed = null;
 			Error = null;
+			Progress = null;
+			Output = null;
+			OperationProgress = null;
 		}
 	}
 }

@@ -4,17 +4,25 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Devart.Shell;
+using Devart.Shell.Common.AsyncOperation;
 
 namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// The synchronization of one comparison's result: the objects marked IncludeInScript go into a
 	/// script through the server type's generator; the options' SynchronizeType runs it on the target
-	/// (ExecuteAgainstServer) or writes it to SynchronizationFileName (SaveToFile).
+	/// (ExecuteAgainstServer) or writes it to SynchronizationFileName (SaveToFile). As an operation, Start or Invoke
+	/// runs Synchronize; Progress follows the statements run on the target.
 	/// </summary>
-	public abstract class DatabaseSynchronization<TComparisonObject> : IStorageSynchronization where TComparisonObject : class, IComparisonObject
+	public abstract class DatabaseSynchronization<TComparisonObject> : AsyncOperation, IStorageSynchronization where TComparisonObject : class, IComparisonObject
 	{
-		private volatile bool cancelRequested;
+		public event EventHandler<ProgressEventArgs> Progress;
+
+		public event EventHandler<OutputMessageEventArgs> Output;
+
+		public event EventHandler<ComparisonProgressEventArgs> OperationProgress;
+
+		public event EventHandler<ComparisonErrorEventArgs> Error;
 
 		protected DatabaseSynchronization(IDmlGenerator generator)
 		{
@@ -42,11 +50,25 @@ namespace Devart.SytaTor.Compare
 
 		public List<string> Warnings { get; } = new List<string>();
 
-		public bool IsDone { get; private set; }
-
-		public bool CancelRequested
+		/// <summary>
+		/// No step-by-step progress (OperationProgress) is raised, only the overall Progress.
+		/// </summary>
+		public virtual bool SupportsDetailedProgress
 		{
-			get { return cancelRequested; }
+			get { return false; }
+		}
+
+		/// <summary>
+		/// The errors of the last run (0 or 1: the first failing statement ends the run).
+		/// </summary>
+		public int ErrorCount { get; private set; }
+
+		/// <summary>
+		/// The file the script is saved to; empty when none is named.
+		/// </summary>
+		public string GetSynchronizationFileName()
+		{
+			return GetOption("SynchronizationFileName", string.Empty);
 		}
 
 		public void Initialize(IStorageComparison comparison)
@@ -62,8 +84,7 @@ namespace Devart.SytaTor.Compare
 			Options = options ?? CreateDefaultOptions();
 			SourceProvider = sourceProvider;
 			TargetProvider = targetProvider;
-			IsDone = false;
-			cancelRequested = false;
+			ErrorCount = 0;
 			Warnings.Clear();
 		}
 
@@ -111,21 +132,32 @@ namespace Devart.SytaTor.Compare
 					IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
 					if (target == null)
 						throw new InvalidOperationException("Only a database target can run the synchronization script.");
+					int executed = 0;
 					foreach (string statement in script.Statements)
 					{
-						if (cancelRequested)
+						if (CancelRequested)
 							return script;
-						target.Execute(new[] { statement });
+						try
+						{
+							target.Execute(new[] { statement });
+						}
+						catch (Exception exception)
+						{
+							ErrorCount++;
+							RaiseEvent(Error, this, new ComparisonErrorEventArgs(exception));
+							throw;
+						}
+						RaiseEvent(Progress, this, new ProgressEventArgs(100.0 * ++executed / script.Statements.Count));
 					}
 					break;
 				case SynchronizeType.SaveToFile:
-					string fileName = GetOption("SynchronizationFileName", string.Empty);
+					string fileName = GetSynchronizationFileName();
 					if (string.IsNullOrEmpty(fileName))
 						throw new InvalidOperationException("No file is named for the synchronization script.");
 					File.WriteAllText(fileName, script.Text, new UTF8Encoding(false));
 					break;
 			}
-			IsDone = true;
+			RaiseEvent(Output, this, new OutputMessageEventArgs(OutputMessageType.Message, type == SynchronizeType.SaveToFile ? "Script saved to " + GetSynchronizationFileName() : "Script executed on the target"));
 			return script;
 		}
 
@@ -137,12 +169,12 @@ namespace Devart.SytaTor.Compare
 			throw new NotSupportedException("A scripts folder cannot be the target of this synchronization.");
 		}
 
-		public void Cancel()
+		protected override void DoWork()
 		{
-			cancelRequested = true;
+			Synchronize();
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			ComparisonResult = null;
 		}

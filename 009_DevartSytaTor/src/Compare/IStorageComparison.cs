@@ -17,6 +17,11 @@ namespace Devart.SytaTor.Compare
 
 		void Start();
 
+		/// <summary>
+		/// Starts a run as an operation: with wait on the calling thread, else on a worker thread.
+		/// </summary>
+		ComparisonOperation Start(ComparisonOperationType operationType, bool wait);
+
 		void Cancel();
 
 		void SaveToXml(XmlWriter writer);
