@@ -451,5 +451,61 @@ namespace BackEnd.Tests
 			SchemaObjectDefinition view = new SchemaObjectDefinition("View", "v", "CREATE VIEW `v` AS select 1", null);
 			Assert.Equal(new[] { "DROP VIEW IF EXISTS `v`", "CREATE VIEW `v` AS select 1" }, generator.GetAlterStatements(view, view));
 		}
+
+		[Fact]
+		public void ComparisonRunsAsAnOperationThenFailsAsOne()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb, "CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT NOT NULL PRIMARY KEY)");
+			try
+			{
+				DatabaseComparison comparison = (DatabaseComparison)container.Resolve<ISchemaComparison>();
+				comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, SourceDb);
+				comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, TargetDb);
+				List<string> events = new List<string>();
+				System.Threading.ManualResetEventSlim over = new System.Threading.ManualResetEventSlim();
+				comparison.Failed += (sender, e) => events.Add("Failed " + e.Exception.GetType().Name);
+				comparison.Done += (sender, e) =>
+				{
+					ComparisonOperation operation = (ComparisonOperation)sender;
+					events.Add("Done " + operation.OperationType + " " + operation.HasCompleted + " " + operation.IsInJobThread);
+					over.Set();
+				};
+				ComparisonOperation started = comparison.Start(ComparisonOperationType.Describe, false);
+				Assert.True(over.Wait(30000));
+				Assert.Equal(new[] { "Done Describe True False" }, events);
+				Assert.True(started.IsDone);
+				Assert.False(comparison.IsRunning);
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "t"));
+
+				DatabaseSynchronization<SchemaComparisonObject> synchronization = (DatabaseSynchronization<SchemaComparisonObject>)container.Resolve<ISchemaSynchronization>();
+				synchronization.Initialize(comparison);
+				synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
+				List<double> progress = new List<double>();
+				synchronization.Progress += (sender, e) => progress.Add(e.Progress);
+				synchronization.Invoke();
+				Assert.True(synchronization.HasCompleted);
+				Assert.Equal(100, progress.Last());
+				Assert.Equal(0, synchronization.ErrorCount);
+
+				events.Clear();
+				over.Reset();
+				IDataConnection refused = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, "Server=127.0.0.1;Port=1;User Id=root;Connection Timeout=2");
+				comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, refused, TargetDb);
+				comparison.Start(ComparisonOperationType.Compare, false);
+				Assert.True(over.Wait(30000));
+				Assert.Equal(2, events.Count);
+				Assert.StartsWith("Failed", events[0]);
+				Assert.Equal("Done Compare False False", events[1]);
+				Assert.ThrowsAny<Exception>(() => comparison.Start());
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
 	}
 }
