@@ -96,7 +96,8 @@ namespace BackEnd.Tests
 					ServiceManager.ErrorList.ErrorsAdded -= handler;
 				}
 			}
-			Assert.False(document.ReadOnly);
+			// The errors are published before the analysis unlocks an editor it locked (a run over 300 ms).
+			Assert.True(SpinWait.SpinUntil(() => !document.ReadOnly, 10000));
 			return ServiceManager.ErrorList.GetErrors(moniker);
 		}
 

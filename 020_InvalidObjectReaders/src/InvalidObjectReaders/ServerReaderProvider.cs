@@ -11,7 +11,7 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using TextSpan = Devart.Shell.TextSpan;
 
-using IPropertyProvider = Devart.SytaTor.IPropertyProvider;
+using IPropertyProvider = Devart.Shell.IPropertyProvider;
 
 namespace InvalidObjectReaders
 {

@@ -4,7 +4,7 @@ namespace Devart.SytaTor
 	/// What a connected server is and supports: its version, MySQL or MariaDB, and the feature flags
 	/// the readers test with IsPropertySupported ("SupportsInformationSchema", "Event", "Sequence"…).
 	/// </summary>
-	public interface IServerInformation : IPropertyProvider
+	public interface IServerInformation : Devart.Shell.IPropertyProvider
 	{
 		/// <summary>
 		/// The version text as the server gives it, e.g. "10.11.6-MariaDB".
@@ -22,7 +22,5 @@ namespace Devart.SytaTor
 		/// A property computed from an argument: "Utf8Collation", "CharsetByCollation", "IsSystemDatabase".
 		/// </summary>
 		object GetProperty(string name, object argument);
-
-		void SetProperty(string name, object value);
 	}
 }
