@@ -135,6 +135,20 @@ namespace Devart.Shell
 			PropertyChanged?.Invoke(this, e);
 		}
 
+		/// <summary>
+		/// The document is about to be saved or closed; throwing OperationCanceledException keeps it open.
+		/// </summary>
+		public virtual void OnSaving (ref SaveOptions saveOptions)
+		{
+		}
+
+		/// <summary>
+		/// The document became the active one.
+		/// </summary>
+		public virtual void OnActivate ()
+		{
+		}
+
 		public void Dispose ()
 		{
 			Dispose(true);

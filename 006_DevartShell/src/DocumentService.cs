@@ -15,6 +15,7 @@ namespace Devart.Shell
 	internal sealed class DocumentService : IDocumentService
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
+		private IDocument activeDocument;
 		private readonly Dictionary<string, KeyValuePair<int, IDocumentFactory>> factories = new Dictionary<string, KeyValuePair<int, IDocumentFactory>>(StringComparer.OrdinalIgnoreCase);
 
 		public DocumentService (IEnumerable<Type> factoryTypes)
@@ -51,9 +52,17 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The last document opened unless another is set; null once it closes.
+		/// The last document opened unless another is set; null once it closes. A document made active is told so.
 		/// </summary>
-		public IDocument ActiveDocument { get; set; }
+		public IDocument ActiveDocument
+		{
+			get { return activeDocument; }
+			set
+			{
+				activeDocument = value;
+				(value as Document)?.OnActivate();
+			}
+		}
 
 		public IDocument FindDocument (string moniker)
 		{

@@ -21,5 +21,11 @@ namespace Devart.Shell
 		{
 			messages.ShowError(owner, exception.Message);
 		}
+
+		public static void ShowInformation (this IMessageService messages, IWin32Window owner, string text)
+		{
+			bool checkBoxValue = false;
+			messages.ShowMessage(owner, text, null, null, new[] { "OK" }, 0, 0, MessageIcon.Information, null, ref checkBoxValue);
+		}
 	}
 }

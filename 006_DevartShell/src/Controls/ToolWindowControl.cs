@@ -14,7 +14,7 @@ namespace Devart.Shell.Controls
 
 		public string HelpKeyword { get; set; }
 
-		protected void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		public virtual void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
 		{
 			commandHandlers.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
 		}

@@ -12,6 +12,27 @@ namespace Devart.SytaTor.Compare
 			Comparison = comparison;
 		}
 
+		/// <summary>
+		/// As a document reads it: its reader of custom tags, and how it opens the connections the file names (by
+		/// connection string; by connection model where the document asks the user).
+		/// </summary>
+		public CompareSerializationSettings(IStorageComparison comparison, Action<System.Xml.XmlReader> readCustomTag, Func<string, IDataConnectionSupport> createConnection, Func<IDataConnectionModel, IDataConnectionSupport> createDocumentConnection)
+			: this(comparison)
+		{
+			ReadCustomTag = readCustomTag;
+			CreateConnection = createConnection;
+			CreateDocumentConnection = createDocumentConnection;
+		}
+
+		public Action<System.Xml.XmlReader> ReadCustomTag { get; }
+
+		public Func<IDataConnectionModel, IDataConnectionSupport> CreateDocumentConnection { get; }
+
+		/// <summary>
+		/// The synchronization issues the document held; null when it held none.
+		/// </summary>
+		public IIssuesCache IssuesCache { get; set; }
+
 		public IStorageComparison Comparison { get; }
 
 		public string Moniker { get; set; }

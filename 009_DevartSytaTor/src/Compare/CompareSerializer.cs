@@ -34,7 +34,7 @@ namespace Devart.SytaTor.Compare
 
 		protected abstract string RootElement { get; }
 
-		public void Serialize(XmlWriter writer, IStorageComparison comparison)
+		public void Serialize(XmlWriter writer, IStorageComparison comparison, IEnumerable<string> issues = null)
 		{
 			writer.WriteStartElement(RootElement);
 			writer.WriteAttributeString("Version", FormatVersion);
@@ -66,6 +66,13 @@ namespace Devart.SytaTor.Compare
 				writer.WriteEndElement();
 			}
 			writer.WriteEndElement();
+			if (issues != null && issues.Any())
+			{
+				writer.WriteStartElement("Issues");
+				foreach (string issue in issues)
+					writer.WriteElementString("Issue", issue);
+				writer.WriteEndElement();
+			}
 			writer.WriteEndElement();
 		}
 
@@ -102,6 +109,8 @@ namespace Devart.SytaTor.Compare
 				foreach (XmlElement obj in root["Excluded"]?.ChildNodes.OfType<XmlElement>() ?? Enumerable.Empty<XmlElement>())
 					databaseComparison.ExcludedObjects.Add(obj.GetAttribute("Name"));
 			}
+			if (root["Issues"] != null)
+				settings.IssuesCache = new IssuesCache(root["Issues"].ChildNodes.OfType<XmlElement>().Select(e => e.InnerText));
 		}
 
 		protected abstract IOptionGroup CreateOptions();

@@ -6,6 +6,30 @@ namespace Devart.SytaTor.Compare
 	/// </summary>
 	public static class CompareUtils
 	{
+		/// <summary>
+		/// Shows the error of a comparison or synchronization unless the user chose to ignore all of them; returns
+		/// whether all further errors are ignored.
+		/// </summary>
+		public static bool ProcessError(ComparisonErrorEventArgs e, System.Windows.Forms.IWin32Window owner, object document, bool ignoreAll)
+		{
+			if (ignoreAll)
+				return true;
+			bool checkBoxValue = false;
+			int button = Devart.Shell.ServiceManager.Messages.ShowMessage(owner, e.Exception.Message, null, null, new[] { "OK", "Ignore All" }, 0, 0, Devart.Shell.MessageIcon.Error, null, ref checkBoxValue);
+			return button == 1;
+		}
+
+		/// <summary>
+		/// A file name in the folder for a synchronization script: name.sql, or name (2).sql and so on where it exists.
+		/// </summary>
+		public static string GenerateSynchronizationFileName(string name, string folder)
+		{
+			string path = System.IO.Path.Combine(folder ?? string.Empty, name + ".sql");
+			for (int i = 2; System.IO.File.Exists(path); i++)
+				path = System.IO.Path.Combine(folder ?? string.Empty, name + " (" + i + ").sql");
+			return path;
+		}
+
 		public static string GetComparisonStateName(ComparisonState state)
 		{
 			switch (state)

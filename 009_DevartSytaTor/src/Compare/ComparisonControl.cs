@@ -21,7 +21,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using Devart.ComponentModel.Runtime;
 using Devart.SytaTor.Compare.Common;
-using Devart.SytaTor.Compare.Interfaces;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Compare.UI;
 using Devart.SytaTor.Controls;
@@ -35,6 +34,9 @@ using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Drawing;
+using Devart.Shell.UI;
+using Devart.Shell.Common.AsyncOperation;
+using Devart.SytaTor.Compare.Report;
 using Devart.Windows.Forms.Data;
 using Devart.Windows.Forms.Utils;
 using Devart.Windows.Forms.XtraEditors;
@@ -1229,9 +1231,9 @@ namespace Devart.SytaTor.Compare
 			}
 		}
 		/// <inheritdoc />
-		protected override void OnVisualStyleChanged(IVisualStyleService service)
+		protected override void OnDefaultStyleChanged(IVisualStyleService service)
 		{
-			base.OnVisualStyleChanged(service);
+			base.OnDefaultStyleChanged(service);
 			this.PanelTop.BackColor = service.GetColor(SkinColors.Background);
 			this.DetailsToolbar.BackColor = service.GetColor(SkinColors.Background);
 			this.splitContainer.ForeColor = service.GetColor(SkinColors.Text);

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Compare
   /// Document for one schema or data comparison; TComparisonObject picks the icon and file filter,
   /// with schema objects getting the schema filter and any other type the data filter.
   /// </summary>
-  public class ComparisonDocument<TComparisonObject> : global::Devart.Shell.Common.Document.Document, IPersistFileFormat, IErrorProvider, IScriptPreviewProvider, IComparisonDocument, IDocument, IDataConnectionUser, IPersistProjectOptions, IRestorableDocument where TComparisonObject : class, IComparisonObject
+  public class ComparisonDocument<TComparisonObject> : global::Devart.Shell.Document, IPersistFileFormat, IErrorProvider, IScriptPreviewProvider, IComparisonDocument, IDocument, IDataConnectionUser, IPersistProjectOptions, IRestorableDocument where TComparisonObject : class, IComparisonObject
   {
     private readonly Lazy<ComparisonControl<TComparisonObject>> _lazyComparisonControl;
     private DatabaseComparison _comparison;
@@ -353,7 +353,7 @@ namespace Devart.SytaTor.Compare
           return string.Empty;
         // Builds preview options from a copy, so the overrides below never touch the real
         // synchronization settings.
-        SchemaComparisonOptions options = new SchemaComparisonOptions(this._container);
+        SchemaComparisonOptions options = new SchemaComparisonOptions();
         schemaSynchronization.Options?.CopyTo((IOptionGroup) options);
         if (options.IsOptionSupported("QuoteObjectNames"))
           options.SetValue("QuoteObjectNames", this.Comparison.Options.GetValue("QuoteObjectNames"));

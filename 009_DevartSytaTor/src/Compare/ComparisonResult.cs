@@ -15,6 +15,11 @@ namespace Devart.SytaTor.Compare
 
 		public IList<IComparisonObject> ComparisonObjects { get; }
 
+		public int SuccessfulObjectsCount
+		{
+			get { return ComparisonObjects.Count; }
+		}
+
 		public int GetCount(ComparisonState state)
 		{
 			return ComparisonObjects.Count(o => (o.State & state) != 0);

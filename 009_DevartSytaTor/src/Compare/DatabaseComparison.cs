@@ -86,6 +86,47 @@ namespace Devart.SytaTor.Compare
 		public string Moniker { get; set; }
 
 		/// <summary>
+		/// The report of the last run the document started; null until one starts.
+		/// </summary>
+		public Devart.SytaTor.Utils.Report.ReportBuilder ReportBuilder { get; set; }
+
+		/// <summary>
+		/// True while the source is compared into the target; false when the document swapped the sides' roles.
+		/// </summary>
+		public bool SourceToTargetDirection { get; set; } = true;
+
+		public ComparisonProviderSpecifics ProviderSpecifics { get; set; } = new ComparisonProviderSpecifics();
+
+		public ComparisonStatusBarProvider StatusBarProvider { get; set; }
+
+		public ComparisonMapper Mapper { get; } = new ComparisonMapper();
+
+		/// <summary>
+		/// Whether the comparison can run: both sides named, and a scripts folder side names its folder. The description
+		/// of an error says what is missing.
+		/// </summary>
+		public Devart.ComponentModel.Runtime.Result ValidateMetadataProviders()
+		{
+			if (SourceProvider == null || TargetProvider == null)
+				return new Devart.ComponentModel.Runtime.Result(Devart.ComponentModel.Runtime.Severity.Error, "The comparison needs a source and a target.");
+			foreach (IMetadataProvider provider in new[] { SourceProvider, TargetProvider })
+			{
+				if (provider is IScriptFolderMetadataProvider folder && string.IsNullOrEmpty(folder.FolderPath))
+					return new Devart.ComponentModel.Runtime.Result(Devart.ComponentModel.Runtime.Severity.Error, "The scripts folder is not named.");
+			}
+			return new Devart.ComponentModel.Runtime.Result(Devart.ComponentModel.Runtime.Severity.Success, string.Empty);
+		}
+
+		/// <summary>
+		/// After a document is read: the options it lacked take their defaults.
+		/// </summary>
+		public void CheckProperties()
+		{
+			if (Options == null)
+				Options = CreateDefaultOptions();
+		}
+
+		/// <summary>
 		/// The operation of the last run started; null before the first.
 		/// </summary>
 		public ComparisonOperation CurrentOperation { get; private set; }
@@ -219,6 +260,14 @@ namespace Devart.SytaTor.Compare
 		public void SaveToXml(XmlWriter writer)
 		{
 			CreateSerializer().Serialize(writer, this);
+		}
+
+		/// <summary>
+		/// Saves the comparison with the synchronization issues to keep (none when null).
+		/// </summary>
+		public void SaveToXml(XmlWriter writer, IEnumerable<string> issues)
+		{
+			CreateSerializer().Serialize(writer, this, issues);
 		}
 
 		public void LoadFromXml(XmlReader reader)

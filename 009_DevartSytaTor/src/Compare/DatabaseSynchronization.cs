@@ -64,6 +64,20 @@ namespace Devart.SytaTor.Compare
 		public int ErrorCount { get; private set; }
 
 		/// <summary>
+		/// True while the target is made like the source; false when the document swapped the sides' roles.
+		/// </summary>
+		public bool SourceToTargetDirection { get; set; } = true;
+
+		/// <summary>
+		/// The name a new script file takes: the target's schema, "_sync", and the time with appendTimestamp.
+		/// </summary>
+		public string GetSynchronizationDefaultFileName(bool appendTimestamp)
+		{
+			string name = (string.IsNullOrEmpty(TargetProvider?.SchemaName) ? "script" : TargetProvider.SchemaName) + "_sync";
+			return appendTimestamp ? name + DateTime.Now.ToString("_yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture) : name;
+		}
+
+		/// <summary>
 		/// The file the script is saved to; empty when none is named.
 		/// </summary>
 		public string GetSynchronizationFileName()

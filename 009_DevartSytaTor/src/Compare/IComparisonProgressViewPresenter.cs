@@ -1,10 +1,6 @@
 using System;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
-using Devart.SytaTor.Localization;
-using Devart.SytaTor.Progress;
-using Devart.SytaTor.Action;
-using Devart.SytaTor.Action.Commands.Container;
 
 namespace Devart.SytaTor.Compare
 {

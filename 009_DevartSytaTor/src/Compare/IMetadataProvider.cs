@@ -14,7 +14,17 @@ namespace Devart.SytaTor.Compare
 
 		IServerInformation ServerInformation { get; }
 
+		/// <summary>
+		/// True once Open has run and until Close.
+		/// </summary>
+		bool IsOpen { get; }
+
 		void Open();
+
+		/// <summary>
+		/// Lets go of what Open took (a database side keeps the shared connection open).
+		/// </summary>
+		void Close();
 
 		IList<SchemaObjectDefinition> GetObjects();
 	}

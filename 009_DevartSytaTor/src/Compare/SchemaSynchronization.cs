@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Devart.Shell;
 
@@ -26,7 +27,38 @@ namespace Devart.SytaTor.Compare
 
 		protected override IList<string> GetStatements()
 		{
-			List<SchemaComparisonObject> included = ComparisonObjects.Where(o => o.IncludeInScript).ToList();
+			return GetStatements(ComparisonObjects.Where(o => o.IncludeInScript).ToList());
+		}
+
+		/// <summary>
+		/// Writes the statements for the objects given (the preview of a selection), under the options given.
+		/// </summary>
+		public void WriteUpdateScript(TextWriter writer, IList<IComparisonObject> objects, IOptionGroup options)
+		{
+			IOptionGroup saved = Options;
+			Options = options ?? saved;
+			try
+			{
+				List<SchemaComparisonObject> selected = (objects ?? new List<IComparisonObject>()).OfType<SchemaComparisonObject>().Where(o => o.State != ComparisonState.Equal).ToList();
+				writer.Write(Generator.FormatScript(GetStatements(selected)));
+			}
+			finally
+			{
+				Options = saved;
+			}
+		}
+
+		/// <summary>
+		/// The object's name in the target, with the target's schema.
+		/// </summary>
+		public string GetTargetObjectFullName(SchemaComparisonObject obj)
+		{
+			string schema = TargetProvider?.SchemaName;
+			return string.IsNullOrEmpty(schema) ? Generator.QuoteIdentifier(obj.Name) : Generator.QuoteIdentifier(schema) + "." + Generator.QuoteIdentifier(obj.Name);
+		}
+
+		private IList<string> GetStatements(List<SchemaComparisonObject> included)
+		{
 			bool dropTargetOnly = GetOption("DropTargetOnlyObjects", true);
 			List<string> statements = new List<string>();
 			foreach (SchemaComparisonObject obj in included.Where(o => o.State == ComparisonState.Target && dropTargetOnly).OrderByDescending(o => Rank(o.ObjectType)))

@@ -94,6 +94,7 @@ namespace DevExpress.Data
 
 	public class BaseGridController : DataController
 	{
+		public int ListSourceRowCount => ListSource?.Count ?? 0;
 	}
 
 	public class CurrencyDataController : BaseGridController

@@ -37,10 +37,18 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 
 		public abstract void SetServerInformation(IServerInformation serverInformation);
 
+		public bool IsOpen { get; private set; }
+
 		public void Open()
 		{
 			if (string.IsNullOrEmpty(FolderPath))
 				throw new InvalidOperationException("The scripts folder is not named.");
+			IsOpen = true;
+		}
+
+		public void Close()
+		{
+			IsOpen = false;
 		}
 
 		public IList<SchemaObjectDefinition> GetObjects()

@@ -1,7 +1,7 @@
 using Devart.SytaTor.UI;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Windows.Forms.Controls;
+using Devart.Windows.Forms.XtraEditors;
 using Devart.Windows.Forms.Utils;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

@@ -13,7 +13,13 @@ namespace Devart.SytaTor
 		public XmlSerializationException(string message, Exception innerException)
 			: base(message, innerException)
 		{
+			LineNumber = (innerException as XmlException)?.LineNumber ?? 0;
 		}
+
+		/// <summary>
+		/// The line of the document where reading failed; 0 when unknown.
+		/// </summary>
+		public int LineNumber { get; private set; }
 
 		/// <summary>
 		/// Names the reader's line and position when the reader knows them.
@@ -21,6 +27,7 @@ namespace Devart.SytaTor
 		public XmlSerializationException(Exception innerException, XmlReader reader)
 			: base(Describe(innerException, reader), innerException)
 		{
+			LineNumber = reader is IXmlLineInfo lineInfo && lineInfo.HasLineInfo() ? lineInfo.LineNumber : (innerException as XmlException)?.LineNumber ?? 0;
 		}
 
 		private static string Describe(Exception innerException, XmlReader reader)

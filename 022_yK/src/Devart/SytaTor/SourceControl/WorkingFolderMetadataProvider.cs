@@ -32,7 +32,16 @@ namespace Devart.SytaTor.SourceControl
 
 		public IServerInformation ServerInformation { get; }
 
+		public bool IsOpen
+		{
+			get { return true; }
+		}
+
 		public void Open()
+		{
+		}
+
+		public void Close()
 		{
 		}
 

@@ -73,7 +73,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest HitTest { get; set; }
 	}
 
-	public class GridView : ColumnView
+	public partial class GridView : ColumnView
 	{
 		public GridOptionsView OptionsView { get; } = new GridOptionsView();
 

@@ -32,6 +32,15 @@ namespace Devart.SytaTor.Compare.MySql
 			get { return ConnectionSupport?.ServerInformation; }
 		}
 
+		public bool IsOpen
+		{
+			get { return ConnectionSupport != null && ConnectionSupport.IsOpen; }
+		}
+
+		public void Close()
+		{
+		}
+
 		public void Open()
 		{
 			if (ConnectionSupport == null)

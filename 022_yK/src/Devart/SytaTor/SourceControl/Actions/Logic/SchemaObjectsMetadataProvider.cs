@@ -24,7 +24,16 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 
         public IServerInformation ServerInformation { get; }
 
+        public bool IsOpen
+        {
+            get { return true; }
+        }
+
         public void Open()
+        {
+        }
+
+        public void Close()
         {
         }
 
