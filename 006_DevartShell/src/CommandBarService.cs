@@ -7,7 +7,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The table of command bars and their controls that modules fill; a window shell draws it.
 	/// </summary>
-	public class CommandBarService : ICommandBarService
+	public class CommandBarService : ICommandBarService, IPopupService
 	{
 		private sealed class BarControl
 		{
@@ -114,6 +114,20 @@ namespace Devart.Shell
 			if (status == Core.Interfaces.Services.Command.CommandStatus.NotSupported && ServiceManager.Commands != null)
 				status = ServiceManager.Commands.InvokeCommand(command, instance);
 			return status;
+		}
+
+		void IPopupService.ShowPopup (System.Drawing.Point screenPoint, object instance, Core.Interfaces.Services.Command.ICommandTarget target)
+		{
+			if (target is Common.IPopupProvider provider)
+				ShowPopup(screenPoint, instance, provider);
+		}
+
+		/// <summary>
+		/// The popup provider of a kind of database object; null, as this shell registers none.
+		/// </summary>
+		public Common.IPopupProvider GetPopupProvider (Type objectType)
+		{
+			return null;
 		}
 	}
 }

@@ -18,5 +18,15 @@ namespace Devart.Shell
 		{
 			Console.Out.WriteLine(text);
 		}
+
+		public void BeginGroup(string paneName, string text, bool activate)
+		{
+			Console.Out.WriteLine(text);
+		}
+
+		public void EndGroup(string paneName, string text, bool activate)
+		{
+			Console.Out.WriteLine(text);
+		}
 	}
 }

@@ -149,6 +149,26 @@ namespace Devart.Shell
 		{
 		}
 
+		private bool notificationsSuspended;
+
+		/// <summary>
+		/// While suspended, changes made in a batch do not mark the document changed one by one; NotifyChanged marks it
+		/// once afterwards.
+		/// </summary>
+		public void SetSuspendNotifications (bool suspend)
+		{
+			notificationsSuspended = suspend;
+		}
+
+		/// <summary>
+		/// The document's content changed: it is marked modified (unless notifications are suspended).
+		/// </summary>
+		public void NotifyChanged ()
+		{
+			if (!notificationsSuspended)
+				SetModified(true);
+		}
+
 		public void Dispose ()
 		{
 			Dispose(true);

@@ -11,5 +11,12 @@ namespace Devart.Shell
 		/// Writes a line that stands for an error; choosing it goes to the error.
 		/// </summary>
 		void OutputErrorString(string paneName, string text, IError error);
+
+		/// <summary>
+		/// Starts a group of lines under a heading line; EndGroup ends it with a closing line.
+		/// </summary>
+		void BeginGroup(string paneName, string text, bool activate);
+
+		void EndGroup(string paneName, string text, bool activate);
 	}
 }

@@ -8,5 +8,10 @@ namespace Devart.Shell
 	public interface IToolWindow : IWindow
 	{
 		Control HostedControl { get; }
+
+		/// <summary>
+		/// The window was closed by the user or by Close.
+		/// </summary>
+		event System.EventHandler Closed;
 	}
 }

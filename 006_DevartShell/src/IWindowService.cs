@@ -15,5 +15,10 @@ namespace Devart.Shell
 		/// A window of the shell became the active one.
 		/// </summary>
 		event WindowEventHandler WindowActivated;
+
+		/// <summary>
+		/// The window activated last; null before any.
+		/// </summary>
+		IWindow ActiveWindow { get; }
 	}
 }

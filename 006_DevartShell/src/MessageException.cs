@@ -21,5 +21,10 @@ namespace Devart.Shell
 			: base(message, innerException)
 		{
 		}
+
+		/// <summary>
+		/// A critical message ends what raised it; a non-critical one may be shown as a warning instead.
+		/// </summary>
+		public bool IsCritical { get; set; } = true;
 	}
 }

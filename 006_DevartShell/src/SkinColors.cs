@@ -23,6 +23,11 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		Window,
+		WindowText,
+		Background,
+		Text,
+		All
 	}
 }

@@ -38,6 +38,8 @@ namespace Devart.Shell
 
 		public event WindowEventHandler WindowActivated;
 
+		public IWindow ActiveWindow { get; private set; }
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
@@ -99,6 +101,8 @@ namespace Devart.Shell
 
 			public Control HostedControl { get; private set; }
 
+			public event EventHandler Closed;
+
 			public string Caption { get; }
 
 			public bool Visible
@@ -136,6 +140,7 @@ namespace Devart.Shell
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
+				service.ActiveWindow = this;
 				service.WindowActivated?.Invoke(this);
 			}
 
@@ -165,7 +170,10 @@ namespace Devart.Shell
 				}
 				e.Cancel = true;
 				form.Hide();
+				if (service.ActiveWindow == this)
+					service.ActiveWindow = null;
 				control?.NotifyClosed();
+				Closed?.Invoke(this, EventArgs.Empty);
 			}
 		}
 	}

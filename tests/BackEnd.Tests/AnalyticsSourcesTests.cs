@@ -56,6 +56,11 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }
@@ -80,6 +85,7 @@ namespace BackEnd.Tests
 			}
 
 			public Control HostedControl { get; }
+			public event EventHandler Closed { add { } remove { } }
 			public string Caption { get { return HostedControl.Name; } }
 			public bool Visible { get { return true; } }
 			public void Show () { }

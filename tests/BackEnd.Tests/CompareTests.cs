@@ -390,6 +390,7 @@ namespace BackEnd.Tests
 			public string FullName => "db.t";
 			public IDbObject OwnerObject => null;
 			public IDataConnectionSupport ConnectionSupport => null;
+			public ILocation Location => null;
 			public string GetObjectId() => FullName;
 			public void Describe(bool force) { }
 			public void Describe(bool force, object options) { }

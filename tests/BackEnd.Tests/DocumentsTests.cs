@@ -43,6 +43,11 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }

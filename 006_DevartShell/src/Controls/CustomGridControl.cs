@@ -8,7 +8,7 @@ namespace Devart.Shell.Controls
 	/// The grid of the shell's result panes: its own context menu and tooltips; paging and editing settings are kept for
 	/// the callers.
 	/// </summary>
-	public class CustomGridControl : DGridControl
+	public class CustomGridControl : DGridControl, ITextSearchProvider
 	{
 		public int CurrentPageOffset { get; set; }
 
@@ -24,6 +24,32 @@ namespace Devart.Shell.Controls
 		public ToolTipController GetToolTipController()
 		{
 			return ToolTipController;
+		}
+
+		/// <summary>
+		/// Whether a right click shows the context menu: the grid is enabled and not editing a cell.
+		/// </summary>
+		public bool CanShowMenu
+		{
+			get { return Enabled && !IsCurrentCellInEditMode; }
+		}
+
+		/// <summary>
+		/// Text search goes through the rows of the grid's view.
+		/// </summary>
+		public int ItemCount
+		{
+			get { return MainView?.RowCount ?? 0; }
+		}
+
+		public ITextSearchProvider NextTarget
+		{
+			get { return null; }
+		}
+
+		public ITextSearchProvider SearchTarget
+		{
+			get { return this; }
 		}
 	}
 }

@@ -71,5 +71,22 @@ namespace Devart.Shell.Controls
 		protected virtual void OnDefaultStyleChanged (IVisualStyleService styleService)
 		{
 		}
+
+		private System.ComponentModel.Container components;
+
+		/// <summary>
+		/// The components (timers, tooltip controllers, editors) the control disposes with itself.
+		/// </summary>
+		protected System.ComponentModel.IContainer Components
+		{
+			get { return components ?? (components = new System.ComponentModel.Container()); }
+		}
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposing)
+				components?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

@@ -37,6 +37,7 @@ using Devart.Shell.Drawing;
 using Devart.Shell.UI;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.SytaTor.Compare.Report;
+using Devart.SytaTor.Common.MySql;
 using Devart.Windows.Forms.Data;
 using Devart.Windows.Forms.Utils;
 using Devart.Windows.Forms.XtraEditors;
@@ -225,6 +226,18 @@ namespace Devart.SytaTor.Compare
 		public void OnDocumentClosing()
 		{
 			this._separateLayoutEditor?.Close();
+		}
+		/// <summary>
+		/// Empties the results grid and shows the empty view; without keepComparison the comparison is dropped too.
+		/// </summary>
+		public void ClearComparison(bool keepComparison)
+		{
+			this.gridContent?.Clear();
+			if(!keepComparison)
+			{
+				this.Comparison = null;
+			}
+			this.ShowEmptyControl(true);
 		}
 
 		#region Properties
@@ -1410,11 +1423,11 @@ namespace Devart.SytaTor.Compare
 			StringBuilder sbConnectionName = new StringBuilder();
 			if(comparisonObject.Source != null)
 			{
-				sbConnectionName.Append(comparisonObject.Source.ObjectType).Append(comparisonObject.Source.FullName);
+				sbConnectionName.Append(((IDbObject)comparisonObject.Source).ObjectType).Append(((IDbObject)comparisonObject.Source).FullName);
 			}
 			if(comparisonObject.Target != null)
 			{
-				sbConnectionName.Append(comparisonObject.Target.ObjectType).Append(comparisonObject.Target.FullName);
+				sbConnectionName.Append(((IDbObject)comparisonObject.Target).ObjectType).Append(((IDbObject)comparisonObject.Target).FullName);
 			}
 			return sbConnectionName.ToString();
 		}
@@ -1620,7 +1633,7 @@ namespace Devart.SytaTor.Compare
 				return;
 			}
 			IDataConnectionService connectionService = ServiceManager.GetService<IDataConnectionService>();
-			DatabaseMetadataProvider provider = this._comparison.SourceProvider as DatabaseMetadataProvider;
+			IDatabaseMetadataProvider provider = this._comparison.SourceProvider as IDatabaseMetadataProvider;
 			if(provider != null && provider.ConnectionSupport != null)
 			{
 				// A database provider is dropped when its connection object is gone or the
@@ -1631,7 +1644,7 @@ namespace Devart.SytaTor.Compare
 					this._comparison.SourceProvider = null;
 				}
 			}
-			provider = this._comparison.TargetProvider as DatabaseMetadataProvider;
+			provider = this._comparison.TargetProvider as IDatabaseMetadataProvider;
 			if(provider != null && provider.ConnectionSupport != null)
 			{
 				if(provider.ConnectionSupport.DataConnection == null || connectionService.FindConnection(provider.ConnectionSupport.DataConnectionModel, null) == null)
@@ -2485,7 +2498,7 @@ namespace Devart.SytaTor.Compare
 			// snapshot whose server matches an open connection by name or server identity
 			// (ignoring case), yields a connection. Otherwise both outputs stay null.
 			IMetadataProvider provider = this.Comparison.SourceToTargetDirection ? this.Comparison.TargetProvider : this.Comparison.SourceProvider;
-			DatabaseMetadataProvider databaseProvider = provider as DatabaseMetadataProvider;
+			IDatabaseMetadataProvider databaseProvider = provider as IDatabaseMetadataProvider;
 			if(databaseProvider != null && databaseProvider.Type == StorageTypes.Database)
 			{
 				connectionSupport = databaseProvider.ConnectionSupport;
@@ -2894,7 +2907,7 @@ namespace Devart.SytaTor.Compare
 			List<IComparisonObject> comparisonObjects = instance as List<IComparisonObject>;
 			if(comparisonObjects != null && comparisonObjects.Count == 1)
 			{
-				IDbObject dbObject = isSource ? comparisonObjects[0].Source : comparisonObjects[0].Target;
+				IDbObject dbObject = (IDbObject)(isSource ? comparisonObjects[0].Source : comparisonObjects[0].Target);
 				// The editor commands are shown only for one selected object that has no file
 				// location, has a popup provider for its type and a connection, and does not come
 				// from source control.

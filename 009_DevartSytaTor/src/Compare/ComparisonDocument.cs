@@ -450,9 +450,9 @@ namespace Devart.SytaTor.Compare
         IList<IDataConnection> dataConnectionList = (IList<IDataConnection>) new List<IDataConnection>();
         // Only database-backed providers contribute connections; this assumes Comparison is not
         // null.
-        if (this.Comparison.SourceProvider is Devart.SytaTor.Compare.MetadataProviders.DatabaseMetadataProvider sourceProvider)
+        if (this.Comparison.SourceProvider is IDatabaseMetadataProvider sourceProvider)
           dataConnectionList.Add(sourceProvider.ConnectionSupport.DataConnection);
-        if (this.Comparison.TargetProvider is Devart.SytaTor.Compare.MetadataProviders.DatabaseMetadataProvider targetProvider)
+        if (this.Comparison.TargetProvider is IDatabaseMetadataProvider targetProvider)
           dataConnectionList.Add(targetProvider.ConnectionSupport.DataConnection);
         return dataConnectionList;
       }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
+using Devart.ComponentModel.Runtime;
 
 namespace Devart.SytaTor.Compare
 {
@@ -118,12 +119,13 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// After a document is read: the options it lacked take their defaults.
+		/// Whether the comparison's settings let it run (the sides valid); the options it lacked take their defaults.
 		/// </summary>
-		public void CheckProperties()
+		public bool CheckProperties()
 		{
 			if (Options == null)
 				Options = CreateDefaultOptions();
+			return ValidateMetadataProviders().Severity.IsOK();
 		}
 
 		/// <summary>

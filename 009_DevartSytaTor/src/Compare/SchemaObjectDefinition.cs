@@ -3,7 +3,7 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// One object of a schema as a metadata provider reads it: its kind, its name and its DDL.
 	/// </summary>
-	public class SchemaObjectDefinition
+	public class SchemaObjectDefinition : IDbObject
 	{
 		public SchemaObjectDefinition(string objectType, string name, string text, string definition)
 		{
@@ -27,5 +27,58 @@ namespace Devart.SytaTor.Compare
 		/// definer, a table's next auto-increment value): two objects are equal when these are.
 		/// </summary>
 		public string Definition { get; }
+
+		string IDbObject.Owner
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The schema the object was read from, where the side knows it.
+		/// </summary>
+		public string SchemaName { get; set; }
+
+		public string FullName
+		{
+			get { return string.IsNullOrEmpty(SchemaName) ? Name : SchemaName + "." + Name; }
+		}
+
+		IDbObject IDbObject.OwnerObject
+		{
+			get { return null; }
+		}
+
+		IDataConnectionSupport IDbObject.ConnectionSupport
+		{
+			get { return null; }
+		}
+
+		ILocation IDbObject.Location
+		{
+			get { return null; }
+		}
+
+		string IDbObject.GetObjectId()
+		{
+			return ObjectType + "." + FullName;
+		}
+
+		void IDbObject.Describe(bool force)
+		{
+		}
+
+		void IDbObject.Describe(bool force, object options)
+		{
+		}
+
+		string[] IDbObject.GetPath()
+		{
+			return new[] { SchemaName, ObjectType, Name };
+		}
+
+		string IDbObject.GetDdlText(object options)
+		{
+			return Text;
+		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Devart.SytaTor.Compare
 				Dock = DockStyle.Fill,
 				ImageAlignToText = ImageAlignToText.RightCenter,
 				Name = "lbSource",
-				Text = Resources.SourceTargetPanelSmall_lbSource_Text,
+				Text = CompareSR.SourceTargetPanelSmall_lbSource_Text,
 			};
 			// Source text is right-aligned so it sits next to the operation icon in the middle.
 			lbSource.Appearance.TextOptions.HAlignment = HorzAlignment.Far;
@@ -62,7 +62,7 @@ namespace Devart.SytaTor.Compare
 				AutoSizeMode = LabelAutoSizeMode.None,
 				Dock = DockStyle.Fill,
 				Name = "lbTarget",
-				Text = Resources.SourceTargetPanelSmall_lbTarget_Text,
+				Text = CompareSR.SourceTargetPanelSmall_lbTarget_Text,
 			};
 			lbTarget.Appearance.TextOptions.Trimming = Trimming.EllipsisPath;
 

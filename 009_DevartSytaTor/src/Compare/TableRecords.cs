@@ -6,7 +6,7 @@ namespace Devart.SytaTor.Compare
 	/// A table's rows as a metadata provider reads them: the column names, which of them make the
 	/// key, and each row's values in column order.
 	/// </summary>
-	public class TableRecords
+	public class TableRecords : IDbObject
 	{
 		public TableRecords(string tableName, IList<string> columns, IList<string> keyColumns)
 		{
@@ -26,5 +26,68 @@ namespace Devart.SytaTor.Compare
 		public IList<string> KeyColumns { get; }
 
 		public IList<object[]> Rows { get; }
+
+		string IDbObject.Name
+		{
+			get { return TableName; }
+		}
+
+		string IDbObject.Owner
+		{
+			get { return null; }
+		}
+
+		string IDbObject.SchemaName
+		{
+			get { return null; }
+		}
+
+		string IDbObject.ObjectType
+		{
+			get { return "Table"; }
+		}
+
+		string IDbObject.FullName
+		{
+			get { return TableName; }
+		}
+
+		IDbObject IDbObject.OwnerObject
+		{
+			get { return null; }
+		}
+
+		IDataConnectionSupport IDbObject.ConnectionSupport
+		{
+			get { return null; }
+		}
+
+		ILocation IDbObject.Location
+		{
+			get { return null; }
+		}
+
+		string IDbObject.GetObjectId()
+		{
+			return "Table." + TableName;
+		}
+
+		void IDbObject.Describe(bool force)
+		{
+		}
+
+		void IDbObject.Describe(bool force, object options)
+		{
+		}
+
+		string[] IDbObject.GetPath()
+		{
+			return new[] { "Table", TableName };
+		}
+
+		string IDbObject.GetDdlText(object options)
+		{
+			return null;
+		}
 	}
 }

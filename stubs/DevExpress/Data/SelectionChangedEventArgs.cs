@@ -9,6 +9,12 @@ namespace DevExpress.Data
 
 	public class SelectionChangedEventArgs : EventArgs
 	{
+		/// <summary>The selection changed as a whole (several rows at once).</summary>
+		public SelectionChangedEventArgs()
+			: this(CollectionChangeAction.Refresh, int.MinValue)
+		{
+		}
+
 		public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow)
 		{
 			Action = action;

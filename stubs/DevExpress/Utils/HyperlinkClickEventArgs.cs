@@ -10,5 +10,6 @@ namespace DevExpress.Utils
 	{
 		public string Link { get; set; }
 		public string Text { get; set; }
+		public System.Windows.Forms.MouseEventArgs MouseArgs { get; set; } = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0);
 	}
 }

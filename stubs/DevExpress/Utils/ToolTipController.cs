@@ -20,6 +20,22 @@ namespace DevExpress.Utils
 
 		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 
+		private readonly System.Collections.Generic.Dictionary<Control, SuperToolTip> superTips = new System.Collections.Generic.Dictionary<Control, SuperToolTip>();
+
+		/// <summary>The super tooltip set for the control; null when none is.</summary>
+		public SuperToolTip GetSuperTip(Control control)
+		{
+			return superTips.TryGetValue(control, out SuperToolTip tip) ? tip : null;
+		}
+
+		public void SetSuperTip(Control control, SuperToolTip tip)
+		{
+			if (tip == null)
+				superTips.Remove(control);
+			else
+				superTips[control] = tip;
+		}
+
 		/// <summary>Asks the handlers what to show for the control at the point; null when none answers.</summary>
 		public ToolTipControlInfo GetObjectInfo(Control control, Point point)
 		{
@@ -83,5 +99,27 @@ namespace DevExpress.Utils
 	public class SuperToolTip
 	{
 		public string Text { get; set; }
+
+		/// <summary>Takes the title and contents given (the text shown is the title, then the contents).</summary>
+		public void Setup(SuperToolTipSetupArgs args)
+		{
+			Text = string.IsNullOrEmpty(args.Title.Text) ? args.Contents.Text : args.Title.Text + Environment.NewLine + args.Contents.Text;
+		}
+	}
+
+	public class ToolTipItemInfo
+	{
+		public string Text { get; set; }
+
+		public Image Image { get; set; }
+	}
+
+	public class SuperToolTipSetupArgs
+	{
+		public ToolTipItemInfo Title { get; } = new ToolTipItemInfo();
+
+		public ToolTipItemInfo Contents { get; } = new ToolTipItemInfo();
+
+		public DefaultBoolean AllowHtmlText { get; set; }
 	}
 }

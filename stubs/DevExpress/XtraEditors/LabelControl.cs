@@ -30,6 +30,9 @@ namespace DevExpress.XtraEditors
 
 		public string ToolTip { get; set; }
 
+		/// <summary>Whether the label shows its ToolTip.</summary>
+		public bool ShowToolTips { get; set; } = true;
+
 		public ImageAlignToText ImageAlignToText { get; set; }
 
 		public LabelAutoSizeMode AutoSizeMode { get; set; }

@@ -39,6 +39,17 @@ namespace DevExpress.XtraEditors
 
 		public SplitCollapsePanel CollapsePanel { get; set; }
 
+		/// <summary>Which panels show: both, or one with the other collapsed.</summary>
+		public SplitPanelVisibility PanelVisibility
+		{
+			get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
+			set
+			{
+				Panel1Collapsed = value == SplitPanelVisibility.Panel2;
+				Panel2Collapsed = value == SplitPanelVisibility.Panel1;
+			}
+		}
+
 		public System.Drawing.Rectangle SplitterBounds => SplitterRectangle;
 
 		public int SplitterPosition

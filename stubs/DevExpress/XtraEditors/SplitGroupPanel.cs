@@ -20,6 +20,18 @@ namespace DevExpress.XtraEditors
 			get { return panel.Controls; }
 		}
 
+		public bool Enabled
+		{
+			get { return panel.Enabled; }
+			set { panel.Enabled = value; }
+		}
+
+		/// <summary>The panel as the control it is, for callers that parent controls to it.</summary>
+		public static implicit operator Control(SplitGroupPanel groupPanel)
+		{
+			return groupPanel?.panel;
+		}
+
 		public int MinSize
 		{
 			get { return panel == owner.Panel1 ? owner.Panel1MinSize : owner.Panel2MinSize; }

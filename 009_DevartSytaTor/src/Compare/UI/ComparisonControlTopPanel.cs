@@ -467,7 +467,7 @@ namespace Devart.SytaTor.Compare.UI
       // 
       this.btArrow.AllowFocus = false;
       this.btArrow.Anchor = AnchorStyles.None;
-      this.btArrow.ButtonType = (DevExpress.XtraEditors.ViewInfo.CalcButtonType) 27;
+      this.btArrow.ButtonType = (DevExpress.XtraEditors.CalcButtonType) 27;
       this.btArrow.ImageLocation = (DevExpress.XtraEditors.ImageLocation) 2;
       this.btArrow.Kind = (DevExpress.XtraEditors.Controls.ButtonPredefines) 0;
       this.btArrow.Location = new Point(412, 16);

@@ -23,5 +23,16 @@ namespace Devart.SytaTor
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The connection of this run for the model a document names; null when there is none (no connection is
+		/// proposed to the user here, so declining and having none are alike).
+		/// </summary>
+		public static IDataConnection CreateDocumentConnection(IDataConnectionModel model, string documentName, ConnectionCreationOptions options)
+		{
+			if (model == null || !Devart.Shell.ServiceManager.Container.IsRegistered<IDataConnectionService>())
+				return null;
+			return Devart.Shell.ServiceManager.GetService<IDataConnectionService>().FindConnection(model, null);
+		}
 	}
 }

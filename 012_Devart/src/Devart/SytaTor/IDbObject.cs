@@ -29,6 +29,11 @@ namespace Devart.SytaTor
 		IDataConnectionSupport ConnectionSupport { get; }
 
 		/// <summary>
+		/// The file the object was read from; null for an object of a live database.
+		/// </summary>
+		ILocation Location { get; }
+
+		/// <summary>
 		/// A key that names the object alone on its server.
 		/// </summary>
 		string GetObjectId();

@@ -20,6 +20,9 @@ namespace DevExpress.XtraGrid.Columns
 
 		public int Width { get; set; } = 100;
 
+		/// <summary>The width the column takes on screen; 0 while hidden.</summary>
+		public int VisibleWidth => Visible ? Width : 0;
+
 		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
 
 		public DevExpress.Utils.AppearanceObjectEx AppearanceHeader { get; } = new DevExpress.Utils.AppearanceObjectEx();

@@ -119,5 +119,15 @@ namespace Devart.SytaTor.Controls
 			}
 			tasksView.EndUpdate();
 		}
+
+		/// <summary>
+		/// The least top the control takes in its parent (it stays below what is shown above it).
+		/// </summary>
+		public int MinTop { get; set; }
+
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, Math.Max(y, MinTop), width, height, specified);
+		}
 	}
 }

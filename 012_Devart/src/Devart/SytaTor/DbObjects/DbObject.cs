@@ -29,6 +29,14 @@ namespace Devart.SytaTor.DbObjects
 			get { return OwnerObject; }
 		}
 
+		/// <summary>
+		/// Null: the object is read from a live database.
+		/// </summary>
+		public virtual ILocation Location
+		{
+			get { return null; }
+		}
+
 		public abstract string GetObjectId();
 
 		public abstract void Describe(bool force);

@@ -12,6 +12,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		Handled = 1,
 		Executed = Handled,
 		Default = Handled,
+		Normal = Handled,
 		InvokeFailed = 2
 	}
 }

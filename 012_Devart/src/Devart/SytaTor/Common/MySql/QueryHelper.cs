@@ -88,5 +88,16 @@ namespace Devart.SytaTor.Common.MySql
 				}
 			}
 		}
+
+		/// <summary>
+		/// Writes a line of an operation (a comparison's or synchronization's) to the SQL log, which here is the trace.
+		/// </summary>
+		public static void OutputTextToSqlLog(OutputMessageType messageType, string text, bool isError, IDataConnectionSupport connectionSupport)
+		{
+			if (isError)
+				Devart.Shell.Common.Tracer.WriteErrorLine("{0}", text);
+			else
+				Devart.Shell.Common.Tracer.WriteInfoLine("{0}", messageType == OutputMessageType.Message ? text : messageType + ": " + text);
+		}
 	}
 }

@@ -36,6 +36,14 @@ namespace Devart.Windows.Forms.Drawing
     public abstract SvgImage GetSvg();
 
     /// <summary>
+    /// The image drawn at its size, for controls that take a plain image.
+    /// </summary>
+    public static implicit operator Image(ImageResource resource)
+    {
+      return resource?.GetBitmap();
+    }
+
+    /// <summary>
     /// An SVG is preferred. The bitmap is requested only when GetSvg returns null, and SvgImageSize
     /// is then cleared so no stale SVG size remains.
     /// </summary>

@@ -16,5 +16,10 @@ namespace Devart.Windows.Forms.Utils
       : base(container)
     {
     }
+
+    /// <summary>
+    /// How long a tooltip stays, in milliseconds.
+    /// </summary>
+    public int AutoPopDelay { get; set; } = 5000;
   }
 }

@@ -1,0 +1,25 @@
+namespace Devart.Shell
+{
+	public static partial class GlossaryRes
+	{
+		public static string Ready
+		{
+			get { return "Ready"; }
+		}
+
+		public static string Design
+		{
+			get { return "Design"; }
+		}
+
+		public static string Source
+		{
+			get { return "Source"; }
+		}
+
+		public static string Target
+		{
+			get { return "Target"; }
+		}
+	}
+}
