@@ -11,5 +11,10 @@ namespace Devart.SytaTor.Compare
 		}
 
 		public IDbObject DependsOn { get; }
+
+		/// <summary>
+		/// The object that depends.
+		/// </summary>
+		public IDbObject DbObject { get; set; }
 	}
 }

@@ -80,5 +80,10 @@ namespace Devart.SytaTor
 		/// The connection's lasting identity (its id is kept with saved work, e.g. a chat's attached database).
 		/// </summary>
 		IDataConnectionModel DataConnectionModel { get; }
+
+		/// <summary>
+		/// Raised when an OpenAsync ends, with its error or none.
+		/// </summary>
+		event EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenAsyncCompleted;
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
@@ -52,9 +53,9 @@ namespace Devart.SytaTor.Documenter
 						try
 						{
 							IEnumerable<DocModelIdentifier> dependModelIdentifiers = relations.GetForward(id);
-							docModelFromIdentifier.AddMember(new IncludableProperty("DependsOn", GetDocModelsFromIdentifiers(dependModelIdentifiers, dictionary2), PresentationType.List, true, DocumenterSR.PropertyNameDependsOn));
+							docModelFromIdentifier.AddMember(new IncludableProperty("DependsOn", GetDocModelsFromIdentifiers(dependModelIdentifiers.Where(d => IsSupportedDependsOn(d.ObjectType)), dictionary2), PresentationType.List, true, DocumenterSR.PropertyNameDependsOn));
 							IEnumerable<DocModelIdentifier> usedByModelIdentifiers = relations.GetBackward(id);
-							docModelFromIdentifier.AddMember(new IncludableProperty("UsedBy", GetDocModelsFromIdentifiers(usedByModelIdentifiers, dictionary2), PresentationType.List, true, DocumenterSR.PropertyNameUsedBy));
+							docModelFromIdentifier.AddMember(new IncludableProperty("UsedBy", GetDocModelsFromIdentifiers(usedByModelIdentifiers.Where(d => IsSupportedUsedBy(d.ObjectType)), dictionary2), PresentationType.List, true, DocumenterSR.PropertyNameUsedBy));
 						}
 						catch (System.Exception ex)
 						{
@@ -144,7 +145,10 @@ namespace Devart.SytaTor.Documenter
 					DocModelIdentifier item2 = GenerateDocModelIdentifier(databasePrefix, dependsOn);
 					// The dependency object goes first and the dependent second, so GetForward(id)
 					// yields what id depends on and GetBackward(id) yields what uses id.
-					relations.AddRelation(item2, key);
+					if (ValidateDependency(key, item2, value, dictionary))
+					{
+						relations.AddRelation(item2, key);
+					}
 				}
 			}
 			return relations;
@@ -187,7 +191,39 @@ namespace Devart.SytaTor.Documenter
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool NeedMark(IDbObjectModel model, string typeName)
 		{
-			return groupNames.Contains(typeName);
+			return IsSupportedObject(model, typeName);
+		}
+
+		/// <summary>
+		/// Whether models of the type are listed under "depends on"; every type by default.
+		/// </summary>
+		protected virtual bool IsSupportedDependsOn(string type)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Whether models of the type are listed under "used by"; every type by default.
+		/// </summary>
+		protected virtual bool IsSupportedUsedBy(string type)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Whether the object takes part in the dependency analysis: its type is one of groupNames.
+		/// </summary>
+		protected virtual bool IsSupportedObject(IDbObjectModel model, string type)
+		{
+			return groupNames.Contains(type);
+		}
+
+		/// <summary>
+		/// Whether a dependency found is kept; every one by default.
+		/// </summary>
+		protected virtual bool ValidateDependency(DocModelIdentifier identifier, DocModelIdentifier dependencyIdentifier, DependencyInfo dependency, IDictionary<string, IList<IDbObject>> dbObjects)
+		{
+			return true;
 		}
 	}
 }

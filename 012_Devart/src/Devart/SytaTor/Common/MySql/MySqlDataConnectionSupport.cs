@@ -120,8 +120,14 @@ namespace Devart.SytaTor.Common.MySql
 
 		public Task OpenAsync()
 		{
-			return Task.Run(new Action(Open));
+			return Task.Run(new Action(Open)).ContinueWith(task =>
+			{
+				OpenAsyncCompleted?.Invoke(this, new System.ComponentModel.AsyncCompletedEventArgs(task.Exception?.InnerException, task.IsCanceled, null));
+				task.GetAwaiter().GetResult();
+			});
 		}
+
+		public event EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenAsyncCompleted;
 
 		public void Close()
 		{

@@ -26,6 +26,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlDbObjectTransformer, IDbObjectTransformer>();
 			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
 			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
+			builder.Register<MySqlDependencyBuilder, IDependencyBuilder>("Database");
 		}
 	}
 }

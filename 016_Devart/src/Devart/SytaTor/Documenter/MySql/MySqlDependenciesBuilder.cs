@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
