@@ -278,7 +278,7 @@ namespace DataGenerator
             }
         }
 
-        public static void ReadDocumentFile(string fileName, Guid provider, LoadMode? mode, 
+        public static void ReadDocumentFile(string fileName, string provider, LoadMode? mode, 
             string name, IncludedSectionMap includedSections, ref DocumenterProperties properties, 
             ref GenerationModel coverPage)
         {
@@ -500,7 +500,7 @@ namespace DataGenerator
             return this.IsNew;
         }
 
-        public Guid GetProviderId()
+        public string GetProviderId()
         {
             return _container.Id;
         }

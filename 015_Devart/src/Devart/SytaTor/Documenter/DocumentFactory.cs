@@ -17,10 +17,10 @@ namespace Devart.SytaTor.Documenter
     /// </summary>
     public class DocumentFactory : IDocumentFactory
     {
-        private Guid _provider;
+        private string _provider;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DocumentFactory(Guid provider)
+        public DocumentFactory(string provider)
         {
             _provider = provider;
         }
@@ -108,6 +108,15 @@ namespace Devart.SytaTor.Documenter
         public IDocument CreateDocument(string moniker, ref string view, bool createNew, Encoding encoding, IHierarchy hierarchy, INode item, IPropertyProvider docData)
         {
             return CreateDocument(moniker, ref view, createNew, encoding, hierarchy, item, docData, false);
+        }
+
+        /// <summary>
+        /// The document service's call: it loads the file itself, so the document is created as new.
+        /// </summary>
+        public IDocument CreateDocument(string moniker, IDocumentData documentData)
+        {
+            string view = documentData?.View;
+            return CreateDocument(moniker, ref view, true, documentData?.Encoding, null, null, CreateDocData());
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			builder.Register<RepositoryErrorHandler, IRepositoryErrorHandler>();
 			// Singletons below share one instance across the host; they must hold no per-document
 			// state.
-			builder.RegisterSingletone<DependenciesBuilder, IDependenciesBuilder>();
+			builder.RegisterSingletone<MySqlDependenciesBuilder, Devart.SytaTor.Documenter.DependeciesBuilder>();
 			builder.RegisterSingletone<SaveController, IDescriptionSaveController>();
 			builder.RegisterSingletone<ConnectionController, IConnectionController>();
 			builder.RegisterSingletone<HtmlImageProvider, IImageProvider>();
