@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Devart.Cef
 {
-	public class WebBrowser : System.Windows.Forms.WebBrowser
+	public partial class WebBrowser : System.Windows.Forms.WebBrowser
 	{
 		private readonly Dictionary<string, EventHandler<HandlerEventArgs>> handlers = new Dictionary<string, EventHandler<HandlerEventArgs>>(StringComparer.OrdinalIgnoreCase);
 

@@ -90,8 +90,8 @@ namespace DocumentationGeneration
             // setter writes back to it.
             presenter = value;
             pdfOptions.Options = presenter.GetPdfOptions();
-            htmlOptions.zGYcmBmTJV = presenter.GetHtmlOptions();
-            markdownOptions.zGYcmBmTJV = presenter.GetMarkdownOptions();
+            htmlOptions.Options = presenter.GetHtmlOptions();
+            markdownOptions.Options = presenter.GetMarkdownOptions();
             // If the presenter's format equals the field's default value, the setter does nothing.
             // The buttons and tab then keep their designer state, where HTML is down.
             SelectedFormat = presenter.SelectedFormat;
@@ -193,9 +193,9 @@ namespace DocumentationGeneration
         private BarLargeButtonItem btnHtml;
         private BarLargeButtonItem btnPdf;
         private StandaloneBarDockControl standaloneBarDockControl;
-        private WooXjcY7OjvuA5068h.FormatOptionsPanel htmlOptions;
+        private OutputViews.FormatOptionsPanel htmlOptions;
         private Documenter.Pdf.PdfOptionsPage pdfOptions;
-        private WooXjcY7OjvuA5068h.FormatOptionsPanel markdownOptions;
+        private OutputViews.FormatOptionsPanel markdownOptions;
         private TableLayoutPanel tlpButtons;
         private SimpleButton btnCancel;
         private AutoSizeSimpleButton btnGenerate;
@@ -210,11 +210,11 @@ namespace DocumentationGeneration
             components = new Container();
             this.tabControl = new MultilineTabControl();
             this.pageHtml = new System.Windows.Forms.TabPage();
-            this.htmlOptions = new WooXjcY7OjvuA5068h.FormatOptionsPanel();
+            this.htmlOptions = new OutputViews.FormatOptionsPanel();
             this.pagePdf = new System.Windows.Forms.TabPage();
             this.pdfOptions = new Documenter.Pdf.PdfOptionsPage();
             this.pageMarkdown = new System.Windows.Forms.TabPage();
-            this.markdownOptions = new WooXjcY7OjvuA5068h.FormatOptionsPanel();
+            this.markdownOptions = new OutputViews.FormatOptionsPanel();
             this.barManager = new DevExpress.XtraBars.BarManager(this.components);
             this.bar = new DevExpress.XtraBars.Bar();
             this.btnHtml = new DevExpress.XtraBars.BarLargeButtonItem();

@@ -9,7 +9,7 @@ using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.CommadLineSettingsEditor;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.SytaTor.Documenter.Model;
-using Devart.SytaTor.UI.CommadLineSettingsEditor;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Wizards;
 using Devart.Shell;

@@ -15,7 +15,7 @@ using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList
 {
-	public class TreeList : TreeView, ISupportInitialize
+	public partial class TreeList : TreeView, ISupportInitialize
 	{
 		private static readonly TreeListNode autoFilterNode = new TreeListNode();
 		private readonly TreeListOptionsView optionsView;
@@ -83,6 +83,7 @@ namespace DevExpress.XtraTreeList
 			set
 			{
 				findFilterText = value ?? string.Empty;
+				ApplyFindFilter();
 				if (findFilterText.Length == 0)
 					return;
 				foreach (TreeListNode node in GetAllNodes())

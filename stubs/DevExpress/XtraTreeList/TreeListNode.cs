@@ -21,6 +21,11 @@ namespace DevExpress.XtraTreeList.Nodes
 			get { return NativeNode.TreeView as TreeList; }
 		}
 
+		public int Level
+		{
+			get { return NativeNode.Level; }
+		}
+
 		public TreeListNode ParentNode
 		{
 			get { return NativeNode.Parent?.Tag as TreeListNode; }
@@ -85,6 +90,7 @@ namespace DevExpress.XtraTreeList.Nodes
 			{
 				checkState = value;
 				NativeNode.Checked = value != CheckState.Unchecked;
+				TreeList?.RaiseNodeChanged(this, NodeChangeTypeEnum.CheckedState);
 			}
 		}
 
@@ -120,6 +126,19 @@ namespace DevExpress.XtraTreeList.Nodes
 			values[column] = value;
 			if (column == 0)
 				NativeNode.Text = value as string;
+		}
+
+		public void Expand (bool recursive)
+		{
+			if (recursive)
+				NativeNode.ExpandAll();
+			else
+				NativeNode.Expand();
+		}
+
+		public void Collapse (bool recursive)
+		{
+			NativeNode.Collapse(!recursive);
 		}
 	}
 }

@@ -17,7 +17,11 @@ namespace DevExpress.XtraTreeList
 		public void DoOperation(TreeListOperation operation)
 		{
 			foreach (TreeListNode node in tree.GetAllNodes())
+			{
+				if (!operation.CanContinueIteration(node))
+					break;
 				operation.Execute(node);
+			}
 		}
 	}
 }

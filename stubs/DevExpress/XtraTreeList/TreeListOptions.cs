@@ -14,6 +14,8 @@ namespace DevExpress.XtraTreeList
 		public bool Editable { get; set; } = true;
 
 		public bool EnableFiltering { get; set; }
+
+		public bool ExpandNodesOnFiltering { get; set; } = true;
 	}
 
 	public class TreeListOptionsView
@@ -40,10 +42,14 @@ namespace DevExpress.XtraTreeList
 		public bool ShowVertLines { get; set; } = true;
 
 		public bool ShowIndicator { get; set; } = true;
+
+		public DrawFocusRectStyle FocusRectStyle { get; set; }
 	}
 
 	public class TreeListOptionsFind
 	{
+		public FindMode FindMode { get; set; }
+
 		public bool ShowClearButton { get; set; } = true;
 
 		public bool ShowCloseButton { get; set; } = true;

@@ -31,6 +31,12 @@ namespace DevExpress.XtraEditors.Controls
 		public bool Enabled { get; set; } = true;
 
 		public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
+
+		public System.Drawing.Image Image
+		{
+			get { return ImageOptions.Image; }
+			set { ImageOptions.Image = value; }
+		}
 	}
 
 	public class EditorButtonCollection : Collection<EditorButton>

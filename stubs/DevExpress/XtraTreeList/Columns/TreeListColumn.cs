@@ -17,10 +17,25 @@ namespace DevExpress.XtraTreeList.Columns
 		public bool Visible { get; set; }
 
 		public int VisibleIndex { get; set; }
+
+		public int Width { get; set; }
+
+		public bool AllowIncrementalSearch { get; set; } = true;
+
+		public DevExpress.XtraGrid.ColumnFilterMode FilterMode { get; set; }
+
+		public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
 	}
 
 	public class TreeListColumnCollection : Collection<TreeListColumn>
 	{
+		public TreeListColumn AddVisible(string fieldName)
+		{
+			TreeListColumn column = new TreeListColumn { FieldName = fieldName, Visible = true, VisibleIndex = Count };
+			Add(column);
+			return column;
+		}
+
 		public void AddRange(TreeListColumn[] columns)
 		{
 			foreach (TreeListColumn column in columns)

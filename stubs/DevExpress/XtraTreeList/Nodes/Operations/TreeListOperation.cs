@@ -5,5 +5,11 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
 	public abstract class TreeListOperation
 	{
 		public abstract void Execute(TreeListNode node);
+
+		/// <summary>False ends the walk before the node.</summary>
+		public virtual bool CanContinueIteration(TreeListNode node)
+		{
+			return true;
+		}
 	}
 }

@@ -4,11 +4,31 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 	/// The values a command-line builder writes for a verb that works on a server: the connection, and what the
 	/// verb's own parameters add.
 	/// </summary>
-	public abstract class ConnectableCommandLineParameters
+	public abstract class ConnectableCommandLineParameters : BaseCommandLineParameters
 	{
+		private IDataConnectionSupport connection;
+
 		/// <summary>
 		/// The /connection value.
 		/// </summary>
 		public string ConnectionString { get; set; }
+
+		/// <summary>
+		/// The connection picked; it gives ConnectionString.
+		/// </summary>
+		public IDataConnectionSupport Connection
+		{
+			get { return connection; }
+			set
+			{
+				connection = value;
+				ConnectionString = value?.ConnectionString;
+			}
+		}
+
+		/// <summary>
+		/// The /password value.
+		/// </summary>
+		public string Password { get; set; }
 	}
 }

@@ -1,5 +1,5 @@
-using Devart.SytaTor.UI.CommadLineSettingsEditor;
-using Devart.SytaTor.UI.CommadLineSettingsEditor.Interfaces;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 
 namespace Devart.SytaTor.Documenter.CommadLineSettingsEditor
 {

@@ -1,6 +1,6 @@
 using Devart.SytaTor.Documenter.ConsoleMode;
-using Devart.SytaTor.UI.CommadLineSettingsEditor;
-using Devart.SytaTor.UI.CommadLineSettingsEditor.Interfaces;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 
 namespace Devart.SytaTor.Documenter.CommadLineSettingsEditor
 {

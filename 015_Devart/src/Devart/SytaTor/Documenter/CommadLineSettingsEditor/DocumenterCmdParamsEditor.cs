@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Devart.SytaTor.Documenter.ConsoleMode;
-using Devart.SytaTor.UI.CommadLineSettingsEditor;
-using Devart.SytaTor.UI.CommadLineSettingsEditor.Interfaces;
-using Devart.SytaTor.UI.CommadLineSettingsEditor.ViewModels;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels;
 using Devart.Shell;
 using System.Collections.ObjectModel;
 using Devart.SytaTor.DataExport.ConsoleMode;

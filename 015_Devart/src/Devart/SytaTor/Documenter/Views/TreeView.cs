@@ -12,6 +12,7 @@ using DevExpress.XtraTreeList.ViewInfo;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Windows.Forms.Data;
 using DocumenterTree;
 using FilterControl = Devart.Shell.Controls.FilterControl;
 
@@ -402,7 +403,7 @@ namespace Devart.SytaTor.Documenter.Views
 
 		private void FilterControl_ApplyFilter(object sender, ApplyFilterEventArgs e)
 		{
-			FindFilterText = e.Value;
+			FindFilterText = e.FilterValue;
 		}
 
 		private void treeList_CustomDrawNodeImages(object sender, CustomDrawNodeImagesEventArgs e)
