@@ -518,7 +518,7 @@ namespace cQHSEutsc0Rybq4RhOq
                     {
                         treeViewPresenter.SetTreeEnabled(false);
                     }
-                    if (treeViewPresenter != null)
+                    if (htmlPresenter != null)
                     {
                         htmlPresenter.Reset();
                     }
