@@ -14,5 +14,10 @@ namespace Devart.Shell
 		{
 			return !string.IsNullOrEmpty(moniker) && Path.HasExtension(moniker);
 		}
+
+		public static void CloseDocument(this IDocumentService service, IDocument document, SaveOptions options)
+		{
+			service.CloseDocuments(new[] { document }, options);
+		}
 	}
 }

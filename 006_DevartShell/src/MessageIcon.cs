@@ -6,6 +6,7 @@ namespace Devart.Shell
 		Information,
 		Question,
 		Warning,
-		Error
+		Error,
+		SystemQuestion = Question
 	}
 }

@@ -9,6 +9,7 @@ namespace Devart.Shell
 		DontSave = 1,
 		NoSave = DontSave,
 		Overrite = 2,
-		SaveAs = 3
+		SaveAs = 3,
+		NoPrompt = DontSave
 	}
 }

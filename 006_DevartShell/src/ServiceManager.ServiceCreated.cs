@@ -5,11 +5,9 @@ namespace Devart.Shell
 	public static partial class ServiceManager
 	{
 		/// <summary>
-		/// Calls created with the service when it is registered; nothing is called when it goes.
+		/// A service registered after its callers asked for it (its type's GUID and the service). The shell registers its
+		/// services as it starts, before any document, so in this program it is not raised.
 		/// </summary>
-		public static IDisposable DoWhenServiceCreated<T> (Action<T> created) where T : class
-		{
-			return DoWhenServiceCreated(created, null);
-		}
+		public static event Action<Guid, object> ServiceCreated;
 	}
 }

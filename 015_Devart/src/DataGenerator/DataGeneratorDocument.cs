@@ -373,7 +373,7 @@ namespace DataGenerator
                                     break;
                                 case LoadMode.ChooseExistingConnection:
                                     {
-                                        var selectionModel = ConnectionSelectionViewModel.Create(ServiceManager.GetContainer(provider), connections.ToArray());
+                                        var selectionModel = ConnectionSelectionViewModel.Init(ServiceManager.GetContainer(provider), connections.ToArray());
                                         var dlg = new SelectConnectionForm(selectionModel, null);
                                         // When the dialog is not cancelled, the list is replaced
                                         // outright by the selection, so connections added for
@@ -441,7 +441,7 @@ namespace DataGenerator
             }
             else
             {
-                this.GetPresenter().UpdateState(DesignerActions.SelectionChanged);
+                this.GetPresenter().UpdateState(BusyState.Ready);
             }
         }
 

@@ -257,6 +257,14 @@ namespace DocumenterProgress
 			return activeBundles.Count == 0;
 		}
 
+		/// <summary>
+		/// Whether a task shown is still waiting or running.
+		/// </summary>
+		public bool IsBusy()
+		{
+			return dataSource.Any(task => task.Status == TaskState.Waiting || task.Status == TaskState.Active);
+		}
+
 		internal IProgress[] BeginConnections(IDataConnection[] connections)
 		{
 			// Replaces any earlier connection reporters; ResetProgress sets this back to null.

@@ -85,7 +85,7 @@ namespace cQHSEutsc0Rybq4RhOq
                 dcs.ConnectionRemoved += DataConnectionService_ConnectionRemoved;
             }
 
-            SetEventAggregator(new EventAggregator());
+            SetEventAggregator(new EventsService());
 
             // Handlers run on the publishing thread. The aggregator holds them strongly, which is
             // why Dispose unsubscribes them.
@@ -372,7 +372,7 @@ namespace cQHSEutsc0Rybq4RhOq
                 return;
             }
 
-            var connectionPresenter = ConnectionSelectionViewModel.Create(ServiceManager.GetContainer(document.GetProviderId()),
+            var connectionPresenter = ConnectionSelectionViewModel.Init(ServiceManager.GetContainer(document.GetProviderId()),
                 document.Properties != null ? document.Properties.Connections : null);
             var connectionsForm = new SelectConnectionForm(connectionPresenter, document);
             if (connectionsForm.ShowDialog(ServiceManager.MainWindow) != DialogResult.Cancel)
@@ -743,7 +743,7 @@ namespace cQHSEutsc0Rybq4RhOq
             // node on the path has a state, the result is true.
             for (TreeNodeViewModel n = node; n != null; n = n.Parent)
             {
-                switch (document.GetIncludedItems().GetState(n.Uid))
+                switch (document.GetIncludedItems().GetFlag(n.Uid))
                 {
                     case true:
                         return false;
@@ -841,8 +841,9 @@ namespace cQHSEutsc0Rybq4RhOq
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void DataConnectionService_ConnectionRemoved(object sender, IDataConnection dataConnection)
+        private void DataConnectionService_ConnectionRemoved(object sender, DataConnectionEventArgs e)
         {
+            IDataConnection dataConnection = e.Connection;
             if (document.Properties == null)
             {
                 return;
@@ -889,7 +890,7 @@ namespace cQHSEutsc0Rybq4RhOq
                 if (textCache is null)
                 {
                     // The text cache is created once and reused until the presenter is released.
-                    textCache = new TextCache(document.GetContainer().Resolve<IProductInfo>());
+                    textCache = new TextCache();
                 }
 
                 if (document.Properties == null || document.Properties.Connections.Length == 0)

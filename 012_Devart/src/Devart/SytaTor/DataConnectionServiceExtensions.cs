@@ -13,5 +13,15 @@ namespace Devart.SytaTor
 		{
 			return service.GetConnections().FirstOrDefault(c => c.ConnectionSupport?.DataConnectionModel != null && c.ConnectionSupport.DataConnectionModel.Id == model.Id);
 		}
+
+		/// <summary>
+		/// The connection of this run of the provider with that connection string (as the connection shows it, without
+		/// its password) and, when one is given, that name; null when there is none. Connections have no category here.
+		/// </summary>
+		public static IDataConnection FindConnection(this IDataConnectionService service, string providerId, string connectionString, string connectionName, System.Guid categoryId)
+		{
+			return service.GetConnections(providerId).FirstOrDefault(c => string.Equals(c.ConnectionSupport.ConnectionString, connectionString, System.StringComparison.OrdinalIgnoreCase)
+				&& (string.IsNullOrEmpty(connectionName) || c.Name == connectionName));
+		}
 	}
 }

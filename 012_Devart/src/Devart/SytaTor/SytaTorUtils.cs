@@ -17,6 +17,15 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
+		/// A new connection of the provider from the connection string, made by the connection service (connections have
+		/// no category or name of their own here: it is named after its server identity).
+		/// </summary>
+		public static IDataConnection CreateConnection(string providerId, System.Guid categoryId, string documentName, string connectionString, string connectionName, ConnectionCreationOptions options)
+		{
+			return ServiceManager.GetService<IDataConnectionService>().CreateConnection(providerId, connectionString);
+		}
+
+		/// <summary>
 		/// The option's value in the group; defaultValue when the group is missing, lacks the option or holds no T.
 		/// </summary>
 		public static T GetOptionValue<T>(IOptionGroup options, string optionName, T defaultValue)

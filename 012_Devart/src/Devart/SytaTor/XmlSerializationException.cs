@@ -21,7 +21,13 @@ namespace Devart.SytaTor
 		public XmlSerializationException(Exception innerException, XmlReader reader)
 			: base(Describe(innerException, reader), innerException)
 		{
+			LineNumber = (reader as IXmlLineInfo)?.LineNumber ?? 0;
 		}
+
+		/// <summary>
+		/// The line of the file the reader stopped at; 0 when unknown.
+		/// </summary>
+		public int LineNumber { get; private set; }
 
 		private static string Describe(Exception innerException, XmlReader reader)
 		{

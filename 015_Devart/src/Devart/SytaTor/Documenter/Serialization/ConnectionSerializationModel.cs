@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Documenter.Serialization
 	[Serializable]
 	public class ConnectionSerializationModel
 	{
-		private Guid m_provider;
+		private string m_provider;
 		private string m_connectionString;
 		private string m_connectionName;
 		private Guid m_categoryId;
@@ -21,15 +21,15 @@ namespace Devart.SytaTor.Documenter.Serialization
 
 		internal ConnectionSerializationModel(IDataConnection connection)
 		{
-			Provider = connection.Provider;
+			Provider = connection.ConnectionSupport.Provider;
 			// Saves the display form of the connection string, not the live one.
-			ConnectionString = connection.DisplayConnectionString;
+			ConnectionString = connection.ConnectionSupport.ConnectionString;
 			ConnectionName = connection.Name;
-			// Category and provider are Guids, so they round-trip as text in the XML.
-			CategoryId = connection.CategoryId;
+			// Connections of this program have no category.
+			CategoryId = Guid.Empty;
 		}
 
-		public Guid Provider
+		public string Provider
 		{
 			get { return m_provider; }
 			set { m_provider = value; }
