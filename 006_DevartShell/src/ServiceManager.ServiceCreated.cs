@@ -5,9 +5,11 @@ namespace Devart.Shell
 	public static partial class ServiceManager
 	{
 		/// <summary>
-		/// A service registered after its callers asked for it (its type's GUID and the service). The shell registers its
-		/// services as it starts, before any document, so in this program it is not raised.
+		/// Calls created with the service when it is registered; nothing is called when it goes.
 		/// </summary>
-		public static event Action<Guid, object> ServiceCreated;
+		public static IDisposable DoWhenServiceCreated<T> (Action<T> created) where T : class
+		{
+			return DoWhenServiceCreated(created, null);
+		}
 	}
 }
