@@ -22,5 +22,10 @@ namespace Devart.Shell.Common
 		{
 			Trace.WriteLine(args.Length == 0 ? format : string.Format(format, args), "Info");
 		}
+
+		public static void WriteLine (string format, params object[] args)
+		{
+			Trace.WriteLine(args.Length == 0 ? format : string.Format(format, args));
+		}
 	}
 }

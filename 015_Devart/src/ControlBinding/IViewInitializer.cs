@@ -13,5 +13,9 @@ namespace ControlBinding
         /// IsInitialized reports whether this has already run.
         /// </summary>
         void Initialize();
+        /// <summary>
+        /// Whether a control attached by AttachTo is shown.
+        /// </summary>
+        bool IsContentVisible();
     }
 }

@@ -201,6 +201,14 @@ namespace DocumentModel
 
         public bool IsInitialized { get; private set; }
 
+        /// <summary>
+        /// A control attached by AttachTo stays shown until Initialize hides it.
+        /// </summary>
+        public bool IsContentVisible()
+        {
+            return _areCommandsEnabled;
+        }
+
         public void Initialize()
         {
             _areCommandsEnabled = false;

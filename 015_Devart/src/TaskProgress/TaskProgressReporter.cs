@@ -186,7 +186,7 @@ namespace TaskProgress
         {
             TaskViewModel taskViewModel = this.tasks[this.currentTaskIndex];
             taskViewModel.Status = TaskState.InProgress;
-            ((ProgressItemViewModel)taskViewModel).Image = this.runningTaskIcon;
+            ((TaskViewModel)taskViewModel).Image = this.runningTaskIcon;
             taskViewModel.ProgressDescription = message;
         }
 
@@ -199,7 +199,7 @@ namespace TaskProgress
             {
                 taskViewModel.ProgressDescription = string.Empty;
                 taskViewModel.Status = TaskState.Success;
-                ((ProgressItemViewModel)taskViewModel).Image = this.completedTaskIcon;
+                ((TaskViewModel)taskViewModel).Image = this.completedTaskIcon;
             }
             // The index stops at the last step, so further calls after the fourth step keep
             // updating that step instead of running past the array.
@@ -223,7 +223,7 @@ namespace TaskProgress
             TaskViewModel taskViewModel = this.tasks[this.currentTaskIndex];
             taskViewModel.ProgressDescription = exception.Message;
             taskViewModel.Status = TaskState.Error;
-            ((ProgressItemViewModel)taskViewModel).Image = this.failedTaskIcon;
+            ((TaskViewModel)taskViewModel).Image = this.failedTaskIcon;
         }
 
         private void OnSetProgress(ProgressValue progress)

@@ -65,6 +65,12 @@ namespace Devart.SytaTor.Controls
 			set { cancelButton.Enabled = value; }
 		}
 
+		public bool CancelVisible
+		{
+			get { return cancelButton.Visible; }
+			set { cancelButton.Visible = value; }
+		}
+
 		/// <summary>
 		/// The steps as shown: description, state and message (or position) of each.
 		/// </summary>

@@ -8,6 +8,11 @@ namespace Devart.SytaTor.Controls
 		Waiting,
 		Active,
 		Done,
-		Error
+		Error,
+		Pending = Active,
+		Processing = Active,
+		InProgress = Active,
+		Success = Done,
+		Ready = Done
 	}
 }

@@ -23,5 +23,10 @@ namespace Devart.SytaTor.UI.ProgressControl
 		/// What the step is doing now, or why it failed.
 		/// </summary>
 		public string ProgressDescription { get; set; }
+
+		/// <summary>
+		/// The picture of the step's state.
+		/// </summary>
+		public System.Drawing.Image Image { get; set; }
 	}
 }
