@@ -23,5 +23,13 @@ namespace Devart.Shell
 		{
 			return service.ShowMessage(owner, text, null, new[] { "Yes", "No" }, 0, 1, MessageIcon.Question) == 0;
 		}
+
+		/// <summary>
+		/// A Yes/No question made from a format and its arguments; true for Yes.
+		/// </summary>
+		public static bool AskQuestion (this IMessageService service, IWin32Window owner, string format, params object[] args)
+		{
+			return service.AskQuestion(owner, string.Format(format, args));
+		}
 	}
 }

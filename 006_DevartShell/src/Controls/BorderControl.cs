@@ -11,5 +11,15 @@ namespace Devart.Shell.Controls
 		{
 			BorderStyle = BorderStyle.FixedSingle;
 		}
+
+		/// <summary>
+		/// Whether the controls it holds scale with it (they do: Windows Forms scales them), kept for the designer code.
+		/// </summary>
+		public bool ScaleControls { get; set; } = true;
+
+		/// <summary>
+		/// Whether it tracks its active control itself rather than the form; kept for the designer code.
+		/// </summary>
+		public bool UseCustomActiveControlTracking { get; set; }
 	}
 }

@@ -3,6 +3,7 @@ using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Utils;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
+using Devart.Windows.Forms.Drawing;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DocumenterUI;
@@ -28,11 +29,11 @@ namespace DocumentationGeneration
             LocalizeComponent();
 
             btnHtml.LargeGlyph = XamlImage.Load(
-                    Resources.FileTypesLarge.Html_32, 32, 32, true);
+                    Devart.SytaTor.Resources.FileTypesLarge.Html_32, 32, 32, true);
             btnPdf.LargeGlyph = XamlImage.Load(
-                    Resources.FileTypesLarge.Pdf_32, 32, 32, true);
+                    Devart.SytaTor.Resources.FileTypesLarge.Pdf_32, 32, 32, true);
             btnMarkdown.LargeGlyph = XamlImage.Load(
-                    Resources.FileTypesLarge.Markdown_32x, 32, 32, true);
+                    Devart.SytaTor.Resources.FileTypesLarge.Markdown_32x, 32, 32, true);
 
             btnSaveAsCommandLine.ImageList = Devart.Shell.ServiceManager.Images.ImageList;
             btnSaveAsCommandLine.ImageIndex = Devart.Shell.ServiceManager.Images

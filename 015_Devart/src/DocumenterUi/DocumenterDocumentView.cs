@@ -82,6 +82,16 @@ namespace DocumenterUi
             btnRefresh.Enabled = value;
         }
 
+        /// <summary>
+        /// With false the tree and the preview take no input (while the documentation is generated); true gives it
+        /// back.
+        /// </summary>
+        public void ToggleLockUpdateMode(bool value)
+        {
+            pnHostLeft.Enabled = value;
+            pnHostRight.Enabled = value;
+        }
+
         public IDocument Document
         {
             get => _document;
@@ -151,7 +161,7 @@ namespace DocumenterUi
 
         public void AddView(Control view)
         {
-            Devart.Guard.ArgumentNotNull(view, "view");
+            Guard.ArgumentNotNull(view, "view");
 
             // Only the tree and the preview are accepted; any other control type throws, so a new
             // view kind needs its own branch here.

@@ -39,7 +39,7 @@ namespace DocumenterUI
 
             // Works on a copy of the last saved options, so the form can be cancelled without
             // touching them; they are only overwritten when generation runs.
-            _options = new GenerationOptions(documenter.Properties.GetLastGenerationOptions());
+            _options = new GenerationOptions(documenter.Properties.GetGenerationOptions());
 
             // All three option view models share the same _options instance, so a value set in one
             // tab is seen by the others.
@@ -159,7 +159,7 @@ namespace DocumenterUI
                         providerGuid = provider.Guid;
                 }
 
-                return ServiceManager.Container[providerGuid];
+                return ServiceManager.GetContainer(providerGuid);
             }
 
             public override void Execute(object parameter)
@@ -225,8 +225,8 @@ namespace DocumenterUI
                     databases.Count == 0 ? String.Empty : String.Join(", ", databases.ToArray());
                 // Format and output file come from the last saved options, not from what is
                 // currently on screen.
-                param.DocumentFormat = _document.Properties.GetLastGenerationOptions().FileFormat;
-                param.OutputFile = _document.Properties.GetLastGenerationOptions().FileName;
+                param.DocumentFormat = _document.Properties.GetGenerationOptions().FileFormat;
+                param.OutputFile = _document.Properties.GetGenerationOptions().FileName;
                 param.Author = !_document.IsNew ? null : 
                     _document.GetGenerationModel().Author;
                 param.Copyright = !_document.IsNew ? null : 
@@ -263,7 +263,7 @@ namespace DocumenterUI
 
                 // With a timestamp appended the output name differs each run, so there is nothing
                 // to overwrite and no need to ask.
-                if (!GetPdfOptions().Generator().AppendTimestamp && File.Exists(GetPdfOptions().FileName + ".pdf"))
+                if (!GetPdfOptions().Generator.AppendTimestamp && File.Exists(GetPdfOptions().FileName + ".pdf"))
                 {
                     // The user's answer decides whether generation goes ahead.
                     return ServiceManager.Messages.AskQuestion(null, UtilsSR.ConfirmFileReplace, GetPdfOptions().FileName);
@@ -307,9 +307,9 @@ namespace DocumenterUI
             else if (SelectedFormat == FileFormat.Markdown)
                 GetMarkdownOptions().ApplyOptions();
             else if (SelectedFormat == FileFormat.Pdf)
-                GetPdfOptions().ApplyOptions();
+                GetPdfOptions().Apply();
 
-            var lastOptions = _document.Properties.GetLastGenerationOptions();
+            var lastOptions = _document.Properties.GetGenerationOptions();
             // Compare with the saved options before copying into them. After CopyTo the two would
             // always be equal.
             SetHasChanges(!_options.Equals(lastOptions));

@@ -3,6 +3,7 @@ using Devart.Cef;
 using Devart.Cef.WinForms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using DocumentModel;
 using System;
 using System.Collections.Generic;

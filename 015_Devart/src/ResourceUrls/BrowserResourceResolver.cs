@@ -21,6 +21,12 @@ namespace ResourceUrls
 
         public event EventHandler<EventArgs<string>> ResolveResource;
 
+        /// <summary>
+        /// The folder the page's local pictures (those beside the title image) are read from; the browser reads them
+        /// by their file paths itself.
+        /// </summary>
+        public string ProbingPath { get; set; }
+
         private void Browser_Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {
             string url = e.Url == null ? null : e.Url.OriginalString;

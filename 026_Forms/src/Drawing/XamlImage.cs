@@ -17,5 +17,16 @@ namespace Devart.Windows.Forms.Drawing
 		{
 			return new Bitmap(Math.Max(1, (int)Math.Round(width * dpiX)), Math.Max(1, (int)Math.Round(height * dpiY)));
 		}
+
+		/// <summary>
+		/// The image of the size given, scaled to the screen's DPI when asked.
+		/// </summary>
+		public static Image Load (string xaml, int width, int height, bool scale)
+		{
+			if (!scale)
+				return Load(xaml, width, height, 1, 1);
+			using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+				return Load(xaml, width, height, graphics.DpiX / 96, graphics.DpiY / 96);
+		}
 	}
 }

@@ -47,6 +47,8 @@ namespace DevExpress.XtraBars
 			return link;
 		}
 
+		public System.Drawing.Point FloatLocation { get; set; }
+
 		public int DockCol { get; set; }
 
 		public int DockRow { get; set; }

@@ -88,6 +88,8 @@ namespace DevExpress.XtraBars
 
 		public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
 
+		public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
+
 		public List<BarItemLink> Links { get; } = new List<BarItemLink>();
 
 		public event ItemClickEventHandler ItemClick;

@@ -99,6 +99,14 @@ namespace DevExpress.XtraBars
 		}
 
 		public BarItemCaptionAlignment CaptionAlignment { get; set; }
+
+		public System.Drawing.Size MinSize { get; set; }
+
+		public BarItemLinkAlignment Alignment { get; set; }
+
+		public bool AllowDrawArrow { get; set; }
+
+		public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
 	}
 
 	public class BarCheckItem : BarBaseButtonItem

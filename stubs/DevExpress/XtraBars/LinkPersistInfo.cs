@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraBars.LinkPersistInfo and LinksInfo (DevExpress WinForms is not served): the links of a bar
-// as the designer lists them; adding one puts its item on the bar.
+// or a popup menu as the designer lists them; adding one puts its item on the bar or in the menu (inserting it, at that
+// place in the menu).
 using System.Collections.Generic;
 
 namespace DevExpress.XtraBars
@@ -25,16 +26,38 @@ namespace DevExpress.XtraBars
 	public class LinksInfo : List<LinkPersistInfo>
 	{
 		private readonly Bar bar;
+		private readonly PopupMenu menu;
 
 		public LinksInfo(Bar bar)
 		{
 			this.bar = bar;
 		}
 
+		public LinksInfo(PopupMenu menu)
+		{
+			this.menu = menu;
+		}
+
 		public new void Add(LinkPersistInfo info)
 		{
 			base.Add(info);
-			bar.AddItem(info.Item);
+			if (bar != null)
+				bar.AddItem(info.Item);
+			else
+				menu.AddItem(info.Item);
+		}
+
+		public new void Insert(int index, LinkPersistInfo info)
+		{
+			if (bar != null)
+			{
+				Add(info);
+				return;
+			}
+			base.Insert(index, info);
+			BarItemLink link = menu.AddItem(info.Item);
+			menu.ItemLinks.Remove(link);
+			menu.ItemLinks.Insert(index, link);
 		}
 
 		public new void AddRange(IEnumerable<LinkPersistInfo> infos)

@@ -23,7 +23,11 @@ namespace DevExpress.XtraBars
 		public PopupMenu()
 		{
 			ItemLinks = new BarItemLinkReadOnlyCollection(this);
+			LinksPersistInfo = new LinksInfo(this);
 		}
+
+		/// <summary>The links the designer lists; each added one is put in the menu.</summary>
+		public LinksInfo LinksPersistInfo { get; }
 
 		public PopupMenu(IContainer container) : this()
 		{

@@ -15,6 +15,12 @@ namespace DevExpress.XtraEditors
 			this.panel = panel;
 		}
 
+		/// <summary>The panel itself, for callers that take the group panel as a control.</summary>
+		public static implicit operator Control(SplitGroupPanel group)
+		{
+			return group?.panel;
+		}
+
 		public Control.ControlCollection Controls
 		{
 			get { return panel.Controls; }

@@ -60,6 +60,14 @@ namespace Devart.Shell.Common.Utils
 		}
 
 		/// <summary>
+		/// The characters a path (forPath) or a file name may not hold, printable ones only, for messages.
+		/// </summary>
+		public static string GetInvalidCharsString (bool forPath)
+		{
+			return forPath ? new string(Path.GetInvalidPathChars().Where(c => !char.IsControl(c)).ToArray()) : GetInvalidCharsString();
+		}
+
+		/// <summary>
 		/// The user's temporary folder; with create, a new empty folder of the program's inside it.
 		/// </summary>
 		public static string GetTempFolderPath (bool create)

@@ -58,5 +58,16 @@ namespace Devart.SytaTor
 		{
 			return string.Empty;
 		}
+
+		/// <summary>
+		/// The folder a feature writes its output to by default: the feature's folder under the product's in the user's
+		/// documents.
+		/// </summary>
+		public static string GetFeatureDefaultPath(string featureName)
+		{
+			string product = ServiceManager.Shell?.ProductInfo?.GetString(ProductInfoString.ProductName);
+			string documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+			return System.IO.Path.Combine(string.IsNullOrEmpty(product) ? documents : System.IO.Path.Combine(documents, product), featureName);
+		}
 	}
 }

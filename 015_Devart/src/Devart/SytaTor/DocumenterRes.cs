@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts of the Documenter's designer: its toolbar and the connection selection dialog.
 	/// </summary>
-	public static class DocumenterRes
+	public static partial class DocumenterRes
 	{
 		public static string DocumeterDocumentView_bar_Text
 		{
