@@ -12,9 +12,10 @@ namespace Devart.Shell
 	/// The documents the shell keeps open without a studio window: each opens through the exported factory whose
 	/// [DocumentFactoryExtension] matches its moniker (the lowest Order first; "*" stands for any extension).
 	/// </summary>
-	internal sealed class DocumentService : IDocumentService
+	internal sealed class DocumentService : AbstractDocumentService, IDocumentService
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
+		private readonly List<DocumentFactoryFilterAttribute> filters = new List<DocumentFactoryFilterAttribute>();
 		private readonly Dictionary<string, KeyValuePair<int, IDocumentFactory>> factories = new Dictionary<string, KeyValuePair<int, IDocumentFactory>>(StringComparer.OrdinalIgnoreCase);
 
 		public DocumentService (IEnumerable<Type> factoryTypes)
@@ -22,12 +23,23 @@ namespace Devart.Shell
 			foreach (Type type in factoryTypes)
 			{
 				IDocumentFactory factory = (IDocumentFactory)Activator.CreateInstance(type, true);
+				filters.AddRange(type.GetCustomAttributes<DocumentFactoryFilterAttribute>());
 				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
 				{
 					if (!factories.TryGetValue(extension.Extension, out KeyValuePair<int, IDocumentFactory> known) || extension.Order < known.Key)
 						factories[extension.Extension] = new KeyValuePair<int, IDocumentFactory>(extension.Order, factory);
 				}
 			}
+		}
+
+		public override IEnumerable<Tuple<string, string>> GetSupportedExtensions ()
+		{
+			// A filter text is "description|patterns", pairs of them one after another.
+			return filters.OrderBy(filter => filter.Order)
+				.Select(filter => Convert.ToString(filter.Resource?.GetProperty(filter.Name ?? string.Empty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null)).Split('|'))
+				.SelectMany(parts => Enumerable.Range(0, parts.Length / 2).Select(i => Tuple.Create(parts[2 * i + 1], parts[2 * i])))
+				.Distinct()
+				.ToList();
 		}
 
 		public event PropertyChangedEventHandler DocumentPropertyChanged;

@@ -9,6 +9,7 @@ using Devart.Shell.Common;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.UI.Forms.Options;
 using Devart.SytaTor.Core.Trial;
+using Devart.SytaTor.Shell;
 using Devart.Windows.Forms.XtraEditors;
 using Xunit;
 
@@ -115,6 +116,90 @@ namespace BackEnd.Tests
 				if (fileNames != null)
 					foreach (string fileName in fileNames)
 						File.Delete(fileName);
+			}
+		}
+
+		/// <summary>
+		/// The General, Tabs and Windows and Restore Documents pages: each opens with its group's values, and a value
+		/// changed on it is saved and read back by the next shell.
+		/// </summary>
+		[Fact]
+		public void OptionsChangedOnTheEnvironmentPagesAreSavedAndReadBack ()
+		{
+			string[] groups = { "Shell", "TabsAndWindows", "RestoreDocuments" };
+			string[] fileNames = null;
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					fileNames = groups.Select(OptionStore.GetFileName).ToArray();
+					foreach (string fileName in fileNames)
+						File.Delete(fileName);
+					EditPage(run, "EnvGeneral", page =>
+					{
+						DevExpress.XtraEditors.SpinEdit mruItems = (DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edMruItemsCount", true).Single();
+						DevExpress.XtraEditors.ImageComboBoxEdit startup = (DevExpress.XtraEditors.ImageComboBoxEdit)page.Controls.Find("cbStart", true).Single();
+						Assert.Equal(10m, mruItems.Value);
+						Assert.Equal(StartupAction.RestoreSession, startup.EditValue);
+						mruItems.Value = 5m;
+						startup.EditValue = StartupAction.ShowEmptyEnvironment;
+					});
+					EditPage(run, "TabsAndWindows", page =>
+					{
+						DevExpress.XtraEditors.ComboBoxEdit insertTabs = (DevExpress.XtraEditors.ComboBoxEdit)page.Controls.Find("cbInsertTabsPosition", true).Single();
+						Assert.Equal(200m, ((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edMaxTabWidth", true).Single()).Value);
+						Assert.Equal("First in the active group", insertTabs.EditValue);
+						insertTabs.SelectedIndex = 2;
+					});
+					EditPage(run, "EnvRestoreDocument", page =>
+					{
+						DevExpress.XtraEditors.CheckedListBoxControl types = (DevExpress.XtraEditors.CheckedListBoxControl)page.Controls.Find("lbxExstencions", true).Single();
+						int text = types.Items.ToList().FindIndex(item => (string)item.Value == "*.txt");
+						Assert.Equal(0, types.CheckedItemsCount);
+						Assert.Contains(types.Items, item => (string)item.Value == "*.xml;*.xsd;*.xsl;*.xslt");
+						types.SetItemChecked(text, true);
+						((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edAutosaveInterval", true).Single()).Value = 5m;
+					});
+				}
+
+				run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					Assert.Equal(5, ServiceManager.Options.GetValue<int>("Shell", "MruItemsCount"));
+					Assert.Equal(StartupAction.ShowEmptyEnvironment, ServiceManager.Options.GetValue<StartupAction>("Shell", "StartupAction"));
+					// Only the startup actions that reopen earlier work activate the last window again.
+					Assert.False(ServiceManager.Options.GetValue<bool>("RestoreDocuments", "ActivateLastActiveWindow"));
+					// "After the active tab" is the pair of options right and next to the active tab.
+					Assert.True(ServiceManager.Options.GetValue<bool>("TabsAndWindows", "InsertTabsToTheRight"));
+					Assert.True(ServiceManager.Options.GetValue<bool>("TabsAndWindows", "InsertTabsNextToActive"));
+					Assert.Equal("txt", ServiceManager.Options.GetValue<string>("RestoreDocuments", "RestorableFileTypes"));
+					Assert.True(ServiceManager.Options.GetValue<bool>("RestoreDocuments", "RestoreOpenDocuments"));
+					Assert.Equal(5, ServiceManager.Options.GetValue<int>("RestoreDocuments", "AutoSaveInterval"));
+				}
+			}
+			finally
+			{
+				if (fileNames != null)
+					foreach (string fileName in fileNames)
+						File.Delete(fileName);
+			}
+		}
+
+		private static void EditPage (ShellHost.Run run, string id, Action<OptionPage> edit)
+		{
+			Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == id);
+			using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
+			using (Form form = new Form { Width = 600, Height = 500 })
+			{
+				page.Dock = DockStyle.Fill;
+				form.Controls.Add(page);
+				form.Show();
+				page.LoadToControls();
+				Application.DoEvents();
+				edit(page);
+				Application.DoEvents();
+				page.ApplyChanges();
 			}
 		}
 

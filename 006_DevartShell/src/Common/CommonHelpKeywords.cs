@@ -25,5 +25,7 @@ namespace Devart.Shell.Common
 		public const string ErrorList = "ErrorList";
 
 		public const string OptionsEnvironmentOutput = "OptionsEnvironmentOutput";
+
+		public const string OptionsEnvironmentRestore = "OptionsEnvironmentRestore";
 	}
 }

@@ -17,6 +17,10 @@ namespace Devart.Shell.Studio
 			AddOption("ShowEventTime", false);
 			AddOption("TraceLevel", System.Diagnostics.TraceLevel.Off);
 			AddOption("DeleteAppLogFile", false);
+			AddOption("ShowSplash", true);
+			AddOption("ShowStatusBar", true);
+			AddOption("WindowMenuItemsCount", 10);
+			AddOption("MruItemsCount", 10);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (DevExpress WinForms is not served): a ComboBox over
-// Properties.Items; EditValue is the selected item (or the typed text when typing is allowed).
+// Properties.Items; EditValue is the selected item (a ComboBoxItem's value) or the typed text when typing is allowed.
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -18,7 +19,7 @@ namespace DevExpress.XtraEditors
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
 				if (!setting && ComboBox.SelectedIndex >= 0)
-					base.EditValue = ComboBox.SelectedItem;
+					base.EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
 			};
 			ComboBox.TextChanged += (sender, e) =>
 			{
@@ -57,7 +58,7 @@ namespace DevExpress.XtraEditors
 				try
 				{
 					FillItems();
-					int index = value == null ? -1 : ComboBox.Items.IndexOf(value);
+					int index = value == null ? -1 : ComboBox.Items.Cast<object>().ToList().FindIndex(item => Equals(item, value) || item is ComboBoxItem comboItem && Equals(comboItem.Value, value));
 					if (index >= 0)
 						ComboBox.SelectedIndex = index;
 					else

@@ -6,6 +6,10 @@ namespace DevExpress.XtraEditors.Controls
 {
 	public class ImageComboBoxItem
 	{
+		public ImageComboBoxItem(string description, object value) : this(description, value, -1)
+		{
+		}
+
 		public ImageComboBoxItem(string description, object value, int imageIndex)
 		{
 			Description = description;

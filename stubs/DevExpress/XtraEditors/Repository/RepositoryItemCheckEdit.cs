@@ -34,5 +34,10 @@ namespace DevExpress.XtraEditors.Repository
 		}
 
 		public bool AutoWidth { get; set; }
+
+		/// <summary>Radio makes the box a radio button of the group RadioGroupIndex names.</summary>
+		public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
+
+		public int RadioGroupIndex { get; set; } = -1;
 	}
 }

@@ -25,6 +25,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Shell.ExportModule),
 				typeof(Options2.ShellOptionGroup),
 				typeof(Devart.Shell.DocumentsOptionGroup),
+				typeof(Devart.Shell.Studio.RestoreDocumentsOptionGroup),
+				typeof(Devart.SytaTor.Options.ServerDescribingOptionGroup),
 				typeof(Devart.SytaTor.ObjectExplorer.MySql.ExportModule),
 				typeof(Devart.SytaTor.DbObjectModels.Controllers.MySql.ExportModule),
 				typeof(Devart.SytaTor.CodeAnalysis.MySql.ExportModule),

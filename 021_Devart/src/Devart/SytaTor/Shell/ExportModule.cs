@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Devart.SytaTor.Shell.Options;
+using Devart.SytaTor.Shell.RestoreDocuments;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Window;
 using Devart.Shell.Integration.Interfaces;
@@ -27,8 +28,12 @@ namespace Devart.SytaTor.Shell
 				typeof(ErrorListModule),
 				typeof(TabsAndWindowsOptionGroup),
 				typeof(ScrollBarOptionGroup),
+				typeof(RestoreDocumentsOptionsPage),
+				typeof(TabsAndWindowsOptionPage),
+				typeof(GeneralOptionPage),
 				typeof(OutputOptionPage),
 				typeof(ScrollBarOptionPage),
+				typeof(RestoreDocumentsSettingsProvider),
 				typeof(ScrollBarUserSettingsProvider),
 				typeof(XmlDocumentFactory),
 				typeof(TextDocumentFactory),

@@ -55,6 +55,67 @@ namespace Devart.Windows.Forms
       return this;
     }
 
+    public TableLayoutBuilder IndentLeft()
+    {
+      return IndentLeft(1);
+    }
+
+    /// <summary>
+    /// Moves the control added last down by the given number of indents (12 pixels each).
+    /// </summary>
+    public TableLayoutBuilder IndentTop(int level = 1)
+    {
+      last.Margin = new Padding(last.Margin.Left, last.Margin.Top + Paddings.IndentTop.Top * level, last.Margin.Right, last.Margin.Bottom);
+      return this;
+    }
+
+    /// <summary>
+    /// Anchors the control added last to the given sides of its cell.
+    /// </summary>
+    public TableLayoutBuilder Stick(AnchorStyles sides)
+    {
+      last.Stick(sides);
+      return this;
+    }
+
+    public TableLayoutBuilder StickLeft()
+    {
+      return Stick(AnchorStyles.Left);
+    }
+
+    public TableLayoutBuilder StickTop()
+    {
+      return Stick(AnchorStyles.Top | AnchorStyles.Left);
+    }
+
+    /// <summary>
+    /// The control added last spans the given number of columns.
+    /// </summary>
+    public TableLayoutBuilder ColSpan(int columns)
+    {
+      panel.SetColumnSpan(last, columns);
+      return this;
+    }
+
+    public TableLayoutBuilder FillHorizontally()
+    {
+      return FillHorizontally(100f);
+    }
+
+    /// <summary>
+    /// Gives the column a share of the free width in percent.
+    /// </summary>
+    public TableLayoutBuilder FillHorizontally(int column, float percent)
+    {
+      lastColumn = column;
+      return FillHorizontally(percent);
+    }
+
+    public TableLayoutBuilder FillVertically(uint row)
+    {
+      return FillVertically((int)row, 100f);
+    }
+
     public TableLayoutPanel EndLayout()
     {
       panel.ResumeLayout(true);

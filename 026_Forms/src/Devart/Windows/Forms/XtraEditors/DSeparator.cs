@@ -8,6 +8,11 @@ namespace Devart.Windows.Forms.XtraEditors
   /// </summary>
   public class DSeparator : LabelControl
   {
+    public DSeparator(string text)
+      : this(text, HorzAlignment.Default)
+    {
+    }
+
     public DSeparator(string text, HorzAlignment alignment)
     {
       Text = text;
