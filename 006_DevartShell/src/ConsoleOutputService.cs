@@ -18,5 +18,12 @@ namespace Devart.Shell
 		{
 			Console.Out.WriteLine(text);
 		}
+
+		/// <summary>
+		/// The console always shows its last line.
+		/// </summary>
+		public void SetScroll(string paneName, bool scroll)
+		{
+		}
 	}
 }

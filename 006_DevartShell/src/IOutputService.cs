@@ -11,5 +11,10 @@ namespace Devart.Shell
 		/// Writes a line that stands for an error; choosing it goes to the error.
 		/// </summary>
 		void OutputErrorString(string paneName, string text, IError error);
+
+		/// <summary>
+		/// Whether the pane follows its last line as lines are written.
+		/// </summary>
+		void SetScroll(string paneName, bool scroll);
 	}
 }

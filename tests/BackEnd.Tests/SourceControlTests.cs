@@ -95,6 +95,52 @@ namespace BackEnd.Tests
 			Assert.Equal("sales", asked);
 		}
 
+		[Fact]
+		public void LinkDatabaseCommandShowsTheLinkWizardWithTheConnectionItsDatabasesAndTheRepositories()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
+			RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-wizard"));
+			ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
+			try
+			{
+				string caption = null;
+				object connectionValue = null;
+				System.Collections.Generic.List<string> databases = null;
+				System.Collections.Generic.List<string> repositories = null;
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+				answer.Tick += (sender, e) =>
+				{
+					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+					if (shown == null || !(shown.Page is yK.LinkPage page))
+						return;
+					answer.Stop();
+					caption = shown.Text;
+					connectionValue = Descendants(page).OfType<ConnectionComboBox>().Single().EditValue;
+					databases = Descendants(page).OfType<DatabaseComboBox>().Single().Properties.Items.Select(i => (string)i.Value).ToList();
+					repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Where(c => !(c is ConnectionComboBox) && !(c is DatabaseComboBox)).Single().Properties.Items.Select(i => i.Description).ToList();
+					shown.CancelButton.PerformClick();
+				};
+				answer.Start();
+				ICommand link = ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(link, connection.ConnectionSupport));
+				answer.Dispose();
+				Assert.Contains("Link Database to Source Control", caption);
+				Assert.Same(connection.ConnectionSupport, connectionValue);
+				Assert.Contains(Db, databases);
+				Assert.DoesNotContain("mysql", databases);
+				Assert.Equal(new[] { repository.Name }, repositories);
+			}
+			finally
+			{
+				ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Remove(repository);
+				Run(connection, "DROP DATABASE IF EXISTS " + Db);
+			}
+		}
+
 		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
 		{
 			foreach (System.Windows.Forms.Control child in control.Controls)

@@ -75,5 +75,13 @@ namespace Devart.Shell.Wizards
 		{
 			return Task.FromResult(0);
 		}
-	}
+	
+		/// <summary>
+		/// The wizard's buttons follow the page's state again.
+		/// </summary>
+		protected void UpdateButtons()
+		{
+			(Wizard as Wizard)?.UpdateButtons();
+		}
+}
 }

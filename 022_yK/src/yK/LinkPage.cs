@@ -13,11 +13,13 @@ using DevExpress.XtraEditors.Repository;
 using Devart.ComponentModel;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
+using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.UI.Interfaces;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
+using Devart.Windows.Forms.XtraEditors;
 namespace yK
 {
 	internal class LinkPage : WizardPage
@@ -81,9 +83,9 @@ namespace yK
 			((RepositoryItemTextEdit)((ImageComboBoxWithActiveItem)cbDatabase).Properties).NullValuePromptShowForEmptyValue = true;
 			cbDatabase.Enabled = false;
 			versionControlSelectorPresenter = new VersionControlSelectorPresenter(versionControlSelectorControl);
-			versionControlSelectorPresenter.ViewModel = linkWizard.Okh().VES();
-			((BindableBase)linkWizard.Okh().VES()).PropertyChanged += OnSelectorViewModelPropertyChanged;
-			((BindableBase)linkWizard.Okh()).PropertyChanged += OnModelPropertyChanged;
+			versionControlSelectorPresenter.ViewModel = linkWizard.LinkModel.GetRepositoryManager();
+			((BindableBase)linkWizard.LinkModel.GetRepositoryManager()).PropertyChanged += OnSelectorViewModelPropertyChanged;
+			((BindableBase)linkWizard.LinkModel).PropertyChanged += OnModelPropertyChanged;
 			cbConnection.InitializeConnections();
 			if (linkWizard.ConnectionSupport != null)
 			{
@@ -108,8 +110,8 @@ namespace yK
 		{
 			if (disposing && linkWizard != null)
 			{
-				((BindableBase)linkWizard.Okh().VES()).PropertyChanged -= OnSelectorViewModelPropertyChanged;
-				((BindableBase)linkWizard.Okh()).PropertyChanged -= OnModelPropertyChanged;
+				((BindableBase)linkWizard.LinkModel.GetRepositoryManager()).PropertyChanged -= OnSelectorViewModelPropertyChanged;
+				((BindableBase)linkWizard.LinkModel).PropertyChanged -= OnModelPropertyChanged;
 			}
 			base.Dispose(disposing);
 		}
@@ -122,10 +124,10 @@ namespace yK
 		{
 			get
 			{
-				DatabaseLinkViewModel model = linkWizard.Okh();
-				if (base.CanContinue && model.VES().RepositoryViewModel != null)
+				DatabaseLinkViewModel model = linkWizard.LinkModel;
+				if (base.CanContinue && model.GetRepositoryManager().RepositoryViewModel != null)
 				{
-					if (model.PEe().HasValue && model.Connection != null && !string.IsNullOrEmpty(model.Database))
+					if (model.GetWorkflowType().HasValue && model.Connection != null && !string.IsNullOrEmpty(model.Database))
 					{
 						return !(bool)model.Connection.ServerInformation.GetProperty("IsSystemDatabase", model.Database);
 					}
@@ -147,11 +149,11 @@ namespace yK
 			if (firstTime)
 			{
 				rbShared.DataBindings.Clear();
-				rbShared.DataBindings.Add("Checked", linkWizard.Okh(), "SharedWorkflow", false, DataSourceUpdateMode.OnPropertyChanged);
+				rbShared.DataBindings.Add("Checked", linkWizard.LinkModel, "SharedWorkflow", false, DataSourceUpdateMode.OnPropertyChanged);
 				rbDedicated.DataBindings.Clear();
-				rbDedicated.DataBindings.Add("Checked", linkWizard.Okh(), "DedicatedWorkflow", false, DataSourceUpdateMode.OnPropertyChanged);
+				rbDedicated.DataBindings.Add("Checked", linkWizard.LinkModel, "DedicatedWorkflow", false, DataSourceUpdateMode.OnPropertyChanged);
 				cbDatabase.DataBindings.Clear();
-				cbDatabase.DataBindings.Add("Text", linkWizard.Okh(), "Database", false, DataSourceUpdateMode.OnPropertyChanged);
+				cbDatabase.DataBindings.Add("Text", linkWizard.LinkModel, "Database", false, DataSourceUpdateMode.OnPropertyChanged);
 			}
 			base.LoadStateInternal(firstTime);
 			UpdateButtons();
@@ -159,7 +161,7 @@ namespace yK
 
 		public override async Task BeforeLeavePageAsync(CancellationToken cancellationToken)
 		{
-			IRepositoryInfo repositoryInfo = linkWizard.Okh().zEA().RepositoryInfo;
+			IRepositoryInfo repositoryInfo = linkWizard.LinkModel.RepositoryViewModel.RepositoryInfo;
 			await LinkRepositoryAsync(repositoryInfo, ((Wizard)linkWizard).Window, cancellationToken);
 		}
 
@@ -191,7 +193,7 @@ namespace yK
 							// tracked version is null.
 							serverVersion = ((ITfsClient)client).ServerVersion.ToString();
 						}
-						analytics.Track(eventName, new f<string, string>(versionControlName, serverVersion));
+						analytics.Track(eventName, new { VersionControl = versionControlName, ServerVersion = serverVersion });
 					}
 					await ((VersionControlClientBase)client).TestConnectionAsync(cancellation);
 				}
@@ -289,9 +291,9 @@ namespace yK
 
 		private void UpdateVersionControlType()
 		{
-			if (linkWizard.Okh().RepositoryViewModel != null)
+			if (linkWizard.LinkModel.RepositoryViewModel != null)
 			{
-				edVersionControlType.Text = VersionControlUtils.GetVersionControlTypeNameFromRepositoryInfo(linkWizard.Okh().RepositoryViewModel.RepositoryInfo);
+				edVersionControlType.Text = VersionControlUtils.GetVersionControlTypeNameFromRepositoryInfo(linkWizard.LinkModel.RepositoryViewModel.RepositoryInfo);
 			}
 			else
 			{
@@ -396,7 +398,7 @@ namespace yK
 			{
 				new EditorButton(unchecked((ButtonPredefines)(-5)))
 			});
-			cbConnection.Provider = new Guid("00000000-0000-0000-0000-000000000000");
+			cbConnection.Provider = Constants.MySqlProviderId;
 			cbConnection.Size = new Size(177, 20);
 			cbConnection.TabIndex = 1;
 			((ImageComboBoxWithActiveItem)cbConnection).UseBinding = true;
@@ -445,7 +447,7 @@ namespace yK
 			versionControlSelectorControl.TabIndex = 5;
 			versionControlSelectorControl.UseBinding = true;
 			versionControlSelectorControl.ActiveItemPressed += OnRepositoryActiveItemPressed;
-			((ButtonEdit)versionControlSelectorControl).ButtonPressed += OnRepositoryButtonPressed;
+			versionControlSelectorControl.ButtonPressed += OnRepositoryButtonPressed;
 			lbVersionControlType.Name = "lbVersionControlType";
 			lbVersionControlType.Margin = new Padding(0, 8, 0, 0);
 			lbVersionControlType.Size = new Size(125, 13);
@@ -620,7 +622,7 @@ namespace yK
 
 		private void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == DatabaseLinkViewModel.CE5 || e.PropertyName == DatabaseLinkViewModel.QEx || e.PropertyName == "Database")
+			if (e.PropertyName == DatabaseLinkViewModel.SharedWorkflowPropertyName || e.PropertyName == DatabaseLinkViewModel.DedicatedWorkflowPropertyName || e.PropertyName == "Database")
 			{
 				UpdateButtons();
 				return;
@@ -664,7 +666,7 @@ namespace yK
 		private void OnConnectionSelectedValueChanged(object sender, EventArgs e)
 		{
 			// The combo box may report DBNull when cleared, which the model stores as null.
-			linkWizard.Okh().Connection = (cbConnection.EditValue == DBNull.Value) ? null : (IDataConnectionSupport)cbConnection.EditValue;
+			linkWizard.LinkModel.Connection = (cbConnection.EditValue == DBNull.Value) ? null : (IDataConnectionSupport)cbConnection.EditValue;
 		}
 
 		/// <summary>

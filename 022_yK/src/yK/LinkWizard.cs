@@ -10,6 +10,7 @@ using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.Wizards;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Wizards;
 using Microsoft.Win32;
 
@@ -171,7 +172,7 @@ namespace yK
 				DatabaseToVersionControlLink linkData = this.LinkModel.BuildLink();
 				ISourceControlService sourceControlService = ServiceManager.Container.Resolve<ISourceControlService>(new object[0]);
 				IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
-				IDataConnectionSupport connection = service.CreateConnection(linkData.ConnectionModel, true, null, true).ConnectionSupport;
+				IDataConnectionSupport connection = service.FindConnection(linkData.ConnectionModel, null)?.ConnectionSupport ?? linkData.GetDataConnectionSupport();
 				// The connection is opened here so the server's capability can be checked before
 				// any link is removed or a folder is created.
 				connection.Open();
@@ -206,9 +207,9 @@ namespace yK
 
 		protected override void RegisterPages()
 		{
-			base.RegisterPage(typeof(LinkPage), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, HmN.qma);
-			base.RegisterPage(typeof(ProgressPage), "PageProgress", SourceControlSR.LinkWizard_ProgressPage_Caption, SR.ProgressPage_Description, HmN.tmZ);
-			base.RegisterPage(typeof(FinishPage), "PageFinish", SourceControlSR.LinkWizard_FinishPage_Caption, SourceControlSR.LinkWizard_FinishPage_Description, HmN.Fmu);
+			base.RegisterPage(typeof(LinkPage), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardLinkPage);
+			base.RegisterPage(typeof(ProgressPage), "PageProgress", SourceControlSR.LinkWizard_ProgressPage_Caption, SR.ProgressPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardProgressPage);
+			base.RegisterPage(typeof(FinishPage), "PageFinish", SourceControlSR.LinkWizard_FinishPage_Caption, SourceControlSR.LinkWizard_FinishPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardFinishPage);
 		}
 
 		protected override bool CanShowPage(bool isSkip, string currentId, string nextId)

@@ -27,6 +27,8 @@ namespace DevExpress.Utils
 		public Trimming Trimming { get; set; }
 
 		public HorzAlignment HAlignment { get; set; }
+
+		public HKeyPrefix HotkeyPrefix { get; set; }
 	}
 
 	public class AppearanceObjectEx : AppearanceObject

@@ -35,6 +35,22 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem PropertiesCore => properties;
 
+		/// <summary>A button of the editor was pressed (its properties' ButtonClick).</summary>
+		public event ButtonPressedEventHandler ButtonPressed
+		{
+			add { ((RepositoryItemButtonEdit)PropertiesCore).ButtonClick += value; }
+			remove { ((RepositoryItemButtonEdit)PropertiesCore).ButtonClick -= value; }
+		}
+
+		/// <summary>The value changed (EditValueChanged too).</summary>
+		public event EventHandler SelectedValueChanged;
+
+		protected override void OnEditValueChanged()
+		{
+			base.OnEditValueChanged();
+			SelectedValueChanged?.Invoke(this, EventArgs.Empty);
+		}
+
 		public int SelectedIndex
 		{
 			get { FillItems(); return ComboBox.SelectedIndex; }

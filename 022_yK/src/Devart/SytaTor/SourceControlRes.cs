@@ -34,5 +34,45 @@ namespace Devart.SytaTor
 		{
 			get { return "Unlink Database From Source Control"; }
 		}
+
+		public static string LinkPage_gbModel_Text
+		{
+			get { return "Database development model"; }
+		}
+
+		public static string LinkPage_rbDedicated_Properties_Caption
+		{
+			get { return "&Dedicated"; }
+		}
+
+		public static string LinkPage_rbShared_Properties_Caption
+		{
+			get { return "&Shared"; }
+		}
+
+		public static string LinkPage_lbDedicatedDescription_Text
+		{
+			get { return "Each developer will work on their own copy of the database"; }
+		}
+
+		public static string LinkPage_lbSharedDescription_Text
+		{
+			get { return "All developers will work on a single shared database"; }
+		}
+
+		public static string LinkPage_lbConnection_Text
+		{
+			get { return "&Connection:"; }
+		}
+
+		public static string LinkPage_lbDatabase_Text
+		{
+			get { return "&Database:"; }
+		}
+
+		public static string LinkPage_lbSourceControlRepository_Text
+		{
+			get { return "Source control &repository:"; }
+		}
 	}
 }

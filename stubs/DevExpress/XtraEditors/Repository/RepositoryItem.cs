@@ -36,6 +36,8 @@ namespace DevExpress.XtraEditors.Repository
 		public FormatInfo DisplayFormat { get; } = new FormatInfo();
 		public bool ValidateOnEnterKey { get; set; }
 		public DefaultBoolean AllowNullInput { get; set; } = DefaultBoolean.Default;
+		public string NullValuePrompt { get; set; }
+		public bool NullValuePromptShowForEmptyValue { get; set; }
 	}
 
 	public class RepositoryItemMemoEdit : RepositoryItemTextEdit

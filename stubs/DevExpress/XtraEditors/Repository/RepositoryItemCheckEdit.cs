@@ -1,38 +1,11 @@
-// Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit (DevExpress WinForms is not served): the
-// settings of a check editor, applied to its CheckBox (Caption is its text, AllowGrayed its third state).
-using System.Windows.Forms;
-
+// Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit and CheckStyles (DevExpress WinForms is not
+// served): the settings of a check editor; a radio style's group index names the editors that exclude each other.
 namespace DevExpress.XtraEditors.Repository
 {
-	public class RepositoryItemCheckEdit : RepositoryItem
+	public class RepositoryItemCheckEdit : BaseRepositoryItemCheckEdit
 	{
-		private string caption;
-		private bool allowGrayed;
+		public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
 
-		internal CheckBox CheckBox { get; set; }
-
-		public string Caption
-		{
-			get { return caption; }
-			set
-			{
-				caption = value;
-				if (CheckBox != null)
-					CheckBox.Text = value;
-			}
-		}
-
-		public bool AllowGrayed
-		{
-			get { return allowGrayed; }
-			set
-			{
-				allowGrayed = value;
-				if (CheckBox != null)
-					CheckBox.ThreeState = value;
-			}
-		}
-
-		public bool AutoWidth { get; set; }
+		public int RadioGroupIndex { get; set; } = -1;
 	}
 }

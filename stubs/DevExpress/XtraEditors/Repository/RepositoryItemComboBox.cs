@@ -7,5 +7,7 @@ namespace DevExpress.XtraEditors.Repository
 	public class RepositoryItemComboBox : RepositoryItemButtonEdit
 	{
 		public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+
+		public DevExpress.Utils.DefaultBoolean ShowToolTipForTrimmedText { get; set; }
 	}
 }

@@ -4,9 +4,9 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Repository
 {
-	public class RepositoryItemImageComboBox : RepositoryItem
+	public class RepositoryItemImageComboBox : RepositoryItemComboBox
 	{
-		public ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
+		public new ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
 
 		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
 

@@ -4,8 +4,8 @@ using Devart.SytaTor.VersionControl;
 namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
-	/// The services source control shares across providers: one version-control client manager for
-	/// the program.
+	/// The services source control shares across providers: one version-control client manager and
+	/// one repository list for the program.
 	/// </summary>
 	[IocRegistration(Feature = "SourceControl")]
 	public class IocModuleRegistration : IIocModuleRegistration
@@ -13,6 +13,7 @@ namespace Devart.SytaTor.SourceControl
 		public void Register(IIocContainerBuilder builder)
 		{
 			builder.RegisterSingletone<VersionControlClientManager, IVersionControlClientManager>();
+			builder.RegisterSingletone<VersionControlService, IVersionControlService>();
 		}
 	}
 }

@@ -89,5 +89,100 @@ namespace Devart.SytaTor.SourceControl
 		{
 			get { return "Leave"; }
 		}
+
+		public static string LinkWizardActionText
+		{
+			get { return "&Link"; }
+		}
+
+		public static string LinkWizardCaption
+		{
+			get { return "Link Database to Source Control"; }
+		}
+
+		public static string ErrorResultDescription
+		{
+			get { return "Check the errors in the Output window, correct them and click {0}."; }
+		}
+
+		public static string LinkAgainButtonText
+		{
+			get { return "Link Again"; }
+		}
+
+		public static string QuestionToAbortLinking
+		{
+			get { return "Do you want to stop linking the database?"; }
+		}
+
+		public static string ErrorNoRepositorySelected
+		{
+			get { return "Select a source control repository."; }
+		}
+
+		public static string ServerVersionNotSupported
+		{
+			get { return "The server version does not support source control."; }
+		}
+
+		public static string UnusedLinkFound
+		{
+			get { return "The database is linked to source control already, but the link is not in use. Replace it?"; }
+		}
+
+		public static string DatabaseAlreadyLinked
+		{
+			get { return "The database is linked to source control already."; }
+		}
+
+		public static string LinkWizard_LinkPage_Caption
+		{
+			get { return "Link"; }
+		}
+
+		public static string LinkWizard_LinkPage_Description
+		{
+			get { return "Choose the database, the source control repository and the database development model"; }
+		}
+
+		public static string LinkWizard_ProgressPage_Caption
+		{
+			get { return "Progress"; }
+		}
+
+		public static string LinkWizard_FinishPage_Caption
+		{
+			get { return "Finish"; }
+		}
+
+		public static string LinkWizard_FinishPage_Description
+		{
+			get { return "The result of linking the database"; }
+		}
+
+		public static string InitializingRepository
+		{
+			get { return "Initializing the repository '{0}'..."; }
+		}
+
+		public static string LinkWizard_FailMsg
+		{
+			get { return "The database was not linked to source control."; }
+		}
+
+		public static string RepositoryInitializationDone
+		{
+			get { return "The repository '{0}' is initialized."; }
+		}
+
+		public static string CreateNewRepository
+		{
+			get { return "Create a new repository"; }
+		}
+
+		public static string RepositoryProperties
+		{
+			get { return "Repository properties"; }
+		}
 	}
 }

@@ -20,5 +20,10 @@ namespace Devart.SytaTor.VersionControl
 		/// The name the repository is listed by.
 		/// </summary>
 		string Name { get; set; }
+
+		/// <summary>
+		/// The repository folder the database's scripts go to.
+		/// </summary>
+		string RemoteFolder { get; set; }
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Devart.SytaTor.VersionControl
 {
 	/// <summary>
@@ -10,5 +12,9 @@ namespace Devart.SytaTor.VersionControl
 		string ServerRoot { get; }
 
 		string TranslatePath(string path, RepositoryPathType target);
+
+		IList<string> SplitPath(string path);
+
+		string CombinePaths(IList<string> parts, RepositoryPathType pathType);
 	}
 }

@@ -15,6 +15,8 @@ namespace Devart.SytaTor.VersionControl
 
 		public string LocalFolder { get; set; }
 
+		public string RemoteFolder { get; set; }
+
 		private string name;
 
 		/// <summary>

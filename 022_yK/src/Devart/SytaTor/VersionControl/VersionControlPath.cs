@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Devart.SytaTor.VersionControl
@@ -36,6 +37,19 @@ namespace Devart.SytaTor.VersionControl
 				return path;
 			string tail = path.Substring(LocalRoot.TrimEnd(System.IO.Path.DirectorySeparatorChar).Length).Replace(System.IO.Path.DirectorySeparatorChar, '/');
 			return ServerRoot + "/" + tail.TrimStart('/');
+		}
+
+		/// <summary>
+		/// The names of a repository ('/') or local path, from its root down.
+		/// </summary>
+		public IList<string> SplitPath(string path)
+		{
+			return new List<string>((path ?? string.Empty).Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
+		}
+
+		public string CombinePaths(IList<string> parts, RepositoryPathType pathType)
+		{
+			return pathType == RepositoryPathType.Local ? System.IO.Path.Combine(new List<string>(parts).ToArray()) : string.Join("/", parts);
 		}
 
 		private static bool IsUnder(string path, string root, char separator)

@@ -108,6 +108,7 @@ namespace Devart.SytaTor.Common.MySql
 			switch (name)
 			{
 				case "SupportsInformationSchema":
+				case "SupportsSourceControlLink":
 				case "View":
 				case "Procedure":
 				case "Function":

@@ -1,0 +1,44 @@
+// Stand-in for DevExpress.XtraEditors.GroupControl (DevExpress WinForms is not served): a panel with its Text as a
+// caption above its controls.
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+	public class GroupControl : PanelControl
+	{
+		public GroupControl()
+		{
+			SetStyle(ControlStyles.ResizeRedraw, true);
+		}
+
+		public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+
+		public override Rectangle DisplayRectangle
+		{
+			get
+			{
+				Rectangle area = base.DisplayRectangle;
+				int caption = Font.Height + 4;
+				return new Rectangle(area.X, area.Y + caption, area.Width, System.Math.Max(0, area.Height - caption));
+			}
+		}
+
+		public override string Text
+		{
+			get { return base.Text; }
+			set
+			{
+				base.Text = value;
+				Invalidate();
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			TextRenderer.DrawText(e.Graphics, Text, Font, new Point(2, 2), ForeColor, TextFormatFlags.HidePrefix);
+		}
+	}
+}
