@@ -131,6 +131,45 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void QueryAndTableValuesComeFromTheServer ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL)");
+			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo'), (2, 'Lima'), (3, 'Kyiv')");
+			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL)");
+			string project = Project(new DgDocumentTable
+			{
+				Name = "visits",
+				RowCount = 60,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "city_id", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "id" } },
+					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT city_id ORDER BY city_id) FROM " + Database + ".visits"));
+				Assert.Equal("Kyiv,Lima", Scalar("SELECT GROUP_CONCAT(DISTINCT city ORDER BY city) FROM " + Database + ".visits"));
+				// A source table that is not there ends the run with its name.
+				Execute("DROP TABLE " + Database + ".cities");
+				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.Equal(1, run.ExitCode);
+				Assert.Contains("cities' does not exist", run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)

@@ -6,6 +6,7 @@ using Devart.Shell;
 using Devart.Shell.Core.CommandLine;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql;
+using Devart.SytaTor.DataGeneration.Options;
 using Devart.SytaTor.DataGeneration.Serialization;
 using Devart.SytaTor.Utils.ConsoleMode;
 
@@ -140,6 +141,15 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 				throw new CommandLineException(CommandLineExitCodes.Error, string.Format("No generator makes values of type {0} for column '{1}.{2}'.", column.DataType.Name, table.Name, column.Name));
 			}
 			IGeneratorOptions options = registrator.CreateOptions(generatorType, column, document.Settings, projectColumn?.Options);
+			// Generators that read their values from the server read them on the run's connection.
+			if (options is QueryValuesGeneratorOptions queryOptions)
+				queryOptions.ConnectionSupport = ConnectionSupport;
+			else if (options is DatabaseTableValuesGeneratorOptions tableOptions)
+			{
+				tableOptions.ConnectionSupport = ConnectionSupport;
+				if (string.IsNullOrEmpty(tableOptions.DatabaseName))
+					tableOptions.DatabaseName = string.IsNullOrEmpty(document.Database) ? ConnectionSupport.Database : document.Database;
+			}
 			return registrator.CreateGenerator(generatorType, options);
 		}
 
