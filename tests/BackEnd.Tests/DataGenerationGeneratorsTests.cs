@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Devart.Shell;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Core.Common;
@@ -152,6 +153,9 @@ namespace BackEnd.Tests
 			Assert.All(Take(new MySqlISMNGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[9] - '0', EAN13Generator.CheckDigit("9790" + v.Substring(1, 8))));
 			Assert.All(Take(new MySqlISMN13Generator(options), 100).Cast<string>(), v => Assert.StartsWith("9790", v));
 			Assert.All(Take(new MySqlUPCGenerator(options), 100).Cast<string>(), v => Assert.Equal(v[11] - '0', EAN13Generator.CheckDigit("0" + v.Substring(0, 11))));
+			// VIN 1M8GDM9AXKP042788 (check character X); a vin column takes the VIN generator.
+			Assert.Equal('X', VINGenerator.CheckCharacter("1M8GDM9AXKP042788"));
+			Assert.All(Take((DataGenerator<string>)Create("cars", "vin", new DgColumnType("VARCHAR", 17)), 100).Cast<string>(), v => Assert.True(Regex.IsMatch(v, "^[A-HJ-NPR-Z0-9]{17}$") && v[8] == VINGenerator.CheckCharacter(v), v));
 		}
 
 		[Fact]

@@ -44,6 +44,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
 				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
 				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
+				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
 			};
 		}
 	}

@@ -7,10 +7,10 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 namespace Devart.SytaTor.DataGeneration.Generators.MySql
 {
     /// <summary>
-    /// Its base class is ISMNGenerator, so its output follows that generator.
+    /// MySQL registration of the VIN generator.
     /// </summary>
     [Guid("e0bf0cfd-af3e-4b72-aea5-09e5bdef7884")]
-    public class MySqlVINGenerator : ISMNGenerator
+    public class MySqlVINGenerator : VINGenerator
     {
         /// <summary>
         /// Only forwards options to the base.
