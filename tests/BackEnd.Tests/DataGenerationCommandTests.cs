@@ -170,6 +170,52 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void NestedWeightedListsDrawGroupsThenValues ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".grades (mark INT NOT NULL, letter CHAR(1) NOT NULL)");
+			// Group 7/8 never comes (weight 0); 9 has no weight in its group.
+			var groups = new System.Collections.Generic.List<WeightedListItem>
+			{
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(1, 1), new WeightedListItem(2, 3) }, 1),
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(7, 1), new WeightedListItem(8, 1) }, 0),
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(5, 1), new WeightedListItem(9, 0) }, 1)
+			};
+			string nested = typeof(MySqlWeightedListGeneratorNestedValues).GUID.ToString();
+			string project = Project(new DgDocumentTable
+			{
+				Name = "grades",
+				RowCount = 400,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "mark", Generator = nested, Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlWeightedListGeneratorNestedValuesOptions { Values = groups } },
+					new DgDocumentColumn { Name = "letter", Generator = nested }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("1,2,5", Scalar("SELECT GROUP_CONCAT(DISTINCT mark ORDER BY mark) FROM " + Database + ".grades"));
+				// 5 comes about half the time, 2 three times as often as 1.
+				long fives = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".grades WHERE mark = 5"));
+				long ones = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".grades WHERE mark = 1"));
+				Assert.InRange(fives, 150, 250);
+				Assert.InRange(ones, 25, 75);
+				// Without a list the column's type gives its defaults.
+				Assert.Equal("A,B,C,D,E", Scalar("SELECT GROUP_CONCAT(DISTINCT letter ORDER BY letter) FROM " + Database + ".grades"));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)
