@@ -131,6 +131,91 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void QueryAndTableValuesComeFromTheServer ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL)");
+			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo'), (2, 'Lima'), (3, 'Kyiv')");
+			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL)");
+			string project = Project(new DgDocumentTable
+			{
+				Name = "visits",
+				RowCount = 60,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "city_id", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "id" } },
+					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT city_id ORDER BY city_id) FROM " + Database + ".visits"));
+				Assert.Equal("Kyiv,Lima", Scalar("SELECT GROUP_CONCAT(DISTINCT city ORDER BY city) FROM " + Database + ".visits"));
+				// A source table that is not there ends the run with its name.
+				Execute("DROP TABLE " + Database + ".cities");
+				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.Equal(1, run.ExitCode);
+				Assert.Contains("cities' does not exist", run.Error + run.Output);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void NestedWeightedListsDrawGroupsThenValues ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".grades (mark INT NOT NULL, letter CHAR(1) NOT NULL)");
+			// Group 7/8 never comes (weight 0); 9 has no weight in its group.
+			var groups = new System.Collections.Generic.List<WeightedListItem>
+			{
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(1, 1), new WeightedListItem(2, 3) }, 1),
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(7, 1), new WeightedListItem(8, 1) }, 0),
+				new WeightedListItem(new System.Collections.Generic.List<WeightedListItem> { new WeightedListItem(5, 1), new WeightedListItem(9, 0) }, 1)
+			};
+			string nested = typeof(MySqlWeightedListGeneratorNestedValues).GUID.ToString();
+			string project = Project(new DgDocumentTable
+			{
+				Name = "grades",
+				RowCount = 400,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "mark", Generator = nested, Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlWeightedListGeneratorNestedValuesOptions { Values = groups } },
+					new DgDocumentColumn { Name = "letter", Generator = nested }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("1,2,5", Scalar("SELECT GROUP_CONCAT(DISTINCT mark ORDER BY mark) FROM " + Database + ".grades"));
+				// 5 comes about half the time, 2 three times as often as 1.
+				long fives = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".grades WHERE mark = 5"));
+				long ones = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".grades WHERE mark = 1"));
+				Assert.InRange(fives, 150, 250);
+				Assert.InRange(ones, 25, 75);
+				// Without a list the column's type gives its defaults.
+				Assert.Equal("A,B,C,D,E", Scalar("SELECT GROUP_CONCAT(DISTINCT letter ORDER BY letter) FROM " + Database + ".grades"));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)
