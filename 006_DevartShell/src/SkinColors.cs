@@ -23,6 +23,7 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		All
 	}
 }

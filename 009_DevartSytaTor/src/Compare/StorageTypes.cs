@@ -4,22 +4,23 @@ namespace Devart.SytaTor.Compare
 	/// What a comparison side reads from. The other names are the spellings the callers use for the
 	/// same kinds.
 	/// </summary>
+	[System.Flags]
 	public enum StorageTypes
 	{
 		None = 0,
 		Database = 1,
 		Snapshot = 2,
-		ScriptsFolder = 3,
-		SourceControl = 4,
-		Project = 5,
-		Backup = 6,
-		VersionedSnapshot = 7,
-		Datasource = 8,
-		Xml = 9,
-		Csv = 10,
-		History = 11,
-		PreStaging = 12,
-		StatefulStaging = 13,
+		ScriptsFolder = 4,
+		SourceControl = 8,
+		Project = 16,
+		Backup = 32,
+		VersionedSnapshot = 64,
+		Datasource = 128,
+		Xml = 256,
+		Csv = 512,
+		History = 1024,
+		PreStaging = 2048,
+		StatefulStaging = 4096,
 
 		DatabaseConnection = Database,
 		Connection = Database,
