@@ -7,11 +7,6 @@ namespace Devart.Shell
 			get { return "Ready"; }
 		}
 
-		public static string Design
-		{
-			get { return "Design"; }
-		}
-
 		public static string Source
 		{
 			get { return "Source"; }

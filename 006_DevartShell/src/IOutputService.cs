@@ -18,5 +18,10 @@ namespace Devart.Shell
 		void BeginGroup(string paneName, string text, bool activate);
 
 		void EndGroup(string paneName, string text, bool activate);
+
+		/// <summary>
+		/// Whether the pane follows its last line as lines are written.
+		/// </summary>
+		void SetScroll(string paneName, bool scroll);
 	}
 }

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Drawing;
 using Devart.Windows.Forms;
 using Devart.Windows.Forms.XtraEditors;

@@ -29,6 +29,8 @@ namespace DevExpress.Utils
 		public HorzAlignment HAlignment { get; set; }
 
 		public VertAlignment VAlignment { get; set; }
+
+		public HKeyPrefix HotkeyPrefix { get; set; }
 	}
 
 	public class AppearanceObjectEx : AppearanceObject

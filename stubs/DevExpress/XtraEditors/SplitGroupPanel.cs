@@ -15,6 +15,12 @@ namespace DevExpress.XtraEditors
 			this.panel = panel;
 		}
 
+		/// <summary>The panel itself, for callers that take the group panel as a control.</summary>
+		public static implicit operator Control(SplitGroupPanel group)
+		{
+			return group?.panel;
+		}
+
 		public Control.ControlCollection Controls
 		{
 			get { return panel.Controls; }
@@ -24,12 +30,6 @@ namespace DevExpress.XtraEditors
 		{
 			get { return panel.Enabled; }
 			set { panel.Enabled = value; }
-		}
-
-		/// <summary>The panel as the control it is, for callers that parent controls to it.</summary>
-		public static implicit operator Control(SplitGroupPanel groupPanel)
-		{
-			return groupPanel?.panel;
 		}
 
 		public int MinSize

@@ -3,8 +3,8 @@ using System;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// How a document gets the connection its file names: whether the user may be offered a new one, whether a
-	/// connection other documents use may be taken.
+	/// How SytaTorUtils.CreateConnection makes a connection, and how a document gets the connection its file names:
+	/// whether the user may be offered a new one, whether a connection other documents use may be taken.
 	/// </summary>
 	[Flags]
 	public enum ConnectionCreationOptions

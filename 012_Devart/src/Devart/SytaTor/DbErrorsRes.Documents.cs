@@ -4,7 +4,7 @@ namespace Devart.SytaTor
 	{
 		public static string DocumentUnknownProvider
 		{
-			get { return "The document was made by a provider {0} does not have."; }
+			get { return "The document holds connections that {0} does not support."; }
 		}
 	}
 }

@@ -1,12 +1,10 @@
-using Devart.Shell.Core.Interfaces.Services.Command;
-
-namespace Devart.Shell
+namespace Devart.Shell.Core.Interfaces.Services.Command
 {
+	/// <summary>
+	/// Runs a registered command by its name and group.
+	/// </summary>
 	public static class CommandServiceExtensions
 	{
-		/// <summary>
-		/// Runs the registered command of that name and group; NotSupported where none is registered.
-		/// </summary>
 		public static CommandStatus InvokeCommand(this ICommandService commands, string name, string group, object instance)
 		{
 			ICommand command = commands.FindCommand(name, group);
