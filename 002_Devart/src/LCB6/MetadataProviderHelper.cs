@@ -1,7 +1,7 @@
 using System;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
-using Devart.SytaTor.Common.MySql.Constants;
+using static Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Compare.MySql;

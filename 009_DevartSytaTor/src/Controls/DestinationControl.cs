@@ -23,7 +23,10 @@ namespace Devart.SytaTor.Controls
 
 		public abstract object GetProperty(DestinationProperty property);
 
-		public abstract void SetProperty(DestinationProperty property, object value);
+		public virtual void SetProperty(DestinationProperty property, object value)
+		{
+			throw new NotSupportedException();
+		}
 
 		public abstract void UpdateProperty(DestinationProperty property);
 

@@ -6,7 +6,7 @@ namespace Devart.SytaTor.Controls
 	/// <summary>
 	/// One side of a comparison as the user chooses it: its storage type and the properties of that kind of storage.
 	/// </summary>
-	public interface IDestination
+	public interface IDestination : IBindablePropertyProvider
 	{
 		StorageTypes Type { get; }
 
@@ -18,14 +18,6 @@ namespace Devart.SytaTor.Controls
 		/// Whether the other side may take this side's values (copy and swap).
 		/// </summary>
 		bool CanCopy { get; }
-
-		event EventHandler<PropertyChangedEventArgs<DestinationProperty>> BindablePropertyChanged;
-
-		bool IsPropertySupported(DestinationProperty property);
-
-		object GetProperty(DestinationProperty property);
-
-		void SetProperty(DestinationProperty property, object value);
 
 		/// <summary>
 		/// A property this side shows depends on may have changed elsewhere: the side reads it again.

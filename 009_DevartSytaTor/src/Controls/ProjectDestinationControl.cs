@@ -1,8 +1,8 @@
 namespace Devart.SytaTor.Controls
 {
+	using Devart.SytaTor.Compare;
 	using Devart.SytaTor.Compare.MetadataProviders;
-	using Devart.SytaTor.Events.Projects;
-	using Devart.Shell;
+		using Devart.Shell;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Controls;
 	using System;

@@ -36,7 +36,7 @@ namespace Devart.SytaTor.Controls
         /// LoadServerVersionsItems is virtual and runs here, so an override runs before the derived
         /// constructor body.
         /// </summary>
-        public ScriptsFolderDestinationControl(Shell.IIocContainer container)
+        public ScriptsFolderDestinationControl(Devart.Shell.IIocContainer container)
         {
             InitializeComponent();
             InitializeLocalization();

@@ -8,7 +8,6 @@ using Devart.SytaTor.Snapshot;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.Windows.Forms.XtraEditors;
-using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils;

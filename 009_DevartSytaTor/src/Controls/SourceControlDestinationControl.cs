@@ -13,6 +13,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Windows.Forms;
 using Devart.Windows.Forms.XtraEditors;
+using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.Controls
 {

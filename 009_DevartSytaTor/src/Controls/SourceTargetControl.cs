@@ -13,6 +13,7 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Windows.Forms;
+using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.Controls {
 	public class SourceTargetControl : ScalableControl {
@@ -577,9 +578,9 @@ namespace Devart.SytaTor.Controls {
 		/// </summary>
 		private void btCopy_Click(object sender, EventArgs e) {
 			if (sender == btCopySourceToTarget) {
-				sourceControl.CloneTo(targetControl);
+				sourceControl.CopyDestinationTo(targetControl);
 			} else {
-				targetControl.CloneTo(sourceControl);
+				targetControl.CopyDestinationTo(sourceControl);
 			}
 		}
 

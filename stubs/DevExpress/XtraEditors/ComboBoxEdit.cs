@@ -20,6 +20,11 @@ namespace DevExpress.XtraEditors
 				if (!setting && ComboBox.SelectedIndex >= 0)
 					base.EditValue = ComboBox.SelectedItem;
 			};
+			ComboBox.DropDownClosed += (sender, e) =>
+			{
+				CloseUp?.Invoke(this, new CloseUpEventArgs(ComboBox.SelectedItem, true));
+				Closed?.Invoke(this, new ClosedEventArgs());
+			};
 			ComboBox.TextChanged += (sender, e) =>
 			{
 				if (!setting && properties.TextEditStyle == TextEditStyles.Standard && ComboBox.SelectedIndex < 0)
@@ -83,5 +88,12 @@ namespace DevExpress.XtraEditors
 			foreach (object item in properties.Items)
 				ComboBox.Items.Add(item);
 		}
+
+		/// <summary>
+		/// The drop-down closes: CloseUp with the item it closes on, then Closed.
+		/// </summary>
+		public event CloseUpEventHandler CloseUp;
+
+		public event ClosedEventHandler Closed;
 	}
 }

@@ -7,7 +7,12 @@ namespace DevExpress.XtraEditors
 {
 	public class ImageComboBoxEdit : ComboBoxEdit
 	{
-		public new RepositoryItemImageComboBox Properties { get; } = new RepositoryItemImageComboBox();
+		private RepositoryItemImageComboBox properties;
+
+		public new RepositoryItemImageComboBox Properties => properties ?? (properties = CreateProperties());
+
+		/// <summary>The settings object of the box; a derived box gives its own kind.</summary>
+		protected virtual RepositoryItemImageComboBox CreateProperties() => new RepositoryItemImageComboBox();
 
 		protected override RepositoryItem PropertiesCore => Properties;
 

@@ -15,7 +15,6 @@ using Devart.Shell;
 using System;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
-using Devart.Shell.Resources;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

@@ -1,4 +1,4 @@
-using Devart.SytaTor.Common.MySql.Constants;
+using static Devart.SytaTor.Common.MySql.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +6,6 @@ using DevExpress.Utils;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.MySql;
-using Devart.SytaTor.Common.CodeCompletion;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MySql;
 

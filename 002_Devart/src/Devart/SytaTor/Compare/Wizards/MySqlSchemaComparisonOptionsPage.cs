@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// Initializes a new instance of the <see cref="MySqlSchemaComparisonOptionsPage"/> class with a specified wizard.
 		/// </summary>
 		/// <param name="wizard">The object supporting the wizard interface.</param>
-		public MySqlSchemaComparisonOptionsPage(Shell.IWizard wizard)
+		public MySqlSchemaComparisonOptionsPage(Devart.Shell.IWizard wizard)
 			: base(wizard)
 		{
 		}

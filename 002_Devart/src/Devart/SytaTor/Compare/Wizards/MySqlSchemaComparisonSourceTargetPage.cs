@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Compare.Wizards
 	/// </summary>
 	public class MySqlSchemaComparisonSourceTargetPage : SchemaComparisonSourceTargetPage
 	{
-		public MySqlSchemaComparisonSourceTargetPage(Shell.IWizard wizard)
+		public MySqlSchemaComparisonSourceTargetPage(Devart.Shell.IWizard wizard)
 			: base(wizard)
 		{
 		}

@@ -1,10 +1,14 @@
+using System;
+using System.Collections;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 
 namespace Devart.Windows.Forms.XtraEditors
 {
   /// <summary>
-  /// An image combo box whose value is one of its items: a value it does not list yet is added first.
+  /// An image combo box whose value is one of its items: a value it does not list yet is added first. With an
+  /// ObjectsGetter the list is read from it when it drops down, and Properties.ActiveItem is listed last: choosing it
+  /// raises ActiveItemPressed and keeps the value there was.
   /// </summary>
   public class ImageComboBoxWithActiveItem : ImageComboBoxEdit
   {
@@ -16,6 +20,64 @@ namespace Devart.Windows.Forms.XtraEditors
         RefreshItems();
       }
       EditValue = value;
+    }
+
+    private object lastValue;
+    private bool pressing;
+
+    public ImageComboBoxWithActiveItem()
+    {
+      ComboBox.DropDown += (sender, e) => ReadObjects(false);
+      EditValueChanged += (sender, e) => OnValueChosen();
+    }
+
+    public new RepositoryItemImageComboBoxWithActiveItem Properties => (RepositoryItemImageComboBoxWithActiveItem)base.Properties;
+
+    protected override DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox CreateProperties() => new RepositoryItemImageComboBoxWithActiveItem();
+
+    /// <summary>
+    /// Whether the owner binds the box's value (the owner reads it through its own properties).
+    /// </summary>
+    public bool UseBinding { get; set; }
+
+    /// <summary>
+    /// Gives the values to list (true: read them again from their source).
+    /// </summary>
+    public Func<bool, ICollection> ObjectsGetter { get; set; }
+
+    public event EventHandler<ActiveItemPressedEventArgs> ActiveItemPressed;
+
+    private void ReadObjects(bool reload)
+    {
+      if (ObjectsGetter == null)
+        return;
+      Properties.Items.Clear();
+      foreach (object value in ObjectsGetter(reload))
+        Properties.Items.Add(new ImageComboBoxItem(Convert.ToString(value), value, -1));
+      if (Properties.ActiveItem != null)
+        Properties.Items.Add(new ImageComboBoxItem(Convert.ToString(Properties.ActiveItem), Properties.ActiveItem, -1));
+      RefreshItems();
+    }
+
+    private void OnValueChosen()
+    {
+      if (pressing)
+        return;
+      if (Properties.ActiveItem == null || !Equals(EditValue, Properties.ActiveItem))
+      {
+        lastValue = EditValue;
+        return;
+      }
+      pressing = true;
+      try
+      {
+        EditValue = lastValue;
+        ActiveItemPressed?.Invoke(this, new ActiveItemPressedEventArgs());
+      }
+      finally
+      {
+        pressing = false;
+      }
     }
   }
 }

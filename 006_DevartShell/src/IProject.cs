@@ -1,0 +1,10 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// A project the shell has open: a file that groups the user's files.
+	/// </summary>
+	public interface IProject
+	{
+		string ProjectPath { get; }
+	}
+}
