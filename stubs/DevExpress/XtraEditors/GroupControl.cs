@@ -1,7 +1,8 @@
-// Stand-in for DevExpress.XtraEditors.GroupControl (DevExpress WinForms is not served): a panel with its Text as a caption
-// over its content.
+// Stand-in for DevExpress.XtraEditors.GroupControl (DevExpress WinForms is not served): a panel with its Text as a
+// caption above its controls.
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
@@ -9,8 +10,19 @@ namespace DevExpress.XtraEditors
 	{
 		public GroupControl()
 		{
-			Padding = new Padding(2, 20, 2, 2);
 			SetStyle(ControlStyles.ResizeRedraw, true);
+		}
+
+		public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+
+		public override Rectangle DisplayRectangle
+		{
+			get
+			{
+				Rectangle area = base.DisplayRectangle;
+				int caption = Font.Height + 4;
+				return new Rectangle(area.X, area.Y + caption, area.Width, System.Math.Max(0, area.Height - caption));
+			}
 		}
 
 		public override string Text
@@ -26,7 +38,7 @@ namespace DevExpress.XtraEditors
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			TextRenderer.DrawText(e.Graphics, Text, Font, new Point(4, 3), ForeColor);
+			TextRenderer.DrawText(e.Graphics, Text, Font, new Point(2, 2), ForeColor, TextFormatFlags.HidePrefix);
 		}
 	}
 }

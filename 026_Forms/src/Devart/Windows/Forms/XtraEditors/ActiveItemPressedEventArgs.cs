@@ -3,7 +3,7 @@ using System;
 namespace Devart.Windows.Forms.XtraEditors
 {
   /// <summary>
-  /// The user chose a combo box's active item (the entry that opens a chooser rather than being a value).
+  /// The active item of an ImageComboBoxWithActiveItem was picked.
   /// </summary>
   public class ActiveItemPressedEventArgs : EventArgs
   {

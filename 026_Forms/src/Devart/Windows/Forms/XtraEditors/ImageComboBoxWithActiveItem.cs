@@ -6,22 +6,12 @@ using DevExpress.XtraEditors.Controls;
 namespace Devart.Windows.Forms.XtraEditors
 {
   /// <summary>
-  /// An image combo box whose value is one of its items: a value it does not list yet is added first. With an
-  /// ObjectsGetter the list is read from it when it drops down, and Properties.ActiveItem is listed last: choosing it
-  /// raises ActiveItemPressed and keeps the value there was.
+  /// An image combo box whose value is one of its items: a value it does not list yet is added first. Its active
+  /// item (the last entry, such as "New...") runs ActiveItemPressed instead of becoming the value. With an ObjectsGetter
+  /// the list is read from it when it drops down, Properties.ActiveItem listed last; choosing that keeps the value there was.
   /// </summary>
   public class ImageComboBoxWithActiveItem : ImageComboBoxEdit
   {
-    public void SetValue(object value)
-    {
-      if (value != null && !ComboBox.Items.Contains(value))
-      {
-        Properties.Items.Add(new ImageComboBoxItem(value.ToString(), value, -1));
-        RefreshItems();
-      }
-      EditValue = value;
-    }
-
     private object lastValue;
     private bool pressing;
 
@@ -31,21 +21,40 @@ namespace Devart.Windows.Forms.XtraEditors
       EditValueChanged += (sender, e) => OnValueChosen();
     }
 
+    public event EventHandler<ActiveItemPressedEventArgs> ActiveItemPressed;
+
     public new RepositoryItemImageComboBoxWithActiveItem Properties => (RepositoryItemImageComboBoxWithActiveItem)base.Properties;
 
     protected override DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox CreateProperties() => new RepositoryItemImageComboBoxWithActiveItem();
-
-    /// <summary>
-    /// Whether the owner binds the box's value (the owner reads it through its own properties).
-    /// </summary>
-    public bool UseBinding { get; set; }
 
     /// <summary>
     /// Gives the values to list (true: read them again from their source).
     /// </summary>
     public Func<bool, ICollection> ObjectsGetter { get; set; }
 
-    public event EventHandler<ActiveItemPressedEventArgs> ActiveItemPressed;
+    public bool UseBinding { get; set; }
+
+    public bool CanBeEmpty { get; set; }
+
+    public bool ClearOnActiveItem { get; set; }
+
+    public bool Initialized { get; set; }
+
+    /// <summary>The user picked the active item.</summary>
+    public void PressActiveItem()
+    {
+      ActiveItemPressed?.Invoke(this, new ActiveItemPressedEventArgs());
+    }
+
+    public void SetValue(object value)
+    {
+      if (value != null && !ComboBox.Items.Contains(value))
+      {
+        Properties.Items.Add(new ImageComboBoxItem(value.ToString(), value, -1));
+        RefreshItems();
+      }
+      EditValue = value;
+    }
 
     private void ReadObjects(bool reload)
     {
@@ -72,7 +81,7 @@ namespace Devart.Windows.Forms.XtraEditors
       try
       {
         EditValue = lastValue;
-        ActiveItemPressed?.Invoke(this, new ActiveItemPressedEventArgs());
+        PressActiveItem();
       }
       finally
       {
