@@ -10,6 +10,7 @@ namespace Devart.Shell
 	{
 		None = 0,
 		Open = 1,
+		OpenDialog = Open,
 		Export = 2,
 		Import = 4,
 		ExportImport = Export | Import,

@@ -508,5 +508,43 @@ namespace BackEnd.Tests
 				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}
+
+		[Fact]
+		public void ComparisonDocumentSavesItsComparison()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb, "CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".added (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + TargetDb + ".dropped (id INT NOT NULL PRIMARY KEY)");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_document.scomp");
+			File.Delete(file);
+			try
+			{
+				DatabaseComparison comparison = (DatabaseComparison)Compare<ISchemaComparison>(container, connection);
+				comparison.Result.ComparisonObjects.Single(o => o.Name == "dropped").IncludeInScript = false;
+				ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)new Devart.SytaTor.Compare.UI.MySql.MySqlSchemaComparisonDocumentFactory().CreateDocument("Comparison1.scomp", new Devart.Shell.Common.Document.DocumentData());
+				Assert.True(document.IsNew);
+				document.Comparison = comparison;
+				document.SetModified(true);
+				document.Save(file, 0, false);
+				Assert.Equal(file, document.FileName);
+				Assert.Equal("backend_cmp_document.scomp", document.Name);
+				Assert.False(document.IsNew);
+				Assert.False(document.Modified);
+
+				DatabaseComparison read = (DatabaseComparison)container.Resolve<ISchemaComparison>();
+				using (XmlReader reader = XmlReader.Create(file))
+					read.LoadFromXml(reader);
+				Assert.Equal(SourceDb, read.SourceProvider.SchemaName);
+				Assert.Equal(TargetDb, read.TargetProvider.SchemaName);
+				Assert.Equal(new[] { "Table dropped" }, read.ExcludedObjects);
+			}
+			finally
+			{
+				File.Delete(file);
+				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
 	}
 }

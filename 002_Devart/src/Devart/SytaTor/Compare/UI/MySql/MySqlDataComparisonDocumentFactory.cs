@@ -4,7 +4,6 @@ using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Integration.Interfaces;
-using Devart.Shell.UI.Customization.Bars;
 
 namespace Devart.SytaTor.Compare.UI.MySql
 {
