@@ -216,6 +216,36 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ImageAndXmlColumnsGetPicturesAndDocuments ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".albums (photo BLOB NOT NULL, doc TEXT NOT NULL)");
+			string project = Project(new DgDocumentTable
+			{
+				Name = "albums",
+				RowCount = 30,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn> { new DgDocumentColumn { Name = "doc", Generator = typeof(MySqlXmlGenerator).GUID.ToString() } }
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				// A photo column takes PNG pictures; the documents parse, with one root of items.
+				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".albums WHERE SUBSTRING(photo, 2, 3) <> 'PNG' "
+					+ "OR ExtractValue(doc, 'count(/root)') <> 1 OR ExtractValue(doc, 'count(/root/item)') < 1")));
+				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT photo) FROM " + Database + ".albums")) > 25);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)
