@@ -246,6 +246,40 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void PythonScriptsGiveTheValues ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".squares (n INT NOT NULL, word VARCHAR(10) NOT NULL)");
+			string python = typeof(Devart.SytaTor.DataGeneration.MySql.Generators.Base.MySqlPythonGenerator).GUID.ToString();
+			string project = Project(new DgDocumentTable
+			{
+				Name = "squares",
+				RowCount = 12,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "n", Generator = python, Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlPythonGeneratorOptions { Expression = "def main():\n    return [x * x for x in range(1, 6)]\n" } },
+					new DgDocumentColumn { Name = "word", Generator = python }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				// The script's values in turn, from the start again; the column's type gives the default script.
+				Assert.Equal("1,4,9,16,25,1,4,9,16,25,1,4", Scalar("SELECT GROUP_CONCAT(n) FROM " + Database + ".squares"));
+				Assert.Equal("alpha,cloud,north,river,stone", Scalar("SELECT GROUP_CONCAT(DISTINCT word ORDER BY word) FROM " + Database + ".squares"));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)
