@@ -18,11 +18,15 @@ namespace Devart.Shell
 		ControlBackground,
 		Default,
 		White,
+		LightBorder,
+		DockToolWindowCaption,
+		Primary,
 		Medium,
 		Database,
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		All
 	}
 }
