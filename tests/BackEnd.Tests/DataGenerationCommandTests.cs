@@ -156,6 +156,15 @@ namespace BackEnd.Tests
 				Assert.True(run.ExitCode == 0, run.Error + run.Output);
 				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT city_id ORDER BY city_id) FROM " + Database + ".visits"));
 				Assert.Equal("Kyiv,Lima", Scalar("SELECT GROUP_CONCAT(DISTINCT city ORDER BY city) FROM " + Database + ".visits"));
+				// A project of version 5.0 named the options by their general type; they are read as MySQL's.
+				File.WriteAllText(project, "<DataGenDocument xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" Version=\"5.0\"><Database>" + Database + "</Database>"
+					+ "<Tables><Table Name=\"visits\" RowCount=\"10\"><Columns><Column Name=\"city_id\" Generator=\"" + typeof(MySqlTableValuesGenerator).GUID + "\">"
+					+ "<GeneratorOptions xsi:type=\"DatabaseTableValuesGeneratorOptions\"><TableName>cities</TableName><ColumnName>id</ColumnName></GeneratorOptions>"
+					+ "</Column><Column Name=\"city\" Generator=\"" + typeof(MySqlQueryValuesGenerator).GUID + "\"><GeneratorOptions xsi:type=\"QueryValuesGeneratorOptions\"><Query>SELECT 'Rome'</Query></GeneratorOptions>"
+					+ "</Column></Columns></Table></Tables></DataGenDocument>");
+				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal(10L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".visits WHERE city = 'Rome' AND city_id BETWEEN 1 AND 3")));
 				// A source table that is not there ends the run with its name.
 				Execute("DROP TABLE " + Database + ".cities");
 				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);

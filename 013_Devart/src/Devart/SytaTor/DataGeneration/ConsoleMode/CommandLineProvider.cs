@@ -61,6 +61,9 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 		{
 			if (string.IsNullOrEmpty(projectFile))
 				return ProjectFileKey;
+			IIocContainer container = ServiceManager.GetContainer();
+			if (!container.IsRegistered<IDgDocumentConverter>())
+				container.RegisterInstance<IDgDocumentConverter>(new MySqlDgDocumentConverter(container));
 			document = LoadProject();
 			ProjectConnectionString = document.Connection;
 			return base.CheckForRequiredOptions(argument);

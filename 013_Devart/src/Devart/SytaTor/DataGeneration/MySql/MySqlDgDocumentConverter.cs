@@ -83,7 +83,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
                 base.Convert(document);
             }
 
-            document.Root.SetAttributeValue("Version", DocSerializeModel.DgenVersion);
+            document.Root.SetAttributeValue("Version", DgDocument.DgenVersion);
 
             // The "xsi" prefix has to be mapped before the XPath queries below can resolve
             // @xsi:type.

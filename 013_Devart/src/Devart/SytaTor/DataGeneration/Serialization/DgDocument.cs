@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
+using Devart.Shell;
+using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.Options;
 
 namespace Devart.SytaTor.DataGeneration.Serialization
@@ -15,6 +19,11 @@ namespace Devart.SytaTor.DataGeneration.Serialization
 	public class DgDocument
 	{
 		public const string CurrentVersion = "6.0";
+
+		/// <summary>
+		/// The version converters stamp on the projects they bring up to date.
+		/// </summary>
+		public const string DgenVersion = CurrentVersion;
 
 		[XmlAttribute]
 		public string Version { get; set; } = CurrentVersion;
@@ -54,13 +63,25 @@ namespace Devart.SytaTor.DataGeneration.Serialization
 				Save(writer);
 		}
 
+		/// <summary>
+		/// The project; one of an older version is first converted by the registered IDgDocumentConverter.
+		/// </summary>
 		public static DgDocument Load(TextReader reader)
 		{
 			try
 			{
-				return (DgDocument)CreateSerializer().Deserialize(reader);
+				XDocument xml = XDocument.Load(reader);
+				IIocContainer container = ServiceManager.GetContainer();
+				if (xml.Root != null && container.IsRegistered<IDgDocumentConverter>())
+				{
+					IDgDocumentConverter converter = container.Resolve<IDgDocumentConverter>();
+					if (converter.NeedConvert(xml))
+						converter.Convert(xml);
+				}
+				using (XmlReader xmlReader = xml.CreateReader())
+					return (DgDocument)CreateSerializer().Deserialize(xmlReader);
 			}
-			catch (InvalidOperationException e)
+			catch (Exception e) when (e is InvalidOperationException || e is XmlException)
 			{
 				throw new InvalidDataException("The file is not a data generation project: " + (e.InnerException ?? e).Message, e);
 			}

@@ -20,6 +20,7 @@ namespace Devart.SytaTor.DataGeneration.Serialization
 		[XmlAttribute]
 		public string Generator { get; set; }
 
+		[XmlElement("GeneratorOptions")]
 		public GeneratorOptions Options { get; set; }
 	}
 }
