@@ -137,9 +137,9 @@ namespace BackEnd.Tests
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL)");
-			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo'), (2, 'Lima'), (3, 'Kyiv')");
-			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL)");
+			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL, spot POINT NOT NULL)");
+			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo', POINT(10.7, 59.9)), (2, 'Lima', POINT(-77, -12)), (3, 'Kyiv', POINT(30.5, 50.4))");
+			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL, spot POINT)");
 			string project = Project(new DgDocumentTable
 			{
 				Name = "visits",
@@ -147,7 +147,8 @@ namespace BackEnd.Tests
 				Columns = new System.Collections.Generic.List<DgDocumentColumn>
 				{
 					new DgDocumentColumn { Name = "city_id", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "id" } },
-					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } }
+					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } },
+					new DgDocumentColumn { Name = "spot", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "spot" } }
 				}
 			});
 			try
@@ -156,6 +157,7 @@ namespace BackEnd.Tests
 				Assert.True(run.ExitCode == 0, run.Error + run.Output);
 				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT city_id ORDER BY city_id) FROM " + Database + ".visits"));
 				Assert.Equal("Kyiv,Lima", Scalar("SELECT GROUP_CONCAT(DISTINCT city ORDER BY city) FROM " + Database + ".visits"));
+				Assert.Equal("POINT(-77 -12),POINT(10.7 59.9),POINT(30.5 50.4)", Scalar("SELECT GROUP_CONCAT(DISTINCT ST_AsText(spot) ORDER BY ST_X(spot)) FROM " + Database + ".visits"));
 				// A project of version 5.0 named the options by their general type; they are read as MySQL's.
 				File.WriteAllText(project, "<DataGenDocument xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" Version=\"5.0\"><Database>" + Database + "</Database>"
 					+ "<Tables><Table Name=\"visits\" RowCount=\"10\"><Columns><Column Name=\"city_id\" Generator=\"" + typeof(MySqlTableValuesGenerator).GUID + "\">"
