@@ -48,6 +48,18 @@ namespace Devart.SytaTor.Compare
 
         private const string CheckColumnId = "{5A187EF9-D2FB-4B56-863A-C23A24D086AA}";
 
+        // The names the comparison control gives the same columns: the include check column is the one keyed by
+        // CheckColumnId; the counters are the Col* columns.
+        public const string IncludeName = CheckColumnId;
+        public const string AllName = ColAll;
+        public const string DifferentName = ColDifferent;
+        public const string OnlySourceName = ColSource;
+        public const string OnlyTargetName = ColTarget;
+        public const string ConflictName = ColConflict;
+        public const string FilterName = ColFilter;
+        public const string SourceObjectName = ColSourceObject;
+        public const string TargetObjectName = ColTargetObject;
+
         private static readonly DataSynchronizationOptionGroup optGroup = new DataSynchronizationOptionGroup
         {
             UseSchemaNamePrefix = false
