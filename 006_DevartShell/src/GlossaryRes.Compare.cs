@@ -16,5 +16,15 @@ namespace Devart.Shell
 		{
 			get { return "Target"; }
 		}
+
+		public static string Identical
+		{
+			get { return "Identical"; }
+		}
+
+		public static string Objects
+		{
+			get { return "Objects"; }
+		}
 	}
 }

@@ -98,6 +98,18 @@ namespace Devart.SytaTor.Compare
 			return Name;
 		}
 
+		/// <summary>
+		/// The name of one side's table (obj: Source or Target), as the options given write it (with no options, in
+		/// full); the other side's name where that side has no table.
+		/// </summary>
+		public string GetObjectFullName(object obj, Devart.Shell.IOptionGroup options)
+		{
+			string name = (obj as TableRecords ?? Source ?? Target).TableName;
+			bool prefix = options == null || !options.IsOptionSupported("UseSchemaNamePrefix") || options.GetValue("UseSchemaNamePrefix") as bool? != false;
+			int dot = name.LastIndexOf('.');
+			return prefix || dot < 0 ? name : name.Substring(dot + 1);
+		}
+
 		public int GetRecordsCount(ComparisonState state)
 		{
 			return records.Count(r => (r.State & state) != 0);

@@ -2,7 +2,7 @@
 // registrations only.
 namespace DevExpress.XtraEditors.ViewInfo
 {
-	public class ButtonEditViewInfo
+	public class ButtonEditViewInfo : BaseEditViewInfo
 	{
 	}
 

@@ -159,7 +159,7 @@ namespace DevExpress.XtraGrid.Views.Base
 			return property?.GetValue(row);
 		}
 
-		public string GetRowCellDisplayText(int rowHandle, GridColumn column) => GetRowCellValue(rowHandle, column)?.ToString() ?? string.Empty;
+		public string GetRowCellDisplayText(int rowHandle, GridColumn column) => GetRowCellDisplayTextCore(rowHandle, column, null, GetRowCellValue(rowHandle, column), false);
 
 		public void MakeRowVisible(int rowHandle)
 		{
@@ -277,12 +277,25 @@ namespace DevExpress.XtraGrid.Views.Base
 			{
 				foreach (string key in dictionary.Keys)
 					Columns.AddVisible(key);
+				OnPopulateColumns();
 				return;
 			}
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)
 					Columns.AddVisible(property.Name).ColumnType = property.PropertyType;
+			OnPopulateColumns();
+		}
+
+		/// <summary>The columns were made anew from the rows; a derived view sets them up.</summary>
+		protected virtual void OnPopulateColumns()
+		{
+		}
+
+		/// <summary>The text a cell shows for its value; a derived view may give its own (bev is the cell editor's view info, if any).</summary>
+		protected virtual string GetRowCellDisplayTextCore(int rowHandle, GridColumn column, DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo bev, object value, bool forGroupRow)
+		{
+			return value?.ToString() ?? string.Empty;
 		}
 
 		public bool IsValidRowHandle(int rowHandle) => DataController.IsValidControllerRowHandle(rowHandle) || IsGroupRow(rowHandle);

@@ -75,6 +75,27 @@ namespace DevExpress.XtraGrid.Views.Grid
 				column.UnGroup();
 		}
 
+		public event RowEventHandler GroupRowExpanded;
+
+		public event RowEventHandler GroupRowCollapsed;
+
+		/// <summary>Collapses each group row.</summary>
+		public virtual void CollapseAllGroups()
+		{
+			for (int rowHandle = -1; IsGroupRow(rowHandle) && DataController.GroupInfo.GetGroupRowInfoByHandle(rowHandle) != null; rowHandle--)
+			{
+				SetRowExpanded(rowHandle, false);
+				GroupRowCollapsed?.Invoke(this, new RowEventArgs(rowHandle));
+			}
+		}
+
+		/// <summary>A column's width changed; a derived view lays out the others.</summary>
+		protected virtual void OnColumnWidthChanged(GridColumn column)
+		{
+		}
+
+		protected internal void RaiseGroupRowExpanded(int rowHandle) => GroupRowExpanded?.Invoke(this, new RowEventArgs(rowHandle));
+
 		public void BeginSort() => BeginDataUpdate();
 
 		public void EndSort() => EndDataUpdate();

@@ -208,7 +208,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public int BestFitMaxRowCount { get; set; } = -1;
 
 		/// <summary>Sets each column to the width its caption needs.</summary>
-		public void BestFitColumns()
+		public virtual void BestFitColumns()
 		{
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
 				column.Width = column.GetBestWidth();
