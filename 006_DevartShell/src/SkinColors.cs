@@ -23,6 +23,8 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		GrayText,
+		ControlText
 	}
 }

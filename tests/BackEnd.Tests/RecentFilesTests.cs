@@ -8,7 +8,13 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.SytaTor.Shell.RecentFiles.Model;
+using Devart.SytaTor.Shell.RecentFiles.View;
+using Devart.SytaTor.Shell.Services;
 using Devart.SytaTor.Shell.RecentFiles.ViewModel;
+using Devart.ComponentModel.MVVM;
+using Devart.Windows.Forms.XtraEditors;
+using Devart.Windows.Forms.XtraGrid;
+using System.Windows.Forms;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -36,6 +42,52 @@ namespace BackEnd.Tests
 			string fileName = Path.Combine(directory, name);
 			System.IO.File.WriteAllText(fileName, text, Encoding.UTF8);
 			return fileName;
+		}
+
+		[Fact]
+		public void PanelShowsTheRecentFilesInTheLayoutItsButtonsChoose ()
+		{
+			string optionFile = null;
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent");
+				using (run.Shell)
+				{
+					optionFile = OptionStore.GetFileName("Shell");
+					System.IO.File.Delete(optionFile);
+					string xmlFile = File("data.xml", "<a/>");
+					string textFile = File("notes.txt", "line");
+					RecentFilesDataModel data = new RecentFilesDataModel(new[] { xmlFile, textFile });
+					// The studio shell's visual style service, as the studio shell registers it.
+					ServiceManager.Container.RegisterInstance<IVisualStyleService>(new StandaloneToolVisualStyleService());
+					using (RecentFilesView view = new RecentFilesView(new ViewModelInfo<RecentFilesViewModel>("Recent Files", data)))
+					using (Form form = new Form { Width = 400, Height = 400 })
+					{
+						view.Dock = DockStyle.Fill;
+						form.Controls.Add(view);
+						form.Show();
+						Application.DoEvents();
+						Assert.Equal("Recent Files", view.Controls.Find("lbTitle", true).Single().Text);
+						DGridControl grid = (DGridControl)view.Controls.Find("gcRecentFiles", true).Single();
+						// The detailed layout first: names over paths.
+						Assert.Equal("bgvRecentFiles", grid.MainView.Name);
+						Assert.Equal(new[] { "data.xml", "notes.txt" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colName"].Value));
+						Assert.Equal(new[] { xmlFile, textFile }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colPath"].Value));
+
+						((DCheckButton)view.Controls.Find("btBrief", true).Single()).PerformClick();
+						Application.DoEvents();
+						Assert.Equal("gvRecentFiles", grid.MainView.Name);
+						Assert.Equal(new[] { "data.xml", "notes.txt" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colName"].Value));
+						Assert.False(grid.Columns.Contains("colPath"));
+						Assert.Equal(RecentFilesViewMode.Brief, ServiceManager.Options.GetValue<RecentFilesViewMode>("Shell", "RecentFilesView"));
+					}
+				}
+			}
+			finally
+			{
+				if (optionFile != null)
+					System.IO.File.Delete(optionFile);
+			}
 		}
 
 		[Fact]

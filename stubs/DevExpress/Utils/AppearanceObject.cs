@@ -28,6 +28,9 @@ namespace DevExpress.Utils
 		/// <summary>The style added to the font, e.g. Bold.</summary>
 		public FontStyle FontStyleDelta { get; set; }
 
+		/// <summary>Points added to the font's size.</summary>
+		public int FontSizeDelta { get; set; }
+
 		public Font Font
 		{
 			get { return font ?? System.Drawing.SystemFonts.DefaultFont; }

@@ -146,14 +146,12 @@ namespace DevExpress.XtraGrid
 					view.PopulateColumns(ListSource);
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
-					var gridColumn = new DataGridViewTextBoxColumn
-					{
-						Name = column.Name ?? column.FieldName,
-						DataPropertyName = column.FieldName,
-						HeaderText = column.GetCaption(),
-						Width = column.Width,
-						Tag = column,
-					};
+					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) ? new DataGridViewImageColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+					gridColumn.Name = column.Name ?? column.FieldName;
+					gridColumn.DataPropertyName = column.FieldName;
+					gridColumn.HeaderText = column.GetCaption();
+					gridColumn.Width = column.Width;
+					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}
 				ColumnHeadersVisible = view.ShowColumnHeaders;
@@ -162,6 +160,17 @@ namespace DevExpress.XtraGrid
 				base.DataSource = ListSource;
 			mainView?.VisualClientNotifyDataRefreshInternal();
 			Invalidate();
+		}
+
+		/// <summary>The cells of unbound columns show the values their view gives.</summary>
+		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+		{
+			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
+			{
+				e.Value = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
+				e.FormattingApplied = true;
+			}
+			base.OnCellFormatting(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -25,6 +25,9 @@ namespace DevExpress.Utils.MVVM
 		/// <summary>The argument the view model is made with, when it takes one.</summary>
 		public object ViewModelConstructorParameter { get; set; }
 
+		/// <summary>The arguments the view model is made with, when it takes several.</summary>
+		public object[] ViewModelConstructorParameters { get; set; }
+
 		public void SetViewModel(Type viewModelType, object viewModel)
 		{
 			ViewModelType = viewModelType;
@@ -36,7 +39,7 @@ namespace DevExpress.Utils.MVVM
 			if (viewModel == null)
 			{
 				ViewModelType = ViewModelType ?? viewModelType;
-				viewModel = ViewModelConstructorParameter == null ? Activator.CreateInstance(ViewModelType, true) : Activator.CreateInstance(ViewModelType, ViewModelConstructorParameter);
+				viewModel = ViewModelConstructorParameters != null ? Activator.CreateInstance(ViewModelType, ViewModelConstructorParameters) : ViewModelConstructorParameter == null ? Activator.CreateInstance(ViewModelType, true) : Activator.CreateInstance(ViewModelType, ViewModelConstructorParameter);
 			}
 			return viewModel;
 		}

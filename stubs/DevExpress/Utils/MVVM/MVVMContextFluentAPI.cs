@@ -24,6 +24,7 @@ namespace DevExpress.Utils.MVVM
 		{
 			PropertyInfo targetInfo = Property(targetProperty.Body);
 			PropertyInfo sourceInfo = Property(viewModelProperty.Body);
+			Func<TViewModel, object> owner = Owner(viewModelProperty);
 			TViewModel viewModel = ViewModel;
 			bool updating = false;
 			Action toTarget = () =>
@@ -31,7 +32,7 @@ namespace DevExpress.Utils.MVVM
 				if (updating)
 					return;
 				updating = true;
-				try { targetInfo.SetValue(target, sourceInfo.GetValue(viewModel)); }
+				try { targetInfo.SetValue(target, sourceInfo.GetValue(owner(viewModel))); }
 				finally { updating = false; }
 			};
 			EventHandler toSource = (sender, e) =>
@@ -39,7 +40,7 @@ namespace DevExpress.Utils.MVVM
 				if (updating || !sourceInfo.CanWrite)
 					return;
 				updating = true;
-				try { sourceInfo.SetValue(viewModel, targetInfo.GetValue(target)); }
+				try { sourceInfo.SetValue(owner(viewModel), targetInfo.GetValue(target)); }
 				finally { updating = false; }
 			};
 			toTarget();
@@ -102,6 +103,16 @@ namespace DevExpress.Utils.MVVM
 				EventHandler handler = (sender, e) => sourceInfo.SetValue(fluent.ViewModel, converter(e as TEventArgs));
 				eventInfo.AddEventHandler(source, Delegate.CreateDelegate(eventInfo.EventHandlerType, handler.Target, handler.Method));
 			}
+		}
+
+		/// <summary>The object whose property the path names last: the view model itself, or (vm => vm.Data.IsLoading) vm.Data.</summary>
+		private static Func<TViewModel, object> Owner<TValue>(Expression<Func<TViewModel, TValue>> path)
+		{
+			Expression body = path.Body is UnaryExpression unary ? unary.Operand : path.Body;
+			Expression inner = (body as MemberExpression)?.Expression;
+			if (inner == null || inner is ParameterExpression)
+				return viewModel => viewModel;
+			return Expression.Lambda<Func<TViewModel, object>>(Expression.Convert(inner, typeof(object)), path.Parameters).Compile();
 		}
 
 		private static PropertyInfo Property(Expression body)

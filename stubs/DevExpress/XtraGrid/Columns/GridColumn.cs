@@ -86,6 +86,12 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>The type of the column's values, found when the view makes its columns from the rows.</summary>
 		public System.Type ColumnType { get; set; } = typeof(object);
+
+		/// <summary>Set, the column is unbound: its view's CustomUnboundColumnData gives its values.</summary>
+		public System.Type UnboundDataType { get; set; }
+
+		/// <summary>The field the column sorts and groups by, when not its own.</summary>
+		public string FieldNameSortGroup { get; set; }
 	}
 
 	public class GridColumnCollection : Collection<GridColumn>
@@ -121,5 +127,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 {
 	public class BandedGridColumn : DevExpress.XtraGrid.Columns.GridColumn
 	{
+		/// <summary>The line of its band the column stands on.</summary>
+		public int RowIndex { get; set; }
+
+		/// <summary>The cell fills the lines of its band below it.</summary>
+		public bool AutoFillDown { get; set; }
 	}
 }

@@ -12,7 +12,6 @@ namespace Devart.Windows.Forms
     public static readonly Padding DefaultPadding = new Padding(9);
     public static readonly Padding StickLeft = new Padding(0, 3, 3, 3);
     public static readonly Padding Indent = new Padding(12);
-    public static readonly Padding IndentTop = new Padding(0, 12, 0, 0);
     public static readonly Padding IndentBottom = new Padding(0, 0, 0, 12);
 
     /// <summary>
@@ -21,6 +20,15 @@ namespace Devart.Windows.Forms
     public static Control IndentLeft(Control control, int level)
     {
       control.Margin = new Padding(control.Margin.Left + Indent.Left * level, control.Margin.Top, control.Margin.Right, control.Margin.Bottom);
+      return control;
+    }
+
+    /// <summary>
+    /// Moves the control down by the given number of indents (12 pixels each) and returns it.
+    /// </summary>
+    public static Control IndentTop(Control control, int level)
+    {
+      control.Margin = new Padding(control.Margin.Left, control.Margin.Top + Indent.Top * level, control.Margin.Right, control.Margin.Bottom);
       return control;
     }
 

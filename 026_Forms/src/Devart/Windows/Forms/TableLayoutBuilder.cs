@@ -12,6 +12,7 @@ namespace Devart.Windows.Forms
     private readonly TableLayoutPanel panel;
     private Control last;
     private int lastColumn;
+    private int lastRow;
 
     public TableLayoutBuilder(TableLayoutPanel panel)
     {
@@ -28,6 +29,7 @@ namespace Devart.Windows.Forms
       panel.Controls.Add(control, column, row);
       last = control;
       lastColumn = column;
+      lastRow = row;
       return this;
     }
 
@@ -65,7 +67,7 @@ namespace Devart.Windows.Forms
     /// </summary>
     public TableLayoutBuilder IndentTop(int level = 1)
     {
-      last.Margin = new Padding(last.Margin.Left, last.Margin.Top + Paddings.IndentTop.Top * level, last.Margin.Right, last.Margin.Bottom);
+      Paddings.IndentTop(last, level);
       return this;
     }
 
@@ -109,6 +111,14 @@ namespace Devart.Windows.Forms
     {
       lastColumn = column;
       return FillHorizontally(percent);
+    }
+
+    /// <summary>
+    /// Gives the row of the control added last a share of the free height in percent.
+    /// </summary>
+    public TableLayoutBuilder FillVertically(float percent)
+    {
+      return FillVertically(lastRow, percent);
     }
 
     public TableLayoutBuilder FillVertically(uint row)

@@ -141,5 +141,10 @@ namespace DevExpress.XtraGrid.Views.Base
 		protected virtual void RestoreLayout(Stream stream)
 		{
 		}
+
+		/// <summary>Called when the look of the view (skin, palette) changed; derived views restyle themselves.</summary>
+		protected virtual void OnLookAndFeelChanged()
+		{
+		}
 	}
 }

@@ -98,7 +98,7 @@ namespace DevExpress.XtraGrid.Views.Base
 			set
 			{
 				int newHandle = CheckRowHandle(focusedRowHandle, value);
-				if (newHandle == focusedRowHandle)
+				if (newHandle == focusedRowHandle || !CheckCanLeaveRow(focusedRowHandle, true))
 					return;
 				int prev = focusedRowHandle;
 				focusedRowHandle = newHandle;
@@ -429,5 +429,36 @@ namespace DevExpress.XtraGrid.Views.Base
 		{
 			return new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
 		}
+
+		/// <summary>The text of the find panel (kept; the stand-in filters no rows by it).</summary>
+		public string FindFilterText { get; set; }
+
+		public DevExpress.XtraGrid.Columns.GridColumnSortInfoCollection SortInfo { get; } = new DevExpress.XtraGrid.Columns.GridColumnSortInfoCollection();
+
+		public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
+
+		/// <summary>Asked for the values of unbound columns.</summary>
+		public event CustomColumnDataEventHandler CustomUnboundColumnData;
+
+		protected virtual void RaiseCustomUnboundColumnData(CustomColumnDataEventArgs e)
+		{
+			CustomUnboundColumnData?.Invoke(this, e);
+		}
+
+		/// <summary>The value of an unbound column's cell of a row.</summary>
+		internal object GetUnboundValue(GridColumn column, int listSourceRowIndex, object row)
+		{
+			CustomColumnDataEventArgs e = new CustomColumnDataEventArgs(column, listSourceRowIndex, row);
+			RaiseCustomUnboundColumnData(e);
+			return e.Value;
+		}
+
+		/// <summary>Whether the focus may leave the current row.</summary>
+		protected virtual bool CheckCanLeaveRow(int currentRowHandle, bool raiseUpdateCurrentRow) => true;
+	}
+
+	public class ColumnViewOptionsFilter
+	{
+		public bool AllowFilterEditor { get; set; } = true;
 	}
 }

@@ -4,5 +4,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 	public class GridOptionsNavigation
 	{
 		public bool UseTabKey { get; set; } = true;
+
+		/// <summary>The advanced banded view's navigation among the lines of its bands.</summary>
+		public bool UseAdvHorzNavigation { get; set; } = true;
+
+		public bool UseAdvVertNavigation { get; set; } = true;
 	}
 }

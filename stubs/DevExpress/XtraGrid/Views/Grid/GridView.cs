@@ -21,6 +21,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ColumnAutoWidth { get; set; } = true;
 		public DefaultBoolean ShowVerticalLines { get; set; } = DefaultBoolean.Default;
 		public DefaultBoolean ShowHorizontalLines { get; set; } = DefaultBoolean.Default;
+		/// <summary>The band headers of a banded view.</summary>
+		public bool ShowBands { get; set; } = true;
 	}
 
 	public class GridOptionsCustomization
@@ -49,6 +51,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool EnableAppearanceHideSelection { get; set; } = true;
+		public bool UseIndicatorForSelection { get; set; } = true;
+		public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; } = DefaultBoolean.Default;
 	}
 
 	public class GridOptionsBehavior
@@ -62,9 +66,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool FocusLeaveOnTab { get; set; }
 	}
 
-	public class GridHitInfo
+	public class GridHitInfo : BaseHitInfo
 	{
-		public int RowHandle { get; set; } = GridControl.InvalidRowHandle;
 		public GridColumn Column { get; set; }
 		public bool InRow { get; set; }
 		public bool InRowCell { get; set; }
@@ -108,12 +111,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.MouseUp -= GridControl_MouseUp;
 				previous.DoubleClick -= GridControl_DoubleClick;
 				previous.KeyDown -= GridControl_KeyDown;
+				previous.CellMouseClick -= GridControl_CellMouseClick;
+				previous.CellMouseEnter -= GridControl_CellMouseEnter;
+				previous.CellMouseLeave -= GridControl_CellMouseLeave;
 			}
 			if (current != null)
 			{
 				current.MouseUp += GridControl_MouseUp;
 				current.DoubleClick += GridControl_DoubleClick;
 				current.KeyDown += GridControl_KeyDown;
+				current.CellMouseClick += GridControl_CellMouseClick;
+				current.CellMouseEnter += GridControl_CellMouseEnter;
+				current.CellMouseLeave += GridControl_CellMouseLeave;
 			}
 		}
 
@@ -122,6 +131,37 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.RowIndex >= 0)
+				RaiseRowClick(new RowClickEventArgs(e, e.RowIndex));
+		}
+
+		private void GridControl_CellMouseEnter(object sender, DataGridViewCellEventArgs e) => OnCellMouseEnter(new GridHitInfo { RowHandle = e.RowIndex, InRow = e.RowIndex >= 0 });
+
+		private void GridControl_CellMouseLeave(object sender, DataGridViewCellEventArgs e) => OnCellMouseLeave(new GridHitInfo { RowHandle = e.RowIndex, InRow = e.RowIndex >= 0 });
+
+		/// <summary>A click on a row; a handler may mark it handled.</summary>
+		public event RowClickEventHandler RowClick;
+
+		/// <summary>Raises RowClick for a click on the row of a data row handle.</summary>
+		public void RaiseRowClick(RowClickEventArgs e) => RowClick?.Invoke(this, e);
+
+		/// <summary>The mouse came over, or left, a cell of the view.</summary>
+		protected virtual void OnCellMouseEnter(BaseHitInfo hitInfo)
+		{
+		}
+
+		protected virtual void OnCellMouseLeave(BaseHitInfo hitInfo)
+		{
+		}
+
+		/// <summary>The height of a row: the height it would have unless a derived view asks more.</summary>
+		protected virtual int RaiseRowHeight(int rowHandle, int rowHeight) => rowHeight;
+
+		/// <summary>The space between rows, in pixels.</summary>
+		public int RowSeparatorHeight { get; set; }
 
 		/// <summary>Groups are not drawn here: every row shows.</summary>
 		public void ExpandAllGroups()
@@ -239,7 +279,16 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 	public class BandedGridView : GridView
 	{
+		public BandedGridView()
+		{
+			Columns = new BandedGridColumnCollection(base.Columns);
+		}
+
 		protected internal override string ViewName => "BandedGridView";
+
+		public GridBandCollection Bands { get; } = new GridBandCollection();
+
+		public new BandedGridColumnCollection Columns { get; }
 
 		public new BandedGridHitInfo CalcHitInfo(Point point) => FillHitInfo(new BandedGridHitInfo(), point);
 	}

@@ -103,6 +103,20 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public GridViewRects ViewRects { get; } = new GridViewRects();
 
 		protected Rectangle FindPanelBounds => Rectangle.Empty;
+
+		/// <summary>Scales sizes to the DPI of the grid control's screen.</summary>
+		public DevExpress.Utils.Drawing.ScaleDPI ScaleDPI
+		{
+			get
+			{
+				using (Graphics graphics = View.GridControl?.CreateGraphics())
+					return new DevExpress.Utils.Drawing.ScaleDPI(graphics);
+			}
+		}
+
+		public int ScaleHorizontal(int value) => ScaleDPI.ScaleHorizontal(value);
+
+		public int ScaleVertical(int value) => ScaleDPI.ScaleVertical(value);
 	}
 }
 

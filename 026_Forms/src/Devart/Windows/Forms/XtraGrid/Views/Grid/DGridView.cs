@@ -24,6 +24,11 @@ namespace Devart.Windows.Forms.XtraGrid.Views.Grid
       set { (GetGridControl() ?? throw new InvalidOperationException("The grid view is not connected to grid control.")).EmptyViewStatusProvider = value; }
     }
 
+    /// <summary>
+    /// The provider of the rows' tooltips (kept; the stand-in grid shows none from it).
+    /// </summary>
+    public IGridRowToolTipProvider ToolTipProvider { get; set; }
+
     protected override DevExpress.Data.BaseGridController CreateDataController() => new DCurrencyDataController();
 
     private DGridControl GetGridControl() => GridControl as DGridControl;
