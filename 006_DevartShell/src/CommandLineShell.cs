@@ -157,6 +157,8 @@ namespace Devart.Shell
 				if (optionGroup != null && features.IsAvailable(optionGroup.Feature) && typeof(IOptionGroup).IsAssignableFrom(type) && !type.IsAbstract)
 					options.RegisterOptionGroup((IOptionGroup)container.Resolve(type));
 			}
+			(options as OptionService)?.OptionPages.AddRange(exportedTypes.Where(type => typeof(UI.Forms.Options.OptionPage).IsAssignableFrom(type) && !type.IsAbstract
+				&& type.GetCustomAttribute<OptionPageAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<OptionPageAttribute>().Feature)));
 			foreach (Type type in exportedTypes)
 			{
 				ModuleAttribute module = type.GetCustomAttribute<ModuleAttribute>();

@@ -16,6 +16,7 @@ namespace Devart.Shell
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
 		private readonly List<DocumentFactoryFilterAttribute> filters = new List<DocumentFactoryFilterAttribute>();
+		private readonly Dictionary<Guid, IDocumentFactory> factoriesById = new Dictionary<Guid, IDocumentFactory>();
 		private readonly Dictionary<string, KeyValuePair<int, IDocumentFactory>> factories = new Dictionary<string, KeyValuePair<int, IDocumentFactory>>(StringComparer.OrdinalIgnoreCase);
 
 		public DocumentService (IEnumerable<Type> factoryTypes)
@@ -24,6 +25,9 @@ namespace Devart.Shell
 			{
 				IDocumentFactory factory = (IDocumentFactory)Activator.CreateInstance(type, true);
 				filters.AddRange(type.GetCustomAttributes<DocumentFactoryFilterAttribute>());
+				Guid? id = type.GetCustomAttribute<DocumentFactoryAttribute>()?.Id;
+				if (id.HasValue)
+					factoriesById[id.Value] = factory;
 				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
 				{
 					if (!factories.TryGetValue(extension.Extension, out KeyValuePair<int, IDocumentFactory> known) || extension.Order < known.Key)
@@ -48,9 +52,18 @@ namespace Devart.Shell
 
 		public IDocument CreateDocument (string moniker, IDocumentData documentData)
 		{
-			if (!factories.TryGetValue(Path.GetExtension(moniker).TrimStart('.'), out KeyValuePair<int, IDocumentFactory> factory) && !factories.TryGetValue("*", out factory))
-				throw new NotSupportedException(moniker);
-			IDocument document = factory.Value.CreateDocument(moniker, documentData);
+			return CreateDocument(moniker, documentData, Guid.Empty);
+		}
+
+		public IDocument CreateDocument (string moniker, IDocumentData documentData, Guid factoryId)
+		{
+			if (!factoriesById.TryGetValue(factoryId, out IDocumentFactory chosen))
+			{
+				if (!factories.TryGetValue(Path.GetExtension(moniker).TrimStart('.'), out KeyValuePair<int, IDocumentFactory> factory) && !factories.TryGetValue("*", out factory))
+					throw new NotSupportedException(moniker);
+				chosen = factory.Value;
+			}
+			IDocument document = chosen.CreateDocument(moniker, documentData);
 			if (document == null)
 				return null;
 			if (File.Exists(moniker))

@@ -11,5 +11,10 @@ namespace Devart.Shell
 		{
 			get { return "Cancel"; }
 		}
+
+		public static string OkButton
+		{
+			get { return "OK"; }
+		}
 	}
 }

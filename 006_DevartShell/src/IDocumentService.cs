@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
@@ -32,6 +33,11 @@ namespace Devart.Shell
 		/// Opens the document the moniker names through the factory of its extension (read from the file when one exists).
 		/// </summary>
 		IDocument CreateDocument(string moniker, IDocumentData documentData);
+
+		/// <summary>
+		/// Opens the document through the factory whose DocumentFactory id is given (by its extension for Guid.Empty).
+		/// </summary>
+		IDocument CreateDocument(string moniker, IDocumentData documentData, Guid factoryId);
 
 		/// <summary>
 		/// Closes the documents given; with DontSave (NoSave) their changes are dropped.

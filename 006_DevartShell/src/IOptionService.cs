@@ -19,5 +19,10 @@ namespace Devart.Shell
 		IOptionGroup StartEditGroup(string groupName);
 
 		void FinishEditGroup(string groupName, bool apply);
+
+		/// <summary>
+		/// Shows the Options dialog at the page the id names (the first page for none).
+		/// </summary>
+		void EditOptions(string pageId);
 	}
 }

@@ -15,5 +15,15 @@ namespace Devart.Shell
 		/// A window of the shell became the active one.
 		/// </summary>
 		event WindowEventHandler WindowActivated;
+
+		/// <summary>
+		/// The window activated last; null before any.
+		/// </summary>
+		IWindow ActiveWindow { get; }
+
+		/// <summary>
+		/// Shows the document in a window of its own, at its first view.
+		/// </summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
 	}
 }

@@ -67,6 +67,17 @@ namespace Devart.Shell
 			OnOptionsChanged(groupName);
 		}
 
+		/// <summary>
+		/// The option pages the Options dialog offers.
+		/// </summary>
+		public List<Type> OptionPages { get; } = new List<Type>();
+
+		public void EditOptions (string pageId)
+		{
+			using (UI.Forms.Options.OptionsForm form = new UI.Forms.Options.OptionsForm(OptionPages, pageId))
+				form.ShowDialog(ServiceManager.Windows?.DialogOwner);
+		}
+
 		protected virtual void OnOptionsChanged (string groupName)
 		{
 			OptionsChanged?.Invoke(this, new OptionsChangedEventArgs(groupName));

@@ -17,5 +17,10 @@ namespace Devart.Shell
 		public IProductInfo ProductInfo { get; }
 
 		public string[] Arguments { get; set; }
+
+		/// <summary>
+		/// The menus the shell's window offers.
+		/// </summary>
+		public ShellUIParameters UI { get; } = new ShellUIParameters();
 	}
 }

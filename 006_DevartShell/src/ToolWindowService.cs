@@ -38,6 +38,21 @@ namespace Devart.Shell
 
 		public event WindowEventHandler WindowActivated;
 
+		public IWindow ActiveWindow { get; private set; }
+
+		public IDocumentWindow CreateDocumentWindow (IDocument document)
+		{
+			DocumentWindow window = new DocumentWindow(document, this);
+			((IWindow)window).Show();
+			return window;
+		}
+
+		internal void OnWindowActivated (IWindow window)
+		{
+			ActiveWindow = window;
+			WindowActivated?.Invoke(window);
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
@@ -136,7 +151,7 @@ namespace Devart.Shell
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
-				service.WindowActivated?.Invoke(this);
+				service.OnWindowActivated(this);
 			}
 
 			public void Close ()

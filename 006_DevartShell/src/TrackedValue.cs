@@ -5,7 +5,7 @@ namespace Devart.Shell
 	/// </summary>
 	public class TrackedValue<T>
 	{
-		public TrackedValue(T value)
+		public TrackedValue (T value)
 		{
 			Value = value;
 		}

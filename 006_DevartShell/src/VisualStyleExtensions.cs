@@ -5,7 +5,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// The name the style is offered under: its own name (Light, Blue, Dark).
 		/// </summary>
-		public static string GetDisplayName(this VisualStyle style)
+		public static string GetDisplayName (this VisualStyle style)
 		{
 			return style.ToString();
 		}

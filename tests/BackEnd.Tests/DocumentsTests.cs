@@ -43,6 +43,16 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }

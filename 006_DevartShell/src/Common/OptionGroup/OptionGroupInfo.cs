@@ -11,14 +11,14 @@ namespace Devart.Shell.Common.OptionGroup
 	/// </summary>
 	public class OptionGroupInfo
 	{
-		private OptionGroupInfo(IEnumerable<OptionInfo> options)
+		private OptionGroupInfo (IEnumerable<OptionInfo> options)
 		{
 			Options = options.ToArray();
 		}
 
 		public IEnumerable<OptionInfo> Options { get; }
 
-		public static OptionGroupInfo FromType(Type type)
+		public static OptionGroupInfo FromType (Type type)
 		{
 			IEnumerable<MemberInfo> members = type.GetFields(BindingFlags.Instance | BindingFlags.Public).Cast<MemberInfo>()
 				.Concat(type.GetProperties(BindingFlags.Instance | BindingFlags.Public)

@@ -8,7 +8,7 @@ namespace Devart.Shell.Common.OptionGroup
 	/// </summary>
 	public class OptionInfo
 	{
-		public OptionInfo(MemberInfo member)
+		public OptionInfo (MemberInfo member)
 		{
 			MemberInfo = member;
 		}

@@ -25,6 +25,7 @@ namespace Devart.SytaTor.Shell
 		{
 			return new Type[]
 			{
+				typeof(IocModuleRegistration),
 				typeof(ErrorListModule),
 				typeof(TabsAndWindowsOptionGroup),
 				typeof(ScrollBarOptionGroup),

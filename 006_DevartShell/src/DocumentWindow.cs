@@ -1,0 +1,84 @@
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// The window of a document: a form that shows one of the document's views at a time (the control the document makes
+	/// for it); its caption is the document's name, with "*" while the document is modified.
+	/// </summary>
+	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
+	{
+		private readonly ToolWindowService service;
+
+		public DocumentWindow (IDocument document, ToolWindowService service)
+		{
+			this.service = service;
+			Document = document;
+			Size = new System.Drawing.Size(900, 600);
+			if (document is Document owned)
+				owned.Window = this;
+			OnDocumentStateChanged();
+			IDocumentView first = (document as Document)?.Views.FirstOrDefault(view => view.Name == (document as Document).InitialView)
+				?? (document as Document)?.Views.FirstOrDefault();
+			if (first != null)
+				ShowView(first, false);
+		}
+
+		public IDocument Document { get; }
+
+		public IDocumentViewCollection Views
+		{
+			get { return this; }
+		}
+
+		public IDocumentView ActiveView { get; private set; }
+
+		public string Caption
+		{
+			get { return Text; }
+		}
+
+		public IDocumentView Find (string name)
+		{
+			return (Document as Document)?.Views.FirstOrDefault(view => view.Name == name);
+		}
+
+		public void ShowView (IDocumentView view, bool activate)
+		{
+			Control control = (Document as Document)?.CreateViewControl(view) as Control;
+			Controls.Clear();
+			if (control != null)
+			{
+				control.Dock = DockStyle.Fill;
+				Controls.Add(control);
+			}
+			ActiveView = view;
+			if (activate)
+				Activate();
+		}
+
+		public void OnDocumentStateChanged ()
+		{
+			Text = Document.Name + (Document.Modified ? "*" : string.Empty);
+		}
+
+		public void ShowNoActivate ()
+		{
+			if (!Visible)
+				base.Show();
+		}
+
+		void IWindow.Show ()
+		{
+			ShowNoActivate();
+			Activate();
+		}
+
+		protected override void OnActivated (System.EventArgs e)
+		{
+			base.OnActivated(e);
+			service.OnWindowActivated(this);
+		}
+	}
+}
