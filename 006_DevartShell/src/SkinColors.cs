@@ -18,12 +18,16 @@ namespace Devart.Shell
 		ControlBackground,
 		Default,
 		White,
+		LightBorder,
+		DockToolWindowCaption,
+		Primary,
 		Medium,
 		Database,
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
 		ResultsPanelHintForecolor,
+		All,
 		GrayText,
 		ControlText
 	}

@@ -17,6 +17,15 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
+		/// A new connection of the provider from the connection string, made by the connection service (connections have
+		/// no category or name of their own here: it is named after its server identity).
+		/// </summary>
+		public static IDataConnection CreateConnection(string providerId, System.Guid categoryId, string documentName, string connectionString, string connectionName, ConnectionCreationOptions options)
+		{
+			return ServiceManager.GetService<IDataConnectionService>().CreateConnection(providerId, connectionString);
+		}
+
+		/// <summary>
 		/// The option's value in the group; defaultValue when the group is missing, lacks the option or holds no T.
 		/// </summary>
 		public static T GetOptionValue<T>(IOptionGroup options, string optionName, T defaultValue)
@@ -57,6 +66,17 @@ namespace Devart.SytaTor
 		public static string GetShortcut(string shortcutPage, Devart.Shell.Core.Interfaces.Services.Command.ICommand command)
 		{
 			return string.Empty;
+		}
+
+		/// <summary>
+		/// The folder a feature writes its output to by default: the feature's folder under the product's in the user's
+		/// documents.
+		/// </summary>
+		public static string GetFeatureDefaultPath(string featureName)
+		{
+			string product = ServiceManager.Shell?.ProductInfo?.GetString(ProductInfoString.ProductName);
+			string documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+			return System.IO.Path.Combine(string.IsNullOrEmpty(product) ? documents : System.IO.Path.Combine(documents, product), featureName);
 		}
 	}
 }

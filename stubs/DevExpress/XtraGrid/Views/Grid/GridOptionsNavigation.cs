@@ -9,5 +9,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool UseAdvHorzNavigation { get; set; } = true;
 
 		public bool UseAdvVertNavigation { get; set; } = true;
+		public bool AutoFocusNewRow { get; set; }
 	}
 }
