@@ -75,7 +75,7 @@ namespace DataConnectionSelection
       return Connections.Where(c => c.Included).Select(c => c.Connection);
     }
 
-    public static ConnectionSelectionViewModel Init(IIocContainer container, IDataConnection[] connections = null)
+    public static ConnectionSelectionViewModel Create(IIocContainer container, IDataConnection[] connections = null)
     {
       ConnectionSelectionViewModel model = new ConnectionSelectionViewModel(container);
       model.LoadConnections(connections);
@@ -94,13 +94,13 @@ namespace DataConnectionSelection
     private void LoadConnections(IDataConnection[] connections)
     {
       IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
-      for (int i = 0; i < service.Count; i++)
+      foreach (IDataConnection connection in service.GetConnections())
       {
-        DataConnectionViewModel item = DataConnectionViewModel.FromDataConnection(service[i]);
+        DataConnectionViewModel item = DataConnectionViewModel.FromDataConnection(connection);
         // With no array given, each row keeps the Included value set by FromDataConnection.
         if (connections != null)
         {
-          item.Included = connections.Contains(service[i]);
+          item.Included = connections.Contains(connection);
         }
 
         Connections.Add(item);
@@ -118,7 +118,7 @@ namespace DataConnectionSelection
           this.GetButtonStateTracker().RefreshGrid();
         }
 
-        this.SelectButtonEnabled = this.Connections.Any(c => c.Included && c.Connection.IsOpen);
+        this.SelectButtonEnabled = this.Connections.Any(c => c.Included && c.IsOpen);
       }
       else
       {
@@ -126,7 +126,7 @@ namespace DataConnectionSelection
         // empty list disables it.
         this.SelectButtonEnabled = this.Connections.Any()
           && this.Connections[e.NewIndex].Included
-          && this.Connections[e.NewIndex].Connection.IsOpen;
+          && this.Connections[e.NewIndex].IsOpen;
       }
 
       this.EditButtonEnabled = this.Connections.Any();

@@ -41,6 +41,14 @@ namespace DataConnectionSelection
       get { return null; }
     }
 
+    /// <summary>
+    /// The picture of the connection's hint (a blank placeholder, as Image).
+    /// </summary>
+    public Image TooltipImage
+    {
+      get { return null; }
+    }
+
     public string Name
     {
       get { return Connection.Name; }

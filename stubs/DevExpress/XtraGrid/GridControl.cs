@@ -52,6 +52,8 @@ namespace DevExpress.XtraGrid
 
 		public ToolTipController ToolTipController { get; set; } = new ToolTipController();
 
+		public bool UseDisabledStatePainter { get; set; } = true;
+
 		/// <summary>The registrators of the view kinds, by view name.</summary>
 		public InfoCollection AvailableViews
 		{

@@ -19,5 +19,10 @@ namespace Devart.SytaTor
 		/// The hierarchy the node roots (a connection's databases), or null.
 		/// </summary>
 		IHierarchy NestedHierarchy { get; }
+
+		/// <summary>
+		/// The hint shown over the node.
+		/// </summary>
+		string ToolTip { get; }
 	}
 }

@@ -35,6 +35,11 @@ namespace DevExpress.XtraEditors.Repository
 
 		public bool AutoWidth { get; set; }
 
+		public bool AutoHeight { get; set; } = true;
+
+		/// <summary>The check state of the editor changed (before the value is posted).</summary>
+		public event System.EventHandler CheckedChanged;
+
 		/// <summary>Radio makes the box a radio button of the group RadioGroupIndex names.</summary>
 		public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
 

@@ -16,6 +16,8 @@ namespace DevExpress.XtraGrid.Columns
 
 		public bool AllowMove { get; set; } = true;
 
+		public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
+
 		public bool ShowCaption { get; set; } = true;
 
 		public bool ReadOnly { get; set; }

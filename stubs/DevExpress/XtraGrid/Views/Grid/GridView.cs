@@ -21,6 +21,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ColumnAutoWidth { get; set; } = true;
 		public DefaultBoolean ShowVerticalLines { get; set; } = DefaultBoolean.Default;
 		public DefaultBoolean ShowHorizontalLines { get; set; } = DefaultBoolean.Default;
+		public GridAnimationType AnimationType { get; set; }
+		public GroupFooterShowMode GroupFooterShowMode { get; set; }
 	}
 
 	public class GridOptionsCustomization
@@ -99,6 +101,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event System.Windows.Forms.KeyEventHandler KeyDown;
 
+		public event System.Windows.Forms.KeyPressEventHandler KeyPress;
+
+		/// <summary>The caption of the view, kept (the stand-in shows no caption).</summary>
+		public string ViewCaption { get; set; }
+
+		/// <summary>Saves the value being edited in the focused cell to the data source.</summary>
+		public void PostEditor()
+		{
+			GridControl?.EndEdit();
+		}
+
 		protected override void OnGridControlChanged(GridControl previous)
 		{
 			base.OnGridControlChanged(previous);
@@ -108,12 +121,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.MouseUp -= GridControl_MouseUp;
 				previous.DoubleClick -= GridControl_DoubleClick;
 				previous.KeyDown -= GridControl_KeyDown;
+				previous.KeyPress -= GridControl_KeyPress;
 			}
 			if (current != null)
 			{
 				current.MouseUp += GridControl_MouseUp;
 				current.DoubleClick += GridControl_DoubleClick;
 				current.KeyDown += GridControl_KeyDown;
+				current.KeyPress += GridControl_KeyPress;
 			}
 		}
 
@@ -122,6 +137,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		private void GridControl_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) => KeyPress?.Invoke(this, e);
 
 		/// <summary>Groups are not drawn here: every row shows.</summary>
 		public void ExpandAllGroups()
