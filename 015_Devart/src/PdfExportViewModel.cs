@@ -126,7 +126,7 @@ internal class PdfExportViewModel : ViewModelBase
                 pageSettings.PaperSize = paperSize;
             }
 
-            pageSettings.Landscape = pdfOptions.IsLandscape();
+            pageSettings.Landscape = pdfOptions.GetLandscape();
             form.SetPageSettings(pageSettings);
             var result = form.ShowDialog(ServiceManager.Windows.DialogOwner);
 

@@ -128,6 +128,31 @@ namespace PageLayoutOptions
       SetPaperKind(pageSettings.PaperSize.Kind);
     }
 
+    /// <summary>
+    /// The paper of the kind (its size in points when it is one of PaperSizesMm) in the orientation given.
+    /// </summary>
+    public void SetPageSettings(PaperKind paperKind, bool landscape)
+    {
+      SetPaperKind(paperKind);
+      SetLandscape(landscape);
+      SizeF size;
+      if (PaperSizesMm.TryGetValue(paperKind, out size))
+        SetPaperSize(new SizeF(GraphicsUnitConverter.Convert(size.Width, GraphicsUnit.Millimeter, GraphicsUnit.Point), GraphicsUnitConverter.Convert(size.Height, GraphicsUnit.Millimeter, GraphicsUnit.Point)));
+    }
+
+    /// <summary>
+    /// The paper kinds the page setup offers, with their width and height in millimetres.
+    /// </summary>
+    public static readonly System.Collections.Generic.Dictionary<PaperKind, SizeF> PaperSizesMm = new System.Collections.Generic.Dictionary<PaperKind, SizeF>
+    {
+      { PaperKind.A3, new SizeF(297, 420) },
+      { PaperKind.A4, new SizeF(210, 297) },
+      { PaperKind.A5, new SizeF(148, 210) },
+      { PaperKind.Letter, new SizeF(215.9F, 279.4F) },
+      { PaperKind.Legal, new SizeF(215.9F, 355.6F) },
+      { PaperKind.Tabloid, new SizeF(279.4F, 431.8F) }
+    };
+
     public void LoadFrom(object source)
     {
       // The cast throws for any other source type; margins are not restored.
