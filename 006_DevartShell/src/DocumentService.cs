@@ -16,6 +16,7 @@ namespace Devart.Shell
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
 		private readonly List<DocumentFactoryFilterAttribute> filters = new List<DocumentFactoryFilterAttribute>();
+		private IDocument activeDocument;
 		private readonly Dictionary<string, KeyValuePair<int, IDocumentFactory>> factories = new Dictionary<string, KeyValuePair<int, IDocumentFactory>>(StringComparer.OrdinalIgnoreCase);
 
 		public DocumentService (IEnumerable<Type> factoryTypes)
@@ -63,9 +64,17 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The last document opened unless another is set; null once it closes.
+		/// The last document opened unless another is set; null once it closes. A document made active is told so.
 		/// </summary>
-		public IDocument ActiveDocument { get; set; }
+		public IDocument ActiveDocument
+		{
+			get { return activeDocument; }
+			set
+			{
+				activeDocument = value;
+				(value as Document)?.OnActivate();
+			}
+		}
 
 		public IDocument FindDocument (string moniker)
 		{

@@ -26,6 +26,7 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		All
 	}
 }
