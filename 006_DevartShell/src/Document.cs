@@ -204,5 +204,10 @@ namespace Devart.Shell
 		{
 			throw new NotSupportedException();
 		}
+
+		/// <summary>
+		/// The GUID of the factory that made the document.
+		/// </summary>
+		public Guid EditorFactoryId { get; set; }
 	}
 }

@@ -93,8 +93,8 @@ namespace DataConnectionSelection
 
     private void LoadConnections(IDataConnection[] connections)
     {
-      IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
-      for (int i = 0; i < service.Count; i++)
+      IDataConnection[] service = ServiceManager.GetService<IDataConnectionService>().GetConnections().ToArray();
+      for (int i = 0; i < service.Length; i++)
       {
         DataConnectionViewModel item = DataConnectionViewModel.FromDataConnection(service[i]);
         // With no array given, each row keeps the Included value set by FromDataConnection.
@@ -118,7 +118,7 @@ namespace DataConnectionSelection
           this.GetButtonStateTracker().RefreshGrid();
         }
 
-        this.SelectButtonEnabled = this.Connections.Any(c => c.Included && c.Connection.IsOpen);
+        this.SelectButtonEnabled = this.Connections.Any(c => c.Included && c.Connection.ConnectionSupport.IsOpen);
       }
       else
       {
@@ -126,7 +126,7 @@ namespace DataConnectionSelection
         // empty list disables it.
         this.SelectButtonEnabled = this.Connections.Any()
           && this.Connections[e.NewIndex].Included
-          && this.Connections[e.NewIndex].Connection.IsOpen;
+          && this.Connections[e.NewIndex].Connection.ConnectionSupport.IsOpen;
       }
 
       this.EditButtonEnabled = this.Connections.Any();

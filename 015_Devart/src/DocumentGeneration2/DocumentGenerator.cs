@@ -27,7 +27,7 @@ namespace DocumentGeneration2 {
       this.SetResourceUrlResolver(new ResourceUrls.ResourceUrlResolver());
       this.SetImageProvider(Devart.Shell.IocContainerExtentions.Resolve<IHtmlImageProvider>(iocContainer
       ));
-      GetResourceUrlResolver().CaG4h2annf("app://sytator");
+      GetResourceUrlResolver().SetBaseUrl("app://sytator");
     }
     #endregion Constructor
     #region Public methods
@@ -127,7 +127,7 @@ namespace DocumentGeneration2 {
           DocumenterHtml2.HtmlDocumentBuilder();
       writer2.SetResourceProvider(GetResourceUrlResolver());
       writer2.SetIsDesignMode(true);
-      writer2.Lups3pggpL(false);
+      writer2.SetShowFooter(false);
       writer2.Autor = generationModel.Author;
       writer2.Copyright = generationModel.Copyright;
       // The creation date uses the current local time formatted with CreatedDateFormat, so the

@@ -75,6 +75,14 @@ namespace DocumenterTree
     {
       _treeView.Enabled = value;
     }
+
+    /// <summary>
+    /// The status of the document's last message, kept as the tree view's text.
+    /// </summary>
+    public void SetStatusText(string text)
+    {
+      _treeView.Text = text;
+    }
     #endregion
     #region Methods
 

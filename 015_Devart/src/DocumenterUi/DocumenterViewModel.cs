@@ -152,11 +152,11 @@ namespace DocumenterUI
 
                 // A document with no provider yet falls back to the first registered database
                 // provider.
-                if (providerGuid == Guid.Empty)
+                if (string.IsNullOrEmpty(providerGuid))
                 {
                     var provider = ServiceManager.GetService<IDatabaseProviderService>()[0];
                     if (provider != null)
-                        providerGuid = provider.Guid;
+                        providerGuid = provider.Guid.ToString("D");
                 }
 
                 return ServiceManager.GetContainer(providerGuid);

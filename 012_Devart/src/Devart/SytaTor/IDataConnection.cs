@@ -14,5 +14,10 @@ namespace Devart.SytaTor
 		IDataConnectionSupport ConnectionSupport { get; }
 
 		string GetDefaultName();
+
+		/// <summary>
+		/// The connection's category (Guid.Empty for none).
+		/// </summary>
+		System.Guid CategoryId { get; }
 	}
 }

@@ -11,6 +11,24 @@ namespace Devart.SytaTor.Documenter
 	{
 		private readonly List<Entry> items = new List<Entry>();
 
+		/// <summary>
+		/// A binding of the page the browser shows.
+		/// </summary>
+		public DataBinding(Devart.Cef.WebBrowser browser)
+		{
+			Browser = browser;
+		}
+
+		public Devart.Cef.WebBrowser Browser { get; private set; }
+
+		/// <summary>
+		/// Raised around an update of the page's values from their sources; this binding holds the entries only and
+		/// raises neither.
+		/// </summary>
+		public event EventHandler Started;
+
+		public event EventHandler Finished;
+
 		public void Add(string elementId, string eventName, string functionName, object dataSource, string propertyName)
 		{
 			items.Add(new Entry { ElementId = elementId, EventName = eventName, FunctionName = functionName, DataSource = dataSource, PropertyName = propertyName });

@@ -67,7 +67,7 @@ namespace Devart.SytaTor.Documenter
                 extension = Path.GetExtension(moniker).ToLower();
             }
 
-            IDocument document = null;
+            Document document = null;
             try
             {
                 if (extension == ".ddoc")

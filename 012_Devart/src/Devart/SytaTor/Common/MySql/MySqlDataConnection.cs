@@ -33,5 +33,13 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			return ConnectionSupport.ServerIdentity;
 		}
+
+		/// <summary>
+		/// Connections of this program have no category.
+		/// </summary>
+		public System.Guid CategoryId
+		{
+			get { return System.Guid.Empty; }
+		}
 	}
 }

@@ -25,8 +25,8 @@ namespace Devart.SytaTor.Documenter.Serialization
 			// Saves the display form of the connection string, not the live one.
 			ConnectionString = connection.ConnectionSupport.ConnectionString;
 			ConnectionName = connection.Name;
-			// Connections of this program have no category.
-			CategoryId = Guid.Empty;
+			// The category is a Guid, so it round-trips as text in the XML.
+			CategoryId = connection.CategoryId;
 		}
 
 		public string Provider
