@@ -10,6 +10,7 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
