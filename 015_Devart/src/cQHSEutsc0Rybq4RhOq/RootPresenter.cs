@@ -372,7 +372,7 @@ namespace cQHSEutsc0Rybq4RhOq
                 return;
             }
 
-            var connectionPresenter = ConnectionSelectionViewModel.Init(ServiceManager.GetContainer(document.GetProviderId()),
+            var connectionPresenter = ConnectionSelectionViewModel.Create(ServiceManager.GetContainer(document.GetProviderId()),
                 document.Properties != null ? document.Properties.Connections : null);
             var connectionsForm = new SelectConnectionForm(connectionPresenter, document);
             if (connectionsForm.ShowDialog(ServiceManager.MainWindow) != DialogResult.Cancel)
