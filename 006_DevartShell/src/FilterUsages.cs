@@ -17,6 +17,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// Offered in the Save dialog's file types.
 		/// </summary>
-		AsSaveLookInFilter = 8
+		AsSaveLookInFilter = 8,
+		Save = AsSaveLookInFilter
 	}
 }

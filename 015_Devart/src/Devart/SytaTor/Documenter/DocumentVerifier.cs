@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using Devart.Cef;
 using Devart.SytaTor.Documenter.CefResolver;
 using Devart.Shell;
-using Devart.Shell.Common.Attributes;
 using Devart.Shell.Common.Utils;
-using Devart.Shell.ServiceProvider;
 
 namespace Devart.SytaTor.Documenter
 {
@@ -46,7 +44,7 @@ namespace Devart.SytaTor.Documenter
 				{
 					MiscUtils.OpenLinkNewWindow(ServiceManager.Shell.ProductInfo.GetString("SupportLink"));
 				}
-				ServiceManager.Analytics.Track(ex);
+				ServiceManager.Analytics.TrackInternalError(ex);
 			}
 			return false;
 		}

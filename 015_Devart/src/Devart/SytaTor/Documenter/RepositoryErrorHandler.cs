@@ -1,7 +1,6 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
-using Devart.Shell.ServiceProvider;
 using System;
 using System.Data.Common;
 using De;
@@ -19,18 +18,18 @@ namespace Devart.SytaTor.Documenter
 
 		private readonly IDataConnectionSupport dataConnectionSupport;
 
-		private readonly EU errorProcessor;
+		private readonly ErrorProcessor errorProcessor;
 
 		public RepositoryErrorHandler(IIocContainer container, IDocument document)
 			: this(container)
 		{
-			errorProcessor = new Kb(document);
+			errorProcessor = new DocumentErrorProcessor(document);
 		}
 
 		public RepositoryErrorHandler(IIocContainer container, IOutput output)
 			: this(container)
 		{
-			errorProcessor = new xNI(output);
+			errorProcessor = new OutputErrorProcessor(output);
 		}
 
 		private RepositoryErrorHandler(IIocContainer container)
@@ -44,11 +43,11 @@ namespace Devart.SytaTor.Documenter
 		{
 			get
 			{
-				return errorProcessor.Sa();
+				return errorProcessor.GetMode();
 			}
 			set
 			{
-				errorProcessor.Il(value);
+				errorProcessor.SetMode(value);
 			}
 		}
 

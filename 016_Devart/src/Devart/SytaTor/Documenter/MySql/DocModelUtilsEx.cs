@@ -1,4 +1,5 @@
 using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;

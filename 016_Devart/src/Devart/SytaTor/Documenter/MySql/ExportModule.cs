@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Devart.SytaTor.Documenter.CommandLineSettingsEditor;
+using Devart.SytaTor.Documenter.CommadLineSettingsEditor;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.SytaTor.Documenter.Interfaces;
 using Devart.SytaTor.Documenter.ModelBuilder;

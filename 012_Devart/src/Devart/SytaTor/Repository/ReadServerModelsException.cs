@@ -1,0 +1,20 @@
+using System;
+using System.Data.Common;
+
+namespace Devart.SytaTor.Repository
+{
+	/// <summary>
+	/// Reading a server's models failed; DbException is the server's error, when the server gave one.
+	/// </summary>
+	[Serializable]
+	public class ReadServerModelsException : Exception
+	{
+		public ReadServerModelsException(string message, DbException dbException)
+			: base(message, dbException)
+		{
+			DbException = dbException;
+		}
+
+		public DbException DbException { get; }
+	}
+}
