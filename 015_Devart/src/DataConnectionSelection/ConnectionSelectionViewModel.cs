@@ -75,7 +75,7 @@ namespace DataConnectionSelection
       return Connections.Where(c => c.Included).Select(c => c.Connection);
     }
 
-    public static ConnectionSelectionViewModel Init(IIocContainer container, IDataConnection[] connections = null)
+    public static ConnectionSelectionViewModel Create(IIocContainer container, IDataConnection[] connections = null)
     {
       ConnectionSelectionViewModel model = new ConnectionSelectionViewModel(container);
       model.LoadConnections(connections);
