@@ -1,7 +1,7 @@
 // Stand-in for the page members of Devart.Cef.WebBrowser (the embedded browser is not served): an HTML string loaded
-// as the page, script run in it, the page's events cleared, and the keys and context menu handed to the program
-// before the page sees them (PreKeyEvent for key presses; BeforeContextMenu: a handler that empties the menu turns
-// the page's context menu off). The Windows Forms browser has no find-in-page: Find keeps nothing.
+// as the page (and kept, as Html), script run in it, the page's events cleared, and the keys and context menu handed to
+// the program before the page sees them (PreKeyEvent for key presses; BeforeContextMenu: a handler that empties the
+// menu turns the page's context menu off). The Windows Forms browser has no find-in-page: Find keeps nothing.
 using System;
 using System.Windows.Forms;
 using Xilium.CefGlue;
@@ -33,9 +33,15 @@ namespace Devart.Cef
 			remove { beforeContextMenu -= value; }
 		}
 
+		/// <summary>
+		/// The page last loaded from a string (the Windows Forms browser of Mono renders and keeps none).
+		/// </summary>
+		public string Html { get; private set; }
+
 		public void LoadString(string html, string url)
 		{
-			DocumentText = html ?? string.Empty;
+			Html = html ?? string.Empty;
+			DocumentText = Html;
 		}
 
 		public void ExecuteJavaScript(string code)
