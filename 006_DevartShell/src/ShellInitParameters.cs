@@ -17,5 +17,13 @@ namespace Devart.Shell
 		public IProductInfo ProductInfo { get; }
 
 		public string[] Arguments { get; set; }
+
+		/// <summary>
+		/// The folder of the product's settings under the user's application data.
+		/// </summary>
+		public string ConfigFolderName
+		{
+			get { return ProductInfo.GetString("ConfigFolderName"); }
+		}
 	}
 }
