@@ -22,5 +22,11 @@ namespace Devart.Shell
 		/// The menus the shell's window offers.
 		/// </summary>
 		public ShellUIParameters UI { get; } = new ShellUIParameters();
+		/// The folder of the product's settings under the user's application data.
+		/// </summary>
+		public string ConfigFolderName
+		{
+			get { return ProductInfo.GetString("ConfigFolderName"); }
+		}
 	}
 }

@@ -23,6 +23,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean ShowHorizontalLines { get; set; } = DefaultBoolean.Default;
 		/// <summary>The band headers of a banded view.</summary>
 		public bool ShowBands { get; set; } = true;
+		public GridAnimationType AnimationType { get; set; }
+		public GroupFooterShowMode GroupFooterShowMode { get; set; }
 	}
 
 	public class GridOptionsCustomization
@@ -102,6 +104,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event System.Windows.Forms.KeyEventHandler KeyDown;
 
+		public event System.Windows.Forms.KeyPressEventHandler KeyPress;
+
+		/// <summary>The caption of the view, kept (the stand-in shows no caption).</summary>
+		public string ViewCaption { get; set; }
+
+		/// <summary>Saves the value being edited in the focused cell to the data source.</summary>
+		public void PostEditor()
+		{
+			GridControl?.EndEdit();
+		}
+
 		protected override void OnGridControlChanged(GridControl previous)
 		{
 			base.OnGridControlChanged(previous);
@@ -114,6 +127,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.CellMouseClick -= GridControl_CellMouseClick;
 				previous.CellMouseEnter -= GridControl_CellMouseEnter;
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
+				previous.KeyPress -= GridControl_KeyPress;
 			}
 			if (current != null)
 			{
@@ -123,6 +137,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.CellMouseClick += GridControl_CellMouseClick;
 				current.CellMouseEnter += GridControl_CellMouseEnter;
 				current.CellMouseLeave += GridControl_CellMouseLeave;
+				current.KeyPress += GridControl_KeyPress;
 			}
 		}
 
@@ -162,6 +177,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>The space between rows, in pixels.</summary>
 		public int RowSeparatorHeight { get; set; }
+		private void GridControl_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) => KeyPress?.Invoke(this, e);
 
 		/// <summary>Groups are not drawn here: every row shows.</summary>
 		public void ExpandAllGroups()
