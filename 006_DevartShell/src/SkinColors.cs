@@ -27,6 +27,10 @@ namespace Devart.Shell
 		GlyphForecolor,
 		MessagePanelForebG,
 		ResultsPanelHintForecolor,
+		Window,
+		WindowText,
+		Background,
+		Text,
 		All
 	}
 }

@@ -359,7 +359,7 @@ namespace Devart.SytaTor.Controls {
 		/// Commands are updated before SwapClicked is raised.
 		/// </summary>
 		protected virtual void OnSwapClick() {
-			DestinationChooseControl.SwapContent(sourceControl, targetControl);
+			DestinationChooseControl.SwapDestinations(sourceControl, targetControl);
 
 			MappingChanged = true;
 
