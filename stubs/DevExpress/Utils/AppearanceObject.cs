@@ -25,6 +25,8 @@ namespace DevExpress.Utils
 
 		public int ImageIndex { get; set; } = -1;
 
+		public ContentAlignment ImageAlign { get; set; }
+
 		/// <summary>The style added to the font, e.g. Bold.</summary>
 		public FontStyle FontStyleDelta { get; set; }
 
@@ -80,5 +82,6 @@ namespace DevExpress.Utils
 		public bool UseBackColor { get; set; }
 		public bool UseTextOptions { get; set; }
 		public bool UseImage { get; set; }
+		public bool UseImageAlign { get; set; }
 	}
 }

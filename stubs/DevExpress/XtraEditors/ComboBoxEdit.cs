@@ -18,6 +18,7 @@ namespace DevExpress.XtraEditors
 			ComboBox.DropDown += (sender, e) => FillItems();
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
+				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
 				if (!setting && ComboBox.SelectedIndex >= 0)
 					base.EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
 			};
@@ -110,6 +111,8 @@ namespace DevExpress.XtraEditors
 		/// The drop-down closes: CloseUp with the item it closes on, then Closed.
 		/// </summary>
 		public event CloseUpEventHandler CloseUp;
+
+		public event EventHandler SelectedIndexChanged;
 
 		public event ClosedEventHandler Closed;
 	}

@@ -23,5 +23,13 @@ namespace Devart.SytaTor
 			return service.GetConnections(providerId).FirstOrDefault(c => string.Equals(c.ConnectionSupport.ConnectionString, connectionString, System.StringComparison.OrdinalIgnoreCase)
 				&& (string.IsNullOrEmpty(connectionName) || c.Name == connectionName));
 		}
+
+		/// <summary>
+		/// The default connection of the provider its GUID names.
+		/// </summary>
+		public static IDataConnection GetDefaultConnection(this IDataConnectionService service, System.Guid providerId)
+		{
+			return service.GetDefaultConnection(providerId.ToString("D"));
+		}
 	}
 }
