@@ -17,5 +17,16 @@ namespace Devart.Shell
 		public IProductInfo ProductInfo { get; }
 
 		public string[] Arguments { get; set; }
+
+		/// <summary>
+		/// The menus the shell's window offers.
+		/// </summary>
+		public ShellUIParameters UI { get; } = new ShellUIParameters();
+		/// The folder of the product's settings under the user's application data.
+		/// </summary>
+		public string ConfigFolderName
+		{
+			get { return ProductInfo.GetString("ConfigFolderName"); }
+		}
 	}
 }

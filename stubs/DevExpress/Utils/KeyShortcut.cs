@@ -11,5 +11,11 @@ namespace DevExpress.Utils
 		}
 
 		public Keys Key { get; }
+
+		/// <summary>The keys as a menu shows them ("Ctrl+N").</summary>
+		public static string GetKeyDisplayText(Keys key)
+		{
+			return new KeysConverter().ConvertToString(key);
+		}
 	}
 }

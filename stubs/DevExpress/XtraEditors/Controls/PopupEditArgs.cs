@@ -35,7 +35,8 @@ namespace DevExpress.XtraEditors.Controls
 		SpinDown,
 		SpinRight,
 		SpinLeft,
-		DropDown
+		DropDown,
+		OpenFile
 	}
 
 	public enum BlobCloseButtonStyle

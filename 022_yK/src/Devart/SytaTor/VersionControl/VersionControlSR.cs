@@ -3,7 +3,7 @@ namespace Devart.SytaTor.VersionControl
 	/// <summary>
 	/// Texts of the version-control screens.
 	/// </summary>
-	internal static class VersionControlSR
+	internal static partial class VersionControlSR
 	{
 		public static string SelectDatabaseToLink
 		{
