@@ -28,3 +28,8 @@ namespace DevExpress.Utils.Menu
 {
 	internal static class NamespaceAnchor { }
 }
+
+namespace DevExpress.XtraGrid.Editors
+{
+	internal static class NamespaceAnchor { }
+}

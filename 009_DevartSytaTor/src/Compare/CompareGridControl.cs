@@ -5,6 +5,7 @@ using Devart.SytaTor.Interfaces;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Registrator;
+using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
@@ -16,7 +17,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Drawing;
 using DevExpress.Data;
-using Devart.Compat;
 using Devart.Shell;
 using Devart.SytaTor;
 

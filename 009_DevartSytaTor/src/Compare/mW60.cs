@@ -1,4 +1,3 @@
-using Devart.SytaTor.Common.Utils.Common;
 using Devart.SytaTor.DataEditor.XtraGrid.ViewInfo;
 using Devart.SytaTor.Interfaces;
 using Devart.Shell.Common.Utils;

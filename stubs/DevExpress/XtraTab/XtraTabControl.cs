@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraTab
 {
-	public class XtraTabControl : TabControl, ISupportInitialize
+	public class XtraTabControl : TabControl, ISupportInitialize, IXtraTab
 	{
 		public XtraTabControl()
 		{
@@ -28,6 +28,13 @@ namespace DevExpress.XtraTab
 		{
 			get { return (XtraTabPage)SelectedTab; }
 			set { SelectedTab = value; }
+		}
+
+		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+
+		protected DevExpress.XtraTab.ViewInfo.BaseTabControlViewInfo ViewInfo
+		{
+			get { return new DevExpress.XtraTab.ViewInfo.BaseTabControlViewInfo(this); }
 		}
 
 		public void BeginInit()

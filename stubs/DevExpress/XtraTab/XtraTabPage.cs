@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraTab
 {
-	public class XtraTabPage : TabPage
+	public class XtraTabPage : TabPage, IXtraTabPage
 	{
 		public XtraTabPage()
 		{
@@ -13,5 +13,7 @@ namespace DevExpress.XtraTab
 			: base(text)
 		{
 		}
+
+		public IXtraTab TabControl => Parent as IXtraTab;
 	}
 }

@@ -95,10 +95,25 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>The field the column sorts and groups by, when not its own.</summary>
 		public string FieldNameSortGroup { get; set; }
+
+		/// <summary>The view whose Columns hold the column.</summary>
+		public DevExpress.XtraGrid.Views.Base.ColumnView View { get; internal set; }
+
+		/// <summary>Where the column stays when the others scroll sideways.</summary>
+		public FixedStyle Fixed { get; set; }
+	}
+
+	public enum FixedStyle
+	{
+		None,
+		Left,
+		Right,
 	}
 
 	public class GridColumnCollection : Collection<GridColumn>
 	{
+		internal DevExpress.XtraGrid.Views.Base.ColumnView View { get; set; }
+
 		public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName);
 
 		public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
@@ -120,6 +135,7 @@ namespace DevExpress.XtraGrid.Columns
 		protected override void InsertItem(int index, GridColumn item)
 		{
 			base.InsertItem(index, item);
+			item.View = View;
 			for (int i = 0; i < Count; i++)
 				this[i].AbsoluteIndex = i;
 		}

@@ -82,7 +82,15 @@ namespace DevExpress.XtraGrid.Views.Base
 		private int selectionLock;
 		private bool syncing;
 
-		public GridColumnCollection Columns { get; } = new GridColumnCollection();
+		public GridColumnCollection Columns { get; }
+
+		protected ColumnView()
+		{
+			Columns = new GridColumnCollection { View = this };
+		}
+
+		/// <summary>The shown columns in their visible order.</summary>
+		public System.Collections.Generic.IList<GridColumn> VisibleColumns => System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(Columns, c => c.Visible), c => c.VisibleIndex));
 
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 
