@@ -1,4 +1,6 @@
 using System;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
 
 namespace Devart.Shell.Controls
 {
@@ -14,6 +16,20 @@ namespace Devart.Shell.Controls
 			RowHandle = rowHandle;
 			Checked = isChecked;
 		}
+
+		public CheckChangedEventArgs(GridColumn column, int rowHandle, int listSourceRow, CheckState state)
+			: this(rowHandle, state == CheckState.Checked)
+		{
+			Column = column;
+			ListSourceRow = listSourceRow;
+			State = state;
+		}
+
+		public GridColumn Column { get; }
+
+		public int ListSourceRow { get; }
+
+		public CheckState State { get; }
 
 		public int RowHandle { get; }
 

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 
@@ -15,6 +17,8 @@ namespace Devart.Shell.Controls
 	public class CheckColumnGridView : GridView
 	{
 		private readonly List<GridColumn> checkColumns = new List<GridColumn>();
+
+		protected bool isDisposing;
 
 		public event CheckChangedEventHandler CheckChanged;
 
@@ -46,7 +50,100 @@ namespace Devart.Shell.Controls
 		public void AddCheckColumn(GridColumn column)
 		{
 			if (column != null && !checkColumns.Contains(column))
+			{
 				checkColumns.Add(column);
+				CheckColumns[column] = new HeaderCheckController(this, column);
+			}
+		}
+
+		/// <summary>
+		/// The header check box of each check column.
+		/// </summary>
+		protected Dictionary<GridColumn, BaseCheckController> CheckColumns { get; } = new Dictionary<GridColumn, BaseCheckController>();
+
+		/// <summary>
+		/// The group rows' check boxes of each check column, by group row handle.
+		/// </summary>
+		protected Dictionary<GridColumn, Dictionary<int, BaseCheckController>> GroupCheckColumns { get; } = new Dictionary<GridColumn, Dictionary<int, BaseCheckController>>();
+
+		/// <summary>
+		/// The column's group rows get check boxes too.
+		/// </summary>
+		public void AddGroupCheckColumn(GridColumn column)
+		{
+			if (column != null && !GroupCheckColumns.ContainsKey(column))
+				GroupCheckColumns[column] = new Dictionary<int, BaseCheckController>();
+		}
+
+		public void ClearCheckColumns()
+		{
+			checkColumns.Clear();
+			CheckColumns.Clear();
+		}
+
+		public void ClearGroupCheckColumns()
+		{
+			GroupCheckColumns.Clear();
+		}
+
+		/// <summary>
+		/// Recounts the rows of the check column and sets its header's state from them.
+		/// </summary>
+		public virtual void UpdateCheckStates(GridColumn checkColumn)
+		{
+			if (isDisposing || checkColumn == null || !CheckColumns.TryGetValue(checkColumn, out BaseCheckController check))
+				return;
+			check.Reset();
+			check.TotalCount = RowCount;
+			check.CheckedCount = GetCheckedCount(checkColumn, true);
+			check.UncheckedCount = check.TotalCount - check.CheckedCount;
+			check.UpdateState();
+		}
+
+		internal void ToggleCheckController(BaseCheckController check)
+		{
+			OnCheckControllerToggle(check);
+		}
+
+		/// <summary>
+		/// A header's box was clicked: all rows are checked, or cleared when they all were.
+		/// </summary>
+		protected virtual void OnCheckControllerToggle(BaseCheckController activeCheck)
+		{
+			if (activeCheck == null)
+				return;
+			SetAllChecked(activeCheck.State != CheckState.Checked);
+			UpdateCheckStates(activeCheck.Column);
+		}
+
+		/// <summary>
+		/// Sets one row's box in the column, as a click on it does.
+		/// </summary>
+		protected virtual void SetCellCheckState(GridColumn column, int rowHandle, CheckState state, CheckEdit checkEdit)
+		{
+			object row = GetRow(rowHandle);
+			PropertyDescriptor property = column == null || row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
+			if (property == null)
+				return;
+			property.SetValue(row, state == CheckState.Checked);
+			GridControl?.Refresh();
+			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
+		}
+
+		protected virtual void OnCheckChanged(CheckChangedEventArgs e)
+		{
+			CheckChanged?.Invoke(this, e);
+		}
+
+		protected virtual void OnGroupCheckToggled(GridColumn column, bool isChecked)
+		{
+			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked));
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			isDisposing = true;
+			base.Dispose(disposing);
 		}
 
 		public bool IsCheckColumn(GridColumn column)
@@ -75,14 +172,7 @@ namespace Devart.Shell.Controls
 		/// </summary>
 		public void SetRowChecked(int rowHandle, bool isChecked)
 		{
-			GridColumn column = checkColumns.FirstOrDefault();
-			object row = GetRow(rowHandle);
-			PropertyDescriptor property = column == null || row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
-			if (property == null)
-				return;
-			property.SetValue(row, isChecked);
-			GridControl?.Refresh();
-			CheckChanged?.Invoke(this, new CheckChangedEventArgs(rowHandle, isChecked));
+			SetCellCheckState(checkColumns.FirstOrDefault(), rowHandle, isChecked ? CheckState.Checked : CheckState.Unchecked, null);
 		}
 
 		/// <summary>

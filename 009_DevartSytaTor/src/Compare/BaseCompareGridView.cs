@@ -23,7 +23,7 @@ using Devart.SytaTor.Interfaces.Data.Controls;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Windows.Forms.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.Shell.Integration;
 

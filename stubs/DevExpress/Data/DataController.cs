@@ -94,11 +94,48 @@ namespace DevExpress.Data
 
 	public class BaseGridController : DataController
 	{
+		private VisibleIndexCollection visibleIndexes;
+
 		public int ListSourceRowCount => ListSource?.Count ?? 0;
+
+		/// <summary>The focused row (a row handle is its list index here).</summary>
+		public int CurrentControllerRow { get; set; }
+
+		public int GetListSourceRowIndex(int rowHandle) => IsValidControllerRowHandle(rowHandle) ? rowHandle : InvalidRow;
+
+		/// <summary>The rows in their shown order.</summary>
+		public VisibleIndexCollection VisibleIndexes => visibleIndexes ?? (visibleIndexes = CreateVisibleIndexCollection());
+
+		protected virtual VisibleIndexCollection CreateVisibleIndexCollection() => new DataControllerVisibleIndexCollection(this);
 	}
 
 	public class CurrencyDataController : BaseGridController
 	{
+	}
+
+	/// <summary>The row handles in their shown order; GetMaxCount is how many it makes room for up front.</summary>
+	public class VisibleIndexCollection
+	{
+		public VisibleIndexCollection(DataController dataController)
+		{
+			DataController = dataController;
+		}
+
+		protected DataController DataController { get; }
+
+		public int Count => DataController.RowCount;
+
+		public int this[int index] => index;
+
+		protected virtual int GetMaxCount() => DataController.RowCount;
+	}
+
+	public class DataControllerVisibleIndexCollection : VisibleIndexCollection
+	{
+		public DataControllerVisibleIndexCollection(DataController dataController)
+			: base(dataController)
+		{
+		}
 	}
 
 	public class SelectionController

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Utils.Menu.DXMenuItem, DXPopupMenu and DXMenuItemCollection (DevExpress WinForms is not
+// Stand-in for DevExpress.Utils.Menu.DXMenuItem, DXMenuCheckItem, DXPopupMenu and DXMenuItemCollection (DevExpress WinForms is not
 // served): the items of a context menu a control builds before showing it (as a ContextMenuStrip).
 using System;
 using System.Collections.ObjectModel;
@@ -30,12 +30,32 @@ namespace DevExpress.Utils.Menu
 
 		public ImageOptions ImageOptions { get; } = new ImageOptions();
 
+		public Image Image
+		{
+			get { return ImageOptions.Image; }
+			set { ImageOptions.Image = value; }
+		}
+
 		public event EventHandler Click;
 
 		public void PerformClick ()
 		{
 			Click?.Invoke(this, EventArgs.Empty);
 		}
+	}
+
+	public class DXMenuCheckItem : DXMenuItem
+	{
+		public DXMenuCheckItem ()
+		{
+		}
+
+		public DXMenuCheckItem (string caption)
+			: base(caption)
+		{
+		}
+
+		public bool Checked { get; set; }
 	}
 
 	public class DXMenuItemCollection : Collection<DXMenuItem>

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid.Columns
 {
-	public class GridColumn
+	public class GridColumn : DevExpress.Data.IDataColumnInfo
 	{
 		private bool visible;
 		private int visibleIndex = -1;

@@ -7,6 +7,18 @@ namespace Devart.SytaTor.DataEditor.XtraGrid.Views.Grid
 	/// </summary>
 	public class DataEditorGridView : CheckColumnGridView
 	{
+		/// <summary>
+		/// Columns are fitted to their content when populated, until the user sizes one by hand.
+		/// </summary>
+		public bool EnableBestFitColumns { get; set; } = true;
+
+		protected override void OnPopulateColumns()
+		{
+			base.OnPopulateColumns();
+			if (EnableBestFitColumns && Columns.Count > 0)
+				BestFitColumns();
+		}
+
 		protected override string ViewName
 		{
 			get { return "DataEditorGridView"; }

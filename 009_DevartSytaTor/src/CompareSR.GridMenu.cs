@@ -1,0 +1,18 @@
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// The comparison grids' context menu texts.
+	/// </summary>
+	public static partial class CompareSR
+	{
+		public static string ViewDataInDataViewer
+		{
+			get { return "View Data in Data Viewer"; }
+		}
+
+		public static string ViewDiff
+		{
+			get { return "View Differences"; }
+		}
+	}
+}
