@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Devart.SytaTor.Controls;
+using Devart.ComponentModel.Runtime;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
@@ -73,6 +76,65 @@ namespace BackEnd.Tests
 			finally
 			{
 				File.Delete(path);
+			}
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The source/target choice of the comparison wizards with two databases of the MySQL connection: it lists the
+		/// connection's databases, is valid once both sides name one, swaps and copies them, and tells when the
+		/// comparison's side must be made again.
+		/// </summary>
+		[Fact]
+		public void SourceTargetChoiceListsDatabasesSwapsAndCopiesThem()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			foreach (string statement in new[] { "CREATE DATABASE IF NOT EXISTS " + Db, "CREATE DATABASE IF NOT EXISTS " + Db + "2" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			try
+			{
+				using (Form form = new Form { Width = 600, Height = 500 })
+				using (SourceTargetControl control = new SourceTargetControl(StorageTypes.Database, container))
+				{
+					form.Controls.Add(control);
+					form.Show();
+					Application.DoEvents();
+					Assert.Equal(StorageTypes.Database, control.SourceStorageType);
+					Assert.False(control.Validity.Severity.IsOK());
+
+					control.SourceDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.SourceDestination.SetProperty(DestinationProperty.SchemaName, Db);
+					control.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.TargetDestination.SetProperty(DestinationProperty.SchemaName, Db + "2");
+					Application.DoEvents();
+					Assert.Contains(Db + "2", Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)control.SourceDestination, "cbDatabase").Properties.Items.Cast<object>());
+					Assert.True(control.Validity.Severity.IsOK());
+
+					IDatabaseMetadataProvider provider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					Assert.False(control.SourceDestination.NeedChangeProvider(provider));
+					Assert.True(control.TargetDestination.NeedChangeProvider(provider));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btSwapDestinations").PerformClick();
+					Assert.Equal(Db + "2", control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.Equal(Db, control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btCopySourceToTarget").PerformClick();
+					Assert.Equal(Db + "2", control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.True(control.SourceDestination.Equals(control.TargetDestination));
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
 			}
 		}
 	}

@@ -99,9 +99,9 @@ namespace Devart.SytaTor.Compare
         {
             int res = 0;
 
-            // Any enum member sharing at least one bit with the mask is counted, so combined or
-            // overlapping members can each add to the total.
-            foreach (StorageTypes storageType in Enum.GetValues(typeof(StorageTypes)))
+            // Each value sharing at least one bit with the mask is counted once (other names of a
+            // value are the same value).
+            foreach (StorageTypes storageType in Enum.GetValues(typeof(StorageTypes)).Cast<StorageTypes>().Distinct())
             {
                 if ((supportedTypes & storageType) != 0)
                     res++;

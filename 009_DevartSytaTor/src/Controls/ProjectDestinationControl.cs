@@ -1,6 +1,7 @@
 namespace Devart.SytaTor.Controls
 {
 	using Devart.SytaTor.Compare;
+	using Devart.SytaTor.Events.Projects;
 	using Devart.SytaTor.Compare.MetadataProviders;
 		using Devart.Shell;
 	using DevExpress.XtraEditors;

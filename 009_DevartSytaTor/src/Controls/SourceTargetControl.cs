@@ -292,7 +292,7 @@ namespace Devart.SytaTor.Controls {
                     source.SetProperty(DestinationProperty.Database, connectionSupport);
                 }
                 else {
-                    source.SetProperty(DestinationProperty.Provider, connectionSupport.ServerVersion);
+                    source.SetProperty(DestinationProperty.Provider, connectionSupport.ServerInformation.ServerVersion);
                 }
                 string dbName = (string)target.GetProperty(DestinationProperty.DbName);
                 if (string.IsNullOrEmpty(dbName)) {

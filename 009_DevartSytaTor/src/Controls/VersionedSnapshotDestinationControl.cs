@@ -7,6 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Devart.Windows.Forms.XtraEditors;
 using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.Controls

@@ -97,7 +97,7 @@ namespace DevExpress.XtraEditors
 		/// <summary>
 		/// Shows Properties.Items, which callers fill after the editor is made.
 		/// </summary>
-		private void FillItems()
+		protected virtual void FillItems()
 		{
 			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
 			if (ComboBox.Items.Count == properties.Items.Count)

@@ -16,6 +16,20 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem PropertiesCore => Properties;
 
+		/// <summary>The item chosen (its value is the editor's value).</summary>
+		public new object SelectedItem
+		{
+			get { return SelectedIndex >= 0 && SelectedIndex < Properties.Items.Count ? Properties.Items[SelectedIndex] : null; }
+			set { EditValue = value is ImageComboBoxItem item ? item.Value : value; }
+		}
+
+		/// <summary>The list shows Properties.Items, which callers fill after the editor is made.</summary>
+		protected override void FillItems()
+		{
+			if (ComboBox.Items.Count != Properties.Items.Count)
+				RefreshItems();
+		}
+
 		/// <summary>The list shows the values of Properties.Items again.</summary>
 		public void RefreshItems()
 		{

@@ -6,6 +6,7 @@ using DevExpress.Utils;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.MySql;
+using Devart.ComponentModel;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MySql;
 
@@ -64,7 +65,7 @@ namespace Devart.SytaTor.Controls
                         if (connection.IsOpen)
                             SetProperty(DestinationProperty.ServerVersion,
                                 new MySqlServerVersion(
-                                    new Version(connection.ServerVersion),
+                                    new Version(connection.ServerInformation.ServerVersion),
                                     (MySqlServerType)connection.ServerInformation.GetProperty("ServerType")));
                     }
                     else

@@ -82,7 +82,7 @@ namespace Devart.SytaTor.Controls
 						if (connection.IsOpen)
 							SetProperty(DestinationProperty.ServerVersion,
 								new MySqlServerVersion(
-									new Version(connection.ServerVersion),
+									new Version(connection.ServerInformation.ServerVersion),
 									(MySqlServerType)connection.ServerInformation.GetProperty("ServerType")));
 					}
 					else

@@ -26,6 +26,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<DataComparisonOptions, IDataComparisonOptions>();
 			Container.Register<SchemaCompareSerializer, SchemaCompareSerializer>();
 			Container.Register<DataCompareSerializer, DataCompareSerializer>();
+			Container.Register<Devart.SytaTor.Controls.MySqlDatabaseDestinationPresenter, Devart.SytaTor.Controls.IDatabaseDestinationPresenter>();
 		}
 
 		public IIocContainer Container { get; }
