@@ -1,12 +1,23 @@
+using System;
 using System.Drawing;
 
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A category provider that has a picture for each of its categories.
+	/// The pictures of a provider's connection categories.
 	/// </summary>
 	public interface ICategoryImageProvider
 	{
+		/// <summary>
+		/// Every category's picture.
+		/// </summary>
+		IImageCollection GetImageList();
+
+		/// <summary>
+		/// The category's picture (one of GetImageList's); null for a category with none.
+		/// </summary>
+		Image GetImage(Guid categoryId);
+
 		Image GetImage(ICategory category);
 	}
 }

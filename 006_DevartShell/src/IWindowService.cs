@@ -20,5 +20,10 @@ namespace Devart.Shell
 		/// The window activated last; null before any.
 		/// </summary>
 		IWindow ActiveWindow { get; }
+
+		/// <summary>
+		/// Shows the document in a window of its own, at its first view.
+		/// </summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
 	}
 }

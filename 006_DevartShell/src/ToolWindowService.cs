@@ -40,6 +40,19 @@ namespace Devart.Shell
 
 		public IWindow ActiveWindow { get; private set; }
 
+		public IDocumentWindow CreateDocumentWindow (IDocument document)
+		{
+			DocumentWindow window = new DocumentWindow(document, this);
+			((IWindow)window).Show();
+			return window;
+		}
+
+		internal void OnWindowActivated (IWindow window)
+		{
+			ActiveWindow = window;
+			WindowActivated?.Invoke(window);
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
@@ -140,8 +153,7 @@ namespace Devart.Shell
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
-				service.ActiveWindow = this;
-				service.WindowActivated?.Invoke(this);
+				service.OnWindowActivated(this);
 			}
 
 			public void Close ()

@@ -61,6 +61,11 @@ namespace BackEnd.Tests
 				get { return null; }
 			}
 
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }

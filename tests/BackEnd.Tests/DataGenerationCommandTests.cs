@@ -137,9 +137,9 @@ namespace BackEnd.Tests
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL)");
-			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo'), (2, 'Lima'), (3, 'Kyiv')");
-			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL)");
+			Execute("CREATE TABLE " + Database + ".cities (id INT PRIMARY KEY, name VARCHAR(20) NOT NULL, spot POINT NOT NULL)");
+			Execute("INSERT INTO " + Database + ".cities VALUES (1, 'Oslo', POINT(10.7, 59.9)), (2, 'Lima', POINT(-77, -12)), (3, 'Kyiv', POINT(30.5, 50.4))");
+			Execute("CREATE TABLE " + Database + ".visits (city_id INT NOT NULL, city VARCHAR(20) NOT NULL, spot POINT)");
 			string project = Project(new DgDocumentTable
 			{
 				Name = "visits",
@@ -147,7 +147,8 @@ namespace BackEnd.Tests
 				Columns = new System.Collections.Generic.List<DgDocumentColumn>
 				{
 					new DgDocumentColumn { Name = "city_id", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "id" } },
-					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } }
+					new DgDocumentColumn { Name = "city", Generator = typeof(MySqlQueryValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.Options.QueryValuesGeneratorOptions { Query = "SELECT name FROM " + Database + ".cities WHERE id > 1" } },
+					new DgDocumentColumn { Name = "spot", Generator = typeof(MySqlTableValuesGenerator).GUID.ToString(), Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlDatabaseTableValuesGeneratorOptions { TableName = "cities", ColumnName = "spot" } }
 				}
 			});
 			try
@@ -156,6 +157,16 @@ namespace BackEnd.Tests
 				Assert.True(run.ExitCode == 0, run.Error + run.Output);
 				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT city_id ORDER BY city_id) FROM " + Database + ".visits"));
 				Assert.Equal("Kyiv,Lima", Scalar("SELECT GROUP_CONCAT(DISTINCT city ORDER BY city) FROM " + Database + ".visits"));
+				Assert.Equal("POINT(-77 -12),POINT(10.7 59.9),POINT(30.5 50.4)", Scalar("SELECT GROUP_CONCAT(DISTINCT ST_AsText(spot) ORDER BY ST_X(spot)) FROM " + Database + ".visits"));
+				// A project of version 5.0 named the options by their general type; they are read as MySQL's.
+				File.WriteAllText(project, "<DataGenDocument xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" Version=\"5.0\"><Database>" + Database + "</Database>"
+					+ "<Tables><Table Name=\"visits\" RowCount=\"10\"><Columns><Column Name=\"city_id\" Generator=\"" + typeof(MySqlTableValuesGenerator).GUID + "\">"
+					+ "<GeneratorOptions xsi:type=\"DatabaseTableValuesGeneratorOptions\"><TableName>cities</TableName><ColumnName>id</ColumnName></GeneratorOptions>"
+					+ "</Column><Column Name=\"city\" Generator=\"" + typeof(MySqlQueryValuesGenerator).GUID + "\"><GeneratorOptions xsi:type=\"QueryValuesGeneratorOptions\"><Query>SELECT 'Rome'</Query></GeneratorOptions>"
+					+ "</Column></Columns></Table></Tables></DataGenDocument>");
+				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal(10L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".visits WHERE city = 'Rome' AND city_id BETWEEN 1 AND 3")));
 				// A source table that is not there ends the run with its name.
 				Execute("DROP TABLE " + Database + ".cities");
 				run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
@@ -207,6 +218,70 @@ namespace BackEnd.Tests
 				Assert.InRange(ones, 25, 75);
 				// Without a list the column's type gives its defaults.
 				Assert.Equal("A,B,C,D,E", Scalar("SELECT GROUP_CONCAT(DISTINCT letter ORDER BY letter) FROM " + Database + ".grades"));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void ImageAndXmlColumnsGetPicturesAndDocuments ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".albums (photo BLOB NOT NULL, doc TEXT NOT NULL)");
+			string project = Project(new DgDocumentTable
+			{
+				Name = "albums",
+				RowCount = 30,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn> { new DgDocumentColumn { Name = "doc", Generator = typeof(MySqlXmlGenerator).GUID.ToString() } }
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				// A photo column takes PNG pictures; the documents parse, with one root of items.
+				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".albums WHERE SUBSTRING(photo, 2, 3) <> 'PNG' "
+					+ "OR ExtractValue(doc, 'count(/root)') <> 1 OR ExtractValue(doc, 'count(/root/item)') < 1")));
+				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT photo) FROM " + Database + ".albums")) > 25);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
+		public void PythonScriptsGiveTheValues ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".squares (n INT NOT NULL, word VARCHAR(10) NOT NULL)");
+			string python = typeof(Devart.SytaTor.DataGeneration.MySql.Generators.Base.MySqlPythonGenerator).GUID.ToString();
+			string project = Project(new DgDocumentTable
+			{
+				Name = "squares",
+				RowCount = 12,
+				Columns = new System.Collections.Generic.List<DgDocumentColumn>
+				{
+					new DgDocumentColumn { Name = "n", Generator = python, Options = new Devart.SytaTor.DataGeneration.MySql.Options.MySqlPythonGeneratorOptions { Expression = "def main():\n    return [x * x for x in range(1, 6)]\n" } },
+					new DgDocumentColumn { Name = "word", Generator = python }
+				}
+			});
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				// The script's values in turn, from the start again; the column's type gives the default script.
+				Assert.Equal("1,4,9,16,25,1,4,9,16,25,1,4", Scalar("SELECT GROUP_CONCAT(n) FROM " + Database + ".squares"));
+				Assert.Equal("alpha,cloud,north,river,stone", Scalar("SELECT GROUP_CONCAT(DISTINCT word ORDER BY word) FROM " + Database + ".squares"));
 			}
 			finally
 			{
