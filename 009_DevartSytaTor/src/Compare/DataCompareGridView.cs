@@ -12,7 +12,6 @@ using DevExpress.Data;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
@@ -47,6 +46,18 @@ namespace Devart.SytaTor.Compare
         public const string ColValidityCache = "colValidityCache";
 
         private const string CheckColumnId = "{5A187EF9-D2FB-4B56-863A-C23A24D086AA}";
+
+        // The names the comparison control gives the same columns: the include check column is the one keyed by
+        // CheckColumnId; the counters are the Col* columns.
+        public const string IncludeName = CheckColumnId;
+        public const string AllName = ColAll;
+        public const string DifferentName = ColDifferent;
+        public const string OnlySourceName = ColSource;
+        public const string OnlyTargetName = ColTarget;
+        public const string ConflictName = ColConflict;
+        public const string FilterName = ColFilter;
+        public const string SourceObjectName = ColSourceObject;
+        public const string TargetObjectName = ColTargetObject;
 
         private static readonly DataSynchronizationOptionGroup optGroup = new DataSynchronizationOptionGroup
         {
