@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.SytaTor.Controls;
+using Devart.Shell.Wizards;
 using Devart.ComponentModel.Runtime;
 using Devart.Shell;
 using Devart.SytaTor;
@@ -136,6 +137,36 @@ namespace BackEnd.Tests
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
 			}
+		}
+
+		/// <summary>
+		/// Saves its settings (Option2) only while it may finish, as the comparison wizards do.
+		/// </summary>
+		private sealed class SaveWithFinishWizard : Devart.Shell.Wizards.Wizard
+		{
+			protected override void ButtonsChanged(WizardButtons buttons, bool enabled)
+			{
+				if ((buttons & WizardButtons.Finish) != 0)
+					SetButtonsState(WizardButtons.Option2, enabled);
+			}
+		}
+
+		[Fact]
+		public void AButtonTurnedOffStaysOffAndTurnsTheButtonsThatFollowIt()
+		{
+			SaveWithFinishWizard wizard = new SaveWithFinishWizard();
+			Assert.True(wizard.CanFinish);
+
+			((IWizard)wizard).SetButtonsState(WizardButtons.FinishGroup, false);
+			Assert.False(wizard.CanFinish);
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Next));
+
+			wizard.SetButtonsState(WizardButtons.Finish, true);
+			Assert.True(wizard.CanFinish);
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
 		}
 	}
 }

@@ -36,6 +36,7 @@ namespace Devart.Shell.Wizards
 		private WizardForm form;
 		private bool windowClosing;
 		private bool workRan;
+		private WizardButtons disabledButtons;
 
 		/// <summary>
 		/// The text of the button that starts the work.
@@ -199,6 +200,13 @@ namespace Devart.Shell.Wizards
 		}
 
 		/// <summary>
+		/// The wizard or a page turned the buttons on or off (SetButtonsState); a wizard may turn others with them.
+		/// </summary>
+		protected virtual void ButtonsChanged(WizardButtons buttons, bool enabled)
+		{
+		}
+
+		/// <summary>
 		/// The text of a button the wizard names itself; null leaves the button out.
 		/// </summary>
 		protected virtual string GetButtonText(WizardButtons wizardButton)
@@ -289,21 +297,42 @@ namespace Devart.Shell.Wizards
 			ButtonsChanged();
 		}
 
+		/// <summary>
+		/// Turns the buttons off (state false) or lets them be on again when the wizard's state allows (true).
+		/// </summary>
+		public void SetButtonsState(WizardButtons buttons, bool state)
+		{
+			WizardButtons disabled = state ? disabledButtons & ~buttons : disabledButtons | buttons;
+			if (disabled == disabledButtons)
+				return;
+			disabledButtons = disabled;
+			ButtonsChanged(buttons, state);
+			UpdateButtons();
+		}
+
+		/// <summary>
+		/// Whether SetButtonsState has left the button on.
+		/// </summary>
+		public bool IsButtonEnabled(WizardButtons button)
+		{
+			return (disabledButtons & button) == 0;
+		}
+
 		public bool CanGoBack
 		{
-			get { return !ExecutionStarted && history.Count > 0; }
+			get { return !ExecutionStarted && history.Count > 0 && IsButtonEnabled(WizardButtons.Back); }
 		}
 
 		public bool CanGoNext
 		{
-			get { return !ExecutionStarted && !(CurrentPage is FinishPage) && (CurrentPage == null || CurrentPage.CanLeave) && FindNext() != null; }
+			get { return !ExecutionStarted && IsButtonEnabled(WizardButtons.Next) && !(CurrentPage is FinishPage) && (CurrentPage == null || CurrentPage.CanLeave) && FindNext() != null; }
 		}
 
 		public bool CanFinish
 		{
 			get
 			{
-				if (ExecutionStarted || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanLeave))
+				if (ExecutionStarted || !IsButtonEnabled(WizardButtons.Finish) || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanLeave))
 					return false;
 				UISequenceSteps step = current == null ? UISequenceSteps.None : GetUISequenceStep(current.Id);
 				return (step & (UISequenceSteps.Finish | UISequenceSteps.AllowFinish)) != 0 || (step & UISequenceSteps.Required) == 0 || FindNext() == null;

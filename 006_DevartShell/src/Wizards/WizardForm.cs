@@ -88,6 +88,8 @@ namespace Devart.Shell.Wizards
 			btnBack.Enabled = wizard.CanGoBack;
 			btnNext.Enabled = wizard.CanGoNext;
 			btnFinish.Enabled = wizard.CanFinish;
+			btnOption1.Enabled = wizard.IsButtonEnabled(WizardButtons.Option1);
+			btnOption2.Enabled = wizard.IsButtonEnabled(WizardButtons.Option2);
 			AcceptButton = btnNext.Enabled ? btnNext : btnFinish;
 		}
 

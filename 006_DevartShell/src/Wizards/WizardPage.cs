@@ -79,7 +79,7 @@ namespace Devart.Shell.Wizards
 		/// <summary>
 		/// The wizard's buttons follow the page's state again.
 		/// </summary>
-		protected void UpdateButtons()
+		protected virtual void UpdateButtons()
 		{
 			(Wizard as Wizard)?.UpdateButtons();
 		}
