@@ -168,5 +168,37 @@ namespace BackEnd.Tests
 			Assert.True(wizard.IsButtonEnabled(WizardButtons.Option2));
 			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
 		}
+
+		/// <summary>
+		/// The options editor of the comparison and synchronization options pages: an edited flag is written to the group
+		/// and told, the filter shows the options that name it, Restore Defaults puts the defaults back.
+		/// </summary>
+		[Fact]
+		public void OptionsEditorWritesFiltersAndRestoresTheOptions()
+		{
+			SchemaComparisonOptions options = new SchemaComparisonOptions();
+			using (Form form = new Form { Width = 500, Height = 500 })
+			using (Devart.Shell.Controls.OptionsEditControl editor = new Devart.Shell.Controls.OptionsEditControl { Dock = DockStyle.Fill, ShowDefaultButtons = true })
+			{
+				form.Controls.Add(editor);
+				form.Show();
+				editor.LoadOptionsGroup(options, null, null);
+				string changed = null;
+				editor.ValueChanged += (sender, e) => changed = e.ID;
+				DataGridViewRow views = editor.Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CompareViews");
+				Assert.Equal(true, views.Cells[1].Value);
+
+				views.Cells[1].Value = false;
+				Assert.Equal("CompareViews", changed);
+				Assert.False(options.CompareViews);
+
+				((DevExpress.XtraEditors.TextEdit)editor.FilterControl).EditValue = "Views";
+				Assert.Equal(new[] { "CompareViews" }, editor.Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[0].Value));
+
+				Find<Button>(editor, "btRestore").PerformClick();
+				Assert.True(options.CompareViews);
+				Assert.Equal(true, views.Cells[1].Value);
+			}
+		}
 	}
 }
