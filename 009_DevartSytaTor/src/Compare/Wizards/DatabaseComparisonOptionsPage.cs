@@ -19,7 +19,7 @@ namespace Devart.SytaTor.Compare.Wizards
 	{
 		#region Private fields
 
-		private ComparisonOptionsEditControl optionsEditControl;
+		private SchemaOptionsEditControl optionsEditControl;
 		private IOptionGroup comparisonOptions;
 
 		#endregion
@@ -122,7 +122,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private void InitializeComponent()
 		{
-			this.optionsEditControl = new ComparisonOptionsEditControl(true);
+			this.optionsEditControl = new SchemaOptionsEditControl(true);
 			this.SuspendLayout();
 			// 
 			// optionsEditControl
@@ -133,7 +133,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			this.optionsEditControl.ShowDefaultButtons = true;
 			this.optionsEditControl.TabIndex = 0;
 			optionsEditControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.optionsEditControl.SaveAsOptionsClick += OnSaveAsOptionsClick;
+			this.optionsEditControl.SaveArgumentsClick += OnSaveAsOptionsClick;
 			// 
 			// DatabaseComparisonOptionsPage
 			// 
