@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The comparison grids' context menu texts.
+	/// The comparison grids' context menu and details panel texts.
 	/// </summary>
 	public static partial class CompareSR
 	{
@@ -13,6 +13,11 @@ namespace Devart.SytaTor
 		public static string ViewDiff
 		{
 			get { return "View Differences"; }
+		}
+
+		public static string TextCompareToolWindowCmdToolTip
+		{
+			get { return "Text Compare Layout"; }
 		}
 	}
 }

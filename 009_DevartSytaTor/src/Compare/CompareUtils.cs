@@ -30,6 +30,23 @@ namespace Devart.SytaTor.Compare
 			return path;
 		}
 
+		public static string GetOperationName(SyncActions action)
+		{
+			switch (action)
+			{
+				case SyncActions.Skip:
+					return "Skip";
+				case SyncActions.Create:
+					return "Create";
+				case SyncActions.Drop:
+					return "Drop";
+				case SyncActions.Alter:
+					return "Alter";
+				default:
+					return "None";
+			}
+		}
+
 		public static string GetComparisonStateName(ComparisonState state)
 		{
 			switch (state)

@@ -2,8 +2,10 @@ using System;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.Windows.Forms;
+using Devart.Windows.Forms.XtraEditors;
 using DevExpress.XtraEditors;
 
 namespace Devart.SytaTor.Compare

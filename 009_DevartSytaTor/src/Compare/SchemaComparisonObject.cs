@@ -22,6 +22,25 @@ namespace Devart.SytaTor.Compare
 			else
 				State = source.Definition == target.Definition ? ComparisonState.Equal : ComparisonState.Different;
 			includeInScript = CanIncludeInScript;
+			Operation = GetDefaultOperation(State);
+		}
+
+		/// <summary>
+		/// An object only in the source is created, one only in the target dropped, a different one altered.
+		/// </summary>
+		public static SyncActions GetDefaultOperation(ComparisonState state)
+		{
+			switch (state)
+			{
+				case ComparisonState.Source:
+					return SyncActions.Create;
+				case ComparisonState.Target:
+					return SyncActions.Drop;
+				case ComparisonState.Different:
+					return SyncActions.Alter;
+				default:
+					return SyncActions.Nothing;
+			}
 		}
 
 		public SchemaObjectDefinition Source { get; }
@@ -62,6 +81,16 @@ namespace Devart.SytaTor.Compare
 		}
 
 		public bool IncludedAsDependency { get; set; }
+
+		public SyncActions Operation { get; set; }
+
+		/// <summary>
+		/// The include check can switch the operation on and off only where there is something to do.
+		/// </summary>
+		public bool AllowToggleOperation
+		{
+			get { return CanIncludeInScript; }
+		}
 
 		public string SourceText
 		{

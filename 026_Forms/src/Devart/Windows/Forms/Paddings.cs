@@ -10,9 +10,18 @@ namespace Devart.Windows.Forms
   {
     public static readonly Padding DefaultMargin = new Padding(3);
     public static readonly Padding DefaultPadding = new Padding(9);
-    public static readonly Padding StickLeft = new Padding(0, 3, 3, 3);
     public static readonly Padding Indent = new Padding(12);
     public static readonly Padding IndentBottom = new Padding(0, 0, 0, 12);
+
+    /// <summary>
+    /// Anchors the control to the left of its cell, with no margin on that side, and returns it.
+    /// </summary>
+    public static Control StickLeft(Control control)
+    {
+      control.Anchor = AnchorStyles.Left;
+      control.Margin = new Padding(0, control.Margin.Top, control.Margin.Right, control.Margin.Bottom);
+      return control;
+    }
 
     /// <summary>
     /// Moves the control right by the given number of indents (12 pixels each) and returns it.

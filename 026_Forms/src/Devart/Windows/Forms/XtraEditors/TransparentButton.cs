@@ -6,7 +6,7 @@ namespace Devart.Windows.Forms.XtraEditors
   /// <summary>
   /// A flat image button of the product's tool bars; Pushed shows it pressed, as a toggle.
   /// </summary>
-  public class TransparentButton : SimpleButton
+  public class TransparentButton : CalculatorButton
   {
     private bool pushed;
 

@@ -1,0 +1,16 @@
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// What the synchronization does with a compared object: nothing (None and Nothing are one), skip it, create it in
+	/// the target, drop it from the target, or alter the target's to the source's definition.
+	/// </summary>
+	public enum SyncActions
+	{
+		None = 0,
+		Nothing = None,
+		Skip = 1,
+		Create = 2,
+		Drop = 3,
+		Alter = 4,
+	}
+}
