@@ -17,7 +17,7 @@ using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
-	public class GridControl : DataGridView
+	public class GridControl : DevExpress.XtraEditors.Container.EditorContainer
 	{
 		public const int InvalidRowHandle = int.MinValue;
 		public const int NewItemRowHandle = int.MinValue + 1;
@@ -38,7 +38,6 @@ namespace DevExpress.XtraGrid
 			BackgroundColor = System.Drawing.SystemColors.Window;
 		}
 
-		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
 
 		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
 
