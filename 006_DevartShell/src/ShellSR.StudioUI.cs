@@ -120,6 +120,16 @@ namespace Devart.Shell
 			get { return "&Find and Replace"; }
 		}
 
+		public static string UserSettings_WindowLayoutsCaption
+		{
+			get { return "Window Layouts"; }
+		}
+
+		public static string UserSettings_WindowLayoutsDescription
+		{
+			get { return "The tool windows shown"; }
+		}
+
 		public static string FileRecentFilesBar_DisplayName
 		{
 			get { return "Recent &Files"; }

@@ -40,6 +40,14 @@ namespace Devart.Shell
 
 		public IWindow ActiveWindow { get; private set; }
 
+		/// <summary>
+		/// The ids of the tool windows the service provides.
+		/// </summary>
+		internal IEnumerable<Guid> WindowIds
+		{
+			get { return new List<Guid>(windows.Keys); }
+		}
+
 		public IDocumentWindow CreateDocumentWindow (IDocument document)
 		{
 			DocumentWindow window = new DocumentWindow(document, this);

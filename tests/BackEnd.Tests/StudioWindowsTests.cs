@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.Shell.UI.Forms.Options;
 using Xunit;
@@ -10,7 +12,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The studio's Options dialog and document windows, behind the licence check.
+	/// The studio's Options dialog, window layout and document windows, behind the licence check.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class StudioWindowsTests
@@ -48,6 +50,40 @@ namespace BackEnd.Tests
 			{
 				if (fileName != null)
 					File.Delete(fileName);
+			}
+		}
+
+		[Fact]
+		public void WindowLayoutShowsTheToolWindowsItSavedAndClosesTheOthers ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IToolWindow errors = ServiceManager.Windows.FindToolWindow(ToolWindows.ErrorList);
+				IToolWindow output = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
+				errors.Show();
+				Application.DoEvents();
+				UserSettingsProvider layout = (UserSettingsProvider)Activator.CreateInstance(run.Shell.ExportedTypes.Single(t => t.GetCustomAttributes(typeof(UserSettingsOptionAttribute), false).Cast<UserSettingsOptionAttribute>().Any(o => o.OptionGroup == "WindowLayouts")), true);
+				StringWriter saved = new StringWriter();
+				using (XmlWriter writer = XmlWriter.Create(saved))
+				{
+					writer.WriteStartElement("UserSettings");
+					layout.Save(writer);
+					writer.WriteEndElement();
+				}
+				errors.Close();
+				output.Show();
+				Application.DoEvents();
+
+				using (XmlReader reader = XmlReader.Create(new StringReader(saved.ToString())))
+				{
+					reader.MoveToContent();
+					layout.Load(reader);
+				}
+				Application.DoEvents();
+				Assert.True(errors.Visible);
+				Assert.False(output.Visible);
+				errors.Close();
 			}
 		}
 

@@ -34,6 +34,7 @@ namespace Devart.SytaTor.Shell
 				typeof(GeneralOptionPage),
 				typeof(OutputOptionPage),
 				typeof(ScrollBarOptionPage),
+				typeof(SytaTorStudioWindowsUserSettingsController),
 				typeof(RestoreDocumentsSettingsProvider),
 				typeof(ScrollBarUserSettingsProvider),
 				typeof(XmlDocumentFactory),
