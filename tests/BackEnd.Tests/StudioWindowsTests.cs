@@ -29,19 +29,22 @@ namespace BackEnd.Tests
 					fileName = OptionStore.GetFileName("ScrollBar");
 					File.Delete(fileName);
 					Type shown = null;
-					EventHandler edit = null;
-					edit = (sender, e) =>
+					// Polled: the dialog is modal, and its page loads once it is shown.
+					using (Timer edit = new Timer { Interval = 50 })
 					{
-						OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
-						if (form == null || form.CurrentPage == null)
-							return;
-						Application.Idle -= edit;
-						shown = form.CurrentPage.GetType();
-						((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single()).Checked = false;
-						((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
-					};
-					Application.Idle += edit;
-					ServiceManager.Options.EditOptions("ScrollBar");
+						edit.Tick += (sender, e) =>
+						{
+							OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
+							if (form == null || form.CurrentPage == null)
+								return;
+							edit.Stop();
+							shown = form.CurrentPage.GetType();
+							((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single()).Checked = false;
+							((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
+						};
+						edit.Start();
+						ServiceManager.Options.EditOptions("ScrollBar");
+					}
 					Assert.Equal("ScrollBar", shown.GetCustomAttributes(typeof(OptionPageAttribute), false).Cast<OptionPageAttribute>().Single().Id);
 					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
 				}

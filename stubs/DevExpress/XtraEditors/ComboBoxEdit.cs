@@ -91,13 +91,16 @@ namespace DevExpress.XtraEditors
 		/// <summary>
 		/// Shows Properties.Items, which callers fill after the editor is made.
 		/// </summary>
+		/// <summary>The items the list shows.</summary>
+		protected virtual System.Collections.IList ListItems => properties.Items;
+
 		private void FillItems()
 		{
 			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-			if (ComboBox.Items.Count == properties.Items.Count)
+			if (ComboBox.Items.Count == ListItems.Count)
 				return;
 			ComboBox.Items.Clear();
-			foreach (object item in properties.Items)
+			foreach (object item in ListItems)
 				ComboBox.Items.Add(item);
 		}
 	}

@@ -11,6 +11,8 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem PropertiesCore => Properties;
 
+		protected override System.Collections.IList ListItems => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(Properties.Items, item => item.Value));
+
 		/// <summary>The list shows the values of Properties.Items again.</summary>
 		public void RefreshItems()
 		{
