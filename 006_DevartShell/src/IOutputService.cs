@@ -13,6 +13,13 @@ namespace Devart.Shell
 		void OutputErrorString(string paneName, string text, IError error);
 
 		/// <summary>
+		/// Starts a group of lines under a heading line; EndGroup ends it with a closing line.
+		/// </summary>
+		void BeginGroup(string paneName, string text, bool activate);
+
+		void EndGroup(string paneName, string text, bool activate);
+
+		/// <summary>
 		/// Whether the pane follows its last line as lines are written.
 		/// </summary>
 		void SetScroll(string paneName, bool scroll);

@@ -122,6 +122,8 @@ namespace Devart.Shell
 
 			public Control HostedControl { get; private set; }
 
+			public event EventHandler Closed;
+
 			public string Caption { get; }
 
 			public bool Visible
@@ -188,7 +190,10 @@ namespace Devart.Shell
 				}
 				e.Cancel = true;
 				form.Hide();
+				if (service.ActiveWindow == this)
+					service.ActiveWindow = null;
 				control?.NotifyClosed();
+				Closed?.Invoke(this, EventArgs.Empty);
 			}
 		}
 	}

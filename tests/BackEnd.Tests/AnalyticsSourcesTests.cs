@@ -90,6 +90,7 @@ namespace BackEnd.Tests
 			}
 
 			public Control HostedControl { get; }
+			public event EventHandler Closed { add { } remove { } }
 			public string Caption { get { return HostedControl.Name; } }
 			public bool Visible { get { return true; } }
 			public void Show () { }

@@ -28,6 +28,8 @@ namespace DevExpress.Utils
 
 		public HorzAlignment HAlignment { get; set; }
 
+		public VertAlignment VAlignment { get; set; }
+
 		public HKeyPrefix HotkeyPrefix { get; set; }
 	}
 

@@ -18,8 +18,14 @@ namespace DevExpress.XtraEditors
 			ComboBox.DropDown += (sender, e) => FillItems();
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
+				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
 				if (!setting && ComboBox.SelectedIndex >= 0)
 					base.EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
+			};
+			ComboBox.DropDownClosed += (sender, e) =>
+			{
+				CloseUp?.Invoke(this, new CloseUpEventArgs(ComboBox.SelectedItem, true));
+				Closed?.Invoke(this, new ClosedEventArgs());
 			};
 			ComboBox.TextChanged += (sender, e) =>
 			{
@@ -103,5 +109,14 @@ namespace DevExpress.XtraEditors
 			foreach (object item in ListItems)
 				ComboBox.Items.Add(item);
 		}
+
+		/// <summary>
+		/// The drop-down closes: CloseUp with the item it closes on, then Closed.
+		/// </summary>
+		public event CloseUpEventHandler CloseUp;
+
+		public event EventHandler SelectedIndexChanged;
+
+		public event ClosedEventHandler Closed;
 	}
 }

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 	/// statements a file there holds. How statements
 	/// are split, and which object a statement makes, the server type says.
 	/// </summary>
-	public abstract class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
+	public abstract partial class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
 	{
 		private readonly Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
