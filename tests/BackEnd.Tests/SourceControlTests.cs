@@ -141,6 +141,85 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private sealed class RecordingLinks : ISourceControlService
+		{
+			public readonly System.Collections.Generic.List<IDatabaseToVersionControlLink> Links = new System.Collections.Generic.List<IDatabaseToVersionControlLink>();
+
+			public event System.Collections.Specialized.NotifyCollectionChangedEventHandler LinksChanged;
+
+			public System.Collections.Generic.IEnumerable<IDatabaseToVersionControlLink> GetLinks(string providerId)
+			{
+				return Links.Where(l => l.ConnectionModel.Provider == providerId);
+			}
+
+			public void AddLink(IDatabaseToVersionControlLink link)
+			{
+				Links.Add(link);
+				LinksChanged?.Invoke(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, link));
+			}
+
+			public void RemoveLink(IDatabaseToVersionControlLink link)
+			{
+				Links.Remove(link);
+			}
+		}
+
+		[Fact]
+		public void LinkWizardLinksTheChosenDatabaseToAWorkingFolder()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			// The saved link store (SourceControlService) is not in the build yet: the test keeps the links.
+			RecordingLinks links = new RecordingLinks();
+			ServiceManager.Container.RegisterInstance<ISourceControlService>(links);
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
+			string root = NewFolder();
+			RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo"));
+			ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
+			try
+			{
+				bool finished = false;
+				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+				user.Tick += (sender, e) =>
+				{
+					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+					if (shown == null)
+						return;
+					if (shown.Page is yK.LinkPage page && !finished)
+					{
+						finished = true;
+						Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
+						Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
+						Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
+						repositories.EditValue = repositories.Properties.Items[0].Value;
+						Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
+					}
+					else if (shown.Page is Devart.Shell.Wizards.FinishPage)
+					{
+						user.Stop();
+						shown.Close();
+					}
+				};
+				user.Start();
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+				user.Dispose();
+
+				IDatabaseToVersionControlLink link = Assert.Single(links.Links);
+				Assert.Equal(Db, link.Database);
+				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
+				Assert.Equal(repository.RepositoryPath, link.RepositoryInfo.LocalFolder);
+				Assert.True(Directory.Exists(repository.RepositoryPath));
+				Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + Db);
+				Directory.Delete(root, true);
+			}
+		}
+
 		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
 		{
 			foreach (System.Windows.Forms.Control child in control.Controls)

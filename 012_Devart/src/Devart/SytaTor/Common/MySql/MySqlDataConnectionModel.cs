@@ -40,5 +40,13 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			get { return connectionSupport.OpeningConnectionString; }
 		}
+
+		/// <summary>
+		/// "user@host:port" of the connection the model was made for.
+		/// </summary>
+		internal string ServerIdentity
+		{
+			get { return connectionSupport.ServerIdentity; }
+		}
 	}
 }
