@@ -18,6 +18,14 @@ namespace Devart.Shell
 			return new NoCategoryImages();
 		}
 
+		/// <summary>
+		/// The picture provider of the categories a provider keeps; null when that provider has no pictures.
+		/// </summary>
+		public static ICategoryImageProvider GetCategoryImageProviderByCategory(this ICategoryService service, Guid providerId)
+		{
+			return service.GetCategoryProvider(providerId) as ICategoryImageProvider;
+		}
+
 		private sealed class NoCategoryImages : ICategoryImageProvider, IImageCollection
 		{
 			private readonly List<Image> images = new List<Image>();
@@ -28,6 +36,11 @@ namespace Devart.Shell
 			}
 
 			public Image GetImage(Guid categoryId)
+			{
+				return null;
+			}
+
+			public Image GetImage(ICategory category)
 			{
 				return null;
 			}

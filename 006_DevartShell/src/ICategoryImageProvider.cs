@@ -4,17 +4,19 @@ using System.Drawing;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// The pictures of a provider's connection categories.
+	/// A category provider that has a picture for each of its categories.
 	/// </summary>
 	public interface ICategoryImageProvider
 	{
+		Image GetImage(ICategory category);
+
 		/// <summary>
 		/// Every category's picture.
 		/// </summary>
 		IImageCollection GetImageList();
 
 		/// <summary>
-		/// The category's picture (one of GetImageList's); null for a category with none.
+		/// The picture of the category with that id (one of GetImageList's); null for a category with none.
 		/// </summary>
 		Image GetImage(Guid categoryId);
 	}

@@ -26,6 +26,11 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		Window,
+		WindowText,
+		Background,
+		Text,
+		All
 	}
 }
