@@ -251,8 +251,9 @@ namespace cQHSEutsc0Rybq4RhOq
             var assembly = Assembly.GetExecutingAssembly();
 
             var directory = Path.GetDirectoryName(assembly.Location);
-            // Style files are read from Html/Styles/Bootstrap next to the executing assembly.
-            return Directory.GetFiles(Path.Combine(directory, "Html//Styles//Bootstrap"));
+            // Style files are read from Html/styles/bootstrap next to the executing assembly (the
+            // folder's case as the program ships it: file names are case-sensitive under Mono).
+            return Directory.GetFiles(Path.Combine(directory, "Html", "styles", "bootstrap"));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
