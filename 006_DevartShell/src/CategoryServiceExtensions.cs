@@ -19,11 +19,11 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The picture provider of the categories a provider keeps; null when that provider has no pictures.
+		/// The picture provider of the categories a provider keeps; one with no pictures when that provider has none.
 		/// </summary>
 		public static ICategoryImageProvider GetCategoryImageProviderByCategory(this ICategoryService service, Guid providerId)
 		{
-			return service.GetCategoryProvider(providerId) as ICategoryImageProvider;
+			return service.GetCategoryProvider(providerId) as ICategoryImageProvider ?? new NoCategoryImages();
 		}
 
 		private sealed class NoCategoryImages : ICategoryImageProvider, IImageCollection

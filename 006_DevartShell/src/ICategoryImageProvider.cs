@@ -4,20 +4,20 @@ using System.Drawing;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A category provider that has a picture for each of its categories.
+	/// The pictures of a provider's connection categories.
 	/// </summary>
 	public interface ICategoryImageProvider
 	{
-		Image GetImage(ICategory category);
-
 		/// <summary>
 		/// Every category's picture.
 		/// </summary>
 		IImageCollection GetImageList();
 
 		/// <summary>
-		/// The picture of the category with that id (one of GetImageList's); null for a category with none.
+		/// The category's picture (one of GetImageList's); null for a category with none.
 		/// </summary>
 		Image GetImage(Guid categoryId);
+
+		Image GetImage(ICategory category);
 	}
 }

@@ -19,6 +19,9 @@ namespace Devart.Shell
 		public string[] Arguments { get; set; }
 
 		/// <summary>
+		/// The menus the shell's window offers.
+		/// </summary>
+		public ShellUIParameters UI { get; } = new ShellUIParameters();
 		/// The folder of the product's settings under the user's application data.
 		/// </summary>
 		public string ConfigFolderName

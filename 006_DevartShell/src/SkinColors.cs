@@ -31,6 +31,8 @@ namespace Devart.Shell
 		WindowText,
 		Background,
 		Text,
-		All
+		All,
+		GrayText,
+		ControlText
 	}
 }

@@ -18,14 +18,5 @@ namespace Devart.SytaTor
 				moniker = name + n + extension;
 			return moniker;
 		}
-
-		/// <summary>
-		/// The moniker of a new SQL document named after name (numbered while an open document has it). The view is the
-		/// one the document opens on.
-		/// </summary>
-		public static string GenerateSqlMoniker(string name, string view)
-		{
-			return GenerateMoniker(name, ".sql");
-		}
 	}
 }

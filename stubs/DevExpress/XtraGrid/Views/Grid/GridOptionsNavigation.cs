@@ -5,6 +5,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		public bool UseTabKey { get; set; } = true;
 
+		/// <summary>The advanced banded view's navigation among the lines of its bands.</summary>
+		public bool UseAdvHorzNavigation { get; set; } = true;
+
+		public bool UseAdvVertNavigation { get; set; } = true;
 		public bool AutoFocusNewRow { get; set; }
 	}
 }
