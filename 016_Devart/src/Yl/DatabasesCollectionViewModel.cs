@@ -45,7 +45,7 @@ namespace Yl
             docModel.Name = "Project";
             // Null director and text cache are passed because this server model only serves as a
             // template.
-            DocModel docModel2 = (DocModel)new X5L(null, null).Build(docModel);
+            DocModel docModel2 = (DocModel)new MySqlServerModelBuilder(null, null).Build(docModel);
             docModel2.Name = fromServer ? model.GetServer().Name : model.Name;
             List<IDocModel> list2 = new List<IDocModel>();
             list2.Add(docModel2);
@@ -179,7 +179,7 @@ namespace Yl
         /// A collection becomes a source only if its first object has the named property or member;
         /// empty collections are skipped.
         /// </summary>
-        private static IProperty CreateObjectProperties(List<IDocModelCollection> collections, string name, string displayName)
+        internal static IProperty CreateObjectProperties(List<IDocModelCollection> collections, string name, string displayName)
         {
             IncludablePropertyHolder holder = new IncludablePropertyHolder()
             {

@@ -29,13 +29,13 @@ namespace Devart.SytaTor.Documenter.ViewModel
 
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public TreeNodeViewModel(string name, bool hasNodes)
+		public TreeNodeViewModel(string name, bool hasChild)
 		{
 			AllowFilter = true;
 			Name = name;
-			// Only items created with hasNodes get a list; CanHaveNodes depends on this staying
+			// Only items created with hasChild get a list; CanHaveNodes depends on this staying
 			// null otherwise.
-			if(hasNodes)
+			if(hasChild)
 				Nodes = new List<TreeNodeViewModel>();
 			m_imageIndex = m_stateImageIndex = -1;
 		}

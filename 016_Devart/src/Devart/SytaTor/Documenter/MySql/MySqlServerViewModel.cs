@@ -85,14 +85,14 @@ namespace Devart.SytaTor.Documenter.MySql
             docModel.Name = "Project";
             // Builds an empty server template so every collection kind is known even if the real
             // server has no objects of that kind.
-            DocModel value = (DocModel)new X5L(null, null).Build(docModel);
+            DocModel value = (DocModel)new MySqlServerModelBuilder(null, null).Build(docModel);
             value.Name = ((flag ? model.GetServer().Name : model.Name));
             List<IDocModel> list2 = new List<IDocModel>();
             list2.Add(value);
             DocModelCollection docModelCollection = new DocModelCollection();
             ((DocModel)docModelCollection).Name = "Servers";
             docModelCollection.AddObjects(list2, DocumenterSR.Servers, PresentationType.Collection, false);
-            docModel.AddMember((IProperty)new Property("Servers", docModelCollection, readOnly: false));
+            docModel.AddMember((IProperty)new Property("Servers", docModelCollection, false));
             IDocModel[] array = null;
             IDocModelCollection users = null;
             IDocModelCollection roles = null;
@@ -163,9 +163,9 @@ namespace Devart.SytaTor.Documenter.MySql
             foreach (IGrouping<string, IDocModelCollection> item in from s in dictionary.Keys
                                                                     group s by ((IDocModel)s).Name)
             {
-                list.Add((IProperty)MEL.aEg(sections, item, array3));
+                list.Add((IProperty)DatabasesCollectionViewModel.CreatePropertiesBySection(sections, item, array3));
             }
-            return new Property("SectionsToInclude", list, PresentationType.List, readOnly: true, DocumenterSR.SectionsToInclude);
+            return new Property("SectionsToInclude", list, PresentationType.List, true, DocumenterSR.SectionsToInclude);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
+using Yl;
 
 namespace Devart.SytaTor.Documenter.MySql
 {
@@ -32,10 +33,10 @@ namespace Devart.SytaTor.Documenter.MySql
 
 			if (docModelCollection != null) {
 				if (docModelCollection.Name == "Servers") {
-					return new ServersViewModel(docModelCollection, includedSection, Events);
+					return new ServersCollectionViewModel(docModelCollection, includedSection, Events);
 				}
 				else if (docModelCollection.Name == "Databases") {
-					return new DatabaseCollectionViewModel(docModelCollection, includedSection, Events);
+					return new DatabasesCollectionViewModel(docModelCollection, includedSection, Events);
 				}
 				else {
 					return new CollectionViewModel(docModelCollection, includedSection, Events);
@@ -48,7 +49,7 @@ namespace Devart.SytaTor.Documenter.MySql
 				return new DatabaseViewModel(docModel, includedSection, Events);
 			}
 			else if (docModel != null && docModel.ObjectType == "Server") {
-				return new ServerViewModel(docModel, includedSection, Events);
+				return new MySqlServerViewModel(docModel, includedSection, Events);
 			}
 			else if (docModel != null) {
 				return new ObjectViewModel(docModel, includedSection, Events);
