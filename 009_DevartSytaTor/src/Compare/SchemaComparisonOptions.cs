@@ -83,5 +83,33 @@ namespace Devart.SytaTor.Compare
 
 		[DefaultValue(false)]
 		public bool IgnoreSystemVersionColumns;
+
+		private readonly System.Collections.Generic.Dictionary<string, IOptionGroup> registered = new System.Collections.Generic.Dictionary<string, IOptionGroup>();
+
+		public void RegisterOptionGroup(IOptionGroup group)
+		{
+			foreach (string name in group.OptionNames)
+				registered[name] = group;
+		}
+
+		public override bool IsOptionSupported(string optionName)
+		{
+			return base.IsOptionSupported(optionName) || registered.ContainsKey(optionName);
+		}
+
+		public override object GetValue(string optionName)
+		{
+			IOptionGroup group;
+			return !base.IsOptionSupported(optionName) && registered.TryGetValue(optionName, out group) ? group.GetValue(optionName) : base.GetValue(optionName);
+		}
+
+		public override void SetValue(string optionName, object value)
+		{
+			IOptionGroup group;
+			if (!base.IsOptionSupported(optionName) && registered.TryGetValue(optionName, out group))
+				group.SetValue(optionName, value);
+			else
+				base.SetValue(optionName, value);
+		}
 	}
 }

@@ -9,5 +9,13 @@ namespace Devart.Shell.Common.OptionGroup
 		{
 			return (T)GetDefaultValue(optionName);
 		}
+
+		/// <summary>
+		/// Adds an option with its default (the group is built by its user).
+		/// </summary>
+		public new void AddOption (string optionName, object defaultValue)
+		{
+			base.AddOption(optionName, defaultValue);
+		}
 	}
 }

@@ -47,7 +47,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
 				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
 				typeof(Devart.SytaTor.Documenter.MySql.MySqlProvider),
-				typeof(Devart.SytaTor.Documenter.MySql.DescriberRegistration),
+				typeof(Devart.SytaTor.Documenter.MySql.DocumenterServicesRegistration),
 				typeof(Devart.SytaTor.Documenter.MySql.Module),
 				typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory),
 				typeof(Devart.SytaTor.Documenter.DocumentVerifier),

@@ -6,6 +6,8 @@ using Devart.SytaTor.Documenter.ModelBuilder;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
+using Devart.Shell.Core.CommandLine;
+using ServerReaders;
 using Devart.SytaTor.Documenter;
 
 namespace Devart.SytaTor.Documenter.MySql
@@ -60,7 +62,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			builder.RegisterSingletone<MySqlDependenciesBuilder, Devart.SytaTor.Documenter.DependeciesBuilder>();
 			builder.RegisterSingletone<SaveController, IDescriptionSaveController>();
 			builder.RegisterSingletone<ConnectionController, IConnectionController>();
-			builder.RegisterSingletone<HtmlImageProvider, IImageProvider>();
+			builder.RegisterSingletone<HtmlImageProvider, IHtmlImageProvider>();
 			builder.RegisterSingletone<TreeBuilder, IDocumentTreeBuilder>();
 			builder.RegisterSingletone<DatabaseTreeBuilder, IDatabaseTreeBuilder>();
 			// Replaces the shared utility type so the MySQL script options below apply wherever it
