@@ -66,6 +66,21 @@ namespace BackEnd.Tests
 			ShellHost.Run run = Document("html", folder);
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.html", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			// The dependencies the definitions name: the view, the procedure and the trigger depend on the table.
+			Assert.Equal("customers", Panel("active_customers.html", "DependsOn"));
+			Assert.Equal("active_customers add_customer customers_bi", Panel("customers.html", "UsedBy"));
+		}
+
+		/// <summary>
+		/// The names listed in a section of an object's page.
+		/// </summary>
+		private string Panel (string page, string section)
+		{
+			string html = File.ReadAllText(Directory.GetFiles(folder, page, SearchOption.AllDirectories).Single());
+			string body = html.Substring(html.IndexOf("id=\"" + section + "\""));
+			body = body.Substring(body.IndexOf("panel-body"));
+			body = body.Substring(0, body.IndexOf("</div>"));
+			return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(body, "<span>([^<>]+)</span></a>").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value.Trim()));
 		}
 			[Fact]
 		public void MarkdownNamesEachObjectWithItsColumns ()
@@ -96,6 +111,39 @@ namespace BackEnd.Tests
 				return;
 			ShellHost.Run run = Document("html", folder, "backend_no_such_db");
 			Assert.True(run.ExitCode == 108, run.ExitCode + run.Output + run.Error);
+		}
+			[Fact]
+		public void AMissingProjectFileOrAnUnknownFormatEndsWithItsExitCode ()
+		{
+			ShellHost.Run missing = ShellHost.Start("Ent", "/document", "/projfile:" + Path.Combine(folder, "none.ddoc"));
+			Assert.True(missing.ExitCode == 105, missing.ExitCode + missing.Output + missing.Error);
+			ShellHost.Run format = ShellHost.Start("Ent", "/document", "/connection:Server=127.0.0.1", "/documentformat:doc", "/outputfile:" + folder);
+			Assert.True(format.ExitCode == 15, format.ExitCode + format.Output + format.Error);
+		}
+
+		/// <summary>
+		/// A project's connections are the ones this run already has: a command line has none, so a project alone names
+		/// no connection to document.
+		/// </summary>
+		[Fact]
+		public void AProjectWhoseConnectionThisRunLacksEndsWithItsExitCode ()
+		{
+			Directory.CreateDirectory(folder);
+			string project = Path.Combine(folder, "shop.ddoc");
+			Devart.SytaTor.Documenter.Serialization.SerializationModel model = new Devart.SytaTor.Documenter.Serialization.SerializationModel
+			{
+				Settings = new Devart.SytaTor.Documenter.Serialization.SettingsSerializationModel(),
+				IncludedSection = new System.Collections.Generic.List<Devart.SytaTor.Documenter.Serialization.IncludedSerializationModel>()
+			};
+			model.Settings.Servers = new System.Collections.Generic.List<Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel>
+			{
+				new Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel { Provider = Devart.SytaTor.Constants.MySqlProviderId, ConnectionString = "Server=127.0.0.1;Port=1;User Id=root", ConnectionName = "shop" }
+			};
+			using (StreamWriter writer = new StreamWriter(project))
+				new System.Xml.Serialization.XmlSerializer(model.GetType()).Serialize(writer, model);
+			ShellHost.Run run = ShellHost.Start("Ent", "/document", "/projfile:" + project);
+			Assert.True(run.ExitCode == 40, run.ExitCode + run.Output + run.Error);
+			Assert.Contains("shop.ddoc", run.Error);
 		}
 	}
 }

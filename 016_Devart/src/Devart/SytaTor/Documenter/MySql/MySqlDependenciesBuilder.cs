@@ -45,7 +45,19 @@ namespace Devart.SytaTor.Documenter.MySql
             }
         }
 
-        protected override bool IsSupportedDependsOn(string type)
+        protected override DocModelIdentifier GenerateDocModelIdentifier(string databasePrefix, IDbObject depObject)
+        {
+            // MySQL full names are quoted (`db`.`name`); the documentation names an object of the
+            // database by its own name.
+            DocModelIdentifier identifier = base.GenerateDocModelIdentifier(databasePrefix, depObject);
+            if (depObject.OwnerObject == null)
+            {
+                identifier.Name = depObject.Name;
+            }
+            return identifier;
+        }
+
+                protected override bool IsSupportedDependsOn(string type)
         {
             DbObjectType dbObjectType = DbObjectType.FromString(type);
             // Sequences, users and roles are never listed under "depends on".
