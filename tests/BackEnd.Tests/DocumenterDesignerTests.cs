@@ -1,17 +1,24 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DataGenerator;
 using Devart.Shell;
+using Devart.Shell.Controls;
 using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.CommadLineSettingsEditor;
 using Devart.SytaTor.Documenter.ConsoleMode;
+using Devart.SytaTor.Documenter.ViewModel;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using DevExpress.XtraTreeList;
 using Xunit;
 
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The documenter designer's screens: the "save command line" editor of the document.
+	/// The documenter designer's screens: the tree's filter in a new .ddoc document's window, and the "save command
+	/// line" editor of the document.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class DocumenterDesignerTests
@@ -54,6 +61,77 @@ namespace BackEnd.Tests
 				Assert.Contains("/projfile:", form.CommandText);
 				form.Close();
 			}
+		}
+
+		private sealed class Styles : IVisualStyleService
+		{
+			public event EventHandler StyleChanged;
+
+			public VisualStyle Style { get; set; }
+
+			public Color GetColor(SkinColors skinColor)
+			{
+				return SystemColors.Control;
+			}
+		}
+
+		private static T Find<T>(Control control) where T : Control
+		{
+			if (control is T found)
+				return found;
+			return control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
+		}
+
+		private static TreeNodeViewModel Node(string name, bool hasChild, params TreeNodeViewModel[] children)
+		{
+			TreeNodeViewModel node = new TreeNodeViewModel(name, hasChild) { DocModel = new DocModel("Object") { Name = name } };
+			node.Nodes?.AddRange(children);
+			return node;
+		}
+
+		[Fact]
+		public void TreeFilterHidesTheBranchesWithNoMatchingObjectAndKeepsTheCoverPage()
+		{
+			// The window of a new document, as the studio shell shows it: a visual style, and 016's designer services
+			// (their ExportModule is not listed yet).
+			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
+			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
+			DataGeneratorDocument document = new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+			using (Form form = new Form { Width = 800, Height = 600 })
+			{
+				Control view = document.GetView();
+				view.Dock = DockStyle.Fill;
+				form.Controls.Add(view);
+				form.Show();
+				Application.DoEvents();
+
+				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
+				TreeNodeViewModel cover = Node("Cover Page", false);
+				cover.AllowFilter = false;
+				tree.Show(new TreeViewModel
+				{
+					CoverPage = cover,
+					ServersPage = Node("Servers", true, Node("localhost", true,
+						Node("Databases", true, Node("shop", true), Node("sales", true)),
+						Node("Users", true, Node("ann", false), Node("bob", false))))
+				});
+				TreeList list = Find<TreeList>(tree);
+				Func<string, bool> visible = name => list.FindNode(n => (string)n.GetValue(0) == name).Visible;
+				string[] names = { "Servers", "localhost", "Databases", "shop", "sales", "Users", "ann", "bob" };
+
+				// Typed in the filter box: no object holds the text, so every branch goes; the cover page is not filtered.
+				Find<FilterControl>(tree).SetTextAndActivate("zz");
+				Assert.True(visible("Cover Page"));
+				Assert.All(names, name => Assert.False(visible(name), name));
+
+				// Cleared, the filter shows everything again.
+				Find<FilterControl>(tree).SetTextAndActivate(string.Empty);
+				Assert.All(names, name => Assert.True(visible(name), name));
+				form.Close();
+			}
+			document.Dispose();
 		}
 	}
 }
