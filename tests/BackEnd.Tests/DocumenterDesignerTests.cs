@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DataGenerator;
+using DocumentationGeneration;
+using DocumenterUI;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.SytaTor;
@@ -75,6 +79,44 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Answers every question with the answer given, and keeps the texts asked.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Asked = new List<string>();
+
+			public int Answer { get; set; }
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked.Add(text);
+				return Answer;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Asked.Add(text);
+			}
+		}
+
+		/// <summary>
+		/// A new document's window (a visual style and 016's designer services, as the studio shell registers them).
+		/// </summary>
+		private static DataGeneratorDocument OpenDocument()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
+			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
+			return new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+		}
+
 		private static T Find<T>(Control control) where T : Control
 		{
 			if (control is T found)
@@ -92,13 +134,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TreeFilterHidesTheBranchesWithNoMatchingObjectAndKeepsTheCoverPage()
 		{
-			// The window of a new document, as the studio shell shows it: a visual style, and 016's designer services
-			// (their ExportModule is not listed yet).
-			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
-			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
-			DataGeneratorDocument document = new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+			DataGeneratorDocument document = OpenDocument();
 			using (Form form = new Form { Width = 800, Height = 600 })
 			{
 				Control view = document.GetView();
@@ -132,6 +168,52 @@ namespace BackEnd.Tests
 				form.Close();
 			}
 			document.Dispose();
+		}
+
+		[Fact]
+		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
+		{
+			DataGeneratorDocument document = OpenDocument();
+			Messages messages = new Messages();
+			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+			document.Properties = new DocumenterProperties(new IDataConnection[0], null);
+			string folder = Path.Combine(Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				using (GenerateDocumentationDialog dialog = new GenerateDocumentationDialog())
+				{
+					DocumenterViewModel presenter = new DocumenterViewModel(document);
+					dialog.SetPresenter(presenter);
+					dialog.Show();
+					Application.DoEvents();
+					Button generate = dialog.Controls.Cast<Control>().Select(Find<TableLayoutPanel>).First(p => p != null).Controls.OfType<Button>().Single(b => b.Text == "&Generate");
+
+					// HTML into a folder that exists: the user is asked, and No keeps the dialog open with nothing applied.
+					presenter.GetHtmlOptions().Directory = folder;
+					messages.Answer = 1;
+					generate.PerformClick();
+					Assert.Single(messages.Asked);
+					Assert.Contains(folder, messages.Asked[0]);
+					Assert.Equal(DialogResult.None, dialog.DialogResult);
+					Assert.Null(document.Properties.GetGenerationOptions().FileName);
+
+					// The PDF button picks the format; the file name is kept with the .pdf extension.
+					Find<ToolStrip>(dialog).Items.Cast<ToolStripItem>().Single(i => i.Text == "PDF").PerformClick();
+					Assert.Equal(FileFormat.Pdf, presenter.SelectedFormat);
+					presenter.GetPdfOptions().FileName = Path.Combine(folder, "sales");
+					generate.PerformClick();
+					Assert.Equal(DialogResult.OK, dialog.DialogResult);
+					Assert.Equal(FileFormat.Pdf, document.Properties.GetGenerationOptions().FileFormat);
+					Assert.Equal(Path.Combine(folder, "sales.pdf"), document.Properties.GetGenerationOptions().FileName);
+					Assert.True(presenter.GetHasChanges());
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+				document.Dispose();
+			}
 		}
 	}
 }
