@@ -215,5 +215,31 @@ namespace BackEnd.Tests
 				document.Dispose();
 			}
 		}
+
+		private static DocModelCollection Collection(string name, params string[] objects)
+		{
+			DocModelCollection collection = new DocModelCollection { Name = name };
+			collection.AddObjects(objects.Select(o => (IDocModel)new DocModel(name.TrimEnd('s')) { Name = o }).ToList(), name);
+			return collection;
+		}
+
+		[Fact]
+		public void ReadDatabaseNodeGetsAGroupForEachKindItHoldsWithItsObjects()
+		{
+			ShellHost.Start("Ent");
+			DocModel database = new DocModel("Database") { Name = "shop" };
+			database.AddMember(new Property("Tables", Collection("Tables", "customers", "orders")));
+			database.AddMember(new Property("Views", Collection("Views")));
+			database.AddMember(new Property("Procedures", Collection("Procedures", "add_order")));
+			database.AddMember(new Property("Hidden", Collection("Hidden", "x"), false));
+			TreeNodeViewModel node = new TreeNodeViewModel("shop", true) { DocModel = database };
+
+			new Devart.SytaTor.Documenter.MySql.DatabaseTreeBuilder().Build(node, database);
+
+			// Empty and hidden collections give no group.
+			Assert.Equal(new[] { "Tables", "Procedures" }, node.Nodes.Select(n => n.DocModel.Name));
+			Assert.Equal(new[] { "customers", "orders" }, node.Nodes[0].Nodes.Select(n => n.Name));
+			Assert.False(node.Nodes[0].Nodes[0].CanHaveNodes);
+		}
 	}
 }
