@@ -92,6 +92,20 @@ namespace BackEnd.Tests
 			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
 		}
 
+		/// <summary>
+		/// Databases are picked by name whatever its case, from a comma-separated list; names the server lacks are passed over.
+		/// </summary>
+		[Fact]
+		public void DatabasesArePickedByNameInAnyCaseFromAList ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder, Database.ToUpperInvariant() + ",backend_no_such_db");
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			Assert.DoesNotContain("backend_no_such_db", string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
 		[Fact]
 		public void PdfWritesOneDocument ()
 		{
