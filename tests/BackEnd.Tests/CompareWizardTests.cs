@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Devart.SytaTor.Controls;
+using Devart.Shell.Wizards;
+using Devart.ComponentModel.Runtime;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
@@ -73,6 +77,127 @@ namespace BackEnd.Tests
 			finally
 			{
 				File.Delete(path);
+			}
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The source/target choice of the comparison wizards with two databases of the MySQL connection: it lists the
+		/// connection's databases, is valid once both sides name one, swaps and copies them, and tells when the
+		/// comparison's side must be made again.
+		/// </summary>
+		[Fact]
+		public void SourceTargetChoiceListsDatabasesSwapsAndCopiesThem()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			foreach (string statement in new[] { "CREATE DATABASE IF NOT EXISTS " + Db, "CREATE DATABASE IF NOT EXISTS " + Db + "2" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			try
+			{
+				using (Form form = new Form { Width = 600, Height = 500 })
+				using (SourceTargetControl control = new SourceTargetControl(StorageTypes.Database, container))
+				{
+					form.Controls.Add(control);
+					form.Show();
+					Application.DoEvents();
+					Assert.Equal(StorageTypes.Database, control.SourceStorageType);
+					Assert.False(control.Validity.Severity.IsOK());
+
+					control.SourceDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.SourceDestination.SetProperty(DestinationProperty.SchemaName, Db);
+					control.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.TargetDestination.SetProperty(DestinationProperty.SchemaName, Db + "2");
+					Application.DoEvents();
+					Assert.Contains(Db + "2", Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)control.SourceDestination, "cbDatabase").Properties.Items.Cast<object>());
+					Assert.True(control.Validity.Severity.IsOK());
+
+					IDatabaseMetadataProvider provider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					Assert.False(control.SourceDestination.NeedChangeProvider(provider));
+					Assert.True(control.TargetDestination.NeedChangeProvider(provider));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btSwapDestinations").PerformClick();
+					Assert.Equal(Db + "2", control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.Equal(Db, control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btCopySourceToTarget").PerformClick();
+					Assert.Equal(Db + "2", control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.True(control.SourceDestination.Equals(control.TargetDestination));
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
+			}
+		}
+
+		/// <summary>
+		/// Saves its settings (Option2) only while it may finish, as the comparison wizards do.
+		/// </summary>
+		private sealed class SaveWithFinishWizard : Devart.Shell.Wizards.Wizard
+		{
+			protected override void ButtonsChanged(WizardButtons buttons, bool enabled)
+			{
+				if ((buttons & WizardButtons.Finish) != 0)
+					SetButtonsState(WizardButtons.Option2, enabled);
+			}
+		}
+
+		[Fact]
+		public void AButtonTurnedOffStaysOffAndTurnsTheButtonsThatFollowIt()
+		{
+			SaveWithFinishWizard wizard = new SaveWithFinishWizard();
+			Assert.True(wizard.CanFinish);
+
+			((IWizard)wizard).SetButtonsState(WizardButtons.FinishGroup, false);
+			Assert.False(wizard.CanFinish);
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Next));
+
+			wizard.SetButtonsState(WizardButtons.Finish, true);
+			Assert.True(wizard.CanFinish);
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
+		}
+
+		/// <summary>
+		/// The options editor of the comparison and synchronization options pages: an edited flag is written to the group
+		/// and told, the filter shows the options that name it, Restore Defaults puts the defaults back.
+		/// </summary>
+		[Fact]
+		public void OptionsEditorWritesFiltersAndRestoresTheOptions()
+		{
+			SchemaComparisonOptions options = new SchemaComparisonOptions();
+			using (Form form = new Form { Width = 500, Height = 500 })
+			using (Devart.Shell.Controls.OptionsEditControl editor = new Devart.Shell.Controls.OptionsEditControl { Dock = DockStyle.Fill, ShowDefaultButtons = true })
+			{
+				form.Controls.Add(editor);
+				form.Show();
+				editor.LoadOptionsGroup(options, null, null);
+				string changed = null;
+				editor.ValueChanged += (sender, e) => changed = e.ID;
+				DataGridViewRow views = editor.Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CompareViews");
+				Assert.Equal(true, views.Cells[1].Value);
+
+				views.Cells[1].Value = false;
+				Assert.Equal("CompareViews", changed);
+				Assert.False(options.CompareViews);
+
+				((DevExpress.XtraEditors.TextEdit)editor.FilterControl).EditValue = "Views";
+				Assert.Equal(new[] { "CompareViews" }, editor.Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[0].Value));
+
+				Find<Button>(editor, "btRestore").PerformClick();
+				Assert.True(options.CompareViews);
+				Assert.Equal(true, views.Cells[1].Value);
 			}
 		}
 	}

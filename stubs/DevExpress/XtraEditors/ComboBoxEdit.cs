@@ -100,7 +100,7 @@ namespace DevExpress.XtraEditors
 		/// <summary>The items the list shows.</summary>
 		protected virtual System.Collections.IList ListItems => properties.Items;
 
-		private void FillItems()
+		protected virtual void FillItems()
 		{
 			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
 			if (ComboBox.Items.Count == ListItems.Count)
