@@ -74,7 +74,7 @@ namespace Devart.Shell
 		public bool IsNew
 		{
 			get { return isNew; }
-			protected set { isNew = value; }
+			set { isNew = value; }
 		}
 
 		public bool ReadOnly

@@ -82,7 +82,7 @@ namespace BackEnd.Tests
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, parameters));
 
 				Assert.Equal(1, wizard.Shown);
-				Assert.IsType<SchemaComparison>(wizard.Properties["Comparison"]);
+				Assert.IsAssignableFrom<SchemaComparison>(wizard.Properties["Comparison"]);
 				Assert.Equal("/tmp/source", wizard.Properties["SourceScriptsFolderMetadataProvider"]);
 				Assert.Equal("/tmp/target", wizard.Properties["TargetScriptsFolderMetadataProvider"]);
 				Assert.False(wizard.Properties.ContainsKey("TargetSchema"));

@@ -200,5 +200,42 @@ namespace BackEnd.Tests
 				Assert.Equal(true, views.Cells[1].Value);
 			}
 		}
+
+		/// <summary>
+		/// What the schema comparison wizard keeps of its settings: the MySQL comparison maps its source schema to its
+		/// target schema; a memento of the same settings is equal, one taken before an option changed is not; CopyTo hands
+		/// the sides and a copy of the options to the comparison a document keeps.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonSettingsAreMappedRememberedAndHandedOn()
+		{
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				MySqlSchemaComparison comparison = Assert.IsType<MySqlSchemaComparison>(container.Resolve<ISchemaComparison>());
+				comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, (IDataConnectionSupport)null, "shop");
+				comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, (IDataConnectionSupport)null, "shop_copy");
+				comparison.Options = new SchemaComparisonOptions();
+				Assert.Equal("shop_copy", comparison.SchemaMapping.MappingData.SchemasMap["shop"].Single().TargetSchema);
+
+				Devart.SytaTor.Compare.Wizards.SchemaComparisonWizardMemento Take() => new Devart.SytaTor.Compare.Wizards.SchemaComparisonWizardMemento(container)
+				{
+					SourceProvider = comparison.SourceProvider,
+					TargetProvider = comparison.TargetProvider,
+					Options = (IOptionGroup)comparison.Options.Clone(),
+					SchemaMapping = (ISchemaMappingData)comparison.SchemaMapping.MappingData.Clone()
+				};
+				var before = Take();
+				Assert.Equal(before, Take());
+				comparison.Options.SetValue("CompareViews", false);
+				Assert.NotEqual(before, Take());
+
+				SchemaComparison copy = (SchemaComparison)container.Resolve<ISchemaComparison>();
+				comparison.CopyTo(copy);
+				Assert.Same(comparison.TargetProvider, copy.TargetProvider);
+				Assert.Equal(false, copy.Options.GetValue("CompareViews"));
+				Assert.NotSame(comparison.Options, copy.Options);
+			}
+		}
 	}
 }

@@ -544,6 +544,38 @@ namespace Devart.Shell.Wizards
 			RegisterPages();
 		}
 
+		/// <summary>
+		/// The pages are made anew the next time they are shown (what they show has changed); the page shown stays.
+		/// </summary>
+		/// <summary>
+		/// The registered page of that id, made now when it has not been shown yet; null when no page has the id.
+		/// </summary>
+		protected WizardPage GetPage(string pageId)
+		{
+			EnsurePages();
+			PageInfo info = pages.FirstOrDefault(p => p.Id == pageId);
+			if (info == null)
+				return null;
+			if (info.Page == null)
+			{
+				info.Page = CreatePage(info.PageType);
+				info.Page.PageId = info.Id;
+				info.Page.Caption = info.Caption;
+				info.Page.Description = info.Description;
+				info.Page.HelpKeyword = info.HelpKeyword;
+			}
+			return info.Page;
+		}
+
+		protected void ForcePagesReload(params string[] pageIds)
+		{
+			foreach (PageInfo info in pages.Where(p => pageIds.Contains(p.Id) && p != current && p.Page != null))
+			{
+				info.Page.Dispose();
+				info.Page = null;
+			}
+		}
+
 		private PageInfo FindNext()
 		{
 			int index = current == null ? -1 : pages.IndexOf(current);

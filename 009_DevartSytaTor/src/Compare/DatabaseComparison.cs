@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Compare
 	/// follows every run (its sender the ComparisonOperation that ran), Error and Failed one that failed.
 	/// Start(type, wait) runs it as a ComparisonOperation: on a worker thread, or on the caller's with wait.
 	/// </summary>
-	public abstract class DatabaseComparison : IStorageComparison
+	public abstract partial class DatabaseComparison : IStorageComparison
 	{
 		private volatile bool cancelRequested;
 		private volatile bool isRunning;

@@ -16,6 +16,14 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 		/// <summary>
 		/// Reads the folder again: a folder that can't be read fails here rather than in the comparison.
 		/// </summary>
+		/// <summary>
+		/// Makes the folder when it is missing, so the scripts can be written there.
+		/// </summary>
+		public void Save()
+		{
+			System.IO.Directory.CreateDirectory(FolderPath);
+		}
+
 		public void Load()
 		{
 			Close();

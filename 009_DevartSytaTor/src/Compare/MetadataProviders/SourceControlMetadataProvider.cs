@@ -21,18 +21,23 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 
 		public string RevisionId { get; set; }
 
-		public string ServerVersion { get; set; }
+		public virtual string ServerVersion { get; set; }
 
-		public string Collation { get; set; }
+		public virtual string Collation { get; set; }
 
 		public string SchemaName { get; set; }
 
-		public IServerInformation ServerInformation { get; set; }
+		public virtual IServerInformation ServerInformation { get; set; }
+
+		/// <summary>
+		/// The folder the revision was fetched to; null before Load.
+		/// </summary>
+		public virtual string FolderPath { get; set; }
 
 		public void Load()
 		{
-			string folder = VersionControlFetcher.Fetch(RepositoryInfo, RevisionId);
-			objects = new WorkingFolderMetadataProvider(folder, SchemaName, ServerInformation).GetObjects();
+			FolderPath = VersionControlFetcher.Fetch(RepositoryInfo, RevisionId);
+			objects = new WorkingFolderMetadataProvider(FolderPath, SchemaName, ServerInformation).GetObjects();
 		}
 
 		public void Open()

@@ -34,7 +34,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected override void InitializeComparisonOptions()
 		{
 			SchemaComparison comparison = ((SchemaComparisonWizard)Wizard).SchemaComparison;
-			ComparisonOptions = comparison.Options.ComparisonOptions;
+			ComparisonOptions = (comparison.Options as ComparisonOptionsContainer)?.ComparisonOptions ?? comparison.Options;
 			this.OptionsEditControl.ShowDescription = ShowDescriptions;
 		}
 		protected override void SaveArgumentsFile(string fileName)

@@ -155,7 +155,7 @@ namespace Devart.SytaTor.Compare.Wizards
       if (destination.Type == StorageTypes.DatabaseConnection)
       {
         var connectionSupport = (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport);
-        return new DatabaseMetadataProvider((string)destination.GetProperty(DestinationProperty.SchemaName), connectionSupport);
+        return MetadataProviderFactory.CreateDatabaseProvider(Comparison.Container, connectionSupport, (string)destination.GetProperty(DestinationProperty.SchemaName));
       }
 
       if (destination.Type == StorageTypes.Project)
@@ -188,7 +188,7 @@ namespace Devart.SytaTor.Compare.Wizards
       // provider throws InvalidCastException. Types not listed leave the destination unchanged.
       if (type == StorageTypes.DatabaseConnection)
       {
-        var databaseProvider = (DatabaseMetadataProvider)provider;
+        var databaseProvider = (IDatabaseMetadataProvider)provider;
         destination.SetProperty(DestinationProperty.ConnectionSupport, databaseProvider.ConnectionSupport);
         destination.SetProperty(DestinationProperty.SchemaName, databaseProvider.SchemaName);
       }

@@ -436,7 +436,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 // such as when the providers changed and the generated name changed with them.
                 if (Document.IsNew && !string.Equals(Path.GetFileNameWithoutExtension(Document.FileName), documentName))
                 {
-                    documentName = DocumentUtils.GenerateNextMoniker(documentName, ".scomp");
+                    documentName = DocumentUtils.GenerateMoniker(documentName, ".scomp");
 
                     Document.FileName = documentName;
                     Document.Name = documentName;
@@ -549,7 +549,7 @@ namespace Devart.SytaTor.Compare.Wizards
             // The moniker generator gives a unique name with the .scomp extension, so repeated
             // calls do not clash with open documents.
             return ServiceManager.Documents.CreateDocument(
-                DocumentUtils.GenerateNextMoniker(fileName, ".scomp"),
+                DocumentUtils.GenerateMoniker(fileName, ".scomp"),
                 new DocumentData { View = "Compare" }) as ComparisonDocument<SchemaComparisonObject>;
         }
 
@@ -594,7 +594,7 @@ namespace Devart.SytaTor.Compare.Wizards
                     return;
 
                 case "SourceSchema":
-                    this.SchemaComparison.SourceProvider.SchemaName = (string)value;
+                    ((IDatabaseMetadataProvider)this.SchemaComparison.SourceProvider).SchemaName = (string)value;
                     return;
 
                 case "Comparison":
@@ -603,7 +603,7 @@ namespace Devart.SytaTor.Compare.Wizards
                     break;
 
                 case "TargetSchema":
-                    this.SchemaComparison.TargetProvider.SchemaName = (string)value;
+                    ((IDatabaseMetadataProvider)this.SchemaComparison.TargetProvider).SchemaName = (string)value;
                     break;
 
                 case "Project":

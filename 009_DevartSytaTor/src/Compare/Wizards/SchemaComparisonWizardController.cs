@@ -60,7 +60,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
         protected virtual void InitializeStorage()
         {
-            comparisonSettingsStorage.Options = new SchemaComparisonOptions(container);
+            comparisonSettingsStorage.Options = new SchemaComparisonOptions();
         }
 
         #endregion

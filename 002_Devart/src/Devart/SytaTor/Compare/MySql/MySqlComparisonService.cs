@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<MySqlDmlGenerator, IDmlGenerator>();
 			Container.Register<MySqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 			Container.Register<MySqlScriptsFolderMetadataProvider, IScriptFolderMetadataProvider>();
-			Container.Register<SchemaComparison, ISchemaComparison>();
+			Container.Register<MySqlSchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();
 			Container.Register<DataSynchronization, IDataSynchronization>();

@@ -1,6 +1,7 @@
 using Devart.SytaTor.Compare.Wizards;
 using System;
 using LCB6;
+using Devart.SytaTor.Compare.MySql;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -20,8 +21,8 @@ namespace Devart.SytaTor.Compare.Wizards
 			get
 			{
 				StorageTypes types = base.SupportedTypes;
-				if (Shell.ServiceManager.Features.IsAvailable("ComparerScriptsFolder")) types |= StorageTypes.ScriptsFolder;
-				if (Shell.ServiceManager.Features.IsAvailable("VersionedFolder")) types |= StorageTypes.SourceControl;
+				if (Devart.Shell.ServiceManager.Features.IsAvailable("ComparerScriptsFolder")) types |= StorageTypes.ScriptsFolder;
+				if (Devart.Shell.ServiceManager.Features.IsAvailable("VersionedFolder")) types |= StorageTypes.SourceControl;
 				return types;
 			}
 		}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// The engine pairs the objects while it compares and keeps no pairing between runs: MappingDone stays false unless
+	/// a pairing is given to the mapper, so a wizard has the sides read and paired anew.
+	/// </summary>
+	public partial class ComparisonMapper : IComparisonObjectMapper
+	{
+		public bool MappingDone { get; set; }
+
+		public IList<IComparisonObject> ComparisonObjects { get; set; }
+
+		public void CopyTo(IComparisonObjectMapper target)
+		{
+			target.MappingDone = MappingDone;
+			target.ComparisonObjects = ComparisonObjects == null ? null : new List<IComparisonObject>(ComparisonObjects);
+			if (target is ComparisonMapper mapper)
+				mapper.ResetMapType = ResetMapType;
+		}
+	}
+}

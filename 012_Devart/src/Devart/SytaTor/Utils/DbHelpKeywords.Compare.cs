@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Utils
+{
+	public static partial class DbHelpKeywords
+	{
+		public const string SchemaComparisonSourceTargetPage = "SchemaComparisonSourceTargetPage";
+
+		public const string SchemaComparisonOptionsPage = "SchemaComparisonOptionsPage";
+	}
+}
