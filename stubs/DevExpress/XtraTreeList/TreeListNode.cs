@@ -48,7 +48,13 @@ namespace DevExpress.XtraTreeList.Nodes
 		/// <summary>
 		/// Shows the expand button before the children are added.
 		/// </summary>
-		public bool HasChildren { get; set; }
+		public bool HasChildren
+		{
+			get { return hasChildren || NativeNode.Nodes.Count > 0; }
+			set { hasChildren = value; }
+		}
+
+		private bool hasChildren;
 
 		public bool Expanded
 		{
@@ -62,7 +68,46 @@ namespace DevExpress.XtraTreeList.Nodes
 			}
 		}
 
-		public CheckState CheckState { get; set; }
+		private CheckState checkState;
+
+		public TreeListNodes Nodes
+		{
+			get { return new TreeListNodes(NativeNode.Nodes); }
+		}
+
+		/// <summary>
+		/// The TreeView shows an indeterminate node as checked.
+		/// </summary>
+		public CheckState CheckState
+		{
+			get { return checkState; }
+			set
+			{
+				checkState = value;
+				NativeNode.Checked = value != CheckState.Unchecked;
+			}
+		}
+
+		public bool Checked
+		{
+			get { return checkState == CheckState.Checked; }
+			set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+		}
+
+		/// <summary>
+		/// A Windows Forms TreeView cannot hide a node: the flag is kept for the callers.
+		/// </summary>
+		public bool Visible { get; set; } = true;
+
+		/// <summary>
+		/// Unique in its tree, given when the node is appended.
+		/// </summary>
+		public int Id { get; internal set; } = -1;
+
+		public string GetDisplayText (int column)
+		{
+			return System.Convert.ToString(GetValue(column));
+		}
 
 		public object GetValue (int column)
 		{
