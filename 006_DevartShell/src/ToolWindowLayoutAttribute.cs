@@ -3,7 +3,7 @@ using System;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Where a [ToolWindow] control is first shown: the side it docks to and its width.
+	/// Where a [ToolWindow] control is first shown: the side it docks to, its width and its style.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, Inherited = false)]
 	public sealed class ToolWindowLayoutAttribute : Attribute
@@ -11,5 +11,7 @@ namespace Devart.Shell
 		public int Width { get; set; }
 
 		public DockingSide DockingSide { get; set; } = DockingSide.Right;
+
+		public ToolWindowStyle Style { get; set; }
 	}
 }

@@ -187,6 +187,9 @@ namespace Devart.SytaTor.Common.MySql
 					return serverVersion;
 				case "ServerNameAndVersion":
 					return (ServerType == MySqlServerType.MariaDB ? "MariaDB " : "MySQL ") + serverVersion;
+				case "Delimiter":
+					// What scripts switch to around routine, trigger and event bodies.
+					return "$$";
 				default:
 					return null;
 			}
