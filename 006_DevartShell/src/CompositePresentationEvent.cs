@@ -14,31 +14,37 @@ namespace Devart.Shell
 			public Action<TPayload> Action;
 			public ThreadOption Option;
 			public SynchronizationContext Context;
+			public SubscriptionToken Token;
 		}
 
 		private readonly List<Subscription> subscriptions = new List<Subscription>();
 
-		public void Subscribe (Action<TPayload> action)
+		public SubscriptionToken Subscribe (Action<TPayload> action)
 		{
-			Subscribe(action, ThreadOption.PublisherThread, false);
+			return Subscribe(action, ThreadOption.PublisherThread, false);
 		}
 
-		public void Subscribe (Action<TPayload> action, ThreadOption threadOption)
+		public SubscriptionToken Subscribe (Action<TPayload> action, ThreadOption threadOption)
 		{
-			Subscribe(action, threadOption, false);
+			return Subscribe(action, threadOption, false);
 		}
 
-		public void Subscribe (Action<TPayload> action, bool keepSubscriberReferenceAlive)
+		public SubscriptionToken Subscribe (Action<TPayload> action, bool keepSubscriberReferenceAlive)
 		{
-			Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
+			return Subscribe(action, ThreadOption.PublisherThread, keepSubscriberReferenceAlive);
 		}
 
-		public void Subscribe (Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
+		/// <summary>
+		/// The token returned ends this subscription alone through Unsubscribe(SubscriptionToken).
+		/// </summary>
+		public SubscriptionToken Subscribe (Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
 		{
+			SubscriptionToken token = new SubscriptionToken();
 			lock (subscriptions)
 			{
-				subscriptions.Add(new Subscription { Action = action, Option = threadOption, Context = SynchronizationContext.Current });
+				subscriptions.Add(new Subscription { Action = action, Option = threadOption, Context = SynchronizationContext.Current, Token = token });
 			}
+			return token;
 		}
 
 		public void Unsubscribe (Action<TPayload> action)
@@ -46,6 +52,14 @@ namespace Devart.Shell
 			lock (subscriptions)
 			{
 				subscriptions.RemoveAll(s => s.Action == action);
+			}
+		}
+
+		public void Unsubscribe (SubscriptionToken token)
+		{
+			lock (subscriptions)
+			{
+				subscriptions.RemoveAll(s => s.Token == token);
 			}
 		}
 
