@@ -7,6 +7,7 @@ using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.ViewModel;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common;
 using Devart.Shell.Integration.Interfaces;
 using T8;

@@ -10,6 +10,7 @@ using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.ViewModel.ChatList;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common;
 using Devart.Windows.Forms;
 using DevExpress.XtraBars.Navigation;
@@ -25,7 +26,7 @@ namespace Devart.SytaTor.Copilot {
         private readonly CommandTargetHelper _commandTargetHelper;
         private IDisposable _overlay;
 
-        private readonly SessionsAccordionControl _control;
+        private readonly SessionsListView _control;
 
         /// <summary>
         ///     Initializes a new instance of the <see cref="SessionsView" /> class.
@@ -45,7 +46,7 @@ namespace Devart.SytaTor.Copilot {
                 ViewModelConstructorParameter = iocContainer
             };
 
-            var sessionList = new SessionsAccordionControl {
+            var sessionList = new SessionsListView {
                 Name = "lvSessions",
                 Dock = DockStyle.Fill,
                 ToolTipController = toolTipController

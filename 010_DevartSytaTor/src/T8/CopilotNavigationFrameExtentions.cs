@@ -1,6 +1,7 @@
 namespace T8
 {
 	using Devart.Shell;
+	using Devart.Shell.Core.Interfaces.Services.Command;
 	using DevExpress.XtraBars.Navigation;
 
 	internal static class CopilotNavigationFrameExtentions

@@ -17,7 +17,7 @@ using Devart.SytaTor.Copilot.Resources;
 
 namespace T8
 {
-    class SelectLicenseView: VQT<Devart.SytaTor.Copilot.ViewModel.Login.SelectLicenseViewModel>
+    class SelectLicenseView: Devart.SytaTor.Copilot.View.Login.LoginControl<Devart.SytaTor.Copilot.ViewModel.Login.SelectLicenseViewModel>
     {
         private readonly LicenseAccordionControl accordionControl;
         private readonly DSimpleButton btBack;

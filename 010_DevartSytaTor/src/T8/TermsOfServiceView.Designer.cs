@@ -16,7 +16,7 @@ using DevExpress.XtraEditors;
 
 namespace T8
 {
-  internal class TermsOfServiceView : VQT<TermsOfServicesViewModel>
+  internal class TermsOfServiceView : Devart.SytaTor.Copilot.View.Login.LoginControl<TermsOfServicesViewModel>
   {
     private readonly DTableLayoutPanel tlpLayout;
     private readonly DSimpleButton btNext;

@@ -3,6 +3,7 @@ using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.View.Chat;
 using Devart.SytaTor.Resources;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Controls;
 
 namespace Devart.SytaTor.Copilot.View {
@@ -10,7 +11,7 @@ namespace Devart.SytaTor.Copilot.View {
 	/// Hosts a ChatControl filling the window and forwards commands to it before falling back to
 	/// the base handling.
 	/// </summary>
-	public class CopilotToolWindow : ToolWindowControl, IAutoShowToolWindow {
+	public class CopilotToolWindow : Devart.Shell.Controls.ToolWindowControl, IAutoShowToolWindow {
 		private readonly IIocContainer container;
 		private readonly ChatControl chat;
 		private bool firstActivation = true;

@@ -23,7 +23,7 @@ namespace Devart.SytaTor.Copilot.View
 {
 	internal class Markdown : IDisposable
 	{
-		private readonly SyntaxHighlight _syntaxHighlight;
+		private readonly SqlSyntaxHighlighter _syntaxHighlight;
 		private readonly MarkdownPipeline _pipeline;
 
 		private static readonly KeyValuePair<string, string>[] UnsReplacements = new[]
@@ -49,7 +49,7 @@ namespace Devart.SytaTor.Copilot.View
 
 		public Markdown(IIocContainer iocContainer)
 		{
-			_syntaxHighlight = new SyntaxHighlight(iocContainer);
+			_syntaxHighlight = new SqlSyntaxHighlighter(iocContainer);
 
 			MarkdownPipelineBuilder builder = new MarkdownPipelineBuilder();
 			MarkdownExtensions.UseAdvancedExtensions(builder);
@@ -168,9 +168,9 @@ namespace Devart.SytaTor.Copilot.View
 	internal class ScriptingCodeBlockExtension : IMarkdownExtension
 	{
 		private readonly IIocContainer _iocContainer;
-		private readonly SyntaxHighlight _sqlHelper;
+		private readonly SqlSyntaxHighlighter _sqlHelper;
 
-		public ScriptingCodeBlockExtension(IIocContainer iocContainer, SyntaxHighlight syntaxHighlight)
+		public ScriptingCodeBlockExtension(IIocContainer iocContainer, SqlSyntaxHighlighter syntaxHighlight)
 		{
 			_iocContainer = iocContainer;
 			_sqlHelper = syntaxHighlight;
@@ -215,10 +215,10 @@ namespace Devart.SytaTor.Copilot.View
 
 		private class ScriptingBlockRenderer : CodeBlockRenderer
 		{
-			private readonly SyntaxHighlight _sqlHelper;
+			private readonly SqlSyntaxHighlighter _sqlHelper;
 			private readonly IIocContainer _iocContainer;
 
-			public ScriptingBlockRenderer(IIocContainer iocContainer, SyntaxHighlight syntaxHighlight) 
+			public ScriptingBlockRenderer(IIocContainer iocContainer, SqlSyntaxHighlighter syntaxHighlight) 
 			{
 				_iocContainer = iocContainer;
 				_sqlHelper = syntaxHighlight;

@@ -12,8 +12,6 @@ using Devart.SytaTor.Copilot.ViewModel.Chat;
 using Devart.SytaTor.Copilot.ViewModel.Login;
 using Devart.SytaTor.Copilot.View.Chat;
 using Devart.SytaTor.Copilot.View.Login;
-using Devart.SytaTor.Copilot.Data.Connection;
-using Devart.SytaTor.Copilot.Data.Resources;
 using DevExpress.Utils.Win.Hook;
 
 #nullable enable

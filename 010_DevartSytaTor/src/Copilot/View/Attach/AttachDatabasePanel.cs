@@ -21,7 +21,7 @@ namespace Devart.SytaTor.Copilot.View.Attach
 
         private readonly DNavigationFrame navigationFrame;
         private readonly AttachDatabaseConnectionSelectorPanel connectionTree;
-        private readonly TreeSelector treeSelector;
+        private readonly AttachDatabaseConnectionTreeView treeSelector;
         #endregion Fields
 
         #region Constructors
@@ -41,7 +41,7 @@ namespace Devart.SytaTor.Copilot.View.Attach
             // to the list, so the two pages lead into each other.
             this.connectionTree.BackToPreviousView += (s, e) => ShowTreeSelector();
 
-            var treeSelector = new TreeSelector(c) { Name = "connectionTree", Dock = DockStyle.Fill };
+            var treeSelector = new AttachDatabaseConnectionTreeView(c) { Name = "connectionTree", Dock = DockStyle.Fill };
             this.treeSelector = treeSelector;
             this.treeSelector.AttachDatabase += this.Self_AttachDatabase;
             this.treeSelector.BackClick += (s, e) => ShowConnectionTree();

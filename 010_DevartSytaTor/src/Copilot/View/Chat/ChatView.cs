@@ -8,12 +8,13 @@ using DevExpress.Utils.Svg;
 using DevExpress.XtraBars.Navigation;
 using Devart.SytaTor.Copilot.Resources;
 using Devart.SytaTor.Copilot.View.Chat;
-using Devart.SytaTor.Copilot.View.Chat.History;
-using Devart.SytaTor.Copilot.View.Chat.License;
+using ChatListView = Devart.SytaTor.Copilot.SessionsView;
+using LicenseInfoView = T8.LicenseInfoView;
 using Devart.SytaTor.Copilot.View.Login;
 using Devart.SytaTor.Copilot.ViewModel;
 using Devart.SytaTor.Copilot.ViewModel.Login;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.UI;
 using Devart.Windows.Forms;
 using DevExpress.Utils.Win.Hook;
@@ -22,13 +23,10 @@ using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.XtraBars.Navigation;
 using Devart.Windows.Forms.XtraEditors;
 using Devart.Windows.Forms.Data;
-using Devart.SytaTor.Copilot.View.Option;
 using Devart.SytaTor.Copilot.ViewModel.Chat;
 using Devart.Shell.Integration;
 using DevExpress.XtraBars;
-using Devart.Windows.Forms.Resources;
 using Devart.SytaTor.Copilot.Data;
-using Devart.SytaTor.Copilot.Data.Resources;
 
 #nullable enable
 namespace Devart.SytaTor.Copilot.View.Chat

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using DevExpress.Mvvm;
+using ViewModelBase = Devart.ComponentModel.MVVM.ViewModelBase;
 using DevExpress.Mvvm.POCO;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Base;
@@ -14,6 +15,7 @@ using Devart.ComponentModel.MVVM;
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.Data.Prompts;
 using Devart.SytaTor.Copilot.Resources;
+using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.View.Attach;
 using Devart.SytaTor.Copilot.ViewModel.Message;
 using Devart.SytaTor.StringTemplate;
@@ -27,8 +29,8 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 {
 	private readonly IIocContainer container;
 	private readonly CopilotModel copilotModel;
-	private readonly Lazy<MarkdownService> markdown;
-	private readonly Lazy<SyntaxHighlighter> syntaxHighlighter;
+	private readonly Lazy<Markdown> markdown;
+	private readonly Lazy<SqlSyntaxHighlighter> syntaxHighlighter;
 	private readonly IDisposable doWhenWindowServiceCreated;
 	private readonly Lazy<IStringTemplate> templateEngine;
 	private readonly IUiResources ui;
@@ -51,8 +53,8 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 		copilotModel.PropertyChanged += OnContentModelPropertyChanged;
 		copilotModel.MessagesChanged += OnMessagesChanged;
 		dispatcher = ServiceManager.SyncInvoke;
-		markdown = new Lazy<MarkdownService>(() => new MarkdownService(container));
-		syntaxHighlighter = new Lazy<SyntaxHighlighter>(() => new SyntaxHighlighter());
+		markdown = new Lazy<Markdown>(() => new Markdown(container));
+		syntaxHighlighter = new Lazy<SqlSyntaxHighlighter>(() => new SqlSyntaxHighlighter());
 		templateEngine = new Lazy<IStringTemplate>(() => container.Resolve<IStringTemplate>());
 		ui = container.Resolve<IUiResources>();
 
@@ -350,7 +352,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			{
 				// Selected text goes through the markdown service before copying; whole messages
 				// from CopyMessage skip this step.
-				text = MarkdownService.Jyp(text);
+				text = Markdown.Jyp(text);
 			}
 			ClipboardUtils.SetDataToClipboard(text);
 		}

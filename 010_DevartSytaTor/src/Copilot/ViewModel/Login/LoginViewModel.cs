@@ -15,7 +15,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 		public LoginViewModel(IIocContainer container)
 			: base(container)
 		{
-			Messenger.Default.Register<RetrySignInMessage>(this, OnRetrySignInMessage);
+			Messenger.Default.Register<LoadPromptEventArgs>(this, OnRetrySignInMessage);
 		}
 
 		public async Task SignInAsync()
@@ -70,7 +70,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 			this.LinkHandler.OpenLink("DiscoverAllFeatures");
 		}
 
-		private void OnRetrySignInMessage(RetrySignInMessage obj)
+		private void OnRetrySignInMessage(LoadPromptEventArgs obj)
 		{
 			// The task is not awaited, so exceptions from the retry are not observed here.
 			SignInAsync();

@@ -9,6 +9,7 @@ using Devart.SytaTor.Copilot.Data;
 using Devart.Shell;
 using Devart.Windows.Forms.Data;
 using DevExpress.Mvvm;
+using ViewModelBase = Devart.ComponentModel.MVVM.ViewModelBase;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Login
 {

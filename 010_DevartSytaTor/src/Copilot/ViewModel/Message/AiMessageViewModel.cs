@@ -1,6 +1,7 @@
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.View;
+using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 using Devart.Windows.Forms.Data;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Message
@@ -13,7 +14,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 
 		internal AiMessageViewModel(CopilotMessageModel message, 
 			Markdown formatter, 
-			ImageExtractor webSearchImages) : 
+			WebSearchImages webSearchImages) : 
 			base(message, formatter, webSearchImages)
 		{
 		}

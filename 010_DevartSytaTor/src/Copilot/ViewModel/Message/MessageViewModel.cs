@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Devart.ComponentModel.Data;
 using Devart.SytaTor.Copilot.Data;
+using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.Data.WebSearch;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.ViewModel.WebSearch;
@@ -19,11 +20,11 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		private Status _status;
 		private bool? _webSourcesVisible;
 		private IEnumerable<WebSearchViewModel> _webSources;
-		private readonly ContentFormatter _formatter;
+		private readonly Markdown _formatter;
 		private readonly CopilotMessageModel _message;
 		private WebSearchImages _webSearchImages;
 
-		internal MessageViewModel(CopilotMessageModel message, ContentFormatter formatter, WebSearchImages webSearchImages)
+		internal MessageViewModel(CopilotMessageModel message, Markdown formatter, WebSearchImages webSearchImages)
 		{
 			_message = message;
 			_formatter = formatter;
@@ -140,7 +141,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 
 		public virtual string Content => Text;
 
-		internal ContentFormatter Formatter => _formatter;
+		internal Markdown Formatter => _formatter;
 
 		protected CopilotMessageModel Message => _message;
 

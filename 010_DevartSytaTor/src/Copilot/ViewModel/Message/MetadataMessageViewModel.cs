@@ -1,4 +1,5 @@
 using Devart.SytaTor.Copilot.Data;
+using Devart.SytaTor.Copilot.View;
 using Devart.Windows.Forms.Data;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.ViewModel.WebSearch;
@@ -9,7 +10,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 	{
 		private readonly string _database;
 
-		internal MetadataMessageViewModel(CopilotMessageModel message, ContentFormatter formatter)
+		internal MetadataMessageViewModel(CopilotMessageModel message, Markdown formatter)
 			: base(message, formatter, null)
 		{
 			// Holds the database name shown in the loading and ready texts; a missing "Metadata"

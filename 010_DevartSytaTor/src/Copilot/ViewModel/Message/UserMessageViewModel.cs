@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Devart.SytaTor.Copilot.ViewModel;
 using Devart.SytaTor.Copilot.Data;
+using Devart.SytaTor.Copilot.View;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Message
 {
@@ -14,7 +15,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		private string _content;
 		private bool? _containsCode;
 
-		internal UserMessageViewModel(CopilotMessageModel message, ContentFormatter formatter)
+		internal UserMessageViewModel(CopilotMessageModel message, Markdown formatter)
 			: base(message, formatter, null)
 		{
 		}
