@@ -34,7 +34,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	private readonly IDisposable doWhenWindowServiceCreated;
 	private readonly Lazy<IStringTemplate> templateEngine;
 	private readonly IUiResources ui;
-	private readonly IDispatcher dispatcher;
+	private readonly System.ComponentModel.ISynchronizeInvoke dispatcher;
 	private string messageSelectedText;
 	private bool isLoading;
 	private bool isWaiting;
