@@ -155,5 +155,39 @@ namespace Devart.ComponentModel.Data
             else
                 StructureChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// Adds the items as one change of the list.
+        /// </summary>
+        public virtual void Add(IEnumerable<T> toAdd)
+        {
+            BeginUpdate();
+            try
+            {
+                foreach (T item in toAdd.ToList())
+                    Add(item);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Removes the items as one change of the list.
+        /// </summary>
+        public virtual void Remove(IEnumerable<T> toRemove)
+        {
+            BeginUpdate();
+            try
+            {
+                foreach (T item in toRemove.ToList())
+                    Remove(item);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
     }
 }

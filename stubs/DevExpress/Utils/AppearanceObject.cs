@@ -15,6 +15,10 @@ namespace DevExpress.Utils
 
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
+		public TextOptions TextOptions { get; } = new TextOptions();
+
+		public float FontSizeDelta { get; set; }
+
 		public Font Font
 		{
 			get { return font; }

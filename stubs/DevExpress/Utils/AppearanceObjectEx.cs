@@ -32,7 +32,5 @@ namespace DevExpress.Utils
 	public class AppearanceObjectEx : AppearanceObject
 	{
 		public string Name { get; set; }
-
-		public TextOptions TextOptions { get; } = new TextOptions();
 	}
 }

@@ -18,6 +18,10 @@ using Markdig.Renderers.Normalize;
 using Markdig.Renderers.Normalize.Inlines;
 using Markdig.Syntax;
 using Markdig.Syntax.Inlines;
+using Devart.SytaTor.Copilot.ViewModel;
+using CodeBlockRenderer = Markdig.Renderers.Html.CodeBlockRenderer;
+using CodeInlineRenderer = Markdig.Renderers.Html.Inlines.CodeInlineRenderer;
+using EmphasisInlineRenderer = Markdig.Renderers.Html.Inlines.EmphasisInlineRenderer;
 
 namespace Devart.SytaTor.Copilot.View
 {

@@ -28,6 +28,8 @@ namespace DevExpress.Utils.Drawing
 		public int ScaleHorizontal(int value) => (int)(value * scaleX);
 
 		public int ScaleVertical(int value) => (int)(value * scaleY);
+
+		public System.Windows.Forms.Padding ScalePadding(System.Windows.Forms.Padding padding) => new System.Windows.Forms.Padding(ScaleHorizontal(padding.Left), ScaleVertical(padding.Top), ScaleHorizontal(padding.Right), ScaleVertical(padding.Bottom));
 	}
 
 	public class GraphicsCache

@@ -16,6 +16,13 @@ namespace Devart.Windows.Forms.XtraEditors
       get { return components; }
     }
 
+    /// <summary>
+    /// Called when the look of the screens (skin, palette) changes; derived screens restyle themselves.
+    /// </summary>
+    protected virtual void OnLookAndFeelChanged()
+    {
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing)

@@ -1,0 +1,267 @@
+// Stand-in for DevExpress.XtraBars.Navigation.AccordionControl (DevExpress WinForms is not served): a list of element
+// headers drawn one under another (text only; the HTML templates are kept, not rendered). A click selects an item
+// (when AllowItemSelection and IsSelectableAccordionElement allow it) or raises ElementClick; the mouse over a header
+// raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.ViewInfo;
+
+namespace DevExpress.XtraBars.Navigation
+{
+	public class AccordionControl : XtraScrollableControl
+	{
+		private AccordionControlViewInfo viewInfo;
+		private AccordionControlHandler handler;
+		private AccordionControlElement selectedElement;
+		private AccordionElementBaseViewInfo hovered;
+		private Control filterControl;
+
+		public AccordionControl ()
+		{
+			Elements = new AccordionControlElementCollection(this);
+			KeyNavHelper = new AccordionKeyNavHelper();
+			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable, true);
+		}
+
+		public event EventHandler<QueryAccordionHtmlElementDataEventArgs> QueryHtmlElementData;
+		public event EventHandler<ElementClickEventArgs> ElementClick;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseOver;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseOut;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseUp;
+		public event EventHandler<AccordionControlPaintEventArgs> PaintEx;
+		public event EventHandler<ContextItemClickEventArgs> ContextButtonClick;
+		public event EventHandler<CustomDrawElementEventArgs> CustomDrawElement;
+		public event EventHandler<SelectedElementChangedEventArgs> SelectedElementChanged;
+
+		public AccordionControlElementCollection Elements { get; }
+
+		public AccordionControlHtmlTemplates HtmlTemplates { get; } = new AccordionControlHtmlTemplates();
+
+		public AccordionControlAppearances Appearance { get; } = new AccordionControlAppearances();
+
+		public ContextItemCollection ItemContextButtons { get; } = new ContextItemCollection();
+
+		public ScrollBarMode ScrollBarMode { get; set; }
+
+		public ExpandElementMode ExpandElementMode { get; set; } = ExpandElementMode.Multiple;
+
+		public AccordionControlViewType ViewType { get; set; }
+
+		public int DistanceBetweenRootGroups { get; set; }
+
+		public bool AllowItemSelection { get; set; }
+
+		public bool ExpandItemOnHeaderClick { get; set; } = true;
+
+		public bool ExpandGroupOnHeaderClick { get; set; } = true;
+
+		public bool ShowGroupExpandButtons { get; set; } = true;
+
+		public bool ShowItemExpandButtons { get; set; } = true;
+
+		public new BorderStyles BorderStyle { get; set; }
+
+		public ShowFilterControl ShowFilterControl { get; set; }
+
+		public Control FilterControl
+		{
+			get { return filterControl; }
+			set
+			{
+				if (filterControl != null)
+					Controls.Remove(filterControl);
+				filterControl = value;
+				if (filterControl != null)
+					Controls.Add(filterControl);
+				UpdateFilterControlState(true);
+			}
+		}
+
+		public AccordionKeyNavHelper KeyNavHelper { get; }
+
+		public ScaleDPI ScaleDPI
+		{
+			get { return new ScaleDPI(null); }
+		}
+
+		public AccordionControlViewInfo ControlInfo
+		{
+			get { return viewInfo ?? (viewInfo = (AccordionControlViewInfo)CreateViewInfo()); }
+		}
+
+		public AccordionControlViewInfo ViewInfo
+		{
+			get { return ControlInfo; }
+		}
+
+		protected AccordionControlHandler Handler
+		{
+			get { return handler ?? (handler = CreateHandler()); }
+		}
+
+		public AccordionControlElement SelectedElement
+		{
+			get { return selectedElement; }
+			set { SetSelectedElement(value); }
+		}
+
+		public void SetSelectedElement (AccordionControlElement element)
+		{
+			if (element == selectedElement)
+				return;
+			selectedElement = element;
+			KeyNavHelper.SelectedElement = element;
+			Invalidate();
+			SelectedElementChanged?.Invoke(this, new SelectedElementChangedEventArgs(element));
+		}
+
+		/// <summary>The value the HTML template of the element asks for by name.</summary>
+		public object QueryElementData (AccordionControlElement element, string fieldName)
+		{
+			QueryAccordionHtmlElementDataEventArgs args = new QueryAccordionHtmlElementDataEventArgs(element, fieldName);
+			QueryHtmlElementData?.Invoke(this, args);
+			return args.Value;
+		}
+
+		public void RaiseContextButtonClick (ContextItem item, AccordionControlElement element)
+		{
+			ContextButtonClick?.Invoke(this, new ContextItemClickEventArgs(item, element));
+		}
+
+		protected void UpdateFilterControlState (bool visible)
+		{
+			if (filterControl != null)
+				filterControl.Visible = ShowFilterControl != ShowFilterControl.Never && visible;
+		}
+
+		protected virtual BaseStyleControlViewInfo CreateViewInfo ()
+		{
+			return new AccordionControlViewInfo(this);
+		}
+
+		protected virtual AccordionControlHandler CreateHandler ()
+		{
+			return new AccordionControlHandler(ControlInfo);
+		}
+
+		protected virtual bool IsSelectableAccordionElement (AccordionControlElement element)
+		{
+			return AllowItemSelection && element.Style == ElementStyle.Item;
+		}
+
+		internal void OnElementsChanged ()
+		{
+			if (selectedElement != null && !Elements.Contains(selectedElement))
+				SetSelectedElement(null);
+			PerformLayout();
+			Invalidate();
+		}
+
+		protected override void OnLayout (LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			ControlInfo.CalcLayout();
+		}
+
+		protected override void OnPaint (PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			GraphicsCache cache = new GraphicsCache(e.Graphics);
+			foreach (AccordionControlElement element in Elements)
+			{
+				AccordionElementBaseViewInfo info = ControlInfo.GetElementInfo(element);
+				Rectangle bounds = info.RealHeaderBounds;
+				Action drawBackground = () => e.Graphics.FillRectangle(element == selectedElement ? SystemBrushes.Highlight : SystemBrushes.Window, bounds);
+				CustomDrawElementEventArgs args = new CustomDrawElementEventArgs(element, drawBackground);
+				CustomDrawElement?.Invoke(this, args);
+				if (args.Handled)
+					continue;
+				drawBackground();
+				TextRenderer.DrawText(e.Graphics, element.Text ?? string.Empty, Font, info.HeaderContentBounds, element == selectedElement ? SystemColors.HighlightText : ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
+			}
+			PaintEx?.Invoke(this, new AccordionControlPaintEventArgs(cache));
+		}
+
+		protected override void OnMouseMove (MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
+			if (info == hovered)
+				return;
+			if (hovered != null)
+				HtmlElementMouseOut?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			hovered = info;
+			ControlInfo.HoverInfo.ItemInfo = info;
+			if (hovered != null)
+				HtmlElementMouseOver?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			Invalidate();
+		}
+
+		protected override void OnMouseLeave (EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			if (hovered != null)
+				HtmlElementMouseOut?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			hovered = null;
+			ControlInfo.HoverInfo.ItemInfo = null;
+		}
+
+		protected override void OnMouseUp (MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
+			if (info == null)
+				return;
+			AccordionHtmlElementEventArgs up = new AccordionHtmlElementEventArgs(info.Element, null);
+			HtmlElementMouseUp?.Invoke(this, up);
+			if (up.Handled)
+				return;
+			ElementClickEventArgs click = new ElementClickEventArgs(info.Element);
+			ElementClick?.Invoke(this, click);
+			if (click.Handled)
+				return;
+			if (IsSelectableAccordionElement(info.Element))
+				SetSelectedElement(info.Element);
+			bool expand = info.Element.Style == ElementStyle.Item ? ExpandItemOnHeaderClick : ExpandGroupOnHeaderClick;
+			if (expand && (info.Element.ContentContainer != null || info.Element.Elements.Count > 0))
+			{
+				if (ExpandElementMode == ExpandElementMode.Single && !info.Element.Expanded)
+					foreach (AccordionControlElement other in Elements)
+						other.Expanded = false;
+				info.Element.Expanded = !info.Element.Expanded;
+				Invalidate();
+			}
+		}
+	}
+
+	public class AccordionKeyNavHelper
+	{
+		public AccordionControlElement SelectedElement { get; set; }
+	}
+
+	public class AccordionControlAppearances
+	{
+		public AccordionElementStateAppearances Item { get; } = new AccordionElementStateAppearances();
+
+		public AccordionElementStateAppearances Group { get; } = new AccordionElementStateAppearances();
+	}
+
+	public class AccordionElementStateAppearances
+	{
+		public AppearanceObject Default { get; } = new AppearanceObject();
+
+		public AppearanceObject Normal { get; } = new AppearanceObject();
+
+		public AppearanceObject Hovered { get; } = new AppearanceObject();
+
+		public AppearanceObject Pressed { get; } = new AppearanceObject();
+
+		public AppearanceObject Disabled { get; } = new AppearanceObject();
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for DevExpress.XtraBars.Navigation.AccordionSearchControl (DevExpress WinForms is not served): the filter
+// box above an accordion; the text typed hides the root elements whose text does not hold it.
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace DevExpress.XtraBars.Navigation
+{
+	public class AccordionSearchControl : TextEdit
+	{
+		public AccordionSearchControl (AccordionControl control)
+		{
+			AccordionControl = control;
+			Dock = DockStyle.Top;
+		}
+
+		public AccordionControl AccordionControl { get; }
+
+		protected virtual Padding GetPadding ()
+		{
+			return Padding.Empty;
+		}
+	}
+}
