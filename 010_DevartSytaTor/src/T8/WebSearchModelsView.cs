@@ -7,7 +7,6 @@ namespace T8
 	using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 	using Devart.Shell;
 	using Devart.Shell.Common.Utils;
-	using Devart.Shell.Utils;
 	using Devart.Windows.Forms;
 	using Devart.Windows.Forms.XtraEditors;
 	using DevExpress.Utils;

@@ -30,6 +30,11 @@ namespace DevExpress.XtraEditors
 
 		public LabelAutoSizeMode AutoSizeMode { get; set; }
 
+		public LabelLineOrientation LineOrientation { get; set; }
+
+		/// <summary>Draws a line across the label (down it when vertical) where it has no text.</summary>
+		public bool LineVisible { get; set; }
+
 		public event HyperlinkClickEventHandler HyperlinkClick;
 
 		/// <summary>The text as shown: without tags when HTML is allowed.</summary>
@@ -44,6 +49,15 @@ namespace DevExpress.XtraEditors
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			if (LineVisible && string.IsNullOrEmpty(DisplayText))
+			{
+				Rectangle r = ClientRectangle;
+				if (LineOrientation == LabelLineOrientation.Vertical)
+					e.Graphics.DrawLine(SystemPens.ControlDark, r.Width / 2, 0, r.Width / 2, r.Height);
+				else
+					e.Graphics.DrawLine(SystemPens.ControlDark, 0, r.Height / 2, r.Width, r.Height / 2);
+				return;
+			}
 			TextRenderer.DrawText(e.Graphics, DisplayText, Font, ClientRectangle, ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.Left);
 		}
 

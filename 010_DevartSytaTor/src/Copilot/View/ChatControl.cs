@@ -7,7 +7,6 @@ using LoginView = Devart.SytaTor.Copilot.View.Login.LoginControlDevX;
 using TermsOfServicesView = T8.TermsOfServiceView;
 using SelectLicenseView = T8.SelectLicenseView;
 using Devart.SytaTor.Copilot.ViewModel;
-using Devart.SytaTor.UI.Helpers;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Windows.Forms;

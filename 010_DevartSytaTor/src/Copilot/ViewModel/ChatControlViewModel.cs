@@ -12,7 +12,6 @@ using Devart.SytaTor.Copilot.ViewModel.Chat;
 using Devart.SytaTor.Copilot.ViewModel.Login;
 using Devart.SytaTor.Copilot.View.Chat;
 using Devart.SytaTor.Copilot.View.Login;
-using DevExpress.Utils.Win.Hook;
 
 #nullable enable
 namespace Devart.SytaTor.Copilot.ViewModel

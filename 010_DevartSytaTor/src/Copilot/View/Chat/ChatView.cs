@@ -17,7 +17,6 @@ using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.UI;
 using Devart.Windows.Forms;
-using DevExpress.Utils.Win.Hook;
 using Devart.Windows.Forms.Drawing;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.XtraBars.Navigation;

@@ -3,7 +3,6 @@ using Devart.ComponentModel;
 using Devart.SytaTor.Copilot.Data;
 using Devart.Shell;
 using Devart.Shell.Common;
-using Devart.Shell.Common.UI;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using DevExpress.Mvvm.POCO;
 

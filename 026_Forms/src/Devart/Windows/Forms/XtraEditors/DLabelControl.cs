@@ -11,6 +11,19 @@ namespace Devart.Windows.Forms.XtraEditors
     private ImageResource image;
     private readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
 
+    public DLabelControl()
+    {
+    }
+
+    /// <summary>
+    /// True makes a label whose text wraps: its width is set by its container and its height follows the text.
+    /// </summary>
+    public DLabelControl(bool wrapText)
+    {
+      if (wrapText)
+        AutoSizeMode = LabelAutoSizeMode.Vertical;
+    }
+
     public ImageResource Image
     {
       get { return image; }

@@ -15,6 +15,16 @@ namespace Devart.Windows.Forms.XtraEditors
       AutoSize = true;
     }
 
+    /// <summary>
+    /// A line across the page (or down it) with no caption.
+    /// </summary>
+    public DSeparator(LabelLineOrientation orientation)
+      : this(string.Empty, HorzAlignment.Default)
+    {
+      LineOrientation = orientation;
+      LineVisible = true;
+    }
+
     public HorzAlignment Alignment { get; set; }
   }
 }

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress.XtraEditors.ProgressBarControl (DevExpress WinForms is not served): a ProgressBar whose
+// Position is its value (0-100).
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+	public class ProgressBarControl : ProgressBar
+	{
+		public int Position
+		{
+			get { return Value; }
+			set { Value = System.Math.Max(Minimum, System.Math.Min(Maximum, value)); }
+		}
+	}
+}
