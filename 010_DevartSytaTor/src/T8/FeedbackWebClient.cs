@@ -13,7 +13,7 @@ namespace T8
     /// Sends user feedback to the web service and turns the outcome into a Result for the caller
     /// rather than letting request failures escape.
     /// </summary>
-    internal class FeedbackWebClient : WebApiClient<IFeedbackServiceClient>, dgv
+    internal class FeedbackWebClient : WebApiClient<IFeedbackServiceClient>, IDevartFeedbackProxy
     {
         public FeedbackWebClient(string address) : base(address)
         {

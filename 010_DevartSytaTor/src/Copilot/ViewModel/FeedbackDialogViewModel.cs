@@ -60,7 +60,7 @@ namespace Devart.SytaTor.Copilot.ViewModel
 				{
 					_webService = new WebService<IDevartFeedbackProxy>(
 						"https://integration-api.vendor.example/api/v1/feedback/",
-						url => new DevartFeedbackWebProxyProvider(url));
+						url => new T8.FeedbackWebClient(url));
 				}
 				return _webService;
 			}
