@@ -8,7 +8,7 @@ namespace Devart.Shell.Controls
 	/// The base of the controls tool windows host: the help keyword of the window and the handlers of the commands it runs
 	/// while it has the focus.
 	/// </summary>
-	public class ToolWindowControl : Devart.Shell.ToolWindowControl, IToolWindowControl, ICommandTarget, ICommandHandlerRegistrator
+	public class ToolWindowControl : UserControl, IToolWindowControl, ICommandTarget, ICommandHandlerRegistrator
 	{
 		private readonly CommandTargetHelper commandHandlers = new CommandTargetHelper();
 
@@ -40,6 +40,29 @@ namespace Devart.Shell.Controls
 		public virtual string ShortcutContext
 		{
 			get { return null; }
+		}
+
+		public virtual void OnToolWindowActivated ()
+		{
+		}
+
+		protected virtual bool OnToolWindowClosing ()
+		{
+			return true;
+		}
+
+		protected virtual void OnToolWindowClosed ()
+		{
+		}
+
+		internal bool CanClose ()
+		{
+			return OnToolWindowClosing();
+		}
+
+		internal void NotifyClosed ()
+		{
+			OnToolWindowClosed();
 		}
 	}
 }
