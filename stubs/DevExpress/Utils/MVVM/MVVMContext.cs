@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace DevExpress.Utils.MVVM
 {
-	public class MVVMContext : Component
+	public partial class MVVMContext : Component
 	{
 		private object viewModel;
 
@@ -33,7 +33,7 @@ namespace DevExpress.Utils.MVVM
 			if (viewModel == null)
 			{
 				ViewModelType = ViewModelType ?? viewModelType;
-				viewModel = Activator.CreateInstance(ViewModelType, true);
+				viewModel = CreateViewModel(ViewModelType);
 			}
 			return viewModel;
 		}

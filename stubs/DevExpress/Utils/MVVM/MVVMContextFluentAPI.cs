@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace DevExpress.Utils.MVVM
 {
-	public class MVVMContextFluentAPI<TViewModel> where TViewModel : class
+	public partial class MVVMContextFluentAPI<TViewModel> where TViewModel : class
 	{
 		private readonly MVVMContext context;
 

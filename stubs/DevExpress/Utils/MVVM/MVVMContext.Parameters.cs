@@ -1,0 +1,35 @@
+// Stand-in for the view-model construction and registrations of DevExpress.Utils.MVVM.MVVMContext (DevExpress
+// WinForms is not served): the view model is made with ViewModelConstructorParameter when one is set; objects
+// registered are kept and disposed with the context.
+using System;
+using System.Collections.Generic;
+
+namespace DevExpress.Utils.MVVM
+{
+	public partial class MVVMContext
+	{
+		private readonly List<object> registered = new List<object>();
+
+		public object ViewModelConstructorParameter { get; set; }
+
+		public void Register (object instance)
+		{
+			registered.Add(instance);
+		}
+
+		private object CreateViewModel (Type type)
+		{
+			return ViewModelConstructorParameter == null
+				? Activator.CreateInstance(type, true)
+				: Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { ViewModelConstructorParameter }, null);
+		}
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposing)
+				foreach (IDisposable disposable in registered.ConvertAll(r => r as IDisposable))
+					disposable?.Dispose();
+			base.Dispose(disposing);
+		}
+	}
+}
