@@ -1,0 +1,150 @@
+// Stand-in for DevExpress.XtraEditors.BaseListBoxControl, ListBoxControl and ListBoxControlHandler (DevExpress WinForms
+// is not served): a Windows Forms ListBox that keeps its HTML templates (not rendered), asks for the template of each
+// item through CustomItemTemplate, and tracks the item under the mouse through its handler.
+using System;
+using System.Windows.Forms;
+using DevExpress.Utils.Html;
+using DevExpress.XtraEditors.ViewInfo;
+
+namespace DevExpress.XtraEditors
+{
+	public class BaseListBoxControl : ListBox
+	{
+		private ListBoxControlHandler handler;
+
+		public HtmlTemplateCollection HtmlTemplates { get; } = new HtmlTemplateCollection();
+
+		public object HtmlImages { get; set; }
+
+		public event EventHandler<CustomItemTemplateEventArgs> CustomItemTemplate;
+
+		protected ListBoxControlHandler Handler
+		{
+			get { return handler ?? (handler = CreateHandler()); }
+		}
+
+		public BaseListBoxViewInfo.ItemInfo LastHotItem
+		{
+			get { return Handler.HotItemInfo; }
+		}
+
+		protected virtual ListBoxControlHandler CreateHandler ()
+		{
+			return new ListBoxControlHandler(this);
+		}
+
+		/// <summary>The template the item is drawn with: the first one unless a CustomItemTemplate handler picks another.</summary>
+		public HtmlTemplate GetItemTemplate (object item)
+		{
+			CustomItemTemplateEventArgs args = new CustomItemTemplateEventArgs(item, HtmlTemplates.Count > 0 ? HtmlTemplates[0] : null);
+			CustomItemTemplate?.Invoke(this, args);
+			return args.HtmlTemplate;
+		}
+
+		protected virtual void UpdateBindingManager ()
+		{
+		}
+
+		protected override void OnDataSourceChanged (EventArgs e)
+		{
+			base.OnDataSourceChanged(e);
+			UpdateBindingManager();
+		}
+
+		protected override void OnMouseMove (MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			Handler.OnMouseMove(e);
+		}
+
+		protected override void OnMouseLeave (EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			Handler.OnMouseLeave();
+		}
+	}
+
+	public class ListBoxControl : BaseListBoxControl
+	{
+	}
+
+	public class CustomItemTemplateEventArgs : EventArgs
+	{
+		public CustomItemTemplateEventArgs (object value, HtmlTemplate template)
+		{
+			Value = value;
+			HtmlTemplate = template;
+		}
+
+		public object Value { get; }
+
+		public HtmlTemplate HtmlTemplate { get; set; }
+	}
+
+	public class ListBoxControlHandler
+	{
+		private BaseListBoxViewInfo.ItemInfo lastHotItem;
+
+		public ListBoxControlHandler (BaseListBoxControl owner)
+		{
+			OwnerControl = owner;
+		}
+
+		public BaseListBoxControl OwnerControl { get; }
+
+		internal BaseListBoxViewInfo.ItemInfo HotItemInfo
+		{
+			get { return LastHotItem; }
+		}
+
+		protected virtual BaseListBoxViewInfo.ItemInfo LastHotItem
+		{
+			get { return lastHotItem; }
+			set { lastHotItem = value; }
+		}
+
+		public virtual void OnMouseMove (MouseEventArgs e)
+		{
+			int index = OwnerControl.IndexFromPoint(e.Location);
+			if (LastHotItem != null && LastHotItem.Index == index)
+				return;
+			LastHotItem = index < 0 || index >= OwnerControl.Items.Count ? null : new BaseListBoxViewInfo.ItemInfo(index, OwnerControl.Items[index], OwnerControl.GetItemRectangle(index));
+		}
+
+		public virtual void OnMouseLeave ()
+		{
+		}
+	}
+}
+
+namespace DevExpress.XtraEditors.ViewInfo
+{
+	public class BaseListBoxViewInfo
+	{
+		public class ItemInfo
+		{
+			public ItemInfo (int index, object item, System.Drawing.Rectangle bounds)
+			{
+				Index = index;
+				Item = item;
+				Bounds = bounds;
+			}
+
+			public int Index { get; }
+
+			public object Item { get; }
+
+			public System.Drawing.Rectangle Bounds { get; }
+
+			public override bool Equals (object obj)
+			{
+				return obj is ItemInfo other && other.Index == Index && Equals(other.Item, Item);
+			}
+
+			public override int GetHashCode ()
+			{
+				return Index;
+			}
+		}
+	}
+}
