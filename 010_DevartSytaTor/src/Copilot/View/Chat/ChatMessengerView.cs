@@ -34,10 +34,10 @@ namespace Devart.SytaTor.Copilot.View.Chat
 {
     public class ChatMessengerView : DXtraUserControl
     {
-        private readonly ModelViewBinder viewBinder;
+        private readonly ViewModel.Attach.HtmlContextExtension viewBinder;
         private readonly ToolTipController tooltipController;
 
-        private CustomMessageBoxControl loadingControl;
+        private UI.ChatRichTextControl loadingControl;
         private AttachDatabasePanel attachDatabaseControl;
         private readonly Lazy<PopupControlContainer> attachPopupContainer;
         private readonly Lazy<AttachedDatabaseBarItemControl> attachedDatabaseView;
@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         {
             tooltipController = toolTipController;
 
-            viewBinder = new ModelViewBinder(Components)
+            viewBinder = new ViewModel.Attach.HtmlContextExtension(Components)
             {
                 ContainerControl = this,
                 ViewModelType = typeof(ChatMessengerViewModel),
@@ -242,7 +242,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             colWebSources,
             colWebSourcesVisible});
 
-            loadingControl = new CustomMessageBoxControl
+            loadingControl = new UI.ChatRichTextControl
             {
                 Name = "gridEmptyView",
                 Dock = DockStyle.Fill,
@@ -358,9 +358,9 @@ namespace Devart.SytaTor.Copilot.View.Chat
                 .SetTrigger(vm => vm.FocusMessageEdit, _ => FocusMessageEdit());
 
             viewBinder
-                .SetElementBinding(messagesItemsView, viewBinder.OfType<ChatMessengerViewModel>().ViewModel, "send-to-editor", e => e.Disabled, vm => vm.SendCodeInEditorDisabled);
+                .RegisterHtmlById(messagesItemsView, viewBinder.OfType<ChatMessengerViewModel>().ViewModel, "send-to-editor", e => e.Disabled, vm => vm.SendCodeInEditorDisabled);
 
-            loadingControl.SetBindings(viewBinder.OfType<ChatMessengerViewModel>());
+            loadingControl.Bind(viewBinder.OfType<ChatMessengerViewModel>());
 
             typingBox.DataContext = viewBinder.OfType<ChatMessengerViewModel>().ViewModel;
 
