@@ -32,6 +32,8 @@ namespace DevExpress.Data
 
 		public int RowCount => listSource?.Count ?? 0;
 
+		public int ListSourceRowCount => RowCount;
+
 		public SelectionController Selection { get; }
 
 		public GroupRowInfoCollection GroupInfo => groupInfo ?? (groupInfo = CreateGroupRowInfoCollection());
