@@ -59,7 +59,16 @@ namespace DevExpress.XtraBars
 			CustomPopupBarControl shown = popupControl;
 			popupControl.Closed += (sender, e) => OnCloseUp(shown);
 			OnPopup();
-			popupControl.Show(point);
+			popupControl.Show(CalcLocationInfo(point).Location);
+		}
+
+		/// <summary>The menu control being shown (null before the first ShowPopup).</summary>
+		protected Control SubControl => popupControl;
+
+		/// <summary>Where the menu opens for the point asked: the point itself.</summary>
+		protected virtual ViewInfo.LocationInfo CalcLocationInfo(Point location)
+		{
+			return new ViewInfo.LocationInfo(location);
 		}
 
 		public void HidePopup()
