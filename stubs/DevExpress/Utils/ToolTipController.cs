@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-	public class ToolTipController : Component
+	public partial class ToolTipController : Component
 	{
 		public ToolTipController()
 		{
@@ -48,7 +48,8 @@ namespace DevExpress.Utils
 	{
 		Default,
 		Standard,
-		SuperTip
+		SuperTip,
+		Html
 	}
 
 	public class ToolTipControlInfo
@@ -58,6 +59,7 @@ namespace DevExpress.Utils
 		public string Title { get; set; }
 		public ToolTipType ToolTipType { get; set; }
 		public SuperToolTip SuperTip { get; set; }
+		public ImageOptions ImageOptions { get; } = new ImageOptions();
 	}
 
 	public class SuperToolTip
