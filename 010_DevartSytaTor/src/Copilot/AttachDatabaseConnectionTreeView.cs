@@ -21,7 +21,7 @@ namespace Devart.SytaTor.Copilot {
     /// </summary>
     internal class AttachDatabaseConnectionTreeView : DXtraUserControl {
         private readonly MVVMContext _context;
-        private readonly ConnectionTreeList _treeList;
+        private readonly CustomTreeList _treeList;
         private readonly FilterEdit _edFilter;
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Devart.SytaTor.Copilot {
                 EditorAutoHeight = false,
             };
 
-            ConnectionTreeList treeList = new ConnectionTreeList {
+            CustomTreeList treeList = new CustomTreeList {
                 Name = "treeList",
                 Filter = _edFilter,
                 MenuManager = (ServiceManager.MainWindow as IBarManagerProvider)?.BarManager as DevExpress.XtraBars.BarManager,
@@ -93,7 +93,7 @@ namespace Devart.SytaTor.Copilot {
 
             // The binder object is not stored. It links the tree list to the view model's data at
             // construction.
-            new AttachDatabaseConnectionTreeViewModel.TreeListBinder(_treeList, fluentAPI.ViewModel.Data);
+            new AttachDatabaseConnectionTreeViewModel.PopulateHandler(_treeList, fluentAPI.ViewModel.Data);
 
             fluentAPI.SetBinding(_treeList, tl => tl.Decorator, vm => vm.Decorator);
             fluentAPI.SetBinding(_treeList, tl => tl.EmptyViewStatusProvider, vm => vm.EmptyViewStatusProvider);

@@ -15,7 +15,7 @@ using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList
 {
-	public class TreeList : TreeView, ISupportInitialize
+	public partial class TreeList : TreeView, ISupportInitialize
 	{
 		private static readonly TreeListNode autoFilterNode = new TreeListNode();
 		private readonly TreeListOptionsView optionsView;

@@ -121,5 +121,18 @@ namespace DevExpress.XtraTreeList.Nodes
 			if (column == 0)
 				NativeNode.Text = value as string;
 		}
+
+		public void Expand (bool recursive)
+		{
+			if (recursive)
+				NativeNode.ExpandAll();
+			else
+				NativeNode.Expand();
+		}
+
+		public void Collapse (bool recursive)
+		{
+			NativeNode.Collapse(!recursive);
+		}
 	}
 }

@@ -14,6 +14,8 @@ namespace DevExpress.XtraTreeList
 		public bool Editable { get; set; } = true;
 
 		public bool EnableFiltering { get; set; }
+
+		public bool ExpandNodesOnFiltering { get; set; } = true;
 	}
 
 	public class TreeListOptionsView

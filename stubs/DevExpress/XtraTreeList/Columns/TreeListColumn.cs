@@ -21,6 +21,13 @@ namespace DevExpress.XtraTreeList.Columns
 
 	public class TreeListColumnCollection : Collection<TreeListColumn>
 	{
+		public TreeListColumn AddVisible(string fieldName)
+		{
+			TreeListColumn column = new TreeListColumn { FieldName = fieldName, Visible = true, VisibleIndex = Count };
+			Add(column);
+			return column;
+		}
+
 		public void AddRange(TreeListColumn[] columns)
 		{
 			foreach (TreeListColumn column in columns)

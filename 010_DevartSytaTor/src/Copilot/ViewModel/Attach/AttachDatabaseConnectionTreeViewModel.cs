@@ -98,9 +98,9 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
     /// </summary>
     internal class PopulateHandler
     {
-      private readonly TreeListImpl m_container;
+      private readonly DTreeList m_container;
 
-      public PopulateHandler(TreeListImpl treeList, INotifyCollectionChanged data)
+      public PopulateHandler(DTreeList treeList, INotifyCollectionChanged data)
       {
         m_container = treeList;
         data.CollectionChanged += OnDataChanged;

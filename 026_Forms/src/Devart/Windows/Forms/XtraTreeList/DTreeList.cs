@@ -1,11 +1,58 @@
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Devart.Windows.Forms.Data;
 
 namespace Devart.Windows.Forms.XtraTreeList
 {
   /// <summary>
-  /// The tree list of the product's screens.
+  /// The tree list of the product's screens. Its decorator gives the nodes their state images; a node whose children are
+  /// loaded on expanding gets a stub child (AppendNode(parent)) so it shows as expandable.
   /// </summary>
   public class DTreeList : TreeList
   {
+    private ITreeNodeDecorator decorator;
+
+    public ITreeNodeDecorator Decorator
+    {
+      get { return decorator; }
+      set
+      {
+        decorator = value;
+        if (decorator != null)
+          StateImageList = decorator.StateImages as System.Windows.Forms.ImageList;
+        RefreshStateImages(Nodes);
+      }
+    }
+
+    public IEmptyViewStatusProvider EmptyViewStatusProvider { get; set; }
+
+    /// <summary>
+    /// Appends an empty child to the node, so it can be expanded before its children are loaded.
+    /// </summary>
+    public TreeListNode AppendNode(TreeListNode parentNode)
+    {
+      return AppendNode(new object[] { null }, parentNode);
+    }
+
+    /// <summary>
+    /// Collapses the node and expands it again (when it still has children), so the tree lays out its rows anew.
+    /// </summary>
+    public void Collapse(TreeListNode node)
+    {
+      node.Expanded = false;
+      if (node.Nodes.Count > 0)
+        node.Expanded = true;
+    }
+
+    private void RefreshStateImages(TreeListNodes nodes)
+    {
+      if (decorator == null)
+        return;
+      foreach (TreeListNode node in nodes)
+      {
+        node.StateImageIndex = decorator.GetNodeStateImageIndex(node);
+        RefreshStateImages(node.Nodes);
+      }
+    }
   }
 }
