@@ -9,6 +9,20 @@ namespace Devart.Shell
 		ExpressLogo,
 		StandardLogo,
 		EnterpriseLogo,
-		PackageDirty
+		PackageDirty,
+		ToolWindowBackgroundColor,
+		ToolWindowTextColor,
+		InfoBackgroundColor,
+		InfoTextColor,
+		Black,
+		ControlBackground,
+		Default,
+		White,
+		Medium,
+		Database,
+		ContentBG,
+		GlyphForecolor,
+		MessagePanelForebG,
+		ResultsPanelHintForecolor
 	}
 }

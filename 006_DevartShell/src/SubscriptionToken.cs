@@ -1,7 +1,7 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Names one subscription to a CompositePresentationEvent, so it can be ended without the delegate that made it.
+	/// Names one subscription to an event, so that subscription alone can be ended.
 	/// </summary>
 	public sealed class SubscriptionToken
 	{

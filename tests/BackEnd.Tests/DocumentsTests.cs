@@ -32,6 +32,11 @@ namespace BackEnd.Tests
 			{
 				Asked = text;
 			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
 		}
 
 		private sealed class Windows : IWindowService
@@ -160,6 +165,33 @@ namespace BackEnd.Tests
 				IError warning = ServiceManager.ErrorList.GetErrors(big).Single();
 				Assert.Equal(ErrorCategory.Warning, warning.Category);
 				Assert.Equal(TextEditorSR.FileOpenWithoutHighlight, warning.Description);
+			}
+		}
+
+		[Fact]
+		public void ShellKeepsTheDocumentsItOpensByExtensionAndClosesThemWithoutSaving ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				// 021's export module lists the text and XML factories.
+				DocumentService documents = Assert.IsType<DocumentService>(ServiceManager.Documents);
+				string xmlFile = File("data.xml", "<a/>", Encoding.UTF8);
+				string logFile = File("run.log", "line", Encoding.UTF8);
+				IDocument xml = documents.CreateDocument(xmlFile, new DocumentData());
+				// No factory names .log: the text factory's "*" opens it.
+				IDocument log = documents.CreateDocument(logFile, new DocumentData());
+				Assert.IsType<XmlDocumentEditor>(xml);
+				Assert.Equal("line", ((TextDocument)log).Text);
+				Assert.Equal(new[] { xml, log }, documents.ToArray());
+
+				IDocument closed = null;
+				documents.DocumentClosed += document => closed = document;
+				((TextDocument)log).Text = "changed";
+				documents.CloseDocuments(new[] { log }, SaveOptions.NoSave);
+				Assert.Same(log, closed);
+				Assert.Equal(new[] { xml }, documents.ToArray());
+				Assert.Equal("line", System.IO.File.ReadAllText(logFile));
 			}
 		}
 	}

@@ -370,5 +370,159 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The FindInvalidObjects command (feature FindInvalidObjects) shows the tool window with its view, whose SQL viewer
+		/// holds the shell's text editor.
+		/// </summary>
+		[Fact]
+		public void CommandShowsTheWindowWithItsSqlViewer ()
+		{
+			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
+			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			try
+			{
+				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
+				using (run.Shell)
+				{
+					// The studio shell (021) adds the standard commands and its images; here they are added as it would.
+					Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
+					commands.AddGroup("Standard");
+					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
+					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
+					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects");
+					ServiceManager.Commands.InvokeCommand(command, null);
+					Pump(300);
+					System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+					Assert.True(host.FindForm().Visible);
+					Assert.IsType<InvalidObjectReaders.FindInvalidObjectsWindow>(host);
+					Assert.Single(Descendants(host).OfType<Devart.Shell.TextEditors.PlainTextEditor>());
+					host.FindForm().Close();
+				}
+			}
+			finally
+			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+			}
+		}
+
+		/// <summary>
+		/// The command, given the database, shows the window on the default MySQL connection with the database ticked; Analyze
+		/// fills the result grid with the view whose table was dropped, and only with it.
+		/// </summary>
+		[Fact]
+		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
+			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			try
+			{
+				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
+				using (run.Shell)
+				{
+					Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
+					commands.AddGroup("Standard");
+					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
+					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
+					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
+					// The window opens on the default connection: connections earlier tests left are put away first.
+					IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+					foreach (IDataConnection left in connections.GetConnections().ToList())
+						connections.RemoveConnection(left);
+					IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					try
+					{
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
+						System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+						Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view = Descendants(host).OfType<Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView>().Single();
+						DevExpress.XtraBars.BarItem analyze = (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("btnAnalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+						Assert.True(PumpUntil(() => analyze.Enabled), "The database was not ticked.");
+						analyze.PerformClick();
+						DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
+						Assert.True(PumpUntil(() => grid.Rows.Count > 0), "No invalid object was listed.");
+						Pump(300);
+						string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)))).ToArray();
+						Assert.Single(rows);
+						Assert.Contains("broken", rows[0]);
+						host.FindForm().Close();
+					}
+					finally
+					{
+						ServiceManager.GetService<IDataConnectionService>().RemoveConnection(connection);
+					}
+				}
+			}
+			finally
+			{
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+			}
+		}
+
+		/// <summary>
+		/// What the window posts to the UI thread runs on the test's thread as it pumps (xunit moves tests between threads,
+		/// and a Windows Forms context stays with the thread that made it).
+		/// </summary>
+		private sealed class PostedContext : System.Threading.SynchronizationContext
+		{
+			private readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+			public override void Post (System.Threading.SendOrPostCallback callback, object state)
+			{
+				posted.Enqueue(() => callback(state));
+			}
+
+			public void Run ()
+			{
+				Action action;
+				while (posted.TryDequeue(out action))
+					action();
+			}
+		}
+
+		private static readonly PostedContext Posted = new PostedContext();
+
+		private static bool PumpUntil (Func<bool> condition)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.ElapsedMilliseconds > 15000)
+					return false;
+				Posted.Run();
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return true;
+		}
+
+		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants (System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
+
+		private static void Pump (int milliseconds)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (watch.ElapsedMilliseconds < milliseconds)
+			{
+				Posted.Run();
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+		}
 	}
 }

@@ -7,6 +7,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Controls;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
@@ -45,6 +46,63 @@ namespace BackEnd.Tests
 		private static SourceControlRevisionItem Row(System.Collections.Generic.IEnumerable<SourceControlRevisionItem> rows, string name)
 		{
 			return rows.SingleOrDefault(r => r.Name == name);
+		}
+
+		[Fact]
+		public void UnlinkDialogShowsTheLinkedDatabaseAndRepositoryAndTheUnlinkCommandAsksWithIt()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "sales-repo")) };
+			link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+			connection.ConnectionSupport.Open();
+			string serverIdentity = connection.ConnectionSupport.ServerIdentity;
+			using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
+			{
+				SourceTargetPanelLarge panel = null;
+				dialog.Shown += (sender, e) =>
+				{
+					panel = Descendants(dialog).OfType<SourceTargetPanelLarge>().Single();
+					Descendants(dialog).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.DialogResult == System.Windows.Forms.DialogResult.No).PerformClick();
+				};
+				Assert.Equal(System.Windows.Forms.DialogResult.No, dialog.ShowDialog());
+				Assert.Equal(serverIdentity, panel.SourceServer);
+				Assert.Equal("sales", panel.SourceDatabase);
+				Assert.Equal("Working Folder", panel.TargetServer);
+				Assert.Equal(link.RepositoryInfo.RepositoryPath, panel.TargetDatabase);
+				Assert.Equal("Unlink Database From Source Control", dialog.Text);
+			}
+
+			// The module's UnlinkDatabase command asks with the same dialog; No leaves the link.
+			ICommand unlink = ServiceManager.Commands.FindCommand("UnlinkDatabase", "SourceControl");
+			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(unlink, null));
+			string asked = null;
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+			answer.Tick += (sender, e) =>
+			{
+				UnlinkDialogForm shown = System.Windows.Forms.Application.OpenForms.OfType<UnlinkDialogForm>().FirstOrDefault();
+				if (shown == null)
+					return;
+				answer.Stop();
+				asked = Descendants(shown).OfType<SourceTargetPanelLarge>().Single().SourceDatabase;
+				shown.DialogResult = System.Windows.Forms.DialogResult.No;
+			};
+			answer.Start();
+			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(unlink, link));
+			answer.Dispose();
+			Assert.Equal("sales", asked);
+		}
+
+		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
 		}
 
 		[Fact]

@@ -29,19 +29,6 @@ namespace Devart.Shell.Controls
 			return commandHandlers.UpdateCommand(command, instance);
 		}
 
-		void ICommandHandlerRegistrator.RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
-		{
-			RegisterCommandHandlers(commandName, commandGroup, invoke, update);
-		}
-
-		/// <summary>
-		/// The shortcut context of the window's commands; null for none.
-		/// </summary>
-		public virtual string ShortcutContext
-		{
-			get { return null; }
-		}
-
 		public virtual void OnToolWindowActivated ()
 		{
 		}
@@ -63,6 +50,26 @@ namespace Devart.Shell.Controls
 		internal void NotifyClosed ()
 		{
 			OnToolWindowClosed();
+		}
+
+		void ICommandHandlerRegistrator.RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
+		/// <summary>
+		/// The shortcut context of the window's commands; null for none.
+		/// </summary>
+		public virtual string ShortcutContext
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The visual style changed: a control drawing with the style's images takes them again.
+		/// </summary>
+		protected virtual void OnDefaultStyleChanged (IVisualStyleService styleService)
+		{
 		}
 	}
 }

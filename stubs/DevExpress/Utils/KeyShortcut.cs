@@ -1,11 +1,11 @@
-// Stand-in for DevExpress.Utils.KeyShortcut (DevExpress WinForms is not served): a key with its modifiers.
+// Stand-in for DevExpress.Utils.KeyShortcut (DevExpress WinForms is not served): a key combination.
 using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
 	public class KeyShortcut
 	{
-		public KeyShortcut (Keys key)
+		public KeyShortcut(Keys key)
 		{
 			Key = key;
 		}

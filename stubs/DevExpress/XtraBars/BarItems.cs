@@ -53,6 +53,9 @@ namespace DevExpress.XtraBars
 
 		public bool ActAsDropDown { get; set; }
 
+		/// <summary>The shortcut text the item shows beside its caption.</summary>
+		public string ShortcutKeyDisplayString { get; set; }
+
 		/// <summary>The popup (a PopupMenu) a drop-down button opens.</summary>
 		public PopupMenu DropDownControl { get; set; }
 
@@ -87,6 +90,15 @@ namespace DevExpress.XtraBars
 		public BarLargeButtonItem(BarManager manager, string caption, int imageIndex, BarShortcut shortcut) : base(manager, caption, imageIndex, shortcut)
 		{
 		}
+
+		/// <summary>The large image, shown on the item's links.</summary>
+		public System.Drawing.Image LargeGlyph
+		{
+			get { return ImageOptions.Image; }
+			set { ImageOptions.Image = value; }
+		}
+
+		public BarItemCaptionAlignment CaptionAlignment { get; set; }
 	}
 
 	public class BarCheckItem : BarBaseButtonItem
@@ -107,6 +119,8 @@ namespace DevExpress.XtraBars
 		}
 
 		public event ItemClickEventHandler CheckedChanged;
+
+		public CheckBoxVisibility CheckBoxVisibility { get; set; }
 
 		public bool Checked
 		{
@@ -179,6 +193,10 @@ namespace DevExpress.XtraBars
 	public class BarStaticItem : BarItem
 	{
 		public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+
+		public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
+
+		public BarItemLinkAlignment Alignment { get; set; }
 
 		protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject)
 		{

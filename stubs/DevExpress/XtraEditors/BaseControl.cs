@@ -17,6 +17,8 @@ namespace DevExpress.XtraEditors
 
 		public ToolTipController ToolTipController { get; set; }
 
+		public SuperToolTip SuperTip { get; set; }
+
 		internal static void ApplyAppearance(Control control, AppearanceObject appearance)
 		{
 			if (appearance.Options.UseFont && appearance.Font != null)
@@ -26,5 +28,8 @@ namespace DevExpress.XtraEditors
 			if (appearance.Options.UseBackColor)
 				control.BackColor = appearance.BackColor;
 		}
+
+		/// <summary>The control whose look this one takes (a layout control); kept, not applied.</summary>
+		public object StyleController { get; set; }
 	}
 }

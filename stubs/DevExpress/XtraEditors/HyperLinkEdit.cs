@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.HyperLinkEdit, RepositoryItemHyperLinkEdit and OpenLinkEventArgs (DevExpress
-// WinForms is not served): a link label; a click (or the start key) raises OpenLink, and unless a handler marks it
-// handled the text is opened as a link.
+// WinForms is not served): a link (LinkLabel); a click on it, or its StartKey while it has the focus, raises Click and
+// then OpenLink; when OpenLink is handled by no subscriber that marks it handled, its EditValue is opened as a link.
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -10,29 +10,41 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public class HyperLinkEdit : LinkLabel
+	public class HyperLinkEdit : BaseEdit
 	{
-		public RepositoryItemHyperLinkEdit Properties { get; } = new RepositoryItemHyperLinkEdit();
+		public HyperLinkEdit()
+		{
+			LinkLabel.LinkClicked += (sender, e) => PerformClick();
+			LinkLabel.KeyDown += (sender, e) =>
+			{
+				if (Properties.StartKey != null && e.KeyData == Properties.StartKey.Key)
+					PerformClick();
+			};
+		}
 
 		public event OpenLinkEventHandler OpenLink;
 
-		protected override void OnLinkClicked (LinkLabelLinkClickedEventArgs e)
+		public LinkLabel LinkLabel => (LinkLabel)InnerControl;
+
+		protected override Control CreateInnerControl() => new LinkLabel { AutoSize = true };
+
+		public new RepositoryItemHyperLinkEdit Properties { get; } = new RepositoryItemHyperLinkEdit();
+
+		protected override RepositoryItem PropertiesCore => Properties;
+
+		public override string Text
 		{
-			base.OnLinkClicked(e);
-			PerformOpenLink();
+			get { return LinkLabel.Text; }
+			set { LinkLabel.Text = value; }
 		}
 
-		protected override void OnKeyDown (KeyEventArgs e)
+		private void PerformClick()
 		{
-			base.OnKeyDown(e);
-			if (Properties.StartKey != null && e.KeyCode == Properties.StartKey.Key)
-				PerformOpenLink();
-		}
-
-		public void PerformOpenLink ()
-		{
+			OnClick(EventArgs.Empty);
+			if (OpenLink == null)
+				return;
 			OpenLinkEventArgs args = new OpenLinkEventArgs(Text);
-			OpenLink?.Invoke(this, args);
+			OpenLink(this, args);
 			if (!args.Handled && !string.IsNullOrEmpty(args.EditValue as string))
 				Process.Start(new ProcessStartInfo((string)args.EditValue) { UseShellExecute = true });
 		}

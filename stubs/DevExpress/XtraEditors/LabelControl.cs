@@ -28,7 +28,16 @@ namespace DevExpress.XtraEditors
 
 		public bool AllowHtmlString { get; set; }
 
+		public string ToolTip { get; set; }
+
+		public ImageAlignToText ImageAlignToText { get; set; }
+
 		public LabelAutoSizeMode AutoSizeMode { get; set; }
+
+		/// <summary>
+		/// Text too long for the label ends in an ellipsis.
+		/// </summary>
+		public bool AutoEllipsis { get; set; }
 
 		public LabelLineOrientation LineOrientation { get; set; }
 
@@ -70,5 +79,8 @@ namespace DevExpress.XtraEditors
 				HyperlinkClick(this, new HyperlinkClickEventArgs { Link = match.Success ? match.Groups[1].Value : null, Text = DisplayText });
 			}
 		}
+
+		/// <summary>Where the line LineVisible asks for is drawn (the stand-in draws it across the middle).</summary>
+		public LineLocation LineLocation { get; set; }
 	}
 }

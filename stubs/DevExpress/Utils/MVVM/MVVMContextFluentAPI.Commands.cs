@@ -1,7 +1,8 @@
 // Stand-in for the command, trigger and event bindings of DevExpress.Utils.MVVM.MVVMContextFluentAPI<TViewModel>
 // (DevExpress WinForms is not served): a button (Click) or bar item (ItemClick) runs a view-model method; a trigger
 // runs an action with a view-model property's value at once and on each change; an event of any control runs a
-// view-model method, with a value taken from the event's arguments or only when a condition on them holds.
+// view-model method, with a value taken from the event's arguments or only when a condition on them holds, or sets a
+// view-model property to a value taken from them.
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
@@ -127,6 +128,13 @@ namespace DevExpress.Utils.MVVM
 			{
 				Func<TViewModel, Func<TParameter, Task>> select = command.Compile();
 				return On(args => select(owner.ViewModel)(parameter(args)));
+			}
+
+			/// <summary>On the event the view model's property takes the value converter makes of its arguments.</summary>
+			public void SetBinding<TValue> (Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TEventArgs, TValue> converter)
+			{
+				PropertyInfo sourceInfo = Property(viewModelProperty.Body);
+				On(args => sourceInfo.SetValue(owner.ViewModel, converter(args)));
 			}
 
 			private MVVMContextFluentAPI<TViewModel> On (Action<TEventArgs> handler)

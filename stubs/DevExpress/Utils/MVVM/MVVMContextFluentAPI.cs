@@ -54,7 +54,7 @@ namespace DevExpress.Utils.MVVM
 				changed.AddEventHandler(target, toSource);
 		}
 
-		private static PropertyInfo Property(Expression body)
+		internal static PropertyInfo Property(Expression body)
 		{
 			if (body is UnaryExpression unary)
 				body = unary.Operand;

@@ -1,9 +1,11 @@
 // Stand-in for DevExpress.XtraBars.Navigation.AccordionControl (DevExpress WinForms is not served): a list of element
-// headers drawn one under another (text only; the HTML templates are kept, not rendered). A click selects an item
-// (when AllowItemSelection and IsSelectableAccordionElement allow it) or raises ElementClick; the mouse over a header
-// raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
+// headers drawn one under another (text only; the HTML templates are kept, not rendered), with a group's items under it
+// when it is expanded or its header hidden. A click selects an item (when AllowItemSelection and IsSelectableAccordionElement
+// allow it) or raises ElementClick; a click on the right end of a row clicks its context buttons (one 20-pixel cell each);
+// the mouse over a header raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -21,6 +23,7 @@ namespace DevExpress.XtraBars.Navigation
 		private AccordionControlElement selectedElement;
 		private AccordionElementBaseViewInfo hovered;
 		private Control filterControl;
+		private int updateCount;
 
 		public AccordionControl ()
 		{
@@ -84,6 +87,47 @@ namespace DevExpress.XtraBars.Navigation
 		}
 
 		public AccordionKeyNavHelper KeyNavHelper { get; }
+
+		public object Images { get; set; }
+
+		public ToolTipController ToolTipController { get; set; }
+
+		/// <summary>The elements shown, one row each, top to bottom.</summary>
+		public IEnumerable<AccordionControlElement> ShownElements
+		{
+			get { return Elements.SelectMany(ShownUnder); }
+		}
+
+		/// <summary>The captions of the rows shown.</summary>
+		public string[] ShownItems
+		{
+			get { return ShownElements.Select(e => e.Text).ToArray(); }
+		}
+
+		/// <summary>The element whose row is at the point (client coordinates).</summary>
+		public AccordionControlHitInfo CalcHitInfo (Point point)
+		{
+			return new AccordionControlHitInfo(ControlInfo.HitTest(point)?.Element);
+		}
+
+		public void BeginUpdate ()
+		{
+			updateCount++;
+		}
+
+		public void EndUpdate ()
+		{
+			if (updateCount > 0 && --updateCount == 0)
+				OnElementsChanged();
+		}
+
+		private static IEnumerable<AccordionControlElement> ShownUnder (AccordionControlElement element)
+		{
+			if (!element.Visible)
+				return Enumerable.Empty<AccordionControlElement>();
+			IEnumerable<AccordionControlElement> self = element.Style == ElementStyle.Item || element.HeaderVisible ? new[] { element } : Enumerable.Empty<AccordionControlElement>();
+			return element.Expanded || !element.HeaderVisible ? self.Concat(element.Elements.SelectMany(ShownUnder)) : self;
+		}
 
 		public ScaleDPI ScaleDPI
 		{
@@ -157,6 +201,8 @@ namespace DevExpress.XtraBars.Navigation
 
 		internal void OnElementsChanged ()
 		{
+			if (updateCount > 0)
+				return;
 			if (selectedElement != null && !Elements.Contains(selectedElement))
 				SetSelectedElement(null);
 			PerformLayout();
@@ -166,14 +212,15 @@ namespace DevExpress.XtraBars.Navigation
 		protected override void OnLayout (LayoutEventArgs levent)
 		{
 			base.OnLayout(levent);
-			ControlInfo.CalcLayout();
+			if (Elements != null)
+				ControlInfo.CalcLayout();
 		}
 
 		protected override void OnPaint (PaintEventArgs e)
 		{
 			base.OnPaint(e);
 			GraphicsCache cache = new GraphicsCache(e.Graphics);
-			foreach (AccordionControlElement element in Elements)
+			foreach (AccordionControlElement element in ShownElements)
 			{
 				AccordionElementBaseViewInfo info = ControlInfo.GetElementInfo(element);
 				Rectangle bounds = info.RealHeaderBounds;
@@ -218,6 +265,17 @@ namespace DevExpress.XtraBars.Navigation
 			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
 			if (info == null)
 				return;
+			int button = (info.RealHeaderBounds.Right - e.X) / 20;
+			if (button < info.Element.ContextButtons.Count)
+			{
+				info.Element.ContextButtons[info.Element.ContextButtons.Count - 1 - button].PerformClick(info.Element);
+				return;
+			}
+			if (info.Element.Style == ElementStyle.Item && button < ItemContextButtons.Count)
+			{
+				RaiseContextButtonClick(ItemContextButtons[ItemContextButtons.Count - 1 - button], info.Element);
+				return;
+			}
 			AccordionHtmlElementEventArgs up = new AccordionHtmlElementEventArgs(info.Element, null);
 			HtmlElementMouseUp?.Invoke(this, up);
 			if (up.Handled)
@@ -238,6 +296,16 @@ namespace DevExpress.XtraBars.Navigation
 				Invalidate();
 			}
 		}
+	}
+
+	public class AccordionControlHitInfo
+	{
+		public AccordionControlHitInfo (AccordionControlElement element)
+		{
+			Element = element;
+		}
+
+		public AccordionControlElement Element { get; }
 	}
 
 	public class AccordionKeyNavHelper

@@ -1,7 +1,9 @@
 // Stand-in for DevExpress.XtraBars.Navigation.AccordionControlViewInfo and the element view infos (DevExpress WinForms
-// is not served): the layout of an accordion, one header row a root element (each row as high as its text), and what
-// the mouse is over.
+// is not served): the layout of an accordion, one header row an element shown (each row as high as its text; the items
+// of a group show under it when it is expanded or its header hidden), what the mouse is over, and the skin element a
+// header is drawn with.
 using System.Collections.Generic;
+using DevExpress.Skins;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.ViewInfo;
@@ -39,7 +41,7 @@ namespace DevExpress.XtraBars.Navigation
 		{
 			int top = 0;
 			int width = AccordionControl.ClientSize.Width;
-			foreach (AccordionControlElement element in AccordionControl.Elements)
+			foreach (AccordionControlElement element in AccordionControl.ShownElements)
 			{
 				AccordionElementBaseViewInfo info = GetElementInfo(element);
 				int height = info.CalcBestHeight(width);
@@ -50,7 +52,7 @@ namespace DevExpress.XtraBars.Navigation
 
 		public AccordionElementBaseViewInfo HitTest (Point point)
 		{
-			foreach (AccordionControlElement element in AccordionControl.Elements)
+			foreach (AccordionControlElement element in AccordionControl.ShownElements)
 			{
 				AccordionElementBaseViewInfo info = GetElementInfo(element);
 				if (info.RealHeaderBounds.Contains(point))
@@ -73,6 +75,11 @@ namespace DevExpress.XtraBars.Navigation
 		protected virtual AccordionGroupViewInfo CreateGroupInfo (AccordionControlElement element)
 		{
 			return new AccordionGroupViewInfo(element, this);
+		}
+
+		protected virtual SkinElement GetHeaderSkinElement (ElementStyle style, bool isHovered)
+		{
+			return new SkinElement();
 		}
 	}
 

@@ -22,6 +22,16 @@ namespace DevExpress.XtraEditors.Repository
 
 		public event ButtonPressedEventHandler ButtonClick;
 
+		/// <summary>Raised as a button is drawn; a handler may change how.</summary>
+		public event CustomDrawButtonEventHandler CustomDrawButton;
+
+		public BorderStyles BorderStyle { get; set; }
+
+		internal void RaiseCustomDrawButton(object sender, CustomDrawButtonEventArgs e)
+		{
+			CustomDrawButton?.Invoke(sender, e);
+		}
+
 		protected virtual EditorClassInfo EditorClassInfo
 		{
 			get { return null; }
@@ -40,6 +50,10 @@ namespace DevExpress.XtraEditors.Repository
 		public bool ShowPopupCloseButton { get; set; } = true;
 
 		public bool PopupSizeable { get; set; } = true;
+	}
+
+	public class RepositoryItemMemoPopupEdit : RepositoryItemPopupBaseEdit
+	{
 	}
 
 	public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBaseEdit

@@ -1,5 +1,5 @@
-// Stand-in for DevExpress.XtraEditors.ViewInfo.BaseStyleControlViewInfo (DevExpress WinForms is not served): the layout
-// of a control.
+// Stand-in for DevExpress.XtraEditors.ViewInfo.BaseStyleControlViewInfo (DevExpress WinForms is not served): how a control
+// is laid out and drawn.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.ViewInfo

@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using LayoutInfo = Devart.Shell.Common.Utils.LayoutInfo;
+using LineLocation = Devart.Controls.LineLocation;
 
 namespace Devart.SytaTor.SourceControl
 {

@@ -44,8 +44,40 @@ namespace DevExpress.XtraGrid.Views.Base
 		public override int GetHashCode() => RowHandle;
 	}
 
+	public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
+
+	public class FocusedColumnChangedEventArgs : EventArgs
+	{
+		public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn)
+		{
+			PrevFocusedColumn = prevFocusedColumn;
+			FocusedColumn = focusedColumn;
+		}
+
+		public GridColumn PrevFocusedColumn { get; }
+
+		public GridColumn FocusedColumn { get; }
+	}
+
 	public abstract class ColumnView : BaseView
 	{
+		private GridColumn focusedColumn;
+
+		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
+
+		public GridColumn FocusedColumn
+		{
+			get { return focusedColumn; }
+			set
+			{
+				if (focusedColumn == value)
+					return;
+				GridColumn previous = focusedColumn;
+				focusedColumn = value;
+				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
+			}
+		}
+
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
 		private int selectionLock;
 		private bool syncing;
@@ -230,15 +262,46 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>Makes a visible column for each column of the table.</summary>
 		public void PopulateColumns(System.Data.DataTable table) => PopulateColumns(table.DefaultView);
 
-		/// <summary>Makes a visible column for each public property of the rows, in place of the columns there were.</summary>
+		/// <summary>Makes a visible column for each public property of the grid's rows.</summary>
+		public void PopulateColumns()
+		{
+			if (GridControl?.ListSource != null)
+				PopulateColumns(GridControl.ListSource);
+		}
+
+		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries), in place of the columns there were.</summary>
 		public void PopulateColumns(IList rows)
 		{
 			Columns.Clear();
+			if (rows.Count > 0 && rows[0] is System.Collections.Generic.IDictionary<string, object> dictionary)
+			{
+				foreach (string key in dictionary.Keys)
+					Columns.AddVisible(key);
+				return;
+			}
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)
-					Columns.AddVisible(property.Name);
+					Columns.AddVisible(property.Name).ColumnType = property.PropertyType;
 		}
+
+		public bool IsValidRowHandle(int rowHandle) => DataController.IsValidControllerRowHandle(rowHandle) || IsGroupRow(rowHandle);
+
+		/// <summary>The focused row's value in the focused column (its first column); null without a focused row.</summary>
+		public object FocusedValue => IsDataRow(FocusedRowHandle) && Columns.Count > 0 ? GetRowCellValue(FocusedRowHandle, Columns[0]) : null;
+
+		public void ClearColumnsFilter()
+		{
+			ActiveFilterString = string.Empty;
+		}
+
+		public event System.Windows.Forms.MouseEventHandler MouseUp;
+
+		public event EventHandler DoubleClick;
+
+		private void Grid_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
+
+		private void Grid_DoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		protected override void OnGridControlChanged(GridControl prevControl)
 		{
@@ -247,12 +310,16 @@ namespace DevExpress.XtraGrid.Views.Base
 			{
 				prevControl.CurrentCellChanged -= Grid_CurrentCellChanged;
 				prevControl.SelectionChanged -= Grid_SelectionChanged;
+				prevControl.MouseUp -= Grid_MouseUp;
+				prevControl.DoubleClick -= Grid_DoubleClick;
 			}
 			if (GridControl != null)
 			{
 				GridControl.MultiSelect = IsMultiSelect;
 				GridControl.CurrentCellChanged += Grid_CurrentCellChanged;
 				GridControl.SelectionChanged += Grid_SelectionChanged;
+				GridControl.MouseUp += Grid_MouseUp;
+				GridControl.DoubleClick += Grid_DoubleClick;
 			}
 		}
 
@@ -348,6 +415,19 @@ namespace DevExpress.XtraGrid.Views.Base
 				column.Width = (int)element.Attribute("Width");
 			}
 			GridControl?.BindRows();
+		}
+
+		/// <summary>Raised for handlers that draw over a cell; the DataGridView draws the cells itself.</summary>
+		public event RowCellCustomDrawEventHandler CustomDrawCell;
+
+		public event RowFilterEventHandler CustomRowFilter;
+
+		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+		/// <summary>The columns the filter editor offers conditions on.</summary>
+		protected virtual DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			return new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
 		}
 	}
 }

@@ -8,7 +8,10 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		NotSupported = 0,
 		NotHandled = NotSupported,
 		Continue = NotSupported,
+		None = NotSupported,
 		Handled = 1,
-		Executed = Handled
+		Executed = Handled,
+		Default = Handled,
+		InvokeFailed = 2
 	}
 }

@@ -13,6 +13,15 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 
 		bool Checked { get; set; }
 
+		/// <summary>
+		/// The caption, tooltip and image the command was registered with.
+		/// </summary>
+		string Text { get; set; }
+
+		string ToolTip { get; set; }
+
+		int ImageId { get; set; }
+
 		bool Visible { get; set; }
 	}
 }

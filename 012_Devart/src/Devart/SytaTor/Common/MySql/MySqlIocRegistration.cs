@@ -7,7 +7,8 @@ using Devart.SytaTor.LanguageService.MySql;
 namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
-	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer and the template engine.
+	/// The MySQL services of the object model: names, objects, their scripts, the SQL lexer with its syntax and colours,
+	/// the template engine, and the objects models describe.
 	/// </summary>
 	[IocRegistration]
 	public class MySqlIocRegistration : IIocModuleRegistration
@@ -20,7 +21,11 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<MySqlScriptGenerationHelper, IDbObjectScriptGenerationHelper>();
 			builder.RegisterSingletone<MySqlCodeFormatter, ICodeFormatter>();
 			builder.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
+			builder.RegisterSingletone<MySqlSyntaxSchema, ISyntaxSchema>();
+			builder.RegisterSingletone<SqlLexerStyleColorer, ISqlLexerStyleColorer>();
+			builder.RegisterSingletone<MySqlDbObjectTransformer, IDbObjectTransformer>();
 			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
+			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
 		}
 	}
 }

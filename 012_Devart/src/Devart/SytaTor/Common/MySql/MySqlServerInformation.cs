@@ -185,11 +185,11 @@ namespace Devart.SytaTor.Common.MySql
 					return charsetByCollation.Keys.OrderBy(c => c, StringComparer.OrdinalIgnoreCase).ToList();
 				case "ServerVersion":
 					return serverVersion;
-				case "ServerNameAndVersion":
-					return (ServerType == MySqlServerType.MariaDB ? "MariaDB " : "MySQL ") + serverVersion;
 				case "Delimiter":
 					// What scripts switch to around routine, trigger and event bodies.
 					return "$$";
+				case "ServerNameAndVersion":
+					return (ServerType == MySqlServerType.MariaDB ? "MariaDB " : "MySQL ") + serverVersion;
 				default:
 					return null;
 			}

@@ -32,5 +32,14 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public string CollationName { get; set; }
 
 		public string RootDirectory { get; set; }
+
+		public string Platform { get; set; }
+
+		public string VersionCompileMachine { get; set; }
+
+		/// <summary>
+		/// The server's global sql_mode; the mode of objects stored without their own.
+		/// </summary>
+		public string SqlMode { get; set; }
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Devart.SytaTor.DataGeneration.Exceptions;
 using Devart.SytaTor.DataGeneration.Interfaces;
 
 namespace Devart.SytaTor.DataGeneration.Generators
@@ -8,7 +9,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 	/// Makes a column's values from its options: the Random is seeded from the options, so one seed gives one sequence.
 	/// NULLs come first by NullsPercentage; unique options redraw repeated values.
 	/// </summary>
-	public abstract class DataGenerator<T>
+	public abstract class DataGenerator<T> : IGenerator
 	{
 		private const int MaxUniqueAttempts = 1000;
 
@@ -23,6 +24,14 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		public IGeneratorOptions Options { get; }
 
 		protected Random Random { get; private set; }
+
+		/// <summary>
+		/// Every value must differ from the ones before.
+		/// </summary>
+		protected bool IsUniqueMode
+		{
+			get { return Options.IsUnique; }
+		}
 
 		/// <summary>
 		/// Starts the sequence over from the seed.
@@ -52,6 +61,14 @@ namespace Devart.SytaTor.DataGeneration.Generators
 			return null;
 		}
 
+		/// <summary>
+		/// The next value, for a generator that builds its values from another's (a multipoint from points).
+		/// </summary>
+		public object Generate(IDgContext context)
+		{
+			return Next(context);
+		}
+
 		protected abstract T GenerateNextRandom(IDgContext context);
 
 		/// <summary>
@@ -75,7 +92,7 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		/// </summary>
 		protected void ThrowCollisionException()
 		{
-			throw new InvalidOperationException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
+			throw new DataCollisionException(string.Format("Unable to generate a unique value for column '{0}': the values of the range are used up.", Options.Column?.Name));
 		}
 	}
 }

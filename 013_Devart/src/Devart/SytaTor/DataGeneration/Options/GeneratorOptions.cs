@@ -45,6 +45,12 @@ namespace Devart.SytaTor.DataGeneration.Options
 
 		public bool IsUnique { get; set; }
 
+		/// <summary>
+		/// The rows the run asks of the generator.
+		/// </summary>
+		[XmlIgnore]
+		public int RowsCountToGenerate { get; set; }
+
 		[XmlIgnore]
 		public DgColumn Column
 		{
@@ -94,6 +100,16 @@ namespace Devart.SytaTor.DataGeneration.Options
 		/// <summary>
 		/// Auto-increment and unsigned columns start at zero.
 		/// </summary>
+		/// <summary>
+		/// False with the first error when the options are not valid.
+		/// </summary>
+		public bool Validate(out ValidationResult validationResult)
+		{
+			List<ValidationResult> results = GetValidateResults();
+			validationResult = results?.FirstOrDefault(r => r.Severity == Severity.Error);
+			return validationResult == null;
+		}
+
 		protected bool IsDefaultMinValueZero(DgColumn column)
 		{
 			if (column.IsAutoIncrement || column.DataType.Unsigned)

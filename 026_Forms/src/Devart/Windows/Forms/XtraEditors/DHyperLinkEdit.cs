@@ -3,7 +3,7 @@ using DevExpress.XtraEditors;
 namespace Devart.Windows.Forms.XtraEditors
 {
   /// <summary>
-  /// The link of the product's screens.
+  /// The product's link control.
   /// </summary>
   public class DHyperLinkEdit : HyperLinkEdit
   {

@@ -16,13 +16,16 @@ namespace Devart.Windows.Forms.XtraEditors
     }
 
     /// <summary>
-    /// A line across the page (or down it) with no caption.
+    /// A line across its cell (or down it) with no caption.
     /// </summary>
     public DSeparator(LabelLineOrientation orientation)
       : this(string.Empty, HorzAlignment.Default)
     {
       LineOrientation = orientation;
       LineVisible = true;
+      AutoSize = false;
+      Height = 2;
+      Dock = System.Windows.Forms.DockStyle.Fill;
     }
 
     public HorzAlignment Alignment { get; set; }
