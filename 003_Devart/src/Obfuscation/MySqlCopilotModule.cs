@@ -13,6 +13,7 @@ using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.Data.Chat;
 using Devart.SytaTor.SqlComplete;
 
+#if false // a copy of Obfuscation.Mark (the one built is 012's)
 namespace Obfuscation {
 
                          public class Mark {
@@ -22,6 +23,7 @@ namespace Obfuscation {
                                               }
                          }
 }
+#endif
 
 namespace Devart.SytaTor.Copilot.View {
 

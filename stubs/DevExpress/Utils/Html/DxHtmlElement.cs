@@ -21,6 +21,9 @@ namespace DevExpress.Utils.Html
 
 		public bool Disabled { get; set; }
 
+		/// <summary>Where the element is drawn in its control (nothing is drawn: empty).</summary>
+		public System.Drawing.Rectangle AbsoluteBounds { get; set; }
+
 		public string InnerText { get; set; }
 
 		public DxHtmlElement ParentElement

@@ -12,6 +12,9 @@ namespace DevExpress.Utils.MVVM
 
 		public object ViewModelConstructorParameter { get; set; }
 
+		/// <summary>The view model of the view this one is part of.</summary>
+		public object ParentViewModel { get; set; }
+
 		public void Register (object instance)
 		{
 			registered.Add(instance);

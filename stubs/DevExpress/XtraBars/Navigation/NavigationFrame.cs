@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraBars.Navigation.NavigationFrame, NavigationPane, TabPane, NavigationPageBase,
 // NavigationPage and INavigationPage (DevExpress WinForms is not served): a panel holding pages, of which the
-// selected one is shown; NavigationPane and TabPane show a strip of page buttons above.
+// selected one is shown; NavigationPane and TabPane show a strip of page buttons above. A page added by control name
+// asks QueryControl for its control when it is first shown.
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
@@ -17,6 +18,29 @@ namespace DevExpress.XtraBars.Navigation
 	public class NavigationPageBase : Panel, INavigationPage
 	{
 		public string Caption { get; set; }
+
+		/// <summary>The name QueryControl is asked with for the page's control.</summary>
+		public string ControlName { get; set; }
+
+		public bool IsControlLoaded
+		{
+			get { return Controls.Count > 0; }
+		}
+	}
+
+	public class QueryControlEventArgs : EventArgs
+	{
+		public QueryControlEventArgs (NavigationPageBase page, string controlName)
+		{
+			Page = page;
+			ControlName = controlName;
+		}
+
+		public NavigationPageBase Page { get; }
+
+		public string ControlName { get; }
+
+		public Control Control { get; set; }
 	}
 
 	public class NavigationPage : NavigationPageBase
@@ -38,16 +62,58 @@ namespace DevExpress.XtraBars.Navigation
 
 		public event EventHandler SelectedPageChanged;
 
+		public event EventHandler<QueryControlEventArgs> QueryControl;
+
+		public NavigationPageBase AddPage (Control control)
+		{
+			NavigationPageBase page = CreateNewPage();
+			control.Dock = DockStyle.Fill;
+			page.Controls.Add(control);
+			Pages.Add(page);
+			return page;
+		}
+
+		public NavigationPageBase AddPage (string caption, string controlName)
+		{
+			NavigationPageBase page = CreateNewPage();
+			page.Caption = caption;
+			page.ControlName = controlName;
+			Pages.Add(page);
+			return page;
+		}
+
+		/// <summary>The control of the selected page, asked from QueryControl when it is first needed.</summary>
+		public Control GetCurrentControl ()
+		{
+			if (selectedPage == null)
+				return null;
+			if (!selectedPage.IsControlLoaded && selectedPage.ControlName != null)
+			{
+				QueryControlEventArgs args = new QueryControlEventArgs(selectedPage, selectedPage.ControlName);
+				QueryControl?.Invoke(this, args);
+				if (args.Control != null)
+				{
+					args.Control.Dock = DockStyle.Fill;
+					selectedPage.Controls.Add(args.Control);
+				}
+			}
+			return selectedPage.IsControlLoaded ? selectedPage.Controls[0] : null;
+		}
+
 		public NavigationPageBase SelectedPage
 		{
 			get { return selectedPage; }
 			set
 			{
 				if (selectedPage == value)
+				{
+					GetCurrentControl();
 					return;
+				}
 				selectedPage = value;
 				foreach (NavigationPageBase page in Pages)
 					page.Visible = page == value;
+				GetCurrentControl();
 				SelectedPageChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}

@@ -4,23 +4,53 @@ namespace Devart.Windows.Forms
 {
   /// <summary>
   /// The margins and paddings screens share: a default margin around controls, a default padding inside pages, and
-  /// indents for single sides; IndentLeft indents a control, Stick anchors it.
+  /// indents of 12 pixels a level on single sides; IndentLeft/IndentTop/IndentBottom/Indent indent a control, Stick
+  /// anchors it.
   /// </summary>
   public static class Paddings
   {
+    public const int IndentSize = 12;
     public static readonly Padding DefaultMargin = new Padding(3);
     public static readonly Padding DefaultPadding = new Padding(9);
     public static readonly Padding StickLeft = new Padding(0, 3, 3, 3);
-    public static readonly Padding Indent = new Padding(12);
-    public static readonly Padding IndentTop = new Padding(0, 12, 0, 0);
-    public static readonly Padding IndentBottom = new Padding(0, 0, 0, 12);
 
     /// <summary>
     /// Moves the control right by the given number of indents (12 pixels each) and returns it.
     /// </summary>
     public static Control IndentLeft(Control control, int level)
     {
-      control.Margin = new Padding(control.Margin.Left + Indent.Left * level, control.Margin.Top, control.Margin.Right, control.Margin.Bottom);
+      control.Margin = new Padding(control.Margin.Left + IndentSize * level, control.Margin.Top, control.Margin.Right, control.Margin.Bottom);
+      return control;
+    }
+
+    /// <summary>
+    /// Adds the given number of indents above the control and returns it.
+    /// </summary>
+    public static Control IndentTop(this Control control, int factor = 1)
+    {
+      control.Margin = new Padding(control.Margin.Left, control.Margin.Top + IndentSize * factor, control.Margin.Right, control.Margin.Bottom);
+      return control;
+    }
+
+    /// <summary>
+    /// Adds the given number of indents below the control and returns it.
+    /// </summary>
+    public static Control IndentBottom(this Control control, int factor = 1)
+    {
+      control.Margin = new Padding(control.Margin.Left, control.Margin.Top, control.Margin.Right, control.Margin.Bottom + IndentSize * factor);
+      return control;
+    }
+
+    /// <summary>
+    /// Adds the given number of indents on the sides named and returns the control.
+    /// </summary>
+    public static Control Indent(this Control control, AnchorStyles sides, int factor = 1)
+    {
+      int size = IndentSize * factor;
+      Padding m = control.Margin;
+      control.Margin = new Padding(
+        m.Left + ((sides & AnchorStyles.Left) != 0 ? size : 0), m.Top + ((sides & AnchorStyles.Top) != 0 ? size : 0),
+        m.Right + ((sides & AnchorStyles.Right) != 0 ? size : 0), m.Bottom + ((sides & AnchorStyles.Bottom) != 0 ? size : 0));
       return control;
     }
 

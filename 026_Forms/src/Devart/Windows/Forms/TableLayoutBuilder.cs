@@ -5,13 +5,15 @@ namespace Devart.Windows.Forms
   /// <summary>
   /// Places controls in the cells of a layout table, one call after another: Add puts a control in a cell, IndentLeft
   /// indents the control added last, FillHorizontally and FillVertically give the last column, or a row, a share of
-  /// the free space in percent.
+  /// the free space in percent (the last column or row added, or the one named; 100 when no share is given);
+  /// IndentTop/IndentBottom/Stick/ColSpan act on the control added last; FixedColumnWidth fixes its column's width.
   /// </summary>
   public class TableLayoutBuilder
   {
     private readonly TableLayoutPanel panel;
     private Control last;
     private int lastColumn;
+    private int lastRow;
 
     public TableLayoutBuilder(TableLayoutPanel panel)
     {
@@ -28,6 +30,7 @@ namespace Devart.Windows.Forms
       panel.Controls.Add(control, column, row);
       last = control;
       lastColumn = column;
+      lastRow = row;
       return this;
     }
 
@@ -37,11 +40,57 @@ namespace Devart.Windows.Forms
       return this;
     }
 
-    public TableLayoutBuilder FillHorizontally(float percent)
+    public TableLayoutBuilder FillHorizontally(float percent = 100)
     {
-      while (panel.ColumnStyles.Count <= lastColumn)
+      return FillHorizontally(lastColumn, percent);
+    }
+
+    public TableLayoutBuilder FillHorizontally(int column, float percent)
+    {
+      return SetColumnStyle(column, new ColumnStyle(SizeType.Percent, percent));
+    }
+
+    public TableLayoutBuilder FixedColumnWidth(int width)
+    {
+      return SetColumnStyle(lastColumn, new ColumnStyle(SizeType.Absolute, width));
+    }
+
+    public TableLayoutBuilder FillVertically(float percent = 100)
+    {
+      return FillVertically(lastRow, percent);
+    }
+
+    public TableLayoutBuilder IndentTop(int level = 1)
+    {
+      last.IndentTop(level);
+      return this;
+    }
+
+    public TableLayoutBuilder IndentBottom(int level = 1)
+    {
+      last.IndentBottom(level);
+      return this;
+    }
+
+    public TableLayoutBuilder Stick(AnchorStyles anchor)
+    {
+      last.Stick(anchor);
+      return this;
+    }
+
+    public TableLayoutBuilder ColSpan(int columns)
+    {
+      panel.SetColumnSpan(last, columns);
+      return this;
+    }
+
+    private TableLayoutBuilder SetColumnStyle(int column, ColumnStyle style)
+    {
+      if (panel.ColumnCount <= column)
+        panel.ColumnCount = column + 1;
+      while (panel.ColumnStyles.Count <= column)
         panel.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-      panel.ColumnStyles[lastColumn] = new ColumnStyle(SizeType.Percent, percent);
+      panel.ColumnStyles[column] = style;
       return this;
     }
 

@@ -12,6 +12,11 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		Handled = 1,
 		Executed = Handled,
 		Default = Handled,
-		InvokeFailed = 2
+		InvokeFailed = 2,
+		Ignored = NotSupported,
+		Rejected = NotSupported,
+		Normal = Handled,
+		Enabled = Handled,
+		Accepted = Handled
 	}
 }

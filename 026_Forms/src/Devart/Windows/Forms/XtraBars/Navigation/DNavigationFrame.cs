@@ -39,5 +39,13 @@ namespace Devart.Windows.Forms.XtraBars.Navigation
       var page = new DNavigationPage { Size = Size };
       return page;
     }
+
+    /// <summary>
+    /// The control the selected page shows (made on first use); null with no page.
+    /// </summary>
+    public Control CurrentControlInner()
+    {
+      return GetCurrentControl();
+    }
   }
 }
