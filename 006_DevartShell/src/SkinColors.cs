@@ -23,6 +23,9 @@ namespace Devart.Shell
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		Regular,
+		Background,
+		BackgroundPrimary
 	}
 }

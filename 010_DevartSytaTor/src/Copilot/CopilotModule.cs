@@ -315,7 +315,7 @@ namespace Devart.SytaTor.Copilot
             // Only acts when a user is present and the license is reported as lost.
             if (!args.IsLicensed && this.Copilot.User != null)
             {
-                this.Copilot.Eai();
+                this.Copilot.SignOutAsync();
             }
         }
         private void ShowAiAssistantWindow()

@@ -39,6 +39,12 @@ namespace DevExpress.Utils
 			ShowHintCore(e);
 		}
 
+		/// <summary>Shows the hint at the mouse, over the control under it.</summary>
+		public void ShowHint (ToolTipControlInfo info)
+		{
+			ShowHint(info, null, Control.MousePosition);
+		}
+
 		public void HideHint ()
 		{
 			window?.Hide();

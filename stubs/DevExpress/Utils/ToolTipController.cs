@@ -51,6 +51,8 @@ namespace DevExpress.Utils
 
 		public Point ControlMousePosition { get; }
 		public ToolTipControlInfo Info { get; set; }
+		/// <summary>What the control has under the mouse (an HTML element, an item...), when it says.</summary>
+		public object SelectedObject { get; set; }
 	}
 
 	public enum ToolTipType
@@ -80,6 +82,17 @@ namespace DevExpress.Utils
 		public ToolTipType ToolTipType { get; set; }
 		public SuperToolTip SuperTip { get; set; }
 		public ImageOptions ImageOptions { get; } = new ImageOptions();
+		public ToolTipLocation ToolTipLocation { get; set; }
+		public DefaultBoolean ForcedShow { get; set; }
+		public bool ImmediateToolTip { get; set; }
+	}
+
+	public enum ToolTipLocation
+	{
+		Default,
+		Fixed,
+		BottomCenter,
+		TopCenter
 	}
 
 	public class SuperToolTip

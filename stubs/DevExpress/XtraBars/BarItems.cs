@@ -240,6 +240,10 @@ namespace DevExpress.XtraBars
 		{
 		}
 
+		public BarItemLinkAlignment Alignment { get; set; }
+
+		public DevExpress.Utils.DefaultBoolean AllowDrawArrow { get; set; }
+
 		public BarSubItem(BarManager manager, string caption, BarItem[] items) : base(manager, caption)
 		{
 			AddItems(items);

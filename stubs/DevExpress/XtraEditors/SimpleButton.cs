@@ -33,6 +33,8 @@ namespace DevExpress.XtraEditors
 
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 
+		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+
 		public string ToolTip { get; set; }
 
 		public PaintStyles PaintStyle { get; set; }

@@ -12,6 +12,12 @@ namespace DevExpress.XtraEditors
 
 		public Image Image { get; set; }
 
+		public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+
+		public Size SvgImageSize { get; set; }
+
+		public ImageAlignToText ImageToTextAlignment { get; set; }
+
 		public ImageLocation Location { get; set; }
 	}
 }

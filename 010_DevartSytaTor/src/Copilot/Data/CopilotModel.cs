@@ -339,4 +339,13 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
 
   /// <summary>Occurs when the collection changes</summary>
   public event NotifyCollectionChangedEventHandler MessagesChanged;
+
+  /// Asks the service for more tokens for the signed-in user's licence; false when nobody is signed in.
+  internal async Task<bool> QueryMoreTokensAsync()
+  {
+    if (User == null)
+      return false;
+    await (copilotClient ?? CreateCopilotInstance()).QueryMoreTokensAsync(User);
+    return true;
+  }
 }

@@ -109,5 +109,75 @@ namespace Devart.SytaTor.Copilot.Data
 		{
 			return license.LicenseNumber == activeLicenseNumber && !license.IsExpired;
 		}
+
+		/// <summary>
+		/// The remembered licence among those loaded, when it has not expired; null otherwise.
+		/// </summary>
+		internal LicenseModel CurrentLicenseItem
+		{
+			get { return Licenses?.FirstOrDefault(IsActiveLicense); }
+		}
+
+		/// <summary>
+		/// The licence number whose state the window follows (null when nobody is signed in).
+		/// </summary>
+		internal string CheckedLicenseNumber { get; private set; }
+
+		/// <summary>
+		/// The licence shown in the licence view; null clears it.
+		/// </summary>
+		internal LicenseModel Data { get; private set; }
+
+		/// <summary>
+		/// A remembered licence lets the window sign in by itself when it is first shown.
+		/// </summary>
+		internal bool LoginAutomatically()
+		{
+			return HasActiveLicense;
+		}
+
+		/// <summary>
+		/// Loads the licences of the number and selects one as SelectLicense does.
+		/// </summary>
+		internal async Task<Result> OnLicenceChanged(string licenseNumber)
+		{
+			Result result = await LoadLicensesAsync(licenseNumber);
+			if (result.Severity.IsOK() && Licenses != null)
+				SelectLicense();
+			return result;
+		}
+
+		/// <summary>
+		/// Remembers the selected licence as the active one.
+		/// </summary>
+		internal void Save()
+		{
+			SetActiveLicense(SelectedLicense?.LicenseNumber);
+		}
+
+		internal void SetActiveLicense(LicenseModel license)
+		{
+			SetActiveLicense(license?.LicenseNumber);
+		}
+
+		internal LicenseModel GetActiveLicense()
+		{
+			return CurrentLicenseItem;
+		}
+
+		internal LicenseModel[] GetAllLicenses()
+		{
+			return Licenses ?? new LicenseModel[0];
+		}
+
+		internal void StartLicenseCheckServer(string licenseNumber)
+		{
+			CheckedLicenseNumber = licenseNumber;
+		}
+
+		internal void SetData(LicenseModel license)
+		{
+			Data = license;
+		}
 	}
 }

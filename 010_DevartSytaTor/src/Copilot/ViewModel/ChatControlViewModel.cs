@@ -66,7 +66,7 @@ namespace Devart.SytaTor.Copilot.ViewModel
                 {
                     this.IsWaiting = true;
                 }
-                else if (this._model.LoadingStatus == CopilotModelLoadingStatus.Finished)
+                else if (this._model.LoadingStatus == CopilotModelLoadingStatus.None)
                 {
                     this.IsWaiting = false;
                 }

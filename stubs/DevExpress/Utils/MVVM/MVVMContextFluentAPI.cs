@@ -20,7 +20,7 @@ namespace DevExpress.Utils.MVVM
 
 		public TViewModel ViewModel => context.GetViewModel<TViewModel>();
 
-		public void SetBinding<TTarget, TValue>(TTarget target, Expression<Func<TTarget, TValue>> targetProperty, Expression<Func<TViewModel, TValue>> viewModelProperty)
+		public MVVMContextFluentAPI<TViewModel> SetBinding<TTarget, TValue>(TTarget target, Expression<Func<TTarget, TValue>> targetProperty, Expression<Func<TViewModel, TValue>> viewModelProperty)
 		{
 			PropertyInfo targetInfo = Property(targetProperty.Body);
 			PropertyInfo sourceInfo = Property(viewModelProperty.Body);
@@ -52,6 +52,7 @@ namespace DevExpress.Utils.MVVM
 			EventInfo changed = typeof(TTarget).GetEvent(targetInfo.Name + "Changed") ?? typeof(TTarget).GetEvent("EditValueChanged");
 			if (changed != null && changed.EventHandlerType == typeof(EventHandler))
 				changed.AddEventHandler(target, toSource);
+			return this;
 		}
 
 		internal static PropertyInfo Property(Expression body)

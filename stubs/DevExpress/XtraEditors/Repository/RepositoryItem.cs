@@ -42,5 +42,8 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		public System.Windows.Forms.ScrollBars ScrollBars { get; set; } = System.Windows.Forms.ScrollBars.Vertical;
 		public bool WordWrap { get; set; } = true;
+		public string NullValuePrompt { get; set; }
+		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+		public DefaultBoolean UseAdvancedMode { get; set; }
 	}
 }

@@ -217,12 +217,12 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	/// </summary>
 	private async Task ExecutePromptAsync(string name, IEnumerable<KeyValuePair<string, object>> parameters, PromptBehavior? behavior, bool newSession)
 	{
-		var prompt = copilotModel.paB(name);
+		var prompt = copilotModel.GetPrompt(name);
 		if (prompt is not null)
 		{
 			if (newSession)
 			{
-				await copilotModel.MaN();
+				await copilotModel.StartNewSessionAsync();
 			}
 
 			var actualBehavior = !behavior.HasValue ? prompt.Behavior : behavior;
@@ -255,7 +255,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
 		}
 		if (message.Role == "s") {
-			if (message.QaW("Metadata") == null) {
+			if (message.GetData("Metadata") == null) {
 				return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
 			}
 			return new MetadataMessageViewModel(message, markdown.Value);
@@ -266,17 +266,17 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 
 	public void AttachDatabase(AttachDatabaseEventArgs args)
 	{
-		copilotModel.ActiveSession.obW(args.ConnectionSupport, args.DatabaseName);
+		copilotModel.ActiveSession.ChagePrimaryDatabase(args.ConnectionSupport, args.DatabaseName);
 	}
 
 	public void DetachDatabase()
 	{
-		copilotModel.ActiveSession.Tbj();
+		copilotModel.ActiveSession.ClearChange();
 	}
 
 	public void RefreshDatabase()
 	{
-		copilotModel.ActiveSession.Mbq();
+		copilotModel.ActiveSession.UpdatePrimaryDatabase();
 	}
 
 	public void UpdateMessageText()
@@ -290,7 +290,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 		// instead of sending.
 		if (IsWaiting == true)
 		{
-			copilotModel.ActiveSession?.Ibv();
+			copilotModel.ActiveSession?.Cancel();
 			return;
 		}
 		if (!string.IsNullOrWhiteSpace(MessageText))
@@ -305,7 +305,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			{
 				// Web search is reset only after a successful send; on failure it stays checked
 				// for a retry.
-				await copilotModel.Ua9(messageText, IsWebSearchChecked);
+				await copilotModel.CreatePromptAsync(messageText, IsWebSearchChecked);
 				IsWebSearchChecked = false;
 			}
 			catch (Exception x)
@@ -324,7 +324,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 
 	public void Stop()
 	{
-		copilotModel.ActiveSession?.Ibv();
+		copilotModel.ActiveSession?.Cancel();
 
 		this.RaiseCanExecuteChanged(vm => vm.Stop());
 	}
@@ -362,14 +362,14 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	{
 		if (SelectedMessage is AiMessageViewModel aiMessage && aiMessage.UserMessage is { } userMessage)
 		{
-			copilotModel.ActiveSession.zbC(userMessage.MessageId, aiMessage.MessageId, liked);
+			copilotModel.ActiveSession.SetMessageQuality(userMessage.MessageId, aiMessage.MessageId, liked);
 		}
 	}
 
 	private async Task QueryTokensAsync()
 	{
 		var messageBoxService = ServiceManager.Messages;
-		if (await copilotModel.Oa0()) {
+		if (await copilotModel.QueryMoreTokensAsync()) {
 			messageBoxService.ShowInformation(ServiceManager.MainWindow, CopilotSR.TokenQuerySentMessage);
 		}
 	}

@@ -74,13 +74,13 @@ namespace Devart.SytaTor.Copilot.ViewModel.Chat
         {
             // The active session's state is saved before leaving the chat view so it can be
             // restored later.
-            _copilotModel.ActiveSession?.SaveState();
+            _copilotModel.ActiveSession?.Save();
             ActiveView = LicenseInfoView;
         }
 
         public void SignOut()
         {
-            _copilotModel.SignOut();
+            _copilotModel.SignOutAsync();
         }
 
         public void DiscoverAllFeatures()
@@ -147,16 +147,16 @@ namespace Devart.SytaTor.Copilot.ViewModel.Chat
 
         void HandleShowChatListCommand(ICommand c, ref CommandStatus status, object p)
         {
-            _copilotModel.ActiveSession?.SaveState();
+            _copilotModel.ActiveSession?.Save();
             // The session is saved before the model's CreateSession is called, and the view
             // switches only after both.
-            _copilotModel.CreateSession();
+            _copilotModel.ClearActiveSession();
             ActiveView = ChatListView;
         }
 
         void HandleNewSessionCommand(ICommand c, ref CommandStatus status, object p)
         {
-            _copilotModel.AddSession();
+            _copilotModel.StartNewSessionAsync();
         }
 
         void HandleUpdateNewSessionCommand(ICommand c, ref CommandStatus status, object p)

@@ -33,7 +33,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.ChatList
         {
             get
             {
-                return _copilotModel.GetSessions();
+                return _copilotModel.Sessions;
             }
         }
 
@@ -72,7 +72,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.ChatList
                 IsLoading = true;
                 try
                 {
-                    await _copilotModel.SessionActivateAsync(SelectedSession);
+                    await _copilotModel.SetActiveSessionAsync(SelectedSession);
                 }
                 finally
                 {

@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 					}
 					else
 					{
-						ChatControlViewModel.ShowLoginView();
+						ChatControlViewModel.LoginViewVisible();
 					}
 				}
 			}

@@ -96,7 +96,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 				// until it is called again with consent.
 				if (!isUserConsent && !LicenseManager.CurrentLicenseItem.IsUserConsent)
 				{
-					ChatControlViewModel.ShowUserConsentView();
+					ChatControlViewModel.TermsOfServicesViewVisible();
 					return;
 				}
 
@@ -108,7 +108,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 					return;
 				}
 
-				var loadHistoryResult = await copilot.LoadCurrentHistoryAsync();
+				var loadHistoryResult = await copilot.LoadAsync();
 				// A warning keeps the loaded history and only shows a message box.
 				if (loadHistoryResult.Severity.IsWarning())
 				{
@@ -118,7 +118,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 				{
 					// On error the partly loaded history is cleared before the error status is
 					// shown.
-					await copilot.ClearCurrentHistoryMessagesAsync();
+					copilot.ClearActiveSession();
 					Status = new Status(loadHistoryResult);
 				}
 			}

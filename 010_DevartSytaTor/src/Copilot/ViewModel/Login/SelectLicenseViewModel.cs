@@ -71,7 +71,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
             // Without consent the privacy policy opens and sign-in does not start here.
             if (!LicenseManager.GetActiveLicense().IsUserConsent)
             {
-                ChatControlViewModel.OpenPrivacyPolicy();
+                ChatControlViewModel.TermsOfServicesViewVisible();
             }
             else
             {
@@ -91,7 +91,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 
         public void Back()
         {
-            Copilot.ToRegister();
+            ChatControlViewModel.LoginViewVisible();
         }
 
         public void Fill()

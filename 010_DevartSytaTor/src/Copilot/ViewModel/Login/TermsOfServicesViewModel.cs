@@ -29,7 +29,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 
         public void Back()
         {
-            Copilot.ToRegister();
+            ChatControlViewModel.LoginViewVisible();
         }
 
         public void Load()

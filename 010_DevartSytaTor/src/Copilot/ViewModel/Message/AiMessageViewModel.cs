@@ -71,31 +71,31 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		{
 			if (message.Data != null)
 			{
-				HistoryMessageData index = message.FindData("ServiceError");
+				HistoryMessageData index = message.GetData("ServiceError");
 				if (index != null)
 				{
 					_status = index.Type;
 					return new Status(StatusKind.Error, index.Data as string);
 				}
-				HistoryMessageData chat = message.FindData("ModerationFailed");
+				HistoryMessageData chat = message.GetData("ModerationFailed");
 				if (chat != null)
 				{
 					_status = chat.Type;
 					return new Status(StatusKind.Warning, chat.Data as string);
 				}
-				HistoryMessageData actionBatch = message.FindData("TokenLimitExceeded");
+				HistoryMessageData actionBatch = message.GetData("TokenLimitExceeded");
 				if (actionBatch != null)
 				{
 					_status = actionBatch.Type;
 					return new Status(StatusKind.Warning, actionBatch.Data as string);
 				}
-				HistoryMessageData progressSteps = message.FindData("TokenQuotaNearLimit");
+				HistoryMessageData progressSteps = message.GetData("TokenQuotaNearLimit");
 				if (progressSteps != null)
 				{
 					_status = progressSteps.Type;
 					return new Status(StatusKind.Warning, progressSteps.Data as string);
 				}
-				HistoryMessageData metadataRequired = message.FindData("MetadataRequired");
+				HistoryMessageData metadataRequired = message.GetData("MetadataRequired");
 				if (metadataRequired != null)
 				{
 					_status = metadataRequired.Type;

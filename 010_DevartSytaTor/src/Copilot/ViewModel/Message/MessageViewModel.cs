@@ -189,7 +189,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		{
 			// Web sources come from the quick data entry named "WebSearch"; any other data type
 			// there is treated as no sources.
-			var webSearchData = (Message.FindQuickMessageData("WebSearch")?.Data as WebSearchResult);
+			var webSearchData = (Message.GetData("WebSearch")?.Data as WebSearchResult);
 			if (webSearchData != null)
 			{
 				var webSources = new List<WebSearchViewModel>();

@@ -15,7 +15,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		{
 			// Holds the database name shown in the loading and ready texts; a missing "Metadata"
 			// entry throws here because Data is read without a null check.
-			_database = Message.FindQuickMessageData("Metadata").Data as string;
+			_database = Message.GetData("Metadata").Data as string;
 		}
 
 		public override bool StatusVisible => false;

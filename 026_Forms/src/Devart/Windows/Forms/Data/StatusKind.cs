@@ -9,6 +9,8 @@ namespace Devart.Windows.Forms.Data
     Info,
     Information = Info,
     Warning,
-    Error
+    Error,
+    Empty,
+    Success
   }
 }

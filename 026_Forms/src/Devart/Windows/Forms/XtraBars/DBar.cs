@@ -7,5 +7,13 @@ namespace Devart.Windows.Forms.XtraBars
   /// </summary>
   public class DBar : Bar
   {
+    public DBar()
+    {
+    }
+
+    public DBar(BarManager manager)
+      : base(manager, string.Empty)
+    {
+    }
   }
 }
