@@ -24,5 +24,10 @@ namespace Devart.Shell
 		/// The provider id the container was made for (ServiceManager.GetContainer); null for the shell's own.
 		/// </summary>
 		string Id { get; }
+
+		/// <summary>
+		/// The container of the provider (ServiceManager.GetContainer).
+		/// </summary>
+		IIocContainer this[string providerId] { get; }
 	}
 }

@@ -12,6 +12,11 @@ namespace Devart.Shell
 		VisualStyle Style { get; }
 
 		/// <summary>
+		/// The style draws light text on a dark background.
+		/// </summary>
+		bool IsDark { get; }
+
+		/// <summary>
 		/// Style changed; the sender is the service.
 		/// </summary>
 		event System.EventHandler StyleChanged;

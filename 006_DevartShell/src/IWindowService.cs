@@ -15,5 +15,15 @@ namespace Devart.Shell
 		/// A window of the shell became the active one.
 		/// </summary>
 		event WindowEventHandler WindowActivated;
+
+		/// <summary>
+		/// The document window in front; null with none.
+		/// </summary>
+		IDocumentWindow ActiveDocumentWindow { get; }
+
+		/// <summary>
+		/// The windows the service holds.
+		/// </summary>
+		System.Collections.Generic.IEnumerator<IWindow> GetEnumerator();
 	}
 }

@@ -219,5 +219,10 @@ namespace Devart.Shell
 			}
 			throw new InvalidOperationException(string.Format("No constructor of {0} takes the arguments given.", type.FullName));
 		}
+
+		public IIocContainer this[string providerId]
+		{
+			get { return ServiceManager.GetContainer(providerId); }
+		}
 	}
 }

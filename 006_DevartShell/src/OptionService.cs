@@ -69,7 +69,7 @@ namespace Devart.Shell
 
 		protected virtual void OnOptionsChanged (string groupName)
 		{
-			OptionsChanged?.Invoke(this, new OptionsChangedEventArgs(groupName));
+			OptionsChanged?.Invoke(this, new OptionsChangedEventArgs(groupName) { OptionGroup = GetOptionGroup(groupName) });
 		}
 	}
 }

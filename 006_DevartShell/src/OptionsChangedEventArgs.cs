@@ -15,5 +15,10 @@ namespace Devart.Shell
 		{
 			get { return GroupName; }
 		}
+
+		/// <summary>
+		/// The group that changed, when the service that raised the event gives it.
+		/// </summary>
+		public IOptionGroup OptionGroup { get; set; }
 	}
 }

@@ -44,6 +44,20 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
+		/// Null: this shell opens no document windows.
+		/// </summary>
+		public IDocumentWindow ActiveDocumentWindow
+		{
+			get { return null; }
+		}
+
+		public IEnumerator<IWindow> GetEnumerator ()
+		{
+			foreach (ToolWindow window in windows.Values)
+				yield return window;
+		}
+
+		/// <summary>
 		/// Null for an id no exported control has.
 		/// </summary>
 		public IToolWindow FindToolWindow (Guid id)

@@ -40,6 +40,11 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark
+			{
+				get { return Style == VisualStyle.Dark; }
+			}
+
 			public Color GetColor (SkinColors skinColor)
 			{
 				return Color.Empty;
@@ -55,6 +60,16 @@ namespace BackEnd.Tests
 		private sealed class Windows : IWindowService
 		{
 			public event WindowEventHandler WindowActivated;
+
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
+			}
 
 			public IWin32Window DialogOwner
 			{

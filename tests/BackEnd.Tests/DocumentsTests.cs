@@ -43,6 +43,16 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }

@@ -234,7 +234,7 @@ namespace Devart.SytaTor.Copilot
             }
 
             this.ShowAiAssistantWindow();
-            Messenger.Default.Send(new wyu(localAction, true, new KeyValuePair<string, object>[]
+            Messenger.Default.Send(new PromptPayload(localAction, true, new KeyValuePair<string, object>[]
             {
                 new KeyValuePair<string, object>("SELECTION", codeEditorSelection)
             }));
@@ -281,11 +281,11 @@ namespace Devart.SytaTor.Copilot
             // explain action gets the description alone.
             if (list.Count == 2)
             {
-                Messenger.Default.Send(new wyu("ExplainStatementError", openNewSession, list));
+                Messenger.Default.Send(new PromptPayload("ExplainStatementError", openNewSession, list));
                 return;
             }
 
-            Messenger.Default.Send(new wyu("ExplainError", openNewSession, list));
+            Messenger.Default.Send(new PromptPayload("ExplainError", openNewSession, list));
         }
 
         private void AiAssistantErrorListAction_Update(ICommand command, ref CommandStatus status, object instance)
@@ -370,7 +370,7 @@ namespace Devart.SytaTor.Copilot
 
         private void SendSignIn()
         {
-            Messenger.Default.Send(new vyj());
+            Messenger.Default.Send(new LoadPromptEventArgs());
         }
     }
 }

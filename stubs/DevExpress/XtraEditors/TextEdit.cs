@@ -27,6 +27,17 @@ namespace DevExpress.XtraEditors
 
 		public bool UseOptimizedRendering { get; set; }
 
+		public int SelectionStart
+		{
+			get { return TextBox.SelectionStart; }
+			set { TextBox.SelectionStart = value; }
+		}
+
+		public void SelectAll()
+		{
+			TextBox.SelectAll();
+		}
+
 		public override object EditValue
 		{
 			get { return base.EditValue; }

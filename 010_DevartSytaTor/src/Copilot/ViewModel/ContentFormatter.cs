@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Devart.SytaTor;
 using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.LanguageService.MySql;
 using Devart.ComponentModel.Data;
 using Devart.Shell;
 using Devart.Shell.Common;

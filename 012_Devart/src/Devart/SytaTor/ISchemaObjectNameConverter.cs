@@ -30,5 +30,10 @@ namespace Devart.SytaTor
 		/// The text with its quotes and backslashes doubled, to put between single quotes in SQL.
 		/// </summary>
 		string DoubleStringQuote(string text);
+
+		/// <summary>
+		/// A string literal without its enclosing quotes, a doubled quote inside made single; other text as it is.
+		/// </summary>
+		string ClearStringQuotes(string text);
 	}
 }

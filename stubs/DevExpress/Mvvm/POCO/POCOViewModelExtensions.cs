@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Mvvm.POCO.POCOViewModelExtensions (DevExpress MVVM framework, not served): raises the change
-// of a view model's property named by an expression, through the view model's own RaisePropertyChanged(string).
+// of a view model's property named by an expression, through the view model's own RaisePropertyChanged(string); gives a
+// view (or view model) that supports one its parent view model.
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -17,6 +18,13 @@ namespace DevExpress.Mvvm.POCO
 		public static void RaiseCanExecuteChanged<T> (this T viewModel, Expression<Action<T>> methodExpression)
 		{
 			Raise(viewModel, "RaiseCanExecuteChanged", ((MethodCallExpression)methodExpression.Body).Method.Name);
+		}
+
+		public static void SetParentViewModel (this object viewModel, object parentViewModel)
+		{
+			ISupportParentViewModel child = viewModel as ISupportParentViewModel;
+			if (child != null)
+				child.ParentViewModel = parentViewModel;
 		}
 
 		private static void Raise (object viewModel, string methodName, string memberName)

@@ -110,6 +110,27 @@ namespace DevExpress.XtraBars.Navigation
 			return new AccordionControlHitInfo(ControlInfo.HitTest(point)?.Element);
 		}
 
+		public void Clear ()
+		{
+			Elements.Clear();
+		}
+
+		public void ExpandAll ()
+		{
+			foreach (AccordionControlElement element in Elements)
+				element.Expanded = true;
+			OnElementsChanged();
+		}
+
+		/// <summary>Shows the filter control (when there is one) and moves the focus to it.</summary>
+		public void ShowFilter ()
+		{
+			if (filterControl == null)
+				return;
+			filterControl.Visible = true;
+			filterControl.Focus();
+		}
+
 		public void BeginUpdate ()
 		{
 			updateCount++;

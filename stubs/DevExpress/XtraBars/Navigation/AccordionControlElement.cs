@@ -42,6 +42,8 @@ namespace DevExpress.XtraBars.Navigation
 
 		public bool Visible { get; set; } = true;
 
+		public bool Enabled { get; set; } = true;
+
 		public bool HeaderVisible { get; set; } = true;
 
 		public object Tag { get; set; }

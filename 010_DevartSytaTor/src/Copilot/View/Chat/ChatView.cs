@@ -129,7 +129,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             }
             if (commandStatus != CommandStatus.Enabled)
             {
-                commandStatus = ViewModel.InvokeCommand(command, instance);
+                commandStatus = ((ICommandTarget)ViewModel).InvokeCommand(command, instance);
             }
             return commandStatus;
         }
@@ -145,7 +145,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             }
             if (commandStatus != CommandStatus.Enabled)
             {
-                commandStatus = ViewModel.UpdateCommand(command, instance);
+                commandStatus = ((ICommandTarget)ViewModel).UpdateCommand(command, instance);
             }
             return commandStatus;
         }

@@ -67,7 +67,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			w.WindowActivated -= WindowService_WindowActivated;
 		});
 
-		((IMessenger)Messenger.Default).Register<PromptMessage>(this, m => ExecutePromptAsync(m.Name, m.fy3(), default(PromptBehavior?), m.NewChat));
+		((IMessenger)Messenger.Default).Register<PromptPayload>(this, m => ExecutePromptAsync(m.Name, m.Parameters, default(PromptBehavior?), m.NewChat));
 	}
 
 	public void Dispose()
@@ -76,7 +76,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			markdown.Value.Dispose();
 		}
 		doWhenWindowServiceCreated?.Dispose();
-		((IMessenger)Messenger.Default).Unregister<PromptMessage>(this);
+		((IMessenger)Messenger.Default).Unregister<PromptPayload>(this);
 	}
 
 	public virtual string GreetingTextLine1 => string.Format(CopilotSR.GreetingTextLine1, copilotModel.User?.Name ?? "User");
@@ -352,7 +352,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			{
 				// Selected text goes through the markdown service before copying; whole messages
 				// from CopyMessage skip this step.
-				text = Markdown.Jyp(text);
+				text = Markdown.Normalization(text);
 			}
 			ClipboardUtils.SetDataToClipboard(text);
 		}

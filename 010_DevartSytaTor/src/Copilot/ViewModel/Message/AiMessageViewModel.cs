@@ -41,7 +41,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 			{
 				if (IsLoading)
 				{
-					return GetFormatter().Format(this.Message.LoadingProgress);					
+					return Formatter.Format(this.Message.LoadingProgress);					
 				}
 				if (string.IsNullOrEmpty(_content))
 				{
@@ -49,7 +49,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 					{
 						return this.Text;
 					}
-					return _content = GetFormatter().Format(this.Text);
+					return _content = Formatter.Format(this.Text);
 				}
 				return _content;
 			}
@@ -110,7 +110,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 			base.OnMessagePropertyChanged(sender, e);
 			if (e.PropertyName == "LoadingProgress")
 			{
-				OnPropertyChanged("Content");
+				RaisePropertyChanged("Content");
 			}
 		}
 	}

@@ -7,6 +7,7 @@ using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.Data.WebSearch;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.ViewModel.WebSearch;
+using Devart.SytaTor.Copilot.Resources;
 using Devart.Windows.Forms.Data;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Message

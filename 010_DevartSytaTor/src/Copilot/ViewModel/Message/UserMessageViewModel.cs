@@ -30,7 +30,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 				{
 					// Text without a backtick is returned raw and not cached, so the Markdown
 					// formatter runs only for text that contains code.
-					return string.IsNullOrEmpty(this.Text) || !ContainsCode() ? this.Text : _content = this.Formatter.FormatFromMarkdown(this.Text);
+					return string.IsNullOrEmpty(this.Text) || !ContainsCode() ? this.Text : _content = this.Formatter.Format(this.Text);
 				}
 				else
 				{

@@ -13,5 +13,10 @@ namespace Devart.SytaTor.LanguageService
 		/// With includeKeywords a keyword that is also a function name counts as a function.
 		/// </summary>
 		bool IsFunction(int tokenType, bool includeKeywords);
+
+		/// <summary>
+		/// The colour index (ISqlLexerStyleColorer) a token of the type is drawn with.
+		/// </summary>
+		int GetTokenInfo(int tokenType);
 	}
 }

@@ -82,6 +82,13 @@ namespace Devart.SytaTor.Common.MySql
 
 		private static readonly System.Text.RegularExpressions.Regex PlainIdentifier = new System.Text.RegularExpressions.Regex(@"^(?!\d+$)[A-Za-z0-9_$]+$");
 
+		public string ClearStringQuotes(string text)
+		{
+			if (text != null && text.Length >= 2 && (text[0] == '\'' || text[0] == '"') && text[text.Length - 1] == text[0])
+				return text.Substring(1, text.Length - 2).Replace(new string(text[0], 2), text[0].ToString());
+			return text;
+		}
+
 		private static string Unquote(string name)
 		{
 			if (name.Length >= 2 && ((name[0] == '`' && name[name.Length - 1] == '`') || (name[0] == '[' && name[name.Length - 1] == ']') || (name[0] == '"' && name[name.Length - 1] == '"')))

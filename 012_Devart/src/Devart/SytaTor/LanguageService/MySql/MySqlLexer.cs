@@ -13,16 +13,16 @@ namespace Devart.SytaTor.LanguageService.MySql
 	/// quotes, names in backquotes, variables, numbers, operators, keywords and the DELIMITER command, which changes the
 	/// statement delimiter. Whitespace is kept as tokens; the last token is Eof.
 	/// </summary>
-	public class MySqlLexer : ITokenSourceProvider
+	public class MySqlLexer : MultiLineLexer
 	{
 		private const string DefaultDelimiter = ";";
 
-		public ISqlTokenSource GetTokens (StringListEx text, bool ignoreErrors = false)
+		public override ISqlTokenSource GetTokens (StringListEx text, bool ignoreErrors = false)
 		{
 			return GetTokens(text == null ? string.Empty : text.Text, ignoreErrors);
 		}
 
-		public ISqlTokenSource GetTokens (string text, bool ignoreErrors = false)
+		public override ISqlTokenSource GetTokens (string text, bool ignoreErrors = false)
 		{
 			return new TokenSource(new Reader(text ?? string.Empty, ignoreErrors).ReadAll()) { TextSource = text ?? string.Empty };
 		}

@@ -22,6 +22,17 @@ namespace Devart.SytaTor.LanguageService.MySql
 			return false;
 		}
 
+		/// <summary>
+		/// Keywords 14 (types 48), strings, quoted names and comments 15, anything else 0 (plain text).
+		/// </summary>
+		public int GetTokenInfo (int tokenType)
+		{
+			TokenCategory category = Category(tokenType);
+			if ((category & TokenCategory.Keyword) != 0)
+				return (category & TokenCategory.Type) != 0 ? 48 : 14;
+			return (category & (TokenCategory.String | TokenCategory.QuotedIdent | TokenCategory.Comment)) != 0 ? 15 : 0;
+		}
+
 		private static TokenCategory Category (int tokenType)
 		{
 			TokenInfo[] categories = MySqlTokens.Categories;

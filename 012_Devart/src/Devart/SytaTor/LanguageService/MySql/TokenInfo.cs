@@ -18,6 +18,11 @@ namespace Devart.SytaTor.LanguageService.MySql
 
 		public TokenCategory Category { get; }
 
+		public static bool IsString (int type)
+		{
+			return type == MySqlTokens.String;
+		}
+
 		public static bool IsComment (int type)
 		{
 			return type == MySqlTokens.Comment || type == MySqlTokens.LineComment || type == MySqlTokens.BlockComment;

@@ -1,0 +1,18 @@
+using System.Drawing;
+
+namespace Devart.Shell
+{
+	/// <summary>
+	/// One customised editor text style: its colours and font style, and which of them the user set.
+	/// </summary>
+	public class TextElement
+	{
+		public EnabledControls EnabledControls { get; set; }
+
+		public Color ForeColor { get; set; }
+
+		public Color BackColor { get; set; }
+
+		public FontStyle FontStyle { get; set; }
+	}
+}
