@@ -278,7 +278,7 @@ namespace DataGenerator
             }
         }
 
-        public static void ReadDocumentFile(string fileName, Guid provider, LoadMode? mode, 
+        public static void ReadDocumentFile(string fileName, string provider, LoadMode? mode, 
             string name, IncludedSectionMap includedSections, ref DocumenterProperties properties, 
             ref GenerationModel coverPage)
         {
@@ -373,7 +373,7 @@ namespace DataGenerator
                                     break;
                                 case LoadMode.ChooseExistingConnection:
                                     {
-                                        var selectionModel = ConnectionSelectionViewModel.Create(ServiceManager.GetContainer(provider), connections.ToArray());
+                                        var selectionModel = ConnectionSelectionViewModel.Init(ServiceManager.GetContainer(provider), connections.ToArray());
                                         var dlg = new SelectConnectionForm(selectionModel, null);
                                         // When the dialog is not cancelled, the list is replaced
                                         // outright by the selection, so connections added for
@@ -441,7 +441,7 @@ namespace DataGenerator
             }
             else
             {
-                this.GetPresenter().UpdateState(DesignerActions.SelectionChanged);
+                this.GetPresenter().UpdateState(BusyState.Ready);
             }
         }
 
@@ -500,7 +500,7 @@ namespace DataGenerator
             return this.IsNew;
         }
 
-        public Guid GetProviderId()
+        public string GetProviderId()
         {
             return _container.Id;
         }

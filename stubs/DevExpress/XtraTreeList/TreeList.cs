@@ -83,6 +83,7 @@ namespace DevExpress.XtraTreeList
 			set
 			{
 				findFilterText = value ?? string.Empty;
+				ApplyFindFilter();
 				if (findFilterText.Length == 0)
 					return;
 				foreach (TreeListNode node in GetAllNodes())

@@ -69,6 +69,8 @@ namespace DevExpress.XtraTreeList
 
 		public Point StateImageLocation { get; }
 
+		public Point SelectImageLocation { get; set; }
+
 		public bool Handled { get; set; }
 	}
 }

@@ -17,6 +17,14 @@ namespace DevExpress.XtraTreeList.Columns
 		public bool Visible { get; set; }
 
 		public int VisibleIndex { get; set; }
+
+		public int Width { get; set; }
+
+		public bool AllowIncrementalSearch { get; set; } = true;
+
+		public DevExpress.XtraGrid.ColumnFilterMode FilterMode { get; set; }
+
+		public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
 	}
 
 	public class TreeListColumnCollection : Collection<TreeListColumn>

@@ -40,7 +40,7 @@ namespace Devart.Windows.Forms
       return this;
     }
 
-    public TableLayoutBuilder FillHorizontally(float percent = 100)
+    public TableLayoutBuilder FillHorizontally(float percent)
     {
       return FillHorizontally(lastColumn, percent);
     }
@@ -58,6 +58,14 @@ namespace Devart.Windows.Forms
     public TableLayoutBuilder FillVertically(float percent = 100)
     {
       return FillVertically(lastRow, percent);
+    }
+
+    /// <summary>
+    /// The row added last takes the share in percent (a whole number; FillVertically(uint) names a row instead).
+    /// </summary>
+    public TableLayoutBuilder FillVertically(int percent)
+    {
+      return FillVertically(lastRow, (float)percent);
     }
 
     public TableLayoutBuilder IndentTop(int level = 1)
@@ -102,6 +110,31 @@ namespace Devart.Windows.Forms
         panel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
       panel.RowStyles[row] = new RowStyle(SizeType.Percent, percent);
       return this;
+    }
+
+    public TableLayoutBuilder IndentLeft()
+    {
+      return IndentLeft(1);
+    }
+
+    public TableLayoutBuilder StickLeft()
+    {
+      return Stick(AnchorStyles.Left);
+    }
+
+    public TableLayoutBuilder StickTop()
+    {
+      return Stick(AnchorStyles.Top | AnchorStyles.Left);
+    }
+
+    public TableLayoutBuilder FillHorizontally()
+    {
+      return FillHorizontally(100f);
+    }
+
+    public TableLayoutBuilder FillVertically(uint row)
+    {
+      return FillVertically((int)row, 100f);
     }
 
     public TableLayoutPanel EndLayout()

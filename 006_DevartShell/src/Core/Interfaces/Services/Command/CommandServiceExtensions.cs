@@ -1,7 +1,7 @@
 namespace Devart.Shell.Core.Interfaces.Services.Command
 {
 	/// <summary>
-	/// Runs a registered command named by its name and group; a name no command has is not supported.
+	/// Runs a registered command by its name and group.
 	/// </summary>
 	public static class CommandServiceExtensions
 	{

@@ -1,22 +1,22 @@
-using Devart.Windows.Forms.Data;
-
 namespace Devart.Windows.Forms.XtraEditors
 {
   /// <summary>
-  /// A label that shows a status: its description, or nothing (hidden) when there is none.
+  /// The status line of a screen: a label that shows a status text (HTML allowed).
   /// </summary>
   public class DStatusLabelControl : DLabelControl
   {
-    private Status status;
+    private Data.Status status;
 
-    public Status Status
+    /// <summary>
+    /// The status shown: its description is the label's text.
+    /// </summary>
+    public Data.Status Status
     {
       get { return status; }
       set
       {
         status = value;
-        Text = value?.Description ?? string.Empty;
-        Visible = value != null;
+        Text = value?.Description;
       }
     }
   }
