@@ -3,8 +3,8 @@ using System.Drawing;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// A document holding a SQL code editor: its selection, the text between two positions, and the statement at a
-	/// position (zero-based column and line).
+	/// A document holding a SQL code editor: its selection and caret, the text between two positions, the statement at a
+	/// position (zero-based column and line), and replacing the text between two positions where it can.
 	/// </summary>
 	public interface ICodeEditorHost
 	{
@@ -13,5 +13,11 @@ namespace Devart.Shell
 		string GetSpanText(Point start, Point end);
 
 		string GetStatementByPosition(Point position);
+
+		Point CaretPosition { get; }
+
+		bool CanReplaceText { get; }
+
+		void ReplaceText(Point start, Point end, string text);
 	}
 }

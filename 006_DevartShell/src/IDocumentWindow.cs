@@ -11,6 +11,11 @@ namespace Devart.Shell
 		void ShowView(IDocumentView view, bool activate);
 
 		/// <summary>
+		/// Shows the view of that name ("Code" for a SQL document's text).
+		/// </summary>
+		void ShowView(string viewName, bool activate);
+
+		/// <summary>
 		/// The document's name or state changed: the window updates its caption.
 		/// </summary>
 		void OnDocumentStateChanged();

@@ -8,5 +8,7 @@ namespace Devart.Shell
 		string Name { get; }
 
 		string Email { get; }
+
+		string LicenseNumber { get; }
 	}
 }

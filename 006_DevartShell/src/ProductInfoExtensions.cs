@@ -10,5 +10,16 @@ namespace Devart.Shell
 			ILicenseInfo licenseInfo = productInfo as ILicenseInfo;
 			return licenseInfo != null && !licenseInfo.Licensed;
 		}
+
+		extension (IProductInfo productInfo)
+		{
+			/// <summary>
+			/// Who the product's licence is registered to; null without a licence.
+			/// </summary>
+			public ILicenseOwner Owner
+			{
+				get { return (productInfo as ILicenseInfo)?.Owner; }
+			}
+		}
 	}
 }

@@ -121,6 +121,12 @@ namespace Devart.ComponentModel.Data
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsLoading)));
         }
 
+        public void ForEach(Action<T> action)
+        {
+            foreach (T item in this)
+                action(item);
+        }
+
         public IEnumerator<T> GetEnumerator()
         {
             lock (sync)

@@ -240,7 +240,7 @@ namespace Devart.SytaTor.Copilot {
         /// </summary>
         private void OnIsLoadingChanged(bool isLoading) {
             if (isLoading)
-                _overlay = XtraWaitForm.LoadingOverlay.ShowLoadingOverlay(this);
+                _overlay = LoadingOverlay.ShowLoadingOverlay(this);
             else
                 _overlay?.Dispose();
         }

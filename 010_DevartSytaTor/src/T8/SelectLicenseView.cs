@@ -108,7 +108,7 @@ namespace T8
               .FixedColumnWidth(360)
               .Add(accordionControl.IndentBottom(factor: 2), column: 1, row: 2)
               .Add(tableButtons, column: 1, row: 3)
-              .Add(cbTermsAgreed.IndentBottom(factor: 3).Stick(dock: AnchorStyles.Left | AnchorStyles.Right), column: 1, row: 4)
+              .Add(_lbStatus.IndentBottom(factor: 3).Stick(dock: AnchorStyles.Left | AnchorStyles.Right), column: 1, row: 4)
               .FillVertically(60)
               .EndLayout();
 
@@ -117,14 +117,14 @@ namespace T8
             Controls.Add(control);
             // The minimum scroll size is taken from the layout only after auto-scaling, so it
             // reflects the scaled size; otherwise scrollbars would appear at the wrong size.
-            this.AutoScale();
+            Scaling.AutoScale(this, AutoScaleMode.Font);
             control.AutoScrollMinSize = layout.PreferredSize;
             InitializeBindings();
         }
 
         protected override void InitializeBindings()
         {
-            var fluent = mvvmContext.OfType<SelectLicenseViewModel>();
+            var fluent = _mvvmContext.OfType<SelectLicenseViewModel>();
             fluent.BindCommand(btBack, vm => new System.Action(vm.Back));
             fluent.BindCommand(btContinue, vm => new System.Func<System.Threading.Tasks.Task>(vm.Continue));
             fluent.BindCommand(btBuy, vm => new System.Action(vm.Buy));

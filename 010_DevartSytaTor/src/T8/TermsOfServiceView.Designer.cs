@@ -85,7 +85,7 @@ namespace T8
         Margin = Padding.Empty
       };
       dtableLayoutPanel.BeginLayout().Add(this.btBack, 0, 0).FillHorizontally(50f).Add(this.btNext, 1, 0).FillHorizontally(50f).EndLayout();
-      this.tlpLayout.BeginLayout().FillVertically(0, 40f).FillHorizontally(0, 50f).FillHorizontally(2, 50f).Add(dlabelControl1.IndentBottom(2), 1, 1).FixedColumnWidth(320).Add(dpanel, 1, 2).Add(((Control) dcheckEdit).IndentTop(1).IndentBottom(2), 1, 3).Add(dtableLayoutPanel, 1, 4).Add(this.kQ3.IndentBottom(3).Stick(AnchorStyles.Left | AnchorStyles.Right), 1, 5).FillVertically(60f).EndLayout();
+      this.tlpLayout.BeginLayout().FillVertically(0, 40f).FillHorizontally(0, 50f).FillHorizontally(2, 50f).Add(dlabelControl1.IndentBottom(2), 1, 1).FixedColumnWidth(320).Add(dpanel, 1, 2).Add(((Control) dcheckEdit).IndentTop(1).IndentBottom(2), 1, 3).Add(dtableLayoutPanel, 1, 4).Add(this._lbStatus.IndentBottom(3).Stick(AnchorStyles.Left | AnchorStyles.Right), 1, 5).FillVertically(60f).EndLayout();
       DScrollableControl dscrollableControl = new DScrollableControl()
       {
         Name = "scMain"
@@ -101,7 +101,7 @@ namespace T8
 
     protected override void InitializeBindings()
     {
-      MVVMContextFluentAPI<TermsOfServicesViewModel> fluentApi = this.qQw.OfType<TermsOfServicesViewModel>();
+      MVVMContextFluentAPI<TermsOfServicesViewModel> fluentApi = this._mvvmContext.OfType<TermsOfServicesViewModel>();
       fluentApi.BindCommand(this.btNext, vm => vm.Continue);
       fluentApi.SetBinding(this.btNext, lb => lb.Text, vm => vm.ButtonNextText);
       fluentApi.BindCommand(this.btBack, vm => vm.Back);

@@ -97,7 +97,7 @@ namespace T8
 				this.bindingList.Add(viewModel);
 				// Raised once per item right after it is added, so each item's checked state is
 				// pushed out when the list is filled.
-				viewModel.OnCheckedChanged();
+				viewModel.UpdateImage();
 			}
 		}
 	}

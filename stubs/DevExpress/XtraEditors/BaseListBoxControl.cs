@@ -16,6 +16,15 @@ namespace DevExpress.XtraEditors
 
 		public object HtmlImages { get; set; }
 
+		/// <summary>Each item as high as its content (the list keeps one height here).</summary>
+		public bool ItemAutoHeight { get; set; }
+
+		public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+		{
+			get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default; }
+			set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+		}
+
 		public event EventHandler<CustomItemTemplateEventArgs> CustomItemTemplate;
 
 		protected ListBoxControlHandler Handler

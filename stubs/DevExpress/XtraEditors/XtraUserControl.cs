@@ -10,6 +10,8 @@ namespace DevExpress.XtraEditors
 		/// <summary>The components disposed with the control.</summary>
 		protected System.ComponentModel.IContainer Components => components ?? (components = new System.ComponentModel.Container());
 
+		public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)

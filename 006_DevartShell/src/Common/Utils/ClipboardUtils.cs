@@ -10,6 +10,11 @@ namespace Devart.Shell.Common.Utils
 		/// <summary>
 		/// Sets the text; copy keeps it there after the program ends.
 		/// </summary>
+		public static void SetDataToClipboard (string text)
+		{
+			SetDataToClipboard(text, true);
+		}
+
 		public static void SetDataToClipboard (string text, bool copy)
 		{
 			Clipboard.SetDataObject(new DataObject(DataFormats.UnicodeText, text), copy);

@@ -6,7 +6,7 @@ namespace Devart.Shell.UI.XtraBars
 	/// <summary>
 	/// The shell's bar manager: the bars of a control, drawn with the shell's bitmaps.
 	/// </summary>
-	public class BitmapBarManager : BarManager
+	public class BitmapBarManager : Devart.Windows.Forms.XtraBars.DBarManager
 	{
 		public BitmapBarManager()
 		{

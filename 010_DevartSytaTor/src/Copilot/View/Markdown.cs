@@ -259,7 +259,7 @@ namespace Devart.SytaTor.Copilot.View
 							})
 					};
 
-					using (var reader = new StringReader(ChatMessengerView.HtmlTemplates.CodeBlock.Html))
+					using (var reader = new StringReader(Resources.Styles.CodeBlock.Html))
 					{
 						var replacements = new SortedList<int, (string Placeholder, Action<HtmlRenderer> Action)>();
 						while (true)
@@ -384,7 +384,7 @@ namespace Devart.SytaTor.Copilot.View
 						{
 							renderer.Writer.Write("<span");
 							string color;
-							if (reader.GetKeywordId() >= 0 && _sqlHelper.TryGetKeywordColor(reader.GetKeywordId(), out color))
+							if (reader.GetKeywordId() >= 0 && _sqlHelper.TryGetColor(reader.GetKeywordId(), out color))
 							{
 								renderer.Writer.Write($" style='color:{color}'");				
 							}

@@ -11,6 +11,11 @@ namespace Devart.SytaTor
 		Task<IDocument> OpenSqlDocumentAsync(string text, IDataConnectionModel connection, string database);
 
 		/// <summary>
+		/// A new SQL document with the text, of the provider, on no connection.
+		/// </summary>
+		Task<IDocument> OpenSqlDocumentAsync(string text, string providerId);
+
+		/// <summary>
 		/// Opens a saved SQL file in a new document connected by the connection string of the provider given.
 		/// </summary>
 		Task<IDocument> OpenDocumentFromFileAsync(string fileName, string connectionString, string providerId, string database);

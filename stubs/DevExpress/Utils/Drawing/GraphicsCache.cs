@@ -34,7 +34,7 @@ namespace DevExpress.Utils.Drawing
 		public System.Windows.Forms.Padding ScalePadding(System.Windows.Forms.Padding padding) => new System.Windows.Forms.Padding(ScaleHorizontal(padding.Left), ScaleVertical(padding.Top), ScaleHorizontal(padding.Right), ScaleVertical(padding.Bottom));
 	}
 
-	public class GraphicsCache
+	public class GraphicsCache : System.IDisposable
 	{
 		private readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
 		private readonly Dictionary<(Color, int), Pen> pens = new Dictionary<(Color, int), Pen>();
@@ -46,6 +46,17 @@ namespace DevExpress.Utils.Drawing
 		}
 
 		public Graphics Graphics { get; }
+
+		/// <summary>Frees the brushes and pens made for the graphics (not the graphics itself).</summary>
+		public void Dispose()
+		{
+			foreach (SolidBrush brush in brushes.Values)
+				brush.Dispose();
+			foreach (Pen pen in pens.Values)
+				pen.Dispose();
+			brushes.Clear();
+			pens.Clear();
+		}
 
 		public ScaleDPI ScaleDPI { get; }
 

@@ -12,8 +12,19 @@ namespace DevExpress.Utils.MVVM
 
 		public object ViewModelConstructorParameter { get; set; }
 
-		/// <summary>The view model of the view this one is part of.</summary>
-		public object ParentViewModel { get; set; }
+		private object parentViewModel;
+
+		/// <summary>The view model of the view this one is part of; handed to the view model when it takes one.</summary>
+		public object ParentViewModel
+		{
+			get { return parentViewModel; }
+			set
+			{
+				parentViewModel = value;
+				if (ViewModelType != null && GetViewModel(ViewModelType) is DevExpress.Mvvm.ISupportParentViewModel child)
+					child.ParentViewModel = value;
+			}
+		}
 
 		public void Register (object instance)
 		{

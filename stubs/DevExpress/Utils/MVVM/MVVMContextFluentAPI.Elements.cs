@@ -32,12 +32,12 @@ namespace DevExpress.Utils.MVVM
 			return OnElementClick(control, elementId, () => action(ViewModel));
 		}
 
-		public MVVMContextFluentAPI<TViewModel> KeyToCommand (Control control, Keys keys, Expression<Func<TViewModel, Action>> command)
+		public MVVMContextFluentAPI<TViewModel> KeyToCommand (object control, Keys keys, Expression<Func<TViewModel, Action>> command)
 		{
 			return WithKey(control, keys, null).KeyToCommand(command);
 		}
 
-		public KeyBinding WithKey (Control control, Keys keys, Func<Keys, bool> condition)
+		public KeyBinding WithKey (object control, Keys keys, Func<Keys, bool> condition)
 		{
 			return new KeyBinding(this, control, keys, condition);
 		}
@@ -87,11 +87,11 @@ namespace DevExpress.Utils.MVVM
 		public class KeyBinding
 		{
 			private readonly MVVMContextFluentAPI<TViewModel> owner;
-			private readonly Control control;
+			private readonly object control;
 			private readonly Keys keys;
 			private readonly Func<Keys, bool> condition;
 
-			internal KeyBinding (MVVMContextFluentAPI<TViewModel> owner, Control control, Keys keys, Func<Keys, bool> condition)
+			internal KeyBinding (MVVMContextFluentAPI<TViewModel> owner, object control, Keys keys, Func<Keys, bool> condition)
 			{
 				this.owner = owner;
 				this.control = control;
@@ -113,11 +113,11 @@ namespace DevExpress.Utils.MVVM
 
 			private MVVMContextFluentAPI<TViewModel> On (Action action)
 			{
-				control.KeyDown += (sender, e) =>
+				Subscribe(control, "KeyDown", args =>
 				{
-					if (e.KeyData == keys && (condition == null || condition(e.KeyData)))
+					if (args is KeyEventArgs e && e.KeyData == keys && (condition == null || condition(e.KeyData)))
 						action();
-				};
+				});
 				return owner;
 			}
 		}

@@ -423,13 +423,13 @@ namespace Devart.SytaTor.Copilot.View.Chat
                         // Code-block buttons carry their block id in markup. CodeBlockHelper reads
                         // it from the clicked element, so the element must be the button itself
                         // and not a child.
-                        GetViewModel().CopyCode(CodeBlockHelper.GetBlockId(e.Element), true);
+                        GetViewModel().CopyToClipboard(CodeBlockHelper.GetBlockId(e.Element), true);
                         break;
                     case "btnOpenCodeInEditor":
-                        GetViewModel().OpenCodeInEditor(CodeBlockHelper.GetBlockId(e.Element));
+                        GetViewModel().OpenInNewDocument(CodeBlockHelper.GetBlockId(e.Element));
                         break;
                     case "btnSendCodeToEditor":
-                        GetViewModel().SendCodeToEditor(CodeBlockHelper.GetBlockId(e.Element));
+                        GetViewModel().InsertIntoEditor(CodeBlockHelper.GetBlockId(e.Element));
                         break;
                 }
             };
@@ -585,7 +585,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         {
             var webSourcesWindow = webSourcesPopupContainer.Value;
 
-            webSourcesControl.UpdateSource(GetViewModel().SelectedMessage?.WebSources);
+            webSourcesControl.Populate(GetViewModel().SelectedMessage?.WebSources);
 
             // The popup opens above the click point, with its bottom 8 px above the button, using
             // the control's size after the update.

@@ -18,6 +18,7 @@ using Devart.SytaTor.Copilot.Resources;
 using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.View.Attach;
 using Devart.SytaTor.Copilot.ViewModel.Message;
+using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 using Devart.SytaTor.StringTemplate;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
@@ -30,7 +31,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	private readonly IIocContainer container;
 	private readonly CopilotModel copilotModel;
 	private readonly Lazy<Markdown> markdown;
-	private readonly Lazy<SqlSyntaxHighlighter> syntaxHighlighter;
+	private readonly Lazy<WebSearchImages> webSearchImages;
 	private readonly IDisposable doWhenWindowServiceCreated;
 	private readonly Lazy<IStringTemplate> templateEngine;
 	private readonly IUiResources ui;
@@ -54,7 +55,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 		copilotModel.MessagesChanged += OnMessagesChanged;
 		dispatcher = ServiceManager.SyncInvoke;
 		markdown = new Lazy<Markdown>(() => new Markdown(container));
-		syntaxHighlighter = new Lazy<SqlSyntaxHighlighter>(() => new SqlSyntaxHighlighter());
+		webSearchImages = new Lazy<WebSearchImages>(() => new WebSearchImages());
 		templateEngine = new Lazy<IStringTemplate>(() => container.Resolve<IStringTemplate>());
 		ui = container.Resolve<IUiResources>();
 
@@ -252,11 +253,11 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			return new UserMessageViewModel(message, markdown.Value);
 		}
 		if (message.Role == "a") {
-			return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
+			return new AiMessageViewModel(message, markdown.Value, webSearchImages.Value);
 		}
 		if (message.Role == "s") {
 			if (message.GetData("Metadata") == null) {
-				return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
+				return new AiMessageViewModel(message, markdown.Value, webSearchImages.Value);
 			}
 			return new MetadataMessageViewModel(message, markdown.Value);
 		}

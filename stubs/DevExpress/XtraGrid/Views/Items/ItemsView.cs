@@ -24,8 +24,24 @@ namespace DevExpress.XtraGrid.Views.Items
 		public event EventHandler<ColumnViewHyperlinkClickEventArgs> HyperlinkClick;
 		public event EventHandler RowCountChanged;
 		public event MouseEventHandler MouseUp;
+		public event KeyEventHandler KeyDown;
 
 		public BorderStyles BorderStyle { get; set; }
+
+		/// <summary>The keys pressed in the grid reach the view's KeyDown.</summary>
+		protected override void OnGridControlChanged(GridControl prevControl)
+		{
+			base.OnGridControlChanged(prevControl);
+			if (prevControl != null)
+				prevControl.KeyDown -= OnGridKeyDown;
+			if (GridControl != null)
+				GridControl.KeyDown += OnGridKeyDown;
+		}
+
+		private void OnGridKeyDown(object sender, KeyEventArgs e)
+		{
+			KeyDown?.Invoke(this, e);
+		}
 
 		public object HtmlImages { get; set; }
 
@@ -200,6 +216,9 @@ namespace DevExpress.XtraGrid.Views.Base
 		public string Link { get; }
 
 		public string Text { get; }
+
+		/// <summary>The address of the link clicked.</summary>
+		public string Href => Link;
 
 		public bool Handled { get; set; }
 	}
