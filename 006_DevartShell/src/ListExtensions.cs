@@ -10,7 +10,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// Adds the items at the end of the list, in their order.
 		/// </summary>
-		public static void AddRange<T>(IList<T> list, IEnumerable<T> items)
+		public static void AddRange<T>(this IList<T> list, IEnumerable<T> items)
 		{
 			foreach (T item in items)
 			{

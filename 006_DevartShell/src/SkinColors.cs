@@ -30,6 +30,7 @@ namespace Devart.Shell
 		All,
 		Regular,
 		Background,
-		BackgroundPrimary
+		BackgroundPrimary,
+		DarkColor
 	}
 }

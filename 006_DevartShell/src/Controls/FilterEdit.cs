@@ -28,6 +28,11 @@ namespace Devart.Shell.Controls
 
 		public BorderStyles BorderStyle { get; set; }
 
+		/// <summary>
+		/// The box grows with its font (the height is its text box's here either way).
+		/// </summary>
+		public bool EditorAutoHeight { get; set; } = true;
+
 		private ToolTip toolTip;
 
 		/// <summary>

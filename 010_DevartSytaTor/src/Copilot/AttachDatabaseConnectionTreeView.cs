@@ -126,7 +126,7 @@ namespace Devart.SytaTor.Copilot {
             if (sender is TreeList treeList && treeList.Selection.Count == 1) {
                 var node = treeList.Selection.FirstOrDefault();
                 if (node != null) {
-                    (IDataConnectionSupport connectionSupport, string databaseName)? target = ViewModel.GetTarget(treeList.GetRowCellValue(node, "Title"));
+                    (IDataConnectionSupport connectionSupport, string databaseName)? target = ViewModel.AsConnectionDatabaseName(treeList.GetRowCellValue(node, "Title"));
 
                     if (target != null)
                         OnDatabaseSelected(new AttachDatabaseEventArgs(target.Value.Item1, target.Value.Item2));

@@ -255,7 +255,7 @@ namespace T8
 
 				// Days are rounded up: 1.2 days left shows as 2 and 0.3 as 1. A past expiry gives
 				// zero or a negative count.
-				var daysLeft = Math.Ceiling((model.User.Balance.ExpiresAt - DateTime.UtcNow).TotalDays);
+				var daysLeft = Math.Ceiling((model.User.Balance.ExpiresAt - DateTime.UtcNow)?.TotalDays ?? 0);
 				// Only counts above 1 use the plural text, so 1, 0 and negative counts use the
 				// singular.
 				var days = daysLeft > 1 ? CopilotSR.TrialDays : CopilotSR.TrialDay;

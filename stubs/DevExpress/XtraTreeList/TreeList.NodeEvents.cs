@@ -23,6 +23,24 @@ namespace DevExpress.XtraTreeList
 
 		public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
 
+		/// <summary>The menu manager the tree's menus come from.</summary>
+		public object MenuManager { get; set; }
+
+		/// <summary>The nodes shown: visible, under expanded visible parents.</summary>
+		public int VisibleNodesCount
+		{
+			get { return CountVisible(Nodes); }
+		}
+
+		private static int CountVisible (TreeListNodes nodes)
+		{
+			int count = 0;
+			foreach (TreeListNode node in nodes)
+				if (node.Visible)
+					count += 1 + (node.Expanded ? CountVisible(node.Nodes) : 0);
+			return count;
+		}
+
 		public void BeginUnboundLoad ()
 		{
 			BeginUpdate();

@@ -35,6 +35,12 @@ namespace DevExpress.XtraTreeList
 
 		public bool ShowColumns { get; set; } = true;
 
+		public bool ShowRoot
+		{
+			get { return tree.ShowRootLines; }
+			set { tree.ShowRootLines = value; }
+		}
+
 		public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
 
 		public bool ShowHorzLines { get; set; } = true;

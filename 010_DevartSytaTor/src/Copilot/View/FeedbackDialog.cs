@@ -46,7 +46,7 @@ namespace Devart.SytaTor.Copilot.View
             var btSubmit = new DSimpleButton
             {
                 Name = "btSubmit",
-                Text = Resources.Submit,
+                Text = Devart.Windows.Forms.Properties.Resources.Submit,
                 Anchor = AnchorStyles.None
             };
 
@@ -201,7 +201,7 @@ namespace Devart.SytaTor.Copilot.View
             // width) for the current DPI. It must run after all controls are added and before
             // ClientSize is read from PreferredSize, or the measured size would be in unscaled
             // units.
-            this.AutoScale();
+            Scaling.AutoScale(this, AutoScaleMode.Font);
 
             // While AutoSize is still on and tlpMain is capped at 550 wide, PreferredSize gives
             // the natural height of the whole stack of sections at that width. The form starts at

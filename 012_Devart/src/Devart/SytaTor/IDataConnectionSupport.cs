@@ -85,5 +85,10 @@ namespace Devart.SytaTor
 		/// Raised when an OpenAsync ends, with its error or none.
 		/// </summary>
 		event EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenAsyncCompleted;
+
+		/// <summary>
+		/// A named trait of the connection ("CanBeOpened": a document may be opened on it); null for a name it has none for.
+		/// </summary>
+		object GetProperty(string name);
 	}
 }

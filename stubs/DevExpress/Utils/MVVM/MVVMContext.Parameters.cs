@@ -12,6 +12,9 @@ namespace DevExpress.Utils.MVVM
 
 		public object ViewModelConstructorParameter { get; set; }
 
+		/// <summary>The arguments the view model is made with, when it takes several.</summary>
+		public object[] ViewModelConstructorParameters { get; set; }
+
 		private object parentViewModel;
 
 		/// <summary>The view model of the view this one is part of; handed to the view model when it takes one.</summary>
@@ -33,9 +36,10 @@ namespace DevExpress.Utils.MVVM
 
 		private object CreateViewModel (Type type)
 		{
-			return ViewModelConstructorParameter == null
+			object[] arguments = ViewModelConstructorParameters ?? (ViewModelConstructorParameter == null ? null : new[] { ViewModelConstructorParameter });
+			return arguments == null
 				? Activator.CreateInstance(type, true)
-				: Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { ViewModelConstructorParameter }, null);
+				: Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, arguments, null);
 		}
 
 		protected override void Dispose (bool disposing)

@@ -2,7 +2,8 @@
 // DevExpress.Utils.MVVM.MVVMContextFluentAPI<TViewModel> (DevExpress WinForms is not served): a click on the HTML
 // element of an id (the control's ElementMouseClick with that ElementId) runs a view-model method; a key on a control
 // (its KeyDown with that KeyData) runs one; a binding source takes the view model and runs a method after each value
-// it pushes; SetBinding with converters binds a control's property to a view-model property of another type.
+// it pushes; SetBinding with converters (or by Convert.ChangeType) binds a control's property to a view-model property
+// of another type; a command may take its parameter from a selector.
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
@@ -53,8 +54,17 @@ namespace DevExpress.Utils.MVVM
 			};
 		}
 
-		public void SetBinding<TTarget, TTargetValue, TValue> (TTarget target, Expression<Func<TTarget, TTargetValue>> targetProperty, Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> toTarget, Func<TTargetValue, TValue> fromTarget)
+		/// <summary>
+		/// With no converter at all the values are converted both ways by Convert.ChangeType; with one, the binding goes
+		/// only the way it converts.
+		/// </summary>
+		public void SetBinding<TTarget, TTargetValue, TValue> (TTarget target, Expression<Func<TTarget, TTargetValue>> targetProperty, Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> toTarget = null, Func<TTargetValue, TValue> fromTarget = null)
 		{
+			if (toTarget == null && fromTarget == null)
+			{
+				toTarget = v => (TTargetValue)ChangeType(v, typeof(TTargetValue));
+				fromTarget = v => (TValue)ChangeType(v, typeof(TValue));
+			}
 			PropertyInfo targetInfo = Property(targetProperty.Body);
 			PropertyInfo sourceInfo = Property(viewModelProperty.Body);
 			TViewModel viewModel = ViewModel;
@@ -72,6 +82,21 @@ namespace DevExpress.Utils.MVVM
 			EventInfo changed = typeof(TTarget).GetEvent(targetInfo.Name + "Changed");
 			if (fromTarget != null && changed != null)
 				Subscribe(target, changed.Name, args => sourceInfo.SetValue(viewModel, fromTarget((TTargetValue)targetInfo.GetValue(target))));
+		}
+
+		/// <summary>A click on the control runs the view model's method with the parameter the selector gives.</summary>
+		public MVVMContextFluentAPI<TViewModel> BindCommand (object target, Expression<Action<TViewModel>> command, Func<object, object> commandParameter)
+		{
+			MethodInfo method = ((MethodCallExpression)command.Body).Method;
+			Subscribe(target, target.GetType().GetEvent("ItemClick") != null ? "ItemClick" : "Click", args => method.Invoke(ViewModel, new[] { commandParameter(null) }));
+			return this;
+		}
+
+		private static object ChangeType (object value, Type type)
+		{
+			if (value == null || type.IsInstanceOfType(value))
+				return value ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
+			return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		private MVVMContextFluentAPI<TViewModel> OnElementClick (object control, string elementId, Action action)

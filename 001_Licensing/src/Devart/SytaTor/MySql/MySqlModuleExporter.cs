@@ -47,6 +47,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
 				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
 				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
+				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
 			};
 		}
 	}

@@ -43,8 +43,8 @@ namespace Devart.SytaTor.Copilot.View.Attach
 
             var treeSelector = new AttachDatabaseConnectionTreeView(c) { Name = "connectionTree", Dock = DockStyle.Fill };
             this.treeSelector = treeSelector;
-            this.treeSelector.AttachDatabase += this.Self_AttachDatabase;
-            this.treeSelector.BackClick += (s, e) => ShowConnectionTree();
+            this.treeSelector.DatabaseSelected += this.Self_AttachDatabase;
+            this.treeSelector.BackButtonClicked += (s, e) => ShowConnectionTree();
 
             // Page order matters: ShowConnectionTree and ShowTreeSelector select pages by index 0
             // and 1, so these two AddPage calls must stay in this order.
@@ -80,7 +80,7 @@ namespace Devart.SytaTor.Copilot.View.Attach
         private void ShowTreeSelector()
         {
             this.navigationFrame.SelectedPageIndex = 1;
-            treeSelector.FillData();
+            treeSelector.ClearFilter();
         }
 
         #endregion Methods

@@ -568,7 +568,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
 
                 // The panel is rebuilt before its size is read so that the popup height matches
                 // the current content.
-                attachDatabaseControl.Recreate();
+                attachDatabaseControl.FillData();
 
                 popup.Size = attachDatabaseControl.Size;
                 location.Y -= popup.Height + 8;

@@ -99,12 +99,12 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
             ttc?.HideHint();
             if (this.lbxItems.SelectedItem is ConnectionItem ci)
             {
-                this.AttachDatabase?.Invoke(this, new AttachDatabaseEventArgs(ci.Connection, ci.Database));
+                this.AttachDatabase?.Invoke(this, new AttachDatabaseEventArgs(ci.ConnectionSupport, ci.Database));
                 return;
             }
 
             // The add item raises BackClick, which the host panel uses to open the tree picker.
-            if (this.lbxItems.SelectedItem is AddItem)
+            if (this.lbxItems.SelectedItem is InitialItem)
             {
                 this.BackClick?.Invoke(this, EventArgs.Empty);
             }
@@ -116,10 +116,10 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
             // Values matching none of these cases keep the default template.
             switch (e.Value)
             {
-                case GroupItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[2]; break;
+                case GroupName _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[2]; break;
                 case ConnectionItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[1]; break;
-                case AddItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[0]; break;
-                case NoItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[3]; break;
+                case InitialItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[0]; break;
+                case MessageItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[3]; break;
             }
         }
 
@@ -128,9 +128,9 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
             var hi = this.lbxItems.LastHotItem;
             // Only connection items get a tooltip; hovering other items or leaving the list (null
             // hot item) hides it.
-            if (hi?.Item is ConnectionItemBase item)
+            if (hi?.Item is ConnectableItem item)
             {
-                var (title, text, image) = ChatMessengerViewModel.GetConnectionTooltipInfo(item.Connection, item.Database);
+                var (title, text, image) = ChatMessengerViewModel.GetConnectionTooltipInfo(item.ConnectionSupport, item.Database);
 
                 var tci = new ToolTipControlInfo
                 {

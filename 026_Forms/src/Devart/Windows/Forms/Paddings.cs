@@ -33,6 +33,15 @@ namespace Devart.Windows.Forms
     }
 
     /// <summary>
+    /// Adds the given number of indents to the right of the control and returns it.
+    /// </summary>
+    public static Control IndentRight(this Control control, int factor = 1)
+    {
+      control.Margin = new Padding(control.Margin.Left, control.Margin.Top, control.Margin.Right + IndentSize * factor, control.Margin.Bottom);
+      return control;
+    }
+
+    /// <summary>
     /// Adds the given number of indents below the control and returns it.
     /// </summary>
     public static Control IndentBottom(this Control control, int factor = 1)

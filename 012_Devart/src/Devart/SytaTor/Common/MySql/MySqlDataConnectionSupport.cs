@@ -242,5 +242,10 @@ namespace Devart.SytaTor.Common.MySql
 		}
 
 		private IDataConnectionModel dataConnectionModel;
+
+		public object GetProperty(string name)
+		{
+			return name == "CanBeOpened" ? (object)true : null;
+		}
 	}
 }

@@ -13,6 +13,8 @@ namespace Devart.Windows.Forms.Properties
 
     public static string ContextMenuAccessibleName => "Context Menu";
 
+    public static string Submit => "Submit";
+
     public static byte[] Period => BlankSvg;
 
     public static byte[] GridView => BlankSvg;

@@ -26,6 +26,30 @@ namespace Devart.Windows.Forms.XtraTreeList
 
     public IEmptyViewStatusProvider EmptyViewStatusProvider { get; set; }
 
+    private Devart.Shell.Controls.FilterEdit filter;
+
+    /// <summary>
+    /// The filter box whose text filters the nodes (FilterNodes).
+    /// </summary>
+    public Devart.Shell.Controls.FilterEdit Filter
+    {
+      get { return filter; }
+      set
+      {
+        if (filter != null)
+          filter.ApplyFilter -= OnApplyFilter;
+        filter = value;
+        if (filter != null)
+          filter.ApplyFilter += OnApplyFilter;
+      }
+    }
+
+    private void OnApplyFilter(object sender, ApplyFilterEventArgs e)
+    {
+      FindFilterText = e.FilterValue ?? string.Empty;
+      FilterNodes(Nodes);
+    }
+
     /// <summary>
     /// Appends an empty child to the node, so it can be expanded before its children are loaded.
     /// </summary>
