@@ -1,5 +1,6 @@
 // Stand-in for the view-model construction and registrations of DevExpress.Utils.MVVM.MVVMContext (DevExpress
-// WinForms is not served): the view model is made with ViewModelConstructorParameter when one is set; objects
+// WinForms is not served): the view model is made (a POCO view model, ViewModelSource) with ViewModelConstructorParameter
+// or ViewModelConstructorParameters when set; objects
 // registered are kept and disposed with the context.
 using System;
 using System.Collections.Generic;
@@ -37,9 +38,7 @@ namespace DevExpress.Utils.MVVM
 		private object CreateViewModel (Type type)
 		{
 			object[] arguments = ViewModelConstructorParameters ?? (ViewModelConstructorParameter == null ? null : new[] { ViewModelConstructorParameter });
-			return arguments == null
-				? Activator.CreateInstance(type, true)
-				: Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, arguments, null);
+			return DevExpress.Mvvm.POCO.ViewModelSource.Create(type, arguments);
 		}
 
 		protected override void Dispose (bool disposing)
