@@ -1,6 +1,6 @@
 // Stand-in for the command, trigger and event bindings of DevExpress.Utils.MVVM.MVVMContextFluentAPI<TViewModel>
 // (DevExpress WinForms is not served): a button (Click) or bar item (ItemClick) runs a view-model method; a trigger
-// runs an action with a view-model property's value at once and on each change; an event of any control runs a
+// runs an action with a view-model property's value at once (unless it is null) and on each change; an event of any control runs a
 // view-model method, with a value taken from the event's arguments or only when a condition on them holds, or sets a
 // view-model property to a value taken from them.
 using System;
@@ -36,7 +36,9 @@ namespace DevExpress.Utils.MVVM
 			Func<TViewModel, TValue> getter = property.Compile();
 			string name = ((MemberExpression)(property.Body is UnaryExpression unary ? unary.Operand : property.Body)).Member.Name;
 			TViewModel viewModel = ViewModel;
-			trigger(getter(viewModel));
+			TValue current = getter(viewModel);
+			if (current != null)
+				trigger(current);
 			if (viewModel is INotifyPropertyChanged notifying)
 				notifying.PropertyChanged += (sender, e) =>
 				{
