@@ -10,6 +10,7 @@ namespace Devart.Shell
 	{
 		None = 0,
 		Open = 1,
+		OpenDialog = Open,
 		Export = 2,
 		Import = 4,
 		ExportImport = Export | Import,
@@ -17,6 +18,7 @@ namespace Devart.Shell
 		/// <summary>
 		/// Offered in the Save dialog's file types.
 		/// </summary>
-		AsSaveLookInFilter = 8
+		AsSaveLookInFilter = 8,
+		Save = AsSaveLookInFilter
 	}
 }

@@ -25,5 +25,13 @@ namespace Devart.Shell
 		/// The windows the service holds.
 		/// </summary>
 		System.Collections.Generic.IEnumerator<IWindow> GetEnumerator();
+		/// The window activated last; null before any.
+		/// </summary>
+		IWindow ActiveWindow { get; }
+
+		/// <summary>
+		/// Shows the document in a window of its own, at its first view.
+		/// </summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
 	}
 }

@@ -27,9 +27,14 @@ namespace Devart.Shell
 		GlyphForecolor,
 		MessagePanelForebG,
 		ResultsPanelHintForecolor,
-		All,
-		Regular,
+		Window,
+		WindowText,
 		Background,
+		Text,
+		All,
+		GrayText,
+		ControlText,
+		Regular,
 		BackgroundPrimary,
 		DarkColor
 	}

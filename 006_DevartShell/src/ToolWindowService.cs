@@ -38,22 +38,45 @@ namespace Devart.Shell
 
 		public event WindowEventHandler WindowActivated;
 
+		public IWindow ActiveWindow { get; private set; }
+
+		private readonly List<IDocumentWindow> documentWindows = new List<IDocumentWindow>();
+
+		public IDocumentWindow CreateDocumentWindow (IDocument document)
+		{
+			DocumentWindow window = new DocumentWindow(document, this);
+			documentWindows.Add(window);
+			((IWindow)window).Show();
+			return window;
+		}
+
+		internal void OnWindowActivated (IWindow window)
+		{
+			ActiveWindow = window;
+			WindowActivated?.Invoke(window);
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
 		}
 
 		/// <summary>
-		/// Null: this shell opens no document windows.
+		/// The window activated last when it is a document's; null otherwise.
 		/// </summary>
 		public IDocumentWindow ActiveDocumentWindow
 		{
-			get { return null; }
+			get { return ActiveWindow as IDocumentWindow; }
 		}
 
+		/// <summary>
+		/// The tool windows, then the document windows made here.
+		/// </summary>
 		public IEnumerator<IWindow> GetEnumerator ()
 		{
 			foreach (ToolWindow window in windows.Values)
+				yield return window;
+			foreach (IDocumentWindow window in documentWindows)
 				yield return window;
 		}
 
@@ -113,6 +136,8 @@ namespace Devart.Shell
 
 			public Control HostedControl { get; private set; }
 
+			public event EventHandler Closed;
+
 			public string Caption { get; }
 
 			public bool Visible
@@ -150,7 +175,7 @@ namespace Devart.Shell
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
-				service.WindowActivated?.Invoke(this);
+				service.OnWindowActivated(this);
 			}
 
 			public void Close ()
@@ -179,7 +204,10 @@ namespace Devart.Shell
 				}
 				e.Cancel = true;
 				form.Hide();
+				if (service.ActiveWindow == this)
+					service.ActiveWindow = null;
 				control?.NotifyClosed();
+				Closed?.Invoke(this, EventArgs.Empty);
 			}
 		}
 	}

@@ -66,9 +66,19 @@ namespace BackEnd.Tests
 				get { return null; }
 			}
 
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
 			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
 			{
 				yield break;
+			}
+
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
 			}
 
 			public IWin32Window DialogOwner
@@ -95,6 +105,7 @@ namespace BackEnd.Tests
 			}
 
 			public Control HostedControl { get; }
+			public event EventHandler Closed { add { } remove { } }
 			public string Caption { get { return HostedControl.Name; } }
 			public bool Visible { get { return true; } }
 			public void Show () { }

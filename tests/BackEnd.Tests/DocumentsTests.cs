@@ -48,9 +48,19 @@ namespace BackEnd.Tests
 				get { return null; }
 			}
 
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
 			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
 			{
 				yield break;
+			}
+
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
 			}
 
 			public IWin32Window DialogOwner

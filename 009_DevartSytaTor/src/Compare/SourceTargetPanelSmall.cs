@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Drawing;
 using Devart.Windows.Forms;
 using Devart.Windows.Forms.XtraEditors;
@@ -51,7 +52,7 @@ namespace Devart.SytaTor.Compare
 				Dock = DockStyle.Fill,
 				ImageAlignToText = ImageAlignToText.RightCenter,
 				Name = "lbSource",
-				Text = Resources.SourceTargetPanelSmall_lbSource_Text,
+				Text = CompareSR.SourceTargetPanelSmall_lbSource_Text,
 			};
 			// Source text is right-aligned so it sits next to the operation icon in the middle.
 			lbSource.Appearance.TextOptions.HAlignment = HorzAlignment.Far;
@@ -62,7 +63,7 @@ namespace Devart.SytaTor.Compare
 				AutoSizeMode = LabelAutoSizeMode.None,
 				Dock = DockStyle.Fill,
 				Name = "lbTarget",
-				Text = Resources.SourceTargetPanelSmall_lbTarget_Text,
+				Text = CompareSR.SourceTargetPanelSmall_lbTarget_Text,
 			};
 			lbTarget.Appearance.TextOptions.Trimming = Trimming.EllipsisPath;
 

@@ -26,6 +26,12 @@ namespace DevExpress.XtraEditors
 			get { return panel.Controls; }
 		}
 
+		public bool Enabled
+		{
+			get { return panel.Enabled; }
+			set { panel.Enabled = value; }
+		}
+
 		public int MinSize
 		{
 			get { return panel == owner.Panel1 ? owner.Panel1MinSize : owner.Panel2MinSize; }

@@ -36,5 +36,15 @@ namespace Devart.SytaTor
 		{
 			get { return "Versioned Snapshot"; }
 		}
+
+		public static string ClickEllipsisToSelectFolder
+		{
+			get { return "Click the ellipsis button to select a folder"; }
+		}
+
+		public static string InvalidSnapshotFile
+		{
+			get { return "The file {0} is not a valid snapshot: {1}"; }
+		}
 	}
 }

@@ -22,7 +22,30 @@ namespace DevExpress.XtraEditors.Controls
 			ToolTip = toolTip;
 		}
 
+		/// <summary>A button with its caption (width 0: the button's own), shown or not, at the left or not, with an image, a
+		/// shortcut that presses it and a hint.</summary>
+		public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions, DevExpress.Utils.KeyShortcut shortcut, string toolTip)
+			: this(kind, toolTip)
+		{
+			Caption = caption;
+			Width = width;
+			Enabled = enabled;
+			Visible = visible;
+			IsLeft = isLeft;
+			Shortcut = shortcut;
+			if (imageOptions != null)
+				Image = imageOptions.Image;
+		}
+
 		public ButtonPredefines Kind { get; set; }
+
+		public string Caption { get; set; }
+
+		public int Width { get; set; }
+
+		public bool IsLeft { get; set; }
+
+		public DevExpress.Utils.KeyShortcut Shortcut { get; set; }
 
 		public string ToolTip { get; set; }
 

@@ -17,6 +17,12 @@ namespace DevExpress.XtraEditors.Controls
 			ImageIndex = imageIndex;
 		}
 
+		/// <summary>An item whose text is its value's.</summary>
+		public ImageComboBoxItem(object value, int imageIndex)
+			: this(System.Convert.ToString(value), value, imageIndex)
+		{
+		}
+
 		public string Description { get; set; }
 
 		public object Value { get; set; }

@@ -9,5 +9,13 @@ namespace DevExpress.XtraEditors.Repository
 		public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
 
 		public DevExpress.Utils.DefaultBoolean ShowToolTipForTrimmedText { get; set; }
+
+		/// <summary>Whether the drop-down is as wide as its widest item.</summary>
+		public bool DynamicPopupWidth { get; set; }
+
+		/// <summary>Whether typing completes the text from the items.</summary>
+		public bool AutoComplete { get; set; } = true;
+
+		public bool PopupSizeable { get; set; } = true;
 	}
 }

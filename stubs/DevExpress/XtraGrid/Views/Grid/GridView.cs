@@ -21,6 +21,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ColumnAutoWidth { get; set; } = true;
 		public DefaultBoolean ShowVerticalLines { get; set; } = DefaultBoolean.Default;
 		public DefaultBoolean ShowHorizontalLines { get; set; } = DefaultBoolean.Default;
+		/// <summary>The band headers of a banded view.</summary>
+		public bool ShowBands { get; set; } = true;
+		public GridAnimationType AnimationType { get; set; }
+		public GroupFooterShowMode GroupFooterShowMode { get; set; }
 	}
 
 	public class GridOptionsCustomization
@@ -49,6 +53,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool EnableAppearanceHideSelection { get; set; } = true;
+		public bool UseIndicatorForSelection { get; set; } = true;
+		public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; } = DefaultBoolean.Default;
 	}
 
 	public class GridOptionsBehavior
@@ -62,9 +68,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool FocusLeaveOnTab { get; set; }
 	}
 
-	public class GridHitInfo
+	public class GridHitInfo : BaseHitInfo
 	{
-		public int RowHandle { get; set; } = GridControl.InvalidRowHandle;
 		public GridColumn Column { get; set; }
 		public bool InRow { get; set; }
 		public bool InRowCell { get; set; }
@@ -99,6 +104,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event System.Windows.Forms.KeyEventHandler KeyDown;
 
+		public event System.Windows.Forms.KeyPressEventHandler KeyPress;
+
+		/// <summary>The caption of the view, kept (the stand-in shows no caption).</summary>
+		public string ViewCaption { get; set; }
+
+		/// <summary>Saves the value being edited in the focused cell to the data source.</summary>
+		public void PostEditor()
+		{
+			GridControl?.EndEdit();
+		}
+
 		protected override void OnGridControlChanged(GridControl previous)
 		{
 			base.OnGridControlChanged(previous);
@@ -108,12 +124,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.MouseUp -= GridControl_MouseUp;
 				previous.DoubleClick -= GridControl_DoubleClick;
 				previous.KeyDown -= GridControl_KeyDown;
+				previous.CellMouseClick -= GridControl_CellMouseClick;
+				previous.CellMouseEnter -= GridControl_CellMouseEnter;
+				previous.CellMouseLeave -= GridControl_CellMouseLeave;
+				previous.KeyPress -= GridControl_KeyPress;
 			}
 			if (current != null)
 			{
 				current.MouseUp += GridControl_MouseUp;
 				current.DoubleClick += GridControl_DoubleClick;
 				current.KeyDown += GridControl_KeyDown;
+				current.CellMouseClick += GridControl_CellMouseClick;
+				current.CellMouseEnter += GridControl_CellMouseEnter;
+				current.CellMouseLeave += GridControl_CellMouseLeave;
+				current.KeyPress += GridControl_KeyPress;
 			}
 		}
 
@@ -122,6 +146,38 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.RowIndex >= 0)
+				RaiseRowClick(new RowClickEventArgs(e, e.RowIndex));
+		}
+
+		private void GridControl_CellMouseEnter(object sender, DataGridViewCellEventArgs e) => OnCellMouseEnter(new GridHitInfo { RowHandle = e.RowIndex, InRow = e.RowIndex >= 0 });
+
+		private void GridControl_CellMouseLeave(object sender, DataGridViewCellEventArgs e) => OnCellMouseLeave(new GridHitInfo { RowHandle = e.RowIndex, InRow = e.RowIndex >= 0 });
+
+		/// <summary>A click on a row; a handler may mark it handled.</summary>
+		public event RowClickEventHandler RowClick;
+
+		/// <summary>Raises RowClick for a click on the row of a data row handle.</summary>
+		public void RaiseRowClick(RowClickEventArgs e) => RowClick?.Invoke(this, e);
+
+		/// <summary>The mouse came over, or left, a cell of the view.</summary>
+		protected virtual void OnCellMouseEnter(BaseHitInfo hitInfo)
+		{
+		}
+
+		protected virtual void OnCellMouseLeave(BaseHitInfo hitInfo)
+		{
+		}
+
+		/// <summary>The height of a row: the height it would have unless a derived view asks more.</summary>
+		protected virtual int RaiseRowHeight(int rowHandle, int rowHeight) => rowHeight;
+
+		/// <summary>The space between rows, in pixels.</summary>
+		public int RowSeparatorHeight { get; set; }
+		private void GridControl_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) => KeyPress?.Invoke(this, e);
 
 		/// <summary>Groups are not drawn here: every row shows.</summary>
 		public void ExpandAllGroups()
@@ -239,7 +295,16 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 	public class BandedGridView : GridView
 	{
+		public BandedGridView()
+		{
+			Columns = new BandedGridColumnCollection(base.Columns);
+		}
+
 		protected internal override string ViewName => "BandedGridView";
+
+		public GridBandCollection Bands { get; } = new GridBandCollection();
+
+		public new BandedGridColumnCollection Columns { get; }
 
 		public new BandedGridHitInfo CalcHitInfo(Point point) => FillHitInfo(new BandedGridHitInfo(), point);
 	}

@@ -30,11 +30,11 @@ namespace Devart.SytaTor.Compare.MySql
 		{
 		}
 
-		public string ServerVersion { get; set; } = "5.7.0";
+		public override string ServerVersion { get; set; } = "5.7.0";
 
 		public MySqlServerType ServerType { get; set; } = MySqlServerType.MySql;
 
-		public string Collation { get; set; }
+		public override string Collation { get; set; }
 
 		public override IServerInformation ServerInformation
 		{
