@@ -48,9 +48,12 @@ namespace Devart.Shell
 			get { return new List<Guid>(windows.Keys); }
 		}
 
+		private readonly List<IDocumentWindow> documentWindows = new List<IDocumentWindow>();
+
 		public IDocumentWindow CreateDocumentWindow (IDocument document)
 		{
 			DocumentWindow window = new DocumentWindow(document, this);
+			documentWindows.Add(window);
 			((IWindow)window).Show();
 			return window;
 		}
@@ -64,6 +67,25 @@ namespace Devart.Shell
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
+		}
+
+		/// <summary>
+		/// The window activated last when it is a document's; null otherwise.
+		/// </summary>
+		public IDocumentWindow ActiveDocumentWindow
+		{
+			get { return ActiveWindow as IDocumentWindow; }
+		}
+
+		/// <summary>
+		/// The tool windows, then the document windows made here.
+		/// </summary>
+		public IEnumerator<IWindow> GetEnumerator ()
+		{
+			foreach (ToolWindow window in windows.Values)
+				yield return window;
+			foreach (IDocumentWindow window in documentWindows)
+				yield return window;
 		}
 
 		/// <summary>

@@ -40,6 +40,11 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark
+			{
+				get { return Style == VisualStyle.Dark; }
+			}
+
 			public Color GetColor (SkinColors skinColor)
 			{
 				return Color.Empty;
@@ -56,9 +61,19 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
 			public IWindow ActiveWindow
 			{
 				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
 			}
 
 			public IDocumentWindow CreateDocumentWindow (IDocument document)

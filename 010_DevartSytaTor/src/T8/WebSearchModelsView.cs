@@ -7,7 +7,6 @@ namespace T8
 	using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 	using Devart.Shell;
 	using Devart.Shell.Common.Utils;
-	using Devart.Shell.Utils;
 	using Devart.Windows.Forms;
 	using Devart.Windows.Forms.XtraEditors;
 	using DevExpress.Utils;
@@ -98,7 +97,7 @@ namespace T8
 				this.bindingList.Add(viewModel);
 				// Raised once per item right after it is added, so each item's checked state is
 				// pushed out when the list is filled.
-				viewModel.OnCheckedChanged();
+				viewModel.UpdateImage();
 			}
 		}
 	}

@@ -1,28 +1,28 @@
-// Stand-in for DevExpress.XtraEditors.HyperLinkEdit (DevExpress WinForms is not served): a link (LinkLabel); a click on it,
-// or its StartKey while it has the focus, raises Click.
+// Stand-in for DevExpress.XtraEditors.HyperLinkEdit, RepositoryItemHyperLinkEdit and OpenLinkEventArgs (DevExpress
+// WinForms is not served): a link (LinkLabel); a click on it, or its StartKey while it has the focus, raises Click and
+// then OpenLink; when OpenLink is handled by no subscriber that marks it handled, its EditValue is opened as a link.
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public class RepositoryItemHyperLinkEdit : RepositoryItem
-	{
-		public KeyShortcut StartKey { get; set; }
-	}
-
 	public class HyperLinkEdit : BaseEdit
 	{
 		public HyperLinkEdit()
 		{
-			LinkLabel.LinkClicked += (sender, e) => OnClick(EventArgs.Empty);
+			LinkLabel.LinkClicked += (sender, e) => PerformClick();
 			LinkLabel.KeyDown += (sender, e) =>
 			{
 				if (Properties.StartKey != null && e.KeyData == Properties.StartKey.Key)
-					OnClick(EventArgs.Empty);
+					PerformClick();
 			};
 		}
+
+		public event OpenLinkEventHandler OpenLink;
 
 		public LinkLabel LinkLabel => (LinkLabel)InnerControl;
 
@@ -37,5 +37,41 @@ namespace DevExpress.XtraEditors
 			get { return LinkLabel.Text; }
 			set { LinkLabel.Text = value; }
 		}
+
+		private void PerformClick()
+		{
+			OnClick(EventArgs.Empty);
+			if (OpenLink == null)
+				return;
+			OpenLinkEventArgs args = new OpenLinkEventArgs(Text);
+			OpenLink(this, args);
+			if (!args.Handled && !string.IsNullOrEmpty(args.EditValue as string))
+				Process.Start(new ProcessStartInfo((string)args.EditValue) { UseShellExecute = true });
+		}
+	}
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+	public class RepositoryItemHyperLinkEdit : RepositoryItem
+	{
+		public KeyShortcut StartKey { get; set; }
+	}
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+	public delegate void OpenLinkEventHandler (object sender, OpenLinkEventArgs e);
+
+	public class OpenLinkEventArgs : EventArgs
+	{
+		public OpenLinkEventArgs (object editValue)
+		{
+			EditValue = editValue;
+		}
+
+		public object EditValue { get; set; }
+
+		public bool Handled { get; set; }
 	}
 }

@@ -1,24 +1,11 @@
-// Stand-in for DevExpress.XtraBars.Navigation.AccordionControlElement, ElementStyle, AccordionContextButton and their
-// appearances (DevExpress WinForms is not served).
-using System;
+// Stand-in for DevExpress.XtraBars.Navigation.AccordionControlElement, AccordionControlSeparator and the element
+// appearances (DevExpress WinForms is not served): an element of an accordion (a group or an item), its text, image,
+// content, context buttons and children.
 using System.Collections.ObjectModel;
 using DevExpress.Utils;
 
 namespace DevExpress.XtraBars.Navigation
 {
-	public enum ElementStyle
-	{
-		Group,
-		Item
-	}
-
-	public enum ContextItemVisibility
-	{
-		Auto,
-		Visible,
-		Hidden
-	}
-
 	public class AccordionElementAppearances
 	{
 		public AppearanceObject Normal { get; } = new AppearanceObject();
@@ -32,71 +19,62 @@ namespace DevExpress.XtraBars.Navigation
 	{
 		private AccordionControl control;
 
-		public AccordionControlElement()
+		public AccordionControlElement ()
+			: this(ElementStyle.Group)
 		{
+		}
+
+		public AccordionControlElement (ElementStyle style)
+		{
+			Style = style;
 			Elements = new AccordionControlElementCollection(this);
 		}
 
-		public AccordionControlElementCollection Elements { get; }
-
-		public Collection<AccordionContextButton> ContextButtons { get; } = new Collection<AccordionContextButton>();
-
-		public AccordionElementAppearances Appearance { get; } = new AccordionElementAppearances();
+		public string Name { get; set; }
 
 		public string Text { get; set; }
 
-		public string Name { get; set; }
-
-		public object Tag { get; set; }
-
-		public bool HeaderVisible { get; set; } = true;
+		public string Hint { get; set; }
 
 		public ElementStyle Style { get; set; }
 
+		public bool Expanded { get; set; }
+
+		public bool Visible { get; set; } = true;
+
+		public bool Enabled { get; set; } = true;
+
+		public bool HeaderVisible { get; set; } = true;
+
+		public object Tag { get; set; }
+
 		public int ImageIndex { get; set; } = -1;
+
+		public AccordionContentContainer ContentContainer { get; set; }
+
+		public ImageOptions ImageOptions { get; } = new ImageOptions();
+
+		public AccordionElementAppearances Appearance { get; } = new AccordionElementAppearances();
+
+		public Collection<AccordionContextButton> ContextButtons { get; } = new Collection<AccordionContextButton>();
+
+		public AccordionControlElementCollection Elements { get; }
 
 		public AccordionControlElement ParentElement { get; internal set; }
 
-		public AccordionControl Control
+		public AccordionControl AccordionControl
 		{
 			get { return control; }
 			internal set
 			{
 				control = value;
 				foreach (AccordionControlElement child in Elements)
-					child.Control = value;
+					child.AccordionControl = value;
 			}
 		}
 	}
 
-	public delegate void ContextItemClickEventHandler(object sender, ContextItemClickEventArgs e);
-
-	public class ContextItemClickEventArgs : EventArgs
+	public class AccordionControlSeparator : AccordionControlElement
 	{
-		public ContextItemClickEventArgs(AccordionContextButton item, object dataItem)
-		{
-			Item = item;
-			DataItem = dataItem;
-		}
-
-		public AccordionContextButton Item { get; }
-
-		public object DataItem { get; }
-	}
-
-	public class AccordionContextButton
-	{
-		public object Tag { get; set; }
-
-		public ContextItemVisibility Visibility { get; set; }
-
-		public ImageOptions ImageOptions { get; } = new ImageOptions();
-
-		public event ContextItemClickEventHandler Click;
-
-		public void PerformClick(AccordionControlElement element)
-		{
-			Click?.Invoke(this, new ContextItemClickEventArgs(this, element));
-		}
 	}
 }

@@ -52,6 +52,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory),
 				typeof(Devart.SytaTor.Documenter.DocumentVerifier),
 				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
+				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
 			};
 		}
 	}

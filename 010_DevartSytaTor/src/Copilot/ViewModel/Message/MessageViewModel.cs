@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Devart.ComponentModel.Data;
 using Devart.SytaTor.Copilot.Data;
+using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.Data.WebSearch;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.ViewModel.WebSearch;
+using Devart.SytaTor.Copilot.Resources;
 using Devart.Windows.Forms.Data;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Message
@@ -19,11 +21,11 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		private Status _status;
 		private bool? _webSourcesVisible;
 		private IEnumerable<WebSearchViewModel> _webSources;
-		private readonly ContentFormatter _formatter;
+		private readonly Markdown _formatter;
 		private readonly CopilotMessageModel _message;
 		private WebSearchImages _webSearchImages;
 
-		internal MessageViewModel(CopilotMessageModel message, ContentFormatter formatter, WebSearchImages webSearchImages)
+		internal MessageViewModel(CopilotMessageModel message, Markdown formatter, WebSearchImages webSearchImages)
 		{
 			_message = message;
 			_formatter = formatter;
@@ -140,7 +142,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 
 		public virtual string Content => Text;
 
-		internal ContentFormatter Formatter => _formatter;
+		internal Markdown Formatter => _formatter;
 
 		protected CopilotMessageModel Message => _message;
 
@@ -188,7 +190,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		{
 			// Web sources come from the quick data entry named "WebSearch"; any other data type
 			// there is treated as no sources.
-			var webSearchData = (Message.FindQuickMessageData("WebSearch")?.Data as WebSearchResult);
+			var webSearchData = (Message.GetData("WebSearch")?.Data as WebSearchResult);
 			if (webSearchData != null)
 			{
 				var webSources = new List<WebSearchViewModel>();

@@ -12,7 +12,11 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		Handled = 1,
 		Executed = Handled,
 		Default = Handled,
+		InvokeFailed = 2,
+		Ignored = NotSupported,
+		Rejected = NotSupported,
 		Normal = Handled,
-		InvokeFailed = 2
+		Enabled = Handled,
+		Accepted = Handled
 	}
 }
