@@ -12,13 +12,14 @@ namespace Devart.Shell
 	/// The shell's tool windows: each exported [ToolWindow] control, created the first time its window is shown and hosted in
 	/// a form of its own. Closing the form hides it; the control is kept until the service is disposed. The windows belong to
 	/// the thread the service was made on: a call from another thread is posted to that thread's synchronization context,
-	/// and dropped where it has none (no message loop runs there).
+	/// and dropped where it has none (no message loop runs there) or once the service is disposed.
 	/// </summary>
 	public class ToolWindowService : IWindowService, IDisposable
 	{
 		private readonly Dictionary<Guid, ToolWindow> windows = new Dictionary<Guid, ToolWindow>();
 		private readonly Thread thread = Thread.CurrentThread;
 		private SynchronizationContext context = SynchronizationContext.Current;
+		private bool disposed;
 
 		public ToolWindowService (IEnumerable<Type> controlTypes)
 		{
@@ -80,7 +81,7 @@ namespace Devart.Shell
 			}
 			context?.Post(state =>
 			{
-				if (Thread.CurrentThread == thread)
+				if (Thread.CurrentThread == thread && !disposed)
 					action();
 			}, null);
 			return false;
@@ -88,6 +89,7 @@ namespace Devart.Shell
 
 		public void Dispose ()
 		{
+			disposed = true;
 			foreach (ToolWindow window in windows.Values)
 				window.Dispose();
 		}
