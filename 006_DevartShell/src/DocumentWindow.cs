@@ -58,6 +58,16 @@ namespace Devart.Shell
 				Activate();
 		}
 
+		/// <summary>
+		/// Shows the document's view of that name; a name it has no view for leaves the window as it is.
+		/// </summary>
+		public void ShowView (string viewName, bool activate)
+		{
+			IDocumentView view = Find(viewName);
+			if (view != null)
+				ShowView(view, activate);
+		}
+
 		public void OnDocumentStateChanged ()
 		{
 			Text = Document.Name + (Document.Modified ? "*" : string.Empty);

@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.Shell.UI.Forms.Options;
 using Xunit;
@@ -10,7 +12,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The studio's Options dialog and document windows, behind the licence check.
+	/// The studio's Options dialog, window layout and document windows, behind the licence check.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class StudioWindowsTests
@@ -27,19 +29,22 @@ namespace BackEnd.Tests
 					fileName = OptionStore.GetFileName("ScrollBar");
 					File.Delete(fileName);
 					Type shown = null;
-					EventHandler edit = null;
-					edit = (sender, e) =>
+					// Polled: the dialog is modal, and its page loads once it is shown.
+					using (Timer edit = new Timer { Interval = 50 })
 					{
-						OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
-						if (form == null || form.CurrentPage == null)
-							return;
-						Application.Idle -= edit;
-						shown = form.CurrentPage.GetType();
-						((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single()).Checked = false;
-						((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
-					};
-					Application.Idle += edit;
-					ServiceManager.Options.EditOptions("ScrollBar");
+						edit.Tick += (sender, e) =>
+						{
+							OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
+							if (form == null || form.CurrentPage == null)
+								return;
+							edit.Stop();
+							shown = form.CurrentPage.GetType();
+							((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single()).Checked = false;
+							((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
+						};
+						edit.Start();
+						ServiceManager.Options.EditOptions("ScrollBar");
+					}
 					Assert.Equal("ScrollBar", shown.GetCustomAttributes(typeof(OptionPageAttribute), false).Cast<OptionPageAttribute>().Single().Id);
 					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
 				}
@@ -48,6 +53,40 @@ namespace BackEnd.Tests
 			{
 				if (fileName != null)
 					File.Delete(fileName);
+			}
+		}
+
+		[Fact]
+		public void WindowLayoutShowsTheToolWindowsItSavedAndClosesTheOthers ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IToolWindow errors = ServiceManager.Windows.FindToolWindow(ToolWindows.ErrorList);
+				IToolWindow output = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
+				errors.Show();
+				Application.DoEvents();
+				UserSettingsProvider layout = (UserSettingsProvider)Activator.CreateInstance(run.Shell.ExportedTypes.Single(t => t.GetCustomAttributes(typeof(UserSettingsOptionAttribute), false).Cast<UserSettingsOptionAttribute>().Any(o => o.OptionGroup == "WindowLayouts")), true);
+				StringWriter saved = new StringWriter();
+				using (XmlWriter writer = XmlWriter.Create(saved))
+				{
+					writer.WriteStartElement("UserSettings");
+					layout.Save(writer);
+					writer.WriteEndElement();
+				}
+				errors.Close();
+				output.Show();
+				Application.DoEvents();
+
+				using (XmlReader reader = XmlReader.Create(new StringReader(saved.ToString())))
+				{
+					reader.MoveToContent();
+					layout.Load(reader);
+				}
+				Application.DoEvents();
+				Assert.True(errors.Visible);
+				Assert.False(output.Visible);
+				errors.Close();
 			}
 		}
 

@@ -12,9 +12,6 @@ using Devart.SytaTor.Copilot.ViewModel.Chat;
 using Devart.SytaTor.Copilot.ViewModel.Login;
 using Devart.SytaTor.Copilot.View.Chat;
 using Devart.SytaTor.Copilot.View.Login;
-using Devart.SytaTor.Copilot.Data.Connection;
-using Devart.SytaTor.Copilot.Data.Resources;
-using DevExpress.Utils.Win.Hook;
 
 #nullable enable
 namespace Devart.SytaTor.Copilot.ViewModel
@@ -69,7 +66,7 @@ namespace Devart.SytaTor.Copilot.ViewModel
                 {
                     this.IsWaiting = true;
                 }
-                else if (this._model.LoadingStatus == CopilotModelLoadingStatus.Finished)
+                else if (this._model.LoadingStatus == CopilotModelLoadingStatus.None)
                 {
                     this.IsWaiting = false;
                 }

@@ -1,6 +1,7 @@
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.History;
 using Devart.SytaTor.Copilot.View;
+using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 using Devart.Windows.Forms.Data;
 
 namespace Devart.SytaTor.Copilot.ViewModel.Message
@@ -13,7 +14,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 
 		internal AiMessageViewModel(CopilotMessageModel message, 
 			Markdown formatter, 
-			ImageExtractor webSearchImages) : 
+			WebSearchImages webSearchImages) : 
 			base(message, formatter, webSearchImages)
 		{
 		}
@@ -40,7 +41,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 			{
 				if (IsLoading)
 				{
-					return GetFormatter().Format(this.Message.LoadingProgress);					
+					return Formatter.Format(this.Message.LoadingProgress);					
 				}
 				if (string.IsNullOrEmpty(_content))
 				{
@@ -48,7 +49,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 					{
 						return this.Text;
 					}
-					return _content = GetFormatter().Format(this.Text);
+					return _content = Formatter.Format(this.Text);
 				}
 				return _content;
 			}
@@ -70,31 +71,31 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 		{
 			if (message.Data != null)
 			{
-				HistoryMessageData index = message.FindData("ServiceError");
+				HistoryMessageData index = message.GetData("ServiceError");
 				if (index != null)
 				{
 					_status = index.Type;
 					return new Status(StatusKind.Error, index.Data as string);
 				}
-				HistoryMessageData chat = message.FindData("ModerationFailed");
+				HistoryMessageData chat = message.GetData("ModerationFailed");
 				if (chat != null)
 				{
 					_status = chat.Type;
 					return new Status(StatusKind.Warning, chat.Data as string);
 				}
-				HistoryMessageData actionBatch = message.FindData("TokenLimitExceeded");
+				HistoryMessageData actionBatch = message.GetData("TokenLimitExceeded");
 				if (actionBatch != null)
 				{
 					_status = actionBatch.Type;
 					return new Status(StatusKind.Warning, actionBatch.Data as string);
 				}
-				HistoryMessageData progressSteps = message.FindData("TokenQuotaNearLimit");
+				HistoryMessageData progressSteps = message.GetData("TokenQuotaNearLimit");
 				if (progressSteps != null)
 				{
 					_status = progressSteps.Type;
 					return new Status(StatusKind.Warning, progressSteps.Data as string);
 				}
-				HistoryMessageData metadataRequired = message.FindData("MetadataRequired");
+				HistoryMessageData metadataRequired = message.GetData("MetadataRequired");
 				if (metadataRequired != null)
 				{
 					_status = metadataRequired.Type;
@@ -109,7 +110,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Message
 			base.OnMessagePropertyChanged(sender, e);
 			if (e.PropertyName == "LoadingProgress")
 			{
-				OnPropertyChanged("Content");
+				RaisePropertyChanged("Content");
 			}
 		}
 	}

@@ -40,6 +40,11 @@ namespace Devart.SytaTor.Shell.Services
             get { return ServiceManager.Options.GetValue<VisualStyle>("Shell", "VisualStyle"); }
         }
 
+        public bool IsDark
+        {
+            get { return Style == VisualStyle.Dark; }
+        }
+
         /// <summary>
         /// The colours of the controls and texts: the system's under the light and blue styles, dark ones under the
         /// dark style; the other colours are not the service's (empty).

@@ -21,18 +21,18 @@ namespace Devart.Windows.Forms.XtraEditors
     }
 
     /// <summary>
-    /// A separator line across (or down) its cell.
+    /// A line across its cell (or down it) with no caption.
     /// </summary>
     public DSeparator(LabelLineOrientation orientation)
+      : this(string.Empty, HorzAlignment.Default)
     {
       LineOrientation = orientation;
+      LineVisible = true;
       AutoSize = false;
       Height = 2;
       Dock = System.Windows.Forms.DockStyle.Fill;
     }
 
     public HorzAlignment Alignment { get; set; }
-
-    public LabelLineOrientation LineOrientation { get; set; }
   }
 }
