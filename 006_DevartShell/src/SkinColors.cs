@@ -36,6 +36,8 @@ namespace Devart.Shell
 		ControlText,
 		Regular,
 		BackgroundPrimary,
-		DarkColor
+		DarkColor,
+		DisabledColor,
+		ForegroundColor
 	}
 }

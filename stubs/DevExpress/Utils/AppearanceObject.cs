@@ -69,6 +69,20 @@ namespace DevExpress.Utils
 				cache.Graphics.DrawString(text ?? string.Empty, Font ?? SystemFonts.DefaultFont, brush, bounds, format);
 		}
 
+		/// <summary>Draws the text in the bounds with the given format.</summary>
+		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, StringFormat format)
+		{
+			cache.Graphics.DrawString(text ?? string.Empty, Font ?? SystemFonts.DefaultFont, cache.GetSolidBrush(GetForeColor()), bounds, format);
+		}
+
+		/// <summary>The text colour, or the system's where none is set.</summary>
+		public Color GetForeColor() => ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor;
+
+		/// <summary>The background colour, or the window's where none is set.</summary>
+		public Color GetBackColor() => BackColor.IsEmpty ? SystemColors.Window : BackColor;
+
+		public Brush GetBackBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetBackColor());
+
 		private void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);

@@ -47,6 +47,8 @@ namespace DevExpress.Utils.Drawing
 
 		public Graphics Graphics { get; }
 
+		public PaintHelper Paint { get; } = new PaintHelper();
+
 		/// <summary>Frees the brushes and pens made for the graphics (not the graphics itself).</summary>
 		public void Dispose()
 		{
@@ -80,6 +82,8 @@ namespace DevExpress.Utils.Drawing
 		}
 
 		public void FillRectangle(Color color, Rectangle rect) => Graphics.FillRectangle(GetSolidBrush(color), rect);
+
+		public void FillRectangle(Brush brush, Rectangle rect) => Graphics.FillRectangle(brush, rect);
 
 		public void DrawRectangle(Pen pen, Rectangle rect) => Graphics.DrawRectangle(pen, rect);
 

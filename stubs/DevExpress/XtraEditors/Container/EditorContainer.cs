@@ -9,5 +9,7 @@ namespace DevExpress.XtraEditors.Container
 	public class EditorContainer : DataGridView
 	{
 		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+
+		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 	}
 }

@@ -10,5 +10,10 @@ namespace DevExpress.XtraEditors.ViewInfo
 		{
 			get { return EditValue?.ToString() ?? string.Empty; }
 		}
+
+		/// <summary>The parts of the text the find panel matched (start, length); null when none.</summary>
+		public DevExpress.Utils.Text.CharacterRange[] MatchedRanges { get; set; }
+
+		public bool UseHighlightSearchAppearance { get; set; } = true;
 	}
 }

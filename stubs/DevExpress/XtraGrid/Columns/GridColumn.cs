@@ -96,6 +96,12 @@ namespace DevExpress.XtraGrid.Columns
 		/// <summary>The field the column sorts and groups by, when not its own.</summary>
 		public string FieldNameSortGroup { get; set; }
 
+		/// <summary>How the rows sort by the column: by value (default), by display text, or by CustomColumnSort.</summary>
+		public ColumnSortMode SortMode { get; set; }
+
+		/// <summary>The place among the sorted columns; -1 when the rows are not sorted by this column.</summary>
+		public int SortIndex { get; set; } = -1;
+
 		/// <summary>The view whose Columns hold the column.</summary>
 		public DevExpress.XtraGrid.Views.Base.ColumnView View { get; internal set; }
 

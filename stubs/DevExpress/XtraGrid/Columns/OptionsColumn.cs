@@ -6,6 +6,8 @@ namespace DevExpress.XtraGrid.Columns
 	{
 		public bool AllowSize { get; set; } = true;
 
+		public bool ShowInCustomizationForm { get; set; } = true;
+
 		public DevExpress.Utils.DefaultBoolean AllowSort { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
 
 		public bool AllowFocus { get; set; } = true;

@@ -50,6 +50,9 @@ namespace DevExpress.XtraGrid.Views.Base
 		public object CellValue { get; }
 
 		public string DisplayText { get; set; }
+
+		/// <summary>The cell's layout (a GridCellInfo) where the view gives one.</summary>
+		public object Cell { get; set; }
 	}
 
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
@@ -103,6 +106,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		public object Value { get; }
 
 		public string DisplayText { get; set; }
+
+		/// <summary>The text is a group row's caption (the stand-in does not group, so never).</summary>
+		public bool IsForGroupRow => GroupRowHandle != GridControl.InvalidRowHandle;
+
+		public int GroupRowHandle { get; set; } = GridControl.InvalidRowHandle;
 	}
 
 	public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);

@@ -50,6 +50,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	public class GridOptionsSelection
 	{
 		public bool MultiSelect { get; set; }
+		public GridMultiSelectMode MultiSelectMode { get; set; }
 		public bool EnableAppearanceFocusedRow { get; set; } = true;
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool EnableAppearanceHideSelection { get; set; } = true;

@@ -85,6 +85,15 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 	public class GridViewRects
 	{
 		public Rectangle GroupPanel { get; set; }
+
+		/// <summary>The view's whole area.</summary>
+		public Rectangle Bounds { get; set; }
+
+		/// <summary>Where the column headers start, right of the row indicator.</summary>
+		public int ColumnPanelLeft { get; set; }
+
+		/// <summary>The area of the data rows.</summary>
+		public Rectangle Rows { get; set; }
 	}
 
 	public class GridViewInfo : BaseViewInfo
@@ -100,7 +109,24 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		public GridRowInfoCollection RowsInfo { get; }
 
-		public GridViewRects ViewRects { get; } = new GridViewRects();
+		private readonly GridViewRects viewRects = new GridViewRects();
+
+		/// <summary>The areas as the grid control lays them out now.</summary>
+		public GridViewRects ViewRects
+		{
+			get
+			{
+				System.Windows.Forms.DataGridView grid = View.GridControl;
+				if (grid != null)
+				{
+					viewRects.Bounds = grid.ClientRectangle;
+					viewRects.ColumnPanelLeft = grid.RowHeadersVisible ? grid.RowHeadersWidth : 0;
+					int top = grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0;
+					viewRects.Rows = new Rectangle(viewRects.ColumnPanelLeft, top, System.Math.Max(0, grid.ClientSize.Width - viewRects.ColumnPanelLeft), System.Math.Max(0, grid.ClientSize.Height - top));
+				}
+				return viewRects;
+			}
+		}
 
 		protected Rectangle FindPanelBounds => Rectangle.Empty;
 

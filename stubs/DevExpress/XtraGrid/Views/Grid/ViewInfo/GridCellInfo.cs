@@ -1,0 +1,23 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo (DevExpress WinForms is not served): a drawn cell's
+// row, column and the view info of its editor.
+using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+	public class GridCellInfo
+	{
+		public GridCellInfo(GridColumn column, int rowHandle, BaseEditViewInfo viewInfo)
+		{
+			Column = column;
+			RowHandle = rowHandle;
+			ViewInfo = viewInfo;
+		}
+
+		public GridColumn Column { get; }
+
+		public int RowHandle { get; }
+
+		public BaseEditViewInfo ViewInfo { get; }
+	}
+}
