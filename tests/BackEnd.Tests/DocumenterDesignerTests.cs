@@ -73,6 +73,8 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark { get; set; }
+
 			public Color GetColor(SkinColors skinColor)
 			{
 				return SystemColors.Control;

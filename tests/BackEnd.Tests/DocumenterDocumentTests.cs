@@ -36,6 +36,8 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark { get; set; }
+
 			public System.Drawing.Color GetColor (SkinColors skinColor)
 			{
 				return System.Drawing.Color.Empty;
