@@ -176,25 +176,40 @@ namespace BackEnd.Tests
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 			string root = NewFolder();
-			RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo"));
-			ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
+			string folder = Path.Combine(root, "repo");
 			try
 			{
-				bool finished = false;
+				int step = 0;
 				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
 				user.Tick += (sender, e) =>
 				{
 					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
 					if (shown == null)
 						return;
-					if (shown.Page is yK.LinkPage page && !finished)
+					System.Windows.Forms.Form editor = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f is IRepositoryEditorForm);
+					if (editor != null)
 					{
-						finished = true;
-						Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
-						Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
+						// The new repository: a working folder named "scripts".
+						Descendants(editor).Single(c => c.Name == "edName").Text = "scripts";
+						Descendants(editor).Single(c => c.Name == "edPath").Text = folder;
+						Descendants(editor).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btOk").PerformClick();
+					}
+					else if (shown.Page is yK.LinkPage page && step < 2)
+					{
 						Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
-						repositories.EditValue = repositories.Properties.Items[0].Value;
-						Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
+						if (step == 0)
+						{
+							step = 1;
+							Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
+							Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
+							// The repository list's active item asks for a new repository (after this tick: its dialog is modal).
+							shown.BeginInvoke((Action)repositories.PressActiveItem);
+						}
+						else if (repositories.EditValue != null)
+						{
+							step = 2;
+							Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
+						}
 					}
 					else if (shown.Page is Devart.Shell.Wizards.FinishPage)
 					{
@@ -209,8 +224,10 @@ namespace BackEnd.Tests
 				IDatabaseToVersionControlLink link = Assert.Single(links.Links);
 				Assert.Equal(Db, link.Database);
 				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
-				Assert.Equal(repository.RepositoryPath, link.RepositoryInfo.LocalFolder);
-				Assert.True(Directory.Exists(repository.RepositoryPath));
+				Assert.Equal("scripts", link.RepositoryInfo.Name);
+				Assert.Equal(folder, link.RepositoryInfo.LocalFolder);
+				Assert.True(Directory.Exists(folder));
+				Assert.Equal("scripts", Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).Name);
 				Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
 			}
 			finally

@@ -5,7 +5,7 @@ namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
 	/// The services source control shares across providers: one version-control client manager and
-	/// one repository list for the program.
+	/// one repository list for the program, and the repository editor.
 	/// </summary>
 	[IocRegistration(Feature = "SourceControl")]
 	public class IocModuleRegistration : IIocModuleRegistration
@@ -14,6 +14,7 @@ namespace Devart.SytaTor.SourceControl
 		{
 			builder.RegisterSingletone<VersionControlClientManager, IVersionControlClientManager>();
 			builder.RegisterSingletone<VersionControlService, IVersionControlService>();
+			builder.Register<RepositoryEditorForm, IRepositoryEditorForm>();
 		}
 	}
 }

@@ -75,8 +75,15 @@ namespace Devart.SytaTor.VersionControl
 			if (!ServiceManager.Container.IsRegistered<IRepositoryEditorForm>())
 				return null;
 			IRepositoryEditorForm form = ServiceManager.Container.Resolve<IRepositoryEditorForm>();
-			form.RepositoryInfo = repositoryInfo;
-			return form.ShowDialog() == DialogResult.OK ? form.RepositoryInfo : null;
+			try
+			{
+				form.RepositoryInfo = repositoryInfo;
+				return form.ShowDialog() == DialogResult.OK ? form.RepositoryInfo : null;
+			}
+			finally
+			{
+				(form as System.IDisposable)?.Dispose();
+			}
 		}
 
 		private void FillItems()
