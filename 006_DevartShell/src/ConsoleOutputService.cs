@@ -19,6 +19,16 @@ namespace Devart.Shell
 			Console.Out.WriteLine(text);
 		}
 
+		public void BeginGroup(string paneName, string text, bool activate)
+		{
+			Console.Out.WriteLine(text);
+		}
+
+		public void EndGroup(string paneName, string text, bool activate)
+		{
+			Console.Out.WriteLine(text);
+		}
+
 		/// <summary>
 		/// The console always shows its last line.
 		/// </summary>

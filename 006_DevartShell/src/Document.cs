@@ -74,7 +74,7 @@ namespace Devart.Shell
 		public bool IsNew
 		{
 			get { return isNew; }
-			protected set { isNew = value; }
+			set { isNew = value; }
 		}
 
 		public bool ReadOnly
@@ -133,6 +133,40 @@ namespace Devart.Shell
 		protected virtual void OnPropertyChanged (PropertyChangedEventArgs e)
 		{
 			PropertyChanged?.Invoke(this, e);
+		}
+
+		/// <summary>
+		/// The document is about to be saved or closed; throwing OperationCanceledException keeps it open.
+		/// </summary>
+		public virtual void OnSaving (ref SaveOptions saveOptions)
+		{
+		}
+
+		/// <summary>
+		/// The document became the active one.
+		/// </summary>
+		public virtual void OnActivate ()
+		{
+		}
+
+		private bool notificationsSuspended;
+
+		/// <summary>
+		/// While suspended, changes made in a batch do not mark the document changed one by one; NotifyChanged marks it
+		/// once afterwards.
+		/// </summary>
+		public void SetSuspendNotifications (bool suspend)
+		{
+			notificationsSuspended = suspend;
+		}
+
+		/// <summary>
+		/// The document's content changed: it is marked modified (unless notifications are suspended).
+		/// </summary>
+		public void NotifyChanged ()
+		{
+			if (!notificationsSuspended)
+				SetModified(true);
 		}
 
 		public void Dispose ()
@@ -204,5 +238,10 @@ namespace Devart.Shell
 		{
 			throw new NotSupportedException();
 		}
+
+		/// <summary>
+		/// The GUID of the factory that made the document.
+		/// </summary>
+		public Guid EditorFactoryId { get; set; }
 	}
 }

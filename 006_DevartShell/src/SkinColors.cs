@@ -18,11 +18,24 @@ namespace Devart.Shell
 		ControlBackground,
 		Default,
 		White,
+		LightBorder,
+		DockToolWindowCaption,
+		Primary,
 		Medium,
 		Database,
 		ContentBG,
 		GlyphForecolor,
 		MessagePanelForebG,
-		ResultsPanelHintForecolor
+		ResultsPanelHintForecolor,
+		Window,
+		WindowText,
+		Background,
+		Text,
+		All,
+		GrayText,
+		ControlText,
+		Regular,
+		BackgroundPrimary,
+		DarkColor
 	}
 }

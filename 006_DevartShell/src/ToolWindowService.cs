@@ -12,13 +12,14 @@ namespace Devart.Shell
 	/// The shell's tool windows: each exported [ToolWindow] control, created the first time its window is shown and hosted in
 	/// a form of its own. Closing the form hides it; the control is kept until the service is disposed. The windows belong to
 	/// the thread the service was made on: a call from another thread is posted to that thread's synchronization context,
-	/// and dropped where it has none (no message loop runs there).
+	/// and dropped where it has none (no message loop runs there) or once the service is disposed.
 	/// </summary>
 	public class ToolWindowService : IWindowService, IDisposable
 	{
 		private readonly Dictionary<Guid, ToolWindow> windows = new Dictionary<Guid, ToolWindow>();
 		private readonly Thread thread = Thread.CurrentThread;
 		private SynchronizationContext context = SynchronizationContext.Current;
+		private bool disposed;
 
 		public ToolWindowService (IEnumerable<Type> controlTypes)
 		{
@@ -38,9 +39,54 @@ namespace Devart.Shell
 
 		public event WindowEventHandler WindowActivated;
 
+		public IWindow ActiveWindow { get; private set; }
+
+		/// <summary>
+		/// The ids of the tool windows the service provides.
+		/// </summary>
+		internal IEnumerable<Guid> WindowIds
+		{
+			get { return new List<Guid>(windows.Keys); }
+		}
+
+		private readonly List<IDocumentWindow> documentWindows = new List<IDocumentWindow>();
+
+		public IDocumentWindow CreateDocumentWindow (IDocument document)
+		{
+			DocumentWindow window = new DocumentWindow(document, this);
+			documentWindows.Add(window);
+			((IWindow)window).Show();
+			return window;
+		}
+
+		internal void OnWindowActivated (IWindow window)
+		{
+			ActiveWindow = window;
+			WindowActivated?.Invoke(window);
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
+		}
+
+		/// <summary>
+		/// The window activated last when it is a document's; null otherwise.
+		/// </summary>
+		public IDocumentWindow ActiveDocumentWindow
+		{
+			get { return ActiveWindow as IDocumentWindow; }
+		}
+
+		/// <summary>
+		/// The tool windows, then the document windows made here.
+		/// </summary>
+		public IEnumerator<IWindow> GetEnumerator ()
+		{
+			foreach (ToolWindow window in windows.Values)
+				yield return window;
+			foreach (IDocumentWindow window in documentWindows)
+				yield return window;
 		}
 
 		/// <summary>
@@ -65,7 +111,7 @@ namespace Devart.Shell
 			}
 			context?.Post(state =>
 			{
-				if (Thread.CurrentThread == thread)
+				if (Thread.CurrentThread == thread && !disposed)
 					action();
 			}, null);
 			return false;
@@ -73,6 +119,7 @@ namespace Devart.Shell
 
 		public void Dispose ()
 		{
+			disposed = true;
 			foreach (ToolWindow window in windows.Values)
 				window.Dispose();
 		}
@@ -98,6 +145,8 @@ namespace Devart.Shell
 			}
 
 			public Control HostedControl { get; private set; }
+
+			public event EventHandler Closed;
 
 			public string Caption { get; }
 
@@ -136,7 +185,7 @@ namespace Devart.Shell
 					return;
 				form.Activate();
 				(HostedControl as ToolWindowControl)?.OnToolWindowActivated();
-				service.WindowActivated?.Invoke(this);
+				service.OnWindowActivated(this);
 			}
 
 			public void Close ()
@@ -165,7 +214,10 @@ namespace Devart.Shell
 				}
 				e.Cancel = true;
 				form.Hide();
+				if (service.ActiveWindow == this)
+					service.ActiveWindow = null;
 				control?.NotifyClosed();
+				Closed?.Invoke(this, EventArgs.Empty);
 			}
 		}
 	}

@@ -40,6 +40,11 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark
+			{
+				get { return Style == VisualStyle.Dark; }
+			}
+
 			public Color GetColor (SkinColors skinColor)
 			{
 				return Color.Empty;
@@ -55,6 +60,26 @@ namespace BackEnd.Tests
 		private sealed class Windows : IWindowService
 		{
 			public event WindowEventHandler WindowActivated;
+
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
+			}
+
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
+			}
 
 			public IWin32Window DialogOwner
 			{
@@ -80,6 +105,7 @@ namespace BackEnd.Tests
 			}
 
 			public Control HostedControl { get; }
+			public event EventHandler Closed { add { } remove { } }
 			public string Caption { get { return HostedControl.Name; } }
 			public bool Visible { get { return true; } }
 			public void Show () { }

@@ -43,6 +43,26 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
+			public IWindow ActiveWindow
+			{
+				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
+			}
+
+			public IDocumentWindow CreateDocumentWindow (IDocument document)
+			{
+				return null;
+			}
+
 			public IWin32Window DialogOwner
 			{
 				get { return null; }

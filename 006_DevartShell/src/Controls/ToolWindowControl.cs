@@ -14,7 +14,7 @@ namespace Devart.Shell.Controls
 
 		public string HelpKeyword { get; set; }
 
-		protected void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		public virtual void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
 		{
 			commandHandlers.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
 		}
@@ -70,6 +70,23 @@ namespace Devart.Shell.Controls
 		/// </summary>
 		protected virtual void OnDefaultStyleChanged (IVisualStyleService styleService)
 		{
+		}
+
+		private System.ComponentModel.Container components;
+
+		/// <summary>
+		/// The components (timers, tooltip controllers, editors) the control disposes with itself.
+		/// </summary>
+		protected System.ComponentModel.IContainer Components
+		{
+			get { return components ?? (components = new System.ComponentModel.Container()); }
+		}
+
+		protected override void Dispose (bool disposing)
+		{
+			if (disposing)
+				components?.Dispose();
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -1,8 +1,9 @@
 namespace Devart.SytaTor.Controls
 {
-	using Devart.SytaTor.Compare.MetadataProviders;
+	using Devart.SytaTor.Compare;
 	using Devart.SytaTor.Events.Projects;
-	using Devart.Shell;
+	using Devart.SytaTor.Compare.MetadataProviders;
+		using Devart.Shell;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Controls;
 	using System;

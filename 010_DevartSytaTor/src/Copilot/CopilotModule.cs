@@ -7,6 +7,7 @@ using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.ViewModel;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common;
 using Devart.Shell.Integration.Interfaces;
 using T8;
@@ -233,7 +234,7 @@ namespace Devart.SytaTor.Copilot
             }
 
             this.ShowAiAssistantWindow();
-            Messenger.Default.Send(new wyu(localAction, true, new KeyValuePair<string, object>[]
+            Messenger.Default.Send(new PromptPayload(localAction, true, new KeyValuePair<string, object>[]
             {
                 new KeyValuePair<string, object>("SELECTION", codeEditorSelection)
             }));
@@ -280,11 +281,11 @@ namespace Devart.SytaTor.Copilot
             // explain action gets the description alone.
             if (list.Count == 2)
             {
-                Messenger.Default.Send(new wyu("ExplainStatementError", openNewSession, list));
+                Messenger.Default.Send(new PromptPayload("ExplainStatementError", openNewSession, list));
                 return;
             }
 
-            Messenger.Default.Send(new wyu("ExplainError", openNewSession, list));
+            Messenger.Default.Send(new PromptPayload("ExplainError", openNewSession, list));
         }
 
         private void AiAssistantErrorListAction_Update(ICommand command, ref CommandStatus status, object instance)
@@ -314,7 +315,7 @@ namespace Devart.SytaTor.Copilot
             // Only acts when a user is present and the license is reported as lost.
             if (!args.IsLicensed && this.Copilot.User != null)
             {
-                this.Copilot.Eai();
+                this.Copilot.SignOutAsync();
             }
         }
         private void ShowAiAssistantWindow()
@@ -369,7 +370,7 @@ namespace Devart.SytaTor.Copilot
 
         private void SendSignIn()
         {
-            Messenger.Default.Send(new vyj());
+            Messenger.Default.Send(new LoadPromptEventArgs());
         }
     }
 }

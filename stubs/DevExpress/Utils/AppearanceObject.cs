@@ -25,8 +25,13 @@ namespace DevExpress.Utils
 
 		public int ImageIndex { get; set; } = -1;
 
+		public ContentAlignment ImageAlign { get; set; }
+
 		/// <summary>The style added to the font, e.g. Bold.</summary>
 		public FontStyle FontStyleDelta { get; set; }
+
+		/// <summary>Points added to the font's size.</summary>
+		public int FontSizeDelta { get; set; }
 
 		public Font Font
 		{
@@ -77,5 +82,6 @@ namespace DevExpress.Utils
 		public bool UseBackColor { get; set; }
 		public bool UseTextOptions { get; set; }
 		public bool UseImage { get; set; }
+		public bool UseImageAlign { get; set; }
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (DevExpress WinForms is not served): a ComboBox over
-// Properties.Items; EditValue is the selected item (or the typed text when typing is allowed).
+// Properties.Items; EditValue is the selected item (a ComboBoxItem's value) or the typed text when typing is allowed.
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -17,8 +18,14 @@ namespace DevExpress.XtraEditors
 			ComboBox.DropDown += (sender, e) => FillItems();
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
+				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
 				if (!setting && ComboBox.SelectedIndex >= 0)
-					base.EditValue = ComboBox.SelectedItem;
+					base.EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
+			};
+			ComboBox.DropDownClosed += (sender, e) =>
+			{
+				CloseUp?.Invoke(this, new CloseUpEventArgs(ComboBox.SelectedItem, true));
+				Closed?.Invoke(this, new ClosedEventArgs());
 			};
 			ComboBox.TextChanged += (sender, e) =>
 			{
@@ -73,7 +80,7 @@ namespace DevExpress.XtraEditors
 				try
 				{
 					FillItems();
-					int index = value == null ? -1 : ComboBox.Items.IndexOf(value);
+					int index = value == null ? -1 : ComboBox.Items.Cast<object>().ToList().FindIndex(item => Equals(item, value) || item is ComboBoxItem comboItem && Equals(comboItem.Value, value));
 					if (index >= 0)
 						ComboBox.SelectedIndex = index;
 					else
@@ -90,14 +97,26 @@ namespace DevExpress.XtraEditors
 		/// <summary>
 		/// Shows Properties.Items, which callers fill after the editor is made.
 		/// </summary>
-		private void FillItems()
+		/// <summary>The items the list shows.</summary>
+		protected virtual System.Collections.IList ListItems => properties.Items;
+
+		protected virtual void FillItems()
 		{
 			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
-			if (ComboBox.Items.Count == properties.Items.Count)
+			if (ComboBox.Items.Count == ListItems.Count)
 				return;
 			ComboBox.Items.Clear();
-			foreach (object item in properties.Items)
+			foreach (object item in ListItems)
 				ComboBox.Items.Add(item);
 		}
+
+		/// <summary>
+		/// The drop-down closes: CloseUp with the item it closes on, then Closed.
+		/// </summary>
+		public event CloseUpEventHandler CloseUp;
+
+		public event EventHandler SelectedIndexChanged;
+
+		public event ClosedEventHandler Closed;
 	}
 }

@@ -15,9 +15,21 @@ namespace DevExpress.XtraEditors
 			this.panel = panel;
 		}
 
+		/// <summary>The panel itself, for callers that take the group panel as a control.</summary>
+		public static implicit operator Control(SplitGroupPanel group)
+		{
+			return group?.panel;
+		}
+
 		public Control.ControlCollection Controls
 		{
 			get { return panel.Controls; }
+		}
+
+		public bool Enabled
+		{
+			get { return panel.Enabled; }
+			set { panel.Enabled = value; }
 		}
 
 		public int MinSize

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 	/// statements a file there holds. How statements
 	/// are split, and which object a statement makes, the server type says.
 	/// </summary>
-	public abstract class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
+	public abstract partial class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
 	{
 		private readonly Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -37,10 +37,18 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 
 		public abstract void SetServerInformation(IServerInformation serverInformation);
 
+		public bool IsOpen { get; private set; }
+
 		public void Open()
 		{
 			if (string.IsNullOrEmpty(FolderPath))
 				throw new InvalidOperationException("The scripts folder is not named.");
+			IsOpen = true;
+		}
+
+		public void Close()
+		{
+			IsOpen = false;
 		}
 
 		public IList<SchemaObjectDefinition> GetObjects()

@@ -2,11 +2,10 @@ using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.Shell.Common;
-using Devart.Shell.IO;
 using Devart.Shell.Wizards;
 using System.Threading;
 using System.Threading.Tasks;
-using IMetadataProvider = Devart.SytaTor.IMetadataProvider;
+using IMetadataProvider = Devart.SytaTor.Compare.IMetadataProvider;
 using ComponentModelResult = Devart.ComponentModel.Runtime.IResult;
 using IContainer = System.ComponentModel.IContainer;
 using ShellWizard = Devart.Shell.Wizards.Wizard;
@@ -156,7 +155,7 @@ namespace Devart.SytaTor.Compare.Wizards
       if (destination.Type == StorageTypes.DatabaseConnection)
       {
         var connectionSupport = (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport);
-        return new DatabaseMetadataProvider((string)destination.GetProperty(DestinationProperty.SchemaName), connectionSupport);
+        return MetadataProviderFactory.CreateDatabaseProvider(Comparison.Container, connectionSupport, (string)destination.GetProperty(DestinationProperty.SchemaName));
       }
 
       if (destination.Type == StorageTypes.Project)
@@ -189,7 +188,7 @@ namespace Devart.SytaTor.Compare.Wizards
       // provider throws InvalidCastException. Types not listed leave the destination unchanged.
       if (type == StorageTypes.DatabaseConnection)
       {
-        var databaseProvider = (DatabaseMetadataProvider)provider;
+        var databaseProvider = (IDatabaseMetadataProvider)provider;
         destination.SetProperty(DestinationProperty.ConnectionSupport, databaseProvider.ConnectionSupport);
         destination.SetProperty(DestinationProperty.SchemaName, databaseProvider.SchemaName);
       }

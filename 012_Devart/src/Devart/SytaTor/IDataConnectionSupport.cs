@@ -80,5 +80,15 @@ namespace Devart.SytaTor
 		/// The connection's lasting identity (its id is kept with saved work, e.g. a chat's attached database).
 		/// </summary>
 		IDataConnectionModel DataConnectionModel { get; }
+
+		/// <summary>
+		/// Raised when an OpenAsync ends, with its error or none.
+		/// </summary>
+		event EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenAsyncCompleted;
+
+		/// <summary>
+		/// A named trait of the connection ("CanBeOpened": a document may be opened on it); null for a name it has none for.
+		/// </summary>
+		object GetProperty(string name);
 	}
 }

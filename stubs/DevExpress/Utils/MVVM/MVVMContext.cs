@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace DevExpress.Utils.MVVM
 {
-	public class MVVMContext : Component
+	public partial class MVVMContext : Component
 	{
 		private object viewModel;
 
@@ -22,9 +22,6 @@ namespace DevExpress.Utils.MVVM
 
 		public Type ViewModelType { get; set; }
 
-		/// <summary>The argument the view model is made with, when it takes one.</summary>
-		public object ViewModelConstructorParameter { get; set; }
-
 		public void SetViewModel(Type viewModelType, object viewModel)
 		{
 			ViewModelType = viewModelType;
@@ -36,7 +33,7 @@ namespace DevExpress.Utils.MVVM
 			if (viewModel == null)
 			{
 				ViewModelType = ViewModelType ?? viewModelType;
-				viewModel = ViewModelConstructorParameter == null ? Activator.CreateInstance(ViewModelType, true) : Activator.CreateInstance(ViewModelType, ViewModelConstructorParameter);
+				viewModel = CreateViewModel(ViewModelType);
 			}
 			return viewModel;
 		}

@@ -6,11 +6,21 @@ namespace DevExpress.XtraEditors.Controls
 {
 	public class ImageComboBoxItem
 	{
+		public ImageComboBoxItem(string description, object value) : this(description, value, -1)
+		{
+		}
+
 		public ImageComboBoxItem(string description, object value, int imageIndex)
 		{
 			Description = description;
 			Value = value;
 			ImageIndex = imageIndex;
+		}
+
+		/// <summary>An item whose text is its value's.</summary>
+		public ImageComboBoxItem(object value, int imageIndex)
+			: this(System.Convert.ToString(value), value, imageIndex)
+		{
 		}
 
 		public string Description { get; set; }

@@ -1,14 +1,16 @@
 // Stand-in for DevExpress.XtraEditors.ViewInfo.BaseStyleControlViewInfo (DevExpress WinForms is not served): how a control
 // is laid out and drawn.
+using System.Windows.Forms;
+
 namespace DevExpress.XtraEditors.ViewInfo
 {
 	public class BaseStyleControlViewInfo
 	{
-		public BaseStyleControlViewInfo(System.Windows.Forms.Control owner)
+		public BaseStyleControlViewInfo (Control owner)
 		{
-			Owner = owner;
+			OwnerControl = owner;
 		}
 
-		public System.Windows.Forms.Control Owner { get; }
+		public Control OwnerControl { get; }
 	}
 }

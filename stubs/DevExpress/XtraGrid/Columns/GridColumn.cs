@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid.Columns
 {
-	public class GridColumn
+	public class GridColumn : DevExpress.Data.IDataColumnInfo
 	{
 		private bool visible;
 		private int visibleIndex = -1;
@@ -19,6 +19,9 @@ namespace DevExpress.XtraGrid.Columns
 		public string Caption { get; set; }
 
 		public int Width { get; set; } = 100;
+
+		/// <summary>The width the column takes on screen; 0 while hidden.</summary>
+		public int VisibleWidth => Visible ? Width : 0;
 
 		public DevExpress.Utils.AppearanceObjectEx AppearanceCell { get; } = new DevExpress.Utils.AppearanceObjectEx();
 
@@ -86,10 +89,31 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>The type of the column's values, found when the view makes its columns from the rows.</summary>
 		public System.Type ColumnType { get; set; } = typeof(object);
+
+		/// <summary>Set, the column is unbound: its view's CustomUnboundColumnData gives its values.</summary>
+		public System.Type UnboundDataType { get; set; }
+
+		/// <summary>The field the column sorts and groups by, when not its own.</summary>
+		public string FieldNameSortGroup { get; set; }
+
+		/// <summary>The view whose Columns hold the column.</summary>
+		public DevExpress.XtraGrid.Views.Base.ColumnView View { get; internal set; }
+
+		/// <summary>Where the column stays when the others scroll sideways.</summary>
+		public FixedStyle Fixed { get; set; }
+	}
+
+	public enum FixedStyle
+	{
+		None,
+		Left,
+		Right,
 	}
 
 	public class GridColumnCollection : Collection<GridColumn>
 	{
+		internal DevExpress.XtraGrid.Views.Base.ColumnView View { get; set; }
+
 		public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName);
 
 		public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
@@ -111,6 +135,7 @@ namespace DevExpress.XtraGrid.Columns
 		protected override void InsertItem(int index, GridColumn item)
 		{
 			base.InsertItem(index, item);
+			item.View = View;
 			for (int i = 0; i < Count; i++)
 				this[i].AbsoluteIndex = i;
 		}
@@ -121,5 +146,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 {
 	public class BandedGridColumn : DevExpress.XtraGrid.Columns.GridColumn
 	{
+		/// <summary>The line of its band the column stands on.</summary>
+		public int RowIndex { get; set; }
+
+		/// <summary>The cell fills the lines of its band below it.</summary>
+		public bool AutoFillDown { get; set; }
 	}
 }

@@ -1,4 +1,4 @@
-using Devart.SytaTor.Common.MySql.Constants;
+using static Devart.SytaTor.Common.MySql.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +6,7 @@ using DevExpress.Utils;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.MySql;
-using Devart.SytaTor.Common.CodeCompletion;
+using Devart.ComponentModel;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MySql;
 
@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Controls
                         if (connection.IsOpen)
                             SetProperty(DestinationProperty.ServerVersion,
                                 new MySqlServerVersion(
-                                    new Version(connection.ServerVersion),
+                                    new Version(connection.ServerInformation.ServerVersion),
                                     (MySqlServerType)connection.ServerInformation.GetProperty("ServerType")));
                     }
                     else

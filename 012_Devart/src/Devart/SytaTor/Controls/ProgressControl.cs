@@ -65,6 +65,12 @@ namespace Devart.SytaTor.Controls
 			set { cancelButton.Enabled = value; }
 		}
 
+		public bool CancelVisible
+		{
+			get { return cancelButton.Visible; }
+			set { cancelButton.Visible = value; }
+		}
+
 		/// <summary>
 		/// The steps as shown: description, state and message (or position) of each.
 		/// </summary>
@@ -118,6 +124,16 @@ namespace Devart.SytaTor.Controls
 				}
 			}
 			tasksView.EndUpdate();
+		}
+
+		/// <summary>
+		/// The least top the control takes in its parent (it stays below what is shown above it).
+		/// </summary>
+		public int MinTop { get; set; }
+
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, Math.Max(y, MinTop), width, height, specified);
 		}
 	}
 }

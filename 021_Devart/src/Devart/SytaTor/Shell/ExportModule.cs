@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Devart.SytaTor.Shell.Options;
+using Devart.SytaTor.Shell.RestoreDocuments;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Window;
 using Devart.Shell.Integration.Interfaces;
@@ -24,11 +25,17 @@ namespace Devart.SytaTor.Shell
 		{
 			return new Type[]
 			{
+				typeof(IocModuleRegistration),
 				typeof(ErrorListModule),
 				typeof(TabsAndWindowsOptionGroup),
 				typeof(ScrollBarOptionGroup),
+				typeof(RestoreDocumentsOptionsPage),
+				typeof(TabsAndWindowsOptionPage),
+				typeof(GeneralOptionPage),
 				typeof(OutputOptionPage),
 				typeof(ScrollBarOptionPage),
+				typeof(SytaTorStudioWindowsUserSettingsController),
+				typeof(RestoreDocumentsSettingsProvider),
 				typeof(ScrollBarUserSettingsProvider),
 				typeof(XmlDocumentFactory),
 				typeof(TextDocumentFactory),

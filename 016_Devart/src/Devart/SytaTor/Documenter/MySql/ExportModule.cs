@@ -1,11 +1,13 @@
 using System.Collections.Generic;
-using Devart.SytaTor.Documenter.CommandLineSettingsEditor;
+using Devart.SytaTor.Documenter.CommadLineSettingsEditor;
 using Devart.SytaTor.Documenter.ConsoleMode;
 using Devart.SytaTor.Documenter.Interfaces;
 using Devart.SytaTor.Documenter.ModelBuilder;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
+using Devart.Shell.Core.CommandLine;
+using ServerReaders;
 using Devart.SytaTor.Documenter;
 
 namespace Devart.SytaTor.Documenter.MySql
@@ -57,10 +59,10 @@ namespace Devart.SytaTor.Documenter.MySql
 			builder.Register<RepositoryErrorHandler, IRepositoryErrorHandler>();
 			// Singletons below share one instance across the host; they must hold no per-document
 			// state.
-			builder.RegisterSingletone<DependenciesBuilder, IDependenciesBuilder>();
+			builder.RegisterSingletone<MySqlDependenciesBuilder, Devart.SytaTor.Documenter.DependeciesBuilder>();
 			builder.RegisterSingletone<SaveController, IDescriptionSaveController>();
 			builder.RegisterSingletone<ConnectionController, IConnectionController>();
-			builder.RegisterSingletone<HtmlImageProvider, IImageProvider>();
+			builder.RegisterSingletone<HtmlImageProvider, IHtmlImageProvider>();
 			builder.RegisterSingletone<TreeBuilder, IDocumentTreeBuilder>();
 			builder.RegisterSingletone<DatabaseTreeBuilder, IDatabaseTreeBuilder>();
 			// Replaces the shared utility type so the MySQL script options below apply wherever it

@@ -1,0 +1,30 @@
+namespace Devart.Shell
+{
+	public static partial class GlossaryRes
+	{
+		public static string Ready
+		{
+			get { return "Ready"; }
+		}
+
+		public static string Source
+		{
+			get { return "Source"; }
+		}
+
+		public static string Target
+		{
+			get { return "Target"; }
+		}
+
+		public static string Identical
+		{
+			get { return "Identical"; }
+		}
+
+		public static string Objects
+		{
+			get { return "Objects"; }
+		}
+	}
+}

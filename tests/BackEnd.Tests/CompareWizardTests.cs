@@ -1,0 +1,241 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.SytaTor.Controls;
+using Devart.Shell.Wizards;
+using Devart.ComponentModel.Runtime;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.MetadataProviders;
+using Devart.SytaTor.Snapshot;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The comparison sides the wizards offer besides a live database, read by the MySQL comparison engine as the shell
+	/// serves it (server in BACKEND_TEST_MYSQL).
+	/// </summary>
+	public class CompareWizardTests
+	{
+		private const string Db = "backend_cmpwiz_snap";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		[Fact]
+		public void SnapshotOfADatabaseComparesEqualToItUntilTheDatabaseChanges()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz.snap");
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			try
+			{
+				IDatabaseMetadataProvider database = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+				database.Open();
+				SnapshotMetadataProvider.Save(path, new SnapshotInfo { DatabaseName = Db, ServerName = connection.ConnectionSupport.Name, Date = DateTime.Now }, database.GetObjects());
+
+				ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+				comparison.SourceProvider = new SnapshotMetadataProvider(container, path);
+				comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+				comparison.Start();
+				Assert.Equal(Db, ((SnapshotMetadataProvider)comparison.SourceProvider).SnapshotInfo.DatabaseName);
+				Assert.Equal(new[] { "t", "w" }, comparison.Result.ComparisonObjects.Select(o => o.Name).OrderBy(n => n));
+				Assert.All(comparison.Result.ComparisonObjects, o => Assert.Equal(ComparisonState.Equal, o.State));
+
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".t ADD COLUMN n INT", null);
+				comparison.Start();
+				Assert.NotEqual(ComparisonState.Equal, comparison.Result.ComparisonObjects.Single(o => o.Name == "t").State);
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void AFileThatIsNoSnapshotIsRefused()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_bad.snap");
+			File.WriteAllText(path, "<Project />");
+			try
+			{
+				Assert.Throws<InvalidSnapshotException>(() => new SnapshotMetadataProvider(null, path).Open());
+				Assert.Throws<InvalidSnapshotException>(() => new SnapshotMetadataProvider(null, path + ".missing").Open());
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The source/target choice of the comparison wizards with two databases of the MySQL connection: it lists the
+		/// connection's databases, is valid once both sides name one, swaps and copies them, and tells when the
+		/// comparison's side must be made again.
+		/// </summary>
+		[Fact]
+		public void SourceTargetChoiceListsDatabasesSwapsAndCopiesThem()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			foreach (string statement in new[] { "CREATE DATABASE IF NOT EXISTS " + Db, "CREATE DATABASE IF NOT EXISTS " + Db + "2" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			try
+			{
+				using (Form form = new Form { Width = 600, Height = 500 })
+				using (SourceTargetControl control = new SourceTargetControl(StorageTypes.Database, container))
+				{
+					form.Controls.Add(control);
+					form.Show();
+					Application.DoEvents();
+					Assert.Equal(StorageTypes.Database, control.SourceStorageType);
+					Assert.False(control.Validity.Severity.IsOK());
+
+					control.SourceDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.SourceDestination.SetProperty(DestinationProperty.SchemaName, Db);
+					control.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.TargetDestination.SetProperty(DestinationProperty.SchemaName, Db + "2");
+					Application.DoEvents();
+					Assert.Contains(Db + "2", Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)control.SourceDestination, "cbDatabase").Properties.Items.Cast<object>());
+					Assert.True(control.Validity.Severity.IsOK());
+
+					IDatabaseMetadataProvider provider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					Assert.False(control.SourceDestination.NeedChangeProvider(provider));
+					Assert.True(control.TargetDestination.NeedChangeProvider(provider));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btSwapDestinations").PerformClick();
+					Assert.Equal(Db + "2", control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.Equal(Db, control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btCopySourceToTarget").PerformClick();
+					Assert.Equal(Db + "2", control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.True(control.SourceDestination.Equals(control.TargetDestination));
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
+			}
+		}
+
+		/// <summary>
+		/// Saves its settings (Option2) only while it may finish, as the comparison wizards do.
+		/// </summary>
+		private sealed class SaveWithFinishWizard : Devart.Shell.Wizards.Wizard
+		{
+			protected override void ButtonsChanged(WizardButtons buttons, bool enabled)
+			{
+				if ((buttons & WizardButtons.Finish) != 0)
+					SetButtonsState(WizardButtons.Option2, enabled);
+			}
+		}
+
+		[Fact]
+		public void AButtonTurnedOffStaysOffAndTurnsTheButtonsThatFollowIt()
+		{
+			SaveWithFinishWizard wizard = new SaveWithFinishWizard();
+			Assert.True(wizard.CanFinish);
+
+			((IWizard)wizard).SetButtonsState(WizardButtons.FinishGroup, false);
+			Assert.False(wizard.CanFinish);
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Next));
+
+			wizard.SetButtonsState(WizardButtons.Finish, true);
+			Assert.True(wizard.CanFinish);
+			Assert.True(wizard.IsButtonEnabled(WizardButtons.Option2));
+			Assert.False(wizard.IsButtonEnabled(WizardButtons.Option1));
+		}
+
+		/// <summary>
+		/// The options editor of the comparison and synchronization options pages: an edited flag is written to the group
+		/// and told, the filter shows the options that name it, Restore Defaults puts the defaults back.
+		/// </summary>
+		[Fact]
+		public void OptionsEditorWritesFiltersAndRestoresTheOptions()
+		{
+			SchemaComparisonOptions options = new SchemaComparisonOptions();
+			using (Form form = new Form { Width = 500, Height = 500 })
+			using (Devart.Shell.Controls.OptionsEditControl editor = new Devart.Shell.Controls.OptionsEditControl { Dock = DockStyle.Fill, ShowDefaultButtons = true })
+			{
+				form.Controls.Add(editor);
+				form.Show();
+				editor.LoadOptionsGroup(options, null, null);
+				string changed = null;
+				editor.ValueChanged += (sender, e) => changed = e.ID;
+				DataGridViewRow views = editor.Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "CompareViews");
+				Assert.Equal(true, views.Cells[1].Value);
+
+				views.Cells[1].Value = false;
+				Assert.Equal("CompareViews", changed);
+				Assert.False(options.CompareViews);
+
+				((DevExpress.XtraEditors.TextEdit)editor.FilterControl).EditValue = "Views";
+				Assert.Equal(new[] { "CompareViews" }, editor.Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[0].Value));
+
+				Find<Button>(editor, "btRestore").PerformClick();
+				Assert.True(options.CompareViews);
+				Assert.Equal(true, views.Cells[1].Value);
+			}
+		}
+
+		/// <summary>
+		/// What the schema comparison wizard keeps of its settings: the MySQL comparison maps its source schema to its
+		/// target schema; a memento of the same settings is equal, one taken before an option changed is not; CopyTo hands
+		/// the sides and a copy of the options to the comparison a document keeps.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonSettingsAreMappedRememberedAndHandedOn()
+		{
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				MySqlSchemaComparison comparison = Assert.IsType<MySqlSchemaComparison>(container.Resolve<ISchemaComparison>());
+				comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, (IDataConnectionSupport)null, "shop");
+				comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, (IDataConnectionSupport)null, "shop_copy");
+				comparison.Options = new SchemaComparisonOptions();
+				Assert.Equal("shop_copy", comparison.SchemaMapping.MappingData.SchemasMap["shop"].Single().TargetSchema);
+
+				Devart.SytaTor.Compare.Wizards.SchemaComparisonWizardMemento Take() => new Devart.SytaTor.Compare.Wizards.SchemaComparisonWizardMemento(container)
+				{
+					SourceProvider = comparison.SourceProvider,
+					TargetProvider = comparison.TargetProvider,
+					Options = (IOptionGroup)comparison.Options.Clone(),
+					SchemaMapping = (ISchemaMappingData)comparison.SchemaMapping.MappingData.Clone()
+				};
+				var before = Take();
+				Assert.Equal(before, Take());
+				comparison.Options.SetValue("CompareViews", false);
+				Assert.NotEqual(before, Take());
+
+				SchemaComparison copy = (SchemaComparison)container.Resolve<ISchemaComparison>();
+				comparison.CopyTo(copy);
+				Assert.Same(comparison.TargetProvider, copy.TargetProvider);
+				Assert.Equal(false, copy.Options.GetValue("CompareViews"));
+				Assert.NotSame(comparison.Options, copy.Options);
+			}
+		}
+	}
+}

@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using System.Linq;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The /document verb behind the licence check, against the server in BACKEND_TEST_MYSQL: a database with tables, a view,
+	/// a procedure and a trigger is documented in each format.
+	/// </summary>
+	public class DocumentCommandTests : IDisposable
+	{
+		private const string Database = "backend_doccmd";
+
+		private readonly string folder = Path.Combine(Path.GetTempPath(), "doccmd-" + Guid.NewGuid().ToString("N"));
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		public DocumentCommandTests ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			connection.ConnectionSupport.Open();
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))",
+				"CREATE TABLE " + Database + ".orders (order_id INT NOT NULL PRIMARY KEY, customer_id INT, total DECIMAL(10,2), "
+					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id))",
+				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
+				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
+				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			connection.ConnectionSupport.Close();
+		}
+
+		public void Dispose ()
+		{
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+		}
+
+		private ShellHost.Run Document (string format, string output, string database = Database)
+		{
+			return ShellHost.Start("Ent", "/document", "/connection:" + ConnectionString, "/database:" + database, "/documentformat:" + format, "/outputfile:" + output);
+		}
+
+		private static void AssertNamesEachObject (string text)
+		{
+			foreach (string name in new[] { "customers", "customer_id", "email", "orders", "order_id", "total", "active_customers", "add_customer", "in_email", "customers_bi" })
+				Assert.Contains(name, text);
+		}
+
+		[Fact]
+		public void HtmlNamesEachObjectWithItsColumns ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.html", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			// The dependencies the definitions name: the view, the procedure and the trigger depend on the table.
+			Assert.Equal("customers", Panel("active_customers.html", "DependsOn"));
+			Assert.Equal("active_customers add_customer customers_bi", Panel("customers.html", "UsedBy"));
+		}
+
+		/// <summary>
+		/// The names listed in a section of an object's page.
+		/// </summary>
+		private string Panel (string page, string section)
+		{
+			string html = File.ReadAllText(Directory.GetFiles(folder, page, SearchOption.AllDirectories).Single());
+			string body = html.Substring(html.IndexOf("id=\"" + section + "\""));
+			body = body.Substring(body.IndexOf("panel-body"));
+			body = body.Substring(0, body.IndexOf("</div>"));
+			return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(body, "<span>([^<>]+)</span></a>").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value.Trim()));
+		}
+			[Fact]
+		public void MarkdownNamesEachObjectWithItsColumns ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
+		/// <summary>
+		/// Databases are picked by name whatever its case, from a comma-separated list; names the server lacks are passed over.
+		/// </summary>
+		[Fact]
+		public void DatabasesArePickedByNameInAnyCaseFromAList ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder, Database.ToUpperInvariant() + ",backend_no_such_db");
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			Assert.DoesNotContain("backend_no_such_db", string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
+		[Fact]
+		public void PdfWritesOneDocument ()
+		{
+			if (ConnectionString == null)
+				return;
+			string file = Path.Combine(folder, "shop.pdf");
+			Directory.CreateDirectory(folder);
+			ShellHost.Run run = Document("pdf", file);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			Assert.Equal("%PDF", File.ReadAllText(Directory.GetFiles(folder, "*.pdf").Single()).Substring(0, 4));
+		}
+
+		[Fact]
+		public void AnUnknownDatabaseEndsWithItsExitCode ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder, "backend_no_such_db");
+			Assert.True(run.ExitCode == 108, run.ExitCode + run.Output + run.Error);
+		}
+			[Fact]
+		public void AMissingProjectFileOrAnUnknownFormatEndsWithItsExitCode ()
+		{
+			ShellHost.Run missing = ShellHost.Start("Ent", "/document", "/projfile:" + Path.Combine(folder, "none.ddoc"));
+			Assert.True(missing.ExitCode == 105, missing.ExitCode + missing.Output + missing.Error);
+			ShellHost.Run format = ShellHost.Start("Ent", "/document", "/connection:Server=127.0.0.1", "/documentformat:doc", "/outputfile:" + folder);
+			Assert.True(format.ExitCode == 15, format.ExitCode + format.Output + format.Error);
+		}
+
+		/// <summary>
+		/// A project's connections are the ones this run already has: a command line has none, so a project alone names
+		/// no connection to document.
+		/// </summary>
+		[Fact]
+		public void AProjectWhoseConnectionThisRunLacksEndsWithItsExitCode ()
+		{
+			Directory.CreateDirectory(folder);
+			string project = Path.Combine(folder, "shop.ddoc");
+			Devart.SytaTor.Documenter.Serialization.SerializationModel model = new Devart.SytaTor.Documenter.Serialization.SerializationModel
+			{
+				Settings = new Devart.SytaTor.Documenter.Serialization.SettingsSerializationModel(),
+				IncludedSection = new System.Collections.Generic.List<Devart.SytaTor.Documenter.Serialization.IncludedSerializationModel>()
+			};
+			model.Settings.Servers = new System.Collections.Generic.List<Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel>
+			{
+				new Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel { Provider = Devart.SytaTor.Constants.MySqlProviderId, ConnectionString = "Server=127.0.0.1;Port=1;User Id=root", ConnectionName = "shop" }
+			};
+			using (StreamWriter writer = new StreamWriter(project))
+				new System.Xml.Serialization.XmlSerializer(model.GetType()).Serialize(writer, model);
+			ShellHost.Run run = ShellHost.Start("Ent", "/document", "/projfile:" + project);
+			Assert.True(run.ExitCode == 40, run.ExitCode + run.Output + run.Error);
+			Assert.Contains("shop.ddoc", run.Error);
+		}
+	}
+}

@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DataGenerator;
+using DocumentationGeneration;
+using DocumenterUI;
+using Devart.Shell;
+using Devart.Shell.Controls;
+using Devart.SytaTor;
+using Devart.SytaTor.Documenter;
+using Devart.SytaTor.Documenter.CommadLineSettingsEditor;
+using Devart.SytaTor.Documenter.ConsoleMode;
+using Devart.SytaTor.Documenter.ViewModel;
+using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using DevExpress.XtraTreeList;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The documenter designer's screens: the tree's filter in a new .ddoc document's window, and the "save command
+	/// line" editor of the document.
+	/// </summary>
+	[Collection("Windows Forms")]
+	public class DocumenterDesignerTests
+	{
+		private static DocumenterCommandLineParameters Parameters()
+		{
+			return new DocumenterCommandLineParameters { ProjFile = "/tmp/sales.ddoc", DocumentFormat = FileFormat.Pdf, Author = "Ann \"A\" Lee" };
+		}
+
+		[Fact]
+		public void CommandLineWritesTheSwitchesThatHoldValuesAndAlwaysTheBreadcrumbs()
+		{
+			DocumenterCmdEditorBuilder builder = new DocumenterCmdEditorBuilder(new IocContainer(), Parameters());
+
+			Assert.Equal(new[] { "projfile", "documentformat", "author", "breadcrumbs" }, builder.Attributes.Where(a => a.Enabled).Select(a => a.Key));
+			Assert.Equal("/document /projfile:\"/tmp/sales.ddoc\" /documentformat:Pdf /author:\"Ann \"\"A\"\" Lee\" /breadcrumbs:Y", builder.Model.GetCmdText());
+
+			// Turned off, the breadcrumbs switch stays, with N.
+			builder.Attributes.Single(a => a.Key == "breadcrumbs").Enabled = false;
+			Assert.EndsWith("/author:\"Ann \"\"A\"\" Lee\" /breadcrumbs:N", builder.Model.GetCmdText());
+		}
+
+		[Fact]
+		public void EditorFormShowsTheCommandLineOfTheSwitchesChecked()
+		{
+			DocumenterCmdEditorBuilder builder = new DocumenterCmdEditorBuilder(new IocContainer(), Parameters());
+			using (CmdSettingsEditorForm form = new CmdSettingsEditorForm(new IocContainer(), 3000, "Documentation"))
+			{
+				form.Initialize(builder);
+				form.Show();
+				Application.DoEvents();
+				Assert.Contains("/author:", form.CommandText);
+
+				// The row of the author: its check box off, its switch leaves the command line.
+				Control authorLabel = form.Controls.OfType<TableLayoutPanel>().Single().Controls.OfType<Label>().Single(l => l.Text == DocumenterSR.DocumenterCmdEditor_Author);
+				TableLayoutPanel rows = (TableLayoutPanel)authorLabel.Parent;
+				CheckBox authorCheck = (CheckBox)rows.GetControlFromPosition(0, rows.GetRow(authorLabel));
+				authorCheck.Checked = false;
+				Assert.DoesNotContain("/author:", form.CommandText);
+				Assert.Contains("/projfile:", form.CommandText);
+				form.Close();
+			}
+		}
+
+		private sealed class Styles : IVisualStyleService
+		{
+			public event EventHandler StyleChanged;
+
+			public VisualStyle Style { get; set; }
+
+			public Color GetColor(SkinColors skinColor)
+			{
+				return SystemColors.Control;
+			}
+		}
+
+		/// <summary>
+		/// Answers every question with the answer given, and keeps the texts asked.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Asked = new List<string>();
+
+			public int Answer { get; set; }
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked.Add(text);
+				return Answer;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Asked.Add(text);
+			}
+		}
+
+		/// <summary>
+		/// A new document's window (a visual style and 016's designer services, as the studio shell registers them).
+		/// </summary>
+		private static DataGeneratorDocument OpenDocument()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
+			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
+			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
+			return new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+		}
+
+		private static T Find<T>(Control control) where T : Control
+		{
+			if (control is T found)
+				return found;
+			return control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
+		}
+
+		private static TreeNodeViewModel Node(string name, bool hasChild, params TreeNodeViewModel[] children)
+		{
+			TreeNodeViewModel node = new TreeNodeViewModel(name, hasChild) { DocModel = new DocModel("Object") { Name = name } };
+			node.Nodes?.AddRange(children);
+			return node;
+		}
+
+		[Fact]
+		public void TreeFilterHidesTheBranchesWithNoMatchingObjectAndKeepsTheCoverPage()
+		{
+			DataGeneratorDocument document = OpenDocument();
+			using (Form form = new Form { Width = 800, Height = 600 })
+			{
+				Control view = document.GetView();
+				view.Dock = DockStyle.Fill;
+				form.Controls.Add(view);
+				form.Show();
+				Application.DoEvents();
+
+				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
+				TreeNodeViewModel cover = Node("Cover Page", false);
+				cover.AllowFilter = false;
+				tree.Show(new TreeViewModel
+				{
+					CoverPage = cover,
+					ServersPage = Node("Servers", true, Node("localhost", true,
+						Node("Databases", true, Node("shop", true), Node("sales", true)),
+						Node("Users", true, Node("ann", false), Node("bob", false))))
+				});
+				TreeList list = Find<TreeList>(tree);
+				Func<string, bool> visible = name => list.FindNode(n => (string)n.GetValue(0) == name).Visible;
+				string[] names = { "Servers", "localhost", "Databases", "shop", "sales", "Users", "ann", "bob" };
+
+				// Typed in the filter box: no object holds the text, so every branch goes; the cover page is not filtered.
+				Find<FilterControl>(tree).SetTextAndActivate("zz");
+				Assert.True(visible("Cover Page"));
+				Assert.All(names, name => Assert.False(visible(name), name));
+
+				// Cleared, the filter shows everything again.
+				Find<FilterControl>(tree).SetTextAndActivate(string.Empty);
+				Assert.All(names, name => Assert.True(visible(name), name));
+				form.Close();
+			}
+			document.Dispose();
+		}
+
+		[Fact]
+		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
+		{
+			DataGeneratorDocument document = OpenDocument();
+			Messages messages = new Messages();
+			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+			document.Properties = new DocumenterProperties(new IDataConnection[0], null);
+			string folder = Path.Combine(Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				using (GenerateDocumentationDialog dialog = new GenerateDocumentationDialog())
+				{
+					DocumenterViewModel presenter = new DocumenterViewModel(document);
+					dialog.SetPresenter(presenter);
+					dialog.Show();
+					Application.DoEvents();
+					Button generate = dialog.Controls.Cast<Control>().Select(Find<TableLayoutPanel>).First(p => p != null).Controls.OfType<Button>().Single(b => b.Text == "&Generate");
+
+					// HTML into a folder that exists: the user is asked, and No keeps the dialog open with nothing applied.
+					presenter.GetHtmlOptions().Directory = folder;
+					messages.Answer = 1;
+					generate.PerformClick();
+					Assert.Single(messages.Asked);
+					Assert.Contains(folder, messages.Asked[0]);
+					Assert.Equal(DialogResult.None, dialog.DialogResult);
+					Assert.Null(document.Properties.GetGenerationOptions().FileName);
+
+					// The PDF button picks the format; the file name is kept with the .pdf extension.
+					Find<ToolStrip>(dialog).Items.Cast<ToolStripItem>().Single(i => i.Text == "PDF").PerformClick();
+					Assert.Equal(FileFormat.Pdf, presenter.SelectedFormat);
+					presenter.GetPdfOptions().FileName = Path.Combine(folder, "sales");
+					generate.PerformClick();
+					Assert.Equal(DialogResult.OK, dialog.DialogResult);
+					Assert.Equal(FileFormat.Pdf, document.Properties.GetGenerationOptions().FileFormat);
+					Assert.Equal(Path.Combine(folder, "sales.pdf"), document.Properties.GetGenerationOptions().FileName);
+					Assert.True(presenter.GetHasChanges());
+				}
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+				document.Dispose();
+			}
+		}
+
+		private static DocModelCollection Collection(string name, params string[] objects)
+		{
+			DocModelCollection collection = new DocModelCollection { Name = name };
+			collection.AddObjects(objects.Select(o => (IDocModel)new DocModel(name.TrimEnd('s')) { Name = o }).ToList(), name);
+			return collection;
+		}
+
+		[Fact]
+		public void ReadDatabaseNodeGetsAGroupForEachKindItHoldsWithItsObjects()
+		{
+			ShellHost.Start("Ent");
+			DocModel database = new DocModel("Database") { Name = "shop" };
+			database.AddMember(new Property("Tables", Collection("Tables", "customers", "orders")));
+			database.AddMember(new Property("Views", Collection("Views")));
+			database.AddMember(new Property("Procedures", Collection("Procedures", "add_order")));
+			database.AddMember(new Property("Hidden", Collection("Hidden", "x"), false));
+			TreeNodeViewModel node = new TreeNodeViewModel("shop", true) { DocModel = database };
+
+			new Devart.SytaTor.Documenter.MySql.DatabaseTreeBuilder().Build(node, database);
+
+			// Empty and hidden collections give no group.
+			Assert.Equal(new[] { "Tables", "Procedures" }, node.Nodes.Select(n => n.DocModel.Name));
+			Assert.Equal(new[] { "customers", "orders" }, node.Nodes[0].Nodes.Select(n => n.Name));
+			Assert.False(node.Nodes[0].Nodes[0].CanHaveNodes);
+		}
+	}
+}
