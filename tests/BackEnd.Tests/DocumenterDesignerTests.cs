@@ -73,7 +73,7 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
-			public bool IsDark => false;
+			public bool IsDark { get; set; }
 
 			public Color GetColor(SkinColors skinColor)
 			{

@@ -36,7 +36,7 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
-			public bool IsDark => false;
+			public bool IsDark { get; set; }
 
 			public System.Drawing.Color GetColor (SkinColors skinColor)
 			{
