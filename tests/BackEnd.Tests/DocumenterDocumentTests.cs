@@ -36,6 +36,11 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark
+			{
+				get { return false; }
+			}
+
 			public System.Drawing.Color GetColor (SkinColors skinColor)
 			{
 				return System.Drawing.Color.Empty;
