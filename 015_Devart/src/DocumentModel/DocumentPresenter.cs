@@ -249,7 +249,7 @@ namespace DocumentModel
             var descriptionSaveController = _documenter.GetContainer().Resolve<IDescriptionSaveController>();
 
             var serverDocModel = objectViewModel.Model.GetServer();
-            var connId = serverDocModel.GetPropertyValue<Guid>("ConnectionName");
+            var connId = serverDocModel.GetPropertyValue<string>("ConnectionName");
             // First throws if no connection has the id stored on the server node.
             var connection = _documenter.Properties.Connections.First(c => c.Id.Equals(connId));
             var docModelForSave = GetCorrespondingModelChild(objectViewModel.Model, objectViewModel);

@@ -106,7 +106,7 @@ namespace DocumenterTree
         {
           // The server's ConnectionName property holds the connection Guid, matched against each
           // connection's Id.
-          Guid connectionId = serverNode.DocModel.GetPropertyValue<Guid>("ConnectionName");
+          string connectionId = serverNode.DocModel.GetPropertyValue<string>("ConnectionName");
           foreach ( IDataConnection conn in connections )
           {
             if ( conn.Id.Equals(connectionId) )
@@ -267,7 +267,7 @@ namespace DocumenterTree
 
       foreach ( var serverNode in _tree.Servers )
       {
-        Guid connectionId = serverNode.DocModel.GetPropertyValue<Guid>("ConnectionName");
+        string connectionId = serverNode.DocModel.GetPropertyValue<string>("ConnectionName");
         if ( conn.Id.Equals(connectionId) )
         {
           System.Drawing.Image connImage = imageProvider.GetImage(conn.CategoryId);

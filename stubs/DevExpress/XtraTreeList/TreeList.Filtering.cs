@@ -59,6 +59,15 @@ namespace DevExpress.XtraTreeList
 			return GetAllNodes().Find(match);
 		}
 
+		/// <summary>
+		/// A node whose children are still to come has none a TreeView could expand: BeforeExpand is raised for it
+		/// here, so that a handler may load them.
+		/// </summary>
+		internal void RaiseBeforeExpand(TreeListNode node)
+		{
+			BeforeExpand?.Invoke(this, new BeforeExpandEventArgs(node));
+		}
+
 		internal void RaiseNodeChanged(TreeListNode node, NodeChangeTypeEnum changeType)
 		{
 			NodeChanged?.Invoke(this, new NodeChangedEventArgs(node, changeType));

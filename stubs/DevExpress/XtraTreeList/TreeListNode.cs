@@ -66,6 +66,8 @@ namespace DevExpress.XtraTreeList.Nodes
 			get { return NativeNode.IsExpanded; }
 			set
 			{
+				if (value && NativeNode.Nodes.Count == 0 && hasChildren)
+					TreeList?.RaiseBeforeExpand(this);
 				if (value)
 					NativeNode.Expand();
 				else
