@@ -17,6 +17,14 @@ namespace Devart.Shell
 		event WindowEventHandler WindowActivated;
 
 		/// <summary>
+		/// The document window in front; null with none.
+		/// </summary>
+		IDocumentWindow ActiveDocumentWindow { get; }
+
+		/// <summary>
+		/// The windows the service holds.
+		/// </summary>
+		System.Collections.Generic.IEnumerator<IWindow> GetEnumerator();
 		/// The window activated last; null before any.
 		/// </summary>
 		IWindow ActiveWindow { get; }

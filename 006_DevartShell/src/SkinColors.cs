@@ -33,6 +33,9 @@ namespace Devart.Shell
 		Text,
 		All,
 		GrayText,
-		ControlText
+		ControlText,
+		Regular,
+		BackgroundPrimary,
+		DarkColor
 	}
 }

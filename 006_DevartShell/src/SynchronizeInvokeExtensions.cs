@@ -3,28 +3,27 @@ using System.ComponentModel;
 
 namespace Devart.Shell
 {
+	/// <summary>
+	/// Runs an action on the thread of a synchronising object (the UI thread): at once when the caller is on it or there is
+	/// none, else through Invoke (waiting) or BeginInvoke.
+	/// </summary>
 	public static class SynchronizeInvokeExtensions
 	{
-		/// <summary>
-		/// Runs the action on the invoker's thread: at once where the caller is on it, else through Invoke (wait) or
-		/// BeginInvoke.
-		/// </summary>
-		public static void InvokeIfRequired(this ISynchronizeInvoke invoker, Action action, bool wait)
+		public static void InvokeIfRequired (this ISynchronizeInvoke target, Action action, bool wait = true)
 		{
-			if (!invoker.InvokeRequired)
+			if (target == null || !target.InvokeRequired)
 				action();
 			else if (wait)
-				invoker.Invoke(action, null);
+				target.Invoke(action, null);
 			else
-				invoker.BeginInvoke(action, null);
+				target.BeginInvoke(action, null);
 		}
 
-		/// <summary>
-		/// The function's result, made on the invoker's thread.
-		/// </summary>
-		public static T InvokeIfRequired<T>(this ISynchronizeInvoke invoker, Func<T> function)
+		public static T InvokeIfRequired<T> (this ISynchronizeInvoke target, Func<T> func)
 		{
-			return invoker.InvokeRequired ? (T)invoker.Invoke(function, null) : function();
+			if (target == null || !target.InvokeRequired)
+				return func();
+			return (T)target.Invoke(func, null);
 		}
 	}
 }

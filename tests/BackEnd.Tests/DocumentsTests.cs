@@ -43,9 +43,19 @@ namespace BackEnd.Tests
 		{
 			public event WindowEventHandler WindowActivated;
 
+			public IDocumentWindow ActiveDocumentWindow
+			{
+				get { return null; }
+			}
+
 			public IWindow ActiveWindow
 			{
 				get { return null; }
+			}
+
+			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
+			{
+				yield break;
 			}
 
 			public IDocumentWindow CreateDocumentWindow (IDocument document)

@@ -121,6 +121,12 @@ namespace Devart.ComponentModel.Data
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsLoading)));
         }
 
+        public void ForEach(Action<T> action)
+        {
+            foreach (T item in this)
+                action(item);
+        }
+
         public IEnumerator<T> GetEnumerator()
         {
             lock (sync)
@@ -195,6 +201,40 @@ namespace Devart.ComponentModel.Data
                 changedInUpdate = true;
             else
                 StructureChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Adds the items as one change of the list.
+        /// </summary>
+        public virtual void Add(IEnumerable<T> toAdd)
+        {
+            BeginUpdate();
+            try
+            {
+                foreach (T item in toAdd.ToList())
+                    Add(item);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Removes the items as one change of the list.
+        /// </summary>
+        public virtual void Remove(IEnumerable<T> toRemove)
+        {
+            BeginUpdate();
+            try
+            {
+                foreach (T item in toRemove.ToList())
+                    Remove(item);
+            }
+            finally
+            {
+                EndUpdate();
+            }
         }
     }
 }

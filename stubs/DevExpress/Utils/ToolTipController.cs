@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-	public class ToolTipController : Component
+	public partial class ToolTipController : Component
 	{
 		public ToolTipController()
 		{
@@ -67,13 +67,16 @@ namespace DevExpress.Utils
 
 		public Point ControlMousePosition { get; }
 		public ToolTipControlInfo Info { get; set; }
+		/// <summary>What the control has under the mouse (an HTML element, an item...), when it says.</summary>
+		public object SelectedObject { get; set; }
 	}
 
 	public enum ToolTipType
 	{
 		Default,
 		Standard,
-		SuperTip
+		SuperTip,
+		Html
 	}
 
 	public class ToolTipControlInfo
@@ -94,6 +97,18 @@ namespace DevExpress.Utils
 		public string Title { get; set; }
 		public ToolTipType ToolTipType { get; set; }
 		public SuperToolTip SuperTip { get; set; }
+		public ImageOptions ImageOptions { get; } = new ImageOptions();
+		public ToolTipLocation ToolTipLocation { get; set; }
+		public DefaultBoolean ForcedShow { get; set; }
+		public bool ImmediateToolTip { get; set; }
+	}
+
+	public enum ToolTipLocation
+	{
+		Default,
+		Fixed,
+		BottomCenter,
+		TopCenter
 	}
 
 	public class SuperToolTip

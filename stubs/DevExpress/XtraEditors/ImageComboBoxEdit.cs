@@ -16,6 +16,15 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem PropertiesCore => Properties;
 
+		protected override System.Collections.IList ListItems => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(Properties.Items, item => item.Value));
+
+		/// <summary>The item chosen (its value is the editor's value).</summary>
+		public new object SelectedItem
+		{
+			get { return SelectedIndex >= 0 && SelectedIndex < Properties.Items.Count ? Properties.Items[SelectedIndex] : null; }
+			set { EditValue = value is ImageComboBoxItem item ? item.Value : value; }
+		}
+
 		/// <summary>The list shows the values of Properties.Items again.</summary>
 		public void RefreshItems()
 		{

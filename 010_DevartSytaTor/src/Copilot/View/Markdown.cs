@@ -18,12 +18,16 @@ using Markdig.Renderers.Normalize;
 using Markdig.Renderers.Normalize.Inlines;
 using Markdig.Syntax;
 using Markdig.Syntax.Inlines;
+using Devart.SytaTor.Copilot.ViewModel;
+using CodeBlockRenderer = Markdig.Renderers.Html.CodeBlockRenderer;
+using CodeInlineRenderer = Markdig.Renderers.Html.Inlines.CodeInlineRenderer;
+using EmphasisInlineRenderer = Markdig.Renderers.Html.Inlines.EmphasisInlineRenderer;
 
 namespace Devart.SytaTor.Copilot.View
 {
 	internal class Markdown : IDisposable
 	{
-		private readonly SyntaxHighlight _syntaxHighlight;
+		private readonly SqlSyntaxHighlighter _syntaxHighlight;
 		private readonly MarkdownPipeline _pipeline;
 
 		private static readonly KeyValuePair<string, string>[] UnsReplacements = new[]
@@ -49,7 +53,7 @@ namespace Devart.SytaTor.Copilot.View
 
 		public Markdown(IIocContainer iocContainer)
 		{
-			_syntaxHighlight = new SyntaxHighlight(iocContainer);
+			_syntaxHighlight = new SqlSyntaxHighlighter(iocContainer);
 
 			MarkdownPipelineBuilder builder = new MarkdownPipelineBuilder();
 			MarkdownExtensions.UseAdvancedExtensions(builder);
@@ -168,9 +172,9 @@ namespace Devart.SytaTor.Copilot.View
 	internal class ScriptingCodeBlockExtension : IMarkdownExtension
 	{
 		private readonly IIocContainer _iocContainer;
-		private readonly SyntaxHighlight _sqlHelper;
+		private readonly SqlSyntaxHighlighter _sqlHelper;
 
-		public ScriptingCodeBlockExtension(IIocContainer iocContainer, SyntaxHighlight syntaxHighlight)
+		public ScriptingCodeBlockExtension(IIocContainer iocContainer, SqlSyntaxHighlighter syntaxHighlight)
 		{
 			_iocContainer = iocContainer;
 			_sqlHelper = syntaxHighlight;
@@ -215,10 +219,10 @@ namespace Devart.SytaTor.Copilot.View
 
 		private class ScriptingBlockRenderer : CodeBlockRenderer
 		{
-			private readonly SyntaxHighlight _sqlHelper;
+			private readonly SqlSyntaxHighlighter _sqlHelper;
 			private readonly IIocContainer _iocContainer;
 
-			public ScriptingBlockRenderer(IIocContainer iocContainer, SyntaxHighlight syntaxHighlight) 
+			public ScriptingBlockRenderer(IIocContainer iocContainer, SqlSyntaxHighlighter syntaxHighlight) 
 			{
 				_iocContainer = iocContainer;
 				_sqlHelper = syntaxHighlight;
@@ -255,7 +259,7 @@ namespace Devart.SytaTor.Copilot.View
 							})
 					};
 
-					using (var reader = new StringReader(ChatMessengerView.HtmlTemplates.CodeBlock.Html))
+					using (var reader = new StringReader(Resources.Styles.CodeBlock.Html))
 					{
 						var replacements = new SortedList<int, (string Placeholder, Action<HtmlRenderer> Action)>();
 						while (true)
@@ -380,7 +384,7 @@ namespace Devart.SytaTor.Copilot.View
 						{
 							renderer.Writer.Write("<span");
 							string color;
-							if (reader.GetKeywordId() >= 0 && _sqlHelper.TryGetKeywordColor(reader.GetKeywordId(), out color))
+							if (reader.GetKeywordId() >= 0 && _sqlHelper.TryGetColor(reader.GetKeywordId(), out color))
 							{
 								renderer.Writer.Write($" style='color:{color}'");				
 							}

@@ -1,112 +1,327 @@
-// Stand-in for DevExpress.XtraBars.Navigation.AccordionControl (DevExpress WinForms is not served): a scrolling list of its
-// elements' items (groups show their items under them; a hidden-header group shows only its items), each a caption with
-// its context buttons.
+// Stand-in for DevExpress.XtraBars.Navigation.AccordionControl (DevExpress WinForms is not served): a list of element
+// headers drawn one under another (text only; the HTML templates are kept, not rendered), with a group's items under it
+// when it is expanded or its header hidden. A click selects an item (when AllowItemSelection and IsSelectableAccordionElement
+// allow it) or raises ElementClick; a click on the right end of a row clicks its context buttons (one 20-pixel cell each);
+// the mouse over a header raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
 using System;
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 using System.Linq;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraBars.Navigation
 {
-	public enum ScrollBarMode
+	public class AccordionControl : XtraScrollableControl
 	{
-		Default,
-		Auto,
-		Touch,
-		Fluent,
-		Hidden
-	}
-
-	public class AccordionControl : Control
-	{
-		private readonly FlowLayoutPanel list = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
+		private AccordionControlViewInfo viewInfo;
+		private AccordionControlHandler handler;
+		private AccordionControlElement selectedElement;
+		private AccordionElementBaseViewInfo hovered;
+		private Control filterControl;
 		private int updateCount;
 
-		public AccordionControl()
+		public AccordionControl ()
 		{
 			Elements = new AccordionControlElementCollection(this);
 			KeyNavHelper = new AccordionKeyNavHelper();
-			Controls.Add(list);
+			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.Selectable, true);
 		}
+
+		public event EventHandler<QueryAccordionHtmlElementDataEventArgs> QueryHtmlElementData;
+		public event EventHandler<ElementClickEventArgs> ElementClick;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseOver;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseOut;
+		public event EventHandler<AccordionHtmlElementEventArgs> HtmlElementMouseUp;
+		public event EventHandler<AccordionControlPaintEventArgs> PaintEx;
+		public event EventHandler<ContextItemClickEventArgs> ContextButtonClick;
+		public event EventHandler<CustomDrawElementEventArgs> CustomDrawElement;
+		public event EventHandler<SelectedElementChangedEventArgs> SelectedElementChanged;
 
 		public AccordionControlElementCollection Elements { get; }
 
-		public AccordionKeyNavHelper KeyNavHelper { get; }
+		public AccordionControlHtmlTemplates HtmlTemplates { get; } = new AccordionControlHtmlTemplates();
+
+		public AccordionControlAppearances Appearance { get; } = new AccordionControlAppearances();
+
+		public ContextItemCollection ItemContextButtons { get; } = new ContextItemCollection();
 
 		public ScrollBarMode ScrollBarMode { get; set; }
 
+		public ExpandElementMode ExpandElementMode { get; set; } = ExpandElementMode.Multiple;
+
+		public AccordionControlViewType ViewType { get; set; }
+
+		public int DistanceBetweenRootGroups { get; set; }
+
+		public bool AllowItemSelection { get; set; }
+
+		public bool ExpandItemOnHeaderClick { get; set; } = true;
+
+		public bool ExpandGroupOnHeaderClick { get; set; } = true;
+
 		public bool ShowGroupExpandButtons { get; set; } = true;
+
+		public bool ShowItemExpandButtons { get; set; } = true;
+
+		public new BorderStyles BorderStyle { get; set; }
+
+		public ShowFilterControl ShowFilterControl { get; set; }
+
+		public Control FilterControl
+		{
+			get { return filterControl; }
+			set
+			{
+				if (filterControl != null)
+					Controls.Remove(filterControl);
+				filterControl = value;
+				if (filterControl != null)
+					Controls.Add(filterControl);
+				UpdateFilterControlState(true);
+			}
+		}
+
+		public AccordionKeyNavHelper KeyNavHelper { get; }
 
 		public object Images { get; set; }
 
 		public ToolTipController ToolTipController { get; set; }
 
-		/// <summary>The elements as shown, one line each: their captions.</summary>
-		public string[] ShownItems => list.Controls.Cast<Control>().Select(c => c.Controls.OfType<Label>().First().Text).ToArray();
-
-		/// <summary>The element whose line is at the point (client coordinates).</summary>
-		public AccordionControlHitInfo CalcHitInfo(System.Drawing.Point point)
+		/// <summary>The elements shown, one row each, top to bottom.</summary>
+		public IEnumerable<AccordionControlElement> ShownElements
 		{
-			Control line = list.Controls.Cast<Control>().FirstOrDefault(c => c.Bounds.Contains(list.PointToClient(PointToScreen(point))));
-			return new AccordionControlHitInfo(line?.Tag as AccordionControlElement);
+			get { return Elements.SelectMany(ShownUnder); }
 		}
 
-		public void BeginUpdate()
+		/// <summary>The captions of the rows shown.</summary>
+		public string[] ShownItems
+		{
+			get { return ShownElements.Select(e => e.Text).ToArray(); }
+		}
+
+		/// <summary>The element whose row is at the point (client coordinates).</summary>
+		public AccordionControlHitInfo CalcHitInfo (Point point)
+		{
+			return new AccordionControlHitInfo(ControlInfo.HitTest(point)?.Element);
+		}
+
+		public void Clear ()
+		{
+			Elements.Clear();
+		}
+
+		public void ExpandAll ()
+		{
+			foreach (AccordionControlElement element in Elements)
+				element.Expanded = true;
+			OnElementsChanged();
+		}
+
+		/// <summary>Shows the filter control (when there is one) and moves the focus to it.</summary>
+		public void ShowFilter ()
+		{
+			if (filterControl == null)
+				return;
+			filterControl.Visible = true;
+			filterControl.Focus();
+		}
+
+		public void BeginUpdate ()
 		{
 			updateCount++;
 		}
 
-		public void EndUpdate()
+		public void EndUpdate ()
 		{
 			if (updateCount > 0 && --updateCount == 0)
-				Rebuild();
+				OnElementsChanged();
 		}
 
-		protected virtual BaseStyleControlViewInfo CreateViewInfo() => new AccordionControlViewInfo(this);
-
-		internal void Changed()
+		private static IEnumerable<AccordionControlElement> ShownUnder (AccordionControlElement element)
 		{
-			if (updateCount == 0)
-				Rebuild();
+			if (!element.Visible)
+				return Enumerable.Empty<AccordionControlElement>();
+			IEnumerable<AccordionControlElement> self = element.Style == ElementStyle.Item || element.HeaderVisible ? new[] { element } : Enumerable.Empty<AccordionControlElement>();
+			return element.Expanded || !element.HeaderVisible ? self.Concat(element.Elements.SelectMany(ShownUnder)) : self;
 		}
 
-		private void Rebuild()
+		public ScaleDPI ScaleDPI
 		{
-			list.SuspendLayout();
-			list.Controls.Clear();
-			foreach (AccordionControlElement element in Elements)
-				AddLines(element);
-			list.ResumeLayout();
+			get { return new ScaleDPI(null); }
 		}
 
-		private void AddLines(AccordionControlElement element)
+		public AccordionControlViewInfo ControlInfo
 		{
-			if (element.Style == ElementStyle.Item || element.HeaderVisible)
-				list.Controls.Add(CreateLine(element));
-			foreach (AccordionControlElement child in element.Elements)
-				AddLines(child);
+			get { return viewInfo ?? (viewInfo = (AccordionControlViewInfo)CreateViewInfo()); }
 		}
 
-		private Control CreateLine(AccordionControlElement element)
+		public AccordionControlViewInfo ViewInfo
 		{
-			FlowLayoutPanel line = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Tag = element };
-			line.Controls.Add(new Label { Text = element.Text, AutoSize = true, AutoEllipsis = true });
-			foreach (AccordionContextButton button in element.ContextButtons)
+			get { return ControlInfo; }
+		}
+
+		protected AccordionControlHandler Handler
+		{
+			get { return handler ?? (handler = CreateHandler()); }
+		}
+
+		public AccordionControlElement SelectedElement
+		{
+			get { return selectedElement; }
+			set { SetSelectedElement(value); }
+		}
+
+		public void SetSelectedElement (AccordionControlElement element)
+		{
+			if (element == selectedElement)
+				return;
+			selectedElement = element;
+			KeyNavHelper.SelectedElement = element;
+			Invalidate();
+			SelectedElementChanged?.Invoke(this, new SelectedElementChangedEventArgs(element));
+		}
+
+		/// <summary>The value the HTML template of the element asks for by name.</summary>
+		public object QueryElementData (AccordionControlElement element, string fieldName)
+		{
+			QueryAccordionHtmlElementDataEventArgs args = new QueryAccordionHtmlElementDataEventArgs(element, fieldName);
+			QueryHtmlElementData?.Invoke(this, args);
+			return args.Value;
+		}
+
+		public void RaiseContextButtonClick (ContextItem item, AccordionControlElement element)
+		{
+			ContextButtonClick?.Invoke(this, new ContextItemClickEventArgs(item, element));
+		}
+
+		protected void UpdateFilterControlState (bool visible)
+		{
+			if (filterControl != null)
+				filterControl.Visible = ShowFilterControl != ShowFilterControl.Never && visible;
+		}
+
+		protected virtual BaseStyleControlViewInfo CreateViewInfo ()
+		{
+			return new AccordionControlViewInfo(this);
+		}
+
+		protected virtual AccordionControlHandler CreateHandler ()
+		{
+			return new AccordionControlHandler(ControlInfo);
+		}
+
+		protected virtual bool IsSelectableAccordionElement (AccordionControlElement element)
+		{
+			return AllowItemSelection && element.Style == ElementStyle.Item;
+		}
+
+		internal void OnElementsChanged ()
+		{
+			if (updateCount > 0)
+				return;
+			if (selectedElement != null && !Elements.Contains(selectedElement))
+				SetSelectedElement(null);
+			PerformLayout();
+			Invalidate();
+		}
+
+		protected override void OnLayout (LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			if (Elements != null)
+				ControlInfo.CalcLayout();
+		}
+
+		protected override void OnPaint (PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			GraphicsCache cache = new GraphicsCache(e.Graphics);
+			foreach (AccordionControlElement element in ShownElements)
 			{
-				Button control = new Button { Text = "x", Width = 20, Height = 20, Tag = button };
-				control.Click += (sender, e) => button.PerformClick(element);
-				line.Controls.Add(control);
+				AccordionElementBaseViewInfo info = ControlInfo.GetElementInfo(element);
+				Rectangle bounds = info.RealHeaderBounds;
+				Action drawBackground = () => e.Graphics.FillRectangle(element == selectedElement ? SystemBrushes.Highlight : SystemBrushes.Window, bounds);
+				CustomDrawElementEventArgs args = new CustomDrawElementEventArgs(element, drawBackground);
+				CustomDrawElement?.Invoke(this, args);
+				if (args.Handled)
+					continue;
+				drawBackground();
+				TextRenderer.DrawText(e.Graphics, element.Text ?? string.Empty, Font, info.HeaderContentBounds, element == selectedElement ? SystemColors.HighlightText : ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
 			}
-			line.Click += (sender, e) => KeyNavHelper.SelectedElement = element;
-			return line;
+			PaintEx?.Invoke(this, new AccordionControlPaintEventArgs(cache));
+		}
+
+		protected override void OnMouseMove (MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
+			if (info == hovered)
+				return;
+			if (hovered != null)
+				HtmlElementMouseOut?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			hovered = info;
+			ControlInfo.HoverInfo.ItemInfo = info;
+			if (hovered != null)
+				HtmlElementMouseOver?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			Invalidate();
+		}
+
+		protected override void OnMouseLeave (EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			if (hovered != null)
+				HtmlElementMouseOut?.Invoke(this, new AccordionHtmlElementEventArgs(hovered.Element, null));
+			hovered = null;
+			ControlInfo.HoverInfo.ItemInfo = null;
+		}
+
+		protected override void OnMouseUp (MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
+			if (info == null)
+				return;
+			int button = (info.RealHeaderBounds.Right - e.X) / 20;
+			if (button < info.Element.ContextButtons.Count)
+			{
+				info.Element.ContextButtons[info.Element.ContextButtons.Count - 1 - button].PerformClick(info.Element);
+				return;
+			}
+			if (info.Element.Style == ElementStyle.Item && button < ItemContextButtons.Count)
+			{
+				RaiseContextButtonClick(ItemContextButtons[ItemContextButtons.Count - 1 - button], info.Element);
+				return;
+			}
+			AccordionHtmlElementEventArgs up = new AccordionHtmlElementEventArgs(info.Element, null);
+			HtmlElementMouseUp?.Invoke(this, up);
+			if (up.Handled)
+				return;
+			ElementClickEventArgs click = new ElementClickEventArgs(info.Element);
+			ElementClick?.Invoke(this, click);
+			if (click.Handled)
+				return;
+			if (IsSelectableAccordionElement(info.Element))
+				SetSelectedElement(info.Element);
+			bool expand = info.Element.Style == ElementStyle.Item ? ExpandItemOnHeaderClick : ExpandGroupOnHeaderClick;
+			if (expand && (info.Element.ContentContainer != null || info.Element.Elements.Count > 0))
+			{
+				if (ExpandElementMode == ExpandElementMode.Single && !info.Element.Expanded)
+					foreach (AccordionControlElement other in Elements)
+						other.Expanded = false;
+				info.Element.Expanded = !info.Element.Expanded;
+				Invalidate();
+			}
 		}
 	}
 
 	public class AccordionControlHitInfo
 	{
-		public AccordionControlHitInfo(AccordionControlElement element)
+		public AccordionControlHitInfo (AccordionControlElement element)
 		{
 			Element = element;
 		}
@@ -119,41 +334,23 @@ namespace DevExpress.XtraBars.Navigation
 		public AccordionControlElement SelectedElement { get; set; }
 	}
 
-	public class AccordionControlElementCollection : Collection<AccordionControlElement>
+	public class AccordionControlAppearances
 	{
-		private readonly AccordionControl owner;
-		private readonly AccordionControlElement parent;
+		public AccordionElementStateAppearances Item { get; } = new AccordionElementStateAppearances();
 
-		internal AccordionControlElementCollection(AccordionControl owner)
-		{
-			this.owner = owner;
-		}
+		public AccordionElementStateAppearances Group { get; } = new AccordionElementStateAppearances();
+	}
 
-		internal AccordionControlElementCollection(AccordionControlElement parent)
-		{
-			this.parent = parent;
-		}
+	public class AccordionElementStateAppearances
+	{
+		public AppearanceObject Default { get; } = new AppearanceObject();
 
-		private AccordionControl Owner => owner ?? parent?.Control;
+		public AppearanceObject Normal { get; } = new AppearanceObject();
 
-		protected override void InsertItem(int index, AccordionControlElement item)
-		{
-			base.InsertItem(index, item);
-			item.Control = Owner;
-			item.ParentElement = parent;
-			Owner?.Changed();
-		}
+		public AppearanceObject Hovered { get; } = new AppearanceObject();
 
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
-			Owner?.Changed();
-		}
+		public AppearanceObject Pressed { get; } = new AppearanceObject();
 
-		protected override void ClearItems()
-		{
-			base.ClearItems();
-			Owner?.Changed();
-		}
+		public AppearanceObject Disabled { get; } = new AppearanceObject();
 	}
 }

@@ -34,14 +34,14 @@ namespace Devart.SytaTor.Copilot.View.Chat
 {
     public class ChatMessengerView : DXtraUserControl
     {
-        private readonly ModelViewBinder viewBinder;
+        private readonly ViewModel.Attach.HtmlContextExtension viewBinder;
         private readonly ToolTipController tooltipController;
 
-        private CustomMessageBoxControl loadingControl;
+        private UI.ChatRichTextControl loadingControl;
         private AttachDatabasePanel attachDatabaseControl;
         private readonly Lazy<PopupControlContainer> attachPopupContainer;
         private readonly Lazy<AttachedDatabaseBarItemControl> attachedDatabaseView;
-        private ucWebSources webSourcesControl;
+        private T8.WebSearchModelsView webSourcesControl;
         private readonly Lazy<PopupControlContainer> webSourcesPopupContainer;
         private readonly DStatusLabelControl lbStatus;
         private IDisposable loadingOverlay;
@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         {
             tooltipController = toolTipController;
 
-            viewBinder = new ModelViewBinder(Components)
+            viewBinder = new ViewModel.Attach.HtmlContextExtension(Components)
             {
                 ContainerControl = this,
                 ViewModelType = typeof(ChatMessengerViewModel),
@@ -178,7 +178,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         private PopupControlContainer CreateWebSourcePopup(
             IIocContainer container, DBarManager dbarManager)
         {
-            webSourcesControl = new ucWebSources(container)
+            webSourcesControl = new T8.WebSearchModelsView(container)
             {
                 Name = "webSourcesControl",
                 Dock = DockStyle.Fill
@@ -242,7 +242,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             colWebSources,
             colWebSourcesVisible});
 
-            loadingControl = new CustomMessageBoxControl
+            loadingControl = new UI.ChatRichTextControl
             {
                 Name = "gridEmptyView",
                 Dock = DockStyle.Fill,
@@ -358,9 +358,9 @@ namespace Devart.SytaTor.Copilot.View.Chat
                 .SetTrigger(vm => vm.FocusMessageEdit, _ => FocusMessageEdit());
 
             viewBinder
-                .SetElementBinding(messagesItemsView, viewBinder.OfType<ChatMessengerViewModel>().ViewModel, "send-to-editor", e => e.Disabled, vm => vm.SendCodeInEditorDisabled);
+                .RegisterHtmlById(messagesItemsView, viewBinder.OfType<ChatMessengerViewModel>().ViewModel, "send-to-editor", e => e.Disabled, vm => vm.SendCodeInEditorDisabled);
 
-            loadingControl.SetBindings(viewBinder.OfType<ChatMessengerViewModel>());
+            loadingControl.Bind(viewBinder.OfType<ChatMessengerViewModel>());
 
             typingBox.DataContext = viewBinder.OfType<ChatMessengerViewModel>().ViewModel;
 
@@ -423,13 +423,13 @@ namespace Devart.SytaTor.Copilot.View.Chat
                         // Code-block buttons carry their block id in markup. CodeBlockHelper reads
                         // it from the clicked element, so the element must be the button itself
                         // and not a child.
-                        GetViewModel().CopyCode(CodeBlockHelper.GetBlockId(e.Element), true);
+                        GetViewModel().CopyToClipboard(CodeBlockHelper.GetBlockId(e.Element), true);
                         break;
                     case "btnOpenCodeInEditor":
-                        GetViewModel().OpenCodeInEditor(CodeBlockHelper.GetBlockId(e.Element));
+                        GetViewModel().OpenInNewDocument(CodeBlockHelper.GetBlockId(e.Element));
                         break;
                     case "btnSendCodeToEditor":
-                        GetViewModel().SendCodeToEditor(CodeBlockHelper.GetBlockId(e.Element));
+                        GetViewModel().InsertIntoEditor(CodeBlockHelper.GetBlockId(e.Element));
                         break;
                 }
             };
@@ -568,7 +568,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
 
                 // The panel is rebuilt before its size is read so that the popup height matches
                 // the current content.
-                attachDatabaseControl.Recreate();
+                attachDatabaseControl.FillData();
 
                 popup.Size = attachDatabaseControl.Size;
                 location.Y -= popup.Height + 8;
@@ -585,7 +585,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         {
             var webSourcesWindow = webSourcesPopupContainer.Value;
 
-            webSourcesControl.UpdateSource(GetViewModel().SelectedMessage?.WebSources);
+            webSourcesControl.Populate(GetViewModel().SelectedMessage?.WebSources);
 
             // The popup opens above the click point, with its bottom 8 px above the button, using
             // the control's size after the update.

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using DevExpress.Mvvm;
+using ViewModelBase = Devart.ComponentModel.MVVM.ViewModelBase;
 using DevExpress.Mvvm.POCO;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Base;
@@ -14,8 +15,10 @@ using Devart.ComponentModel.MVVM;
 using Devart.SytaTor.Copilot.Data;
 using Devart.SytaTor.Copilot.Data.Prompts;
 using Devart.SytaTor.Copilot.Resources;
+using Devart.SytaTor.Copilot.View;
 using Devart.SytaTor.Copilot.View.Attach;
 using Devart.SytaTor.Copilot.ViewModel.Message;
+using Devart.SytaTor.Copilot.ViewModel.WebSearch;
 using Devart.SytaTor.StringTemplate;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
@@ -27,12 +30,12 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 {
 	private readonly IIocContainer container;
 	private readonly CopilotModel copilotModel;
-	private readonly Lazy<MarkdownService> markdown;
-	private readonly Lazy<SyntaxHighlighter> syntaxHighlighter;
+	private readonly Lazy<Markdown> markdown;
+	private readonly Lazy<WebSearchImages> webSearchImages;
 	private readonly IDisposable doWhenWindowServiceCreated;
 	private readonly Lazy<IStringTemplate> templateEngine;
 	private readonly IUiResources ui;
-	private readonly IDispatcher dispatcher;
+	private readonly System.ComponentModel.ISynchronizeInvoke dispatcher;
 	private string messageSelectedText;
 	private bool isLoading;
 	private bool isWaiting;
@@ -51,8 +54,8 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 		copilotModel.PropertyChanged += OnContentModelPropertyChanged;
 		copilotModel.MessagesChanged += OnMessagesChanged;
 		dispatcher = ServiceManager.SyncInvoke;
-		markdown = new Lazy<MarkdownService>(() => new MarkdownService(container));
-		syntaxHighlighter = new Lazy<SyntaxHighlighter>(() => new SyntaxHighlighter());
+		markdown = new Lazy<Markdown>(() => new Markdown(container));
+		webSearchImages = new Lazy<WebSearchImages>(() => new WebSearchImages());
 		templateEngine = new Lazy<IStringTemplate>(() => container.Resolve<IStringTemplate>());
 		ui = container.Resolve<IUiResources>();
 
@@ -65,7 +68,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			w.WindowActivated -= WindowService_WindowActivated;
 		});
 
-		((IMessenger)Messenger.Default).Register<PromptMessage>(this, m => ExecutePromptAsync(m.Name, m.fy3(), default(PromptBehavior?), m.NewChat));
+		((IMessenger)Messenger.Default).Register<PromptPayload>(this, m => ExecutePromptAsync(m.Name, m.Parameters, default(PromptBehavior?), m.NewChat));
 	}
 
 	public void Dispose()
@@ -74,7 +77,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			markdown.Value.Dispose();
 		}
 		doWhenWindowServiceCreated?.Dispose();
-		((IMessenger)Messenger.Default).Unregister<PromptMessage>(this);
+		((IMessenger)Messenger.Default).Unregister<PromptPayload>(this);
 	}
 
 	public virtual string GreetingTextLine1 => string.Format(CopilotSR.GreetingTextLine1, copilotModel.User?.Name ?? "User");
@@ -215,12 +218,12 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	/// </summary>
 	private async Task ExecutePromptAsync(string name, IEnumerable<KeyValuePair<string, object>> parameters, PromptBehavior? behavior, bool newSession)
 	{
-		var prompt = copilotModel.paB(name);
+		var prompt = copilotModel.GetPrompt(name);
 		if (prompt is not null)
 		{
 			if (newSession)
 			{
-				await copilotModel.MaN();
+				await copilotModel.StartNewSessionAsync();
 			}
 
 			var actualBehavior = !behavior.HasValue ? prompt.Behavior : behavior;
@@ -250,11 +253,11 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			return new UserMessageViewModel(message, markdown.Value);
 		}
 		if (message.Role == "a") {
-			return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
+			return new AiMessageViewModel(message, markdown.Value, webSearchImages.Value);
 		}
 		if (message.Role == "s") {
-			if (message.QaW("Metadata") == null) {
-				return new AiMessageViewModel(message, markdown.Value, syntaxHighlighter.Value);
+			if (message.GetData("Metadata") == null) {
+				return new AiMessageViewModel(message, markdown.Value, webSearchImages.Value);
 			}
 			return new MetadataMessageViewModel(message, markdown.Value);
 		}
@@ -264,17 +267,17 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 
 	public void AttachDatabase(AttachDatabaseEventArgs args)
 	{
-		copilotModel.ActiveSession.obW(args.ConnectionSupport, args.DatabaseName);
+		copilotModel.ActiveSession.ChagePrimaryDatabase(args.ConnectionSupport, args.DatabaseName);
 	}
 
 	public void DetachDatabase()
 	{
-		copilotModel.ActiveSession.Tbj();
+		copilotModel.ActiveSession.ClearChange();
 	}
 
 	public void RefreshDatabase()
 	{
-		copilotModel.ActiveSession.Mbq();
+		copilotModel.ActiveSession.UpdatePrimaryDatabase();
 	}
 
 	public void UpdateMessageText()
@@ -288,7 +291,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 		// instead of sending.
 		if (IsWaiting == true)
 		{
-			copilotModel.ActiveSession?.Ibv();
+			copilotModel.ActiveSession?.Cancel();
 			return;
 		}
 		if (!string.IsNullOrWhiteSpace(MessageText))
@@ -303,7 +306,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			{
 				// Web search is reset only after a successful send; on failure it stays checked
 				// for a retry.
-				await copilotModel.Ua9(messageText, IsWebSearchChecked);
+				await copilotModel.CreatePromptAsync(messageText, IsWebSearchChecked);
 				IsWebSearchChecked = false;
 			}
 			catch (Exception x)
@@ -322,7 +325,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 
 	public void Stop()
 	{
-		copilotModel.ActiveSession?.Ibv();
+		copilotModel.ActiveSession?.Cancel();
 
 		this.RaiseCanExecuteChanged(vm => vm.Stop());
 	}
@@ -350,7 +353,7 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 			{
 				// Selected text goes through the markdown service before copying; whole messages
 				// from CopyMessage skip this step.
-				text = MarkdownService.Jyp(text);
+				text = Markdown.Normalization(text);
 			}
 			ClipboardUtils.SetDataToClipboard(text);
 		}
@@ -360,14 +363,14 @@ public class ChatMessengerViewModel : ViewModelBase, IDisposable
 	{
 		if (SelectedMessage is AiMessageViewModel aiMessage && aiMessage.UserMessage is { } userMessage)
 		{
-			copilotModel.ActiveSession.zbC(userMessage.MessageId, aiMessage.MessageId, liked);
+			copilotModel.ActiveSession.SetMessageQuality(userMessage.MessageId, aiMessage.MessageId, liked);
 		}
 	}
 
 	private async Task QueryTokensAsync()
 	{
 		var messageBoxService = ServiceManager.Messages;
-		if (await copilotModel.Oa0()) {
+		if (await copilotModel.QueryMoreTokensAsync()) {
 			messageBoxService.ShowInformation(ServiceManager.MainWindow, CopilotSR.TokenQuerySentMessage);
 		}
 	}

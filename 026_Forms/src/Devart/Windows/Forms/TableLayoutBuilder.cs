@@ -5,7 +5,8 @@ namespace Devart.Windows.Forms
   /// <summary>
   /// Places controls in the cells of a layout table, one call after another: Add puts a control in a cell, IndentLeft
   /// indents the control added last, FillHorizontally and FillVertically give the last column, or a row, a share of
-  /// the free space in percent.
+  /// the free space in percent (the last column or row added, or the one named; 100 when no share is given);
+  /// IndentTop/IndentBottom/Stick/ColSpan act on the control added last; FixedColumnWidth fixes its column's width.
   /// </summary>
   public class TableLayoutBuilder
   {
@@ -41,9 +42,63 @@ namespace Devart.Windows.Forms
 
     public TableLayoutBuilder FillHorizontally(float percent)
     {
-      while (panel.ColumnStyles.Count <= lastColumn)
+      return FillHorizontally(lastColumn, percent);
+    }
+
+    public TableLayoutBuilder FillHorizontally(int column, float percent)
+    {
+      return SetColumnStyle(column, new ColumnStyle(SizeType.Percent, percent));
+    }
+
+    public TableLayoutBuilder FixedColumnWidth(int width)
+    {
+      return SetColumnStyle(lastColumn, new ColumnStyle(SizeType.Absolute, width));
+    }
+
+    public TableLayoutBuilder FillVertically(float percent = 100)
+    {
+      return FillVertically(lastRow, percent);
+    }
+
+    /// <summary>
+    /// The row added last takes the share in percent (a whole number; FillVertically(uint) names a row instead).
+    /// </summary>
+    public TableLayoutBuilder FillVertically(int percent)
+    {
+      return FillVertically(lastRow, (float)percent);
+    }
+
+    public TableLayoutBuilder IndentTop(int level = 1)
+    {
+      last.IndentTop(level);
+      return this;
+    }
+
+    public TableLayoutBuilder IndentBottom(int level = 1)
+    {
+      last.IndentBottom(level);
+      return this;
+    }
+
+    public TableLayoutBuilder Stick(AnchorStyles anchor)
+    {
+      last.Stick(anchor);
+      return this;
+    }
+
+    public TableLayoutBuilder ColSpan(int columns)
+    {
+      panel.SetColumnSpan(last, columns);
+      return this;
+    }
+
+    private TableLayoutBuilder SetColumnStyle(int column, ColumnStyle style)
+    {
+      if (panel.ColumnCount <= column)
+        panel.ColumnCount = column + 1;
+      while (panel.ColumnStyles.Count <= column)
         panel.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
-      panel.ColumnStyles[lastColumn] = new ColumnStyle(SizeType.Percent, percent);
+      panel.ColumnStyles[column] = style;
       return this;
     }
 
@@ -62,24 +117,6 @@ namespace Devart.Windows.Forms
       return IndentLeft(1);
     }
 
-    /// <summary>
-    /// Moves the control added last down by the given number of indents (12 pixels each).
-    /// </summary>
-    public TableLayoutBuilder IndentTop(int level = 1)
-    {
-      Paddings.IndentTop(last, level);
-      return this;
-    }
-
-    /// <summary>
-    /// Anchors the control added last to the given sides of its cell.
-    /// </summary>
-    public TableLayoutBuilder Stick(AnchorStyles sides)
-    {
-      last.Stick(sides);
-      return this;
-    }
-
     public TableLayoutBuilder StickLeft()
     {
       return Stick(AnchorStyles.Left);
@@ -90,35 +127,9 @@ namespace Devart.Windows.Forms
       return Stick(AnchorStyles.Top | AnchorStyles.Left);
     }
 
-    /// <summary>
-    /// The control added last spans the given number of columns.
-    /// </summary>
-    public TableLayoutBuilder ColSpan(int columns)
-    {
-      panel.SetColumnSpan(last, columns);
-      return this;
-    }
-
     public TableLayoutBuilder FillHorizontally()
     {
       return FillHorizontally(100f);
-    }
-
-    /// <summary>
-    /// Gives the column a share of the free width in percent.
-    /// </summary>
-    public TableLayoutBuilder FillHorizontally(int column, float percent)
-    {
-      lastColumn = column;
-      return FillHorizontally(percent);
-    }
-
-    /// <summary>
-    /// Gives the row of the control added last a share of the free height in percent.
-    /// </summary>
-    public TableLayoutBuilder FillVertically(float percent)
-    {
-      return FillVertically(lastRow, percent);
     }
 
     public TableLayoutBuilder FillVertically(uint row)

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<MySqlDmlGenerator, IDmlGenerator>();
 			Container.Register<MySqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 			Container.Register<MySqlScriptsFolderMetadataProvider, IScriptFolderMetadataProvider>();
-			Container.Register<SchemaComparison, ISchemaComparison>();
+			Container.Register<MySqlSchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();
 			Container.Register<DataSynchronization, IDataSynchronization>();
@@ -26,6 +26,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<DataComparisonOptions, IDataComparisonOptions>();
 			Container.Register<SchemaCompareSerializer, SchemaCompareSerializer>();
 			Container.Register<DataCompareSerializer, DataCompareSerializer>();
+			Container.Register<Devart.SytaTor.Controls.MySqlDatabaseDestinationPresenter, Devart.SytaTor.Controls.IDatabaseDestinationPresenter>();
 		}
 
 		public IIocContainer Container { get; }
