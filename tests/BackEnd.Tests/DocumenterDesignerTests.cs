@@ -73,6 +73,8 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark => false;
+
 			public Color GetColor(SkinColors skinColor)
 			{
 				return SystemColors.Control;

@@ -36,6 +36,8 @@ namespace BackEnd.Tests
 
 			public VisualStyle Style { get; set; }
 
+			public bool IsDark => false;
+
 			public System.Drawing.Color GetColor (SkinColors skinColor)
 			{
 				return System.Drawing.Color.Empty;
