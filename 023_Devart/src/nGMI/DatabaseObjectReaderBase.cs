@@ -14,7 +14,7 @@ namespace nGMI
   /// Base for readers that attach objects to the current database root and rebuild them from the
   /// server's create statement.
   /// </summary>
-  internal abstract class DatabaseObjectReaderBase : aGHs
+  internal abstract class DatabaseObjectReaderBase : ServerReaderBase
   {
     protected IDbObjectModel rootServerModel;
     protected IDbObjectModel rootDatabaseModel;
@@ -47,9 +47,9 @@ namespace nGMI
       {
         ReferenceType = refType,
         Name = tblName,
-        Location = this.CGHX(),
+        Location = this.ParentLocation,
         ObjectType = type,
-        Parent = this.aGHI(dbName, DbObjectType.Database, DbObjectReferenceType.Normal)
+        Parent = this.GetReference(dbName, DbObjectType.Database, DbObjectReferenceType.Normal)
       };
     }
 
@@ -67,7 +67,7 @@ namespace nGMI
       {
         ReferenceType = evnRefType,
         Name = evnName,
-        Location = this.CGHX(),
+        Location = this.ParentLocation,
         Parent = dbObjectReference,
         ObjectType = evnType
       };
@@ -79,7 +79,7 @@ namespace nGMI
     private string ReadCreateStatement(string database, string query, int index)
     {
       string res = (string) null;
-      QueryHelper.ExecuteReader(this.CGHX().FindConnectionSupport(), query, (Hashtable) null, (ReaderReadDelegate) (showCreateReader =>
+      QueryHelper.ExecuteReader(this.ParentLocation.FindConnectionSupport(), query, (System.Data.IDataParameter[]) null, (System.Action<System.Data.IDataReader>) (showCreateReader =>
       {
         if (!showCreateReader.Read())
           return;
@@ -94,6 +94,6 @@ namespace nGMI
     /// The statement is run against the root database and parsed with the given SQL mode, so
     /// mode-dependent syntax such as quoting parses as the server stored it.
     /// </summary>
-    protected TModel ParseCreateStatement<TModel>(string query, int index, DbObjectType type, string sqlMode) where TModel : class, IDbObjectModel => MySqlCommonUtils.ParseModel<TModel>(this.ReadCreateStatement(this.rootDatabaseModel.Name, query, index), type, this.rootDatabaseModel.Name, this.Context.ServerInfo, sqlMode, (ICategorizedErrorHandler) null, this.CGHX());
+    protected TModel ParseCreateStatement<TModel>(string query, int index, DbObjectType type, string sqlMode) where TModel : class, IDbObjectModel => MySqlCommonUtils.ParseModel<TModel>(this.ReadCreateStatement(this.rootDatabaseModel.Name, query, index), type, this.rootDatabaseModel.Name, this.Context.ServerInfo, sqlMode, (ICategorizedErrorHandler) null, this.ParentLocation);
   }
 }

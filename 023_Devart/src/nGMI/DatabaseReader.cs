@@ -29,12 +29,12 @@ namespace nGMI
       this.requestedDatabase = database;
       // The name is double-quoted for a string literal; the collation clause is filled in only
       // when a describing collation applies.
-      return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  schema_name, default_character_set_name, default_collation_name\r\nFROM information_schema.schemata\r\nWHERE\r\n  schema_name #if(collation)#COLLATE #collation# #endif# = '{0}'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+      return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  schema_name, default_character_set_name, default_collation_name\r\nFROM information_schema.schemata\r\nWHERE\r\n  schema_name #if(collation)#COLLATE #collation# #endif# = '{0}'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
     }
 
     public override void Read(IDataReader reader)
     {
-      MySqlDatabaseModel databaseModel = new MySqlDatabaseModel((IObjectModelName) new ObjectModelName(this.Context.NameConverter, (IServerInformation) null), this.CGHX(), this.JGHA());
+      MySqlDatabaseModel databaseModel = new MySqlDatabaseModel(new ObjectModelName(this.Context.NameConverter), this.ParentLocation, this.ServerInfo);
       // Limits loading of the database's members to schema objects.
       databaseModel.Members.LoadUpMask = DbObjectType.Schema;
       databaseModel.Name = reader.GetString(reader.GetOrdinal("schema_name"));
@@ -47,7 +47,7 @@ namespace nGMI
     {
       // Comparison ignores case unless the server treats database names as case sensitive; for
       // example "Shop" matches "shop" on a case-insensitive server.
-      if (string.Compare(c.Name, this.requestedDatabase, !this.JGHA().IsDatabaseNameCaseSensitive) != 0)
+      if (string.Compare(c.Name, this.requestedDatabase, !this.ServerInfo.IsDatabaseNameCaseSensitive) != 0)
         throw new InvalidOperationException("Database name " + c.Name + " is not equal to link's database " + this.requestedDatabase + ".");
       // Set before linking so later readers can find this model through GetRootModel.
       this.Context.SetRootModel(c);
@@ -56,7 +56,7 @@ namespace nGMI
       {
         ObjectType = (DbObjectType.Server)
       };
-      this.rGH2(c, (IDbObjectReferenceEx) null);
+      this.AddModel(c);
     }
   }
 }

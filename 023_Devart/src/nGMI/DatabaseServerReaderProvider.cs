@@ -6,6 +6,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Repository;
+using Devart.SytaTor.SourceControl.MySql;
 using Devart.Shell;
 
 namespace nGMI
@@ -53,13 +54,13 @@ namespace nGMI
       List<Type> typeList = new List<Type>()
       {
         typeof (SqlModeReader),
-        typeof (YGHQ),
-        typeof (RGHC),
+        typeof (TableReader),
+        typeof (ViewReader),
         typeof (ProcedureReader),
         typeof (FunctionReader),
         typeof (TriggerReader),
         typeof (EventReader),
-        typeof (uGHo)
+        typeof (UserReader)
       };
       // Sequence, package and package body readers are added only when the server reports support,
       // since the queried objects would not exist otherwise.
@@ -71,10 +72,10 @@ namespace nGMI
         typeList.Add(typeof (PackageBodyReader));
       foreach (Type type in typeList)
       {
-        // Every listed type must derive from aGHs and have a parameterless constructor, or the
+        // Every listed type must derive from ServerReaderBase and have a parameterless constructor, or the
         // cast or CreateInstance throws.
-        aGHs reader = (aGHs) Activator.CreateInstance(type);
-        reader.HGHp(databaseReader.Name);
+        ServerReaderBase reader = (ServerReaderBase) Activator.CreateInstance(type);
+        reader.AddDependency(databaseReader.Name);
         c.AddReader((IServerReader) reader);
       }
       // The SRID reader is added only for MariaDB servers that report SRID support; any other
@@ -82,9 +83,9 @@ namespace nGMI
       if ((MySqlServerType) this.serverInformation.GetProperty(nameof (MySqlServerType)) != MySqlServerType.MariaDb || !this.serverInformation.IsPropertySupported("SupportsSrid"))
         return;
       SridReader sridReader = new SridReader();
-      // Passes YGHQ.zGHn() to HGHp, where the readers in the list above receive the database
+      // Passes TableReader.ObjectTypeName to AddDependency, where the readers in the list above receive the database
       // reader's name.
-      sridReader.HGHp(YGHQ.zGHn());
+      sridReader.AddDependency(TableReader.ObjectTypeName);
       c.AddReader((IServerReader) sridReader);
     }
   }

@@ -21,7 +21,7 @@ namespace nGMI
     /// Events whose definition the server does not expose are skipped, since no create statement
     /// could be read for them.
     /// </summary>
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  e.event_name, e.sql_mode\r\nFROM information_schema.events e\r\nWHERE\r\n  e.event_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND e.EVENT_DEFINITION IS NOT NULL", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  e.event_name, e.sql_mode\r\nFROM information_schema.events e\r\nWHERE\r\n  e.event_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND e.EVENT_DEFINITION IS NOT NULL", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -34,9 +34,9 @@ namespace nGMI
       // The mode stored with the event, not the session mode, is kept so the statement is reparsed
       // under the same rules.
       mySqlEventModel.SqlMode = key;
-      mySqlEventModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      mySqlEventModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       mySqlEventModel.RootUID = mySqlEventModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2((IDbObjectModel) mySqlEventModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) mySqlEventModel);
     }
   }
 }

@@ -19,7 +19,7 @@ namespace nGMI
     {
     }
 
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  p.routine_name as function_name, p.sql_mode\r\nFROM information_schema.routines AS p \r\nWHERE\r\n  p.routine_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND routine_type = 'FUNCTION'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  p.routine_name as function_name, p.sql_mode\r\nFROM information_schema.routines AS p \r\nWHERE\r\n  p.routine_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND routine_type = 'FUNCTION'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -34,9 +34,9 @@ namespace nGMI
       Argument.VerifyNotNull<MySqlFunctionModel>(mySqlFunctionModel, "model");
       // Keeps the routine's own stored mode for later comparison.
       mySqlFunctionModel.SqlMode = key;
-      mySqlFunctionModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      mySqlFunctionModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       mySqlFunctionModel.RootUID = mySqlFunctionModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2((IDbObjectModel) mySqlFunctionModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) mySqlFunctionModel);
     }
   }
 }

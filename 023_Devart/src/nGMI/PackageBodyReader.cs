@@ -24,7 +24,7 @@ namespace nGMI
     {
     }
 
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  r.ROUTINE_NAME,\r\n  r.SQL_MODE\r\nFROM information_schema.ROUTINES r\r\nWHERE\r\n  ROUTINE_TYPE = 'PACKAGE BODY'\r\n  AND r.ROUTINE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  r.ROUTINE_NAME,\r\n  r.SQL_MODE\r\nFROM information_schema.ROUTINES r\r\nWHERE\r\n  ROUTINE_TYPE = 'PACKAGE BODY'\r\n  AND r.ROUTINE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void BeforeFetch()
     {
@@ -43,19 +43,19 @@ namespace nGMI
       MySqlPackageBodyModel packageBodyModel = this.ParseCreateStatement<MySqlPackageBodyModel>(qs, 2, DbObjectType.PackageBody, key);
       Argument.VerifyNotNull<MySqlPackageBodyModel>(packageBodyModel, "bodyModel");
       packageBodyModel.SqlMode = key;
-      packageBodyModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      packageBodyModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       packageBodyModel.RootUID = packageBodyModel.ParentUID = this.rootDatabaseModel.UID;
       // Passed by ref to the lookup and not used afterwards.
       int linkedObjectsUID = 0;
       // A body with no matching package is still registered, just without an owner link.
-      if (aGHs.yGHb(this.packages, this.rootDatabaseModel.Name, str, ref linkedObjectsUID) is MySqlPackageModel model)
+      if (FindModelByParent(this.packages, this.rootDatabaseModel.Name, str, ref linkedObjectsUID) is MySqlPackageModel model)
       {
         // Links both ways: body to package through Owner, package to body through Body.
-        packageBodyModel.Owner = this.aGHI(model.Name, DbObjectType.Package, DbObjectReferenceType.Normal);
+        packageBodyModel.Owner = this.GetReference(model.Name, DbObjectType.Package, DbObjectReferenceType.Normal);
         packageBodyModel.Owner.Object = (IDbObjectModel) model;
         model.Body.Object = (IDbObjectModel) packageBodyModel;
       }
-      this.rGH2((IDbObjectModel) packageBodyModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) packageBodyModel);
     }
   }
 }

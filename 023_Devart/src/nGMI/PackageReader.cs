@@ -20,7 +20,7 @@ namespace nGMI
     /// <summary>
     /// ROUTINE_TYPE 'PACKAGE' excludes 'PACKAGE BODY' rows, which PackageBodyReader reads.
     /// </summary>
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  r.ROUTINE_NAME,\r\n  r.SQL_MODE\r\nFROM information_schema.ROUTINES r\r\nWHERE\r\n  ROUTINE_TYPE = 'PACKAGE'\r\n  AND r.ROUTINE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  r.ROUTINE_NAME,\r\n  r.SQL_MODE\r\nFROM information_schema.ROUTINES r\r\nWHERE\r\n  ROUTINE_TYPE = 'PACKAGE'\r\n  AND r.ROUTINE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -33,9 +33,9 @@ namespace nGMI
       Argument.VerifyNotNull<MySqlPackageModel>(mySqlPackageModel, "model");
       // Stores the routine's own mode for comparison.
       mySqlPackageModel.SqlMode = key;
-      mySqlPackageModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      mySqlPackageModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       mySqlPackageModel.RootUID = mySqlPackageModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2((IDbObjectModel) mySqlPackageModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) mySqlPackageModel);
     }
   }
 }

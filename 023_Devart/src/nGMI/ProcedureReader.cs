@@ -22,7 +22,7 @@ namespace nGMI
     /// <summary>
     /// routine_type 'PROCEDURE' excludes functions, which FunctionReader reads from the same view.
     /// </summary>
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  p.routine_name as procedure_name, p.sql_mode\r\nFROM information_schema.routines AS p \r\nWHERE\r\n  p.routine_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND routine_type = 'PROCEDURE'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  p.routine_name as procedure_name, p.sql_mode\r\nFROM information_schema.routines AS p \r\nWHERE\r\n  p.routine_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND routine_type = 'PROCEDURE'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -35,9 +35,9 @@ namespace nGMI
       Argument.VerifyNotNull<MySqlProcedureModel>(mySqlProcedureModel, "model");
       // The stored mode is kept so a later comparison uses the same parsing rules.
       mySqlProcedureModel.SqlMode = key;
-      mySqlProcedureModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      mySqlProcedureModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       mySqlProcedureModel.RootUID = mySqlProcedureModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2((IDbObjectModel) mySqlProcedureModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) mySqlProcedureModel);
     }
   }
 }

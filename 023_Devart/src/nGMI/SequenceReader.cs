@@ -17,7 +17,7 @@ namespace nGMI
     {
     }
 
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.table_name\r\nFROM information_schema.tables t\r\nWHERE\r\n  table_type = 'SEQUENCE'\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.table_name\r\nFROM information_schema.tables t\r\nWHERE\r\n  table_type = 'SEQUENCE'\r\n  AND t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -29,9 +29,9 @@ namespace nGMI
       IDbObjectModel dbObjectModel = this.ParseCreateStatement<IDbObjectModel>(qs, 1, DbObjectType.Sequence, key);
       // Throws when no create statement was returned or it did not parse.
       Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel, "model");
-      dbObjectModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      dbObjectModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       dbObjectModel.RootUID = dbObjectModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2(dbObjectModel, (IDbObjectReferenceEx) null);
+      this.AddModel(dbObjectModel);
     }
   }
 }

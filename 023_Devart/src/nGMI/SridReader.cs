@@ -19,7 +19,7 @@ namespace nGMI
   {
     private IDescribeModelCollection tables;
     /// <summary>
-    /// Position kept between rows by the MGHq lookup; rows are ordered by table name for this
+    /// Position kept between rows by the FindModelByName lookup; rows are ordered by table name for this
     /// lookup.
     /// </summary>
     private int tableIndex;
@@ -33,7 +33,7 @@ namespace nGMI
     {
       this.tables = this.Context.GetCollection((IServerReader) this, DbObjectType.Table);
       // Returns a null query when no collected column has a spatial type.
-      return this.tables.SelectMany<IDbObjectModel, IDbObjectModel>((Func<IDbObjectModel, IEnumerable<IDbObjectModel>>) (table => table.Members.GetMembersOfType(DbObjectType.Column))).Cast<MySqlColumnModel>().Any<MySqlColumnModel>((Func<MySqlColumnModel, bool>) (m => MySqlColumnType.IsSpatialType(m.DataType.Name))) ? string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("\r\nSELECT\r\n  G_TABLE_NAME,\r\n  G_GEOMETRY_COLUMN,\r\n  SRID\r\nFROM information_schema.GEOMETRY_COLUMNS\r\nWHERE G_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'\r\nORDER BY G_TABLE_NAME #if(collation)#COLLATE #collation# #endif#", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database)) : (string) null;
+      return Enumerable.Range(0, this.tables.Count).Select(this.tables.Get).SelectMany<IDbObjectModel, IDbObjectModel>((Func<IDbObjectModel, IEnumerable<IDbObjectModel>>) (table => table.Members.GetMembersOfType(DbObjectType.Column))).Cast<MySqlColumnModel>().Any<MySqlColumnModel>((Func<MySqlColumnModel, bool>) (m => MySqlColumnType.IsSpatialType(m.DataType.Name))) ? string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("\r\nSELECT\r\n  G_TABLE_NAME,\r\n  G_GEOMETRY_COLUMN,\r\n  SRID\r\nFROM information_schema.GEOMETRY_COLUMNS\r\nWHERE G_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'\r\nORDER BY G_TABLE_NAME #if(collation)#COLLATE #collation# #endif#", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database)) : (string) null;
     }
 
     public override void Read(IDataReader reader)
@@ -41,9 +41,9 @@ namespace nGMI
       string str1 = reader.GetString(reader.GetOrdinal("G_TABLE_NAME"));
       string name = reader.GetString(reader.GetOrdinal("G_GEOMETRY_COLUMN"));
       // The table must already be collected and must have the named column; otherwise this throws.
-      IDbObjectModel memberByMask = aGHs.MGHq(this.tables, str1, ref this.tableIndex).Members.FindMemberByMask(DbObjectType.Column, name);
+      IDbObjectModel memberByMask = FindModelByName(this.tables, str1, ref this.tableIndex).Members.GetMember(DbObjectType.Column, name);
       Argument.VerifyNotNull<IDbObjectModel>(memberByMask, "column");
-      ((MySqlColumnModel) memberByMask).Srid = (uint) reader.GetInt32("SRID");
+      ((MySqlColumnModel) memberByMask).Srid = (uint) reader.GetInt32(reader.GetOrdinal("SRID"));
     }
   }
 }

@@ -21,7 +21,7 @@ namespace nGMI
     /// Triggers with no visible action statement are skipped, since no create statement could be
     /// read for them.
     /// </summary>
-    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.trigger_name,\r\n  t.sql_mode\r\nFROM information_schema.triggers t\r\nWHERE\r\n  t.trigger_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n    AND t.ACTION_STATEMENT IS NOT NULL", this.JGHA()), (object) this.Context.NameConverter.DoubleStringQuote(database));
+    public override string GetQuery(string database) => string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  t.trigger_name,\r\n  t.sql_mode\r\nFROM information_schema.triggers t\r\nWHERE\r\n  t.trigger_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n    AND t.ACTION_STATEMENT IS NOT NULL", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database));
 
     public override void Read(IDataReader reader)
     {
@@ -34,9 +34,9 @@ namespace nGMI
       Argument.VerifyNotNull<MySqlTriggerModel>(mySqlTriggerModel, "model");
       // Keeps the trigger's own stored mode.
       mySqlTriggerModel.SqlMode = key;
-      mySqlTriggerModel.Parent = this.aGHI(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
+      mySqlTriggerModel.Parent = this.GetReference(this.rootDatabaseModel.Name, DbObjectType.Database, DbObjectReferenceType.Normal);
       mySqlTriggerModel.RootUID = mySqlTriggerModel.ParentUID = this.rootDatabaseModel.UID;
-      this.rGH2((IDbObjectModel) mySqlTriggerModel, (IDbObjectReferenceEx) null);
+      this.AddModel((IDbObjectModel) mySqlTriggerModel);
     }
   }
 }

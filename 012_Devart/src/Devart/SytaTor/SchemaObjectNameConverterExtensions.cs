@@ -71,6 +71,14 @@ namespace Devart.SytaTor
 			return converter.Build(SchemaObjectNameFormat.Normal, validateSafe ? ValidateOptions.Quote | ValidateOptions.ValidateSafe : ValidateOptions.Quote, full);
 		}
 
+		/// <summary>
+		/// The name validated as options ask; the converter's own server information serves.
+		/// </summary>
+		public static string Validate(this ISchemaObjectNameConverter converter, string name, ValidateOptions options, IServerInformation serverInformation)
+		{
+			return converter.Validate(name, options);
+		}
+
 		private static string Unquote(ISchemaObjectNameConverter converter, string name)
 		{
 			string[] parts = Split(converter, name);

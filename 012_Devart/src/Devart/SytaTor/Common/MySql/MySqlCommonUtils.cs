@@ -28,5 +28,37 @@ namespace Devart.SytaTor.Common.MySql
 			Match match = Regex.Match(version ?? string.Empty, @"^\s*(\d+(?:\.\d+)*)");
 			return match.Success ? match.Groups[1].Value : version;
 		}
+
+		/// <summary>
+		/// The first object of the type that a create statement describes, parsed in the given SQL mode with unqualified
+		/// names resolved against the database; null when there is no statement. Parse errors go to the handler when given.
+		/// The models keep the script location they were parsed from; location names the place the statement was read.
+		/// </summary>
+		public static TModel ParseModel<TModel>(string source, DbObjectType type, string databaseName, IServerInformation serverInformation, string sqlMode, Repository.ICategorizedErrorHandler errorHandler, ILocation location) where TModel : class, IDbObjectModel
+		{
+			if (source == null)
+				return null;
+			Devart.Shell.IIocContainer container = Devart.Shell.ServiceManager.GetContainer(Constants.MySqlProviderId);
+			Repository.IScriptSourceConnection connection = container.Resolve<Repository.IScriptSourceConnection>(source,
+				new Repository.ScriptLocation(Constants.MySqlProviderId, Guid.NewGuid().ToString(), Devart.Shell.TextSpan.Empty, Repository.LocationType.Type));
+			connection.ScriptState = container.Resolve<ISqlScriptState>(IsAnsiQuotesEnabled(sqlMode), string.Empty, string.Empty, serverInformation);
+			connection.ServerInformation = serverInformation;
+			connection.DefaultOwners.Add(DbObjectType.Database, databaseName);
+			Repository.IObjectRepository repository = new Repository.DbObjectRepository(container, new Repository.RepositoryOptions(connection) { DetectDependencies = true, ErrorHandler = errorHandler });
+			repository.AddMapper(container.Resolve<Repository.IObjectMapper>("Script"));
+			repository.Fill();
+			return repository.GetRootObjects(DbObjectType.Database).Select(database => FindModel(database.Members, type)).FirstOrDefault(model => model != null) as TModel;
+		}
+
+		private static IDbObjectModel FindModel(DbObjectModelCollection members, DbObjectType type)
+		{
+			foreach (IDbObjectModel member in members)
+			{
+				IDbObjectModel found = member.Type == type ? member : FindModel(member.Members, type);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
 	}
 }

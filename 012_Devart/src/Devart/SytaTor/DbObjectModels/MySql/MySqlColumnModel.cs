@@ -24,6 +24,11 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public bool WithoutSystemVersioning { get; set; }
 
 		/// <summary>
+		/// The spatial reference system of a geometry column (REF_SYSTEM_ID); 0 when none is set.
+		/// </summary>
+		public uint Srid { get; set; }
+
+		/// <summary>
 		/// A generated column (VIRTUAL, STORED or PERSISTENT).
 		/// </summary>
 		public override bool IsVirtual

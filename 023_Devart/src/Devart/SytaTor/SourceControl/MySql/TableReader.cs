@@ -13,7 +13,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL Table object information.
   /// </summary>
-  internal class TableReader : ObjectReaderBase
+  internal class TableReader : nGMI.DatabaseObjectReaderBase
   {
     private const int TransactionalTokenType = 1599;
     private const int EqualsTokenType = 81;
@@ -51,13 +51,13 @@ WHERE
   table_type != 'SEQUENCE'
   AND t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
   AND t.create_options IS NOT NULL
-ORDER BY t.table_name #if(collation)#COLLATE #collation# #endif#", GetDescribingQueryParameters()), Context.NameConverter.DoubleStringQuote(objectName));
+ORDER BY t.table_name #if(collation)#COLLATE #collation# #endif#", ServerInfo), Context.NameConverter.DoubleStringQuote(objectName));
     }
 
     public override void Read(IDataReader reader)
     {
       var objectName = reader.GetString(reader.GetOrdinal("TABLE_NAME"));
-      var sqlMode = ((MySqlServerModel)CurrentServerModel).SqlMode;
+      var sqlMode = ((MySqlServerModel)rootServerModel).SqlMode;
 
       var dbName = Context.NameConverter.Validate(objectName, Devart.SytaTor.ValidateOptions.LeaveOnlyRequired, null);
 
@@ -65,7 +65,7 @@ ORDER BY t.table_name #if(collation)#COLLATE #collation# #endif#", GetDescribing
 
       // Column 1 of SHOW CREATE TABLE holds the DDL, parsed with the server's SQL mode so quoting
       // and modes match.
-      var tableModel = ReadModel<MySqlTableModel>(query, 1, DbObjectType.Table, sqlMode);
+      var tableModel = ParseCreateStatement<MySqlTableModel>(query, 1, DbObjectType.Table, sqlMode);
 
       Argument.VerifyNotNull(tableModel, "model");  // should be MySqlTableModel
 
@@ -84,9 +84,9 @@ ORDER BY t.table_name #if(collation)#COLLATE #collation# #endif#", GetDescribing
         ExtractTransactionalValue(tableModel, createOptionsValue);
       }
 
-      tableModel.Parent = GetModelReference(CurrentDatabase.Name, DbObjectType.Database);
-      tableModel.RootUID = tableModel.ParentUID = CurrentDatabase.UID;
-      AddMember(tableModel);
+      tableModel.Parent = GetReference(rootDatabaseModel.Name, DbObjectType.Database);
+      tableModel.RootUID = tableModel.ParentUID = rootDatabaseModel.UID;
+      AddModel(tableModel);
     }
 
     #endregion // overrides

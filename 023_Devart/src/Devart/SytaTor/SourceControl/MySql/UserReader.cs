@@ -17,7 +17,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL User&Role object information.
   /// </summary>
-  internal class UserReader : ObjectReaderBase
+  internal class UserReader : nGMI.DatabaseObjectReaderBase
   {
     #region private members
 
@@ -114,53 +114,62 @@ JOIN mysql.user u
       if (!_users.Contains((userUid, isRole)))
       {
         _users.Add((userUid, isRole));
-        var t = new ObjectModelName(Context.NameConverter, null) { Name = userUid };
+        var t = new ObjectModelName(Context.NameConverter, userUid);
 
         MySqlPrincipalModel user;
         if (isRole)
-          user = new MySqlRoleModel(t, GetModelFactory());
+          user = new MySqlRoleModel(t, ParentLocation);
         else
-          user = new MySqlUserModel(t, GetModelFactory());
+          user = new MySqlUserModel(t, ParentLocation);
         user.Name = userName;
         user.Host = userHost;
-        user.RootUID = user.ParentUID = CurrentServerModel.UID;
+        user.RootUID = user.ParentUID = rootServerModel.UID;
         user.Parent = new DbObjectModels.DbObjectReference
         {
           ObjectType = DbObjectType.Server,
         };
-        AddMember(user);
+        AddModel(user);
       }
 
       string name = reader.GetString(reader.GetOrdinal("Object_name"));
-      DbObjectType objType = new DbObjectType(ulong.Parse(reader.GetString(reader.GetOrdinal("Object_type")), System.Globalization.NumberStyles.HexNumber));
-      string columnName = reader.GetString(reader.GetOrdinal("Column_name"));
+      DbObjectType objType = ObjectTypeOfCode(reader.GetString(reader.GetOrdinal("Object_type")));
+      string columnName = reader.IsDBNull(reader.GetOrdinal("Column_name")) ? null : reader.GetString(reader.GetOrdinal("Column_name"));
       var privsArray = reader.GetString(reader.GetOrdinal("priv")).Split(',');
 
       foreach (var priv in privsArray)
       {
-        var p = new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), GetModelFactory())
+        var p = new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), ParentLocation)
         {
           PermissionType = priv.ToUpperInvariant(),
         };
-        p.Grantee = GetModelReference(userUid, isRole ? DbObjectType.DatabaseRole : DbObjectType.User, DbObjectReferenceType.Uid);
+        p.Grantee = GetReference(userUid, isRole ? DbObjectType.DatabaseRole : DbObjectType.User, DbObjectReferenceType.Uid);
         p.Parent = new DbObjectModels.DbObjectReference
         {
           ObjectType = DbObjectType.Server,
         };
-        p.RootUID = CurrentServerModel.UID;
-        p.ParentUID = CurrentServerModel.UID;
+        p.RootUID = rootServerModel.UID;
+        p.ParentUID = rootServerModel.UID;
 
-        p.Target = GetModelReference(CurrentDatabase.Name, name, objType);
+        p.Target = CreateReference(rootDatabaseModel.Name, name, objType);
         var model = p as MySqlPermissionModel;
         if (!string.IsNullOrEmpty(columnName))
         {
-          model.TargetColumn = GetModelReference(CurrentDatabase.Name, name, columnName, DbObjectType.Column);
+          model.TargetColumn = CreateTableSourceChildReference(rootDatabaseModel.Name, name, columnName, DbObjectType.Column, DbObjectReferenceType.Normal);
         }
-        AddMember(model);
+        AddModel(model);
       }
     }
 
     #endregion // overrides
+
+    /// <summary>
+    /// The query's Object_type codes are masks of another DbObjectType numbering: 20400 table or view,
+    /// 40 procedure, 10 function.
+    /// </summary>
+    private static DbObjectType ObjectTypeOfCode(string code)
+    {
+      return code == "40" ? DbObjectType.Procedure : code == "10" ? DbObjectType.Function : DbObjectType.TableSource;
+    }
 
     #endregion internal logic
   }

@@ -13,7 +13,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL View object information.
   /// </summary>
-  internal class ViewReader : ObjectReaderBase
+  internal class ViewReader : nGMI.DatabaseObjectReaderBase
   {
     #region internal logic
 
@@ -44,7 +44,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   v.table_name
 FROM information_schema.views AS v
 WHERE
-  table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'", GetDescribingQueryParameters()), Context.NameConverter.DoubleStringQuote(objectName));
+  table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'", ServerInfo), Context.NameConverter.DoubleStringQuote(objectName));
     }
 
     /// <summary>
@@ -56,19 +56,19 @@ WHERE
       // Each row yields one view; its definition is fetched separately below rather than taken
       // from information_schema.
       var objectName = reader.GetString(reader.GetOrdinal("table_name"));
-      var sqlMode = ((MySqlServerModel)CurrentServerModel).SqlMode;
+      var sqlMode = ((MySqlServerModel)rootServerModel).SqlMode;
 
       // The name keeps only the quoting it needs, so SHOW CREATE TABLE resolves it in the current
       // database; the same statement is used for views.
       var query = string.Format("SHOW CREATE TABLE {0}", Context.NameConverter.Validate(objectName, Devart.SytaTor.ValidateOptions.LeaveOnlyRequired, null));
 
       // Column 1 of the SHOW CREATE result holds the DDL, parsed under the server's SQL mode.
-      var viewModel = ReadModel<MySqlViewModel>(query, 1, DbObjectType.View, sqlMode);
+      var viewModel = ParseCreateStatement<MySqlViewModel>(query, 1, DbObjectType.View, sqlMode);
 
       Argument.VerifyNotNull(viewModel, "model");
-      viewModel.Parent = GetModelReference(CurrentDatabase.Name, DbObjectType.Database);
-      viewModel.RootUID = viewModel.ParentUID = CurrentDatabase.UID;
-      AddMember(viewModel);
+      viewModel.Parent = GetReference(rootDatabaseModel.Name, DbObjectType.Database);
+      viewModel.RootUID = viewModel.ParentUID = rootDatabaseModel.UID;
+      AddModel(viewModel);
     }
 
     #endregion // overrides
