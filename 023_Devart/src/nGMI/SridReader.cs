@@ -32,8 +32,8 @@ namespace nGMI
     public override string GetQuery(string database)
     {
       this.tables = this.Context.GetCollection((IServerReader) this, DbObjectType.Table);
-      // Returns a null query when no collected column has a spatial type.
-      return Enumerable.Range(0, this.tables.Count).Select(this.tables.Get).SelectMany<IDbObjectModel, IDbObjectModel>((Func<IDbObjectModel, IEnumerable<IDbObjectModel>>) (table => table.Members.GetMembersOfType(DbObjectType.Column))).Cast<MySqlColumnModel>().Any<MySqlColumnModel>((Func<MySqlColumnModel, bool>) (m => MySqlColumnType.IsSpatialType(m.DataType.Name))) ? string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("\r\nSELECT\r\n  G_TABLE_NAME,\r\n  G_GEOMETRY_COLUMN,\r\n  SRID\r\nFROM information_schema.GEOMETRY_COLUMNS\r\nWHERE G_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'\r\nORDER BY G_TABLE_NAME #if(collation)#COLLATE #collation# #endif#", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database)) : (string) null;
+      // Returns a null query when no table was collected or no collected column has a spatial type.
+      return this.tables != null && Enumerable.Range(0, this.tables.Count).Select(this.tables.Get).SelectMany<IDbObjectModel, IDbObjectModel>((Func<IDbObjectModel, IEnumerable<IDbObjectModel>>) (table => table.Members.GetMembersOfType(DbObjectType.Column))).Cast<MySqlColumnModel>().Any<MySqlColumnModel>((Func<MySqlColumnModel, bool>) (m => MySqlColumnType.IsSpatialType(m.DataType.Name))) ? string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("\r\nSELECT\r\n  G_TABLE_NAME,\r\n  G_GEOMETRY_COLUMN,\r\n  SRID\r\nFROM information_schema.GEOMETRY_COLUMNS\r\nWHERE G_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = '{0}'\r\nORDER BY G_TABLE_NAME #if(collation)#COLLATE #collation# #endif#", this.ServerInfo), (object) this.Context.NameConverter.DoubleStringQuote(database)) : (string) null;
     }
 
     public override void Read(IDataReader reader)

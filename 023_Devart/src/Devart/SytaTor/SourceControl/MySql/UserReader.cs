@@ -108,7 +108,7 @@ JOIN mysql.user u
     {
       var userName = reader.GetString(reader.GetOrdinal("User"));
       var userHost = reader.GetString(reader.GetOrdinal("Host"));
-      var isRole = (Context.ServerInfo.IsPropertySupported("DatabaseRole") && reader.GetChar(reader.GetOrdinal("is_role")) == 'Y');
+      var isRole = (Context.ServerInfo.IsPropertySupported("DatabaseRole") && reader.GetString(reader.GetOrdinal("is_role")) == "Y");
       var userUid = (isRole && ((MySqlServerInformation)Context.ServerInfo).ServerType == MySqlServerType.Maria) ? userName : userName + "@" + userHost;
 
       if (!_users.Contains((userUid, isRole)))
