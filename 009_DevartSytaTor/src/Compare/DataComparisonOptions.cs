@@ -21,6 +21,9 @@ namespace Devart.SytaTor.Compare
 		[DefaultValue(true)]
 		public bool DisableForeignKeys;
 
+		[DefaultValue(true)]
+		public bool DisableDmlTriggers;
+
 		[DefaultValue(SynchronizeType.SaveToFile)]
 		public SynchronizeType SynchronizeType;
 

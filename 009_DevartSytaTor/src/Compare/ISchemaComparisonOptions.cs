@@ -9,5 +9,10 @@ namespace Devart.SytaTor.Compare
 		/// name takes its place.
 		/// </summary>
 		void RegisterOptionGroup(IOptionGroup group);
+
+		/// <summary>
+		/// The layout of a scripts folder (option "ScriptsFolderStructure") a synchronization writes.
+		/// </summary>
+		IOptionGroup ScriptsFolderStructureOptions { get; }
 	}
 }

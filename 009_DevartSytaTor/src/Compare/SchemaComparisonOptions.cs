@@ -84,6 +84,35 @@ namespace Devart.SytaTor.Compare
 		[DefaultValue(false)]
 		public bool IgnoreSystemVersionColumns;
 
+		[DefaultValue(false)]
+		public bool IgnoreComments;
+
+		[DefaultValue(false)]
+		public bool IgnoreWhiteSpace;
+
+		[DefaultValue(true)]
+		public bool QuoteObjectNames;
+
+		[DefaultValue(false)]
+		public bool IgnorePermissions;
+
+		[DefaultValue(false)]
+		public bool IgnorePrincipalTypeForGrantsInMaria;
+
+		private readonly Devart.Shell.Common.OptionGroup.SimpleOptionGroup scriptsFolderStructureOptions = CreateScriptsFolderStructureOptions();
+
+		public IOptionGroup ScriptsFolderStructureOptions
+		{
+			get { return scriptsFolderStructureOptions; }
+		}
+
+		private static Devart.Shell.Common.OptionGroup.SimpleOptionGroup CreateScriptsFolderStructureOptions()
+		{
+			var group = new Devart.Shell.Common.OptionGroup.SimpleOptionGroup();
+			group.AddOption("ScriptsFolderStructure", null);
+			return group;
+		}
+
 		private readonly System.Collections.Generic.Dictionary<string, IOptionGroup> registered = new System.Collections.Generic.Dictionary<string, IOptionGroup>();
 
 		public void RegisterOptionGroup(IOptionGroup group)

@@ -16,5 +16,10 @@ namespace Devart.SytaTor.Repository
 		}
 
 		public DbException DbException { get; }
+
+		/// <summary>
+		/// The name of the reader that failed ("User", "Table"...), when it is known.
+		/// </summary>
+		public string ReaderName { get; set; }
 	}
 }

@@ -27,6 +27,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.RegisterSingletone<StringTemplate.StringTemplateFormatter, StringTemplate.IStringTemplate>();
 			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
 			builder.Register<MySqlDependencyBuilder, IDependencyBuilder>("Database");
+			builder.RegisterSingletone<MySqlExceptionHandler, IMySqlExceptionHandler>();
 		}
 	}
 }

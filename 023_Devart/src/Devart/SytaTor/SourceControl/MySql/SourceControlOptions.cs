@@ -42,7 +42,7 @@ namespace Devart.SytaTor.SourceControl.MySql
 
       // A new group is registered on each call, so every reset adds another group holding
       // IncludePermissions.
-      var permOptionGroup = new Shell.Common.OptionGroup.SimpleOptionGroup();
+      var permOptionGroup = new global::Devart.Shell.Common.OptionGroup.SimpleOptionGroup();
       SchemaComparisonOptions.RegisterOptionGroup(permOptionGroup);
       permOptionGroup.AddOption("IncludePermissions", true);
 
