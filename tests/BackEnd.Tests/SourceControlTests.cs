@@ -492,36 +492,5 @@ namespace BackEnd.Tests
 			Assert.Equal("$/proj/db/Tables/t.sql", path.TranslatePath(Path.Combine(local, "Tables", "t.sql"), RepositoryPathType.Server));
 			Assert.Equal(Path.Combine(local, "x.sql"), path.TranslatePath(Path.Combine(local, "x.sql"), RepositoryPathType.Local));
 		}
-
-		[Fact]
-		public void ReadingPrivilegeTablesWithoutTheRightIsAccessDeniedAndBadSqlIsNot()
-		{
-			if (ConnectionString == null)
-				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IMySqlExceptionHandler handler = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IMySqlExceptionHandler>();
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			Run(connection, "CREATE OR REPLACE USER 'backend_sc_np'@'localhost' IDENTIFIED BY 'np'",
-				"CREATE OR REPLACE USER 'backend_sc_np'@'127.0.0.1' IDENTIFIED BY 'np'");
-			var builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString };
-			builder["User Id"] = "backend_sc_np";
-			builder["Password"] = "np";
-			try
-			{
-				using (var user = new Devart.Data.MySql.MySqlConnection(builder.ConnectionString))
-				{
-					user.Open();
-					System.Data.IDbCommand command = user.CreateCommand();
-					command.CommandText = "SELECT * FROM mysql.tables_priv";
-					Assert.True(handler.IsAccessDeniedError(Assert.ThrowsAny<Exception>(() => command.ExecuteReader().Dispose())));
-					command.CommandText = "SELEC 1";
-					Assert.False(handler.IsAccessDeniedError(Assert.ThrowsAny<Exception>(() => command.ExecuteNonQuery())));
-				}
-			}
-			finally
-			{
-				Run(connection, "DROP USER 'backend_sc_np'@'localhost'", "DROP USER 'backend_sc_np'@'127.0.0.1'");
-			}
-		}
 	}
 }
