@@ -41,6 +41,13 @@ namespace Devart.Shell
 		public IWindow ActiveWindow { get; private set; }
 
 		private readonly List<IDocumentWindow> documentWindows = new List<IDocumentWindow>();
+		/// <summary>
+		/// The ids of the tool windows the service provides.
+		/// </summary>
+		internal IEnumerable<Guid> WindowIds
+		{
+			get { return new List<Guid>(windows.Keys); }
+		}
 
 		public IDocumentWindow CreateDocumentWindow (IDocument document)
 		{
