@@ -69,6 +69,11 @@ namespace BackEnd.Tests
 
 		private sealed class Styles : IVisualStyleService
 		{
+			public bool IsDark
+			{
+				get { return false; }
+			}
+
 			public event EventHandler StyleChanged;
 
 			public VisualStyle Style { get; set; }

@@ -32,6 +32,11 @@ namespace BackEnd.Tests
 		/// </summary>
 		private sealed class Styles : IVisualStyleService
 		{
+			public bool IsDark
+			{
+				get { return false; }
+			}
+
 			public event EventHandler StyleChanged;
 
 			public VisualStyle Style { get; set; }
