@@ -89,13 +89,7 @@ namespace BackEnd.Tests
 						.OfType<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel>().FirstOrDefault(m => !m.IsLoading && !string.IsNullOrEmpty(m.Text));
 					Assert.True(PumpUntil(() => answer() != null));
 					Assert.Equal("You asked: \"How do I write a join?\".", answer().Text);
-					Guid session = model.ActiveSession.Id;
 					host.FindForm().Close();
-					using (DbCopilotStandaloneCallback history = new DbCopilotStandaloneCallback(container))
-					{
-						history.OpenHistory();
-						history.DeleteSessionModell(session);
-					}
 				}
 			}
 			finally
