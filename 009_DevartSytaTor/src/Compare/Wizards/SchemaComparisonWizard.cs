@@ -33,7 +33,9 @@ namespace Devart.SytaTor.Compare.Wizards
         private bool isExecuteStage;
         private string comparisonFileName;
         private SchemaComparison schemaComparison;
-        private SchemaComparisonTableMappingPage comparisonTableMappingPage;
+        // The table mapping page waits outside the build (the column model and the mapping page's controller); neither
+        // wizard registers it, so no page hands itself over here yet.
+        // private SchemaComparisonTableMappingPage comparisonTableMappingPage;
         private SchemaComparisonSourceTargetPage pageComparisonSourceTarget;
         private SchemaComparisonWizardMemento savedMemento;
         private bool momentarily;
@@ -469,8 +471,8 @@ namespace Devart.SytaTor.Compare.Wizards
                 schemaComparison = null;
             }
 
-            if (comparisonTableMappingPage != null)
-                comparisonTableMappingPage.Unsubscribe();
+            // if (comparisonTableMappingPage != null)
+            //     comparisonTableMappingPage.Unsubscribe();
         }
 
         protected override void AfterWork(bool success)
@@ -622,9 +624,9 @@ namespace Devart.SytaTor.Compare.Wizards
                     Caption = (string)value;
                     break;
 
-                case "PageComparisonMapping":
-                    comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
-                    break;
+                // case "PageComparisonMapping":
+                //     comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
+                //     break;
 
                 case "PageSchemaComparisonSourceTarget":
                     pageComparisonSourceTarget = (SchemaComparisonSourceTargetPage)value;

@@ -5,7 +5,6 @@ using Devart.SytaTor.Compare.UI;
 using Devart.SytaTor.Compare.UI.MySql;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.Shell;
-using Devart.Shell.IoC;
 
 namespace Devart.SytaTor.Compare.UI.MySql
 {
