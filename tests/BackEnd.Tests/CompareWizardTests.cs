@@ -11,6 +11,7 @@ using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Snapshot;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -77,6 +78,94 @@ namespace BackEnd.Tests
 			finally
 			{
 				File.Delete(path);
+			}
+		}
+
+		/// <summary>
+		/// Answers Yes to every question and keeps the questions asked.
+		/// </summary>
+		private sealed class YesMessages : IMessageService
+		{
+			public readonly System.Collections.Generic.List<string> Asked = new System.Collections.Generic.List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked.Add(text);
+				return 0;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Asked.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		/// <summary>
+		/// The schema comparison command as the shell joins it (002's ExportModule in MySqlModuleExporter, SchemaComparer on):
+		/// it opens the MySQL schema comparison wizard on its source/target page with the two databases the command names,
+		/// Next leads to the options page, Cancel closes the wizard.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonCommandOpensItsWizardWithBothSides()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				foreach (string statement in new[] { "CREATE DATABASE IF NOT EXISTS " + Db, "CREATE DATABASE IF NOT EXISTS " + Db + "2" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					string caption = null;
+					object source = null, target = null;
+					System.Collections.Generic.List<string> pages = new System.Collections.Generic.List<string>();
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
+								return;
+							pages.Add(shown.Page.GetType().Name);
+							if (shown.Page is Devart.SytaTor.Compare.Wizards.MySqlSchemaComparisonSourceTargetPage page)
+							{
+								caption = shown.Text;
+								source = page.SourceTargetControl.SourceDestination.GetProperty(DestinationProperty.SchemaName);
+								target = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.SchemaName);
+								Find<Button>(shown, "btnNext").PerformClick();
+							}
+							else
+							{
+								user.Stop();
+								Find<Button>(shown, "btnCancel").PerformClick();
+							}
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection, TargetSchema = Db + "2" };
+						ICommand command = ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare");
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, parameters));
+					}
+					Assert.Equal(new[] { "MySqlSchemaComparisonSourceTargetPage", "MySqlSchemaComparisonOptionsPage" }, pages);
+					Assert.Contains("Schema Comparison", caption);
+					Assert.Equal(Db, source);
+					Assert.Equal(Db + "2", target);
+					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
+					// Leaving after the sides were checked asks first.
+					Assert.Contains(Devart.SytaTor.DbStringsRes.AbortWizard, messages.Asked);
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
+				}
 			}
 		}
 

@@ -21,6 +21,8 @@ namespace Devart.SytaTor.Compare
 		protected DatabaseComparison(IIocContainer container)
 		{
 			Container = container;
+			// A new comparison has its default options, which the wizards show and change.
+			Options = CreateDefaultOptions();
 		}
 
 		public event EventHandler<AsyncOperationEventArgs> Done;

@@ -140,5 +140,11 @@ namespace Devart.SytaTor.Compare
 			else
 				base.SetValue(optionName, value);
 		}
+
+		/// <summary>
+		/// The target's schema as the wizard's source/target page last left it.
+		/// </summary>
+		[DefaultValue((string)null)]
+		public string TargetSchemaName;
 	}
 }

@@ -585,13 +585,13 @@ namespace Devart.SytaTor.Compare.Wizards
             {
                 case "SourceDataConnectionSupport":
                     var dataConnectionSupportSource = (IDataConnectionSupport)value;
-                    var providerSource = Container.Resolve<IDatabaseMetadataProvider>(string.Empty, dataConnectionSupportSource);
+                    var providerSource = MetadataProviderFactory.CreateDatabaseProvider(Container, dataConnectionSupportSource, null);
                     this.SchemaComparison.SourceProvider = providerSource;
                     return;
 
                 case "TargetDataConnectionSupport":
                     var dataConnectionSupportDestination = (IDataConnectionSupport)value;
-                    var providerDestination = Container.Resolve<IDatabaseMetadataProvider>(string.Empty, dataConnectionSupportDestination);
+                    var providerDestination = MetadataProviderFactory.CreateDatabaseProvider(Container, dataConnectionSupportDestination, null);
                     this.SchemaComparison.TargetProvider = providerDestination;
                     return;
 
