@@ -398,6 +398,51 @@ namespace BackEnd.Tests
 			public string GetDdlText(object options) => Ddl;
 		}
 
+		/// <summary>
+		/// The order of a schema synchronization script: target-only objects are dropped first (a view before the table),
+		/// then source-only objects are created and changed ones altered, tables (in the comparison's order) before the views
+		/// on them; with DropTargetOnlyObjects off nothing is dropped.
+		/// </summary>
+		[Fact]
+		public void SchemaScriptDropsThenCreatesAndAltersInDependencyOrder()
+		{
+			SchemaObjectDefinition Define(string type, string name, string text) => new SchemaObjectDefinition(type, name, text, text);
+			SchemaObjectDefinition Table(string name, string columns) => Define("Table", name, "CREATE TABLE `" + name + "` (\n  `id` int(11) NOT NULL,\n" + columns + "  PRIMARY KEY (`id`)\n) ENGINE=InnoDB");
+			SchemaObjectDefinition View(string name, string table) => Define("View", name, "CREATE VIEW `" + name + "` AS select `id` from `" + table + "`");
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(View("v_added", "added"), null),
+				new SchemaComparisonObject(null, Table("dropped", string.Empty)),
+				new SchemaComparisonObject(Table("changed", "  `amount` bigint(20) DEFAULT NULL,\n"), Table("changed", "  `amount` int(11) DEFAULT NULL,\n")),
+				new SchemaComparisonObject(null, View("v_dropped", "dropped")),
+				new SchemaComparisonObject(Table("added", string.Empty), null),
+			};
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_order.sql");
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new SchemaComparisonOptions { SynchronizationFileName = file }, null, null);
+			try
+			{
+				SynchronizationScript script = synchronization.Synchronize();
+				Assert.Equal(script.Text, File.ReadAllText(file));
+				List<string> body = script.Statements.Where(st => st.StartsWith("DROP") || st.StartsWith("CREATE") || st.StartsWith("ALTER")).ToList();
+				Assert.Equal(new[]
+				{
+					"DROP VIEW IF EXISTS `v_dropped`",
+					"DROP TABLE IF EXISTS `dropped`",
+					"ALTER TABLE `changed` MODIFY COLUMN `amount` bigint(20) DEFAULT NULL AFTER `id`",
+					"CREATE TABLE `added` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB",
+					"CREATE VIEW `v_added` AS select `id` from `added`",
+				}, body);
+
+				synchronization.Options.SetValue("DropTargetOnlyObjects", false);
+				Assert.DoesNotContain(synchronization.Synchronize().Statements, st => st.StartsWith("DROP"));
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
 		[Fact]
 		public void RowsAreMatchedByKey()
 		{
