@@ -113,5 +113,114 @@ namespace Devart.SytaTor.Compare
 		}
 
 		public bool ExcludedByFilter { get; set; }
+
+		private SchemaComparisonObject owner;
+		private int childCount;
+
+		/// <summary>
+		/// The problem met reading or comparing the object, shown beside it; null when none.
+		/// </summary>
+		public string WarningMessage { get; set; }
+
+		/// <summary>
+		/// The object's name, the same on both sides (the type is kept beside it).
+		/// </summary>
+		public string Moniker
+		{
+			get { return Name; }
+		}
+
+		public string SourceType
+		{
+			get { return Source?.ObjectType; }
+		}
+
+		public string TargetType
+		{
+			get { return Target?.ObjectType; }
+		}
+
+		/// <summary>
+		/// The object this one belongs to (a table's trigger to the table); a child takes its
+		/// owner's operation when the owner is on one side only.
+		/// </summary>
+		public SchemaComparisonObject Owner
+		{
+			get { return owner; }
+			set
+			{
+				if (owner != null)
+					owner.childCount--;
+				owner = value;
+				if (owner != null)
+					owner.childCount++;
+			}
+		}
+
+		public bool HasChildren
+		{
+			get { return childCount > 0; }
+		}
+
+		/// <summary>
+		/// Whether the document's grid lists the object.
+		/// </summary>
+		public bool IsShowInControl { get; set; } = true;
+
+		/// <summary>
+		/// The operation differs from the one the state calls for.
+		/// </summary>
+		public bool IsModified
+		{
+			get { return Operation != GetDefaultOperation(State); }
+		}
+
+		public void ResetOperation()
+		{
+			Operation = GetDefaultOperation(State);
+		}
+
+		/// <summary>
+		/// The operations the object can take: nothing, and what its state calls for (an object of
+		/// both sides can be altered). No object: nothing.
+		/// </summary>
+		public static SyncActions GetOperations(SchemaComparisonObject obj)
+		{
+			if (obj == null)
+				return SyncActions.Nothing;
+			switch (obj.State)
+			{
+				case ComparisonState.Source:
+					return SyncActions.Nothing | SyncActions.Create;
+				case ComparisonState.Target:
+					return SyncActions.Nothing | SyncActions.Drop;
+				case ComparisonState.Different:
+					return SyncActions.Nothing | SyncActions.Alter;
+				default:
+					return SyncActions.Nothing;
+			}
+		}
+
+		/// <summary>
+		/// The name of one side's object with its schema (the default schema where it has none).
+		/// </summary>
+		public string GetObjectFullName(SchemaObjectDefinition obj, string defaultSchema)
+		{
+			if (obj == null)
+				return null;
+			string schema = string.IsNullOrEmpty(obj.SchemaName) ? defaultSchema : obj.SchemaName;
+			return string.IsNullOrEmpty(schema) ? obj.Name : schema + "." + obj.Name;
+		}
+
+		/// <summary>
+		/// A copy sharing both sides' definitions, with its own operation and include flag.
+		/// </summary>
+		public object Clone()
+		{
+			SchemaComparisonObject copy = (SchemaComparisonObject)MemberwiseClone();
+			copy.owner = null;
+			copy.childCount = 0;
+			return copy;
+		}
 	}
 }
