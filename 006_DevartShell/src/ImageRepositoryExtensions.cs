@@ -20,5 +20,14 @@ namespace Devart.Shell
 			Image image = images.GetImage(index);
 			return image == null || image.Width == width && image.Height == height ? image : new Bitmap(image, width, height);
 		}
+
+		/// <summary>
+		/// The image at a place of the repository's image list (an index GetImageIndex gave), or null.
+		/// </summary>
+		public static Image GetImageAt(this IImageRepository images, int imageIndex)
+		{
+			System.Windows.Forms.ImageList list = images.ImageList as System.Windows.Forms.ImageList;
+			return list != null && imageIndex >= 0 && imageIndex < list.Images.Count ? list.Images[imageIndex] : null;
+		}
 	}
 }

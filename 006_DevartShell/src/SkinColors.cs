@@ -38,6 +38,8 @@ namespace Devart.Shell
 		BackgroundPrimary,
 		DarkColor,
 		DisabledColor,
-		ForegroundColor
+		ForegroundColor,
+		FilterImageBackground,
+		DisabledText
 	}
 }

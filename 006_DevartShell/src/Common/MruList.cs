@@ -70,5 +70,18 @@ namespace Devart.Shell.Common
 					list.SetValue("Item" + i, items[i]);
 			}
 		}
+	
+		public bool Contains(string item)
+		{
+			return items.Contains(item);
+		}
+
+		/// <summary>
+		/// The item's place in the list, 0 the most recent; -1 when it is not there.
+		/// </summary>
+		public int IndexOf(string item)
+		{
+			return items.IndexOf(item);
+		}
 	}
 }

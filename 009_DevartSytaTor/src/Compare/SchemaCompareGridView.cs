@@ -359,7 +359,7 @@ namespace Devart.SytaTor.Compare
             {
                 // The operation cell shows the icon and localized name of the current action, not
                 // the raw field value.
-                e.Appearance.Image = ServiceManager.Images.Images[SchemaComparisonControl.GetOperationImageIndex(schemaComparisonObject.Operation)];
+                e.Appearance.Image = ServiceManager.Images.GetImageAt(SchemaComparisonControl.GetOperationImageIndex(schemaComparisonObject.Operation));
                 e.DisplayText = CompareUtils.GetOperationName(schemaComparisonObject.Operation);
                 DrawCellWithTextAndImage(e, flag);
                 e.Handled = true;

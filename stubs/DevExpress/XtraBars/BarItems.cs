@@ -59,6 +59,12 @@ namespace DevExpress.XtraBars
 		/// <summary>The popup (a PopupMenu) a drop-down button opens.</summary>
 		public PopupMenu DropDownControl { get; set; }
 
+		/// <summary>Whether the arrow of a drop-down style button opens its DropDownControl.</summary>
+		public bool DropDownEnabled { get; set; } = true;
+
+		/// <summary>Whether a right click on the item in a menu opens the customization menu.</summary>
+		public bool AllowRightClickInMenu { get; set; } = true;
+
 		protected override void OnClick(BarItemLink link)
 		{
 			if (ActAsDropDown && DropDownControl != null)

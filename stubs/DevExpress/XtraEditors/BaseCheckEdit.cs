@@ -1,23 +1,40 @@
 // Stand-in for DevExpress.XtraEditors.BaseCheckEdit (DevExpress WinForms is not served): a CheckBox; EditValue is
-// whether it is checked.
+// whether it is checked, or an object whose check state the properties (those its EditorClassInfo names) tell.
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors
 {
 	public class BaseCheckEdit : BaseEdit
 	{
-		private readonly RepositoryItemCheckEdit properties = new RepositoryItemCheckEdit();
+		private readonly RepositoryItemCheckEdit properties;
+		private object objectValue;
 
 		public BaseCheckEdit()
 		{
-			CheckBox.CheckedChanged += (sender, e) => base.EditValue = CheckBox.Checked;
+			properties = (RepositoryItemCheckEdit)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemCheckEdit();
+			CheckBox.CheckedChanged += (sender, e) => base.EditValue = objectValue ?? CheckBox.Checked;
 			properties.CheckBox = CheckBox;
+			ViewInfo.Update = () =>
+			{
+				ViewInfo.EditValue = EditValue;
+				ViewInfo.CheckInfo.CheckState = properties.GetCheckState(EditValue);
+				CheckBox.CheckState = ViewInfo.CheckInfo.CheckState;
+			};
 		}
 
 		public new RepositoryItemCheckEdit Properties => properties;
 
-		public CheckState CheckState
+		public CheckEditViewInfo ViewInfo { get; } = new CheckEditViewInfo();
+
+		protected virtual EditorClassInfo EditorClassInfo
+		{
+			get { return null; }
+		}
+
+		public virtual CheckState CheckState
 		{
 			get { return CheckBox.CheckState; }
 			set { CheckBox.CheckState = value; }
@@ -37,8 +54,19 @@ namespace DevExpress.XtraEditors
 
 		public override object EditValue
 		{
-			get { return CheckBox.Checked; }
-			set { CheckBox.Checked = value is bool b && b; }
+			get { return objectValue ?? CheckBox.Checked; }
+			set
+			{
+				if (value == null || value is bool)
+				{
+					objectValue = null;
+					CheckBox.Checked = value is bool b && b;
+					return;
+				}
+				objectValue = value;
+				base.EditValue = value;
+				ViewInfo.UpdateEditValue();
+			}
 		}
 
 		public override string Text

@@ -49,6 +49,14 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
+		/// <summary>Validates the value being edited (the Validating handlers may refuse it); true when it is valid.</summary>
+		public bool DoValidate()
+		{
+			CancelEventArgs e = new CancelEventArgs();
+			OnValidating(e);
+			return !e.Cancel;
+		}
+
 		protected virtual void OnEditValueChanged()
 		{
 			EditValueChanged?.Invoke(this, EventArgs.Empty);

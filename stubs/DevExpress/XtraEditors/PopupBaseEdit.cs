@@ -12,12 +12,23 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public abstract class PopupBaseEdit : ButtonEdit
+	public abstract class PopupBaseEdit : ButtonEdit, DevExpress.Utils.Win.IPopupControl
 	{
 		private ToolStripDropDown dropDown;
 		private PopupBaseForm popupForm;
 
 		public event CancelEventHandler QueryPopUp;
+
+		/// <summary>The popup was shown.</summary>
+		public event EventHandler Popup;
+
+		/// <summary>The window the popup shows in (null until it first shows).</summary>
+		public Control PopupWindow
+		{
+			get { return popupForm; }
+		}
+
+		public new BorderStyles BorderStyle { get; set; }
 
 		public event QueryResultValueEventHandler QueryResultValue;
 
@@ -102,6 +113,7 @@ namespace DevExpress.XtraEditors
 			dropDown.Items[0].Size = popupForm.Size;
 			popupForm.OnShowing();
 			dropDown.Show(this, new Point(0, Height));
+			Popup?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void ClosePopup()

@@ -17,7 +17,7 @@ using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
-	public class GridControl : DevExpress.XtraEditors.Container.EditorContainer
+	public class GridControl : DevExpress.XtraEditors.Container.EditorContainer, DevExpress.XtraEditors.Filtering.IFilteredComponent
 	{
 		public const int InvalidRowHandle = int.MinValue;
 		public const int NewItemRowHandle = int.MinValue + 1;
@@ -213,6 +213,18 @@ namespace DevExpress.XtraGrid
 				mainView?.Dispose();
 			}
 			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// The main view's columns, for a filter editor.
+		/// </summary>
+		public DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
+		{
+			DevExpress.XtraEditors.Filtering.FilterColumnCollection columns = new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
+			if (mainView is ColumnView view)
+				foreach (GridColumn column in view.Columns)
+					columns.Add(new DevExpress.XtraEditors.Filtering.UnboundFilterColumn(column.GetCaption(), column.FieldName));
+			return columns;
 		}
 	}
 }

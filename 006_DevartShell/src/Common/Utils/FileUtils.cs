@@ -111,5 +111,31 @@ namespace Devart.Shell.Common.Utils
 		{
 			return new string((name ?? string.Empty).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
 		}
+	
+		/// <summary>
+		/// The characters a file name may not hold.
+		/// </summary>
+		public static char[] GetInvalidFileChars ()
+		{
+			return Path.GetInvalidFileNameChars();
+		}
+
+		/// <summary>
+		/// The text with each of the characters replaced by the replacement.
+		/// </summary>
+		public static string ReplaceInvalidCharacters (string text, char[] invalidChars, string replacement)
+		{
+			if (string.IsNullOrEmpty(text))
+				return text;
+			StringBuilder result = new StringBuilder(text.Length);
+			foreach (char c in text)
+			{
+				if (invalidChars.Contains(c))
+					result.Append(replacement);
+				else
+					result.Append(c);
+			}
+			return result.ToString();
+		}
 	}
 }

@@ -5,12 +5,14 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.Model;
 using Devart.Shell.Controls;
 using DevExpress.Data.Filtering.Helpers;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraGrid;
+using FilterControl = DevExpress.XtraEditors.Filtering.FilterControl;
 
 namespace Devart.SytaTor.Compare.ObjectsFilter
 {
@@ -85,6 +87,14 @@ namespace Devart.SytaTor.Compare.ObjectsFilter
             InitializeComponent();
             InitializeUI();
 		}
+
+        /// <summary>
+        /// Sets what the form edits; called before it is shown.
+        /// </summary>
+        internal void Initialize(TypeFilterEditorContext context)
+        {
+            Context = context;
+        }
 
         internal TypeFilterEditorContext Context
 		{

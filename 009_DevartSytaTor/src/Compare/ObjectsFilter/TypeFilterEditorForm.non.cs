@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DevExpress.XtraEditors.Filtering;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.Model;
 
 namespace Devart.SytaTor.Compare.ObjectsFilter
 {

@@ -7,6 +7,8 @@ namespace DevExpress.Utils.Drawing
 	public class ObjectInfoArgs
 	{
 		public Rectangle Bounds { get; set; }
+
+		public ObjectState State { get; set; }
 	}
 
 	public class BorderPainter

@@ -37,6 +37,19 @@ namespace DevExpress.XtraEditors.Controls
 				Image = imageOptions.Image;
 		}
 
+		/// <summary>As above, the image placed as imageLocation says.</summary>
+		public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, System.Drawing.Image image, DevExpress.Utils.KeyShortcut shortcut)
+			: this(kind, caption, width, enabled, visible, isLeft, (EditorButtonImageOptions)null, shortcut, null)
+		{
+			ImageLocation = imageLocation;
+			Image = image;
+		}
+
+		public ImageLocation ImageLocation { get; set; }
+
+		/// <summary>Whether the image's transparent colour is drawn transparent.</summary>
+		public bool EnableImageTransparency { get; set; }
+
 		public ButtonPredefines Kind { get; set; }
 
 		public string Caption { get; set; }

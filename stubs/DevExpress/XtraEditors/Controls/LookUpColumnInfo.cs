@@ -12,6 +12,9 @@ namespace DevExpress.XtraEditors.Controls
 		}
 
 		public string FieldName { get; set; }
+
+		/// <summary>The column's width in the drop-down (BestFit sets it to the widest text).</summary>
+		public int Width { get; set; } = 100;
 	}
 
 	public class LookUpColumnInfoCollection : Collection<LookUpColumnInfo>

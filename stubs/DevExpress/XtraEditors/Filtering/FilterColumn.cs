@@ -13,9 +13,48 @@ namespace DevExpress.XtraEditors.Filtering
 		{
 			get { return FilterColumnClauseClass.Generic; }
 		}
+
+		public virtual string ColumnCaption { get; private set; }
+
+		public void SetColumnCaption(string caption)
+		{
+			ColumnCaption = caption;
+		}
+	}
+
+	/// <summary>
+	/// A column of a filtered control, by field name and caption.
+	/// </summary>
+	public class UnboundFilterColumn : FilterColumn
+	{
+		private readonly string fieldName;
+
+		public UnboundFilterColumn(string caption, string fieldName)
+		{
+			this.fieldName = fieldName;
+			SetColumnCaption(caption);
+		}
+
+		public override string FieldName
+		{
+			get { return fieldName; }
+		}
 	}
 
 	public class FilterColumnCollection : Collection<FilterColumn>
 	{
+		/// <summary>
+		/// The column of that field name, or null.
+		/// </summary>
+		public FilterColumn this[string fieldName]
+		{
+			get
+			{
+				foreach (FilterColumn column in this)
+					if (column.FieldName == fieldName)
+						return column;
+				return null;
+			}
+		}
 	}
 }

@@ -154,5 +154,24 @@ namespace DevExpress.XtraEditors.Repository
 		public bool ShowLines { get; set; } = true;
 
 		public bool UseDropDownRowsAsMaxCount { get; set; }
+
+		public bool ShowFooter { get; set; } = true;
+
+		/// <summary>Makes each column as wide as the widest text it shows for the rows of DataSource.</summary>
+		public void BestFit()
+		{
+			System.Collections.IEnumerable rows = DataSource as System.Collections.IEnumerable;
+			foreach (LookUpColumnInfo column in Columns)
+			{
+				int width = 0;
+				if (rows != null)
+					foreach (object row in rows)
+					{
+						object value = row?.GetType().GetProperty(column.FieldName)?.GetValue(row) ?? row;
+						width = System.Math.Max(width, System.Windows.Forms.TextRenderer.MeasureText(System.Convert.ToString(value), System.Windows.Forms.Control.DefaultFont).Width);
+					}
+				column.Width = width + 8;
+			}
+		}
 	}
 }

@@ -1,5 +1,9 @@
 // Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit and CheckStyles (DevExpress WinForms is not
 // served): the settings of a check editor; a radio style's group index names the editors that exclude each other.
+// GetCheckState tells the state an edit value shows (a bool: checked or not; null: unchecked, or grayed where allowed).
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Registrator;
+
 namespace DevExpress.XtraEditors.Repository
 {
 	public class RepositoryItemCheckEdit : BaseRepositoryItemCheckEdit
@@ -9,9 +13,34 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>The check state of the editor changed (before the value is posted).</summary>
 		public event System.EventHandler CheckedChanged;
 
+		/// <summary>An editor of these settings was clicked.</summary>
+		public event System.EventHandler Click;
+
+		public void RaiseClick(object editor)
+		{
+			Click?.Invoke(editor, System.EventArgs.Empty);
+		}
+
 		/// <summary>Radio makes the box a radio button of the group RadioGroupIndex names.</summary>
 		public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
 
 		public int RadioGroupIndex { get; set; } = -1;
+
+		protected virtual EditorClassInfo EditorClassInfo
+		{
+			get { return null; }
+		}
+
+		public CheckState GetCheckState(object editValue)
+		{
+			return GetStateByValue(editValue, false);
+		}
+
+		protected virtual CheckState GetStateByValue(object editValue, bool checkedAsActive)
+		{
+			if (editValue is bool value)
+				return value ? CheckState.Checked : CheckState.Unchecked;
+			return editValue == null && AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
+		}
 	}
 }

@@ -17,5 +17,19 @@ namespace DevExpress.XtraEditors.Repository
 		public bool AutoComplete { get; set; } = true;
 
 		public bool PopupSizeable { get; set; } = true;
+
+		/// <summary>Items change without redrawing the editor until EndUpdate.</summary>
+		public void BeginUpdate()
+		{
+			UpdateLock++;
+		}
+
+		public void EndUpdate()
+		{
+			if (UpdateLock > 0)
+				UpdateLock--;
+		}
+
+		public int UpdateLock { get; private set; }
 	}
 }

@@ -93,6 +93,40 @@ namespace DevExpress.XtraGrid.Columns
 		/// <summary>Set, the column is unbound: its view's CustomUnboundColumnData gives its values.</summary>
 		public System.Type UnboundDataType { get; set; }
 
+		/// <summary>The kind of an unbound column's values; setting it sets UnboundDataType (Bound: a bound column).</summary>
+		public DevExpress.Data.UnboundColumnType UnboundType
+		{
+			get
+			{
+				if (UnboundDataType == null)
+					return DevExpress.Data.UnboundColumnType.Bound;
+				if (UnboundDataType == typeof(int))
+					return DevExpress.Data.UnboundColumnType.Integer;
+				if (UnboundDataType == typeof(decimal))
+					return DevExpress.Data.UnboundColumnType.Decimal;
+				if (UnboundDataType == typeof(System.DateTime))
+					return DevExpress.Data.UnboundColumnType.DateTime;
+				if (UnboundDataType == typeof(string))
+					return DevExpress.Data.UnboundColumnType.String;
+				if (UnboundDataType == typeof(bool))
+					return DevExpress.Data.UnboundColumnType.Boolean;
+				return DevExpress.Data.UnboundColumnType.Object;
+			}
+			set
+			{
+				switch (value)
+				{
+					case DevExpress.Data.UnboundColumnType.Bound: UnboundDataType = null; break;
+					case DevExpress.Data.UnboundColumnType.Integer: UnboundDataType = typeof(int); break;
+					case DevExpress.Data.UnboundColumnType.Decimal: UnboundDataType = typeof(decimal); break;
+					case DevExpress.Data.UnboundColumnType.DateTime: UnboundDataType = typeof(System.DateTime); break;
+					case DevExpress.Data.UnboundColumnType.String: UnboundDataType = typeof(string); break;
+					case DevExpress.Data.UnboundColumnType.Boolean: UnboundDataType = typeof(bool); break;
+					default: UnboundDataType = typeof(object); break;
+				}
+			}
+		}
+
 		/// <summary>The field the column sorts and groups by, when not its own.</summary>
 		public string FieldNameSortGroup { get; set; }
 

@@ -25,6 +25,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowBands { get; set; } = true;
 		public GridAnimationType AnimationType { get; set; }
 		public GroupFooterShowMode GroupFooterShowMode { get; set; }
+		public bool ShowDetailButtons { get; set; } = true;
+		public DefaultBoolean ShowPreviewRowLines { get; set; } = DefaultBoolean.Default;
+	}
+
+	/// <summary>The master-detail options of a view; the stand-in shows no details.</summary>
+	public class GridOptionsDetail
+	{
+		public bool EnableMasterViewMode { get; set; } = true;
+		public bool ShowDetailTabs { get; set; } = true;
 	}
 
 	public class GridOptionsCustomization
@@ -35,6 +44,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowSort { get; set; } = true;
 		public bool AllowGroup { get; set; } = true;
 		public bool AllowQuickHideColumns { get; set; } = true;
+		public bool AllowColumnResizing { get; set; } = true;
 	}
 
 	public class GridOptionsClipboard
@@ -67,6 +77,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowDeleteRows { get; set; }
 		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool FocusLeaveOnTab { get; set; }
+		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -161,8 +172,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>A click on a row; a handler may mark it handled.</summary>
 		public event RowClickEventHandler RowClick;
 
+		/// <summary>A click on a cell of a row; raised with RowClick for a data row's cell.</summary>
+		public event RowCellClickEventHandler RowCellClick;
+
+		/// <summary>Asked for each cell's editor; the stand-in's rows keep their column's editor.</summary>
+		public event CustomRowCellEditEventHandler CustomRowCellEdit;
+
+		/// <summary>Asked for each cell's look; the stand-in's rows keep the grid's.</summary>
+		public event RowCellStyleEventHandler RowCellStyle;
+
 		/// <summary>Raises RowClick for a click on the row of a data row handle.</summary>
-		public void RaiseRowClick(RowClickEventArgs e) => RowClick?.Invoke(this, e);
+		public void RaiseRowClick(RowClickEventArgs e)
+		{
+			RowClick?.Invoke(this, e);
+			if (e is RowCellClickEventArgs cellClick)
+				RowCellClick?.Invoke(this, cellClick);
+		}
 
 		/// <summary>The mouse came over, or left, a cell of the view.</summary>
 		protected virtual void OnCellMouseEnter(BaseHitInfo hitInfo)
@@ -195,6 +220,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
 
 		public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
+		public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 
