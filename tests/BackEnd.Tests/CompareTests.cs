@@ -396,6 +396,7 @@ namespace BackEnd.Tests
 			public void Describe(bool force, object options) { }
 			public string[] GetPath() => new[] { SchemaName, Name };
 			public string GetDdlText(object options) => Ddl;
+			public IDbObject CloneTo(IDbObject target) => new DdlObject(Ddl);
 		}
 
 		[Fact]

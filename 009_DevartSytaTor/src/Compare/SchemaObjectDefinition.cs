@@ -80,5 +80,17 @@ namespace Devart.SytaTor.Compare
 		{
 			return Text;
 		}
+
+		/// <summary>
+		/// A definition does not change: its copy is a new definition alike.
+		/// </summary>
+		IDbObject IDbObject.CloneTo(IDbObject target)
+		{
+			if (target != null)
+			{
+				throw new System.NotSupportedException("A definition is copied into a new definition only.");
+			}
+			return new SchemaObjectDefinition(ObjectType, Name, Text, Definition) { SchemaName = SchemaName };
+		}
 	}
 }

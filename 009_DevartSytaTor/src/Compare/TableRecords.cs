@@ -89,5 +89,22 @@ namespace Devart.SytaTor.Compare
 		{
 			return null;
 		}
+
+		/// <summary>
+		/// A new table of the same columns with a copy of each row.
+		/// </summary>
+		IDbObject IDbObject.CloneTo(IDbObject target)
+		{
+			if (target != null)
+			{
+				throw new System.NotSupportedException("Rows are copied into a new table only.");
+			}
+			TableRecords copy = new TableRecords(TableName, new List<string>(Columns), new List<string>(KeyColumns));
+			foreach (object[] row in Rows)
+			{
+				copy.Rows.Add((object[])row.Clone());
+			}
+			return copy;
+		}
 	}
 }

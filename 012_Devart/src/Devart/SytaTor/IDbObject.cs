@@ -54,5 +54,11 @@ namespace Devart.SytaTor
 		/// The object's definition as the server writes it.
 		/// </summary>
 		string GetDdlText(object options);
+
+		/// <summary>
+		/// Copies the object into target (an object of its kind) and returns it; with no target, into a new object.
+		/// Changes to the copy leave this object as it is.
+		/// </summary>
+		IDbObject CloneTo(IDbObject target);
 	}
 }

@@ -56,5 +56,7 @@ namespace Devart.SytaTor.DbObjects
 		}
 
 		public abstract string GetDdlText(object options);
+
+		public abstract IDbObject CloneTo(IDbObject target);
 	}
 }

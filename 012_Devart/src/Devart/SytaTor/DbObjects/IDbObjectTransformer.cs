@@ -10,6 +10,8 @@ namespace Devart.SytaTor.DbObjects
 	{
 		IDbObject ToDbObjectFromModel(IIocContainer container, IDbObjectModel model, IServerInformation serverInformation);
 
+		IDbObject ToDbObjectFromModel(IDbObjectModel model, IServerInformation serverInformation);
+
 		IDbObjectModel ToModelFromDbObject(IDbObject dbObject);
 	}
 }

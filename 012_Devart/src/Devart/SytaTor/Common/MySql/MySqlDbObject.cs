@@ -13,6 +13,7 @@ namespace Devart.SytaTor.Common.MySql
 	{
 		private static readonly ISchemaObjectNameConverter NameConverter = new MySqlSchemaObjectNameConverter();
 		private string ddl;
+		private DbColumnCollection columns;
 
 		public MySqlDbObject(IDataConnectionSupport connectionSupport, string database, string name, string objectType, MySqlDbObject ownerObject = null)
 		{
@@ -53,6 +54,21 @@ namespace Devart.SytaTor.Common.MySql
 
 		public IList<IDbObject> Triggers { get; } = new List<IDbObject>();
 
+		/// <summary>
+		/// A table's columns, from the lines of its definition; other objects have none here.
+		/// </summary>
+		public IDbColumnCollection Columns
+		{
+			get
+			{
+				if (columns == null)
+				{
+					columns = ReadColumns();
+				}
+				return columns;
+			}
+		}
+
 		public override string GetObjectId()
 		{
 			return ObjectType + ":" + FullName;
@@ -66,6 +82,7 @@ namespace Devart.SytaTor.Common.MySql
 			if (force || ddl == null)
 			{
 				ddl = ReadDdl();
+				columns = null;
 			}
 		}
 
@@ -86,6 +103,78 @@ namespace Devart.SytaTor.Common.MySql
 		public override string ToString()
 		{
 			return FullName;
+		}
+
+		/// <summary>
+		/// The object's definition copied into target (the same object of another read) or into a new object; the copy's
+		/// columns are its own, so a change to them leaves this object's definition as it is.
+		/// </summary>
+		public override IDbObject CloneTo(IDbObject target)
+		{
+			MySqlDbObject copy = target == null ? new MySqlDbObject(ConnectionSupport, Owner, Name, ObjectType, (MySqlDbObject)OwnerObject) : target as MySqlDbObject;
+			if (copy == null)
+			{
+				throw new ArgumentException("A MySQL object is copied into a MySQL object only.", nameof(target));
+			}
+			copy.ddl = GetDdlText(null);
+			copy.columns = null;
+			return copy;
+		}
+
+		/// <summary>
+		/// Puts a column's new line in place of its old one in the definition, where the column is one of this table's.
+		/// </summary>
+		internal void ReplaceColumnDefinition(MySqlDbColumn column, string oldDefinition, string newDefinition)
+		{
+			if (columns == null || !columns.Contains(column))
+			{
+				return;
+			}
+			string[] lines = ddl.Split('\n');
+			for (int i = 0; i < lines.Length; i++)
+			{
+				string line = lines[i].TrimEnd();
+				bool comma = line.EndsWith(",");
+				if ((comma ? line.Substring(0, line.Length - 1) : line).Trim() == oldDefinition)
+				{
+					lines[i] = lines[i].Substring(0, lines[i].Length - lines[i].TrimStart().Length) + newDefinition + (comma ? "," : string.Empty);
+					ddl = string.Join("\n", lines);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The column lines of SHOW CREATE TABLE: those between the brackets that begin with a quoted name.
+		/// </summary>
+		private DbColumnCollection ReadColumns()
+		{
+			DbColumnCollection result = new DbColumnCollection();
+			if (ObjectType != "Table")
+			{
+				return result;
+			}
+			string text = GetDdlText(null);
+			int open = text.IndexOf("(\n", StringComparison.Ordinal);
+			int close = text.LastIndexOf("\n)", StringComparison.Ordinal);
+			if (open < 0 || close < open)
+			{
+				return result;
+			}
+			foreach (string line in text.Substring(open + 2, close - open - 2).Split('\n'))
+			{
+				string definition = line.Trim().TrimEnd(',');
+				int end = definition.StartsWith("`") ? definition.IndexOf("` ", 1, StringComparison.Ordinal) : -1;
+				while (end > 0 && definition.Substring(1, end - 1).Replace("``", string.Empty).Contains("`"))
+				{
+					end = definition.IndexOf("` ", end + 1, StringComparison.Ordinal);
+				}
+				if (end > 0)
+				{
+					result.Add(new MySqlDbColumn(this, definition.Substring(1, end - 1).Replace("``", "`"), definition));
+				}
+			}
+			return result;
 		}
 
 		/// <summary>

@@ -21,6 +21,11 @@ namespace Devart.SytaTor.Common.MySql
 			return dbObject;
 		}
 
+		public IDbObject ToDbObjectFromModel(IDbObjectModel model, IServerInformation serverInformation)
+		{
+			return ToDbObjectFromModel(null, model, serverInformation);
+		}
+
 		public IDbObjectModel ToModelFromDbObject(IDbObject dbObject)
 		{
 			IDbObjectModel model;
