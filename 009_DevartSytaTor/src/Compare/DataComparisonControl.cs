@@ -51,7 +51,7 @@ namespace Devart.SytaTor.Compare
     public abstract class DataComparisonControl : ComparisonControl<DataComparisonObject>, ISearchable
     {
         private bool fDirection = true;
-        private readonly CommandImageMap fImageMap = new CommandImageMap(new Size(24, 16));
+        private readonly ImagesProvider fImageMap = new ImagesProvider(new Size(24, 16));
         private DataComparisonDetailsPanel detailsPanel;
         protected DataCompareGridView mainView;
         private int mlastFocusedColumnHandle = -1;

@@ -13,15 +13,15 @@ namespace Devart.SytaTor.Compare
     /// </summary>
     public class DataComparisonDetailsPanel : SourceTargetPanelSmall
     {
-        readonly Devart.Shell.Controls.TransparentButton btNextDifference;
-        readonly Devart.Shell.Controls.TransparentButton btLockKeyColumns;
-        readonly Devart.Shell.Controls.TransparentButton btHideUnmodifiedColumns;
-        readonly Devart.Shell.Controls.TransparentButton btVisibleColumns;
-        readonly Devart.Shell.Controls.TransparentButton btFind;
-        readonly Devart.Shell.Controls.TransparentButton btHideEmptyColumns;
-        readonly Devart.Shell.Controls.TransparentButton btPreviousDifference;
-        readonly Devart.Shell.Controls.TransparentButton btUpDifference;
-        readonly Devart.Shell.Controls.TransparentButton btDownDifference;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btNextDifference;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btLockKeyColumns;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btHideUnmodifiedColumns;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btVisibleColumns;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btFind;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btHideEmptyColumns;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btPreviousDifference;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btUpDifference;
+        readonly Devart.Windows.Forms.XtraEditors.TransparentButton btDownDifference;
         readonly Devart.Windows.Forms.DTableLayoutPanel tlpNavigator;
 
         public DataComparisonDetailsPanel()
@@ -32,7 +32,7 @@ namespace Devart.SytaTor.Compare
             // half-width and full-height, and the up/down arrows are full-width and half-height.
             int buttonWidth = Images.ImageSize.Width + 8;
 
-            btFind = new Devart.Shell.Controls.TransparentButton() { Anchor = AnchorStyles.None,
+            btFind = new Devart.Windows.Forms.XtraEditors.TransparentButton() { Anchor = AnchorStyles.None,
                 AutoSize = true,
                 ImageIndex = Images.GetImageIndex(11),
                 ImageList = Images.ImageList,
@@ -40,7 +40,7 @@ namespace Devart.SytaTor.Compare
                 Name = "btFind",
                 ToolTip = GetCommandToolTip("Find", "Standard", shortcutPageName: "Global")};
             btFind.Click += this.btFind_Click;
-            btVisibleColumns = new Devart.Shell.Controls.TransparentButton() { Anchor = AnchorStyles.None,
+            btVisibleColumns = new Devart.Windows.Forms.XtraEditors.TransparentButton() { Anchor = AnchorStyles.None,
                 AutoSize = true,
                 ImageIndex = Images.GetImageIndex(2216),
                 ImageList = Images.ImageList,
@@ -48,7 +48,7 @@ namespace Devart.SytaTor.Compare
                 Name = "btVisibleColumns",
                 ToolTip = CompareSR.DataComparisonDetailsPanel_btVisibleColumns_ToolTip };
             btVisibleColumns.Click += this.btVisibleColumns_Click;
-            btLockKeyColumns = new Devart.Shell.Controls.TransparentButton() { Anchor = AnchorStyles.None,
+            btLockKeyColumns = new Devart.Windows.Forms.XtraEditors.TransparentButton() { Anchor = AnchorStyles.None,
                 AutoSize = true,
                 ImageIndex = Images.GetImageIndex(1825),
                 ImageList = Images.ImageList,
@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Compare
                 Pushed = true,
                 ToolTip = CompareSR.LockKeyColumnsToolTip };
             btLockKeyColumns.Click += this.btLockKeyColumns_Click;
-            btHideUnmodifiedColumns = new Devart.Shell.Controls.TransparentButton() { Anchor = AnchorStyles.None,
+            btHideUnmodifiedColumns = new Devart.Windows.Forms.XtraEditors.TransparentButton() { Anchor = AnchorStyles.None,
                 AutoSize = true,
                 ImageIndex = Images.GetImageIndex(1827),
                 ImageList = Images.ImageList,
@@ -66,7 +66,7 @@ namespace Devart.SytaTor.Compare
                 Pushed = false,
                 ToolTip = CompareSR.HideUnmodifiedColumnsToolTip };
             btHideUnmodifiedColumns.Click += this.btHideUnmodifiedColumns_Click;
-            btHideEmptyColumns = new Devart.Shell.Controls.TransparentButton() { Anchor = AnchorStyles.None,
+            btHideEmptyColumns = new Devart.Windows.Forms.XtraEditors.TransparentButton() { Anchor = AnchorStyles.None,
                 AutoSize = true,
                 ImageIndex = Images.GetImageIndex(1842),
                 ImageList = Images.ImageList,
@@ -75,7 +75,7 @@ namespace Devart.SytaTor.Compare
                 Pushed = Devart.Shell.ServiceManager.Options.GetValue<bool>("DataComparisonCommon", "HideEmptyColumns"),
                 ToolTip = CompareSR.HideEmptyColumnsToolTip };
             btHideEmptyColumns.Click += this.btHideEmptyColumns_Click;
-            btPreviousDifference = new Devart.Shell.Controls.TransparentButton() {
+            btPreviousDifference = new Devart.Windows.Forms.XtraEditors.TransparentButton() {
                 ImageIndex = Images.GetImageIndex(52),
                 ImageList = Images.ImageList,
                 ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter,
@@ -84,7 +84,7 @@ namespace Devart.SytaTor.Compare
                 Size = new Size(buttonWidth / 2, buttonWidth),
                 ToolTip = GetCommandToolTip("NavigatePreviousDifference", "DocumentCompare", "Comparison") };
             btPreviousDifference.Click += this.OnButtonClick;
-            btNextDifference = new Devart.Shell.Controls.TransparentButton() {
+            btNextDifference = new Devart.Windows.Forms.XtraEditors.TransparentButton() {
                 ImageIndex = Images.GetImageIndex(53),
                 ImageList = Images.ImageList,
                 ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter,
@@ -93,7 +93,7 @@ namespace Devart.SytaTor.Compare
                 Size = new Size(buttonWidth / 2, buttonWidth),
                 ToolTip = GetCommandToolTip("NavigateNextDifference", "DocumentCompare", "Comparison")};
             btNextDifference.Click += this.OnButtonClick;
-            btUpDifference =  new Devart.Shell.Controls.TransparentButton() {
+            btUpDifference =  new Devart.Windows.Forms.XtraEditors.TransparentButton() {
                 ImageIndex = Images.GetImageIndex(55),
                 ImageList = Images.ImageList,
                 ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter,
@@ -102,7 +102,7 @@ namespace Devart.SytaTor.Compare
                 Size = new Size(buttonWidth, buttonWidth / 2),
                 ToolTip = GetCommandToolTip("NavigatePreviousDifferenceInColumn", "DocumentCompare", "Comparison") };
             btUpDifference.Click += OnButtonClick;
-            btDownDifference =  new Devart.Shell.Controls.TransparentButton() {
+            btDownDifference =  new Devart.Windows.Forms.XtraEditors.TransparentButton() {
                 ImageIndex = Images.GetImageIndex(54),
                 ImageList = Images.ImageList,
                 ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter,

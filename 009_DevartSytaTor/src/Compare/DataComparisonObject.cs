@@ -208,5 +208,39 @@ namespace Devart.SytaTor.Compare
 				return first.Equals(second);
 			return Format(first) == Format(second);
 		}
+
+		private DataComparisonResult comparisonResult;
+
+		/// <summary>
+		/// The rows counted by kind with their include marks; empty when the table was not compared row by row.
+		/// </summary>
+		public DataComparisonResult ComparisonResult
+		{
+			get { return comparisonResult ?? (comparisonResult = new DataComparisonResult(this)); }
+		}
+
+		/// <summary>
+		/// Whether the table was compared row by row (both sides have it with one key).
+		/// </summary>
+		public bool HasRecords
+		{
+			get { return State == ComparisonState.Equal || State == ComparisonState.Different; }
+		}
+
+		public SyncDirection Direction { get; set; }
+
+		/// <summary>
+		/// Why some of the table is left out though its rows were compared: the columns one side has and the other lacks.
+		/// </summary>
+		public string ValidityDescription
+		{
+			get
+			{
+				if (!HasRecords)
+					return null;
+				List<string> unmatched = Source.Columns.Concat(Target.Columns).Where(c => !Columns.Contains(c, StringComparer.OrdinalIgnoreCase)).ToList();
+				return unmatched.Count == 0 ? null : "Columns that only one side has are not compared: " + string.Join(", ", unmatched) + ".";
+			}
+		}
 	}
 }

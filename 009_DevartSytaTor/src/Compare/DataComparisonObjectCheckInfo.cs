@@ -27,7 +27,7 @@ namespace Devart.SytaTor.Compare
 				Devart.SytaTor.Compare.DataComparisonResult result = ComparisonObject.ComparisonResult;
 				if (result == null)
 					return System.Windows.Forms.CheckState.Unchecked;
-				Devart.SytaTor.Compare.SyncRecordsStorage records = result.GetRecordsSelection(Devart.SytaTor.ComparisonState.Updated);
+				Devart.SytaTor.Compare.SyncRecordsStorage records = result.GetRecordsSelection(Devart.SytaTor.Compare.ComparisonState.Updated);
 				// Both flags start true so that empty or missing groups do not affect the result;
 				// if all groups are empty the box is checked.
 				bool allIncluded = true;
@@ -40,14 +40,14 @@ namespace Devart.SytaTor.Compare
 					if (allIncluded == false && allExcluded == false)
 						return System.Windows.Forms.CheckState.Indeterminate;
 				}
-				records = result.GetRecordsSelection(Devart.SytaTor.ComparisonState.Deleted);
+				records = result.GetRecordsSelection(Devart.SytaTor.Compare.ComparisonState.Deleted);
 				if (records != null && records.TotalCount > 0) {
 					allIncluded &= records.AllIncluded;
 					allExcluded &= records.AllExcluded;
 					if (allIncluded == false && allExcluded == false)
 						return System.Windows.Forms.CheckState.Indeterminate;
 				}
-				records = result.GetRecordsSelection(Devart.SytaTor.ComparisonState.Inserted);
+				records = result.GetRecordsSelection(Devart.SytaTor.Compare.ComparisonState.Inserted);
 				if (records != null && records.TotalCount > 0) {
 					allIncluded &= records.AllIncluded;
 					allExcluded &= records.AllExcluded;
