@@ -24,7 +24,8 @@ namespace LCB6
 			// Pages are registered in wizard order: connections, then options, then mapping.
 			RegisterPage(typeof(MySqlDataComparisonConnectionPage), "PageDataComparisonConnections", ComparisonSourceTargetPageCaption, ComparisonSourceTargetPageDescription, DbHelpKeywords.DataComparisonConnectionsPage);
 			RegisterPage(typeof(MySqlDataComparisonOptionsPage), "PageDataComparisonOptions", DataComparisonOptionsPage_Caption, DataComparisonOptionsPage_Description, DbHelpKeywords.DataComparisonOptionsPage);
-			RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", DataComparisonMappingPage_Caption, DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
+			// The mapping page waits outside the build (the mapping page base, its controller and the column model).
+			// RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", DataComparisonMappingPage_Caption, DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
 		}
 	}
 }

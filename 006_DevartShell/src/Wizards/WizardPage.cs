@@ -57,7 +57,15 @@ namespace Devart.Shell.Wizards
 		{
 			bool firstTime = !Loaded;
 			Loaded = true;
-			LoadStateInternal(firstTime);
+			IsLoading = true;
+			try
+			{
+				LoadStateInternal(firstTime);
+			}
+			finally
+			{
+				IsLoading = false;
+			}
 		}
 
 		protected virtual void LoadStateInternal(bool firstTime)
@@ -83,5 +91,10 @@ namespace Devart.Shell.Wizards
 		{
 			(Wizard as Wizard)?.UpdateButtons();
 		}
-}
+
+		/// <summary>
+		/// True while the page loads its state (LoadStateInternal): changes then are the page's own, not the user's.
+		/// </summary>
+		protected bool IsLoading { get; private set; }
+	}
 }

@@ -23,7 +23,6 @@ using Devart.Shell.Common;
 using Devart.SytaTor;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.Default;
 using Devart.SytaTor.DbObjects;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;
 

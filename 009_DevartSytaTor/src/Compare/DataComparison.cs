@@ -61,5 +61,15 @@ namespace Devart.SytaTor.Compare
 			ApplyExcludedObjects(result);
 			return result;
 		}
+
+		/// <summary>
+		/// Forgets the tables' pairing: the next run compares every table of both sides again.
+		/// </summary>
+		public void ClearMap()
+		{
+			Tables.Clear();
+			Mapper.MappingDone = false;
+			Mapper.ComparisonObjects = null;
+		}
 	}
 }

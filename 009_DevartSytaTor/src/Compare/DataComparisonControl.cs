@@ -24,14 +24,10 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Devart.ComponentModel.Runtime;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare.Data.Synchronization;
-using Devart.SytaTor.Compare.Interfaces;
-using Devart.SytaTor.Compare.Properties;
 using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
-using Devart.SytaTor.Compare.Wizards.DataCompare.Preferences;
-using Devart.SytaTor.Comparison.Data;
 using Devart.SytaTor.DbObjects;
 
 using Devart.SytaTor.Utils;
@@ -41,7 +37,6 @@ using Devart.Shell.Common;
 using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.UI.Wizards;
 
 namespace Devart.SytaTor.Compare
 {

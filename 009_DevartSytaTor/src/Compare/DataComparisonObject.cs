@@ -242,5 +242,41 @@ namespace Devart.SytaTor.Compare
 				return unmatched.Count == 0 ? null : "Columns that only one side has are not compared: " + string.Join(", ", unmatched) + ".";
 			}
 		}
+
+		/// <summary>
+		/// Whether the table is on one side only: it has no pair to compare with.
+		/// </summary>
+		public bool Unmapped
+		{
+			get { return State == ComparisonState.Source || State == ComparisonState.Target; }
+		}
+
+		/// <summary>
+		/// Whether the table takes part in the comparison; the wizard's mapping turns tables off.
+		/// </summary>
+		public bool IncludeInComparison { get; set; } = true;
+
+		/// <summary>
+		/// Whether the user chose the table's pair (or its columns' pairs): a new mapping keeps them.
+		/// </summary>
+		public bool CustomMapped { get; set; }
+
+		public bool CustomColumnMapped { get; set; }
+
+		/// <summary>
+		/// What keeps the table from being compared in full.
+		/// </summary>
+		public DataComparisonObjectValidity Validity
+		{
+			get
+			{
+				DataComparisonObjectValidity validity = DataComparisonObjectValidity.Valid;
+				if (State == ComparisonState.NotComparable)
+					validity |= Source.KeyColumns.Count == 0 ? DataComparisonObjectValidity.NoKey : DataComparisonObjectValidity.KeyMismatch;
+				if (ValidityDescription != null)
+					validity |= DataComparisonObjectValidity.UnmatchedColumns;
+				return validity;
+			}
+		}
 	}
 }

@@ -29,5 +29,37 @@ namespace Devart.SytaTor.Compare
 
 		[DefaultValue("")]
 		public string SynchronizationFileName;
+
+		/// <summary>
+		/// The kinds of objects whose rows are compared (this engine compares tables).
+		/// </summary>
+		[DefaultValue(true)]
+		public bool CompareTables;
+
+		[DefaultValue(false)]
+		public bool CompareViews;
+
+		/// <summary>
+		/// Whether the equal rows are shown beside the others.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool CheckIdentical;
+
+		/// <summary>
+		/// Whether tables that appear after the document was saved are left out when it compares again.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ExcludeNewAddedObjects;
+
+		public DataComparisonOptions()
+		{
+		}
+
+		/// <summary>
+		/// The options with their defaults, as the comparison service of the container makes them.
+		/// </summary>
+		public DataComparisonOptions(IIocContainer container)
+		{
+		}
 	}
 }

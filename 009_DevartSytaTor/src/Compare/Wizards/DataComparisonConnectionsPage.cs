@@ -5,7 +5,6 @@ using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
-using Devart.Shell.Texting;
 using Devart.Shell.Wizards;
 using DevExpress.XtraEditors;
 
@@ -80,7 +79,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				return null;
 			}
-			return new DatabaseMetadataProvider((string)destination.GetProperty(DestinationProperty.Database), (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport));
+			return MetadataProviderFactory.CreateDatabaseProvider(((DataComparisonWizard)base.Wizard).Container, (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport), (string)destination.GetProperty(DestinationProperty.Database));
 		}
 
 		protected override SourceTargetControl CreateSourceTargetControl()
@@ -122,7 +121,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		protected virtual void UpdateMetadataProvider(IDestination destination, IMetadataProvider provider)
 		{
-			DatabaseMetadataProvider databaseMetadataProvider = provider as DatabaseMetadataProvider;
+			IDatabaseMetadataProvider databaseMetadataProvider = provider as IDatabaseMetadataProvider;
 			destination.SetProperty(DestinationProperty.ConnectionSupport, databaseMetadataProvider.ConnectionSupport);
 			destination.SetProperty(DestinationProperty.Database, databaseMetadataProvider.SchemaName);
 		}

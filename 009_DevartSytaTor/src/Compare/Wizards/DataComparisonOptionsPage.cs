@@ -1,6 +1,5 @@
 using System;
 using Devart.SytaTor.Compare;
-using Devart.SytaTor.Compare.Controls;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare.Wizards
@@ -38,10 +37,10 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected override void InitializeComparisonOptions()
 		{
 			DataComparison comparison = ((DataComparisonWizard)Wizard).Controller.DataComparison;
-			ComparisonOptions = ((ComparisonOptionsContainer)(DataComparisonOptions)comparison.Options).ComparisonOptions;
+			ComparisonOptions = (comparison.Options as ComparisonOptionsContainer)?.ComparisonOptions ?? comparison.Options;
 			// When either side is a CSV or XML file, views are never compared, and CLR types are
 			// compared as binary only where that option exists.
-			if ((comparison.SourceProvider.Type == Devart.SytaTor.StorageTypes.Csv) || (comparison.TargetProvider.Type == Devart.SytaTor.StorageTypes.Csv) || (comparison.SourceProvider.Type == Devart.SytaTor.StorageTypes.Xml) || (comparison.TargetProvider.Type == Devart.SytaTor.StorageTypes.Xml))
+			if ((comparison.SourceProvider.Type == StorageTypes.Csv) || (comparison.TargetProvider.Type == StorageTypes.Csv) || (comparison.SourceProvider.Type == StorageTypes.Xml) || (comparison.TargetProvider.Type == StorageTypes.Xml))
 			{
 				ComparisonOptions.SetValue("CompareViews", false);
 				if (ComparisonOptions.IsOptionSupported("CompareClrTypesAsBinary"))

@@ -9,8 +9,8 @@ namespace Devart.SytaTor.Compare.Wizards
 	{
 		#region Fields
 
-		private DatabaseMetadataProvider FSourceProvider;
-		private DatabaseMetadataProvider FTargetProvider;
+		private IDatabaseMetadataProvider FSourceProvider;
+		private IDatabaseMetadataProvider FTargetProvider;
 		private IOptionGroup fOptions;
 		private IComparisonObjectMapper fObjectMapper;
 
@@ -18,13 +18,13 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		#region Properties
 
-		public DatabaseMetadataProvider SourceProvider
+		public IDatabaseMetadataProvider SourceProvider
 		{
 			get { return FSourceProvider; }
 			set { FSourceProvider = value; }
 		}
 
-		public DatabaseMetadataProvider TargetProvider
+		public IDatabaseMetadataProvider TargetProvider
 		{
 			get { return FTargetProvider; }
 			set { FTargetProvider = value; }
@@ -52,8 +52,8 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		public void StoreSettings(IIocContainer container, DataComparison dataComparison)
 		{
-			SourceProvider = dataComparison.SourceProvider as DatabaseMetadataProvider;
-			TargetProvider = dataComparison.TargetProvider as DatabaseMetadataProvider;
+			SourceProvider = dataComparison.SourceProvider as IDatabaseMetadataProvider;
+			TargetProvider = dataComparison.TargetProvider as IDatabaseMetadataProvider;
 			fObjectMapper = container.Resolve<DataComparisonObjectMapper>();
 			dataComparison.Mapper.CopyTo(fObjectMapper);
 			// Options must be set before this call; the comparison's options are copied into it,

@@ -2,7 +2,6 @@ using System.Drawing;
 using Devart.Common;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
-using Devart.SytaTor.Compare.Utils;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Wizards;
@@ -10,6 +9,7 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Integration;
 using Devart.SytaTor.Compare.MetadataProviders;
+using Devart.SytaTor.Compare.ConsoleMode;
 using Devart.SytaTor.Controls;
 
 namespace Devart.SytaTor.Compare.Wizards
@@ -185,8 +185,9 @@ namespace Devart.SytaTor.Compare.Wizards
 				CompareSR.ComparisonSourceTargetPageDescription, DbHelpKeywords.DataComparisonConnectionsPage);
 			RegisterPage(typeof(DataComparisonOptionsPage), "PageDataComparisonOptions", CompareSR.DataComparisonOptionsPage_Caption,
 				CompareSR.DataComparisonOptionsPage_Description, DbHelpKeywords.DataComparisonOptionsPage);
-			RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", CompareSR.DataComparisonMappingPage_Caption,
-				CompareSR.DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
+			// The mapping page waits outside the build (the mapping page base, its controller and the column model).
+			// RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", CompareSR.DataComparisonMappingPage_Caption,
+			// 	CompareSR.DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
 		}
 
 		protected override UISequenceSteps GetUISequenceStep(string pageId)

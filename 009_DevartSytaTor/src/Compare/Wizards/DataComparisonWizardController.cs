@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 		}
 
-		public Devart.SytaTor.Compare.Data.Synchronization.DataSynchronization DataSynchronization
+		public DataSynchronization DataSynchronization
 		{
 			get { return this.dataSynchronization; }
 			set { this.dataSynchronization = value; }
@@ -173,19 +173,21 @@ namespace Devart.SytaTor.Compare.Wizards
 				string schemaName = (string)value;
 				if (propertyName == "SourceSchema")
 				{
-					((DatabaseComparison)this.DataComparison).SourceProvider.SchemaName = schemaName;
+					((IDatabaseMetadataProvider)((DatabaseComparison)this.DataComparison).SourceProvider).SchemaName = schemaName;
 				}
 				else
 				{
-					((DatabaseComparison)this.DataComparison).TargetProvider.SchemaName = schemaName;
+					((IDatabaseMetadataProvider)((DatabaseComparison)this.DataComparison).TargetProvider).SchemaName = schemaName;
 				}
 				return true;
 			}
-			if (propertyName == "PageComparisonMapping")
-			{
-				this.mappingPage = (DataComparisonMappingPage)value;
-				return true;
-			}
+			// The mapping page waits outside the build (the mapping page base, its controller and the column model); no
+			// wizard registers it, so no page hands itself over here yet.
+			// if (propertyName == "PageComparisonMapping")
+			// {
+			// 	this.mappingPage = (DataComparisonMappingPage)value;
+			// 	return true;
+			// }
 			if (propertyName == "Comparison")
 			{
 				// This goes through the setter, which throws if a comparison was already assigned.
@@ -205,7 +207,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// Bit 1 (read the sources again) is forced when a stored provider was replaced, there
 			// are no comparison results, mapping is not finished, or a previous describe was
 			// canceled. In each case the cached results are unusable.
-			if ((sourceProvider != null && ((DatabaseComparison)dataComparison).SourceProvider != sourceProvider) || (targetProvider != null && ((DatabaseComparison)dataComparison).TargetProvider != targetProvider) || ((DatabaseComparison)dataComparison).Result.ComparisonObjects == null || ((DatabaseComparison)dataComparison).Result.ComparisonObjects.Count == 0 || !((DatabaseComparison)dataComparison).Mapper.MappingDone || (((DatabaseComparison)dataComparison).Describer != null && ((DatabaseComparison)dataComparison).Describer.Canceled))
+			if ((sourceProvider != null && ((DatabaseComparison)dataComparison).SourceProvider != sourceProvider) || (targetProvider != null && ((DatabaseComparison)dataComparison).TargetProvider != targetProvider) || ((DatabaseComparison)dataComparison).Result?.ComparisonObjects == null || ((DatabaseComparison)dataComparison).Result?.ComparisonObjects.Count == 0 || !((DatabaseComparison)dataComparison).Mapper.MappingDone || (((DatabaseComparison)dataComparison).Describer != null && ((DatabaseComparison)dataComparison).Describer.Canceled))
 			{
 				this.CompareOperations |= (CompareOperationType)1;
 			}
@@ -240,7 +242,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public virtual void Execute()
 		{
-			CompareProviderSpecifics providerSpecifics = this.container.Resolve<CompareProviderSpecifics>(new object[0]);
+			ComparisonProviderSpecifics providerSpecifics = this.container.Resolve<ComparisonProviderSpecifics>(new object[0]);
 			bool hasFileName = !string.IsNullOrEmpty(this.fileName);
 			string name = hasFileName ? this.fileName : providerSpecifics.GenerateComparisonFileName((IStorageComparison)this.dataComparison);
 			if (this.document == null)
@@ -263,16 +265,16 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			else if (this.document.IsNew && !string.Equals(System.IO.Path.GetFileNameWithoutExtension(this.document.FileName), name, StringComparison.Ordinal))
 			{
-				name = DocumentUtils.GenerateNextMoniker(name, ".dcomp");
+				name = DocumentUtils.GenerateMoniker(name, ".dcomp");
 				this.document.FileName = name;
 				this.document.Name = name;
 			}
 			this.UpdateCompareChanges(this.DataComparison);
 			((DatabaseComparison)this.DataComparison).ErrorProvider = (IErrorProvider)this.document;
-			if (this.mappingPage != null)
-			{
-				this.mappingPage.Unsubscribe();
-			}
+			// if (this.mappingPage != null)
+			// {
+			// 	this.mappingPage.Unsubscribe();
+			// }
 			// The comparison is attached to the document only when work is pending. With 0, the
 			// document keeps its existing comparison.
 			if (this.CompareOperations != (CompareOperationType)0)
@@ -300,7 +302,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// instead of starting a comparison. For example, 13 is 1|4|8.
 			if (((int)this.CompareOperations & 13) == 0)
 			{
-				this.wizard.Abort();
+				((Wizard)(object)this.wizard).Abort();
 				return;
 			}
 			// Re-reading (bit 1) takes priority. resetMap is set only when bit 4 is requested
@@ -323,7 +325,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// The map is cleared only when a provider was swapped, no mapping page was shown and
 			// no object carries a custom table or column mapping. This keeps user-made mappings
 			// from being discarded.
-			if (providersChanged && this.mappingPage == null && !customMapped && ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects != null)
+			if (providersChanged && this.mappingPage == null && !customMapped && ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects != null)
 			{
 				this.DataComparison.ClearMap();
 			}
@@ -333,7 +335,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public bool AbortIsRequired()
 		{
-			bool hasResult = this.dataComparison != null && ((DatabaseComparison)this.dataComparison).Result.ComparisonObjects != null && ((DatabaseComparison)this.dataComparison).Result.ComparisonObjects.Count > 0 && this.document == null;
+			bool hasResult = this.dataComparison != null && ((DatabaseComparison)this.dataComparison).Result?.ComparisonObjects != null && ((DatabaseComparison)this.dataComparison).Result?.ComparisonObjects.Count > 0 && this.document == null;
 			// A question is asked before aborting if a comparison is running, connections were
 			// opened without a document, or results exist with no document. If confirmed, the
 			// running comparison is canceled and mapping-page events are unsubscribed.
@@ -341,10 +343,10 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				if (this.messageService.AskQuestion(this.WizardWindow, DbStringsRes.AbortWizard))
 				{
-					if (this.mappingPage != null)
-					{
-						this.mappingPage.Unsubscribe();
-					}
+					// if (this.mappingPage != null)
+					// {
+					// 	this.mappingPage.Unsubscribe();
+					// }
 					((DatabaseComparison)this.dataComparison).Cancel();
 					return true;
 				}
@@ -379,11 +381,11 @@ namespace Devart.SytaTor.Compare.Wizards
 				// File-based providers are checked for validity again before opening. Opening
 				// happens here, on leaving the connections page, so that connection errors show on
 				// that page.
-				if (((DatabaseComparison)this.DataComparison).SourceProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).SourceProvider.IsValid)
+				if (((DatabaseComparison)this.DataComparison).SourceProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).SourceProvider.IsValid())
 				{
 					return false;
 				}
-				if (((DatabaseComparison)this.DataComparison).TargetProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).TargetProvider.IsValid)
+				if (((DatabaseComparison)this.DataComparison).TargetProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).TargetProvider.IsValid())
 				{
 					return false;
 				}
@@ -487,12 +489,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		protected virtual bool CheckConnectionsValid()
 		{
-			bool flag = ((DatabaseComparison)this.DataComparison)?.SourceProvider != null && ((DatabaseComparison)this.DataComparison).SourceProvider.IsValid;
-			bool flag2 = ((DatabaseComparison)this.DataComparison)?.TargetProvider != null && ((DatabaseComparison)this.DataComparison).TargetProvider.IsValid;
+			bool flag = ((DatabaseComparison)this.DataComparison)?.SourceProvider != null && ((DatabaseComparison)this.DataComparison).SourceProvider.IsValid();
+			bool flag2 = ((DatabaseComparison)this.DataComparison)?.TargetProvider != null && ((DatabaseComparison)this.DataComparison).TargetProvider.IsValid();
 			bool flag3 = flag & flag2;
 			if (!flag3)
 			{
-				ServiceManager.Messages.ShowError(this.wizard.CurrentPage as IWin32Window, DbErrorsRes.Comparison_SelectDatabases);
+				ServiceManager.Messages.ShowError(((Wizard)(object)this.wizard).CurrentPage as IWin32Window, DbErrorsRes.Comparison_SelectDatabases);
 				try
 				{
 					if (!flag)
@@ -541,7 +543,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			// With no results, no mapping page or unfinished mapping, there is nothing to validate
 			// yet, so the page passes.
-			if (this.DataComparison == null || ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects == null || ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects.Count == 0 || this.mappingPage == null)
+			if (this.DataComparison == null || ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects == null || ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects.Count == 0 || this.mappingPage == null)
 			{
 				return true;
 			}
@@ -640,7 +642,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			// The moniker is made unique with the ".dcomp" extension before the document is
 			// created in the "Compare" view.
-			return (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(DocumentUtils.GenerateNextMoniker(name, ".dcomp"), (IDocumentData)new DocumentData
+			return (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(DocumentUtils.GenerateMoniker(name, ".dcomp"), (IDocumentData)new DocumentData
 			{
 				View = "Compare"
 			}, default(Guid));
@@ -648,11 +650,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private DataComparison dataComparison;
 
-		private Devart.SytaTor.Compare.Data.Synchronization.DataSynchronization dataSynchronization;
+		private DataSynchronization dataSynchronization;
 
 		private ComparisonDocument<DataComparisonObject> document;
 
-		private DataComparisonMappingPage mappingPage;
+		// The mapping page waits outside the build: no page is shown, so it stays null.
+		private object mappingPage;
 
 		private readonly DataComparisonSettingsStorage settingsStorage;
 

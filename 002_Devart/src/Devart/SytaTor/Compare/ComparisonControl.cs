@@ -11,7 +11,6 @@ namespace Devart.SytaTor.Compare {
   using DevExpress.XtraEditors;
   using DevExpress.XtraEditors.Repository;
   using Devart.Data.MySql;
-  using Devart.SytaTor.Compare.Cache;
   using Devart.SytaTor.Utils;
   using Devart.SytaTor.Compare.Report;
   using Devart.SytaTor.Compare.UI.DataComparison;
@@ -103,7 +102,6 @@ namespace Devart.SytaTor.Compare.UI.MySqlSupport {
   using System.Text;
   using Devart.SytaTor;
   using Devart.Data.MySql;
-  using Devart.Data.MySql.Clauson.Commands;
   using Devart.SytaTor.Compare;
   using Devart.SytaTor.DbObjects.MySql;
   using Devart.SytaTor.Compare.UI;

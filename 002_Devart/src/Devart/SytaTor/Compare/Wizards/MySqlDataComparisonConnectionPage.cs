@@ -1,7 +1,7 @@
-using Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.Compare.Wizards;
 using System;
 using LCB6;
+using Devart.SytaTor.Compare.MySql;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -11,7 +11,7 @@ namespace Devart.SytaTor.Compare.Wizards
 	/// </summary>
 	public class MySqlDataComparisonConnectionPage : DataComparisonConnectionsPage
 	{
-		public MySqlDataComparisonConnectionPage(Shell.IWizard wizard)
+		public MySqlDataComparisonConnectionPage(Devart.Shell.IWizard wizard)
 			: base(wizard)
 		{
 		}
@@ -22,7 +22,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				StorageTypes types = base.SupportedTypes;
 				// Source control is not added here, unlike the schema source/target page.
-				if (Shell.ServiceManager.Features.IsAvailable("ComparerScriptsFolder")) types |= StorageTypes.ScriptsFolder;
+				if (Devart.Shell.ServiceManager.Features.IsAvailable("ComparerScriptsFolder")) types |= StorageTypes.ScriptsFolder;
 				return types;
 			}
 		}
@@ -69,7 +69,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// MySqlScriptsFolderMetadataProvider instances.
 			if (provider.Type == StorageTypes.ScriptsFolder || provider.Type == StorageTypes.SourceControl)
 			{
-				MetadataProviderHelper.UpdateDestination(destination, (Compare.MySqlScriptsFolderMetadataProvider)provider);
+				MetadataProviderHelper.UpdateDestination(destination, (IMySqlScriptsFolderMetadataProvider)provider);
 				return;
 			}
 

@@ -7,7 +7,7 @@ namespace Devart.SytaTor.Compare.Wizards
 	/// </summary>
 	public class MySqlDataComparisonOptionsPage : DataComparisonOptionsPage
 	{
-		public MySqlDataComparisonOptionsPage(Shell.IWizard wizard)
+		public MySqlDataComparisonOptionsPage(Devart.Shell.IWizard wizard)
 			: base(wizard)
 		{
 		}

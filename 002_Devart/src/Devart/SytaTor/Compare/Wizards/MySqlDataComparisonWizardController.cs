@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Compare.Wizards
 	/// </summary>
 	public class MySqlDataComparisonWizardController : DataComparisonWizardController
 	{
-		public MySqlDataComparisonWizardController(Shell.IIocContainer container)
+		public MySqlDataComparisonWizardController(Devart.Shell.IIocContainer container)
 			: base(container)
 		{
 		}

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Utils
+{
+	public static partial class DbHelpKeywords
+	{
+		public const string DataComparisonConnectionsPage = "DataComparisonConnectionsPage";
+
+		public const string DataComparisonOptionsPage = "DataComparisonOptionsPage";
+	}
+}
