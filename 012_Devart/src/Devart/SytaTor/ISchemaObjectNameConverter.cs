@@ -35,5 +35,10 @@ namespace Devart.SytaTor
 		/// A string literal without its enclosing quotes, a doubled quote inside made single; other text as it is.
 		/// </summary>
 		string ClearStringQuotes(string text);
+
+		/// <summary>
+		/// The qualified name of the parts, each part quoted.
+		/// </summary>
+		string Build(params string[] parts);
 	}
 }

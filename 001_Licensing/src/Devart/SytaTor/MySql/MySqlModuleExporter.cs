@@ -46,11 +46,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
 				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
 				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
-				typeof(Devart.SytaTor.Documenter.MySql.MySqlProvider),
-				typeof(Devart.SytaTor.Documenter.MySql.DocumenterServicesRegistration),
-				typeof(Devart.SytaTor.Documenter.MySql.Module),
-				typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory),
-				typeof(Devart.SytaTor.Documenter.DocumentVerifier),
+				typeof(Devart.SytaTor.Documenter.MySql.ExportModule),
 				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
 				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
 			};

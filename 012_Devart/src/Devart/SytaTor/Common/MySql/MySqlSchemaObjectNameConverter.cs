@@ -49,6 +49,11 @@ namespace Devart.SytaTor.Common.MySql
 			return string.Join(".", present.Select(p => quote && (!safe || !PlainIdentifier.IsMatch(p)) ? QuoteName(Unquote(p)) : p));
 		}
 
+		public string Build(params string[] parts)
+		{
+			return Build(SchemaObjectNameFormat.Normal, parts);
+		}
+
 		public string Build(SchemaObjectNameFormat format, ValidateOptions options, params string[] parts)
 		{
 			return Build(format, options, (IEnumerable<string>)parts);

@@ -3,7 +3,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a column of a MySQL table or view.
 	/// </summary>
-	public class MySqlColumnModel : ColumnModel
+	public class MySqlColumnModel : ColumnModel, IDbModelComment
 	{
 		public MySqlColumnModel(ObjectModelName name, ILocation location)
 			: base(name, location)
@@ -34,6 +34,15 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public override bool IsVirtual
 		{
 			get { return ComputedValuesStorageType != MySqlComputedValuesStorageType.None && ComputedValuesStorageType != MySqlComputedValuesStorageType.NotSupported; }
+		}
+
+		/// <summary>
+		/// A column's comment is its description.
+		/// </summary>
+		string IDbModelComment.Comment
+		{
+			get { return Description; }
+			set { Description = value; }
 		}
 	}
 }

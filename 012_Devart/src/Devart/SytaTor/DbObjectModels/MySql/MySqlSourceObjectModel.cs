@@ -5,7 +5,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// A MySQL object defined by its source (routine, trigger, event, view, package): its comment, SQL mode, definer and dates.
 	/// </summary>
-	public abstract class MySqlSourceObjectModel : SourceObjectModel
+	public abstract class MySqlSourceObjectModel : SourceObjectModel, IDbModelComment
 	{
 		protected MySqlSourceObjectModel(ObjectModelName name, ILocation location)
 			: base(name, location)

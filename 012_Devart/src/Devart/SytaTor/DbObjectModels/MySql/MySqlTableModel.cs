@@ -6,7 +6,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a table in a MySQL database; its valid name is its name, quoted where it needs to be.
 	/// </summary>
-	public class MySqlTableModel : TableModel
+	public class MySqlTableModel : TableModel, IDbModelComment
 	{
 		public MySqlTableModel(ObjectModelName name, ILocation location)
 			: base(name, location)

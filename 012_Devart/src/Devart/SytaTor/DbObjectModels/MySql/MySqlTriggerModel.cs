@@ -5,7 +5,7 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 	/// <summary>
 	/// The model of a trigger in a MySQL database.
 	/// </summary>
-	public class MySqlTriggerModel : TriggerModel
+	public class MySqlTriggerModel : TriggerModel, IDbModelComment
 	{
 		public MySqlTriggerModel(ObjectModelName name, ILocation location)
 			: base(name, location)

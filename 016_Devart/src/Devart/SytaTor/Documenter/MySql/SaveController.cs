@@ -1,5 +1,6 @@
 using System;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Documenter;
