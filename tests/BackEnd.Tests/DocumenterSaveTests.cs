@@ -90,6 +90,9 @@ namespace BackEnd.Tests
 				Assert.Equal("'none'", Scalar(support, "SELECT column_default FROM information_schema.columns WHERE table_schema = @p0 AND table_name = @p1 AND column_name = @p2", Database, "customers", "email"));
 				Assert.Equal("NO", Scalar(support, "SELECT is_nullable FROM information_schema.columns WHERE table_schema = @p0 AND table_name = @p1 AND column_name = @p2", Database, "customers", "name"));
 				Assert.Equal("`name` <> ''", Scalar(support, "SELECT check_clause FROM information_schema.check_constraints WHERE constraint_schema = @p0 AND table_name = @p1", Database, "customers"));
+				// The table read again has the comments in its columns.
+				IDbObject customers = container.Resolve<Devart.SytaTor.DbObjects.IDbObjectTransformer>().ToDbObjectFromModel(table.GetPropertyValue<IDbObjectModel>("DbObjectModel"), support.ServerInformation);
+				Assert.Equal(new[] { "", "Where we write", "Full \\ 'name'" }, ((Devart.SytaTor.DbObjects.IDbTable)customers).Columns.Cast<Devart.SytaTor.DbObjects.DbColumn>().Select(c => c.Comment));
 				// The model's comment follows the server's.
 				Assert.Equal("Where we write", ((Devart.SytaTor.DbObjectModels.MySql.IDbModelComment)column.GetPropertyValue<IDbObjectModel>("DbObjectModel")).Comment);
 			}

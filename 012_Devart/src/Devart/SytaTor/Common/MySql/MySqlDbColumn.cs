@@ -207,6 +207,9 @@ namespace Devart.SytaTor.Common.MySql
 			return text.Length;
 		}
 
+		/// <summary>
+		/// The text of a string literal: a doubled quote made single, backslash escapes read as the server reads them.
+		/// </summary>
 		private static string Unquote(string text)
 		{
 			StringBuilder result = new StringBuilder(text.Length);
@@ -215,6 +218,12 @@ namespace Devart.SytaTor.Common.MySql
 				if ((text[i] == '\\' || text[i] == '\'') && i + 1 < text.Length)
 				{
 					i++;
+					if (text[i - 1] == '\\')
+					{
+						int escape = "0nrtZ".IndexOf(text[i]);
+						result.Append(escape < 0 ? text[i] : "\0\n\r\t\u001a"[escape]);
+						continue;
+					}
 				}
 				result.Append(text[i]);
 			}
