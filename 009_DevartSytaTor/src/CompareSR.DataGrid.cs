@@ -37,7 +37,7 @@ namespace Devart.SytaTor
 
 		public static string OnlySource
 		{
-			get { return "Only in Source"; }
+			get { return "Only in source"; }
 		}
 
 		public static string OnlyInSourceRecords
@@ -52,7 +52,7 @@ namespace Devart.SytaTor
 
 		public static string OnlyTarget
 		{
-			get { return "Only in Target"; }
+			get { return "Only in target"; }
 		}
 
 		public static string OnlyInTargetRecords

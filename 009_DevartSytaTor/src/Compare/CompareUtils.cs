@@ -52,13 +52,13 @@ namespace Devart.SytaTor.Compare
 			switch (state)
 			{
 				case ComparisonState.Equal:
-					return "Equal";
+					return Devart.Shell.GlossaryRes.Identical;
 				case ComparisonState.Different:
-					return "Different";
+					return Devart.Shell.GlossaryRes.Different;
 				case ComparisonState.Source:
-					return "Only in source";
+					return CompareSR.OnlySource;
 				case ComparisonState.Target:
-					return "Only in target";
+					return CompareSR.OnlyTarget;
 				case ComparisonState.Conflict:
 					return "Conflict";
 				case ComparisonState.Skipped:
@@ -68,7 +68,7 @@ namespace Devart.SytaTor.Compare
 				case ComparisonState.All:
 					return "All";
 				default:
-					return "Unknown";
+					return Devart.Shell.GlossaryRes.Unknown;
 			}
 		}
 	}

@@ -22,5 +22,13 @@ namespace Devart.SytaTor.Compare
 		{
 			get { return operation.CancelRequested; }
 		}
+
+		/// <summary>
+		/// The sides were not read to the end by the last run.
+		/// </summary>
+		public bool IsOutdated
+		{
+			get { return !IsDone || Canceled; }
+		}
 	}
 }

@@ -48,7 +48,7 @@ namespace Devart.SytaTor.Compare
 			get { return ComparisonResult?.ComparisonObjects.OfType<TComparisonObject>() ?? Enumerable.Empty<TComparisonObject>(); }
 		}
 
-		public List<string> Warnings { get; } = new List<string>();
+		public List<string> Warnings { get; } = new SynchronizationWarnings();
 
 		/// <summary>
 		/// No step-by-step progress (OperationProgress) is raised, only the overall Progress.
@@ -192,5 +192,10 @@ namespace Devart.SytaTor.Compare
 		{
 			ComparisonResult = null;
 		}
+
+		/// <summary>
+		/// The name of the document the synchronization runs for, without its extension.
+		/// </summary>
+		public string DocumentBaseName { get; set; }
 	}
 }

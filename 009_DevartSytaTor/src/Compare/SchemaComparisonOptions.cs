@@ -7,7 +7,7 @@ namespace Devart.SytaTor.Compare
 	/// What a schema comparison looks at and how its synchronization script is written.
 	/// </summary>
 	[OptionGroup(Name = "SchemaComparison")]
-	public class SchemaComparisonOptions : OptionGroup, ISchemaComparisonOptions
+	public class SchemaComparisonOptions : OptionGroup, ISchemaComparisonOptions, IOptionGroupsContainer
 	{
 		[DefaultValue(true)]
 		public bool IgnoreDefiner;
@@ -72,6 +72,18 @@ namespace Devart.SytaTor.Compare
 		[DefaultValue(true)]
 		public bool UseDelimiter;
 
+		/// <summary>
+		/// The DDL shown lists a table's columns and constraints by name.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool SortColumnsAndConstraints;
+
+		/// <summary>
+		/// The DDL being written is the target's.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IsTarget;
+
 		[DefaultValue(true)]
 		public bool IgnoreAvgRowLength;
 
@@ -115,27 +127,41 @@ namespace Devart.SytaTor.Compare
 
 		private readonly System.Collections.Generic.Dictionary<string, IOptionGroup> registered = new System.Collections.Generic.Dictionary<string, IOptionGroup>();
 
+		private readonly System.Collections.Generic.List<IOptionGroup> registeredGroups = new System.Collections.Generic.List<IOptionGroup>();
+
 		public void RegisterOptionGroup(IOptionGroup group)
 		{
 			foreach (string name in group.OptionNames)
 				registered[name] = group;
+			registeredGroups.Add(group);
+		}
+
+		/// <summary>
+		/// The registered group that answers for the option (by its fields, or as it says itself).
+		/// </summary>
+		private bool TryGetRegistered(string optionName, out IOptionGroup group)
+		{
+			if (registered.TryGetValue(optionName, out group))
+				return true;
+			group = System.Linq.Enumerable.FirstOrDefault(registeredGroups, g => g.IsOptionSupported(optionName));
+			return group != null;
 		}
 
 		public override bool IsOptionSupported(string optionName)
 		{
-			return base.IsOptionSupported(optionName) || registered.ContainsKey(optionName);
+			return base.IsOptionSupported(optionName) || TryGetRegistered(optionName, out IOptionGroup group);
 		}
 
 		public override object GetValue(string optionName)
 		{
 			IOptionGroup group;
-			return !base.IsOptionSupported(optionName) && registered.TryGetValue(optionName, out group) ? group.GetValue(optionName) : base.GetValue(optionName);
+			return !base.IsOptionSupported(optionName) && TryGetRegistered(optionName, out group) ? group.GetValue(optionName) : base.GetValue(optionName);
 		}
 
 		public override void SetValue(string optionName, object value)
 		{
 			IOptionGroup group;
-			if (!base.IsOptionSupported(optionName) && registered.TryGetValue(optionName, out group))
+			if (!base.IsOptionSupported(optionName) && TryGetRegistered(optionName, out group))
 				group.SetValue(optionName, value);
 			else
 				base.SetValue(optionName, value);

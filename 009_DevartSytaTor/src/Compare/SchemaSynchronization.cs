@@ -27,7 +27,7 @@ namespace Devart.SytaTor.Compare
 
 		protected override IList<string> GetStatements()
 		{
-			return GetStatements(ComparisonObjects.Where(o => o.IncludeInScript).ToList());
+			return GetStatements(ComparisonObjects.Where(o => o.IncludeInScript && !o.ExcludedByFilter).ToList());
 		}
 
 		/// <summary>
@@ -150,6 +150,44 @@ namespace Devart.SytaTor.Compare
 		public List<ISchemaComparisonObject> GetAdditionalDependencies()
 		{
 			return ComparisonObjects.Where(o => o.IncludedAsDependency && o.IncludeInScript).Cast<ISchemaComparisonObject>().ToList();
+		}
+
+		/// <summary>
+		/// How the script reaches its destination, as the document chose it before the run.
+		/// </summary>
+		public ISchemaSynchronizationStrategy SynchronizationStrategy
+		{
+			get { return synchronizationStrategy; }
+			set
+			{
+				synchronizationStrategy = value;
+				if (value?.ErrorProvider != null)
+					ErrorProvider = value.ErrorProvider;
+			}
+		}
+
+		private ISchemaSynchronizationStrategy synchronizationStrategy;
+
+		/// <summary>
+		/// Forgets what the last run worked out: the objects taken in as dependencies and the
+		/// warnings.
+		/// </summary>
+		public void ClearContext()
+		{
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludedAsDependency))
+			{
+				obj.IncludedAsDependency = false;
+				obj.IncludeInScript = false;
+			}
+			Warnings.Clear();
+		}
+
+		/// <summary>
+		/// Works out the objects the run takes: the included ones and those they need.
+		/// </summary>
+		public void GetSyncActions()
+		{
+			UpdateAdditionalDependencies();
 		}
 	}
 }

@@ -5,5 +5,9 @@ namespace Devart.SytaTor.Utils
 		public const string SchemaComparisonSourceTargetPage = "SchemaComparisonSourceTargetPage";
 
 		public const string SchemaComparisonOptionsPage = "SchemaComparisonOptionsPage";
+
+		public const string SchemaComparison = "SchemaComparison";
+
+		public const string DataComparisonProgress = "DataComparisonProgress";
 	}
 }

@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// The strategy of a schema synchronization.
+	/// </summary>
+	public interface ISchemaSynchronizationStrategy : ISynchronizationStrategy
+	{
+	}
+}
