@@ -29,6 +29,10 @@ namespace Devart.Shell
 		VisualStudio2012,
 		VisualStudio2013,
 		SqlServerManagementStudio = Ssms,
-		VisualStudioF1Help = VsPackage
+		VisualStudioF1Help = VsPackage,
+		/// <summary>
+		/// The standalone Eclipse-based shell.
+		/// </summary>
+		EclipseStandalone
 	}
 }

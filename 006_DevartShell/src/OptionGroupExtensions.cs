@@ -13,5 +13,14 @@ namespace Devart.Shell
 			object value = group.GetValue(optionName);
 			return value is T typed ? typed : (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
 		}
+
+		/// <summary>
+		/// The option's default: an OptionGroup's declared one, for other groups the current value.
+		/// </summary>
+		public static object GetDefaultValue(this IOptionGroup group, string optionName)
+		{
+			OptionGroup optionGroup = group as OptionGroup;
+			return optionGroup != null ? optionGroup.GetDefaultValue(optionName) : group.GetValue(optionName);
+		}
 	}
 }

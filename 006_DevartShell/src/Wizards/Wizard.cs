@@ -528,7 +528,7 @@ namespace Devart.Shell.Wizards
 			for (Type type = GetType(); type != null; type = type.BaseType)
 			{
 				PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (property != null && property.GetIndexParameters().Length == 0)
+				if (property != null && property.GetIndexParameters().Length == 0 && property.GetCustomAttribute<DynamicPropertyExcludesAttribute>()?.Mode != ExcludeMode.ExcludeAll)
 					return property;
 			}
 			return null;
@@ -662,6 +662,27 @@ namespace Devart.Shell.Wizards
 				info.Page?.Dispose();
 				info.Page = null;
 			}
+		}
+
+		/// <summary>
+		/// Raised as the work goes on (from the work's thread).
+		/// </summary>
+		public event EventHandler<WizardProgressEventArgs> Progress;
+
+		/// <summary>
+		/// Tells how far the work is: the progress page shows it (on the window's thread), then Progress is raised.
+		/// </summary>
+		protected virtual void OnProgress(WizardProgressEventArgs e)
+		{
+			ProgressPage page = CurrentPage as ProgressPage;
+			if (page != null && !page.IsDisposed)
+			{
+				if (page.InvokeRequired)
+					page.BeginInvoke((Action)(() => page.ReportProgress(e.Percent, e.Step)));
+				else
+					page.ReportProgress(e.Percent, e.Step);
+			}
+			Progress?.Invoke(this, e);
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace Devart.SytaTor.Compare
 			get { return ComparisonResult?.ComparisonObjects.OfType<TComparisonObject>() ?? Enumerable.Empty<TComparisonObject>(); }
 		}
 
-		public List<string> Warnings { get; } = new SynchronizationWarnings();
+		public SynchronizationWarnings Warnings { get; } = new SynchronizationWarnings();
 
 		/// <summary>
 		/// No step-by-step progress (OperationProgress) is raised, only the overall Progress.
@@ -185,7 +185,10 @@ namespace Devart.SytaTor.Compare
 
 		protected override void DoWork()
 		{
-			Synchronize();
+			if (syncPlan != null)
+				FillSyncPlan();
+			else
+				Synchronize();
 		}
 
 		public override void Dispose()
@@ -197,5 +200,47 @@ namespace Devart.SytaTor.Compare
 		/// The name of the document the synchronization runs for, without its extension.
 		/// </summary>
 		public string DocumentBaseName { get; set; }
+
+		/// <summary>
+		/// The file the script goes to when the options name none (the output page shows it).
+		/// </summary>
+		public string DefaultSynchronizationFilePath { get; set; }
+
+		/// <summary>
+		/// Works the warnings out again for the objects and options as they are now: each taken object that cannot go
+		/// into a script is one.
+		/// </summary>
+		public void RefreshWarnings()
+		{
+			Warnings.Clear();
+			if (ComparisonResult == null)
+				return;
+			foreach (TComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript && !o.CanIncludeInScript))
+				Warnings.Add(obj.GetObjectFullName() + ": " + CompareUtils.GetComparisonStateName(obj.State));
+		}
+
+		private IList<Tuple<string, int, IList<string>>> syncPlan;
+
+		/// <summary>
+		/// The next run writes its actions into the plan (a group a kind of statement: its name, its image index and its
+		/// statements) instead of sending the script anywhere.
+		/// </summary>
+		public void InitializeSyncPlan(IList<Tuple<string, int, IList<string>>> plan)
+		{
+			syncPlan = plan;
+		}
+
+		private void FillSyncPlan()
+		{
+			IList<Tuple<string, int, IList<string>>> plan = syncPlan;
+			syncPlan = null;
+			foreach (IGrouping<string, string> group in GetStatements().GroupBy(s => s.TrimStart().Split(' ', '\n', '\t')[0].ToUpperInvariant()))
+			{
+				if (CancelRequested)
+					return;
+				string name = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(group.Key.ToLowerInvariant());
+				plan.Add(Tuple.Create(name, plan.Count, (IList<string>)group.ToList()));
+			}
+		}
 	}
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Devart.SytaTor;
 using Devart.SytaTor.Interfaces;
 using Devart.ComponentModel;
-using Devart.SytaTor.Common.Utils.TCMetadata;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare

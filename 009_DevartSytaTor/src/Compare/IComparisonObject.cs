@@ -24,5 +24,10 @@ namespace Devart.SytaTor.Compare
 		bool CanIncludeInScript { get; }
 
 		string GetObjectFullName();
+
+		/// <summary>
+		/// Whether the object takes part in the comparison (a wizard's mapping may leave one out).
+		/// </summary>
+		bool IncludeInComparison { get; }
 	}
 }

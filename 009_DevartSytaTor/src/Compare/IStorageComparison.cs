@@ -27,5 +27,10 @@ namespace Devart.SytaTor.Compare
 		void SaveToXml(XmlWriter writer);
 
 		void LoadFromXml(XmlReader reader);
+
+		/// <summary>
+		/// Whether the target is made like the source (false: the source like the target).
+		/// </summary>
+		bool SourceToTargetDirection { get; set; }
 	}
 }

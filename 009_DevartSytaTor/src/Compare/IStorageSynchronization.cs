@@ -21,5 +21,15 @@ namespace Devart.SytaTor.Compare
 		SynchronizationScript Synchronize();
 
 		void Cancel();
+
+		/// <summary>
+		/// Whether the script makes the target like the source (false: the source like the target).
+		/// </summary>
+		bool SourceToTargetDirection { get; set; }
+
+		/// <summary>
+		/// The name of the document the synchronization runs for, without its extension.
+		/// </summary>
+		string DocumentBaseName { get; set; }
 	}
 }

@@ -222,5 +222,21 @@ namespace Devart.SytaTor.Compare
 			copy.childCount = 0;
 			return copy;
 		}
+
+		/// <summary>
+		/// Every matched object takes part in a schema comparison.
+		/// </summary>
+		public bool IncludeInComparison
+		{
+			get { return true; }
+		}
+
+		/// <summary>
+		/// The object's name as the synchronization's pages show it.
+		/// </summary>
+		public string ResultObjectName
+		{
+			get { return Name; }
+		}
 	}
 }

@@ -189,5 +189,33 @@ namespace Devart.SytaTor.Compare
 		{
 			UpdateAdditionalDependencies();
 		}
+
+		/// <summary>
+		/// Whether the user may leave the object out: only an object taken in as a dependency.
+		/// </summary>
+		public bool IsDependencyCheckEnable(SchemaComparisonObject comparisonObject)
+		{
+			return comparisonObject.IncludedAsDependency;
+		}
+
+		/// <summary>
+		/// Why the object was taken in: each taken object whose definition names it, with what it depends on.
+		/// </summary>
+		public IDictionary<IDbObject, DependencyInfo> GetDependencyReasons(SchemaComparisonObject comparisonObject)
+		{
+			Dictionary<IDbObject, DependencyInfo> reasons = new Dictionary<IDbObject, DependencyInfo>();
+			IDbObject needed = comparisonObject.Source as IDbObject;
+			if (needed == null)
+				return reasons;
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o != comparisonObject && o.IncludeInScript && o.Source is IDbObject))
+			{
+				if (obj.SourceText.IndexOf(Generator.QuoteIdentifier(comparisonObject.Name), StringComparison.OrdinalIgnoreCase) >= 0)
+				{
+					IDbObject dependent = (IDbObject)obj.Source;
+					reasons[dependent] = new DependencyInfo(needed) { DbObject = dependent };
+				}
+			}
+			return reasons;
+		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Devart.SytaTor.Compare
 			view = panel;
 		}
 
-		public void Initialize(IStorageComparison comparison, CompareProviderSpecifics specifics)
+		public void Initialize(IStorageComparison comparison, ComparisonProviderSpecifics specifics)
 		{
             // true asks for the source side and false for the target side.
             this.view.SourceDatabase = specifics.GetDatabaseName(comparison, true);
@@ -27,14 +27,14 @@ namespace Devart.SytaTor.Compare
 			this.UpdateViewProperties(comparison.SourceProvider, comparison.TargetProvider, comparison.SourceToTargetDirection, specifics);
 		}
 
-        public void Initialize(IStorageSynchronization synchronization, CompareProviderSpecifics specifics)
+        public void Initialize(IStorageSynchronization synchronization, ComparisonProviderSpecifics specifics)
 		{
             view.SourceDatabase = specifics.GetDatabaseName(synchronization, true);
             view.TargetDatabase = specifics.GetDatabaseName(synchronization, false);
             UpdateViewProperties(synchronization.SourceProvider, synchronization.TargetProvider, synchronization.SourceToTargetDirection, specifics);
 		}
 
-        private void UpdateViewProperties(IMetadataProvider source, IMetadataProvider target, bool InLeftToRightDirection, CompareProviderSpecifics specifics)
+        private void UpdateViewProperties(IMetadataProvider source, IMetadataProvider target, bool InLeftToRightDirection, ComparisonProviderSpecifics specifics)
 		{
             this.view.SourceServer = specifics.GetServerName(source);
             this.view.TargetServer = specifics.GetServerName(target);

@@ -83,6 +83,10 @@ namespace DevExpress.Utils
 
 		public Brush GetBackBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetBackColor());
 
+		public Brush GetForeBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetForeColor());
+
+		public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds) => cache.FillRectangle(GetBackBrush(cache), bounds);
+
 		private void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);

@@ -71,6 +71,42 @@ namespace DevExpress.XtraEditors
 			base.OnMouseLeave(e);
 			Handler.OnMouseLeave();
 		}
+
+		private ListBoxDrawItemEventHandler drawItem;
+
+		/// <summary>Draws the items itself (with MeasureItem, each item as high as a handler says); an item no handler
+		/// drew is drawn as its text.</summary>
+		public new event ListBoxDrawItemEventHandler DrawItem
+		{
+			add
+			{
+				drawItem += value;
+				DrawMode = DrawMode.OwnerDrawVariable;
+			}
+			remove { drawItem -= value; }
+		}
+
+		protected override void OnDrawItem (DrawItemEventArgs e)
+		{
+			if (drawItem == null)
+			{
+				base.OnDrawItem(e);
+				return;
+			}
+			using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics))
+			{
+				bool selected = (e.State & DrawItemState.Selected) != 0;
+				DevExpress.Utils.AppearanceObject appearance = new DevExpress.Utils.AppearanceObject { Font = Font, ForeColor = selected ? System.Drawing.SystemColors.HighlightText : ForeColor, BackColor = selected ? System.Drawing.SystemColors.Highlight : BackColor };
+				object item = e.Index >= 0 && e.Index < Items.Count ? Items[e.Index] : null;
+				ListBoxDrawItemEventArgs args = new ListBoxDrawItemEventArgs(cache, appearance, e.Bounds, item, e.Index, e.State);
+				drawItem(this, args);
+				if (!args.Handled)
+				{
+					appearance.DrawBackground(cache, e.Bounds);
+					appearance.DrawString(cache, GetItemText(item), e.Bounds);
+				}
+			}
+		}
 	}
 
 	public class ListBoxControl : BaseListBoxControl

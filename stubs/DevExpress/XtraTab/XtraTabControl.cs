@@ -44,5 +44,18 @@ namespace DevExpress.XtraTab
 		public void EndInit()
 		{
 		}
+
+		/// <summary>Raised before another page is shown; a handler may cancel.</summary>
+		public event TabPageChangingEventHandler SelectedPageChanging;
+
+		protected override void OnSelecting(TabControlCancelEventArgs e)
+		{
+			base.OnSelecting(e);
+			if (e.Cancel)
+				return;
+			TabPageChangingEventArgs changing = new TabPageChangingEventArgs(SelectedTab as XtraTabPage, e.TabPage as XtraTabPage);
+			SelectedPageChanging?.Invoke(this, changing);
+			e.Cancel = changing.Cancel;
+		}
 	}
 }

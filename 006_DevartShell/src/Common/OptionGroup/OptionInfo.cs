@@ -20,5 +20,11 @@ namespace Devart.Shell.Common.OptionGroup
 		public string Name => MemberInfo.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? MemberInfo.Name;
 
 		public string Description => MemberInfo.GetCustomAttribute<DescriptionAttribute>()?.Description;
+
+		/// <summary>
+		/// An option kept only to read settings written by an older version (DeserializeOnlyAttribute); it is not
+		/// compared nor written.
+		/// </summary>
+		public bool IsDeserializeOnly => MemberInfo.GetCustomAttribute<DeserializeOnlyAttribute>() != null;
 	}
 }

@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Devart.Shell.Core.Exceptions;
 
 namespace Devart.Shell.Common.Utils
 {
@@ -136,6 +138,23 @@ namespace Devart.Shell.Common.Utils
 					result.Append(c);
 			}
 			return result.ToString();
+		}
+
+		/// <summary>
+		/// Checks a file name about to be written: unless allowWithoutExtension, a name without an extension throws
+		/// FileWithoutExtensionException; with checkExists, an existing file throws FileAlreadyExistsException; an invalid
+		/// path throws ArgumentException.
+		/// </summary>
+		public static void ValidateFileName (string fileName, bool allowWithoutExtension, bool checkExists)
+		{
+			if (string.IsNullOrEmpty(fileName))
+				throw new ArgumentNullException(nameof(fileName));
+			if (!IsFileOrFolderPathValid(fileName))
+				throw new ArgumentException(string.Format("The path {0} has invalid characters.", fileName), nameof(fileName));
+			if (checkExists && File.Exists(fileName))
+				throw new FileAlreadyExistsException(fileName);
+			if (!allowWithoutExtension && string.IsNullOrEmpty(Path.GetExtension(fileName)))
+				throw new FileWithoutExtensionException(fileName);
 		}
 	}
 }

@@ -18,7 +18,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
-using Devart.Shell.Collections;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;

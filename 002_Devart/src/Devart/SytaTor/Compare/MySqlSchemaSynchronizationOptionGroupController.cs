@@ -1,8 +1,6 @@
 namespace Devart.SytaTor.Compare {
   using Devart.SytaTor.DbObjects.MySql;
-  using Devart.SytaTor.Metadata.MySql;
   using Devart.SytaTor.MySql;
-  using Devart.SytaTor.Compare.UI.Synchronization;
   using Devart.SytaTor;
   using Devart.Shell;
 

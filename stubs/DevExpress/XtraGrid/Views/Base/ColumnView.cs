@@ -476,6 +476,29 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		/// <summary>Whether the focus may leave the current row.</summary>
 		protected virtual bool CheckCanLeaveRow(int currentRowHandle, bool raiseUpdateCurrentRow) => true;
+
+		/// <summary>A cell's value was changed through the view.</summary>
+		public event CellValueChangedEventHandler CellValueChanged;
+
+		/// <summary>Writes the value to the row's field and tells CellValueChanged.</summary>
+		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+		{
+			object row = GetRow(rowHandle);
+			if (row == null || column == null)
+				return;
+			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
+			if (property == null || property.IsReadOnly)
+				return;
+			property.SetValue(row, value);
+			GridControl?.Invalidate();
+			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
+		}
+
+		public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
+
+		public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
+
+		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
 	}
 
 	public class ColumnViewOptionsFilter

@@ -20,8 +20,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTab;
-using Devart.SytaTor.Compare.Comparison;
-using Devart.SytaTor.Compare.Wizards.DatabaseSynchronization;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
@@ -32,10 +30,8 @@ using Devart.Windows.Forms.Data;
 namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
 {
     using CompareRes = SytaTor.CompareRes;
-    using GlossaryRes = Shell.GlossaryRes;
+    using GlossaryRes = Devart.Shell.GlossaryRes;
 	using SytaTor;
-	using Devart.Shell.Accessibility;
-	using Devart.Shell.Common.Accessibility;
 	using Devart.Shell.UI.Accessibility;
 	using Devart.Shell.Common.Utils;
 

@@ -147,7 +147,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
         
         public System.Collections.Generic.IList<IComparisonObject> ComparisonObjects {
             get {
-                return this.databaseSynchronization.ComparisonObjects;
+                return this.databaseSynchronization.ComparisonObjects.Cast<IComparisonObject>().ToList();
             }
         }
         

@@ -1,0 +1,28 @@
+namespace Devart.Shell
+{
+	/// <summary>
+	/// Words of the synchronization wizards.
+	/// </summary>
+	public static partial class GlossaryRes
+	{
+		public static string Column
+		{
+			get { return "Column"; }
+		}
+
+		public static string Info
+		{
+			get { return "Info"; }
+		}
+
+		public static string Output
+		{
+			get { return "Output"; }
+		}
+
+		public static string Value
+		{
+			get { return "Value"; }
+		}
+	}
+}
