@@ -40,6 +40,9 @@ namespace Devart.Shell
 		DisabledColor,
 		ForegroundColor,
 		FilterImageBackground,
-		DisabledText
+		DisabledText,
+		Orange,
+		ExplorerTreeColor,
+		BorderDefaultColor
 	}
 }

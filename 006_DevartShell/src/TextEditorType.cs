@@ -12,6 +12,11 @@ namespace Devart.Shell
 		/// <summary>
 		/// An SQL editor placed inside another control (no document around it).
 		/// </summary>
-		Inplace
+		Inplace,
+
+		/// <summary>
+		/// A plain text editor (no highlighting): the same as Text.
+		/// </summary>
+		Plain = Text
 	}
 }

@@ -169,6 +169,117 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The schema synchronization wizard the comparison document opens (the MySQL one the shell registers), on a
+		/// comparison of two databases (a table added, one changed, one dropped): its output page saves the script to the
+		/// file typed, Next leads through the options and the additional scripts (a statement to run after) to the summary
+		/// (no dependencies, no issues), Finish keeps the choices; the synchronization then writes that file, the
+		/// statement after its changes, and the script run on the target leaves no difference.
+		/// </summary>
+		[Fact]
+		public void SchemaSynchronizationWizardSavesAScriptThatLeavesNoDifference()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_sync");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".added (id INT PRIMARY KEY)",
+					"CREATE TABLE " + source + ".changed (id INT PRIMARY KEY, amount BIGINT NOT NULL)",
+					"CREATE TABLE " + target + ".changed (id INT PRIMARY KEY, amount INT NOT NULL)",
+					"INSERT INTO " + target + ".changed VALUES (1, 5)",
+					"CREATE TABLE " + target + ".dropped (id INT PRIMARY KEY)",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					comparison.Start();
+					SchemaSynchronization synchronization = (SchemaSynchronization)container.Resolve<ISchemaSynchronization>();
+					synchronization.Initialize(comparison);
+
+					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
+					Assert.IsType<Devart.SytaTor.Compare.Wizards.MySqlSchemaSynchronizationWizard>(wizard);
+					wizard.SetDatabaseSynchronization(synchronization);
+					System.Collections.Generic.List<string> pages = new System.Collections.Generic.List<string>();
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								if (shown == null || shown.Page == null || pages.LastOrDefault() == shown.Page.GetType().Name)
+									return;
+								pages.Add(shown.Page.GetType().Name);
+								if (shown.Page is Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOutputPage<SchemaComparisonObject>)
+								{
+									Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbSaveToFile").Checked = true;
+									Find<DevExpress.XtraEditors.ButtonEdit>(shown.Page, "edOutFile").Text = file;
+								}
+								if (shown.Page is Devart.SytaTor.Compare.Wizards.SchemaSynchronizationAddtionalScriptsPage)
+								{
+									Find<Devart.Shell.Controls.CheckGroupControl>(shown.Page, "gbAfter").Checked = true;
+									Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "cbIsUseEmbeddedScriptAfter").Checked = true;
+									Find<TableLayoutPanel>(shown.Page, "tplAfter").GetControlFromPosition(0, 1).Text = "INSERT INTO `changed` VALUES (2, 7)";
+								}
+								Button next = Find<Button>(shown, "btnNext");
+								if (next.Enabled && next.Visible)
+									next.PerformClick();
+								else
+								{
+									user.Stop();
+									Find<Button>(shown, "btnFinish").PerformClick();
+								}
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								Application.OpenForms.OfType<WizardForm>().FirstOrDefault()?.Close();
+							}
+						};
+						user.Start();
+						wizard.Execute();
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.False(wizard.Aborted, string.Join(", ", pages));
+					Assert.Equal(new[] { "SchemaSynchronizationOutputPage", "MySqlSchemaSynchronizationOptionsPage`1", "SchemaSynchronizationAddtionalScriptsPage", "SchemaSynchronizationSummaryPage" }, pages);
+					Assert.Equal(SynchronizeType.SaveToFile, synchronization.Options.GetValue("SynchronizeType"));
+					Assert.Equal(file + ".sql", synchronization.Options.GetValue("SynchronizationFileName"));
+
+					SynchronizationScript script = synchronization.Synchronize();
+					string text = File.ReadAllText(file + ".sql");
+					Assert.Equal(script.Text, text);
+					Assert.True(text.IndexOf("DROP TABLE IF EXISTS `dropped`", StringComparison.Ordinal) < text.IndexOf("CREATE TABLE `added`", StringComparison.Ordinal));
+					Assert.Contains("ALTER TABLE `changed` MODIFY COLUMN `amount` bigint(20) NOT NULL", text);
+					Assert.True(text.IndexOf("MODIFY COLUMN", StringComparison.Ordinal) < text.IndexOf("INSERT INTO `changed` VALUES (2, 7)", StringComparison.Ordinal));
+
+					synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
+					synchronization.Synchronize();
+					comparison.Start();
+					Assert.All(comparison.Result.ComparisonObjects, o => Assert.Equal(ComparisonState.Equal, o.State));
+					Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + target + ".changed", null)));
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file + ".sql");
+				}
+			}
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();

@@ -9,7 +9,7 @@ namespace Devart.Shell.Controls
 	/// <summary>
 	/// A group whose caption is a check box: unchecked, the controls inside are turned off.
 	/// </summary>
-	public class CheckGroupControl : GroupControl
+	public class CheckGroupControl : GroupControl, System.ComponentModel.ISupportInitialize
 	{
 		private readonly CheckBox check = new CheckBox { Name = "chkCaption", AutoSize = true, Location = new Point(4, 1) };
 
@@ -73,6 +73,14 @@ namespace Devart.Shell.Controls
 				if (control != check)
 					control.Enabled = check.Checked;
 			}
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 	}
 }

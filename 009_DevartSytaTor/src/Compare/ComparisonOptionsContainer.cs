@@ -57,7 +57,10 @@ namespace Devart.SytaTor.Compare
 
 		public object Clone()
 		{
-			return new ComparisonOptionsContainer((IOptionGroup)ComparisonOptions.Clone(), (IOptionGroup)SynchronizationOptions.Clone()) { Name = Name };
+			IOptionGroup comparisonOptions = (IOptionGroup)ComparisonOptions.Clone();
+			// One group standing for both parts stays one group.
+			IOptionGroup synchronizationOptions = ReferenceEquals(SynchronizationOptions, ComparisonOptions) ? comparisonOptions : (IOptionGroup)SynchronizationOptions.Clone();
+			return new ComparisonOptionsContainer(comparisonOptions, synchronizationOptions) { Name = Name };
 		}
 
 		private IOptionGroup GroupOf(string optionName)

@@ -55,5 +55,11 @@ namespace Devart.SytaTor.Compare
 		{
 			return GetDatabaseName(comparison, true) + " vs " + GetDatabaseName(comparison, false);
 		}
+
+		public virtual string GetDatabaseName(IStorageSynchronization synchronization, bool source)
+		{
+			IMetadataProvider provider = source ? synchronization.SourceProvider : synchronization.TargetProvider;
+			return provider?.SchemaName ?? string.Empty;
+		}
 	}
 }

@@ -95,7 +95,7 @@ namespace Devart.SytaTor.Compare
 		public void Initialize(IComparisonResult comparisonResult, IOptionGroup options, IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
 			ComparisonResult = comparisonResult;
-			Options = options ?? CreateDefaultOptions();
+			Options = PrepareOptions(options ?? CreateDefaultOptions());
 			SourceProvider = sourceProvider;
 			TargetProvider = targetProvider;
 			ErrorCount = 0;
@@ -125,7 +125,9 @@ namespace Devart.SytaTor.Compare
 			IList<string> body = GetStatements();
 			List<string> statements = new List<string>();
 			statements.AddRange(Generator.GetScriptHeader(disableForeignKeys));
+			statements.AddRange(GetCustomScript("Before"));
 			statements.AddRange(body);
+			statements.AddRange(GetCustomScript("After"));
 			statements.AddRange(Generator.GetScriptFooter(disableForeignKeys));
 			return new SynchronizationScript(statements, Generator.FormatScript(statements)) { IsEmpty = body.Count == 0 };
 		}
@@ -241,6 +243,40 @@ namespace Devart.SytaTor.Compare
 				string name = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(group.Key.ToLowerInvariant());
 				plan.Add(Tuple.Create(name, plan.Count, (IList<string>)group.ToList()));
 			}
+		}
+
+		/// <summary>
+		/// The options the synchronization keeps, made from those it is given.
+		/// </summary>
+		protected virtual IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options;
+		}
+
+		/// <summary>
+		/// The user's script to run before or after (when) the synchronization's statements, as the options name it
+		/// (ExecuteCustomScriptType{when}: the text given in EmbeddedScript{when} or the file ExternalScript{when} names,
+		/// after a USE of the target's database with IncludeStatementUSE{when}); none when the options hold none.
+		/// </summary>
+		private IEnumerable<string> GetCustomScript(string when)
+		{
+			ExecuteCustomScriptType type = GetOption("ExecuteCustomScriptType" + when, ExecuteCustomScriptType.None);
+			if ((type & ExecuteCustomScriptType.Predefined) == 0)
+				yield break;
+			string text;
+			if ((type & ExecuteCustomScriptType.UseExternalScript) != 0)
+			{
+				string file = GetOption("ExternalScript" + when, string.Empty);
+				text = string.IsNullOrEmpty(file) ? null : File.ReadAllText(file);
+				if (!string.IsNullOrWhiteSpace(text) && GetOption("IncludeStatementUSE" + when, false) && !string.IsNullOrEmpty(TargetProvider?.SchemaName))
+					yield return "USE " + Generator.QuoteIdentifier(TargetProvider.SchemaName);
+			}
+			else
+			{
+				text = GetOption("EmbeddedScript" + when, string.Empty);
+			}
+			if (!string.IsNullOrWhiteSpace(text))
+				yield return text.Trim();
 		}
 	}
 }

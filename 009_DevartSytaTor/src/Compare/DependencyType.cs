@@ -15,7 +15,7 @@ namespace Devart.SytaTor.Compare
 		ExecutionContext,
 		ObjectPrivilege,
 		Authorization,
-		Signature,
-		ChangeTracking
+		ChangeTracking,
+		EncryptionByAssymetricKey
 	}
 }

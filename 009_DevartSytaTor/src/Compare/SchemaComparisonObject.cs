@@ -238,5 +238,17 @@ namespace Devart.SytaTor.Compare
 		{
 			get { return Name; }
 		}
+
+		/// <summary>
+		/// The name of a database object as the synchronization writes it: with its schema, unless the options turn
+		/// schema prefixes off (UseSchemaNamePrefix).
+		/// </summary>
+		public string GetObjectFullName(IDbObject obj, Devart.Shell.IOptionGroup options)
+		{
+			if (obj == null)
+				return null;
+			bool prefix = options == null || !options.IsOptionSupported("UseSchemaNamePrefix") || !Equals(options.GetValue("UseSchemaNamePrefix"), false);
+			return prefix && !string.IsNullOrEmpty(obj.SchemaName) ? obj.SchemaName + "." + obj.Name : obj.Name;
+		}
 	}
 }

@@ -172,5 +172,54 @@ namespace Devart.SytaTor.Compare
 		/// </summary>
 		[DefaultValue((string)null)]
 		public string TargetSchemaName;
+
+		/// <summary>
+		/// The script's file name takes the time it is written.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool AppendTimestamp;
+
+		[DefaultValue(false)]
+		public bool OpenScriptInEditor;
+
+		/// <summary>
+		/// The name the script's editor document takes.
+		/// </summary>
+		[DefaultValue("")]
+		public string SynchronizationEditorFileName;
+
+		/// <summary>
+		/// The comparison runs again once the target is synchronized.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool RefreshAfterSynchronization;
+
+		/// <summary>
+		/// Scripts of the user's run before and after the synchronization's statements: whether (Predefined) and which
+		/// one (the text given, or the file named, whose text may start with a USE of the target's database).
+		/// </summary>
+		[DefaultValue(ExecuteCustomScriptType.None)]
+		public ExecuteCustomScriptType ExecuteCustomScriptTypeBefore;
+
+		[DefaultValue("")]
+		public string EmbeddedScriptBefore;
+
+		[DefaultValue("")]
+		public string ExternalScriptBefore;
+
+		[DefaultValue(false)]
+		public bool IncludeStatementUSEBefore;
+
+		[DefaultValue(ExecuteCustomScriptType.None)]
+		public ExecuteCustomScriptType ExecuteCustomScriptTypeAfter;
+
+		[DefaultValue("")]
+		public string EmbeddedScriptAfter;
+
+		[DefaultValue("")]
+		public string ExternalScriptAfter;
+
+		[DefaultValue(false)]
+		public bool IncludeStatementUSEAfter;
 	}
 }

@@ -217,5 +217,14 @@ namespace Devart.SytaTor.Compare
 			}
 			return reasons;
 		}
+
+		/// <summary>
+		/// The wizard's pages take a synchronization's options as a comparison part and a synchronization part; the
+		/// schema options are one group that holds both, so it stands for both parts.
+		/// </summary>
+		protected override IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options is ComparisonOptionsContainer ? options : new ComparisonOptionsContainer(options, options);
+		}
 	}
 }

@@ -50,8 +50,8 @@ namespace Devart.SytaTor.Compare
 
 			// The target takes the opposite direction flag, so the two icons always face each
 			// other.
-			this.view.SourceImageIndex = UI.UiUtils.GetLargeStorageTypesImageIndex(source.Type, InLeftToRightDirection); 
-			this.view.TargetImageIndex = UI.UiUtils.GetLargeStorageTypesImageIndex(target.Type, !InLeftToRightDirection);
+			this.view.SourceImageIndex = SytaTor.UI.UiUtils.GetLargeStorageTypesImageIndex(source.Type, InLeftToRightDirection); 
+			this.view.TargetImageIndex = SytaTor.UI.UiUtils.GetLargeStorageTypesImageIndex(target.Type, !InLeftToRightDirection);
 
 			this.view.SynchronizationDirection = InLeftToRightDirection;
 		}

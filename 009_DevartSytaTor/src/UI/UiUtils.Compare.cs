@@ -13,5 +13,14 @@ namespace Devart.SytaTor.UI
 		{
 			return new Bitmap(32, 32);
 		}
+
+		/// <summary>
+		/// The index in the shell's images of the large picture of a side's kind of storage; the program holds no art:
+		/// none (-1).
+		/// </summary>
+		public static int GetLargeStorageTypesImageIndex(StorageTypes type, bool sourceToTarget)
+		{
+			return -1;
+		}
 	}
 }

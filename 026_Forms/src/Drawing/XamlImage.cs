@@ -28,5 +28,13 @@ namespace Devart.Windows.Forms.Drawing
 			using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
 				return Load(xaml, width, height, graphics.DpiX / 96, graphics.DpiY / 96);
 		}
+
+		/// <summary>
+		/// The image of the size given, scaled to the screen's DPI.
+		/// </summary>
+		public static Image Load (string xaml, int width, int height)
+		{
+			return Load(xaml, width, height, true);
+		}
 	}
 }

@@ -6,8 +6,22 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-	public class AppearanceObject
+	public class AppearanceObject : IDisposable
 	{
+		public AppearanceObject()
+		{
+		}
+
+		/// <summary>A copy of the appearance's settings.</summary>
+		public AppearanceObject(AppearanceObject source)
+		{
+			if (source == null)
+				return;
+			font = source.font;
+			foreColor = source.foreColor;
+			backColor = source.backColor;
+		}
+
 		private Font font;
 		private Color foreColor;
 		private Color backColor;
@@ -90,6 +104,17 @@ namespace DevExpress.Utils
 		private void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>The size of the text in the appearance's font, wrapped at width (0: on one line).</summary>
+		public SizeF CalcTextSize(Graphics graphics, string text, int width)
+		{
+			Font textFont = Font ?? SystemFonts.DefaultFont;
+			return width > 0 ? graphics.MeasureString(text ?? string.Empty, textFont, width) : graphics.MeasureString(text ?? string.Empty, textFont);
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 

@@ -43,6 +43,9 @@ namespace DevExpress.Utils
 			GetActiveObjectInfo?.Invoke(this, e);
 			return e.Info;
 		}
+
+		/// <summary>The index of the image the next tooltips show (the stand-in shows text only).</summary>
+		public int ImageIndex { get; set; } = -1;
 	}
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
@@ -101,6 +104,11 @@ namespace DevExpress.Utils
 		public ToolTipLocation ToolTipLocation { get; set; }
 		public DefaultBoolean ForcedShow { get; set; }
 		public bool ImmediateToolTip { get; set; }
+
+		public ToolTipControlInfo(object obj, string text, string title) : this(obj, text)
+		{
+			Title = title;
+		}
 	}
 
 	public enum ToolTipLocation

@@ -8,7 +8,7 @@ using DevExpress.XtraEditors.ViewInfo;
 
 namespace DevExpress.XtraEditors
 {
-	public class BaseListBoxControl : ListBox
+	public class BaseListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
 	{
 		private ListBoxControlHandler handler;
 
@@ -106,6 +106,14 @@ namespace DevExpress.XtraEditors
 					appearance.DrawString(cache, GetItemText(item), e.Bounds);
 				}
 			}
+		}
+
+		public void BeginInit ()
+		{
+		}
+
+		public void EndInit ()
+		{
 		}
 	}
 

@@ -28,6 +28,9 @@ namespace DevExpress.XtraEditors
 
 		public bool AllowHtmlString { get; set; }
 
+		/// <summary>Whether an ampersand marks a mnemonic (kept; the stand-in draws the text as it is).</summary>
+		public bool UseMnemonic { get; set; } = true;
+
 		public string ToolTip { get; set; }
 
 		/// <summary>Whether the label shows its ToolTip.</summary>

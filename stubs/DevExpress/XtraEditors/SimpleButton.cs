@@ -60,5 +60,8 @@ namespace DevExpress.XtraEditors
 		{
 			return new BaseStyleControlViewInfo(this);
 		}
+
+		/// <summary>Where the image stands beside the text.</summary>
+		public ImageLocation ImageLocation { get; set; }
 	}
 }

@@ -15,5 +15,12 @@ namespace DevExpress.XtraTab
 		}
 
 		public IXtraTab TabControl => Parent as IXtraTab;
+
+		/// <summary>The hint of the page's tab.</summary>
+		public string Tooltip
+		{
+			get { return ToolTipText; }
+			set { ToolTipText = value; }
+		}
 	}
 }

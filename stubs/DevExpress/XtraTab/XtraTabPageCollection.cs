@@ -43,5 +43,11 @@ namespace DevExpress.XtraTab
 		{
 			return owner.TabPages.GetEnumerator();
 		}
+
+		public void AddRange(XtraTabPage[] pages)
+		{
+			foreach (XtraTabPage page in pages)
+				Add(page);
+		}
 	}
 }

@@ -156,5 +156,20 @@ namespace Devart.Shell.Common.Utils
 			if (!allowWithoutExtension && string.IsNullOrEmpty(Path.GetExtension(fileName)))
 				throw new FileWithoutExtensionException(fileName);
 		}
+
+		/// <summary>
+		/// Splits a path into its folder and its file name; a path with invalid characters throws MessageException.
+		/// </summary>
+		public static void DecomposePath (string fullPath, out string path, out string fileName)
+		{
+			path = string.Empty;
+			fileName = string.Empty;
+			if (string.IsNullOrEmpty(fullPath))
+				return;
+			if (!IsFileOrFolderPathValid(fullPath))
+				throw new MessageException(string.Format("The path {0} has invalid characters.", fullPath));
+			path = Path.GetDirectoryName(fullPath) ?? string.Empty;
+			fileName = Path.GetFileName(fullPath);
+		}
 	}
 }

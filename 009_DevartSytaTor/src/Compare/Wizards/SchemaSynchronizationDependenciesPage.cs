@@ -420,8 +420,8 @@ namespace Devart.SytaTor.Compare.Wizards
       this.gridView.RowHeight = 20;
       this.gridView.SimulateMultiCheck = true;
       this.gridView.UseGdiPlusPainter = false;
-      this.gridView.CheckChanged += new EventHandler<CheckChangedEventArgs>(this.gridView_Checked);
-      this.gridView.GroupCheckToggled += new EventHandler<GroupCheckToggledEventArgs>(this.gridView_GroupCheckToggled);
+      this.gridView.CheckChanged += new CheckChangedEventHandler(this.gridView_Checked);
+      this.gridView.GroupCheckToggled += new GroupCheckToggledEventHandler(this.gridView_GroupCheckToggled);
       this.gridView.CellValueChanged += new CellValueChangedEventHandler(this.gridView_CellValueChanged);
       // 
       // repositoryItemObjectType

@@ -89,5 +89,7 @@ namespace DevExpress.Utils.Drawing
 
 		public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format)
 			=> Graphics.DrawString(text, font, brush, rect, format);
+
+		public Pen GetPen(Color color) => GetPen(color, 1);
 	}
 }

@@ -42,6 +42,10 @@ namespace DevExpress.Utils.Menu
 		{
 			Click?.Invoke(this, EventArgs.Empty);
 		}
+
+		public virtual void Dispose ()
+		{
+		}
 	}
 
 	public class DXMenuCheckItem : DXMenuItem
@@ -83,6 +87,16 @@ namespace DevExpress.Utils.Menu
 			}
 			if (strip.Items.Count > 0)
 				strip.Show(control, point);
+		}
+
+		/// <summary>Shows the visible items at the mouse pointer.</summary>
+		public void Show (Control control)
+		{
+			Show(control, control.PointToClient(Control.MousePosition));
+		}
+
+		public virtual void Dispose ()
+		{
 		}
 	}
 }

@@ -30,6 +30,15 @@ namespace DevExpress.XtraEditors.Controls
 		public int ImageIndex { get; set; }
 
 		public override string ToString() => Description;
+
+		public ImageComboBoxItem() : this(null, null, -1)
+		{
+		}
+
+		/// <summary>An item whose value is its description.</summary>
+		public ImageComboBoxItem(string description, int imageIndex) : this(description, description, imageIndex)
+		{
+		}
 	}
 
 	public class ImageComboBoxItemCollection : Collection<ImageComboBoxItem>

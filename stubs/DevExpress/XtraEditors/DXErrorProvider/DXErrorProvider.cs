@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-	public class DXErrorProvider : Component
+	public class DXErrorProvider : Component, ISupportInitialize
 	{
 		public DXErrorProvider()
 		{
@@ -17,5 +17,13 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 		}
 
 		public ContainerControl ContainerControl { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
 	}
 }

@@ -31,5 +31,8 @@ namespace DevExpress.XtraEditors.Repository
 		}
 
 		public int UpdateLock { get; private set; }
+
+		/// <summary>Raised when an editor of the item gets the focus (the stand-in's grid edits in its own cells).</summary>
+		public event System.EventHandler Enter;
 	}
 }

@@ -12,5 +12,11 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>The images the items' indexes point into.</summary>
 		public object SmallImages { get; set; }
+
+		/// <summary>Whether item texts draw HTML tags (the stand-in draws the text as it is).</summary>
+		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+
+		/// <summary>Whether the editor's height follows its font (kept).</summary>
+		public bool AutoHeight { get; set; } = true;
 	}
 }

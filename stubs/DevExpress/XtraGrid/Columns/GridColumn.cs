@@ -141,6 +141,9 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>Where the column stays when the others scroll sideways.</summary>
 		public FixedStyle Fixed { get; set; }
+
+		/// <summary>How the column's rows are grouped (by value here).</summary>
+		public ColumnGroupInterval GroupInterval { get; set; }
 	}
 
 	public enum FixedStyle
@@ -178,6 +181,14 @@ namespace DevExpress.XtraGrid.Columns
 			item.View = View;
 			for (int i = 0; i < Count; i++)
 				this[i].AbsoluteIndex = i;
+		}
+
+		/// <summary>Adds a column of the field (hidden until shown).</summary>
+		public GridColumn AddField(string fieldName)
+		{
+			var column = new GridColumn { FieldName = fieldName, Name = "col" + fieldName };
+			Add(column);
+			return column;
 		}
 	}
 }

@@ -24,6 +24,13 @@ namespace DevExpress.XtraGrid.Menu
 		{
 			Column = column;
 		}
+
+		/// <summary>Shows the menu at the point of the view's grid control.</summary>
+		public void Show(Point point)
+		{
+			if (View.GridControl != null)
+				Show(View.GridControl, point);
+		}
 	}
 
 	public class GridViewColumnMenu : GridViewMenu

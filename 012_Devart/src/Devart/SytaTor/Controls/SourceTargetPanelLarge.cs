@@ -99,5 +99,32 @@ namespace Devart.SytaTor.Controls
 		{
 			return index < 0 ? null : ServiceManager.Images?.GetImage(index);
 		}
+
+		/// <summary>
+		/// How a side's server text is cut when it does not fit (a scripts folder's path in its middle).
+		/// </summary>
+		public DevExpress.Utils.Trimming SourceServerTrimming
+		{
+			get { return sourceServer.Appearance.TextOptions.Trimming; }
+			set { sourceServer.Appearance.TextOptions.Trimming = value; }
+		}
+
+		public DevExpress.Utils.Trimming TargetServerTrimming
+		{
+			get { return targetServer.Appearance.TextOptions.Trimming; }
+			set { targetServer.Appearance.TextOptions.Trimming = value; }
+		}
+
+		/// <summary>
+		/// The connection categories of the sides (their colours), where the shell keeps them.
+		/// </summary>
+		public ICategory SourceCategory { get; set; }
+
+		public ICategory TargetCategory { get; set; }
+
+		/// <summary>
+		/// Whether the arrow points from the source to the target.
+		/// </summary>
+		public bool SynchronizationDirection { get; set; } = true;
 	}
 }

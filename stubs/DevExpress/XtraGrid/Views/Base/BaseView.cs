@@ -69,7 +69,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public BaseViewInfo ViewInfo => GetViewInfo();
 
-		internal BaseViewInfo GetViewInfo()
+		public BaseViewInfo GetViewInfo()
 		{
 			if (viewInfo == null)
 				viewInfo = FindRegistrator()?.CreateViewInfo(this) ?? CreateDefaultViewInfo();

@@ -5,6 +5,7 @@ namespace DevExpress.XtraGrid.Views.Base
 	{
 		Default,
 		ShowAlways,
-		Never
+		Never,
+		ShowOnlyInFilterEditor
 	}
 }

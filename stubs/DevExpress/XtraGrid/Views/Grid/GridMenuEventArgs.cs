@@ -51,4 +51,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 	}
 
 	public delegate void GridMenuItemClickEventHandler(object sender, GridMenuItemClickEventArgs e);
+
+	public delegate void GridMenuEventHandler(object sender, GridMenuEventArgs e);
 }

@@ -10,5 +10,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool UseAdvVertNavigation { get; set; } = true;
 		public bool AutoFocusNewRow { get; set; }
+
+		/// <summary>Whether arrow keys move the focus to the next row at a row's edge (kept).</summary>
+		public bool AutoMoveRowFocus { get; set; } = true;
 	}
 }

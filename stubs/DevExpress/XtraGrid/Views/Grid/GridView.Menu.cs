@@ -15,13 +15,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		public event GridMenuItemClickEventHandler GridMenuItemClick;
 
-		/// <summary>Builds the menu for the point of the grid control and shows it, unless DoShowGridMenu refuses.</summary>
-		public void ShowGridMenu(GridMenuType menuType, Point point)
+		/// <summary>Raised with the menu about to be shown; a handler may change it or refuse it (Allow).</summary>
+		public event GridMenuEventHandler ShowGridMenu;
+
+		/// <summary>Builds the menu for the point of the grid control and shows it, unless ShowGridMenu's handlers or
+		/// DoShowGridMenu refuse.</summary>
+		public void ShowMenu(GridMenuType menuType, Point point)
 		{
 			GridHitInfo hitInfo = CalcHitInfo(point);
 			GridViewMenu menu = new GridViewColumnMenu(this);
 			menu.Init(hitInfo?.Column);
 			GridMenuEventArgs e = new GridMenuEventArgs(menuType, menu, point, hitInfo);
+			ShowGridMenu?.Invoke(this, e);
 			if (!DoShowGridMenu(e) || e.Menu == null || GridControl == null)
 				return;
 			foreach (DXMenuItem item in e.Menu.Items)

@@ -27,6 +27,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GroupFooterShowMode GroupFooterShowMode { get; set; }
 		public bool ShowDetailButtons { get; set; } = true;
 		public DefaultBoolean ShowPreviewRowLines { get; set; } = DefaultBoolean.Default;
+
+		public ShowButtonModeEnum ShowButtonMode { get; set; }
+
+		/// <summary>Whether group rows draw HTML tags (the stand-in draws the text as it is).</summary>
+		public bool AllowHtmlDrawGroups { get; set; }
+
+		public bool AllowCellMerge { get; set; }
 	}
 
 	/// <summary>The master-detail options of a view; the stand-in shows no details.</summary>
@@ -78,6 +85,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool FocusLeaveOnTab { get; set; }
 		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
+
+		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -116,6 +125,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event System.Windows.Forms.KeyEventHandler KeyDown;
 
+		public event System.Windows.Forms.KeyEventHandler KeyUp;
+
 		public event System.Windows.Forms.KeyPressEventHandler KeyPress;
 
 		/// <summary>The caption of the view, kept (the stand-in shows no caption).</summary>
@@ -136,6 +147,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.MouseUp -= GridControl_MouseUp;
 				previous.DoubleClick -= GridControl_DoubleClick;
 				previous.KeyDown -= GridControl_KeyDown;
+				previous.KeyUp -= GridControl_KeyUp;
 				previous.CellMouseClick -= GridControl_CellMouseClick;
 				previous.CellMouseEnter -= GridControl_CellMouseEnter;
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
@@ -146,6 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.MouseUp += GridControl_MouseUp;
 				current.DoubleClick += GridControl_DoubleClick;
 				current.KeyDown += GridControl_KeyDown;
+				current.KeyUp += GridControl_KeyUp;
 				current.CellMouseClick += GridControl_CellMouseClick;
 				current.CellMouseEnter += GridControl_CellMouseEnter;
 				current.CellMouseLeave += GridControl_CellMouseLeave;
@@ -158,6 +171,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		private void GridControl_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) => KeyUp?.Invoke(this, e);
 
 		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
@@ -304,6 +319,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
 		}
+
+		/// <summary>The summaries of the group rows.</summary>
+		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
+
+		/// <summary>The appearances the view paints with now.</summary>
+		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;
 	}
 }
 

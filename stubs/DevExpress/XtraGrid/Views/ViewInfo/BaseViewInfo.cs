@@ -11,6 +11,8 @@ namespace DevExpress.XtraGrid.Views.Base.ViewInfo
 	public class ViewAppearances
 	{
 		public AppearanceObject Row { get; } = new AppearanceObject();
+
+		public AppearanceObject GroupRow { get; } = new AppearanceObject();
 	}
 
 	public class BaseViewInfo
@@ -39,6 +41,8 @@ namespace DevExpress.XtraGrid.Views.Base.ViewInfo
 				{
 					appearances.Row.Font = grid.DefaultCellStyle.Font ?? grid.Font;
 					appearances.Row.ForeColor = grid.DefaultCellStyle.ForeColor.IsEmpty ? grid.ForeColor : grid.DefaultCellStyle.ForeColor;
+					appearances.GroupRow.Font = appearances.Row.Font;
+					appearances.GroupRow.ForeColor = appearances.Row.ForeColor;
 				}
 				return appearances;
 			}

@@ -223,7 +223,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
             textEditor.SetProperty("AllowOutlining", false);
             textEditor.SetProperty("DrawLineModifiers", false);
             textEditor.SetProperty("DrawStatementContours", false);
-            textEditor.SetProperty("ScrollBars", Devart.Shell.ScrollBars.Both);
+            textEditor.SetProperty("ScrollBars", System.Windows.Forms.ScrollBars.Both);
             textEditor.SetProperty("Inplaced", true);
             textEditor.SetProperty("BorderVisible", true);
             textEditor.SetProperty("AllowSplitHorz", false);

@@ -199,7 +199,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
                     // the warning's current type.
                     item.ResolvingType.CustomValue = warn.ResolveConfiguration.ResolvingType.CustomValue = item.Value;
                 }
-                warningsCache.Add(warn);
+                warningsCache.Add(warn.ToString());
             }
             // Called after all resolutions are stored, because the chosen actions can change which
             // pages follow.
@@ -325,7 +325,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
             // Maps the visible row handle to the list index, because grouping reorders rows on
             // screen.
             var selected = _WarnResolveItems[gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle)];
-            ((CollectionBase)senderButton.Properties.Items).Clear();
+            senderButton.Properties.Items.Clear();
             senderButton.Properties.Items.AddRange(selected.Actions.ToArray());
         }
 

@@ -15,6 +15,7 @@ using System.Globalization;
 using Devart.SytaTor.Controls;
 using System.Windows.Forms.Design;
 using Microsoft.Win32;
+using Devart.Windows.Forms.Drawing;
 
 namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
 {
@@ -338,7 +339,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
         return;
       }
 
-      var providerSpecifics = databaseSynchronizationWizard.Container.Resolve<CompareProviderSpecifics>();
+      var providerSpecifics = databaseSynchronizationWizard.Container.Resolve<ComparisonProviderSpecifics>();
       presenter.Initialize(databaseSynchronizationWizard.DatabaseSynchronization, providerSpecifics);
     }
 
@@ -347,7 +348,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
       // The folder is stored per user, under a key built from the wizard and page names. A missing
       // key or value yields an empty folder.
       var wizardKey = Registry.CurrentUser.OpenSubKey(ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" +
-          base.Wizard.Name + @"\" + this.Name);
+          ((Devart.Shell.Wizards.Wizard)base.Wizard).Name + @"\" + this.Name);
 
       if (wizardKey != null)
       {
@@ -363,7 +364,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
     private void SaveSynchronizationScriptFolder()
     {
       var wizardKey = Registry.CurrentUser.CreateSubKey(ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" +
-          base.Wizard.Name + @"\" + this.Name);
+          ((Devart.Shell.Wizards.Wizard)base.Wizard).Name + @"\" + this.Name);
 
       if (wizardKey != null)
       {
@@ -420,12 +421,13 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
     {
       // The options are cast to SchemaComparisonOptions; the button is shown only for script
       // folder destinations.
-      SchemaComparisonOptions options = (SchemaComparisonOptions)databaseSynchronizationWizard.Options;
-      using (ScriptsFolderStructureOptionsForm dialog = new ScriptsFolderStructureOptionsForm(
-        databaseSynchronizationWizard.Container, options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure")))
-      {
-        dialog.ShowDialog();
-      }
+      // The folder structure dialog waits outside the build (its entries' model and view model).
+      // SchemaComparisonOptions options = (SchemaComparisonOptions)databaseSynchronizationWizard.Options;
+      // using (ScriptsFolderStructureOptionsForm dialog = new ScriptsFolderStructureOptionsForm(
+      //   databaseSynchronizationWizard.Container, options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure")))
+      // {
+      //   dialog.ShowDialog();
+      // }
     }
 
     private void SynchronizationType_CheckedChanged(object sender, EventArgs e)

@@ -496,6 +496,17 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
                     .BuildHashCode();
         }
         
+        /// <summary>
+        /// Names the script's file in the options when they name none: the default the output page made.
+        /// </summary>
+        public void UpdateFileNameOption() {
+            if (this.Options.IsOptionSupported("SynchronizationFileName")
+                && string.IsNullOrEmpty(this.Options.GetValue<string>("SynchronizationFileName"))
+                && !string.IsNullOrEmpty(this.DatabaseSynchronization.DefaultSynchronizationFilePath)) {
+                this.Options.SetValue("SynchronizationFileName", this.DatabaseSynchronization.DefaultSynchronizationFilePath);
+            }
+        }
+        
         internal class SynchronizationWizardForm : SytaTorWizardForm {
             
             public SynchronizationWizardForm() {

@@ -1,6 +1,6 @@
 // using Devart.SytaTor.Compare.CommandLineSettingsEditor;
 using Devart.SytaTor.Compare.UI.DataComparison.Controllers;
-// using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
+using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Controls;
 using Devart.Shell;
@@ -67,13 +67,13 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
 			container.Register<MySqlSchemaComparisonWizardController, SchemaComparisonWizardController>();
 			container.Register<MySqlSchemaComparisonWizard, ISchemaComparisonWizard>();
-			// container.Register<MySqlSchemaSynchronizationWizard, SchemaSynchronizationWizard>();
+			container.Register<MySqlSchemaSynchronizationWizard, SchemaSynchronizationWizard>();
 			// As with data comparison, the schema control is registered under two service types.
 			// container.Register<MySqlSchemaComparisonControl, ComparisonControl<SchemaComparisonObject>>();
 			// container.Register<MySqlSchemaComparisonControl, SchemaComparisonControl>();
 			// container.Register<SchemaComparisonTableMappingPageController, SchemaComparisonTableMappingPageController>();
 			// container.Register<MySqlSchemaComparisonOptionGroupController, IOptionGroupController>("SchemaComparisonOptionGroupController");
-			// container.Register<MySqlSchemaSynchronizationOptionGroupController, IOptionGroupController>("SchemaSynchronizationOptionGroupController");
+			container.Register<MySqlSchemaSynchronizationOptionGroupController, IOptionGroupController>("SchemaSynchronizationOptionGroupController");
 			container.Register<MySqlSchemaComparisonSettingsStorage, SchemaComparisonSettingsStorage>();
 
 			container.Register<CompareGridValueFormatter, CompareGridValueFormatter>();
