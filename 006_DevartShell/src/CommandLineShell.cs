@@ -159,6 +159,9 @@ namespace Devart.Shell
 			}
 			(options as OptionService)?.OptionPages.AddRange(exportedTypes.Where(type => typeof(UI.Forms.Options.OptionPage).IsAssignableFrom(type) && !type.IsAbstract
 				&& type.GetCustomAttribute<OptionPageAttribute>() != null && features.IsAvailable(type.GetCustomAttribute<OptionPageAttribute>().Feature)));
+			// A shell that is a module itself (the studio shell) joins first.
+			if (this is IModuleBase)
+				modules.Add(this);
 			foreach (Type type in exportedTypes)
 			{
 				ModuleAttribute module = type.GetCustomAttribute<ModuleAttribute>();

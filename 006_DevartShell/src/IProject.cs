@@ -6,5 +6,10 @@ namespace Devart.Shell
 	public interface IProject
 	{
 		string ProjectPath { get; }
+
+		/// <summary>
+		/// True for a project not saved to its file yet.
+		/// </summary>
+		bool IsNew { get; }
 	}
 }

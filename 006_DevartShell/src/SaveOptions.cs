@@ -1,7 +1,8 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// How a document is saved, or closed without saving; NoSave is the spelling some callers use for DontSave.
+	/// How a document is saved, or closed without saving; NoSave is the spelling some callers use for DontSave;
+	/// Ask asks the user whether to save a modified one, SaveNew saves a new one without asking.
 	/// </summary>
 	public enum SaveOptions
 	{
@@ -10,6 +11,8 @@ namespace Devart.Shell
 		NoSave = DontSave,
 		Overrite = 2,
 		SaveAs = 3,
-		NoPrompt = DontSave
+		NoPrompt = DontSave,
+		Ask = 4,
+		SaveNew = 5
 	}
 }

@@ -9,5 +9,13 @@ namespace Devart.Shell
 		{
 			return style.ToString();
 		}
+
+		/// <summary>
+		/// The text of the style's command in the studio's Skins menu: its display name.
+		/// </summary>
+		public static string GetCommandName (this VisualStyle style)
+		{
+			return style.GetDisplayName();
+		}
 	}
 }

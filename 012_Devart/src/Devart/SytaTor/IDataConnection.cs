@@ -19,5 +19,10 @@ namespace Devart.SytaTor
 		/// The connection's category (Guid.Empty for none).
 		/// </summary>
 		System.Guid CategoryId { get; }
+
+		/// <summary>
+		/// The server type's id, as its connection support's.
+		/// </summary>
+		string Provider { get; }
 	}
 }

@@ -9,48 +9,19 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell.UI;
-using Devart.Shell.UI.Infrastructure.Docking;
-using Devart.Shell.UI.Infrastructure.Popup;
 using Devart.Shell;
-using Devart.Shell.Core.Events;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 using Devart.Windows;
 using Devart.Windows.Forms;
 using Devart.Shell.Studio;
-using Devart.SytaTor.Core.Events.Shell;
 using Devart.SytaTor.Core.Events.Connectivity;
 using Devart.SytaTor.Core.Events.Shell.Events;
-using Devart.SytaTor.Core.Events.Shell.Extensions;
 using Devart.SytaTor.Shell.Services;
-using Devart.Shell.Studio.Menus;
-using Devart.Trial.Interfaces;
-
-using Devart.Shell.Core.Interfaces.Options;
 
 using Devart.SytaTor.Core.Trial;
 
-using Devart.SytaTor.Shell.Commands;
-
-using Devart.Logger;
-
-using Devart.Shell.Studio.Commands;
-
-using Devart.SytaTor.Shell.Handlers;
-
-using Devart.Shell.Studio.Services.Documents.Cache;
-
-using Devart.SytaTor.Shell.Settings;
-
-using Devart.SytaTor.Core.Events;
-
-using Devart.SytaTor.Shell.Utils;
-
-using Devart.SytaTor.Shell.Controllers;
-
 using Devart.SytaTor.Shell.RecentFiles.Model;
-
-using Devart.SytaTor.Core.Trial.Infrastructure;
 
 using Devart.SytaTor.Utils;
 

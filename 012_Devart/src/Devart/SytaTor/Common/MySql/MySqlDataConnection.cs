@@ -41,5 +41,10 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			get { return System.Guid.Empty; }
 		}
+
+		public string Provider
+		{
+			get { return ConnectionSupport.Provider; }
+		}
 	}
 }

@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Devart.Shell.Common.Document;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Integration.Interfaces;
+
+namespace Devart.Shell.Studio
+{
+	/// <summary>
+	/// Stands in for the studio host: the shell with a main window that the GUI edition of the program is built on. It starts as
+	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
+	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
+	/// until the window closes. Files named on the command line are opened as documents; the host has no projects of its own
+	/// and keeps no session between runs, so there is nothing to restore.
+	/// </summary>
+	public class StudioShell : CommandLineShell, IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
+	{
+		private readonly CommandTargetHelper commandTarget = new CommandTargetHelper();
+
+		public StudioShell (StudioInitParameters parameters)
+			: base(parameters)
+		{
+		}
+
+		/// <summary>
+		/// The files named on the command line: the arguments that are not switches.
+		/// </summary>
+		public IList<string> FilesToOpen { get; private set; } = new List<string>();
+
+		/// <summary>
+		/// True while a project is being added to the workspace.
+		/// </summary>
+		public bool IsProjectOpening { get; protected set; }
+
+		/// <summary>
+		/// The studio's main window while the shell runs.
+		/// </summary>
+		public Form MainForm { get; private set; }
+
+		protected ICommandHandlerRegistrator CommandTarget
+		{
+			get { return commandTarget; }
+		}
+
+		protected IShellIntegration ShellIntegration { get; private set; }
+
+		protected override void Initialize ()
+		{
+			base.Initialize();
+			RegisterCoreServices();
+			RegisterCommandHandlers();
+		}
+
+		/// <summary>
+		/// Registers the services of the host (the main window's); the stand-in has none beyond the command-line shell's.
+		/// </summary>
+		protected virtual void RegisterCoreServices ()
+		{
+		}
+
+		protected virtual void RegisterCommandHandlers ()
+		{
+		}
+
+		public virtual void Attach (IShellIntegration shellIntegration)
+		{
+			ShellIntegration = shellIntegration;
+		}
+
+		public virtual void Detach ()
+		{
+			ShellIntegration = null;
+		}
+
+		public virtual void RegisterServices (IServicesIntegration services)
+		{
+		}
+
+		public virtual void RegisterCommands (ICommandsIntegration commands)
+		{
+		}
+
+		public virtual CommandStatus InvokeCommand (ICommand command, object instance)
+		{
+			return commandTarget.InvokeCommand(command, instance);
+		}
+
+		public virtual CommandStatus UpdateCommand (ICommand command, object instance)
+		{
+			return commandTarget.UpdateCommand(command, instance);
+		}
+
+		/// <summary>
+		/// Shows the main window until it closes: OnStarted first, OnFirstIdle when the message loop first goes idle.
+		/// </summary>
+		protected override int Run (string[] args)
+		{
+			FilesToOpen = args.Where(arg => !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
+			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName") })
+			{
+				OnStarted();
+				Application.Idle += OnIdle;
+				try
+				{
+					Application.Run(MainForm);
+				}
+				finally
+				{
+					Application.Idle -= OnIdle;
+				}
+			}
+			MainForm = null;
+			return 0;
+		}
+
+		private void OnIdle (object sender, EventArgs e)
+		{
+			Application.Idle -= OnIdle;
+			OnFirstIdle();
+		}
+
+		protected virtual void OnStarted ()
+		{
+		}
+
+		protected virtual void OnFirstIdle ()
+		{
+		}
+
+		/// <summary>
+		/// The host keeps no session between runs: nothing is restored.
+		/// </summary>
+		protected void RestoreLatestSession (RestoredScope scope)
+		{
+		}
+
+		/// <summary>
+		/// Opens the file as a document in a window of its own; false when no document factory takes it.
+		/// </summary>
+		public virtual bool OpenFile (string filePath, Encoding encoding)
+		{
+			if (!File.Exists(filePath))
+				return false;
+			return OpenEditor(filePath, Guid.Empty, new DocumentData { Encoding = encoding }) != null;
+		}
+
+		/// <summary>
+		/// The window of the document the moniker names: the open document's, or a new one's made by the factory
+		/// (Guid.Empty: the factory the file's kind picks); null when no factory takes it.
+		/// </summary>
+		public virtual IDocumentWindow OpenEditor (string moniker, Guid factoryId, IDocumentData documentData, bool activate = true)
+		{
+			IDocument document = ServiceManager.Documents.FindDocument(moniker);
+			if (document == null)
+			{
+				try
+				{
+					document = ServiceManager.Documents.CreateDocument(moniker, documentData, factoryId);
+				}
+				catch (NotSupportedException)
+				{
+					return null;
+				}
+				if (document == null)
+					return null;
+			}
+			else if (activate)
+			{
+				ServiceManager.Documents.ActiveDocument = document;
+			}
+			return ServiceManager.Windows.CreateDocumentWindow(document);
+		}
+
+		/// <summary>
+		/// The host has no projects of its own.
+		/// </summary>
+		public virtual bool OpenProject (string projectFilePath, bool force = false)
+		{
+			return false;
+		}
+
+		public virtual bool OpenProject (IProject project)
+		{
+			return false;
+		}
+
+		public virtual bool SaveProject (IProject project, SaveOptions saveOptions)
+		{
+			return true;
+		}
+
+		public virtual bool CloseProject (IProject project, SaveOptions saveOptions)
+		{
+			return true;
+		}
+
+		protected virtual IEnumerable<IProject> GetAllProjects ()
+		{
+			return Enumerable.Empty<IProject>();
+		}
+
+		/// <summary>
+		/// The host has no store of projects of its own: nothing to save.
+		/// </summary>
+		protected bool SaveProjects (IEnumerable<IProject> projects, SaveOptions saveOptions, bool force, bool silent)
+		{
+			return true;
+		}
+	}
+}
