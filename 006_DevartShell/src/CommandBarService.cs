@@ -16,23 +16,29 @@ namespace Devart.Shell
 		}
 
 		private readonly Dictionary<string, List<BarControl>> bars = new Dictionary<string, List<BarControl>>(StringComparer.OrdinalIgnoreCase);
+		private readonly HashSet<string> added = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
 		public void AddCommandBar (CommandBarType type, string name, string displayName = null, string parentBar = null, int order = -1, bool visible = false, string popupCommand = null, string popupCommandGroup = null, Guid menuId = default(Guid))
 		{
+			added.Add(name);
 			if (!bars.ContainsKey(name))
 				bars.Add(name, new List<BarControl>());
 		}
 
+		/// <summary>
+		/// A control may come before its bar (the studio places its Database menu's commands before it adds the menu).
+		/// </summary>
+
 		public void AddBarControl (CommandBarControlType type, string command, string commandGroup, string commandBar, int order, object data = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
 		{
 			if (!bars.TryGetValue(commandBar, out List<BarControl> controls))
-				throw new ArgumentException(string.Format("The command bar {0} is not added.", commandBar), nameof(commandBar));
+				bars.Add(commandBar, controls = new List<BarControl>());
 			controls.Add(new BarControl { Key = commandGroup + "." + command, Order = order });
 		}
 
 		public bool ContainsCommandBar (string name)
 		{
-			return bars.ContainsKey(name);
+			return added.Contains(name);
 		}
 
 		public IList<string> GetBarCommands (string commandBar)

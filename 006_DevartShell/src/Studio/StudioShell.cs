@@ -27,7 +27,7 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The files named on the command line: the arguments that are not switches.
+		/// The files named on the command line: the arguments that are not switches (an existing file's path is a file).
 		/// </summary>
 		public IList<string> FilesToOpen { get; private set; } = new List<string>();
 
@@ -99,7 +99,7 @@ namespace Devart.Shell.Studio
 		/// </summary>
 		protected override int Run (string[] args)
 		{
-			FilesToOpen = args.Where(arg => !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
+			FilesToOpen = args.Where(arg => File.Exists(arg) || !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
 			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName") })
 			{
 				OnStarted();
