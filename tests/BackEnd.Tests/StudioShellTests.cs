@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
@@ -70,6 +72,16 @@ namespace BackEnd.Tests
 					ErrorList.OutputService output = Assert.IsType<ErrorList.OutputService>(ServiceManager.Output);
 					Assert.StartsWith("Application started at ", output.GetPaneText("General"));
 					Assert.Equal(string.Empty, output.GetPaneText("Find Results"));
+					// A line written to be activated shows the Output window, which shows the lines written before it too.
+					IToolWindow window = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
+					Assert.False(window.Visible);
+					output.OutputString("Find Results", "found", true);
+					Application.DoEvents();
+					Assert.True(window.Visible);
+					string shown = window.HostedControl.Controls.OfType<TextBox>().Single().Text;
+					Assert.StartsWith("Application started at ", shown);
+					Assert.EndsWith("found" + Environment.NewLine, shown);
+					window.Close();
 					Assert.IsType<ShortcutManager>(ServiceManager.Shortcuts);
 
 					// The trial commands are there; every command is blocked until a licence is reported.
