@@ -28,7 +28,6 @@ namespace Devart.Shell
 		/// <summary>
 		/// A control may come before its bar (the studio places its Database menu's commands before it adds the menu).
 		/// </summary>
-
 		public void AddBarControl (CommandBarControlType type, string command, string commandGroup, string commandBar, int order, object data = null, CommandBarItemFlags flags = CommandBarItemFlags.None)
 		{
 			if (!bars.TryGetValue(commandBar, out List<BarControl> controls))
