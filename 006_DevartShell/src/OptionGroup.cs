@@ -226,5 +226,28 @@ namespace Devart.Shell
 		{
 			return (T)GetValue(optionName);
 		}
+
+		/// <summary>
+		/// How the elements Save writes are named.
+		/// </summary>
+		protected Common.ObjectSerializer.NamingConvention NamingConvention
+		{
+			get { return Common.ObjectSerializer.NamingConvention.OptionName; }
+		}
+
+		/// <summary>
+		/// Writes each option to the storage as an element named after it, its value as invariant text; an option at its
+		/// default only when saveDefaults is set.
+		/// </summary>
+		public void Save (Common.ObjectSerializer.XmlStorage storage, bool saveDefaults)
+		{
+			foreach (string optionName in OptionNames.Distinct())
+			{
+				object value = GetValue(optionName);
+				if (value == null || !saveDefaults && Equals(value, GetDefaultValue(optionName)))
+					continue;
+				storage.Writer.WriteElementString(optionName, TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value));
+			}
+		}
 	}
 }

@@ -12,8 +12,10 @@ using Devart.SytaTor;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
+using Devart.Shell.Common.OptionGroup;
 namespace kB4N {
 
+#if false // kB4N.LinkWizard stands twice: yK.LinkWizard is the copy built
     internal class LinkWizard : Devart.SytaTor.Wizards.SytaTorWizard {
         
         #region Fields
@@ -490,6 +492,8 @@ namespace kB4N {
         #endregion
     }
 
+#endif
+
     /// <summary>
     /// Holds the object lists and their dependency maps. The constructor creates the three object
     /// lists and the property bag as empty collections, so they start non-null. The dependency maps
@@ -499,14 +503,14 @@ namespace kB4N {
         
         #region Fields
 
-        private XBT4 link = null;
+        private DatabaseToVersionControlLink link = null;
         private Devart.SytaTor.SourceControl.ISourceControlOptions options = null;
-        private IList<pB4P> newObjects;
-        private IList<pB4P> modifiedObjects;
-        private IList<pB4P> deletedObjects;
-        private IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> newObjectDependencies;
-        private IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> modifiedObjectDependencies;
-        private IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> deletedObjectDependencies;
+        private IList<ComparisonObjectTreeNode> newObjects;
+        private IList<ComparisonObjectTreeNode> modifiedObjects;
+        private IList<ComparisonObjectTreeNode> deletedObjects;
+        private IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> newObjectDependencies;
+        private IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> modifiedObjectDependencies;
+        private IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> deletedObjectDependencies;
         private IDictionary<string, object> properties;
 
         #endregion
@@ -515,9 +519,9 @@ namespace kB4N {
 
         public LinkWizardModel()
         {
-            this.SetNewObjects(new List<pB4P>());
-            this.SetModifiedObjects(new List<pB4P>());
-            this.SetDeletedObjects(new List<pB4P>());
+            this.SetNewObjects(new List<ComparisonObjectTreeNode>());
+            this.SetModifiedObjects(new List<ComparisonObjectTreeNode>());
+            this.SetDeletedObjects(new List<ComparisonObjectTreeNode>());
             this.SetProperties(new Dictionary<string, object>());
         }
 
@@ -525,7 +529,7 @@ namespace kB4N {
         
         #region Properties
 
-        public XBT4 Link
+        public DatabaseToVersionControlLink Link
         {
             get
             {
@@ -553,65 +557,65 @@ namespace kB4N {
         #region Methods
 
 
-        public IList<pB4P> GetNewObjects()
+        public IList<ComparisonObjectTreeNode> GetNewObjects()
         {
             return newObjects;
         }
 
-        private void SetNewObjects(IList<pB4P> value)
+        private void SetNewObjects(IList<ComparisonObjectTreeNode> value)
         {
             newObjects = value;
         }
         
-        public IList<pB4P> GetModifiedObjects()
+        public IList<ComparisonObjectTreeNode> GetModifiedObjects()
         {
             return modifiedObjects;
         }
 
-        private void SetModifiedObjects(IList<pB4P> value)
+        private void SetModifiedObjects(IList<ComparisonObjectTreeNode> value)
         {
             modifiedObjects = value;
         }
 
-        public IList<pB4P> GetDeletedObjects()
+        public IList<ComparisonObjectTreeNode> GetDeletedObjects()
         {
             return deletedObjects;
         }
 
-        private void SetDeletedObjects(IList<pB4P> value)
+        private void SetDeletedObjects(IList<ComparisonObjectTreeNode> value)
         {
             deletedObjects = value;
         }
 
-        public IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> GetNewObjectDependencies()
+        public IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> GetNewObjectDependencies()
         {
             return newObjectDependencies;
         }
 
         public void SetNewObjectDependencies(
-          IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> value)
+          IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> value)
         {
             newObjectDependencies = value;
         }
 
-        public IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> GetModifiedObjectDependencies()
+        public IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> GetModifiedObjectDependencies()
         {
             return modifiedObjectDependencies;
         }
 
         public void SetModifiedObjectDependencies(
-          IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> value)
+          IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> value)
         {
             modifiedObjectDependencies = value;
         }
 
-        public IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> GetDeletedObjectDependencies()
+        public IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> GetDeletedObjectDependencies()
         {
             return deletedObjectDependencies;
         }
 
         public void SetDeletedObjectDependencies(
-          IDictionary<IDbObject, IList<Devart.SytaTor.DependencyInfo>> value)
+          IDictionary<IDbObject, IList<Devart.SytaTor.Compare.DependencyInfo>> value)
         {
             deletedObjectDependencies = value;
         }
@@ -634,7 +638,7 @@ namespace Devart.SytaTor.SourceControl {
     [CategoryInfo("Common", typeof(Devart.SytaTor.SourceControlSR), "Option_CategoryGeneral", 18)]
     [OptionGroupController(typeof(GlobalSourceControlOptionsController))]
     [OptionGroup(Name = "SourceControl", Feature = "SourceControl")]
-    public class GlobalSourceControlOptions : Devart.Shell.Common.OptionGroup.OptionGroup {
+    public class GlobalSourceControlOptions : Devart.Shell.OptionGroup {
 
         #region Block of System.ComponentModel.Category Domain
 

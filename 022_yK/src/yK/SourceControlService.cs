@@ -190,6 +190,7 @@ internal class SourceControlService : ISourceControlService
 	private List<IDocument> GetLinkedDocuments(ICollection<IDatabaseToVersionControlLink> links)
 	{
 		List<IDocument> list = new List<IDocument>();
+#if SOURCE_CONTROL_DOCUMENTS // the two documents that show a link (U7D, HistoryDocument) are not in the build yet
 		foreach (IDocument document in ServiceManager.Documents)
 		{
 			if (document is U7D sourceControlDocument)
@@ -204,6 +205,7 @@ internal class SourceControlService : ISourceControlService
 				list.Add(historyDocument);
 			}
 		}
+#endif
 		return list;
 	}
 

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.SourceControl
     }
 
     public ComparisonObjectTreeNode(IComparisonObject comparisonObject)
-      : this(comparisonObject.Source, comparisonObject.Target, comparisonObject.State.ToSourceControlState())
+      : this(comparisonObject.Source as IDbObject, comparisonObject.Target as IDbObject, comparisonObject.State.ToSourceControlState())
     {
     }
 

@@ -1,4 +1,4 @@
-namespace Devart.SytaTor.SourceControl
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// Texts of database source control.
