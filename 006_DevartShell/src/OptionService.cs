@@ -13,8 +13,13 @@ namespace Devart.Shell
 
 		public event EventHandler<OptionsChangedEventArgs> OptionsChanged;
 
+		/// <summary>
+		/// The group takes its defaults (those a group's SetDefaults works out, such as folders under the shell's own),
+		/// then its saved values.
+		/// </summary>
 		public void RegisterOptionGroup (IOptionGroup optionGroup)
 		{
+			optionGroup.SetDefaults();
 			groups[optionGroup.Name] = optionGroup;
 			OptionStore.Load(optionGroup);
 		}

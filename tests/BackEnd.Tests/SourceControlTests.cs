@@ -141,27 +141,56 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class RecordingLinks : ISourceControlService
+		/// <summary>
+		/// The studio's explorer as the link tracker sees it: each connection's node is expanded and
+		/// lists one database node per name; the databases whose status was updated are recorded.
+		/// </summary>
+		private sealed class RecordingExplorer : IExplorerService, IHierarchyWindow, IHierarchy
 		{
-			public readonly System.Collections.Generic.List<IDatabaseToVersionControlLink> Links = new System.Collections.Generic.List<IDatabaseToVersionControlLink>();
+			public readonly System.Collections.Generic.List<string> Updated = new System.Collections.Generic.List<string>();
 
-			public event System.Collections.Specialized.NotifyCollectionChangedEventHandler LinksChanged;
+			private readonly string[] databases;
 
-			public System.Collections.Generic.IEnumerable<IDatabaseToVersionControlLink> GetLinks(string providerId)
+			public RecordingExplorer(params string[] databases)
 			{
-				return Links.Where(l => l.ConnectionModel.Provider == providerId);
+				this.databases = databases;
 			}
 
-			public void AddLink(IDatabaseToVersionControlLink link)
+			private sealed class Node : INode
 			{
-				Links.Add(link);
-				LinksChanged?.Invoke(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, link));
+				public INode ParentNode { get; set; }
+				public object NodeObject { get; set; }
+				public IHierarchy ParentHierarchy { get; set; }
+				public bool IsExpanded { get; set; }
+				public string DisplayText { get; set; }
+				public IHierarchy NestedHierarchy { get; set; }
+				public string ToolTip { get; set; }
 			}
 
-			public void RemoveLink(IDatabaseToVersionControlLink link)
-			{
-				Links.Remove(link);
-			}
+			public Devart.Shell.IToolWindow Window => null;
+			public IHierarchy GetHierarchy(IDataConnectionSupport connectionSupport) => this;
+			public IHierarchyWindow HierarchyWindow => this;
+			public IDataConnection CurrentConnection => null;
+			public System.Collections.Generic.IList<INode> SelectedNodes => new INode[0];
+			public void SelectNode(INode node, bool ensureVisible) { }
+			public INode FindNode(object nodeObject) => new Node { NodeObject = nodeObject, IsExpanded = true, NestedHierarchy = this };
+			public bool DeleteObject(IDbObject dbObject, bool confirm) => false;
+			public INode ExpandPath(string[] path, bool refresh, bool expandLast, bool createNodes) => null;
+			public System.Collections.Generic.IEnumerable<INode> GetChildren(INode parent) => databases.Select(d => (INode)new Node { DisplayText = d });
+			public void UpdateNodeStatus(INode node) { Updated.Add(node.DisplayText); }
+		}
+
+		/// <summary>
+		/// Unlinks what a test linked (the links file outlives the run), so a later link wizard
+		/// finds no link to replace.
+		/// </summary>
+		private static void RemoveLinks()
+		{
+			if (!ServiceManager.Container.IsRegistered<IExplorerService>())
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+			foreach (IDatabaseToVersionControlLink link in service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
+				service.RemoveLink(link);
 		}
 
 		[Fact]
@@ -170,9 +199,8 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			// The saved link store (SourceControlService) is not in the build yet: the test keeps the links.
-			RecordingLinks links = new RecordingLinks();
-			ServiceManager.Container.RegisterInstance<ISourceControlService>(links);
+			RecordingExplorer explorer = new RecordingExplorer("mysql", Db.ToUpperInvariant());
+			ServiceManager.Container.RegisterInstance<IExplorerService>(explorer);
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 			string root = NewFolder();
@@ -221,7 +249,10 @@ namespace BackEnd.Tests
 				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
 				user.Dispose();
 
-				IDatabaseToVersionControlLink link = Assert.Single(links.Links);
+				// The source-control service keeps the link, and the explorer's node of the database
+				// shows its new status.
+				IDatabaseToVersionControlLink link = Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(new[] { Db.ToUpperInvariant() }, explorer.Updated);
 				Assert.Equal(Db, link.Database);
 				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
 				Assert.Equal("scripts", link.RepositoryInfo.Name);
@@ -229,9 +260,24 @@ namespace BackEnd.Tests
 				Assert.True(Directory.Exists(folder));
 				Assert.Equal("scripts", Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).Name);
 				Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
+
+				// The next start reads the link back from the links file.
+				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				IDatabaseToVersionControlLink read = Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(link.Id, read.Id);
+				Assert.Equal(Db, read.Database);
+				Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
+				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
+				service.RemoveLink(read);
+				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				// Unlinking deletes the working folder (a working folder's copy is the link's own).
+				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(folder), 10000));
 			}
 			finally
 			{
+				RemoveLinks();
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
@@ -264,7 +310,17 @@ namespace BackEnd.Tests
 				string workingFolder = Path.Combine(root, "repo");
 				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(workingFolder) };
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				// The link as the link wizard leaves it in the source-control service; its options
+				// (the base folder DF under the LinkFolderRoot option) as the document takes them.
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+				yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
+				service.AddLink(link);
+				ISourceControlOptions options = service.GetLinkOptions(link);
+				Assert.Equal(workingFolder, options.SourceFolderPath);
+				Assert.Equal("DF", Path.GetFileName(options.DatabaseFolderPath));
+				Assert.Equal(Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), "SourceControl"), Path.GetDirectoryName(Path.GetDirectoryName(options.DatabaseFolderPath)));
+				Assert.Equal(options.DatabaseFolderPath, service.GetLinkOptions(link).DatabaseFolderPath);
+				SourceControlModel model = new SourceControlModel(link, options.DatabaseFolderPath);
 				SourceControlEngine engine = new SourceControlEngine(model);
 
 				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
@@ -310,9 +366,14 @@ namespace BackEnd.Tests
 				Assert.Empty(model.Revisions);
 				Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
 				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
+
+				// Unlinking deletes the link's base folder with the working folder.
+				service.RemoveLink(link);
+				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(options.DatabaseFolderPath) && !Directory.Exists(workingFolder), 10000));
 			}
 			finally
 			{
+				RemoveLinks();
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}

@@ -152,10 +152,12 @@ internal class SourceControlService : ISourceControlService
 			{
 				ConformanceLevel = ConformanceLevel.Auto
 			};
-			// ConformanceLevel.Auto allows the file to be written without an XML declaration.
+			// The declaration is written itself: ReadLinkOptions expects one, and under
+			// ConformanceLevel.Auto not every runtime's writer adds it.
 			XmlWriter xmlWriter = XmlWriter.Create(path, settings);
 			try
 			{
+				xmlWriter.WriteStartDocument();
 				xmlWriter.WriteStartElement("Options");
 				options.Save(xmlWriter);
 				xmlWriter.WriteEndElement();

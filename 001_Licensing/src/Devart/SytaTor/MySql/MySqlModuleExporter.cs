@@ -44,6 +44,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.SqlSearch.ExportModule),
 				typeof(Devart.SytaTor.SourceControl.IocModuleRegistration),
 				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlModule),
+				typeof(Devart.SytaTor.SourceControl.MySql.MySqlSourceControlServicesRegistration),
+				typeof(Devart.SytaTor.SourceControl.GlobalSourceControlOptions),
 				typeof(Devart.SytaTor.DataGeneration.MySql.Module),
 				typeof(DocumentFactories.MySqlDataGeneratorDocumentFactory),
 				typeof(Devart.SytaTor.Documenter.MySql.MySqlProvider),

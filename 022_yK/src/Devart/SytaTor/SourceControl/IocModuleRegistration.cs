@@ -4,8 +4,9 @@ using Devart.SytaTor.VersionControl;
 namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
-	/// The services source control shares across providers: one version-control client manager and
-	/// one repository list for the program, and the repository editor.
+	/// The services source control shares across providers: one version-control client manager,
+	/// one repository list and one link store (the source-control service) for the program, and the
+	/// repository editor.
 	/// </summary>
 	[IocRegistration(Feature = "SourceControl")]
 	public class IocModuleRegistration : IIocModuleRegistration
@@ -15,6 +16,7 @@ namespace Devart.SytaTor.SourceControl
 			builder.RegisterSingletone<VersionControlClientManager, IVersionControlClientManager>();
 			builder.RegisterSingletone<VersionControlService, IVersionControlService>();
 			builder.Register<RepositoryEditorForm, IRepositoryEditorForm>();
+			builder.RegisterSingletone<yK.SourceControlService, ISourceControlService>();
 		}
 	}
 }
