@@ -427,6 +427,52 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void CommitWritesOnlyTheChosenRowsAndDeletesTheScriptsOfDroppedObjects()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_rows";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".a (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".b (id INT NOT NULL PRIMARY KEY)");
+			string root = NewFolder();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				SourceControlEngine engine = new SourceControlEngine(model);
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+				string a = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "a"), b = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "b");
+
+				// Only the chosen row is written: b's new column stays a change of the database.
+				Run(connection, "DROP TABLE " + db + ".a", "ALTER TABLE " + db + ".b ADD COLUMN x INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(new[] { "a", "b" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
+				CommitAction commit = engine.CommitAsync(model.ComparedDatabaseRevisions.Where(r => r.Name == "a").ToList(), "drop a", CancellationToken.None).GetAwaiter().GetResult();
+				Assert.False(File.Exists(a));
+				Assert.Equal(ChangeType.Delete, Assert.Single(commit.RevisionItems).ChangeType);
+				Assert.DoesNotContain("`x`", File.ReadAllText(b));
+				Assert.Equal("b", Assert.Single(model.ComparedDatabaseRevisions).Name);
+
+				// Dropping the last table empties its folder, which goes with the script.
+				Run(connection, "DROP TABLE " + db + ".b");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				commit = engine.CommitAsync(null, "drop b", CancellationToken.None).GetAwaiter().GetResult();
+				Assert.False(Directory.Exists(Path.GetDirectoryName(b)));
+				Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Delete && i.ItemType == RevisionItemType.Folder);
+				Assert.True(Directory.Exists(link.SourceFolderPath));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				Directory.Delete(root, true);
+			}
+		}
+
 		private static string Columns(IDataConnection connection, string db)
 		{
 			return Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + db + "' AND TABLE_NAME = 'items'", null));
