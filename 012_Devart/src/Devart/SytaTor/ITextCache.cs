@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts (scripts, row data) kept by object id.
 	/// </summary>
-	public interface ITextCache
+	public interface ITextCache : System.IDisposable
 	{
 		void AddObject(object objectId, string text);
 

@@ -79,6 +79,30 @@ namespace Devart.SytaTor
 			return converter.Validate(name, options);
 		}
 
+		/// <summary>
+		/// Whether the name is in identifier quotes (`name` or "name").
+		/// </summary>
+		public static bool IsQuoted(this ISchemaObjectNameConverter converter, string name)
+		{
+			return name != null && name.Length >= 2 && (name[0] == '`' || name[0] == '"') && name[name.Length - 1] == name[0];
+		}
+
+		/// <summary>
+		/// The name without its identifier quotes (a doubled quote inside stands for one).
+		/// </summary>
+		public static string ClearQuotes(this ISchemaObjectNameConverter converter, string name)
+		{
+			return IsQuoted(converter, name) ? name.Substring(1, name.Length - 2).Replace(new string(name[0], 2), name.Substring(0, 1)) : name;
+		}
+
+		/// <summary>
+		/// The text without its string quotes ('text'; a doubled quote inside stands for one).
+		/// </summary>
+		public static string ClearStringQuotes(this ISchemaObjectNameConverter converter, string text)
+		{
+			return text != null && text.Length >= 2 && text[0] == '\'' && text[text.Length - 1] == '\'' ? text.Substring(1, text.Length - 2).Replace("''", "'") : text;
+		}
+
 		private static string Unquote(ISchemaObjectNameConverter converter, string name)
 		{
 			string[] parts = Split(converter, name);

@@ -10,6 +10,17 @@ namespace Devart.SytaTor
 	{
 		private Dictionary<object, string> texts = new Dictionary<object, string>();
 
+		public TextCache ()
+		{
+		}
+
+		/// <summary>
+		/// A cache for the product given; its texts are kept in memory for the run.
+		/// </summary>
+		public TextCache (object productInfo)
+		{
+		}
+
 		public void AddObject (object owner, string text)
 		{
 			texts[owner] = text;

@@ -33,7 +33,7 @@ namespace Devart.SytaTor.DbObjectModels
 			set { name = value; }
 		}
 
-		public string UID { get; }
+		public string UID { get; set; }
 
 		public string RootUID { get; set; }
 

@@ -18,9 +18,10 @@ namespace Devart.SytaTor.DbObjects
 		public abstract DbObject OwnerObject { get; }
 
 		/// <summary>
-		/// The database the object lives in.
+		/// The database the object lives in; set by a reader that reads the objects with their database (the
+		/// source-control repository).
 		/// </summary>
-		public abstract DbObject Database { get; }
+		public abstract IDatabase Database { get; set; }
 
 		public abstract IDataConnectionSupport ConnectionSupport { get; }
 

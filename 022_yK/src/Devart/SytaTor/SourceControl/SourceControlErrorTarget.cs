@@ -167,7 +167,7 @@ namespace Devart.SytaTor.SourceControl
 				var model = exception.Model;
 				Tracer.WriteErrorLine("FullName: " + model.FullName);
 				Tracer.WriteErrorLine("Type: " + model.Type);
-				Tracer.WriteErrorLine("Location.Moniker: " + model.Location?.Moniker);
+				Tracer.WriteErrorLine("Location.Moniker: " + (model.Location as IScriptLocation)?.Moniker);
 			}
 
 			if (exception.Error != null)

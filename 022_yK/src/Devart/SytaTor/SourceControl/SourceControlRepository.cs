@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Devart.SytaTor.SourceControl;
-using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.ScriptSupport;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjects;
@@ -19,7 +18,7 @@ namespace Devart.SytaTor.SourceControl
     public abstract class SourceControlRepository : ISourceControlRepository, IDisposable
 	{
 		private IList<IDbObject> _dbObjects;
-		protected readonly Shell.IIocContainer container;
+		protected readonly Devart.Shell.IIocContainer container;
 		protected readonly ISchemaObjectNameConverter nameConverter;
 		protected readonly IDbObjectTransformer dbObjectTransformer;
 		protected readonly ISystemObjectChecker systemObjectChecker;
@@ -27,7 +26,7 @@ namespace Devart.SytaTor.SourceControl
 		private IServerInformation _serverInformation;
 		private readonly string _databaseName;
 
-		public SourceControlRepository(IObjectRepository repository, IServerInformation serverInformation, IDatabase database, Shell.IIocContainer container)
+		public SourceControlRepository(IObjectRepository repository, IServerInformation serverInformation, IDatabase database, Devart.Shell.IIocContainer container)
 		{
 			Repository = repository;
 			ServerInformation = serverInformation;

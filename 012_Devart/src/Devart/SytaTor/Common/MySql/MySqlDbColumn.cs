@@ -47,9 +47,10 @@ namespace Devart.SytaTor.Common.MySql
 			get { return table; }
 		}
 
-		public override DbObject Database
+		public override IDatabase Database
 		{
 			get { return table.Database; }
+			set { table.Database = value; }
 		}
 
 		public override IDataConnectionSupport ConnectionSupport

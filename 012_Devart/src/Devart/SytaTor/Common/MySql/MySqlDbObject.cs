@@ -14,6 +14,7 @@ namespace Devart.SytaTor.Common.MySql
 		private static readonly ISchemaObjectNameConverter NameConverter = new MySqlSchemaObjectNameConverter();
 		private string ddl;
 		private DbColumnCollection columns;
+		private IDatabase database;
 
 		public MySqlDbObject(IDataConnectionSupport connectionSupport, string database, string name, string objectType, MySqlDbObject ownerObject = null)
 		{
@@ -45,11 +46,12 @@ namespace Devart.SytaTor.Common.MySql
 		public override IDataConnectionSupport ConnectionSupport { get; }
 
 		/// <summary>
-		/// The database object this object lives in.
+		/// The database object this object lives in: the one set, else the database of its name.
 		/// </summary>
-		public override DbObject Database
+		public override IDatabase Database
 		{
-			get { return ObjectType == "Database" ? this : new MySqlDbObject(ConnectionSupport, Owner, Owner, "Database"); }
+			get { return database ?? this as IDatabase ?? new DbObjects.MySql.MySqlDatabase(ConnectionSupport, ObjectType == "Database" ? Name : Owner); }
+			set { database = value; }
 		}
 
 		public IList<IDbObject> Triggers { get; } = new List<IDbObject>();

@@ -37,7 +37,7 @@ namespace Devart.SytaTor.Common.MySql
 			IDataConnectionSupport connectionSupport = model.Location.FindConnectionSupport();
 			if (model.Type == DbObjectType.Database)
 			{
-				return new MySqlDbObject(connectionSupport, model.Name, model.Name, "Database");
+				return new DbObjects.MySql.MySqlDatabase(connectionSupport, model.Name);
 			}
 			IDbObjectModel owner = model.Parent?.Object;
 			if (owner != null && owner.Type != DbObjectType.Database)

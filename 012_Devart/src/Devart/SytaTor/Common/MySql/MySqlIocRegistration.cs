@@ -28,6 +28,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.Register<MySqlDataConnectionSupport, IDataConnectionSupport>();
 			builder.Register<MySqlDependencyBuilder, IDependencyBuilder>("Database");
 			builder.RegisterSingletone<MySqlExceptionHandler, IMySqlExceptionHandler>();
+			builder.RegisterSingletone<MySqlSystemObjectChecker, ISystemObjectChecker>();
 		}
 	}
 }

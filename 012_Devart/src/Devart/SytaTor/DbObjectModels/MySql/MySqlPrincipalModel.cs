@@ -19,5 +19,13 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 		public IList<IDbObjectModel> Permissions { get; } = new List<IDbObjectModel>();
 
 		public IList<IDbObjectModel> RolePrivileges { get; } = new List<IDbObjectModel>();
+
+		/// <summary>
+		/// Adds a permission granted to the principal.
+		/// </summary>
+		public void AddPermission(IDbObjectModel permission)
+		{
+			Permissions.Add(permission);
+		}
 	}
 }

@@ -1,6 +1,5 @@
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Repository;
-using Devart.SytaTor.SourceControl.MySql.ContextMenu;
 using Devart.SytaTor.StringTemplate;
 using Devart.Shell;
 
@@ -21,8 +20,8 @@ namespace Devart.SytaTor.SourceControl.MySql
       builder.Register<SourceControlOptions, ISourceControlOptions>();
       // The same provider is registered under two names so it resolves both by its own name and by
       // the generic "ServerReaderProvider" key.
-      builder.Register<SourceControlServerReaderProvider, IServerReaderProvider>(nameof(SourceControlServerReaderProvider));
-      builder.Register<SourceControlServerReaderProvider, IServerReaderProvider>("ServerReaderProvider");
+      builder.Register<nGMI.DatabaseServerReaderProvider, IServerReaderProvider>("SourceControlServerReaderProvider");
+      builder.Register<nGMI.DatabaseServerReaderProvider, IServerReaderProvider>("ServerReaderProvider");
       builder.Register<MySqlStaticDataViewModel, LinkStaticDataViewModel>();
       builder.Register<SourceControlRepository, ISourceControlRepository>();
       builder.Register<MySqlLinksFileNameProvider, ILinksFileNameProvider>();

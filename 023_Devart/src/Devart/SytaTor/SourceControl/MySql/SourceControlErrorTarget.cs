@@ -4,7 +4,6 @@ using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.SourceControl;
 using Devart.Shell;
-using Devart.Shell.Common.Errors;
 
 namespace Devart.SytaTor.SourceControl.MySql
 {
