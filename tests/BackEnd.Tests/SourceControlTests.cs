@@ -473,6 +473,136 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private sealed class RecordingErrors : IErrorProvider
+		{
+			public readonly System.Collections.Generic.List<Tuple<ErrorCategory, string>> Errors = new System.Collections.Generic.List<Tuple<ErrorCategory, string>>();
+
+			public IError AddError(ErrorCategory category, string message, string description, object data)
+			{
+				Errors.Add(Tuple.Create(category, message));
+				return null;
+			}
+
+			public bool CanNavigate(IError error) => false;
+			public void NavigateToError(IError error) { }
+			public void OnRemoveError(IError error) { }
+		}
+
+		[Fact]
+		public void MySqlRepositoryReadsTheLinkedDatabasesObjectsWithItsSecurity()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_repo";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE VIEW " + db + ".v AS SELECT 1 AS one",
+				"CREATE PROCEDURE " + db + ".p() SELECT 1", "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'", "CREATE USER 'backend_sc_reader'@'localhost'",
+				"GRANT SELECT ON " + db + ".v TO 'backend_sc_reader'@'localhost'");
+			try
+			{
+				// As the source-control scan builds it: the server read through the source-control reader provider.
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				IDataConnectionSupport connectivity = connection.ConnectionSupport;
+				connectivity.Open();
+				SourceControlErrorTarget errors = container.Resolve<SourceControlErrorTarget>(container);
+				RecordingErrors recorded = new RecordingErrors();
+				errors.ErrorProvider = recorded;
+				Devart.SytaTor.Repository.IDbObjectSourceConnection source = container.Resolve<Devart.SytaTor.Repository.IDbObjectSourceConnection>("Server", connectivity, db);
+				Devart.SytaTor.Repository.IObjectRepository repository = container.Resolve<Devart.SytaTor.Repository.IObjectRepository>(new Devart.SytaTor.Repository.RepositoryOptions(source) { ErrorHandler = errors });
+				Devart.SytaTor.Repository.IServerObjectMapper mapper = container.Resolve<Devart.SytaTor.Repository.IServerObjectMapper>(source);
+				mapper.ReaderProvider = container.Resolve<Devart.SytaTor.Repository.IServerReaderProvider>("SourceControlServerReaderProvider");
+				repository.AddMapper(mapper);
+				IDatabase database = new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connectivity, db);
+				using (ISourceControlRepository objects = container.Resolve<ISourceControlRepository>(repository, connectivity, connectivity.ServerInformation, database))
+				{
+					objects.Fill();
+					Assert.Equal(new[] { "Procedure:p", "View:v" }, objects.DbObjects.Select(o => o.ObjectType + ":" + o.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.False(errors.HasErrors);
+					// The objects share the database read with them, which holds the principal its grants name.
+					Devart.SytaTor.DbObjects.MySql.MySqlDatabase read = Assert.IsType<Devart.SytaTor.DbObjects.MySql.MySqlDatabase>(((Devart.SytaTor.DbObjects.DbObject)objects.DbObjects.First()).Database);
+					Assert.All(objects.DbObjects, o => Assert.Same(read, ((Devart.SytaTor.DbObjects.DbObject)o).Database));
+					Assert.Equal(db, read.Name);
+					IDbObject principal = Assert.Single(read.Security.Principals);
+					Assert.Equal("User", principal.ObjectType);
+					Assert.Equal("backend_sc_reader", principal.Name);
+				}
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'");
+			}
+		}
+
+		[Fact]
+		public void MySqlErrorTargetTakesTheUserReadersAccessDeniedAsInformation()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			SourceControlErrorTarget target = container.Resolve<SourceControlErrorTarget>(container);
+			Assert.NotEqual(typeof(SourceControlErrorTarget), target.GetType());
+			RecordingErrors recorded = new RecordingErrors();
+			target.ErrorProvider = recorded;
+			Devart.Data.MySql.MySqlException denied = new Devart.Data.MySql.MySqlException("SELECT command denied", 1142);
+
+			// Without rights on the privilege tables the objects are still read: the user reader's denial is information.
+			Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no users", denied) { ReaderName = "User" }, ErrorCategory.Error));
+			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users") }, recorded.Errors);
+			// Another reader's denial, or another error of the user reader, is reported as it came, for the caller to stop.
+			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no tables", denied) { ReaderName = "Table" }, ErrorCategory.Error));
+			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("gone", new Devart.Data.MySql.MySqlException("gone", 2013)) { ReaderName = "User" }, ErrorCategory.Warning));
+			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users"), Tuple.Create(ErrorCategory.Error, "no tables"), Tuple.Create(ErrorCategory.Warning, "gone") }, recorded.Errors);
+			Assert.False(target.HasErrors);
+			// Other errors count as errors by their category.
+			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Warning);
+			Assert.False(target.HasErrors);
+			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Error);
+			Assert.True(target.HasErrors);
+		}
+
+		[Fact]
+		public void StaticDataListOffersTheTablesWithAPrimaryKeyAndKeepsTheCheckedOnes()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_static";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".keyed (id INT NOT NULL PRIMARY KEY)",
+				"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".loose (v INT)");
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-static")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				ISchemaObjectNameConverter names = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<ISchemaObjectNameConverter>();
+				link.LinkedData = new System.Collections.Generic.List<string> { names.Validate("codes", connection.ConnectionSupport.ServerInformation) };
+				ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
+
+				LinkStaticDataViewModel model = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<LinkStaticDataViewModel>();
+				model.InitializeFrom(link, new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connection.ConnectionSupport, db));
+				System.Collections.Generic.IList<StaticDataTableItem> tables = model.LoadData().GetAwaiter().GetResult();
+				Assert.Equal(new[] { "codes", "keyed", "loose" }, tables.Select(t => t.Name));
+				Assert.Equal(new[] { true, true, false }, tables.Select(t => t.LinkedEnabled));
+				Assert.Equal(new[] { true, false, false }, tables.Select(t => t.Linked));
+				Assert.Equal(2, model.FindTable(null, "LOOSE"));
+				Assert.Equal(-1, model.FindTable(null, "missing"));
+
+				// A table without a primary key is not kept even when checked; the links file keeps the rest.
+				tables[1].Linked = true;
+				tables[2].Linked = true;
+				model.Apply();
+				Assert.Equal(new[] { names.Validate("codes", connection.ConnectionSupport.ServerInformation), names.Validate("keyed", connection.ConnectionSupport.ServerInformation) }, link.LinkedData);
+				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+				Assert.Equal(link.LinkedData, Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId)).LinkedData);
+			}
+			finally
+			{
+				RemoveLinks();
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+			}
+		}
+
 		private static string Columns(IDataConnection connection, string db)
 		{
 			return Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + db + "' AND TABLE_NAME = 'items'", null));

@@ -42,7 +42,7 @@ ORDER BY t.TABLE_NAME
           result.Add(new StaticDataTableItem
           {
             Name = reader.GetString(reader.GetOrdinal("TABLE_NAME")),
-            Key = reader.GetString(reader.GetOrdinal("CONSTRAINT_NAME"))
+            Key = reader.IsDBNull(reader.GetOrdinal("CONSTRAINT_NAME")) ? null : reader.GetString(reader.GetOrdinal("CONSTRAINT_NAME"))
           });
         }
       }, Database.Name);
