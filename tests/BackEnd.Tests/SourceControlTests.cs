@@ -603,6 +603,64 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private sealed class Answers : IMessageService
+		{
+			public int Answer;
+			public int Asked;
+
+			public int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked++;
+				return Answer;
+			}
+
+			public void ShowError(System.Windows.Forms.IWin32Window owner, string text) { }
+
+			public string DefaultCaption => "Test";
+		}
+
+		[Fact]
+		public void RemovingALinkedConnectionAsksWhetherItsLinksGoToo()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			Answers answers = new Answers();
+			ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+			IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-kept")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				service.AddLink(link);
+
+				// Cancel keeps the connection and the link; Leave removes the connection alone.
+				answers.Answer = 2;
+				connections.RemoveConnection(connection);
+				Assert.Contains(connection, connections.GetConnections());
+				answers.Answer = 1;
+				connections.RemoveConnection(connection);
+				Assert.DoesNotContain(connection, connections.GetConnections());
+				Assert.Same(link, Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId)));
+				Assert.Equal(2, answers.Asked);
+
+				// Delete removes the connection's links with it.
+				connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				answers.Answer = 0;
+				connections.RemoveConnection(connection);
+				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(3, answers.Asked);
+			}
+			finally
+			{
+				RemoveLinks();
+			}
+		}
+
 		private static string Columns(IDataConnection connection, string db)
 		{
 			return Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + db + "' AND TABLE_NAME = 'items'", null));
