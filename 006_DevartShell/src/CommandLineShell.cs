@@ -168,6 +168,7 @@ namespace Devart.Shell
 				if (provider != null && features.IsAvailable(provider.Feature))
 					commandLineProviders[provider.Name] = type;
 			}
+			container.RegisterInstance<IModuleService>(new ModuleService(modules));
 			foreach (IModuleServices module in modules.OfType<IModuleServices>())
 				module.RegisterServices(integration);
 			foreach (IModuleBase module in modules.OfType<IModuleBase>())

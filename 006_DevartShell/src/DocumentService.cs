@@ -124,5 +124,12 @@ namespace Devart.Shell
 		{
 			return GetEnumerator();
 		}
+
+		public event DocumentEventHandler DocumentSaved;
+
+		internal void RaiseDocumentSaved (IDocument document)
+		{
+			DocumentSaved?.Invoke(document);
+		}
 	}
 }

@@ -34,6 +34,7 @@ namespace Devart.Shell
 				}
 			}
 			saved.Save(path, 0, true);
+			(service as DocumentService)?.RaiseDocumentSaved(document);
 			return true;
 		}
 	}

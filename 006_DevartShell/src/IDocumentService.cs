@@ -43,5 +43,10 @@ namespace Devart.Shell
 		/// Closes the documents given; with DontSave (NoSave) their changes are dropped.
 		/// </summary>
 		void CloseDocuments(IEnumerable<IDocument> documents, SaveOptions options);
+
+		/// <summary>
+		/// A document was saved to its file.
+		/// </summary>
+		event DocumentEventHandler DocumentSaved;
 	}
 }

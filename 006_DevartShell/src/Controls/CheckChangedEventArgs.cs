@@ -34,5 +34,18 @@ namespace Devart.Shell.Controls
 		public int RowHandle { get; }
 
 		public bool Checked { get; }
+
+		/// <summary>
+		/// The row of the grid's data source whose check changed.
+		/// </summary>
+		public int RowIndex
+		{
+			get { return ListSourceRow; }
+		}
+
+		public CheckState CheckState
+		{
+			get { return State; }
+		}
 	}
 }

@@ -38,6 +38,22 @@ namespace Devart.Shell.Controls
 			e.FilteredCount = shown;
 		}
 
+		/// <summary>
+		/// Focuses the view's first data row (the first row the find filter left).
+		/// </summary>
+		public static void NavigateToFirstRow(GridView view)
+		{
+			for (int visibleIndex = 0; visibleIndex < view.RowCount; visibleIndex++)
+			{
+				int rowHandle = view.GetVisibleRowHandle(visibleIndex);
+				if (view.IsDataRow(rowHandle))
+				{
+					view.FocusedRowHandle = rowHandle;
+					return;
+				}
+			}
+		}
+
 		private static bool Matches(string value, string text, bool matchFromStart)
 		{
 			int index = (value ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase);

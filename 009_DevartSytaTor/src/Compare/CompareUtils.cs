@@ -71,5 +71,17 @@ namespace Devart.SytaTor.Compare
 					return Devart.Shell.GlossaryRes.Unknown;
 			}
 		}
+
+		/// <summary>
+		/// A document's name as a report file's name: without its extension, characters a file
+		/// name may not hold taken out.
+		/// </summary>
+		public static string PrepareDocumentNameForReport(string documentName)
+		{
+			string name = System.IO.Path.GetFileNameWithoutExtension(documentName ?? string.Empty);
+			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+				name = name.Replace(c.ToString(), string.Empty);
+			return name.Length == 0 ? "Report" : name;
+		}
 	}
 }

@@ -560,5 +560,35 @@ namespace Devart.SytaTor.Compare
     {
       this.OnPropertyChanged("IsDone");
     }
+
+    /// <summary>
+    /// While set, marking the document modified does not refresh the script preview (a check
+    /// toggled in the grid changes no script the preview shows yet).
+    /// </summary>
+    internal void SetModified_internal(bool value)
+    {
+      this.IsSuppressPreview = value;
+    }
+
+    /// <summary>
+    /// The objects the document shows for its selection changed: the preview and the windows
+    /// that show them read them again.
+    /// </summary>
+    internal void UpdateResourceObjects()
+    {
+      this.OnPropertyChanged("SelectedObjects");
+      this.OnUpdatePreview();
+    }
+
+    /// <summary>
+    /// The factory the document was made by.
+    /// </summary>
+    public Guid DocumentFactoryId
+    {
+      get
+      {
+        return this.EditorFactoryId;
+      }
+    }
   }
 }

@@ -22,15 +22,15 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Devart;
 using Devart.SytaTor;
-using Devart.SytaTor.Compare.Interfaces;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Compare.ObjectsFilter;
+using Devart.SytaTor.Compare.Model;
+using Devart.SytaTor.Compare.UI;
+using Devart.SytaTor.LanguageService;
+using mw;
 using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
-using Devart.SytaTor.Compare.WindowsForms;
 using Devart.SytaTor.Compare.Wizards;
-using Devart.SytaTor.Compare.Report.Renderers.Html;
-using Devart.SytaTor.Compare.Report.Renderers.Text;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Repository;
 using Devart.SytaTor.ScriptSupport;
@@ -41,7 +41,6 @@ using Devart.Shell.Common.Document;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using System.IO;
-using Devart.Shell.Integration.Controls;
 using Microsoft.Win32;
 
 namespace Devart.SytaTor.Compare
@@ -59,7 +58,7 @@ namespace Devart.SytaTor.Compare
 		
 		private RepositoryItemImageComboBox cbOperation;
 		private RepositoryItemImageComboBox cbStatusIcon; //icons for objects comparison status (Different, Identical, etc) that shows in "Status" column
-		private RepositoryItemIncludeCheckEdit ckIncludeInScript;
+		private RepositoryItemCheckEditInclude ckIncludeInScript;
 		private ICodeFormatter formatterSource;
 		private ICodeFormatter formatterTarget;
 		private TypeFilterSelectorControl filterControl;
@@ -386,7 +385,7 @@ namespace Devart.SytaTor.Compare
 
 			var wiz = Container.Resolve<SchemaSynchronizationWizard>();
 			wiz.SetDatabaseSynchronization(Synchronization);
-			wiz.ConnectionSupport = (Comparison.TargetProvider as DatabaseMetadataProvider)?.ConnectionSupport;
+			wiz.ConnectionSupport = (Comparison.TargetProvider as IDatabaseMetadataProvider)?.ConnectionSupport;
 			wiz.Document = Document;
 			return wiz;
 		}
@@ -417,7 +416,7 @@ namespace Devart.SytaTor.Compare
 				return false;
 			}
 
-			(Comparison.TargetProvider as DatabaseMetadataProvider)?.ConnectionSupport?.Open();
+			(Comparison.TargetProvider as IDatabaseMetadataProvider)?.ConnectionSupport?.Open();
 
 			return true;
 		}
@@ -561,7 +560,7 @@ namespace Devart.SytaTor.Compare
 
 			((BaseView)MainView).PopulateColumns();
 
-			ckIncludeInScript = new RepositoryItemIncludeCheckEdit();
+			ckIncludeInScript = new RepositoryItemCheckEditInclude();
 			cbOperation = new RepositoryItemImageComboBox();
 			cbStatusIcon = new RepositoryItemImageComboBox();
 
@@ -961,13 +960,13 @@ namespace Devart.SytaTor.Compare
 		#region progress bar
 		protected override IComparisonProgressViewPresenter CreateProgressViewPresenter(ComparisonOperationType operationType)
 		{
-			return new SchemaComparingPresenter(operationType, Comparison);
+			return new ComparisonProgressPresenter(operationType, Comparison);
 		}
 
 		protected override IComparisonProgressViewPresenter CreateProgressViewPresenter(SynchronizeType synchronizeType)
 		{
 			SchemaSynchronization schemaSynchronization = (SchemaSynchronization)Synchronization;
-			return new SchemaSynchronizationPresenter(synchronizeType, schemaSynchronization);
+			return new SynchronizationProgressPresenter(synchronizeType, schemaSynchronization);
 		}
 
 		#endregion
@@ -997,8 +996,10 @@ namespace Devart.SytaTor.Compare
 					// their original index order. Only the text shown here changes.
 					SchemaComparisonObject comparisonObject2 = (SchemaComparisonObject)comparisonObject.Clone();
 
-					(comparisonObject2.Source as DbTable)?.Indexes.Sort();
-					(comparisonObject2.Target as DbTable)?.Indexes.Sort();
+					// The engine's sides hold DDL text, not a table model (DbTable waits for the
+					// database object model), so there are no indexes to sort here:
+					// (comparisonObject2.Source as DbTable)?.Indexes.Sort();
+					// (comparisonObject2.Target as DbTable)?.Indexes.Sort();
 					ddlText = Comparison.GetDdlText(comparisonObject2, isSource);
 				}
 				else
@@ -1054,14 +1055,14 @@ namespace Devart.SytaTor.Compare
 
 			if (compObject.Source != null)
 			{
-				DbObject source = (DbObject)compObject.Source;
+				SchemaObjectDefinition source = compObject.Source;
 				sourceName = source.Name;
 				sourceSchemaName = source.SchemaName;
 			}
 
 			if (compObject.Target != null)
 			{
-				DbObject target = (DbObject)compObject.Target;
+				SchemaObjectDefinition target = compObject.Target;
 				targetName = target.Name;
 				targetSchemaName = target.SchemaName;
 			}
@@ -1187,7 +1188,7 @@ namespace Devart.SytaTor.Compare
 					options.SetValue("IgnoreWhiteSpace", false);
 					options.SetValue("IgnoreComments", false);
 				}
-				else if (!DbSourceObject.IsSourceObject(comparisonObject.ObjectType))
+				else if (!SytaTorUtils.IsSourceObject(comparisonObject.ObjectType))
 				{
 					options.SetValue("IgnoreCase", false);
 				}

@@ -53,7 +53,10 @@ namespace Devart.SytaTor.Compare
 			get { return null; }
 		}
 
-		ILocation IDbObject.Location
+		/// <summary>
+		/// Where the object's text is (a project's file); null for objects read from a server.
+		/// </summary>
+		public ILocation Location
 		{
 			get { return null; }
 		}

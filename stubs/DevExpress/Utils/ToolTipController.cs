@@ -91,6 +91,12 @@ namespace DevExpress.Utils
 			Text = text;
 		}
 
+		public ToolTipControlInfo(object obj, string text, string title)
+			: this(obj, text)
+		{
+			Title = title;
+		}
+
 		public Image ToolTipImage { get; set; }
 		public object Object { get; set; }
 		public string Text { get; set; }

@@ -25,6 +25,12 @@ namespace DevExpress.XtraEditors
 			set { EditValue = value is ImageComboBoxItem item ? item.Value : value; }
 		}
 
+		/// <summary>The value of the item chosen.</summary>
+		public object Value
+		{
+			get { return EditValue; }
+		}
+
 		/// <summary>The list shows the values of Properties.Items again.</summary>
 		public void RefreshItems()
 		{

@@ -33,6 +33,40 @@ namespace Devart.SytaTor.Compare.Report
 		public bool IncludeSyncScript;
 
 		/// <summary>
+		/// Whether the report may hold the comparison's settings (the dialog offers the choice).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool CanIncludeComparisonSettings;
+
+		[DefaultValue(ReportIncludeObjects.None)]
+		public ReportIncludeObjects IncludeObjects;
+
+		[DefaultValue(GroupMode.ByState)]
+		public GroupMode GroupMode;
+
+		/// <summary>
+		/// Whether a report of these options lists the object.
+		/// </summary>
+		public bool Includes(IComparisonObject obj)
+		{
+			ISchemaComparisonObject schemaObject = obj as ISchemaComparisonObject;
+			switch (IncludeObjects)
+			{
+				case ReportIncludeObjects.All:
+					return true;
+				case ReportIncludeObjects.Diff:
+					return obj.State != ComparisonState.Equal;
+				case ReportIncludeObjects.SelectForSync:
+					return obj.IncludeInScript;
+				case ReportIncludeObjects.Filtered:
+				case ReportIncludeObjects.ComparisonData:
+					return (schemaObject == null || !schemaObject.ExcludedByFilter) && (IncludeIdenticalObjects || obj.State != ComparisonState.Equal);
+				default:
+					return IncludeIdenticalObjects || obj.State != ComparisonState.Equal;
+			}
+		}
+
+		/// <summary>
 		/// FilePath with the format's extension, and the time of day after the name when
 		/// AppendTimestamp is set.
 		/// </summary>

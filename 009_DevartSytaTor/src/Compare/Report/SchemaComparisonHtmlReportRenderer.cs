@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -43,7 +44,7 @@ namespace Devart.SytaTor.Compare.Report
 				html.AppendLine("<tr><td>" + CompareUtils.GetComparisonStateName(state) + "</td><td>" + comparison.Result.ComparisonObjects.Count(o => o.State == state) + "</td></tr>");
 			html.AppendLine("</table>");
 			html.AppendLine("<h2>Objects</h2><table><tr><th>Type</th><th>Name</th><th>State</th><th>Source</th><th>Target</th></tr>");
-			foreach (IComparisonObject obj in comparison.Result.ComparisonObjects.Where(o => options.IncludeIdenticalObjects || o.State != ComparisonState.Equal).OrderBy(o => o.State).ThenBy(o => o.ObjectType).ThenBy(o => o.Name))
+			foreach (IComparisonObject obj in Order(comparison.Result.ComparisonObjects.Where(options.Includes)))
 			{
 				ISchemaComparisonObject schemaObject = obj as ISchemaComparisonObject;
 				bool showText = obj.State == ComparisonState.Different;
@@ -56,6 +57,22 @@ namespace Devart.SytaTor.Compare.Report
 				html.AppendLine("<h2>Synchronization script</h2><pre>" + Encode(synchronization.GenerateScript().Text) + "</pre>");
 			html.AppendLine("</body></html>");
 			File.WriteAllText(ReportPath, html.ToString(), new UTF8Encoding(false));
+		}
+
+		/// <summary>
+		/// The objects in the order the options' group mode gives: by state, by type, or by name.
+		/// </summary>
+		private IEnumerable<IComparisonObject> Order(IEnumerable<IComparisonObject> objects)
+		{
+			switch (options.GroupMode)
+			{
+				case GroupMode.ByObjectType:
+					return objects.OrderBy(o => o.ObjectType).ThenBy(o => o.Name);
+				case GroupMode.None:
+					return objects.OrderBy(o => o.Name).ThenBy(o => o.ObjectType);
+				default:
+					return objects.OrderBy(o => o.State).ThenBy(o => o.ObjectType).ThenBy(o => o.Name);
+			}
 		}
 
 		private static string Side(IMetadataProvider provider)

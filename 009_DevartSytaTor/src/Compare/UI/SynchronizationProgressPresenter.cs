@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Progress;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare.UI

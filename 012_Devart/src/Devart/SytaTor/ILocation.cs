@@ -6,5 +6,15 @@ namespace Devart.SytaTor
 	public interface ILocation
 	{
 		IDataConnectionSupport ConnectionSupport { get; }
+
+		/// <summary>
+		/// The document (file) the object's text is in; null for a server.
+		/// </summary>
+		string Moniker { get; }
+
+		/// <summary>
+		/// Where in that document the object's text is.
+		/// </summary>
+		Devart.Shell.TextSpan TextSpan { get; }
 	}
 }

@@ -11,5 +11,15 @@ namespace Devart.SytaTor
 		}
 
 		public IDataConnectionSupport ConnectionSupport { get; }
+
+		public string Moniker
+		{
+			get { return null; }
+		}
+
+		public Devart.Shell.TextSpan TextSpan
+		{
+			get { return Devart.Shell.TextSpan.Empty; }
+		}
 	}
 }

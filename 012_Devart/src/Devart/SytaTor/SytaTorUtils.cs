@@ -78,5 +78,24 @@ namespace Devart.SytaTor
 			string documents = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
 			return System.IO.Path.Combine(string.IsNullOrEmpty(product) ? documents : System.IO.Path.Combine(documents, product), featureName);
 		}
+
+		/// <summary>
+		/// Whether objects of the type are kept as their source text (views, routines, triggers,
+		/// events), not built from a model as tables are.
+		/// </summary>
+		public static bool IsSourceObject(string objectType)
+		{
+			switch (objectType)
+			{
+				case "View":
+				case "Procedure":
+				case "Function":
+				case "Trigger":
+				case "Event":
+					return true;
+				default:
+					return false;
+			}
+		}
 	}
 }

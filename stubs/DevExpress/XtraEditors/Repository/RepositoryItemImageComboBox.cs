@@ -12,5 +12,30 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>The images the items' indexes point into.</summary>
 		public object SmallImages { get; set; }
+
+		/// <summary>Whether a click on the editor drops its list down.</summary>
+		public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;
+
+		public HighlightStyle HighlightedItemStyle { get; set; }
+
+		public bool HotTrackItems { get; set; } = true;
+
+		/// <summary>An editor of these settings was double-clicked.</summary>
+		public event System.EventHandler DoubleClick;
+
+		/// <summary>An editor of these settings is about to drop its list down; a handler may refill the items or refuse.</summary>
+		public event System.ComponentModel.CancelEventHandler QueryPopUp;
+
+		public void RaiseDoubleClick(object editor)
+		{
+			DoubleClick?.Invoke(editor, System.EventArgs.Empty);
+		}
+
+		public bool RaiseQueryPopUp(object editor)
+		{
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			QueryPopUp?.Invoke(editor, e);
+			return !e.Cancel;
+		}
 	}
 }

@@ -31,6 +31,9 @@ namespace DevExpress.XtraGrid.Columns
 
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 
+		/// <summary>Whether the column's values can be filtered by.</summary>
+		public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+
 		public string ToolTip { get; set; }
 
 		public RepositoryItem ColumnEdit { get; set; }

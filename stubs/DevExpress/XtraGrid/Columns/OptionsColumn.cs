@@ -1,7 +1,14 @@
-// Stand-in for DevExpress.XtraGrid.Columns.OptionsColumn (DevExpress WinForms is not served): what the user may do
-// with a column.
+// Stand-in for DevExpress.XtraGrid.Columns.OptionsColumn and OptionsColumnFilter (DevExpress WinForms is not served):
+// what the user may do with a column, and whether it can be filtered by.
 namespace DevExpress.XtraGrid.Columns
 {
+	public class OptionsColumnFilter
+	{
+		public bool AllowFilter { get; set; } = true;
+
+		public bool AllowAutoFilter { get; set; } = true;
+	}
+
 	public class OptionsColumn
 	{
 		public bool AllowSize { get; set; } = true;

@@ -135,5 +135,124 @@ namespace Devart.SytaTor.Controls
 		{
 			base.SetBoundsCore(x, Math.Max(y, MinTop), width, height, specified);
 		}
+
+		private readonly System.Diagnostics.Stopwatch elapsed = new System.Diagnostics.Stopwatch();
+		private readonly Label elapsedLabel = new Label { Dock = DockStyle.Bottom, Height = 18, Name = "lbElapsed", Visible = false };
+		private readonly ProgressBar overallProgress = new ProgressBar { Dock = DockStyle.Bottom, Height = 16, Name = "pbOverall", Visible = false };
+		private Timer elapsedTimer;
+
+		/// <summary>
+		/// Whether the time the run has taken shows under the steps.
+		/// </summary>
+		public bool ElapsedEnabled
+		{
+			get { return elapsedLabel.Visible; }
+			set
+			{
+				AddBottomControls();
+				elapsedLabel.Visible = value;
+			}
+		}
+
+		/// <summary>
+		/// Whether a bar shows the progress of the whole run.
+		/// </summary>
+		public bool ShowOverallProgress
+		{
+			get { return overallProgress.Visible; }
+			set
+			{
+				AddBottomControls();
+				overallProgress.Visible = value;
+			}
+		}
+
+		public TimeSpan Elapsed
+		{
+			get { return elapsed.Elapsed; }
+		}
+
+		/// <summary>
+		/// The run starts: the time starts from naught and the bar from empty.
+		/// </summary>
+		public void OnReady()
+		{
+			overallProgress.Value = overallProgress.Minimum;
+			elapsed.Restart();
+			if (elapsedTimer == null)
+			{
+				elapsedTimer = new Timer { Interval = 1000 };
+				elapsedTimer.Tick += (sender, e) => ShowElapsed();
+			}
+			elapsedTimer.Start();
+			ShowElapsed();
+		}
+
+		public void Stop()
+		{
+			elapsed.Stop();
+			elapsedTimer?.Stop();
+			ShowElapsed();
+		}
+
+		public void Pause()
+		{
+			elapsed.Stop();
+			elapsedTimer?.Stop();
+		}
+
+		public void Resume()
+		{
+			elapsed.Start();
+			elapsedTimer?.Start();
+		}
+
+		public void SetHeight(int height)
+		{
+			Height = height;
+		}
+
+		/// <summary>
+		/// The bar of the whole run at position between minimum and maximum.
+		/// </summary>
+		public void UpdateProgressBar(int minimum, int maximum, int position)
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(() => UpdateProgressBar(minimum, maximum, position)));
+				return;
+			}
+			overallProgress.Minimum = minimum;
+			overallProgress.Maximum = Math.Max(minimum, maximum);
+			overallProgress.Value = Math.Min(overallProgress.Maximum, Math.Max(minimum, position));
+		}
+
+		private void AddBottomControls()
+		{
+			if (overallProgress.Parent != null)
+				return;
+			Controls.Add(overallProgress);
+			Controls.Add(elapsedLabel);
+			overallProgress.BringToFront();
+			elapsedLabel.BringToFront();
+			tasksView.BringToFront();
+		}
+
+		private void ShowElapsed()
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(ShowElapsed));
+				return;
+			}
+			elapsedLabel.Text = elapsed.Elapsed.ToString(@"hh\:mm\:ss");
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				elapsedTimer?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

@@ -13,6 +13,8 @@ namespace Devart.SytaTor.Controls
 		Processing = Active,
 		InProgress = Active,
 		Success = Done,
-		Ready = Done
+		Ready = Done,
+		Run = Active,
+		Completed = Done
 	}
 }

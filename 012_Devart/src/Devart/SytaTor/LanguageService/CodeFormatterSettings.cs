@@ -13,7 +13,17 @@ namespace Devart.SytaTor.LanguageService
 			ServerInformation = serverInformation;
 		}
 
+		public CodeFormatterSettings(IIocContainer container)
+			: this(container, null)
+		{
+		}
+
 		public IIocContainer Container { get; }
+
+		/// <summary>
+		/// Double quotes enclose names (ANSI_QUOTES), not strings.
+		/// </summary>
+		public bool AnsiQuotes { get; set; }
 
 		public IServerInformation ServerInformation { get; }
 	}

@@ -6,5 +6,10 @@ namespace Devart.SytaTor.LanguageService
 	public interface ICodeFormatter
 	{
 		string FormatText(string text, object profile, CodeFormatterSettings settings);
+
+		/// <summary>
+		/// The server whose dialect the text is in, where the settings name none.
+		/// </summary>
+		IServerInformation ServerInformation { get; set; }
 	}
 }

@@ -39,5 +39,18 @@ namespace Devart.SytaTor.Repository
 		{
 			get { return null; }
 		}
+
+		/// <summary>
+		/// The script's id names its document.
+		/// </summary>
+		public string Moniker
+		{
+			get { return Id; }
+		}
+
+		public Devart.Shell.TextSpan TextSpan
+		{
+			get { return Span ?? Devart.Shell.TextSpan.Empty; }
+		}
 	}
 }

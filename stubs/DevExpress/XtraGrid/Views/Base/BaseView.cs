@@ -28,6 +28,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		private BaseGridController dataController;
 		private OptionsLayoutBase optionsLayout;
 		private BaseViewInfo viewInfo;
+
+		/// <summary>Makes the view's columns from its rows (a view without columns makes none).</summary>
+		public virtual void PopulateColumns()
+		{
+		}
 		private BaseViewPainter painter;
 		protected DataControllerType requireDataControllerType = DataControllerType.Regular;
 		private object useClonedDataController;

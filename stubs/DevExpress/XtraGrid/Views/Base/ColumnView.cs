@@ -271,7 +271,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public void PopulateColumns(System.Data.DataTable table) => PopulateColumns(table.DefaultView);
 
 		/// <summary>Makes a visible column for each public property of the grid's rows.</summary>
-		public void PopulateColumns()
+		public override void PopulateColumns()
 		{
 			if (GridControl?.ListSource != null)
 				PopulateColumns(GridControl.ListSource);

@@ -9,8 +9,12 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 	/// </summary>
 	public class CommandService : ICommandService
 	{
-		private sealed class Command : ICommand
+		private sealed class Command : IListCommand
 		{
+			public System.Action<IListCommandLoadParams> LoadAction { get; set; }
+
+			public object SelectedItem { get; set; }
+
 			public string Name { get; set; }
 
 			public string Group { get; set; }

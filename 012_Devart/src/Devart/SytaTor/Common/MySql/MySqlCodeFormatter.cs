@@ -11,5 +11,7 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			return text;
 		}
+
+		public IServerInformation ServerInformation { get; set; }
 	}
 }
