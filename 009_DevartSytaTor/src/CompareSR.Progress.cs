@@ -29,25 +29,5 @@ namespace Devart.SytaTor
 		{
 			get { return "Comparing schemas"; }
 		}
-
-		public static string Progress_ObjectsProcessed
-		{
-			get { return "{0} of {1} objects "; }
-		}
-
-		public static string SchemaSynchronization
-		{
-			get { return "Schema Synchronization"; }
-		}
-
-		public static string Synchronizing
-		{
-			get { return "Synchronizing"; }
-		}
-
-		public static string GeneratingScript
-		{
-			get { return "Generating the script"; }
-		}
 	}
 }

@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Devart.Shell.Core.Exceptions;
 
 namespace Devart.Shell.Common.Utils
 {
@@ -136,6 +138,38 @@ namespace Devart.Shell.Common.Utils
 					result.Append(c);
 			}
 			return result.ToString();
+		}
+
+		/// <summary>
+		/// Checks a file name about to be written: unless allowWithoutExtension, a name without an extension throws
+		/// FileWithoutExtensionException; with checkExists, an existing file throws FileAlreadyExistsException; an invalid
+		/// path throws ArgumentException.
+		/// </summary>
+		public static void ValidateFileName (string fileName, bool allowWithoutExtension, bool checkExists)
+		{
+			if (string.IsNullOrEmpty(fileName))
+				throw new ArgumentNullException(nameof(fileName));
+			if (!IsFileOrFolderPathValid(fileName))
+				throw new ArgumentException(string.Format("The path {0} has invalid characters.", fileName), nameof(fileName));
+			if (checkExists && File.Exists(fileName))
+				throw new FileAlreadyExistsException(fileName);
+			if (!allowWithoutExtension && string.IsNullOrEmpty(Path.GetExtension(fileName)))
+				throw new FileWithoutExtensionException(fileName);
+		}
+
+		/// <summary>
+		/// Splits a path into its folder and its file name; a path with invalid characters throws MessageException.
+		/// </summary>
+		public static void DecomposePath (string fullPath, out string path, out string fileName)
+		{
+			path = string.Empty;
+			fileName = string.Empty;
+			if (string.IsNullOrEmpty(fullPath))
+				return;
+			if (!IsFileOrFolderPathValid(fullPath))
+				throw new MessageException(string.Format("The path {0} has invalid characters.", fullPath));
+			path = Path.GetDirectoryName(fullPath) ?? string.Empty;
+			fileName = Path.GetFileName(fullPath);
 		}
 	}
 }

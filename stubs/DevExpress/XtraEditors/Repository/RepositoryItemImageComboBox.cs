@@ -37,5 +37,10 @@ namespace DevExpress.XtraEditors.Repository
 			QueryPopUp?.Invoke(editor, e);
 			return !e.Cancel;
 		}
+		/// <summary>Whether item texts draw HTML tags (the stand-in draws the text as it is).</summary>
+		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+
+		/// <summary>Whether the editor's height follows its font (kept).</summary>
+		public bool AutoHeight { get; set; } = true;
 	}
 }

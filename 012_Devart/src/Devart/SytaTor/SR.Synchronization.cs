@@ -1,13 +1,13 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// Texts of the progress panels.
+	/// Texts of the synchronization wizards.
 	/// </summary>
 	public static partial class SR
 	{
 		public static string CancelOperationQuestion
 		{
-			get { return "Cancel the operation?"; }
+			get { return "Do you want to cancel the operation?"; }
 		}
 	}
 }
