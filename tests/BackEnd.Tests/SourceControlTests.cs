@@ -246,7 +246,18 @@ namespace BackEnd.Tests
 					}
 				};
 				user.Start();
-				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+				// The wizard's view models post their changes to the context they were made on: the Windows Forms one, as on
+				// the program's main thread (the test framework's would run them on other threads).
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+				try
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+				}
 				user.Dispose();
 
 				// The source-control service keeps the link, and the explorer's node of the database

@@ -57,9 +57,20 @@ namespace BackEnd.Tests
 			try
 			{
 				ShellHost.SetLicence("Ent");
+				// The program's main thread has the Windows Forms context the shell posts its startup action to; a test's
+				// thread has the test framework's, which would run it on another thread.
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 				using (StudioProgramShell shell = new StudioProgramShell(new[] { file }))
 				{
-					shell.Start();
+					try
+					{
+						shell.Start();
+					}
+					finally
+					{
+						System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					}
 					Assert.True(shell.FirstIdleDone);
 					Assert.Equal(0, shell.ExitCode);
 
