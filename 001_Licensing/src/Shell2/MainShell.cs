@@ -16,5 +16,15 @@ namespace Shell2
 			base.InitializeFeatures(featuresContainer);
 			FeatureRegistrar.RegisterFeatures(ProductInfo, featuresContainer);
 		}
+
+		/// <summary>
+		/// The modules' services with the host's Database Explorer, which this program doesn't show.
+		/// </summary>
+		protected override void Initialize ()
+		{
+			base.Initialize();
+			if (!ServiceManager.Container.IsRegistered<Devart.SytaTor.IExplorerService>())
+				ServiceManager.Container.RegisterInstance<Devart.SytaTor.IExplorerService>(new NoExplorerService());
+		}
 	}
 }
