@@ -6,32 +6,32 @@ namespace kB4N
     /// Change-list row for one compared object, holding its name, owner, type, change type and a
     /// check box kept in sync with a linked row.
     /// </summary>
-    internal class EEI0 : tEIR
+    internal class EEI0 : IChangeItem
     {
         private bool isChecked;
         private string type;
         private string objectName;
         private string changeType;
         private string owner;
-        private pB4P comparisonItem;
-        private tEIR linkedItem;
+        private ComparisonObjectTreeNode comparisonItem;
+        private IChangeItem linkedItem;
 
-        public EEI0(pB4P item)
+        public EEI0(ComparisonObjectTreeNode item)
         {
             SetItem(item);
-            ObjectName = UBxD.OBxU(item).Name;
+            ObjectName = (item.Source ?? item.Target).Name;
             // Data comparisons get the localized "Data" suffix so they are not confused with the
             // schema row of the same object.
-            if (item.DEMY() == ComparisonObjectType.Data)
+            if (item.GetComparisonObjectType() == ComparisonObjectType.Data)
             {
                 ObjectName = ObjectName + " (" + Devart.Shell.GlossaryRes.Data + ")";
             }
 
-            Owner = UBxD.OBxU(item).SchemaName;
-            ChangeType = MBD3.LBD2(item);
+            Owner = (item.Source ?? item.Target).SchemaName;
+            ChangeType = yK.SourceControlTextHelper.GetChangeTypeText(item);
             // Non-schema items show the fixed "StaticData" type instead of an object type.
-            Type = item.DEMY() == ComparisonObjectType.Schema
-                ? UBxD.OBxU(item).ObjectType
+            Type = item.GetComparisonObjectType() == ComparisonObjectType.Schema
+                ? (item.Source ?? item.Target).ObjectType
                 : "StaticData";
         }
 
@@ -43,8 +43,8 @@ namespace kB4N
                 // The linked row is updated only when its state differs; with two rows linked to
                 // each other, the second set finds equal values and stops.
                 isChecked = value;
-                if (xE1x() != null && xE1x().Checked != value)
-                    xE1x().Checked = value;
+                if (Parent != null && Parent.Checked != value)
+                    Parent.Checked = value;
             }
         }
 
@@ -72,16 +72,17 @@ namespace kB4N
             private set { owner = value; }
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public pB4P RE1H() { return comparisonItem; }
+        public ComparisonObjectTreeNode Item
+        {
+            get { return comparisonItem; }
+        }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        private void SetItem(pB4P value) { comparisonItem = value; }
+        private void SetItem(ComparisonObjectTreeNode value) { comparisonItem = value; }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public tEIR xE1x() { return linkedItem; }
-
-        [System.Runtime.CompilerServices.SpecialName]
-        public void yE1D(tEIR value) { linkedItem = value; }
+        public IChangeItem Parent
+        {
+            get { return linkedItem; }
+            set { linkedItem = value; }
+        }
     }
 }

@@ -6,30 +6,30 @@ namespace kB4N
     /// Change-list row for a conflicting object: same fields as the other rows, but the change type
     /// is always the conflict display text.
     /// </summary>
-    internal class HEIP : tEIR
+    internal class HEIP : IChangeItem
     {
         private bool isChecked;
         private string type;
         private string objectName;
         private string owner;
         private string changeType;
-        private pB4P comparisonItem;
-        private tEIR linkedItem;
+        private ComparisonObjectTreeNode comparisonItem;
+        private IChangeItem linkedItem;
 
-        public HEIP(pB4P item)
+        public HEIP(ComparisonObjectTreeNode item)
         {
             SetItem(item);
-            ObjectName = UBxD.OBxU(item).Name;
+            ObjectName = (item.Source ?? item.Target).Name;
             // Marks data rows with the localized "Data" suffix so they differ from the schema row
             // of the same object.
-            if (item.DEMY() == ComparisonObjectType.Data)
+            if (item.GetComparisonObjectType() == ComparisonObjectType.Data)
             {
                 ObjectName = ObjectName + " (" + Devart.Shell.GlossaryRes.Data + ")";
             }
 
-            Owner = UBxD.OBxU(item).SchemaName;
-            Type = item.DEMY() == ComparisonObjectType.Schema
-                ? UBxD.OBxU(item).ObjectType
+            Owner = (item.Source ?? item.Target).SchemaName;
+            Type = item.GetComparisonObjectType() == ComparisonObjectType.Schema
+                ? (item.Source ?? item.Target).ObjectType
                 : "StaticData";
             // The change type is not read from the item here; a conflict row always shows the
             // conflict text.
@@ -44,8 +44,8 @@ namespace kB4N
                 // Storing the value first and pushing it only when the linked row differs keeps a
                 // pair of mutually linked rows from looping forever.
                 isChecked = value;
-                if (xE1x() != null && xE1x().Checked != value)
-                    xE1x().Checked = value;
+                if (Parent != null && Parent.Checked != value)
+                    Parent.Checked = value;
             }
         }
 
@@ -73,16 +73,17 @@ namespace kB4N
             private set { changeType = value; }
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public pB4P RE1H() { return comparisonItem; }
+        public ComparisonObjectTreeNode Item
+        {
+            get { return comparisonItem; }
+        }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        private void SetItem(pB4P value) { comparisonItem = value; }
+        private void SetItem(ComparisonObjectTreeNode value) { comparisonItem = value; }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public tEIR xE1x() { return linkedItem; }
-
-        [System.Runtime.CompilerServices.SpecialName]
-        public void yE1D(tEIR value) { linkedItem = value; }
+        public IChangeItem Parent
+        {
+            get { return linkedItem; }
+            set { linkedItem = value; }
+        }
     }
 }

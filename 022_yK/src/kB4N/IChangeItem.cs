@@ -1,3 +1,5 @@
+using Devart.SytaTor.SourceControl;
+
 namespace kB4N
 {
 	/// <summary>
@@ -15,7 +17,7 @@ namespace kB4N
 
 		string ChangeType { get; }
 
-		pB4P Item { get; }
+		ComparisonObjectTreeNode Item { get; }
 
 		IChangeItem Parent { get; set; }
 	}

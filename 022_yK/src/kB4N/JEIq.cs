@@ -6,33 +6,33 @@ namespace kB4N
     /// Row of the change list for one compared object; its check box mirrors an optional linked
     /// row.
     /// </summary>
-    internal class jEIq : tEIR
+    internal class jEIq : IChangeItem
     {
         private bool isChecked;
         private string type;
         private string objectName;
         private string changeType;
         private string owner;
-        private pB4P comparisonItem;
-        private tEIR linkedItem;
+        private ComparisonObjectTreeNode comparisonItem;
+        private IChangeItem linkedItem;
 
-        public jEIq(pB4P item)
+        public jEIq(ComparisonObjectTreeNode item)
         {
             SetItem(item);
-            ObjectName = UBxD.OBxU(item).Name;
+            ObjectName = (item.Source ?? item.Target).Name;
             // Data comparisons share the object's name, so the localized "Data" suffix tells the
             // data row apart from the schema row.
-            if (item.DEMY() == ComparisonObjectType.Data)
+            if (item.GetComparisonObjectType() == ComparisonObjectType.Data)
             {
                 ObjectName = ObjectName + " (" + Devart.Shell.GlossaryRes.Data + ")";
             }
 
-            Owner = UBxD.OBxU(item).SchemaName;
-            ChangeType = MBD3.LBD2(item);
+            Owner = (item.Source ?? item.Target).SchemaName;
+            ChangeType = yK.SourceControlTextHelper.GetChangeTypeText(item);
             // Schema items show their own object type; every other comparison kind shows the fixed
             // "StaticData" type.
-            Type = item.DEMY() == ComparisonObjectType.Schema
-                ? UBxD.OBxU(item).ObjectType
+            Type = item.GetComparisonObjectType() == ComparisonObjectType.Schema
+                ? (item.Source ?? item.Target).ObjectType
                 : "StaticData";
         }
 
@@ -45,8 +45,8 @@ namespace kB4N
                 // set when it differs, so two rows linked to each other stop after one round
                 // instead of recursing.
                 isChecked = value;
-                if (xE1x() != null && xE1x().Checked != value)
-                    xE1x().Checked = value;
+                if (Parent != null && Parent.Checked != value)
+                    Parent.Checked = value;
             }
         }
 
@@ -74,16 +74,17 @@ namespace kB4N
             private set { owner = value; }
         }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public pB4P RE1H() { return comparisonItem; }
+        public ComparisonObjectTreeNode Item
+        {
+            get { return comparisonItem; }
+        }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        private void SetItem(pB4P value) { comparisonItem = value; }
+        private void SetItem(ComparisonObjectTreeNode value) { comparisonItem = value; }
 
-        [System.Runtime.CompilerServices.SpecialName]
-        public tEIR xE1x() { return linkedItem; }
-
-        [System.Runtime.CompilerServices.SpecialName]
-        public void yE1D(tEIR value) { linkedItem = value; }
+        public IChangeItem Parent
+        {
+            get { return linkedItem; }
+            set { linkedItem = value; }
+        }
     }
 }

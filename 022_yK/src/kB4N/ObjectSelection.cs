@@ -41,7 +41,7 @@ namespace kB4N
 			}
 		}
 
-		public bool Contains(tEIR item)
+		public bool Contains(IChangeItem item)
 		{
 			bool result;
 			if (this.SelectAll)
@@ -56,7 +56,7 @@ namespace kB4N
 			return result;
 		}
 
-		private string GetKey(tEIR item)
+		private string GetKey(IChangeItem item)
 		{
 			// Parts are joined with no separator, so different triples may give the same key.
 			return item.Type + item.ObjectName + item.Owner;
@@ -76,7 +76,7 @@ namespace kB4N
 			}
 		}
 
-		public void Add(tEIR item)
+		public void Add(IChangeItem item)
 		{
 			if (!this.IsLocked)
 			{

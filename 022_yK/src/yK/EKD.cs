@@ -14,15 +14,15 @@ namespace yK
     /// </summary>
     internal static class SourceControlTextHelper
     {
-        public static string GetDataSourceTypeText(v7U a)
+        public static string GetDataSourceTypeText(kB4N.SourceControlLocation a)
         {
             switch (a)
             {
-                case v7U.Database:
+                case kB4N.SourceControlLocation.Database:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeDatabase;
-                case v7U.DatabaseFolder:
+                case kB4N.SourceControlLocation.DatabaseFolder:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeDatabaseFolder;
-                case v7U.SourceFolder:
+                case kB4N.SourceControlLocation.SourceFolder:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeSourceFolder;
                 default:
                     throw new ArgumentException(a.ToString());
@@ -31,106 +31,106 @@ namespace yK
 
         /// <summary>
         /// The text depends on the task type; a task with type None falls back to the text of its
-        /// algorithm type from Ahv().
+        /// operation.
         /// </summary>
-        public static string GetTaskInfoText(y7c a)
+        public static string GetTaskInfoText(kB4N.ISourceControlTask a)
         {
-            P7d taskType = a.yhG();
+            kB4N.SourceControlTaskType taskType = a.TaskType;
             switch (taskType)
             {
-                case P7d.RefreshRepository:
+                case kB4N.SourceControlTaskType.RefreshRepository:
                     // Refresh has one text per data source type instead of a formatted one, so
-                    // only the first data source (whs()) matters here.
-                    switch (a.whs())
+                    // only the first data source (Source) matters here.
+                    switch (a.Source)
                     {
-                        case v7U.Database:
+                        case kB4N.SourceControlLocation.Database:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshDatabaseRepository;
-                        case v7U.DatabaseFolder:
+                        case kB4N.SourceControlLocation.DatabaseFolder:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshDatabaseFolderRepository;
-                        case v7U.SourceFolder:
+                        case kB4N.SourceControlLocation.SourceFolder:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshSourceFolderRepository;
                         default:
-                            var dType = a.whs();
+                            var dType = a.Source;
                             throw new ArgumentException(dType.ToString());
                     }
-                case P7d.Compare:
+                case kB4N.SourceControlTaskType.Compare:
                     // The format string takes two arguments: the first data source type text, then
-                    // the second (Vhh()).
-                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoCompare, GetDataSourceTypeText(a.whs()), GetDataSourceTypeText(a.Vhh()));
-                case P7d.Synchronize:
-                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronize, GetDataSourceTypeText(a.whs()), GetDataSourceTypeText(a.Vhh()));
-                case P7d.SynchronizeData:
-                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronizeData, GetDataSourceTypeText(a.whs()), GetDataSourceTypeText(a.Vhh()));
-                case P7d.Checkout:
+                    // the second (Target).
+                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoCompare, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
+                case kB4N.SourceControlTaskType.Synchronize:
+                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronize, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
+                case kB4N.SourceControlTaskType.SynchronizeData:
+                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronizeData, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
+                case kB4N.SourceControlTaskType.Checkout:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckout;
-                case P7d.Checkin:
+                case kB4N.SourceControlTaskType.Checkin:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckin;
-                case P7d.BuildDependencies:
-                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoBuildDependencies, GetDataSourceTypeText(a.whs()));
-                case P7d.GetAdditionalDependencies:
-                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoGetAdditionalDependencies, GetDataSourceTypeText(a.whs()));
-                case P7d.Revert:
+                case kB4N.SourceControlTaskType.BuildDependencies:
+                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoBuildDependencies, GetDataSourceTypeText(a.Source));
+                case kB4N.SourceControlTaskType.GetAdditionalDependencies:
+                    return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoGetAdditionalDependencies, GetDataSourceTypeText(a.Source));
+                case kB4N.SourceControlTaskType.Revert:
                     return Devart.SytaTor.SourceControlSR.TaskInfoRevert;
-                case P7d.OtherOperations:
+                case kB4N.SourceControlTaskType.OtherOperations:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOtherOperations;
-                case P7d.OneWayCompare:
+                case kB4N.SourceControlTaskType.OneWayCompare:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOneWayCompare;
-                case P7d.ThreeWayCompare:
+                case kB4N.SourceControlTaskType.ThreeWayCompare:
                     return Devart.SytaTor.SourceControlSR.TaskInfoThreeWayCompare;
-                case P7d.ThreeWayCompareStaticData:
+                case kB4N.SourceControlTaskType.ThreeWayCompareStaticData:
                     return Devart.SytaTor.SourceControlSR.TaskInfoThreeWayCompareStaticData;
-                case P7d.OneWayCompareStaticData:
+                case kB4N.SourceControlTaskType.OneWayCompareStaticData:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOneWayCompareStaticData;
-                case P7d.None:
-                    return GetAlgorithmTypeText(a.Ahv());
+                case kB4N.SourceControlTaskType.None:
+                    return GetAlgorithmTypeText(a.Operation);
                 default:
-                    throw new ArgumentException(a.yhG().ToString());
+                    throw new ArgumentException(a.TaskType.ToString());
             }
         }
 
-        public static string GetAlgorithmTypeText(k7X a)
+        public static string GetAlgorithmTypeText(kB4N.SourceControlOperation a)
         {
             switch (a)
             {
-                case k7X.Refresh:
+                case kB4N.SourceControlOperation.Refresh:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeRefresh;
-                case k7X.GetLatest:
+                case kB4N.SourceControlOperation.GetLatest:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeCheckout;
-                case k7X.Commit:
+                case kB4N.SourceControlOperation.Commit:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeCheckin;
-                case k7X.Revert:
+                case kB4N.SourceControlOperation.Revert:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeRevert;
-                case k7X.GetDependencies:
+                case kB4N.SourceControlOperation.GetDependencies:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeDependencies;
                 // UpdateDf and CleanDf share one text, so they cannot be told apart on screen.
-                case k7X.UpdateDf:
-                case k7X.CleanDf:
+                case kB4N.SourceControlOperation.UpdateDf:
+                case kB4N.SourceControlOperation.CleanDf:
                     return Devart.SytaTor.SourceControlSR.AlgorithmItemUpdateDf;
-                case k7X.Undo:
+                case kB4N.SourceControlOperation.Undo:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeUndo;
                 default:
                     throw new ArgumentException(a.ToString());
             }
         }
 
-        public static string GetAlgorithmStatusText(k7X a)
+        public static string GetAlgorithmStatusText(kB4N.SourceControlOperation a)
         {
             switch (a)
             {
-                case k7X.Refresh:
+                case kB4N.SourceControlOperation.Refresh:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusRefresh;
-                case k7X.GetLatest:
+                case kB4N.SourceControlOperation.GetLatest:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusCheckout;
-                case k7X.Commit:
+                case kB4N.SourceControlOperation.Commit:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusCheckin;
-                case k7X.Revert:
+                case kB4N.SourceControlOperation.Revert:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusRevert;
-                case k7X.GetDependencies:
+                case kB4N.SourceControlOperation.GetDependencies:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusDependencies;
-                case k7X.UpdateDf:
-                case k7X.CleanDf:
+                case kB4N.SourceControlOperation.UpdateDf:
+                case kB4N.SourceControlOperation.CleanDf:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusUpdateDf;
-                case k7X.Undo:
+                case kB4N.SourceControlOperation.Undo:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusUndo;
                 default:
                     throw new ArgumentException(a.ToString());
@@ -138,23 +138,23 @@ namespace yK
         }
 
         /// <summary>
-        /// For two-way comparisons the change type comes from which sides are present: both gives
-        /// Modify, only AP() gives Add, otherwise Remove. That includes the case where both sides
+        /// For schema comparisons the change type comes from which sides are present: both gives
+        /// Modify, only Source gives Add, otherwise Remove. That includes the case where both sides
         /// are null.
         /// </summary>
-        public static string GetChangeTypeText(km a)
+        public static string GetChangeTypeText(ComparisonObjectTreeNode a)
         {
-            if (a.Qs5() == yhP.TwoWay)
+            if (a.GetComparisonObjectType() == ComparisonObjectType.Schema)
             {
-                if (a.AP() != null && a.Ah() != null)
+                if (a.Source != null && a.Target != null)
                     return Devart.SytaTor.SourceControlSR.ChangeTypeModifyDisplayText;
-                if (a.AP() != null)
+                if (a.Source != null)
                     return Devart.SytaTor.SourceControlSR.ChangeTypeAddDisplayText;
                 return Devart.SytaTor.SourceControlSR.ChangeTypeRemoveDisplayText;
             }
-            // Other comparison kinds use the comparison state; any state other than InSource or
+            // Data comparisons use the comparison state; any state other than InSource or
             // InTarget counts as Modify.
-            switch (a.zM())
+            switch (a.State)
             {
                 case SourceControlComparisonState.InSource:
                     return Devart.SytaTor.SourceControlSR.ChangeTypeAddDisplayText;
@@ -171,7 +171,7 @@ namespace yK
     /// their position in that list. A type missing from the list gets index -1 and so sorts before
     /// every listed type. Without a list, types sort by their localized names.
     /// </summary>
-    internal class ComparisonItemComparer : IComparer<km>
+    internal class ComparisonItemComparer : IComparer<ComparisonObjectTreeNode>
     {
         IList<string> objectTypeOrder;
         bool ascending;
@@ -184,10 +184,10 @@ namespace yK
         /// <summary>
         /// The ascending flag flips only the name comparison; the type order is never reversed.
         /// </summary>
-        public int Compare(km x, km y)
+        public int Compare(ComparisonObjectTreeNode x, ComparisonObjectTreeNode y)
         {
-            string a = xKB.nKU(x).ObjectType;
-            string b = xKB.nKU(y).ObjectType;
+            string a = (x.Source ?? x.Target).ObjectType;
+            string b = (y.Source ?? y.Target).ObjectType;
             if (objectTypeOrder == null)
             {
                 // Localized names are only needed for alphabetical sorting, so the raw type
@@ -198,8 +198,8 @@ namespace yK
             var compare = objectTypeOrder != null ? objectTypeOrder.IndexOf(a).CompareTo(objectTypeOrder.IndexOf(b)) : string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
             if (compare == 0)
             {
-                string Name = xKB.nKU(x).Name;
-                string value = xKB.nKU(y).Name;
+                string Name = (x.Source ?? x.Target).Name;
+                string value = (y.Source ?? y.Target).Name;
                 compare = string.Compare(Name, value, StringComparison.CurrentCultureIgnoreCase);
                 // When ascending is true the name order is inverted. With "A" and "B", compare is
                 // -1 and becomes 1, so B sorts first. Callers pass the opposite of the order they
@@ -218,7 +218,7 @@ namespace yK
     /// Orders comparison entries by the given type order. A StaticData entry and its parent are
     /// kept together.
     /// </summary>
-    internal class ObjectTypeOrderComparer : IComparer<eyX>
+    internal class ObjectTypeOrderComparer : IComparer<kB4N.IChangeItem>
     {
         ComparisonItemComparer itemComparer;
         public ObjectTypeOrderComparer(IList<string> pObjectTypeOrder)
@@ -226,11 +226,11 @@ namespace yK
             itemComparer = new ComparisonItemComparer(pObjectTypeOrder, false);
         }
 
-        public int Compare(eyX x, eyX y)
+        public int Compare(kB4N.IChangeItem x, kB4N.IChangeItem y)
         {
-            // When y is x's H8V() entry, x goes before y unless x is StaticData. Only x's link is
+            // When y is x's Parent entry, x goes before y unless x is StaticData. Only x's link is
             // checked, so the result depends on argument order.
-            if (x.H8V() != null && x.H8V() == y)
+            if (x.Parent != null && x.Parent == y)
             {
                 if (x.Type != "StaticData")
                     return -1;
@@ -241,7 +241,7 @@ namespace yK
             if (x.Type == "StaticData" && y.Type == "Table" ||
                 x.Type == "Table" && y.Type == "StaticData")
                 return string.Compare(x.ObjectName, y.ObjectName, StringComparison.CurrentCultureIgnoreCase);
-            return itemComparer.Compare(x.s84(), y.s84());
+            return itemComparer.Compare(x.Item, y.Item);
         }
     }
 
@@ -249,7 +249,7 @@ namespace yK
     /// Sorts all StaticData entries after every other entry. Within the StaticData group they sort
     /// by name in the requested direction; everything else sorts by type and then name.
     /// </summary>
-    internal class StaticDataLastComparer : IComparer<eyX>
+    internal class StaticDataLastComparer : IComparer<kB4N.IChangeItem>
     {
         bool ascending;
         ComparisonItemComparer itemComparer;
@@ -262,7 +262,7 @@ namespace yK
             itemComparer = new ComparisonItemComparer(null, !pAscending);
         }
 
-        public int Compare(eyX x, eyX y)
+        public int Compare(kB4N.IChangeItem x, kB4N.IChangeItem y)
         {
             if (x.Type == "StaticData" && y.Type == "StaticData")
             {
@@ -278,7 +278,7 @@ namespace yK
                 return 1;
             if (y.Type == "StaticData")
                 return -1;
-            return itemComparer.Compare(x.s84(), y.s84());
+            return itemComparer.Compare(x.Item, y.Item);
         }
     }
 }

@@ -4,20 +4,20 @@ using Devart.SytaTor.Controls;
 namespace yK
 {
     /// <summary>
-    /// Describes one step of an operation, identified either by a P7d operation or by a k7X action
+    /// Describes one step of an operation, identified either by a kB4N.SourceControlTaskType operation or by a kB4N.SourceControlOperation action
     /// kind; the unused one is set to None.
     /// </summary>
-    internal class OperationStep : y7c
+    internal class OperationStep : kB4N.ISourceControlTask
     {
-        private P7d operation;
+        private kB4N.SourceControlTaskType operation;
 
-        private k7X actionKind;
+        private kB4N.SourceControlOperation actionKind;
 
-        private v7U source;
+        private kB4N.SourceControlLocation source;
 
-        private v7U target;
+        private kB4N.SourceControlLocation target;
 
-        private y7c innerStep;
+        private kB4N.ISourceControlTask innerStep;
 
         private TaskState taskState;
 
@@ -26,10 +26,10 @@ namespace yK
         /// <summary>
         /// Marks the step by operation; the action kind is None.
         /// </summary>
-        public OperationStep(P7d operation, v7U source, v7U target)
+        public OperationStep(kB4N.SourceControlTaskType operation, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target)
         {
             SetOperation(operation);
-            SetActionKind(k7X.None);
+            SetActionKind(kB4N.SourceControlOperation.None);
             SetSource(source);
             SetTarget(target);
         }
@@ -37,10 +37,10 @@ namespace yK
         /// <summary>
         /// Marks the step by action kind; the operation is None.
         /// </summary>
-        public OperationStep(k7X actionKind, v7U source, v7U target)
+        public OperationStep(kB4N.SourceControlOperation actionKind, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target)
         {
             SetActionKind(actionKind);
-            SetOperation(P7d.None);
+            SetOperation(kB4N.SourceControlTaskType.None);
             SetSource(source);
             SetTarget(target);
         }
@@ -48,64 +48,64 @@ namespace yK
         /// <summary>
         /// innerStep may nest another step within this one.
         /// </summary>
-        public OperationStep(P7d operation, v7U source, v7U target, y7c innerStep)
+        public OperationStep(kB4N.SourceControlTaskType operation, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target, kB4N.ISourceControlTask innerStep)
             : this(operation, source, target)
         {
             SetInnerStep(innerStep);
         }
 
-        public OperationStep(k7X actionKind, v7U source, v7U target, y7c innerStep)
+        public OperationStep(kB4N.SourceControlOperation actionKind, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target, kB4N.ISourceControlTask innerStep)
             : this(actionKind, source, target)
         {
             SetInnerStep(innerStep);
         }
 
-        public P7d GetOperation()
+        public kB4N.SourceControlTaskType GetOperation()
         {
             return operation;
         }
 
-        private void SetOperation(P7d value)
+        private void SetOperation(kB4N.SourceControlTaskType value)
         {
             operation = value;
         }
 
-        public k7X GetActionKind()
+        public kB4N.SourceControlOperation GetActionKind()
         {
             return actionKind;
         }
 
-        private void SetActionKind(k7X value)
+        private void SetActionKind(kB4N.SourceControlOperation value)
         {
             actionKind = value;
         }
 
-        public v7U GetSource()
+        public kB4N.SourceControlLocation GetSource()
         {
             return source;
         }
 
-        private void SetSource(v7U value)
+        private void SetSource(kB4N.SourceControlLocation value)
         {
             source = value;
         }
 
-        public v7U GetTarget()
+        public kB4N.SourceControlLocation GetTarget()
         {
             return target;
         }
 
-        private void SetTarget(v7U value)
+        private void SetTarget(kB4N.SourceControlLocation value)
         {
             target = value;
         }
 
-        public y7c GetInnerStep()
+        public kB4N.ISourceControlTask GetInnerStep()
         {
             return innerStep;
         }
 
-        private void SetInnerStep(y7c value)
+        private void SetInnerStep(kB4N.ISourceControlTask value)
         {
             innerStep = value;
         }
@@ -131,6 +131,41 @@ namespace yK
         public void SetException(Exception value)
         {
             exception = value;
+        }
+
+        kB4N.SourceControlTaskType kB4N.ISourceControlTask.TaskType
+        {
+            get { return GetOperation(); }
+        }
+
+        kB4N.SourceControlLocation kB4N.ISourceControlTask.Source
+        {
+            get { return GetSource(); }
+        }
+
+        kB4N.SourceControlLocation kB4N.ISourceControlTask.Target
+        {
+            get { return GetTarget(); }
+        }
+
+        kB4N.SourceControlOperation kB4N.ISourceControlTask.Operation
+        {
+            get { return GetActionKind(); }
+        }
+
+        kB4N.ISourceControlTask kB4N.ISourceControlTask.Parent
+        {
+            get { return GetInnerStep(); }
+        }
+
+        TaskState kB4N.ISourceControlTask.State
+        {
+            get { return GetTaskState(); }
+        }
+
+        Exception kB4N.ISourceControlTask.Error
+        {
+            get { return GetException(); }
         }
     }
 }

@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts of database source control.
 	/// </summary>
-	internal static class SourceControlSR
+	internal static partial class SourceControlSR
 	{
 		public static string ChangesHistoryCmdText
 		{
