@@ -23,6 +23,82 @@ namespace BackEnd.Tests
 	{
 		private const string Db = "backend_scdoc";
 
+		/// <summary>
+		/// A pooled task that runs what the test gives it.
+		/// </summary>
+		private sealed class PooledTask : SourceControlTask
+		{
+			public static Func<CancellationToken, System.Threading.Tasks.Task> Body = token => System.Threading.Tasks.Task.CompletedTask;
+
+			public PooledTask(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+				: base(model, context)
+			{
+			}
+
+			protected override System.Threading.Tasks.Task ExecuteCoreAsync(CancellationToken cancellationToken)
+			{
+				return Body(cancellationToken);
+			}
+		}
+
+		private sealed class Steps : ISourceControlTaskListener
+		{
+			public readonly List<string> Seen = new List<string>();
+
+			public void OnPrepareTasks(SourceControlOperation operation, IEnumerable<ISourceControlTask> tasks)
+			{
+				Seen.Add(operation + " " + tasks.Count());
+			}
+
+			public void OnTaskProgress(ISourceControlTask task)
+			{
+				Seen.Add(task.TaskType + "/" + task.Operation + " " + new[] { "Waiting", "Active", "Done", "Error" }[(int)task.State] + (task.Error != null ? " " + task.Error.Message : string.Empty));
+			}
+		}
+
+		/// <summary>
+		/// A refresh-like action: one compare step, run by a pooled task.
+		/// </summary>
+		private sealed class CompareAction : yK.SourceControlActionHandler
+		{
+			private yK.OperationStep step;
+
+			public CompareAction(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+				: base(model, context)
+			{
+			}
+
+			protected override SourceControlOperation GetActionType()
+			{
+				return SourceControlOperation.Refresh;
+			}
+
+			protected override void PrepareTasks(List<ISourceControlTask> tasks)
+			{
+				step = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder);
+				tasks.Add(step);
+			}
+
+			protected override async System.Threading.Tasks.Task ExecuteActionAsync(yK.sFs actionParams)
+			{
+				yK.ActionHandlerPool pool = Context.ServerRepository;
+				SourceControlTask task = pool.Acquire(SourceControlTaskType.Compare);
+				try
+				{
+					await task.ExecuteAsync(actionParams.rFh(), step);
+				}
+				finally
+				{
+					pool.Release(task);
+				}
+			}
+
+			private Devart.SytaTor.SourceControl.Committing.CommitContext Context
+			{
+				get { return GetOutputWindowController(); }
+			}
+		}
+
 		private sealed class DataNode : ComparisonObjectTreeNode
 		{
 			public DataNode(IDbObject source, IDbObject target, SourceControlComparisonState state)
@@ -130,6 +206,63 @@ namespace BackEnd.Tests
 			Assert.True(selection.Contains(otherType));
 			selection.Clear();
 			Assert.False(selection.Contains(ordersRow));
+		}
+
+		[Fact]
+		public void ThePoolHandsOutAsManyTasksOfATypeAsItsSlotsAndReusesReleasedOnes()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			LinkWizardModel model = new LinkWizardModel();
+			using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+			{
+				yK.ActionHandlerPool pool = context.ServerRepository;
+				pool.Register(SourceControlTaskType.Compare, typeof(PooledTask), 2);
+				Assert.Throws<ArgumentException>(() => pool.Register(SourceControlTaskType.Compare, typeof(PooledTask)));
+				Assert.Throws<ArgumentException>(() => pool.Acquire(SourceControlTaskType.Checkin));
+
+				SourceControlTask first = pool.Acquire(SourceControlTaskType.Compare);
+				SourceControlTask second = pool.Acquire(SourceControlTaskType.Compare);
+				Assert.NotSame(first, second);
+				Assert.Throws<InvalidOperationException>(() => pool.Acquire(SourceControlTaskType.Compare));
+				pool.Release(first);
+				Assert.Throws<InvalidOperationException>(() => pool.Release(first));
+				Assert.Same(first, pool.Acquire(SourceControlTaskType.Compare));
+			}
+		}
+
+		[Fact]
+		public void AnActionPublishesItsStepsAndReportsThemUntilItFailsAndEmptiesTheChangeLists()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			LinkWizardModel model = new LinkWizardModel();
+			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
+			Steps steps = new Steps();
+			using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model) { Facade = steps })
+			{
+				context.ServerRepository.Register(SourceControlTaskType.Compare, typeof(PooledTask), 1);
+				CompareAction action = new CompareAction(model, context);
+				yK.OperationStep refresh = new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
+
+				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
+				action.RunAsync(new yK.XF4(), refresh).GetAwaiter().GetResult();
+				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
+
+				// A failing step fails the action: the lists the document shows are emptied.
+				steps.Seen.Clear();
+				model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
+				PooledTask.Body = token => throw new InvalidOperationException("no server");
+				Assert.Throws<InvalidOperationException>(() => action.RunAsync(new yK.XF4(), refresh).GetAwaiter().GetResult());
+				Assert.Empty(model.GetNewObjects());
+				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
+
+				// A cancelled run starts no step: the task reports nothing.
+				steps.Seen.Clear();
+				yK.XF4 cancelled = new yK.XF4();
+				cancelled.nFv(new CancellationToken(true));
+				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
+				Assert.Throws<OperationCanceledException>(() => action.RunAsync(cancelled, refresh).GetAwaiter().GetResult());
+				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
+			}
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using Devart.SytaTor.SourceControl;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Devart.SytaTor.Compare;
@@ -11,18 +12,18 @@ namespace kB4N
 	{
 		ISourceControlTaskListener Listener { get; set; }
 
-		Task CommitAsync(IEnumerable<pB4P> items, string comment);
+		Task CommitAsync(IEnumerable<ComparisonObjectTreeNode> items, string comment);
 
-		Task GetLatestAsync(IEnumerable<pB4P> items);
+		Task GetLatestAsync(IEnumerable<ComparisonObjectTreeNode> items);
 
 		/// <summary>
 		/// The operation tells which kind of dependencies are gathered.
 		/// </summary>
-		Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<pB4P> items, SourceControlOperation operation);
+		Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<ComparisonObjectTreeNode> items, SourceControlOperation operation);
 
 		Task RefreshAsync();
 
-		Task UndoAsync(IEnumerable<pB4P> items);
+		Task UndoAsync(IEnumerable<ComparisonObjectTreeNode> items);
 
 		void Cancel();
 	}

@@ -33,8 +33,8 @@ namespace kB4N
 
     private const int WM_CONTEXTMENU = 0x007B;
 
-    private readonly ME3Y model;
-    private readonly OEgW context;
+    private readonly yK.Nn5 model;
+    private readonly SourceControlDocumentController context;
 
     private Color resizeGripColor;
     private int gripSize = 8;
@@ -129,9 +129,9 @@ namespace kB4N
 
     #region .ctor
 
-    public LBUj(OEgW context)
+    public LBUj(SourceControlDocumentController context)
     {
-      model = new ME3Y(this, context);
+      model = new yK.Nn5(this, context);
       this.context = context;
 
       InitializeComponent();
@@ -296,7 +296,7 @@ namespace kB4N
 
     public CompareHostControl aB89() => compareHost;
 
-    public ME3Y HB8F() => model;
+    public yK.Nn5 HB8F() => model;
 
     /// <summary>
     /// Starts a data reload and must be paired with HBUE, which ends the updates and restores
@@ -589,7 +589,7 @@ namespace kB4N
     /// </summary>
     private int GetCheckedCount(CheckColumnGridView view, DevExpress.XtraGrid.Columns.GridColumn checkColumn)
     {
-      var items = (IEnumerable<tEIR>)view.DataSource;
+      var items = (IEnumerable<IChangeItem>)view.DataSource;
       Argument.VerifyNotNull(items, "items");
 
       return items.Count(item => item.Checked);
@@ -1079,22 +1079,22 @@ namespace kB4N
     /// </summary>
     private void OnHistoryItemClick(object sender, ItemClickEventArgs e)
     {
-      var items = new List<tEIR>();
+      var items = new List<IChangeItem>();
 
       if (e.Link.LinkedObject == popupMenuConflict)
       {
         foreach (int rowHandle in gridViewConflict.GetSelectedRows())
-          items.Add((tEIR)model.cE3U()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.cE3U()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
       }
       else if (e.Link.LinkedObject == popupMenuGetLatest)
       {
         foreach (int rowHandle in gridViewGetLatest.GetSelectedRows())
-          items.Add((tEIR)model.JE3x()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.JE3x()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
       }
       else
       {
         foreach (int rowHandle in gridViewCommit.GetSelectedRows())
-          items.Add((tEIR)model.QE3b()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.QE3b()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
       }
 
       model.oE3B(items);
@@ -1171,7 +1171,7 @@ namespace kB4N
       if (e.Column == colCommitType || e.Column == colGetLatestType || e.Column == colConflictType)
       {
         var comparer = new TBDX(e.SortOrder == ColumnSortOrder.Ascending);
-        e.Result = comparer.Compare((tEIR)e.RowObject1, (tEIR)e.RowObject2);
+        e.Result = comparer.Compare((IChangeItem)e.RowObject1, (IChangeItem)e.RowObject2);
         e.Handled = true;
       }
     }

@@ -16,7 +16,7 @@ namespace kB4N
     {
         private bool disposed;
 
-        public SourceControlTask(nBnL model, oBhj sourceControlCommandContext)
+        public SourceControlTask(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext sourceControlCommandContext)
         {
             SourceControlModel = model;
             CommandContext = sourceControlCommandContext;
@@ -37,36 +37,36 @@ namespace kB4N
         {
         }
 
-        protected nBnL SourceControlModel { get; private set; } = null!;
+        protected LinkWizardModel SourceControlModel { get; private set; } = null!;
 
-        protected oBhj CommandContext { get; private set; } = null!;
+        protected Devart.SytaTor.SourceControl.Committing.CommitContext CommandContext { get; private set; } = null!;
 
-        protected nBHt ProgressState { get; private set; } = null!;
+        protected yK.OperationStep ProgressState { get; private set; } = null!;
 
-        public async Task ExecuteAsync(CancellationToken cancellationToken, ABTz taskInfo)
+        public async Task ExecuteAsync(CancellationToken cancellationToken, ISourceControlTask taskInfo)
         {
             // Checked before ProgressState is set, so a job cancelled before it starts reports no
             // state at all.
             cancellationToken.ThrowIfCancellationRequested();
             // Must be set before the first ReportState, which writes into this object.
-            ProgressState = taskInfo;
+            ProgressState = (yK.OperationStep)taskInfo;
             this.ReportState(TaskState.InProgress);
             try
             {
-                Tracer.WriteInfoLine("{0} is started", new object[] {MBD3.SBDg(taskInfo)});
+                Tracer.WriteInfoLine("{0} is started", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
                 // The duration is traced when the handle is disposed, so it is written on failure
                 // as well as on success.
                 using (new PerformanceHandle(delegate (int length)
                 {
-                    Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", MBD3.SBDg(taskInfo), length), new object[] {false});
+                    Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", yK.SourceControlTextHelper.GetTaskInfoText(taskInfo), length), new object[] {false});
                 }))
                     await this.ExecuteCoreAsync(cancellationToken);
-                Tracer.WriteInfoLine("{0} is done", new object[] {MBD3.SBDg(taskInfo)});
+                Tracer.WriteInfoLine("{0} is done", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
                 this.ReportState(TaskState.Completed);
             }
             catch(Exception ex)
             {
-                Tracer.WriteInfoLine("{0} is failed with {1}", new object[] {MBD3.SBDg(taskInfo), ex.Message});
+                Tracer.WriteInfoLine("{0} is failed with {1}", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo), ex.Message});
                 this.ReportState(TaskState.Faulted, ex);
                 // Rethrown after Faulted is reported, so the caller still sees the failure.
                 throw;
@@ -75,12 +75,12 @@ namespace kB4N
 
         protected void ReportState(TaskState state, Exception? exception = null)
         {
-            rBLZ progressListener = CommandContext.KBhy();
+            ISourceControlTaskListener progressListener = CommandContext.Facade;
             // With no listener, the state and exception are not written into ProgressState either.
             if (progressListener != null)
             {
-                ProgressState.hBHP(state);
-                ProgressState.wBHO(exception);
+                ProgressState.SetTaskState(state);
+                ProgressState.SetException(exception);
                 progressListener.OnTaskProgress(ProgressState);
             }
         }

@@ -13,7 +13,7 @@ namespace kB4N
     /// Lists running source-control tasks, updates their state and cancels through the source
     /// control. All list and control changes run on the UI thread.
     /// </summary>
-    internal class hEIz : rBLZ, IProgressControlPresenter
+    internal class hEIz : ISourceControlTaskListener, IProgressControlPresenter
     {
         private readonly BindingList<TaskViewModel> taskModels = new BindingList<TaskViewModel>();
         private readonly ProgressControl progressControl;
@@ -21,9 +21,9 @@ namespace kB4N
 
         private bool showOkWhenFinished;
 
-        private rBbb currentSourceControl;
+        private yK.QueuedOperationsManager currentSourceControl;
 
-        public hEIz(ProgressControl control, rBbb sourceControl)
+        public hEIz(ProgressControl control, yK.QueuedOperationsManager sourceControl)
         {
             progressControl = control;
             control.Presenter = this;
@@ -59,7 +59,7 @@ namespace kB4N
             return taskModels.All(item => item.Status == TaskState.Cancelled);
         }
 
-        private rBbb SourceControl
+        private yK.QueuedOperationsManager SourceControl
         {
             get { return currentSourceControl; }
             set { currentSourceControl = value; }
@@ -70,14 +70,14 @@ namespace kB4N
             // Cancel is disabled at once so a second click cannot request cancelling again before
             // the tasks respond.
             progressControl.CancelEnabled = false;
-            SourceControl.uBbD();
+            SourceControl.CancelIfBusy();
         }
 
         public void Skip()
         {
         }
 
-        void rBLZ.OnPrepareTasks(jBTR type, IEnumerable<ABTz> tasks)
+        void ISourceControlTaskListener.OnPrepareTasks(SourceControlOperation type, IEnumerable<ISourceControlTask> tasks)
         {
             // An empty batch leaves the list and title from the previous run in place.
             if (tasks.Count() == 0)
@@ -95,7 +95,7 @@ namespace kB4N
                 }
 
                 progressControl.CancelEnabled = true;
-                progressControl.Title = MBD3.nBDw(type);
+                progressControl.Title = yK.SourceControlTextHelper.GetAlgorithmStatusText(type);
 
                 // Begin/EndUpdate in try/finally keeps the control from redrawing per added row
                 // and re-enables drawing even if a model throws.
@@ -103,10 +103,10 @@ namespace kB4N
                 try
                 {
                     DataSource.Clear();
-                    foreach (ABTz task in tasks)
+                    foreach (ISourceControlTask task in tasks)
                     {
                         var m = new MEgX(task);
-                        m.Description = MBD3.SBDg(task);
+                        m.Description = yK.SourceControlTextHelper.GetTaskInfoText(task);
                         m.Status = TaskState.Waiting;
                         MEgX taskModel = m;
                         DataSource.Add(taskModel);
@@ -130,7 +130,7 @@ namespace kB4N
             }
         }
 
-        void rBLZ.OnTaskProgress(ABTz t)
+        void ISourceControlTaskListener.OnTaskProgress(ISourceControlTask t)
         {
             MethodInvoker target = () =>
             {
@@ -141,7 +141,7 @@ namespace kB4N
                     switch (t.FEMk())
                     {
                         case TaskState.ExecutingTaskPending:
-                            Devart.Shell.ServiceManager.StatusBar.SetText(MBD3.fBDm(t.JEMi()));
+                            Devart.Shell.ServiceManager.StatusBar.SetText(yK.SourceControlTextHelper.fBDm(t.JEMi()));
                             return;
                         case TaskState.FinishedTaskPending:
                         case TaskState.Cancelled:
@@ -155,7 +155,7 @@ namespace kB4N
                     }
                 }
 
-                ABTz item = t;
+                ISourceControlTask item = t;
                 // Progress from a task nested two levels deep is shown on the row of its parent,
                 // since rows are only created for that level.
                 if (item.EEMv().EEMv() != null)

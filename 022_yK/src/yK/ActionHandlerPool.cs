@@ -16,18 +16,18 @@ namespace yK
 		/// </summary>
 		private class HandlerEntry
 		{
-			private PbI handler;
+			private kB4N.SourceControlTask handler;
 
 			private Type handlerType;
 
 			private bool inUse;
 
-			public PbI GetHandler()
+			public kB4N.SourceControlTask GetHandler()
 			{
 				return handler;
 			}
 
-			public void SetHandler(PbI value)
+			public void SetHandler(kB4N.SourceControlTask value)
 			{
 				handler = value;
 			}
@@ -53,9 +53,9 @@ namespace yK
 			}
 		}
 
-		private qkl model;
+		private kB4N.LinkWizardModel model;
 
-		private wok controller;
+		private Devart.SytaTor.SourceControl.Committing.CommitContext controller;
 
 		private object syncRoot;
 
@@ -63,13 +63,13 @@ namespace yK
 		/// Each command type maps to a fixed array of slots, so at most that many handlers of the
 		/// type can be in use at once.
 		/// </summary>
-		private Dictionary<P7d, HandlerEntry[]> entries;
+		private Dictionary<kB4N.SourceControlTaskType, HandlerEntry[]> entries;
 
-		public ActionHandlerPool(qkl model, wok controller)
+		public ActionHandlerPool(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
 			this.model = model;
 			this.controller = controller;
-			entries = new Dictionary<P7d, HandlerEntry[]>();
+			entries = new Dictionary<kB4N.SourceControlTaskType, HandlerEntry[]>();
 			syncRoot = new object();
 		}
 
@@ -107,7 +107,7 @@ namespace yK
 		/// Registering the same command type twice throws. A count of zero registers a type whose
 		/// Acquire always throws InvalidOperationException.
 		/// </summary>
-		public void Register(P7d commandType, Type type, int count = 1)
+		public void Register(kB4N.SourceControlTaskType commandType, Type type, int count = 1)
 		{
 			Argument.VerifyNotNull<Type>(type, "type");
 			// Register takes no lock, so registration is expected to finish before concurrent
@@ -131,7 +131,7 @@ namespace yK
 		/// Throws ArgumentException for an unregistered type and InvalidOperationException when
 		/// every slot is busy.
 		/// </summary>
-		public PbI Acquire(P7d commandType)
+		public kB4N.SourceControlTask Acquire(kB4N.SourceControlTaskType commandType)
 		{
 			if (!entries.ContainsKey(commandType))
 			{
@@ -146,8 +146,8 @@ namespace yK
 					{
 						if (entry.GetHandler() == null)
 						{
-							// The handler type must have a constructor taking (qkl, wok).
-							entry.SetHandler((PbI)Activator.CreateInstance(entry.GetHandlerType(), model, controller));
+							// The handler type must have a constructor taking (kB4N.LinkWizardModel, Devart.SytaTor.SourceControl.Committing.CommitContext).
+							entry.SetHandler((kB4N.SourceControlTask)Activator.CreateInstance(entry.GetHandlerType(), model, controller));
 						}
 						entry.SetInUse(true);
 						return entry.GetHandler();
@@ -161,7 +161,7 @@ namespace yK
 		/// Frees the slot holding this exact instance. Releasing a handler that is not in use
 		/// throws, so a double release is caught.
 		/// </summary>
-		public void Release(PbI handler)
+		public void Release(kB4N.SourceControlTask handler)
 		{
 			lock (syncRoot)
 			{

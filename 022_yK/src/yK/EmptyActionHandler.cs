@@ -8,9 +8,9 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control commands.
 	/// </summary>
-	internal class EmptyActionHandler : PbI
+	internal class EmptyActionHandler : kB4N.SourceControlTask
 	{
-		public EmptyActionHandler(qkl model, wok controller)
+		public EmptyActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}
@@ -18,7 +18,7 @@ namespace yK
 		/// <summary>
 		/// A no-op action that still honours a cancellation requested before it runs.
 		/// </summary>
-		protected override Task Hhw(CancellationToken cancellationToken)
+		protected override Task ExecuteCoreAsync(CancellationToken cancellationToken)
 		{
 			cancellationToken.ThrowIfCancellationRequested();
 			return Task.CompletedTask;

@@ -30,38 +30,38 @@ namespace yK
     {
         public string ShortcutContext => "SourceControl";
 
-        private bpk control;
+        private kB4N.LBUj control;
         private List<string> supportedObjectTypes;
         private lnx operationResult;
-        private JnT commitCache;
-        private JnT getLatestCache;
-        private JnT conflictCache;
-        private tm3 controller;
+        private kB4N.ObjectSelection commitCache;
+        private kB4N.ObjectSelection getLatestCache;
+        private kB4N.ObjectSelection conflictCache;
+        private kB4N.SourceControlDocumentController controller;
         /// <summary>
         /// Each of these lists is rebuilt in full by FillItems. The UI binds straight to them
         /// through the BindingList getters.
         /// </summary>
-        private v7b<xy1> commitItems = new v7b<xy1>();
-        private v7b<CyY> getLatestItems = new v7b<CyY>();
-        private v7b<wym> conflictItems = new v7b<wym>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.jEIq> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.jEIq>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.EEI0> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.EEI0>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.HEIP>();
         /// <summary>
         /// Problems can be added from any thread through SLK. ResetState replaces the bag rather
         /// than clearing it, so a send in progress keeps a snapshot of the old set.
         /// </summary>
-        private ConcurrentBag<ba> problems = new ConcurrentBag<ba>();
+        private ConcurrentBag<ErrorItem> problems = new ConcurrentBag<ErrorItem>();
 
-        public Nn5(bpk control, tm3 controller)
+        public Nn5(kB4N.LBUj control, kB4N.SourceControlDocumentController controller)
         {
-            SetCommitCache(new JnT());
-            SetGetLatestCache(new JnT());
-            SetConflictCache(new JnT());
+            SetCommitCache(new kB4N.ObjectSelection());
+            SetGetLatestCache(new kB4N.ObjectSelection());
+            SetConflictCache(new kB4N.ObjectSelection());
             SetController(controller);
             this.control = control;
         }
 
         public IIocContainer FLW()
         {
-            return GetController().zmJ();
+            return GetController().IocContainer;
         }
 
         /// <summary>
@@ -97,57 +97,57 @@ namespace yK
             return problems.Count > 0;
         }
 
-        public BindingList<xy1> MLu()
+        public BindingList<kB4N.jEIq> MLu()
         {
             return commitItems;
         }
 
-        public BindingList<CyY> BLV()
+        public BindingList<kB4N.EEI0> BLV()
         {
             return getLatestItems;
         }
 
-        public BindingList<wym> fLU()
+        public BindingList<kB4N.HEIP> fLU()
         {
             return conflictItems;
         }
 
-        public JnT FLX()
+        public kB4N.ObjectSelection FLX()
         {
             return commitCache;
         }
 
-        private void SetCommitCache(JnT value)
+        private void SetCommitCache(kB4N.ObjectSelection value)
         {
             commitCache = value;
         }
 
-        public JnT TLD()
+        public kB4N.ObjectSelection TLD()
         {
             return getLatestCache;
         }
 
-        private void SetGetLatestCache(JnT value)
+        private void SetGetLatestCache(kB4N.ObjectSelection value)
         {
             getLatestCache = value;
         }
 
-        public JnT cLR()
+        public kB4N.ObjectSelection cLR()
         {
             return conflictCache;
         }
 
-        private void SetConflictCache(JnT value)
+        private void SetConflictCache(kB4N.ObjectSelection value)
         {
             conflictCache = value;
         }
 
-        private tm3 GetController()
+        private kB4N.SourceControlDocumentController GetController()
         {
             return controller;
         }
 
-        private void SetController(tm3 value)
+        private void SetController(kB4N.SourceControlDocumentController value)
         {
             controller = value;
         }
@@ -166,7 +166,7 @@ namespace yK
             }
             // The missing-comment check runs before the checked-items check. An empty comment
             // therefore wins even when nothing is checked, and focus moves to the comment box.
-            if (VersionControlUtils.IsCommentSupported(GetController().jmQ().Link.RepositoryInfo) && string.IsNullOrEmpty(control.kQE()))
+            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo) && string.IsNullOrEmpty(control.kQE()))
             {
                 control.fpK();
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.PleaseEnterComment);
@@ -175,8 +175,8 @@ namespace yK
             {
                 // This query is lazy. It is enumerated again on each use, so it always reflects
                 // the Checked flags at that moment, including any set by ConfirmDependencies.
-                IEnumerable<xy1> checkedItems = commitItems.Where((xy1 o) => o.Checked);
-                IEnumerable<km> objects = checkedItems.Select((xy1 o) => o.s84());
+                IEnumerable<kB4N.jEIq> checkedItems = commitItems.Where((kB4N.jEIq o) => o.Checked);
+                IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.jEIq o) => o.Item);
                 if (!objects.Any())
                 {
                     Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForCommit);
@@ -186,34 +186,34 @@ namespace yK
                     // Stale errors from the last operation are cleared, and the panel is disabled,
                     // before the await. This stops a second operation from starting while this one
                     // runs.
-                    Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.cI5());
+                    Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                     control.mQQ(false);
-                    GetController().qmk(false);
-                    WriteOutput(k7X.Commit, true, null);
+                    GetController().BeginOperation(false);
+                    WriteOutput(kB4N.SourceControlOperation.Commit, true, null);
                     Exception exc = null;
                     try
                     {
                         ICollection<ISchemaComparisonObject> dependencies;
                         try
                         {
-                            dependencies = await GetController().SourceControl.Svo(objects, k7X.Commit);
+                            dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.Commit);
                         }
                         finally
                         {
-                            GetController().pmI();
+                            GetController().EndOperation();
                         }
                         // Cancelling the dialog is reported as OperationCanceledException.
                         // UpdateOperationResult and WriteOutput then record it as Canceled rather
                         // than Failed.
-                        if (!ConfirmDependencies(dependencies, commitItems, GetController().SourceControl.sIV(GetController().jmQ().IkX())))
+                        if (!ConfirmDependencies(dependencies, commitItems, GetController().SourceControl.GetTableDependencies(GetController().Document.GetNewObjectDependencies())))
                         {
                             throw new OperationCanceledException();
                         }
-                        GetController().qmk(true);
+                        GetController().BeginOperation(true);
                         // Dependencies confirmed by the dialog were checked by AddChecked. Because
                         // objects is lazy, they are included in this commit even though no
                         // additional list is passed.
-                        await GetController().SourceControl.Wv3(objects, control.kQE());
+                        await GetController().SourceControl.CommitAsync(objects, control.kQE());
                     }
                     catch (Exception exc1)
                     {
@@ -235,7 +235,7 @@ namespace yK
                         {
                             FillItems();
                         }
-                        WriteOutput(k7X.Commit, false, exc);
+                        WriteOutput(kB4N.SourceControlOperation.Commit, false, exc);
                         if (exc != null)
                         {
                             // The panel is re-enabled only on failure or cancel. After a success
@@ -253,8 +253,8 @@ namespace yK
         /// </summary>
         internal async Task Jnw()
         {
-            IEnumerable<xy1> checkedItems = commitItems.Where((xy1 o) => o.Checked);
-            IEnumerable<km> objects = checkedItems.Select((xy1 o) => o.s84());
+            IEnumerable<kB4N.jEIq> checkedItems = commitItems.Where((kB4N.jEIq o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.jEIq o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForUndo);
@@ -267,32 +267,32 @@ namespace yK
                 {
                     return;
                 }
-                Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.cI5());
+                Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                 control.mQQ(false);
-                GetController().qmk(false);
-                WriteOutput(k7X.Undo, true, null);
+                GetController().BeginOperation(false);
+                WriteOutput(kB4N.SourceControlOperation.Undo, true, null);
                 Exception exc = null;
                 try
                 {
                     ICollection<ISchemaComparisonObject> dependencies;
                     try
                     {
-                        dependencies = await GetController().SourceControl.Svo(objects, k7X.Undo);
+                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.Undo);
                     }
                     finally
                     {
-                        GetController().pmI();
+                        GetController().EndOperation();
                     }
-                    List<km> additionalObjects = new List<km>();
+                    List<ComparisonObjectTreeNode> additionalObjects = new List<ComparisonObjectTreeNode>();
                     // The relation map falls back from NkD to jkR when NkD is null. Dependencies
                     // that are not in the list are returned through additionalObjects and undone
                     // as well.
-                    if (!ConfirmDependencies(dependencies, commitItems, GetController().SourceControl.sIV(GetController().jmQ().NkD() ?? GetController().jmQ().jkR()), additionalObjects))
+                    if (!ConfirmDependencies(dependencies, commitItems, GetController().SourceControl.GetTableDependencies(GetController().Document.GetDeletedObjectDependencies() ?? GetController().Document.GetModifiedObjectDependencies()), additionalObjects))
                     {
                         throw new OperationCanceledException();
                     }
-                    GetController().qmk(true);
-                    await GetController().SourceControl.lv1(objects.Concat(additionalObjects));
+                    GetController().BeginOperation(true);
+                    await GetController().SourceControl.UndoAsync(objects.Concat(additionalObjects));
                 }
                 catch (Exception exc1)
                 {
@@ -301,12 +301,12 @@ namespace yK
                 if (!control.IsDisposed)
                 {
                     UpdateOperationResult(exc);
-                    WriteOutput(k7X.Undo, false, exc);
+                    WriteOutput(kB4N.SourceControlOperation.Undo, false, exc);
                     // Only schema objects are refreshed in the database explorer, and only when an
                     // explorer manager is registered.
                     if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
                     {
-                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().jmQ().Link.z7W(), objects.Where(((km item) => item.Qs5() == ComparisonObjectType.Schema)).Select(((km item) => xKB.nKU(item))));
+                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
                     }
                     if (exc != null)
                     {
@@ -327,8 +327,8 @@ namespace yK
             {
                 licenseInfo.ValidateLicense(true);
             }
-            IEnumerable<CyY> checkedItems = getLatestItems.Where((CyY o) => o.Checked);
-            IEnumerable<km> objects = checkedItems.Select((CyY o) => o.s84());
+            IEnumerable<kB4N.EEI0> checkedItems = getLatestItems.Where((kB4N.EEI0 o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.EEI0 o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForGetLatest);
@@ -337,7 +337,7 @@ namespace yK
             {
                 // A table can lose data when it is rebuilt from the repository. When any checked
                 // schema object is a table, an OK/Cancel warning is shown, and 1 (Cancel) aborts.
-                bool hasTables = objects.Any((km item) => item.Qs5() == ComparisonObjectType.Schema && item.Ah() != null && item.Ah().ObjectType == "Table");
+                bool hasTables = objects.Any((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema && item.Target != null && item.Target.ObjectType == "Table");
                 if (hasTables)
                 {
                     if (Devart.Shell.ServiceManager.Messages.ShowMessage(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.WarningOperationCanCauseLossOfData, string.Empty, new string[] { GlossaryRes.OkButton, GlossaryRes.CancelButton }, 0, 1, MessageIcon.Warning) == 1)
@@ -345,29 +345,29 @@ namespace yK
                         return;
                     }
                 }
-                Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.cI5());
+                Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                 control.mQQ(false);
-                GetController().qmk(false);
-                WriteOutput(k7X.GetLatest, true, null);
+                GetController().BeginOperation(false);
+                WriteOutput(kB4N.SourceControlOperation.GetLatest, true, null);
                 Exception exc = null;
                 try
                 {
                     ICollection<ISchemaComparisonObject> dependencies;
                     try
                     {
-                        dependencies = await GetController().SourceControl.Svo(objects, k7X.GetLatest);
+                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.GetLatest);
                     }
                     finally
                     {
-                        GetController().pmI();
+                        GetController().EndOperation();
                     }
-                    List<km> additionalObjects = new List<km>();
-                    if (!ConfirmDependencies(dependencies, getLatestItems, GetController().SourceControl.sIV(GetController().jmQ().jkR()), additionalObjects))
+                    List<ComparisonObjectTreeNode> additionalObjects = new List<ComparisonObjectTreeNode>();
+                    if (!ConfirmDependencies(dependencies, getLatestItems, GetController().SourceControl.GetTableDependencies(GetController().Document.GetModifiedObjectDependencies()), additionalObjects))
                     {
                         throw new OperationCanceledException();
                     }
-                    GetController().qmk(true);
-                    await GetController().SourceControl.vvr(objects.Concat(additionalObjects));
+                    GetController().BeginOperation(true);
+                    await GetController().SourceControl.GetLatestAsync(objects.Concat(additionalObjects));
                 }
                 catch (Exception exc1)
                 {
@@ -377,10 +377,10 @@ namespace yK
                 // returns the previous operation's result afterwards.
                 if (!control.IsDisposed)
                 {
-                    WriteOutput(k7X.GetLatest, false, exc);
+                    WriteOutput(kB4N.SourceControlOperation.GetLatest, false, exc);
                     if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
                     {
-                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().jmQ().Link.z7W(), objects.Where(((km item) => item.Qs5() == ComparisonObjectType.Schema)).Select(((km item) => xKB.nKU(item))));
+                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
                     }
                     if (exc != null)
                     {
@@ -393,21 +393,21 @@ namespace yK
 
         internal void gnz(bool value)
         {
-            foreach (xy1 item in commitItems)
+            foreach (kB4N.jEIq item in commitItems)
             {
                 item.Checked = value;
             }
         }
         internal void LLq(bool value)
         {
-            foreach (CyY item in getLatestItems)
+            foreach (kB4N.EEI0 item in getLatestItems)
             {
                 item.Checked = value;
             }
         }
         internal void rLj(bool value)
         {
-            foreach (wym item in conflictItems)
+            foreach (kB4N.HEIP item in conflictItems)
             {
                 item.Checked = value;
             }
@@ -418,25 +418,25 @@ namespace yK
         /// </summary>
         internal void rL1()
         {
-            IEnumerable<km> objects = conflictItems.Where(o => o.Checked).Select(o => o.s84());
+            IEnumerable<ComparisonObjectTreeNode> objects = conflictItems.Where(o => o.Checked).Select(o => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForConflict);
                 return;
             }
-            GetController().SourceControl.aIU(objects);
+            GetController().SourceControl.AddObjects(objects);
             SaveCheckedItems();
             FillItems();
         }
         internal void zLk()
         {
-            IEnumerable<km> objects = conflictItems.Where(o => o.Checked).Select(o => o.s84());
+            IEnumerable<ComparisonObjectTreeNode> objects = conflictItems.Where(o => o.Checked).Select(o => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForConflict);
                 return;
             }
-            GetController().SourceControl.hId(objects);
+            GetController().SourceControl.RemoveObjects(objects);
             SaveCheckedItems();
             FillItems();
         }
@@ -447,14 +447,14 @@ namespace yK
         internal async Task TL7()
         {
             control.mQQ(false);
-            GetController().qmk(false);
+            GetController().BeginOperation(false);
             ResetState();
-            WriteOutput(k7X.Refresh, true, null);
-            Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.cI5());
+            WriteOutput(kB4N.SourceControlOperation.Refresh, true, null);
+            Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
             Exception exc = null;
             try
             {
-                await GetController().SourceControl.qvb();
+                await GetController().SourceControl.RefreshAsync();
             }
             catch (Exception exc1)
             {
@@ -465,15 +465,15 @@ namespace yK
                 UpdateOperationResult(exc);
                 // pmI runs here only when the panel is still alive, and after the await instead of
                 // in a finally block.
-                GetController().pmI();
+                GetController().EndOperation();
                 ReloadItems();
-                WriteOutput(k7X.Refresh, false, exc);
+                WriteOutput(kB4N.SourceControlOperation.Refresh, false, exc);
                 control.mQQ(true);
             }
         }
         /// <summary>
         /// Shows the compare view for the row at index. A negative index means no selection and
-        /// clears the view. Rows that are not eyX are ignored.
+        /// clears the view. Rows that are not kB4N.IChangeItem are ignored.
         /// </summary>
         internal void jLF(IList items, int index)
         {
@@ -482,7 +482,7 @@ namespace yK
                 ClearComparison();
                 return;
             }
-            eyX item = items[index] as eyX;
+            kB4N.IChangeItem item = items[index] as kB4N.IChangeItem;
             if (item == null)
             {
                 return;
@@ -491,10 +491,10 @@ namespace yK
             // each side. In get-latest rows the repository is the source, so the sides and the
             // one-sided arrows 1818/1819 are swapped to keep the view oriented the same way as the
             // commit rows.
-            int equalityImage = GetEqualityImage(item.s84().zM());
-            (int ImageIndex, string Caption) source = GetObjectImageAndCaption(item.s84().AP(), item.ChangeType, 2711);
-            (int ImageIndex, string Caption) target = GetObjectImageAndCaption(item.s84().Ah(), item.ChangeType, 2712);
-            if (item is CyY)
+            int equalityImage = GetEqualityImage(item.Item.State);
+            (int ImageIndex, string Caption) source = GetObjectImageAndCaption(item.Item.Source, item.ChangeType, 2711);
+            (int ImageIndex, string Caption) target = GetObjectImageAndCaption(item.Item.Target, item.ChangeType, 2712);
+            if (item is kB4N.EEI0)
             {
                 (int ImageIndex, string Caption) swap = source;
                 source = target;
@@ -513,17 +513,17 @@ namespace yK
             control.KQf().SourceCaption = source.Caption;
             control.KQf().TargetCaption = target.Caption;
             control.KQf().EqualityImage = new ImageDescriptor(equalityImage);
-            if (item.s84().Qs5() == ComparisonObjectType.Schema)
+            if (item.Item.GetComparisonObjectType() == ComparisonObjectType.Schema)
             {
                 // Differences are highlighted when the states differ or when either side has an
                 // image. A missing side yields -1.
-                bool showDifferences = item.s84().zM() == SourceControlComparisonState.Different || source.ImageIndex >= 0 || target.ImageIndex >= 0;
+                bool showDifferences = item.Item.State == SourceControlComparisonState.Different || source.ImageIndex >= 0 || target.ImageIndex >= 0;
                 ShowSchemaComparison(item, showDifferences);
                 return;
             }
             // Data rows with no data comparison object switch to a placeholder mode with empty
             // captions.
-            if (((Pp)(object)item.s84()).dQ() == null)
+            if (((DbObjectComparisonTableDataModel)(object)item.Item).dQ() == null)
             {
                 control.KQf().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
                 control.KQf().SourceCaption = (control.KQf().TargetCaption = string.Empty);
@@ -568,15 +568,15 @@ namespace yK
         /// Show-differences is switched off before new texts are set and switched on only after
         /// them. This way no diff is computed across a mix of old and new text.
         /// </summary>
-        private void ShowSchemaComparison(eyX item, bool showDifferences)
+        private void ShowSchemaComparison(kB4N.IChangeItem item, bool showDifferences)
         {
-            GetDdlTexts(item.s84(), out var sourceText, out var targetText, item is CyY);
+            GetDdlTexts(item.Item, out var sourceText, out var targetText, item is kB4N.EEI0);
             if (!showDifferences)
             {
                 control.KQf().SetShowDifferences(false);
             }
             control.KQf().Mode = VersionControlCompareMode.SchemaCompare;
-            control.KQf().SetTexts(sourceText, targetText, GetController().jmQ().Options.SchemaComparisonOptions);
+            control.KQf().SetTexts(sourceText, targetText, GetController().Document.Options.SchemaComparisonOptions);
             if (showDifferences)
             {
                 control.KQf().SetShowDifferences(true);
@@ -586,21 +586,21 @@ namespace yK
         /// Commit rows sync toward the target and get-latest rows toward the source. Conflict rows
         /// have no direction and use neutral captions.
         /// </summary>
-        private void ShowDataComparison(eyX item)
+        private void ShowDataComparison(kB4N.IChangeItem item)
         {
             CompareHostControl.UpdateDataCompareParams updateDataCompareParams = new CompareHostControl.UpdateDataCompareParams
             {
-                ComparisonObject = ((Pp)(object)item.s84()).dQ(),
+                ComparisonObject = ((DbObjectComparisonTableDataModel)(object)item.Item).dQ(),
                 SourceCaption = VersionControlSR.DataCompareAddedHeader,
                 DifferentCaption = VersionControlSR.DataCompareChangedHeader,
                 TargetCaption = VersionControlSR.DataCompareRemovedHeader,
                 EqualCaption = VersionControlSR.DataCompareEqualHeader
             };
-            if (item is xy1)
+            if (item is kB4N.jEIq)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToTarget;
             }
-            else if (item is CyY)
+            else if (item is kB4N.EEI0)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToSource;
             }
@@ -614,25 +614,25 @@ namespace yK
         }
         /// <summary>
         /// This is async void, called from command handlers. Exceptions from TL7 are not seen by
-        /// the caller. The cache is updated with notifications off (onp(false)), then turned back
-        /// on before the refresh.
+        /// the caller. The cache is unlocked (IsLocked false) while it is updated, then locked again
+        /// before the refresh.
         /// </summary>
-        private async void SelectObjectsAndRefresh(JnT targetCache, IEnumerable<IDbObject> dbObjects)
+        private async void SelectObjectsAndRefresh(kB4N.ObjectSelection targetCache, IEnumerable<IDbObject> dbObjects)
         {
             // A Database object in the selection is passed to gnE, presumably so the whole
             // database counts as selected.
             bool hasDatabase = dbObjects.Any((IDbObject dbObject) => dbObject.ObjectType == "Database");
-            targetCache.onp(false);
-            targetCache.rn3();
-            targetCache.gnE(hasDatabase);
+            targetCache.IsLocked = false;
+            targetCache.Clear();
+            targetCache.SelectAll = hasDatabase;
             foreach (IDbObject selected in dbObjects)
             {
-                targetCache.Tno(selected);
+                targetCache.Add(selected);
             }
-            targetCache.onp(true);
+            targetCache.IsLocked = true;
             // When an operation is already running (JmL), only the selection is stored, and the
             // next refresh applies it.
-            if (!GetController().JmL())
+            if (!GetController().IsBusy)
             {
                 await TL7();
             }
@@ -646,7 +646,7 @@ namespace yK
         {
             SaveCheckedItems();
             control.jpI();
-            problems = new ConcurrentBag<ba>();
+            problems = new ConcurrentBag<ErrorItem>();
         }
         /// <summary>
         /// Replaces each cache with the rows checked at this moment. Unchecked rows are forgotten,
@@ -654,50 +654,50 @@ namespace yK
         /// </summary>
         private void SaveCheckedItems()
         {
-            FLX().rn3();
-            foreach (xy1 item in commitItems)
+            FLX().Clear();
+            foreach (kB4N.jEIq item in commitItems)
             {
                 if (item.Checked)
                 {
-                    FLX().ynr(item);
+                    FLX().Add(item);
                 }
             }
-            TLD().rn3();
-            foreach (CyY item in getLatestItems)
+            TLD().Clear();
+            foreach (kB4N.EEI0 item in getLatestItems)
             {
                 if (item.Checked)
                 {
-                    TLD().ynr(item);
+                    TLD().Add(item);
                 }
             }
-            cLR().rn3();
-            foreach (wym item in conflictItems)
+            cLR().Clear();
+            foreach (kB4N.HEIP item in conflictItems)
             {
                 if (item.Checked)
                 {
-                    cLR().ynr(item);
+                    cLR().Add(item);
                 }
             }
         }
         /// <summary>
-        /// Rebuilds all three lists from the controller state. Q7k/Y7I bracket each rebuild and are
+        /// Rebuilds all three lists from the controller state. BeginUpdate/EndUpdate bracket each rebuild and are
         /// paired in finally blocks, so notifications resume even when filling throws. The order
         /// inside each block is: clear, add, link static data, restore checks, sort.
         /// </summary>
         private void FillItems()
         {
-            using (ISchemaComparison comparison = Devart.Shell.ServiceManager.GetContainer(GetController().jmQ().Link.ConnectionModel.Provider).Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>())
+            using (ISchemaComparison comparison = Devart.Shell.ServiceManager.GetContainer(GetController().Document.Link.ConnectionModel.Provider).Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>())
             {
-                aK0 comparer = new aK0(new List<string>(comparison.SupportedObjectTypes));
-                commitItems.Q7k();
+                ObjectTypeOrderComparer comparer = new ObjectTypeOrderComparer(new List<string>(comparison.SupportedObjectTypes));
+                commitItems.BeginUpdate();
                 try
                 {
                     commitItems.Clear();
-                    this.GetController().jmQ().Bki().ForEach(new Action<km>(this.AddCommitItem));
+                    this.GetController().Document.GetNewObjects().ForEach(new Action<ComparisonObjectTreeNode>(this.AddCommitItem));
                     this.LinkStaticDataItems(commitItems);
-                    foreach (xy1 item in commitItems)
+                    foreach (kB4N.jEIq item in commitItems)
                     {
-                        if (FLX().Hnb(item))
+                        if (FLX().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -706,17 +706,17 @@ namespace yK
                 }
                 finally
                 {
-                    commitItems.Y7I();
+                    commitItems.EndUpdate();
                 }
-                getLatestItems.Q7k();
+                getLatestItems.BeginUpdate();
                 try
                 {
                     getLatestItems.Clear();
-                    GetController().jmQ().dku().ForEach(AddGetLatestItem);
+                    GetController().Document.GetModifiedObjects().ForEach(AddGetLatestItem);
                     LinkStaticDataItems(getLatestItems);
-                    foreach (CyY item in getLatestItems)
+                    foreach (kB4N.EEI0 item in getLatestItems)
                     {
-                        if (TLD().Hnb(item))
+                        if (TLD().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -725,17 +725,17 @@ namespace yK
                 }
                 finally
                 {
-                    getLatestItems.Y7I();
+                    getLatestItems.EndUpdate();
                 }
-                conflictItems.Q7k();
+                conflictItems.BeginUpdate();
                 try
                 {
                     conflictItems.Clear();
-                    GetController().jmQ().okB().ForEach(AddConflictItem);
+                    GetController().Document.GetDeletedObjects().ForEach(AddConflictItem);
                     LinkStaticDataItems(conflictItems);
-                    foreach (wym item in conflictItems)
+                    foreach (kB4N.HEIP item in conflictItems)
                     {
-                        if (cLR().Hnb(item))
+                        if (cLR().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -744,7 +744,7 @@ namespace yK
                 }
                 finally
                 {
-                    conflictItems.Y7I();
+                    conflictItems.EndUpdate();
                 }
             }
         }
@@ -753,33 +753,33 @@ namespace yK
         /// schema row and its static-data row travel together. Only the first two rows of a group
         /// are linked; a third is ignored.
         /// </summary>
-        private void LinkStaticDataItems(IEnumerable<eyX> items)
+        private void LinkStaticDataItems(IEnumerable<kB4N.IChangeItem> items)
         {
-            foreach (IGrouping<string, eyX> group in items.ToLookup((eyX item) => xKB.nKU(item.s84()).FullName))
+            foreach (IGrouping<string, kB4N.IChangeItem> group in items.ToLookup((kB4N.IChangeItem item) => (item.Item.Source ?? item.Item.Target).FullName))
             {
                 if (group.Count() < 2)
                 {
                     continue;
                 }
-                eyX first = group.ElementAt(0);
-                eyX second = group.ElementAt(1);
+                kB4N.IChangeItem first = group.ElementAt(0);
+                kB4N.IChangeItem second = group.ElementAt(1);
                 if (first.Type == "StaticData" || second.Type == "StaticData")
                 {
-                    first.k8B(second);
-                    second.k8B(first);
+                    first.Parent = second;
+                    second.Parent = first;
                 }
             }
         }
-        internal void xLI(List<eyX> items)
+        internal void xLI(List<kB4N.IChangeItem> items)
         {
-            KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().jmQ().Link, items.Select((eyX item) => item.s84().AP() ?? item.s84().Ah()).ToList());
+            KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().Document.Link, items.Select((kB4N.IChangeItem item) => item.Item.Source ?? item.Item.Target).ToList());
             ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", parameter);
         }
         internal void LLE()
         {
-            GetController().Mm1();
+            GetController().ShowOptions();
         }
-        internal void SLK(ba problem)
+        internal void SLK(ErrorItem problem)
         {
             problems.Add(problem);
         }
@@ -793,13 +793,13 @@ namespace yK
         /// compared case-insensitively. On failure the attachments already created are disposed
         /// before rethrowing.
         /// </summary>
-        private static SendFeedbackEventArgs CreateFeedbackArgs(IEnumerable<ba> problemList)
+        private static SendFeedbackEventArgs CreateFeedbackArgs(IEnumerable<ErrorItem> problemList)
         {
             StringBuilder text = new StringBuilder();
             Attachments attachments = new Attachments();
             try
             {
-                foreach (ba problem in problemList)
+                foreach (ErrorItem problem in problemList)
                 {
                     string path = problem.tu();
                     if (problem.tu() == "stored:fragment")
@@ -830,10 +830,10 @@ namespace yK
             }
             return new SendFeedbackEventArgs(text.ToString(), attachments);
         }
-        private string GetDdlText(km item, bool source)
+        private string GetDdlText(ComparisonObjectTreeNode item, bool source)
         {
-            IServerInformation serverInformation = GetController().jmQ().Link.z7W().ServerInformation;
-            IOptionGroup schemaComparisonOptions = GetController().jmQ().Options.SchemaComparisonOptions;
+            IServerInformation serverInformation = GetController().Document.Link.GetDataConnectionSupport().ServerInformation;
+            IOptionGroup schemaComparisonOptions = GetController().Document.Options.SchemaComparisonOptions;
             // Delimiters are turned off only for this DDL render. The memento is disposed on every
             // return.
             using (OptionGroupMemento memento = new OptionGroupMemento(schemaComparisonOptions))
@@ -841,16 +841,16 @@ namespace yK
                 memento.SetValue("UseDelimiter", false);
                 if (!source)
                 {
-                    return item.Ah().GetDdlText(schemaComparisonOptions, serverInformation);
+                    return item.Target.GetDdlText(schemaComparisonOptions, serverInformation);
                 }
-                return item.AP().GetDdlText(schemaComparisonOptions, serverInformation);
+                return item.Source.GetDdlText(schemaComparisonOptions, serverInformation);
             }
         }
 
-        private void GetDdlTexts(km item, out string sourceText, out string targetText, bool swap)
+        private void GetDdlTexts(ComparisonObjectTreeNode item, out string sourceText, out string targetText, bool swap)
         {
-            sourceText = ((item.AP() != null) ? GetDdlText(item, true) : string.Empty);
-            targetText = ((item.Ah() != null) ? GetDdlText(item, false) : string.Empty);
+            sourceText = ((item.Source != null) ? GetDdlText(item, true) : string.Empty);
+            targetText = ((item.Target != null) ? GetDdlText(item, false) : string.Empty);
             if (swap)
             {
                 string text = sourceText;
@@ -859,19 +859,19 @@ namespace yK
             }
         }
 
-        private void AddCommitItem(km item)
+        private void AddCommitItem(ComparisonObjectTreeNode item)
         {
-            commitItems.Add(new xy1(item));
+            commitItems.Add(new kB4N.jEIq(item));
         }
 
-        private void AddGetLatestItem(km item)
+        private void AddGetLatestItem(ComparisonObjectTreeNode item)
         {
-            getLatestItems.Add(new CyY(item));
+            getLatestItems.Add(new kB4N.EEI0(item));
         }
 
-        private void AddConflictItem(km item)
+        private void AddConflictItem(ComparisonObjectTreeNode item)
         {
-            conflictItems.Add(new wym(item));
+            conflictItems.Add(new kB4N.HEIP(item));
         }
 
         /// <summary>
@@ -881,26 +881,26 @@ namespace yK
         /// checked get-latest rows. Returns false if the dialog is cancelled, after unchecking
         /// every listed row.
         /// </summary>
-        private bool ConfirmDependencies(IEnumerable<ISchemaComparisonObject> dependencies, IEnumerable<eyX> items, IDictionary<string, HashSet<string>> relations, List<km> additionalObjects = null)
+        private bool ConfirmDependencies(IEnumerable<ISchemaComparisonObject> dependencies, IEnumerable<kB4N.IChangeItem> items, IDictionary<string, HashSet<string>> relations, List<ComparisonObjectTreeNode> additionalObjects = null)
         {
-            IEnumerable<eyX> checkedItems = items.Where((eyX o) => o.Checked);
-            IEnumerable<eyX> uncheckedItems = items.Where((eyX o) => !o.Checked);
-            List<eyX> list = new List<eyX>();
+            IEnumerable<kB4N.IChangeItem> checkedItems = items.Where((kB4N.IChangeItem o) => o.Checked);
+            IEnumerable<kB4N.IChangeItem> uncheckedItems = items.Where((kB4N.IChangeItem o) => !o.Checked);
+            List<kB4N.IChangeItem> list = new List<kB4N.IChangeItem>();
             // Dependencies already covered by a checked row are dropped by reference match on
             // Source, falling back to Target.
-            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((eyX item) => item.Checked && (dependency.Source ?? dependency.Target) == item.s84()) == null);
+            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((kB4N.IChangeItem item) => item.Checked && (dependency.Source ?? dependency.Target) == item.Item) == null);
             ISchemaObjectNameConverter schemaObjectNameConverter = this.FLW().Resolve<ISchemaObjectNameConverter>();
             List<ISchemaComparisonObject> list2 = new List<ISchemaComparisonObject>(dependencies);
-            foreach (eyX uncheckedItem in uncheckedItems)
+            foreach (kB4N.IChangeItem uncheckedItem in uncheckedItems)
             {
                 // TryAddDependency removes each matched dependency from list2. What remains in
                 // list2 afterwards is exactly the set with no row in the list.
-                if (!this.TryAddDependency(uncheckedItem, list, xKB.nKU(uncheckedItem.s84()), list2, null) && uncheckedItem.s84().Qs5() == ComparisonObjectType.Data)
+                if (!this.TryAddDependency(uncheckedItem, list, (uncheckedItem.Item.Source ?? uncheckedItem.Item.Target), list2, null) && uncheckedItem.Item.GetComparisonObjectType() == ComparisonObjectType.Data)
                 {
-                    foreach (eyX checkedItem in checkedItems)
+                    foreach (kB4N.IChangeItem checkedItem in checkedItems)
                     {
-                        string checkedName = lKm.DKW(checkedItem.s84(), schemaObjectNameConverter);
-                        string uncheckedName = lKm.DKW(uncheckedItem.s84(), schemaObjectNameConverter);
+                        string checkedName = DataComparisonUtils.GetAttributeName(checkedItem.Item, schemaObjectNameConverter);
+                        string uncheckedName = DataComparisonUtils.GetAttributeName(uncheckedItem.Item, schemaObjectNameConverter);
                         HashSet<string> hashSet;
                         HashSet<string> hashSet2;
                         if (relations.TryGetValue(checkedName, out hashSet) && hashSet.Contains(uncheckedName) || relations.TryGetValue(uncheckedName, out hashSet2) && hashSet2.Contains(checkedName))
@@ -910,12 +910,12 @@ namespace yK
                     }
                 }
             }
-            List<eyX> list3 = new List<eyX>();
+            List<kB4N.IChangeItem> list3 = new List<kB4N.IChangeItem>();
             if (additionalObjects != null)
             {
                 foreach (ISchemaComparisonObject schemaComparisonObject in list2)
                 {
-                    CyY cyY = new CyY(new km(schemaComparisonObject))
+                    kB4N.EEI0 cyY = new kB4N.EEI0(new ComparisonObjectTreeNode(schemaComparisonObject))
                     {
                         Checked = true
                     };
@@ -928,10 +928,10 @@ namespace yK
             {
                 return true;
             }
-            bool supportsSchemaName = GetController().jmQ().Link.z7W().ServerInformation.IsPropertySupported("SupportsSchemaName");
+            bool supportsSchemaName = GetController().Document.Link.GetDataConnectionSupport().ServerInformation.IsPropertySupported("SupportsSchemaName");
             if (new GCV(list, supportsSchemaName).ShowDialog(control) != DialogResult.OK)
             {
-                foreach (eyX item in list)
+                foreach (kB4N.IChangeItem item in list)
                 {
                     item.Checked = false;
                 }
@@ -939,7 +939,7 @@ namespace yK
             }
             if (additionalObjects != null)
             {
-                additionalObjects.AddRange(list3.Select((eyX o) => o.s84()));
+                additionalObjects.AddRange(list3.Select((kB4N.IChangeItem o) => o.Item));
             }
             return true;
         }
@@ -949,7 +949,7 @@ namespace yK
         /// removed, so it cannot be claimed twice. The loop runs backward so RemoveAt does not skip
         /// an element.
         /// </summary>
-        private bool TryAddDependency(eyX item, List<eyX> selected, IDbObject dbObject, IList<ISchemaComparisonObject> comparisons, IEqualityComparer<IDbObject> comparer = null)
+        private bool TryAddDependency(kB4N.IChangeItem item, List<kB4N.IChangeItem> selected, IDbObject dbObject, IList<ISchemaComparisonObject> comparisons, IEqualityComparer<IDbObject> comparer = null)
         {
             if (selected.Contains(item))
             {
@@ -972,13 +972,13 @@ namespace yK
         /// A linked partner row from LinkStaticDataItems is added alongside the row, but it is not
         /// checked here.
         /// </summary>
-        private void AddChecked(eyX item, List<eyX> selected)
+        private void AddChecked(kB4N.IChangeItem item, List<kB4N.IChangeItem> selected)
         {
             item.Checked = true;
             selected.Add(item);
-            if (item.H8V() != null)
+            if (item.Parent != null)
             {
-                selected.Add(item.H8V());
+                selected.Add(item.Parent);
             }
         }
 
@@ -993,13 +993,13 @@ namespace yK
                 || (aggregateException != null && aggregateException.Flatten().InnerExceptions.Any((Exception e) => e is OperationCanceledException || e is TaskCanceledException));
             SetOperationResult(canceled ? lnx.Canceled : ((exception == null) ? lnx.Success : lnx.Failed));
         }
-        private void WriteOutput(k7X operation, bool started, Exception exception)
+        private void WriteOutput(kB4N.SourceControlOperation operation, bool started, Exception exception)
         {
             // Start and end messages share one output group, opened with BeginGroup and closed
             // with EndGroup. Every started call must be matched by a finished call, or the group
             // stays open.
             string state = started ? SourceControlSR.SourceControlStarted : ((exception != null) ? ((exception is OperationCanceledException) ? SourceControlSR.SourceControlCanceled : SourceControlSR.SourceControlFailed) : SourceControlSR.SourceControlDone);
-            string message = string.Format(CultureInfo.CurrentCulture, SourceControlSR.SourceControlOutput, GetController().jmQ().Link.Database, GetController().jmQ().Link.z7W().ServerIdentity, EKD.XKR(operation), state);
+            string message = string.Format(CultureInfo.CurrentCulture, SourceControlSR.SourceControlOutput, GetController().Document.Link.Database, GetController().Document.Link.GetDataConnectionSupport().ServerIdentity, SourceControlTextHelper.GetAlgorithmTypeText(operation), state);
             if (started)
             {
                 ServiceManager.Output.BeginGroup("General", message, false);
@@ -1020,7 +1020,7 @@ namespace yK
             string name = command.Name;
             if (name == "Refresh" || name == "CommitChanges" || name == "GetLatestChanges" || name == "ObjectCommitChanges" || name == "ObjectGetLatestChanges")
             {
-                command.Enabled = !GetController().JmL();
+                command.Enabled = !GetController().IsBusy;
                 return CommandStatus.Handled;
             }
             return CommandStatus.NotHandled;
@@ -1044,7 +1044,7 @@ namespace yK
                 default:
                     return CommandStatus.NotHandled;
             }
-            if (!GetController().JmL())
+            if (!GetController().IsBusy)
             {
                 GetController().Refresh();
             }

@@ -14,31 +14,31 @@ namespace yK
     /// Runs one operation at a time; a second call while one is running throws instead of waiting
     /// in line.
     /// </summary>
-    internal abstract class QueuedOperationsManager : w1B, IDisposable
+    internal abstract class QueuedOperationsManager : kB4N.ISourceControlEngine, IDisposable
     {
         private bool isBusy;
         private CancellationTokenSource cancellationTokenSource;
         private bool isDisposed;
-        private w3z dependenciesProcessor;
+        private kB4N.GetDependenciesOperation dependenciesProcessor;
         private or1 undoProcessor;
         private IIocContainer container;
-        private qkl state;
-        private wok context;
+        private kB4N.LinkWizardModel state;
+        private Devart.SytaTor.SourceControl.Committing.CommitContext context;
         protected abstract Task ExecuteGetLatest(sFs parameters);
         protected abstract Task ExecuteRefresh(sFs parameters);
         protected abstract Task ExecuteCommit(sFs parameters);
-        protected abstract void OnAddObjects(IEnumerable<km> objects);
-        protected abstract void OnRemoveObjects(IEnumerable<km> objects);
+        protected abstract void OnAddObjects(IEnumerable<ComparisonObjectTreeNode> objects);
+        protected abstract void OnRemoveObjects(IEnumerable<ComparisonObjectTreeNode> objects);
         private object syncRoot = new object();
 
-        protected QueuedOperationsManager(IIocContainer container, qkl state)
+        protected QueuedOperationsManager(IIocContainer container, kB4N.LinkWizardModel state)
         {
             SetContainer(container);
             SetState(state);
-            SetContext(new wok(container, state));
-            GetContext().boy().xTr(P7d.BuildDependencies, typeof(WTK), 3);
-            GetContext().boy().xTr(P7d.GetAdditionalDependencies, typeof(MTN), 1);
-            dependenciesProcessor = new w3z(state, GetContext());
+            SetContext(new Devart.SytaTor.SourceControl.Committing.CommitContext(container, state));
+            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.BuildDependencies, typeof(DependenciesHandler), 3);
+            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.GetAdditionalDependencies, typeof(MTN), 1);
+            dependenciesProcessor = new kB4N.GetDependenciesOperation(state, GetContext());
             undoProcessor = new or1(GetState(), GetContext());
         }
 
@@ -70,24 +70,24 @@ namespace yK
             }
         }
 
-        public G7e GetReporter()
+        public kB4N.ISourceControlTaskListener GetReporter()
         {
-            return GetContext().jop();
+            return GetContext().Facade;
         }
 
-        public void SetReporter(G7e reporter)
+        public void SetReporter(kB4N.ISourceControlTaskListener reporter)
         {
-            GetContext().BoQ(reporter);
+            GetContext().Facade = reporter;
         }
 
         public IErrorProvider GetErrorProvider()
         {
-            return GetContext().jof();
+            return GetContext().ErrorProvider;
         }
 
         public void SetErrorProvider(IErrorProvider errorProvider)
         {
-            GetContext().Qon(errorProvider);
+            GetContext().ErrorProvider = errorProvider;
         }
 
         protected IIocContainer GetContainer()
@@ -100,37 +100,37 @@ namespace yK
             container = value;
         }
 
-        protected qkl GetState()
+        protected kB4N.LinkWizardModel GetState()
         {
             return state;
         }
 
-        private void SetState(qkl value)
+        private void SetState(kB4N.LinkWizardModel value)
         {
             state = value;
         }
 
-        protected wok GetContext()
+        protected Devart.SytaTor.SourceControl.Committing.CommitContext GetContext()
         {
             return context;
         }
 
-        private void SetContext(wok value)
+        private void SetContext(Devart.SytaTor.SourceControl.Committing.CommitContext value)
         {
             context = value;
         }
 
-        public Task CommitAsync(IEnumerable<km> objects, string comment)
+        public Task CommitAsync(IEnumerable<ComparisonObjectTreeNode> objects, string comment)
         {
             return RunExclusiveAsync(ExecuteCommit, new qFA(objects, comment));
         }
 
-        public Task UndoAsync(IEnumerable<km> objects)
+        public Task UndoAsync(IEnumerable<ComparisonObjectTreeNode> objects)
         {
             return RunExclusiveAsync(ExecuteUndo, new SFZ(objects));
         }
 
-        public Task GetLatestAsync(IEnumerable<km> objects)
+        public Task GetLatestAsync(IEnumerable<ComparisonObjectTreeNode> objects)
         {
             return RunExclusiveAsync(ExecuteGetLatest, new QFu(objects));
         }
@@ -139,9 +139,9 @@ namespace yK
         /// The algorithm is set on the shared processor before the busy check, so a call rejected
         /// as busy still changes it for the running operation.
         /// </summary>
-        public async Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<km> includedObjects, k7X algorithmType)
+        public async Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<ComparisonObjectTreeNode> includedObjects, kB4N.SourceControlOperation algorithmType)
         {
-            dependenciesProcessor.Urj(algorithmType);
+            dependenciesProcessor.Operation = algorithmType;
             xFB parameters = new xFB(includedObjects, new List<ISchemaComparisonObject>());
             await RunExclusiveAsync(ExecuteGetDependencies, parameters);
             // The result list is filled by the operation through the parameters object, so it is
@@ -160,12 +160,12 @@ namespace yK
                 return pair.Key.ObjectType == "Table";
             }).ToDictionary(delegate (KeyValuePair<IDbObject, IList<DependencyInfo>> pair)
             {
-                return lKm.VKl(pair.Key, GetContext().iou());
+                return DataComparisonUtils.GetObjectName(pair.Key, GetContext().NameConverter);
             }, delegate (KeyValuePair<IDbObject, IList<DependencyInfo>> pair)
             {
                 return new HashSet<string>(pair.Value.Select(delegate (DependencyInfo dependency)
                 {
-                    return lKm.VKl(dependency.DependsOn, GetContext().iou());
+                    return DataComparisonUtils.GetObjectName(dependency.DependsOn, GetContext().NameConverter);
                 }));
             });
         }
@@ -178,9 +178,9 @@ namespace yK
             }
             catch
             {
-                GetState().okB()?.Clear();
-                GetState().Bki()?.Clear();
-                GetState().dku()?.Clear();
+                GetState().GetDeletedObjects()?.Clear();
+                GetState().GetNewObjects()?.Clear();
+                GetState().GetModifiedObjects()?.Clear();
                 throw;
             }
         }
@@ -208,24 +208,24 @@ namespace yK
             CancelCurrentOperation();
         }
 
-        public void AddObjects(IEnumerable<km> objects)
+        public void AddObjects(IEnumerable<ComparisonObjectTreeNode> objects)
         {
             OnAddObjects(objects);
         }
 
-        public void RemoveObjects(IEnumerable<km> objects)
+        public void RemoveObjects(IEnumerable<ComparisonObjectTreeNode> objects)
         {
             OnRemoveObjects(objects);
         }
 
         protected Task ExecuteUndo(sFs parameters)
         {
-            return undoProcessor.AFD(parameters, new OperationStep(k7X.Undo, v7U.DatabaseFolder, v7U.Database));
+            return undoProcessor.RunAsync(parameters, new OperationStep(kB4N.SourceControlOperation.Undo, kB4N.SourceControlLocation.DatabaseFolder, kB4N.SourceControlLocation.Database));
         }
 
         private Task ExecuteGetDependencies(sFs parameters)
         {
-            return dependenciesProcessor.AFD(parameters, new OperationStep(k7X.GetDependencies, v7U.None, v7U.None));
+            return dependenciesProcessor.RunAsync(parameters, new OperationStep(kB4N.SourceControlOperation.GetDependencies, kB4N.SourceControlLocation.None, kB4N.SourceControlLocation.None));
         }
 
         private void CancelCurrentOperation()

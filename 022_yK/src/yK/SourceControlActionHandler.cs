@@ -15,35 +15,35 @@ namespace yK
 	/// </summary>
 	internal abstract class SourceControlActionHandler
 	{
-		private wok outputWindowController;
+		private Devart.SytaTor.SourceControl.Committing.CommitContext outputWindowController;
 
-		private qkl sourceControlModel;
+		private kB4N.LinkWizardModel sourceControlModel;
 
-		private UEQ taskInfo;
+		private OperationStep taskInfo;
 
-		protected abstract k7X GetActionType();
+		protected abstract kB4N.SourceControlOperation GetActionType();
 
-		protected abstract void PrepareTasks(List<y7c> tasks);
+		protected abstract void PrepareTasks(List<kB4N.ISourceControlTask> tasks);
 
 		protected abstract Task ExecuteActionAsync(sFs actionParams);
 
-		protected SourceControlActionHandler(qkl model, wok controller)
+		protected SourceControlActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
 			SourceControlModel = model;
 			SetOutputWindowController(controller);
 		}
 
-		protected wok GetOutputWindowController()
+		protected Devart.SytaTor.SourceControl.Committing.CommitContext GetOutputWindowController()
 		{
 			return outputWindowController;
 		}
 
-		private void SetOutputWindowController(wok controller)
+		private void SetOutputWindowController(Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
 			outputWindowController = controller;
 		}
 
-		protected qkl SourceControlModel
+		protected kB4N.LinkWizardModel SourceControlModel
 		{
 			get
 			{
@@ -55,12 +55,12 @@ namespace yK
 			}
 		}
 
-		protected UEQ GetTaskInfo()
+		protected OperationStep GetTaskInfo()
 		{
 			return taskInfo;
 		}
 
-		private void SetTaskInfo(UEQ value)
+		private void SetTaskInfo(OperationStep value)
 		{
 			taskInfo = value;
 		}
@@ -70,38 +70,38 @@ namespace yK
 		/// action executes, then the state goes to Finished. On any failure it goes to Failed and
 		/// the exception is rethrown.
 		/// </summary>
-		public async Task RunAsync(sFs actionParams, y7c taskInfo)
+		public async Task RunAsync(sFs actionParams, kB4N.ISourceControlTask taskInfo)
 		{
-			// The cast assumes the caller passes a UEQ; any other y7c fails here, before the try,
+			// The cast assumes the caller passes a OperationStep; any other kB4N.ISourceControlTask fails here, before the try,
 			// so no Failed state is reported.
-			SetTaskInfo((UEQ)taskInfo);
+			SetTaskInfo((OperationStep)taskInfo);
 			try
 			{
 				ReportTaskState(TaskState.Started);
-				List<y7c> tasks = new List<y7c>();
+				List<kB4N.ISourceControlTask> tasks = new List<kB4N.ISourceControlTask>();
 				PrepareTasks(tasks);
 				// Published before execution so the output window knows every step up front, even
 				// if execution then fails.
 				NotifyPrepareTasks(tasks);
-				Tracer.WriteInfoLine("{0} is started", (object)EKD.XKR(GetActionType()));
+				Tracer.WriteInfoLine("{0} is started", (object)SourceControlTextHelper.GetAlgorithmTypeText(GetActionType()));
 				// Only the awaited action is timed; preparing and publishing the steps are not
 				// counted in the duration.
 				using (new PerformanceHandle(TracePerformance))
 				{
 					await ExecuteActionAsync(actionParams);
 				}
-				Tracer.WriteInfoLine("{0} is done", (object)EKD.XKR(GetActionType()));
+				Tracer.WriteInfoLine("{0} is done", (object)SourceControlTextHelper.GetAlgorithmTypeText(GetActionType()));
 				ReportTaskState(TaskState.Finished);
 			}
 			catch (Exception e)
 			{
 				// A failed run clears these three model collections so no partial results outlive
 				// it.
-				SourceControlModel.Bki().Clear();
-				SourceControlModel.dku().Clear();
-				SourceControlModel.okB().Clear();
+				SourceControlModel.GetNewObjects().Clear();
+				SourceControlModel.GetModifiedObjects().Clear();
+				SourceControlModel.GetDeletedObjects().Clear();
 				// The plain enum name is logged here, whereas the start and finish lines use
-				// EKD.XKR.
+				// SourceControlTextHelper.GetAlgorithmTypeText.
 				Tracer.WriteInfoLine("{0} is failed with '{1}'", (object)GetActionType().ToString(), (object)e.Message);
 				ReportTaskState(TaskState.Failed, e);
 				// Rethrown after reporting so the caller still sees the failure.
@@ -109,9 +109,9 @@ namespace yK
 			}
 		}
 
-		protected void NotifyPrepareTasks(List<y7c> tasks)
+		protected void NotifyPrepareTasks(List<kB4N.ISourceControlTask> tasks)
 		{
-			G7e output = GetOutputWindowController().jop();
+			kB4N.ISourceControlTaskListener output = GetOutputWindowController().Facade;
 			if (output != null)
 			{
 				output.OnPrepareTasks(GetActionType(), tasks);
@@ -124,18 +124,18 @@ namespace yK
 		/// </summary>
 		protected void ReportTaskState(TaskState state, Exception error = null)
 		{
-			G7e output = GetOutputWindowController().jop();
+			kB4N.ISourceControlTaskListener output = GetOutputWindowController().Facade;
 			if (output != null && GetTaskInfo() != null)
 			{
-				GetTaskInfo().NEm(state);
-				GetTaskInfo().dE6(error);
+				GetTaskInfo().SetTaskState(state);
+				GetTaskInfo().SetException(error);
 				output.OnTaskProgress(GetTaskInfo());
 			}
 		}
 
 		private void TracePerformance(int duration)
 		{
-			Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", (object)EKD.XKR(GetActionType()), (object)duration));
+			Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", (object)SourceControlTextHelper.GetAlgorithmTypeText(GetActionType()), (object)duration));
 		}
 	}
 }

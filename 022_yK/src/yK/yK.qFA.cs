@@ -1,3 +1,4 @@
+using Devart.SytaTor.SourceControl;
 using System.Runtime.CompilerServices;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ namespace yK
 	/// </summary>
 	internal class qFA : uFN
 	{
-		public qFA(IEnumerable<km> items, string message)
+		public qFA(IEnumerable<ComparisonObjectTreeNode> items, string message)
 		{
 			pFW(items);
 			SetMessage(message);
@@ -31,7 +32,7 @@ namespace yK
 	
 	internal class SFZ : uFN
 	{
-		public SFZ(IEnumerable<km> items)
+		public SFZ(IEnumerable<ComparisonObjectTreeNode> items)
 		{
 			pFW(items);
 		}
@@ -39,7 +40,7 @@ namespace yK
 	
 	internal class QFu : uFN
 	{
-		public QFu(IEnumerable<km> items)
+		public QFu(IEnumerable<ComparisonObjectTreeNode> items)
 		{
 			pFW(items);
 		}
@@ -51,7 +52,7 @@ namespace yK
 	
 	internal class WFV : uFN
 	{
-		public WFV(IEnumerable<km> items)
+		public WFV(IEnumerable<ComparisonObjectTreeNode> items)
 		{
 			pFW(items);
 		}
@@ -62,7 +63,7 @@ namespace yK
 	/// </summary>
 	internal class xFB : uFN
 	{
-		public xFB(IEnumerable<km> items, ICollection<ISchemaComparisonObject> comparisonObjects)
+		public xFB(IEnumerable<ComparisonObjectTreeNode> items, ICollection<ISchemaComparisonObject> comparisonObjects)
 		{
 			pFW(items);
 			SetComparisonObjects(comparisonObjects);

@@ -1,3 +1,4 @@
+using Devart.SytaTor.SourceControl;
 using System.Runtime.CompilerServices;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,16 +10,16 @@ namespace yK
 	/// </summary>
 	internal abstract class uFN : sFs
 	{
-		public IEnumerable<km> BFH()
+		public IEnumerable<ComparisonObjectTreeNode> BFH()
 		{
 			return items;
 		}
 
-		protected void pFW(IEnumerable<km> value)
+		protected void pFW(IEnumerable<ComparisonObjectTreeNode> value)
 		{
 			items = value;
 		}
 
-		private IEnumerable<km> items;
+		private IEnumerable<ComparisonObjectTreeNode> items;
 	}
 }

@@ -9,10 +9,16 @@ namespace Devart.SytaTor.Controls
 		Active,
 		Done,
 		Error,
+		Started = Active,
+		Finished = Done,
+		Failed = Error,
+		Faulted = Error,
 		Pending = Active,
 		Processing = Active,
 		InProgress = Active,
 		Success = Done,
-		Ready = Done
+		Ready = Done,
+		Run = Active,
+		Completed = Done
 	}
 }

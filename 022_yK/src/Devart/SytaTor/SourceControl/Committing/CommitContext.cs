@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Devart.Shell;
 using Devart.SytaTor;
+using Devart.SytaTor.DbObjects;
 using kB4N;
 
 namespace Devart.SytaTor.SourceControl.Committing
@@ -13,9 +14,9 @@ namespace Devart.SytaTor.SourceControl.Committing
     internal class CommitContext : IDisposable
     {
         private IIocContainer m_container;
-        private rBLZ m_facade;
+        private ISourceControlTaskListener m_facade;
         private IErrorProvider m_errorProvider;
-        private tB0f m_serverRepository;
+        private yK.ActionHandlerPool m_serverRepository;
         private ISourceControlRepository m_diskSourceControlRepository;
         private ISourceControlRepository m_localRepository;
         private ISourceControlRepository m_serverSourceControlRepository;
@@ -38,10 +39,10 @@ namespace Devart.SytaTor.SourceControl.Committing
         /// The server repository is built here and gets this context, while the disk, local and
         /// server source control repositories are assigned later by callers.
         /// </summary>
-        public CommitContext(IIocContainer container, nBnL notificationsManager)
+        public CommitContext(IIocContainer container, LinkWizardModel notificationsManager)
         {
             m_container = container;
-            m_serverRepository = new tB0f(notificationsManager, this);
+            m_serverRepository = new yK.ActionHandlerPool(notificationsManager, this);
             m_nameConverter = container.Resolve<ISchemaObjectNameConverter>();
         }
 
@@ -85,7 +86,7 @@ namespace Devart.SytaTor.SourceControl.Committing
             private set { m_container = value; }
         }
 
-        public rBLZ Facade
+        public ISourceControlTaskListener Facade
         {
             get { return m_facade; }
             set { m_facade = value; }
@@ -97,7 +98,7 @@ namespace Devart.SytaTor.SourceControl.Committing
             set { m_errorProvider = value; }
         }
 
-        public tB0f ServerRepository
+        public yK.ActionHandlerPool ServerRepository
         {
             get { return m_serverRepository; }
             private set { m_serverRepository = value; }
