@@ -49,6 +49,34 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Posts to the thread it was made on, through a control of that thread's.
+		/// </summary>
+		private sealed class ThreadContext : System.Threading.SynchronizationContext, IDisposable
+		{
+			private readonly Control control = new Control();
+
+			public ThreadContext ()
+			{
+				control.CreateControl();
+			}
+
+			public override void Post (System.Threading.SendOrPostCallback callback, object state)
+			{
+				control.BeginInvoke(callback, state);
+			}
+
+			public override void Send (System.Threading.SendOrPostCallback callback, object state)
+			{
+				control.Invoke(callback, state);
+			}
+
+			public void Dispose ()
+			{
+				control.Dispose();
+			}
+		}
+
 		[Fact]
 		public void StudioShellOpensTheFilesNamedAndBlocksItsCommandsUntilALicenceIsReported ()
 		{
@@ -58,17 +86,22 @@ namespace BackEnd.Tests
 			{
 				ShellHost.SetLicence("Ent");
 				// The program's main thread has the Windows Forms context the shell posts its startup action to; a test's
-				// thread has the test framework's, which would run it on another thread.
+				// thread has the test framework's, which would run it on another thread. Mono's Windows Forms context posts
+				// to the thread that made the process's first control (the program's main thread, but in a test run any
+				// earlier test's thread), so the test's thread gets a context of its own that controls made leave in place.
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+				using (ThreadContext context = new ThreadContext())
 				using (StudioProgramShell shell = new StudioProgramShell(new[] { file }))
 				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+					WindowsFormsSynchronizationContext.AutoInstall = false;
 					try
 					{
 						shell.Start();
 					}
 					finally
 					{
+						WindowsFormsSynchronizationContext.AutoInstall = true;
 						System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					}
 					Assert.True(shell.FirstIdleDone);
