@@ -60,6 +60,12 @@ namespace BackEnd.Tests
 			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
 			WindowsFormsSynchronizationContext.AutoInstall = false;
+			// An exception a window's message handler throws (here the message box's binding, when the chat page is made)
+			// goes to Application.ThreadException; with no handler Mono prints it and calls Application.Exit, which closes
+			// every form of the process, and closing one an earlier test left open on another thread never ends. The
+			// handler prints it as Mono does, without the exit.
+			System.Threading.ThreadExceptionEventHandler printed = (sender, e) => Console.WriteLine(e.Exception);
+			Application.ThreadException += printed;
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent");
@@ -94,6 +100,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				Application.ThreadException -= printed;
 				WindowsFormsSynchronizationContext.AutoInstall = true;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 			}
