@@ -79,7 +79,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				return null;
 			}
-			return MetadataProviderFactory.CreateDatabaseProvider(((DataComparisonWizard)base.Wizard).Container, (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport), (string)destination.GetProperty(DestinationProperty.Database));
+			return MetadataProviderFactory.CreateDatabaseProvider(((DataComparisonWizard)base.Wizard).Container, (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport), (string)destination.GetProperty(DestinationProperty.SchemaName));
 		}
 
 		protected override SourceTargetControl CreateSourceTargetControl()
@@ -123,7 +123,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			IDatabaseMetadataProvider databaseMetadataProvider = provider as IDatabaseMetadataProvider;
 			destination.SetProperty(DestinationProperty.ConnectionSupport, databaseMetadataProvider.ConnectionSupport);
-			destination.SetProperty(DestinationProperty.Database, databaseMetadataProvider.SchemaName);
+			destination.SetProperty(DestinationProperty.SchemaName, databaseMetadataProvider.SchemaName);
 		}
 
 		private void InitializeComponent()

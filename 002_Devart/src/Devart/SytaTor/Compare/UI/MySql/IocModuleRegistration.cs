@@ -38,9 +38,9 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<DataSourceExportForm, IDataSourceExportForm>();
 			// container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
 			// Data comparison wizard
-			// container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
+			container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
 			// container.Register<MySqlDataSynchronizationWizard, DatabaseSynchronizationWizard<DataComparisonObject>>();
-			// container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
+			container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
 			// container.Register<DataComparisonMappingPageController, DataComparisonMappingPageController>();
 
 			// container.Register<MySqlCompareController, CompareController>();
