@@ -40,6 +40,7 @@ namespace Devart.Shell
 		DisabledColor,
 		ForegroundColor,
 		FilterImageBackground,
-		DisabledText
+		DisabledText,
+		ExecutionStatementText
 	}
 }

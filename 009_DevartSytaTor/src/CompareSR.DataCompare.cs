@@ -39,5 +39,15 @@ namespace Devart.SytaTor
 		{
 			get { return "There are no tables to compare: include at least one mapped table."; }
 		}
+
+		public static string DataComparisonDetailsPanel_btVisibleColumns_ToolTip
+		{
+			get { return "Choose the columns shown"; }
+		}
+
+		public static string DataCompareToolWindowCmdToolTip
+		{
+			get { return "Show the records of the selected table below or beside the tables"; }
+		}
 	}
 }

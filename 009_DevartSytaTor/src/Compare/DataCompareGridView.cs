@@ -741,7 +741,7 @@ namespace Devart.SytaTor.Compare
                 // through to the normal or hatched drawing.
                 if (cco.IsSourceFiltered || cco.IsTargetFiltered)
                 {
-                    var img = ServiceManager.Images.Images[groupImageIndex];
+                    var img = ServiceManager.Images.GetImageAt(groupImageIndex);
                     var rect = new Rectangle(e.Bounds.X + (e.Bounds.Width - img.Width) / 2, e.Bounds.Y + (e.Bounds.Height - img.Height) / 2, img.Width, img.Height);
                     e.Cache.FillRectangle(e.Appearance.GetBackBrush(e.Cache), e.Bounds);
                     UiUtils.DrawImage(e.Graphics, img, rect, isDisabledRow);

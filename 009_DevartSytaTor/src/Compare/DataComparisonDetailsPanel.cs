@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using static Devart.Shell.ServiceManager;
 
 namespace Devart.SytaTor.Compare
@@ -268,7 +269,7 @@ namespace Devart.SytaTor.Compare
         /// </summary>
         void OnButtonClick(object sender, EventArgs e)
         {
-            Devart.Shell.ICommand cmd = null;
+            ICommand cmd = null;
             if (sender == btNextDifference)
                 cmd = Devart.Shell.ServiceManager.Commands.FindCommand("NavigateNextDifference", "DocumentCompare");
             else if (sender == btPreviousDifference)

@@ -271,12 +271,32 @@ namespace Devart.SytaTor.Compare
 			get
 			{
 				DataComparisonObjectValidity validity = DataComparisonObjectValidity.Valid;
+				if (Unmapped)
+					validity |= DataComparisonObjectValidity.TableAbsent;
 				if (State == ComparisonState.NotComparable)
 					validity |= Source.KeyColumns.Count == 0 ? DataComparisonObjectValidity.NoKey : DataComparisonObjectValidity.KeyMismatch;
 				if (ValidityDescription != null)
 					validity |= DataComparisonObjectValidity.UnmatchedColumns;
 				return validity;
 			}
+		}
+
+		/// <summary>
+		/// The condition a side's rows are read through; empty: the whole table. This engine reads whole tables, so
+		/// none is set.
+		/// </summary>
+		public string SourceFilter { get; set; }
+
+		public string TargetFilter { get; set; }
+
+		public bool IsSourceFiltered
+		{
+			get { return !string.IsNullOrEmpty(SourceFilter); }
+		}
+
+		public bool IsTargetFiltered
+		{
+			get { return !string.IsNullOrEmpty(TargetFilter); }
 		}
 	}
 }

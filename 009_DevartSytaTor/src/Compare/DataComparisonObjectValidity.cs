@@ -4,7 +4,7 @@ namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// What keeps a mapped table from being compared in full: no key to match its rows by, columns that only one side
-	/// has, a key the two sides do not share.
+	/// has, a table that one side lacks, a key the two sides do not share.
 	/// </summary>
 	[Flags]
 	public enum DataComparisonObjectValidity
@@ -12,6 +12,10 @@ namespace Devart.SytaTor.Compare
 		Valid = 0,
 		NoKey = 1,
 		UnmatchedColumns = 2,
-		KeyMismatch = 8
+		TableAbsent = 4,
+		KeyMismatch = 8,
+
+		NoKeyColumnsSelected = NoKey,
+		TableOrViewAbsent = TableAbsent,
 	}
 }

@@ -7,6 +7,7 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.Utils.Drawing;
 
 namespace Devart.SytaTor.Compare
 {

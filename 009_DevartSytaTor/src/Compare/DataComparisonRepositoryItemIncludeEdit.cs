@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
@@ -10,7 +11,7 @@ namespace Devart.SytaTor.Compare
 {
     /// <summary>
     /// Check-box editor for a compared object's "include in script" flag. Its value is a
-    /// DCIncludeCheckedItem.
+    /// DataComparisonObjectCheckInfo.
     /// </summary>
     internal class DataComparisonRepositoryItemIncludeEdit : RepositoryItemCheckEdit
     {
@@ -37,7 +38,7 @@ namespace Devart.SytaTor.Compare
         /// </summary>
         protected override CheckState GetStateByValue(object val, bool allowGrayed)
         {
-            DCIncludeCheckedItem item = val as DCIncludeCheckedItem;
+            DataComparisonObjectCheckInfo item = val as DataComparisonObjectCheckInfo;
             if (item != null)
                 return item.CheckState;
             return base.GetStateByValue(val, allowGrayed);
@@ -53,9 +54,9 @@ namespace Devart.SytaTor.Compare
             set
             {
                 base.EditValue = value;
-                var editValue = value as DCIncludeCheckedItem;
+                var editValue = value as DataComparisonObjectCheckInfo;
                 if (editValue != null)
-                    Properties.ReadOnly = !DataComparisonRepositoryItemIncludeEdit.EditableObject(editValue.GetObject());
+                    Properties.ReadOnly = !DataComparisonRepositoryItemIncludeEdit.EditableObject(editValue.ComparisonObject);
             }
         }
 
@@ -66,10 +67,10 @@ namespace Devart.SytaTor.Compare
         {
             get
             {
-                var editValue = EditValue as DCIncludeCheckedItem;
+                var editValue = EditValue as DataComparisonObjectCheckInfo;
                 if (editValue == null)
                     return base.CheckState;
-                if (!editValue.GetObject().CanIncludeInScript)
+                if (!editValue.ComparisonObject.CanIncludeInScript)
                     return CheckState.Unchecked;
                 return editValue.CheckState;
             }
@@ -77,15 +78,15 @@ namespace Devart.SytaTor.Compare
             // including Indeterminate, clears IncludeInScript.
             set
             {
-                var editValue = EditValue as DCIncludeCheckedItem;
+                var editValue = EditValue as DataComparisonObjectCheckInfo;
                 if (editValue == null)
                 {
                     base.CheckState = value;
                     return;
                 }
-                if (!editValue.GetObject().CanIncludeInScript)
+                if (!editValue.ComparisonObject.CanIncludeInScript)
                     return;
-                editValue.GetObject().IncludeInScript = value == CheckState.Checked;
+                editValue.ComparisonObject.IncludeInScript = value == CheckState.Checked;
                 // The value object is the same one, so the refresh and change event are raised by
                 // hand.
                 ViewInfo.RefreshDisplayText = true;
@@ -104,19 +105,19 @@ namespace Devart.SytaTor.Compare
         /// </summary>
         protected override void DrawCheck(ControlGraphicsInfoArgs info)
         {
-            var dci = ((CheckEditViewInfo)info.ViewInfo).EditValue as DCIncludeCheckedItem;
-            if (dci.GetObject() != null && !dci.GetObject().HasRecords && Wizards.DataComparisonRepositoryItemIncludeEdit.EnabledFor(((CheckEditViewInfo)info.ViewInfo).EditValue))
+            var dci = ((CheckEditViewInfo)info.ViewInfo).EditValue as DataComparisonObjectCheckInfo;
+            if (dci.ComparisonObject != null && !dci.ComparisonObject.HasRecords && Wizards.DataComparisonRepositoryItemIncludeEdit.EnabledFor(((CheckEditViewInfo)info.ViewInfo).EditValue))
             {
-                if (dci.GetObject().ErrorMessage.Length > 0)
+                if (dci.ComparisonObject.ErrorMessage.Length > 0)
                     DrawStateImage(DataComparisonRepositoryItemIncludeEdit.CommentImage, info);
                 return;
             }
-            if (!dci.GetObject().CanIncludeInScript)
+            if (!dci.ComparisonObject.CanIncludeInScript)
             {
-                if (!string.IsNullOrEmpty(dci.GetObject().ErrorMessage))
+                if (!string.IsNullOrEmpty(dci.ComparisonObject.ErrorMessage))
                     DrawStateImage(DataComparisonRepositoryItemIncludeEdit.CommentImage, info);
-                else if (!string.IsNullOrEmpty(dci.GetObject().ValidityDescription))
-                    DrawStateImage(Wizards.DataComparisonRepositoryItemIncludeEdit.NoRecordsImage, info);
+                else if (!string.IsNullOrEmpty(dci.ComparisonObject.ValidityDescription))
+                    DrawStateImage(Wizards.DataComparisonRepositoryItemIncludeEdit.img, info);
                 return;
             }
             base.DrawCheck(info);

@@ -106,5 +106,10 @@ namespace Devart.SytaTor.Compare
 			}
 			return copy;
 		}
+
+		public string ObjectType
+		{
+			get { return "Table"; }
+		}
 	}
 }

@@ -83,6 +83,21 @@ namespace DevExpress.Utils
 
 		public Brush GetBackBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetBackColor());
 
+		public Brush GetForeBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetForeColor());
+
+		public Font GetFont() => Font ?? SystemFonts.DefaultFont;
+
+		/// <summary>Fills the bounds with the background colour.</summary>
+		public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds)
+		{
+			cache.FillRectangle(GetBackBrush(cache), bounds);
+		}
+
+		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, Brush foreBrush, StringFormat format)
+		{
+			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), foreBrush, bounds, format);
+		}
+
 		private void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);

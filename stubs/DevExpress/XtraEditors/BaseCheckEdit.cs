@@ -17,6 +17,7 @@ namespace DevExpress.XtraEditors
 			properties = (RepositoryItemCheckEdit)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemCheckEdit();
 			CheckBox.CheckedChanged += (sender, e) => base.EditValue = objectValue ?? CheckBox.Checked;
 			properties.CheckBox = CheckBox;
+			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
 			ViewInfo.Update = () =>
 			{
 				ViewInfo.EditValue = EditValue;
@@ -73,6 +74,17 @@ namespace DevExpress.XtraEditors
 		{
 			get { return CheckBox.Text; }
 			set { CheckBox.Text = value; }
+		}
+
+		/// <summary>Moves the check state on as a click does: checked becomes unchecked, anything else checked.</summary>
+		public virtual void Toggle()
+		{
+			CheckState = CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
+		}
+
+		/// <summary>A key was released in the editor.</summary>
+		protected virtual void OnEditorKeyUp(KeyEventArgs e)
+		{
 		}
 	}
 }

@@ -37,11 +37,11 @@ namespace Devart.SytaTor.Compare.Wizards
         {
             DataComparisonObject obj = val as DataComparisonObject;
             if (obj != null)
-                return (obj.Validity & (DataComparisonValidities.TableAbsent | DataComparisonValidities.TableOrViewAbsent | DataComparisonValidities.NoKeyColumnsSelected)) == 0;
+                return (obj.Validity & (DataComparisonObjectValidity.TableAbsent | DataComparisonObjectValidity.TableOrViewAbsent | DataComparisonObjectValidity.NoKeyColumnsSelected)) == 0;
             InclusionNode node = val as InclusionNode;
             // Values that are neither a comparison object nor a node count as enabled; a node is
             // judged by the comparison object it returns.
-            return node == null || (node.GetComparisonObject().Validity & (DataComparisonValidities.TableAbsent | DataComparisonValidities.TableOrViewAbsent | DataComparisonValidities.NoKeyColumnsSelected)) == 0;
+            return node == null || (node.GetComparisonObject().Validity & (DataComparisonObjectValidity.TableAbsent | DataComparisonObjectValidity.TableOrViewAbsent | DataComparisonObjectValidity.NoKeyColumnsSelected)) == 0;
         }
 
         protected override EditorClassInfo EditorClassInfo

@@ -89,5 +89,10 @@ namespace DevExpress.Utils.Drawing
 
 		public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format)
 			=> Graphics.DrawString(text, font, brush, rect, format);
+
+		public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth)
+		{
+			return Graphics.MeasureString(text ?? string.Empty, font, maxWidth, format);
+		}
 	}
 }

@@ -21,3 +21,18 @@ namespace DevExpress.Utils.Drawing
 		}
 	}
 }
+
+namespace DevExpress.Utils.Drawing
+{
+	/// <summary>The bounds a border is drawn around, with the appearance it is drawn in.</summary>
+	public class BorderObjectInfoArgs : ObjectInfoArgs
+	{
+		public BorderObjectInfoArgs(AppearanceObject appearance, System.Drawing.Rectangle bounds, AppearanceObject backAppearance)
+		{
+			Appearance = appearance;
+			Bounds = bounds;
+		}
+
+		public AppearanceObject Appearance { get; }
+	}
+}

@@ -27,5 +27,11 @@ namespace DevExpress.Utils.Drawing
 				cache.Graphics.DrawString(text.Substring(range.First, range.Length), font, cache.GetSolidBrush(highlightForeColor), part, format);
 			}
 		}
+
+		/// <summary>The focus frame of a cell in the colours of its text and background.</summary>
+		public void DrawFocusRectangle(Graphics graphics, Rectangle bounds, Color foreColor, Color backColor)
+		{
+			System.Windows.Forms.ControlPaint.DrawFocusRectangle(graphics, bounds, foreColor, backColor);
+		}
 	}
 }

@@ -25,6 +25,9 @@ namespace DevExpress.XtraEditors.Repository
 		public virtual void EndInit()
 		{
 		}
+
+		/// <summary>The name of the editor these settings are for.</summary>
+		public virtual string EditorTypeName => GetType().Name.Replace("RepositoryItem", string.Empty);
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem

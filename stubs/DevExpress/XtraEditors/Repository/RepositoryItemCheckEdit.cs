@@ -26,6 +26,9 @@ namespace DevExpress.XtraEditors.Repository
 
 		public int RadioGroupIndex { get; set; } = -1;
 
+		/// <summary>Where the check box sits beside the caption.</summary>
+		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
+
 		protected virtual EditorClassInfo EditorClassInfo
 		{
 			get { return null; }

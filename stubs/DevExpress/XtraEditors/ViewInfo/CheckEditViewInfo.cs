@@ -7,6 +7,21 @@ namespace DevExpress.XtraEditors.ViewInfo
 {
 	public class CheckEditViewInfo : BaseEditViewInfo
 	{
+		public CheckEditViewInfo()
+		{
+		}
+
+		public CheckEditViewInfo(DevExpress.XtraEditors.Repository.RepositoryItem item)
+			: base(item)
+		{
+		}
+
+		/// <summary>The check box's glyph.</summary>
+		protected override System.Drawing.Size CalcClientSize(System.Drawing.Graphics g)
+		{
+			return new System.Drawing.Size(16, 16);
+		}
+
 		internal Action Update { get; set; }
 
 		public CheckObjectInfoArgs CheckInfo { get; } = new CheckObjectInfoArgs();

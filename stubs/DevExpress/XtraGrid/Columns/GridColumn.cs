@@ -73,6 +73,9 @@ namespace DevExpress.XtraGrid.Columns
 
 		public int ImageIndex { get; set; } = -1;
 
+		/// <summary>Where the header image sits.</summary>
+		public System.Drawing.StringAlignment ImageAlignment { get; set; }
+
 		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
 
 		/// <summary>The index among the grouped columns; -1 when the rows are not grouped by this column.</summary>

@@ -94,6 +94,12 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		/// <summary>The area of the data rows.</summary>
 		public Rectangle Rows { get; set; }
+
+		/// <summary>The width of the column headers' area.</summary>
+		public int ColumnPanelWidth
+		{
+			get { return System.Math.Max(0, Bounds.Width - ColumnPanelLeft); }
+		}
 	}
 
 	public class GridViewInfo : BaseViewInfo
@@ -143,6 +149,17 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public int ScaleHorizontal(int value) => ScaleDPI.ScaleHorizontal(value);
 
 		public int ScaleVertical(int value) => ScaleDPI.ScaleVertical(value);
+
+		/// <summary>Whether the grid shows its vertical scroll bar now.</summary>
+		public DevExpress.XtraGrid.Views.Grid.ScrollBarPresence VScrollBarPresence
+		{
+			get
+			{
+				System.Windows.Forms.DataGridView grid = View.GridControl;
+				bool visible = grid != null && System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<System.Windows.Forms.VScrollBar>(grid.Controls), bar => bar.Visible);
+				return visible ? DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Visible : DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Hidden;
+			}
+		}
 	}
 }
 

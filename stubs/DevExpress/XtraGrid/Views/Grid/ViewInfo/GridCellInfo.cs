@@ -19,5 +19,18 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public int RowHandle { get; }
 
 		public BaseEditViewInfo ViewInfo { get; }
+
+		/// <summary>Whether the cell is focused, selected or under the mouse.</summary>
+		public GridRowCellState State { get; set; }
+	}
+
+	[System.Flags]
+	public enum GridRowCellState
+	{
+		Default = 0,
+		Focused = 1,
+		Selected = 2,
+		Hot = 4,
+		FocusedCell = 8
 	}
 }
