@@ -35,6 +35,14 @@ namespace Devart.Shell
 			return index;
 		}
 
+		/// <summary>
+		/// The shell's image of that id at this list's size.
+		/// </summary>
+		public Image GetImage(int imageId)
+		{
+			return ImageList.Images[GetImageIndex(imageId)];
+		}
+
 		public void Dispose()
 		{
 			ImageList.Dispose();

@@ -33,3 +33,8 @@ namespace DevExpress.XtraGrid.Editors
 {
 	internal static class NamespaceAnchor { }
 }
+
+namespace DevExpress.XtraGrid.Appearance
+{
+	internal static class NamespaceAnchor { }
+}

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Devart.Data.VirtualDataSource;
 using DevExpress.Data;
 using DevExpress.Skins;
 using DevExpress.Utils;

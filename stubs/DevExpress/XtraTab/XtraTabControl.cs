@@ -44,5 +44,19 @@ namespace DevExpress.XtraTab
 		public void EndInit()
 		{
 		}
+
+		private XtraTabPage previousPage;
+
+		/// <summary>Another page was selected.</summary>
+		public event TabPageChangedEventHandler SelectedPageChanged;
+
+		protected override void OnSelectedIndexChanged(System.EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			XtraTabPage page = SelectedTabPage;
+			XtraTabPage previous = previousPage;
+			previousPage = page;
+			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
+		}
 	}
 }

@@ -86,5 +86,14 @@ namespace DevExpress.XtraEditors.ViewInfo
 		{
 			return !hitInfo.IsEmpty;
 		}
+
+		/// <summary>The error icon a cell shows, and its tooltip; shown when ShowErrorIcon is set.</summary>
+		public Image ErrorIcon { get; set; }
+
+		public string ErrorIconText { get; set; }
+
+		public bool ShowErrorIcon { get; set; }
+
+		public bool FillBackground { get; set; }
 	}
 }

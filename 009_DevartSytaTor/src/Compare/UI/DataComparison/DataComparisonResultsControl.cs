@@ -43,7 +43,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
     private int searchTargetCount;
     private IContainer components;
     private DevExpress.XtraEditors.SplitContainerControl splitterConflict;
-    private ResultsTabControl tabControl;
+    private CounterTabControl tabControl;
     private XtraTabPage tpDifferent;
     private XtraTabPage tpAll;
     private XtraTabPage tpTarget;
@@ -82,7 +82,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
     private readonly List<GridColumn> excludedColumns = new List<GridColumn>();
     private bool? sourceToTargetDirection = true;
     private bool keyColumnsLocked = true;
-    private Devart.SytaTor.Compare.UI.ImageRepository compareImageRepository;
+    private ImagesProvider compareImageRepository;
     private string pageHeaderAll = Devart.SytaTor.CompareSR.AllRecords;
     private string pageHeaderDifferent = Devart.SytaTor.CompareSR.DifferentRecords;
     private string pageHeaderSource = Devart.SytaTor.CompareSR.OnlySource;
@@ -1202,7 +1202,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
       this.lbSourceConflict = new Devart.Windows.Forms.XtraEditors.DLabelControl();
       this.lbTargetConflict = new Devart.Windows.Forms.XtraEditors.DLabelControl();
       this.barManager = new Devart.Shell.UI.XtraBars.BitmapBarManager(this.components);
-      this.tabControl = new ResultsTabControl();
+      this.tabControl = new CounterTabControl();
       this.tpDifferent = new DevExpress.XtraTab.XtraTabPage();
       this.tpAll = new DevExpress.XtraTab.XtraTabPage();
       this.tpSource = new DevExpress.XtraTab.XtraTabPage();
@@ -1236,7 +1236,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
       this.borderConflictRight.Dock = System.Windows.Forms.DockStyle.Left;
       this.borderConflictRight.Width = 1;
 
-      this.compareImageRepository = new ImageRepository(new Size(24, 16));
+      this.compareImageRepository = new ImagesProvider(new Size(24, 16));
       ((System.ComponentModel.ISupportInitialize)(this.differentGrid)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.allGrid)).BeginInit();
       ((System.ComponentModel.ISupportInitialize)(this.equalGrid)).BeginInit();
