@@ -71,11 +71,19 @@ namespace BackEnd.Tests
 					string caption = null;
 					object source = null, target = null;
 					List<string> pages = new List<string>();
+					DateTime giveUp = DateTime.Now.AddSeconds(60);
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
 						{
 							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							// A wizard that never reaches the pages expected is closed, so the test fails instead of waiting.
+							if (shown != null && DateTime.Now > giveUp)
+							{
+								user.Stop();
+								shown.Close();
+								return;
+							}
 							if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
 								return;
 							pages.Add(shown.Page.GetType().Name);

@@ -6,6 +6,7 @@ using Devart.Controls;
 using DevExpress.XtraGrid.Columns;
 using Devart.Shell.Controls;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Interfaces;
 using Devart.SytaTor;
 using Devart.Shell.Common.Utils;
@@ -46,7 +47,7 @@ namespace Devart.SytaTor.Compare
         {
             ICommand commandWrapper = base.FindAndUpdateCommand("DataCompareHideEmptyColumns");
             bool hideEmptyColumns = commandWrapper.Enabled && commandWrapper.Checked;
-            (new ColumnsCustomizationForm(this, false, hideEmptyColumns, this.comparisonState)).ShowDialog();
+            (new global::UI.DataColumnCheckedListDlg(this, false, hideEmptyColumns, this.comparisonState)).ShowDialog();
         }
 
         protected override void Draw(GraphicsCache e)
@@ -198,7 +199,7 @@ namespace Devart.SytaTor.Compare
                 int index = ((DXSubMenuItem)menu).Items.IndexOf((DXMenuItem x) => x.Caption.Equals(lockKeyColumnsCommand?.Text));
                 // Index 0 also counts as not found, so the item is then appended at the end
                 // instead of being placed after the first item.
-                int insertIndex = ((index > 0) ? (index + 1) : ((CollectionBase)((DXSubMenuItem)menu).Items).Count);
+                int insertIndex = ((index > 0) ? (index + 1) : ((DXSubMenuItem)menu).Items.Count);
                 ((DXSubMenuItem)menu).Items.Insert(insertIndex, hideUnmodifiedColumnsItem);
             }
         }
@@ -209,7 +210,7 @@ namespace Devart.SytaTor.Compare
             int minWidth = WinUtils.Scale(50);
             bool hasPairedColumns = this.comparisonState == ComparisonState.Changed || this.comparisonState == ComparisonState.SourceMissing || this.comparisonState == ComparisonState.Source || this.comparisonState == ComparisonState.Missing;
             // The last column is never visited.
-            for (int i = 0; i < ((CollectionBase)this.Columns).Count - 1; i++)
+            for (int i = 0; i < this.Columns.Count - 1; i++)
             {
                 GridColumn column = this.Columns[i];
                 if (column.Caption != "90bdf650-6bb8-425d-9e61-b5f89825b137")

@@ -10,6 +10,12 @@ namespace DevExpress.LookAndFeel
 
 		public string SkinName { get; private set; } = "Default";
 
+		/// <summary>The look-and-feel in force: this one (the stand-in has no parent to defer to).</summary>
+		public UserLookAndFeel ActiveLookAndFeel
+		{
+			get { return this; }
+		}
+
 		public event EventHandler StyleChanged;
 
 		public void SetSkinStyle(string skinName)

@@ -18,6 +18,7 @@ namespace DevExpress.XtraEditors
 			CheckBox.CheckedChanged += (sender, e) => base.EditValue = objectValue ?? CheckBox.Checked;
 			properties.CheckBox = CheckBox;
 			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
+			CheckBox.CheckStateChanged += (sender, e) => CheckStateChanged?.Invoke(this, e);
 			ViewInfo.Update = () =>
 			{
 				ViewInfo.EditValue = EditValue;
@@ -86,5 +87,8 @@ namespace DevExpress.XtraEditors
 		protected virtual void OnEditorKeyUp(KeyEventArgs e)
 		{
 		}
+
+		/// <summary>The check state changed.</summary>
+		public event System.EventHandler CheckStateChanged;
 	}
 }

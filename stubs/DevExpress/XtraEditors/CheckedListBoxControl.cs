@@ -26,6 +26,25 @@ namespace DevExpress.XtraEditors
 				SetItemChecked(i, false);
 		}
 
+		private SortOrder sortOrder;
+
+		/// <summary>The order of the items by their text; None keeps the order they were added in.</summary>
+		public SortOrder SortOrder
+		{
+			get { return sortOrder; }
+			set
+			{
+				sortOrder = value;
+				if (value == SortOrder.None)
+					return;
+				System.Collections.Generic.List<(CheckedListBoxItem Item, bool Checked)> items = Items.Select((item, i) => (item, GetItemChecked(i))).ToList();
+				items.Sort((a, b) => string.Compare(a.Item.ToString(), b.Item.ToString(), System.StringComparison.CurrentCulture) * (value == SortOrder.Ascending ? 1 : -1));
+				Items.Clear();
+				foreach ((CheckedListBoxItem item, bool isChecked) in items)
+					Items.Add(item, isChecked);
+			}
+		}
+
 		internal void ShowItem(int index, CheckedListBoxItem item)
 		{
 			base.Items.Insert(index, item);

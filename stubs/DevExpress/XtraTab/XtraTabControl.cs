@@ -53,7 +53,7 @@ namespace DevExpress.XtraTab
 		protected override void OnSelectedIndexChanged(System.EventArgs e)
 		{
 			base.OnSelectedIndexChanged(e);
-			XtraTabPage page = SelectedTabPage;
+			XtraTabPage page = SelectedTab as XtraTabPage;
 			XtraTabPage previous = previousPage;
 			previousPage = page;
 			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));

@@ -47,6 +47,12 @@ namespace DevExpress.Utils.Drawing
 
 		public Graphics Graphics { get; }
 
+		/// <summary>The drawing arguments: the cache's own graphics.</summary>
+		public GraphicsCache PaintArgs
+		{
+			get { return this; }
+		}
+
 		public PaintHelper Paint { get; } = new PaintHelper();
 
 		/// <summary>Frees the brushes and pens made for the graphics (not the graphics itself).</summary>

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Utils.Menu.DXMenuItem, DXMenuCheckItem, DXPopupMenu and DXMenuItemCollection (DevExpress WinForms is not
+// Stand-in for DevExpress.Utils.Menu.DXMenuItem, DXMenuCheckItem, DXSubMenuItem, DXPopupMenu and DXMenuItemCollection (DevExpress WinForms is not
 // served): the items of a context menu a control builds before showing it (as a ContextMenuStrip).
 using System;
 using System.Collections.ObjectModel;
@@ -60,11 +60,26 @@ namespace DevExpress.Utils.Menu
 
 	public class DXMenuItemCollection : Collection<DXMenuItem>
 	{
+		/// <summary>The index of the first item the predicate accepts; -1 when none does.</summary>
+		public int IndexOf(Predicate<DXMenuItem> match)
+		{
+			for (int i = 0; i < Count; i++)
+			{
+				if (match(this[i]))
+					return i;
+			}
+			return -1;
+		}
 	}
 
-	public class DXPopupMenu
+	/// <summary>A menu item that holds items of its own.</summary>
+	public class DXSubMenuItem : DXMenuItem
 	{
 		public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
+	}
+
+	public class DXPopupMenu : DXSubMenuItem
+	{
 
 		/// <summary>Shows the visible items at the point of the control.</summary>
 		public void Show (Control control, Point point)

@@ -32,6 +32,61 @@ namespace DevExpress.XtraEditors.Controls
 			this.owner = owner;
 		}
 
+		/// <summary>Adds a value (an item, or any object the list shows as its text) with its check; returns its index.</summary>
+		public int Add(object value, bool isChecked)
+		{
+			CheckedListBoxItem item = value as CheckedListBoxItem ?? new CheckedListBoxItem(value, null);
+			item.CheckState = isChecked ? CheckState.Checked : CheckState.Unchecked;
+			Add(item);
+			return Count - 1;
+		}
+
+		public int Add(object value)
+		{
+			return Add(value, (value as CheckedListBoxItem)?.CheckState == CheckState.Checked);
+		}
+
+		public void AddRange(System.Collections.Generic.IEnumerable<CheckedListBoxItem> items)
+		{
+			foreach (CheckedListBoxItem item in items)
+				Add(item);
+		}
+
+		public void Insert(int index, object value)
+		{
+			Insert(index, value as CheckedListBoxItem ?? new CheckedListBoxItem(value, null));
+		}
+
+		/// <summary>The index of the item that is the value or holds it; -1 when none.</summary>
+		public int IndexOf(object value)
+		{
+			for (int i = 0; i < Count; i++)
+			{
+				if (ReferenceEquals(this[i], value) || Equals(this[i].Value, value))
+					return i;
+			}
+			return -1;
+		}
+
+		public void Remove(object value)
+		{
+			int index = IndexOf(value);
+			if (index >= 0)
+				RemoveAt(index);
+		}
+
+		/// <summary>The values of the items the list shows checked.</summary>
+		public System.Collections.Generic.List<object> GetCheckedValues()
+		{
+			System.Collections.Generic.List<object> values = new System.Collections.Generic.List<object>();
+			for (int i = 0; i < Count; i++)
+			{
+				if (owner.GetItemChecked(i))
+					values.Add(this[i].Value ?? this[i]);
+			}
+			return values;
+		}
+
 		protected override void InsertItem(int index, CheckedListBoxItem item)
 		{
 			base.InsertItem(index, item);

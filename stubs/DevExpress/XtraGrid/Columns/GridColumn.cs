@@ -65,6 +65,9 @@ namespace DevExpress.XtraGrid.Columns
 		/// <summary>The caption, or the field name when there is none.</summary>
 		public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
 
+		/// <summary>The width the header needs for its caption.</summary>
+		public int GetHeaderBestWidth() => System.Math.Max(MinWidth, System.Windows.Forms.TextRenderer.MeasureText(GetCaption() ?? string.Empty, System.Windows.Forms.Control.DefaultFont).Width + 8);
+
 		public override string ToString() => GetCaption();
 
 		public ColumnFilterMode FilterMode { get; set; }

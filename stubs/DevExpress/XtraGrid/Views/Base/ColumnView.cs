@@ -253,6 +253,10 @@ namespace DevExpress.XtraGrid.Views.Base
 		private string activeFilterString;
 		private int dataUpdateLock;
 
+		public void BeginUpdate() => BeginDataUpdate();
+
+		public void EndUpdate() => EndDataUpdate();
+
 		public void BeginDataUpdate()
 		{
 			dataUpdateLock++;

@@ -97,9 +97,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 			: base(cache, bounds, appearance)
 		{
 			Column = column;
+			Info = new DevExpress.XtraGrid.Drawing.GridColumnInfoArgs(column) { Bounds = bounds };
 		}
 
 		public GridColumn Column { get; }
+
+		/// <summary>The header as laid out, and the painter that draws it as the view would.</summary>
+		public DevExpress.XtraGrid.Drawing.GridColumnInfoArgs Info { get; }
+
+		public ObjectPainter Painter { get; } = new ObjectPainter();
 	}
 
 	public class FooterCellCustomDrawEventArgs : CustomDrawEventArgs

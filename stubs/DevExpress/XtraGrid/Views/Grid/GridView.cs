@@ -212,9 +212,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public void ClearColumnsFilter() => ActiveFilterString = string.Empty;
 
-		public void BeginUpdate() => BeginDataUpdate();
 
-		public void EndUpdate() => EndDataUpdate();
 
 		public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
 		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();

@@ -160,6 +160,32 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 				return visible ? DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Visible : DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Hidden;
 			}
 		}
+
+		/// <summary>The headers of the columns the grid shows, left to right, with their bounds.</summary>
+		public System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs> ColumnsInfo
+		{
+			get
+			{
+				System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs> headers = new System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs>();
+				System.Windows.Forms.DataGridView grid = View.GridControl;
+				if (grid == null)
+					return headers;
+				for (int i = 0; i < grid.Columns.Count; i++)
+				{
+					if (!(grid.Columns[i].Tag is DevExpress.XtraGrid.Columns.GridColumn column))
+						continue;
+					Rectangle cell = grid.GetColumnDisplayRectangle(i, false);
+					headers.Add(new DevExpress.XtraGrid.Drawing.GridColumnInfoArgs(column) { Bounds = new Rectangle(cell.X, 0, cell.Width, grid.ColumnHeadersHeight) });
+				}
+				return headers;
+			}
+		}
+
+		/// <summary>The part of the range left of the rows' right edge and right of the fixed columns (the stand-in has none).</summary>
+		public Rectangle UpdateFixedRange(Rectangle bounds)
+		{
+			return Rectangle.Intersect(bounds, new Rectangle(ViewRects.Rows.X, bounds.Y, ViewRects.Rows.Width, bounds.Height));
+		}
 	}
 }
 
