@@ -2,6 +2,7 @@ namespace kB4N
 {
 	using Devart.Shell;
 	using Devart.Shell.Controls;
+	using Devart.Shell.Core.Interfaces.Services.Command;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
@@ -79,7 +80,7 @@ namespace kB4N
 		public event EventHandler ModifiedChanged;
 
 		/// <summary>The document view.</summary>
-		IDocumentView IDocumentViewControl.DocumentView
+		internal IDocumentView ParentView
 		{
 			get { return documentView; }
 		}
@@ -294,7 +295,7 @@ namespace kB4N
 			this.pnHost.Visible = true;
 		}
 
-		protected override void OnVisualStyleChanged(IVisualStyleService visualStyle)
+		protected override void OnDefaultStyleChanged(IVisualStyleService visualStyle)
 		{
 			// Only views already created are in the host, so views made later get the style on
 			// creation in GetView.

@@ -5,49 +5,48 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.Shell;
-using zBL5;
 
 namespace kB4N
 {
-	internal class GetDependenciesOperation : TB0Z
+	internal class GetDependenciesOperation : yK.SourceControlActionHandler
 	{
-		private nBHt _compareStep;
+		private yK.OperationStep _compareStep;
 
-		private nBHt _databaseDependenciesStep;
+		private yK.OperationStep _databaseDependenciesStep;
 
-		private nBHt _sourceFolderDependenciesStep;
+		private yK.OperationStep _sourceFolderDependenciesStep;
 
-		private nBHt _databaseFolderDependenciesStep;
+		private yK.OperationStep _databaseFolderDependenciesStep;
 
-		private nBHt _additionalDependenciesStep;
+		private yK.OperationStep _additionalDependenciesStep;
 
-		public GetDependenciesOperation(nBnL model, oBhj context) : base(model, context)
+		public GetDependenciesOperation(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context) : base(model, context)
 		{
 		}
 
-		public jBTR Operation { get; set; }
+		public SourceControlOperation Operation { get; set; }
 
-		protected override jBTR JEMi() => jBTR.GetDependencies;
+		protected override SourceControlOperation GetActionType() => SourceControlOperation.GetDependencies;
 
-		protected override void gEQM(List<ABTz> faQd)
+		protected override void PrepareTasks(List<ISourceControlTask> faQd)
 		{
-			// Every step is reset first; LEQQ treats a null step as not scheduled.
+			// Every step is reset first; ExecuteActionAsync treats a null step as not scheduled.
 			_compareStep = (_additionalDependenciesStep = (_databaseDependenciesStep = (_sourceFolderDependenciesStep = (_databaseFolderDependenciesStep = null))));
 			// Each dependency build is scheduled only while the matching model value is null.
-			if (SourceControlModel.KBnR() == null)
+			if (SourceControlModel.GetNewObjectDependencies() == null)
 			{
-				_databaseDependenciesStep = new nBHt(gBT8.BuildDependencies, nBTU.Database, nBTU.None, HB01());
+				_databaseDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.Database, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_databaseDependenciesStep);
 			}
-			if (SourceControlModel.sBbw() == null)
+			if (SourceControlModel.GetModifiedObjectDependencies() == null)
 			{
-				_sourceFolderDependenciesStep = new nBHt(gBT8.BuildDependencies, nBTU.SourceFolder, nBTU.None, HB01());
+				_sourceFolderDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_sourceFolderDependenciesStep);
 			}
 			// The database-folder build applies only to the Shared workflow.
-			if (SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared && SourceControlModel.xBb3() == null)
+			if (SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared && SourceControlModel.GetDeletedObjectDependencies() == null)
 			{
-				_databaseFolderDependenciesStep = new nBHt(gBT8.BuildDependencies, nBTU.DatabaseFolder, nBTU.None, HB01());
+				_databaseFolderDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.DatabaseFolder, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_databaseFolderDependenciesStep);
 			}
 			// Compare and additional dependencies run only when IncludeDependencies is set. Commit
@@ -57,19 +56,19 @@ namespace kB4N
 			{
 				switch (Operation)
 				{
-					case jBTR.Commit:
-						_compareStep = new nBHt(gBT8.Compare, nBTU.Database, nBTU.SourceFolder, HB01());
-						_additionalDependenciesStep = new nBHt(gBT8.GetAdditionalDependencies, nBTU.Database, nBTU.SourceFolder, HB01());
+					case SourceControlOperation.Commit:
+						_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
+						_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
 						break;
-					case jBTR.GetLatest:
-						_compareStep = new nBHt(gBT8.Compare, nBTU.SourceFolder, nBTU.Database, HB01());
-						_additionalDependenciesStep = new nBHt(gBT8.GetAdditionalDependencies, nBTU.SourceFolder, nBTU.Database, HB01());
+					case SourceControlOperation.GetLatest:
+						_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
+						_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
 						break;
-					case jBTR.Undo:
+					case SourceControlOperation.Undo:
 						{
-							nBTU xdd = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? nBTU.DatabaseFolder : nBTU.SourceFolder;
-							_compareStep = new nBHt(gBT8.Compare, xdd, nBTU.Database, HB01());
-							_additionalDependenciesStep = new nBHt(gBT8.GetAdditionalDependencies, xdd, nBTU.Database, HB01());
+							SourceControlLocation xdd = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? SourceControlLocation.DatabaseFolder : SourceControlLocation.SourceFolder;
+							_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, xdd, SourceControlLocation.Database, GetTaskInfo());
+							_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, xdd, SourceControlLocation.Database, GetTaskInfo());
 							break;
 						}
 					default:
@@ -81,39 +80,39 @@ namespace kB4N
 			}
 		}
 
-		protected override async Task LEQQ(zBL7 actionParams)
+		protected override async Task ExecuteActionAsync(yK.sFs actionParams)
 		{
-			jBLD parameters = (jBLD)actionParams;
+			yK.xFB parameters = (yK.xFB)actionParams;
 			List<Task> tasks = new List<Task>();
-			// Read only for Undo; the Shared choice matches the side chosen in gEQM.
-			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? FB0m().zBhe().DbObjects : FB0m().XBhk().DbObjects;
+			// Read only for Undo; the Shared choice matches the side chosen in PrepareTasks.
+			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? GetOutputWindowController().LocalRepository.DbObjects : GetOutputWindowController().DiskSourceControlRepository.DbObjects;
 			if (_databaseDependenciesStep != null)
 			{
-				tasks.Add(DBxd.dBxj(nBTU.Database, FB0m().NBh6(), parameters.TBLe(), _databaseDependenciesStep));
+				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.Database, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseDependenciesStep));
 			}
 			if (_sourceFolderDependenciesStep != null)
 			{
-				tasks.Add(DBxd.dBxj(nBTU.SourceFolder, FB0m().NBh6(), parameters.TBLe(), _sourceFolderDependenciesStep));
+				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.SourceFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _sourceFolderDependenciesStep));
 			}
 			if (_databaseFolderDependenciesStep != null)
 			{
-				tasks.Add(DBxd.dBxj(nBTU.DatabaseFolder, FB0m().NBh6(), parameters.TBLe(), _databaseFolderDependenciesStep));
+				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.DatabaseFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseFolderDependenciesStep));
 			}
 			// A completed null result, so the comparison task is always safe to add or await.
 			Task<IComparisonResult> comparison = Task.FromResult<IComparisonResult>(null);
 			if (_compareStep != null)
 			{
-				if (Operation == jBTR.GetLatest)
+				if (Operation == SourceControlOperation.GetLatest)
 				{
-					comparison = DBxd.zBx5(FB0m().XBhk().DbObjects, FB0m().VBhV().DbObjects, FB0m().NBh6(), actionParams.TBLe(), _compareStep);
+					comparison = TaskExtensions.CompareAsync(GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
-				else if (Operation == jBTR.Commit)
+				else if (Operation == SourceControlOperation.Commit)
 				{
-					comparison = DBxd.zBx5(FB0m().VBhV().DbObjects, FB0m().XBhk().DbObjects, FB0m().NBh6(), actionParams.TBLe(), _compareStep);
+					comparison = TaskExtensions.CompareAsync(GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
 				else
 				{
-					comparison = DBxd.zBx5(dbObjects, FB0m().VBhV().DbObjects, FB0m().NBh6(), actionParams.TBLe(), _compareStep);
+					comparison = TaskExtensions.CompareAsync(dbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
 				tasks.Add(comparison);
 			}
@@ -124,11 +123,11 @@ namespace kB4N
 			{
 				// The comparison has already finished, so this await returns at once.
 				IComparisonResult comparisonResult = await comparison;
-				ICollection<ISchemaComparisonObject> dependencies = await DBxd.EBxB(comparisonResult, parameters.eBLA(), _additionalDependenciesStep.KEMe(), FB0m().NBh6(), parameters.TBLe(), _additionalDependenciesStep);
+				ICollection<ISchemaComparisonObject> dependencies = await TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.rFh(), _additionalDependenciesStep);
 				foreach (ISchemaComparisonObject dependency in dependencies)
 				{
 					// Results are appended to the existing collection, which is not cleared first.
-					parameters.aBLU().Add(dependency);
+					parameters.KFU().Add(dependency);
 				}
 			}
 		}

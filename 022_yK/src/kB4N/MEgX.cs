@@ -1,4 +1,4 @@
-using Devart.SytaTor.Controls;
+using Devart.SytaTor.UI.ProgressControl;
 
 namespace kB4N
 {
@@ -8,17 +8,17 @@ namespace kB4N
     /// </summary>
     internal class MEgX : TaskViewModel
     {
-        private ABTz task;
+        private ISourceControlTask task;
 
-        public MEgX(ABTz task)
+        public MEgX(ISourceControlTask task)
         {
             SetTask(task);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public ABTz mEgC() { return task; }
+        public ISourceControlTask mEgC() { return task; }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetTask(ABTz value) { task = value; }
+        private void SetTask(ISourceControlTask value) { task = value; }
     }
 }

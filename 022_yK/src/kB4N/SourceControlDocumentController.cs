@@ -49,7 +49,7 @@ namespace kB4N
 			// reported from then on have a receiver.
 			taskListener = new hEIz(view.Progress, SourceControl);
 			SourceControl.Listener = taskListener;
-			SourceControl.RBHM(host);
+			SourceControl.SetErrorProvider(host);
 			IDataConnectionSupport dataConnectionSupport = Document.Link.GetDataConnectionSupport();
 			UpdateTopPanel(view.TopPanel, Document.Link, dataConnectionSupport);
 			// The subscription lets the header be filled again once the connection opens, since a
@@ -157,7 +157,7 @@ namespace kB4N
 			if (SourceControl != null)
 			{
 				SourceControl.Listener = null;
-				SourceControl.RBHM(null);
+				SourceControl.SetErrorProvider(null);
 				SourceControl.Dispose();
 				SourceControl = null;
 			}

@@ -16,21 +16,21 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control compare tasks. 
 	/// </summary>
-	internal class DependenciesHandler : PbI
+	internal class DependenciesHandler : kB4N.SourceControlTask
 	{
-		private v7U target;
+		private kB4N.SourceControlLocation target;
 
-		public DependenciesHandler(qkl model, wok controller)
+		public DependenciesHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}
 
-		public v7U GetTarget()
+		public kB4N.SourceControlLocation GetTarget()
 		{
 			return target;
 		}
 
-		public void SetTarget(v7U value)
+		public void SetTarget(kB4N.SourceControlLocation value)
 		{
 			target = value;
 		}
@@ -39,14 +39,14 @@ namespace yK
 		/// The dependency build runs on a thread-pool thread; the cancellation token is not passed
 		/// on.
 		/// </summary>
-		protected override Task Hhw(CancellationToken cancellationToken)
+		protected override Task ExecuteCoreAsync(CancellationToken cancellationToken)
 		{
 			return Task.Run((Action)BuildTargetDependencies);
 		}
 
 		private IDictionary<IDbObject, IList<DependencyInfo>> BuildDependencies(IDependencyBuilder builder, IEnumerable<IDbObject> objects, bool useConnection)
 		{
-			IDataConnectionSupport connection = SourceControlModel.Link.z7W();
+			IDataConnectionSupport connection = SourceControlModel.Link.GetDataConnectionSupport();
 			Argument.VerifyNotNull<IDataConnectionSupport>(connection, "connection");
 			// The connection is always required for its server information, but it is handed to
 			// the builder only when useConnection is true, as for a live database.
@@ -55,7 +55,7 @@ namespace yK
 			// Builder warnings go to the error list, and the dependencies are still returned.
 			foreach (IError warning in builder.Warnings)
 			{
-				ybQ().jof().AddError(warning.Category, warning.Description, warning.Moniker, (object)warning.Span);
+				CommandContext.ErrorProvider.AddError(warning.Category, warning.Description, warning.Moniker, (object)warning.Span);
 			}
 			return result;
 		}
@@ -73,14 +73,14 @@ namespace yK
 			// slot.
 			switch (GetTarget())
 			{
-			case v7U.SourceFolder:
-				SourceControlModel.dk2(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Folder"), ybQ().hoM().DbObjects, false));
+			case kB4N.SourceControlLocation.SourceFolder:
+				SourceControlModel.SetModifiedObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Folder"), CommandContext.DiskSourceControlRepository.DbObjects, false));
 				break;
-			case v7U.Database:
-				SourceControlModel.Gkc(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Database"), ybQ().woP().DbObjects, true));
+			case kB4N.SourceControlLocation.Database:
+				SourceControlModel.SetNewObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Database"), CommandContext.ServerSourceControlRepository.DbObjects, true));
 				break;
-			case v7U.DatabaseFolder:
-				SourceControlModel.Bkg(BuildDependencies(ybQ().VoE().Resolve<IDependencyBuilder>("Folder"), ybQ().Ioh().DbObjects, false));
+			case kB4N.SourceControlLocation.DatabaseFolder:
+				SourceControlModel.SetDeletedObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Folder"), CommandContext.LocalRepository.DbObjects, false));
 				break;
 			default:
 				throw new ArgumentException();

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.SourceControl;
 using Devart.Shell;
 using Devart.Shell.Core.Utils;
 
@@ -70,14 +71,16 @@ namespace yK
             }
         }
 
-        public kB4N.ISourceControlTaskListener GetReporter()
+        public kB4N.ISourceControlTaskListener Listener
         {
-            return GetContext().Facade;
-        }
-
-        public void SetReporter(kB4N.ISourceControlTaskListener reporter)
-        {
-            GetContext().Facade = reporter;
+            get
+            {
+                return GetContext().Facade;
+            }
+            set
+            {
+                GetContext().Facade = value;
+            }
         }
 
         public IErrorProvider GetErrorProvider()
