@@ -12,7 +12,7 @@ using Devart.Shell.Common;
 namespace Devart.SytaTor.SourceControl
 {
   /// <summary>
-  /// Each helper creates one algorithm item from the shared AlgorithmItems, runs it, and releases
+  /// Each helper creates one algorithm item from the shared yK.ActionHandlerPool, runs it, and releases
   /// it on success, failure or cancellation. The exceptions are the setters called before the try
   /// in SynchronizeAsync and SynchronizeDataAsync.
   /// </summary>
@@ -21,46 +21,46 @@ namespace Devart.SytaTor.SourceControl
     #region Common
 
     internal static async Task<IComparisonResult> CompareAsync(
-      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Compare compare = (Compare)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Compare);
+      kB4N.cBKe compare = (kB4N.cBKe)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Compare);
       try
       {
-        compare.SetSource(source);
-        compare.SetTarget(target);
+        compare.LeftObjects = source;
+        compare.RightObjects = target;
 
-        await compare.RunAsync(cancellationToken, taskInfo);
+        await compare.ExecuteAsync(cancellationToken, taskInfo);
 
-        return compare.GetResult();
+        return compare.ComparisonResult;
       }
       finally
       {
         // Clears the source and target in reverse order before release, so the released item does
         // not hold the object lists.
-        compare.SetTarget(null);
-        compare.SetSource(null);
+        compare.RightObjects = null;
+        compare.LeftObjects = null;
         algorithmItems.ReleaseAlgorithmItem(compare);
       }
     }
 
     internal static async Task<IList<IRevisionItem>> SynchronizeAsync(
-      IComparisonResult comparisonResult, VersionControlDataSourceType sourceDataSourceType,
-      VersionControlDataSourceType targetDataSourceType, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IComparisonResult comparisonResult, kB4N.SourceControlLocation sourceDataSourceType,
+      kB4N.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Synchronize synchronize = (Synchronize)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Synchronize);
+      kB4N.zBKH synchronize = (kB4N.zBKH)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Synchronize);
       // Set before the try, so an exception thrown here skips the release of the synchronize item.
-      synchronize.SetComparisonResult(comparisonResult);
+      synchronize.ComparisonResult = comparisonResult;
       try
       {
-        synchronize.TargetDataSource = targetDataSourceType;
-        synchronize.SourceDataSource = sourceDataSourceType;
+        synchronize.TargetType = targetDataSourceType;
+        synchronize.SourceType = sourceDataSourceType;
 
-        await synchronize.RunAsync(cancellationToken, taskInfo);
+        await synchronize.ExecuteAsync(cancellationToken, taskInfo);
 
         // Revision items are returned only when the source folder was written to. For any other
         // target the result is null, not an empty list.
-        return targetDataSourceType == VersionControlDataSourceType.SourceFolder ? synchronize.GetRevisionItems() : null;
+        return targetDataSourceType == kB4N.SourceControlLocation.SourceFolder ? synchronize.RevisionItems : null;
       }
       finally
       {
@@ -69,11 +69,11 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task<IList<IRevisionItem>> SynchronizeDataAsync(
-      IEnumerable<IndependentDataObject> objectsToProcess, VersionControlDataSourceType sourceDataSourceType,
-      VersionControlDataSourceType targetDataSourceType, bool sourceToTargetDirection, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IEnumerable<Databases.DbObjectComparisonTableDataModel> objectsToProcess, kB4N.SourceControlLocation sourceDataSourceType,
+      kB4N.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      SynchronizeData synchronizer = (SynchronizeData)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.SynchronizeData);
+      SynchronizeData synchronizer = (SynchronizeData)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.SynchronizeData);
       // Set before the try, so an exception thrown here skips the release of the synchronizer.
       synchronizer.SetData(objectsToProcess);
       try
@@ -93,18 +93,18 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task CommitAsync(
-      IList<IRevisionItem> revisionItems, string comment, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IList<IRevisionItem> revisionItems, string comment, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
       // Throws on a null or empty list before any item is created, so nothing needs releasing.
       Guard.ArgumentNotNullOrEmpty(revisionItems, "revisionItems");
 
-      Checkin checkin = (Checkin)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Checkin);
+      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Checkin);
       try
       {
         checkin.SetRevisionItems(revisionItems);
-        checkin.Comment = comment;
+        checkin.SetComment(comment);
 
-        await checkin.RunAsync(cancellationToken, taskInfo);
+        await checkin.ExecuteAsync(cancellationToken, taskInfo);
       }
       finally
       {
@@ -113,9 +113,9 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task RevertAsync(
-      IList<IRevisionItem> revisionItems, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Revert revert = (Revert)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Revert);
+      Revert revert = (Revert)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Revert);
       try
       {
         // A failed revert is traced and swallowed, so the caller's task completes normally even if
@@ -137,11 +137,11 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task<ICollection<ISchemaComparisonObject>> GetAdditionalDependenciesAsync(
-      IComparisonResult comparisonResult, IEnumerable<ComparisonObject> checkedObjects,
-      VersionControlDataSourceType targetType, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> checkedObjects,
+      kB4N.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.GetAdditionalDependencies));
+      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.GetAdditionalDependencies));
       try
       {
         getAdditionalDependencies.SetComparisonResult(comparisonResult);
@@ -161,14 +161,14 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
-    internal static async Task BuildDependenciesAsync(VersionControlDataSourceType sourceType, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+    internal static async Task BuildDependenciesAsync(kB4N.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      BuildDependencies buildDependenciesApi = (BuildDependencies)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.BuildDependencies);
+      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.BuildDependencies);
       try
       {
-        buildDependenciesApi.SetSourceType(sourceType);
+        buildDependenciesApi.SetTarget(sourceType);
 
-        await buildDependenciesApi.RunAsync(cancellationToken, taskInfo);
+        await buildDependenciesApi.ExecuteAsync(cancellationToken, taskInfo);
       }
       finally
       {
@@ -177,9 +177,9 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task CheckoutAsync(
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Checkout checkoutApi = (Checkout)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Checkout);
+      Checkout checkoutApi = (Checkout)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Checkout);
       try
       {
         await checkoutApi.RunAsync(cancellationToken, taskInfo);
@@ -190,23 +190,23 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
-    internal static Task RefreshTargetRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo, out Task<IDatabase> databaseTask)
+    internal static Task RefreshTargetRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         true, out databaseTask);
     }
-    internal static Task RefreshSourceRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+    internal static Task RefreshSourceRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         false, out _);
     }
 
-    private static Task RefreshRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
+    private static Task RefreshRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
     {
-      var refresh = (RefreshRepository)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.RefreshRepository);
+      var refresh = (RefreshRepository)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.RefreshRepository);
       refresh.DataSourceType = repositoryType;
       // The repository task is created before RunAsync starts, so the caller can hold it while the
       // refresh is running. For a source refresh it stays null.
@@ -228,14 +228,14 @@ namespace Devart.SytaTor.SourceControl
     #region Data
 
     internal static bool TryCreateDataItems(
-      IEnumerable<ComparisonObject> comparisonObjects, IEnumerable<string> emptyGroupedTables,
+      IEnumerable<ComparisonObjectTreeNode> comparisonObjects, IEnumerable<string> emptyGroupedTables,
       ISchemaObjectNameConverter converter, out IList<string> lines)
     {
       // Callers must check the return value: lines is set only when at least one data table was
       // inserted or deleted.
       lines = null;
 
-      IEnumerable<ComparisonObject> dataObjects = comparisonObjects.Where(o => o.ObjectType == ComparisonObjectType.Data);
+      IEnumerable<ComparisonObjectTreeNode> dataObjects = comparisonObjects.Where(o => o.ObjectType == ComparisonObjectType.Data);
       if (dataObjects.Any())
       {
         // These queries are lazy and run again on each Any, Except and Union, so CreateTableName
@@ -266,11 +266,11 @@ namespace Devart.SytaTor.SourceControl
 
     #region Dummy and UI
 
-    internal static async Task DummyAsync(AlgorithmItems algorithmItems, CancellationToken cancellationToken, params TaskInfo[] taskInfos)
+    internal static async Task DummyAsync(yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params kB4N.ISourceControlTask[] taskInfos)
     {
       foreach (var taskInfo in taskInfos)
       {
-        var dummy = (Dummy)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Dummy);
+        var dummy = (Dummy)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Dummy);
         try
         {
           try
