@@ -38,6 +38,18 @@ namespace BackEnd.Tests
 				FeatureRegistrar.RegisterFeatures(ProductInfo, features);
 			}
 
+			/// <summary>
+			/// A start that never gets to its first idle closes the window after half a minute rather than hang the run.
+			/// </summary>
+			protected override void OnStarted ()
+			{
+				base.OnStarted();
+				Timer timer = new Timer { Interval = 30000 };
+				timer.Tick += (sender, e) => MainForm.Close();
+				MainForm.Disposed += (sender, e) => timer.Dispose();
+				timer.Start();
+			}
+
 			public override void Attach (IShellIntegration shellIntegration)
 			{
 				base.Attach(shellIntegration);
@@ -86,15 +98,23 @@ namespace BackEnd.Tests
 
 					// The trial commands are there; every command is blocked until a licence is reported.
 					Assert.NotNull(ServiceManager.Commands.FindCommand("ActivateProduct", "Standard"));
-					ICommand dark = ServiceManager.Commands.FindCommand("Dark", "Standard");
-					Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(dark, null));
-					Assert.Equal(VisualStyle.Light, ServiceManager.VisualStyle.Style);
+					VisualStyle style = ServiceManager.VisualStyle.Style;
+					VisualStyle other = style == VisualStyle.Dark ? VisualStyle.Light : VisualStyle.Dark;
+					try
+					{
+						ICommand command = ServiceManager.Commands.FindCommand(other.ToString(), "Standard");
+						Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
+						Assert.Equal(style, ServiceManager.VisualStyle.Style);
 
-					ServiceManager.Events.GetEvent<LicenseInfoEvent>().Publish(new LicenseInfoEventArgs(true));
-					dark = ServiceManager.Commands.FindCommand("Dark", "Standard");
-					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(dark, null));
-					Assert.Equal(VisualStyle.Dark, ServiceManager.VisualStyle.Style);
-					ServiceManager.Options.SetValue("Shell", "VisualStyle", VisualStyle.Light);
+						ServiceManager.Events.GetEvent<LicenseInfoEvent>().Publish(new LicenseInfoEventArgs(true));
+						command = ServiceManager.Commands.FindCommand(other.ToString(), "Standard");
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
+						Assert.Equal(other, ServiceManager.VisualStyle.Style);
+					}
+					finally
+					{
+						ServiceManager.Options.SetValue("Shell", "VisualStyle", style);
+					}
 				}
 			}
 			finally

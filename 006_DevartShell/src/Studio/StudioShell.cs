@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -14,7 +15,7 @@ namespace Devart.Shell.Studio
 	/// Stands in for the studio host: the shell with a main window that the GUI edition of the program is built on. It starts as
 	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
 	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
-	/// until the window closes. Files named on the command line are opened as documents; the host has no projects of its own
+	/// until the window closes; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
 	/// and keeps no session between runs, so there is nothing to restore.
 	/// </summary>
 	public class StudioShell : CommandLineShell, IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
@@ -100,10 +101,12 @@ namespace Devart.Shell.Studio
 		protected override int Run (string[] args)
 		{
 			FilesToOpen = args.Where(arg => File.Exists(arg) || !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
+			SynchronizationContext context = SynchronizationContext.Current;
 			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName") })
 			{
 				OnStarted();
 				Application.Idle += OnIdle;
+				Application.ThreadException += OnThreadException;
 				try
 				{
 					Application.Run(MainForm);
@@ -111,16 +114,56 @@ namespace Devart.Shell.Studio
 				finally
 				{
 					Application.Idle -= OnIdle;
+					Application.ThreadException -= OnThreadException;
+					SynchronizationContext.SetSynchronizationContext(context);
 				}
 			}
 			MainForm = null;
 			return 0;
 		}
 
+		/// <summary>
+		/// An exception a window's message raised goes to the trace log, and the loop goes on.
+		/// </summary>
+		private void OnThreadException (object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			ServiceManager.TraceException(this, e.Exception);
+		}
+
 		private void OnIdle (object sender, EventArgs e)
 		{
 			Application.Idle -= OnIdle;
+			SynchronizationContext.SetSynchronizationContext(new MainWindowContext(MainForm));
 			OnFirstIdle();
+		}
+
+		/// <summary>
+		/// Runs the work posted from the loop on the main window's thread (Mono's Windows Forms context posts to the control
+		/// of the first thread that made one, which need not be the loop's).
+		/// </summary>
+		private sealed class MainWindowContext : SynchronizationContext
+		{
+			private readonly Form window;
+
+			public MainWindowContext (Form window)
+			{
+				this.window = window;
+			}
+
+			public override void Post (SendOrPostCallback d, object state)
+			{
+				window.BeginInvoke(d, state);
+			}
+
+			public override void Send (SendOrPostCallback d, object state)
+			{
+				window.Invoke(d, state);
+			}
+
+			public override SynchronizationContext CreateCopy ()
+			{
+				return new MainWindowContext(window);
+			}
 		}
 
 		protected virtual void OnStarted ()
