@@ -38,6 +38,11 @@ namespace Devart.Shell
 		BackgroundPrimary,
 		DarkColor,
 		DisabledColor,
-		ForegroundColor
+		ForegroundColor,
+		FilterImageBackground,
+		DisabledText,
+		Orange,
+		ExplorerTreeColor,
+		BorderDefaultColor
 	}
 }

@@ -52,13 +52,13 @@ namespace Devart.SytaTor.Compare
 			switch (state)
 			{
 				case ComparisonState.Equal:
-					return "Equal";
+					return Devart.Shell.GlossaryRes.Identical;
 				case ComparisonState.Different:
-					return "Different";
+					return Devart.Shell.GlossaryRes.Different;
 				case ComparisonState.Source:
-					return "Only in source";
+					return CompareSR.OnlySource;
 				case ComparisonState.Target:
-					return "Only in target";
+					return CompareSR.OnlyTarget;
 				case ComparisonState.Conflict:
 					return "Conflict";
 				case ComparisonState.Skipped:
@@ -68,8 +68,20 @@ namespace Devart.SytaTor.Compare
 				case ComparisonState.All:
 					return "All";
 				default:
-					return "Unknown";
+					return Devart.Shell.GlossaryRes.Unknown;
 			}
+		}
+
+		/// <summary>
+		/// A document's name as a report file's name: without its extension, characters a file
+		/// name may not hold taken out.
+		/// </summary>
+		public static string PrepareDocumentNameForReport(string documentName)
+		{
+			string name = System.IO.Path.GetFileNameWithoutExtension(documentName ?? string.Empty);
+			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+				name = name.Replace(c.ToString(), string.Empty);
+			return name.Length == 0 ? "Report" : name;
 		}
 	}
 }

@@ -208,5 +208,75 @@ namespace Devart.SytaTor.Compare
 				return first.Equals(second);
 			return Format(first) == Format(second);
 		}
+
+		private DataComparisonResult comparisonResult;
+
+		/// <summary>
+		/// The rows counted by kind with their include marks; empty when the table was not compared row by row.
+		/// </summary>
+		public DataComparisonResult ComparisonResult
+		{
+			get { return comparisonResult ?? (comparisonResult = new DataComparisonResult(this)); }
+		}
+
+		/// <summary>
+		/// Whether the table was compared row by row (both sides have it with one key).
+		/// </summary>
+		public bool HasRecords
+		{
+			get { return State == ComparisonState.Equal || State == ComparisonState.Different; }
+		}
+
+		public SyncDirection Direction { get; set; }
+
+		/// <summary>
+		/// Why some of the table is left out though its rows were compared: the columns one side has and the other lacks.
+		/// </summary>
+		public string ValidityDescription
+		{
+			get
+			{
+				if (!HasRecords)
+					return null;
+				List<string> unmatched = Source.Columns.Concat(Target.Columns).Where(c => !Columns.Contains(c, StringComparer.OrdinalIgnoreCase)).ToList();
+				return unmatched.Count == 0 ? null : "Columns that only one side has are not compared: " + string.Join(", ", unmatched) + ".";
+			}
+		}
+
+		/// <summary>
+		/// Whether the table is on one side only: it has no pair to compare with.
+		/// </summary>
+		public bool Unmapped
+		{
+			get { return State == ComparisonState.Source || State == ComparisonState.Target; }
+		}
+
+		/// <summary>
+		/// Whether the table takes part in the comparison; the wizard's mapping turns tables off.
+		/// </summary>
+		public bool IncludeInComparison { get; set; } = true;
+
+		/// <summary>
+		/// Whether the user chose the table's pair (or its columns' pairs): a new mapping keeps them.
+		/// </summary>
+		public bool CustomMapped { get; set; }
+
+		public bool CustomColumnMapped { get; set; }
+
+		/// <summary>
+		/// What keeps the table from being compared in full.
+		/// </summary>
+		public DataComparisonObjectValidity Validity
+		{
+			get
+			{
+				DataComparisonObjectValidity validity = DataComparisonObjectValidity.Valid;
+				if (State == ComparisonState.NotComparable)
+					validity |= Source.KeyColumns.Count == 0 ? DataComparisonObjectValidity.NoKey : DataComparisonObjectValidity.KeyMismatch;
+				if (ValidityDescription != null)
+					validity |= DataComparisonObjectValidity.UnmatchedColumns;
+				return validity;
+			}
+		}
 	}
 }

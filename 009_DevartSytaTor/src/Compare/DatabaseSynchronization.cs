@@ -48,7 +48,7 @@ namespace Devart.SytaTor.Compare
 			get { return ComparisonResult?.ComparisonObjects.OfType<TComparisonObject>() ?? Enumerable.Empty<TComparisonObject>(); }
 		}
 
-		public List<string> Warnings { get; } = new List<string>();
+		public SynchronizationWarnings Warnings { get; } = new SynchronizationWarnings();
 
 		/// <summary>
 		/// No step-by-step progress (OperationProgress) is raised, only the overall Progress.
@@ -95,7 +95,7 @@ namespace Devart.SytaTor.Compare
 		public void Initialize(IComparisonResult comparisonResult, IOptionGroup options, IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
 			ComparisonResult = comparisonResult;
-			Options = options ?? CreateDefaultOptions();
+			Options = PrepareOptions(options ?? CreateDefaultOptions());
 			SourceProvider = sourceProvider;
 			TargetProvider = targetProvider;
 			ErrorCount = 0;
@@ -125,7 +125,9 @@ namespace Devart.SytaTor.Compare
 			IList<string> body = GetStatements();
 			List<string> statements = new List<string>();
 			statements.AddRange(Generator.GetScriptHeader(disableForeignKeys));
+			statements.AddRange(GetCustomScript("Before"));
 			statements.AddRange(body);
+			statements.AddRange(GetCustomScript("After"));
 			statements.AddRange(Generator.GetScriptFooter(disableForeignKeys));
 			return new SynchronizationScript(statements, Generator.FormatScript(statements)) { IsEmpty = body.Count == 0 };
 		}
@@ -185,12 +187,96 @@ namespace Devart.SytaTor.Compare
 
 		protected override void DoWork()
 		{
-			Synchronize();
+			if (syncPlan != null)
+				FillSyncPlan();
+			else
+				Synchronize();
 		}
 
 		public override void Dispose()
 		{
 			ComparisonResult = null;
+		}
+
+		/// <summary>
+		/// The name of the document the synchronization runs for, without its extension.
+		/// </summary>
+		public string DocumentBaseName { get; set; }
+
+		/// <summary>
+		/// The file the script goes to when the options name none (the output page shows it).
+		/// </summary>
+		public string DefaultSynchronizationFilePath { get; set; }
+
+		/// <summary>
+		/// Works the warnings out again for the objects and options as they are now: each taken object that cannot go
+		/// into a script is one.
+		/// </summary>
+		public void RefreshWarnings()
+		{
+			Warnings.Clear();
+			if (ComparisonResult == null)
+				return;
+			foreach (TComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript && !o.CanIncludeInScript))
+				Warnings.Add(obj.GetObjectFullName() + ": " + CompareUtils.GetComparisonStateName(obj.State));
+		}
+
+		private IList<Tuple<string, int, IList<string>>> syncPlan;
+
+		/// <summary>
+		/// The next run writes its actions into the plan (a group a kind of statement: its name, its image index and its
+		/// statements) instead of sending the script anywhere.
+		/// </summary>
+		public void InitializeSyncPlan(IList<Tuple<string, int, IList<string>>> plan)
+		{
+			syncPlan = plan;
+		}
+
+		private void FillSyncPlan()
+		{
+			IList<Tuple<string, int, IList<string>>> plan = syncPlan;
+			syncPlan = null;
+			foreach (IGrouping<string, string> group in GetStatements().GroupBy(s => s.TrimStart().Split(' ', '\n', '\t')[0].ToUpperInvariant()))
+			{
+				if (CancelRequested)
+					return;
+				string name = System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(group.Key.ToLowerInvariant());
+				plan.Add(Tuple.Create(name, plan.Count, (IList<string>)group.ToList()));
+			}
+		}
+
+		/// <summary>
+		/// The options the synchronization keeps, made from those it is given.
+		/// </summary>
+		protected virtual IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options;
+		}
+
+		/// <summary>
+		/// The user's script to run before or after (when) the synchronization's statements, as the options name it
+		/// (ExecuteCustomScriptType{when}: the text given in EmbeddedScript{when} or the file ExternalScript{when} names,
+		/// after a USE of the target's database with IncludeStatementUSE{when}); none when the options hold none.
+		/// </summary>
+		private IEnumerable<string> GetCustomScript(string when)
+		{
+			ExecuteCustomScriptType type = GetOption("ExecuteCustomScriptType" + when, ExecuteCustomScriptType.None);
+			if ((type & ExecuteCustomScriptType.Predefined) == 0)
+				yield break;
+			string text;
+			if ((type & ExecuteCustomScriptType.UseExternalScript) != 0)
+			{
+				string file = GetOption("ExternalScript" + when, string.Empty);
+				text = string.IsNullOrEmpty(file) ? null : File.ReadAllText(file);
+				if (!string.IsNullOrWhiteSpace(text) && GetOption("IncludeStatementUSE" + when, false) && !string.IsNullOrEmpty(TargetProvider?.SchemaName))
+					yield return "USE " + Generator.QuoteIdentifier(TargetProvider.SchemaName);
+			}
+			else
+			{
+				text = GetOption("EmbeddedScript" + when, string.Empty);
+			}
+			if (!string.IsNullOrWhiteSpace(text))
+				yield return text.Trim();
 		}
 	}
 }

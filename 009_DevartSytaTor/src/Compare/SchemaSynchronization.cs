@@ -27,7 +27,7 @@ namespace Devart.SytaTor.Compare
 
 		protected override IList<string> GetStatements()
 		{
-			return GetStatements(ComparisonObjects.Where(o => o.IncludeInScript).ToList());
+			return GetStatements(ComparisonObjects.Where(o => o.IncludeInScript && !o.ExcludedByFilter).ToList());
 		}
 
 		/// <summary>
@@ -150,6 +150,81 @@ namespace Devart.SytaTor.Compare
 		public List<ISchemaComparisonObject> GetAdditionalDependencies()
 		{
 			return ComparisonObjects.Where(o => o.IncludedAsDependency && o.IncludeInScript).Cast<ISchemaComparisonObject>().ToList();
+		}
+
+		/// <summary>
+		/// How the script reaches its destination, as the document chose it before the run.
+		/// </summary>
+		public ISchemaSynchronizationStrategy SynchronizationStrategy
+		{
+			get { return synchronizationStrategy; }
+			set
+			{
+				synchronizationStrategy = value;
+				if (value?.ErrorProvider != null)
+					ErrorProvider = value.ErrorProvider;
+			}
+		}
+
+		private ISchemaSynchronizationStrategy synchronizationStrategy;
+
+		/// <summary>
+		/// Forgets what the last run worked out: the objects taken in as dependencies and the
+		/// warnings.
+		/// </summary>
+		public void ClearContext()
+		{
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludedAsDependency))
+			{
+				obj.IncludedAsDependency = false;
+				obj.IncludeInScript = false;
+			}
+			Warnings.Clear();
+		}
+
+		/// <summary>
+		/// Works out the objects the run takes: the included ones and those they need.
+		/// </summary>
+		public void GetSyncActions()
+		{
+			UpdateAdditionalDependencies();
+		}
+
+		/// <summary>
+		/// Whether the user may leave the object out: only an object taken in as a dependency.
+		/// </summary>
+		public bool IsDependencyCheckEnable(SchemaComparisonObject comparisonObject)
+		{
+			return comparisonObject.IncludedAsDependency;
+		}
+
+		/// <summary>
+		/// Why the object was taken in: each taken object whose definition names it, with what it depends on.
+		/// </summary>
+		public IDictionary<IDbObject, DependencyInfo> GetDependencyReasons(SchemaComparisonObject comparisonObject)
+		{
+			Dictionary<IDbObject, DependencyInfo> reasons = new Dictionary<IDbObject, DependencyInfo>();
+			IDbObject needed = comparisonObject.Source as IDbObject;
+			if (needed == null)
+				return reasons;
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o != comparisonObject && o.IncludeInScript && o.Source is IDbObject))
+			{
+				if (obj.SourceText.IndexOf(Generator.QuoteIdentifier(comparisonObject.Name), StringComparison.OrdinalIgnoreCase) >= 0)
+				{
+					IDbObject dependent = (IDbObject)obj.Source;
+					reasons[dependent] = new DependencyInfo(needed) { DbObject = dependent };
+				}
+			}
+			return reasons;
+		}
+
+		/// <summary>
+		/// The wizard's pages take a synchronization's options as a comparison part and a synchronization part; the
+		/// schema options are one group that holds both, so it stands for both parts.
+		/// </summary>
+		protected override IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options is ComparisonOptionsContainer ? options : new ComparisonOptionsContainer(options, options);
 		}
 	}
 }

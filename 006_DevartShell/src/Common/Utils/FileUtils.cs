@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Devart.Shell.Core.Exceptions;
 
 namespace Devart.Shell.Common.Utils
 {
@@ -110,6 +112,64 @@ namespace Devart.Shell.Common.Utils
 		public static string ValidateDocumentName (string name)
 		{
 			return new string((name ?? string.Empty).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
+		}
+	
+		/// <summary>
+		/// The characters a file name may not hold.
+		/// </summary>
+		public static char[] GetInvalidFileChars ()
+		{
+			return Path.GetInvalidFileNameChars();
+		}
+
+		/// <summary>
+		/// The text with each of the characters replaced by the replacement.
+		/// </summary>
+		public static string ReplaceInvalidCharacters (string text, char[] invalidChars, string replacement)
+		{
+			if (string.IsNullOrEmpty(text))
+				return text;
+			StringBuilder result = new StringBuilder(text.Length);
+			foreach (char c in text)
+			{
+				if (invalidChars.Contains(c))
+					result.Append(replacement);
+				else
+					result.Append(c);
+			}
+			return result.ToString();
+		}
+
+		/// <summary>
+		/// Checks a file name about to be written: unless allowWithoutExtension, a name without an extension throws
+		/// FileWithoutExtensionException; with checkExists, an existing file throws FileAlreadyExistsException; an invalid
+		/// path throws ArgumentException.
+		/// </summary>
+		public static void ValidateFileName (string fileName, bool allowWithoutExtension, bool checkExists)
+		{
+			if (string.IsNullOrEmpty(fileName))
+				throw new ArgumentNullException(nameof(fileName));
+			if (!IsFileOrFolderPathValid(fileName))
+				throw new ArgumentException(string.Format("The path {0} has invalid characters.", fileName), nameof(fileName));
+			if (checkExists && File.Exists(fileName))
+				throw new FileAlreadyExistsException(fileName);
+			if (!allowWithoutExtension && string.IsNullOrEmpty(Path.GetExtension(fileName)))
+				throw new FileWithoutExtensionException(fileName);
+		}
+
+		/// <summary>
+		/// Splits a path into its folder and its file name; a path with invalid characters throws MessageException.
+		/// </summary>
+		public static void DecomposePath (string fullPath, out string path, out string fileName)
+		{
+			path = string.Empty;
+			fileName = string.Empty;
+			if (string.IsNullOrEmpty(fullPath))
+				return;
+			if (!IsFileOrFolderPathValid(fullPath))
+				throw new MessageException(string.Format("The path {0} has invalid characters.", fullPath));
+			path = Path.GetDirectoryName(fullPath) ?? string.Empty;
+			fileName = Path.GetFileName(fullPath);
 		}
 	}
 }

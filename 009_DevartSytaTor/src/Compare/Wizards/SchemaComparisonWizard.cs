@@ -33,7 +33,9 @@ namespace Devart.SytaTor.Compare.Wizards
         private bool isExecuteStage;
         private string comparisonFileName;
         private SchemaComparison schemaComparison;
-        private SchemaComparisonTableMappingPage comparisonTableMappingPage;
+        // The table mapping page waits outside the build (the column model and the mapping page's controller); neither
+        // wizard registers it, so no page hands itself over here yet.
+        // private SchemaComparisonTableMappingPage comparisonTableMappingPage;
         private SchemaComparisonSourceTargetPage pageComparisonSourceTarget;
         private SchemaComparisonWizardMemento savedMemento;
         private bool momentarily;
@@ -469,8 +471,8 @@ namespace Devart.SytaTor.Compare.Wizards
                 schemaComparison = null;
             }
 
-            if (comparisonTableMappingPage != null)
-                comparisonTableMappingPage.Unsubscribe();
+            // if (comparisonTableMappingPage != null)
+            //     comparisonTableMappingPage.Unsubscribe();
         }
 
         protected override void AfterWork(bool success)
@@ -583,13 +585,13 @@ namespace Devart.SytaTor.Compare.Wizards
             {
                 case "SourceDataConnectionSupport":
                     var dataConnectionSupportSource = (IDataConnectionSupport)value;
-                    var providerSource = Container.Resolve<IDatabaseMetadataProvider>(string.Empty, dataConnectionSupportSource);
+                    var providerSource = MetadataProviderFactory.CreateDatabaseProvider(Container, dataConnectionSupportSource, null);
                     this.SchemaComparison.SourceProvider = providerSource;
                     return;
 
                 case "TargetDataConnectionSupport":
                     var dataConnectionSupportDestination = (IDataConnectionSupport)value;
-                    var providerDestination = Container.Resolve<IDatabaseMetadataProvider>(string.Empty, dataConnectionSupportDestination);
+                    var providerDestination = MetadataProviderFactory.CreateDatabaseProvider(Container, dataConnectionSupportDestination, null);
                     this.SchemaComparison.TargetProvider = providerDestination;
                     return;
 
@@ -622,9 +624,9 @@ namespace Devart.SytaTor.Compare.Wizards
                     Caption = (string)value;
                     break;
 
-                case "PageComparisonMapping":
-                    comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
-                    break;
+                // case "PageComparisonMapping":
+                //     comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
+                //     break;
 
                 case "PageSchemaComparisonSourceTarget":
                     pageComparisonSourceTarget = (SchemaComparisonSourceTargetPage)value;

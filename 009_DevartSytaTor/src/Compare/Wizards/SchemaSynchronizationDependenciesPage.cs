@@ -18,7 +18,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
-using Devart.Shell.Collections;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;
@@ -421,8 +420,8 @@ namespace Devart.SytaTor.Compare.Wizards
       this.gridView.RowHeight = 20;
       this.gridView.SimulateMultiCheck = true;
       this.gridView.UseGdiPlusPainter = false;
-      this.gridView.CheckChanged += new EventHandler<CheckChangedEventArgs>(this.gridView_Checked);
-      this.gridView.GroupCheckToggled += new EventHandler<GroupCheckToggledEventArgs>(this.gridView_GroupCheckToggled);
+      this.gridView.CheckChanged += new CheckChangedEventHandler(this.gridView_Checked);
+      this.gridView.GroupCheckToggled += new GroupCheckToggledEventHandler(this.gridView_GroupCheckToggled);
       this.gridView.CellValueChanged += new CellValueChangedEventHandler(this.gridView_CellValueChanged);
       // 
       // repositoryItemObjectType

@@ -17,5 +17,22 @@ namespace DevExpress.XtraEditors.Repository
 		public bool AutoComplete { get; set; } = true;
 
 		public bool PopupSizeable { get; set; } = true;
+
+		/// <summary>Items change without redrawing the editor until EndUpdate.</summary>
+		public void BeginUpdate()
+		{
+			UpdateLock++;
+		}
+
+		public void EndUpdate()
+		{
+			if (UpdateLock > 0)
+				UpdateLock--;
+		}
+
+		public int UpdateLock { get; private set; }
+
+		/// <summary>Raised when an editor of the item gets the focus (the stand-in's grid edits in its own cells).</summary>
+		public event System.EventHandler Enter;
 	}
 }

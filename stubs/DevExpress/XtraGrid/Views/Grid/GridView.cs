@@ -25,6 +25,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowBands { get; set; } = true;
 		public GridAnimationType AnimationType { get; set; }
 		public GroupFooterShowMode GroupFooterShowMode { get; set; }
+		public bool ShowDetailButtons { get; set; } = true;
+		public DefaultBoolean ShowPreviewRowLines { get; set; } = DefaultBoolean.Default;
+
+		public ShowButtonModeEnum ShowButtonMode { get; set; }
+
+		/// <summary>Whether group rows draw HTML tags (the stand-in draws the text as it is).</summary>
+		public bool AllowHtmlDrawGroups { get; set; }
+
+		public bool AllowCellMerge { get; set; }
+	}
+
+	/// <summary>The master-detail options of a view; the stand-in shows no details.</summary>
+	public class GridOptionsDetail
+	{
+		public bool EnableMasterViewMode { get; set; } = true;
+		public bool ShowDetailTabs { get; set; } = true;
 	}
 
 	public class GridOptionsCustomization
@@ -35,6 +51,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowSort { get; set; } = true;
 		public bool AllowGroup { get; set; } = true;
 		public bool AllowQuickHideColumns { get; set; } = true;
+		public bool AllowColumnResizing { get; set; } = true;
 	}
 
 	public class GridOptionsClipboard
@@ -67,6 +84,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowDeleteRows { get; set; }
 		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool FocusLeaveOnTab { get; set; }
+		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
+
+		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -105,6 +125,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event System.Windows.Forms.KeyEventHandler KeyDown;
 
+		public event System.Windows.Forms.KeyEventHandler KeyUp;
+
 		public event System.Windows.Forms.KeyPressEventHandler KeyPress;
 
 		/// <summary>The caption of the view, kept (the stand-in shows no caption).</summary>
@@ -125,6 +147,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.MouseUp -= GridControl_MouseUp;
 				previous.DoubleClick -= GridControl_DoubleClick;
 				previous.KeyDown -= GridControl_KeyDown;
+				previous.KeyUp -= GridControl_KeyUp;
 				previous.CellMouseClick -= GridControl_CellMouseClick;
 				previous.CellMouseEnter -= GridControl_CellMouseEnter;
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
@@ -135,6 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.MouseUp += GridControl_MouseUp;
 				current.DoubleClick += GridControl_DoubleClick;
 				current.KeyDown += GridControl_KeyDown;
+				current.KeyUp += GridControl_KeyUp;
 				current.CellMouseClick += GridControl_CellMouseClick;
 				current.CellMouseEnter += GridControl_CellMouseEnter;
 				current.CellMouseLeave += GridControl_CellMouseLeave;
@@ -147,6 +171,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
+
+		private void GridControl_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) => KeyUp?.Invoke(this, e);
 
 		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
@@ -161,8 +187,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>A click on a row; a handler may mark it handled.</summary>
 		public event RowClickEventHandler RowClick;
 
+		/// <summary>A click on a cell of a row; raised with RowClick for a data row's cell.</summary>
+		public event RowCellClickEventHandler RowCellClick;
+
+		/// <summary>Asked for each cell's editor; the stand-in's rows keep their column's editor.</summary>
+		public event CustomRowCellEditEventHandler CustomRowCellEdit;
+
+		/// <summary>Asked for each cell's look; the stand-in's rows keep the grid's.</summary>
+		public event RowCellStyleEventHandler RowCellStyle;
+
 		/// <summary>Raises RowClick for a click on the row of a data row handle.</summary>
-		public void RaiseRowClick(RowClickEventArgs e) => RowClick?.Invoke(this, e);
+		public void RaiseRowClick(RowClickEventArgs e)
+		{
+			RowClick?.Invoke(this, e);
+			if (e is RowCellClickEventArgs cellClick)
+				RowCellClick?.Invoke(this, cellClick);
+		}
 
 		/// <summary>The mouse came over, or left, a cell of the view.</summary>
 		protected virtual void OnCellMouseEnter(BaseHitInfo hitInfo)
@@ -195,6 +235,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
 
 		public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
+		public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 
@@ -278,6 +319,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
 		}
+
+		/// <summary>The summaries of the group rows.</summary>
+		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
+
+		/// <summary>The appearances the view paints with now.</summary>
+		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;
 	}
 }
 
