@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 using Devart.Shell.Studio;
@@ -58,6 +60,132 @@ namespace BackEnd.Tests
 					FirstIdleDone = shell == this;
 					MainForm.Close();
 				});
+			}
+		}
+
+		private sealed class Project : IProject
+		{
+			public string ProjectPath { get; set; }
+
+			public bool IsNew { get; set; }
+		}
+
+		/// <summary>
+		/// A project workspace that opens the files named .proj as projects.
+		/// </summary>
+		private sealed class Workspace : IProjectWorkspace, IProjectCollection
+		{
+			public readonly List<IProject> Open = new List<IProject>();
+
+			public IProjectCollection Projects
+			{
+				get { return this; }
+			}
+
+			public IProject this[string moniker]
+			{
+				get { return Open.FirstOrDefault(p => p.ProjectPath == moniker); }
+			}
+
+			public IProject CreateProject (Guid projectType, string path, bool open)
+			{
+				return path.EndsWith(".proj") ? new Project { ProjectPath = path } : null;
+			}
+
+			public bool OpenProject (string projectFilePath)
+			{
+				IProject project = CreateProject(Guid.Empty, projectFilePath, true);
+				return project != null && AddProject(project);
+			}
+
+			public bool IsProjectOpened (IProject project)
+			{
+				return Open.Contains(project);
+			}
+
+			public bool AddProject (IProject project)
+			{
+				Open.Add(project);
+				return true;
+			}
+
+			public bool RemoveProject (IProject project)
+			{
+				if (project == null)
+					Open.Clear();
+				return project == null || Open.Remove(project);
+			}
+
+			public IEnumerator<IProject> GetEnumerator ()
+			{
+				return Open.GetEnumerator();
+			}
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator ()
+			{
+				return GetEnumerator();
+			}
+		}
+
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage (IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(text);
+				return 0;
+			}
+
+			public void ShowError (IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		[Fact]
+		public void ProjectFilesOpenInTheWorkspaceAndAreNotOpenedAgainAsDocuments ()
+		{
+			string project = Path.Combine(Path.GetTempPath(), "studio4-" + Guid.NewGuid().ToString("N") + ".proj");
+			File.WriteAllText(project, "<project/>");
+			try
+			{
+				ShellHost.SetLicence("Ent");
+				using (StudioProgramShell shell = new StudioProgramShell(new string[0]))
+				{
+					shell.Start();
+					Workspace workspace = new Workspace();
+					Messages messages = new Messages();
+					ServiceManager.Container.RegisterInstance<IProjectService>(workspace);
+					ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+
+					// A project file opens in the workspace, not as a document; a second open leaves it there once.
+					Assert.True(shell.OpenFile(project, null));
+					Assert.True(shell.OpenProject(project));
+					Assert.Single(workspace.Open);
+					Assert.Null(ServiceManager.Documents.FindDocument(project));
+
+					// Opened as a project, the file is not opened in an editor: the user is told.
+					Assert.Null(shell.OpenEditor(project, Guid.Empty, new DocumentData()));
+					Assert.Equal(string.Format(ShellSR.FileOpenedAsProject, project), messages.Shown.Single());
+
+					// Only one project is open at a time: another one closes the first; a file that is no project is refused.
+					IProject other = new Project { ProjectPath = "other.proj" };
+					Assert.True(shell.OpenProject(other));
+					Assert.Equal(new[] { other }, workspace.Open);
+					Assert.False(shell.OpenProject("notes.txt"));
+					Assert.Equal(string.Format(ShellSR.FileCouldNotBeOpenedAsProject, "notes.txt"), messages.Shown.Last());
+					Assert.Empty(workspace.Open);
+				}
+			}
+			finally
+			{
+				File.Delete(project);
 			}
 		}
 
