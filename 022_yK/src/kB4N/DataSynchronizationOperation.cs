@@ -10,21 +10,21 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
-using static kB4N.WBxP;
+using static yK.DataComparisonUtils;
 
 namespace kB4N
 {
-	internal partial class DataSynchronizationOperation : UBKB
+	internal partial class DataSynchronizationOperation : SourceControlTask
 	{
-		public DataSynchronizationOperation(nBnL model, oBhj context) : base(model, context)
+		public DataSynchronizationOperation(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context) : base(model, context)
 		{
 		}
 
-		public nBTU TargetType { get; set; }
+		public SourceControlLocation TargetType { get; set; }
 
-		public nBTU SourceType { get; set; }
+		public SourceControlLocation SourceType { get; set; }
 
-		public IEnumerable<TB4y> SelectedRows { get; set; }
+		public IEnumerable<Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel> SelectedRows { get; set; }
 
 		public IList<IRevisionItem> RevisionItems { get; private set; }
 
@@ -34,27 +34,27 @@ namespace kB4N
 		/// Yields (side read, side written): when SourceToTarget is false the pair is swapped, so
 		/// Item2 is always the side that receives data.
 		/// </summary>
-		private ValueTuple<nBTU, nBTU> Direction
+		private ValueTuple<SourceControlLocation, SourceControlLocation> Direction
 		{
 			get
 			{
 				if (!SourceToTarget)
 				{
-					return new ValueTuple<nBTU, nBTU>(TargetType, SourceType);
+					return new ValueTuple<SourceControlLocation, SourceControlLocation>(TargetType, SourceType);
 				}
-				return new ValueTuple<nBTU, nBTU>(SourceType, TargetType);
+				return new ValueTuple<SourceControlLocation, SourceControlLocation>(SourceType, TargetType);
 			}
 		}
 
-		protected override Task LEQQ(CancellationToken cancellationToken) => NBpP(cancellationToken);
+		protected override Task ExecuteCoreAsync(CancellationToken cancellationToken) => NBpP(cancellationToken);
 
 		private IDataSynchronization CreateDataSynchronization(CancellationToken cancellationToken)
 		{
 			IMetadataProvider textSynchronization = CreateMetadataProvider(SourceType);
 			IMetadataProvider textSynchronization2 = CreateMetadataProvider(TargetType);
-			IDataSynchronization value = IocContainerExtentions.Resolve<IComparisonService>(rBKt().wBhE(), Array.Empty<object>()).Container.Resolve<IDataSynchronization>();
+			IDataSynchronization value = IocContainerExtentions.Resolve<IComparisonService>(CommandContext.Container, Array.Empty<object>()).Container.Resolve<IDataSynchronization>();
 			value.SourceToTargetDirection = SourceToTarget;
-			// Keys of tables marked empty on the side being written, in the same form WBxP.PBxA
+			// Keys of tables marked empty on the side being written, in the same form yK.DataComparisonUtils.PBxA
 			// produces in PreProcessObject; if the two formats differ, no table is cleared.
 			HashSet<string> tableNamesWithReplaceValuesConfiguration = GetNullDataTableNames(SelectedRows);
 			List<IComparisonObject> schemaComparisonObjects = cBpi(SelectedRows, textSynchronization, textSynchronization2, cancellationToken);
@@ -82,45 +82,45 @@ namespace kB4N
 			((ISynchronizationStrategy)scriptSynchronizationStrategy).Warnings = (value.Warnings);
 			value.SynchronizationStrategy = scriptSynchronizationStrategy;
 			// Target dependencies are attached only when data is written into the database.
-			if (Direction.Item2 == nBTU.Database)
+			if (Direction.Item2 == SourceControlLocation.Database)
 			{
-				value.TargetDependencies = SourceControlModel.KBnR();
-				((IScriptSynchronizationStrategy)scriptSynchronizationStrategy).TargetDependencies = SourceControlModel.KBnR();
+				value.TargetDependencies = SourceControlModel.GetNewObjectDependencies();
+				((IScriptSynchronizationStrategy)scriptSynchronizationStrategy).TargetDependencies = SourceControlModel.GetNewObjectDependencies();
 			}
 			return value;
 		}
 
-		private IDataSynchronizationStrategy CreateStrategy(nBTU dataSourceType, HashSet<string> tablesToClear)
+		private IDataSynchronizationStrategy CreateStrategy(SourceControlLocation dataSourceType, HashSet<string> tablesToClear)
 		{
 			switch (dataSourceType)
 			{
-				case nBTU.Database:
-					return new SourceControlDataSynchronizationStrategy(rBKt().wBhE(), tablesToClear, rBKt().SBhb(), sourceFolders: false, IocContainerExtentions.Resolve<IComparisonService>(rBKt().wBhE(), Array.Empty<object>()).Container.Resolve<IDataSynchronizationStrategy>("DirectSynchronizationStrategy", Array.Empty<object>()));
-				case nBTU.SourceFolder:
-				case nBTU.DatabaseFolder:
-					return new SourceControlDataSynchronizationStrategy(rBKt().wBhE(), tablesToClear, rBKt().SBhb(), sourceFolders: true, IocContainerExtentions.Resolve<IComparisonService>(rBKt().wBhE(), Array.Empty<object>()).Container.Resolve<IDataSynchronizationStrategy>("ScriptFolderSynchronizationStrategy", Array.Empty<object>()));
+				case SourceControlLocation.Database:
+					return new SourceControlDataSynchronizationStrategy(CommandContext.Container, tablesToClear, CommandContext.NameConverter, sourceFolders: false, IocContainerExtentions.Resolve<IComparisonService>(CommandContext.Container, Array.Empty<object>()).Container.Resolve<IDataSynchronizationStrategy>("DirectSynchronizationStrategy", Array.Empty<object>()));
+				case SourceControlLocation.SourceFolder:
+				case SourceControlLocation.DatabaseFolder:
+					return new SourceControlDataSynchronizationStrategy(CommandContext.Container, tablesToClear, CommandContext.NameConverter, sourceFolders: true, IocContainerExtentions.Resolve<IComparisonService>(CommandContext.Container, Array.Empty<object>()).Container.Resolve<IDataSynchronizationStrategy>("ScriptFolderSynchronizationStrategy", Array.Empty<object>()));
 			}
 			// Only Database, SourceFolder and DatabaseFolder are handled; any other value,
 			// including None, throws.
 			throw new ArgumentException();
 		}
 
-		private IMetadataProvider CreateMetadataProvider(nBTU dataSourceType)
+		private IMetadataProvider CreateMetadataProvider(SourceControlLocation dataSourceType)
 		{
 			switch (dataSourceType)
 			{
-				case nBTU.Database:
-					return WBxP.kBxG(rBKt().wBhE(), SourceControlModel.Link.uBTT(), SourceControlModel.Link.Database);
-				case nBTU.SourceFolder:
-					return WBxP.MBxV(rBKt().wBhE(), SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.uBTT().ServerInformation, SourceControlModel.Link.Database);
-				case nBTU.DatabaseFolder:
-					return WBxP.MBxV(rBKt().wBhE(), SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.uBTT().ServerInformation, SourceControlModel.Link.Database);
+				case SourceControlLocation.Database:
+					return yK.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
+				case SourceControlLocation.SourceFolder:
+					return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+				case SourceControlLocation.DatabaseFolder:
+					return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
 			}
 			// Same three kinds as CreateStrategy; anything else throws.
 			throw new ArgumentException();
 		}
 
-		private HashSet<string> GetNullDataTableNames(IEnumerable<TB4y> selectedRows)
+		private HashSet<string> GetNullDataTableNames(IEnumerable<Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel> selectedRows)
 		{
 			HashSet<string> hashSet = new HashSet<string>();
 			foreach (var selectedRow in selectedRows)
@@ -129,21 +129,21 @@ namespace kB4N
 				// when going source to target, otherwise from Source.
 				if (selectedRow.jB4t() != null && (SourceToTarget ? selectedRow.jB4t().Target : selectedRow.jB4t().Source).ObjectType == "NullDataDbTable")
 				{
-					hashSet.Add(WBxP.SBxT(selectedRow, rBKt().SBhb()));
+					hashSet.Add(yK.DataComparisonUtils.SBxT(selectedRow, CommandContext.NameConverter));
 				}
 			}
 			return hashSet;
 		}
 
-		private IDictionary<string, IDbTable> GetTables(nBTU dataSourceType)
+		private IDictionary<string, IDbTable> GetTables(SourceControlLocation dataSourceType)
 		{
 			switch (dataSourceType)
 			{
-				case nBTU.Database:
+				case SourceControlLocation.Database:
 					return rBKt().RBKm;
-				case nBTU.DatabaseFolder:
+				case SourceControlLocation.DatabaseFolder:
 					return rBKt().wBKY;
-				case nBTU.SourceFolder:
+				case SourceControlLocation.SourceFolder:
 					return rBKt().lBKQ;
 				default:
 					throw new NotSupportedException("TargetDataSourceType " + TargetType.ToString() + " is not supported");
@@ -186,7 +186,7 @@ namespace kB4N
 			public override void PreProcessObject(IComparisonObject obj)
 			{
 				base.PreProcessObject(obj);
-				string key = WBxP.PBxA(obj, _nameConverter);
+				string key = yK.DataComparisonUtils.PBxA(obj, _nameConverter);
 				if (_tablesToClear.Contains(key))
 				{
 					// The cast throws if the target of a listed object is not a table.

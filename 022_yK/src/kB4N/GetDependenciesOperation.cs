@@ -88,15 +88,15 @@ namespace kB4N
 			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? GetOutputWindowController().LocalRepository.DbObjects : GetOutputWindowController().DiskSourceControlRepository.DbObjects;
 			if (_databaseDependenciesStep != null)
 			{
-				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.Database, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.Database, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseDependenciesStep));
 			}
 			if (_sourceFolderDependenciesStep != null)
 			{
-				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.SourceFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _sourceFolderDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.SourceFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _sourceFolderDependenciesStep));
 			}
 			if (_databaseFolderDependenciesStep != null)
 			{
-				tasks.Add(TaskExtensions.BuildDependenciesAsync(SourceControlLocation.DatabaseFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseFolderDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.DatabaseFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseFolderDependenciesStep));
 			}
 			// A completed null result, so the comparison task is always safe to add or await.
 			Task<IComparisonResult> comparison = Task.FromResult<IComparisonResult>(null);
@@ -104,15 +104,15 @@ namespace kB4N
 			{
 				if (Operation == SourceControlOperation.GetLatest)
 				{
-					comparison = TaskExtensions.CompareAsync(GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
 				else if (Operation == SourceControlOperation.Commit)
 				{
-					comparison = TaskExtensions.CompareAsync(GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
 				else
 				{
-					comparison = TaskExtensions.CompareAsync(dbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(dbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
 				}
 				tasks.Add(comparison);
 			}
@@ -123,7 +123,7 @@ namespace kB4N
 			{
 				// The comparison has already finished, so this await returns at once.
 				IComparisonResult comparisonResult = await comparison;
-				ICollection<ISchemaComparisonObject> dependencies = await TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.rFh(), _additionalDependenciesStep);
+				ICollection<ISchemaComparisonObject> dependencies = await Devart.SytaTor.SourceControl.TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.rFh(), _additionalDependenciesStep);
 				foreach (ISchemaComparisonObject dependency in dependencies)
 				{
 					// Results are appended to the existing collection, which is not cleared first.

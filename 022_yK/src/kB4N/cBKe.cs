@@ -13,10 +13,10 @@ namespace kB4N
     {
         private ISchemaComparison comparison;
 
-        public cBKe(nBnL model, oBhj sourceControlCommandContext)
+        public cBKe(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext sourceControlCommandContext)
             : base(model, sourceControlCommandContext)
         {
-            comparison = sourceControlCommandContext.wBhE().Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>();
+            comparison = sourceControlCommandContext.Container.Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>();
             // Cloned so that the flag set below and any later option changes stay off the model's
             // own options.
             comparison.Options = (IOptionGroup)model.Options.SchemaComparisonOptions.Clone();

@@ -17,15 +17,15 @@ namespace kB4N
         private ISchemaSynchronizationStrategy directStrategy;
         private ISchemaSynchronizationStrategy scriptFolderStrategy;
 
-        public zBKH(nBnL model, oBhj sourceControlCommandContext)
+        public zBKH(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext sourceControlCommandContext)
             : base(model, sourceControlCommandContext)
         {
-            synchronization = sourceControlCommandContext.wBhE().Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronization>();
+            synchronization = sourceControlCommandContext.Container.Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronization>();
             synchronization.UpdateStatusBar = false;
             // Both strategies are resolved once by name. PrepareSynchronization picks one
             // according to TargetType.
-            directStrategy = sourceControlCommandContext.wBhE().Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronizationStrategy>("DirectSynchronizationStrategy");
-            scriptFolderStrategy = sourceControlCommandContext.wBhE().Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronizationStrategy>("ScriptFolderSynchronizationStrategy");
+            directStrategy = sourceControlCommandContext.Container.Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronizationStrategy>("DirectSynchronizationStrategy");
+            scriptFolderStrategy = sourceControlCommandContext.Container.Resolve<IComparisonService>().Container.Resolve<ISchemaSynchronizationStrategy>("ScriptFolderSynchronizationStrategy");
         }
 
         protected override void Dispose(bool disposing)
@@ -34,9 +34,9 @@ namespace kB4N
             synchronization.Dispose();
         }
 
-        public nBTU TargetType { get; set; }
+        public SourceControlLocation TargetType { get; set; }
 
-        public nBTU SourceType { get; set; }
+        public SourceControlLocation SourceType { get; set; }
 
         public IComparisonResult? ComparisonResult { get; set; }
 
@@ -52,21 +52,21 @@ namespace kB4N
 
         private void PrepareSynchronization()
         {
-            IDbObjectsMetadataProvider metadataProvider = WBxP.VBxO(CommandContext.wBhE(), SourceControlModel);
+            IDbObjectsMetadataProvider metadataProvider = yK.DataComparisonUtils.VBxO(CommandContext.Container, SourceControlModel);
             // The source provider comes from the model. The target provider is built for
             // TargetType.
             synchronization.Initialize(ComparisonResult, SourceControlModel.Options.SchemaComparisonOptions, metadataProvider, CreateMetadataProvider(TargetType));
             switch (TargetType)
             {
-                case nBTU.Database:
+                case SourceControlLocation.Database:
                     synchronization.SynchronizationStrategy = directStrategy;
                     // Source dependencies follow SourceType. Any source other than SourceFolder
                     // uses the other set.
-                    synchronization.SourceDependencies = SourceType == nBTU.SourceFolder ? SourceControlModel.sBbw() : SourceControlModel.xBb3();
-                    synchronization.TargetDependencies = SourceControlModel.KBnR();
+                    synchronization.SourceDependencies = SourceType == SourceControlLocation.SourceFolder ? SourceControlModel.GetModifiedObjectDependencies() : SourceControlModel.GetDeletedObjectDependencies();
+                    synchronization.TargetDependencies = SourceControlModel.GetNewObjectDependencies();
                     break;
-                case nBTU.SourceFolder:
-                case nBTU.DatabaseFolder:
+                case SourceControlLocation.SourceFolder:
+                case SourceControlLocation.DatabaseFolder:
                     synchronization.SynchronizationStrategy = scriptFolderStrategy;
                     // Cleared for folder targets, so dependencies from an earlier database run do
                     // not carry over.
@@ -88,7 +88,7 @@ namespace kB4N
         {
             // DatabaseFolder targets skip this step and keep whatever dependency flags the result
             // already has.
-            if (TargetType == nBTU.Database || TargetType == nBTU.SourceFolder)
+            if (TargetType == SourceControlLocation.Database || TargetType == SourceControlLocation.SourceFolder)
             {
                 // Snapshot taken before UpdateAdditionalDependencies, which may mark objects as
                 // dependencies. ToList fixes the set of objects the user chose. ComparisonResult
@@ -112,16 +112,16 @@ namespace kB4N
         /// Database uses the linked connection. The two folder kinds differ only in the path they
         /// read from.
         /// </summary>
-        private IMetadataProvider CreateMetadataProvider(nBTU sourceType)
+        private IMetadataProvider CreateMetadataProvider(SourceControlLocation sourceType)
         {
             switch (sourceType)
             {
-                case nBTU.Database:
-                    return WBxP.kBxG(CommandContext.wBhE(), SourceControlModel.Link.uBTT(), SourceControlModel.Link.Database);
-                case nBTU.SourceFolder:
-                    return WBxP.MBxV(CommandContext.wBhE(), SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.uBTT().ServerInformation, SourceControlModel.Link.Database);
-                case nBTU.DatabaseFolder:
-                    return WBxP.MBxV(CommandContext.wBhE(), SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.uBTT().ServerInformation, SourceControlModel.Link.Database);
+                case SourceControlLocation.Database:
+                    return yK.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
+                case SourceControlLocation.SourceFolder:
+                    return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+                case SourceControlLocation.DatabaseFolder:
+                    return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
                 default:
                     throw new ArgumentException();
             }

@@ -14,13 +14,13 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control commands.
 	/// </summary>
-	internal class CheckInHandler : PbI
+	internal class CheckInHandler : kB4N.SourceControlTask
 	{
 		private IList<IRevisionItem> revisionItems;
 
 		private string comment;
 
-		public CheckInHandler(qkl model, wok controller)
+		public CheckInHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}
@@ -49,7 +49,7 @@ namespace yK
 		/// Cancellation is checked before the client is leased and again after check-in, but not
 		/// between the two calls.
 		/// </summary>
-		protected override async Task Hhw(CancellationToken cancellationToken)
+		protected override async Task ExecuteCoreAsync(CancellationToken cancellationToken)
 		{
 			IVersionControlClientManager manager = ServiceManager.Container.Resolve<IVersionControlClientManager>();
 			cancellationToken.ThrowIfCancellationRequested();

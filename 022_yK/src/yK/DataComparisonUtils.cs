@@ -19,13 +19,13 @@ namespace yK
 		/// Starts with an empty object map and takes server information and the database name from
 		/// the open connection, so the connection's link must already be established.
 		/// </summary>
-		internal static IDbObjectsMetadataProvider CreateDbObjectsMetadataProvider(IIocContainer container, qkl connection)
+		internal static IDbObjectsMetadataProvider CreateDbObjectsMetadataProvider(IIocContainer container, kB4N.LinkWizardModel connection)
 		{
 			// Providers are resolved from the comparison service's container, not from the
 			// container passed in.
 			IDbObjectsMetadataProvider result = container.Resolve<IComparisonService>().Container.Resolve<IDbObjectsMetadataProvider>();
 			result.Objects = new Dictionary<string, IList<IDbObject>>();
-			result.SetServerInformation(connection.Link.z7W().ServerInformation);
+			result.SetServerInformation(connection.Link.GetDataConnectionSupport().ServerInformation);
 			result.SchemaName = connection.Link.Database;
 
 			return result;
@@ -56,7 +56,7 @@ namespace yK
 			result.Collation = collation;
 			return result;
 		}
-		internal static void UpdateIncludeInScript(IComparisonResult comparisonResult, IEnumerable<km> attributes)
+		internal static void UpdateIncludeInScript(IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> attributes)
 		{
 			// Does nothing when either input is null or there are no comparison objects.
 			if (attributes == null || comparisonResult == null || comparisonResult.ComparisonObjects.Count == 0) return;
@@ -74,7 +74,7 @@ namespace yK
 				((ISchemaComparisonObject)obj).IncludedAsDependency |= !obj.IncludeInScript & nowIsInTempComp;
 			}
 		}
-		internal static km FindAttribute(IComparisonObject comparisonObject, IEnumerable<km> attributes, bool schemaOnly = true)
+		internal static ComparisonObjectTreeNode FindAttribute(IComparisonObject comparisonObject, IEnumerable<ComparisonObjectTreeNode> attributes, bool schemaOnly = true)
 		{
 			var obj = comparisonObject.GetSourceOrTarget();
 			// Narrows the search to Schema attributes before matching. Pass false to search all
@@ -90,7 +90,7 @@ namespace yK
 		/// <param name="attributes">Коллекция атрибутов</param>
 		/// <param name="schemaOnly">Если true, ищем атрибут только для объектов типа Schema</param>
 		/// <returns>индекс найденного объекта, или -1</returns>
-		internal static int IndexOfAttribute(IComparisonObject comparisonObject, IList<km> attributes, bool schemaOnly = true)
+		internal static int IndexOfAttribute(IComparisonObject comparisonObject, IList<ComparisonObjectTreeNode> attributes, bool schemaOnly = true)
 		{
 			// Matches on the source side and falls back to the target when the object exists on
 			// only one side.
@@ -154,7 +154,7 @@ namespace yK
 		{
 			return DataComparisonUtils.GetObjectName(comparisonObject.Source ?? comparisonObject.Target, nameConverter);
 		}
-		internal static string GetAttributeName(km attribute, ISchemaObjectNameConverter nameConverter)
+		internal static string GetAttributeName(ComparisonObjectTreeNode attribute, ISchemaObjectNameConverter nameConverter)
 		{
 			return DataComparisonUtils.GetObjectName(attribute.GetDbObject(), nameConverter);
 		}
@@ -212,7 +212,7 @@ namespace yK
 		/// <summary>
 		/// Создает отложенный объект сравнения данных для двух источников метаданных
 		/// </summary>
-		internal static DisposableLazy<IDataComparison> CreateLazyDataComparison(IMetadataProvider source, IMetadataProvider target, wok scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded = null)
+		internal static DisposableLazy<IDataComparison> CreateLazyDataComparison(IMetadataProvider source, IMetadataProvider target, Devart.SytaTor.SourceControl.Committing.CommitContext scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded = null)
 		{
 			// The comparison is built only on the first read of Value.
 			Func<IDataComparison> f = () =>
@@ -226,7 +226,7 @@ namespace yK
 			return result;
 		}
 
-		internal static IDataComparison CreateDataComparison(IMetadataProvider source, IMetadataProvider target, wok scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded = null)
+		internal static IDataComparison CreateDataComparison(IMetadataProvider source, IMetadataProvider target, Devart.SytaTor.SourceControl.Committing.CommitContext scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded = null)
 		{
 			// Forces creation at once. The instance is still registered with the scope, which
 			// releases it.
@@ -241,12 +241,12 @@ namespace yK
 		/// <param name="scope">Область с контейнером и списком ошибок</param>
 		/// <param name="options">Опции сравнения данных</param>
 		/// <param name="errorAdded">Необязательный обработчик добавленных ошибок</param>
-		static IDataComparison CreateDataComparisonCore(IMetadataProvider source, IMetadataProvider target, wok scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded)
+		static IDataComparison CreateDataComparisonCore(IMetadataProvider source, IMetadataProvider target, Devart.SytaTor.SourceControl.Committing.CommitContext scope, IDataComparisonOptions options, Action<ComparisonErrorAddedEventArgs> errorAdded)
 		{
-			IDataComparison entityComparison = scope.VoE().Resolve<IComparisonService>().Container.Resolve<IDataComparison>();
+			IDataComparison entityComparison = scope.Container.Resolve<IComparisonService>().Container.Resolve<IDataComparison>();
 			entityComparison.SourceProvider = source;
 			entityComparison.TargetProvider = target;
-			IDefaultComparisonErrorProvider defaultComparisonErrorProvider = scope.VoE()
+			IDefaultComparisonErrorProvider defaultComparisonErrorProvider = scope.Container
 				.Resolve<IDefaultComparisonErrorProvider>("DataComparisonErrorProvider");
 			// Errors are forwarded to the scope's error view only when one exists at creation
 			// time, but the handler reads it again each time an error is raised.

@@ -24,7 +24,7 @@ namespace Devart.SytaTor.SourceControl
       IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, yK.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      kB4N.cBKe compare = (kB4N.cBKe)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Compare);
+      kB4N.cBKe compare = (kB4N.cBKe)algorithmItems.Acquire(kB4N.SourceControlTaskType.Compare);
       try
       {
         compare.LeftObjects = source;
@@ -40,7 +40,7 @@ namespace Devart.SytaTor.SourceControl
         // not hold the object lists.
         compare.RightObjects = null;
         compare.LeftObjects = null;
-        algorithmItems.ReleaseAlgorithmItem(compare);
+        algorithmItems.Release(compare);
       }
     }
 
@@ -48,7 +48,7 @@ namespace Devart.SytaTor.SourceControl
       IComparisonResult comparisonResult, kB4N.SourceControlLocation sourceDataSourceType,
       kB4N.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      kB4N.zBKH synchronize = (kB4N.zBKH)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Synchronize);
+      kB4N.zBKH synchronize = (kB4N.zBKH)algorithmItems.Acquire(kB4N.SourceControlTaskType.Synchronize);
       // Set before the try, so an exception thrown here skips the release of the synchronize item.
       synchronize.ComparisonResult = comparisonResult;
       try
@@ -64,7 +64,7 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(synchronize);
+        algorithmItems.Release(synchronize);
       }
     }
 
@@ -73,22 +73,22 @@ namespace Devart.SytaTor.SourceControl
       kB4N.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      SynchronizeData synchronizer = (SynchronizeData)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.SynchronizeData);
+      kB4N.DataSynchronizationOperation synchronizer = (kB4N.DataSynchronizationOperation)algorithmItems.Acquire(kB4N.SourceControlTaskType.SynchronizeData);
       // Set before the try, so an exception thrown here skips the release of the synchronizer.
-      synchronizer.SetData(objectsToProcess);
+      synchronizer.SelectedRows = objectsToProcess;
       try
       {
-        synchronizer.TargetDataSource = targetDataSourceType;
-        synchronizer.SourceDataSource = sourceDataSourceType;
-        synchronizer.IsSourceToTargetDirection = sourceToTargetDirection;
+        synchronizer.TargetType = targetDataSourceType;
+        synchronizer.SourceType = sourceDataSourceType;
+        synchronizer.SourceToTarget = sourceToTargetDirection;
 
-        await synchronizer.RunAsync(cancellationToken, taskInfo);
+        await synchronizer.ExecuteAsync(cancellationToken, taskInfo);
 
-        return synchronizer.GetRevisionItems();
+        return synchronizer.RevisionItems;
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(synchronizer);
+        algorithmItems.Release(synchronizer);
       }
     }
 
@@ -98,7 +98,7 @@ namespace Devart.SytaTor.SourceControl
       // Throws on a null or empty list before any item is created, so nothing needs releasing.
       Guard.ArgumentNotNullOrEmpty(revisionItems, "revisionItems");
 
-      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Checkin);
+      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkin);
       try
       {
         checkin.SetRevisionItems(revisionItems);
@@ -108,14 +108,14 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(checkin);
+        algorithmItems.Release(checkin);
       }
     }
 
     internal static async Task RevertAsync(
       IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Revert revert = (Revert)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Revert);
+      Revert revert = (Revert)algorithmItems.Acquire(kB4N.SourceControlTaskType.Revert);
       try
       {
         // A failed revert is traced and swallowed, so the caller's task completes normally even if
@@ -132,7 +132,7 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(revert);
+        algorithmItems.Release(revert);
       }
     }
 
@@ -141,7 +141,7 @@ namespace Devart.SytaTor.SourceControl
       kB4N.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.GetAdditionalDependencies));
+      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.Acquire(kB4N.SourceControlTaskType.GetAdditionalDependencies));
       try
       {
         getAdditionalDependencies.SetComparisonResult(comparisonResult);
@@ -157,13 +157,13 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(getAdditionalDependencies);
+        algorithmItems.Release(getAdditionalDependencies);
       }
     }
 
     internal static async Task BuildDependenciesAsync(kB4N.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.BuildDependencies);
+      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.BuildDependencies);
       try
       {
         buildDependenciesApi.SetTarget(sourceType);
@@ -172,21 +172,21 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(buildDependenciesApi);
+        algorithmItems.Release(buildDependenciesApi);
       }
     }
 
     internal static async Task CheckoutAsync(
       yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Checkout checkoutApi = (Checkout)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Checkout);
+      Checkout checkoutApi = (Checkout)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkout);
       try
       {
         await checkoutApi.RunAsync(cancellationToken, taskInfo);
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(checkoutApi);
+        algorithmItems.Release(checkoutApi);
       }
     }
 
@@ -206,7 +206,7 @@ namespace Devart.SytaTor.SourceControl
     private static Task RefreshRepositoryAsync(kB4N.SourceControlLocation repositoryType,
       yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
     {
-      var refresh = (RefreshRepository)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.RefreshRepository);
+      var refresh = (RefreshRepository)algorithmItems.Acquire(kB4N.SourceControlTaskType.RefreshRepository);
       refresh.DataSourceType = repositoryType;
       // The repository task is created before RunAsync starts, so the caller can hold it while the
       // refresh is running. For a source refresh it stays null.
@@ -217,7 +217,7 @@ namespace Devart.SytaTor.SourceControl
       return refresh.RunAsync(cancellationToken, taskInfo)
         .ContinueWith(task =>
         {
-          algorithmItems.ReleaseAlgorithmItem(refresh);
+          algorithmItems.Release(refresh);
           if (task.Exception != null)
             throw task.Exception;
         });
@@ -235,16 +235,16 @@ namespace Devart.SytaTor.SourceControl
       // inserted or deleted.
       lines = null;
 
-      IEnumerable<ComparisonObjectTreeNode> dataObjects = comparisonObjects.Where(o => o.ObjectType == ComparisonObjectType.Data);
+      IEnumerable<ComparisonObjectTreeNode> dataObjects = comparisonObjects.Where(o => o.GetComparisonObjectType() == ComparisonObjectType.Data);
       if (dataObjects.Any())
       {
         // These queries are lazy and run again on each Any, Except and Union, so CreateTableName
         // may be called more than once for each object.
         IEnumerable<string> insertedNames = dataObjects
-          .Where(dataObject => dataObject.ObjectState == SourceControlComparisonState.InSource)
+          .Where(dataObject => dataObject.State == SourceControlComparisonState.InSource)
           .Select(dataObject => Utils.CreateTableName(dataObject, converter));
         IEnumerable<string> deletedNames = dataObjects
-          .Where(dataObject => dataObject.ObjectState == SourceControlComparisonState.InTarget)
+          .Where(dataObject => dataObject.State == SourceControlComparisonState.InTarget)
           .Select(dataObject => Utils.CreateTableName(dataObject, converter));
         // Data objects in any other state leave the tracked list alone, so false is returned and
         // lines stays null.
@@ -270,7 +270,7 @@ namespace Devart.SytaTor.SourceControl
     {
       foreach (var taskInfo in taskInfos)
       {
-        var dummy = (Dummy)algorithmItems.CreateAlgorithmItem(kB4N.SourceControlTaskType.Dummy);
+        var dummy = (Dummy)algorithmItems.Acquire(kB4N.SourceControlTaskType.Dummy);
         try
         {
           try
@@ -284,7 +284,7 @@ namespace Devart.SytaTor.SourceControl
         }
         finally
         {
-          algorithmItems.ReleaseAlgorithmItem(dummy);
+          algorithmItems.Release(dummy);
         }
       }
     }
