@@ -9,6 +9,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
+using Devart.SytaTor.DbObjects;
 using Devart.Shell;
 using static yK.DataComparisonUtils;
 

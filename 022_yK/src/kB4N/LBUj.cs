@@ -24,6 +24,8 @@ using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Shell.UI.XtraBars;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Windows.Forms.XtraEditors;
 
 namespace kB4N
 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.SytaTor.Controls;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor.Progress;
 using Devart.Shell;
 
@@ -74,6 +75,13 @@ namespace kB4N
         }
 
         public void Skip()
+        {
+        }
+
+        /// <summary>
+        /// The document's view hides the panel itself when the operation ends (DocumentView.StopWaiting).
+        /// </summary>
+        public void Hide()
         {
         }
 

@@ -14,8 +14,7 @@ using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
-using Devart.Shell.Core.Data;
-using Devart.Shell.Core.Events;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Drawing;
 using Wintellect.PowerCollections;
 
