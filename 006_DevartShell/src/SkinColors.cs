@@ -41,6 +41,9 @@ namespace Devart.Shell
 		ForegroundColor,
 		FilterImageBackground,
 		DisabledText,
+		Orange,
+		ExplorerTreeColor,
+		BorderDefaultColor,
 		ExecutionStatementText
 	}
 }

@@ -141,27 +141,56 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class RecordingLinks : ISourceControlService
+		/// <summary>
+		/// The studio's explorer as the link tracker sees it: each connection's node is expanded and
+		/// lists one database node per name; the databases whose status was updated are recorded.
+		/// </summary>
+		private sealed class RecordingExplorer : IExplorerService, IHierarchyWindow, IHierarchy
 		{
-			public readonly System.Collections.Generic.List<IDatabaseToVersionControlLink> Links = new System.Collections.Generic.List<IDatabaseToVersionControlLink>();
+			public readonly System.Collections.Generic.List<string> Updated = new System.Collections.Generic.List<string>();
 
-			public event System.Collections.Specialized.NotifyCollectionChangedEventHandler LinksChanged;
+			private readonly string[] databases;
 
-			public System.Collections.Generic.IEnumerable<IDatabaseToVersionControlLink> GetLinks(string providerId)
+			public RecordingExplorer(params string[] databases)
 			{
-				return Links.Where(l => l.ConnectionModel.Provider == providerId);
+				this.databases = databases;
 			}
 
-			public void AddLink(IDatabaseToVersionControlLink link)
+			private sealed class Node : INode
 			{
-				Links.Add(link);
-				LinksChanged?.Invoke(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, link));
+				public INode ParentNode { get; set; }
+				public object NodeObject { get; set; }
+				public IHierarchy ParentHierarchy { get; set; }
+				public bool IsExpanded { get; set; }
+				public string DisplayText { get; set; }
+				public IHierarchy NestedHierarchy { get; set; }
+				public string ToolTip { get; set; }
 			}
 
-			public void RemoveLink(IDatabaseToVersionControlLink link)
-			{
-				Links.Remove(link);
-			}
+			public Devart.Shell.IToolWindow Window => null;
+			public IHierarchy GetHierarchy(IDataConnectionSupport connectionSupport) => this;
+			public IHierarchyWindow HierarchyWindow => this;
+			public IDataConnection CurrentConnection => null;
+			public System.Collections.Generic.IList<INode> SelectedNodes => new INode[0];
+			public void SelectNode(INode node, bool ensureVisible) { }
+			public INode FindNode(object nodeObject) => new Node { NodeObject = nodeObject, IsExpanded = true, NestedHierarchy = this };
+			public bool DeleteObject(IDbObject dbObject, bool confirm) => false;
+			public INode ExpandPath(string[] path, bool refresh, bool expandLast, bool createNodes) => null;
+			public System.Collections.Generic.IEnumerable<INode> GetChildren(INode parent) => databases.Select(d => (INode)new Node { DisplayText = d });
+			public void UpdateNodeStatus(INode node) { Updated.Add(node.DisplayText); }
+		}
+
+		/// <summary>
+		/// Unlinks what a test linked (the links file outlives the run), so a later link wizard
+		/// finds no link to replace.
+		/// </summary>
+		private static void RemoveLinks()
+		{
+			if (!ServiceManager.Container.IsRegistered<IExplorerService>())
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+			foreach (IDatabaseToVersionControlLink link in service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
+				service.RemoveLink(link);
 		}
 
 		[Fact]
@@ -170,9 +199,8 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			// The saved link store (SourceControlService) is not in the build yet: the test keeps the links.
-			RecordingLinks links = new RecordingLinks();
-			ServiceManager.Container.RegisterInstance<ISourceControlService>(links);
+			RecordingExplorer explorer = new RecordingExplorer("mysql", Db.ToUpperInvariant());
+			ServiceManager.Container.RegisterInstance<IExplorerService>(explorer);
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 			string root = NewFolder();
@@ -218,10 +246,24 @@ namespace BackEnd.Tests
 					}
 				};
 				user.Start();
-				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+				// The wizard's view models post their changes to the context they were made on: the Windows Forms one, as on
+				// the program's main thread (the test framework's would run them on other threads).
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+				try
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+				}
 				user.Dispose();
 
-				IDatabaseToVersionControlLink link = Assert.Single(links.Links);
+				// The source-control service keeps the link, and the explorer's node of the database
+				// shows its new status.
+				IDatabaseToVersionControlLink link = Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(new[] { Db.ToUpperInvariant() }, explorer.Updated);
 				Assert.Equal(Db, link.Database);
 				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
 				Assert.Equal("scripts", link.RepositoryInfo.Name);
@@ -229,9 +271,24 @@ namespace BackEnd.Tests
 				Assert.True(Directory.Exists(folder));
 				Assert.Equal("scripts", Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).Name);
 				Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
+
+				// The next start reads the link back from the links file.
+				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				IDatabaseToVersionControlLink read = Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(link.Id, read.Id);
+				Assert.Equal(Db, read.Database);
+				Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
+				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
+				service.RemoveLink(read);
+				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				// Unlinking deletes the working folder (a working folder's copy is the link's own).
+				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(folder), 10000));
 			}
 			finally
 			{
+				RemoveLinks();
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
@@ -264,7 +321,17 @@ namespace BackEnd.Tests
 				string workingFolder = Path.Combine(root, "repo");
 				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(workingFolder) };
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				// The link as the link wizard leaves it in the source-control service; its options
+				// (the base folder DF under the LinkFolderRoot option) as the document takes them.
+				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+				yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
+				service.AddLink(link);
+				ISourceControlOptions options = service.GetLinkOptions(link);
+				Assert.Equal(workingFolder, options.SourceFolderPath);
+				Assert.Equal("DF", Path.GetFileName(options.DatabaseFolderPath));
+				Assert.Equal(Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), "SourceControl"), Path.GetDirectoryName(Path.GetDirectoryName(options.DatabaseFolderPath)));
+				Assert.Equal(options.DatabaseFolderPath, service.GetLinkOptions(link).DatabaseFolderPath);
+				SourceControlModel model = new SourceControlModel(link, options.DatabaseFolderPath);
 				SourceControlEngine engine = new SourceControlEngine(model);
 
 				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
@@ -310,9 +377,14 @@ namespace BackEnd.Tests
 				Assert.Empty(model.Revisions);
 				Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
 				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
+
+				// Unlinking deletes the link's base folder with the working folder.
+				service.RemoveLink(link);
+				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(options.DatabaseFolderPath) && !Directory.Exists(workingFolder), 10000));
 			}
 			finally
 			{
+				RemoveLinks();
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
@@ -363,6 +435,240 @@ namespace BackEnd.Tests
 			{
 				Run(connection, "DROP DATABASE IF EXISTS " + db);
 				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void CommitWritesOnlyTheChosenRowsAndDeletesTheScriptsOfDroppedObjects()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_rows";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".a (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".b (id INT NOT NULL PRIMARY KEY)");
+			string root = NewFolder();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+				SourceControlEngine engine = new SourceControlEngine(model);
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+				string a = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "a"), b = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "b");
+
+				// Only the chosen row is written: b's new column stays a change of the database.
+				Run(connection, "DROP TABLE " + db + ".a", "ALTER TABLE " + db + ".b ADD COLUMN x INT");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(new[] { "a", "b" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
+				CommitAction commit = engine.CommitAsync(model.ComparedDatabaseRevisions.Where(r => r.Name == "a").ToList(), "drop a", CancellationToken.None).GetAwaiter().GetResult();
+				Assert.False(File.Exists(a));
+				Assert.Equal(ChangeType.Delete, Assert.Single(commit.RevisionItems).ChangeType);
+				Assert.DoesNotContain("`x`", File.ReadAllText(b));
+				Assert.Equal("b", Assert.Single(model.ComparedDatabaseRevisions).Name);
+
+				// Dropping the last table empties its folder, which goes with the script.
+				Run(connection, "DROP TABLE " + db + ".b");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				commit = engine.CommitAsync(null, "drop b", CancellationToken.None).GetAwaiter().GetResult();
+				Assert.False(Directory.Exists(Path.GetDirectoryName(b)));
+				Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Delete && i.ItemType == RevisionItemType.Folder);
+				Assert.True(Directory.Exists(link.SourceFolderPath));
+				Assert.Empty(model.ComparedDatabaseRevisions);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				Directory.Delete(root, true);
+			}
+		}
+
+		private sealed class RecordingErrors : IErrorProvider
+		{
+			public readonly System.Collections.Generic.List<Tuple<ErrorCategory, string>> Errors = new System.Collections.Generic.List<Tuple<ErrorCategory, string>>();
+
+			public IError AddError(ErrorCategory category, string message, string description, object data)
+			{
+				Errors.Add(Tuple.Create(category, message));
+				return null;
+			}
+
+			public bool CanNavigate(IError error) => false;
+			public void NavigateToError(IError error) { }
+			public void OnRemoveError(IError error) { }
+		}
+
+		[Fact]
+		public void MySqlRepositoryReadsTheLinkedDatabasesObjectsWithItsSecurity()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_repo";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE VIEW " + db + ".v AS SELECT 1 AS one",
+				"CREATE PROCEDURE " + db + ".p() SELECT 1", "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'", "CREATE USER 'backend_sc_reader'@'localhost'",
+				"GRANT SELECT ON " + db + ".v TO 'backend_sc_reader'@'localhost'");
+			try
+			{
+				// As the source-control scan builds it: the server read through the source-control reader provider.
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				IDataConnectionSupport connectivity = connection.ConnectionSupport;
+				connectivity.Open();
+				SourceControlErrorTarget errors = container.Resolve<SourceControlErrorTarget>(container);
+				RecordingErrors recorded = new RecordingErrors();
+				errors.ErrorProvider = recorded;
+				Devart.SytaTor.Repository.IDbObjectSourceConnection source = container.Resolve<Devart.SytaTor.Repository.IDbObjectSourceConnection>("Server", connectivity, db);
+				Devart.SytaTor.Repository.IObjectRepository repository = container.Resolve<Devart.SytaTor.Repository.IObjectRepository>(new Devart.SytaTor.Repository.RepositoryOptions(source) { ErrorHandler = errors });
+				Devart.SytaTor.Repository.IServerObjectMapper mapper = container.Resolve<Devart.SytaTor.Repository.IServerObjectMapper>(source);
+				mapper.ReaderProvider = container.Resolve<Devart.SytaTor.Repository.IServerReaderProvider>("SourceControlServerReaderProvider");
+				repository.AddMapper(mapper);
+				IDatabase database = new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connectivity, db);
+				using (ISourceControlRepository objects = container.Resolve<ISourceControlRepository>(repository, connectivity, connectivity.ServerInformation, database))
+				{
+					objects.Fill();
+					Assert.Equal(new[] { "Procedure:p", "View:v" }, objects.DbObjects.Select(o => o.ObjectType + ":" + o.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.False(errors.HasErrors);
+					// The objects share the database read with them, which holds the principal its grants name.
+					Devart.SytaTor.DbObjects.MySql.MySqlDatabase read = Assert.IsType<Devart.SytaTor.DbObjects.MySql.MySqlDatabase>(((Devart.SytaTor.DbObjects.DbObject)objects.DbObjects.First()).Database);
+					Assert.All(objects.DbObjects, o => Assert.Same(read, ((Devart.SytaTor.DbObjects.DbObject)o).Database));
+					Assert.Equal(db, read.Name);
+					IDbObject principal = Assert.Single(read.Security.Principals);
+					Assert.Equal("User", principal.ObjectType);
+					Assert.Equal("backend_sc_reader", principal.Name);
+				}
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'");
+			}
+		}
+
+		[Fact]
+		public void MySqlErrorTargetTakesTheUserReadersAccessDeniedAsInformation()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			SourceControlErrorTarget target = container.Resolve<SourceControlErrorTarget>(container);
+			Assert.NotEqual(typeof(SourceControlErrorTarget), target.GetType());
+			RecordingErrors recorded = new RecordingErrors();
+			target.ErrorProvider = recorded;
+			Devart.Data.MySql.MySqlException denied = new Devart.Data.MySql.MySqlException("SELECT command denied", 1142);
+
+			// Without rights on the privilege tables the objects are still read: the user reader's denial is information.
+			Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no users", denied) { ReaderName = "User" }, ErrorCategory.Error));
+			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users") }, recorded.Errors);
+			// Another reader's denial, or another error of the user reader, is reported as it came, for the caller to stop.
+			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no tables", denied) { ReaderName = "Table" }, ErrorCategory.Error));
+			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("gone", new Devart.Data.MySql.MySqlException("gone", 2013)) { ReaderName = "User" }, ErrorCategory.Warning));
+			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users"), Tuple.Create(ErrorCategory.Error, "no tables"), Tuple.Create(ErrorCategory.Warning, "gone") }, recorded.Errors);
+			Assert.False(target.HasErrors);
+			// Other errors count as errors by their category.
+			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Warning);
+			Assert.False(target.HasErrors);
+			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Error);
+			Assert.True(target.HasErrors);
+		}
+
+		[Fact]
+		public void StaticDataListOffersTheTablesWithAPrimaryKeyAndKeepsTheCheckedOnes()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_static";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".keyed (id INT NOT NULL PRIMARY KEY)",
+				"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".loose (v INT)");
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-static")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				ISchemaObjectNameConverter names = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<ISchemaObjectNameConverter>();
+				link.LinkedData = new System.Collections.Generic.List<string> { names.Validate("codes", connection.ConnectionSupport.ServerInformation) };
+				ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
+
+				LinkStaticDataViewModel model = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<LinkStaticDataViewModel>();
+				model.InitializeFrom(link, new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connection.ConnectionSupport, db));
+				System.Collections.Generic.IList<StaticDataTableItem> tables = model.LoadData().GetAwaiter().GetResult();
+				Assert.Equal(new[] { "codes", "keyed", "loose" }, tables.Select(t => t.Name));
+				Assert.Equal(new[] { true, true, false }, tables.Select(t => t.LinkedEnabled));
+				Assert.Equal(new[] { true, false, false }, tables.Select(t => t.Linked));
+				Assert.Equal(2, model.FindTable(null, "LOOSE"));
+				Assert.Equal(-1, model.FindTable(null, "missing"));
+
+				// A table without a primary key is not kept even when checked; the links file keeps the rest.
+				tables[1].Linked = true;
+				tables[2].Linked = true;
+				model.Apply();
+				Assert.Equal(new[] { names.Validate("codes", connection.ConnectionSupport.ServerInformation), names.Validate("keyed", connection.ConnectionSupport.ServerInformation) }, link.LinkedData);
+				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+				Assert.Equal(link.LinkedData, Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId)).LinkedData);
+			}
+			finally
+			{
+				RemoveLinks();
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+			}
+		}
+
+		private sealed class Answers : IMessageService
+		{
+			public int Answer;
+			public int Asked;
+
+			public int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked++;
+				return Answer;
+			}
+
+			public void ShowError(System.Windows.Forms.IWin32Window owner, string text) { }
+
+			public string DefaultCaption => "Test";
+		}
+
+		[Fact]
+		public void RemovingALinkedConnectionAsksWhetherItsLinksGoToo()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
+			Answers answers = new Answers();
+			ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+			IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-kept")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				service.AddLink(link);
+
+				// Cancel keeps the connection and the link; Leave removes the connection alone.
+				answers.Answer = 2;
+				connections.RemoveConnection(connection);
+				Assert.Contains(connection, connections.GetConnections());
+				answers.Answer = 1;
+				connections.RemoveConnection(connection);
+				Assert.DoesNotContain(connection, connections.GetConnections());
+				Assert.Same(link, Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId)));
+				Assert.Equal(2, answers.Asked);
+
+				// Delete removes the connection's links with it.
+				connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				answers.Answer = 0;
+				connections.RemoveConnection(connection);
+				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+				Assert.Equal(3, answers.Asked);
+			}
+			finally
+			{
+				RemoveLinks();
 			}
 		}
 

@@ -222,5 +222,33 @@ namespace Devart.SytaTor.Compare
 			copy.childCount = 0;
 			return copy;
 		}
+
+		/// <summary>
+		/// Every matched object takes part in a schema comparison.
+		/// </summary>
+		public bool IncludeInComparison
+		{
+			get { return true; }
+		}
+
+		/// <summary>
+		/// The object's name as the synchronization's pages show it.
+		/// </summary>
+		public string ResultObjectName
+		{
+			get { return Name; }
+		}
+
+		/// <summary>
+		/// The name of a database object as the synchronization writes it: with its schema, unless the options turn
+		/// schema prefixes off (UseSchemaNamePrefix).
+		/// </summary>
+		public string GetObjectFullName(IDbObject obj, Devart.Shell.IOptionGroup options)
+		{
+			if (obj == null)
+				return null;
+			bool prefix = options == null || !options.IsOptionSupported("UseSchemaNamePrefix") || !Equals(options.GetValue("UseSchemaNamePrefix"), false);
+			return prefix && !string.IsNullOrEmpty(obj.SchemaName) ? obj.SchemaName + "." + obj.Name : obj.Name;
+		}
 	}
 }

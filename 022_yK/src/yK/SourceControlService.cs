@@ -152,10 +152,12 @@ internal class SourceControlService : ISourceControlService
 			{
 				ConformanceLevel = ConformanceLevel.Auto
 			};
-			// ConformanceLevel.Auto allows the file to be written without an XML declaration.
+			// The declaration is written itself: ReadLinkOptions expects one, and under
+			// ConformanceLevel.Auto not every runtime's writer adds it.
 			XmlWriter xmlWriter = XmlWriter.Create(path, settings);
 			try
 			{
+				xmlWriter.WriteStartDocument();
 				xmlWriter.WriteStartElement("Options");
 				options.Save(xmlWriter);
 				xmlWriter.WriteEndElement();
@@ -190,6 +192,7 @@ internal class SourceControlService : ISourceControlService
 	private List<IDocument> GetLinkedDocuments(ICollection<IDatabaseToVersionControlLink> links)
 	{
 		List<IDocument> list = new List<IDocument>();
+#if SOURCE_CONTROL_DOCUMENTS // the two documents that show a link (U7D, HistoryDocument) are not in the build yet
 		foreach (IDocument document in ServiceManager.Documents)
 		{
 			if (document is U7D sourceControlDocument)
@@ -204,6 +207,7 @@ internal class SourceControlService : ISourceControlService
 				list.Add(historyDocument);
 			}
 		}
+#endif
 		return list;
 	}
 

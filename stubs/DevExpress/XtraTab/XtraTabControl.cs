@@ -45,6 +45,19 @@ namespace DevExpress.XtraTab
 		{
 		}
 
+		/// <summary>Raised before another page is shown; a handler may cancel.</summary>
+		public event TabPageChangingEventHandler SelectedPageChanging;
+
+		protected override void OnSelecting(TabControlCancelEventArgs e)
+		{
+			base.OnSelecting(e);
+			if (e.Cancel)
+				return;
+			TabPageChangingEventArgs changing = new TabPageChangingEventArgs(SelectedTab as XtraTabPage, e.TabPage as XtraTabPage);
+			SelectedPageChanging?.Invoke(this, changing);
+			e.Cancel = changing.Cancel;
+		}
+
 		private XtraTabPage previousPage;
 
 		/// <summary>Another page was selected.</summary>

@@ -96,6 +96,8 @@ namespace DevExpress.Utils.Drawing
 		public void DrawString(string text, Font font, Brush brush, Rectangle rect, StringFormat format)
 			=> Graphics.DrawString(text, font, brush, rect, format);
 
+		public Pen GetPen(Color color) => GetPen(color, 1);
+
 		public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth)
 		{
 			return Graphics.MeasureString(text ?? string.Empty, font, maxWidth, format);

@@ -1,20 +1,32 @@
-// Stand-in for DevExpress.XtraEditors.DXErrorProvider.DXErrorProvider and ErrorType (DevExpress WinForms is not served):
-// the icon an error of a kind is shown with.
+// Stand-in for DevExpress.XtraEditors.DXErrorProvider.DXErrorProvider (DevExpress WinForms is not served): the error
+// provider of a container control; what callers set is kept; the icon an error of a kind is shown with.
+using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-	public enum ErrorType
+	public class DXErrorProvider : Component, ISupportInitialize
 	{
-		None,
-		Default,
-		Information,
-		Warning,
-		Critical
-	}
+		public DXErrorProvider()
+		{
+		}
 
-	public static class DXErrorProvider
-	{
+		public DXErrorProvider(IContainer container)
+		{
+			container?.Add(this);
+		}
+
+		public ContainerControl ContainerControl { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+
 		public static Image GetErrorIconInternal(ErrorType errorType)
 		{
 			switch (errorType)

@@ -1,5 +1,5 @@
-// Stand-in for the group summaries, scroll bar state and custom drawing of DevExpress.XtraGrid.Views.Grid.GridView
-// (DevExpress WinForms is not served): GridGroupSummaryItem(Collection), ScrollBarPresence, the column header and footer
+// Stand-in for the scroll bar state and custom drawing of DevExpress.XtraGrid.Views.Grid.GridView
+// (DevExpress WinForms is not served): ScrollBarPresence, the column header and footer
 // cell custom drawing and custom summary events, and Draw, which a derived view overrides to draw over its rows.
 using System.Collections.Generic;
 using System.Drawing;
@@ -12,9 +12,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public partial class GridView
 	{
-		/// <summary>The summaries group rows show, in the order added.</summary>
-		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
-
 		/// <summary>The sizes of the view's scroll bars.</summary>
 		public GridScrollInfo ScrollInfo { get; } = new GridScrollInfo();
 
@@ -58,33 +55,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		Unknown,
 		Hidden,
 		Visible
-	}
-
-	public class GridGroupSummaryItem
-	{
-		public GridGroupSummaryItem(SummaryItemType summaryType, string fieldName)
-		{
-			SummaryType = summaryType;
-			FieldName = fieldName;
-		}
-
-		public SummaryItemType SummaryType { get; }
-
-		public string FieldName { get; }
-
-		public string DisplayFormat { get; set; }
-
-		public object Tag { get; set; }
-	}
-
-	public class GridGroupSummaryItemCollection : List<GridGroupSummaryItem>
-	{
-		public GridGroupSummaryItem Add(SummaryItemType summaryType, string fieldName)
-		{
-			GridGroupSummaryItem item = new GridGroupSummaryItem(summaryType, fieldName);
-			Add(item);
-			return item;
-		}
 	}
 
 	public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);

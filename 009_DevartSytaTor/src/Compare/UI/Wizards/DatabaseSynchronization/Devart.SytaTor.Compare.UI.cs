@@ -147,7 +147,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
         
         public System.Collections.Generic.IList<IComparisonObject> ComparisonObjects {
             get {
-                return this.databaseSynchronization.ComparisonObjects;
+                return this.databaseSynchronization.ComparisonObjects.Cast<IComparisonObject>().ToList();
             }
         }
         
@@ -494,6 +494,17 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
             return this.DatabaseSynchronization.Warnings.Resolvable
                     .Select(w => w.ResolveConfiguration.ResolvingType)
                     .BuildHashCode();
+        }
+        
+        /// <summary>
+        /// Names the script's file in the options when they name none: the default the output page made.
+        /// </summary>
+        public void UpdateFileNameOption() {
+            if (this.Options.IsOptionSupported("SynchronizationFileName")
+                && string.IsNullOrEmpty(this.Options.GetValue<string>("SynchronizationFileName"))
+                && !string.IsNullOrEmpty(this.DatabaseSynchronization.DefaultSynchronizationFilePath)) {
+                this.Options.SetValue("SynchronizationFileName", this.DatabaseSynchronization.DefaultSynchronizationFilePath);
+            }
         }
         
         internal class SynchronizationWizardForm : SytaTorWizardForm {
