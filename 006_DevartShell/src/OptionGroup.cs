@@ -166,6 +166,9 @@ namespace Devart.Shell
 
 		public virtual void Load (Microsoft.Win32.RegistryKey key)
 		{
+			// No key yet (nothing saved): the options keep their values.
+			if (key == null)
+				return;
 			foreach (string optionName in OptionNames)
 			{
 				object value = key.GetValue(optionName);

@@ -59,5 +59,15 @@ namespace Devart.SytaTor
 		{
 			get { return "The comparison report is generated."; }
 		}
+
+		public static string SchemaComparison_MappingSimilar
+		{
+			get { return "Map objects with similar names ({0}% alike)"; }
+		}
+
+		public static string SchemaComparison_MappingSimilarPercent
+		{
+			get { return "How alike two names must be to be mapped, in percent:"; }
+		}
 	}
 }

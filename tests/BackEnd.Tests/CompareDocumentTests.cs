@@ -1,17 +1,189 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Model;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare.Report;
 using Xunit;
 
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The schema comparison document: the rules its objects filter and its grouping rest on.
+	/// The MySQL schema comparison document as the shell opens a .scomp file (SchemaComparer on): after comparing two
+	/// MariaDB databases its grid shows each state, and its report command writes the HTML report; then the rules its
+	/// objects filter and its grouping rest on.
 	/// </summary>
 	public class CompareDocumentTests
 	{
+		private const string Db = "backend_cmpdoc";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		/// <summary>
+		/// Answers the first button and keeps the texts shown.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(text);
+				return 0;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		private static void Pump(Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		[Fact]
+		public void ScompDocumentShowsEachStateAndWritesItsReport()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc.scomp");
+				string report = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_report");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".added (id INT PRIMARY KEY)",
+					"CREATE TABLE " + source + ".changed (id INT PRIMARY KEY, amount BIGINT NOT NULL)",
+					"CREATE TABLE " + target + ".changed (id INT PRIMARY KEY, amount INT NOT NULL)",
+					"CREATE TABLE " + target + ".dropped (id INT PRIMARY KEY)",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				Form host = new Form { Width = 900, Height = 600 };
+				try
+				{
+					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					Control control = document.ComparisonControl;
+					Assert.IsType<MySqlSchemaComparisonControl>(control);
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					// The document reads its file once it is active, then shows its comparison wizard; the wizard's
+					// Finish compares.
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+						};
+						user.Start();
+						document.OnActivate();
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
+					}
+					DevExpress.XtraGrid.GridControl grid = control.Controls.Find("grid", true).OfType<DevExpress.XtraGrid.GridControl>().FirstOrDefault()
+						?? FindAll<DevExpress.XtraGrid.GridControl>(control).First();
+					DataTable rows = null;
+					Pump(() => !document.Comparison.IsRunning && (rows = grid.DataSource as DataTable) != null && rows.Rows.Count >= 3);
+					Dictionary<string, string> states = rows.Rows.Cast<DataRow>().ToDictionary(r => (string)r["SourceObject"] + "|" + (string)r["TargetObject"], r => (string)r["Status"]);
+					Assert.Equal(CompareSR.OnlySource, states["added|"]);
+					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
+					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
+
+					// The report command asks for the report in its dialog; Generate there writes it.
+					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							SchemaComparisonReportForm form = Application.OpenForms.OfType<SchemaComparisonReportForm>().FirstOrDefault();
+							if (form == null)
+								return;
+							user.Stop();
+							try
+							{
+								Assert.Equal(ReportType.Html, form.ReportType);
+								form.Controls.Find("edPath", true).Single().Text = report;
+								((Button)form.Controls.Find("btnGenerate", true).Single()).PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								form.Close();
+							}
+						};
+						user.Start();
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(command, null));
+					}
+					Assert.True(failure == null, failure?.ToString());
+					string html = File.ReadAllText(report + ".html");
+					Assert.Contains("<td>Table</td><td>added</td><td>" + CompareSR.OnlySource + "</td>", html);
+					Assert.Contains("<td>Table</td><td>changed</td><td>Different</td>", html);
+					Assert.Contains("<td>Table</td><td>dropped</td><td>" + CompareSR.OnlyTarget + "</td>", html);
+					Assert.Contains(CompareSR.ComparisonReportGenerateSuccess, messages.Shown);
+				}
+				finally
+				{
+					host.Dispose();
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file);
+					File.Delete(report + ".html");
+				}
+			}
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
 		private static FilterViewModel Row(string type, bool? isChecked, bool include, string rule)
 		{
 			return new FilterViewModel { Name = new FilterImagedValue(type), Checked = isChecked, Include = include, Filter = rule };

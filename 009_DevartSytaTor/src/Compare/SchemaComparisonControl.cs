@@ -1266,7 +1266,7 @@ namespace Devart.SytaTor.Compare
 				&& ServiceManager.Container.Resolve<IRunnable>("AutoTest").IsRunning)
 				return;
 
-			ITextCompareService textCompareService = ServiceManager.GetService<ITextCompareService>();
+			ITextCompareService textCompareService = ServiceManager.TryGetService<ITextCompareService>();
 			if (textCompareService == null)
 				return;
 

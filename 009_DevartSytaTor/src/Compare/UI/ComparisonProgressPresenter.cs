@@ -65,7 +65,8 @@ namespace Devart.SytaTor.Compare.UI
 			{
 
 			// Describing source and target get most of the bar because they are reported as two
-			// adjacent rows that advance together.
+			// adjacent rows that advance together. A describing run takes the same steps.
+			case ComparisonOperationType.Describe:
 			case ComparisonOperationType.Compare: tasks = new BindingList<TaskViewModel>(new WeightedTaskViewModel[5]
 				{
 					new WeightedTaskViewModel

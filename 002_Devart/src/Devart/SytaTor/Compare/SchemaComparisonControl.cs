@@ -5,27 +5,16 @@ namespace Devart.SytaTor.Compare {
 
   using DevExpress.XtraGrid.Columns;
 
-  using Devart.SytaTor.Compare.Projects.Actions;
   using Devart.SytaTor.Compare.Report;
-  using Devart.SytaTor.Compare.Variables;
   using Devart.SytaTor.DbObjects.MySql;
   using Devart.SytaTor.MySql;
-  using Devart.SytaTor.Text;
-  using Devart.SytaTor.Text.Commands;
-  using Devart.EntityDeveloper.Diagram;
   using Devart.Shell;
-  using Textor = Devart.SytaTor.Text;
   using System.Collections;
   using System.Collections.Generic;
-  using Devart.SytaTor.Compare.UI.Comparison;
-  using Devart.SytaTor.Compare.UI.Synchronization;
-  using Devart.Xml.XmlDiff.XPath;
-  using Devart.SytaTor.Compare.Projects;
   using DevExpress.XtraGrid.Views.Grid;
 
   using DevExpress.Utils;
   using Devart.SytaTor.UI;
-  using Devart.SytaTor.Text.UI.Actions;
 
   public class MySqlSchemaComparisonControl : SchemaComparisonControl {
     public MySqlSchemaComparisonControl(IIocContainer container) : base(container) { }
@@ -128,7 +117,6 @@ namespace Devart.SytaTor.Compare {
   using System.Collections.Generic;
   using System.Linq;
   using Devart.SytaTor;
-  using Devart.SytaTor.Compare.UI.Synchronization;
   using Devart.SytaTor.Compare;
   using Devart.SytaTor.MySql;
   using Devart.SytaTor.DbObjects.MySql;

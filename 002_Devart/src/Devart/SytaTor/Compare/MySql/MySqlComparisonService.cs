@@ -21,6 +21,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<MySqlSchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();
+			Container.Register<SynchronizationStrategyFactory, ISynchronizationStrategyFactory>();
 			Container.Register<DataSynchronization, IDataSynchronization>();
 			Container.Register<SchemaComparisonOptions, ISchemaComparisonOptions>();
 			Container.Register<DataComparisonOptions, IDataComparisonOptions>();

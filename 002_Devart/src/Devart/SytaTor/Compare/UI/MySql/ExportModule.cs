@@ -23,6 +23,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
                 typeof(IocModuleRegistration),
                 typeof(MySqlDataCompareModule),
                 typeof(MySqlSchemaCompareModule),
+                typeof(SchemaCompareDocumentOptionGroup),
             };
         }
 

@@ -69,10 +69,10 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<MySqlSchemaComparisonWizard, ISchemaComparisonWizard>();
 			container.Register<MySqlSchemaSynchronizationWizard, SchemaSynchronizationWizard>();
 			// As with data comparison, the schema control is registered under two service types.
-			// container.Register<MySqlSchemaComparisonControl, ComparisonControl<SchemaComparisonObject>>();
-			// container.Register<MySqlSchemaComparisonControl, SchemaComparisonControl>();
+			container.Register<MySqlSchemaComparisonControl, ComparisonControl<SchemaComparisonObject>>();
+			container.Register<MySqlSchemaComparisonControl, SchemaComparisonControl>();
 			// container.Register<SchemaComparisonTableMappingPageController, SchemaComparisonTableMappingPageController>();
-			// container.Register<MySqlSchemaComparisonOptionGroupController, IOptionGroupController>("SchemaComparisonOptionGroupController");
+			container.Register<MySqlSchemaComparisonOptionGroupController, IOptionGroupController>("SchemaComparisonOptionGroupController");
 			container.Register<MySqlSchemaSynchronizationOptionGroupController, IOptionGroupController>("SchemaSynchronizationOptionGroupController");
 			container.Register<MySqlSchemaComparisonSettingsStorage, SchemaComparisonSettingsStorage>();
 
