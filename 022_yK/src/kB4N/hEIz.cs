@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.SytaTor.Controls;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.SytaTor.Progress;
 using Devart.Shell;
 
@@ -13,7 +14,7 @@ namespace kB4N
     /// Lists running source-control tasks, updates their state and cancels through the source
     /// control. All list and control changes run on the UI thread.
     /// </summary>
-    internal class hEIz : rBLZ, IProgressControlPresenter
+    internal class hEIz : ISourceControlTaskListener, IProgressControlPresenter
     {
         private readonly BindingList<TaskViewModel> taskModels = new BindingList<TaskViewModel>();
         private readonly ProgressControl progressControl;
@@ -21,9 +22,9 @@ namespace kB4N
 
         private bool showOkWhenFinished;
 
-        private rBbb currentSourceControl;
+        private yK.QueuedOperationsManager currentSourceControl;
 
-        public hEIz(ProgressControl control, rBbb sourceControl)
+        public hEIz(ProgressControl control, yK.QueuedOperationsManager sourceControl)
         {
             progressControl = control;
             control.Presenter = this;
@@ -59,7 +60,7 @@ namespace kB4N
             return taskModels.All(item => item.Status == TaskState.Cancelled);
         }
 
-        private rBbb SourceControl
+        private yK.QueuedOperationsManager SourceControl
         {
             get { return currentSourceControl; }
             set { currentSourceControl = value; }
@@ -70,14 +71,21 @@ namespace kB4N
             // Cancel is disabled at once so a second click cannot request cancelling again before
             // the tasks respond.
             progressControl.CancelEnabled = false;
-            SourceControl.uBbD();
+            SourceControl.CancelIfBusy();
         }
 
         public void Skip()
         {
         }
 
-        void rBLZ.OnPrepareTasks(jBTR type, IEnumerable<ABTz> tasks)
+        /// <summary>
+        /// The document's view hides the panel itself when the operation ends (DocumentView.StopWaiting).
+        /// </summary>
+        public void Hide()
+        {
+        }
+
+        void ISourceControlTaskListener.OnPrepareTasks(SourceControlOperation type, IEnumerable<ISourceControlTask> tasks)
         {
             // An empty batch leaves the list and title from the previous run in place.
             if (tasks.Count() == 0)
@@ -95,7 +103,7 @@ namespace kB4N
                 }
 
                 progressControl.CancelEnabled = true;
-                progressControl.Title = MBD3.nBDw(type);
+                progressControl.Title = yK.SourceControlTextHelper.GetAlgorithmStatusText(type);
 
                 // Begin/EndUpdate in try/finally keeps the control from redrawing per added row
                 // and re-enables drawing even if a model throws.
@@ -103,10 +111,10 @@ namespace kB4N
                 try
                 {
                     DataSource.Clear();
-                    foreach (ABTz task in tasks)
+                    foreach (ISourceControlTask task in tasks)
                     {
                         var m = new MEgX(task);
-                        m.Description = MBD3.SBDg(task);
+                        m.Description = yK.SourceControlTextHelper.GetTaskInfoText(task);
                         m.Status = TaskState.Waiting;
                         MEgX taskModel = m;
                         DataSource.Add(taskModel);
@@ -130,7 +138,7 @@ namespace kB4N
             }
         }
 
-        void rBLZ.OnTaskProgress(ABTz t)
+        void ISourceControlTaskListener.OnTaskProgress(ISourceControlTask t)
         {
             MethodInvoker target = () =>
             {
@@ -141,7 +149,7 @@ namespace kB4N
                     switch (t.FEMk())
                     {
                         case TaskState.ExecutingTaskPending:
-                            Devart.Shell.ServiceManager.StatusBar.SetText(MBD3.fBDm(t.JEMi()));
+                            Devart.Shell.ServiceManager.StatusBar.SetText(yK.SourceControlTextHelper.fBDm(t.JEMi()));
                             return;
                         case TaskState.FinishedTaskPending:
                         case TaskState.Cancelled:
@@ -155,7 +163,7 @@ namespace kB4N
                     }
                 }
 
-                ABTz item = t;
+                ISourceControlTask item = t;
                 // Progress from a task nested two levels deep is shown on the row of its parent,
                 // since rows are only created for that level.
                 if (item.EEMv().EEMv() != null)

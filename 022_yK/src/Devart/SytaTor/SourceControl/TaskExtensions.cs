@@ -12,7 +12,7 @@ using Devart.Shell.Common;
 namespace Devart.SytaTor.SourceControl
 {
   /// <summary>
-  /// Each helper creates one algorithm item from the shared AlgorithmItems, runs it, and releases
+  /// Each helper creates one algorithm item from the shared yK.ActionHandlerPool, runs it, and releases
   /// it on success, failure or cancellation. The exceptions are the setters called before the try
   /// in SynchronizeAsync and SynchronizeDataAsync.
   /// </summary>
@@ -21,101 +21,101 @@ namespace Devart.SytaTor.SourceControl
     #region Common
 
     internal static async Task<IComparisonResult> CompareAsync(
-      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Compare compare = (Compare)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Compare);
+      kB4N.cBKe compare = (kB4N.cBKe)algorithmItems.Acquire(kB4N.SourceControlTaskType.Compare);
       try
       {
-        compare.SetSource(source);
-        compare.SetTarget(target);
+        compare.LeftObjects = source;
+        compare.RightObjects = target;
 
-        await compare.RunAsync(cancellationToken, taskInfo);
+        await compare.ExecuteAsync(cancellationToken, taskInfo);
 
-        return compare.GetResult();
+        return compare.ComparisonResult;
       }
       finally
       {
         // Clears the source and target in reverse order before release, so the released item does
         // not hold the object lists.
-        compare.SetTarget(null);
-        compare.SetSource(null);
-        algorithmItems.ReleaseAlgorithmItem(compare);
+        compare.RightObjects = null;
+        compare.LeftObjects = null;
+        algorithmItems.Release(compare);
       }
     }
 
     internal static async Task<IList<IRevisionItem>> SynchronizeAsync(
-      IComparisonResult comparisonResult, VersionControlDataSourceType sourceDataSourceType,
-      VersionControlDataSourceType targetDataSourceType, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IComparisonResult comparisonResult, kB4N.SourceControlLocation sourceDataSourceType,
+      kB4N.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Synchronize synchronize = (Synchronize)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Synchronize);
+      kB4N.zBKH synchronize = (kB4N.zBKH)algorithmItems.Acquire(kB4N.SourceControlTaskType.Synchronize);
       // Set before the try, so an exception thrown here skips the release of the synchronize item.
-      synchronize.SetComparisonResult(comparisonResult);
+      synchronize.ComparisonResult = comparisonResult;
       try
       {
-        synchronize.TargetDataSource = targetDataSourceType;
-        synchronize.SourceDataSource = sourceDataSourceType;
+        synchronize.TargetType = targetDataSourceType;
+        synchronize.SourceType = sourceDataSourceType;
 
-        await synchronize.RunAsync(cancellationToken, taskInfo);
+        await synchronize.ExecuteAsync(cancellationToken, taskInfo);
 
         // Revision items are returned only when the source folder was written to. For any other
         // target the result is null, not an empty list.
-        return targetDataSourceType == VersionControlDataSourceType.SourceFolder ? synchronize.GetRevisionItems() : null;
+        return targetDataSourceType == kB4N.SourceControlLocation.SourceFolder ? synchronize.RevisionItems : null;
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(synchronize);
+        algorithmItems.Release(synchronize);
       }
     }
 
     internal static async Task<IList<IRevisionItem>> SynchronizeDataAsync(
-      IEnumerable<IndependentDataObject> objectsToProcess, VersionControlDataSourceType sourceDataSourceType,
-      VersionControlDataSourceType targetDataSourceType, bool sourceToTargetDirection, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IEnumerable<Databases.DbObjectComparisonTableDataModel> objectsToProcess, kB4N.SourceControlLocation sourceDataSourceType,
+      kB4N.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      SynchronizeData synchronizer = (SynchronizeData)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.SynchronizeData);
+      kB4N.DataSynchronizationOperation synchronizer = (kB4N.DataSynchronizationOperation)algorithmItems.Acquire(kB4N.SourceControlTaskType.SynchronizeData);
       // Set before the try, so an exception thrown here skips the release of the synchronizer.
-      synchronizer.SetData(objectsToProcess);
+      synchronizer.SelectedRows = objectsToProcess;
       try
       {
-        synchronizer.TargetDataSource = targetDataSourceType;
-        synchronizer.SourceDataSource = sourceDataSourceType;
-        synchronizer.IsSourceToTargetDirection = sourceToTargetDirection;
+        synchronizer.TargetType = targetDataSourceType;
+        synchronizer.SourceType = sourceDataSourceType;
+        synchronizer.SourceToTarget = sourceToTargetDirection;
 
-        await synchronizer.RunAsync(cancellationToken, taskInfo);
+        await synchronizer.ExecuteAsync(cancellationToken, taskInfo);
 
-        return synchronizer.GetRevisionItems();
+        return synchronizer.RevisionItems;
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(synchronizer);
+        algorithmItems.Release(synchronizer);
       }
     }
 
     internal static async Task CommitAsync(
-      IList<IRevisionItem> revisionItems, string comment, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IList<IRevisionItem> revisionItems, string comment, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
       // Throws on a null or empty list before any item is created, so nothing needs releasing.
       Guard.ArgumentNotNullOrEmpty(revisionItems, "revisionItems");
 
-      Checkin checkin = (Checkin)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Checkin);
+      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkin);
       try
       {
         checkin.SetRevisionItems(revisionItems);
-        checkin.Comment = comment;
+        checkin.SetComment(comment);
 
-        await checkin.RunAsync(cancellationToken, taskInfo);
+        await checkin.ExecuteAsync(cancellationToken, taskInfo);
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(checkin);
+        algorithmItems.Release(checkin);
       }
     }
 
     internal static async Task RevertAsync(
-      IList<IRevisionItem> revisionItems, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Revert revert = (Revert)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Revert);
+      Revert revert = (Revert)algorithmItems.Acquire(kB4N.SourceControlTaskType.Revert);
       try
       {
         // A failed revert is traced and swallowed, so the caller's task completes normally even if
@@ -132,16 +132,16 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(revert);
+        algorithmItems.Release(revert);
       }
     }
 
     internal static async Task<ICollection<ISchemaComparisonObject>> GetAdditionalDependenciesAsync(
-      IComparisonResult comparisonResult, IEnumerable<ComparisonObject> checkedObjects,
-      VersionControlDataSourceType targetType, AlgorithmItems algorithmItems,
-      CancellationToken cancellationToken, TaskInfo taskInfo)
+      IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> checkedObjects,
+      kB4N.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.GetAdditionalDependencies));
+      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.Acquire(kB4N.SourceControlTaskType.GetAdditionalDependencies));
       try
       {
         getAdditionalDependencies.SetComparisonResult(comparisonResult);
@@ -157,56 +157,56 @@ namespace Devart.SytaTor.SourceControl
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(getAdditionalDependencies);
+        algorithmItems.Release(getAdditionalDependencies);
       }
     }
 
-    internal static async Task BuildDependenciesAsync(VersionControlDataSourceType sourceType, AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+    internal static async Task BuildDependenciesAsync(kB4N.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      BuildDependencies buildDependenciesApi = (BuildDependencies)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.BuildDependencies);
+      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.BuildDependencies);
       try
       {
-        buildDependenciesApi.SetSourceType(sourceType);
+        buildDependenciesApi.SetTarget(sourceType);
 
-        await buildDependenciesApi.RunAsync(cancellationToken, taskInfo);
+        await buildDependenciesApi.ExecuteAsync(cancellationToken, taskInfo);
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(buildDependenciesApi);
+        algorithmItems.Release(buildDependenciesApi);
       }
     }
 
     internal static async Task CheckoutAsync(
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
-      Checkout checkoutApi = (Checkout)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Checkout);
+      Checkout checkoutApi = (Checkout)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkout);
       try
       {
         await checkoutApi.RunAsync(cancellationToken, taskInfo);
       }
       finally
       {
-        algorithmItems.ReleaseAlgorithmItem(checkoutApi);
+        algorithmItems.Release(checkoutApi);
       }
     }
 
-    internal static Task RefreshTargetRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo, out Task<IDatabase> databaseTask)
+    internal static Task RefreshTargetRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         true, out databaseTask);
     }
-    internal static Task RefreshSourceRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo)
+    internal static Task RefreshSourceRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         false, out _);
     }
 
-    private static Task RefreshRepositoryAsync(VersionControlDataSourceType repositoryType,
-      AlgorithmItems algorithmItems, CancellationToken cancellationToken, TaskInfo taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
+    private static Task RefreshRepositoryAsync(kB4N.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
     {
-      var refresh = (RefreshRepository)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.RefreshRepository);
+      var refresh = (RefreshRepository)algorithmItems.Acquire(kB4N.SourceControlTaskType.RefreshRepository);
       refresh.DataSourceType = repositoryType;
       // The repository task is created before RunAsync starts, so the caller can hold it while the
       // refresh is running. For a source refresh it stays null.
@@ -217,7 +217,7 @@ namespace Devart.SytaTor.SourceControl
       return refresh.RunAsync(cancellationToken, taskInfo)
         .ContinueWith(task =>
         {
-          algorithmItems.ReleaseAlgorithmItem(refresh);
+          algorithmItems.Release(refresh);
           if (task.Exception != null)
             throw task.Exception;
         });
@@ -228,23 +228,23 @@ namespace Devart.SytaTor.SourceControl
     #region Data
 
     internal static bool TryCreateDataItems(
-      IEnumerable<ComparisonObject> comparisonObjects, IEnumerable<string> emptyGroupedTables,
+      IEnumerable<ComparisonObjectTreeNode> comparisonObjects, IEnumerable<string> emptyGroupedTables,
       ISchemaObjectNameConverter converter, out IList<string> lines)
     {
       // Callers must check the return value: lines is set only when at least one data table was
       // inserted or deleted.
       lines = null;
 
-      IEnumerable<ComparisonObject> dataObjects = comparisonObjects.Where(o => o.ObjectType == ComparisonObjectType.Data);
+      IEnumerable<ComparisonObjectTreeNode> dataObjects = comparisonObjects.Where(o => o.GetComparisonObjectType() == ComparisonObjectType.Data);
       if (dataObjects.Any())
       {
         // These queries are lazy and run again on each Any, Except and Union, so CreateTableName
         // may be called more than once for each object.
         IEnumerable<string> insertedNames = dataObjects
-          .Where(dataObject => dataObject.ObjectState == SourceControlComparisonState.InSource)
+          .Where(dataObject => dataObject.State == SourceControlComparisonState.InSource)
           .Select(dataObject => Utils.CreateTableName(dataObject, converter));
         IEnumerable<string> deletedNames = dataObjects
-          .Where(dataObject => dataObject.ObjectState == SourceControlComparisonState.InTarget)
+          .Where(dataObject => dataObject.State == SourceControlComparisonState.InTarget)
           .Select(dataObject => Utils.CreateTableName(dataObject, converter));
         // Data objects in any other state leave the tracked list alone, so false is returned and
         // lines stays null.
@@ -266,11 +266,11 @@ namespace Devart.SytaTor.SourceControl
 
     #region Dummy and UI
 
-    internal static async Task DummyAsync(AlgorithmItems algorithmItems, CancellationToken cancellationToken, params TaskInfo[] taskInfos)
+    internal static async Task DummyAsync(yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params kB4N.ISourceControlTask[] taskInfos)
     {
       foreach (var taskInfo in taskInfos)
       {
-        var dummy = (Dummy)algorithmItems.CreateAlgorithmItem(AlgorithmCodes.Dummy);
+        var dummy = (Dummy)algorithmItems.Acquire(kB4N.SourceControlTaskType.Dummy);
         try
         {
           try
@@ -284,7 +284,7 @@ namespace Devart.SytaTor.SourceControl
         }
         finally
         {
-          algorithmItems.ReleaseAlgorithmItem(dummy);
+          algorithmItems.Release(dummy);
         }
       }
     }

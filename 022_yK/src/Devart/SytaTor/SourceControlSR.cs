@@ -1,9 +1,9 @@
-namespace Devart.SytaTor.SourceControl
+namespace Devart.SytaTor
 {
 	/// <summary>
 	/// Texts of database source control.
 	/// </summary>
-	internal static class SourceControlSR
+	internal static partial class SourceControlSR
 	{
 		public static string ChangesHistoryCmdText
 		{
