@@ -43,6 +43,7 @@ namespace Devart.Shell
 		DisabledText,
 		Orange,
 		ExplorerTreeColor,
-		BorderDefaultColor
+		BorderDefaultColor,
+		ExecutionStatementText
 	}
 }

@@ -99,7 +99,18 @@ namespace DevExpress.Utils
 
 		public Brush GetForeBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetForeColor());
 
-		public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds) => cache.FillRectangle(GetBackBrush(cache), bounds);
+		public Font GetFont() => Font ?? SystemFonts.DefaultFont;
+
+		/// <summary>Fills the bounds with the background colour.</summary>
+		public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds)
+		{
+			cache.FillRectangle(GetBackBrush(cache), bounds);
+		}
+
+		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, Brush foreBrush, StringFormat format)
+		{
+			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), foreBrush, bounds, format);
+		}
 
 		private void OnChanged()
 		{

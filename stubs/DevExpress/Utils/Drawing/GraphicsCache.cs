@@ -91,5 +91,10 @@ namespace DevExpress.Utils.Drawing
 			=> Graphics.DrawString(text, font, brush, rect, format);
 
 		public Pen GetPen(Color color) => GetPen(color, 1);
+
+		public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth)
+		{
+			return Graphics.MeasureString(text ?? string.Empty, font, maxWidth, format);
+		}
 	}
 }

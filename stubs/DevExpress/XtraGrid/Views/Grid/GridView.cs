@@ -320,9 +320,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
 		}
 
-		/// <summary>The summaries of the group rows.</summary>
-		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
-
 		/// <summary>The appearances the view paints with now.</summary>
 		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;
 	}
