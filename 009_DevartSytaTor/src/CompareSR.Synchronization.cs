@@ -249,5 +249,30 @@ namespace Devart.SytaTor
 		{
 			get { return "No objects are selected for synchronization."; }
 		}
+
+		public static string ComparisonOperation_ComparingSchemas
+		{
+			get { return "Comparing schemas..."; }
+		}
+
+		public static string ComparisonOperation_Mapping
+		{
+			get { return "Mapping objects..."; }
+		}
+
+		public static string ComparisonOperation_SourceDescribing
+		{
+			get { return "Reading the source objects..."; }
+		}
+
+		public static string ComparisonOperation_TargetDescribing
+		{
+			get { return "Reading the target objects..."; }
+		}
+
+		public static string OpeningConnections
+		{
+			get { return "Opening connections..."; }
+		}
 	}
 }

@@ -7,6 +7,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Progress;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare.UI

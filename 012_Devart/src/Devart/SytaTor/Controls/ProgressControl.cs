@@ -135,5 +135,83 @@ namespace Devart.SytaTor.Controls
 		{
 			base.SetBoundsCore(x, Math.Max(y, MinTop), width, height, specified);
 		}
+
+		private readonly System.Diagnostics.Stopwatch elapsed = new System.Diagnostics.Stopwatch();
+
+		/// <summary>
+		/// Whether the title tells how long the run has taken.
+		/// </summary>
+		public bool ElapsedEnabled { get; set; }
+
+		/// <summary>
+		/// Whether a row for the whole run comes before the steps' rows (kept; the steps' rows are shown).
+		/// </summary>
+		public bool ShowOverallProgress { get; set; }
+
+		/// <summary>
+		/// The time the run has taken, while ElapsedEnabled.
+		/// </summary>
+		public TimeSpan Elapsed
+		{
+			get { return elapsed.Elapsed; }
+		}
+
+		/// <summary>
+		/// The presenter is set: the run starts (its time with it) and Cancel is offered.
+		/// </summary>
+		public void OnReady()
+		{
+			okButton.Visible = false;
+			cancelButton.Visible = true;
+			if (ElapsedEnabled)
+				elapsed.Restart();
+			RefreshTasks();
+		}
+
+		public void SetHeight(int height)
+		{
+			Height = height;
+		}
+
+		/// <summary>
+		/// The run waits for the user (a question asked): its time stops.
+		/// </summary>
+		public void Pause()
+		{
+			elapsed.Stop();
+		}
+
+		public void Resume()
+		{
+			if (ElapsedEnabled)
+				elapsed.Start();
+		}
+
+		/// <summary>
+		/// The run is over.
+		/// </summary>
+		public void Stop()
+		{
+			elapsed.Stop();
+			RefreshTasks();
+		}
+
+		/// <summary>
+		/// How far the whole run is, between minimum and maximum (OverallProgress, in percent).
+		/// </summary>
+		public void UpdateProgressBar(int minimum, int maximum, int position)
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(() => UpdateProgressBar(minimum, maximum, position)));
+				return;
+			}
+			OverallProgress = maximum > minimum ? 100 * (Math.Max(minimum, Math.Min(maximum, position)) - minimum) / (maximum - minimum) : 0;
+		}
+
+		/// <summary>
+		/// The whole run's progress in percent, as UpdateProgressBar last set it.
+		/// </summary>
+		public int OverallProgress { get; private set; }
 	}
 }

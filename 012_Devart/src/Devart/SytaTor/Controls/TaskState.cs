@@ -12,6 +12,8 @@ namespace Devart.SytaTor.Controls
 		Pending = Active,
 		Processing = Active,
 		InProgress = Active,
+		Run = Active,
+		Completed = Done,
 		Success = Done,
 		Ready = Done
 	}
