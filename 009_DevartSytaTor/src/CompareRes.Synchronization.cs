@@ -114,5 +114,20 @@ namespace Devart.SytaTor
 		{
 			get { return "The objects below depend on the objects chosen for synchronization or are needed by them. Choose the ones to include."; }
 		}
+
+		public static string DatabaseComparisonDestinationForm_btCancel_Text
+		{
+			get { return "Cancel"; }
+		}
+
+		public static string DatabaseComparisonDestinationForm_btOk_Text
+		{
+			get { return "OK"; }
+		}
+
+		public static string DatabaseComparisonDestinationForm_this_Text
+		{
+			get { return "Change Source and Target"; }
+		}
 	}
 }

@@ -2,8 +2,10 @@ namespace Wizards {
   using System;
 
   using Devart.SytaTor;
-  using Devart.SytaTor.Common.MySql.Constants;
+  using static Devart.SytaTor.Common.MySql.Constants;
+  using Devart.SytaTor.Common.MySql;
   using Devart.SytaTor.Compare;
+  using Devart.SytaTor.Compare.MySql;
   using Devart.SytaTor.Compare.MetadataProviders;
   using Devart.SytaTor.Compare.Wizards;
   using Devart.SytaTor.Controls;
@@ -48,7 +50,7 @@ namespace Wizards {
       try {
         if (destination.Type == StorageTypes.Database) {
           IDataConnectionSupport connInfo = (IDataConnectionSupport)destination.GetProperty(DestinationProperty.AccessInfo);
-          return new DatabaseMetadataProvider((string)destination.GetProperty(DestinationProperty.DatabaseName), connInfo);
+          return MetadataProviderFactory.CreateDatabaseProvider(this.Container, connInfo, (string)destination.GetProperty(DestinationProperty.DatabaseName));
         } else if (destination.Type == StorageTypes.MySqlScriptsFolder) {
           var provider = new MySqlScriptsFolderMetadataProvider(
             this.Container,

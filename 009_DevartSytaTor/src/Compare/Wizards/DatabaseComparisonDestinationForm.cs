@@ -128,12 +128,12 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			if (destination.Type == StorageTypes.Database)
 			{
-				IDataConnectionSupport connection = (IDataConnectionSupport)destination.GetProperty(Controls.DestinationProperty.DatabaseConnection);
-				return new DatabaseMetadataProvider((string)destination.GetProperty(Controls.DestinationProperty.Schema), connection);
+				IDataConnectionSupport connection = (IDataConnectionSupport)destination.GetProperty(Devart.SytaTor.Controls.DestinationProperty.DatabaseConnection);
+				return MetadataProviderFactory.CreateDatabaseProvider(Container, connection, (string)destination.GetProperty(Devart.SytaTor.Controls.DestinationProperty.Schema));
 			}
 			else
 			{
-				return new ProjectMetadataProvider((IDbProject)destination.GetProperty(Controls.DestinationProperty.Project));
+				return new ProjectMetadataProvider((IDbProject)destination.GetProperty(Devart.SytaTor.Controls.DestinationProperty.Project));
 			}
 		}
 
@@ -151,37 +151,37 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			if (type == StorageTypes.Database)
 			{
-				DatabaseMetadataProvider databaseMetadataProvider = (DatabaseMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.DatabaseConnection, databaseMetadataProvider.ConnectionSupport);
-				destination.SetProperty(Controls.DestinationProperty.Schema, databaseMetadataProvider.SchemaName);
+				IDatabaseMetadataProvider databaseMetadataProvider = (IDatabaseMetadataProvider)provider;
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.DatabaseConnection, databaseMetadataProvider.ConnectionSupport);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.Schema, databaseMetadataProvider.SchemaName);
 			}
 			else if (type == StorageTypes.ScriptFolder)
 			{
 				ScriptFolderMetadataProvider scriptFolderMetadataProvider = (ScriptFolderMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.ScriptFolder, scriptFolderMetadataProvider.FolderPath);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.ScriptFolder, scriptFolderMetadataProvider.FolderPath);
 			}
 			else if (type == StorageTypes.SourceControlRepository)
 			{
 				ISourceControlMetadataProvider sourceControlMetadataProvider = (ISourceControlMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.SourceControlRepositoryInfo, sourceControlMetadataProvider.RepositoryInfo);
-				destination.SetProperty(Controls.DestinationProperty.SourceControlRevisionId, sourceControlMetadataProvider.RevisionId);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.SourceControlRepositoryInfo, sourceControlMetadataProvider.RepositoryInfo);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.SourceControlRevisionId, sourceControlMetadataProvider.RevisionId);
 			}
 			else if (type == StorageTypes.Project)
 			{
 				ProjectMetadataProvider projectMetadataProvider = (ProjectMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.Project, projectMetadataProvider.Project);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.Project, projectMetadataProvider.Project);
 			}
 			else if (type == StorageTypes.Snapshot)
 			{
 				SnapshotMetadataProvider snapshotMetadataProvider = (SnapshotMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.Snapshot, snapshotMetadataProvider.SnapshotPath);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.Snapshot, snapshotMetadataProvider.SnapshotPath);
 			}
 			else if (type == StorageTypes.VersionedSnapshot)
 			{
 				IVersionedSnapshotMetadataProvider versionedSnapshotMetadataProvider = (IVersionedSnapshotMetadataProvider)provider;
-				destination.SetProperty(Controls.DestinationProperty.SourceControlRepositoryInfo, versionedSnapshotMetadataProvider.RepositoryInfo);
-				destination.SetProperty(Controls.DestinationProperty.SourceControlRevisionId, versionedSnapshotMetadataProvider.RevisionId);
-				destination.SetProperty(Controls.DestinationProperty.FileInSourceControlRepository, versionedSnapshotMetadataProvider.FileInVersionControlPath);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.SourceControlRepositoryInfo, versionedSnapshotMetadataProvider.RepositoryInfo);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.SourceControlRevisionId, versionedSnapshotMetadataProvider.RevisionId);
+				destination.SetProperty(Devart.SytaTor.Controls.DestinationProperty.FileInSourceControlRepository, versionedSnapshotMetadataProvider.FileInVersionControlPath);
 			}
 		}
 		#endregion

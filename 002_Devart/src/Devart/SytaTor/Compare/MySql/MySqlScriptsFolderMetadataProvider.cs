@@ -104,5 +104,21 @@ namespace Devart.SytaTor.Compare.MySql
 		{
 			return new MySqlDmlGenerator().FormatScript(statements);
 		}
+
+		/// <summary>
+		/// A scripts folder side as a destination names it: its folder, the server version and collation its scripts are
+		/// written for.
+		/// </summary>
+		public MySqlScriptsFolderMetadataProvider(IIocContainer container, string folderPath, MySqlServerVersion serverVersion, string collation)
+			: this(container)
+		{
+			FolderPath = folderPath;
+			if (serverVersion != null)
+			{
+				ServerVersion = serverVersion.Value.ToString();
+				ServerType = serverVersion.ServerType;
+			}
+			Collation = collation;
+		}
 	}
 }

@@ -63,7 +63,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<MySqlDataSynchronizationOptionGroupController, IOptionGroupController>("DataSynchronizationOptionGroupController");
 
 			// Schema comparison wizard
-			// container.Register<global::Wizards.MySqlDatabaseComparisonDestinationForm, DatabaseComparisonDestinationForm>();
+			container.Register<global::Wizards.MySqlDatabaseComparisonDestinationForm, DatabaseComparisonDestinationForm>();
 			// container.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
 			container.Register<MySqlSchemaComparisonWizardController, SchemaComparisonWizardController>();
 			container.Register<MySqlSchemaComparisonWizard, ISchemaComparisonWizard>();
