@@ -137,35 +137,74 @@ namespace Devart.SytaTor.Controls
 		}
 
 		private readonly System.Diagnostics.Stopwatch elapsed = new System.Diagnostics.Stopwatch();
+		private readonly Label elapsedLabel = new Label { Dock = DockStyle.Bottom, Height = 18, Name = "lbElapsed", Visible = false };
+		private readonly ProgressBar overallProgress = new ProgressBar { Dock = DockStyle.Bottom, Height = 16, Name = "pbOverall", Visible = false };
+		private Timer elapsedTimer;
 
 		/// <summary>
-		/// Whether the title tells how long the run has taken.
+		/// Whether the time the run has taken shows under the steps.
 		/// </summary>
-		public bool ElapsedEnabled { get; set; }
+		public bool ElapsedEnabled
+		{
+			get { return elapsedLabel.Visible; }
+			set
+			{
+				AddBottomControls();
+				elapsedLabel.Visible = value;
+			}
+		}
 
 		/// <summary>
-		/// Whether a row for the whole run comes before the steps' rows (kept; the steps' rows are shown).
+		/// Whether a bar shows the progress of the whole run.
 		/// </summary>
-		public bool ShowOverallProgress { get; set; }
+		public bool ShowOverallProgress
+		{
+			get { return overallProgress.Visible; }
+			set
+			{
+				AddBottomControls();
+				overallProgress.Visible = value;
+			}
+		}
 
-		/// <summary>
-		/// The time the run has taken, while ElapsedEnabled.
-		/// </summary>
 		public TimeSpan Elapsed
 		{
 			get { return elapsed.Elapsed; }
 		}
 
 		/// <summary>
-		/// The presenter is set: the run starts (its time with it) and Cancel is offered.
+		/// The run starts: the time starts from naught and the bar from empty.
 		/// </summary>
 		public void OnReady()
 		{
-			okButton.Visible = false;
-			cancelButton.Visible = true;
-			if (ElapsedEnabled)
-				elapsed.Restart();
-			RefreshTasks();
+			overallProgress.Value = overallProgress.Minimum;
+			elapsed.Restart();
+			if (elapsedTimer == null)
+			{
+				elapsedTimer = new Timer { Interval = 1000 };
+				elapsedTimer.Tick += (sender, e) => ShowElapsed();
+			}
+			elapsedTimer.Start();
+			ShowElapsed();
+		}
+
+		public void Stop()
+		{
+			elapsed.Stop();
+			elapsedTimer?.Stop();
+			ShowElapsed();
+		}
+
+		public void Pause()
+		{
+			elapsed.Stop();
+			elapsedTimer?.Stop();
+		}
+
+		public void Resume()
+		{
+			elapsed.Start();
+			elapsedTimer?.Start();
 		}
 
 		public void SetHeight(int height)
@@ -174,30 +213,7 @@ namespace Devart.SytaTor.Controls
 		}
 
 		/// <summary>
-		/// The run waits for the user (a question asked): its time stops.
-		/// </summary>
-		public void Pause()
-		{
-			elapsed.Stop();
-		}
-
-		public void Resume()
-		{
-			if (ElapsedEnabled)
-				elapsed.Start();
-		}
-
-		/// <summary>
-		/// The run is over.
-		/// </summary>
-		public void Stop()
-		{
-			elapsed.Stop();
-			RefreshTasks();
-		}
-
-		/// <summary>
-		/// How far the whole run is, between minimum and maximum (OverallProgress, in percent).
+		/// The bar of the whole run at position between minimum and maximum.
 		/// </summary>
 		public void UpdateProgressBar(int minimum, int maximum, int position)
 		{
@@ -206,12 +222,37 @@ namespace Devart.SytaTor.Controls
 				BeginInvoke(new MethodInvoker(() => UpdateProgressBar(minimum, maximum, position)));
 				return;
 			}
-			OverallProgress = maximum > minimum ? 100 * (Math.Max(minimum, Math.Min(maximum, position)) - minimum) / (maximum - minimum) : 0;
+			overallProgress.Minimum = minimum;
+			overallProgress.Maximum = Math.Max(minimum, maximum);
+			overallProgress.Value = Math.Min(overallProgress.Maximum, Math.Max(minimum, position));
 		}
 
-		/// <summary>
-		/// The whole run's progress in percent, as UpdateProgressBar last set it.
-		/// </summary>
-		public int OverallProgress { get; private set; }
+		private void AddBottomControls()
+		{
+			if (overallProgress.Parent != null)
+				return;
+			Controls.Add(overallProgress);
+			Controls.Add(elapsedLabel);
+			overallProgress.BringToFront();
+			elapsedLabel.BringToFront();
+			tasksView.BringToFront();
+		}
+
+		private void ShowElapsed()
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				BeginInvoke(new MethodInvoker(ShowElapsed));
+				return;
+			}
+			elapsedLabel.Text = elapsed.Elapsed.ToString(@"hh\:mm\:ss");
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				elapsedTimer?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }
