@@ -1,4 +1,4 @@
-// Stand-in for the scroll bar state and custom drawing of DevExpress.XtraGrid.Views.Grid.GridView
+// Stand-in for the group summaries, scroll bar state and custom drawing of DevExpress.XtraGrid.Views.Grid.GridView
 // (DevExpress WinForms is not served): ScrollBarPresence, the column header and footer
 // cell custom drawing and custom summary events, and Draw, which a derived view overrides to draw over its rows.
 using System.Collections.Generic;
@@ -12,6 +12,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public partial class GridView
 	{
+		/// <summary>The summaries group rows show, in the order added.</summary>
+		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
+
 		/// <summary>The sizes of the view's scroll bars.</summary>
 		public GridScrollInfo ScrollInfo { get; } = new GridScrollInfo();
 
