@@ -54,11 +54,44 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The test thread's UI context: what the document posts to it runs when the test pumps (a Windows Forms
+		/// context under Mono posts to the first thread that made a control, which need not be this one).
+		/// </summary>
+		private sealed class PumpedContext : System.Threading.SynchronizationContext
+		{
+			private readonly Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>> posted = new Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>>();
+
+			public override void Post(System.Threading.SendOrPostCallback callback, object state)
+			{
+				lock (posted)
+					posted.Enqueue(new KeyValuePair<System.Threading.SendOrPostCallback, object>(callback, state));
+			}
+
+			public void RunPosted()
+			{
+				while (true)
+				{
+					KeyValuePair<System.Threading.SendOrPostCallback, object> next;
+					lock (posted)
+					{
+						if (posted.Count == 0)
+							return;
+						next = posted.Dequeue();
+					}
+					next.Key(next.Value);
+				}
+			}
+		}
+
+		private static PumpedContext context;
+
 		private static void Pump(Func<bool> done, Func<string> state = null)
 		{
 			DateTime until = DateTime.Now.AddSeconds(30);
 			while (!done() && DateTime.Now < until)
 			{
+				context?.RunPosted();
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -89,6 +122,7 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
 					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
@@ -97,6 +131,7 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
 					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
 					Assert.IsType<MySqlSchemaComparisonControl>(control);
@@ -116,7 +151,6 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						document.OnActivate();
 						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
 							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
 					}
@@ -164,6 +198,8 @@ namespace BackEnd.Tests
 				}
 				finally
 				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					context = null;
 					host.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
