@@ -18,8 +18,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL schema comparison document as the shell opens a .scomp file (SchemaComparer on): after comparing two
-	/// MariaDB databases its grid shows each state, and its report command writes the HTML report; then the rules its
-	/// objects filter and its grouping rest on.
+	/// MariaDB databases its grid shows each state, its group commands group the grid, its objects filter marks what it
+	/// leaves out, and its report command writes the HTML report; then the rules its objects filter rests on.
 	/// </summary>
 	public class CompareDocumentTests
 	{
@@ -99,7 +99,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void ScompDocumentShowsEachStateAndWritesItsReport()
+		public void ScompDocumentShowsEachStateGroupsFiltersAndWritesItsReport()
 		{
 			if (ConnectionString == null)
 				return;
@@ -131,6 +131,8 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
+					// Making the document's control must not put a Windows Forms context in place of this one.
+					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
 					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
@@ -151,7 +153,8 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+						Assert.Same(context, System.Threading.SynchronizationContext.Current);
+					Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
 							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
 					}
 					DevExpress.XtraGrid.GridControl grid = control.Controls.Find("grid", true).OfType<DevExpress.XtraGrid.GridControl>().FirstOrDefault()
@@ -162,6 +165,24 @@ namespace BackEnd.Tests
 					Assert.Equal(CompareSR.OnlySource, states["added|"]);
 					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
 					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
+
+					// Grouping follows the group commands; the comparison keeps the choice.
+					SchemaComparison comparison = (SchemaComparison)document.Comparison;
+					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByNoGroup", "" }, { "ComparisonGroupByStatus", "Status" } })
+					{
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
+						Assert.Equal(group.Value, comparison.CurrentGroupType);
+						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+						Assert.Equal(group.Value, view.GroupedColumns.Count == 0 ? "" : view.GroupedColumns[0].FieldName);
+					}
+
+					// The objects filter marks what it leaves out, by the grid's columns, until it is reset.
+					comparison.ObjectsFilter = new FiltersCollection { Row(FiltersCollection.AllObjectTypes, null, false, "[TargetObject] = 'dropped'"), Row("Table", true, true, string.Empty) };
+					comparison.ApplyObjectsFilter();
+					Assert.Equal(new[] { "dropped" }, comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.ExcludedByFilter).Select(o => o.Name));
+					comparison.ResetObjectsFilter();
+					Assert.DoesNotContain(comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>(), o => o.ExcludedByFilter);
+					comparison.ObjectsFilter = null;
 
 					// The report command asks for the report in its dialog; Generate there writes it.
 					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
@@ -199,6 +220,7 @@ namespace BackEnd.Tests
 				finally
 				{
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
 					context = null;
 					host.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
