@@ -18,8 +18,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL schema comparison document as the shell opens a .scomp file (SchemaComparer on): after comparing two
-	/// MariaDB databases its grid shows each state, and its report command writes the HTML report; then the rules its
-	/// objects filter and its grouping rest on.
+	/// MariaDB databases its grid shows each state, its group commands group the grid, its objects filter marks what it
+	/// leaves out, and its report command writes the HTML report; then the rules its objects filter rests on.
 	/// </summary>
 	public class CompareDocumentTests
 	{
@@ -54,11 +54,44 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The test thread's UI context: what the document posts to it runs when the test pumps (a Windows Forms
+		/// context under Mono posts to the first thread that made a control, which need not be this one).
+		/// </summary>
+		private sealed class PumpedContext : System.Threading.SynchronizationContext
+		{
+			private readonly Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>> posted = new Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>>();
+
+			public override void Post(System.Threading.SendOrPostCallback callback, object state)
+			{
+				lock (posted)
+					posted.Enqueue(new KeyValuePair<System.Threading.SendOrPostCallback, object>(callback, state));
+			}
+
+			public void RunPosted()
+			{
+				while (true)
+				{
+					KeyValuePair<System.Threading.SendOrPostCallback, object> next;
+					lock (posted)
+					{
+						if (posted.Count == 0)
+							return;
+						next = posted.Dequeue();
+					}
+					next.Key(next.Value);
+				}
+			}
+		}
+
+		private static PumpedContext context;
+
 		private static void Pump(Func<bool> done, Func<string> state = null)
 		{
 			DateTime until = DateTime.Now.AddSeconds(30);
 			while (!done() && DateTime.Now < until)
 			{
+				context?.RunPosted();
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -66,7 +99,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void ScompDocumentShowsEachStateAndWritesItsReport()
+		public void ScompDocumentShowsEachStateGroupsFiltersAndWritesItsReport()
 		{
 			if (ConnectionString == null)
 				return;
@@ -89,6 +122,7 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
 					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
@@ -97,6 +131,9 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
+					// Making the document's control must not put a Windows Forms context in place of this one.
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
 					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
 					Assert.IsType<MySqlSchemaComparisonControl>(control);
@@ -116,8 +153,8 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						document.OnActivate();
-						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+						Assert.Same(context, System.Threading.SynchronizationContext.Current);
+					Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
 							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
 					}
 					DevExpress.XtraGrid.GridControl grid = control.Controls.Find("grid", true).OfType<DevExpress.XtraGrid.GridControl>().FirstOrDefault()
@@ -128,6 +165,24 @@ namespace BackEnd.Tests
 					Assert.Equal(CompareSR.OnlySource, states["added|"]);
 					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
 					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
+
+					// Grouping follows the group commands; the comparison keeps the choice.
+					SchemaComparison comparison = (SchemaComparison)document.Comparison;
+					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByNoGroup", "" }, { "ComparisonGroupByStatus", "Status" } })
+					{
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
+						Assert.Equal(group.Value, comparison.CurrentGroupType);
+						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+						Assert.Equal(group.Value, view.GroupedColumns.Count == 0 ? "" : view.GroupedColumns[0].FieldName);
+					}
+
+					// The objects filter marks what it leaves out, by the grid's columns, until it is reset.
+					comparison.ObjectsFilter = new FiltersCollection { Row(FiltersCollection.AllObjectTypes, null, false, "[TargetObject] = 'dropped'"), Row("Table", true, true, string.Empty) };
+					comparison.ApplyObjectsFilter();
+					Assert.Equal(new[] { "dropped" }, comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.ExcludedByFilter).Select(o => o.Name));
+					comparison.ResetObjectsFilter();
+					Assert.DoesNotContain(comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>(), o => o.ExcludedByFilter);
+					comparison.ObjectsFilter = null;
 
 					// The report command asks for the report in its dialog; Generate there writes it.
 					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
@@ -164,6 +219,9 @@ namespace BackEnd.Tests
 				}
 				finally
 				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					context = null;
 					host.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
