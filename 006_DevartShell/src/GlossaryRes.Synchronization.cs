@@ -1,7 +1,7 @@
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Words of the synchronization wizards.
+	/// Words of the comparison's progress and synchronization wizards.
 	/// </summary>
 	public static partial class GlossaryRes
 	{

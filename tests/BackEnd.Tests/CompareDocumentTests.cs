@@ -1,17 +1,247 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Model;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare.Report;
 using Xunit;
 
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The schema comparison document: the rules its objects filter and its grouping rest on.
+	/// The MySQL schema comparison document as the shell opens a .scomp file (SchemaComparer on): after comparing two
+	/// MariaDB databases its grid shows each state, its group commands group the grid, its objects filter marks what it
+	/// leaves out, and its report command writes the HTML report; then the rules its objects filter rests on.
 	/// </summary>
 	public class CompareDocumentTests
 	{
+		private const string Db = "backend_cmpdoc";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		/// <summary>
+		/// Answers the first button and keeps the texts shown.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(text);
+				return 0;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		/// <summary>
+		/// The test thread's UI context: what the document posts to it runs when the test pumps (a Windows Forms
+		/// context under Mono posts to the first thread that made a control, which need not be this one).
+		/// </summary>
+		private sealed class PumpedContext : System.Threading.SynchronizationContext
+		{
+			private readonly Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>> posted = new Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>>();
+
+			public override void Post(System.Threading.SendOrPostCallback callback, object state)
+			{
+				lock (posted)
+					posted.Enqueue(new KeyValuePair<System.Threading.SendOrPostCallback, object>(callback, state));
+			}
+
+			public void RunPosted()
+			{
+				while (true)
+				{
+					KeyValuePair<System.Threading.SendOrPostCallback, object> next;
+					lock (posted)
+					{
+						if (posted.Count == 0)
+							return;
+						next = posted.Dequeue();
+					}
+					next.Key(next.Value);
+				}
+			}
+		}
+
+		private static PumpedContext context;
+
+		private static void Pump(Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				context?.RunPosted();
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		[Fact]
+		public void ScompDocumentShowsEachStateGroupsFiltersAndWritesItsReport()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc.scomp");
+				string report = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_report");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".added (id INT PRIMARY KEY)",
+					"CREATE TABLE " + source + ".changed (id INT PRIMARY KEY, amount BIGINT NOT NULL)",
+					"CREATE TABLE " + target + ".changed (id INT PRIMARY KEY, amount INT NOT NULL)",
+					"CREATE TABLE " + target + ".dropped (id INT PRIMARY KEY)",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				try
+				{
+					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					// Making the document's control must not put a Windows Forms context in place of this one.
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
+					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					Control control = document.ComparisonControl;
+					Assert.IsType<MySqlSchemaComparisonControl>(control);
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					// The document reads its file once it is active, then shows its comparison wizard; the wizard's
+					// Finish compares.
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+						};
+						user.Start();
+						Assert.Same(context, System.Threading.SynchronizationContext.Current);
+					Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
+					}
+					DevExpress.XtraGrid.GridControl grid = control.Controls.Find("grid", true).OfType<DevExpress.XtraGrid.GridControl>().FirstOrDefault()
+						?? FindAll<DevExpress.XtraGrid.GridControl>(control).First();
+					DataTable rows = null;
+					Pump(() => !document.Comparison.IsRunning && (rows = grid.DataSource as DataTable) != null && rows.Rows.Count >= 3);
+					Dictionary<string, string> states = rows.Rows.Cast<DataRow>().ToDictionary(r => (string)r["SourceObject"] + "|" + (string)r["TargetObject"], r => (string)r["Status"]);
+					Assert.Equal(CompareSR.OnlySource, states["added|"]);
+					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
+					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
+
+					// Grouping follows the group commands; the comparison keeps the choice.
+					SchemaComparison comparison = (SchemaComparison)document.Comparison;
+					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByNoGroup", "" }, { "ComparisonGroupByStatus", "Status" } })
+					{
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
+						Assert.Equal(group.Value, comparison.CurrentGroupType);
+						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+						Assert.Equal(group.Value, view.GroupedColumns.Count == 0 ? "" : view.GroupedColumns[0].FieldName);
+					}
+
+					// The objects filter marks what it leaves out, by the grid's columns, until it is reset.
+					comparison.ObjectsFilter = new FiltersCollection { Row(FiltersCollection.AllObjectTypes, null, false, "[TargetObject] = 'dropped'"), Row("Table", true, true, string.Empty) };
+					comparison.ApplyObjectsFilter();
+					Assert.Equal(new[] { "dropped" }, comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.ExcludedByFilter).Select(o => o.Name));
+					comparison.ResetObjectsFilter();
+					Assert.DoesNotContain(comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>(), o => o.ExcludedByFilter);
+					comparison.ObjectsFilter = null;
+
+					// The report command asks for the report in its dialog; Generate there writes it.
+					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							SchemaComparisonReportForm form = Application.OpenForms.OfType<SchemaComparisonReportForm>().FirstOrDefault();
+							if (form == null)
+								return;
+							user.Stop();
+							try
+							{
+								Assert.Equal(ReportType.Html, form.ReportType);
+								form.Controls.Find("edPath", true).Single().Text = report;
+								((Button)form.Controls.Find("btnGenerate", true).Single()).PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								form.Close();
+							}
+						};
+						user.Start();
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(command, null));
+					}
+					Assert.True(failure == null, failure?.ToString());
+					string html = File.ReadAllText(report + ".html");
+					Assert.Contains("<td>Table</td><td>added</td><td>" + CompareSR.OnlySource + "</td>", html);
+					Assert.Contains("<td>Table</td><td>changed</td><td>Different</td>", html);
+					Assert.Contains("<td>Table</td><td>dropped</td><td>" + CompareSR.OnlyTarget + "</td>", html);
+					Assert.Contains(CompareSR.ComparisonReportGenerateSuccess, messages.Shown);
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					context = null;
+					host.Dispose();
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file);
+					File.Delete(report + ".html");
+				}
+			}
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
 		private static FilterViewModel Row(string type, bool? isChecked, bool include, string rule)
 		{
 			return new FilterViewModel { Name = new FilterImagedValue(type), Checked = isChecked, Include = include, Filter = rule };

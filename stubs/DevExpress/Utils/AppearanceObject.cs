@@ -99,6 +99,13 @@ namespace DevExpress.Utils
 
 		public Brush GetForeBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(GetForeColor());
 
+		public Font GetFont() => Font ?? SystemFonts.DefaultFont;
+
+		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds, Brush foreBrush, StringFormat format)
+		{
+			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), foreBrush, bounds, format);
+		}
+
 		public void DrawBackground(Drawing.GraphicsCache cache, Rectangle bounds) => cache.FillRectangle(GetBackBrush(cache), bounds);
 
 		private void OnChanged()

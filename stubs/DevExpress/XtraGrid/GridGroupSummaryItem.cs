@@ -17,5 +17,11 @@ namespace DevExpress.XtraGrid
 
 	public class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem>
 	{
+		public GridGroupSummaryItem Add(SummaryItemType summaryType, string fieldName)
+		{
+			GridGroupSummaryItem item = new GridGroupSummaryItem { SummaryType = summaryType, FieldName = fieldName };
+			Add(item);
+			return item;
+		}
 	}
 }

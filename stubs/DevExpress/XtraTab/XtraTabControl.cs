@@ -57,5 +57,19 @@ namespace DevExpress.XtraTab
 			SelectedPageChanging?.Invoke(this, changing);
 			e.Cancel = changing.Cancel;
 		}
+
+		private XtraTabPage previousPage;
+
+		/// <summary>Another page was selected.</summary>
+		public event TabPageChangedEventHandler SelectedPageChanged;
+
+		protected override void OnSelectedIndexChanged(System.EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			XtraTabPage page = SelectedTab as XtraTabPage;
+			XtraTabPage previous = previousPage;
+			previousPage = page;
+			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
+		}
 	}
 }

@@ -47,6 +47,12 @@ namespace DevExpress.Utils.Drawing
 
 		public Graphics Graphics { get; }
 
+		/// <summary>The drawing arguments: the cache's own graphics.</summary>
+		public GraphicsCache PaintArgs
+		{
+			get { return this; }
+		}
+
 		public PaintHelper Paint { get; } = new PaintHelper();
 
 		/// <summary>Frees the brushes and pens made for the graphics (not the graphics itself).</summary>
@@ -91,5 +97,10 @@ namespace DevExpress.Utils.Drawing
 			=> Graphics.DrawString(text, font, brush, rect, format);
 
 		public Pen GetPen(Color color) => GetPen(color, 1);
+
+		public SizeF CalcTextSize(string text, Font font, StringFormat format, int maxWidth)
+		{
+			return Graphics.MeasureString(text ?? string.Empty, font, maxWidth, format);
+		}
 	}
 }

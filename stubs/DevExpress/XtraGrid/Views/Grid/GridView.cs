@@ -227,9 +227,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public void ClearColumnsFilter() => ActiveFilterString = string.Empty;
 
-		public void BeginUpdate() => BeginDataUpdate();
 
-		public void EndUpdate() => EndDataUpdate();
 
 		public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(FocusedRowHandle);
 		public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
@@ -319,9 +317,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			return new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(this);
 		}
-
-		/// <summary>The summaries of the group rows.</summary>
-		public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
 
 		/// <summary>The appearances the view paints with now.</summary>
 		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;

@@ -98,6 +98,12 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		/// <summary>The area of the data rows.</summary>
 		public Rectangle Rows { get; set; }
+
+		/// <summary>The width of the column headers' area.</summary>
+		public int ColumnPanelWidth
+		{
+			get { return System.Math.Max(0, Bounds.Width - ColumnPanelLeft); }
+		}
 	}
 
 	public class GridViewInfo : BaseViewInfo
@@ -147,6 +153,43 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public int ScaleHorizontal(int value) => ScaleDPI.ScaleHorizontal(value);
 
 		public int ScaleVertical(int value) => ScaleDPI.ScaleVertical(value);
+
+		/// <summary>Whether the grid shows its vertical scroll bar now.</summary>
+		public DevExpress.XtraGrid.Views.Grid.ScrollBarPresence VScrollBarPresence
+		{
+			get
+			{
+				System.Windows.Forms.DataGridView grid = View.GridControl;
+				bool visible = grid != null && System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<System.Windows.Forms.VScrollBar>(grid.Controls), bar => bar.Visible);
+				return visible ? DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Visible : DevExpress.XtraGrid.Views.Grid.ScrollBarPresence.Hidden;
+			}
+		}
+
+		/// <summary>The headers of the columns the grid shows, left to right, with their bounds.</summary>
+		public System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs> ColumnsInfo
+		{
+			get
+			{
+				System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs> headers = new System.Collections.Generic.List<DevExpress.XtraGrid.Drawing.GridColumnInfoArgs>();
+				System.Windows.Forms.DataGridView grid = View.GridControl;
+				if (grid == null)
+					return headers;
+				for (int i = 0; i < grid.Columns.Count; i++)
+				{
+					if (!(grid.Columns[i].Tag is DevExpress.XtraGrid.Columns.GridColumn column))
+						continue;
+					Rectangle cell = grid.GetColumnDisplayRectangle(i, false);
+					headers.Add(new DevExpress.XtraGrid.Drawing.GridColumnInfoArgs(column) { Bounds = new Rectangle(cell.X, 0, cell.Width, grid.ColumnHeadersHeight) });
+				}
+				return headers;
+			}
+		}
+
+		/// <summary>The part of the range left of the rows' right edge and right of the fixed columns (the stand-in has none).</summary>
+		public Rectangle UpdateFixedRange(Rectangle bounds)
+		{
+			return Rectangle.Intersect(bounds, new Rectangle(ViewRects.Rows.X, bounds.Y, ViewRects.Rows.Width, bounds.Height));
+		}
 	}
 }
 

@@ -38,9 +38,9 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<DataSourceExportForm, IDataSourceExportForm>();
 			// container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
 			// Data comparison wizard
-			// container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
+			container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
 			// container.Register<MySqlDataSynchronizationWizard, DatabaseSynchronizationWizard<DataComparisonObject>>();
-			// container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
+			container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
 			// container.Register<DataComparisonMappingPageController, DataComparisonMappingPageController>();
 
 			// container.Register<MySqlCompareController, CompareController>();
@@ -63,16 +63,16 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<MySqlDataSynchronizationOptionGroupController, IOptionGroupController>("DataSynchronizationOptionGroupController");
 
 			// Schema comparison wizard
-			// container.Register<global::Wizards.MySqlDatabaseComparisonDestinationForm, DatabaseComparisonDestinationForm>();
+			container.Register<global::Wizards.MySqlDatabaseComparisonDestinationForm, DatabaseComparisonDestinationForm>();
 			// container.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
 			container.Register<MySqlSchemaComparisonWizardController, SchemaComparisonWizardController>();
 			container.Register<MySqlSchemaComparisonWizard, ISchemaComparisonWizard>();
 			container.Register<MySqlSchemaSynchronizationWizard, SchemaSynchronizationWizard>();
 			// As with data comparison, the schema control is registered under two service types.
-			// container.Register<MySqlSchemaComparisonControl, ComparisonControl<SchemaComparisonObject>>();
-			// container.Register<MySqlSchemaComparisonControl, SchemaComparisonControl>();
+			container.Register<MySqlSchemaComparisonControl, ComparisonControl<SchemaComparisonObject>>();
+			container.Register<MySqlSchemaComparisonControl, SchemaComparisonControl>();
 			// container.Register<SchemaComparisonTableMappingPageController, SchemaComparisonTableMappingPageController>();
-			// container.Register<MySqlSchemaComparisonOptionGroupController, IOptionGroupController>("SchemaComparisonOptionGroupController");
+			container.Register<MySqlSchemaComparisonOptionGroupController, IOptionGroupController>("SchemaComparisonOptionGroupController");
 			container.Register<MySqlSchemaSynchronizationOptionGroupController, IOptionGroupController>("SchemaSynchronizationOptionGroupController");
 			container.Register<MySqlSchemaComparisonSettingsStorage, SchemaComparisonSettingsStorage>();
 
