@@ -37,7 +37,8 @@ namespace DevExpress.XtraEditors.Controls
 		{
 			CheckedListBoxItem item = value as CheckedListBoxItem ?? new CheckedListBoxItem(value, null);
 			item.CheckState = isChecked ? CheckState.Checked : CheckState.Unchecked;
-			Add(item);
+			// The collection's own Add: an Add of this class would take the item as an object and come back here.
+			base.Add(item);
 			return Count - 1;
 		}
 
@@ -54,7 +55,7 @@ namespace DevExpress.XtraEditors.Controls
 
 		public void Insert(int index, object value)
 		{
-			Insert(index, value as CheckedListBoxItem ?? new CheckedListBoxItem(value, null));
+			base.Insert(index, value as CheckedListBoxItem ?? new CheckedListBoxItem(value, null));
 		}
 
 		/// <summary>The index of the item that is the value or holds it; -1 when none.</summary>
