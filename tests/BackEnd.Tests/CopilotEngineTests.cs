@@ -174,16 +174,13 @@ namespace BackEnd.Tests
 		/// </summary>
 		internal sealed class ConfiguredShell : IShell
 		{
-			private static readonly string runData = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "BackEnd.Tests-" + Guid.NewGuid().ToString("N"))).FullName;
-			// Each test's chat history is a file of its own: LiteDB's shared mode locks a file through a named mutex, which a
-			// thread of an earlier test's history could still hold.
-			private readonly string userData = Directory.CreateDirectory(Path.Combine(runData, Guid.NewGuid().ToString("N"))).FullName;
+			private static readonly string userData = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "BackEnd.Tests-" + Guid.NewGuid().ToString("N"))).FullName;
 			private readonly IShell shell;
 			private readonly string serviceUrl;
 
 			static ConfiguredShell ()
 			{
-				EventHandler removeUserData = (sender, e) => { if (Directory.Exists(runData)) Directory.Delete(runData, true); };
+				EventHandler removeUserData = (sender, e) => { if (Directory.Exists(userData)) Directory.Delete(userData, true); };
 				AppDomain.CurrentDomain.DomainUnload += removeUserData;
 				AppDomain.CurrentDomain.ProcessExit += removeUserData;
 			}
