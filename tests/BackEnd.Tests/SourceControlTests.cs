@@ -246,16 +246,18 @@ namespace BackEnd.Tests
 					}
 				};
 				user.Start();
-				// The wizard's view models post their changes to the context they were made on: the Windows Forms one, as on
-				// the program's main thread (the test framework's would run them on other threads).
+				// The wizard's view models post their changes to the context they were made on: one posting to this thread, as
+				// the program's main thread has (the test framework's would run them on other threads).
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
 				try
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
 				}
 				finally
 				{
+					System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 				}
 				user.Dispose();

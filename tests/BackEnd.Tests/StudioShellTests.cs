@@ -64,29 +64,6 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Posts to the thread it was made on, through a control of that thread's.
-		/// </summary>
-		private sealed class ThreadContext : System.Threading.SynchronizationContext
-		{
-			private readonly Control control = new Control();
-
-			public ThreadContext ()
-			{
-				control.CreateControl();
-			}
-
-			public override void Post (System.Threading.SendOrPostCallback callback, object state)
-			{
-				control.BeginInvoke(callback, state);
-			}
-
-			public override void Send (System.Threading.SendOrPostCallback callback, object state)
-			{
-				control.Invoke(callback, state);
-			}
-		}
-
-		/// <summary>
 		/// Runs the shell on the test's thread as the program's main thread runs it. The program's main thread has the Windows
 		/// Forms context the shell posts its startup action to; a test's thread has the test framework's, which would run it
 		/// on another thread. Mono's Windows Forms context posts to the thread that made the process's first control (the
