@@ -42,7 +42,8 @@ namespace DevExpress.XtraEditors
 			get { return editValue; }
 			set
 			{
-				if (Equals(editValue, value))
+				// Null and DBNull are both the empty value: going from one to the other changes nothing.
+				if (Equals(editValue ?? DBNull.Value, value ?? DBNull.Value))
 					return;
 				editValue = value;
 				OnEditValueChanged();
