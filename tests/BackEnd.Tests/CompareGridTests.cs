@@ -39,7 +39,9 @@ namespace BackEnd.Tests
 			SchemaComparisonObject equal = new SchemaComparisonObject(a, a);
 			Assert.Equal(SyncActions.None, equal.Operation);
 			Assert.False(equal.AllowToggleOperation);
-			Assert.Equal("Alter", CompareUtils.GetOperationName(SyncActions.Alter));
+			// The grid's operation box shows each operation by the name it reads back.
+			foreach (SyncActions action in new[] { SyncActions.Create, SyncActions.Drop, SyncActions.Alter })
+				Assert.Equal(action, SchemaComparisonControl.GetSyncAction(CompareUtils.GetOperationName(action)));
 		}
 
 		[Fact]

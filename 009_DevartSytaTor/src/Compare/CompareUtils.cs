@@ -41,7 +41,8 @@ namespace Devart.SytaTor.Compare
 				case SyncActions.Drop:
 					return "Drop";
 				case SyncActions.Alter:
-					return "Alter";
+					// The name the grid's operation box reads back (SchemaComparisonControl.GetSyncAction).
+					return Devart.Shell.GlossaryRes.Update;
 				default:
 					return "None";
 			}
