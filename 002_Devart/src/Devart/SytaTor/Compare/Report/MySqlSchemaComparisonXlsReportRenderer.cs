@@ -12,10 +12,18 @@ namespace Devart.SytaTor.Compare.Report
 		private readonly IStorageComparison comparison;
 
 		public MySqlSchemaComparisonXlsReportRenderer(ComparisonReportOptionGroup options, IStorageComparison comparison)
+			: this(options, comparison, ".xls")
+		{
+		}
+
+		/// <summary>
+		/// The same workbook in a file of the extension given.
+		/// </summary>
+		protected MySqlSchemaComparisonXlsReportRenderer(ComparisonReportOptionGroup options, IStorageComparison comparison, string extension)
 		{
 			this.options = options;
 			this.comparison = comparison;
-			ReportPath = options.GetReportPath(".xls", DateTime.Now);
+			ReportPath = options.GetReportPath(extension, DateTime.Now);
 		}
 
 		public string ReportPath { get; }
