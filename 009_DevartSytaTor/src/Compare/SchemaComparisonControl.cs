@@ -333,7 +333,7 @@ namespace Devart.SytaTor.Compare
 				return true;
 			}
 
-			if (ex is ObjectAlreadyExistsException)
+			if (ex is Devart.SytaTor.Repository.ObjectAlreadyExistsException)
 			{
 				ServiceManager.ErrorList.Add(new Error((IErrorProvider)Document, ErrorCategory.Error, ex.Message, null, new TextSpan()));
 				return true;
