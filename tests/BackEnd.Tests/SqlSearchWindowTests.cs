@@ -73,32 +73,6 @@ namespace BackEnd.Tests
 			}
 		}
 
-		/// <summary>
-		/// The studio's Database Explorer where no explorer is shown.
-		/// </summary>
-		private sealed class NoExplorer : IExplorerService
-		{
-			public IToolWindow Window
-			{
-				get { return null; }
-			}
-
-			public IHierarchy GetHierarchy (IDataConnectionSupport connectionSupport)
-			{
-				return null;
-			}
-
-			public IHierarchyWindow HierarchyWindow
-			{
-				get { return null; }
-			}
-
-			public IDataConnection CurrentConnection
-			{
-				get { return null; }
-			}
-		}
-
 		private static void Pump (Func<bool> done, int milliseconds)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
@@ -115,7 +89,6 @@ namespace BackEnd.Tests
 			RecordingMessages messages = new RecordingMessages();
 			ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImages());
 			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-			ServiceManager.Container.RegisterInstance<IExplorerService>(new NoExplorer());
 			return messages;
 		}
 
