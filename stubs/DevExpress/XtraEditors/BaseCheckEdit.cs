@@ -19,6 +19,7 @@ namespace DevExpress.XtraEditors
 			properties.CheckBox = CheckBox;
 			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
 			CheckBox.CheckStateChanged += (sender, e) => CheckStateChanged?.Invoke(this, e);
+			CheckBox.CheckedChanged += (sender, e) => UncheckRadioGroup();
 			ViewInfo.Update = () =>
 			{
 				ViewInfo.EditValue = EditValue;
@@ -90,5 +91,19 @@ namespace DevExpress.XtraEditors
 
 		/// <summary>The check state changed.</summary>
 		public event System.EventHandler CheckStateChanged;
+
+		/// <summary>
+		/// A radio-style editor checked unchecks the radio-style editors of its group (the same RadioGroupIndex) beside it.
+		/// </summary>
+		private void UncheckRadioGroup()
+		{
+			if (!Checked || properties.CheckStyle != DevExpress.XtraEditors.Controls.CheckStyles.Radio || properties.RadioGroupIndex < 0 || Parent == null)
+				return;
+			foreach (Control sibling in Parent.Controls)
+			{
+				if (sibling != this && sibling is BaseCheckEdit other && other.properties.CheckStyle == DevExpress.XtraEditors.Controls.CheckStyles.Radio && other.properties.RadioGroupIndex == properties.RadioGroupIndex)
+					other.Checked = false;
+			}
+		}
 	}
 }
