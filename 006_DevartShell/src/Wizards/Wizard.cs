@@ -586,8 +586,12 @@ namespace Devart.Shell.Wizards
 		{
 			if (current == null)
 				return true;
-			current.Page?.SaveState();
-			if (!Validate(() => IsPageValid(current.Id)))
+			// A page that refuses its state (a MessageException from SaveState) keeps the wizard on it, as an invalid page does.
+			if (!Validate(() =>
+			{
+				current.Page?.SaveState();
+				return IsPageValid(current.Id);
+			}))
 				return false;
 			return Validate(() =>
 			{
