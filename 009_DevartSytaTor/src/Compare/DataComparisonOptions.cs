@@ -61,5 +61,48 @@ namespace Devart.SytaTor.Compare
 		public DataComparisonOptions(IIocContainer container)
 		{
 		}
+
+		/// <summary>
+		/// The synchronization wizard's output choices: the time after the script file's name, the script opened in
+		/// an editor, the comparison run again once the script ran.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool AppendTimestamp;
+
+		[DefaultValue(false)]
+		public bool OpenScriptInEditor;
+
+		[DefaultValue("")]
+		public string SynchronizationEditorFileName;
+
+		[DefaultValue(true)]
+		public bool RefreshAfterSynchronization;
+
+		/// <summary>
+		/// The user's scripts run before and after the synchronization's statements (the additional scripts page).
+		/// </summary>
+		[DefaultValue(ExecuteCustomScriptType.None)]
+		public ExecuteCustomScriptType ExecuteCustomScriptTypeBefore;
+
+		[DefaultValue("")]
+		public string EmbeddedScriptBefore;
+
+		[DefaultValue("")]
+		public string ExternalScriptBefore;
+
+		[DefaultValue(false)]
+		public bool IncludeStatementUSEBefore;
+
+		[DefaultValue(ExecuteCustomScriptType.None)]
+		public ExecuteCustomScriptType ExecuteCustomScriptTypeAfter;
+
+		[DefaultValue("")]
+		public string EmbeddedScriptAfter;
+
+		[DefaultValue("")]
+		public string ExternalScriptAfter;
+
+		[DefaultValue(false)]
+		public bool IncludeStatementUSEAfter;
 	}
 }

@@ -52,5 +52,14 @@ namespace Devart.SytaTor.Compare
 			}
 			return -1;
 		}
+
+		/// <summary>
+		/// The wizard's pages take a synchronization's options as a comparison part and a synchronization part; the
+		/// data options are one group that holds both, so it stands for both parts.
+		/// </summary>
+		protected override IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options is ComparisonOptionsContainer ? options : new ComparisonOptionsContainer(options, options);
+		}
 	}
 }
