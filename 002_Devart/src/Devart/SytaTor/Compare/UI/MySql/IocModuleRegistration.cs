@@ -39,7 +39,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
 			// Data comparison wizard
 			container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
-			// container.Register<MySqlDataSynchronizationWizard, DatabaseSynchronizationWizard<DataComparisonObject>>();
+			container.Register<MySqlDataSynchronizationWizard, DatabaseSynchronizationWizard<DataComparisonObject>>();
 			container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
 			// container.Register<DataComparisonMappingPageController, DataComparisonMappingPageController>();
 
