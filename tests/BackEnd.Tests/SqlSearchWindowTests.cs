@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -122,6 +123,11 @@ namespace BackEnd.Tests
 				controller.Search();
 				Assert.Equal(new[] { CommonServicesSR.FindObjectForm_Invalid_DataMask }, messages.Texts);
 				Assert.False(controller.Settings.SearchProcessing);
+
+				// With no connection left the window stops and clears at once: no data search ran, so
+				// none is waited for.
+				Task<bool> cleared = controller.SetConnection(null);
+				Assert.True(cleared.Wait(10000) && cleared.Result);
 			}
 			finally
 			{

@@ -7,13 +7,13 @@ namespace Devart.Shell.Common.AsyncOperation
 	/// <summary>
 	/// An operation whose DoWork runs on a worker thread. Failed and Done are raised through
 	/// ServiceManager.SyncInvoke, on the UI thread where there is one; Done comes last, also after a
-	/// failure or a cancel.
+	/// failure or a cancel. IsDone is false only while a run is under way.
 	/// </summary>
 	public abstract class AsyncUIOperation : IAsyncOperation, IDisposable
 	{
 		protected string name;
 		private volatile bool cancelRequested;
-		private volatile bool isDone;
+		private volatile bool isDone = true;
 		private bool hasCompleted;
 		private Task task;
 
@@ -51,6 +51,8 @@ namespace Devart.Shell.Common.AsyncOperation
 		/// </summary>
 		public void Start (bool wait)
 		{
+			isDone = false;
+			cancelRequested = false;
 			task = Task.Factory.StartNew(Run, CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
 			if (wait)
 			{
