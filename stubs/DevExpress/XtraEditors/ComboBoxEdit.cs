@@ -94,12 +94,12 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
-		/// <summary>
-		/// Shows Properties.Items, which callers fill after the editor is made.
-		/// </summary>
 		/// <summary>The items the list shows.</summary>
 		protected virtual System.Collections.IList ListItems => properties.Items;
 
+		/// <summary>
+		/// Shows Properties.Items, which callers fill after the editor is made.
+		/// </summary>
 		protected virtual void FillItems()
 		{
 			ComboBox.DropDownStyle = properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;

@@ -35,8 +35,7 @@ namespace DevExpress.XtraEditors
 		public void RefreshItems()
 		{
 			ComboBox.Items.Clear();
-			foreach (ImageComboBoxItem item in Properties.Items)
-				ComboBox.Items.Add(item.Value);
+			FillItems();
 		}
 	}
 }
