@@ -216,6 +216,14 @@ namespace BackEnd.Tests
 					Assert.Contains("<td>Table</td><td>changed</td><td>Different</td>", html);
 					Assert.Contains("<td>Table</td><td>dropped</td><td>" + CompareSR.OnlyTarget + "</td>", html);
 					Assert.Contains(CompareSR.ComparisonReportGenerateSuccess, messages.Shown);
+
+					// Saved by the document, the file opens again on the same two databases.
+					File.Delete(file);
+					document.Save(file, 0, false);
+					ISchemaComparison reopened = container.Resolve<ISchemaComparison>();
+					using (XmlReader reader = XmlReader.Create(file))
+						reopened.LoadFromXml(reader);
+					Assert.Equal(new[] { source, target }, new[] { reopened.SourceProvider.SchemaName, reopened.TargetProvider.SchemaName });
 				}
 				finally
 				{
