@@ -3,8 +3,12 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts of the Documenter: names of the documented properties and sections, switch descriptions and messages.
 	/// </summary>
-	public static class DocumenterSR
+	public class DocumenterSR
 	{
+		protected DocumenterSR()
+		{
+		}
+
 		public static string AllRightsReserved
 		{
 			get { return "All rights reserved."; }
