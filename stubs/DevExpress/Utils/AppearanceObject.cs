@@ -123,6 +123,11 @@ namespace DevExpress.Utils
 		public void Dispose()
 		{
 		}
+
+		/// <summary>The second colour of a gradient background.</summary>
+		public Color BackColor2 { get; set; }
+
+		public Color BorderColor { get; set; }
 	}
 
 	public class AppearanceOptions
@@ -133,5 +138,6 @@ namespace DevExpress.Utils
 		public bool UseTextOptions { get; set; }
 		public bool UseImage { get; set; }
 		public bool UseImageAlign { get; set; }
+		public bool UseBorderColor { get; set; }
 	}
 }

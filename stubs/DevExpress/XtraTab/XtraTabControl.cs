@@ -71,5 +71,39 @@ namespace DevExpress.XtraTab
 			previousPage = page;
 			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
 		}
+
+		/// <summary>The looks of the pages (kept; the pages draw as Windows Forms tab pages).</summary>
+		public PageAppearance AppearancePage { get; } = new PageAppearance();
+
+		/// <summary>Where the tab headers stand.</summary>
+		public TabHeaderLocation HeaderLocation
+		{
+			get { return Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; }
+			set { Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
+		}
+
+		/// <summary>Whether the headers wrap to more rows (Default: no).</summary>
+		public DevExpress.Utils.DefaultBoolean MultiLine
+		{
+			get { return Multiline ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False; }
+			set { Multiline = value == DevExpress.Utils.DefaultBoolean.True; }
+		}
+
+		private DevExpress.Utils.DefaultBoolean showTabHeader = DevExpress.Utils.DefaultBoolean.Default;
+
+		/// <summary>False hides the headers: the pages are switched by SelectedTabPage alone.</summary>
+		public DevExpress.Utils.DefaultBoolean ShowTabHeader
+		{
+			get { return showTabHeader; }
+			set
+			{
+				showTabHeader = value;
+				bool hidden = value == DevExpress.Utils.DefaultBoolean.False;
+				Appearance = hidden ? TabAppearance.FlatButtons : TabAppearance.Normal;
+				SizeMode = hidden ? TabSizeMode.Fixed : TabSizeMode.Normal;
+				if (hidden)
+					ItemSize = new System.Drawing.Size(0, 1);
+			}
+		}
 	}
 }

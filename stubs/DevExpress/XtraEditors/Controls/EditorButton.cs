@@ -73,6 +73,18 @@ namespace DevExpress.XtraEditors.Controls
 			get { return ImageOptions.Image; }
 			set { ImageOptions.Image = value; }
 		}
+
+		/// <summary>As above, with the button's appearance, tag and super tip (the stand-in keeps the tag alone) and
+		/// whether its image is drawn transparent.</summary>
+		public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, System.Drawing.Image image, DevExpress.Utils.KeyShortcut shortcut, DevExpress.Utils.AppearanceObject appearance, string toolTip, object tag, DevExpress.Utils.SuperToolTip superTip, bool enableImageTransparency)
+			: this(kind, caption, width, enabled, visible, isLeft, imageLocation, image, shortcut)
+		{
+			ToolTip = toolTip;
+			Tag = tag;
+			EnableImageTransparency = enableImageTransparency;
+		}
+
+		public object Tag { get; set; }
 	}
 
 	public class EditorButtonCollection : Collection<EditorButton>

@@ -28,6 +28,9 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>The name of the editor these settings are for.</summary>
 		public virtual string EditorTypeName => GetType().Name.Replace("RepositoryItem", string.Empty);
+
+		/// <summary>Whether the editor's captions may hold HTML tags (kept; the stand-in shows the text as it is).</summary>
+		public DefaultBoolean AllowHtmlDraw { get; set; }
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem
