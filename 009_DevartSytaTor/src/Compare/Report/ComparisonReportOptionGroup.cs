@@ -79,5 +79,41 @@ namespace Devart.SytaTor.Compare.Report
 				path += now.ToString("_yyyyMMdd_HHmmss");
 			return path + extension;
 		}
+
+		/// <summary>
+		/// Whether identical objects may go in the report (the comparison took every kind of difference).
+		/// </summary>
+		[DefaultValue(true)]
+		public bool CanIncludeIdenticalObjects;
+
+		/// <summary>
+		/// A data report: the number of differences of each column of a table.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool DifferentPerColumns;
+
+		/// <summary>
+		/// A data report: the records of the tables that differ.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool IncludeObjectsData;
+
+		/// <summary>
+		/// A data report: of those records, only the key columns and the columns that differ.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool HideUnmodifiedColumns;
+
+		/// <summary>
+		/// A data report: the comparison's and the synchronization's options (where CanIncludeComparisonSettings).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IncludeComparisonSettings;
+
+		/// <summary>
+		/// A data report: the synchronization's warnings.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IncludeWarnings;
 	}
 }

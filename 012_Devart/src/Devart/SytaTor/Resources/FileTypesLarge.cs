@@ -11,5 +11,9 @@ namespace Devart.SytaTor.Resources
 		public const string Pdf_32 = "";
 
 		public const string Markdown_32x = "";
+
+		public const string Csv_32 = "";
+
+		public const string Xls_32 = "";
 	}
 }
