@@ -1,4 +1,6 @@
 using Devart.SytaTor.Compare.Report;
+using Devart.SytaTor.Compare.UI;
+using Devart.SytaTor.Compare.UI.ReportOptions;
 
 using Devart.SytaTor.Resources;
 
@@ -32,7 +34,7 @@ namespace Devart.SytaTor.Compare.Report
       pageHTML = new DevExpress.XtraTab.XtraTabPage();
       htmlReportOptionsPage = new HtmlReportOptionsPage();
       pageCSV = new DevExpress.XtraTab.XtraTabPage();
-      csvReportOptionsPage = new CsvReportOptionsPage();
+      csvReportOptionsPage = new DataCsvReportOptionsPage();
       pageExcel = new DevExpress.XtraTab.XtraTabPage();
       excelReportOptionsPage = new ExcelReportOptionsPage();
       standaloneBarDockControl = new DevExpress.XtraBars.StandaloneBarDockControl();
@@ -366,7 +368,7 @@ namespace Devart.SytaTor.Compare.Report
     private DevExpress.XtraTab.XtraTabPage pageHTML;
     private DevExpress.XtraTab.XtraTabPage pageExcel;
     private HtmlReportOptionsPage htmlReportOptionsPage;
-    private CsvReportOptionsPage csvReportOptionsPage;
+    private DataCsvReportOptionsPage csvReportOptionsPage;
     private ExcelReportOptionsPage excelReportOptionsPage;
     private DevExpress.XtraEditors.SimpleButton btnGenerate;
     private DevExpress.XtraEditors.SimpleButton btSaveCommandLine;

@@ -14,6 +14,7 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
 using Devart.Shell.UI.XtraBars;
+using Devart.Windows.Forms.Drawing;
 
 namespace Devart.SytaTor.Compare.Report
 {
@@ -100,9 +101,9 @@ namespace Devart.SytaTor.Compare.Report
       // hidden, so the buttons are the only way to switch tabs.
       UpdateButtonState(reportPresenter.MainViewModel.ReportType);
 
-      csvReportOptionsPage.Init(reportPresenter.MainViewModel.CsvViewModel);
-      excelReportOptionsPage.Init(reportPresenter.MainViewModel.ExcelViewModel);
-      htmlReportOptionsPage.Init(reportPresenter.MainViewModel.HtmlViewModel);
+      csvReportOptionsPage.Bind(reportPresenter.MainViewModel.CsvViewModel);
+      excelReportOptionsPage.SetViewModel(reportPresenter.MainViewModel.ExcelViewModel);
+      htmlReportOptionsPage.DataBind(reportPresenter.MainViewModel.HtmlViewModel);
     }
 
     private void UpdateButtonState(ReportType reportType)
@@ -135,8 +136,9 @@ namespace Devart.SytaTor.Compare.Report
         // Pending edits are applied before the command line is built, so the saved parameters
         // match the dialog even when it is later cancelled.
         reportPresenter.ApplyChanges();
-        var reportCommand = new ReportCommand(container, this);
-        reportCommand.UpdateComparisonReportOptions(document, comparison, comparison.SourceProvider, comparison.TargetProvider, options);
+        // The command-line editor (mw.DataCompareCommandLineEditor.ShowEditor with these options) waits outside the build.
+        // var reportCommand = new ReportCommand(container, this);
+        // reportCommand.UpdateComparisonReportOptions(document, comparison, comparison.SourceProvider, comparison.TargetProvider, options);
       }
       catch(Exception exception)
       {

@@ -15,7 +15,7 @@ namespace Devart.SytaTor.Compare.UI
 	/// Wizard page that binds the HTML report settings of a DataComparisonReportHtmlViewModel to
 	/// its editors; call DataBind once, after construction, before the page is shown.
 	/// </summary>
-	internal class HtmlReportOptionsPage : AWizardPage
+	internal class HtmlReportOptionsPage : ReportOptionsPageBase
 	{
 		#region Fields
 
@@ -77,7 +77,7 @@ namespace Devart.SytaTor.Compare.UI
 
 			// Called after all bindings exist so it sees the values the view model has just pushed
 			// into the editors.
-			UpdateIncludeOptions();
+			UpdateControlsState();
 		}
 
 		#endregion
