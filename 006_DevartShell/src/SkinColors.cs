@@ -44,6 +44,11 @@ namespace Devart.Shell
 		Orange,
 		ExplorerTreeColor,
 		BorderDefaultColor,
-		ExecutionStatementText
+		ExecutionStatementText,
+		DashboardContentBackgroundColor,
+		DashboardTitleColor,
+		DashboardTitleBackgroundColor,
+		ContentTextColor,
+		ButtonBorderDefaultColor
 	}
 }

@@ -137,7 +137,7 @@ namespace Devart.Shell.Controls
 
 		protected virtual void OnGroupCheckToggled(GridColumn column, bool isChecked)
 		{
-			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked));
+			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked) { Column = column });
 		}
 
 		protected override void Dispose(bool disposing)
@@ -185,6 +185,14 @@ namespace Devart.Shell.Controls
 			for (int rowHandle = 0; rowHandle < RowCount; rowHandle++)
 				SetRowChecked(rowHandle, isChecked);
 			GroupCheckToggled?.Invoke(this, e);
+		}
+
+		/// <summary>
+		/// Checks or unchecks the row's cell in the check column as its box would.
+		/// </summary>
+		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
+		{
+			SetCellCheckState(column, rowHandle, state, null);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Devart.Shell.Controls
 	/// The grid of the shell's result panes: its own context menu and tooltips; paging and editing settings are kept for
 	/// the callers.
 	/// </summary>
-	public class CustomGridControl : DGridControl, ITextSearchProvider
+	public partial class CustomGridControl : DGridControl, ITextSearchProvider
 	{
 		public int CurrentPageOffset { get; set; }
 

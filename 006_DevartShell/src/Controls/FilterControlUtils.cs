@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Linq;
 using Devart.Windows.Forms.Data;
 using DevExpress.XtraGrid.Views.Grid;
@@ -111,6 +112,25 @@ namespace Devart.Shell.Controls
 				graphics.FillRectangle(highlight, area);
 			graphics.DrawString(part, font, textBrush, area, StringFormat.GenericTypographic);
 			return x + width;
+		}
+
+		/// <summary>
+		/// The text as a literal inside a filter string's LIKE pattern: quotes doubled, the wildcards and brackets
+		/// bracketed.
+		/// </summary>
+		public static string EscapeSearchFilter(string text)
+		{
+			StringBuilder escaped = new StringBuilder(text.Length);
+			foreach (char c in text)
+			{
+				if (c == '\'')
+					escaped.Append("''");
+				else if (c == '*' || c == '%' || c == '[' || c == ']')
+					escaped.Append('[').Append(c).Append(']');
+				else
+					escaped.Append(c);
+			}
+			return escaped.ToString();
 		}
 	}
 }

@@ -18,5 +18,10 @@ namespace Devart.Shell.Controls
 		public int GroupRowHandle { get; }
 
 		public bool Checked { get; }
+
+		/// <summary>
+		/// The check column whose boxes were toggled; null when the view has one.
+		/// </summary>
+		public DevExpress.XtraGrid.Columns.GridColumn Column { get; set; }
 	}
 }

@@ -20,6 +20,7 @@ using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.SytaTor.Compare.UI.DataComparison.Controllers;
 using Devart.SytaTor.DataEditor.XtraGrid.Views.Grid;
 using Devart.Shell;
+using Devart.SytaTor.Interfaces.Data.Controls;
 using Devart.Shell.Common;
 using Devart.SytaTor;
 using Devart.Shell.Controls;
@@ -1042,7 +1043,7 @@ namespace Devart.SytaTor.Compare
             activeGridView.BestFitColumns();
         }
 
-        protected virtual void SetupCustomEditor(GridColumn gridColumn, IDbTable dbTable)
+        protected virtual void SetupCustomEditor(GridColumn gridColumn, TableRecords dbTable)
         {
             
         }

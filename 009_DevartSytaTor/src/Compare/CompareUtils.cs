@@ -84,5 +84,29 @@ namespace Devart.SytaTor.Compare
 				name = name.Replace(c.ToString(), string.Empty);
 			return name.Length == 0 ? "Report" : name;
 		}
+
+		/// <summary>
+		/// The conditions the table's rows were read through, the written side's first: "Source: ..." and
+		/// "Target: ..." lines; empty when neither side was filtered.
+		/// </summary>
+		public static string GetFullFilter(DataComparisonObject comparisonObject, bool sourceToTarget)
+		{
+			string source = comparisonObject.IsSourceFiltered ? "Source: " + comparisonObject.SourceFilter : null;
+			string target = comparisonObject.IsTargetFiltered ? "Target: " + comparisonObject.TargetFilter : null;
+			string[] lines = sourceToTarget ? new[] { target, source } : new[] { source, target };
+			return string.Join(System.Environment.NewLine, System.Linq.Enumerable.Where(lines, l => l != null));
+		}
+
+		/// <summary>
+		/// Lists in the document's errors the columns of a compared table the synchronization leaves as they are: those
+		/// only one side has (in either direction, only the columns both sides have are written).
+		/// </summary>
+		public static void CheckDataComparisonColumnsForErrors(Devart.Shell.IErrorProvider errorProvider, DataComparisonObject comparisonObject, bool sourceToTarget, string moniker)
+		{
+			if (errorProvider == null || !comparisonObject.IncludeInComparison || string.IsNullOrEmpty(comparisonObject.ValidityDescription))
+				return;
+			string table = comparisonObject.GetObjectFullName(sourceToTarget ? (object)comparisonObject.Target : comparisonObject.Source, null);
+			errorProvider.AddError(Devart.Shell.ErrorCategory.Warning, table + ": " + comparisonObject.ValidityDescription, moniker, comparisonObject);
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.Compare.UI.DataComparison.Controllers;
 using Devart.Shell;
+using Devart.SytaTor.Interfaces.Data.Controls;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration;
@@ -12,6 +13,7 @@ using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.SytaTor.DataEditor.XtraGrid.Views.Grid;
@@ -96,7 +98,7 @@ namespace Devart.SytaTor.Compare
       this.view.GotFocus -= new EventHandler(view_GotFocus);
       this.view.FocusedColumnChanged -= new FocusedColumnChangedEventHandler(view_FocusedColumnChanged);
       this.view.CheckChanged -= view_CheckChanged;
-      this.view.GroupCheckToggled -= new EventHandler<GroupCheckToggledEventArgs>(view_GroupCheckToggled);
+      this.view.GroupCheckToggled -= view_GroupCheckToggled;
       this.view.CustomColumnDisplayText -= CustomColumnDisplayText;
       this.grid.CustomCreateLob -= new EventHandler<CreateLobEventArgs>(grid_CustomCreateLob);
       compareGridValueFormatter?.Dispose();
@@ -288,7 +290,7 @@ namespace Devart.SytaTor.Compare
       this.view.GotFocus += new EventHandler(view_GotFocus);
       this.view.FocusedColumnChanged += new FocusedColumnChangedEventHandler(view_FocusedColumnChanged);
       this.view.CheckChanged += view_CheckChanged;
-      this.view.GroupCheckToggled += new EventHandler<GroupCheckToggledEventArgs>(view_GroupCheckToggled);
+      this.view.GroupCheckToggled += view_GroupCheckToggled;
       this.view.CustomColumnDisplayText += CustomColumnDisplayText;
 
       this.view.CustomDrawCell += grid_CustomDrawCell;

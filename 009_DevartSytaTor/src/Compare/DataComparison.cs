@@ -48,16 +48,31 @@ namespace Devart.SytaTor.Compare
 			if (Tables.Count > 0)
 				names = names.Where(n => Tables.Contains(n, StringComparer.OrdinalIgnoreCase));
 			List<IComparisonObject> result = new List<IComparisonObject>();
-			foreach (string name in names.ToList())
+			comparingTables = true;
+			try
 			{
-				if (IsCancelRequested)
-					break;
-				string sourceName = sourceTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
-				string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
-				TableRecords sourceRecords = sourceName == null ? null : source.ReadRecords(sourceName);
-				TableRecords targetRecords = targetName == null ? null : target.ReadRecords(targetName);
-				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				foreach (string name in names.ToList())
+				{
+					if (IsCancelRequested)
+						break;
+					string sourceName = sourceTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+					string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+					TableRecords sourceRecords = sourceName == null ? null : source.ReadRecords(sourceName);
+					TableRecords targetRecords = targetName == null ? null : target.ReadRecords(targetName);
+					if (skipRequested)
+					{
+						skipRequested = false;
+						continue;
+					}
+					result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				}
 			}
+			finally
+			{
+				comparingTables = false;
+				skipRequested = false;
+			}
+			RestoreSelection(result);
 			ApplyExcludedObjects(result);
 			return result;
 		}
@@ -70,6 +85,71 @@ namespace Devart.SytaTor.Compare
 			Tables.Clear();
 			Mapper.MappingDone = false;
 			Mapper.ComparisonObjects = null;
+		}
+
+		private Dictionary<string, DataCompareCachedObject> selectionCache;
+
+		/// <summary>
+		/// The document filter's flags (category, status, validity); saved with the document.
+		/// </summary>
+		public FilterState FilterState { get; set; }
+
+		/// <summary>
+		/// Whether the result grids hide the columns in which no row differs; saved with the document.
+		/// </summary>
+		public bool HideUnmodifiedColumns { get; set; }
+
+		/// <summary>
+		/// Whether the grid names the tables with their database: no, the tables are named as each side has them.
+		/// </summary>
+		public bool NeedGenerateObjectsFullName
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Keeps which kinds of rows of each table (by name and type) were included, for the next comparison to give
+		/// the same tables the same marks.
+		/// </summary>
+		public void SetCache(Dictionary<string, DataCompareCachedObject> cache)
+		{
+			selectionCache = cache;
+		}
+
+		private void RestoreSelection(IList<IComparisonObject> result)
+		{
+			if (selectionCache == null)
+				return;
+			foreach (DataComparisonObject comparisonObject in result.OfType<DataComparisonObject>())
+			{
+				if (!comparisonObject.CanIncludeInScript || !selectionCache.TryGetValue(comparisonObject.Name + comparisonObject.ObjectType, out DataCompareCachedObject cached))
+					continue;
+				DataComparisonResult records = comparisonObject.ComparisonResult;
+				records.GetRecordsSelection(ComparisonState.Source).AllExcluded = !cached.IncludeSource;
+				records.GetRecordsSelection(ComparisonState.Different).AllExcluded = !cached.IncludeDifferent;
+				records.GetRecordsSelection(ComparisonState.Target).AllExcluded = !cached.IncludeTarget;
+			}
+			selectionCache = null;
+		}
+
+		private volatile bool comparingTables;
+		private volatile bool skipRequested;
+
+		/// <summary>
+		/// Whether a table is being compared now, which Skip leaves out.
+		/// </summary>
+		public bool CanSkip
+		{
+			get { return comparingTables; }
+		}
+
+		/// <summary>
+		/// Leaves the table being compared now out of the result; the comparison goes on with the next one.
+		/// </summary>
+		public void Skip()
+		{
+			if (comparingTables)
+				skipRequested = true;
 		}
 	}
 }

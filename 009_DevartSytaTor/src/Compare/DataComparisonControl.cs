@@ -27,12 +27,14 @@ using Devart.SytaTor.Compare.Data.Synchronization;
 using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Compare.UI.DataComparison;
+using Devart.SytaTor.Compare.Forms.View;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.DbObjects;
 
 using Devart.SytaTor.Utils;
 
 using Devart.Shell;
+using Devart.SytaTor.Interfaces.Data.Controls;
 using Devart.Shell.Common;
 using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Controls;
@@ -127,8 +129,9 @@ namespace Devart.SytaTor.Compare
                     dataSynchronization.Initialize(Comparison);
                     dataSynchronization.ErrorProvider = this.Document;
                     dataSynchronization.DocumentBaseName = Path.GetFileNameWithoutExtension(this.Document.Name);
-                    if (Comparison != null && Comparison.TargetProvider != null)
-                        dataSynchronization.TargetSchema = Comparison.TargetProvider.SchemaName;
+                    // The engine's data synchronization writes to its target provider's database; it keeps no target schema.
+                    // if (Comparison != null && Comparison.TargetProvider != null)
+                    //     dataSynchronization.TargetSchema = Comparison.TargetProvider.SchemaName;
 
                     //add warnings cache
                     if (loadedDocumentIssues != null)
@@ -315,10 +318,12 @@ namespace Devart.SytaTor.Compare
             sync.Initialize(this.Comparison);
             // Trigger, schema and dependency settings are taken from whichever side will be
             // written to under the current direction.
-            sync.TargetEnabledTriggers = fDirection ? Comparison.TargetEnabledDdlTriggers : Comparison.SourceEnabledDdlTriggers;
-            sync.TargetDdlTriggersCount = fDirection ? Comparison.TargetDdlTriggersCount : Comparison.SourceDdlTriggersCount;
-            sync.TargetSchema = fDirection ? Comparison.TargetProvider.SchemaName : Comparison.SourceProvider.SchemaName;
-            sync.TargetDependencies = fDirection ? Comparison.TargetDependencies : Comparison.SourceDependencies;
+            // The engine's data synchronization reads no trigger, schema or dependency settings of the written side
+            // (its script is the rows' INSERT, UPDATE and DELETE statements): these lines wait for them.
+            // sync.TargetEnabledTriggers = fDirection ? Comparison.TargetEnabledDdlTriggers : Comparison.SourceEnabledDdlTriggers;
+            // sync.TargetDdlTriggersCount = fDirection ? Comparison.TargetDdlTriggersCount : Comparison.SourceDdlTriggersCount;
+            // sync.TargetSchema = fDirection ? Comparison.TargetProvider.SchemaName : Comparison.SourceProvider.SchemaName;
+            // sync.TargetDependencies = fDirection ? Comparison.TargetDependencies : Comparison.SourceDependencies;
 
             sync.SourceToTargetDirection = this.fDirection;
 
@@ -358,21 +363,24 @@ namespace Devart.SytaTor.Compare
                 sourceProvider = Comparison.SourceProvider;
             }
 
-            SynchronizationFactoryParameters parameters = new SynchronizationFactoryParameters
-            {
-                SourceProvider = targetProvider,
-                TargetProvider = sourceProvider,
-                DefaultFileName = wizard.DatabaseSynchronization.DefaultSynchronizationFilePath,
-                Options = wizard.Options,
-                Moniker = Document.Moniker,
-                TargetDependencies = Comparison.TargetDependencies,
-                Warnings = sync.Warnings,
-                SourceToTargetDirection = sync.SourceToTargetDirection
-            };
-
-            ISynchronizationStrategyFactory factory = Container.Resolve<ISynchronizationStrategyFactory>("DataCompare", Container);
-            ISynchronizationStrategy strategy = factory.CreateStrategy(parameters);
-            sync.SynchronizationStrategy = (IDataSynchronizationStrategy)strategy;
+            // The data synchronization strategy (the "DataCompare" strategy of ISynchronizationStrategyFactory, the
+            // IDataSynchronizationStrategy the synchronization runs through) belongs to the data synchronization wizard,
+            // which is not in the build yet; the lines wait for it.
+            // SynchronizationFactoryParameters parameters = new SynchronizationFactoryParameters
+            // {
+            //     SourceProvider = targetProvider,
+            //     TargetProvider = sourceProvider,
+            //     DefaultFileName = wizard.DatabaseSynchronization.DefaultSynchronizationFilePath,
+            //     Options = wizard.Options,
+            //     Moniker = Document.Moniker,
+            //     TargetDependencies = Comparison.TargetDependencies,
+            //     Warnings = sync.Warnings,
+            //     SourceToTargetDirection = sync.SourceToTargetDirection
+            // };
+            //
+            // ISynchronizationStrategyFactory factory = Container.Resolve<ISynchronizationStrategyFactory>("DataCompare", Container);
+            // ISynchronizationStrategy strategy = factory.CreateStrategy(parameters);
+            // sync.SynchronizationStrategy = (IDataSynchronizationStrategy)strategy;
 
             base.DoSynchronize(runInMainThread);
 
@@ -492,7 +500,7 @@ namespace Devart.SytaTor.Compare
                 base.SetupGridContent();
 
                 // These columns are positional; AddResult supplies values in exactly this order.
-                gridContent.Columns.Add(DataCompareGridView.IncludeName, typeof(TaskButtonTag));
+                gridContent.Columns.Add(DataCompareGridView.IncludeName, typeof(DataComparisonObjectCheckInfo));
                 gridContent.Columns.Add("Object", typeof(DataComparisonObject));
                 gridContent.Columns.Add("SourceOwner"); //for grouping
                 gridContent.Columns.Add("SourceObject");//for sorting
@@ -508,11 +516,11 @@ namespace Devart.SytaTor.Compare
                 gridContent.Columns.Add("FilterInSource", typeof(int));
                 gridContent.Columns.Add("FilterInTarget", typeof(int));
                 gridContent.Columns.Add("colValidityCache", typeof(bool));
-                gridContent.Columns.Add(ConstantNames.StatusFieldName);
+                gridContent.Columns.Add(DataCompareGridView.ColStatus);
 
                 MainView.PopulateColumns();
 
-                RepositoryItemIncludeCheckEdit collSchemaCheckEdit = new RepositoryItemIncludeCheckEdit();
+                DataComparisonRepositoryItemIncludeEdit collSchemaCheckEdit = new DataComparisonRepositoryItemIncludeEdit();
                 RepositoryItemCompareResultEdit collDifferentEdit = new RepositoryItemCompareResultEdit();
                 RepositoryItemCompareResultEdit collSourceEdit = new RepositoryItemCompareResultEdit();
                 RepositoryItemCompareResultEdit collTargetEdit = new RepositoryItemCompareResultEdit();
@@ -533,7 +541,7 @@ namespace Devart.SytaTor.Compare
                 MainView.Columns[DataCompareGridView.OnlySourceName].ColumnEdit = collSourceEdit;
                 MainView.Columns[DataCompareGridView.DifferentName].ColumnEdit = collDifferentEdit;
                 MainView.Columns[DataCompareGridView.OnlyTargetName].ColumnEdit = collTargetEdit;
-                MainView.Columns[ConstantNames.StatusFieldName].ColumnEdit = statusRepository;
+                MainView.Columns[DataCompareGridView.ColStatus].ColumnEdit = statusRepository;
             }
             finally
             {
@@ -992,7 +1000,7 @@ namespace Devart.SytaTor.Compare
 
             // An object with no compare columns is shown only if it was still compared for
             // equality.
-            if (o.CompareColumns.Count==0 && !o.Validity.HasFlag(ComparerValidity.Equality))
+            if (o.CompareColumns.Count==0 && !o.HasRecords)
                 return;
 
             string sourceObject = string.Empty;
@@ -1002,23 +1010,21 @@ namespace Devart.SytaTor.Compare
 
             if (o.Source != null)
             {
-                var s = (DbObject)o.Source;
-                sourceObject = s.Name;
-                sourceSchema = s.SchemaName;
+                sourceObject = o.Source.TableName;
+                sourceSchema = Comparison.SourceProvider?.SchemaName;
             }
 
             if (o.Target != null)
             {
-                var t = (DbObject)o.Target;
-                targetObject = t.Name;
-                targetSchema = t.SchemaName;
+                targetObject = o.Target.TableName;
+                targetSchema = Comparison.TargetProvider?.SchemaName;
             }
             // The value order must match the column order built in SetupGridContent. Inserting a
             // column there means inserting a value here at the same position.
             gridContent.Rows.Add(
                 new object[]
                     {
-                        new TaskButtonTag(o),
+                        new DataComparisonObjectCheckInfo(o),
                         o,                        
                         sourceSchema,
                         sourceObject,
@@ -1035,7 +1041,7 @@ namespace Devart.SytaTor.Compare
                         o.IncludedDifferentRecordCount,
                         o.IncludedSourceRecordCount,
                         o.IncludedTargetRecordCount,
-                        DataComparisonRepositoryItemIncludeEdit.EnabledFor(o),
+                        Wizards.DataComparisonRepositoryItemIncludeEdit.EnabledFor(o),
                         CompareUtils.GetComparisonStateName(o.State)
                     }
                 );
@@ -1087,8 +1093,9 @@ namespace Devart.SytaTor.Compare
 
             //Fixed bug #43968 - When I generate a data comparison report, it's very hard to setup the options Output format, Output folder
             //changed DataComparisonReportForm form to gather folder and output options from more accessible by user place
-            DataComparisonReportForm dataComparisonForm = new DataComparisonReportForm(Container, options, Document, Comparison);
-            if (dataComparisonForm.ShowDialog() != DialogResult.OK)
+            // The report dialog (Report/DataComparisonReportForm) is not in the build yet: the report waits for it.
+            // DataComparisonReportForm dataComparisonForm = new DataComparisonReportForm(Container, options, Document, Comparison);
+            // if (dataComparisonForm.ShowDialog() != DialogResult.OK)
                 return;
 
             IReportRenderer renderer = CreateRenderer(options);
@@ -1159,7 +1166,7 @@ namespace Devart.SytaTor.Compare
             // are processed.
             if (mainView.DataSource == null)
                 return;
-            Dictionary<IDbTable, List<DataComparisonObject>> cachedItemsByObject = new Dictionary<IDbTable, List<DataComparisonObject>>();
+            Dictionary<TableRecords, List<DataComparisonObject>> cachedItemsByObject = new Dictionary<TableRecords, List<DataComparisonObject>>();
             //Suppress RefreshState, until all items will be changed.
             ServiceManager.StatusBar.SetText(SR.ProcessingErrors);
             mainView.BeginUpdate();
@@ -1220,7 +1227,7 @@ namespace Devart.SytaTor.Compare
                                                                 CompareSR.OneToManyMappingDirrectionError,
                                                                 SytaTorUtils.GetStringResourceByType(
                                                                     cachedItem.Source.ObjectType, false),
-                                                                cachedItem.Source.FullName);
+                                                                cachedItem.Source.TableName);
                         Document.AddError(ErrorCategory.Error, cachedItem.ErrorMessage, Document.Moniker, cachedItem);
                     }
                 }
@@ -1292,7 +1299,7 @@ namespace Devart.SytaTor.Compare
         {
             // When the Status column is grouped, groups are ordered by statusOrder, Different
             // before Identical. A value not in the list gets index -1 and sorts first.
-            if (e.Column.FieldName == ConstantNames.StatusFieldName && e.Column.GroupIndex > -1)
+            if (e.Column.FieldName == DataCompareGridView.ColStatus && e.Column.GroupIndex > -1)
             {
                 e.Result = statusOrder.IndexOf((string)e.Value1).CompareTo(statusOrder.IndexOf((string)e.Value2));
                 e.Handled = true;
@@ -1334,7 +1341,7 @@ namespace Devart.SytaTor.Compare
 
         protected override IComparisonProgressViewPresenter CreateProgressViewPresenter(SynchronizeType synchronizeType)
         {
-            return new DataSynchroProgressViewPresenter(synchronizeType, (DataSynchronization) Synchronization);
+            return new ComparisonProgressPopUpViewPresenter(synchronizeType, (DataSynchronization) Synchronization);
         }
 
         /// <summary>
@@ -1810,7 +1817,8 @@ namespace Devart.SytaTor.Compare
 
         public string DocumentView
         {
-            get { return ((IDocumentViewControl)this).DocumentView.Name; }
+            // The comparison document shows this control as its "Compare" view (ComparisonDocument.CreateViewControl).
+            get { return "Compare"; }
         }
 
         public Guid EditorFactoryId

@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Compare
 
 		public ComparisonState State { get; }
 
-		public string ErrorMessage { get; }
+		public string ErrorMessage { get; set; }
 
 		/// <summary>
 		/// The columns both sides have, in the source's order; the ones compared and synchronized.
@@ -82,9 +82,22 @@ namespace Devart.SytaTor.Compare
 			get { return records; }
 		}
 
+		/// <summary>
+		/// Whether the table's rows can go into the synchronization: it has different rows and nothing (a mapping the
+		/// direction cannot write) turned that off.
+		/// </summary>
 		public bool CanIncludeInScript
 		{
-			get { return State == ComparisonState.Different; }
+			get { return State == ComparisonState.Different && !scriptingTurnedOff; }
+			set
+			{
+				if (scriptingTurnedOff == !value)
+					return;
+				scriptingTurnedOff = !value;
+				if (!value)
+					includeInScript = false;
+				CanIncludeInScriptChanged?.Invoke(this, EventArgs.Empty);
+			}
 		}
 
 		public bool IncludeInScript
@@ -297,6 +310,44 @@ namespace Devart.SytaTor.Compare
 		public bool IsTargetFiltered
 		{
 			get { return !string.IsNullOrEmpty(TargetFilter); }
+		}
+
+		private bool scriptingTurnedOff;
+
+		/// <summary>
+		/// CanIncludeInScript changed.
+		/// </summary>
+		public event EventHandler CanIncludeInScriptChanged;
+
+		/// <summary>
+		/// The columns compared (both sides have them), in the source's order.
+		/// </summary>
+		public IList<string> CompareColumns
+		{
+			get { return Columns; }
+		}
+
+		/// <summary>
+		/// Whether some rows differ: different, only in the source or only in the target.
+		/// </summary>
+		public bool IsModified
+		{
+			get { return ComparisonResult.HasRecordsToSynchronize; }
+		}
+
+		public long IncludedDifferentRecordCount
+		{
+			get { return ComparisonResult.IncludedDifferentRecordCount; }
+		}
+
+		public long IncludedSourceRecordCount
+		{
+			get { return ComparisonResult.IncludedSourceRecordCount; }
+		}
+
+		public long IncludedTargetRecordCount
+		{
+			get { return ComparisonResult.IncludedTargetRecordCount; }
 		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Progress;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare
@@ -242,7 +243,7 @@ namespace Devart.SytaTor.Compare
 			{
 				// The comparison may finish while the question box is open, so IsWorking is
 				// checked again before cancelling.
-				var result = Shell.ServiceManager.Messages.AskQuestion(progressControl.FindForm(), SR.CancelOperationQuestion);
+				var result = Devart.Shell.ServiceManager.Messages.AskQuestion(progressControl.FindForm(), SR.CancelOperationQuestion);
 				if (result)
 				{
 					if (IsWorking())

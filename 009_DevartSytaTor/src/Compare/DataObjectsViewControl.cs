@@ -27,6 +27,7 @@ using Devart.Shell.Controls;
 using Devart.Windows.Forms;
 using Devart.Windows.Forms.Data;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;
+using Devart.SytaTor.DbObjects;
 
 namespace Devart.SytaTor.Compare
 {

@@ -14,5 +14,12 @@ namespace Devart.SytaTor.Compare
 		public string ObjectName { get; set; }
 
 		public int Position { get; set; }
+
+		/// <summary>
+		/// The first and last of the objects the step reads now (counted from 1).
+		/// </summary>
+		public int IndexFrom { get; set; }
+
+		public int IndexTo { get; set; }
 	}
 }

@@ -125,6 +125,47 @@ namespace Devart.SytaTor.Compare
         {
             return new Font(this.Font.FontFamily.Name, 7f);
         }
+
+        /// <summary>
+        /// Sets the count the page's tab shows.
+        /// </summary>
+        public void SetPageCount(XtraTabPage page, long count)
+        {
+            this.SetCounter(page, count);
+        }
+
+        /// <summary>
+        /// Sets the count text the page's tab shows ("3 | 5").
+        /// </summary>
+        public void SetPageCount(XtraTabPage page, string count)
+        {
+            this.SetCounterText(page, count);
+        }
+
+        /// <summary>
+        /// The page's caption with its count: what its tab shows.
+        /// </summary>
+        public string GetPageText(XtraTabPage page)
+        {
+            string counter = this.GetCounterText(page);
+            return string.IsNullOrEmpty(counter) ? page.Text : page.Text + " " + counter;
+        }
+
+        /// <summary>
+        /// The page tabs' view infos (their bounds), in the pages' order.
+        /// </summary>
+        public PageViewInfoCollection GetViewInfo()
+        {
+            return this.GetAllPages();
+        }
+
+        /// <summary>
+        /// The width the page's tab needs beside its caption: its picture's.
+        /// </summary>
+        public int GetPageLeftImageSize(XtraTabPage page)
+        {
+            return page.Image == null ? 0 : page.Image.Width;
+        }
     }
 
     internal class CounterTabViewInfoRegistrator : SkinViewInfoRegistrator

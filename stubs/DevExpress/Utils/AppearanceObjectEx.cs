@@ -31,6 +31,12 @@ namespace DevExpress.Utils
 		public VertAlignment VAlignment { get; set; }
 
 		public HKeyPrefix HotkeyPrefix { get; set; }
+
+		/// <summary>Centred on both axes, cut with an ellipsis.</summary>
+		public static TextOptions DefaultOptionsCenteredWithEllipsis
+		{
+			get { return new TextOptions { HAlignment = HorzAlignment.Center, VAlignment = VertAlignment.Center, Trimming = Trimming.EllipsisCharacter }; }
+		}
 	}
 
 	public class AppearanceObjectEx : AppearanceObject

@@ -109,6 +109,13 @@ namespace DevExpress.Utils
 		{
 			Title = title;
 		}
+
+		public ToolTipControlInfo(object obj, string text, string title, ToolTipIconType iconType) : this(obj, text, title)
+		{
+			IconType = iconType;
+		}
+
+		public ToolTipIconType IconType { get; set; }
 	}
 
 	public enum ToolTipLocation

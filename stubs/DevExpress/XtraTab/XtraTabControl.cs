@@ -71,5 +71,20 @@ namespace DevExpress.XtraTab
 			previousPage = page;
 			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
 		}
+
+		/// <summary>Whether the page tabs show; the stand-in always shows them.</summary>
+		public DevExpress.Utils.DefaultBoolean ShowTabHeader { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
+
+		/// <summary>The name of the registered view (its painter) that draws the tabs.</summary>
+		public string PaintStyleName { get; set; }
+
+		/// <summary>The pictures the pages' ImageIndex picks from.</summary>
+		public object Images { get; set; }
+
+		public new DevExpress.Utils.DefaultBoolean ShowToolTips
+		{
+			get { return base.ShowToolTips ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False; }
+			set { base.ShowToolTips = value == DevExpress.Utils.DefaultBoolean.True; }
+		}
 	}
 }

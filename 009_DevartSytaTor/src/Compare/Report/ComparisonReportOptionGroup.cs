@@ -38,6 +38,12 @@ namespace Devart.SytaTor.Compare.Report
 		[DefaultValue(false)]
 		public bool CanIncludeComparisonSettings;
 
+		/// <summary>
+		/// Whether the report may list the identical objects (rows of every kind were compared).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool CanIncludeIdenticalObjects;
+
 		[DefaultValue(ReportIncludeObjects.None)]
 		public ReportIncludeObjects IncludeObjects;
 

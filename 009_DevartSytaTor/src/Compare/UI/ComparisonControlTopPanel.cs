@@ -511,5 +511,13 @@ namespace Devart.SytaTor.Compare.UI
       this.pnSource.ResumeLayout(false);
       this.ResumeLayout(false);
     }
+
+    /// <summary>
+    /// Shows the comparison's new synchronization direction: the arrow and the sides' pictures.
+    /// </summary>
+    public void OnDirectionChanged()
+    {
+      UpdateState();
+    }
   }
 }

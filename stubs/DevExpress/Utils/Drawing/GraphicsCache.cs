@@ -102,5 +102,15 @@ namespace DevExpress.Utils.Drawing
 		{
 			return Graphics.MeasureString(text ?? string.Empty, font, maxWidth, format);
 		}
+
+		public System.Drawing.Drawing2D.SmoothingMode SmoothingMode
+		{
+			get { return Graphics.SmoothingMode; }
+			set { Graphics.SmoothingMode = value; }
+		}
+
+		public void FillPolygon(Point[] points, Color color) => Graphics.FillPolygon(GetSolidBrush(color), points);
+
+		public void DrawLines(Point[] points, Color color, int width) => Graphics.DrawLines(GetPen(color, width), points);
 	}
 }

@@ -41,3 +41,16 @@ namespace DevExpress.Utils.Drawing
 		}
 	}
 }
+
+namespace DevExpress.Utils.Drawing
+{
+	/// <summary>An element drawn inside another (a header's sort glyph): its painter, its arguments, whether it shows.</summary>
+	public class DrawElementInfo : ObjectInfoArgs
+	{
+		public ObjectPainter ElementPainter { get; set; }
+
+		public ObjectInfoArgs ElementInfo { get; set; }
+
+		public bool Visible { get; set; } = true;
+	}
+}

@@ -17,6 +17,14 @@ namespace DevExpress.Utils.Text
 		{
 			appearance.DrawString(cache, text, bounds);
 		}
+
+		public static StringPainter Default { get; } = new StringPainter();
+
+		/// <summary>Writes the text in the bounds; the stand-in lays it out as the appearance says, not as the options.</summary>
+		public void DrawString(GraphicsCache cache, AppearanceObject appearance, string text, Rectangle bounds, TextOptions options)
+		{
+			appearance.DrawString(cache, text, bounds);
+		}
 	}
 
 	public class StringInfo

@@ -95,5 +95,10 @@ namespace DevExpress.XtraEditors.ViewInfo
 		public bool ShowErrorIcon { get; set; }
 
 		public bool FillBackground { get; set; }
+
+		/// <summary>Lays the editor out in its bounds; the stand-in's editors lay themselves out.</summary>
+		public virtual void CalcViewInfo(System.Drawing.Graphics g)
+		{
+		}
 	}
 }

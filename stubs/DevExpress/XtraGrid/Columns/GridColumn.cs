@@ -153,6 +153,23 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>How the column's rows are grouped (by value here).</summary>
 		public ColumnGroupInterval GroupInterval { get; set; }
+
+		/// <summary>The column's handle: its place in the view's columns.</summary>
+		public int ColumnHandle => AbsoluteIndex;
+
+		/// <summary>The column's footer summaries.</summary>
+		public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
+
+		/// <summary>The column's first footer summary (made when it has none).</summary>
+		public GridColumnSummaryItem SummaryItem
+		{
+			get
+			{
+				if (Summary.Count == 0)
+					Summary.Add(new GridColumnSummaryItem { FieldName = FieldName });
+				return Summary[0];
+			}
+		}
 	}
 
 	public enum FixedStyle
@@ -164,7 +181,7 @@ namespace DevExpress.XtraGrid.Columns
 
 	public class GridColumnCollection : Collection<GridColumn>
 	{
-		internal DevExpress.XtraGrid.Views.Base.ColumnView View { get; set; }
+		public DevExpress.XtraGrid.Views.Base.ColumnView View { get; internal set; }
 
 		public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName);
 

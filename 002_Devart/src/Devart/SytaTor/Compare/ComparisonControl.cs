@@ -15,6 +15,7 @@ namespace Devart.SytaTor.Compare {
   using Devart.SytaTor.Compare.Report;
   using Devart.SytaTor.Compare.UI.DataComparison;
   using Devart.Shell;
+  using Devart.SytaTor.Interfaces.Data.Controls;
 
   internal class MySqlDataComparisonControl : DataComparisonControl {
     public MySqlDataComparisonControl(Devart.Shell.IIocContainer container) : base(container) { }
@@ -36,14 +37,15 @@ namespace Devart.SytaTor.Compare {
     }
 
     protected override IReportRenderer CreateRenderer(ComparisonReportOptionGroup options) {
-      switch (options.ReportType) {
-        case ReportType.Html:
-          return new MySqlDataComparisonHtmlReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-        case ReportType.Excel:
-          return new MySqlDataComparisonXlsReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-        case ReportType.Csv:
-          return new MySqlDataComparisonCsvReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-      }
+      // The MySQL data report renderers are not in the build yet (the data report's part): the three reports wait for them.
+      // switch (options.ReportType) {
+      //   case ReportType.Html:
+      //     return new MySqlDataComparisonHtmlReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+      //   case ReportType.Excel:
+      //     return new MySqlDataComparisonXlsReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+      //   case ReportType.Csv:
+      //     return new MySqlDataComparisonCsvReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+      // }
 
       return base.CreateRenderer(options);
     }
@@ -64,11 +66,13 @@ namespace Devart.SytaTor.Compare {
     /// Spatial columns get the spatial binary editor before the base setup runs. A field with no
     /// matching table column keeps the default.
     /// </summary>
-    protected override void SetupCustomEditor(GridColumn column, Devart.SytaTor.IDbTable table) {
-      IDbColumn gridColumn = table.Columns[column.FieldName];
-      if (gridColumn != null && MySqlColumnType.IsSpatialType(gridColumn.DataType.Name)) {
-        column.ColumnEdit = (RepositoryItem)container.Resolve<IRepositoryItemFactory>().CreateRepositoryEditor(Devart.SytaTor.RepositoryEditorType.SpatialBinaryEdit);
-      }
+    protected override void SetupCustomEditor(GridColumn column, TableRecords table) {
+      // The compared rows carry their columns' names, not their types, and no spatial editor (a repository item
+      // factory) is in the build: spatial columns keep the default editor until both are.
+      // IDbColumn gridColumn = table.Columns[column.FieldName];
+      // if (gridColumn != null && MySqlColumnType.IsSpatialType(gridColumn.DataType.Name)) {
+      //   column.ColumnEdit = (RepositoryItem)container.Resolve<IRepositoryItemFactory>().CreateRepositoryEditor(Devart.SytaTor.RepositoryEditorType.SpatialBinaryEdit);
+      // }
 
       base.SetupCustomEditor(column, table);
     }
@@ -85,7 +89,7 @@ namespace Devart.SytaTor.Compare {
         if (lobEdit == null) {
           var lob = new MySqlDateTimeLob();
 
-          lob.Encoding = ((ComparisonObject<IDbTable>)this.comparisonResultsControl.SelectedComparisonObject)?.Target?.ConnectionSupport?.GetProperty("Encoding") as Encoding ?? Encoding.Default;
+          lob.Encoding = ((IDbObject)this.comparisonResultsControl.SelectedComparisonObject?.Target)?.ConnectionSupport?.GetProperty("Encoding") as Encoding ?? Encoding.Default;
           return lob;
         }
 

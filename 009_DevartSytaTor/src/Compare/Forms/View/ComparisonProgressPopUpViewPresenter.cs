@@ -3,6 +3,7 @@ using Devart.SytaTor.Compare.Data.Synchronization;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Progress;
+using Devart.SytaTor.UI.ProgressControl;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.Shell;
 
@@ -28,7 +29,7 @@ namespace Devart.SytaTor.Compare.Forms.View
         /// <summary>
         /// The data synchronization object
         /// </summary>
-        private Devart.SytaTor.Compare.Data.Synchronization.DataSynchronization synchronization;
+        private DataSynchronization synchronization;
         /// <summary>
         /// The tasks collection
         /// </summary>
@@ -38,7 +39,7 @@ namespace Devart.SytaTor.Compare.Forms.View
         /// </summary>
         /// <param name="synchronizeType">An instance of the SynchronizeType enumeration</param>
         /// <param name="com">The data synchronization object</param>
-        public ComparisonProgressPopUpViewPresenter(SynchronizeType synchronizeType, Devart.SytaTor.Compare.Data.Synchronization.DataSynchronization com)
+        public ComparisonProgressPopUpViewPresenter(SynchronizeType synchronizeType, DataSynchronization com)
         {
             synchronization = com;
             // Each supported type starts with a single task, differing only in its description.

@@ -27,6 +27,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.UI;
 using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.SytaTor.DbObjects;
+using Devart.Data.VirtualDataSource;
 
 namespace Devart.SytaTor.Compare.UI.DataComparison
 {
@@ -1209,23 +1210,23 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
       this.tpTarget = new DevExpress.XtraTab.XtraTabPage();
       this.tpEqual = new DevExpress.XtraTab.XtraTabPage();
       this.tpConflict = new DevExpress.XtraTab.XtraTabPage();
-      this.differentGrid = new Devart.SytaTor.Compare.UI.CompareGridControl();
-      this.allGrid = new Devart.SytaTor.Compare.UI.CompareGridControl();
-      this.equalGrid = new Devart.SytaTor.Compare.UI.CompareGridControl();
-      this.sourceGrid = new Devart.SytaTor.Compare.UI.CompareGridControl();
-      this.targetGrid = new Devart.SytaTor.Compare.UI.CompareGridControl();
+      this.differentGrid = new CompareGridControl();
+      this.allGrid = new CompareGridControl();
+      this.equalGrid = new CompareGridControl();
+      this.sourceGrid = new CompareGridControl();
+      this.targetGrid = new CompareGridControl();
 
-      this.sourceConflictGrid = new Devart.SytaTor.Compare.UI.BaseCompareGridControl();
-      this.targetConflictGrid = new Devart.SytaTor.Compare.UI.BaseCompareGridControl();
+      this.sourceConflictGrid = new BaseCompareGridControl();
+      this.targetConflictGrid = new BaseCompareGridControl();
 
-      this.sourceView = new Devart.SytaTor.Compare.UI.CompareGridView(ComparisonState.SourceDifferent);
-      this.targetView = new Devart.SytaTor.Compare.UI.CompareGridView(ComparisonState.TargetDifferent);
-      this.equalView = new Devart.SytaTor.Compare.UI.CompareGridView(ComparisonState.Equal);
-      this.differentView = new Devart.SytaTor.Compare.UI.CompareGridView(ComparisonState.Different);
-      this.allView = new Devart.SytaTor.Compare.UI.CompareGridView(ComparisonState.Both);
+      this.sourceView = new CompareGridView(ComparisonState.SourceDifferent);
+      this.targetView = new CompareGridView(ComparisonState.TargetDifferent);
+      this.equalView = new CompareGridView(ComparisonState.Equal);
+      this.differentView = new CompareGridView(ComparisonState.Different);
+      this.allView = new CompareGridView(ComparisonState.Both);
 
-      this.sourceConflictView = new Devart.SytaTor.Compare.UI.BaseCompareGridView();
-      this.targetConflictView = new Devart.SytaTor.Compare.UI.BaseCompareGridView();
+      this.sourceConflictView = new BaseCompareGridView();
+      this.targetConflictView = new BaseCompareGridView();
 
       this.borderConflictLeft = new BorderControl();
       this.borderConflictLeft.Name = "borderConflictLeft";

@@ -9,6 +9,7 @@ namespace Devart.SytaTor.Controls
 		Active,
 		Done,
 		Error,
+		Hidden,
 		Started = Active,
 		Finished = Done,
 		Failed = Error,

@@ -5,5 +5,7 @@ namespace Devart.SytaTor.Utils
 		public const string DataComparisonConnectionsPage = "DataComparisonConnectionsPage";
 
 		public const string DataComparisonOptionsPage = "DataComparisonOptionsPage";
+
+		public const string DataComparison = "DataComparison";
 	}
 }

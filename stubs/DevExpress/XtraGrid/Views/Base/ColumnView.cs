@@ -503,6 +503,9 @@ namespace DevExpress.XtraGrid.Views.Base
 		public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
 
 		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+
+		/// <summary>The rows the view shows: its grid control's data source.</summary>
+		public object DataSource => GridControl?.DataSource;
 	}
 
 	public class ColumnViewOptionsFilter

@@ -25,5 +25,12 @@ namespace DevExpress.XtraGrid.Views.Base
 		public int Result { get; set; }
 
 		public bool Handled { get; set; }
+
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
+		/// <summary>The rows the two values are of.</summary>
+		public object RowObject1 { get; set; }
+
+		public object RowObject2 { get; set; }
 	}
 }

@@ -41,6 +41,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>The column chooser: a list of the columns whose checks show or hide them.</summary>
 		public virtual void ColumnsCustomization(Point showPoint)
 		{
+			ShowCustomizationForm?.Invoke(this, System.EventArgs.Empty);
 			using (Form form = new Form { Text = "Customization", FormBorderStyle = FormBorderStyle.SizableToolWindow, StartPosition = FormStartPosition.CenterParent, Size = new Size(220, 300) })
 			{
 				CheckedListBox list = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };

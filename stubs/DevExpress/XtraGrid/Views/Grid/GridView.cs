@@ -34,6 +34,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowHtmlDrawGroups { get; set; }
 
 		public bool AllowCellMerge { get; set; }
+
+		public bool ShowFooter { get; set; }
 	}
 
 	/// <summary>The master-detail options of a view; the stand-in shows no details.</summary>
@@ -168,7 +170,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private void GridControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
 
-		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
+		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, DevExpress.Utils.DXMouseEventArgs.GetMouseArgs(GridControl, e));
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
 

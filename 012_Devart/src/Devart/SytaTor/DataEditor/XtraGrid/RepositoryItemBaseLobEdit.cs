@@ -13,7 +13,7 @@ namespace Devart.SytaTor.DataEditor.XtraGrid
 			DefaultLobData = new Lob(binary);
 		}
 
-		public object DefaultLobData { get; }
+		public ILobData DefaultLobData { get; }
 
 		public bool DisplayIcon { get; set; } = true;
 	}

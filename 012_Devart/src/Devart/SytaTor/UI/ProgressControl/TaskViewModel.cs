@@ -28,5 +28,15 @@ namespace Devart.SytaTor.UI.ProgressControl
 		/// The picture of the step's state.
 		/// </summary>
 		public System.Drawing.Image Image { get; set; }
+
+		/// <summary>
+		/// Whether the step can be skipped (its Skip button shows).
+		/// </summary>
+		public bool AllowSkip { get; set; }
+
+		/// <summary>
+		/// Whether the step can be skipped now (its Skip button is enabled).
+		/// </summary>
+		public bool CanSkip { get; set; }
 	}
 }

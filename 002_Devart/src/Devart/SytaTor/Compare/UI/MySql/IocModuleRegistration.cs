@@ -43,16 +43,17 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<MySqlDataComparisonWizardController, DataComparisonWizardController>();
 			// container.Register<DataComparisonMappingPageController, DataComparisonMappingPageController>();
 
-			// container.Register<MySqlCompareController, CompareController>();
-			// container.Register<ConflictCompareController, ConflictCompareController>();
+			container.Register<MySqlCompareController, CompareController>();
+			container.Register<ConflictCompareController, ConflictCompareController>();
+			container.Register<DataSerializer, IDataSerializer>();
 
 			// container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
 			// container.Register<FilterForm, FilterForm>();
 
 			// The same control type is registered under both its generic and its specific base, so
 			// either kind of lookup gets the server-specific control.
-			// container.Register<MySqlDataComparisonControl, ComparisonControl<DataComparisonObject>>();
-			// container.Register<MySqlDataComparisonControl, DataComparisonControl>();
+			container.Register<MySqlDataComparisonControl, ComparisonControl<DataComparisonObject>>();
+			container.Register<MySqlDataComparisonControl, DataComparisonControl>();
 
 			// container.Register<CustomQueryEditControl, CustomQueryEditControl>();
 			// container.Register<DataObjectsViewControl, DataObjectsViewControl>();

@@ -6,5 +6,10 @@ namespace Devart.SytaTor.Interfaces.Data.Controls
 	public interface IDataViewService
 	{
 		void ShowDataViewer();
+
+		/// <summary>
+		/// The control whose focused value the data viewer shows.
+		/// </summary>
+		ILobDataProvider ActiveLobDataControl { get; set; }
 	}
 }

@@ -5,7 +5,7 @@ namespace Devart.SytaTor.DataEditor.XtraGrid.Views.Grid
 	/// <summary>
 	/// The data editor's grid view: rows with check boxes, named for its view-info registrator.
 	/// </summary>
-	public class DataEditorGridView : CheckColumnGridView
+	public class DataEditorGridView : CustomGridView
 	{
 		/// <summary>
 		/// Columns are fitted to their content when populated, until the user sizes one by hand.

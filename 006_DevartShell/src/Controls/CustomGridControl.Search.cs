@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>
+	/// Text search over the visible cells of the grid's view, row by row from the cell after the focused one: Find
+	/// focuses the next cell whose text holds the pattern, FindAll collects every such cell.
+	/// </summary>
+	public partial class CustomGridControl : ISearchable, ITargetSelection
+	{
+		private IFindReplaceParameters lastParameters;
+		private string moniker;
+
+		public FindReplaceOperations SupportedOperations
+		{
+			get { return FindReplaceOperations.Find | FindReplaceOperations.FindAll; }
+		}
+
+		/// <summary>
+		/// The document the grid shows (its name when no one set it).
+		/// </summary>
+		public string Moniker
+		{
+			get { return moniker ?? Name; }
+			set { moniker = value; }
+		}
+
+		public string DocumentView
+		{
+			get { return Name; }
+		}
+
+		public Guid EditorFactoryId { get; set; }
+
+		/// <summary>
+		/// The focused cell's text.
+		/// </summary>
+		public string CurrentText
+		{
+			get
+			{
+				ColumnView view = MainView as ColumnView;
+				return view == null || view.FocusedColumn == null || !view.IsDataRow(view.FocusedRowHandle) ? string.Empty : view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn);
+			}
+		}
+
+		public ITargetSelection TargetSelection
+		{
+			get { return this; }
+		}
+
+		public bool IsEmpty
+		{
+			get { return (MainView as ColumnView)?.RowCount == 0; }
+		}
+
+		public Rectangle ContentRect
+		{
+			get { return ClientRectangle; }
+		}
+
+		public Rectangle ScreenRect
+		{
+			get { return RectangleToScreen(ClientRectangle); }
+		}
+
+		public bool Find(IFindReplaceParameters parameters)
+		{
+			lastParameters = parameters;
+			ColumnView view = MainView as ColumnView;
+			if (view == null || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
+				return false;
+			IList<GridColumn> columns = view.VisibleColumns;
+			int start = Math.Max(view.FocusedRowHandle, 0) * columns.Count + Math.Max(columns.IndexOf(view.FocusedColumn), -1) + 1;
+			int cells = view.RowCount * columns.Count;
+			for (int i = 0; i < cells; i++)
+			{
+				int cell = (start + i) % cells;
+				int rowHandle = cell / columns.Count;
+				GridColumn column = columns[cell % columns.Count];
+				if (Matches(view, rowHandle, column, parameters))
+				{
+					view.FocusedRowHandle = rowHandle;
+					view.FocusedColumn = column;
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public bool FindNext()
+		{
+			return Find(lastParameters);
+		}
+
+		public bool FindAll(IFindReplaceParameters parameters, ISearchResultSet results)
+		{
+			ColumnView view = MainView as ColumnView;
+			if (view == null || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
+				return false;
+			bool found = false;
+			for (int rowHandle = 0; rowHandle < view.RowCount; rowHandle++)
+			{
+				foreach (GridColumn column in view.VisibleColumns)
+				{
+					if (!Matches(view, rowHandle, column, parameters))
+						continue;
+					results.Add(new GridSearchResult(this, rowHandle, column, view.GetRowCellDisplayText(rowHandle, column)));
+					found = true;
+				}
+			}
+			return found;
+		}
+
+		public void HighlightMatch(TextSpan span)
+		{
+		}
+
+		public int MarkAll(IFindReplaceParameters parameters, bool bookmarkLine)
+		{
+			return 0;
+		}
+
+		public bool ReplaceCurrent(IFindReplaceParameters parameters)
+		{
+			return false;
+		}
+
+		public int ReplaceAll(IFindReplaceParameters parameters, ISearchResultSet results)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// Focuses the cell a FindAll match of this grid is in.
+		/// </summary>
+		public void GoToResult(ISearchResult result)
+		{
+			GridSearchResult match = result as GridSearchResult;
+			ColumnView view = MainView as ColumnView;
+			if (match == null || view == null || match.Target != this)
+				return;
+			view.FocusedRowHandle = match.RowHandle;
+			view.FocusedColumn = match.Column;
+		}
+
+		public void TrackResults(IList<ISearchResult> results)
+		{
+		}
+
+		private static bool Matches(ColumnView view, int rowHandle, GridColumn column, IFindReplaceParameters parameters)
+		{
+			string text = view.GetRowCellDisplayText(rowHandle, column);
+			StringComparison comparison = (parameters.Options & FindReplaceOptions.CaseSensitive) != 0 ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+			return text != null && text.IndexOf(parameters.Pattern, comparison) >= 0;
+		}
+
+		/// <summary>
+		/// A cell whose text holds the pattern.
+		/// </summary>
+		private class GridSearchResult : ISearchResult
+		{
+			public GridSearchResult(CustomGridControl grid, int rowHandle, GridColumn column, string text)
+			{
+				Target = grid;
+				RowHandle = rowHandle;
+				Column = column;
+				MatchTextLine = text;
+				Moniker = grid.Moniker;
+				DocumentView = grid.DocumentView;
+				EditorFactoryId = grid.EditorFactoryId;
+				LocationInfo = string.Format(CultureInfo.CurrentCulture, "({0}, {1})", rowHandle + 1, column.GetCaption());
+				Description = text;
+			}
+
+			public int RowHandle { get; }
+
+			public GridColumn Column { get; }
+
+			public string Moniker { get; }
+
+			public string Description { get; set; }
+
+			public string LocationInfo { get; set; }
+
+			public string MatchTextLine { get; set; }
+
+			public string DocumentView { get; }
+
+			public Guid EditorFactoryId { get; }
+
+			public SearchResultState State { get; set; }
+
+			public ISearchable Target { get; }
+
+			public string TempFileName { get; set; }
+		}
+	}
+}
