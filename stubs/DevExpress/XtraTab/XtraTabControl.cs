@@ -89,21 +89,19 @@ namespace DevExpress.XtraTab
 			set { Multiline = value == DevExpress.Utils.DefaultBoolean.True; }
 		}
 
-		private DevExpress.Utils.DefaultBoolean showTabHeader = DevExpress.Utils.DefaultBoolean.Default;
+		/// <summary>Whether the page tabs show; the stand-in always shows them.</summary>
+		public DevExpress.Utils.DefaultBoolean ShowTabHeader { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
 
-		/// <summary>False hides the headers: the pages are switched by SelectedTabPage alone.</summary>
-		public DevExpress.Utils.DefaultBoolean ShowTabHeader
+		/// <summary>The name of the registered view (its painter) that draws the tabs.</summary>
+		public string PaintStyleName { get; set; }
+
+		/// <summary>The pictures the pages' ImageIndex picks from.</summary>
+		public object Images { get; set; }
+
+		public new DevExpress.Utils.DefaultBoolean ShowToolTips
 		{
-			get { return showTabHeader; }
-			set
-			{
-				showTabHeader = value;
-				bool hidden = value == DevExpress.Utils.DefaultBoolean.False;
-				Appearance = hidden ? TabAppearance.FlatButtons : TabAppearance.Normal;
-				SizeMode = hidden ? TabSizeMode.Fixed : TabSizeMode.Normal;
-				if (hidden)
-					ItemSize = new System.Drawing.Size(0, 1);
-			}
+			get { return base.ShowToolTips ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False; }
+			set { base.ShowToolTips = value == DevExpress.Utils.DefaultBoolean.True; }
 		}
 	}
 }

@@ -38,6 +38,12 @@ namespace Devart.SytaTor.Compare.Report
 		[DefaultValue(false)]
 		public bool CanIncludeComparisonSettings;
 
+		/// <summary>
+		/// Whether the report may list the identical objects (rows of every kind were compared).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool CanIncludeIdenticalObjects;
+
 		[DefaultValue(ReportIncludeObjects.None)]
 		public ReportIncludeObjects IncludeObjects;
 
@@ -79,12 +85,6 @@ namespace Devart.SytaTor.Compare.Report
 				path += now.ToString("_yyyyMMdd_HHmmss");
 			return path + extension;
 		}
-
-		/// <summary>
-		/// Whether identical objects may go in the report (the comparison took every kind of difference).
-		/// </summary>
-		[DefaultValue(true)]
-		public bool CanIncludeIdenticalObjects;
 
 		/// <summary>
 		/// A data report: the number of differences of each column of a table.
