@@ -363,24 +363,22 @@ namespace Devart.SytaTor.Compare
                 sourceProvider = Comparison.SourceProvider;
             }
 
-            // The data synchronization strategy (the "DataCompare" strategy of ISynchronizationStrategyFactory, the
-            // IDataSynchronizationStrategy the synchronization runs through) belongs to the data synchronization wizard,
-            // which is not in the build yet; the lines wait for it.
-            // SynchronizationFactoryParameters parameters = new SynchronizationFactoryParameters
-            // {
-            //     SourceProvider = targetProvider,
-            //     TargetProvider = sourceProvider,
-            //     DefaultFileName = wizard.DatabaseSynchronization.DefaultSynchronizationFilePath,
-            //     Options = wizard.Options,
-            //     Moniker = Document.Moniker,
-            //     TargetDependencies = Comparison.TargetDependencies,
-            //     Warnings = sync.Warnings,
-            //     SourceToTargetDirection = sync.SourceToTargetDirection
-            // };
-            //
-            // ISynchronizationStrategyFactory factory = Container.Resolve<ISynchronizationStrategyFactory>("DataCompare", Container);
-            // ISynchronizationStrategy strategy = factory.CreateStrategy(parameters);
-            // sync.SynchronizationStrategy = (IDataSynchronizationStrategy)strategy;
+            SynchronizationFactoryParameters parameters = new SynchronizationFactoryParameters
+            {
+                SourceProvider = targetProvider,
+                TargetProvider = sourceProvider,
+                DefaultFileName = wizard.DatabaseSynchronization.DefaultSynchronizationFilePath,
+                Options = wizard.Options,
+                Moniker = Document.Moniker,
+                // The engine's data comparison reads no dependencies of the target's tables.
+                // TargetDependencies = Comparison.TargetDependencies,
+                Warnings = sync.Warnings,
+                SourceToTargetDirection = sync.SourceToTargetDirection
+            };
+
+            ISynchronizationStrategyFactory factory = Container.Resolve<ISynchronizationStrategyFactory>("DataCompare", Container);
+            ISynchronizationStrategy strategy = factory.CreateStrategy(parameters);
+            sync.SynchronizationStrategy = (IDataSynchronizationStrategy)strategy;
 
             base.DoSynchronize(runInMainThread);
 

@@ -61,5 +61,21 @@ namespace Devart.SytaTor.Compare
 		{
 			return options is ComparisonOptionsContainer ? options : new ComparisonOptionsContainer(options, options);
 		}
+
+		/// <summary>
+		/// How the script reaches its destination, as the document chose it before the run.
+		/// </summary>
+		public IDataSynchronizationStrategy SynchronizationStrategy
+		{
+			get { return synchronizationStrategy; }
+			set
+			{
+				synchronizationStrategy = value;
+				if (value?.ErrorProvider != null)
+					ErrorProvider = value.ErrorProvider;
+			}
+		}
+
+		private IDataSynchronizationStrategy synchronizationStrategy;
 	}
 }

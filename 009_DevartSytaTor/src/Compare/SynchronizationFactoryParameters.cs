@@ -22,5 +22,15 @@ namespace Devart.SytaTor.Compare
 		/// The target's objects other objects depend on, where the comparison knows them.
 		/// </summary>
 		public object TargetDependencies { get; set; }
+
+		/// <summary>
+		/// The synchronization's warnings as the wizard left them.
+		/// </summary>
+		public SynchronizationWarnings Warnings { get; set; }
+
+		/// <summary>
+		/// True while the target is made like the source.
+		/// </summary>
+		public bool SourceToTargetDirection { get; set; } = true;
 	}
 }

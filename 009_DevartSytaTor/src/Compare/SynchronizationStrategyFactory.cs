@@ -22,6 +22,8 @@ namespace Devart.SytaTor.Compare
 		{
 			if (comparisonKind == "SchemaCompare")
 				return new SchemaSynchronizationStrategy(parameters);
+			if (comparisonKind == "DataCompare")
+				return new DataSynchronizationStrategy(parameters);
 			throw new NotSupportedException("No synchronization strategy for " + comparisonKind + ".");
 		}
 	}
