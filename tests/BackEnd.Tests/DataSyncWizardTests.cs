@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Wizards;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
@@ -86,129 +87,310 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Runs the wizard as the data comparison document does (the wizard the MySQL container gives for
-		/// DatabaseSynchronizationWizard&lt;DataComparisonObject&gt;, its synchronization, the target's connection): the
-		/// user's hand, on each page shown, runs <paramref name="onPage"/>, then Next, and Finish on the last page.
-		/// Returns the pages shown.
+		/// The test thread's UI context: what the document posts to it runs when the test pumps.
 		/// </summary>
-		private static List<string> RunWizard(IIocContainer container, DataSynchronization synchronization, IDataConnection connection, Action<WizardPage> onPage)
+		private sealed class PumpedContext : System.Threading.SynchronizationContext
 		{
-			DatabaseSynchronizationWizard<DataComparisonObject> wizard = container.Resolve<DatabaseSynchronizationWizard<DataComparisonObject>>();
-			Assert.IsType<Devart.SytaTor.Compare.Wizards.MySqlDataSynchronizationWizard>(wizard);
-			synchronization.RefreshWarnings();
-			wizard.SetDatabaseSynchronization(synchronization);
-			wizard.ConnectionSupport = connection.ConnectionSupport;
-			List<string> pages = new List<string>();
-			Exception failure = null;
-			using (Timer user = new Timer { Interval = 50 })
+			private readonly Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>> posted = new Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>>();
+
+			public override void Post(System.Threading.SendOrPostCallback callback, object state)
 			{
-				user.Tick += (sender, e) =>
+				lock (posted)
+					posted.Enqueue(new KeyValuePair<System.Threading.SendOrPostCallback, object>(callback, state));
+			}
+
+			public void RunPosted()
+			{
+				while (true)
+				{
+					KeyValuePair<System.Threading.SendOrPostCallback, object> next;
+					lock (posted)
+					{
+						if (posted.Count == 0)
+							return;
+						next = posted.Dequeue();
+					}
+					next.Key(next.Value);
+				}
+			}
+		}
+
+		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
+		{
+			public ILobDataProvider ActiveLobDataControl { get; set; }
+
+			public void ShowDataViewer()
+			{
+			}
+		}
+
+		private static void Pump(PumpedContext context, Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				context.RunPosted();
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		/// <summary>
+		/// Runs <paramref name="test"/> on the MySQL data comparison document as the shell opens a .dcomp file of the two
+		/// test databases (DataComparer on), once its comparison wizard's Finish has compared them; the document's
+		/// control shows on a form, the test thread's context runs what the document posts.
+		/// </summary>
+		private static void WithDocument(YesMessages messages, Action<ComparisonDocument<DataComparisonObject>, Control, PumpedContext> test)
+		{
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				// The studio's services the document's grids use: its visual style, its data viewer.
+				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+				ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string file = Path.Combine(Path.GetTempPath(), "backend_datasync.dcomp");
+				CreateDatabases(connection);
+				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				PumpedContext context = new PumpedContext();
+				try
+				{
+					IDataComparison saved = container.Resolve<IDataComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, SourceDb);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, TargetDb);
+					using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+					ComparisonDocument<DataComparisonObject> document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
+					Control control = document.ComparisonControl;
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							Find<Button>(wizard, "btnFinish").PerformClick();
+						};
+						user.Start();
+						Pump(context, () => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
+					}
+					test(document, control, context);
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					host.Dispose();
+					Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+					File.Delete(file);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Invokes the document's command while the user's hand does <paramref name="user"/> on each tick; returns the
+		/// failure the hand met.
+		/// </summary>
+		private static void InvokeWithUser(Control control, string command, Func<bool> user)
+		{
+			Exception failure = null;
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (sender, e) =>
 				{
 					try
 					{
-						WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-						if (shown == null || shown.Page == null || pages.LastOrDefault() == shown.Page.GetType().Name)
-							return;
-						pages.Add(shown.Page.GetType().Name);
-						onPage(shown.Page);
-						Button next = Find<Button>(shown, "btnNext");
-						if (next.Enabled && next.Visible)
-							next.PerformClick();
-						else
-						{
-							user.Stop();
-							Find<Button>(shown, "btnFinish").PerformClick();
-						}
+						if (user())
+							timer.Stop();
 					}
 					catch (Exception exception)
 					{
 						failure = exception;
-						user.Stop();
-						Application.OpenForms.OfType<WizardForm>().FirstOrDefault()?.Close();
+						timer.Stop();
+						foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+							form.Close();
 					}
 				};
-				user.Start();
-				wizard.Execute();
+				timer.Start();
+				Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
 			}
 			Assert.True(failure == null, failure?.ToString());
-			Assert.False(wizard.Aborted, string.Join(", ", pages));
-			return pages;
 		}
 
 		/// <summary>
-		/// The data synchronization wizard on a comparison of one table (equal, different, source-only and target-only
-		/// rows): saved to the file typed on the output page, Next through the options and the additional scripts to the
-		/// summary, Finish; the synchronization then writes the INSERT, UPDATE and DELETE to that file. Run again with
-		/// "execute on the target", the wizard asks before it changes the target database, and the script run leaves
-		/// every row equal.
+		/// The hand on the synchronization wizard: on each page shown it runs <paramref name="onPage"/>, then Next, and
+		/// Finish on the last page; true once it pressed Finish.
+		/// </summary>
+		private static Func<bool> WizardUser(List<string> pages, Action<WizardPage> onPage)
+		{
+			return () =>
+			{
+				WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+				if (shown == null || shown.Page == null || pages.LastOrDefault() == shown.Page.GetType().Name)
+					return false;
+				pages.Add(shown.Page.GetType().Name);
+				onPage(shown.Page);
+				Button next = Find<Button>(shown, "btnNext");
+				if (next.Enabled && next.Visible)
+				{
+					next.PerformClick();
+					return false;
+				}
+				Find<Button>(shown, "btnFinish").PerformClick();
+				return true;
+			};
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
+		/// <summary>
+		/// A data comparison whose result is given.
+		/// </summary>
+		private sealed class GivenComparison : DataComparison
+		{
+			public GivenComparison(params IComparisonObject[] objects)
+				: base(null)
+			{
+				Result = new ComparisonResult(objects);
+			}
+		}
+
+		/// <summary>
+		/// What the data reports list and how they write it: the tables the options name, of their rows' columns the key
+		/// and the changed ones where unmodified columns are hidden, the differences of each column, the values as MySQL
+		/// writes them, CSV fields quoted where they hold a comma or a quote, sheet and file names a table's name may not
+		/// make.
 		/// </summary>
 		[Fact]
-		public void DataSynchronizationWizardSavesAndRunsTheScriptThatLeavesEveryRowEqual()
+		public void ReportsListTheTablesTheOptionsNameAndWriteTheirValues()
 		{
-			if (ConnectionString == null)
-				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
-			using (Control mainWindow = new Control())
+			TableRecords source = new TableRecords("a/b", new[] { "id", "v", "d", "same" }, new[] { "id" });
+			TableRecords target = new TableRecords("a/b", new[] { "id", "v", "d", "same" }, new[] { "id" });
+			source.Rows.Add(new object[] { 1, "a,\"b\"", new DateTime(2024, 1, 2, 3, 4, 5), 0 });
+			target.Rows.Add(new object[] { 1, "x", new DateTime(2024, 1, 2, 3, 4, 5), 0 });
+			source.Rows.Add(new object[] { 2, "y", new DateTime(2024, 1, 2), 0 });
+			target.Rows.Add(new object[] { 2, "y", new DateTime(2025, 1, 2), 0 });
+			TableRecords equal = new TableRecords("e", new[] { "id" }, new[] { "id" });
+			equal.Rows.Add(new object[] { 1 });
+			DataComparisonObject table = new DataComparisonObject(source, target);
+			GivenComparison comparison = new GivenComparison(table, new DataComparisonObject(equal, equal));
+			string folder = Path.Combine(Path.GetTempPath(), "backend_datasync_render");
+			Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup options = new Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup
 			{
-				YesMessages messages = new YesMessages();
-				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				// The summary page works its plan out on a thread of its own and hands it to the main window's thread.
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
-				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-				string file = Path.Combine(Path.GetTempPath(), "backend_datasync_script");
-				CreateDatabases(connection);
-				try
-				{
-					IDataComparison comparison = Compare(container, connection);
-					DataComparisonObject table = (DataComparisonObject)comparison.Result.ComparisonObjects.Single();
-					Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(table.GetRecordsCount));
-					DataSynchronization synchronization = (DataSynchronization)container.Resolve<IDataSynchronization>();
-					synchronization.Initialize(comparison);
+				FilePath = Path.Combine(folder, "r"),
+				IncludeObjects = Devart.SytaTor.Compare.Report.ReportIncludeObjects.Diff,
+				HideUnmodifiedColumns = true,
+				DifferentPerColumns = true
+			};
+			IDmlGenerator generator = new Devart.SytaTor.Compare.MySql.MySqlDmlGenerator();
+			Devart.SytaTor.Compare.Report.DataComparisonReportContent content = new Devart.SytaTor.Compare.Report.DataComparisonReportContent(options, comparison, new DataSerializer(), generator);
+			Assert.Equal(new[] { "a/b" }, content.GetTables().Select(t => t.Name));
+			Assert.Equal(new[] { 0, 1, 2 }, content.GetColumns(table));
+			Assert.Equal(new[] { 0, 1, 1, 0 }, content.GetDifferencesPerColumn(table));
+			Assert.Equal("2024-01-02 03:04:05", content.FormatValue(new DateTime(2024, 1, 2, 3, 4, 5)));
+			Assert.Equal("X'00FF'", content.FormatValue(new byte[] { 0, 255 }));
+			Assert.Equal("NULL", content.FormatValue(DBNull.Value));
+			options.IncludeObjects = Devart.SytaTor.Compare.Report.ReportIncludeObjects.All;
+			Assert.Equal(2, content.GetTables().Count);
+			table.IncludeInScript = false;
+			options.IncludeObjects = Devart.SytaTor.Compare.Report.ReportIncludeObjects.SelectForSync;
+			Assert.Empty(content.GetTables());
+			table.IncludeInScript = true;
 
-					List<string> pages = RunWizard(container, synchronization, connection, page =>
-					{
-						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
-						{
-							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbSaveToFile").Checked = true;
-							Find<DevExpress.XtraEditors.ButtonEdit>(page, "edOutFile").Text = file;
-						}
-					});
-					Assert.Equal(new[] { "DataSynchronizationOutputPage", "MySqlDataSynchronizationOptionsPage", "DataSynchronizationAdditionalScriptsPage", "DatabaseSynchronizationSummaryPage`1" }, pages);
-					Assert.Equal(SynchronizeType.SaveToFile, synchronization.Options.GetValue("SynchronizeType"));
-					Assert.Equal(file + ".sql", synchronization.Options.GetValue("SynchronizationFileName"));
-					// Saving a script asks nothing.
-					Assert.Empty(messages.Shown);
+			Directory.CreateDirectory(folder);
+			try
+			{
+				Devart.SytaTor.Compare.Report.IReportRenderer csv = new Devart.SytaTor.Compare.Report.MySqlDataComparisonCsvReportRenderer(options, comparison, new DataSerializer(), generator);
+				csv.Render();
+				Assert.Equal(Path.Combine(folder, "r"), csv.ReportPath);
+				Assert.Equal(new[] { "Row,id,v,d", "Source,1,\"a,\"\"b\"\"\",2024-01-02 03:04:05", "Target,1,x,2024-01-02 03:04:05", "Source,2,y,2024-01-02 00:00:00", "Target,2,y,2025-01-02 00:00:00" },
+					File.ReadAllLines(Path.Combine(folder, "r", "a_b.csv")));
 
-					SynchronizationScript script = synchronization.Synchronize();
-					string text = File.ReadAllText(file + ".sql");
-					Assert.Equal(script.Text, text);
-					Assert.Contains("DELETE FROM `t` WHERE `id` = 4", text);
-					Assert.Contains("UPDATE `t` SET `v` = 'new' WHERE `id` = 2", text);
-					Assert.Contains("INSERT INTO `t` (`id`, `v`) VALUES (3, 'only source')", text);
-					Assert.DoesNotContain("WHERE `id` = 1", text);
-
-					RunWizard(container, synchronization, connection, page =>
-					{
-						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
-							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbExecuteToDatabase").Checked = true;
-					});
-					Assert.Equal(SynchronizeType.ExecuteAgainstServer, synchronization.Options.GetValue("SynchronizeType"));
-					Assert.Contains(messages.Shown, m => m.Contains(TargetDb) && m.Contains(connection.ConnectionSupport.ServerIdentity));
-
-					synchronization.Synchronize();
-					DataComparisonObject synced = (DataComparisonObject)Compare(container, connection).Result.ComparisonObjects.Single();
-					Assert.Equal(ComparisonState.Equal, synced.State);
-					Assert.Equal(3, synced.GetRecordsCount(ComparisonState.Equal));
-					Assert.Equal(3, synced.Records.Count);
-				}
-				finally
-				{
-					Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
-					File.Delete(file + ".sql");
-				}
+				Devart.SytaTor.Compare.Report.IReportRenderer xls = new Devart.SytaTor.Compare.Report.MySqlDataComparisonXlsReportRenderer(options, comparison, new DataSerializer(), generator);
+				xls.Render();
+				System.Xml.XmlDocument workbook = new System.Xml.XmlDocument();
+				workbook.Load(xls.ReportPath);
+				System.Xml.XmlNamespaceManager ss = new System.Xml.XmlNamespaceManager(workbook.NameTable);
+				ss.AddNamespace("ss", "urn:schemas-microsoft-com:office:spreadsheet");
+				Assert.Equal(new[] { "Data Comparison", "Differences per column", "a_b" }, workbook.SelectNodes("//ss:Worksheet/@ss:Name", ss).Cast<System.Xml.XmlNode>().Select(n => n.Value));
+				Assert.Equal(new[] { "Table", "Column", "Differences", "a/b", "id", "0", "a/b", "v", "1", "a/b", "d", "1", "a/b", "same", "0" },
+					workbook.SelectNodes("//ss:Worksheet[@ss:Name='Differences per column']//ss:Data", ss).Cast<System.Xml.XmlNode>().Select(n => n.InnerText));
 			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		/// <summary>
+		/// The report dialog's choices: the tables listed are one of three (identical tables only where the comparison
+		/// allows them), each format keeps its own path (its extension; the CSV report a folder), hiding unmodified
+		/// columns goes with the records, the comparison's options only where the document offers them; the stored
+		/// format only where the document offers it; Generate refuses a report with no path or in a folder that is
+		/// not there, and writes the chosen format's choices into the options.
+		/// </summary>
+		[Fact]
+		public void ReportChoicesAreCheckedAndWrittenIntoTheOptions()
+		{
+			string folder = Path.GetTempPath();
+			Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup options = new Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup
+			{
+				FilePath = Path.Combine(folder, "Data Compare1.dcomp"),
+				ReportType = Devart.SytaTor.Compare.Report.ReportType.Csv,
+				EnabledReports = Devart.SytaTor.Compare.Report.ReportType.Html | Devart.SytaTor.Compare.Report.ReportType.Excel,
+				IncludeIdenticalObjects = true,
+				IncludeComparisonSettings = true
+			};
+			Devart.SytaTor.Compare.Report.DataComparisonReportPresenter presenter = new Devart.SytaTor.Compare.Report.DataComparisonReportPresenter(options);
+			Devart.SytaTor.Compare.Report.DataComparisonReportMainViewModel model = presenter.MainViewModel;
+			Assert.Equal(Devart.SytaTor.Compare.Report.ReportType.Html, model.ReportType);
+			Assert.Equal(Path.Combine(folder, "Data Compare1.html"), model.HtmlViewModel.FileName);
+			Assert.Equal(Path.Combine(folder, "Data Compare1.xls"), model.ExcelViewModel.FileName);
+			Assert.Equal(Path.Combine(folder, "Data Compare1"), model.CsvViewModel.Dirictory);
+			// Identical tables were not compared for, and the document offers no settings.
+			Assert.True(model.HtmlViewModel.IncludeWithDiffObjects);
+			Assert.False(model.HtmlViewModel.IncludeComparissionSettings);
+
+			model.HtmlViewModel.IncludeSelectedForSynchronization = true;
+			model.HtmlViewModel.IncludeAllObjects = false;
+			Assert.Equal(new[] { false, false, true }, new[] { model.HtmlViewModel.IncludeAllObjects, model.HtmlViewModel.IncludeWithDiffObjects, model.HtmlViewModel.IncludeSelectedForSynchronization });
+			model.HtmlViewModel.IncludeActualDataRecordsForDiffObjects = false;
+			Assert.False(model.HtmlViewModel.HideUnmodifiedObjectsEnabled);
+			model.HtmlViewModel.HideUnmodifiedObjects = true;
+
+			model.HtmlViewModel.FileName = " ";
+			Assert.Equal(Devart.SytaTor.CompareRes.DataComparisonReportForm_NoPath_Text, model.HtmlViewModel.Validate());
+			model.HtmlViewModel.FileName = Path.Combine(folder, "no_such_folder_datasync", "r.html");
+			Assert.Contains("no_such_folder_datasync", model.HtmlViewModel.Validate());
+			model.HtmlViewModel.FileName = Path.Combine(folder, "r.html");
+			Assert.True(presenter.Validate());
+
+			presenter.ApplyChanges();
+			Assert.Equal(Devart.SytaTor.Compare.Report.ReportType.Html, options.ReportType);
+			Assert.Equal(Path.Combine(folder, "r.html"), options.FilePath);
+			Assert.Equal(Devart.SytaTor.Compare.Report.ReportIncludeObjects.SelectForSync, options.IncludeObjects);
+			Assert.False(options.IncludeObjectsData);
+			Assert.False(options.HideUnmodifiedColumns);
+			Assert.False(options.IncludeComparisonSettings);
 		}
 
 		/// <summary>

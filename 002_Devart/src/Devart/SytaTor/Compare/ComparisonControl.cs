@@ -37,15 +37,14 @@ namespace Devart.SytaTor.Compare {
     }
 
     protected override IReportRenderer CreateRenderer(ComparisonReportOptionGroup options) {
-      // The MySQL data report renderers are not in the build yet (the data report's part): the three reports wait for them.
-      // switch (options.ReportType) {
-      //   case ReportType.Html:
-      //     return new MySqlDataComparisonHtmlReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-      //   case ReportType.Excel:
-      //     return new MySqlDataComparisonXlsReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-      //   case ReportType.Csv:
-      //     return new MySqlDataComparisonCsvReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
-      // }
+      switch (options.ReportType) {
+        case ReportType.Html:
+          return new MySqlDataComparisonHtmlReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+        case ReportType.Excel:
+          return new MySqlDataComparisonXlsReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+        case ReportType.Csv:
+          return new MySqlDataComparisonCsvReportRenderer(options, this.Comparison, Container.Resolve<IDataSerializer>(), Container.Resolve<IDmlGenerator>());
+      }
 
       return base.CreateRenderer(options);
     }

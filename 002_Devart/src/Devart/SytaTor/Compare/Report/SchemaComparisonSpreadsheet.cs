@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Compare.Report
 	/// </summary>
 	internal static class SchemaComparisonSpreadsheet
 	{
-		private const string Ss = "urn:schemas-microsoft-com:office:spreadsheet";
+		internal const string Ss = "urn:schemas-microsoft-com:office:spreadsheet";
 
 		public static void Write(string path, ComparisonReportOptionGroup options, IStorageComparison comparison)
 		{
@@ -36,7 +36,7 @@ namespace Devart.SytaTor.Compare.Report
 			}
 		}
 
-		private static void WriteRow(XmlWriter writer, params string[] cells)
+		internal static void WriteRow(XmlWriter writer, params string[] cells)
 		{
 			writer.WriteStartElement("Row", Ss);
 			foreach (string cell in cells)
