@@ -6,6 +6,7 @@ using System.Threading;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
@@ -262,6 +263,59 @@ namespace BackEnd.Tests
 				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 				Assert.Throws<OperationCanceledException>(() => action.RunAsync(cancelled, refresh).GetAwaiter().GetResult());
 				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
+			}
+		}
+
+		[Fact]
+		public void TheDocumentsOperationsRunOnTheBuiltEngineAndRefillItsChangeLists()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(root);
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				LinkWizardModel model = new LinkWizardModel { Link = link };
+				Steps steps = new Steps();
+				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model) { Facade = steps })
+				{
+					context.Engine = new SourceControlEngine(new SourceControlModel(link, Path.Combine(root, "DF")));
+					yK.RefreshOperation refresh = new yK.RefreshOperation(model, context);
+					refresh.RunAsync(new yK.XF4(), new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None)).GetAwaiter().GetResult();
+					Assert.Equal(new[] { "customers", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.Empty(model.GetModifiedObjects());
+					Assert.Contains("Compare/None Done", steps.Seen);
+					// The three sides' objects are there for the dependency steps.
+					Assert.Equal(2, context.ServerSourceControlRepository.DbObjects.Count());
+					Assert.Empty(context.DiskSourceControlRepository.DbObjects);
+
+					// Commit writes the checked row's script alone; the other stays in the commit list.
+					ComparisonObjectTreeNode orders = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+					new yK.CommitOperation(model, context).RunAsync(new yK.qFA(new[] { orders }, "orders"), new yK.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder)).GetAwaiter().GetResult();
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
+					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
+
+					// A change of the committed table shows in the commit list after a refresh.
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+					refresh.RunAsync(new yK.XF4(), new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None)).GetAwaiter().GetResult();
+					ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+					Assert.Equal(SourceControlComparisonState.Different, changed.State);
+					Assert.Equal("Modify", new jEIq(changed).ChangeType);
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				if (Directory.Exists(root))
+					Directory.Delete(root, true);
 			}
 		}
 	}

@@ -22,5 +22,10 @@ namespace Devart.SytaTor.Compare
 		/// Each object with the dependencies found for it.
 		/// </summary>
 		IDictionary<IDbObject, IList<DependencyInfo>> BuildDependencies();
+
+		/// <summary>
+		/// What the last build could not read (an object whose definition did not parse), as errors for the error list.
+		/// </summary>
+		IList<Devart.Shell.IError> Warnings { get; }
 	}
 }

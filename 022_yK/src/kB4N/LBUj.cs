@@ -29,7 +29,7 @@ using Devart.Windows.Forms.XtraEditors;
 
 namespace kB4N
 {
-  internal class LBUj : ScalableControl, lEZ5, ICommandTarget, IShortcutContextProvider
+  internal class LBUj : ScalableControl, IRefreshableView, ICommandTarget, IShortcutContextProvider
   {
     #region Fields
 
@@ -125,7 +125,7 @@ namespace kB4N
     private SimpleButton btnTakeTheirs;
     private SimpleButton btnMerge;
     private DevExpress.XtraEditors.DropDownButton btnUndo;
-    private eBUQ btnAssociateTask;
+    private AssociateTaskButton btnAssociateTask;
 
     #endregion
 
@@ -144,18 +144,18 @@ namespace kB4N
       btnAssociateTask.Size = btnAssociateTask.CalcBestSize();
 
       // The work-item button is shown and bound only for DBVC repositories.
-      bool isDbVC = context.EEgt().Link.RepositoryInfo.VersionControl == VersionControlType.DBVC;
+      bool isDbVC = context.Document.Link.RepositoryInfo.VersionControl == VersionControlType.DBVC;
       btnAssociateTask.Visible = isDbVC;
       if (isDbVC)
       {
-        btnAssociateTask.MBU1(context.EEgt());
+        btnAssociateTask.Bind(context.Document);
       }
 
       edComment.Properties.NullValuePrompt = SourceControlSR.EnterCommentString;
       scrollableControl.AlwaysScrollActiveControlIntoView = false;
 
-      edComment.Visible = VersionControlUtils.IsCommentSupported(context.EEgt().Link.RepositoryInfo);
-      barButtonItemHistory.Visibility = VersionControlUtils.IsHistorySupported(context.EEgt().Link.RepositoryInfo.VersionControl) ? BarItemVisibility.Always : BarItemVisibility.Never;
+      edComment.Visible = VersionControlUtils.IsCommentSupported(context.Document.Link.RepositoryInfo);
+      barButtonItemHistory.Visibility = VersionControlUtils.IsHistorySupported(context.Document.Link.RepositoryInfo.VersionControl) ? BarItemVisibility.Always : BarItemVisibility.Never;
 
       btnCollapseConflict.Tag = gridConflict;
       btnCollapseCommit.Tag = gridCommit;
@@ -202,26 +202,26 @@ namespace kB4N
         barButtonItemExpandAll.ImageIndex = ServiceManager.Images.GetImageIndex(66);
       }
 
-      compareHost.Initialize(HB8F().eE3T(), splitContainer);
+      compareHost.Initialize(HB8F().FLW(), splitContainer);
 
-      gridCommit.DataSource = model.QE3b();
-      model.QE3b().ListChanged += OnCommitListChanged;
+      gridCommit.DataSource = model.MLu();
+      model.MLu().ListChanged += OnCommitListChanged;
       colCommitCheck.FieldName = "Checked";
       colCommitName.FieldName = "ObjectName";
       colCommitOwner.FieldName = "Owner";
       colCommitType.FieldName = "Type";
       colCommitChangeType.FieldName = "ChangeType";
 
-      gridGetLatest.DataSource = model.JE3x();
-      model.JE3x().ListChanged += OnGetLatestListChanged;
+      gridGetLatest.DataSource = model.BLV();
+      model.BLV().ListChanged += OnGetLatestListChanged;
       colGetLatestCheck.FieldName = "Checked";
       colGetLatestName.FieldName = "ObjectName";
       colGetLatestOwner.FieldName = "Owner";
       colGetLatestType.FieldName = "Type";
       colGetLatestChangeType.FieldName = "ChangeType";
 
-      gridConflict.DataSource = model.cE3U();
-      model.cE3U().ListChanged += OnConflictsListChanged;
+      gridConflict.DataSource = model.fLU();
+      model.fLU().ListChanged += OnConflictsListChanged;
       colConflictCheck.FieldName = "Checked";
       colConflictName.FieldName = "ObjectName";
       colConflictType.FieldName = "Type";
@@ -229,7 +229,7 @@ namespace kB4N
       colConflictOwner.FieldName = "Owner";
 
       // Owner columns appear only when the server reports schema-name support.
-      colCommitOwner.Visible = colGetLatestOwner.Visible = colConflictOwner.Visible = ((IPropertyProvider)context.EEgt().Link.uBTT().ServerInformation).IsPropertySupported("SupportsSchemaName");
+      colCommitOwner.Visible = colGetLatestOwner.Visible = colConflictOwner.Visible = ((IPropertyProvider)context.Document.Link.GetDataConnectionSupport().ServerInformation).IsPropertySupported("SupportsSchemaName");
       
       gridViewGetLatest.AddCheckColumn(colGetLatestCheck);
       gridViewCommit.AddCheckColumn(colCommitCheck);
@@ -286,7 +286,7 @@ namespace kB4N
 
     #endregion
 
-    #region lEZ5 Members
+    #region IRefreshableView Members
 
     public string QB8E() => edComment.Text;
 
@@ -314,7 +314,7 @@ namespace kB4N
 
     public async void DoRefresh()
     {
-      await model.gE3d();
+      await model.TL7();
     }
 
     /// <summary>
@@ -325,9 +325,9 @@ namespace kB4N
     {
       // Union removes duplicates, so each object type gets one combo item even when it appears in
       // several lists.
-      IEnumerable<string> types = ((IEnumerable<jEIq>)HB8F().QE3b()).Select(item => item.Type)
-        .Union(((IEnumerable<EEI0>)HB8F().JE3x()).Select(item => item.Type)
-          .Union(((IEnumerable<HEIP>)HB8F().cE3U()).Select(item => item.Type)));
+      IEnumerable<string> types = ((IEnumerable<jEIq>)HB8F().MLu()).Select(item => item.Type)
+        .Union(((IEnumerable<EEI0>)HB8F().BLV()).Select(item => item.Type)
+          .Union(((IEnumerable<HEIP>)HB8F().fLU()).Select(item => item.Type)));
 
       FillTypeItems(types, repositoryGetLatestType);
       FillTypeItems(types, repositoryCommitType);
@@ -345,11 +345,11 @@ namespace kB4N
       getLatestViewHelper.EndUpdate();
       conflictViewHelper.EndUpdate();
 
-      sEZf first = HB8F().xE3R();
-      sEZf second = HB8F().IEI3();
-      HB8F().kEIw().KEZy(false);
-      second.KEZy(false);
-      first.KEZy(false);
+      ObjectSelection first = HB8F().FLX();
+      ObjectSelection second = HB8F().TLD();
+      HB8F().cLR().IsLocked = false;
+      second.IsLocked = false;
+      first.IsLocked = false;
 
       UpdateMessageVisibility();
       RestoreSelection();
@@ -362,9 +362,9 @@ namespace kB4N
 
     public void oBUr()
     {
-      if (context.EEgt().Link.RepositoryInfo.VersionControl == VersionControlType.DBVC)
+      if (context.Document.Link.RepositoryInfo.VersionControl == VersionControlType.DBVC)
       {
-        btnAssociateTask.MBU1(context.EEgt());
+        btnAssociateTask.Bind(context.Document);
       }
     }
 
@@ -493,7 +493,7 @@ namespace kB4N
 
         // The model receives the data-source index, not the row handle, because sorting and
         // filtering make the two differ.
-        model.mE35((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
+        model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
       }
     }
 
@@ -619,12 +619,12 @@ namespace kB4N
     {
       if (((IList)gridViewCommit.DataSource).Count == 0 && ((IList)gridViewConflict.DataSource).Count == 0 && ((IList)gridViewGetLatest.DataSource).Count == 0)
       {
-        var state = model.gE3l();
+        var state = model.JLS();
         lbNoObjects.Text = state == LE32.Cancelled ? SourceControlSR.ActivityView_CancelledText :
                     state == LE32.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
         tlpMessage.Visible = true;
-        lbSendErrors.Visible = HB8F().aE3J();
+        lbSendErrors.Visible = HB8F().sLa();
         splitContainer.Visible = false;
       }
       else
@@ -733,12 +733,12 @@ namespace kB4N
 
     private async void OnGetLatestClick(object sender, EventArgs e)
     {
-      await model.IE31();
+      await model.in0();
     }
 
     private async void OnCommitClick(object sender, EventArgs e)
     {
-      await model.HE3M();
+      await model.fn9();
     }
 
     #endregion
@@ -914,7 +914,7 @@ namespace kB4N
         return;
       }
 
-      model.pE3X(chkIncludeAllGetLatest.CheckState == CheckState.Checked);
+      model.LLq(chkIncludeAllGetLatest.CheckState == CheckState.Checked);
       gridViewGetLatest.RefreshData();
       gridViewGetLatest.UpdateAllCheckStates();
 
@@ -931,7 +931,7 @@ namespace kB4N
         return;
       }
 
-      model.LE3a(chkIncludeAllCommit.CheckState == CheckState.Checked);
+      model.gnz(chkIncludeAllCommit.CheckState == CheckState.Checked);
       gridViewCommit.RefreshData();
       gridViewCommit.UpdateAllCheckStates();
 
@@ -948,7 +948,7 @@ namespace kB4N
         return;
       }
 
-      model.RE3C(chkIncludeAllConflict.CheckState == CheckState.Checked);
+      model.rLj(chkIncludeAllConflict.CheckState == CheckState.Checked);
       gridViewConflict.RefreshData();
       gridViewConflict.UpdateAllCheckStates();
 
@@ -959,7 +959,7 @@ namespace kB4N
     {
       // Forwards the data-source index to the model rather than the row handle.
       var view = (GridView)sender;
-      model.mE35((IList)view.DataSource, view.GetDataSourceRowIndex(e.FocusedRowHandle));
+      model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(e.FocusedRowHandle));
     }
 
     /// <summary>
@@ -986,7 +986,7 @@ namespace kB4N
         gridViewConflict.ClearSelection();
       }
 
-      model.mE35((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
+      model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
     }
 
     /// <summary>
@@ -998,7 +998,7 @@ namespace kB4N
 
       try
       {
-        model.VE3q();
+        model.rL1();
       }
       finally
       {
@@ -1012,7 +1012,7 @@ namespace kB4N
 
       try
       {
-        model.eE3j();
+        model.zLk();
       }
       finally
       {
@@ -1022,12 +1022,12 @@ namespace kB4N
 
     private async void OnNoObjectsHyperlinkClick(object sender, HyperlinkClickEventArgs e)
     {
-      await model.gE3d();
+      await model.TL7();
     }
 
     private void OnSendErrorsHyperlinkClick(object sender, HyperlinkClickEventArgs e)
     {
-      model.oE3r();
+      model.yLJ();
     }
 
     /// <summary>
@@ -1086,30 +1086,30 @@ namespace kB4N
       if (e.Link.LinkedObject == popupMenuConflict)
       {
         foreach (int rowHandle in gridViewConflict.GetSelectedRows())
-          items.Add((IChangeItem)model.cE3U()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.fLU()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
       }
       else if (e.Link.LinkedObject == popupMenuGetLatest)
       {
         foreach (int rowHandle in gridViewGetLatest.GetSelectedRows())
-          items.Add((IChangeItem)model.JE3x()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.BLV()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
       }
       else
       {
         foreach (int rowHandle in gridViewCommit.GetSelectedRows())
-          items.Add((IChangeItem)model.QE3b()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.MLu()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
       }
 
-      model.oE3B(items);
+      model.xLI(items);
     }
 
     private async void OnRefreshItemClick(object sender, ItemClickEventArgs e)
     {
-      await model.gE3d();
+      await model.TL7();
     }
 
     private void OnSettingsItemClick(object sender, ItemClickEventArgs e)
     {
-      model.hE3E();
+      model.LLE();
     }
 
     /// <summary>
@@ -1210,7 +1210,7 @@ namespace kB4N
 
     private async void OnUndoClick(object sender, EventArgs e)
     {
-      await model.kE3Q();
+      await model.Jnw();
     }
 
     /// <summary>
@@ -1644,7 +1644,7 @@ namespace kB4N
       this.chkIncludeAllCommit = new LBUj.InputKeyCheckEdit();
       this.pnCommitHeaderColorBox = new System.Windows.Forms.Panel();
       this.btnCollapseCommit = new Devart.Shell.Controls.TransparentButton();
-      this.btnAssociateTask = new eBUQ();
+      this.btnAssociateTask = new AssociateTaskButton();
       this.btnCommit = new DevExpress.XtraEditors.DropDownButton();
       this.edComment = new DevExpress.XtraEditors.MemoEdit();
       this.compareHost = new Devart.SytaTor.VersionControl.CompareHostControl();

@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Devart.SytaTor;
-using Devart.SytaTor.Data.Interfaces;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.UI;
 using Devart.SytaTor.VersionControl;
@@ -36,15 +35,9 @@ namespace kB4N
 		{
 			this.host = host;
 			View = view;
-			// A dedicated workflow gets the bBJt engine; any other workflow type gets YBha.
-			if (Document.Link.WorkflowType == DatabaseDevelopmentModelType.Dedicated)
-			{
-				SourceControl = new bBJt(IocContainer, Document);
-			}
-			else
-			{
-				SourceControl = new YBha(IocContainer, Document);
-			}
+			// Both workflows run on the built engine (the shared model's own engine YBha waits: its synchronizers are
+			// defined nowhere).
+			SourceControl = new LinkOperationsManager(IocContainer, Document);
 			// The listener must be attached before RBHM hands the engine the host, so tasks
 			// reported from then on have a receiver.
 			taskListener = new hEIz(view.Progress, SourceControl);

@@ -31,7 +31,7 @@ namespace yK
 
         private kB4N.LBUj control;
         private List<string> supportedObjectTypes;
-        private lnx operationResult;
+        private OperationResult operationResult;
         private kB4N.ObjectSelection commitCache;
         private kB4N.ObjectSelection getLatestCache;
         private kB4N.ObjectSelection conflictCache;
@@ -77,12 +77,12 @@ namespace yK
             return supportedObjectTypes;
         }
 
-        public lnx JLS()
+        public OperationResult JLS()
         {
             return operationResult;
         }
 
-        private void SetOperationResult(lnx value)
+        private void SetOperationResult(OperationResult value)
         {
             operationResult = value;
         }
@@ -165,9 +165,9 @@ namespace yK
             }
             // The missing-comment check runs before the checked-items check. An empty comment
             // therefore wins even when nothing is checked, and focus moves to the comment box.
-            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo) && string.IsNullOrEmpty(control.kQE()))
+            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo) && string.IsNullOrEmpty(control.QB8E()))
             {
-                control.fpK();
+                control.RBUN();
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.PleaseEnterComment);
             }
             else
@@ -186,7 +186,7 @@ namespace yK
                     // before the await. This stops a second operation from starting while this one
                     // runs.
                     Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                    control.mQQ(false);
+                    control.HB8t(false);
                     GetController().BeginOperation(false);
                     WriteOutput(kB4N.SourceControlOperation.Commit, true, null);
                     Exception exc = null;
@@ -212,7 +212,7 @@ namespace yK
                         // Dependencies confirmed by the dialog were checked by AddChecked. Because
                         // objects is lazy, they are included in this commit even though no
                         // additional list is passed.
-                        await GetController().SourceControl.CommitAsync(objects, control.kQE());
+                        await GetController().SourceControl.CommitAsync(objects, control.QB8E());
                     }
                     catch (Exception exc1)
                     {
@@ -227,8 +227,8 @@ namespace yK
                         {
                             // On success the comment is cleared. On failure the lists are refilled
                             // so they show the real state of the repository.
-                            control.vQK(string.Empty);
-                            control.SpJ();
+                            control.aB8N(string.Empty);
+                            control.oBUr();
                         }
                         else
                         {
@@ -239,7 +239,7 @@ namespace yK
                         {
                             // The panel is re-enabled only on failure or cancel. After a success
                             // it stays disabled; the refresh path enables it again.
-                            control.mQQ(true);
+                            control.HB8t(true);
                         }
                     }
                 }
@@ -267,7 +267,7 @@ namespace yK
                     return;
                 }
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                control.mQQ(false);
+                control.HB8t(false);
                 GetController().BeginOperation(false);
                 WriteOutput(kB4N.SourceControlOperation.Undo, true, null);
                 Exception exc = null;
@@ -309,7 +309,7 @@ namespace yK
                     }
                     if (exc != null)
                     {
-                        control.mQQ(true);
+                        control.HB8t(true);
                     }
                 }
             }
@@ -345,7 +345,7 @@ namespace yK
                     }
                 }
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                control.mQQ(false);
+                control.HB8t(false);
                 GetController().BeginOperation(false);
                 WriteOutput(kB4N.SourceControlOperation.GetLatest, true, null);
                 Exception exc = null;
@@ -383,7 +383,7 @@ namespace yK
                     }
                     if (exc != null)
                     {
-                        control.mQQ(true);
+                        control.HB8t(true);
                         FillItems();
                     }
                 }
@@ -445,7 +445,7 @@ namespace yK
         /// </summary>
         internal async Task TL7()
         {
-            control.mQQ(false);
+            control.HB8t(false);
             GetController().BeginOperation(false);
             ResetState();
             WriteOutput(kB4N.SourceControlOperation.Refresh, true, null);
@@ -467,7 +467,7 @@ namespace yK
                 GetController().EndOperation();
                 ReloadItems();
                 WriteOutput(kB4N.SourceControlOperation.Refresh, false, exc);
-                control.mQQ(true);
+                control.HB8t(true);
             }
         }
         /// <summary>
@@ -507,11 +507,11 @@ namespace yK
                     equalityImage = 1819;
                 }
             }
-            control.KQf().TargetImageIndex = target.ImageIndex;
-            control.KQf().SourceImageIndex = source.ImageIndex;
-            control.KQf().SourceCaption = source.Caption;
-            control.KQf().TargetCaption = target.Caption;
-            control.KQf().EqualityImage = new ImageDescriptor(equalityImage);
+            control.aB89().TargetImageIndex = target.ImageIndex;
+            control.aB89().SourceImageIndex = source.ImageIndex;
+            control.aB89().SourceCaption = source.Caption;
+            control.aB89().TargetCaption = target.Caption;
+            control.aB89().EqualityImage = new ImageDescriptor(equalityImage);
             if (item.Item.GetComparisonObjectType() == ComparisonObjectType.Schema)
             {
                 // Differences are highlighted when the states differ or when either side has an
@@ -524,19 +524,19 @@ namespace yK
             // captions.
             if (((DbObjectComparisonTableDataModel)(object)item.Item).dQ() == null)
             {
-                control.KQf().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
-                control.KQf().SourceCaption = (control.KQf().TargetCaption = string.Empty);
+                control.aB89().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
+                control.aB89().SourceCaption = (control.aB89().TargetCaption = string.Empty);
                 return;
             }
             ShowDataComparison(item);
         }
         private void ClearComparison()
         {
-            control.KQf().SourceCaption = (control.KQf().TargetCaption = string.Empty);
-            control.KQf().EqualityImage = null;
-            control.KQf().SourceImageIndex = (control.KQf().TargetImageIndex = -1);
-            control.KQf().SetShowDifferences(false);
-            control.KQf().SetTexts(string.Empty, string.Empty, null);
+            control.aB89().SourceCaption = (control.aB89().TargetCaption = string.Empty);
+            control.aB89().EqualityImage = null;
+            control.aB89().SourceImageIndex = (control.aB89().TargetImageIndex = -1);
+            control.aB89().SetShowDifferences(false);
+            control.aB89().SetTexts(string.Empty, string.Empty, null);
         }
         private static int GetEqualityImage(SourceControlComparisonState state)
         {
@@ -572,13 +572,13 @@ namespace yK
             GetDdlTexts(item.Item, out var sourceText, out var targetText, item is kB4N.EEI0);
             if (!showDifferences)
             {
-                control.KQf().SetShowDifferences(false);
+                control.aB89().SetShowDifferences(false);
             }
-            control.KQf().Mode = VersionControlCompareMode.SchemaCompare;
-            control.KQf().SetTexts(sourceText, targetText, GetController().Document.Options.SchemaComparisonOptions);
+            control.aB89().Mode = VersionControlCompareMode.SchemaCompare;
+            control.aB89().SetTexts(sourceText, targetText, GetController().Document.Options.SchemaComparisonOptions);
             if (showDifferences)
             {
-                control.KQf().SetShowDifferences(true);
+                control.aB89().SetShowDifferences(true);
             }
         }
         /// <summary>
@@ -609,7 +609,7 @@ namespace yK
                 updateDataCompareParams.DifferentCaption = VersionControlSR.DataCompareDifferentHeader;
                 updateDataCompareParams.TargetCaption = VersionControlSR.DataCompareTargetHeader;
             }
-            control.KQf().UpdateDataCompare(updateDataCompareParams);
+            control.aB89().UpdateDataCompare(updateDataCompareParams);
         }
         /// <summary>
         /// This is async void, called from command handlers. Exceptions from TL7 are not seen by
@@ -639,12 +639,12 @@ namespace yK
         private void ReloadItems()
         {
             FillItems();
-            control.KpE();
+            control.HBUE();
         }
         private void ResetState()
         {
             SaveCheckedItems();
-            control.jpI();
+            control.YBUB();
             problems = new ConcurrentBag<ErrorItem>();
         }
         /// <summary>
@@ -990,7 +990,7 @@ namespace yK
             AggregateException aggregateException = exception as AggregateException;
             bool canceled = exception is OperationCanceledException
                 || (aggregateException != null && aggregateException.Flatten().InnerExceptions.Any((Exception e) => e is OperationCanceledException || e is TaskCanceledException));
-            SetOperationResult(canceled ? lnx.Canceled : ((exception == null) ? lnx.Success : lnx.Failed));
+            SetOperationResult(canceled ? OperationResult.Canceled : ((exception == null) ? OperationResult.Success : OperationResult.Failed));
         }
         private void WriteOutput(kB4N.SourceControlOperation operation, bool started, Exception exception)
         {

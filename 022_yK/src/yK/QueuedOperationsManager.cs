@@ -21,7 +21,7 @@ namespace yK
         private CancellationTokenSource cancellationTokenSource;
         private bool isDisposed;
         private kB4N.GetDependenciesOperation dependenciesProcessor;
-        private or1 undoProcessor;
+        private UndoOperation undoProcessor;
         private IIocContainer container;
         private kB4N.LinkWizardModel state;
         private Devart.SytaTor.SourceControl.Committing.CommitContext context;
@@ -38,9 +38,9 @@ namespace yK
             SetState(state);
             SetContext(new Devart.SytaTor.SourceControl.Committing.CommitContext(container, state));
             GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.BuildDependencies, typeof(DependenciesHandler), 3);
-            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.GetAdditionalDependencies, typeof(MTN), 1);
+            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.GetAdditionalDependencies, typeof(GetAdditionalDependencies), 1);
             dependenciesProcessor = new kB4N.GetDependenciesOperation(state, GetContext());
-            undoProcessor = new or1(GetState(), GetContext());
+            undoProcessor = new UndoOperation(GetState(), GetContext());
         }
 
         public void Dispose()

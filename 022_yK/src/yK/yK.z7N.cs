@@ -175,7 +175,7 @@ namespace yK
 	/// Document that shows the pending changes for one link. It reports errors to the shell error
 	/// list and refreshes itself when its own link changes.
 	/// </summary>
-	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, Devart.SytaTor.Interfaces.Documents.IIntegratedDocument, global::Devart.Shell.IDocumentViewProvider, global::Devart.Shell.IDocument
+	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, global::Devart.Shell.IDocument
 	{
 		private readonly global::kB4N.LinkWizardModel model;
 
@@ -199,7 +199,7 @@ namespace yK
 			base.ImageId = 2713;
 			// The predicate passes only events for this document's link, and the handler runs on
 			// the UI thread. Dispose unsubscribes with this token.
-			linkChangedToken = ServiceManager.Events.GetEvent<mR>().Subscribe(new Action<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(OnLinkChanged), global::Devart.Shell.ThreadOption.UIThread, false, new Predicate<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(IsOwnLink));
+			linkChangedToken = ServiceManager.Events.GetEvent<LinkChangedEvent>().Subscribe(new Action<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(OnLinkChanged), global::Devart.Shell.ThreadOption.UIThread, false, new Predicate<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(IsOwnLink));
 		}
 
 		public IIocContainer v79()
@@ -306,7 +306,7 @@ namespace yK
 					viewControl.Model.Dispose();
 					viewControl.Model = null;
 				}
-				ServiceManager.Events.GetEvent<mR>().Unsubscribe(linkChangedToken);
+				ServiceManager.Events.GetEvent<LinkChangedEvent>().Unsubscribe(linkChangedToken);
 			}
 			base.Dispose(disposing);
 			// Set after base disposal, so any later AddError call returns null instead of touching
@@ -467,6 +467,7 @@ namespace yK
 		}
 	}
 
+#if SOURCE_CONTROL_SETTINGS_PAGES // the option page and user settings wait for the Options dialog's pages and the user-settings framework (IUserSettings), defined nowhere
 	/// <summary>
 	/// Options page for the "SourceControl" group. Editing happens on a group copy that is either
 	/// committed or discarded.
@@ -601,4 +602,5 @@ namespace yK
 			return false;
 		}
 	}
+#endif
 }

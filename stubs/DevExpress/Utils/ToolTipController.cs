@@ -128,6 +128,13 @@ namespace DevExpress.Utils
 		{
 			Text = string.IsNullOrEmpty(args.Title.Text) ? args.Contents.Text : args.Title.Text + Environment.NewLine + args.Contents.Text;
 		}
+
+		public DefaultBoolean AllowHtmlText { get; set; }
+
+		public int MaxWidth { get; set; }
+
+		/// <summary>The title and text items shown one under another (the source-control document's panel tips).</summary>
+		public System.Collections.Generic.List<BaseToolTipItem> Items { get; } = new System.Collections.Generic.List<BaseToolTipItem>();
 	}
 
 	public class ToolTipItemInfo

@@ -116,5 +116,13 @@ namespace Devart.Shell.Common.Utils
 			if (!string.IsNullOrEmpty(link))
 				System.Diagnostics.Process.Start(link);
 		}
+
+		/// <summary>
+		/// The items given as an array.
+		/// </summary>
+		public static T[] Collect<T> (params T[] items)
+		{
+			return items;
+		}
 	}
 }

@@ -44,6 +44,7 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
+#if SOURCE_CONTROL_TASKS // the old generation's synchronize, check-in and revert tasks: the built engine's actions (Actions/Logic) do these
     internal static async Task<IList<IRevisionItem>> SynchronizeAsync(
       IComparisonResult comparisonResult, kB4N.SourceControlLocation sourceDataSourceType,
       kB4N.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
@@ -136,6 +137,7 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
+#endif
     internal static async Task<ICollection<ISchemaComparisonObject>> GetAdditionalDependenciesAsync(
       IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> checkedObjects,
       kB4N.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
@@ -150,7 +152,7 @@ namespace Devart.SytaTor.SourceControl
 
         getAdditionalDependencies.SetTargetType(targetType);
 
-        await getAdditionalDependencies.RunAsync(cancellationToken, taskInfo);
+        await getAdditionalDependencies.ExecuteAsync(cancellationToken, taskInfo);
 
         var additionalDependencies = getAdditionalDependencies.GetResult();
         return additionalDependencies;
@@ -176,6 +178,7 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
+#if SOURCE_CONTROL_TASKS // check-out and repository reads: the built engine's working-folder client and metadata providers do these
     internal static async Task CheckoutAsync(
       yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
     {
@@ -223,8 +226,10 @@ namespace Devart.SytaTor.SourceControl
         });
     }
 
+#endif
     #endregion Common
 
+#if SOURCE_CONTROL_TASKS // static data rows and the dummy step of the old generation
     #region Data
 
     internal static bool TryCreateDataItems(
@@ -290,5 +295,6 @@ namespace Devart.SytaTor.SourceControl
     }
 
     #endregion Dummy and UI
+#endif
   }
 }

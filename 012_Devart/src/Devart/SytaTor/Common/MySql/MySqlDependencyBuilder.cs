@@ -21,6 +21,8 @@ namespace Devart.SytaTor.Common.MySql
 
 		public bool UpdateStatusBar { get; set; }
 
+		public IList<Devart.Shell.IError> Warnings { get; } = new List<Devart.Shell.IError>();
+
 		public void Initialize(string[] databases, IDictionary<string, IList<IDbObject>> objects, IDataConnectionSupport connectionSupport, IServerInformation serverInformation, object sourceObjects, object targetObjects)
 		{
 			this.objects = objects;

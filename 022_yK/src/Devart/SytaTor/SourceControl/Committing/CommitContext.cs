@@ -157,5 +157,10 @@ namespace Devart.SytaTor.SourceControl.Committing
             get { return m_database; }
             set { m_database = value; }
         }
+
+        /// <summary>
+        /// The built engine of the document's link that the document's operations run on.
+        /// </summary>
+        public Actions.Logic.SourceControlEngine Engine { get; set; }
     }
 }

@@ -28,6 +28,8 @@ namespace Devart.SytaTor.SourceControl.MySql
       // Replaces the shared error target with the MySQL one, which downgrades access-denied errors
       // from the user reader.
       builder.Register<SourceControlErrorTarget, global::Devart.SytaTor.SourceControl.SourceControlErrorTarget>();
+      // The scripts folders' objects depend on each other as their CREATE texts name them, as the database's do.
+      builder.Register<global::Devart.SytaTor.Common.MySql.MySqlDependencyBuilder, global::Devart.SytaTor.Compare.IDependencyBuilder>("Folder");
     }
   }
 }

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Devart.SytaTor.SourceControl;
+using Devart.SytaTor.SourceControl.Actions.Logic;
+
+namespace yK
+{
+	/// <summary>
+	/// One operation of the source-control document run on the built engine of its link (the context's Engine): the step
+	/// it shows, the engine's call, then the document's change lists refilled from the engine's rows - the commit list with
+	/// the database's changes, the get-latest list with the working copy's, the conflicts with the objects both changed.
+	/// </summary>
+	internal abstract class EngineActionHandler : SourceControlActionHandler
+	{
+		private OperationStep step;
+
+		protected EngineActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+			: base(model, context)
+		{
+		}
+
+		protected abstract kB4N.SourceControlTaskType StepType { get; }
+
+		protected abstract kB4N.SourceControlLocation StepSource { get; }
+
+		protected abstract kB4N.SourceControlLocation StepTarget { get; }
+
+		protected abstract Task RunAsync(SourceControlEngine engine, sFs actionParams);
+
+		protected override void PrepareTasks(List<kB4N.ISourceControlTask> tasks)
+		{
+			step = new OperationStep(StepType, StepSource, StepTarget, GetTaskInfo());
+			tasks.Add(step);
+		}
+
+		protected override async Task ExecuteActionAsync(sFs actionParams)
+		{
+			SourceControlEngine engine = GetOutputWindowController().Engine;
+			ReportStep(step, Devart.SytaTor.Controls.TaskState.InProgress, null);
+			try
+			{
+				await RunAsync(engine, actionParams);
+			}
+			catch (System.Exception exception)
+			{
+				ReportStep(step, Devart.SytaTor.Controls.TaskState.Faulted, exception);
+				throw;
+			}
+			finally
+			{
+				FillLists(engine.Model);
+			}
+			ReportStep(step, Devart.SytaTor.Controls.TaskState.Completed, null);
+		}
+
+		private void ReportStep(OperationStep reported, Devart.SytaTor.Controls.TaskState state, System.Exception exception)
+		{
+			kB4N.ISourceControlTaskListener listener = GetOutputWindowController().Facade;
+			if (listener == null)
+				return;
+			reported.SetTaskState(state);
+			reported.SetException(exception);
+			listener.OnTaskProgress(reported);
+		}
+
+		/// <summary>
+		/// The engine's rows of the nodes given (a node is made from its row's comparison object).
+		/// </summary>
+		protected static List<SourceControlRevisionItem> FindRows(SourceControlEngine engine, IEnumerable<ComparisonObjectTreeNode> nodes)
+		{
+			List<SourceControlRevisionItem> rows = engine.Model.ComparedDatabaseRevisions.Concat(engine.Model.Revisions).Distinct().ToList();
+			return nodes.Select(node => rows.FirstOrDefault(row => row.ComparisonObject.Source == node.Source && row.ComparisonObject.Target == node.Target))
+				.Where(row => row != null).Distinct().ToList();
+		}
+
+		private void FillLists(ISourceControlModel model)
+		{
+			Fill(SourceControlModel.GetNewObjects(), model.ComparedDatabaseRevisions.Where(r => r.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked));
+			Fill(SourceControlModel.GetModifiedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked));
+			Fill(SourceControlModel.GetDeletedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.BothChanged));
+			// The dependencies are built again for the objects read now.
+			SourceControlModel.SetNewObjectDependencies(null);
+			SourceControlModel.SetModifiedObjectDependencies(null);
+			SourceControlModel.SetDeletedObjectDependencies(null);
+		}
+
+		private static void Fill(IList<ComparisonObjectTreeNode> list, IEnumerable<SourceControlRevisionItem> rows)
+		{
+			list.Clear();
+			foreach (SourceControlRevisionItem row in rows)
+				list.Add(new ComparisonObjectTreeNode(row.ComparisonObject));
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using System.Threading.Tasks;
+using Devart.SytaTor.SourceControl.Actions.Logic;
+
+namespace yK
+{
+	/// <summary>
+	/// The document's refresh: the database compared with the working copy and the base scripts (the working copy made and
+	/// read first, on the first refresh).
+	/// </summary>
+	internal class RefreshOperation : EngineActionHandler
+	{
+		private bool initialized;
+
+		public RefreshOperation(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+			: base(model, context)
+		{
+		}
+
+		protected override kB4N.SourceControlOperation GetActionType() => kB4N.SourceControlOperation.Refresh;
+
+		protected override kB4N.SourceControlTaskType StepType => kB4N.SourceControlTaskType.Compare;
+
+		protected override kB4N.SourceControlLocation StepSource => kB4N.SourceControlLocation.Database;
+
+		protected override kB4N.SourceControlLocation StepTarget => kB4N.SourceControlLocation.SourceFolder;
+
+		protected override async Task RunAsync(SourceControlEngine engine, sFs actionParams)
+		{
+			if (initialized)
+				await engine.RefreshAsync(actionParams.rFh());
+			else
+				await engine.InitializeAsync(actionParams.rFh());
+			initialized = true;
+			// The three sides' objects, for the dependency steps of the next operation.
+			WorkingSchemaMetadataProvider sides = new WorkingSchemaMetadataProvider(engine.Model);
+			GetOutputWindowController().ServerSourceControlRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.CurrentSchemaMetadata);
+			GetOutputWindowController().DiskSourceControlRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.WorkingSchemaMetadata);
+			GetOutputWindowController().LocalRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.BaseSchemaMetadata);
+		}
+	}
+}
