@@ -267,7 +267,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void TheDocumentsOperationsRunOnTheBuiltEngineAndRefillItsChangeLists()
+		public void TheDocumentsEngineRefillsItsChangeListsFindsACommitsDependenciesAndCommitsTheCheckedRows()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
@@ -275,7 +275,8 @@ namespace BackEnd.Tests
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
 			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)",
+				"CREATE VIEW " + Db + ".order_ids AS SELECT id FROM " + Db + ".orders" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(root);
@@ -283,29 +284,39 @@ namespace BackEnd.Tests
 			{
 				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				LinkWizardModel model = new LinkWizardModel { Link = link };
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
+				options.SourceFolderPath = link.SourceFolderPath;
+				options.DatabaseFolderPath = Path.Combine(root, "DF");
+				options.IncludeDependencies = true;
+				LinkWizardModel model = new LinkWizardModel { Link = link, Options = options };
 				Steps steps = new Steps();
-				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model) { Facade = steps })
+				using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
 				{
-					context.Engine = new SourceControlEngine(new SourceControlModel(link, Path.Combine(root, "DF")));
-					yK.RefreshOperation refresh = new yK.RefreshOperation(model, context);
-					refresh.RunAsync(new yK.XF4(), new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None)).GetAwaiter().GetResult();
-					Assert.Equal(new[] { "customers", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
+					manager.RefreshAsync().GetAwaiter().GetResult();
+					Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
 					Assert.Empty(model.GetModifiedObjects());
+					Assert.Empty(model.GetDeletedObjects());
 					Assert.Contains("Compare/None Done", steps.Seen);
-					// The three sides' objects are there for the dependency steps.
-					Assert.Equal(2, context.ServerSourceControlRepository.DbObjects.Count());
-					Assert.Empty(context.DiskSourceControlRepository.DbObjects);
 
-					// Commit writes the checked row's script alone; the other stays in the commit list.
+					// Committing the view alone asks for the table it reads, which is not committed either.
+					ComparisonObjectTreeNode view = model.GetNewObjects().Single(o => o.Source.Name == "order_ids");
+					ICollection<ISchemaComparisonObject> dependencies = manager.GetDependenciesAsync(new[] { view }, SourceControlOperation.Commit).GetAwaiter().GetResult();
+					Assert.Equal("orders", ((IDbObject)Assert.Single(dependencies).Source).Name);
+					Assert.Equal("orders", model.GetNewObjectDependencies().Single(d => d.Key.Name == "order_ids").Value.Single().DependsOn.Name);
+					// The tables' own dependencies (for their static data) are those of tables alone.
+					Assert.Empty(manager.GetTableDependencies(model.GetNewObjectDependencies()));
+
+					// Commit writes the checked rows' scripts alone; the other stays in the commit list.
 					ComparisonObjectTreeNode orders = model.GetNewObjects().Single(o => o.Source.Name == "orders");
-					new yK.CommitOperation(model, context).RunAsync(new yK.qFA(new[] { orders }, "orders"), new yK.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder)).GetAwaiter().GetResult();
+					manager.CommitAsync(new[] { view, orders }, "orders").GetAwaiter().GetResult();
 					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
 					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
 
 					// A change of the committed table shows in the commit list after a refresh.
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
-					refresh.RunAsync(new yK.XF4(), new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None)).GetAwaiter().GetResult();
+					manager.RefreshAsync().GetAwaiter().GetResult();
 					ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
 					Assert.Equal(SourceControlComparisonState.Different, changed.State);
 					Assert.Equal("Modify", new jEIq(changed).ChangeType);

@@ -22,6 +22,8 @@ namespace kB4N
 		public LinkOperationsManager(Devart.Shell.IIocContainer container, LinkWizardModel state)
 			: base(container, state)
 		{
+			// The dependency step compares the sides' objects with pooled compare tasks.
+			GetContext().ServerRepository.Register(SourceControlTaskType.Compare, typeof(cBKe), 2);
 			GetContext().Engine = new SourceControlEngine(new SourceControlModel(state.Link, state.Options?.DatabaseFolderPath));
 			refresh = new yK.RefreshOperation(state, GetContext());
 			commit = new yK.CommitOperation(state, GetContext());

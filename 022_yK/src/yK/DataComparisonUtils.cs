@@ -9,12 +9,12 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.SourceControl;
-using Devart.SytaTor.SourceControl.Common;
 
 namespace yK
 {
 	static class DataComparisonUtils
 	{
+#if SOURCE_CONTROL_TASKS // the old generation's providers, static-data comparison and revision items: the built engine's actions (Actions/Logic) do these
 		/// <summary>
 		/// Starts with an empty object map and takes server information and the database name from
 		/// the open connection, so the connection's link must already be established.
@@ -150,23 +150,24 @@ namespace yK
 					throw new ArgumentException("unexpected state " + state.ToString());
 			}
 		}
+#endif
 		internal static string GetComparisonObjectName(IComparisonObject comparisonObject, ISchemaObjectNameConverter nameConverter)
 		{
-			return DataComparisonUtils.GetObjectName(comparisonObject.Source ?? comparisonObject.Target, nameConverter);
+			return DataComparisonUtils.GetObjectName((IDbObject)(comparisonObject.Source ?? comparisonObject.Target), nameConverter);
 		}
 		internal static string GetAttributeName(ComparisonObjectTreeNode attribute, ISchemaObjectNameConverter nameConverter)
 		{
-			return DataComparisonUtils.GetObjectName(attribute.GetDbObject(), nameConverter);
+			return DataComparisonUtils.GetObjectName(attribute.Source ?? attribute.Target, nameConverter);
 		}
 		internal static string GetObjectName(IDbObject dbObject, ISchemaObjectNameConverter nameConverter)
 		{
-			return BuildObjectName(dbObject.ServerInformation, nameConverter, dbObject.Name, dbObject.SchemaName);
+			return BuildObjectName(dbObject.ConnectionSupport?.ServerInformation, nameConverter, dbObject.Name, dbObject.SchemaName);
 		}
 		internal static string BuildObjectName(IServerInformation serverInformation, ISchemaObjectNameConverter nameConverter, string name, string schemaName)
 		{
-			// When the server does not support schema names, the result is the bare name and the
-			// schema is ignored.
-			if (!serverInformation.IsPropertySupported("SupportsSchemaName"))
+			// When the server does not support schema names (or the object comes from a scripts folder), the result is
+			// the bare name and the schema is ignored.
+			if (serverInformation == null || !serverInformation.IsPropertySupported("SupportsSchemaName"))
 			{
 				return name;
 			}
@@ -178,6 +179,7 @@ namespace yK
 			}
 		}
 
+#if SOURCE_CONTROL_TASKS // the old generation's providers, static-data comparison and revision items: the built engine's actions (Actions/Logic) do these
 		/// <summary>
 		/// Evaluated lazily: each file action is converted only as the result is enumerated, so an
 		/// unknown action throws during iteration, not at the call.
@@ -335,5 +337,6 @@ namespace yK
 			}
 			return true;
 		}
+#endif
 	}
 }

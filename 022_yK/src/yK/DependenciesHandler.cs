@@ -49,8 +49,9 @@ namespace yK
 			IDataConnectionSupport connection = SourceControlModel.Link.GetDataConnectionSupport();
 			Argument.VerifyNotNull<IDataConnectionSupport>(connection, "connection");
 			// The connection is always required for its server information, but it is handed to
-			// the builder only when useConnection is true, as for a live database.
-			builder.Initialize(MiscUtils.Collect<string>(SourceControlModel.Link.Database), GroupByObjectType(objects), useConnection ? connection : null, connection.ServerInformation, (IOptionGroup)SourceControlModel.Options.SchemaComparisonOptions);
+			// the builder only when useConnection is true, as for a live database. No other side's
+			// objects are searched.
+			builder.Initialize(MiscUtils.Collect<string>(SourceControlModel.Link.Database), GroupByObjectType(objects), useConnection ? connection : null, connection.ServerInformation, null, null);
 			IDictionary<IDbObject, IList<DependencyInfo>> result = builder.BuildDependencies();
 			// Builder warnings go to the error list, and the dependencies are still returned.
 			foreach (IError warning in builder.Warnings)

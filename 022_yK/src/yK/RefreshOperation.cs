@@ -32,7 +32,9 @@ namespace yK
 				await engine.InitializeAsync(actionParams.rFh());
 			initialized = true;
 			// The three sides' objects, for the dependency steps of the next operation.
+			// They are read here, one after another: the steps that use them run at once, and one connection serves one reader.
 			WorkingSchemaMetadataProvider sides = new WorkingSchemaMetadataProvider(engine.Model);
+			sides.Refresh();
 			GetOutputWindowController().ServerSourceControlRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.CurrentSchemaMetadata);
 			GetOutputWindowController().DiskSourceControlRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.WorkingSchemaMetadata);
 			GetOutputWindowController().LocalRepository = new Devart.SytaTor.SourceControl.SchemaMetadataRepository(sides.BaseSchemaMetadata);
