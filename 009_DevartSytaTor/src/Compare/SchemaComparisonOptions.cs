@@ -221,5 +221,28 @@ namespace Devart.SytaTor.Compare
 
 		[DefaultValue(false)]
 		public bool IncludeStatementUSEAfter;
+
+		/// <summary>
+		/// Letter case makes no difference between the texts of the objects (the details panel's text comparison reads it
+		/// with IgnoreWhiteSpace and IgnoreComments).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IgnoreCase;
+
+		/// <summary>
+		/// A copy with copies of the option groups registered with it: the details panel sets the session's server options
+		/// on its copy.
+		/// </summary>
+		public override object Clone()
+		{
+			SchemaComparisonOptions clone = (SchemaComparisonOptions)base.Clone();
+			foreach (IOptionGroup group in registeredGroups)
+			{
+				IOptionGroup copy = group is System.ICloneable cloneable ? (IOptionGroup)cloneable.Clone() : group;
+				group.CopyTo(copy);
+				clone.RegisterOptionGroup(copy);
+			}
+			return clone;
+		}
 	}
 }

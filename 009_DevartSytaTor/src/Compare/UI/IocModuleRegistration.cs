@@ -1,5 +1,5 @@
-using Devart.SytaTor.Comparison.Data;
-using Devart.SytaTor.Compare.UI.DataComparison;
+// using Devart.SytaTor.Comparison.Data;
+// using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare.UI
@@ -9,12 +9,15 @@ namespace Devart.SytaTor.Compare.UI
   {
     /// <summary>
     /// Registers the results control in the global container directly, while the file-open factory
-    /// goes through the builder.
+    /// and the text comparison service go through the builder.
     /// </summary>
     public void Register(IIocContainerBuilder builder)
     {
-      ServiceManager.Container.Register<DataComparisonResultsControl, IDataComparisonResultsControl>();
-      builder.Register<SynchronizationFileOpenFactory, ISynchronizationFileOpenFactory>();
+      // The lines commented out register types still outside the build (the data results control, the file-open
+      // factory); each comes back with its type.
+      // ServiceManager.Container.Register<DataComparisonResultsControl, IDataComparisonResultsControl>();
+      // builder.Register<SynchronizationFileOpenFactory, ISynchronizationFileOpenFactory>();
+      builder.Register<TextCompareService, ITextCompareService>();
     }
   }
 }

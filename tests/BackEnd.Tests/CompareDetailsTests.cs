@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The schema comparison document's smaller pieces as the shell joins them: the details panel's text comparison of the
+	/// focused object's source and target DDL; then the rules they rest on.
+	/// </summary>
+	public class CompareDetailsTests
+	{
+		private const string Db = "backend_cmpdet";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private static void Pump(Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
+		/// <summary>
+		/// The lines the editor's markers cover.
+		/// </summary>
+		private static int[] MarkedLines(ITextEditor editor)
+		{
+			return ((IEnumerable<ITextMarker>)editor.Markers).Select(m => m.Span.Start.Y).ToArray();
+		}
+
+		[Fact]
+		public void ScompDetailsShowTheChangedTablesDdlWithItsDifferingLinesMarked()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				Assert.IsType<TextCompareService>(ServiceManager.GetService<ITextCompareService>());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdet.scomp");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".changed (id INT PRIMARY KEY, amount BIGINT NOT NULL, note VARCHAR(10))",
+					"CREATE TABLE " + target + ".changed (id INT PRIMARY KEY, amount INT NOT NULL, note VARCHAR(10))",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				try
+				{
+					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					Control control = document.ComparisonControl;
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+						};
+						user.Start();
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning);
+					}
+					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First();
+					DataTable rows = null;
+					Pump(() => (rows = grid.DataSource as DataTable) != null && rows.Rows.Count >= 1);
+					DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+
+					// Focusing the changed table shows both sides' DDL, lined up, with the differing line marked on each.
+					ITextCompareControl compare = null;
+					Pump(() => (compare = FindAll<Control>(control).OfType<ITextCompareControl>().SingleOrDefault()) != null);
+					ITextEditor sourceEditor = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "SourceEditor");
+					ITextEditor targetEditor = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "TargetEditor");
+					// The grid may fill again as the document settles: the focus is set until the details show the row.
+					Pump(() =>
+					{
+						int changed = Enumerable.Range(0, view.RowCount).Where(handle => view.IsDataRow(handle) && (string)view.GetDataRow(handle)["SourceObject"] == "changed").DefaultIfEmpty(-1).First();
+						if (changed < 0)
+							return false;
+						if (view.FocusedRowHandle != changed)
+							view.FocusedRowHandle = changed;
+						return sourceEditor.Text.Contains("amount") && targetEditor.Text.Contains("amount");
+					}, () => "source: " + sourceEditor.Text + "; target: " + targetEditor.Text);
+					string[] sourceLines = TextDiff.SplitLines(sourceEditor.Text), targetLines = TextDiff.SplitLines(targetEditor.Text);
+					Assert.Equal(sourceLines.Length, targetLines.Length);
+					int amount = Array.FindIndex(sourceLines, l => l.Contains("amount"));
+					Assert.Contains("bigint", sourceLines[amount], StringComparison.OrdinalIgnoreCase);
+					Assert.DoesNotContain("bigint", targetLines[amount], StringComparison.OrdinalIgnoreCase);
+					Assert.Equal(new[] { amount }, MarkedLines(sourceEditor));
+					Assert.Equal(new[] { amount }, MarkedLines(targetEditor));
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					host.Dispose();
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file);
+				}
+			}
+		}
+
+		private static string Kinds(IList<TextDiffLine> lines)
+		{
+			return string.Join(" ", lines.Select(l => l.Kind + ":" + l.SourceLine + "/" + l.TargetLine));
+		}
+
+		[Fact]
+		public void TextDiffKeepsSharedLinesAndPairsTheRest()
+		{
+			// One line changed, one line only the source has, one only the target has.
+			string source = "CREATE TABLE t (\n  id INT\n  a INT\n  b INT\n  c INT\n)";
+			string target = "CREATE TABLE t (\n  id INT\n  a BIGINT\n  c INT\n  d INT\n)";
+			Assert.Equal("Equal:0/0 Equal:1/1 Changed:2/2 SourceOnly:3/-1 Equal:4/3 TargetOnly:-1/4 Equal:5/5",
+				Kinds(TextDiff.Compare(source, target, false, false, false)));
+
+			// More lines replaced on one side than the other: pairs while both have one, then the longer side alone.
+			Assert.Equal("Equal:0/0 Changed:1/1 Changed:2/2 SourceOnly:3/-1 Equal:4/3",
+				Kinds(TextDiff.Compare("x\na\nb\nc\ny", "x\n1\n2\ny", false, false, false)));
+
+			// A missing side is all lines the other has; two missing sides have none.
+			Assert.Equal("TargetOnly:-1/0 TargetOnly:-1/1", Kinds(TextDiff.Compare(null, "a\r\nb", false, false, false)));
+			Assert.Empty(TextDiff.Compare(null, string.Empty, false, false, false));
+		}
+
+		[Fact]
+		public void TextDiffIgnoresCaseWhiteSpaceAndCommentsWhenAsked()
+		{
+			Assert.Equal("Changed:0/0", Kinds(TextDiff.Compare("id int", "ID INT", false, false, false)));
+			Assert.Equal("Equal:0/0", Kinds(TextDiff.Compare("id int", "ID INT", true, false, false)));
+
+			Assert.Equal("Changed:0/0", Kinds(TextDiff.Compare("  id   INT ", "id INT", false, false, false)));
+			Assert.Equal("Equal:0/0", Kinds(TextDiff.Compare("  id\t  INT ", "id INT", false, true, false)));
+
+			// Line, hash and block comments go (a block's line breaks stay); quoted text and the versioned comment the
+			// server runs stay.
+			string source = "a INT, -- first\nb INT /* two\nlines */ ,\nc INT # third\nd VARCHAR(5) DEFAULT '-- kept'\n/*!50100 PARTITION BY HASH(a) */";
+			string target = "a INT, \nb INT\n ,\nc INT \nd VARCHAR(5) DEFAULT '-- kept'\n/*!50100 PARTITION BY HASH(a) */";
+			Assert.Equal("Equal:0/0 Equal:1/1 Equal:2/2 Equal:3/3 Equal:4/4 Equal:5/5", Kinds(TextDiff.Compare(source, target, false, true, true)));
+			Assert.Contains("Changed", Kinds(TextDiff.Compare(source, target, false, true, false)));
+			Assert.Equal("Changed:0/0", Kinds(TextDiff.Compare("DEFAULT '-- a'", "DEFAULT '-- b'", false, false, true)));
+			Assert.Equal("Changed:0/0", Kinds(TextDiff.Compare("/*!50100 HASH(a) */", "/*!50100 HASH(b) */", false, false, true)));
+		}
+	}
+}
