@@ -19,5 +19,16 @@ namespace Devart.SytaTor.Compare
 			if (target is ComparisonMapper mapper)
 				mapper.ResetMapType = ResetMapType;
 		}
+
+		/// <summary>
+		/// The pairs given by MapComparisonObject, in the order given.
+		/// </summary>
+		public IList<KeyValuePair<IDbObject, IDbObject>> MappedObjects { get; } = new List<KeyValuePair<IDbObject, IDbObject>>();
+
+		public void MapComparisonObject(IDbObject source, IDbObject target, bool custom)
+		{
+			MappedObjects.Add(new KeyValuePair<IDbObject, IDbObject>(source, target));
+			MappingDone = true;
+		}
 	}
 }

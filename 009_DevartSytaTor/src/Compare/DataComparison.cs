@@ -36,8 +36,15 @@ namespace Devart.SytaTor.Compare
 			return new DataCompareSerializer(Container);
 		}
 
+		IComparisonObjectMapper IDataComparison.Mapper
+		{
+			get { return Mapper; }
+		}
+
 		protected override IList<IComparisonObject> Compare()
 		{
+			if (Mapper.MappedObjects.Count > 0)
+				return CompareMapped();
 			IDatabaseMetadataProvider source = SourceProvider as IDatabaseMetadataProvider;
 			IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
 			if (source == null || target == null)
@@ -63,6 +70,33 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
+		/// The pairs the mapper was given: a side that is a table's rows is taken as it is, else its rows are read
+		/// from that side's database.
+		/// </summary>
+		private IList<IComparisonObject> CompareMapped()
+		{
+			List<IComparisonObject> result = new List<IComparisonObject>();
+			foreach (KeyValuePair<IDbObject, IDbObject> pair in Mapper.MappedObjects)
+			{
+				if (IsCancelRequested)
+					break;
+				result.Add(new DataComparisonObject(ReadRecords(pair.Key, SourceProvider), ReadRecords(pair.Value, TargetProvider)));
+			}
+			ApplyExcludedObjects(result);
+			return result;
+		}
+
+		private static TableRecords ReadRecords(IDbObject table, IMetadataProvider provider)
+		{
+			if (table == null || table is TableRecords)
+				return (TableRecords)table;
+			IDatabaseMetadataProvider database = provider as IDatabaseMetadataProvider;
+			if (database == null)
+				throw new InvalidOperationException("Only a database side reads a table's rows.");
+			return database.ReadRecords(table.Name);
+		}
+
+		/// <summary>
 		/// Forgets the tables' pairing: the next run compares every table of both sides again.
 		/// </summary>
 		public void ClearMap()
@@ -70,6 +104,7 @@ namespace Devart.SytaTor.Compare
 			Tables.Clear();
 			Mapper.MappingDone = false;
 			Mapper.ComparisonObjects = null;
+			Mapper.MappedObjects.Clear();
 		}
 	}
 }

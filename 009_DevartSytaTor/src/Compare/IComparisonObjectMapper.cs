@@ -12,5 +12,10 @@ namespace Devart.SytaTor.Compare
 		IList<IComparisonObject> ComparisonObjects { get; set; }
 
 		void CopyTo(IComparisonObjectMapper target);
+
+		/// <summary>
+		/// Pairs a source object with a target object for the next run (custom: the user chose the pair).
+		/// </summary>
+		void MapComparisonObject(IDbObject source, IDbObject target, bool custom);
 	}
 }

@@ -44,7 +44,7 @@ namespace Devart.SytaTor.Compare
 
 		string IDbObject.ObjectType
 		{
-			get { return "Table"; }
+			get { return ObjectType; }
 		}
 
 		string IDbObject.FullName
@@ -107,7 +107,7 @@ namespace Devart.SytaTor.Compare
 			return copy;
 		}
 
-		public string ObjectType
+		public virtual string ObjectType
 		{
 			get { return "Table"; }
 		}

@@ -30,5 +30,10 @@ namespace Devart.SytaTor.SourceControl
 		/// Remote changes: objects whose scripts in the working copy differ from the database.
 		/// </summary>
 		IList<SourceControlRevisionItem> Revisions { get; }
+
+		/// <summary>
+		/// The link's options: the comparison options its operations run with.
+		/// </summary>
+		ISourceControlOptions Options { get; }
 	}
 }

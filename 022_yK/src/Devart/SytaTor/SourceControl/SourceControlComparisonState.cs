@@ -38,6 +38,11 @@ namespace Devart.SytaTor.SourceControl
     /// <summary>
     /// Both local and remote items have been changed.
     /// </summary>
-    BothChanged
+    BothChanged,
+
+    /// <summary>
+    /// The source and target items are different (the data comparison's name for Different).
+    /// </summary>
+    Changed = Different
   }
 }

@@ -25,5 +25,16 @@ namespace Devart.SytaTor.SourceControl
 		public IList<SourceControlRevisionItem> FilteredRevisions { get; } = new List<SourceControlRevisionItem>();
 
 		public IList<SourceControlRevisionItem> Revisions { get; } = new List<SourceControlRevisionItem>();
+
+		private ISourceControlOptions options;
+
+		/// <summary>
+		/// The options the document gives, else the server type's defaults.
+		/// </summary>
+		public ISourceControlOptions Options
+		{
+			get { return options ?? (options = ServiceManager.GetContainer(Link.ConnectionModel.Provider).Resolve<ISourceControlOptions>()); }
+			set { options = value; }
+		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Devart.SytaTor.SourceControl
 			get { return ComparisonObject is ISchemaComparisonObject ? ComparisonObjectType.Schema : ComparisonObjectType.Data; }
 		}
 
-		public SourceControlComparisonState State
+		public virtual SourceControlComparisonState State
 		{
 			get { return ComparisonObject.State.ToSourceControlState(); }
 		}

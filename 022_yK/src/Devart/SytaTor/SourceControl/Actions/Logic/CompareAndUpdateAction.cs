@@ -90,7 +90,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     converter.Value, out var linkedData))
             {
                 SourceControlModel.Link.LinkedData = linkedData;
-                ((SourceControlService)Devart.Shell.IocContainerExtentions.Resolve<ISourceControlService>(Devart.Shell.ServiceManager.Container)).SaveLink();
+                ((yK.SourceControlService)Devart.Shell.IocContainerExtentions.Resolve<ISourceControlService>(Devart.Shell.ServiceManager.Container)).SaveLinks();
             }
             // Data items present only in the target are left out, so neither the stored sources
             // nor the data sync touch them.
@@ -121,8 +121,8 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                 var name = CompareExtentions.GetFullName(source, WorkingSchemaMetadataProvider.Database);
                 // The indexer throws if the name has no target table, so every item passed in is
                 // expected to have one.
-                IDbTable target = WorkingSchemaMetadataProvider.TargetDataTables[name];
-                IDbTable databaseSchemaTable;
+                TableRecords target = WorkingSchemaMetadataProvider.TargetDataTables[name];
+                TableRecords databaseSchemaTable;
                 if (WorkingSchemaMetadataProvider.SourceDataTables.TryGetValue(name, out databaseSchemaTable) &&
                     !
                         CompareExtentions.IsEqual(databaseSchemaTable, target) && source.ComparedData.Source.ObjectType != "NullDataDbTable")

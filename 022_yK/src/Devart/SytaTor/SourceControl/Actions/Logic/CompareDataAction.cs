@@ -46,8 +46,8 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     {
                         cancellationToken.ThrowIfCancellationRequested();
 
-                        IDbTable sourceObj = DictionaryExtensions.GetValueOrDefault(WorkingSchemaMetadataProvider.SourceDataTables, item.Key, null);
-                        IDbTable destinationObj = DictionaryExtensions.GetValueOrDefault(WorkingSchemaMetadataProvider.TargetDataTables, item.Key, null);
+                        TableRecords sourceObj = DictionaryExtensions.GetValueOrDefault(WorkingSchemaMetadataProvider.SourceDataTables, item.Key, null);
+                        TableRecords destinationObj = DictionaryExtensions.GetValueOrDefault(WorkingSchemaMetadataProvider.TargetDataTables, item.Key, null);
                         // When both tables exist but their structures differ, one side is dropped,
                         // so the pair is compared as added or removed data instead of row by row.
                         if (sourceObj != null && destinationObj != null && !CompareExtentions.IsEqual(sourceObj, destinationObj))
@@ -82,8 +82,8 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             // At least one side must exist; the missing side becomes an empty NullDataDbTable
             // cloned from the other.
             Devart.ComponentModel.Argument.VerifyNotNull(source ?? target, "source AND target");
-            source = source ?? new NullDataDbTable((IDbTable)target.CloneTo(null));
-            target = target ?? new NullDataDbTable((IDbTable)source.CloneTo(null));
+            source = source ?? new NullDataDbTable((TableRecords)target.CloneTo(null));
+            target = target ?? new NullDataDbTable((TableRecords)source.CloneTo(null));
             dataComparison.Mapper.MapComparisonObject(source, target, false);
         }
 

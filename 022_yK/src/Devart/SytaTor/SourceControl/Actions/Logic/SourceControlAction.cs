@@ -32,7 +32,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         public async Task ExecuteAsync(WorkingSchemaMetadataProvider metadataProvider, CancellationToken cancellationToken)
         {
             WorkingSchemaMetadataProvider = metadataProvider ?? await Task.Run(() => new WorkingSchemaMetadataProvider(SourceControlModel), cancellationToken);
-            LogicsProvider = new LogicsProvider(ServiceManager.GetContainer(SourceControlModel.Link.ConnectionModel.Provider));
+            LogicsProvider = new LogicsProvider(ServiceManager.GetContainer(SourceControlModel.Link.ConnectionModel.Provider)) { Sides = WorkingSchemaMetadataProvider };
             await ExecuteInternal(cancellationToken);
         }
 
