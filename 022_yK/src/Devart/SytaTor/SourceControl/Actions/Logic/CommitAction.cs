@@ -43,8 +43,10 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             using (ILease<IVersionControlClient> lease = await manager.LeaseClientAsync(SourceControlModel.Link.RepositoryInfo, false, cancellationToken))
             {
                 List<SchemaComparisonObject> objects = items.Select(i => i.ComparisonObject).OfType<SchemaComparisonObject>().ToList();
-                await lease.Value.CheckOutAsync(cancellationToken, objects.Select(o => ScriptFolderUtils.GetObjectFilePath(folder, o.ObjectType, o.Name)).Where(File.Exists).ToList());
-                await LogicsProvider.RunStepAsync(writeAction, () => WriteScripts(folder, objects), cancellationToken);
+                List<DataRevisionItem> data = items.OfType<DataRevisionItem>().ToList();
+                await lease.Value.CheckOutAsync(cancellationToken, objects.Select(o => ScriptFolderUtils.GetObjectFilePath(folder, o.ObjectType, o.Name))
+                    .Concat(data.Select(d => StaticDataScript.GetFilePath(folder, d.Name))).Where(File.Exists).ToList());
+                await LogicsProvider.RunStepAsync(writeAction, () => WriteScripts(folder, objects) && WriteData(folder, data), cancellationToken);
                 Revision = await LogicsProvider.RunStepAsync(checkinAction, () => lease.Value.CheckInAsync(cancellationToken, RevisionItems, comment).GetAwaiter().GetResult(), cancellationToken);
                 WriteScripts(SourceControlModel.DatabaseFolderPath, objects, null);
             }
@@ -53,6 +55,35 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         private bool WriteScripts(string folder, IList<SchemaComparisonObject> objects)
         {
             WriteScripts(folder, objects, RevisionItems);
+            return true;
+        }
+
+        /// <summary>
+        /// Each static-data table's rows as the database holds them go to its data script; a table
+        /// the database no longer holds as static data loses its script.
+        /// </summary>
+        private bool WriteData(string folder, IList<DataRevisionItem> data)
+        {
+            IDmlGenerator generator = WorkingSchemaMetadataProvider.Generator;
+            List<string> emptied = new List<string>();
+            foreach (DataRevisionItem item in data)
+            {
+                string path = StaticDataScript.GetFilePath(folder, item.Name);
+                if (item.DatabaseRecords != null)
+                {
+                    bool existed = File.Exists(path);
+                    StaticDataScript.Write(path, item.DatabaseRecords, generator);
+                    RevisionItems.Add(VersionControlUtils.CreateRevisionItem(RevisionItemType.File, existed ? ChangeType.Update : ChangeType.Add, null, path, null));
+                }
+                else if (File.Exists(path))
+                {
+                    File.Delete(path);
+                    emptied.Add(Path.GetDirectoryName(path));
+                    RevisionItems.Add(VersionControlUtils.CreateRevisionItem(RevisionItemType.File, ChangeType.Delete, null, path, null));
+                }
+            }
+            foreach (string path in ScriptFolderUtils.CleanupScriptFolder(folder, emptied))
+                RevisionItems.Add(VersionControlUtils.CreateRevisionItem(RevisionItemType.Folder, ChangeType.Delete, null, path, null));
             return true;
         }
 

@@ -47,11 +47,13 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         }
 
         /// <summary>
-        /// Whether two sides hold a table of one shape: the same columns in the same order, the same key.
+        /// Whether two sides hold a table of one shape: the same columns (a data script may name them in
+        /// another order), the same key.
         /// </summary>
         public static bool IsEqual(TableRecords first, TableRecords second)
         {
-            return SameNames(first.Columns, second.Columns) && SameNames(first.KeyColumns, second.KeyColumns);
+            return first.Columns.Count == second.Columns.Count && first.Columns.All(c => second.Columns.Contains(c, StringComparer.OrdinalIgnoreCase))
+                && SameNames(first.KeyColumns, second.KeyColumns);
         }
 
         public static string GetFullName(DataRevisionItem item, string database)

@@ -38,6 +38,38 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             return SourceControlComparisonState.BothChanged;
         }
 
+        /// <summary>
+        /// The same rule for rows of static data: each side's rows as the sides hold them now (a table that is not
+        /// static data on a side counts as absent there).
+        /// </summary>
+        public static void ClassifyData(IEnumerable<DataRevisionItem> items, WorkingSchemaMetadataProvider sides)
+        {
+            foreach (DataRevisionItem item in items)
+            {
+                item.ChangeState = Classify(DictionaryExtensions.GetValueOrDefault(sides.SourceDataTables, item.Name, null),
+                    DictionaryExtensions.GetValueOrDefault(sides.TargetDataTables, item.Name, null), DictionaryExtensions.GetValueOrDefault(sides.BaseDataTables, item.Name, null));
+            }
+        }
+
+        public static SourceControlComparisonState Classify(TableRecords database, TableRecords workingCopy, TableRecords baseTable)
+        {
+            if (AreEqual(database, baseTable))
+                return SourceControlComparisonState.RemoteChangedLocalUnlinked;
+            if (AreEqual(workingCopy, baseTable))
+                return SourceControlComparisonState.LocalChangedRemoteUnlinked;
+            return SourceControlComparisonState.BothChanged;
+        }
+
+        /// <summary>
+        /// Tables of one shape whose rows match one by one.
+        /// </summary>
+        private static bool AreEqual(TableRecords first, TableRecords second)
+        {
+            if (first == null || second == null)
+                return first == second;
+            return CompareExtentions.IsEqual(first, second) && new DataComparisonObject(first, second).State == ComparisonState.Equal;
+        }
+
         private static bool AreEqual(SchemaObjectDefinition first, SchemaObjectDefinition second)
         {
             if (first == null || second == null)

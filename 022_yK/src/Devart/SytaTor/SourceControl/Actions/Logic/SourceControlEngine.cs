@@ -69,6 +69,9 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     throw new InvalidOperationException("There are no changes to commit.");
                 CommitAction commit = new CommitAction(Model, VisualModel, chosen, comment);
                 await commit.ExecuteAsync(cancellationToken);
+                List<SourceControlRevisionItem> data = chosen.OfType<DataRevisionItem>().ToList<SourceControlRevisionItem>();
+                if (data.Count > 0)
+                    await new UpdateFileSystemStateAction(Model, VisualModel, new CompareStateUpdater(Model)).ExecuteAsync(new CompareAndSyncParams { Revisions = data, CancellationToken = cancellationToken }, commit.WorkingSchemaMetadataProvider);
                 await RefreshCoreAsync(cancellationToken);
                 return commit;
             });
@@ -81,8 +84,11 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         {
             return RunExclusiveAsync(async () =>
             {
-                GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items);
+                GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items?.Where(i => !(i is DataRevisionItem)));
                 await getLatest.ExecuteAsync(cancellationToken);
+                List<SourceControlRevisionItem> data = (items ?? Model.Revisions.Where(i => i.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked)).OfType<DataRevisionItem>().ToList<SourceControlRevisionItem>();
+                if (data.Count > 0)
+                    await new CompareAndUpdateAction(Model, VisualModel, new CompareStateUpdater(Model)).ExecuteAsync(new CompareAndSyncParams { Revisions = data, CancellationToken = cancellationToken }, null);
                 await RefreshCoreAsync(cancellationToken);
                 return getLatest;
             });
@@ -111,6 +117,8 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             await compare.ExecuteAsync(cancellationToken);
             WorkingSchemaMetadataProvider sides = compare.WorkingSchemaMetadataProvider;
             RevisionClassifier.Classify(Model.ComparedDatabaseRevisions, sides.BaseSchemaMetadata.DbObjects, sides.NamingContext, true);
+            await new CompareDataAction(Model, VisualModel).ExecuteAsync(sides, cancellationToken);
+            RevisionClassifier.ClassifyData(Model.ComparedDatabaseRevisions.OfType<DataRevisionItem>(), sides);
             foreach (SourceControlRevisionItem item in Model.ComparedDatabaseRevisions.ToList())
             {
                 if (item.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)

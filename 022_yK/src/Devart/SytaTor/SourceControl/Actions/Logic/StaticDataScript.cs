@@ -21,7 +21,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 
         private static readonly Encoding ScriptEncoding = new UTF8Encoding(false);
 
-        private static readonly Regex PrimaryKey = new Regex(@"^\s*PRIMARY KEY\s*\(([^)]*)\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+        private static readonly Regex PrimaryKey = new Regex(@"^\s*PRIMARY KEY\s*\((.*)\)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
         public static string GetFilePath(string root, string tableName)
         {

@@ -29,7 +29,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             BaseSchemaAndDataComparisonAction syncAction = new BaseSchemaAndDataComparisonAction(Operations.Synchronize, ReferencePropertyName.DatabaseFolder, ReferencePropertyName.Database, CreateProgressSink());
             IComparisonResult result = await LogicsProvider.CompareAndGetResultAsync(WorkingSchemaMetadataProvider.BaseSchemaMetadata.DbObjects,
                 WorkingSchemaMetadataProvider.CurrentSchemaMetadata.DbObjects, WorkingSchemaMetadataProvider.NamingContext, cancellationToken, compareAction);
-            HashSet<string> chosen = new HashSet<string>(items.Select(i => i.ObjectTypeName + "\u0001" + i.Name), StringComparer.OrdinalIgnoreCase);
+            HashSet<string> chosen = new HashSet<string>(items.Where(i => !(i is DataRevisionItem)).Select(i => i.ObjectTypeName + "\u0001" + i.Name), StringComparer.OrdinalIgnoreCase);
             bool any = false;
             foreach (IComparisonObject obj in result.ComparisonObjects)
             {
@@ -38,6 +38,11 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             }
             if (any)
                 Script = await LogicsProvider.SynchronizeAsync(result, WorkingSchemaMetadataProvider.BaseSchemaMetadata.DbObjects, WorkingSchemaMetadataProvider.DatabaseProvider, cancellationToken, syncAction);
+            // Rows of static data go back to the base's data scripts (a table the base has none of loses its rows).
+            List<DataRevisionItem> data = items.OfType<DataRevisionItem>().ToList();
+            if (data.Count > 0)
+                await LogicsProvider.UpdateRevisionsStateAsync(data, ReferencePropertyName.Database, ReferencePropertyName.DatabaseFolder, false, WorkingSchemaMetadataProvider.NamingContext, cancellationToken,
+                    new BaseSchemaAndDataComparisonAction(Operations.SynchronizeData, ReferencePropertyName.DatabaseFolder, ReferencePropertyName.Database, CreateProgressSink()));
         }
     }
 }
