@@ -394,6 +394,31 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// With the sides' roles swapped in the document, the synchronization makes the source like the target: the
+		/// source's own rows are deleted, the target's inserted, the different ones take the target's values.
+		/// </summary>
+		[Fact]
+		public void SwappedSidesMakeTheSourceLikeTheTarget()
+		{
+			TableRecords source = new TableRecords("t", new[] { "id", "v" }, new[] { "id" });
+			TableRecords target = new TableRecords("t", new[] { "id", "v" }, new[] { "id" });
+			source.Rows.Add(new object[] { 1, "same" });
+			source.Rows.Add(new object[] { 2, "new" });
+			source.Rows.Add(new object[] { 3, "only source" });
+			target.Rows.Add(new object[] { 1, "same" });
+			target.Rows.Add(new object[] { 2, "old" });
+			target.Rows.Add(new object[] { 4, "only target" });
+			DataSynchronization synchronization = new DataSynchronization(new Devart.SytaTor.Compare.MySql.MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(new IComparisonObject[] { new DataComparisonObject(source, target) }), null, null, null);
+			synchronization.SourceToTargetDirection = false;
+			IList<string> statements = synchronization.GenerateScript().Statements;
+			Assert.Contains("DELETE FROM `t` WHERE `id` = 3", statements);
+			Assert.Contains("UPDATE `t` SET `v` = 'old' WHERE `id` = 2", statements);
+			Assert.Contains("INSERT INTO `t` (`id`, `v`) VALUES (4, 'only target')", statements);
+			Assert.DoesNotContain(statements, s => s.Contains("only source") || s.Contains("'new'") || s.Contains("= 4"));
+		}
+
+		/// <summary>
 		/// The options a data synchronization keeps must take at least one kind of records; the options page refuses
 		/// the others and the wizard stays on it.
 		/// </summary>

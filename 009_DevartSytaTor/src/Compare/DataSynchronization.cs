@@ -8,6 +8,8 @@ namespace Devart.SytaTor.Compare
 	/// Statements that make the target's rows like the source's for the marked tables: DELETE for
 	/// target-only rows, UPDATE of the changed columns for different rows, INSERT for source-only
 	/// rows, each kind as the options' CheckOnlyInTarget, CheckDifferent, CheckOnlyInSource allow.
+	/// With the sides' roles swapped (SourceToTargetDirection false) the source is made like the
+	/// target: its rows that the target lacks are deleted, the target's it lacks inserted.
 	/// </summary>
 	public class DataSynchronization : DatabaseSynchronization<DataComparisonObject>, IDataSynchronization
 	{
@@ -30,14 +32,18 @@ namespace Devart.SytaTor.Compare
 			foreach (DataComparisonObject table in ComparisonObjects.Where(o => o.IncludeInScript))
 			{
 				int[] keyIndexes = table.KeyColumns.Select(k => IndexOf(table.Columns, k)).ToArray();
+				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
+				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
 				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
 				{
-					if (record.State == ComparisonState.Target && deleteRows)
-						statements.Add(Generator.GetDeleteStatement(table.Name, table.KeyColumns, keyIndexes.Select(i => record.TargetValues[i]).ToArray()));
+					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
+					object[] written = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
+					if (record.State == onlyWritten && deleteRows)
+						statements.Add(Generator.GetDeleteStatement(table.Name, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
 					else if (record.State == ComparisonState.Different && updateRows)
-						statements.Add(Generator.GetUpdateStatement(table.Name, table.Columns, record.SourceValues, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => record.TargetValues[i]).ToArray()));
-					else if (record.State == ComparisonState.Source && insertRows)
-						statements.Add(Generator.GetInsertStatement(table.Name, table.Columns, record.SourceValues));
+						statements.Add(Generator.GetUpdateStatement(table.Name, table.Columns, read, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+					else if (record.State == onlyRead && insertRows)
+						statements.Add(Generator.GetInsertStatement(table.Name, table.Columns, read));
 				}
 			}
 			return statements;

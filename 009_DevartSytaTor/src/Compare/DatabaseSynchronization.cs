@@ -73,7 +73,7 @@ namespace Devart.SytaTor.Compare
 		/// </summary>
 		public string GetSynchronizationDefaultFileName(bool appendTimestamp)
 		{
-			string name = (string.IsNullOrEmpty(TargetProvider?.SchemaName) ? "script" : TargetProvider.SchemaName) + "_sync";
+			string name = (string.IsNullOrEmpty(WrittenProvider?.SchemaName) ? "script" : WrittenProvider.SchemaName) + "_sync";
 			return appendTimestamp ? name + DateTime.Now.ToString("_yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture) : name;
 		}
 
@@ -145,7 +145,7 @@ namespace Devart.SytaTor.Compare
 					UpdateFolder(folder);
 					break;
 				case SynchronizeType.ExecuteAgainstServer:
-					IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
+					IDatabaseMetadataProvider target = WrittenProvider as IDatabaseMetadataProvider;
 					if (target == null)
 						throw new InvalidOperationException("Only a database target can run the synchronization script.");
 					int executed = 0;
@@ -268,8 +268,8 @@ namespace Devart.SytaTor.Compare
 			{
 				string file = GetOption("ExternalScript" + when, string.Empty);
 				text = string.IsNullOrEmpty(file) ? null : File.ReadAllText(file);
-				if (!string.IsNullOrWhiteSpace(text) && GetOption("IncludeStatementUSE" + when, false) && !string.IsNullOrEmpty(TargetProvider?.SchemaName))
-					yield return "USE " + Generator.QuoteIdentifier(TargetProvider.SchemaName);
+				if (!string.IsNullOrWhiteSpace(text) && GetOption("IncludeStatementUSE" + when, false) && !string.IsNullOrEmpty(WrittenProvider?.SchemaName))
+					yield return "USE " + Generator.QuoteIdentifier(WrittenProvider.SchemaName);
 			}
 			else
 			{
@@ -277,6 +277,14 @@ namespace Devart.SytaTor.Compare
 			}
 			if (!string.IsNullOrWhiteSpace(text))
 				yield return text.Trim();
+		}
+
+		/// <summary>
+		/// The side the script changes: the target, or the source when the document swapped the sides' roles.
+		/// </summary>
+		protected IMetadataProvider WrittenProvider
+		{
+			get { return SourceToTargetDirection ? TargetProvider : SourceProvider; }
 		}
 	}
 }
