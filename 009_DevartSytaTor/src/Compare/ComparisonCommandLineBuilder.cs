@@ -70,7 +70,7 @@ namespace Devart.SytaTor.Compare
 			return typeof(T) == typeof(SchemaComparisonObject) ? "schemacompare" : "datacompare";
 		}
 
-		private static string GetSide(IMetadataProvider provider)
+		internal static string GetSide(IMetadataProvider provider)
 		{
 			if (provider is IScriptFolderMetadataProvider folder)
 				return folder.FolderPath;
@@ -82,7 +82,7 @@ namespace Devart.SytaTor.Compare
 			return builder.ConnectionString;
 		}
 
-		private static string Switch(string name, string value)
+		internal static string Switch(string name, string value)
 		{
 			return "/" + name + ":\"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 		}

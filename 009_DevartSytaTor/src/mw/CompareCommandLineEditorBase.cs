@@ -8,6 +8,7 @@ namespace mw
   using System.IO;
   using System.Text;
   using Devart.SytaTor.Compare.ConsoleMode;
+  using Devart.SytaTor.Compare.Report;
   using Devart.SytaTor.UI.CommandLineSettingsEditor;
   using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
   using Devart.Shell;
@@ -55,7 +56,7 @@ namespace mw
       CompareCommandLineParameters compareParameters = this.GetCompareParameters<T>(document, comparison, sourceProvider, targetProvider, (ComparisonReportOptionGroup) reportOptionGroup);
       // The using block disposes the form once the modal dialog closes.
       using (CmdSettingsEditorForm cmdForm = this.CreateEditorForm(compareParameters))
-        ((XtraForm) cmdForm).ShowDialog(this.owner);
+        cmdForm.ShowDialog(this.owner);
     }
 
     private 

@@ -171,5 +171,26 @@ namespace Devart.Shell.Common.Utils
 			path = Path.GetDirectoryName(fullPath) ?? string.Empty;
 			fileName = Path.GetFileName(fullPath);
 		}
+
+		/// <summary>
+		/// Checks a path typed by the user: trimmed, it must not be empty (with CheckPathNotEmpty), its folder and file name
+		/// must hold no invalid character; a file name without an extension gets defaultExtension (when given).
+		/// </summary>
+		public static ValidatePathResult ValidatePath (ref string path, string defaultExtension, ValidatePathOptions options)
+		{
+			path = (path ?? string.Empty).Trim();
+			if (path.Length == 0)
+				return (options & ValidatePathOptions.CheckPathNotEmpty) != 0 ? ValidatePathResult.PathIsEmpty : ValidatePathResult.Valid;
+			int separator = path.LastIndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar });
+			string folder = separator < 0 ? string.Empty : path.Substring(0, separator);
+			string name = path.Substring(separator + 1);
+			if (folder.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
+				return ValidatePathResult.InvalidCharactersInDirectory;
+			if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+				return ValidatePathResult.InvalidFileNameChars;
+			if (!string.IsNullOrEmpty(defaultExtension) && string.IsNullOrEmpty(Path.GetExtension(name)))
+				path += defaultExtension.StartsWith(".") ? defaultExtension : "." + defaultExtension;
+			return ValidatePathResult.Valid;
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.ConsoleMode;
+using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Interfaces;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
@@ -220,7 +221,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                 case "compfile":
                     return new CmdAttributeButtonEditValueModel(BuilderModel, new CompareProjectFileAttributeDialogValueConverter());
                 case "compoptions":
-                    return new CmdAttributeButtonEditValueModel(BuilderModel, new OptionsAttributeDialogValueConverter(asDefault: true));
+                    return new CmdAttributeButtonEditValueModel(BuilderModel, new OptionsAttributeDialogValueConverter(isComparisonOption: true));
                 case "source":
                     // The true argument marks this converter as the source side; target uses the
                     // default.
@@ -230,7 +231,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                 case "syncfile":
                     return new CmdAttributeButtonEditValueModel(BuilderModel, new SaveFileDialogValueConverter<CompareCommandLineParameters>(p => p.SyncFile, DbStringsRes.SqlFileFilter));
                 case "syncoptions":
-                    return new CmdAttributeButtonEditValueModel(BuilderModel, new OptionsAttributeDialogValueConverter(asDefault: false));
+                    return new CmdAttributeButtonEditValueModel(BuilderModel, new OptionsAttributeDialogValueConverter(isComparisonOption: false));
                 case "log":
                     return new CmdAttributeButtonEditValueModel(BuilderModel, new SaveFileDialogValueConverter<CompareCommandLineParameters>(p => p.LogFile, GlossaryRes.LogFileFilter));
                 case "filter":
@@ -242,7 +243,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                 case "reportformat":
                     return new CmdAttributeEnumerableValueModel(BuilderModel, new ReportTypeAttributeEnumerableValueConverter());
                 case "IncludeObjects":
-                    return new CmdAttributeEnumerableValueModel(BuilderModel, new IncludeObjectTypeAttributeEnumerableValueConverter());
+                    return new CmdAttributeEnumerableValueModel(BuilderModel, new ReportIncludeObjectsAttributeEnumerableValueConverter());
             }
 
             return null;

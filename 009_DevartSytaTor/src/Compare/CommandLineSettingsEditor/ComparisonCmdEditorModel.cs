@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.ConsoleMode;
+using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
@@ -78,7 +79,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
             resultBuilder.Append(CommandLineGenerator.GetCommandLineText(optionsList));
             // The execute step is appended only for a database target, because it needs that
             // provider's schema name and connection.
-            if (parameters.TargetProvider is DatabaseMetadataProvider provider)
+            if (parameters.TargetProvider is IDatabaseMetadataProvider provider)
             {
                 AppendExecute(resultBuilder, parameters.SyncFile, provider.SchemaName, provider.ConnectionSupport);
             }

@@ -5,13 +5,12 @@ using System.Xml;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Compare.ConsoleMode;
+using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels;
 using Devart.Shell;
-using Devart.SytaTor.MessageHandling;
 using Devart.SytaTor;
-using Devart.SytaTor.DataEditor.Utils;
 using Devart.SytaTor.Compare;
 using DevExpress.Utils;
 using System.Collections.ObjectModel;
@@ -26,7 +25,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
     {
         private bool _isSource;
 
-        public DestinationAttributeDialogValueConverter(bool isSource)
+        public DestinationAttributeDialogValueConverter(bool isSource = false)
         {
             _isSource = isSource;
         }
@@ -75,7 +74,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
         public bool GetDialogValue(out object newValue, CmdEditorBuilderModel model)
         {
             CompareCommandLineParameters parameters = (CompareCommandLineParameters)model.Parameters;
-            DatabaseComparisonDestinationForm form = model.Container.Resolve<DatabaseComparisonDestinationForm>(model.Container, model.Container, parameters.ComparisonType, true);
+            DatabaseComparisonDestinationForm form = model.Container.Resolve<DatabaseComparisonDestinationForm>(model.Container, parameters.ComparisonType, true);
             IMetadataProvider metaProvider = _isSource ? parameters.SourceProvider : parameters.TargetProvider;
             form.Initialize(metaProvider, _isSource);
             if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -198,13 +197,13 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                     // any other comparison type is handled as data.
                     if (parameters.ComparisonType == ComparisonType.Schema)
                     {
-                        comparison = model.Container.Resolve<ISchemaComparison>(model.Container, new object[0]);
-                        compareSerializer = model.Container.Resolve<SchemaCompareSerializer>(model.Container, new object[0]);
+                        comparison = model.Container.Resolve<ISchemaComparison>();
+                        compareSerializer = model.Container.Resolve<SchemaCompareSerializer>();
                     }
                     else
                     {
-                        comparison = model.Container.Resolve<IDataComparison>(model.Container, new object[0]);
-                        compareSerializer = model.Container.Resolve<DataCompareSerializer>(model.Container, new object[0]);
+                        comparison = model.Container.Resolve<IDataComparison>();
+                        compareSerializer = model.Container.Resolve<DataCompareSerializer>();
                     }
 
                     compareSerializer.Deserialize(reader, new CompareSerializationSettings(comparison)

@@ -1,6 +1,7 @@
 using Devart.Shell;
 using Devart.Shell.UI;
 using Devart.SytaTor.Compare.ConsoleMode;
+using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
 

@@ -1,4 +1,5 @@
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
+using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
 
 namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
@@ -9,7 +10,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
 	/// </summary>
 	public class SchemaComparisonCmdEditorBuilder : ComparisonCmdEditorBuilder
 	{
-		public SchemaComparisonCmdEditorBuilder(Shell.IIocContainer container, Compare.ConsoleMode.CompareCommandLineParameters parameters)
+		public SchemaComparisonCmdEditorBuilder(Devart.Shell.IIocContainer container, Compare.ConsoleMode.CompareCommandLineParameters parameters)
 			: base(container, parameters)
 		{
 		}
@@ -67,7 +68,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
 			switch (attributeKey)
 			{
 				case "ScriptDiffsStyle":
-					return new CmdAttributeEnumerableValueModel(base.BuilderModel, new ScriptDiffsStyleAttributeValueConverter());
+					return new CmdAttributeEnumerableValueModel(base.BuilderModel, new ScriptDiffsStyleAttributeEnumerableValueConverter());
 				default:
 					return base.GetAttributeValueModel(attributeKey);
 			}

@@ -79,5 +79,32 @@ namespace Devart.SytaTor.Compare.Report
 				path += now.ToString("_yyyyMMdd_HHmmss");
 			return path + extension;
 		}
+
+		[DefaultValue(true)]
+		public bool IncludeSyncWarnings;
+
+		[DefaultValue(false)]
+		public bool IncludeComparisonSettings;
+
+		[DefaultValue(ScriptDiffs.RemovedAddedLines)]
+		public ScriptDiffs ScriptDiffsStyle;
+
+		[DefaultValue(false)]
+		public bool DifferentPerColumns;
+
+		[DefaultValue(false)]
+		public bool IncludeObjectsData;
+
+		[DefaultValue(true)]
+		public bool HideUnmodifiedColumns;
+
+		/// <summary>
+		/// AppendTimestamp under the name of its command-line switch.
+		/// </summary>
+		public bool AppendTimestampReport
+		{
+			get { return AppendTimestamp; }
+			set { AppendTimestamp = value; }
+		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Compare.UI
   /// Command-line settings editor for schema comparison. The base class is given
   /// ComparisonType.Schema.
   /// </summary>
-  internal sealed class SchemaComparisonCmdSettingsEditor : ComparisonCmdSettingsEditor
+  internal sealed class SchemaComparisonCmdSettingsEditor : mw.CompareCommandLineEditorBase
   {
     public SchemaComparisonCmdSettingsEditor(IIocContainer container, IWin32Window parent)
       : base(container, parent, ComparisonType.Schema)
@@ -30,7 +30,7 @@ namespace Devart.SytaTor.Compare.UI
     {
       // The builder is resolved under the "SchemaCompare" key with the container and parameters,
       // and only its EditorModel is returned.
-      return IocContainer.Resolve<ComparisonCmdEditorBuilder>("SchemaCompare", IocContainer, context).EditorModel;
+      return iocContainer.Resolve<ComparisonCmdEditorBuilder>("SchemaCompare", iocContainer, context).EditorModel;
     }
   }
 }

@@ -92,53 +92,50 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public override void SaveAsCommandLine()
 		{
-			// The command-line editor (CompareCommandLineParameters, ComparisonReportFormatHelper, the editor's builders) waits
-			// outside the build; the Option1 button that calls this shows only with the SchemaComparerCmd feature, which no
-			// edition holds.
-			// // A fresh synchronization is built from the same comparison, options and providers, so
-			// // its Options can serve as defaults alongside the live ones.
-			// ISchemaSynchronization schemaSynchronizationClone = Container.Resolve<ISchemaSynchronization>();
-			// ((SchemaSynchronization)schemaSynchronizationClone).Initialize(
-			// 	((SchemaSynchronization)schemaSynchronization).ComparisonResult,
-			// 	((SchemaSynchronization)schemaSynchronization).Options,
-			// 	((SchemaSynchronization)schemaSynchronization).SourceProvider,
-			// 	((SchemaSynchronization)schemaSynchronization).TargetProvider);
-			//
-			// 
-			// schemaSynchronizationClone.DocumentBaseName = ((SchemaSynchronization)schemaSynchronization).DocumentBaseName;
-			// // Null when the synchronization is not a mapping provider or has no mapping data; the
-			// // command line then carries no schema map.
-			// IDictionary<string, IList<SchemaMappingObject>> schemaMap = (schemaSynchronization as ISchemaMappingProvider)?.SchemaMapping?.MappingData?.SchemasMap;
-			//
-			// ComparisonReportFormatHelper reportFormatHelper = Container.Resolve<ComparisonReportFormatHelper>();
-			// reportFormatHelper.Initialize(ComparisonType.Schema);
-			// SynchronizeType synchronizeType = Options.GetValue<SynchronizeType>("SynchronizeType");
-			// string synchronizationFileName = Options.GetValue<string>("SynchronizationFileName");
-			// // Only a document saved to disk has a file name, so defaults and the comparison file
-			// // are passed only in that case.
-			// bool savedDocument = Document != null && !Document.IsNew;
-			// CompareCommandLineParameters parameters = new CompareCommandLineParameters
-			// {
-			// 	ComparisonType = ComparisonType.Schema,
-			// 	DefaultComparisonOptions = savedDocument ? ((ComparisonOptionsContainer)schemaSynchronizationClone.Options).ComparisonOptions : null,
-			// 	DefaultSynchronizationOptions = savedDocument ? ((ComparisonOptionsContainer)schemaSynchronizationClone.Options).SynchronizationOptions : null,
-			// 	ComparisonOptions = ((ComparisonOptionsContainer)Options).ComparisonOptions,
-			// 	SynchronizationOptions = ((ComparisonOptionsContainer)Options).SynchronizationOptions,
-			// 	SyncFile = synchronizeType == SynchronizeType.ToDatabase
-			// 		? null
-			// 		: !string.IsNullOrEmpty(synchronizationFileName) ? synchronizationFileName : DatabaseSynchronization.DefaultSynchronizationFilePath,
-			// 	SynchronizeType = synchronizeType,
-			// 	CompFile = savedDocument ? Document.FileName : null,
-			// 	ReportOptionGroup = reportFormatHelper.OptionGroup,
-			// 	TargetProvider = schemaSynchronization.TargetProvider,
-			// 	SourceProvider = schemaSynchronization.SourceProvider,
-			// 	SchemasMap = schemaMap
-			// };
-			//
-			// using (CmdSettingsEditorForm form = new CmdSettingsEditorForm(Container.Resolve<Devart.SytaTor.Compare.CommandLineSettingsEditor.ComparisonCmdEditorBuilder>("SchemaCompare", Container, parameters).EditorModel, 1830, UISR.SchemaComparison))
-			// {
-			// 	form.ShowDialog(Window);
-			// }
+			// A fresh synchronization is built from the same comparison, options and providers, so
+			// its Options can serve as defaults alongside the live ones.
+			ISchemaSynchronization schemaSynchronizationClone = Container.Resolve<ISchemaSynchronization>();
+			((SchemaSynchronization)schemaSynchronizationClone).Initialize(
+				((SchemaSynchronization)schemaSynchronization).ComparisonResult,
+				((SchemaSynchronization)schemaSynchronization).Options,
+				((SchemaSynchronization)schemaSynchronization).SourceProvider,
+				((SchemaSynchronization)schemaSynchronization).TargetProvider);
+
+			
+			schemaSynchronizationClone.DocumentBaseName = ((SchemaSynchronization)schemaSynchronization).DocumentBaseName;
+			// Null when the synchronization is not a mapping provider or has no mapping data; the
+			// command line then carries no schema map.
+			IDictionary<string, IList<SchemaMappingObject>> schemaMap = (schemaSynchronization as ISchemaMappingProvider)?.SchemaMapping?.MappingData?.SchemasMap;
+
+			ComparisonReportFormatHelper reportFormatHelper = Container.Resolve<ComparisonReportFormatHelper>();
+			reportFormatHelper.Initialize(ComparisonType.Schema);
+			SynchronizeType synchronizeType = Options.GetValue<SynchronizeType>("SynchronizeType");
+			string synchronizationFileName = Options.GetValue<string>("SynchronizationFileName");
+			// Only a document saved to disk has a file name, so defaults and the comparison file
+			// are passed only in that case.
+			bool savedDocument = Document != null && !Document.IsNew;
+			CompareCommandLineParameters parameters = new CompareCommandLineParameters
+			{
+				ComparisonType = ComparisonType.Schema,
+				DefaultComparisonOptions = savedDocument ? ((ComparisonOptionsContainer)schemaSynchronizationClone.Options).ComparisonOptions : null,
+				DefaultSynchronizationOptions = savedDocument ? ((ComparisonOptionsContainer)schemaSynchronizationClone.Options).SynchronizationOptions : null,
+				ComparisonOptions = ((ComparisonOptionsContainer)Options).ComparisonOptions,
+				SynchronizationOptions = ((ComparisonOptionsContainer)Options).SynchronizationOptions,
+				SyncFile = synchronizeType == SynchronizeType.ToDatabase
+					? null
+					: !string.IsNullOrEmpty(synchronizationFileName) ? synchronizationFileName : DatabaseSynchronization.DefaultSynchronizationFilePath,
+				SynchronizeType = synchronizeType,
+				CompFile = savedDocument ? Document.FileName : null,
+				ReportOptionGroup = reportFormatHelper.OptionGroup,
+				TargetProvider = schemaSynchronization.TargetProvider,
+				SourceProvider = schemaSynchronization.SourceProvider,
+				SchemasMap = schemaMap
+			};
+
+			using (CmdSettingsEditorForm form = new CmdSettingsEditorForm(Container.Resolve<Devart.SytaTor.Compare.CommandLineSettingsEditor.ComparisonCmdEditorBuilder>("SchemaCompare", Container, parameters).EditorModel, 1830, UISR.SchemaComparison))
+			{
+				form.ShowDialog(Window);
+			}
 		}
 
 		/// <inheritdoc />

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Devart.Shell;
 
 namespace Devart.SytaTor.UI.CommandLineSettingsEditor
@@ -9,6 +11,9 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 	/// </summary>
 	public abstract class CmdEditorBuilderModel
 	{
+		protected readonly Dictionary<string, string> attributeDescriptions = new Dictionary<string, string>();
+		private bool descriptionsInitialized;
+
 		protected CmdEditorBuilderModel(IIocContainer container, BaseCommandLineParameters parameters)
 		{
 			Container = container;
@@ -27,5 +32,49 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		/// The name of the tool the command line runs, for the file the command is saved to.
 		/// </summary>
 		public abstract string GetGeneratorType();
+
+		/// <summary>
+		/// The description of the attribute (its tool tip), or null.
+		/// </summary>
+		public string GetAttributeDescription(string attributeKey)
+		{
+			if (!descriptionsInitialized)
+			{
+				descriptionsInitialized = true;
+				InitializeDescriptions();
+			}
+			string description;
+			return attributeDescriptions.TryGetValue(attributeKey, out description) ? description : null;
+		}
+
+		/// <summary>
+		/// Writes the command text to the (batch) file, then lets the model write what goes beside it.
+		/// </summary>
+		public void SaveCommandLine(string fileName)
+		{
+			File.WriteAllText(fileName, GetCmdText() + System.Environment.NewLine);
+			OnCommandLineFileSaved(fileName);
+		}
+
+		/// <summary>
+		/// With "execute" written, the script saved to file is run on the database of the connection: the compare verb
+		/// runs it on its target when given /sync besides /syncfile.
+		/// </summary>
+		protected void AppendExecute(StringBuilder sb, string scriptFile, string schemaName, IDataConnectionSupport connection)
+		{
+			bool execute;
+			if (string.IsNullOrEmpty(scriptFile) || string.IsNullOrEmpty(schemaName) || connection == null || !AttributesToEnabledStatus.TryGetValue("execute", out execute) || !execute)
+				return;
+			sb.Append(" /sync");
+		}
+
+		protected virtual void InitializeDescriptions()
+		{
+			attributeDescriptions["pause"] = "Waits for a key press when the command is done, so its output can be read.";
+		}
+
+		protected virtual void OnCommandLineFileSaved(string fileName)
+		{
+		}
 	}
 }

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels;
 
 namespace Devart.SytaTor.UI.CommandLineSettingsEditor
@@ -15,14 +17,37 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 	public class CmdSettingsEditorForm : SizeableDialog
 	{
 		private readonly TableLayoutPanel attributesPanel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, AutoScroll = true };
+		private readonly ToolTip toolTip = new ToolTip();
 		private readonly TextBox commandText = new TextBox { Dock = DockStyle.Bottom, Multiline = true, ReadOnly = true, Height = 64, ScrollBars = ScrollBars.Vertical };
 		private string helpKeyword;
+		private bool updatingRows;
 
 		/// <param name="id">The verb's id in the product, kept.</param>
 		public CmdSettingsEditorForm(IIocContainer container, int id, string title)
 		{
 			Container = container;
 			Id = id;
+			InitializeLayout(title);
+		}
+
+		/// <summary>
+		/// The editor over a builder's attribute tree: a child row indented under its parent, a row greyed while the
+		/// attribute cannot be used.
+		/// </summary>
+		public CmdSettingsEditorForm(CmdSettingsEditorModel editorModel, int id, string title)
+		{
+			EditorModel = editorModel;
+			Container = editorModel.BuilderModel.Container;
+			Id = id;
+			InitializeLayout(title);
+			int row = 0;
+			foreach (CmdAttributeModel attribute in editorModel.AllAttributes)
+				AddRow(attribute, row++);
+			UpdateRows();
+		}
+
+		private void InitializeLayout(string title)
+		{
 			Text = title;
 			ClientSize = new System.Drawing.Size(560, 420);
 			attributesPanel.ColumnStyles.Add(new ColumnStyle());
@@ -44,6 +69,8 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		public int Id { get; }
 
 		public CmdEditorBuilder Builder { get; private set; }
+
+		public CmdSettingsEditorModel EditorModel { get; }
 
 		public string CommandText
 		{
@@ -88,7 +115,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 			UpdateCommandText();
 		}
 
-		private Control CreateEditor(CmdAttributeValueViewModel value)
+		private Control CreateEditor(CmdAttributeValueViewModel value, bool allowInput = false)
 		{
 			if (value == null)
 				return null;
@@ -104,25 +131,30 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 				}
 				combo.SelectedIndexChanged += (sender, e) =>
 				{
-					value.Value = ((SourceItem)combo.SelectedItem).Key;
-					UpdateCommandText();
+					if (value is CmdAttributeEnumerableValueModel)
+						((CmdAttributeEnumerableValueModel)value).SelectedItem = (SourceItem)combo.SelectedItem;
+					else
+						value.Value = ((SourceItem)combo.SelectedItem).Key;
+					ValueChanged();
 				};
 				return combo;
 			}
 			TextBox text = new TextBox { Text = Convert.ToString(value.Value), Dock = DockStyle.Fill };
 			text.TextChanged += (sender, e) =>
 			{
-				value.Value = text.Text;
-				UpdateCommandText();
+				if (!text.ReadOnly && !Equals(Convert.ToString(value.Value), text.Text))
+					value.Value = text.Text;
+				ValueChanged();
 			};
 			CmdAttributeDialogValueViewModel dialog = value as CmdAttributeDialogValueViewModel;
-			if (dialog == null)
+			CmdAttributeButtonEditValueModel buttonEdit = value as CmdAttributeButtonEditValueModel;
+			if (dialog == null && buttonEdit == null)
 				return text;
-			text.ReadOnly = true;
+			text.ReadOnly = !allowInput;
 			Button browse = new Button { Text = "...", Width = 24, Dock = DockStyle.Right };
 			browse.Click += (sender, e) =>
 			{
-				if (dialog.PickValue())
+				if (dialog != null ? dialog.PickValue() : buttonEdit.PickValue())
 					text.Text = Convert.ToString(value.Value);
 			};
 			Panel panel = new Panel { Dock = DockStyle.Fill, Height = text.Height };
@@ -132,16 +164,81 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 			return panel;
 		}
 
+		private void ValueChanged()
+		{
+			if (EditorModel != null)
+				UpdateRows();
+			else
+				UpdateCommandText();
+		}
+
 		private void UpdateCommandText()
 		{
-			commandText.Text = Builder.Model.GetCmdText();
+			commandText.Text = EditorModel != null ? EditorModel.GetCmdText() : Builder.Model.GetCmdText();
+		}
+
+		private void AddRow(CmdAttributeModel attribute, int row)
+		{
+			int depth = 0;
+			for (CmdAttributeModel parent = attribute.Parent; parent != null; parent = parent.Parent)
+				depth++;
+			CheckBox check = new CheckBox { Checked = attribute.Checked, AutoSize = true, Visible = attribute.IsListed && !attribute.IsMandatory, Margin = new Padding(3 + 16 * depth, 3, 3, 3), Tag = attribute };
+			Label name = new Label { Text = attribute.Name, AutoSize = true, Anchor = AnchorStyles.Left, Tag = attribute };
+			if (!string.IsNullOrEmpty(attribute.ToolTip))
+				toolTip.SetToolTip(name, attribute.ToolTip);
+			Control editor = CreateEditor(attribute.Value, attribute.AllowInput);
+			check.CheckedChanged += (sender, e) =>
+			{
+				EditorModel.SetChecked(attribute, check.Checked);
+				UpdateRows();
+			};
+			attributesPanel.Controls.Add(check, 0, row);
+			attributesPanel.Controls.Add(name, 1, row);
+			if (editor != null)
+			{
+				editor.Tag = attribute;
+				attributesPanel.Controls.Add(editor, 2, row);
+			}
+		}
+
+		/// <summary>
+		/// After a change: which attributes are written, what each row may be used for, the command text.
+		/// </summary>
+		private void UpdateRows()
+		{
+			if (updatingRows)
+				return;
+			updatingRows = true;
+			try
+			{
+				EditorModel.Refresh();
+				foreach (Control control in attributesPanel.Controls)
+				{
+					CmdAttributeModel attribute = (CmdAttributeModel)control.Tag;
+					control.Enabled = control is CheckBox ? attribute.IsAvailable : attribute.Enabled;
+					// A value another one changed (a report type changes the report file's extension) is shown anew.
+					TextBox text = control as TextBox ?? control.Controls.OfType<TextBox>().FirstOrDefault();
+					if (text != null && !text.Focused && attribute.Value != null)
+						text.Text = Convert.ToString(attribute.Value.Value);
+				}
+				UpdateCommandText();
+			}
+			finally
+			{
+				updatingRows = false;
+			}
 		}
 
 		private void Save()
 		{
-			using (SaveFileDialog dialog = new SaveFileDialog { Filter = "(*.bat) | *.bat", FileName = Builder.Model.GetGeneratorType() + ".bat" })
+			CmdEditorBuilderModel model = EditorModel != null ? EditorModel.BuilderModel : Builder.Model;
+			using (SaveFileDialog dialog = new SaveFileDialog { Filter = "(*.bat) | *.bat", FileName = model.GetGeneratorType() + ".bat" })
 			{
-				if (dialog.ShowDialog(this) == DialogResult.OK)
+				if (dialog.ShowDialog(this) != DialogResult.OK)
+					return;
+				if (EditorModel != null)
+					EditorModel.SaveCommandLine(dialog.FileName);
+				else
 					File.WriteAllText(dialog.FileName, "\"" + Application.ExecutablePath + "\" " + CommandText + Environment.NewLine);
 			}
 		}

@@ -20,6 +20,31 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 			}
 		}
 
+		/// <summary>
+		/// The filter given in parts (a text, or description and pattern pairs), joined as the dialog takes them.
+		/// </summary>
+		public static bool GetOpenFileDialogValue(out object newValue, string currentValue, object[] filter)
+		{
+			return GetOpenFileDialogValue(out newValue, currentValue, string.Join("|", filter));
+		}
+
+		public static bool GetSaveFileDialogValue(out object newValue, string currentValue, string filter)
+		{
+			newValue = null;
+			using (SaveFileDialog dialog = new SaveFileDialog { Filter = filter, OverwritePrompt = false, FileName = Path.GetFileName(currentValue ?? string.Empty) })
+			{
+				if (dialog.ShowDialog() != DialogResult.OK)
+					return false;
+				newValue = dialog.FileName;
+				return true;
+			}
+		}
+
+		public static bool GetSaveFileDialogValue(out object newValue, string currentValue, object[] filter)
+		{
+			return GetSaveFileDialogValue(out newValue, currentValue, string.Join("|", filter));
+		}
+
 		public static bool GetFolderBrowserDialogValue(out object newValue, string currentValue)
 		{
 			newValue = null;

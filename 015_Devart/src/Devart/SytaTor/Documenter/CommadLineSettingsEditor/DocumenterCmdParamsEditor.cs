@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Documenter.CommadLineSettingsEditor
 		/// <summary>
 		/// None of the options depend on another, so no dependency checker is supplied for any key.
 		/// </summary>
-		protected override AttributeDependebcyCheker GetAttributeDependencyCheker(string attributeKey)
+		protected override AttributeDependencyChecker GetAttributeDependencyCheker(string attributeKey)
 		{
 			return null;
 		}

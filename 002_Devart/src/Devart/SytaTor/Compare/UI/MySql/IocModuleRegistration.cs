@@ -1,4 +1,4 @@
-// using Devart.SytaTor.Compare.CommandLineSettingsEditor;
+using Devart.SytaTor.Compare.CommandLineSettingsEditor;
 using Devart.SytaTor.Compare.UI.DataComparison.Controllers;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Compare.Wizards;
@@ -26,10 +26,10 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// the comparison controls, the synchronization wizards, the mapping pages); each comes back with its type.
 
 			// Command line
-			// container.Register<DataComparisonCmdEditorBuilder, ComparisonCmdEditorBuilder>("DataCompare");
+			container.Register<DataComparisonCmdEditorBuilder, ComparisonCmdEditorBuilder>("DataCompare");
 			// Both command-line builders map to the same service type and differ only by key, so
 			// resolution must ask by "DataCompare" or "SchemaCompare".
-			// container.Register<SchemaComparisonCmdEditorBuilder, ComparisonCmdEditorBuilder>("SchemaCompare");
+			container.Register<SchemaComparisonCmdEditorBuilder, ComparisonCmdEditorBuilder>("SchemaCompare");
 			// container.Register<ScriptsFolderCmdEditorBuilder, ScriptsFolderCmdEditorBuilder>();
 			// container.Register<ScriptsFolderCmdEditorModel, ScriptsFolderCmdEditorModel>();
 			container.Register<MySqlScriptsFolderDestinationControl, ScriptsFolderDestinationControl>();

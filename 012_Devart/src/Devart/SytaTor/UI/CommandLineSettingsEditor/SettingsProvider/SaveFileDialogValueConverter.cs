@@ -1,0 +1,25 @@
+using System;
+using System.Linq.Expressions;
+using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
+
+namespace Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider
+{
+	/// <summary>
+	/// A file path of the parameters picked in a save dialog with the filter given.
+	/// </summary>
+	public class SaveFileDialogValueConverter<T> : AttributeValueConverter<T>, IAttributeDialogValueConverter where T : BaseCommandLineParameters
+	{
+		private readonly string filter;
+
+		public SaveFileDialogValueConverter(Expression<Func<T, string>> property, string filter)
+			: base(property)
+		{
+			this.filter = filter;
+		}
+
+		public bool GetDialogValue(out object newValue, CmdEditorBuilderModel model)
+		{
+			return CmdSettingsEditorUtils.GetSaveFileDialogValue(out newValue, GetValue(model), filter);
+		}
+	}
+}
