@@ -92,10 +92,10 @@ namespace mw
       return new CompareCommandLineParameters()
       {
         ComparisonType = this.comparisonType,
-        DefaultComparisonOptions = flag ? ((ComparisonOptionsContainer) document.Comparison.Options).ComparisonOptions : null,
-        DefaultSynchronizationOptions = flag ? ((ComparisonOptionsContainer) document.Comparison.Options).SynchronizationOptions : null,
-        ComparisonOptions = ((ComparisonOptionsContainer) ((IStorageRoutine) comparison).Options).ComparisonOptions,
-        SynchronizationOptions = ((ComparisonOptionsContainer) ((IStorageRoutine) comparison).Options).SynchronizationOptions,
+        DefaultComparisonOptions = flag ? Parts(document.Comparison.Options).ComparisonOptions : null,
+        DefaultSynchronizationOptions = flag ? Parts(document.Comparison.Options).SynchronizationOptions : null,
+        ComparisonOptions = Parts(((IStorageRoutine) comparison).Options).ComparisonOptions,
+        SynchronizationOptions = Parts(((IStorageRoutine) comparison).Options).SynchronizationOptions,
         SyncFile = synchronizeType == SynchronizeType.NoSynchronization ? null : synchronizationFileName,
         SynchronizeType = synchronizeType,
         CompFile = flag ? document.FileName : null,
@@ -105,6 +105,14 @@ namespace mw
         SchemasMap = schemasMap,
         ReportFile = reportOptionGroup.FilePath
       };
+    }
+
+    /// <summary>
+    /// A comparison's options as their comparison and synchronization parts; one group (a data comparison's) is both.
+    /// </summary>
+    private static ComparisonOptionsContainer Parts(IOptionGroup options)
+    {
+      return options as ComparisonOptionsContainer ?? new ComparisonOptionsContainer(options, options);
     }
   }
 }

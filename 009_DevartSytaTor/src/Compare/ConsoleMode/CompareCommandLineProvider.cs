@@ -29,6 +29,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 		private string reportFile;
 		private string syncFile;
 		private bool sync;
+		private string compOptions;
+		private string syncOptions;
 
 		protected CompareCommandLineProvider(string providerId, ComparisonType comparisonType)
 		{
@@ -64,6 +66,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				{ "report", "The file the HTML report is written to." },
 				{ "sync", "Runs the synchronization script on the target." },
 				{ "syncfile", "The file the synchronization script is saved to." },
+				{ "compoptions", "Comparison options, as Name=Value pairs parted by semicolons." },
+				{ "syncoptions", "Synchronization options, as Name=Value pairs parted by semicolons." },
 			};
 		}
 
@@ -103,6 +107,12 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				case "syncfile":
 					syncFile = option.Value;
 					break;
+				case "compoptions":
+					compOptions = option.Value;
+					break;
+				case "syncoptions":
+					syncOptions = option.Value;
+					break;
 				default:
 					base.ReadOption(argument, option);
 					break;
@@ -133,6 +143,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 					comparison.SourceProvider = CreateProvider(container, source);
 				if (target != null)
 					comparison.TargetProvider = CreateProvider(container, target);
+				SetOptions(comparison.Options, compOptions);
 				comparison.Start();
 			}
 			catch (Exception exception) when (exception is System.Data.Common.DbException || exception is System.Net.Sockets.SocketException)
@@ -151,6 +162,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 
 			IStorageSynchronization synchronization = ComparisonType == ComparisonType.Schema ? (IStorageSynchronization)container.Resolve<ISchemaSynchronization>() : container.Resolve<IDataSynchronization>();
 			synchronization.Initialize(comparison);
+			SetOptions(synchronization.Options, syncOptions);
 			if (reportFile != null)
 				WriteReport(comparison, synchronization);
 			if (syncFile != null)
@@ -168,6 +180,33 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				return 0;
 			}
 			return different.Any(o => o.State != ComparisonState.NotComparable) ? DifferencesFound : 0;
+		}
+
+		/// <summary>
+		/// Sets the options named in Name=Value;Name=Value, each value read as the option's type; an option the group has
+		/// not, or a value it cannot take, is a usage error.
+		/// </summary>
+		private static void SetOptions(IOptionGroup options, string text)
+		{
+			if (string.IsNullOrEmpty(text))
+				return;
+			foreach (string pair in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				int separator = pair.IndexOf('=');
+				string name = (separator < 0 ? pair : pair.Substring(0, separator)).Trim();
+				if (separator < 0 || !options.IsOptionSupported(name))
+					throw new CommandLineException(10, "Unknown option: " + pair);
+				string value = pair.Substring(separator + 1);
+				object current = options.GetValue(name);
+				try
+				{
+					options.SetValue(name, current == null || current is string ? value : current is Enum ? Enum.Parse(current.GetType(), value, true) : Convert.ChangeType(value, current.GetType(), System.Globalization.CultureInfo.InvariantCulture));
+				}
+				catch (Exception exception) when (exception is FormatException || exception is ArgumentException || exception is OverflowException)
+				{
+					throw new CommandLineException(10, "Invalid option value: " + pair);
+				}
+			}
 		}
 
 		private static int Count(IStorageComparison comparison, ComparisonState state)
