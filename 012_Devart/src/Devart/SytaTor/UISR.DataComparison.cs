@@ -1,8 +1,5 @@
 namespace Devart.SytaTor
 {
-	/// <summary>
-	/// Titles of the comparison windows.
-	/// </summary>
 	public static partial class UISR
 	{
 		public static string DataComparison
