@@ -13,6 +13,7 @@ using Devart.SytaTor.Compare.CommandLineSettingsEditor;
 using Devart.SytaTor.Compare.ConsoleMode;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.Compare.Report;
+using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
 using Xunit;
@@ -149,56 +150,12 @@ namespace BackEnd.Tests
 					synchronization.Initialize(comparison);
 					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
 					wizard.SetDatabaseSynchronization(synchronization);
-					Exception failure = null;
-					int step = 0;
-					using (Timer user = new Timer { Interval = 50 })
+					SaveCommandLineFromWizard(wizard, file, editor =>
 					{
-						user.Tick += (sender, e) =>
-						{
-							try
-							{
-								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-								CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
-								if (editor != null)
-								{
-									user.Stop();
-									commandText = editor.CommandText;
-									rows.AddRange(editor.EditorModel.AllAttributes.Select(a => a.Name));
-									editor.EditorModel.SaveCommandLine(bat);
-									editor.Close();
-									shown.Close();
-									return;
-								}
-								if (shown == null || shown.Page == null)
-									return;
-								if (step == 0)
-								{
-									Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbSaveToFile").Checked = true;
-									Find<DevExpress.XtraEditors.ButtonEdit>(shown.Page, "edOutFile").Text = file;
-									Find<Button>(shown, "btnNext").PerformClick();
-									step = 1;
-								}
-								else if (step == 1)
-								{
-									step = 2;
-									Button option = Find<Button>(shown, "btnOption1");
-									Assert.True(option.Visible && option.Enabled);
-									// Clicked after this tick: the editor's dialog runs its own loop, in which the timer ticks on.
-									shown.BeginInvoke((Action)option.PerformClick);
-								}
-							}
-							catch (Exception exception)
-							{
-								failure = exception;
-								user.Stop();
-								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
-									form.Close();
-							}
-						};
-						user.Start();
-						wizard.Execute();
-					}
-					Assert.True(failure == null, failure?.ToString());
+						commandText = editor.CommandText;
+						rows.AddRange(editor.EditorModel.AllAttributes.Select(a => a.Name));
+						editor.EditorModel.SaveCommandLine(bat);
+					});
 					Assert.NotNull(commandText);
 					Assert.Contains("Source", rows);
 					Assert.Contains("Synchronization script file", rows);
@@ -232,18 +189,84 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The data comparison's command-line editor: shown, it lists the /datacompare attributes and their command; the
-		/// arguments it saves to a file (one a line), run through the shell, compare the same two databases' rows.
+		/// Runs a synchronization wizard of the comparison to its second page, a script file chosen on its output page,
+		/// clicks Save Command Line, and gives the editor shown to <paramref name="onEditor"/>; then closes both.
+		/// </summary>
+		private static void SaveCommandLineFromWizard(Devart.Shell.Wizards.Wizard wizard, string file, Action<CmdSettingsEditorForm> onEditor)
+		{
+			Exception failure = null;
+			int step = 0;
+			bool shownEditor = false;
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					try
+					{
+						WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+						CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
+						if (editor != null)
+						{
+							user.Stop();
+							shownEditor = true;
+							onEditor(editor);
+							editor.Close();
+							shown.Close();
+							return;
+						}
+						if (shown == null || shown.Page == null)
+							return;
+						if (step == 0)
+						{
+							Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbSaveToFile").Checked = true;
+							Find<DevExpress.XtraEditors.ButtonEdit>(shown.Page, "edOutFile").Text = file;
+							Find<Button>(shown, "btnNext").PerformClick();
+							step = 1;
+						}
+						else if (step == 1)
+						{
+							step = 2;
+							Button option = Find<Button>(shown, "btnOption1");
+							Assert.True(option.Visible && option.Enabled);
+							// Clicked after this tick: the editor's dialog runs its own loop, in which the timer ticks on.
+							shown.BeginInvoke((Action)option.PerformClick);
+						}
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+						user.Stop();
+						foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+							form.Close();
+					}
+				};
+				user.Start();
+				wizard.Execute();
+			}
+			Assert.True(failure == null, failure?.ToString());
+			Assert.True(shownEditor);
+		}
+
+		/// <summary>
+		/// The data synchronization wizard as the data comparison document opens it, with a script file chosen: its Save
+		/// Command Line button opens the editor with the /datacompare arguments of the two databases; the command saved,
+		/// run through the shell, compares the same rows (one different, one only in the source, one only in the target).
+		/// The data comparison's own editor (the report dialog's Save Command Line) saves the arguments one a line, which
+		/// the verb runs as well.
 		/// </summary>
 		[Fact]
-		public void DataCompareEditorShowsAndSavesArgumentsTheVerbRuns()
+		public void DataSynchronizationWizardSavesACommandLineTheVerbRuns()
 		{
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_dsrc", target = Db + "_dtgt";
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_datasync");
+			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline_data.bat");
 			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_data.txt");
+			string commandText = null;
 			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
 			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 				IDataConnection connection = CreateDatabases(source, target);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				try
@@ -251,26 +274,25 @@ namespace BackEnd.Tests
 					IDataComparison comparison = container.Resolve<IDataComparison>();
 					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
 					comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
-					mw.DataCompareCommandLineEditor editor = new mw.DataCompareCommandLineEditor(container, null);
-					string shownText = null;
-					using (Timer user = new Timer { Interval = 50 })
+					comparison.Start();
+					DataSynchronization synchronization = (DataSynchronization)container.Resolve<IDataSynchronization>();
+					synchronization.Initialize(comparison);
+					synchronization.RefreshWarnings();
+					DatabaseSynchronizationWizard<DataComparisonObject> wizard = container.Resolve<DatabaseSynchronizationWizard<DataComparisonObject>>();
+					wizard.SetDatabaseSynchronization(synchronization);
+					wizard.ConnectionSupport = connection.ConnectionSupport;
+					SaveCommandLineFromWizard(wizard, file, editor =>
 					{
-						user.Tick += (sender, e) =>
-						{
-							CmdSettingsEditorForm form = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
-							if (form == null)
-								return;
-							user.Stop();
-							shownText = form.CommandText;
-							form.Close();
-						};
-						user.Start();
-						editor.ShowEditor<DataComparisonObject>(null, comparison, comparison.SourceProvider, comparison.TargetProvider);
-					}
-					Assert.Contains(" /datacompare /source:\"", shownText);
-					Assert.DoesNotContain("/report", shownText);
+						commandText = editor.CommandText;
+						editor.EditorModel.SaveCommandLine(bat);
+					});
+					Assert.Contains(" /datacompare /source:\"", commandText);
+					Assert.Contains("Database=" + target + "\"", commandText);
+					Assert.Contains("/syncfile:\"" + file + ".sql\"", commandText);
+					Assert.DoesNotContain("/report", commandText);
+					Assert.Equal(commandText + Environment.NewLine, File.ReadAllText(bat));
 
-					editor.SaveCommandLine<DataComparisonObject>(arguments, null, comparison, comparison.SourceProvider, comparison.TargetProvider);
+					new mw.DataCompareCommandLineEditor(container, null).SaveCommandLine<DataComparisonObject>(arguments, null, comparison, comparison.SourceProvider, comparison.TargetProvider);
 					string[] lines = File.ReadAllLines(arguments);
 					Assert.Equal("/datacompare", lines[0]);
 					Assert.StartsWith("/source:\"", lines[1]);
@@ -279,13 +301,20 @@ namespace BackEnd.Tests
 				catch
 				{
 					DropDatabases(connection, source, target);
-					File.Delete(arguments);
 					throw;
+				}
+				finally
+				{
+					File.Delete(bat);
 				}
 			}
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent", File.ReadAllLines(arguments));
+				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(commandText));
+				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.Contains("(1 different, 1 only in the source, 1 only in the target)", run.Output);
+				Assert.Contains("UPDATE `changed` SET `v` = 'a' WHERE `id` = 1", File.ReadAllText(file + ".sql"));
+				run = ShellHost.Start("Ent", File.ReadAllLines(arguments));
 				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
 				Assert.Contains("(1 different, 1 only in the source, 1 only in the target)", run.Output);
 			}
@@ -293,6 +322,7 @@ namespace BackEnd.Tests
 			{
 				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, target);
 				File.Delete(arguments);
+				File.Delete(file + ".sql");
 			}
 		}
 

@@ -136,9 +136,8 @@ namespace Devart.SytaTor.Compare.Report
         // Pending edits are applied before the command line is built, so the saved parameters
         // match the dialog even when it is later cancelled.
         reportPresenter.ApplyChanges();
-        // The command-line editor (mw.DataCompareCommandLineEditor.ShowEditor with these options) waits outside the build.
-        // var reportCommand = new ReportCommand(container, this);
-        // reportCommand.UpdateComparisonReportOptions(document, comparison, comparison.SourceProvider, comparison.TargetProvider, options);
+        var reportCommand = new mw.DataCompareCommandLineEditor(container, this);
+        reportCommand.ShowEditor(document, comparison, comparison.SourceProvider, comparison.TargetProvider, options);
       }
       catch(Exception exception)
       {

@@ -9,9 +9,11 @@ namespace Devart.SytaTor.Compare.Wizards
 	using System.Windows.Forms;
 	using DevExpress.XtraEditors;
 	using Devart.SytaTor;
+	using Devart.SytaTor.Compare.CommandLineSettingsEditor;
 	using Devart.SytaTor.Compare.UI.Wizards.DataSynchronization;
 	using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 	using Devart.SytaTor.DbObjects;
+	using Devart.SytaTor.UI.CommandLineSettingsEditor;
 	using Devart.SytaTor.Utils;
 	using Devart.SytaTor.Compare.ConsoleMode;
 	using Devart.Shell;
@@ -139,48 +141,45 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		public override void SaveAsCommandLine()
 		{
-			// The command-line editor (CompareCommandLineParameters, ComparisonReportFormatHelper, the editor's builders) waits
-			// outside the build; the Option1 button that calls this shows only with the DataComparerCommandLine feature, which no
-			// edition holds.
-			// Devart.SytaTor.SynchronizeType synchronizeType;
-			// bool isDocumentOpened;
-			// string syncFile;
-			// CompareCommandLineParameters parameters;
-			// IDataSynchronization synchronization = Container.Resolve<IDataSynchronization>();
-			// synchronization.Initialize(databaseSynchronization.ComparisonResult, databaseSynchronization.Options, databaseSynchronization.SourceProvider, databaseSynchronization.TargetProvider);
-			// synchronization.DocumentBaseName = databaseSynchronization.DocumentBaseName;
-			// ComparisonReportFormatHelper reportFormatHelper = Container.Resolve<ComparisonReportFormatHelper>();
-			// reportFormatHelper.Initialize(ComparisonType.Data);
-			// synchronizeType = this.Options.GetValue<Devart.SytaTor.SynchronizeType>("SynchronizeType");
-			// string synFile = this.Options.GetValue<string>("SynchronizationFileName");
-			// // With no file name in the options, the synchronization default path is used.
-			// if (string.IsNullOrEmpty(synFile))
-			// {
-			// 	synFile = this.DatabaseSynchronization.DefaultSynchronizationFilePath;
-			// }
-			// // Defaults and the comparison file name are passed only for a saved document; a new,
-			// // unsaved document has no file to point to.
-			// isDocumentOpened = this.Document != null && !this.Document.IsNew;
-			// // A sync file applies only when output goes to a script, not straight to the database.
-			// syncFile = synchronizeType != SynchronizeType.SynchronizeDatabase ? synFile : null;
-			// parameters = new CompareCommandLineParameters
-			// {
-			// 	ComparisonType = ComparisonType.Data,
-			// 	DefaultComparisonOptions = isDocumentOpened ? synchronization.Options.ComparisonOptions : null,
-			// 	DefaultSynchronizationOptions = isDocumentOpened ? synchronization.Options.SynchronizationOptions : null,
-			// 	ComparisonOptions = this.Options.ComparisonOptions,
-			// 	SynchronizationOptions = this.Options.SynchronizationOptions,
-			// 	SyncFile = syncFile,
-			// 	SynchronizeType = synchronizeType,
-			// 	CompFile = isDocumentOpened ? Document.FileName : null,
-			// 	ReportOptionGroup = reportFormatHelper.OptionGroup,
-			// 	SourceProvider = databaseSynchronization.SourceProvider,
-			// 	TargetProvider = databaseSynchronization.TargetProvider,
-			// };
-			// using (CmdSettingsEditorForm settingsEditorForm = new CmdSettingsEditorForm((Container.Resolve<ComparisonCmdEditorBuilder>("DataCompare", new object[] { Container, parameters }).EditorModel), 1831, SytaTor.UISR.DataComparison))
-			// {
-			// 	settingsEditorForm.ShowDialog(Window);
-			// }
+			SynchronizeType synchronizeType;
+			bool isDocumentOpened;
+			string syncFile;
+			CompareCommandLineParameters parameters;
+			IDataSynchronization synchronization = Container.Resolve<IDataSynchronization>();
+			synchronization.Initialize(databaseSynchronization.ComparisonResult, databaseSynchronization.Options, databaseSynchronization.SourceProvider, databaseSynchronization.TargetProvider);
+			synchronization.DocumentBaseName = databaseSynchronization.DocumentBaseName;
+			ComparisonReportFormatHelper reportFormatHelper = Container.Resolve<ComparisonReportFormatHelper>();
+			reportFormatHelper.Initialize(ComparisonType.Data);
+			synchronizeType = this.Options.GetValue<SynchronizeType>("SynchronizeType");
+			string synFile = this.Options.GetValue<string>("SynchronizationFileName");
+			// With no file name in the options, the synchronization default path is used.
+			if (string.IsNullOrEmpty(synFile))
+			{
+				synFile = this.DatabaseSynchronization.DefaultSynchronizationFilePath;
+			}
+			// Defaults and the comparison file name are passed only for a saved document; a new,
+			// unsaved document has no file to point to.
+			isDocumentOpened = this.Document != null && !this.Document.IsNew;
+			// A sync file applies only when output goes to a script, not straight to the database.
+			syncFile = synchronizeType != SynchronizeType.SynchronizeDatabase ? synFile : null;
+			parameters = new CompareCommandLineParameters
+			{
+				ComparisonType = ComparisonType.Data,
+				DefaultComparisonOptions = isDocumentOpened ? ((ComparisonOptionsContainer)synchronization.Options).ComparisonOptions : null,
+				DefaultSynchronizationOptions = isDocumentOpened ? ((ComparisonOptionsContainer)synchronization.Options).SynchronizationOptions : null,
+				ComparisonOptions = ((ComparisonOptionsContainer)this.Options).ComparisonOptions,
+				SynchronizationOptions = ((ComparisonOptionsContainer)this.Options).SynchronizationOptions,
+				SyncFile = syncFile,
+				SynchronizeType = synchronizeType,
+				CompFile = isDocumentOpened ? Document.FileName : null,
+				ReportOptionGroup = reportFormatHelper.OptionGroup,
+				SourceProvider = databaseSynchronization.SourceProvider,
+				TargetProvider = databaseSynchronization.TargetProvider,
+			};
+			using (CmdSettingsEditorForm settingsEditorForm = new CmdSettingsEditorForm((Container.Resolve<ComparisonCmdEditorBuilder>("DataCompare", Container, parameters).EditorModel), 1831, SytaTor.UISR.DataComparison))
+			{
+				settingsEditorForm.ShowDialog(Window);
+			}
 		}
 		/// <summary>
 		/// Virtual so derived wizards can add, drop or reorder pages.
