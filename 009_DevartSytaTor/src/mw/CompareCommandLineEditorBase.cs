@@ -8,6 +8,7 @@ namespace mw
   using System.IO;
   using System.Text;
   using Devart.SytaTor.Compare.ConsoleMode;
+  using Devart.SytaTor.Compare.Report;
   using Devart.SytaTor.UI.CommandLineSettingsEditor;
   using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
   using Devart.Shell;
@@ -55,7 +56,7 @@ namespace mw
       CompareCommandLineParameters compareParameters = this.GetCompareParameters<T>(document, comparison, sourceProvider, targetProvider, (ComparisonReportOptionGroup) reportOptionGroup);
       // The using block disposes the form once the modal dialog closes.
       using (CmdSettingsEditorForm cmdForm = this.CreateEditorForm(compareParameters))
-        ((XtraForm) cmdForm).ShowDialog(this.owner);
+        cmdForm.ShowDialog(this.owner);
     }
 
     private 
@@ -91,10 +92,10 @@ namespace mw
       return new CompareCommandLineParameters()
       {
         ComparisonType = this.comparisonType,
-        DefaultComparisonOptions = flag ? ((ComparisonOptionsContainer) document.Comparison.Options).ComparisonOptions : null,
-        DefaultSynchronizationOptions = flag ? ((ComparisonOptionsContainer) document.Comparison.Options).SynchronizationOptions : null,
-        ComparisonOptions = ((ComparisonOptionsContainer) ((IStorageRoutine) comparison).Options).ComparisonOptions,
-        SynchronizationOptions = ((ComparisonOptionsContainer) ((IStorageRoutine) comparison).Options).SynchronizationOptions,
+        DefaultComparisonOptions = flag ? Parts(document.Comparison.Options).ComparisonOptions : null,
+        DefaultSynchronizationOptions = flag ? Parts(document.Comparison.Options).SynchronizationOptions : null,
+        ComparisonOptions = Parts(((IStorageRoutine) comparison).Options).ComparisonOptions,
+        SynchronizationOptions = Parts(((IStorageRoutine) comparison).Options).SynchronizationOptions,
         SyncFile = synchronizeType == SynchronizeType.NoSynchronization ? null : synchronizationFileName,
         SynchronizeType = synchronizeType,
         CompFile = flag ? document.FileName : null,
@@ -104,6 +105,14 @@ namespace mw
         SchemasMap = schemasMap,
         ReportFile = reportOptionGroup.FilePath
       };
+    }
+
+    /// <summary>
+    /// A comparison's options as their comparison and synchronization parts; one group (a data comparison's) is both.
+    /// </summary>
+    private static ComparisonOptionsContainer Parts(IOptionGroup options)
+    {
+      return options as ComparisonOptionsContainer ?? new ComparisonOptionsContainer(options, options);
     }
   }
 }
