@@ -265,8 +265,8 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// Gives the shell a text editor service and a document service over the exported document factories whose feature is on,
-		/// unless they are registered.
+		/// Gives the shell a text editor service and a document service over the exported document factories whose feature is on
+		/// and the exported file verifiers, unless they are registered.
 		/// </summary>
 		private void RegisterDocuments ()
 		{
@@ -275,7 +275,8 @@ namespace Devart.Shell
 			if (container.IsRegistered<IDocumentService>())
 				return;
 			container.RegisterInstance<IDocumentService>(new DocumentService(exportedTypes.Where(type => typeof(IDocumentFactory).IsAssignableFrom(type) && !type.IsAbstract
-				&& features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>()?.Feature))));
+				&& features.IsAvailable(type.GetCustomAttribute<DocumentFactoryAttribute>()?.Feature)),
+				exportedTypes.Where(type => typeof(IDocumentFileVerifier).IsAssignableFrom(type) && !type.IsAbstract && type.GetCustomAttribute<DocumentFileVerifierAttribute>() != null)));
 		}
 
 		public void Dispose ()

@@ -102,6 +102,17 @@ namespace Devart.Shell
 			OnPropertyChanged("Loaded");
 		}
 
+		/// <summary>
+		/// Reads the file given as Load does, then takes back the document's moniker and name: the file is only read.
+		/// </summary>
+		public virtual void Reload (string fileName)
+		{
+			string keptMoniker = Moniker, keptName = Name;
+			Load(fileName);
+			Moniker = keptMoniker;
+			Name = keptName;
+		}
+
 		public virtual void SetModified (bool value)
 		{
 			if (modified == value)

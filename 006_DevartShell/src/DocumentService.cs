@@ -131,5 +131,28 @@ namespace Devart.Shell
 		{
 			DocumentSaved?.Invoke(document);
 		}
+
+		private readonly List<KeyValuePair<DocumentFileVerifierAttribute, Type>> verifiers = new List<KeyValuePair<DocumentFileVerifierAttribute, Type>>();
+
+		/// <summary>
+		/// Also the file verifiers given (IDocumentFileVerifier types marked with the extensions they check).
+		/// </summary>
+		public DocumentService (IEnumerable<Type> factoryTypes, IEnumerable<Type> verifierTypes)
+			: this(factoryTypes)
+		{
+			foreach (Type type in verifierTypes)
+			{
+				foreach (DocumentFileVerifierAttribute attribute in type.GetCustomAttributes<DocumentFileVerifierAttribute>())
+					verifiers.Add(new KeyValuePair<DocumentFileVerifierAttribute, Type>(attribute, type));
+			}
+		}
+
+		public bool Verify (string filePath)
+		{
+			string extension = Path.GetExtension(filePath).TrimStart('.');
+			return verifiers.Where(verifier => string.Equals(verifier.Key.Extension, extension, StringComparison.OrdinalIgnoreCase))
+				.OrderByDescending(verifier => verifier.Key.Priority)
+				.All(verifier => ((IDocumentFileVerifier)Activator.CreateInstance(verifier.Value, true)).Verify(filePath));
+		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Devart.Shell
 
 		string Moniker { get; }
 
-		string Name { get; }
+		string Name { get; set; }
 
 		bool Modified { get; }
 
@@ -21,5 +21,10 @@ namespace Devart.Shell
 		/// Reads the document from the file given.
 		/// </summary>
 		void Load(string fileName);
+
+		/// <summary>
+		/// Reads the document's content from the file given, keeping its own moniker and name.
+		/// </summary>
+		void Reload(string fileName);
 	}
 }

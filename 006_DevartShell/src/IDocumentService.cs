@@ -48,5 +48,11 @@ namespace Devart.Shell
 		/// A document was saved to its file.
 		/// </summary>
 		event DocumentEventHandler DocumentSaved;
+
+		/// <summary>
+		/// Whether the file may be opened: the verifiers of its extension (DocumentFileVerifierAttribute) are asked, the
+		/// higher Priority first, until one refuses.
+		/// </summary>
+		bool Verify(string filePath);
 	}
 }

@@ -26,12 +26,13 @@ namespace BackEnd.Tests
 
 			public IDocumentWindow Window { get { return null; } }
 			public string Moniker { get; }
-			public string Name { get { return Moniker; } }
+			public string Name { get { return Moniker; } set { } }
 			public bool Modified { get { return false; } }
 			public bool IsNew { get { return false; } }
 			public bool ReadOnly { get; set; }
 			public object EditorSource { get { return this; } }
 			public void Load (string fileName) { }
+			public void Reload (string fileName) { }
 			public ISqlTokenSource GetTokenSource () { return new MySqlLexer().GetTokens(text); }
 			public string Text { get { return text; } set { } }
 			bool ITextEditor.Modified { get { return false; } set { } }
