@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common.Document;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
@@ -141,6 +142,101 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Answers every message with the button given.
+		/// </summary>
+		private sealed class Answers : IMessageService
+		{
+			public int Answer;
+			public readonly List<string> Asked = new List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked.Add(text);
+				return Answer;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Asked.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		private static void Close(IDocument document)
+		{
+			(document.Window as Form)?.Dispose();
+			ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
+		}
+
+		[Fact]
+		public void SynchronizationScriptOpensAsANewDocumentOrInTheDocumentOfItsFile()
+		{
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				Answers answers = new Answers { Answer = 1 };
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+				// The comparison control asks its comparison's container for the factory.
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				ISynchronizationFileOpenFactory factory = container.Resolve<ISynchronizationFileOpenFactory>();
+				string directory = Path.Combine(Path.GetTempPath(), "backend_cmpsync");
+				Directory.CreateDirectory(directory);
+				List<IDocument> opened = new List<IDocument>();
+				try
+				{
+					// A script written for the editor opens as a new document under the moniker given, unsaved; its file goes.
+					string script = Path.Combine(directory, "sync.tmp.sql"), moniker = Path.Combine(directory, "SchemaSync.sql");
+					File.WriteAllText(script, "ALTER TABLE t MODIFY amount BIGINT;");
+					IDocument editor = factory.CreateFileOpenStrategy(SynchronizeType.OpenScriptInEditor).Open(moniker, script, null, null);
+					opened.Add(editor);
+					Assert.Equal("ALTER TABLE t MODIFY amount BIGINT;", ((ITextDocument)editor).Text);
+					Assert.Equal(moniker, editor.Moniker);
+					Assert.Equal(moniker, editor.Name);
+					Assert.True(editor.IsNew && editor.Modified);
+					Assert.NotNull(editor.Window);
+					Assert.False(File.Exists(script));
+					Assert.Same(editor, ServiceManager.Documents.FindDocument(moniker));
+
+					// A script saved to a file opens in the document of that file, the same one again once it is open; the
+					// file stays.
+					string saved = Path.Combine(directory, "saved.sql");
+					File.WriteAllText(saved, "CREATE TABLE a (id INT);");
+					ISynchronizationFileOpenStrategy toFile = factory.CreateFileOpenStrategy(SynchronizeType.SaveToFile);
+					IDocument first = toFile.Open(Path.Combine(directory, "other.sql"), saved, null, null);
+					opened.Add(first);
+					Assert.Equal(saved, first.Moniker);
+					Assert.False(first.IsNew);
+					File.WriteAllText(saved, "CREATE TABLE b (id INT);");
+					IDocument again = toFile.Open(Path.Combine(directory, "other.sql"), saved, null, null);
+					Assert.Same(first, again);
+					Assert.Equal("CREATE TABLE b (id INT);", ((ITextDocument)again).Text);
+					Assert.True(File.Exists(saved));
+
+					// A file its verifier refuses (a big XML file the user does not open) opens no document.
+					string big = Path.Combine(directory, "big.xml");
+					using (FileStream stream = new FileStream(big, FileMode.Create))
+						stream.SetLength(51L * 1024 * 1024);
+					int documents = ServiceManager.Documents.Count();
+					Assert.Null(toFile.Open(Path.Combine(directory, "big2.xml"), big, null, null));
+					Assert.Contains(answers.Asked, text => text.Contains(big));
+					Assert.Equal(documents, ServiceManager.Documents.Count());
+
+					// Other kinds of synchronization have no file to open.
+					Assert.Throws<NotSupportedException>(() => factory.CreateFileOpenStrategy(SynchronizeType.ExecuteAgainstServer));
+				}
+				finally
+				{
+					foreach (IDocument document in opened)
+						Close(document);
+					Directory.Delete(directory, true);
 				}
 			}
 		}

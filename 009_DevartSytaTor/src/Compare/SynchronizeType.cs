@@ -22,7 +22,6 @@ namespace Devart.SytaTor.Compare
 		Live = ExecuteAgainstServer,
 		Update = ExecuteAgainstServer,
 		Single = ExecuteAgainstServer,
-		ComparisonResultSynchronization = ExecuteAgainstServer,
 		File = SaveToFile,
 		SaveScript = SaveToFile,
 		Script = SaveToFile,
@@ -32,5 +31,6 @@ namespace Devart.SytaTor.Compare
 		OpenScript = OpenScriptInEditor,
 		Editor = OpenScriptInEditor,
 		Edit = OpenScriptInEditor,
+		ComparisonResultSynchronization = OpenScriptInEditor,
 	}
 }

@@ -14,9 +14,9 @@ namespace mw
       switch (type)
       {
         case SynchronizeType.ComparisonResultSynchronization:
-          return new a2w();
+          return new SyncFileOpenStrategy();
         case SynchronizeType.Snapshot:
-          return new z2X();
+          return new DocumentPlusSyncFileOpenStrategy();
         default:
           // Any other type, including NoSynchronization, has no file to open, so it throws.
           throw new NotSupportedException($"Not supported strategy type for {type}");

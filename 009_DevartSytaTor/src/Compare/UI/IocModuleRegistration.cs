@@ -1,6 +1,7 @@
 // using Devart.SytaTor.Comparison.Data;
 // using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.Shell;
+using mw;
 
 namespace Devart.SytaTor.Compare.UI
 {
@@ -13,10 +14,10 @@ namespace Devart.SytaTor.Compare.UI
     /// </summary>
     public void Register(IIocContainerBuilder builder)
     {
-      // The lines commented out register types still outside the build (the data results control, the file-open
-      // factory); each comes back with its type.
+      // The line commented out registers a type still outside the build (the data results control); it comes back with
+      // its type.
       // ServiceManager.Container.Register<DataComparisonResultsControl, IDataComparisonResultsControl>();
-      // builder.Register<SynchronizationFileOpenFactory, ISynchronizationFileOpenFactory>();
+      builder.Register<SynchronizationFileOpenFactory, ISynchronizationFileOpenFactory>();
       builder.Register<TextCompareService, ITextCompareService>();
     }
   }
