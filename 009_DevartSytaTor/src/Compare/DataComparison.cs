@@ -36,8 +36,15 @@ namespace Devart.SytaTor.Compare
 			return new DataCompareSerializer(Container);
 		}
 
+		IComparisonObjectMapper IDataComparison.Mapper
+		{
+			get { return Mapper; }
+		}
+
 		protected override IList<IComparisonObject> Compare()
 		{
+			if (Mapper.MappedObjects.Count > 0)
+				return CompareMapped();
 			IDatabaseMetadataProvider source = SourceProvider as IDatabaseMetadataProvider;
 			IDatabaseMetadataProvider target = TargetProvider as IDatabaseMetadataProvider;
 			if (source == null || target == null)
@@ -48,18 +55,60 @@ namespace Devart.SytaTor.Compare
 			if (Tables.Count > 0)
 				names = names.Where(n => Tables.Contains(n, StringComparer.OrdinalIgnoreCase));
 			List<IComparisonObject> result = new List<IComparisonObject>();
-			foreach (string name in names.ToList())
+			comparingTables = true;
+			try
+			{
+				foreach (string name in names.ToList())
+				{
+					if (IsCancelRequested)
+						break;
+					string sourceName = sourceTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+					string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+					TableRecords sourceRecords = sourceName == null ? null : source.ReadRecords(sourceName);
+					TableRecords targetRecords = targetName == null ? null : target.ReadRecords(targetName);
+					if (skipRequested)
+					{
+						skipRequested = false;
+						continue;
+					}
+					result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				}
+			}
+			finally
+			{
+				comparingTables = false;
+				skipRequested = false;
+			}
+			RestoreSelection(result);
+			ApplyExcludedObjects(result);
+			return result;
+		}
+
+		/// <summary>
+		/// The pairs the mapper was given: a side that is a table's rows is taken as it is, else its rows are read
+		/// from that side's database.
+		/// </summary>
+		private IList<IComparisonObject> CompareMapped()
+		{
+			List<IComparisonObject> result = new List<IComparisonObject>();
+			foreach (KeyValuePair<IDbObject, IDbObject> pair in Mapper.MappedObjects)
 			{
 				if (IsCancelRequested)
 					break;
-				string sourceName = sourceTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
-				string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
-				TableRecords sourceRecords = sourceName == null ? null : source.ReadRecords(sourceName);
-				TableRecords targetRecords = targetName == null ? null : target.ReadRecords(targetName);
-				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				result.Add(new DataComparisonObject(ReadRecords(pair.Key, SourceProvider), ReadRecords(pair.Value, TargetProvider)));
 			}
 			ApplyExcludedObjects(result);
 			return result;
+		}
+
+		private static TableRecords ReadRecords(IDbObject table, IMetadataProvider provider)
+		{
+			if (table == null || table is TableRecords)
+				return (TableRecords)table;
+			IDatabaseMetadataProvider database = provider as IDatabaseMetadataProvider;
+			if (database == null)
+				throw new InvalidOperationException("Only a database side reads a table's rows.");
+			return database.ReadRecords(table.Name);
 		}
 
 		/// <summary>
@@ -70,6 +119,72 @@ namespace Devart.SytaTor.Compare
 			Tables.Clear();
 			Mapper.MappingDone = false;
 			Mapper.ComparisonObjects = null;
+			Mapper.MappedObjects.Clear();
+		}
+
+		private Dictionary<string, DataCompareCachedObject> selectionCache;
+
+		/// <summary>
+		/// The document filter's flags (category, status, validity); saved with the document.
+		/// </summary>
+		public FilterState FilterState { get; set; }
+
+		/// <summary>
+		/// Whether the result grids hide the columns in which no row differs; saved with the document.
+		/// </summary>
+		public bool HideUnmodifiedColumns { get; set; }
+
+		/// <summary>
+		/// Whether the grid names the tables with their database: no, the tables are named as each side has them.
+		/// </summary>
+		public bool NeedGenerateObjectsFullName
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Keeps which kinds of rows of each table (by name and type) were included, for the next comparison to give
+		/// the same tables the same marks.
+		/// </summary>
+		public void SetCache(Dictionary<string, DataCompareCachedObject> cache)
+		{
+			selectionCache = cache;
+		}
+
+		private void RestoreSelection(IList<IComparisonObject> result)
+		{
+			if (selectionCache == null)
+				return;
+			foreach (DataComparisonObject comparisonObject in result.OfType<DataComparisonObject>())
+			{
+				if (!comparisonObject.CanIncludeInScript || !selectionCache.TryGetValue(comparisonObject.Name + comparisonObject.ObjectType, out DataCompareCachedObject cached))
+					continue;
+				DataComparisonResult records = comparisonObject.ComparisonResult;
+				records.GetRecordsSelection(ComparisonState.Source).AllExcluded = !cached.IncludeSource;
+				records.GetRecordsSelection(ComparisonState.Different).AllExcluded = !cached.IncludeDifferent;
+				records.GetRecordsSelection(ComparisonState.Target).AllExcluded = !cached.IncludeTarget;
+			}
+			selectionCache = null;
+		}
+
+		private volatile bool comparingTables;
+		private volatile bool skipRequested;
+
+		/// <summary>
+		/// Whether a table is being compared now, which Skip leaves out.
+		/// </summary>
+		public bool CanSkip
+		{
+			get { return comparingTables; }
+		}
+
+		/// <summary>
+		/// Leaves the table being compared now out of the result; the comparison goes on with the next one.
+		/// </summary>
+		public void Skip()
+		{
+			if (comparingTables)
+				skipRequested = true;
 		}
 	}
 }
