@@ -211,6 +211,8 @@ namespace Devart.Shell
 						values[i] = arguments[next++];
 					else if (CanResolve(parameterType))
 						values[i] = Resolve(parameterType, null);
+					else if (parameters[i].HasDefaultValue)
+						values[i] = parameters[i].DefaultValue;
 					else
 						fits = false;
 				}

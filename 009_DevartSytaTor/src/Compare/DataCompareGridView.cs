@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Compare
         // The names the comparison control gives the same columns: the include check column is the one keyed by
         // CheckColumnId; the counters are the Col* columns.
         public const string IncludeName = CheckColumnId;
-        public const string AllName = ColAll;
+        public const string AllName = ColEqual;
         public const string DifferentName = ColDifferent;
         public const string OnlySourceName = ColSource;
         public const string OnlyTargetName = ColTarget;

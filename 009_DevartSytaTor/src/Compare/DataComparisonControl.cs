@@ -114,9 +114,9 @@ namespace Devart.SytaTor.Compare
         {
             get
             {
-                // No synchronization exists for an unknown provider or after disposal. Callers
-                // must handle null here.
-                if (isUnknownProvider || this.IsDisposed)
+                // No synchronization exists for an unknown provider, after disposal, or before the
+                // first comparison has a result to synchronize. Callers must handle null here.
+                if (isUnknownProvider || this.IsDisposed || (base.Synchronization == null && (Comparison == null || Comparison.Result == null)))
                 {
                     return null;
                 }

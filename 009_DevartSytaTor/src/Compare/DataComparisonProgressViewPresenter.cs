@@ -41,6 +41,9 @@ namespace Devart.SytaTor.Compare
 
 			switch (operationType)
 			{
+				case ComparisonOperationType.Describe:
+				case ComparisonOperationType.Refresh:
+				case ComparisonOperationType.RefreshSelected:
 				case ComparisonOperationType.Comparison:
 					dataSource = new BindingList<TaskViewModel>
 					{
@@ -399,9 +402,9 @@ namespace Devart.SytaTor.Compare
         // Implements IComparisonProgressPresenter
         public void Progress(ProgressEventArgs e)
         {
-			// Falls back to the last finished row when none is in progress; Last throws
-			// InvalidOperationException if no row is in progress or hidden.
-			var lastTask = dataSource.LastOrDefault(t => t.Status == TaskState.InProgress) ?? dataSource.Last(t => t.Status == TaskState.Hidden);
+			// Falls back to the last finished row when none is in progress; none before the first
+			// step starts.
+			var lastTask = dataSource.LastOrDefault(t => t.Status == TaskState.InProgress) ?? dataSource.LastOrDefault(t => t.Status == TaskState.Hidden);
 			// Update skip task
 			if (lastTask != null && lastTask.AllowSkip)
             {

@@ -158,7 +158,7 @@ namespace DevExpress.XtraGrid
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
-					gridColumn.Width = column.Width;
+					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}

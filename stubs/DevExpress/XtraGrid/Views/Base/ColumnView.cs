@@ -65,9 +65,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
 
+		/// <summary>The focused cell's column: the first shown one until another is focused (as a view with columns has).</summary>
 		public GridColumn FocusedColumn
 		{
-			get { return focusedColumn; }
+			get { return focusedColumn ?? System.Linq.Enumerable.FirstOrDefault(VisibleColumns); }
 			set
 			{
 				if (focusedColumn == value)

@@ -24,6 +24,8 @@ namespace Devart.SytaTor.Compare.UI.MySql
                 typeof(MySqlDataCompareModule),
                 typeof(MySqlSchemaCompareModule),
                 typeof(SchemaCompareDocumentOptionGroup),
+                typeof(DataComparisonCommonOptionGroup),
+                typeof(Devart.SytaTor.DataEditor.DataEditorOptionGroup),
             };
         }
 

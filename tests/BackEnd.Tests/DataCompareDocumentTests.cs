@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Devart.Data.VirtualDataSource;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.UI.DataComparison;
+using Devart.SytaTor.Common.MySql;
+using DevExpress.XtraTab;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The MySQL data comparison document as the shell opens a .dcomp file (DataComparer on): after comparing a table of
+	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts; then the rules
+	/// the results rest on (the rows each data source selects, the data source's paging, the cached data source).
+	/// </summary>
+	public class DataCompareDocumentTests
+	{
+		private const string Db = "backend_dcmpdoc";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		/// <summary>
+		/// Answers the first button and keeps the texts shown.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(details == null ? text : text + " (" + details + ")");
+				return 0;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		/// <summary>
+		/// The data viewer: which control's value it shows.
+		/// </summary>
+		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
+		{
+			public ILobDataProvider ActiveLobDataControl { get; set; }
+
+			public void ShowDataViewer()
+			{
+			}
+		}
+
+		/// <summary>
+		/// The test thread's UI context: what the document posts to it runs when the test pumps.
+		/// </summary>
+		private sealed class PumpedContext : System.Threading.SynchronizationContext
+		{
+			private readonly Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>> posted = new Queue<KeyValuePair<System.Threading.SendOrPostCallback, object>>();
+
+			public override void Post(System.Threading.SendOrPostCallback callback, object state)
+			{
+				lock (posted)
+					posted.Enqueue(new KeyValuePair<System.Threading.SendOrPostCallback, object>(callback, state));
+			}
+
+			public void RunPosted()
+			{
+				while (true)
+				{
+					KeyValuePair<System.Threading.SendOrPostCallback, object> next;
+					lock (posted)
+					{
+						if (posted.Count == 0)
+							return;
+						next = posted.Dequeue();
+					}
+					next.Key(next.Value);
+				}
+			}
+		}
+
+		private static PumpedContext context;
+
+		private static void Pump(Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				context?.RunPosted();
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		[Fact]
+		public void DcompDocumentShowsEachKindOfRowWithItsCount()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				// The studio's services the document's grids use: its visual style, its data viewer.
+				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+				DataViewer viewer = new DataViewer();
+				ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(viewer);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_dcmpdoc.dcomp");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".items (id INT PRIMARY KEY, name VARCHAR(20))",
+					"CREATE TABLE " + target + ".items (id INT PRIMARY KEY, name VARCHAR(20))",
+					"INSERT INTO " + source + ".items VALUES (1, 'same'), (2, 'changed'), (3, 'source only')",
+					"INSERT INTO " + target + ".items VALUES (1, 'same'), (2, 'other'), (4, 'target only')",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				Form host = new Form { Width = 900, Height = 600 };
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				try
+				{
+					IDataComparison saved = container.Resolve<IDataComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
+					ComparisonDocument<DataComparisonObject> document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
+					Control control = document.ComparisonControl;
+					Assert.IsType<MySqlDataComparisonControl>(control);
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					// The document reads its file once it is active, then shows its comparison wizard; the wizard's
+					// Finish compares.
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						DateTime clicked = DateTime.MinValue, giveUp = DateTime.Now.AddSeconds(40);
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							if (wizard == null || wizard.Page == null)
+								return;
+							// A wizard that does not finish is closed, so the test fails instead of waiting.
+							if (DateTime.Now > giveUp)
+							{
+								user.Stop();
+								wizard.Close();
+								return;
+							}
+							Button finish = (Button)wizard.Controls.Find("btnFinish", true).Single();
+							if (finish.Enabled && DateTime.Now > clicked.AddSeconds(1))
+							{
+								clicked = DateTime.Now;
+								finish.PerformClick();
+							}
+						};
+						user.Start();
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
+					}
+
+					// The document's grid has the table's row, its counts by kind.
+					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First(g => g.MainView is DataCompareGridView);
+					DataTable rows = null;
+					Pump(() => (rows = grid.DataSource as DataTable) != null && rows.Rows.Count >= 1, () => "grid rows: " + (rows == null ? "none" : rows.Rows.Count.ToString()) + "; messages: " + string.Join(" / ", messages.Shown));
+					DataRow row = rows.Rows.Cast<DataRow>().Single(r => (string)r["SourceObject"] == "items");
+					DataComparisonObject items = (DataComparisonObject)row["Object"];
+					Assert.Equal(GlossaryRes.Different, (string)row["Status"]);
+					Assert.Equal("1", (string)row[DataCompareGridView.AllName]);
+
+					// Each tab of the results control shows its kind of row; the tabs count them.
+					DataComparisonResultsControl results = FindAll<DataComparisonResultsControl>(control).Single();
+					CounterTabControl tabs = FindAll<CounterTabControl>(results).Single();
+					Dictionary<DataComparisonResultTab, string[]> expected = new Dictionary<DataComparisonResultTab, string[]>
+					{
+						{ DataComparisonResultTab.All, new[] { "1", "2", "3", "4" } },
+						{ DataComparisonResultTab.Equal, new[] { "1" } },
+						{ DataComparisonResultTab.Different, new[] { "2" } },
+						{ DataComparisonResultTab.Source, new[] { "3" } },
+						{ DataComparisonResultTab.Target, new[] { "4" } },
+					};
+					foreach (KeyValuePair<DataComparisonResultTab, string[]> tab in expected)
+					{
+						results.SetComparisonObject(items, tab.Key);
+						CompareGridControl shown = (CompareGridControl)tabs.SelectedTabPage.Controls[0];
+						ComparisonRecordsDataSource data = Assert.IsAssignableFrom<ComparisonRecordsDataSource>(shown.DataSource);
+						Assert.Equal(tab.Value, Enumerable.Range(0, data.Count).Select(i => Convert.ToString(data.GetRow(i)[data.FixedColumnsCount - 1])).OrderBy(k => k));
+						Assert.Equal(tab.Value.Length, shown.MainView is DevExpress.XtraGrid.Views.Base.ColumnView view ? view.RowCount : -1);
+					}
+					XtraTabPage Page(string name) => tabs.TabPages.Cast<XtraTabPage>().Single(p => p.Name == name);
+					Assert.Equal("4", tabs.GetCounterText(Page("tpAll")));
+					Assert.Equal("1", tabs.GetCounterText(Page("tpEqual")));
+					Assert.Equal("1", tabs.GetCounterText(Page("tpDifferent")));
+					Assert.Equal("1", tabs.GetCounterText(Page("tpSource")));
+					Assert.Equal("1", tabs.GetCounterText(Page("tpTarget")));
+					Assert.Equal(CompareSR.AllRecords + " 4", tabs.GetPageText(Page("tpAll")));
+				}
+				finally
+				{
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					context = null;
+					host.Dispose();
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file);
+				}
+			}
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
+		/// <summary>
+		/// A table "items" (id key, name) compared: rows 1 equal, 2 different (by name), 3 only in the source, 4 only in
+		/// the target.
+		/// </summary>
+		private static DataComparisonObject Compared(int extraEqualRows = 0)
+		{
+			TableRecords source = new TableRecords("items", new[] { "id", "name" }, new[] { "id" });
+			TableRecords target = new TableRecords("items", new[] { "id", "name" }, new[] { "id" });
+			source.Rows.Add(new object[] { 1, "same" });
+			source.Rows.Add(new object[] { 2, "changed" });
+			source.Rows.Add(new object[] { 3, "source only" });
+			target.Rows.Add(new object[] { 1, "same" });
+			target.Rows.Add(new object[] { 2, "other" });
+			target.Rows.Add(new object[] { 4, "target only" });
+			for (int i = 0; i < extraEqualRows; i++)
+			{
+				source.Rows.Add(new object[] { 100 + i, "e" });
+				target.Rows.Add(new object[] { 100 + i, "e" });
+			}
+			return new DataComparisonObject(source, target);
+		}
+
+		/// <summary>
+		/// Counts the serializer's reads.
+		/// </summary>
+		private sealed class CountingSerializer : IDataSerializer
+		{
+			private readonly DataSerializer inner = new DataSerializer();
+
+			public int Reads;
+
+			public long GetRecordCount(DataComparisonObject comparisonObject, ComparisonState state)
+			{
+				return inner.GetRecordCount(comparisonObject, state);
+			}
+
+			public IList<DataRecordComparison> ReadRecords(DataComparisonObject comparisonObject, ComparisonState state, long offset, int count)
+			{
+				Reads++;
+				return inner.ReadRecords(comparisonObject, state, offset, count);
+			}
+		}
+
+		private sealed class Source : ComparisonRecordsDataSource
+		{
+			public Source(IDataSerializer serializer, DataComparisonObject comparisonObject, ComparisonState state)
+				: base(serializer, comparisonObject, state)
+			{
+			}
+		}
+
+		[Fact]
+		public void DataSourcesSelectTheirKindOfRowWithItsColumns()
+		{
+			DataComparisonObject items = Compared();
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDataSerializer>(new DataSerializer());
+			Assert.Equal(new object[] { 2 }, new DifferentDataSource(container, items).GetRow(0).Skip(3).Take(1));
+			Assert.Equal(3, new InSourceDataSource(container, items).GetRow(0)[3]);
+			Assert.Equal(4, new InTargetDataSource(container, items).GetRow(0)[3]);
+			Assert.Equal(1, new EqualDataSource(container, items).GetRow(0)[3]);
+			Assert.Equal(4, new AllRecordsDataSource(container, items).Count);
+
+			// Marks, state, difference flags and key, then each compared column's source and target values; a side
+			// without the row has nulls.
+			DifferentDataSource different = new DifferentDataSource(container, items);
+			Assert.Equal(4, different.FixedColumnsCount);
+			IList<object> changed = different.GetRow(0);
+			Assert.Equal(new object[] { true, ComparisonState.Different }, changed.Take(2));
+			Assert.Equal(new[] { false, true }, (bool[])changed[2]);
+			Assert.Equal(new object[] { 2, 2, "changed", "other" }, changed.Skip(4));
+			Assert.Equal(new object[] { 3, DBNull.Value, "source only", DBNull.Value }, new InSourceDataSource(container, items).GetRow(0).Skip(4));
+			PropertyDescriptorCollection columns = different.GetItemProperties(null);
+			Assert.Equal(new[] { "id", "Source:id", "Target:id", "Source:name", "Target:name" }, columns.Cast<PropertyDescriptor>().Skip(3).Select(p => p.Name));
+			Assert.Equal(new[] { "name", "name" }, columns.Cast<VirtualDataSourcePropertyDescriptor>().Skip(6).Select(p => p.Name));
+
+			// The grid's check marks are the rows' include marks.
+			ISyncRecordsStorage marks = different;
+			marks.ExcludeRecord(0);
+			Assert.Equal(0, items.ComparisonResult.IncludedDifferentRecordCount);
+			Assert.True(marks.AllExcluded);
+			marks.AllIncluded = true;
+			Assert.Equal(1, items.IncludedDifferentRecordCount);
+
+			// A table not compared row by row (no key) has no rows to show.
+			TableRecords noKey = new TableRecords("log", new[] { "line" }, new string[0]);
+			Assert.Equal(0, new AllRecordsDataSource(container, new DataComparisonObject(noKey, noKey)).Count);
+		}
+
+		[Fact]
+		public void DataSourceReadsItsRowsAPageAtATime()
+		{
+			DataComparisonObject items = Compared(ComparisonRecordsDataSource.PageSize + 10);
+			CountingSerializer serializer = new CountingSerializer();
+			Source equal = new Source(serializer, items, ComparisonState.Equal);
+			Assert.Equal(ComparisonRecordsDataSource.PageSize + 11, equal.Count);
+			Assert.Equal(0, serializer.Reads);
+			for (int i = 0; i < ComparisonRecordsDataSource.PageSize; i++)
+				equal.GetRow(i);
+			Assert.Equal(1, serializer.Reads);
+			Assert.Equal(100 + ComparisonRecordsDataSource.PageSize - 1, equal.GetRow(ComparisonRecordsDataSource.PageSize)[3]);
+			Assert.Equal(2, serializer.Reads);
+			Assert.Equal(1, equal.GetRow(0)[3]);
+			Assert.Equal(3, serializer.Reads);
+			Assert.Throws<ArgumentOutOfRangeException>(() => equal.GetRow(equal.Count));
+
+			// A grid binds the rows as a list: one row for each, named by the fields.
+			DataView list = (DataView)((IListSource)equal).GetList();
+			Assert.Equal(equal.Count, list.Count);
+			Assert.Equal("same", list[0]["Target:name"]);
+		}
+
+		[Fact]
+		public void CachedDataSourceHoldsOneSidesRowsAndTheirMarks()
+		{
+			DataComparisonObject items = Compared();
+			CachedDataSource target = new CachedDataSource(new DataSerializer(), items, ComparisonState.Target);
+			DataView rows = (DataView)((IListSource)target).GetList();
+			Assert.Equal(new object[] { 4, "target only" }, rows[0].Row.ItemArray);
+			Assert.Equal(new[] { "id", "name" }, target.GetItemProperties(null).Cast<PropertyDescriptor>().Select(p => p.Name));
+			target.RecordsSelection.ExcludeRecord(0);
+			Assert.Equal(0, items.IncludedTargetRecordCount);
+			CachedDataSource different = new CachedDataSource(new DataSerializer(), items, ComparisonState.Different);
+			Assert.Equal(new object[] { 2, "changed" }, ((DataView)((IListSource)different).GetList())[0].Row.ItemArray);
+		}
+	}
+}
