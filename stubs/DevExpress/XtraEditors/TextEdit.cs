@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.TextEdit (DevExpress WinForms is not served): a TextBox; EditValue and
-// Text are its text.
+// Text are its text, TextChanged follows it.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
@@ -13,6 +13,8 @@ namespace DevExpress.XtraEditors
 		public TextEdit()
 		{
 			TextBox.TextChanged += (sender, e) => base.EditValue = TextBox.Text;
+			// The editor's own TextChanged follows its text, as a binding of Text listens to it.
+			TextBox.TextChanged += (sender, e) => OnTextChanged(e);
 		}
 
 		public TextBox TextBox => (TextBox)InnerControl;
