@@ -184,6 +184,9 @@ namespace BackEnd.Tests
 						user.Start();
 						Pump(context, () => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
 					}
+					// The document shows the result on its grid once the comparison is over.
+					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First(g => g.MainView is Devart.SytaTor.Compare.DataCompareGridView);
+					Pump(context, () => grid.DataSource is System.Data.DataTable rows && rows.Rows.Count == 1, () => string.Join(" / ", messages.Shown));
 					test(document, control, context);
 				}
 				finally
@@ -251,6 +254,65 @@ namespace BackEnd.Tests
 			};
 		}
 
+		/// <summary>
+		/// The data comparison document's Synchronize command on a table with equal, different, source-only and
+		/// target-only rows: it opens the MySQL data synchronization wizard; saved to the file typed on its output page,
+		/// Next through the options and the additional scripts to the summary, Finish writes the INSERT, UPDATE and
+		/// DELETE to that file. Run again with "execute on the target", the wizard asks before it changes the target
+		/// database, the script runs and the document compares again: every row is equal.
+		/// </summary>
+		[Fact]
+		public void SynchronizeCommandSavesAndRunsTheScriptThatLeavesEveryRowEqual()
+		{
+			if (ConnectionString == null)
+				return;
+			YesMessages messages = new YesMessages();
+			string file = Path.Combine(Path.GetTempPath(), "backend_datasync_script");
+			WithDocument(messages, (document, control, context) =>
+			{
+				try
+				{
+					DataComparisonObject table = (DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single();
+					Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(table.GetRecordsCount));
+
+					List<string> pages = new List<string>();
+					InvokeWithUser(control, "Synchronize", WizardUser(pages, page =>
+					{
+						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
+						{
+							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbSaveToFile").Checked = true;
+							Find<DevExpress.XtraEditors.ButtonEdit>(page, "edOutFile").Text = file;
+						}
+					}));
+					Assert.Equal(new[] { "DataSynchronizationOutputPage", "MySqlDataSynchronizationOptionsPage", "DataSynchronizationAdditionalScriptsPage", "DatabaseSynchronizationSummaryPage`1" }, pages);
+					Pump(context, () => File.Exists(file + ".sql") && document.Synchronization.IsDone, () => string.Join(" / ", messages.Shown));
+					// Saving a script asks nothing.
+					Assert.Empty(messages.Shown);
+					string text = File.ReadAllText(file + ".sql");
+					Assert.Contains("DELETE FROM `t` WHERE `id` = 4", text);
+					Assert.Contains("UPDATE `t` SET `v` = 'new' WHERE `id` = 2", text);
+					Assert.Contains("INSERT INTO `t` (`id`, `v`) VALUES (3, 'only source')", text);
+					Assert.DoesNotContain("WHERE `id` = 1", text);
+
+					InvokeWithUser(control, "Synchronize", WizardUser(new List<string>(), page =>
+					{
+						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
+							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbExecuteToDatabase").Checked = true;
+					}));
+					Assert.Contains(messages.Shown, m => m.Contains(TargetDb));
+					// The document compares again once the script ran on the target.
+					Pump(context, () => document.Synchronization.IsDone && !document.Comparison.IsRunning
+						&& ((DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single()).State == ComparisonState.Equal,
+						() => string.Join(" / ", messages.Shown));
+					Assert.Equal(3, ((DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single()).GetRecordsCount(ComparisonState.Equal));
+				}
+				finally
+				{
+					File.Delete(file + ".sql");
+				}
+			});
+		}
+
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
 		{
 			foreach (Control child in parent.Controls)
@@ -260,6 +322,66 @@ namespace BackEnd.Tests
 				foreach (T inner in FindAll<T>(child))
 					yield return inner;
 			}
+		}
+
+		/// <summary>
+		/// The data comparison document's report command on the compared table: in its dialog the user picks HTML, Excel
+		/// or CSV on the tool bar, names the file (the CSV report's folder) on that format's page and presses Generate;
+		/// the report is written as the MySQL renderer of the format writes it.
+		/// </summary>
+		[Fact]
+		public void ReportCommandWritesTheHtmlExcelAndCsvReports()
+		{
+			if (ConnectionString == null)
+				return;
+			YesMessages messages = new YesMessages();
+			string folder = Path.Combine(Path.GetTempPath(), "backend_datasync_reports");
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+			Directory.CreateDirectory(folder);
+			WithDocument(messages, (document, control, context) =>
+			{
+				try
+				{
+					foreach (string[] format in new[] { new[] { "HTML", "htmlReportOptionsPage", "report" }, new[] { "Excel", "excelReportOptionsPage", "report" }, new[] { "CSV", "csvReportOptionsPage", "csv" } })
+					{
+						InvokeWithUser(control, "GenerateComparisonReport", () =>
+						{
+							Form form = Application.OpenForms.OfType<Devart.SytaTor.Compare.Report.DataComparisonReportForm>().FirstOrDefault();
+							if (form == null)
+								return false;
+							FindAll<ToolStrip>(form).SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == format[0]).PerformClick();
+							Control page = form.Controls.Find(format[1], true).Single();
+							Find<DevExpress.XtraEditors.CheckEdit>(page, "chkAppendTimestamp").Checked = false;
+							Find<DevExpress.XtraEditors.CheckEdit>(page, "chkViewReport").Checked = false;
+							Find<DevExpress.XtraEditors.ButtonEdit>(page, "edPath").Text = Path.Combine(folder, format[2]);
+							Find<DevExpress.XtraEditors.SimpleButton>(form, "btnGenerate").PerformClick();
+							return true;
+						});
+					}
+					Assert.Equal(3, messages.Shown.Count(m => m == CompareSR.ComparisonReportGenerateSuccess));
+
+					string html = File.ReadAllText(Path.Combine(folder, "report.html"));
+					Assert.Contains("<td>t</td><td>Different</td><td>1</td><td>1</td><td>1</td><td>1</td>", html);
+					Assert.Contains("<tr><td>Source</td><td>2</td><td class=\"d\">new</td></tr>", html);
+					Assert.Contains("<tr><td>" + CompareSR.OnlyTarget + "</td><td>4</td><td>only target</td></tr>", html);
+
+					System.Xml.XmlDocument workbook = new System.Xml.XmlDocument();
+					workbook.Load(Path.Combine(folder, "report.xls"));
+					System.Xml.XmlNamespaceManager ss = new System.Xml.XmlNamespaceManager(workbook.NameTable);
+					ss.AddNamespace("ss", "urn:schemas-microsoft-com:office:spreadsheet");
+					Assert.Equal(new[] { "Data Comparison", "t" }, workbook.SelectNodes("//ss:Worksheet/@ss:Name", ss).Cast<System.Xml.XmlNode>().Select(n => n.Value));
+					Assert.Equal(new[] { "Row", "id", "v", "Source", "2", "new", "Target", "2", "old", CompareSR.OnlySource, "3", "only source", CompareSR.OnlyTarget, "4", "only target" },
+						workbook.SelectNodes("//ss:Worksheet[@ss:Name='t']//ss:Data", ss).Cast<System.Xml.XmlNode>().Select(n => n.InnerText));
+
+					Assert.Equal(new[] { "Table,State,Equal,Different,Only in source,Only in target", "t,Different,1,1,1,1" }, File.ReadAllLines(Path.Combine(folder, "csv", "Summary.csv")));
+					Assert.Equal(new[] { "Row,id,v", "Source,2,new", "Target,2,old", CompareSR.OnlySource + ",3,only source", CompareSR.OnlyTarget + ",4,only target" }, File.ReadAllLines(Path.Combine(folder, "csv", "t.csv")));
+				}
+				finally
+				{
+					Directory.Delete(folder, true);
+				}
+			});
 		}
 
 		/// <summary>

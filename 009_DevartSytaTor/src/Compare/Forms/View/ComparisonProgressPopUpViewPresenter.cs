@@ -46,6 +46,7 @@ namespace Devart.SytaTor.Compare.Forms.View
             // Any other type is rejected, so tasks is never left null.
             switch (synchronizeType)
             {
+                case SynchronizeType.ExecuteAgainstServer:
                 case SynchronizeType.DatabaseToDdl:
                     tasks = new BindingList<TaskViewModel>(new[]
                     {
@@ -55,6 +56,7 @@ namespace Devart.SytaTor.Compare.Forms.View
                         }
                     });
                     break;
+                case SynchronizeType.OpenScriptInEditor:
                 case SynchronizeType.ForeignToStaging:
                 case SynchronizeType.StagingToTarget:
                     tasks = new BindingList<TaskViewModel>(new[]
@@ -158,9 +160,11 @@ namespace Devart.SytaTor.Compare.Forms.View
         /// <param name="args">Object data</param>
         public void Progress(ProgressEventArgs args)
         {
-            // Last throws if no task is Processing. This overload therefore relies on the other
-            // Progress overload having marked a task as Processing first.
-            tasks.Last(t => t.Status == TaskState.Processing).Position = (Int32)args.Progress;
+            // Where no step was reported (the standalone shell drops the detailed progress), the
+            // overall progress is the first task's, which it starts.
+            TaskViewModel task = tasks.LastOrDefault(t => t.Status == TaskState.Processing) ?? tasks[0];
+            task.Status = TaskState.Processing;
+            task.Position = (Int32)args.Progress;
         }
 
         /// <summary>
