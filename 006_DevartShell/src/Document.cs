@@ -243,5 +243,10 @@ namespace Devart.Shell
 		/// The GUID of the factory that made the document.
 		/// </summary>
 		public Guid EditorFactoryId { get; set; }
+
+		/// <summary>
+		/// The category of the connection the document works on (Guid.Empty for none).
+		/// </summary>
+		public Guid CategoryId { get; set; }
 	}
 }

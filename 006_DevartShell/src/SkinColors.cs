@@ -44,6 +44,11 @@ namespace Devart.Shell
 		Orange,
 		ExplorerTreeColor,
 		BorderDefaultColor,
-		ExecutionStatementText
+		ExecutionStatementText,
+		Highlight,
+		Border,
+		LocalChangesHeader,
+		RemoteChangesHeader,
+		ConflictsHeader
 	}
 }

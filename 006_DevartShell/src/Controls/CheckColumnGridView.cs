@@ -186,5 +186,14 @@ namespace Devart.Shell.Controls
 				SetRowChecked(rowHandle, isChecked);
 			GroupCheckToggled?.Invoke(this, e);
 		}
+
+		/// <summary>
+		/// Recounts the rows of every check column and sets the headers' states from them.
+		/// </summary>
+		public void UpdateAllCheckStates()
+		{
+			foreach (GridColumn column in new List<GridColumn>(CheckColumns.Keys))
+				UpdateCheckStates(column);
+		}
 	}
 }

@@ -16,6 +16,7 @@ namespace kB4N
 	using DevExpress.XtraBars;
 	using Devart.SytaTor.Controls;
 	using Devart.SytaTor.SourceControl.Views;
+	using Devart.Windows.Forms.XtraEditors;
 
 	internal class DocumentView : ToolWindowControl, IDocumentViewControl, IDisposable
 	{

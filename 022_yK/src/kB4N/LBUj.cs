@@ -154,7 +154,7 @@ namespace kB4N
       edComment.Properties.NullValuePrompt = SourceControlSR.EnterCommentString;
       scrollableControl.AlwaysScrollActiveControlIntoView = false;
 
-      edComment.Visible = VersionControlUtils.IsCommentSupported(context.Document.Link.RepositoryInfo);
+      edComment.Visible = VersionControlUtils.IsCommentSupported(context.Document.Link.RepositoryInfo.VersionControl);
       barButtonItemHistory.Visibility = VersionControlUtils.IsHistorySupported(context.Document.Link.RepositoryInfo.VersionControl) ? BarItemVisibility.Always : BarItemVisibility.Never;
 
       btnCollapseConflict.Tag = gridConflict;
@@ -529,7 +529,7 @@ namespace kB4N
 
       foreach (var type in types)
       {
-        var description = SytaTorUtils.GetStringResourceByType(type);
+        var description = SytaTorUtils.GetStringResourceByType(type, false);
         repositoryItem.Items.Add(description, type, ServiceManager.Images.GetImageIndex(SytaTorUtils.GetImageByType(type), SkinColors.Highlight));
       }
 
@@ -620,8 +620,8 @@ namespace kB4N
       if (((IList)gridViewCommit.DataSource).Count == 0 && ((IList)gridViewConflict.DataSource).Count == 0 && ((IList)gridViewGetLatest.DataSource).Count == 0)
       {
         var state = model.JLS();
-        lbNoObjects.Text = state == LE32.Cancelled ? SourceControlSR.ActivityView_CancelledText :
-                    state == LE32.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
+        lbNoObjects.Text = state == yK.OperationResult.Canceled ? SourceControlSR.ActivityView_CancelledText :
+                    state == yK.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
         tlpMessage.Visible = true;
         lbSendErrors.Visible = HB8F().sLa();
@@ -1172,7 +1172,7 @@ namespace kB4N
     {
       if (e.Column == colCommitType || e.Column == colGetLatestType || e.Column == colConflictType)
       {
-        var comparer = new TBDX(e.SortOrder == ColumnSortOrder.Ascending);
+        var comparer = new yK.StaticDataLastComparer(e.SortOrder == ColumnSortOrder.Ascending);
         e.Result = comparer.Compare((IChangeItem)e.RowObject1, (IChangeItem)e.RowObject2);
         e.Handled = true;
       }
@@ -1606,7 +1606,7 @@ namespace kB4N
       this.tlpConflictHeader = new System.Windows.Forms.TableLayoutPanel();
       this.chkIncludeAllConflict = new LBUj.InputKeyCheckEdit();
       this.pnConflictHeaderColorBox = new System.Windows.Forms.Panel();
-      this.btnCollapseConflict = new Devart.Shell.Controls.TransparentButton();
+      this.btnCollapseConflict = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnTakeMine = new DevExpress.XtraEditors.SimpleButton();
       this.btnTakeTheirs = new DevExpress.XtraEditors.SimpleButton();
       this.btnMerge = new DevExpress.XtraEditors.SimpleButton();
@@ -1625,7 +1625,7 @@ namespace kB4N
       this.tlpGetLatestHeader = new System.Windows.Forms.TableLayoutPanel();
       this.chkIncludeAllGetLatest = new LBUj.InputKeyCheckEdit();
       this.pnGetLatestHeaderColorBox = new System.Windows.Forms.Panel();
-      this.btnCollapseGetLatest = new Devart.Shell.Controls.TransparentButton();
+      this.btnCollapseGetLatest = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnGetLatest = new DevExpress.XtraEditors.SimpleButton();
       this.tlpCommit = new System.Windows.Forms.TableLayoutPanel();
       this.gridCommit = new Devart.Shell.Controls.CustomGridControl();
@@ -1643,7 +1643,7 @@ namespace kB4N
       this.btnUndo = new DevExpress.XtraEditors.DropDownButton();
       this.chkIncludeAllCommit = new LBUj.InputKeyCheckEdit();
       this.pnCommitHeaderColorBox = new System.Windows.Forms.Panel();
-      this.btnCollapseCommit = new Devart.Shell.Controls.TransparentButton();
+      this.btnCollapseCommit = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnAssociateTask = new AssociateTaskButton();
       this.btnCommit = new DevExpress.XtraEditors.DropDownButton();
       this.edComment = new DevExpress.XtraEditors.MemoEdit();
@@ -1822,8 +1822,8 @@ namespace kB4N
       this.gridViewConflict.RowHeight = 0;
       this.gridViewConflict.SimulateMultiCheck = true;
       this.gridViewConflict.UseGdiPlusPainter = false;
-      this.gridViewConflict.BeforeGroupCheckToggle += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnConflictBeforeGroupCheckToggle);
-      this.gridViewConflict.GroupCheckToggled += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnConflictGroupCheckToggled);
+      this.gridViewConflict.BeforeGroupCheckToggle += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnConflictBeforeGroupCheckToggle);
+      this.gridViewConflict.GroupCheckToggled += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnConflictGroupCheckToggled);
       this.gridViewConflict.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.OnFocusedRowChanged);
       this.gridViewConflict.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.OnConflictCellValueChanged);
       this.gridViewConflict.ColumnFilterChanged += new System.EventHandler(this.OnColumnFilterChanged);
@@ -2057,7 +2057,7 @@ namespace kB4N
       this.btnCollapseConflict.AllowFocus = false;
       this.btnCollapseConflict.Anchor = System.Windows.Forms.AnchorStyles.None;
       this.btnCollapseConflict.Appearance.Options.UseFont = true;
-      this.btnCollapseConflict.ButtonType = DevExpress.XtraEditors.ViewInfo.CalcButtonType.Stop;
+      this.btnCollapseConflict.ButtonType = DevExpress.XtraEditors.CalcButtonType.Stop;
       this.btnCollapseConflict.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
       this.btnCollapseConflict.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Minus;
       this.btnCollapseConflict.Location = new System.Drawing.Point(16, 10);
@@ -2182,8 +2182,8 @@ namespace kB4N
       this.gridViewGetLatest.RowHeight = 0;
       this.gridViewGetLatest.SimulateMultiCheck = true;
       this.gridViewGetLatest.UseGdiPlusPainter = false;
-      this.gridViewGetLatest.BeforeGroupCheckToggle += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnGetLatestBeforeGroupCheckToggle);
-      this.gridViewGetLatest.GroupCheckToggled += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnGetLatestGroupCheckToggled);
+      this.gridViewGetLatest.BeforeGroupCheckToggle += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnGetLatestBeforeGroupCheckToggle);
+      this.gridViewGetLatest.GroupCheckToggled += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnGetLatestGroupCheckToggled);
       this.gridViewGetLatest.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.OnFocusedRowChanged);
       this.gridViewGetLatest.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.OnGetLatestCellValueChanged);
       this.gridViewGetLatest.ColumnFilterChanged += new System.EventHandler(this.OnColumnFilterChanged);
@@ -2329,7 +2329,7 @@ namespace kB4N
       this.btnCollapseGetLatest.AllowFocus = false;
       this.btnCollapseGetLatest.Anchor = System.Windows.Forms.AnchorStyles.None;
       this.btnCollapseGetLatest.Appearance.Options.UseFont = true;
-      this.btnCollapseGetLatest.ButtonType = DevExpress.XtraEditors.ViewInfo.CalcButtonType.Stop;
+      this.btnCollapseGetLatest.ButtonType = DevExpress.XtraEditors.CalcButtonType.Stop;
       this.btnCollapseGetLatest.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
       this.btnCollapseGetLatest.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Minus;
       this.btnCollapseGetLatest.Location = new System.Drawing.Point(16, 10);
@@ -2430,8 +2430,8 @@ namespace kB4N
       this.gridViewCommit.RowHeight = 20;
       this.gridViewCommit.SimulateMultiCheck = true;
       this.gridViewCommit.UseGdiPlusPainter = false;
-      this.gridViewCommit.BeforeGroupCheckToggle += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnCommitBeforeGroupCheckToggle);
-      this.gridViewCommit.GroupCheckToggled += new System.EventHandler<Devart.Shell.Controls.GroupCheckToggledEventArgs>(this.OnCommitGroupCheckToggled);
+      this.gridViewCommit.BeforeGroupCheckToggle += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnCommitBeforeGroupCheckToggle);
+      this.gridViewCommit.GroupCheckToggled += new Devart.Shell.Controls.GroupCheckToggledEventHandler(this.OnCommitGroupCheckToggled);
       this.gridViewCommit.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.OnFocusedRowChanged);
       this.gridViewCommit.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.OnCommitCellValueChanged);
       this.gridViewCommit.ColumnFilterChanged += new System.EventHandler(this.OnColumnFilterChanged);
@@ -2597,7 +2597,7 @@ namespace kB4N
       this.btnCollapseCommit.AllowFocus = false;
       this.btnCollapseCommit.Anchor = System.Windows.Forms.AnchorStyles.None;
       this.btnCollapseCommit.Appearance.Options.UseFont = true;
-      this.btnCollapseCommit.ButtonType = DevExpress.XtraEditors.ViewInfo.CalcButtonType.Stop;
+      this.btnCollapseCommit.ButtonType = DevExpress.XtraEditors.CalcButtonType.Stop;
       this.btnCollapseCommit.ImageOptions.Location = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
       this.btnCollapseCommit.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Minus;
       this.btnCollapseCommit.Location = new System.Drawing.Point(16, 10);

@@ -214,7 +214,7 @@ namespace kB4N
 			{
 				// Uses the name of the matching saved connection, and the connection's default
 				// name when there is none.
-				panel.SourceLine1 = ServiceManager.GetService<IDataConnectionService>().GetConnections().FirstOrDefault((IDataConnection c) => c.Id == link.ConnectionModel.Id)?.Name ?? connection.GetDefaultName();
+				panel.SourceLine1 = ServiceManager.GetService<IDataConnectionService>().GetConnections().FirstOrDefault((IDataConnection c) => c.ConnectionSupport.DataConnectionModel.Id == link.ConnectionModel.Id)?.Name ?? connection.GetDefaultName();
 				panel.SourceLine2 = link.Database;
 				Guid categoryId = CategoryHelper.Instances[link.ConnectionModel.Provider].GetCategoryId(connection.ServerIdentity, link.Database, returnDefaultCategory: false);
 				// An empty id means the database has no category, so the category image is left as
@@ -235,7 +235,7 @@ namespace kB4N
 					// null and the folder path is shown instead.
 					if (vcClient is IBranchSupportedClient client)
 					{
-						await vcClient.ConnectAsync();
+						await vcClient.ConnectAsync(System.Threading.CancellationToken.None);
 						branch = await client.GetBranchAsync();
 					}
 				}

@@ -97,7 +97,7 @@ namespace kB4N
             {
                 // Batches whose tasks are nested two levels deep are not listed; only top-level
                 // batches replace the list.
-                if (tasks.Any(t => t.EEMv().EEMv() != null))
+                if (tasks.Any(t => t.Parent.Parent != null))
                 {
                     return;
                 }
@@ -144,12 +144,12 @@ namespace kB4N
             {
                 // Top-level tasks only drive the status bar and the OK button; the pending and
                 // cancelled states return without touching any row.
-                if (t.EEMv() == null)
+                if (t.Parent == null)
                 {
-                    switch (t.FEMk())
+                    switch (t.State)
                     {
                         case TaskState.ExecutingTaskPending:
-                            Devart.Shell.ServiceManager.StatusBar.SetText(yK.SourceControlTextHelper.fBDm(t.JEMi()));
+                            Devart.Shell.ServiceManager.StatusBar.SetText(yK.SourceControlTextHelper.GetAlgorithmStatusText(t.Operation));
                             return;
                         case TaskState.FinishedTaskPending:
                         case TaskState.Cancelled:
@@ -166,18 +166,18 @@ namespace kB4N
                 ISourceControlTask item = t;
                 // Progress from a task nested two levels deep is shown on the row of its parent,
                 // since rows are only created for that level.
-                if (item.EEMv().EEMv() != null)
+                if (item.Parent.Parent != null)
                 {
-                    item = t.EEMv();
+                    item = t.Parent;
                 }
 
                 // Assumes a matching row exists; a task never listed would make taskModel null
                 // here.
                 var taskModel = taskModels.FirstOrDefault(m => ((MEgX)m).mEgC() == item);
-                taskModel.Status = t.FEMk();
-                if (t.NEM4() != null)
+                taskModel.Status = t.State;
+                if (t.Error != null)
                 {
-                    taskModel.ProgressDescription = t.NEM4().Message;
+                    taskModel.ProgressDescription = t.Error.Message;
                 }
             };
 

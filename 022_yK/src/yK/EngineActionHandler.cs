@@ -89,7 +89,7 @@ namespace yK
 		{
 			list.Clear();
 			foreach (SourceControlRevisionItem row in rows)
-				list.Add(new ComparisonObjectTreeNode(row.ComparisonObject));
+				list.Add(row.ObjectType == ComparisonObjectType.Data ? new Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel(row.ComparisonObject, row.State) : new ComparisonObjectTreeNode(row.ComparisonObject));
 		}
 	}
 }

@@ -17,6 +17,7 @@ using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Drawing;
 using Wintellect.PowerCollections;
+using Devart.ComponentModel.Extensions;
 
 namespace yK
 {
@@ -165,7 +166,7 @@ namespace yK
             }
             // The missing-comment check runs before the checked-items check. An empty comment
             // therefore wins even when nothing is checked, and focus moves to the comment box.
-            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo) && string.IsNullOrEmpty(control.QB8E()))
+            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo.VersionControl) && string.IsNullOrEmpty(control.QB8E()))
             {
                 control.RBUN();
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.PleaseEnterComment);
@@ -522,7 +523,7 @@ namespace yK
             }
             // Data rows with no data comparison object switch to a placeholder mode with empty
             // captions.
-            if (((DbObjectComparisonTableDataModel)(object)item.Item).dQ() == null)
+            if (((Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel)item.Item).ComparisonObject == null)
             {
                 control.aB89().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
                 control.aB89().SourceCaption = (control.aB89().TargetCaption = string.Empty);
@@ -589,7 +590,7 @@ namespace yK
         {
             CompareHostControl.UpdateDataCompareParams updateDataCompareParams = new CompareHostControl.UpdateDataCompareParams
             {
-                ComparisonObject = ((DbObjectComparisonTableDataModel)(object)item.Item).dQ(),
+                ComparisonObject = ((Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel)item.Item).ComparisonObject,
                 SourceCaption = VersionControlSR.DataCompareAddedHeader,
                 DifferentCaption = VersionControlSR.DataCompareChangedHeader,
                 TargetCaption = VersionControlSR.DataCompareRemovedHeader,
@@ -800,15 +801,15 @@ namespace yK
             {
                 foreach (ErrorItem problem in problemList)
                 {
-                    string path = problem.tu();
-                    if (problem.tu() == "stored:fragment")
+                    string path = problem.Location;
+                    if (problem.Location == "stored:fragment")
                     {
                         attachments.AddText(problem.Fragment);
                         path = attachments.Last().FilePath;
                     }
-                    else if (!attachments.Any((Attachment attachment) => attachment.FilePath.Equals(problem.tu(), StringComparison.OrdinalIgnoreCase)))
+                    else if (!attachments.Any((Attachment attachment) => attachment.FilePath.Equals(problem.Location, StringComparison.OrdinalIgnoreCase)))
                     {
-                        attachments.AddFile(problem.tu());
+                        attachments.AddFile(problem.Location);
                     }
                     if (text.Length > 0)
                     {
@@ -831,7 +832,6 @@ namespace yK
         }
         private string GetDdlText(ComparisonObjectTreeNode item, bool source)
         {
-            IServerInformation serverInformation = GetController().Document.Link.GetDataConnectionSupport().ServerInformation;
             IOptionGroup schemaComparisonOptions = GetController().Document.Options.SchemaComparisonOptions;
             // Delimiters are turned off only for this DDL render. The memento is disposed on every
             // return.
@@ -840,9 +840,9 @@ namespace yK
                 memento.SetValue("UseDelimiter", false);
                 if (!source)
                 {
-                    return item.Target.GetDdlText(schemaComparisonOptions, serverInformation);
+                    return item.Target.GetDdlText(schemaComparisonOptions);
                 }
-                return item.Source.GetDdlText(schemaComparisonOptions, serverInformation);
+                return item.Source.GetDdlText(schemaComparisonOptions);
             }
         }
 
@@ -928,7 +928,7 @@ namespace yK
                 return true;
             }
             bool supportsSchemaName = GetController().Document.Link.GetDataConnectionSupport().ServerInformation.IsPropertySupported("SupportsSchemaName");
-            if (new GCV(list, supportsSchemaName).ShowDialog(control) != DialogResult.OK)
+            if (new DependenciesConfirmationForm(list, supportsSchemaName).ShowDialog(control) != DialogResult.OK)
             {
                 foreach (kB4N.IChangeItem item in list)
                 {
@@ -956,7 +956,7 @@ namespace yK
             }
             for (int i = comparisons.Count - 1; i >= 0; i--)
             {
-                IDbObject comparedObject = comparisons[i].Source ?? comparisons[i].Target;
+                IDbObject comparedObject = (IDbObject)(comparisons[i].Source ?? comparisons[i].Target);
                 if ((comparedObject == dbObject) || (comparer != null && comparer.Equals(comparedObject, dbObject)))
                 {
                     AddChecked(item, selected);

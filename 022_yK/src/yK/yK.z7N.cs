@@ -6,6 +6,7 @@ using Devart.Shell;
 
 using Devart.SytaTor;
 using Devart.SytaTor.VersionControl;
+using Devart.SytaTor.SourceControl;
 using Devart.Shell.Common.Document;
 
 namespace yK
@@ -249,15 +250,6 @@ namespace yK
 			ServiceManager.ErrorList.RemoveErrors(this);
 		}
 
-		public override void OnSaving(ref SaveOptions options)
-		{
-			// Calls JIB on the view's source-control part before the base save runs.
-			if (viewControl != null && viewControl.Model != null)
-			{
-				viewControl.Model.SourceControl.JIB();
-			}
-			base.OnSaving(ref options);
-		}
 
 		/// <summary>
 		/// Assigning the same link again is a no-op, so the view is not rebuilt. The link must be a
@@ -325,12 +317,12 @@ namespace yK
 			// view and may carry a text fragment.
 			if (string.IsNullOrEmpty(location))
 			{
-				result = new global::Devart.Shell.Common.Error(this, category, description, base.Moniker, (data as TextSpan) ?? TextSpan.Empty);
+				result = new global::Devart.Shell.Error(this, category, description, base.Moniker, (data as TextSpan?) ?? TextSpan.Empty);
 			}
 			else
 			{
 				string fragment = null;
-				TextSpan span = null;
+				TextSpan? span = null;
 				(string, TextSpan)? tuple = data as (string, TextSpan)?;
 				if (tuple != null)
 				{
@@ -338,9 +330,9 @@ namespace yK
 					fragment = value.Item1;
 					span = value.Item2;
 				}
-				span = (span ?? ((data as TextSpan) ?? TextSpan.Empty));
-				ErrorItem error = new ErrorItem(this, category, description, base.Moniker, location, span, fragment);
-				ActivityView.VQL().SLK(error);
+				span = (span ?? ((data as TextSpan?) ?? TextSpan.Empty));
+				ErrorItem error = new ErrorItem(this, category, description, base.Moniker, location, span.Value, fragment);
+				ActivityView.HB8F().SLK(error);
 				result = error;
 			}
 			ServiceManager.ErrorList.Add(result);
@@ -386,7 +378,7 @@ namespace yK
 					IErrorProvider errorProvider = documentWindow.Document as IErrorProvider;
 					if (errorProvider != null)
 					{
-						errorProvider.NavigateToError(new global::Devart.Shell.Common.Error(this, error.Category, error.Description, sourceError.Location, error.Span));
+						errorProvider.NavigateToError(new global::Devart.Shell.Error(this, error.Category, error.Description, sourceError.Location, error.Span));
 					}
 				}
 			}

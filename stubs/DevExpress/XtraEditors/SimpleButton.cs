@@ -13,6 +13,9 @@ namespace DevExpress.XtraEditors
 	{
 		public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
 
+		/// <summary>Whether the text's HTML tags are drawn as formatting (the button shows the text as it is).</summary>
+		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+
 		public new object ImageList
 		{
 			get { return ImageOptions.ImageList; }

@@ -37,5 +37,13 @@ namespace Devart.Shell.Common.Utils
 		{
 			return (int)System.Math.Round(value * ScaleFactor);
 		}
+
+		/// <summary>
+		/// Whether the screen shows text larger than at 96 DPI.
+		/// </summary>
+		public static bool SystemHasLargeFonts
+		{
+			get { return ScaleFactor > 1.0; }
+		}
 	}
 }

@@ -48,5 +48,10 @@ namespace DevExpress.XtraEditors.Controls
 			foreach (ImageComboBoxItem item in items)
 				Add(item);
 		}
+
+		public void Add(string description, object value, int imageIndex)
+		{
+			Add(new ImageComboBoxItem(description, value, imageIndex));
+		}
 	}
 }

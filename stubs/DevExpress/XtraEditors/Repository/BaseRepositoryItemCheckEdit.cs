@@ -11,6 +11,9 @@ namespace DevExpress.XtraEditors.Repository
 
 		internal CheckBox CheckBox { get; set; }
 
+		/// <summary>Whether the caption's HTML tags are drawn as formatting (the CheckBox shows the text as it is).</summary>
+		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+
 		public string Caption
 		{
 			get { return caption; }

@@ -69,6 +69,12 @@ namespace DevExpress.XtraGrid.Columns
 		public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
 
 		/// <summary>The width the header needs for its caption.</summary>
+		/// <summary>Takes the width its caption and its rows' texts need.</summary>
+		public void BestFit()
+		{
+			Width = View is DevExpress.XtraGrid.Views.Grid.GridView grid ? grid.CalcColumnBestWidth(this) : GetHeaderBestWidth();
+		}
+
 		public int GetHeaderBestWidth() => System.Math.Max(MinWidth, System.Windows.Forms.TextRenderer.MeasureText(GetCaption() ?? string.Empty, System.Windows.Forms.Control.DefaultFont).Width + 8);
 
 		public override string ToString() => GetCaption();

@@ -19,6 +19,11 @@ namespace Devart.SytaTor.Controls
 		Success = Done,
 		Ready = Done,
 		Run = Active,
-		Completed = Done
+		Completed = Done,
+		// A source-control operation's own step as its listener reads it: under way, ended, or stopped by the user
+		// (reported failed with the cancellation).
+		ExecutingTaskPending = Active,
+		FinishedTaskPending = Done,
+		Cancelled = Error
 	}
 }

@@ -24,10 +24,12 @@ namespace Devart.SytaTor.SourceControl
             {
                 return typeof(yK.U7D);
             }
+#if SOURCE_CONTROL_HISTORY // HistoryDocument is not in the build yet (its HistoryView base is defined nowhere)
             else if (section.StartsWith("History"))
             {
                 return typeof(HistoryDocument);
             }
+#endif
 
             return null;
         }
@@ -42,9 +44,9 @@ namespace Devart.SytaTor.SourceControl
         {
             IDocument document = null;
             // Mutates the caller's data, so the caller sees View set to "Design" afterwards.
-            if (string.IsNullOrEmpty(data.View))
+            if (string.IsNullOrEmpty(data.View) && data is Devart.Shell.Common.Document.DocumentData editable)
             {
-                data.View = "Design";
+                editable.View = "Design";
             }
 
             try
@@ -53,10 +55,12 @@ namespace Devart.SytaTor.SourceControl
                 {
                     document = new yK.U7D(section, data);
                 }
+#if SOURCE_CONTROL_HISTORY // HistoryDocument is not in the build yet (its HistoryView base is defined nowhere)
                 else if (section.StartsWith("History"))
                 {
                     document = new HistoryDocument(section, data);
                 }
+#endif
             }
             catch
             {

@@ -23,13 +23,14 @@ namespace Devart.SytaTor.SourceControl
             LoadResources();
             // Editors open on the first mouse press instead of after a separate click to select
             // the cell.
-            this.optionsEditControl.GridView.OptionsBehavior.EditorShowMode = DevExpress.Utils.EditorShowMode.MouseDown;
+            this.optionsEditControl.Grid.EditMode = DataGridViewEditMode.EditOnEnter;
             optionsEditControl.HideSingleCategory = true;
             // The designer size is captured here as the minimum, so the form can grow but not
             // shrink below it.
             this.LayoutInfo = Devart.Shell.Common.Utils.LayoutInfo.MoveWithParent | Devart.Shell.Common.Utils.LayoutInfo.Resizable;
             this.MinimumSize = this.Size;
-            this.IconOptions.Image = ServiceManager.Images.GetImage(18);
+            if (ServiceManager.Images.GetImage(18) is Bitmap icon)
+                this.Icon = Icon.FromHandle(icon.GetHicon());
             this.ShowIcon = true;
         }
 
@@ -39,7 +40,7 @@ namespace Devart.SytaTor.SourceControl
             set => this.optionsEditControl.LoadOptionsGroup(value, null, null);
         }
 
-        protected override string HelpKeyword => HelpLinks.SourceControl_Window_Settings_OptionsDialog;
+        protected override string HelpKeyword => kB4N.SourceControlHelpKeywords.SourceControlDocumentOptions;
 
         protected override bool ProcessDialogKey(Keys keyData)
         {

@@ -4,5 +4,6 @@ namespace Devart.SytaTor.VersionControl
 	{
 		Local = 0,
 		Server = 1,
+		Unc = 2,
 	}
 }

@@ -22,6 +22,9 @@ namespace Devart.SytaTor.VersionControl
 
 		public string TranslatePath(string path, RepositoryPathType target)
 		{
+			// The network form of a folder is its local path: no share is mapped here.
+			if (target == RepositoryPathType.Unc)
+				target = RepositoryPathType.Local;
 			if (string.IsNullOrEmpty(path))
 				return target == RepositoryPathType.Local ? LocalRoot : ServerRoot;
 			if (target == RepositoryPathType.Local)

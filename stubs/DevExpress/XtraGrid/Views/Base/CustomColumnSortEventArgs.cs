@@ -22,6 +22,14 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public object Value2 { get; }
 
+		/// <summary>The rows the two values are of.</summary>
+		public object RowObject1 { get; set; }
+
+		public object RowObject2 { get; set; }
+
+		/// <summary>The direction the column sorts in.</summary>
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
 		public int Result { get; set; }
 
 		public bool Handled { get; set; }

@@ -41,7 +41,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>Opens the focused cell's editor, as the key would.</summary>
-		protected void ShowEditorByKey(KeyEventArgs e)
+		public void ShowEditorByKey(KeyEventArgs e)
 		{
 			GridControl?.BeginEdit(true);
 		}

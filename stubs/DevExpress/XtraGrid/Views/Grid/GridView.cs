@@ -33,6 +33,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Whether group rows draw HTML tags (the stand-in draws the text as it is).</summary>
 		public bool AllowHtmlDrawGroups { get; set; }
 
+		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
+
 		public bool AllowCellMerge { get; set; }
 	}
 
@@ -152,6 +154,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.CellMouseEnter -= GridControl_CellMouseEnter;
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
 				previous.KeyPress -= GridControl_KeyPress;
+				previous.MouseWheel -= GridControl_MouseWheel;
+				previous.GotFocus -= GridControl_GotFocus;
 			}
 			if (current != null)
 			{
@@ -163,6 +167,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.CellMouseEnter += GridControl_CellMouseEnter;
 				current.CellMouseLeave += GridControl_CellMouseLeave;
 				current.KeyPress += GridControl_KeyPress;
+				current.MouseWheel += GridControl_MouseWheel;
+				current.GotFocus += GridControl_GotFocus;
 			}
 		}
 

@@ -119,6 +119,19 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		public GridRowInfoCollection RowsInfo { get; }
 
+		/// <summary>The shown row of the handle; null when it is not shown.</summary>
+		public GridRowInfo GetGridRowInfo(int rowHandle) => RowsInfo.GetInfoByHandle(rowHandle);
+
+		/// <summary>The height the view needs for its headers and all its rows, at most the bounds' height.</summary>
+		public int CalcRealViewHeight(Rectangle bounds, bool ignoreHorizontalScrollBar)
+		{
+			System.Windows.Forms.DataGridView grid = View.GridControl;
+			if (grid == null)
+				return 0;
+			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.GetRowsHeight(System.Windows.Forms.DataGridViewElementStates.Visible) + 2;
+			return System.Math.Min(bounds.Height, height);
+		}
+
 		private readonly GridViewRects viewRects = new GridViewRects();
 
 		/// <summary>The areas as the grid control lays them out now.</summary>

@@ -2,7 +2,7 @@ using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.SourceControl.Databases
 {
-    internal class DbObjectComparisonTableDataModel : DbObjectComparisonModel
+    internal class DbObjectComparisonTableDataModel : ComparisonObjectTreeNode
     {
         public DbObjectComparisonTableDataModel(IComparisonObject item, SourceControlComparisonState state, IComparisonObject sourceComparisonItem = null, IComparisonObject targetComparisonItem = null)
             : base(item)
@@ -11,7 +11,7 @@ namespace Devart.SytaTor.SourceControl.Databases
             this.targetComparisonItem = targetComparisonItem;
             // When both sides are NullDataDbTable, ComparisonObject stays null, so SelectSource
             // and SelectTarget later fill it from the side items.
-            if (item.Source.ObjectType != "NullDataDbTable" || item.Target.ObjectType != "NullDataDbTable")
+            if (((IDbObject)item.Source)?.ObjectType != "NullDataDbTable" || ((IDbObject)item.Target)?.ObjectType != "NullDataDbTable")
             {
                 this.ComparisonObject = item;
             }
@@ -36,22 +36,19 @@ namespace Devart.SytaTor.SourceControl.Databases
                 // were.
                 if (value != null)
                 {
-                    this.Source = value.Source;
-                    this.Target = value.Target;
+                    this.Source = (IDbObject)value.Source;
+                    this.Target = (IDbObject)value.Target;
                 }
                 this.comparisonObject = value;
             }
         }
 
-        public override ComparisonObjectType ObjectType
+        public override ComparisonObjectType GetComparisonObjectType()
         {
-            get
-            {
-                return ComparisonObjectType.Data;
-            }
+            return ComparisonObjectType.Data;
         }
 
-        public override void SelectSource()
+        public void SelectSource()
         {
             // The source-side item replaces the current comparison when the state is InTarget or
             // nothing is set yet.
@@ -59,14 +56,12 @@ namespace Devart.SytaTor.SourceControl.Databases
             {
                 this.ComparisonObject = this.sourceComparisonItem;
             }
-            base.SelectSource();
         }
 
-        public override void SelectTarget()
+        public void SelectTarget()
         {
             // An existing comparison is kept; the target-side item is used only when none is set.
             this.ComparisonObject = this.ComparisonObject ?? this.targetComparisonItem;
-            base.SelectTarget();
         }
 
         private IComparisonObject comparisonObject;
