@@ -113,6 +113,133 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
+
+		private static void Pump(Func<bool> done, Func<string> state)
+		{
+			DateTime until = DateTime.Now.AddSeconds(60);
+			while (!done() && DateTime.Now < until)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out: " + state());
+		}
+
+		/// <summary>
+		/// Closes a source-control document once the refresh it starts when it opens has ended (its buttons are enabled
+		/// again after they were disabled for it).
+		/// </summary>
+		internal static void CloseAfterRefresh(yK.U7D document)
+		{
+			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
+			bool started = false;
+			Pump(() => (started |= !commit.Enabled) && commit.Enabled, () => "refresh " + (started ? "running" : "not started"));
+			ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+			window.Close();
+		}
+
+		[Fact]
+		public void TheNewDocumentCommandOpensTheLinksDocumentWhoseChangeListShowsAChangedTableAndCommitsIt()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(root);
+			// The main window the shell's notifications run on and the visual style, as the studio shell has them.
+			System.Windows.Forms.Form main = new System.Windows.Forms.Form();
+			Assert.NotEqual(IntPtr.Zero, main.Handle);
+			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(main);
+			ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+			SynchronizationContext previous = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			yK.U7D document = null;
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				service.AddLink(link);
+
+				Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(open, null));
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
+				document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+				Assert.Same(link, document.I7z().Link);
+				System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+				Assert.True(window.Visible);
+				Assert.Equal("Source Control - " + Db, window.Text);
+
+				// The document refreshes itself: its commit list shows the database's tables.
+				DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
+				Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+				Assert.Equal(Db, Descendants(window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single().SourceLine2);
+
+				// Commit from the document writes the checked row's script to the working folder.
+				commitRows().Single(r => r.ObjectName == "orders").Checked = true;
+				Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
+				string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
+				// The progress shows the commit's step until its OK; a refresh then lists what is left.
+				System.Windows.Forms.Button ok = Descendants(window).OfType<Devart.SytaTor.Controls.ProgressControl>().Single().Controls.Find("btnOk", true).OfType<System.Windows.Forms.Button>().Single();
+				Pump(() => ok.Visible, () => "script " + File.Exists(ordersScript));
+				Assert.StartsWith("CREATE TABLE `orders`", File.ReadAllText(ordersScript));
+				ok.PerformClick();
+				Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				Pump(() => commitRows().Count == 1, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal("customers", commitRows().Single().ObjectName);
+
+				// A changed table shows in the commit list after the document's refresh.
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
+
+				// The command shows the open document rather than a second one; unlinking closes it.
+				ServiceManager.Commands.InvokeCommand(open, link);
+				Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
+				service.RemoveLink(link);
+				Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
+				window.Close();
+				document = null;
+			}
+			finally
+			{
+				if (document != null)
+				{
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
+					window?.Close();
+				}
+				foreach (IDatabaseToVersionControlLink left in ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
+					ServiceManager.Container.Resolve<ISourceControlService>().RemoveLink(left);
+				main.Dispose();
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+				SynchronizationContext.SetSynchronizationContext(previous);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				if (Directory.Exists(root))
+					Directory.Delete(root, true);
+			}
+		}
+
 		[Fact]
 		public void CommitRowsListTheDatabasesUncommittedObjectsInTheComparisonsTypeOrder()
 		{

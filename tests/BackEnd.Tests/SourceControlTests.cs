@@ -201,6 +201,11 @@ namespace BackEnd.Tests
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
 			RecordingExplorer explorer = new RecordingExplorer("mysql", Db.ToUpperInvariant());
 			ServiceManager.Container.RegisterInstance<IExplorerService>(explorer);
+			// The studio's main window and visual style: finishing the wizard opens the link's source-control document.
+			System.Windows.Forms.Form main = new System.Windows.Forms.Form();
+			Assert.NotEqual(IntPtr.Zero, main.Handle);
+			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(main);
+			ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 			string root = NewFolder();
@@ -254,6 +259,10 @@ namespace BackEnd.Tests
 				try
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+					// The wizard opened the new link's document; it closes once its first refresh is done.
+					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					Assert.Equal(Db, document.I7z().Link.Database);
+					SourceControlDocumentTests.CloseAfterRefresh(document);
 				}
 				finally
 				{
@@ -290,6 +299,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				main.Dispose();
 				RemoveLinks();
 				Run(connection, "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);

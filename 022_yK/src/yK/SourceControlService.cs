@@ -192,7 +192,6 @@ internal class SourceControlService : ISourceControlService
 	private List<IDocument> GetLinkedDocuments(ICollection<IDatabaseToVersionControlLink> links)
 	{
 		List<IDocument> list = new List<IDocument>();
-#if SOURCE_CONTROL_DOCUMENTS // the two documents that show a link (U7D, HistoryDocument) are not in the build yet
 		foreach (IDocument document in ServiceManager.Documents)
 		{
 			if (document is U7D sourceControlDocument)
@@ -202,12 +201,13 @@ internal class SourceControlService : ISourceControlService
 					list.Add(sourceControlDocument);
 				}
 			}
+#if SOURCE_CONTROL_HISTORY // HistoryDocument is not in the build yet (its HistoryView base is defined nowhere)
 			else if (document is HistoryDocument historyDocument && links.Contains(historyDocument.Link))
 			{
 				list.Add(historyDocument);
 			}
-		}
 #endif
+		}
 		return list;
 	}
 

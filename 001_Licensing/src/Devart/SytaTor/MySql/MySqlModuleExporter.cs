@@ -49,6 +49,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Documenter.MySql.ExportModule),
 				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
 				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
+				typeof(Devart.SytaTor.SourceControl.SourceControlDocumentFactory),
 			};
 		}
 	}

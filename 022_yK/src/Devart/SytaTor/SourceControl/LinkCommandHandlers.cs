@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -7,7 +9,8 @@ namespace Devart.SytaTor.SourceControl
 	/// <summary>
 	/// The source-control commands that work on a link (the command's instance): unlink asks with the unlink dialog and
 	/// removes the link from the source-control service on Yes. Link shows the link wizard for the connection given (the
-	/// command's instance, if one).
+	/// command's instance, if one). The source-control document of a link (or of the linked database given) opens once: a
+	/// second command shows the open one.
 	/// </summary>
 	internal sealed class LinkCommandHandlers
 	{
@@ -15,6 +18,45 @@ namespace Devart.SytaTor.SourceControl
 		{
 			registrator.RegisterCommandHandlers("UnlinkDatabase", "SourceControl", Unlink_Invoke, Link_Update);
 			registrator.RegisterCommandHandlers("LinkDatabase", "SourceControl", LinkDatabase_Invoke, LinkDatabase_Update);
+			registrator.RegisterCommandHandlers("NewSourceControlDocument", "SourceControl", NewDocument_Invoke, NewDocument_Update);
+		}
+
+		/// <summary>
+		/// The factory of the source-control document (SourceControlDocumentFactory's id).
+		/// </summary>
+		private static readonly Guid DocumentFactoryId = new Guid("A2B2BBDC-EA75-4843-B862-C0BF1EB855AB");
+
+		private static IDatabaseToVersionControlLink FindLink(object instance)
+		{
+			if (instance is IDbObject dbObject && ServiceManager.Container.IsRegistered<ISourceControlService>())
+				return (ServiceManager.Container.Resolve<ISourceControlService>() as yK.SourceControlService)?.FindLinkForDbObject(dbObject);
+			return instance as IDatabaseToVersionControlLink;
+		}
+
+		private static void NewDocument_Update(ICommand command, ref CommandStatus status, object instance)
+		{
+			command.Enabled = FindLink(instance) != null;
+		}
+
+		private static void NewDocument_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			IDatabaseToVersionControlLink link = FindLink(instance);
+			if (link == null)
+				return;
+			yK.U7D document = ServiceManager.Documents.OfType<yK.U7D>().FirstOrDefault(d => d.I7z().Link == link);
+			if (document == null)
+			{
+				string moniker = "Source Control - " + link.Database;
+				document = (yK.U7D)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
+				document.Name = moniker;
+				document.A7g(link);
+				ServiceManager.Windows.CreateDocumentWindow(document);
+			}
+			else
+			{
+				document.Window?.Show();
+			}
+			status = CommandStatus.Handled;
 		}
 
 		private static void Link_Update(ICommand command, ref CommandStatus status, object instance)
