@@ -49,6 +49,7 @@ namespace Devart.Shell
 		DashboardTitleColor,
 		DashboardTitleBackgroundColor,
 		ContentTextColor,
-		ButtonBorderDefaultColor
+		ButtonBorderDefaultColor,
+		Control
 	}
 }

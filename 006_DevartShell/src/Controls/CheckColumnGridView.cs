@@ -194,5 +194,14 @@ namespace Devart.Shell.Controls
 		{
 			SetCellCheckState(column, rowHandle, state, null);
 		}
+
+		/// <summary>
+		/// Sets every check column's header state from its rows (after the rows were filled from outside the grid).
+		/// </summary>
+		public void UpdateAllCheckStates()
+		{
+			foreach (GridColumn column in new List<GridColumn>(CheckColumns.Keys))
+				UpdateCheckStates(column);
+		}
 	}
 }

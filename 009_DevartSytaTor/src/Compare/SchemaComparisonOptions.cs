@@ -121,7 +121,7 @@ namespace Devart.SytaTor.Compare
 		private static Devart.Shell.Common.OptionGroup.SimpleOptionGroup CreateScriptsFolderStructureOptions()
 		{
 			var group = new Devart.Shell.Common.OptionGroup.SimpleOptionGroup();
-			group.AddOption("ScriptsFolderStructure", null);
+			group.AddOption("ScriptsFolderStructure", ScriptFolderEntriesDataModel.CreateDefault());
 			return group;
 		}
 

@@ -10,7 +10,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using Devart.ComponentModel.DataNative;
 using Devart.SytaTor;
 using Devart.Shell;
 using Devart.Shell.Controls;

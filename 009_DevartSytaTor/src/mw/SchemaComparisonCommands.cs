@@ -7,7 +7,7 @@ namespace mw
 	/// <summary>
 	/// Registers the schema comparison commands for the given module, after the base registrations.
 	/// </summary>
-	internal class SchemaComparisonCommands : OHB
+	internal class SchemaComparisonCommands : Devart.Shell.Common.PopupProvider
 	{
 		protected override void Initialize(string moduleName, string groupName)
 		{

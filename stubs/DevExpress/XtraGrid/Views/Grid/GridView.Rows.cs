@@ -27,6 +27,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event InvalidRowExceptionEventHandler InvalidRowException;
 
+		/// <summary>A cell's new value was refused (raised by the editors that check their values).</summary>
+		public event InvalidValueExceptionEventHandler InvalidValueException;
+
 		public int DataRowCount => RowCount;
 
 		public object DataSource => GridControl?.DataSource;

@@ -89,6 +89,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
 
 		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
+
+		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
+		public bool AutoPopulateColumns { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
