@@ -34,6 +34,23 @@ namespace Devart.SytaTor.Common.MySql
 			return result;
 		}
 
+		public string GetObjectId(IDbObject dbObject)
+		{
+			return dbObject.GetObjectId();
+		}
+
+		/// <summary>
+		/// The key is an object's GetObjectId: "Type:database.name".
+		/// </summary>
+		public IDbObject GetObject(object objectId)
+		{
+			string id = objectId as string;
+			int colon = id == null ? -1 : id.IndexOf(':');
+			if (colon <= 0 || colon == id.Length - 1)
+				return null;
+			return CreateObjectByType(id.Substring(colon + 1), false, false, true, id.Substring(0, colon));
+		}
+
 		private static string[] SplitName(string fullName)
 		{
 			var parts = new System.Collections.Generic.List<string>();
