@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
@@ -65,6 +66,8 @@ namespace BackEnd.Tests
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
 				Assert.IsType<TextCompareService>(ServiceManager.GetService<ITextCompareService>());
+				Answers answers = new Answers();
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
@@ -104,7 +107,7 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning);
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => "messages: " + string.Join(" / ", answers.Asked));
 					}
 					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First();
 					DataTable rows = null;
@@ -133,6 +136,17 @@ namespace BackEnd.Tests
 					Assert.DoesNotContain("bigint", targetLines[amount], StringComparison.OrdinalIgnoreCase);
 					Assert.Equal(new[] { amount }, MarkedLines(sourceEditor));
 					Assert.Equal(new[] { amount }, MarkedLines(targetEditor));
+
+					// The grid's context menu: the comparison's commands (ShowChangesPopupProvider's) with the schema grid's,
+					// in their order; the group-by menu holds its four groupings; the object menus offer nothing here, as no
+					// object type has a menu of its own in this program.
+					IPopupProvider popup = (IPopupProvider)typeof(ComparisonControl<SchemaComparisonObject>).GetProperty("PopupProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+					List<IComparisonObject> selected = new List<IComparisonObject> { (IComparisonObject)view.GetDataRow(view.FocusedRowHandle)["Object"] };
+					Assert.Equal(new[] { "ComparisonGroupBy", "ObjectsFilter", "ExpandAll", "CollapseAll", "ExcludeSelected", "IncludeSelected", "ResetOperationToDefault", "ComparisonSourceObject", "ComparisonTargetObject", "GenerateComparisonReport", "ScriptPreview", "ChangeComparison", "Refresh", "Synchronize" },
+						popup.GetPopupCommands(selected, null).Select(c => c.Name));
+					Assert.Equal(new[] { "ComparisonGroupByStatus", "ComparisonGroupByType", "ComparisonGroupByOperation", "ComparisonGroupByNoGroup" },
+						popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonGroupBy", "DocumentCompare")).Select(c => c.Name));
+					Assert.Empty(popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonSourceObject", "DocumentCompare")));
 				}
 				finally
 				{

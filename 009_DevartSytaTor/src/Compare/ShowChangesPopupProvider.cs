@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Devart.SytaTor.DbObjects;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace Devart.SytaTor.Compare
 {
@@ -63,9 +64,9 @@ namespace Devart.SytaTor.Compare
       List<CommandInfo> popupCommands2 = new List<CommandInfo>();
       IDbObject dbObject = (IDbObject) null;
       if (command.Name == "ComparisonSourceObject")
-        dbObject = comparisonObjectList[0].Source;
+        dbObject = (IDbObject) comparisonObjectList[0].Source;
       else if (command.Name == "ComparisonTargetObject")
-        dbObject = comparisonObjectList[0].Target;
+        dbObject = (IDbObject) comparisonObjectList[0].Target;
       if (dbObject != null)
       {
         this._savedProvider = ((IPopupService) ServiceManager.CommandBars).GetPopupProvider(dbObject.GetType());
@@ -104,7 +105,7 @@ namespace Devart.SytaTor.Compare
       {
         dbObject1 = manager.CreateObjectByType(dbObject.FullName, true, false, false, dbObject.ObjectType);
         if (dbObject1 != null)
-          dbObject.CopyTo(dbObject1, false);
+          dbObject.CloneTo(dbObject1);
       }
       return dbObject1;
     }
