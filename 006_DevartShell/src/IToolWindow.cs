@@ -13,5 +13,10 @@ namespace Devart.Shell
 		/// The window was closed by the user or by Close.
 		/// </summary>
 		event System.EventHandler Closed;
+
+		/// <summary>
+		/// The window's title, which its control may change.
+		/// </summary>
+		new string Caption { get; set; }
 	}
 }

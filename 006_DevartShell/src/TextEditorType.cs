@@ -17,6 +17,11 @@ namespace Devart.Shell
 		/// <summary>
 		/// A plain text editor (no highlighting): the same as Text.
 		/// </summary>
-		Plain = Text
+		Plain = Text,
+
+		/// <summary>
+		/// The SQL code editor: the same as SQL.
+		/// </summary>
+		Code = SQL
 	}
 }

@@ -5,7 +5,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// One customised editor text style: its colours and font style, and which of them the user set.
 	/// </summary>
-	public class TextElement
+	public class TextElement : ColoredElement
 	{
 		public EnabledControls EnabledControls { get; set; }
 
@@ -14,5 +14,9 @@ namespace Devart.Shell
 		public Color BackColor { get; set; }
 
 		public FontStyle FontStyle { get; set; }
+
+		public string FontName { get; set; }
+
+		public float FontSize { get; set; }
 	}
 }

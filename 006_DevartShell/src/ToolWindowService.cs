@@ -148,7 +148,18 @@ namespace Devart.Shell
 
 			public event EventHandler Closed;
 
-			public string Caption { get; }
+			public string Caption
+			{
+				get { return caption; }
+				set
+				{
+					caption = value;
+					if (form != null)
+						form.Text = value;
+				}
+			}
+
+			private string caption;
 
 			public bool Visible
 			{

@@ -106,7 +106,7 @@ namespace BackEnd.Tests
 
 			public Control HostedControl { get; }
 			public event EventHandler Closed { add { } remove { } }
-			public string Caption { get { return HostedControl.Name; } }
+			public string Caption { get { return HostedControl.Name; } set { } }
 			public bool Visible { get { return true; } }
 			public void Show () { }
 			public void ShowNoActivate () { }

@@ -30,7 +30,7 @@ namespace BackEnd.Tests
 			public bool Modified { get { return false; } }
 			public bool IsNew { get { return false; } }
 			public bool ReadOnly { get; set; }
-			public object EditorSource { get { return this; } }
+			public object EditorSource { get { return this; } set { } }
 			public void Load (string fileName) { }
 			public void Reload (string fileName) { }
 			public ISqlTokenSource GetTokenSource () { return new MySqlLexer().GetTokens(text); }
@@ -51,6 +51,10 @@ namespace BackEnd.Tests
 			public int LinesCount { get { return text.Split('\n').Length; } }
 			public void GetScrollInfo (bool vertical, out int minimum, out int maximum, out int position, out int pageSize) { minimum = maximum = position = pageSize = 0; }
 			public void SetScrollPosition (bool vertical, int position) { }
+			public bool IsPropertySupported (string name) { return false; }
+			public object GetProperty (string name) { return null; }
+			public void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update) { }
+			public event System.EventHandler<TextPaintEventArgs> TextPainted { add { } remove { } }
 		}
 
 		/// <summary>

@@ -88,5 +88,17 @@ namespace Devart.Shell.Controls
 				components?.Dispose();
 			base.Dispose(disposing);
 		}
+
+		/// <summary>
+		/// Whether the control is shown: visible in a form that is shown.
+		/// </summary>
+		protected bool IsOnScreen
+		{
+			get
+			{
+				Form form = FindForm();
+				return Visible && form != null && form.Visible;
+			}
+		}
 	}
 }

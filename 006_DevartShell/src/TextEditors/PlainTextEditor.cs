@@ -8,12 +8,14 @@ namespace Devart.Shell.TextEditors
 {
 	/// <summary>
 	/// The text editor the shell makes where the studio's code editor is not had: a rich text box whose lines and columns
-	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands.
+	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands and those whose
+	/// handlers are registered with it.
 	/// </summary>
 	public class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget
 	{
 		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		private readonly MarkerList markers;
+		private readonly CommandTargetHelper commandHandlers = new CommandTargetHelper();
 		private EventHandler<TextChangedEventArgs> textChanged;
 
 		public PlainTextEditor()
@@ -25,7 +27,7 @@ namespace Devart.Shell.TextEditors
 			Font = new Font(FontFamily.GenericMonospace, 9f);
 		}
 
-		public object EditorSource { get; }
+		public object EditorSource { get; set; }
 
 		public bool IsEmpty
 		{
@@ -103,6 +105,9 @@ namespace Devart.Shell.TextEditors
 		{
 			if (command == null)
 				return CommandStatus.NotHandled;
+			CommandStatus registered = commandHandlers.InvokeCommand(command, instance);
+			if (registered != CommandStatus.NotSupported)
+				return registered;
 			if (command.Name == "SelectAll")
 				SelectAll();
 			else if (command.Name == "Copy")
@@ -114,6 +119,9 @@ namespace Devart.Shell.TextEditors
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)
 		{
+			CommandStatus registered = commandHandlers.UpdateCommand(command, instance);
+			if (registered != CommandStatus.NotSupported)
+				return registered;
 			if (command == null || (command.Name != "SelectAll" && command.Name != "Copy"))
 				return CommandStatus.NotHandled;
 			command.Enabled = command.Name == "SelectAll" ? !IsEmpty : SelectionLength > 0;
@@ -168,6 +176,29 @@ namespace Devart.Shell.TextEditors
 		{
 			base.OnMouseUp(e);
 			MouseAction?.Invoke(this, new TextMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta));
+		}
+
+		/// <summary>
+		/// Handlers of commands of the editor's owner (its tool window's, for example), asked before the editor's own.
+		/// </summary>
+		public void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			commandHandlers.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
+		public event EventHandler<TextPaintEventArgs> TextPainted;
+
+		/// <summary>
+		/// Tells of each paint of the text once the box painted it.
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			base.WndProc(ref m);
+			if (m.Msg == 0x000F)
+			{
+				using (Graphics graphics = CreateGraphics())
+					TextPainted?.Invoke(this, new TextPaintEventArgs(graphics));
+			}
 		}
 
 		private int CharIndex(Point position)

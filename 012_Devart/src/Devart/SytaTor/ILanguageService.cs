@@ -11,5 +11,10 @@ namespace Devart.SytaTor
 		string GetCompiledSource(string text, ISqlScriptState state);
 
 		string GetCompiledSource(string text, ISqlScriptState state, bool ignoreErrors, IServerInformation serverInformation);
+
+		/// <summary>
+		/// Gives the editor a new source of its text for the language's services (its EditorSource).
+		/// </summary>
+		void CreateEditorSource(Devart.Shell.ICodeEditor editor);
 	}
 }

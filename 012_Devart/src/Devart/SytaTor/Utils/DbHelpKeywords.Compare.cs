@@ -9,5 +9,7 @@ namespace Devart.SytaTor.Utils
 		public const string SchemaComparison = "SchemaComparison";
 
 		public const string DataComparisonProgress = "DataComparisonProgress";
+
+		public const string SchemaUpdateScriptWindow = "SchemaUpdateScriptWindow";
 	}
 }

@@ -17,6 +17,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 		Rejected = NotSupported,
 		Normal = Handled,
 		Enabled = Handled,
-		Accepted = Handled
+		Accepted = Handled,
+		Zero = Handled
 	}
 }

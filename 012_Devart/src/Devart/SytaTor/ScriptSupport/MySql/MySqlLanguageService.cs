@@ -65,5 +65,10 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			int version;
 			return digits.Length == 0 || !int.TryParse(digits, out version) || version <= serverInformation.ServerVersionNumber;
 		}
+
+		public void CreateEditorSource(Devart.Shell.ICodeEditor editor)
+		{
+			editor.EditorSource = new MySqlEditorSource(editor);
+		}
 	}
 }

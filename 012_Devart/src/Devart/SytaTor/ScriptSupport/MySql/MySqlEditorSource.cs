@@ -1,0 +1,25 @@
+using Devart.Shell;
+using Devart.SytaTor.Interfaces;
+using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.LanguageService.MySql;
+
+namespace Devart.SytaTor.ScriptSupport.MySql
+{
+	/// <summary>
+	/// A code editor's text to the MySQL language service: the tokens of the editor's text as it is now.
+	/// </summary>
+	public class MySqlEditorSource : IDbEditorSource, Devart.Shell.LanguageService.IEditorSource
+	{
+		private readonly ITextEditor editor;
+
+		public MySqlEditorSource(ITextEditor editor)
+		{
+			this.editor = editor;
+		}
+
+		public ISqlTokenSource GetTokenSource()
+		{
+			return new MySqlLexer().GetTokens(editor.Text, true);
+		}
+	}
+}
