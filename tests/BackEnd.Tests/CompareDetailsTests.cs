@@ -8,6 +8,7 @@ using System.Xml;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
@@ -80,6 +81,7 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				IDocumentWindow documentWindow = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -147,11 +149,38 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "ComparisonGroupByStatus", "ComparisonGroupByType", "ComparisonGroupByOperation", "ComparisonGroupByNoGroup" },
 						popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonGroupBy", "DocumentCompare")).Select(c => c.Name));
 					Assert.Empty(popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonSourceObject", "DocumentCompare")));
+
+					// The script preview command shows its window; once the document's window is activated, the window
+					// shows the script that synchronizes the selected table, and says which.
+					ServiceManager.Options.RegisterOptionGroup(new EditorStylesOptionGroup());
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
+					IToolWindow preview = ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview);
+					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
+					ITextEditor script = FindAll<Control>(preview.HostedControl).OfType<ITextEditor>().Single();
+					document.SelectedObjects = selected;
+					documentWindow = ServiceManager.Windows.CreateDocumentWindow(document);
+					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(documentWindow);
+					Pump(() => script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
+					Assert.Contains("bigint", script.Text, StringComparison.OrdinalIgnoreCase);
+					Assert.StartsWith(CompareSR.SchemaComparisonPreviewWindow + " - ", preview.Caption);
+					Assert.Contains("changed", preview.Caption);
+
+					// The preview's own commands, registered with its editor: word wrap toggles, the large font is 1.2 times the
+					// code font.
+					ICommand wrap = new EditorCommand("WordWrapLocal"), large = new EditorCommand("LargeFontLocal");
+					IPropertyProvider properties = (IPropertyProvider)script;
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).UpdateCommand(wrap, null));
+					Assert.True(wrap.Enabled && !wrap.Checked);
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(wrap, null));
+					Assert.True((bool)properties.GetProperty("WordWrap"));
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(large, null));
+					Assert.Equal(12f, ((System.Drawing.Font)properties.GetProperty("Font")).Size, 3);
 				}
 				finally
 				{
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
+					(documentWindow as Form)?.Dispose();
 					host.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
@@ -183,6 +212,26 @@ namespace BackEnd.Tests
 			{
 				get { return "Test"; }
 			}
+		}
+
+		/// <summary>
+		/// A command of the text comparison's group, by name.
+		/// </summary>
+		private sealed class EditorCommand : ICommand
+		{
+			public EditorCommand(string name)
+			{
+				Name = name;
+			}
+
+			public string Name { get; }
+			public string Group { get { return "TextCompare"; } }
+			public bool Enabled { get; set; }
+			public bool Checked { get; set; }
+			public string Text { get; set; }
+			public string ToolTip { get; set; }
+			public int ImageId { get; set; }
+			public bool Visible { get; set; }
 		}
 
 		private static void Close(IDocument document)

@@ -361,7 +361,8 @@ namespace Devart.SytaTor.Compare
           options.SetValue("BackupDatabase", false);
         // The preview is a plain script: no header, no backup, no single transaction, script
         // output only.
-        options.SetValue("GenerateScriptHeader", false);
+        if (options.IsOptionSupported("GenerateScriptHeader"))
+          options.SetValue("GenerateScriptHeader", false);
         options.SetValue("SynchronizeType", SynchronizeType.Script);
         options.SetValue("ExecuteAsSingleTransaction", false);
         using (StringWriter stringWriter = new StringWriter((IFormatProvider) CultureInfo.InvariantCulture))

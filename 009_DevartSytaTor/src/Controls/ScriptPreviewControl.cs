@@ -4,7 +4,7 @@ using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.UI.Interfaces.Connect;
+using Devart.SytaTor.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,7 +17,7 @@ namespace Devart.SytaTor.Controls
     internal class ScriptPreviewControl : ToolWindowControl, ITextSearchProvider
     {
         private ICodeEditor m_Editor;
-        private System.Collections.Generic.Dictionary<Guid, IDbEditorSource> m_sources;
+        private System.Collections.Generic.Dictionary<string, IDbEditorSource> m_sources;
         private IToolWindow m_previewViewerToolWindow;
         private IScriptPreviewProvider m_CurrentPreviewProvider;
         private bool m_update;
@@ -280,7 +280,7 @@ namespace Devart.SytaTor.Controls
 
                 if (m_sources == null)
                 {
-                    m_sources = new System.Collections.Generic.Dictionary<Guid, IDbEditorSource>();
+                    m_sources = new System.Collections.Generic.Dictionary<string, IDbEditorSource>();
                 }
 
                 // One editor source is kept for each provider key and reused, so switching between

@@ -12,9 +12,9 @@ namespace Devart.SytaTor.Compare.UI.Commands.SchemaSync
     {
         public SchemaComparisonPreviewToolWindowInfo()
             : base(
-                  SytaTor.ToolWindows.ScriptPreview,
+                  ToolWindows.ScriptPreview,
                   SytaTor.CompareSR.SchemaComparisonPreviewWindow,
-                  (ImageResource)new ImageDescriptor(902))
+                  new ImageDescriptor(902))
         { }
 
         public override string Feature
@@ -28,7 +28,7 @@ namespace Devart.SytaTor.Compare.UI.Commands.SchemaSync
         public override IToolWindowControl CreateToolWindowControl()
         {
             // A new control is returned on each call.
-            return new SchemaComparisonPreviewControl();
+            return new Devart.SytaTor.Controls.ScriptPreviewControl();
         }
     }
 }

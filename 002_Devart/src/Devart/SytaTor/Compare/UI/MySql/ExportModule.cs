@@ -9,9 +9,10 @@ using Devart.Shell;
 namespace Devart.SytaTor.Compare.UI.MySql
 {
     /// <summary>
-    /// Lists the types this assembly exports to the shell's integration loader.
+    /// Lists the types this assembly exports to the shell's integration loader, and gives the schema comparison's script
+    /// preview window.
     /// </summary>
-    public class ExportModule : global::Devart.Shell.Integration.Interfaces.IExportModule
+    public class ExportModule : global::Devart.Shell.Integration.Interfaces.IExportModule, global::Devart.Shell.Core.Interfaces.Services.Window.IToolWindowsProvider
     {
         #region IExportModule Members
 
@@ -28,5 +29,10 @@ namespace Devart.SytaTor.Compare.UI.MySql
         }
 
         #endregion
+
+        public void ProvideToolWindows(global::Devart.Shell.Core.Interfaces.Services.Window.IToolWindowsContributor windowsContributor)
+        {
+            windowsContributor.Append(new Commands.SchemaSync.SchemaComparisonPreviewToolWindowInfo());
+        }
     }
 }
