@@ -115,5 +115,26 @@ namespace Devart.SytaTor.Compare.Report
 		/// </summary>
 		[DefaultValue(false)]
 		public bool IncludeWarnings;
+
+		[DefaultValue(ScriptDiffs.RemovedAddedLines)]
+		public ScriptDiffs ScriptDiffsStyle;
+
+		/// <summary>
+		/// AppendTimestamp under the name of its command-line switch.
+		/// </summary>
+		public bool AppendTimestampReport
+		{
+			get { return AppendTimestamp; }
+			set { AppendTimestamp = value; }
+		}
+
+		/// <summary>
+		/// IncludeWarnings under the name of its command-line switch.
+		/// </summary>
+		public bool IncludeSyncWarnings
+		{
+			get { return IncludeWarnings; }
+			set { IncludeWarnings = value; }
+		}
 	}
 }
