@@ -6,6 +6,7 @@ using System.Threading;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
@@ -262,6 +263,70 @@ namespace BackEnd.Tests
 				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 				Assert.Throws<OperationCanceledException>(() => action.RunAsync(cancelled, refresh).GetAwaiter().GetResult());
 				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
+			}
+		}
+
+		[Fact]
+		public void TheDocumentsEngineRefillsItsChangeListsFindsACommitsDependenciesAndCommitsTheCheckedRows()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)",
+				"CREATE VIEW " + Db + ".order_ids AS SELECT id FROM " + Db + ".orders" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(root);
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
+				options.SourceFolderPath = link.SourceFolderPath;
+				options.DatabaseFolderPath = Path.Combine(root, "DF");
+				options.IncludeDependencies = true;
+				LinkWizardModel model = new LinkWizardModel { Link = link, Options = options };
+				Steps steps = new Steps();
+				using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
+				{
+					manager.RefreshAsync().GetAwaiter().GetResult();
+					Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.Empty(model.GetModifiedObjects());
+					Assert.Empty(model.GetDeletedObjects());
+					Assert.Contains("Compare/None Done", steps.Seen);
+
+					// Committing the view alone asks for the table it reads, which is not committed either.
+					ComparisonObjectTreeNode view = model.GetNewObjects().Single(o => o.Source.Name == "order_ids");
+					ICollection<ISchemaComparisonObject> dependencies = manager.GetDependenciesAsync(new[] { view }, SourceControlOperation.Commit).GetAwaiter().GetResult();
+					Assert.Equal("orders", ((IDbObject)Assert.Single(dependencies).Source).Name);
+					Assert.Equal("orders", model.GetNewObjectDependencies().Single(d => d.Key.Name == "order_ids").Value.Single().DependsOn.Name);
+					// The tables' own dependencies (for their static data) are those of tables alone.
+					Assert.Empty(manager.GetTableDependencies(model.GetNewObjectDependencies()));
+
+					// Commit writes the checked rows' scripts alone; the other stays in the commit list.
+					ComparisonObjectTreeNode orders = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+					manager.CommitAsync(new[] { view, orders }, "orders").GetAwaiter().GetResult();
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
+					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
+
+					// A change of the committed table shows in the commit list after a refresh.
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+					manager.RefreshAsync().GetAwaiter().GetResult();
+					ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+					Assert.Equal(SourceControlComparisonState.Different, changed.State);
+					Assert.Equal("Modify", new jEIq(changed).ChangeType);
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				if (Directory.Exists(root))
+					Directory.Delete(root, true);
 			}
 		}
 	}
