@@ -186,5 +186,13 @@ namespace Devart.Shell.Controls
 				SetRowChecked(rowHandle, isChecked);
 			GroupCheckToggled?.Invoke(this, e);
 		}
+
+		/// <summary>
+		/// Sets one row's box in the column, as a click on it does.
+		/// </summary>
+		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
+		{
+			SetCellCheckState(column, rowHandle, state, null);
+		}
 	}
 }

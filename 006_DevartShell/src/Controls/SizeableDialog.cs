@@ -39,5 +39,22 @@ namespace Devart.Shell.Controls
 		{
 			get { return null; }
 		}
+
+		private System.ComponentModel.IContainer extraComponents;
+
+		/// <summary>
+		/// The dialog's components that live as long as it (behaviours, menus).
+		/// </summary>
+		protected System.ComponentModel.IContainer Components
+		{
+			get { return extraComponents ?? (extraComponents = new System.ComponentModel.Container()); }
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				extraComponents?.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

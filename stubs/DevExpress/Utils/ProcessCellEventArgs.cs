@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.Utils.Behaviors.Common.ProcessCellEventArgs (DevExpress WinForms is not served):
-// names the record a behaviour works on.
+// names the record (and the field) a behaviour works on; a handler marks the cell disabled.
 using System;
 
 namespace DevExpress.Utils.Behaviors.Common
@@ -12,5 +12,9 @@ namespace DevExpress.Utils.Behaviors.Common
 		}
 
 		public int RecordId { get; }
+
+		public string FieldName { get; set; }
+
+		public bool Disabled { get; set; }
 	}
 }

@@ -63,5 +63,11 @@ namespace DevExpress.XtraEditors
 
 		/// <summary>Where the image stands beside the text.</summary>
 		public ImageLocation ImageLocation { get; set; }
+
+		/// <summary>The layout control whose look the button takes (kept).</summary>
+		public object StyleController { get; set; }
+
+		/// <summary>Whether a layout control sizes the button to its text (kept).</summary>
+		public bool AutoWidthInLayoutControl { get; set; }
 	}
 }

@@ -226,5 +226,14 @@ namespace DevExpress.XtraGrid
 					columns.Add(new DevExpress.XtraEditors.Filtering.UnboundFilterColumn(column.GetCaption(), column.FieldName));
 			return columns;
 		}
+
+		/// <summary>The menus' manager of the grid's views (kept).</summary>
+		public object MenuManager { get; set; }
+
+		/// <summary>Binds the main view to the data source now, as showing the grid would.</summary>
+		public void ForceInitialize()
+		{
+			CreateControl();
+		}
 	}
 }

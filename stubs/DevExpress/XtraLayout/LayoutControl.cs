@@ -16,6 +16,8 @@ namespace DevExpress.XtraLayout
 
 		public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
 
+		public OptionsFocus OptionsFocus { get; } = new OptionsFocus();
+
 		public void BeginInit()
 		{
 		}
@@ -28,5 +30,12 @@ namespace DevExpress.XtraLayout
 	public class OptionsCustomizationForm
 	{
 		public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+	}
+
+	public class OptionsFocus
+	{
+		public bool EnableAutoTabOrder { get; set; } = true;
+
+		public bool AllowFocusControlOnLabelClick { get; set; }
 	}
 }

@@ -7,5 +7,11 @@ namespace DevExpress.XtraLayout
 	public class LayoutControlItem : BaseLayoutItem
 	{
 		public Control Control { get; set; }
+
+		public System.Drawing.Size MaxSize { get; set; }
+
+		public System.Drawing.Size MinSize { get; set; }
+
+		public SizeConstraintsType SizeConstraintsType { get; set; }
 	}
 }

@@ -30,5 +30,7 @@ namespace DevExpress.XtraGrid.Columns
 		public bool ShowCaption { get; set; } = true;
 
 		public bool ReadOnly { get; set; }
+
+		public bool AllowShowHide { get; set; } = true;
 	}
 }

@@ -503,6 +503,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
 
 		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+
+		public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
+
+		/// <summary>The value of the field in the row of the data source at that index.</summary>
+		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
 	}
 
 	public class ColumnViewOptionsFilter
