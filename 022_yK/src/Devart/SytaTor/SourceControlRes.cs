@@ -3,7 +3,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Texts of the source-control screens' controls.
 	/// </summary>
-	internal static class SourceControlRes
+	internal static partial class SourceControlRes
 	{
 		public static string DocumentTopPanel_btnRefresh_ToolTip
 		{

@@ -7,7 +7,7 @@ namespace Devart.SytaTor.SourceControl
 	/// <summary>
 	/// The source-control commands that work on a link (the command's instance): unlink asks with the unlink dialog and
 	/// removes the link from the source-control service on Yes. Link shows the link wizard for the connection given (the
-	/// command's instance, if one).
+	/// command's instance, if one). Link/unlink static data shows the link's static-data list for its database.
 	/// </summary>
 	internal sealed class LinkCommandHandlers
 	{
@@ -15,6 +15,7 @@ namespace Devart.SytaTor.SourceControl
 		{
 			registrator.RegisterCommandHandlers("UnlinkDatabase", "SourceControl", Unlink_Invoke, Link_Update);
 			registrator.RegisterCommandHandlers("LinkDatabase", "SourceControl", LinkDatabase_Invoke, LinkDatabase_Update);
+			registrator.RegisterCommandHandlers("LinkUnlinkStaticData", "SourceControl", StaticData_Invoke, Link_Update);
 		}
 
 		private static void Link_Update(ICommand command, ref CommandStatus status, object instance)
@@ -42,6 +43,21 @@ namespace Devart.SytaTor.SourceControl
 			{
 				if (dialog.ShowDialog(ServiceManager.Windows?.DialogOwner) == DialogResult.Yes)
 					ServiceManager.Container.Resolve<ISourceControlService>().RemoveLink(link);
+			}
+			status = CommandStatus.Handled;
+		}
+
+		private static void StaticData_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			if (!(instance is IDatabaseToVersionControlLink link))
+				return;
+			IDataConnectionSupport connection = link.GetDataConnectionSupport();
+			IDbObject found = ServiceManager.GetContainer(link.ConnectionModel.Provider).Resolve<IDbObjectCache>().GetManager(connection).CreateObjectByType(link.Database, true, true, false, "Database");
+			IDatabase database = found as IDatabase ?? ((Devart.SytaTor.DbObjects.DbObject)found).Database;
+			using (LinkStaticDataForm form = new LinkStaticDataForm())
+			{
+				form.ShowForm(link, database);
+				form.ShowDialog(ServiceManager.Windows?.DialogOwner);
 			}
 			status = CommandStatus.Handled;
 		}

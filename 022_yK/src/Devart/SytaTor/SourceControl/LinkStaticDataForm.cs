@@ -61,7 +61,7 @@ namespace Devart.SytaTor.SourceControl
             this.checkEdit.Properties.GlyphAlignment = HorzAlignment.Center;
         }
 
-        public async void ShowForm(IDatabaseToVersionControlLink link, IDatabase database, IEnumerable<DbTable> tablesToSelect = null)
+        public async void ShowForm(IDatabaseToVersionControlLink link, IDatabase database, IEnumerable<IDbTable> tablesToSelect = null)
         {
             this.Text = SourceControlRes.LinkStaticDataForm_this_Text + " - " + database.Name;
             this.ViewModel = ServiceManager.GetContainer(link.ConnectionModel.Provider).Resolve<LinkStaticDataViewModel>();
