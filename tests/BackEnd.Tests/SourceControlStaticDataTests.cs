@@ -189,7 +189,7 @@ namespace BackEnd.Tests
 				user.Tick += (sender, e) =>
 				{
 					System.Windows.Forms.Form form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "LinkStaticDataForm");
-					Devart.Shell.Controls.CustomGridControl grid = form == null ? null : Descendants(form).OfType<Devart.Shell.Controls.CustomGridControl>().Single();
+					Devart.Shell.Controls.CustomGridControl grid = form == null ? null : SourceControlTests.Descendants(form).OfType<Devart.Shell.Controls.CustomGridControl>().Single();
 					if (!(grid?.DataSource is IList<StaticDataTableItem> tables) || !form.Visible)
 						return;
 					user.Stop();
@@ -199,7 +199,7 @@ namespace BackEnd.Tests
 					// The user ticks the table, then applies.
 					Devart.Shell.Controls.CheckColumnGridView view = (Devart.Shell.Controls.CheckColumnGridView)grid.MainView;
 					view.SetCellCheckState(view.Columns["Linked"], view.GetRowHandle(shown.IndexOf("codes")), System.Windows.Forms.CheckState.Checked);
-					Descendants(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btApply").PerformClick();
+					SourceControlTests.Descendants(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btApply").PerformClick();
 				};
 				user.Start();
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
@@ -225,16 +225,6 @@ namespace BackEnd.Tests
 			finally
 			{
 				Run(connection, "DROP DATABASE IF EXISTS " + db);
-			}
-		}
-
-		private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
-		{
-			foreach (System.Windows.Forms.Control child in control.Controls)
-			{
-				yield return child;
-				foreach (System.Windows.Forms.Control descendant in Descendants(child))
-					yield return descendant;
 			}
 		}
 

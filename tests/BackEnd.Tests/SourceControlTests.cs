@@ -296,7 +296,7 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+		internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
 		{
 			foreach (System.Windows.Forms.Control child in control.Controls)
 			{

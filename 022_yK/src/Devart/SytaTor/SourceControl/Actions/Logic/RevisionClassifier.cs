@@ -31,9 +31,14 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 
         public static SourceControlComparisonState Classify(SchemaObjectDefinition database, SchemaObjectDefinition workingCopy, SchemaObjectDefinition baseObject)
         {
-            if (AreEqual(database, baseObject))
+            return Classify(AreEqual(database, baseObject), AreEqual(workingCopy, baseObject));
+        }
+
+        private static SourceControlComparisonState Classify(bool databaseAsBase, bool workingCopyAsBase)
+        {
+            if (databaseAsBase)
                 return SourceControlComparisonState.RemoteChangedLocalUnlinked;
-            if (AreEqual(workingCopy, baseObject))
+            if (workingCopyAsBase)
                 return SourceControlComparisonState.LocalChangedRemoteUnlinked;
             return SourceControlComparisonState.BothChanged;
         }
@@ -53,11 +58,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 
         public static SourceControlComparisonState Classify(TableRecords database, TableRecords workingCopy, TableRecords baseTable)
         {
-            if (AreEqual(database, baseTable))
-                return SourceControlComparisonState.RemoteChangedLocalUnlinked;
-            if (AreEqual(workingCopy, baseTable))
-                return SourceControlComparisonState.LocalChangedRemoteUnlinked;
-            return SourceControlComparisonState.BothChanged;
+            return Classify(AreEqual(database, baseTable), AreEqual(workingCopy, baseTable));
         }
 
         /// <summary>
