@@ -137,7 +137,7 @@ namespace Devart.Shell.Controls
 
 		protected virtual void OnGroupCheckToggled(GridColumn column, bool isChecked)
 		{
-			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked));
+			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked) { Column = column });
 		}
 
 		protected override void Dispose(bool disposing)
@@ -188,7 +188,7 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Sets one row's box in the column, as a click on it does.
+		/// Checks or unchecks the row's cell in the check column as its box would.
 		/// </summary>
 		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
 		{

@@ -52,5 +52,30 @@ namespace Devart.SytaTor.Compare
 			}
 			return -1;
 		}
+
+		/// <summary>
+		/// The wizard's pages take a synchronization's options as a comparison part and a synchronization part; the
+		/// data options are one group that holds both, so it stands for both parts.
+		/// </summary>
+		protected override IOptionGroup PrepareOptions(IOptionGroup options)
+		{
+			return options is ComparisonOptionsContainer ? options : new ComparisonOptionsContainer(options, options);
+		}
+
+		/// <summary>
+		/// How the script reaches its destination, as the document chose it before the run.
+		/// </summary>
+		public IDataSynchronizationStrategy SynchronizationStrategy
+		{
+			get { return synchronizationStrategy; }
+			set
+			{
+				synchronizationStrategy = value;
+				if (value?.ErrorProvider != null)
+					ErrorProvider = value.ErrorProvider;
+			}
+		}
+
+		private IDataSynchronizationStrategy synchronizationStrategy;
 	}
 }

@@ -38,6 +38,12 @@ namespace Devart.SytaTor.Compare.Report
 		[DefaultValue(false)]
 		public bool CanIncludeComparisonSettings;
 
+		/// <summary>
+		/// Whether the report may list the identical objects (rows of every kind were compared).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool CanIncludeIdenticalObjects;
+
 		[DefaultValue(ReportIncludeObjects.None)]
 		public ReportIncludeObjects IncludeObjects;
 
@@ -78,6 +84,57 @@ namespace Devart.SytaTor.Compare.Report
 			if (AppendTimestamp)
 				path += now.ToString("_yyyyMMdd_HHmmss");
 			return path + extension;
+		}
+
+		/// <summary>
+		/// A data report: the number of differences of each column of a table.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool DifferentPerColumns;
+
+		/// <summary>
+		/// A data report: the records of the tables that differ.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool IncludeObjectsData;
+
+		/// <summary>
+		/// A data report: of those records, only the key columns and the columns that differ.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool HideUnmodifiedColumns;
+
+		/// <summary>
+		/// A data report: the comparison's and the synchronization's options (where CanIncludeComparisonSettings).
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IncludeComparisonSettings;
+
+		/// <summary>
+		/// A data report: the synchronization's warnings.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool IncludeWarnings;
+
+		[DefaultValue(ScriptDiffs.RemovedAddedLines)]
+		public ScriptDiffs ScriptDiffsStyle;
+
+		/// <summary>
+		/// AppendTimestamp under the name of its command-line switch.
+		/// </summary>
+		public bool AppendTimestampReport
+		{
+			get { return AppendTimestamp; }
+			set { AppendTimestamp = value; }
+		}
+
+		/// <summary>
+		/// IncludeWarnings under the name of its command-line switch.
+		/// </summary>
+		public bool IncludeSyncWarnings
+		{
+			get { return IncludeWarnings; }
+			set { IncludeWarnings = value; }
 		}
 	}
 }

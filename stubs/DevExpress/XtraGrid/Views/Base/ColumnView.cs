@@ -508,6 +508,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		/// <summary>The value of the field in the row of the data source at that index.</summary>
 		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
+
+		/// <summary>The rows the view shows: its grid control's data source.</summary>
+		public object DataSource => GridControl?.DataSource;
 	}
 
 	public class ColumnViewOptionsFilter
