@@ -13,6 +13,9 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
     /// rather than waits. Refresh fills the model's lists: ComparedDatabaseRevisions holds the
     /// changes made in the database (and the conflicts), Revisions the changes made in the working
     /// copy (and the conflicts). Commit, get latest and undo refresh the lists when they are done.
+    /// The rows of the link's static-data tables are rows of the lists too (DataRevisionItem):
+    /// commit writes them as data scripts, get latest and undo make the database's rows like the
+    /// working copy's or the base's.
     /// </summary>
     internal class SourceControlEngine
     {
