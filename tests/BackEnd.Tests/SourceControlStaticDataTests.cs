@@ -169,6 +169,46 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void StaticTableNewInTheWorkingCopyArrivesWithItsRowsAndJoinsTheLinksStaticData()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			const string db = "backend_sc_data_new";
+			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))");
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				SourceControlModel model = Link(connection, db, root, "codes");
+				SourceControlEngine engine = new SourceControlEngine(model);
+				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+
+				// Another user committed a new table with its rows.
+				string folder = model.Link.SourceFolderPath;
+				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(folder, "Table", "kinds"),
+					"CREATE TABLE `kinds` (\n  `id` int(11) NOT NULL,\n  `label` varchar(20) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
+				File.WriteAllText(Path.Combine(folder, "Data", "kinds.sql"), "INSERT INTO `kinds` (`id`, `label`) VALUES (1, 'one'), (2, NULL);\n");
+				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal(2, model.Revisions.Count(r => r.Name == "kinds"));
+				Assert.All(model.Revisions, r => Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, r.ChangeState));
+
+				engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
+				Assert.Equal("1=one,2=NULL", Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(CONCAT(id, '=', IFNULL(label, 'NULL')) ORDER BY id) FROM " + db + ".kinds", null)));
+				Assert.Equal(new[] { "codes", "kinds" }, model.Link.LinkedData.OrderBy(n => n, StringComparer.Ordinal));
+				Assert.Empty(model.Revisions);
+				Assert.Empty(model.ComparedDatabaseRevisions);
+			}
+			finally
+			{
+				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				if (Directory.Exists(root))
+					Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
 		public void LinkUnlinkStaticDataCommandShowsTheDatabasesTablesAndKeepsTheCheckedOne()
 		{
 			if (ConnectionString == null)
