@@ -137,7 +137,7 @@ namespace Devart.Shell.Controls
 
 		protected virtual void OnGroupCheckToggled(GridColumn column, bool isChecked)
 		{
-			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked));
+			GroupCheckToggled?.Invoke(this, new GroupCheckToggledEventArgs(DevExpress.XtraGrid.GridControl.InvalidRowHandle, isChecked) { Column = column });
 		}
 
 		protected override void Dispose(bool disposing)
@@ -188,7 +188,15 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Recounts the rows of every check column and sets the headers' states from them.
+		/// Checks or unchecks the row's cell in the check column as its box would.
+		/// </summary>
+		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
+		{
+			SetCellCheckState(column, rowHandle, state, null);
+		}
+
+		/// <summary>
+		/// Sets every check column's header state from its rows (after the rows were filled from outside the grid).
 		/// </summary>
 		public void UpdateAllCheckStates()
 		{

@@ -112,7 +112,14 @@ namespace DevExpress.XtraGrid
 			if (mainView != null)
 				mainView.DataController.ListSource = ListSource;
 			BindRows();
+			DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
 		}
+
+		/// <summary>Whether the grid or the cell editor in it has the focus.</summary>
+		public bool IsFocused => ContainsFocus;
+
+		/// <summary>DataSource was set and its rows bound.</summary>
+		public new event System.EventHandler DataSourceChanged;
 
 		/// <summary>Shows the list again after the source's items changed.</summary>
 		public void RefreshDataSource()
@@ -151,7 +158,7 @@ namespace DevExpress.XtraGrid
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
-					gridColumn.Width = column.Width;
+					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}
@@ -225,6 +232,15 @@ namespace DevExpress.XtraGrid
 				foreach (GridColumn column in view.Columns)
 					columns.Add(new DevExpress.XtraEditors.Filtering.UnboundFilterColumn(column.GetCaption(), column.FieldName));
 			return columns;
+		}
+
+		/// <summary>The menus' manager of the grid's views (kept).</summary>
+		public object MenuManager { get; set; }
+
+		/// <summary>Binds the main view to the data source now, as showing the grid would.</summary>
+		public void ForceInitialize()
+		{
+			CreateControl();
 		}
 	}
 }

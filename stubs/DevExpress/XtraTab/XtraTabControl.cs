@@ -71,5 +71,37 @@ namespace DevExpress.XtraTab
 			previousPage = page;
 			SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
 		}
+
+		/// <summary>The looks of the pages (kept; the pages draw as Windows Forms tab pages).</summary>
+		public PageAppearance AppearancePage { get; } = new PageAppearance();
+
+		/// <summary>Where the tab headers stand.</summary>
+		public TabHeaderLocation HeaderLocation
+		{
+			get { return Alignment == TabAlignment.Bottom ? TabHeaderLocation.Bottom : Alignment == TabAlignment.Left ? TabHeaderLocation.Left : Alignment == TabAlignment.Right ? TabHeaderLocation.Right : TabHeaderLocation.Top; }
+			set { Alignment = value == TabHeaderLocation.Bottom ? TabAlignment.Bottom : value == TabHeaderLocation.Left ? TabAlignment.Left : value == TabHeaderLocation.Right ? TabAlignment.Right : TabAlignment.Top; }
+		}
+
+		/// <summary>Whether the headers wrap to more rows (Default: no).</summary>
+		public DevExpress.Utils.DefaultBoolean MultiLine
+		{
+			get { return Multiline ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False; }
+			set { Multiline = value == DevExpress.Utils.DefaultBoolean.True; }
+		}
+
+		/// <summary>Whether the page tabs show; the stand-in always shows them.</summary>
+		public DevExpress.Utils.DefaultBoolean ShowTabHeader { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
+
+		/// <summary>The name of the registered view (its painter) that draws the tabs.</summary>
+		public string PaintStyleName { get; set; }
+
+		/// <summary>The pictures the pages' ImageIndex picks from.</summary>
+		public object Images { get; set; }
+
+		public new DevExpress.Utils.DefaultBoolean ShowToolTips
+		{
+			get { return base.ShowToolTips ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False; }
+			set { base.ShowToolTips = value == DevExpress.Utils.DefaultBoolean.True; }
+		}
 	}
 }

@@ -39,12 +39,8 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected override bool IsWizardValid()
 		{
 			string message;
-			DataComparisonOptions dataComparisonOptions;
-			DatabaseSynchronizationOptionGroup optionGroup;
-			dataComparisonOptions = (DataComparisonOptions)this.Options;
-			// The cast yields null for other option group types, and then no question is asked.
-			optionGroup = dataComparisonOptions.SynchronizationOptions as DatabaseSynchronizationOptionGroup;
-			if (optionGroup != null && optionGroup.SynchronizeType == SynchronizeType.SynchronizeDatabase)
+			// Options without a synchronization type ask no question.
+			if (this.Options.IsOptionSupported("SynchronizeType") && this.Options.GetValue<SynchronizeType>("SynchronizeType") == SynchronizeType.SynchronizeDatabase)
 			{
 				message = string.Format(CultureInfo.InvariantCulture, SytaTor.CompareSR.DataSynchronizationWizardConfirmation, GetTargetSchemasToChange());
 				if (!ServiceManager.Messages.AskQuestion(Window, message))
@@ -103,9 +99,9 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected virtual string GetTargetSchemasToChange()
 		{
 			StringBuilder result;
-			CompareProviderSpecifics providerSpecifics;
+			ComparisonProviderSpecifics providerSpecifics;
 			result = new StringBuilder();
-			providerSpecifics = this.Container.Resolve<CompareProviderSpecifics>();
+			providerSpecifics = this.Container.Resolve<ComparisonProviderSpecifics>();
 			// The direction flag is negated for the database name but used as is for the server
 			// choice, so both parts refer to the same target side.
 			result.Append(providerSpecifics.GetDatabaseName(databaseSynchronization, !this.SourceToTargetDirection));
@@ -145,7 +141,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		public override void SaveAsCommandLine()
 		{
-			Devart.SytaTor.SynchronizeType synchronizeType;
+			SynchronizeType synchronizeType;
 			bool isDocumentOpened;
 			string syncFile;
 			CompareCommandLineParameters parameters;
@@ -154,7 +150,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			synchronization.DocumentBaseName = databaseSynchronization.DocumentBaseName;
 			ComparisonReportFormatHelper reportFormatHelper = Container.Resolve<ComparisonReportFormatHelper>();
 			reportFormatHelper.Initialize(ComparisonType.Data);
-			synchronizeType = this.Options.GetValue<Devart.SytaTor.SynchronizeType>("SynchronizeType");
+			synchronizeType = this.Options.GetValue<SynchronizeType>("SynchronizeType");
 			string synFile = this.Options.GetValue<string>("SynchronizationFileName");
 			// With no file name in the options, the synchronization default path is used.
 			if (string.IsNullOrEmpty(synFile))
@@ -169,10 +165,10 @@ namespace Devart.SytaTor.Compare.Wizards
 			parameters = new CompareCommandLineParameters
 			{
 				ComparisonType = ComparisonType.Data,
-				DefaultComparisonOptions = isDocumentOpened ? synchronization.Options.ComparisonOptions : null,
-				DefaultSynchronizationOptions = isDocumentOpened ? synchronization.Options.SynchronizationOptions : null,
-				ComparisonOptions = this.Options.ComparisonOptions,
-				SynchronizationOptions = this.Options.SynchronizationOptions,
+				DefaultComparisonOptions = isDocumentOpened ? ((ComparisonOptionsContainer)synchronization.Options).ComparisonOptions : null,
+				DefaultSynchronizationOptions = isDocumentOpened ? ((ComparisonOptionsContainer)synchronization.Options).SynchronizationOptions : null,
+				ComparisonOptions = ((ComparisonOptionsContainer)this.Options).ComparisonOptions,
+				SynchronizationOptions = ((ComparisonOptionsContainer)this.Options).SynchronizationOptions,
 				SyncFile = syncFile,
 				SynchronizeType = synchronizeType,
 				CompFile = isDocumentOpened ? Document.FileName : null,
@@ -180,7 +176,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				SourceProvider = databaseSynchronization.SourceProvider,
 				TargetProvider = databaseSynchronization.TargetProvider,
 			};
-			using (CmdSettingsEditorForm settingsEditorForm = new CmdSettingsEditorForm((Container.Resolve<ComparisonCmdEditorBuilder>("DataCompare", new object[] { Container, parameters }).EditorModel), 1831, SytaTor.UISR.DataComparison))
+			using (CmdSettingsEditorForm settingsEditorForm = new CmdSettingsEditorForm((Container.Resolve<ComparisonCmdEditorBuilder>("DataCompare", Container, parameters).EditorModel), 1831, SytaTor.UISR.DataComparison))
 			{
 				settingsEditorForm.ShowDialog(Window);
 			}

@@ -65,9 +65,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
 
+		/// <summary>The focused cell's column: the first shown one until another is focused (as a view with columns has).</summary>
 		public GridColumn FocusedColumn
 		{
-			get { return focusedColumn; }
+			get { return focusedColumn ?? System.Linq.Enumerable.FirstOrDefault(VisibleColumns); }
 			set
 			{
 				if (focusedColumn == value)
@@ -503,6 +504,14 @@ namespace DevExpress.XtraGrid.Views.Base
 		public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
 
 		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+
+		public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
+
+		/// <summary>The value of the field in the row of the data source at that index.</summary>
+		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
+
+		/// <summary>The rows the view shows: its grid control's data source.</summary>
+		public object DataSource => GridControl?.DataSource;
 	}
 
 	public class ColumnViewOptionsFilter

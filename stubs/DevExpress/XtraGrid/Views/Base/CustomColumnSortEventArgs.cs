@@ -22,16 +22,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public object Value2 { get; }
 
+		public int Result { get; set; }
+
+		public bool Handled { get; set; }
+
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+
 		/// <summary>The rows the two values are of.</summary>
 		public object RowObject1 { get; set; }
 
 		public object RowObject2 { get; set; }
-
-		/// <summary>The direction the column sorts in.</summary>
-		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
-
-		public int Result { get; set; }
-
-		public bool Handled { get; set; }
 	}
 }

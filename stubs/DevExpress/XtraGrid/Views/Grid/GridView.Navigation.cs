@@ -1,6 +1,6 @@
 // Stand-in for the focus-moving and section-sizing members of DevExpress.XtraGrid.Views.Grid.GridView (DevExpress WinForms
-// is not served): the first and last rows, the header and group row heights, and the grid control's wheel, focus and
-// filter notices passed on from the view.
+// is not served): the first and last rows, the group row height, and the grid control's wheel and filter notices
+// passed on from the view.
 using System;
 using System.Windows.Forms;
 
@@ -8,17 +8,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public partial class GridView
 	{
-		/// <summary>The height of the column headers' row (0: as the font needs).</summary>
-		public int ColumnPanelRowHeight { get; set; }
-
 		/// <summary>The height of a group row (0: as the font needs).</summary>
 		public int GroupRowHeight { get; set; }
 
 		public event EventHandler ColumnFilterChanged;
 
 		public event MouseEventHandler MouseWheel;
-
-		public event EventHandler GotFocus;
 
 		public bool IsFirstRow => FocusedRowHandle == 0;
 
@@ -42,7 +37,5 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		private void GridControl_MouseWheel(object sender, MouseEventArgs e) => MouseWheel?.Invoke(this, e);
-
-		private void GridControl_GotFocus(object sender, EventArgs e) => GotFocus?.Invoke(this, e);
 	}
 }

@@ -36,6 +36,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
 
 		public bool AllowCellMerge { get; set; }
+
+		public bool ShowFooter { get; set; }
 	}
 
 	/// <summary>The master-detail options of a view; the stand-in shows no details.</summary>
@@ -89,6 +91,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
 
 		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
+
+		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
+		public bool AutoPopulateColumns { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -155,7 +160,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
 				previous.KeyPress -= GridControl_KeyPress;
 				previous.MouseWheel -= GridControl_MouseWheel;
-				previous.GotFocus -= GridControl_GotFocus;
 			}
 			if (current != null)
 			{
@@ -168,13 +172,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.CellMouseLeave += GridControl_CellMouseLeave;
 				current.KeyPress += GridControl_KeyPress;
 				current.MouseWheel += GridControl_MouseWheel;
-				current.GotFocus += GridControl_GotFocus;
 			}
 		}
 
 		private void GridControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
 
-		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
+		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, DevExpress.Utils.DXMouseEventArgs.GetMouseArgs(GridControl, e));
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
 

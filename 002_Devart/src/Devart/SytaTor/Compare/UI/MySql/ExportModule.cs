@@ -9,9 +9,10 @@ using Devart.Shell;
 namespace Devart.SytaTor.Compare.UI.MySql
 {
     /// <summary>
-    /// Lists the types this assembly exports to the shell's integration loader.
+    /// Lists the types this assembly exports to the shell's integration loader, and gives the schema comparison's script
+    /// preview window.
     /// </summary>
-    public class ExportModule : global::Devart.Shell.Integration.Interfaces.IExportModule
+    public class ExportModule : global::Devart.Shell.Integration.Interfaces.IExportModule, global::Devart.Shell.Core.Interfaces.Services.Window.IToolWindowsProvider
     {
         #region IExportModule Members
 
@@ -24,9 +25,16 @@ namespace Devart.SytaTor.Compare.UI.MySql
                 typeof(MySqlDataCompareModule),
                 typeof(MySqlSchemaCompareModule),
                 typeof(SchemaCompareDocumentOptionGroup),
+                typeof(DataComparisonCommonOptionGroup),
+                typeof(Devart.SytaTor.DataEditor.DataEditorOptionGroup),
             };
         }
 
         #endregion
+
+        public void ProvideToolWindows(global::Devart.Shell.Core.Interfaces.Services.Window.IToolWindowsContributor windowsContributor)
+        {
+            windowsContributor.Append(new Commands.SchemaSync.SchemaComparisonPreviewToolWindowInfo());
+        }
     }
 }

@@ -13,6 +13,9 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
     /// rather than waits. Refresh fills the model's lists: ComparedDatabaseRevisions holds the
     /// changes made in the database (and the conflicts), Revisions the changes made in the working
     /// copy (and the conflicts). Commit, get latest and undo refresh the lists when they are done.
+    /// The rows of the link's static-data tables are rows of the lists too (DataRevisionItem):
+    /// commit writes them as data scripts, get latest and undo make the database's rows like the
+    /// working copy's or the base's.
     /// </summary>
     internal class SourceControlEngine
     {
@@ -69,6 +72,9 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     throw new InvalidOperationException("There are no changes to commit.");
                 CommitAction commit = new CommitAction(Model, VisualModel, chosen, comment);
                 await commit.ExecuteAsync(cancellationToken);
+                List<SourceControlRevisionItem> data = chosen.OfType<DataRevisionItem>().ToList<SourceControlRevisionItem>();
+                if (data.Count > 0)
+                    await new UpdateFileSystemStateAction(Model, VisualModel, new CompareStateUpdater(Model)).ExecuteAsync(new CompareAndSyncParams { Revisions = data, CancellationToken = cancellationToken }, commit.WorkingSchemaMetadataProvider);
                 await RefreshCoreAsync(cancellationToken);
                 return commit;
             });
@@ -81,8 +87,11 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         {
             return RunExclusiveAsync(async () =>
             {
-                GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items);
+                GetLatestAction getLatest = new GetLatestAction(Model, VisualModel, items?.Where(i => !(i is DataRevisionItem)));
                 await getLatest.ExecuteAsync(cancellationToken);
+                List<SourceControlRevisionItem> data = (items ?? Model.Revisions.Where(i => i.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked)).OfType<DataRevisionItem>().ToList<SourceControlRevisionItem>();
+                if (data.Count > 0)
+                    await new CompareAndUpdateAction(Model, VisualModel, new CompareStateUpdater(Model)).ExecuteAsync(new CompareAndSyncParams { Revisions = data, CancellationToken = cancellationToken }, null);
                 await RefreshCoreAsync(cancellationToken);
                 return getLatest;
             });
@@ -111,6 +120,8 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             await compare.ExecuteAsync(cancellationToken);
             WorkingSchemaMetadataProvider sides = compare.WorkingSchemaMetadataProvider;
             RevisionClassifier.Classify(Model.ComparedDatabaseRevisions, sides.BaseSchemaMetadata.DbObjects, sides.NamingContext, true);
+            await new CompareDataAction(Model, VisualModel).ExecuteAsync(sides, cancellationToken);
+            RevisionClassifier.ClassifyData(Model.ComparedDatabaseRevisions.OfType<DataRevisionItem>(), sides);
             foreach (SourceControlRevisionItem item in Model.ComparedDatabaseRevisions.ToList())
             {
                 if (item.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked)
