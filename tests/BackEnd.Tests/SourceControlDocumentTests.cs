@@ -16,9 +16,11 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The change lists of the source-control document: its rows over the compared objects of a linked database (the server
-	/// in BACKEND_TEST_MYSQL), their order (by the comparison's object types, a table's static data beside the table), the
-	/// rows' change types and linked check boxes, and the selection a command hands the lists.
+	/// The source-control document as its command opens it behind the licence check, under Xvfb, for a database of the
+	/// server in BACKEND_TEST_MYSQL linked to a working folder (its change list, commit, refresh, compare pane); its engine
+	/// on the built one (the lists it refills, a commit's dependencies, a conflict's sides); and its change lists' rows:
+	/// their order (by the comparison's object types, a table's static data beside the table), change types and linked
+	/// check boxes, and the selection a command hands the lists.
 	/// </summary>
 	public class SourceControlDocumentTests
 	{
@@ -213,6 +215,17 @@ namespace BackEnd.Tests
 				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 				Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
 
+				// The selected row's two sides show in the compare pane: the database's table has the new column, the
+				// working copy's has not.
+				DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
+				commitView.FocusedRowHandle = -1;
+				commitView.FocusedRowHandle = commitRows().FindIndex(r => r.ObjectName == "orders");
+				CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
+				Assert.Equal(VersionControlCompareMode.SchemaCompare, pane.Mode);
+				Assert.Contains("`total`", pane.SourceText);
+				Assert.DoesNotContain("`total`", pane.TargetText);
+				Assert.StartsWith("CREATE TABLE `orders`", pane.TargetText);
+
 				// The command shows the open document rather than a second one; unlinking closes it.
 				ServiceManager.Commands.InvokeCommand(open, link);
 				Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
@@ -237,6 +250,31 @@ namespace BackEnd.Tests
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
 				if (Directory.Exists(root))
 					Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void TakingASideOfAConflictMovesItToTheCommitOrTheGetLatestList()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "shop", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.GetTempPath()) };
+			LinkWizardModel model = new LinkWizardModel { Link = link };
+			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
+			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
+			ComparisonObjectTreeNode mine = new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.BothChanged);
+			ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customers, SourceControlComparisonState.BothChanged);
+			ComparisonObjectTreeNode other = new ComparisonObjectTreeNode(customers, null, SourceControlComparisonState.InSource);
+			model.GetDeletedObjects().Add(mine);
+			model.GetDeletedObjects().Add(theirs);
+			using (LinkOperationsManager manager = new LinkOperationsManager(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+			{
+				// The database's side goes to the commit list, the repository's to the get-latest list; a row that is no
+				// conflict stays where it is.
+				manager.AddObjects(new[] { mine });
+				manager.RemoveObjects(new[] { theirs, other });
+				Assert.Same(mine, Assert.Single(model.GetNewObjects()));
+				Assert.Same(theirs, Assert.Single(model.GetModifiedObjects()));
+				Assert.Empty(model.GetDeletedObjects());
 			}
 		}
 
