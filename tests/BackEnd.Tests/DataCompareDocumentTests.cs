@@ -19,7 +19,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL data comparison document as the shell opens a .dcomp file (DataComparer on): after comparing a table of
-	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts; then the rules
+	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts, and its report
+	/// command writes the HTML report; then the rules
 	/// the results rest on (the rows each data source selects, the data source's paging, the cached data source).
 	/// </summary>
 	public class DataCompareDocumentTests
@@ -119,6 +120,11 @@ namespace BackEnd.Tests
 			{
 				Messages messages = new Messages();
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				// The studio's main window runs the comparison's notifications on the window's thread (the comparison runs
+				// on a thread of its own).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				// The studio's services the document's grids use: its visual style, its data viewer.
 				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 				DataViewer viewer = new DataViewer();
@@ -127,6 +133,7 @@ namespace BackEnd.Tests
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
 				string file = Path.Combine(Path.GetTempPath(), "backend_dcmpdoc.dcomp");
+				string report = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "backend_dcmpdoc");
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
@@ -137,6 +144,7 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				ComparisonDocument<DataComparisonObject> document = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -148,7 +156,7 @@ namespace BackEnd.Tests
 
 					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
-					ComparisonDocument<DataComparisonObject> document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
+					document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
 					Control control = document.ComparisonControl;
 					Assert.IsType<MySqlDataComparisonControl>(control);
 					control.Dock = DockStyle.Fill;
@@ -218,16 +226,49 @@ namespace BackEnd.Tests
 					Assert.Equal("1", tabs.GetCounterText(Page("tpSource")));
 					Assert.Equal("1", tabs.GetCounterText(Page("tpTarget")));
 					Assert.Equal(CompareSR.AllRecords + " 4", tabs.GetPageText(Page("tpAll")));
+
+					// The report command asks for the report in its dialog, which offers the document's name in the
+					// documents folder; Generate there writes the HTML report.
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.SytaTor.Compare.Report.DataComparisonReportForm form = Application.OpenForms.OfType<Devart.SytaTor.Compare.Report.DataComparisonReportForm>().FirstOrDefault();
+							if (form == null)
+								return;
+							user.Stop();
+							try
+							{
+								((Button)form.Controls.Find("btnGenerate", true).Single()).PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								form.Close();
+							}
+						};
+						user.Start();
+						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare"), null));
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Contains("items", File.ReadAllText(report + ".html"));
+					Assert.Contains(CompareSR.ComparisonReportGenerateSuccess, messages.Shown);
 				}
 				finally
 				{
+					// The document's window goes with it, so the next document of the shell is the active one.
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					context = null;
 					host.Dispose();
+					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
+					File.Delete(report + ".html");
 				}
 			}
 		}

@@ -1091,9 +1091,8 @@ namespace Devart.SytaTor.Compare
 
             //Fixed bug #43968 - When I generate a data comparison report, it's very hard to setup the options Output format, Output folder
             //changed DataComparisonReportForm form to gather folder and output options from more accessible by user place
-            // The report dialog (Report/DataComparisonReportForm) is not in the build yet: the report waits for it.
-            // DataComparisonReportForm dataComparisonForm = new DataComparisonReportForm(Container, options, Document, Comparison);
-            // if (dataComparisonForm.ShowDialog() != DialogResult.OK)
+            DataComparisonReportForm dataComparisonForm = new DataComparisonReportForm(Container, options, Document, Comparison);
+            if (dataComparisonForm.ShowDialog() != DialogResult.OK)
                 return;
 
             IReportRenderer renderer = CreateRenderer(options);

@@ -101,6 +101,7 @@ namespace DevExpress.XtraGrid
 			{
 				dataSource = value;
 				OnDataSourceChanged();
+				DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
 			}
 		}
 
@@ -112,13 +113,12 @@ namespace DevExpress.XtraGrid
 			if (mainView != null)
 				mainView.DataController.ListSource = ListSource;
 			BindRows();
-			DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
 		}
 
 		/// <summary>Whether the grid or the cell editor in it has the focus.</summary>
 		public bool IsFocused => ContainsFocus;
 
-		/// <summary>DataSource was set and its rows bound.</summary>
+		/// <summary>Another DataSource was set, its rows bound.</summary>
 		public new event System.EventHandler DataSourceChanged;
 
 		/// <summary>Shows the list again after the source's items changed.</summary>

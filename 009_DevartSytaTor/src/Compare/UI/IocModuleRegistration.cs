@@ -1,5 +1,5 @@
 // using Devart.SytaTor.Comparison.Data;
-// using Devart.SytaTor.Compare.UI.DataComparison;
+using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.Shell;
 using mw;
 
@@ -14,9 +14,7 @@ namespace Devart.SytaTor.Compare.UI
     /// </summary>
     public void Register(IIocContainerBuilder builder)
     {
-      // The line commented out registers a type still outside the build (the data results control); it comes back with
-      // its type.
-      // ServiceManager.Container.Register<DataComparisonResultsControl, IDataComparisonResultsControl>();
+      ServiceManager.Container.Register<DataComparisonResultsControl, IDataComparisonResultsControl>();
       builder.Register<SynchronizationFileOpenFactory, ISynchronizationFileOpenFactory>();
       builder.Register<TextCompareService, ITextCompareService>();
     }

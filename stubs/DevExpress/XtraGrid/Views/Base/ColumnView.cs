@@ -162,7 +162,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public object GetRowCellValue(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
-			if (row == null || column == null)
+			if (row == null || column == null || column.FieldName == null)
 				return null;
 			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
 			return property?.GetValue(row);
