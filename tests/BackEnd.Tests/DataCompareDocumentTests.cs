@@ -409,5 +409,64 @@ namespace BackEnd.Tests
 			CachedDataSource different = new CachedDataSource(new DataSerializer(), items, ComparisonState.Different);
 			Assert.Equal(new object[] { 2, "changed" }, ((DataView)((IListSource)different).GetList())[0].Row.ItemArray);
 		}
+
+		private sealed class Find : IFindReplaceParameters
+		{
+			public string Pattern { get; set; }
+
+			public FindReplaceOptions Options { get; set; }
+		}
+
+		private sealed class Matches : ISearchResultSet
+		{
+			public readonly List<ISearchResult> Found = new List<ISearchResult>();
+
+			public void Add(ISearchResult result)
+			{
+				Found.Add(result);
+			}
+		}
+
+		/// <summary>
+		/// A result grid's text search: Find focuses the next cell after the focused one whose text holds the pattern
+		/// (case as the options say, round to the first cell), FindAll lists every such cell and goes to one.
+		/// </summary>
+		[Fact]
+		public void ResultGridFindsCellsByTheirText()
+		{
+			DataTable rows = new DataTable();
+			rows.Columns.Add("id", typeof(int));
+			rows.Columns.Add("name", typeof(string));
+			rows.Rows.Add(1, "Apple");
+			rows.Rows.Add(2, "pear");
+			rows.Rows.Add(3, "apple pie");
+			using (Form host = new Form())
+			{
+				Devart.Shell.Controls.CustomGridControl grid = new Devart.Shell.Controls.CustomGridControl { Dock = DockStyle.Fill };
+				DevExpress.XtraGrid.Views.Grid.GridView view = new DevExpress.XtraGrid.Views.Grid.GridView();
+				grid.MainView = view;
+				host.Controls.Add(grid);
+				grid.DataSource = rows;
+
+				Assert.True(grid.Find(new Find { Pattern = "apple" }));
+				Assert.Equal(0, view.FocusedRowHandle);
+				Assert.Equal("Apple", grid.CurrentText);
+				Assert.True(grid.FindNext());
+				Assert.Equal(2, view.FocusedRowHandle);
+				Assert.True(grid.FindNext());
+				Assert.Equal(0, view.FocusedRowHandle);
+				Assert.True(grid.Find(new Find { Pattern = "apple", Options = FindReplaceOptions.CaseSensitive }));
+				Assert.Equal(2, view.FocusedRowHandle);
+				Assert.False(grid.Find(new Find { Pattern = "plum" }));
+
+				Matches matches = new Matches();
+				Assert.True(grid.FindAll(new Find { Pattern = "p" }, matches));
+				Assert.Equal(new[] { "Apple", "pear", "apple pie" }, matches.Found.Select(m => m.MatchTextLine));
+				grid.GoToResult(matches.Found[1]);
+				Assert.Equal(1, view.FocusedRowHandle);
+				Assert.Equal("name", view.FocusedColumn.FieldName);
+				Assert.Same(grid, matches.Found[1].Target);
+			}
+		}
 	}
 }
