@@ -200,6 +200,14 @@ namespace BackEnd.Tests
 					Assert.Equal(GlossaryRes.Different, (string)row["Status"]);
 					Assert.Equal("1", (string)row[DataCompareGridView.AllName]);
 
+					// The filter commands show the tables with rows to synchronize, or those without.
+					DevExpress.XtraGrid.Views.Grid.GridView tables = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+					foreach (KeyValuePair<string, int> filter in new Dictionary<string, int> { { "ComparisonFilterEqual", 0 }, { "ComparisonFilterDifferent", 1 }, { "ComparisonFilterAll", 1 } })
+					{
+						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(filter.Key, "DocumentCompare"), null));
+						Assert.Equal(filter.Value, tables.RowCount);
+					}
+
 					// Each tab of the results control shows its kind of row; the tabs count them.
 					DataComparisonResultsControl results = FindAll<DataComparisonResultsControl>(control).Single();
 					CounterTabControl tabs = FindAll<CounterTabControl>(results).Single();

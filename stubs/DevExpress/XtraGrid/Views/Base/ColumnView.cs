@@ -236,8 +236,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		public int SelectedRowsCount => GetSelectedRows().Length;
 
 		/// <summary>
-		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2"); it filters rows that come from a
-		/// data table.
+		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2", "==" read as "="); it filters rows
+		/// that come from a data table.
 		/// </summary>
 		public string ActiveFilterString
 		{
@@ -245,8 +245,9 @@ namespace DevExpress.XtraGrid.Views.Base
 			set
 			{
 				activeFilterString = value;
+				// The criteria language's "==" is the row filter's "=".
 				if (DataController.ListSource is System.Data.DataView dataView)
-					dataView.RowFilter = value ?? string.Empty;
+					dataView.RowFilter = (value ?? string.Empty).Replace("==", "=");
 				GridControl?.BindRows();
 			}
 		}
