@@ -133,7 +133,10 @@ namespace BackEnd.Tests
 			string source = Db + "_src", target = Db + "_tgt";
 			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_sync");
 			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline.bat");
-			string commandText = null;
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmdline_report.html");
+			string log = Path.Combine(Path.GetTempPath(), "backend_cmdline.log");
+			string argumentsFile = Path.Combine(Path.GetTempPath(), "backend_cmdline_args.txt");
+			string commandText = null, reportCommand = null, argumentsCommand = null;
 			List<string> rows = new List<string>();
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
@@ -155,6 +158,17 @@ namespace BackEnd.Tests
 						commandText = editor.CommandText;
 						rows.AddRange(editor.EditorModel.AllAttributes.Select(a => a.Name));
 						editor.EditorModel.SaveCommandLine(bat);
+						// A report and a log checked, then the arguments moved to a file that the saved command names.
+						CompareCommandLineParameters parameters = (CompareCommandLineParameters)editor.EditorModel.BuilderModel.Parameters;
+						parameters.ReportFile = report;
+						parameters.LogFile = log;
+						parameters.ArgFile = argumentsFile;
+						editor.EditorModel.SetChecked(editor.EditorModel["report"], true);
+						editor.EditorModel.SetChecked(editor.EditorModel["log"], true);
+						reportCommand = editor.EditorModel.GetCmdText();
+						editor.EditorModel.SetChecked(editor.EditorModel["argfile"], true);
+						argumentsCommand = editor.EditorModel.GetCmdText();
+						editor.EditorModel.SaveCommandLine(bat);
 					});
 					Assert.NotNull(commandText);
 					Assert.Contains("Source", rows);
@@ -162,11 +176,15 @@ namespace BackEnd.Tests
 					Assert.StartsWith("\"" + typeof(CompareCommandLineGenerator).Assembly.Location + "\" /schemacompare /source:\"", commandText);
 					Assert.Contains("Database=" + source + "\" /target:\"", commandText);
 					Assert.Contains("/syncfile:\"" + file + ".sql\"", commandText);
-					Assert.Equal(commandText + Environment.NewLine, File.ReadAllText(bat));
+					Assert.True(reportCommand.Contains("/report:\"" + report + "\" /reportformat:Html /IncludeObjects:ComparisonData /log:\"" + log + "\" /syncfile:"), reportCommand);
+					Assert.Equal("\"" + typeof(CompareCommandLineGenerator).Assembly.Location + "\" /argfile:\"" + argumentsFile + "\"", argumentsCommand);
+					Assert.Equal(argumentsCommand + Environment.NewLine, File.ReadAllText(bat));
+					Assert.StartsWith("/schemacompare /source:", File.ReadAllText(argumentsFile));
 				}
 				catch
 				{
 					DropDatabases(connection, source, target);
+					File.Delete(argumentsFile);
 					throw;
 				}
 				finally
@@ -180,11 +198,19 @@ namespace BackEnd.Tests
 				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
 				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", run.Output);
 				Assert.Contains("ALTER TABLE `changed` MODIFY COLUMN `amount` bigint(20) NOT NULL", File.ReadAllText(file + ".sql"));
+				File.Delete(file + ".sql");
+
+				run = ShellHost.Start("Ent", SplitArguments(argumentsCommand));
+				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.Contains("`added`", File.ReadAllText(report));
+				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", File.ReadAllText(log));
+				Assert.True(File.Exists(file + ".sql"));
 			}
 			finally
 			{
 				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, target);
-				File.Delete(file + ".sql");
+				foreach (string path in new[] { file + ".sql", report, log, argumentsFile })
+					File.Delete(path);
 			}
 		}
 

@@ -5,6 +5,8 @@ namespace Devart.Shell.Core.CommandLine
 {
 	/// <summary>
 	/// Reads switches written as /name, /name:value or /name=value (a leading - works as /); a word that is no switch is the value of the switch before it.
+	/// /argfile:path stands for the arguments the file holds, split as a command line is (a quoted run is one argument, two
+	/// quotes in it one quote).
 	/// </summary>
 	public class CommandLine : ICommandLine
 	{
@@ -21,7 +23,7 @@ namespace Devart.Shell.Core.CommandLine
 		public static CommandLine Parse (string[] args)
 		{
 			List<ICommandLineOption> options = new List<ICommandLineOption>();
-			foreach (string arg in args ?? new string[0])
+			foreach (string arg in ExpandArgumentFiles(args ?? new string[0]))
 			{
 				if (arg.Length > 1 && (arg[0] == '/' || arg[0] == '-'))
 				{
@@ -45,6 +47,62 @@ namespace Devart.Shell.Core.CommandLine
 			string argument = options[0].Name.ToLowerInvariant();
 			options.RemoveAt(0);
 			return new CommandLine(argument, options);
+		}
+
+		private static IEnumerable<string> ExpandArgumentFiles (IEnumerable<string> args)
+		{
+			foreach (string arg in args)
+			{
+				if (arg.Length > 9 && (arg[0] == '/' || arg[0] == '-') && arg.Substring(1, 7).Equals("argfile", StringComparison.OrdinalIgnoreCase) && (arg[8] == ':' || arg[8] == '='))
+				{
+					string path = Unquote(arg.Substring(9));
+					if (!System.IO.File.Exists(path))
+						throw new CommandLineException(10, string.Format("The arguments file {0} does not exist.", path));
+					foreach (string line in System.IO.File.ReadAllLines(path))
+					{
+						foreach (string word in SplitArguments(line))
+							yield return word;
+					}
+				}
+				else
+				{
+					yield return arg;
+				}
+			}
+		}
+
+		private static IEnumerable<string> SplitArguments (string line)
+		{
+			System.Text.StringBuilder word = new System.Text.StringBuilder();
+			bool quoted = false, started = false;
+			for (int i = 0; i < line.Length; i++)
+			{
+				char c = line[i];
+				if (c == '"' && quoted && i + 1 < line.Length && line[i + 1] == '"')
+				{
+					word.Append('"');
+					i++;
+				}
+				else if (c == '"')
+				{
+					quoted = !quoted;
+					started = true;
+				}
+				else if (char.IsWhiteSpace(c) && !quoted)
+				{
+					if (started)
+						yield return word.ToString();
+					word.Clear();
+					started = false;
+				}
+				else
+				{
+					word.Append(c);
+					started = true;
+				}
+			}
+			if (started)
+				yield return word.ToString();
 		}
 
 		private static string Unquote (string value)

@@ -76,7 +76,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				case "report":
 					return FileSwitch(attributeName, Parameters.ReportFile);
 				case "reportformat":
-					return report == null ? null : "/" + attributeName + ":" + report.ReportType;
+					// Html has aliases (Default) its name might be written as.
+					return report == null ? null : "/" + attributeName + ":" + (report.ReportType == ReportType.Html ? "Html" : report.ReportType.ToString());
 				case "IncludeObjects":
 					return report == null ? null : "/" + attributeName + ":" + report.IncludeObjects;
 				case "ScriptDiffsStyle":

@@ -31,6 +31,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 		private bool sync;
 		private string compOptions;
 		private string syncOptions;
+		private string logFile;
+		private readonly ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup();
 
 		protected CompareCommandLineProvider(string providerId, ComparisonType comparisonType)
 		{
@@ -68,6 +70,9 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				{ "syncfile", "The file the synchronization script is saved to." },
 				{ "compoptions", "Comparison options, as Name=Value pairs parted by semicolons." },
 				{ "syncoptions", "Synchronization options, as Name=Value pairs parted by semicolons." },
+				{ "reportformat", "The report's format (Html)." },
+				{ "IncludeObjects", "The objects the report shows: All, Diff, SelectForSync, Filtered." },
+				{ "log", "A file the messages are written to besides the console." },
 			};
 		}
 
@@ -113,6 +118,41 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				case "syncoptions":
 					syncOptions = option.Value;
 					break;
+				case "log":
+					logFile = option.Value;
+					break;
+				case "reportformat":
+					// The command line renders the HTML report only.
+					if (ParseEnum<ReportType>(option) != ReportType.Html)
+						throw new CommandLineException(10, "Only an HTML report is written from the command line: /reportformat:" + option.Value);
+					break;
+				case "includeobjects":
+					reportOptions.IncludeObjects = ParseEnum<ReportIncludeObjects>(option);
+					break;
+				case "scriptdiffsstyle":
+					reportOptions.ScriptDiffsStyle = ParseEnum<ScriptDiffs>(option);
+					break;
+				case "appendtimestampreport":
+					reportOptions.AppendTimestamp = Flag(option);
+					break;
+				case "includecomparisonsettings":
+					reportOptions.IncludeComparisonSettings = Flag(option);
+					break;
+				case "includesyncwarnings":
+					reportOptions.IncludeWarnings = Flag(option);
+					break;
+				case "includesyncscript":
+					reportOptions.IncludeSyncScript = Flag(option);
+					break;
+				case "differentpercolumns":
+					reportOptions.DifferentPerColumns = Flag(option);
+					break;
+				case "includeobjectsdata":
+					reportOptions.IncludeObjectsData = Flag(option);
+					break;
+				case "hideunmodifiedcolumns":
+					reportOptions.HideUnmodifiedColumns = Flag(option);
+					break;
 				default:
 					base.ReadOption(argument, option);
 					break;
@@ -124,6 +164,12 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			if (compFile != null)
 				return null;
 			return source == null ? "source" : target == null ? "target" : null;
+		}
+
+		protected override void BeforeDoWork(ICommandLine commandLine)
+		{
+			if (logFile != null)
+				Output = new LogFileOutput(Output, logFile);
 		}
 
 		protected override int DoWorkInternal(ICommandLine commandLine)
@@ -209,6 +255,70 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			}
 		}
 
+		/// <summary>
+		/// A switch that turns something on: given alone or Yes/True, No/False turns it off.
+		/// </summary>
+		private static bool Flag(ICommandLineOption option)
+		{
+			switch ((option.Value ?? "Yes").ToLowerInvariant())
+			{
+				case "yes":
+				case "true":
+					return true;
+				case "no":
+				case "false":
+					return false;
+				default:
+					throw new CommandLineException(10, string.Format("Invalid value of /{0}: {1}", option.Name, option.Value));
+			}
+		}
+
+		private static T ParseEnum<T>(ICommandLineOption option) where T : struct
+		{
+			T value;
+			if (option.Value == null || !Enum.TryParse(option.Value, true, out value))
+				throw new CommandLineException(10, string.Format("Invalid value of /{0}: {1}", option.Name, option.Value));
+			return value;
+		}
+
+		/// <summary>
+		/// The run's messages and errors, also appended to the /log file.
+		/// </summary>
+		private sealed class LogFileOutput : IOutput
+		{
+			private readonly IOutput output;
+			private readonly string path;
+
+			public LogFileOutput(IOutput output, string path)
+			{
+				this.output = output;
+				this.path = path;
+			}
+
+			public void Write(string text)
+			{
+				output.Write(text);
+				File.AppendAllText(path, text);
+			}
+
+			public void WriteMessage(string message)
+			{
+				output.WriteMessage(message);
+				File.AppendAllText(path, message + Environment.NewLine);
+			}
+
+			public void WriteProgress(string message, string name)
+			{
+				output.WriteProgress(message, name);
+			}
+
+			public void WriteError(string message)
+			{
+				output.WriteError(message);
+				File.AppendAllText(path, message + Environment.NewLine);
+			}
+		}
+
 		private static int Count(IStorageComparison comparison, ComparisonState state)
 		{
 			return comparison.Result.ComparisonObjects.Count(o => o.State == state);
@@ -228,7 +338,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 
 		private void WriteReport(IStorageComparison comparison, IStorageSynchronization synchronization)
 		{
-			ComparisonReportOptionGroup options = new ComparisonReportOptionGroup { FilePath = reportFile };
+			ComparisonReportOptionGroup options = reportOptions;
+			options.FilePath = reportFile;
 			IReportRenderer renderer = ComparisonType == ComparisonType.Schema
 				? new SchemaComparisonHtmlReportRenderer(options, comparison, synchronization as SchemaSynchronization, null)
 				: (IReportRenderer)new DataComparisonHtmlReportRenderer(options, comparison);
