@@ -504,6 +504,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
 
+		public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
+
+		/// <summary>The value of the field in the row of the data source at that index.</summary>
+		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
+
 		/// <summary>The rows the view shows: its grid control's data source.</summary>
 		public object DataSource => GridControl?.DataSource;
 	}
