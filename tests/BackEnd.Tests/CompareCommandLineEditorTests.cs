@@ -386,5 +386,115 @@ namespace BackEnd.Tests
 			parameters.SynchronizeType = SynchronizeType.ExecuteAgainstServer;
 			Assert.Equal("/sync", generator.GetCommandLineText(new[] { "sync" }));
 		}
+
+		/// <summary>
+		/// The schema synchronization wizard to a scripts folder: its output page's Scripts Folder Structure button (with
+		/// execution chosen) opens the structure dialog on the options' entries; OK writes the entries changed back to the
+		/// options, the dialog opened again shows them, Cancel leaves them.
+		/// </summary>
+		[Fact]
+		public void ScriptsFolderStructureRoundTripsThroughTheOutputPage()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_fsrc";
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_folder");
+			Directory.CreateDirectory(folder);
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE " + source, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + source + ".t (id INT PRIMARY KEY)", null);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				try
+				{
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					IScriptFolderMetadataProvider target = container.Resolve<IScriptFolderMetadataProvider>();
+					target.FolderPath = folder;
+					comparison.TargetProvider = target;
+					comparison.Start();
+					SchemaSynchronization synchronization = (SchemaSynchronization)container.Resolve<ISchemaSynchronization>();
+					synchronization.Initialize(comparison);
+					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
+					wizard.SetDatabaseSynchronization(synchronization);
+					ScriptFolderEntriesDataModel structure = null;
+					List<string> shown = new List<string>();
+					Exception failure = null;
+					int step = 0;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm wizardForm = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								ScriptsFolderStructureOptionsForm dialog = Application.OpenForms.OfType<ScriptsFolderStructureOptionsForm>().FirstOrDefault();
+								if (wizardForm == null || wizardForm.Page == null)
+									return;
+								Control button = Find<Control>(wizardForm.Page, "btScriptsFolderStructure");
+								if (dialog == null && (step == 0 || step == 2 || step == 4))
+								{
+									if (step == 0)
+									{
+										Assert.True(button.Visible);
+										Find<DevExpress.XtraEditors.CheckEdit>(wizardForm.Page, "rbExecuteToDatabase").Checked = true;
+										Assert.True(button.Enabled);
+										structure = ((SchemaComparisonOptions)((ComparisonOptionsContainer)wizard.Options).ComparisonOptions).ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure");
+									}
+									else if (step == 4)
+									{
+										user.Stop();
+										wizardForm.Close();
+										return;
+									}
+									step++;
+									wizardForm.BeginInvoke((Action)((Button)button).PerformClick);
+									return;
+								}
+								if (dialog == null)
+									return;
+								ScriptFolderEntriesDataModel entries = Find<ScriptsFolderStructureOptionsControl>(dialog, "ScriptsFolderStructureOptionsControl").ViewModel.Entries;
+								ScriptFolderEntry view = entries.Single(entry => entry.Type == "View");
+								shown.Add(view.Include + " " + view.SubfolderName);
+								if (step == 1)
+								{
+									view.Include = false;
+									view.SubfolderName = "V";
+									Find<Button>(dialog, "btOk").PerformClick();
+								}
+								else
+								{
+									entries.Single(entry => entry.Type == "Table").Include = false;
+									Find<Button>(dialog, "btCancel").PerformClick();
+								}
+								step++;
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+									form.Close();
+							}
+						};
+						user.Start();
+						wizard.Execute();
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Equal(new[] { "True Views", "False V" }, shown);
+					Assert.False(structure.Single(entry => entry.Type == "View").Include);
+					Assert.Equal("V", structure.Single(entry => entry.Type == "View").SubfolderName);
+					Assert.True(structure.Single(entry => entry.Type == "Table").Include);
+				}
+				finally
+				{
+					DropDatabases(connection, source);
+					Directory.Delete(folder, true);
+				}
+			}
+		}
 	}
 }

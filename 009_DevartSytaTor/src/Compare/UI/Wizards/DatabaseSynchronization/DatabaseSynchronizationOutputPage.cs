@@ -421,13 +421,12 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
     {
       // The options are cast to SchemaComparisonOptions; the button is shown only for script
       // folder destinations.
-      // The folder structure dialog waits outside the build (its entries' model and view model).
-      // SchemaComparisonOptions options = (SchemaComparisonOptions)databaseSynchronizationWizard.Options;
-      // using (ScriptsFolderStructureOptionsForm dialog = new ScriptsFolderStructureOptionsForm(
-      //   databaseSynchronizationWizard.Container, options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure")))
-      // {
-      //   dialog.ShowDialog();
-      // }
+      SchemaComparisonOptions options = (SchemaComparisonOptions)((ComparisonOptionsContainer)databaseSynchronizationWizard.Options).ComparisonOptions;
+      using (ScriptsFolderStructureOptionsForm dialog = new ScriptsFolderStructureOptionsForm(
+        databaseSynchronizationWizard.Container, options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure")))
+      {
+        dialog.ShowDialog();
+      }
     }
 
     private void SynchronizationType_CheckedChanged(object sender, EventArgs e)
