@@ -164,5 +164,35 @@ namespace Devart.SytaTor
 		{
 			get { return "CSV"; }
 		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_Connection
+		{
+			get { return "Connection"; }
+		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_Database
+		{
+			get { return "Database"; }
+		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_Password
+		{
+			get { return "Password"; }
+		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_Path
+		{
+			get { return "Scripts folder"; }
+		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_IncludeData
+		{
+			get { return "Include the tables' data"; }
+		}
+
+		public static string ScriptsfolderCommandLineSettingsEditor_ClearFolder
+		{
+			get { return "Clear the folder first"; }
+		}
 	}
 }

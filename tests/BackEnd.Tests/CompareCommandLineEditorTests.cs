@@ -75,10 +75,10 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The arguments of a saved command line: the words after the program, a quoted run kept whole (its doubled
-		/// quotes one quote).
+		/// The arguments of a saved command line: its words (after the program, with skipProgram), a quoted run kept
+		/// whole (its doubled quotes one quote).
 		/// </summary>
-		private static string[] SplitArguments(string commandLine)
+		private static string[] SplitArguments(string commandLine, bool skipProgram = true)
 		{
 			List<string> words = new List<string>();
 			StringBuilder word = new StringBuilder();
@@ -111,7 +111,7 @@ namespace BackEnd.Tests
 			}
 			if (word.Length > 0)
 				words.Add(word.ToString());
-			return words.Skip(1).ToArray();
+			return words.Skip(skipProgram ? 1 : 0).ToArray();
 		}
 
 		private static T Find<T>(Control parent, string name) where T : Control
@@ -494,6 +494,48 @@ namespace BackEnd.Tests
 					DropDatabases(connection, source);
 					Directory.Delete(folder, true);
 				}
+			}
+		}
+
+		/// <summary>
+		/// The scripts folder command-line editor as the export dialog opens it (the builder the MySQL comparison
+		/// container gives): its rows for the connection, database, folder, data and clearing, the /scriptsfolder command
+		/// they make, which the shell runs to write the database's scripts and rows to the folder.
+		/// </summary>
+		[Fact]
+		public void ScriptsFolderEditorWritesTheCommandTheVerbRuns()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_ssrc";
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_scripts");
+			string command;
+			IDataConnection connection;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				connection = CreateDatabases(source, Db + "_stgt");
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				ScriptsFolderCommandLineParameters parameters = new ScriptsFolderCommandLineParameters { Connection = connection.ConnectionSupport, DatabaseName = source, Path = folder, IncludeData = true };
+				CmdSettingsEditorModel editor = container.Resolve<ScriptsFolderCmdEditorBuilder>(container, parameters).EditorModel;
+				Assert.Equal(new[] { "connection", "database", "password", "path", "includedata", "clearfolder", "pause" }, editor.AllAttributes.Select(a => a.Key));
+				Assert.False(editor["clearfolder"].Enabled);
+				editor.SetChecked(editor["clearfolder"], true);
+				command = editor.GetCmdText();
+				Assert.StartsWith("/scriptsfolder /connection:\"", command);
+				Assert.EndsWith(" /database:\"" + source + "\" /path:\"" + folder + "\" /includedata:Yes /clearfolder:Yes", command);
+			}
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(command, false));
+				Assert.True(run.ExitCode == 0, run.Output + run.Error);
+				Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(folder, "Table", "changed")));
+				Assert.Contains("'a'", File.ReadAllText(Path.Combine(folder, "Data", "changed.sql")));
+			}
+			finally
+			{
+				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, Db + "_stgt");
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
 			}
 		}
 	}

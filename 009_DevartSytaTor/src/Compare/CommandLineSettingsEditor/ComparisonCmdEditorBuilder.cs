@@ -5,7 +5,6 @@ using Devart.SytaTor.Interfaces;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
-using Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using System;

@@ -8,7 +8,6 @@ using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.MetadataProviders;
 using Devart.SytaTor.UI.CommandLineSettingsEditor;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Models;
-using Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;

@@ -30,8 +30,8 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			// Both command-line builders map to the same service type and differ only by key, so
 			// resolution must ask by "DataCompare" or "SchemaCompare".
 			container.Register<SchemaComparisonCmdEditorBuilder, ComparisonCmdEditorBuilder>("SchemaCompare");
-			// container.Register<ScriptsFolderCmdEditorBuilder, ScriptsFolderCmdEditorBuilder>();
-			// container.Register<ScriptsFolderCmdEditorModel, ScriptsFolderCmdEditorModel>();
+			container.Register<ScriptsFolderCmdEditorBuilder, ScriptsFolderCmdEditorBuilder>();
+			container.Register<ScriptsFolderCmdEditorModel, ScriptsFolderCmdEditorModel>();
 			container.Register<MySqlScriptsFolderDestinationControl, ScriptsFolderDestinationControl>();
 			// container.Register<MySqlSourceControlDestinationControl, SourceControlDestinationControl>();
 

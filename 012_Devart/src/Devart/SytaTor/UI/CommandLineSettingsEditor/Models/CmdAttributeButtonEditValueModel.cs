@@ -17,11 +17,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor.Models
 		/// </summary>
 		public bool PickValue()
 		{
-			object value;
-			if (!((IAttributeDialogValueConverter)Converter).GetDialogValue(out value, Model))
-				return false;
-			Value = value;
-			return true;
+			return PickDialogValue();
 		}
 	}
 }

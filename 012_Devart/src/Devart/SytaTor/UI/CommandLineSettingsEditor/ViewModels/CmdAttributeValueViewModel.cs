@@ -22,5 +22,17 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels
 			get { return Converter.GetValueFromModel(Model); }
 			set { Converter.SetValueToModel(Model, value); }
 		}
+
+		/// <summary>
+		/// Shows the dialog of the value's converter; the value picked is stored. False when the user cancelled.
+		/// </summary>
+		protected bool PickDialogValue()
+		{
+			object value;
+			if (!((IAttributeDialogValueConverter)Converter).GetDialogValue(out value, Model))
+				return false;
+			Value = value;
+			return true;
+		}
 	}
 }

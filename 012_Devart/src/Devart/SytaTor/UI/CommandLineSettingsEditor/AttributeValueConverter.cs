@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 
-namespace Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider
+namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 {
 	/// <summary>
 	/// Reads and writes a text property of the parameters, named by a lambda (p => p.Property).

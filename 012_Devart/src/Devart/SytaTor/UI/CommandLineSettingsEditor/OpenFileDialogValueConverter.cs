@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 
-namespace Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider
+namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 {
 	/// <summary>
 	/// A file path of the parameters picked in an open dialog with the filter given.

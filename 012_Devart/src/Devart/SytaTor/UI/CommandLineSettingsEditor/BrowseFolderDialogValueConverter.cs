@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using Devart.SytaTor.UI.CommandLineSettingsEditor.Interfaces;
 
-namespace Devart.SytaTor.UI.CommandLineSettingsEditor.SettingsProvider
+namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 {
 	/// <summary>
 	/// A folder path of the parameters picked in a folder browser.
