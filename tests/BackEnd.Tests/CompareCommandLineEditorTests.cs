@@ -538,5 +538,90 @@ namespace BackEnd.Tests
 					Directory.Delete(folder, true);
 			}
 		}
+
+		/// <summary>
+		/// The schema comparison command's wizard (the shell's SchemaComparison command on two databases): on its options
+		/// page, Save Command Line opens the editor with the /schemacompare arguments of the two sides; the arguments file
+		/// it saves, run through the shell, compares them.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonWizardOpensTheEditorOnItsSides()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_wsrc", target = Db + "_wtgt";
+			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_wizard.txt");
+			string commandText = null;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = CreateDatabases(source, target);
+				try
+				{
+					Exception failure = null;
+					bool clicked = false;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
+								if (editor != null)
+								{
+									user.Stop();
+									commandText = editor.CommandText;
+									((ComparisonCmdEditorModel)editor.EditorModel.BuilderModel).SaveArgFile(arguments);
+									editor.Close();
+									shown.Close();
+								}
+								else if (shown?.Page is Devart.SytaTor.Compare.Wizards.MySqlSchemaComparisonSourceTargetPage)
+									Find<Button>(shown, "btnNext").PerformClick();
+								else if (shown?.Page != null && !clicked)
+								{
+									clicked = true;
+									shown.BeginInvoke((Action)Find<Button>(shown, "btnOption1").PerformClick);
+								}
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+									form.Close();
+							}
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = source, TargetConnection = connection, TargetSchema = target };
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare"), parameters);
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Contains(" /schemacompare /source:\"", commandText);
+					Assert.Contains("Database=" + source + "\" /target:\"", commandText);
+					Assert.Contains("Database=" + target + "\"", commandText);
+				}
+				catch
+				{
+					DropDatabases(connection, source, target);
+					File.Delete(arguments);
+					throw;
+				}
+			}
+			try
+			{
+				string[] lines = File.ReadAllLines(arguments);
+				Assert.Equal("/schemacompare", lines[0]);
+				Assert.StartsWith("/compoptions:\"", lines[3]);
+				ShellHost.Run run = ShellHost.Start("Ent", "/argfile:" + arguments);
+				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", run.Output);
+			}
+			finally
+			{
+				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, target);
+				File.Delete(arguments);
+			}
+		}
 	}
 }

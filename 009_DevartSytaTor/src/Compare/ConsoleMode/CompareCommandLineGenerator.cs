@@ -51,8 +51,8 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 		/// </summary>
 		public string GetProviderText(bool isSource)
 		{
-			string side = ComparisonCommandLineBuilder.GetSide(isSource ? Parameters.SourceProvider : Parameters.TargetProvider);
-			return string.IsNullOrEmpty(side) ? string.Empty : ComparisonCommandLineBuilder.Switch(isSource ? "source" : "target", side);
+			string side = GetSide(isSource ? Parameters.SourceProvider : Parameters.TargetProvider);
+			return string.IsNullOrEmpty(side) ? string.Empty : Switch(isSource ? "source" : "target", side);
 		}
 
 		protected virtual string GetAttributeText(string attributeName)
@@ -110,7 +110,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 
 		private static string FileSwitch(string attributeName, string path)
 		{
-			return string.IsNullOrEmpty(path) ? null : ComparisonCommandLineBuilder.Switch(attributeName, path);
+			return string.IsNullOrEmpty(path) ? null : Switch(attributeName, path);
 		}
 
 		/// <summary>
@@ -136,7 +136,31 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 					continue;
 				values.Add(name + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
 			}
-			return values.Count == 0 ? null : ComparisonCommandLineBuilder.Switch(attributeName, string.Join(";", values));
+			return values.Count == 0 ? null : Switch(attributeName, string.Join(";", values));
+		}
+
+		/// <summary>
+		/// A side as /source and /target take it: a scripts folder's path, or the connection string with the side's database
+		/// in it.
+		/// </summary>
+		private static string GetSide(IMetadataProvider provider)
+		{
+			if (provider is IScriptFolderMetadataProvider folder)
+				return folder.FolderPath;
+			IDatabaseMetadataProvider database = provider as IDatabaseMetadataProvider;
+			if (database == null || database.ConnectionSupport == null)
+				return null;
+			System.Data.Common.DbConnectionStringBuilder builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = database.ConnectionSupport.ConnectionString };
+			builder["Database"] = database.SchemaName;
+			return builder.ConnectionString;
+		}
+
+		/// <summary>
+		/// /name:"value", a quote in the value doubled.
+		/// </summary>
+		private static string Switch(string name, string value)
+		{
+			return "/" + name + ":\"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
 		}
 	}
 }

@@ -411,12 +411,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public void SaveAsCommandLine(IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new ComparisonCommandLineBuilder(this.container, ((Wizard)(object)this.wizard).Window).SaveAsCommandLine<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider, null);
+			new mw.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).ShowEditor<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveArgumentsFile(string fileName, IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new ComparisonCommandLineBuilder(this.container, ((Wizard)(object)this.wizard).Window).SaveArgumentsFile<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
+			new mw.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).SaveCommandLine<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveDocument()
