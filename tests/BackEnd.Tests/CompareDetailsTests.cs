@@ -175,6 +175,10 @@ namespace BackEnd.Tests
 					Assert.True((bool)properties.GetProperty("WordWrap"));
 					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(large, null));
 					Assert.Equal(12f, ((System.Drawing.Font)properties.GetProperty("Font")).Size, 3);
+					ICommand numbers = new EditorCommand("ShowLineNumbersLocal");
+					((ICommandTarget)script).InvokeCommand(numbers, null);
+					((ICommandTarget)script).UpdateCommand(numbers, null);
+					Assert.True(numbers.Checked);
 				}
 				finally
 				{

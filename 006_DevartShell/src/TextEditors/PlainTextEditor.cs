@@ -25,6 +25,8 @@ namespace Devart.Shell.TextEditors
 			HideSelection = false;
 			WordWrap = false;
 			Font = new Font(FontFamily.GenericMonospace, 9f);
+			properties["ShowLineNumbers"] = false;
+			properties["ViewWhiteSpaces"] = false;
 		}
 
 		public object EditorSource { get; set; }
@@ -86,17 +88,22 @@ namespace Devart.Shell.TextEditors
 		{
 			if (name == "WordWrap")
 				return WordWrap;
+			if (name == "Font")
+				return Font;
 			object value;
 			return properties.TryGetValue(name, out value) ? value : null;
 		}
 
 		/// <summary>
-		/// WordWrap wraps the lines; the other options (line numbers, gutter, white space...) are kept but not drawn.
+		/// WordWrap wraps the lines and Font is the text's font; the other options (line numbers, gutter, white space...) are
+		/// kept but not drawn.
 		/// </summary>
 		public void SetProperty(string name, object value)
 		{
 			if (name == "WordWrap")
 				WordWrap = Convert.ToBoolean(value);
+			else if (name == "Font" && value is Font font)
+				Font = font;
 			else
 				properties[name] = value;
 		}
