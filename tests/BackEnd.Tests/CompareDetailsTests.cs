@@ -152,7 +152,7 @@ namespace BackEnd.Tests
 
 					// The script preview command shows its window; once the document's window is activated, the window
 					// shows the script that synchronizes the selected table, and says which.
-					ServiceManager.Options.RegisterOptionGroup(new EditorStylesOptionGroup());
+					Assert.IsType<EditorStylesOptionGroup>(ServiceManager.Options.GetOptionGroup("Text"));
 					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
 					IToolWindow preview = ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview);
 					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
