@@ -158,7 +158,7 @@ namespace DevExpress.XtraGrid
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
-					gridColumn.Width = column.Width;
+					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}
@@ -232,6 +232,15 @@ namespace DevExpress.XtraGrid
 				foreach (GridColumn column in view.Columns)
 					columns.Add(new DevExpress.XtraEditors.Filtering.UnboundFilterColumn(column.GetCaption(), column.FieldName));
 			return columns;
+		}
+
+		/// <summary>The menus' manager of the grid's views (kept).</summary>
+		public object MenuManager { get; set; }
+
+		/// <summary>Binds the main view to the data source now, as showing the grid would.</summary>
+		public void ForceInitialize()
+		{
+			CreateControl();
 		}
 	}
 }
