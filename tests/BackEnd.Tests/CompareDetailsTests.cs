@@ -165,6 +165,15 @@ namespace BackEnd.Tests
 					Assert.StartsWith(CompareSR.SchemaComparisonPreviewWindow + " - ", preview.Caption);
 					Assert.Contains("changed", preview.Caption);
 
+					// Hidden, the window only notes that the script changed; it shows the new script once it is on screen again.
+					preview.Close();
+					document.SelectedObjects = new List<IComparisonObject>();
+					document.OnUpdatePreview();
+					Assert.Contains("ALTER TABLE", script.Text);
+					preview.ShowNoActivate();
+					Pump(() => !script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
+					Assert.Equal(CompareSR.SchemaComparisonPreviewWindow, preview.Caption);
+
 					// The preview's own commands, registered with its editor: word wrap toggles, the large font is 1.2 times the
 					// code font.
 					ICommand wrap = new EditorCommand("WordWrapLocal"), large = new EditorCommand("LargeFontLocal");
