@@ -317,6 +317,51 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void TextCompareControlLinesUpBothTextsAndMarksWhatDiffers()
+		{
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ITextCompareControl compare = ServiceManager.GetService<ITextCompareService>().CreateControl(ServiceManager.GetService<ILanguageService>());
+				using ((Control)compare)
+				{
+					ITextEditor source = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "SourceEditor");
+					ITextEditor target = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "TargetEditor");
+
+					// Lines that differ face each other, marked on both sides.
+					compare.SetTexts("id INT\nname TEXT\nAMOUNT INT", "id INT\namount INT\nnote TEXT", null);
+					Assert.Equal(new[] { "id INT", "name TEXT", "AMOUNT INT" }, TextDiff.SplitLines(source.Text));
+					Assert.Equal(new[] { "id INT", "amount INT", "note TEXT" }, TextDiff.SplitLines(target.Text));
+					Assert.Equal(new[] { 1, 2 }, MarkedLines(source));
+					Assert.Equal(new[] { 1, 2 }, MarkedLines(target));
+
+					// With the comparison's options letter case is no difference: the shared line stays level, and a line
+					// only one side has faces an empty line on the other.
+					SchemaComparisonOptions options = new SchemaComparisonOptions();
+					options.SetValue("IgnoreCase", true);
+					compare.SetTexts("id INT\nname TEXT\nAMOUNT INT", "id INT\namount INT\nnote TEXT", options);
+					Assert.Equal(new[] { "id INT", "name TEXT", "AMOUNT INT", "" }, TextDiff.SplitLines(source.Text));
+					Assert.Equal(new[] { "id INT", "", "amount INT", "note TEXT" }, TextDiff.SplitLines(target.Text));
+					Assert.Equal(new[] { 1 }, MarkedLines(source));
+					Assert.Equal(new[] { 3 }, MarkedLines(target));
+
+					// Without ShowDifferences the texts are only lined up.
+					compare.ShowDifferences = false;
+					compare.SetTexts("a\nb", "a\nc", null);
+					Assert.Empty(MarkedLines(source));
+					Assert.Empty(MarkedLines(target));
+
+					// A view setting goes to both editors and is told once.
+					List<TextCompareControlProperties> changes = new List<TextCompareControlProperties>();
+					compare.PropertyChanged += changes.Add;
+					compare.WordWrap = true;
+					compare.WordWrap = true;
+					Assert.Equal(TextCompareControlProperties.WrapMode, Assert.Single(changes));
+					Assert.True((bool)((IPropertyProvider)source).GetProperty("WordWrap") && (bool)((IPropertyProvider)target).GetProperty("WordWrap"));
+				}
+			}
+		}
+
 		private static string Kinds(IList<TextDiffLine> lines)
 		{
 			return string.Join(" ", lines.Select(l => l.Kind + ":" + l.SourceLine + "/" + l.TargetLine));
