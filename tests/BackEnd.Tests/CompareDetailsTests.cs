@@ -152,7 +152,7 @@ namespace BackEnd.Tests
 
 					// The script preview command shows its window; once the document's window is activated, the window
 					// shows the script that synchronizes the selected table, and says which.
-					ServiceManager.Options.RegisterOptionGroup(new EditorStylesOptionGroup());
+					Assert.IsType<EditorStylesOptionGroup>(ServiceManager.Options.GetOptionGroup("Text"));
 					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
 					IToolWindow preview = ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview);
 					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
@@ -165,6 +165,15 @@ namespace BackEnd.Tests
 					Assert.StartsWith(CompareSR.SchemaComparisonPreviewWindow + " - ", preview.Caption);
 					Assert.Contains("changed", preview.Caption);
 
+					// Hidden, the window only notes that the script changed; it shows the new script once it is on screen again.
+					preview.Close();
+					document.SelectedObjects = new List<IComparisonObject>();
+					document.OnUpdatePreview();
+					Assert.Contains("ALTER TABLE", script.Text);
+					preview.ShowNoActivate();
+					Pump(() => !script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
+					Assert.Equal(CompareSR.SchemaComparisonPreviewWindow, preview.Caption);
+
 					// The preview's own commands, registered with its editor: word wrap toggles, the large font is 1.2 times the
 					// code font.
 					ICommand wrap = new EditorCommand("WordWrapLocal"), large = new EditorCommand("LargeFontLocal");
@@ -175,6 +184,10 @@ namespace BackEnd.Tests
 					Assert.True((bool)properties.GetProperty("WordWrap"));
 					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(large, null));
 					Assert.Equal(12f, ((System.Drawing.Font)properties.GetProperty("Font")).Size, 3);
+					ICommand numbers = new EditorCommand("ShowLineNumbersLocal");
+					((ICommandTarget)script).InvokeCommand(numbers, null);
+					((ICommandTarget)script).UpdateCommand(numbers, null);
+					Assert.True(numbers.Checked);
 				}
 				finally
 				{
@@ -300,6 +313,51 @@ namespace BackEnd.Tests
 					foreach (IDocument document in opened)
 						Close(document);
 					Directory.Delete(directory, true);
+				}
+			}
+		}
+
+		[Fact]
+		public void TextCompareControlLinesUpBothTextsAndMarksWhatDiffers()
+		{
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ITextCompareControl compare = ServiceManager.GetService<ITextCompareService>().CreateControl(ServiceManager.GetService<ILanguageService>());
+				using ((Control)compare)
+				{
+					ITextEditor source = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "SourceEditor");
+					ITextEditor target = (ITextEditor)FindAll<Control>((Control)compare).Single(c => c.Name == "TargetEditor");
+
+					// Lines that differ face each other, marked on both sides.
+					compare.SetTexts("id INT\nname TEXT\nAMOUNT INT", "id INT\namount INT\nnote TEXT", null);
+					Assert.Equal(new[] { "id INT", "name TEXT", "AMOUNT INT" }, TextDiff.SplitLines(source.Text));
+					Assert.Equal(new[] { "id INT", "amount INT", "note TEXT" }, TextDiff.SplitLines(target.Text));
+					Assert.Equal(new[] { 1, 2 }, MarkedLines(source));
+					Assert.Equal(new[] { 1, 2 }, MarkedLines(target));
+
+					// With the comparison's options letter case is no difference: the shared line stays level, and a line
+					// only one side has faces an empty line on the other.
+					SchemaComparisonOptions options = new SchemaComparisonOptions();
+					options.SetValue("IgnoreCase", true);
+					compare.SetTexts("id INT\nname TEXT\nAMOUNT INT", "id INT\namount INT\nnote TEXT", options);
+					Assert.Equal(new[] { "id INT", "name TEXT", "AMOUNT INT", "" }, TextDiff.SplitLines(source.Text));
+					Assert.Equal(new[] { "id INT", "", "amount INT", "note TEXT" }, TextDiff.SplitLines(target.Text));
+					Assert.Equal(new[] { 1 }, MarkedLines(source));
+					Assert.Equal(new[] { 3 }, MarkedLines(target));
+
+					// Without ShowDifferences the texts are only lined up.
+					compare.ShowDifferences = false;
+					compare.SetTexts("a\nb", "a\nc", null);
+					Assert.Empty(MarkedLines(source));
+					Assert.Empty(MarkedLines(target));
+
+					// A view setting goes to both editors and is told once.
+					List<TextCompareControlProperties> changes = new List<TextCompareControlProperties>();
+					compare.PropertyChanged += changes.Add;
+					compare.WordWrap = true;
+					compare.WordWrap = true;
+					Assert.Equal(TextCompareControlProperties.WrapMode, Assert.Single(changes));
+					Assert.True((bool)((IPropertyProvider)source).GetProperty("WordWrap") && (bool)((IPropertyProvider)target).GetProperty("WordWrap"));
 				}
 			}
 		}
