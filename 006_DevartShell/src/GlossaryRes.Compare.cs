@@ -26,5 +26,10 @@ namespace Devart.Shell
 		{
 			get { return "Objects"; }
 		}
+
+		public static string Warnings
+		{
+			get { return "Warnings"; }
+		}
 	}
 }

@@ -44,6 +44,8 @@ namespace Devart.Shell
 		Orange,
 		ExplorerTreeColor,
 		BorderDefaultColor,
-		ExecutionStatementText
+		ExecutionStatementText,
+		MainPanel,
+		AlertingControl
 	}
 }

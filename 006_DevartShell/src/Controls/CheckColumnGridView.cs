@@ -125,7 +125,19 @@ namespace Devart.Shell.Controls
 			PropertyDescriptor property = column == null || row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
 			if (property == null)
 				return;
-			property.SetValue(row, state == CheckState.Checked);
+			object value = property.GetValue(row);
+			// A cell holding an object rather than a flag is checked through its column's editor, which sets the
+			// object's own flag.
+			if (value != null && !(value is bool) && column.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit item && item.CreateEditor() is CheckEdit editor)
+			{
+				using (editor)
+				{
+					editor.EditValue = value;
+					editor.CheckState = state;
+				}
+			}
+			else
+				property.SetValue(row, state == CheckState.Checked);
 			GridControl?.Refresh();
 			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
 		}
@@ -161,7 +173,8 @@ namespace Devart.Shell.Controls
 			long count = 0;
 			for (int handle = 0; handle < RowCount; handle++)
 			{
-				if (GetRowCellValue(handle, column) is bool value && value)
+				object value = GetRowCellValue(handle, column);
+				if (value is bool flag ? flag : value != null && column.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit item && item.GetCheckState(value) == CheckState.Checked)
 					count++;
 			}
 			return count;
@@ -185,6 +198,14 @@ namespace Devart.Shell.Controls
 			for (int rowHandle = 0; rowHandle < RowCount; rowHandle++)
 				SetRowChecked(rowHandle, isChecked);
 			GroupCheckToggled?.Invoke(this, e);
+		}
+
+		/// <summary>
+		/// Sets one row's box in the column, as a click on it does.
+		/// </summary>
+		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
+		{
+			SetCellCheckState(column, rowHandle, state, null);
 		}
 	}
 }

@@ -51,5 +51,29 @@ namespace Devart.Shell.Controls
 		{
 			get { return this; }
 		}
+
+		/// <summary>
+		/// Raised before the context menu shows, with the point it shows at, so its items can be enabled for the rows.
+		/// </summary>
+		public event BeforeShowPopupMenuEventHandler BeforeShowPopupMenu;
+
+		/// <summary>
+		/// A key the grid handles (navigation, Escape, Tab) was pressed; a handler may mark it handled.
+		/// </summary>
+		public event System.Windows.Forms.KeyEventHandler ProcessGridKey;
+
+		protected override void OnKeyDown(System.Windows.Forms.KeyEventArgs e)
+		{
+			ProcessGridKey?.Invoke(this, e);
+			if (!e.Handled)
+				base.OnKeyDown(e);
+		}
+
+		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+		{
+			if (e.Button == System.Windows.Forms.MouseButtons.Right && PopupMenu != null && CanShowMenu)
+				BeforeShowPopupMenu?.Invoke(this, e.Location);
+			base.OnMouseUp(e);
+		}
 	}
 }

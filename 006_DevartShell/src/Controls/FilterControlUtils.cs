@@ -112,5 +112,31 @@ namespace Devart.Shell.Controls
 			graphics.DrawString(part, font, textBrush, area, StringFormat.GenericTypographic);
 			return x + width;
 		}
+
+		/// <summary>
+		/// Draws the text with each plain-text match of the filter highlighted (case ignored when ignoreCase).
+		/// </summary>
+		public static bool DrawColorEntrances(string text, string filter, CustomDrawEventArgs e, Rectangle bounds, StringFormat format, bool ignoreCase)
+		{
+			return DrawColorEntrances(text, filter, e, bounds, format, ignoreCase, false, false);
+		}
+
+		/// <summary>
+		/// The view's filter condition for a filter box's text: the rows whose text in a visible text column contains it
+		/// ("_" stands for any character); empty for no text.
+		/// </summary>
+		public static string CreateFilterString(string text, GridView view)
+		{
+			if (string.IsNullOrEmpty(text))
+				return string.Empty;
+			string pattern = "'%" + text.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]") + "%'";
+			System.Collections.Generic.List<string> conditions = new System.Collections.Generic.List<string>();
+			foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.Columns)
+			{
+				if (column.Visible && column.ColumnType == typeof(string))
+					conditions.Add("[" + column.FieldName + "] LIKE " + pattern);
+			}
+			return string.Join(" OR ", conditions);
+		}
 	}
 }

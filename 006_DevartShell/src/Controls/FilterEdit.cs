@@ -89,5 +89,23 @@ namespace Devart.Shell.Controls
 			ApplyFilter?.Invoke(this, e);
 			countLabel.Text = e.FilteredCount + "/" + e.TotalCount;
 		}
+
+		/// <summary>
+		/// Whether a filter glyph shows in the box (the stand-in's box shows none).
+		/// </summary>
+		public bool ShowImage { get; set; }
+
+		/// <summary>
+		/// The bar manager whose menus the box's context menu uses; null for the default.
+		/// </summary>
+		public DevExpress.XtraBars.BarManager MenuManager { get; set; }
+
+		/// <summary>
+		/// Applies the text again, as after a change of the list it filters.
+		/// </summary>
+		public void UpdateFilter()
+		{
+			OnApplyFilter();
+		}
 	}
 }

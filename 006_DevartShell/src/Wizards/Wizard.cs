@@ -684,5 +684,10 @@ namespace Devart.Shell.Wizards
 			}
 			Progress?.Invoke(this, e);
 		}
+
+		public UISequenceSteps Steps
+		{
+			get { return CurrentPage == null ? UISequenceSteps.None : GetUISequenceStep(CurrentPageId); }
+		}
 	}
 }

@@ -123,6 +123,9 @@ namespace DevExpress.Utils
 		public void Dispose()
 		{
 		}
+
+		/// <summary>The direction of a gradient background.</summary>
+		public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
 	}
 
 	public class AppearanceOptions

@@ -55,6 +55,9 @@ namespace DevExpress.XtraBars
 
 		public BarDockStyle DockStyle { get; set; }
 
+		/// <summary>Where the user may dock the bar.</summary>
+		public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+
 		public OptionsBar OptionsBar { get; } = new OptionsBar();
 
 		/// <summary>The control the bar shows in when DockStyle is Standalone.</summary>

@@ -244,7 +244,23 @@ namespace DevExpress.XtraBars
 		}
 	}
 
-	public class BarSubItem : BarCustomContainerItem
+	public class BarLinkContainerItem : BarCustomContainerItem
+	{
+		public BarLinkContainerItem()
+		{
+			LinksPersistInfo = new LinksInfo(this);
+		}
+
+		public BarLinkContainerItem(BarManager manager, string caption) : base(manager, caption)
+		{
+			LinksPersistInfo = new LinksInfo(this);
+		}
+
+		/// <summary>The designer's list of the item's links: each added goes into ItemLinks.</summary>
+		public LinksInfo LinksPersistInfo { get; }
+	}
+
+	public class BarSubItem : BarLinkContainerItem
 	{
 		public BarSubItem()
 		{

@@ -27,6 +27,7 @@ namespace DevExpress.XtraBars
 	{
 		private readonly Bar bar;
 		private readonly PopupMenu menu;
+		private readonly BarCustomContainerItem container;
 
 		public LinksInfo(Bar bar)
 		{
@@ -38,18 +39,25 @@ namespace DevExpress.XtraBars
 			this.menu = menu;
 		}
 
+		public LinksInfo(BarCustomContainerItem container)
+		{
+			this.container = container;
+		}
+
 		public new void Add(LinkPersistInfo info)
 		{
 			base.Add(info);
 			if (bar != null)
 				bar.AddItem(info.Item);
+			else if (container != null)
+				container.AddItem(info.Item);
 			else
 				menu.AddItem(info.Item);
 		}
 
 		public new void Insert(int index, LinkPersistInfo info)
 		{
-			if (bar != null)
+			if (bar != null || container != null)
 			{
 				Add(info);
 				return;

@@ -52,7 +52,7 @@ namespace DevExpress.XtraBars
 			return ItemLinks.AddLink(item);
 		}
 
-		public void AddItems(BarItem[] items)
+		public void AddItems(params BarItem[] items)
 		{
 			foreach (BarItem item in items)
 				AddItem(item);

@@ -30,7 +30,13 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItemTextEdit CreateProperties()
 		{
-			return new RepositoryItemButtonEdit();
+			return (RepositoryItemTextEdit)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemButtonEdit();
+		}
+
+		/// <summary>The editor's registration: its properties are made of the repository item type it names.</summary>
+		protected virtual DevExpress.XtraEditors.Registrator.EditorClassInfo EditorClassInfo
+		{
+			get { return null; }
 		}
 
 		public string ToolTip { get; set; }
@@ -73,6 +79,23 @@ namespace DevExpress.XtraEditors
 		{
 			OnClickButton(new EditorButtonObjectInfoArgs(button));
 			Properties.RaiseButtonClick(this, button);
+		}
+
+		private DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo viewInfo;
+
+		/// <summary>The editor's value and the text it shows for it: the view-info type its registration names.</summary>
+		public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo ViewInfo
+		{
+			get
+			{
+				if (viewInfo == null)
+				{
+					System.Type type = EditorClassInfo?.ViewInfoType;
+					viewInfo = type == null ? new DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo(Properties) : (DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo)System.Activator.CreateInstance(type, Properties);
+				}
+				viewInfo.EditValue = EditValue;
+				return viewInfo;
+			}
 		}
 	}
 }

@@ -10,12 +10,29 @@ namespace DevExpress.XtraEditors
 {
 	public class ComboBoxEdit : BaseEdit
 	{
-		private readonly RepositoryItemComboBox properties = new RepositoryItemComboBox();
+		private readonly RepositoryItemComboBox properties;
 		private bool setting;
+		private bool showing;
 
 		public ComboBoxEdit()
 		{
-			ComboBox.DropDown += (sender, e) => FillItems();
+			properties = (RepositoryItemComboBox)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemComboBox();
+			properties.OwnerEdit = this;
+			ViewInfo = new DevExpress.XtraEditors.ViewInfo.ComboBoxViewInfo(properties);
+			ViewInfo.Update = () =>
+			{
+				ViewInfo.EditValue = EditValue;
+				setting = true;
+				try
+				{
+					ComboBox.Text = ViewInfo.DisplayText;
+				}
+				finally
+				{
+					setting = false;
+				}
+			};
+			ComboBox.DropDown += (sender, e) => OnDropDown();
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
 				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
@@ -118,5 +135,60 @@ namespace DevExpress.XtraEditors
 		public event EventHandler SelectedIndexChanged;
 
 		public event ClosedEventHandler Closed;
+
+		/// <summary>The editor's registration: its properties are made of the repository item type it names.</summary>
+		protected virtual DevExpress.XtraEditors.Registrator.EditorClassInfo EditorClassInfo
+		{
+			get { return null; }
+		}
+
+		public DevExpress.XtraEditors.ViewInfo.ComboBoxViewInfo ViewInfo { get; }
+
+		protected virtual bool CanShowPopup
+		{
+			get { return Enabled && !properties.ReadOnly; }
+		}
+
+		/// <summary>Opens the list with the items the properties hold.</summary>
+		protected virtual void DoShowPopup()
+		{
+			FillItems();
+			if (!ComboBox.DroppedDown)
+				ComboBox.DroppedDown = true;
+		}
+
+		/// <summary>Forgets the list shown, so the next opening shows the items anew.</summary>
+		protected void DestroyPopupForm()
+		{
+			ComboBox.Items.Clear();
+		}
+
+		protected void RaiseEditValueChanged()
+		{
+			OnEditValueChanged();
+		}
+
+		private void OnDropDown()
+		{
+			if (showing)
+				return;
+			showing = true;
+			try
+			{
+				if (CanShowPopup)
+					DoShowPopup();
+				else
+					ComboBox.DroppedDown = false;
+			}
+			finally
+			{
+				showing = false;
+			}
+		}
+
+		public bool IsPopupOpen
+		{
+			get { return ComboBox.DroppedDown; }
+		}
 	}
 }

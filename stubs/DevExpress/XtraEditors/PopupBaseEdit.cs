@@ -41,7 +41,7 @@ namespace DevExpress.XtraEditors
 			get { return (RepositoryItemPopupBaseEdit)base.Properties; }
 		}
 
-		protected virtual EditorClassInfo EditorClassInfo
+		protected override EditorClassInfo EditorClassInfo
 		{
 			get { return null; }
 		}

@@ -6,6 +6,9 @@ namespace DevExpress.XtraEditors
 {
 	public class ProgressBarControl : ProgressBar
 	{
+		/// <summary>How the bar is drawn; the Windows Forms bar draws itself, so these are kept only.</summary>
+		public DevExpress.XtraEditors.Repository.RepositoryItemProgressBar Properties { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemProgressBar();
+
 		public int Position
 		{
 			get { return Value; }

@@ -37,5 +37,13 @@ namespace Devart.Shell.Common.Utils
 		{
 			return (int)System.Math.Round(value * ScaleFactor);
 		}
+
+		/// <summary>
+		/// Restores the floating-point unit's control word that native code may change before fonts are measured; the
+		/// managed runtime keeps its own, so there is nothing to restore here.
+		/// </summary>
+		public static void FixFPU()
+		{
+		}
 	}
 }

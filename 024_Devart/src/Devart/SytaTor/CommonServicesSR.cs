@@ -150,5 +150,10 @@ namespace Devart.SytaTor
 		{
 			get { return "Copy the script to the clipboard"; }
 		}
+
+		public static string AllObjectsHidden
+		{
+			get { return "All objects are hidden by the filter."; }
+		}
 	}
 }

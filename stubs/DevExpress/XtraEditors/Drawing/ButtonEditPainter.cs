@@ -6,6 +6,10 @@ namespace DevExpress.XtraEditors.Drawing
 {
 	public class ButtonEditPainter
 	{
+		/// <summary>Draws the editor's error icon (the stand-in's editors show none of their own).</summary>
+		protected virtual void DrawErrorIcon(ControlGraphicsInfoArgs info)
+		{
+		}
 	}
 
 	public class EditorButtonObjectInfoArgs

@@ -33,5 +33,16 @@ namespace DevExpress.XtraEditors.Registrator
 		{
 			return (Repository.RepositoryItem)Activator.CreateInstance(PropertiesType, true);
 		}
+
+		public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, object painter, bool designTimeVisible, EditImageIndexes image, Type accessibleType)
+			: this(name, editorType, propertiesType, viewInfoType, painter, designTimeVisible)
+		{
+			Image = image;
+			AccessibleType = accessibleType;
+		}
+
+		public EditImageIndexes Image { get; }
+
+		public Type AccessibleType { get; }
 	}
 }

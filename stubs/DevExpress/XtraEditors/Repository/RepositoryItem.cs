@@ -28,6 +28,33 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>The name of the editor these settings are for.</summary>
 		public virtual string EditorTypeName => GetType().Name.Replace("RepositoryItem", string.Empty);
+
+		/// <summary>The editor these settings belong to; null for a grid column's or bar item's settings.</summary>
+		public DevExpress.XtraEditors.BaseEdit OwnerEdit { get; internal set; }
+
+		/// <summary>An editor of these settings was double-clicked.</summary>
+		public event EventHandler DoubleClick;
+
+		public void RaiseDoubleClick(object editor)
+		{
+			DoubleClick?.Invoke(editor, EventArgs.Empty);
+		}
+
+		/// <summary>The value is about to change; a handler may cancel it.</summary>
+		public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
+
+		protected void RaiseEditValueChanging(DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+		{
+			EditValueChanging?.Invoke((object)OwnerEdit ?? this, e);
+		}
+
+		/// <summary>Takes the other settings' handlers of value changes, as an in-place editor takes its column's.</summary>
+		public virtual void Assign(RepositoryItem item)
+		{
+			EditValueChanging += item.EditValueChanging;
+			EditValueChanged += item.EditValueChanged;
+			ReadOnly = item.ReadOnly;
+		}
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem

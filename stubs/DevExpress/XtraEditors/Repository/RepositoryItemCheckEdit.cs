@@ -45,5 +45,11 @@ namespace DevExpress.XtraEditors.Repository
 				return value ? CheckState.Checked : CheckState.Unchecked;
 			return editValue == null && AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
 		}
+
+		/// <summary>An editor of these settings: the editor type its registration names, else a CheckEdit.</summary>
+		public BaseEdit CreateEditor()
+		{
+			return (BaseEdit)System.Activator.CreateInstance(EditorClassInfo?.EditorType ?? typeof(CheckEdit), true);
+		}
 	}
 }

@@ -34,5 +34,8 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>Raised when an editor of the item gets the focus (the stand-in's grid edits in its own cells).</summary>
 		public event System.EventHandler Enter;
+
+		/// <summary>When a click opens the list.</summary>
+		public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;
 	}
 }

@@ -90,10 +90,32 @@ namespace DevExpress.XtraEditors.ViewInfo
 		/// <summary>The error icon a cell shows, and its tooltip; shown when ShowErrorIcon is set.</summary>
 		public Image ErrorIcon { get; set; }
 
-		public string ErrorIconText { get; set; }
+		public virtual string ErrorIconText { get; set; }
 
 		public bool ShowErrorIcon { get; set; }
 
 		public bool FillBackground { get; set; }
+
+		/// <summary>Where the error icon is drawn; empty when the editor shows none.</summary>
+		public Rectangle ErrorIconBounds { get; set; }
+
+		/// <summary>The tooltip at a point of the editor: the text it shows.</summary>
+		public virtual ToolTipControlInfo GetToolTipInfo(Point point)
+		{
+			return new ToolTipControlInfo(EditValue, DisplayText);
+		}
+
+		/// <summary>Lays out the editor's content within its bounds.</summary>
+		protected virtual void CalcClientRect(Rectangle bounds)
+		{
+			Bounds = bounds;
+		}
+
+		public virtual void Dispose()
+		{
+		}
+
+		/// <summary>The size of the error icon the layout leaves room for.</summary>
+		protected Size fErrorIconSize;
 	}
 }

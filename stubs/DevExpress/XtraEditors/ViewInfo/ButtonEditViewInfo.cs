@@ -4,6 +4,14 @@ namespace DevExpress.XtraEditors.ViewInfo
 {
 	public class ButtonEditViewInfo : BaseEditViewInfo
 	{
+		public ButtonEditViewInfo()
+		{
+		}
+
+		public ButtonEditViewInfo(DevExpress.XtraEditors.Repository.RepositoryItem item)
+			: base(item)
+		{
+		}
 	}
 
 	public class LookUpEditViewInfo : ButtonEditViewInfo

@@ -153,6 +153,9 @@ namespace DevExpress.XtraGrid.Columns
 
 		/// <summary>How the column's rows are grouped (by value here).</summary>
 		public ColumnGroupInterval GroupInterval { get; set; }
+
+		/// <summary>The column's own filter condition; an empty one filters nothing.</summary>
+		public ColumnFilterInfo FilterInfo { get; set; } = new ColumnFilterInfo();
 	}
 
 	public enum FixedStyle

@@ -5,5 +5,9 @@ namespace Devart.SytaTor.Utils
 		public const string DataComparisonConnectionsPage = "DataComparisonConnectionsPage";
 
 		public const string DataComparisonOptionsPage = "DataComparisonOptionsPage";
+
+		public const string DataComparisonMappingPage = "DataComparisonMappingPage";
+
+		public const string SchemaComparisonMappingPage = "SchemaComparisonMappingPage";
 	}
 }

@@ -151,5 +151,19 @@ namespace DevExpress.XtraGrid.Views.Base
 		protected virtual void OnLookAndFeelChanged()
 		{
 		}
+
+		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+
+		/// <summary>Gives the grid that shows the view the focus.</summary>
+		public void Focus()
+		{
+			GridControl?.Focus();
+		}
+
+		/// <summary>Draws the row again with the values it holds now.</summary>
+		public void RefreshRow(int rowHandle)
+		{
+			GridControl?.Invalidate();
+		}
 	}
 }

@@ -87,6 +87,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowFixedGroups { get; set; } = DefaultBoolean.Default;
 
 		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
+
+		/// <summary>Whether the focused row stays where it was when the rows change.</summary>
+		public bool KeepFocusedRowOnUpdate { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -97,6 +100,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool InGroupRow { get; set; }
 		public bool InDataRow => InRow && !InGroupRow;
 		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest HitTest { get; set; }
+
+		/// <summary>The point the hit was calculated for.</summary>
+		public Point HitPoint { get; set; }
 	}
 
 	public partial class GridView : ColumnView
@@ -168,7 +174,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private void GridControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
 
-		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e);
+		private void GridControl_DoubleClick(object sender, System.EventArgs e) => DoubleClick?.Invoke(this, e is System.Windows.Forms.MouseEventArgs mouse ? new DevExpress.Utils.DXMouseEventArgs(mouse) : e);
 
 		private void GridControl_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(this, e);
 
@@ -237,8 +243,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 
-		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-
 		public event PopupMenuShowingEventHandler PopupMenuShowing;
 
 		/// <summary>Raises PopupMenuShowing; false where a handler kept the menu hidden.</summary>
@@ -276,6 +280,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (hit.RowIndex >= 0)
 			{
 				info.RowHandle = hit.RowIndex;
+				info.HitPoint = point;
 				info.InRow = true;
 				if (hit.ColumnIndex >= 0)
 				{
@@ -320,6 +325,27 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>The appearances the view paints with now.</summary>
 		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;
+
+		/// <summary>Whether the focused row is the view's last.</summary>
+		public bool IsLastRow
+		{
+			get { return FocusedRowHandle == RowCount - 1; }
+		}
+
+		/// <summary>Whether the focused row is the view's first.</summary>
+		public bool IsFirstRow
+		{
+			get { return FocusedRowHandle == 0; }
+		}
+
+		/// <summary>The editor of the cell being edited; the stand-in's cells are edited by the grid itself, so none.</summary>
+		public DevExpress.XtraEditors.BaseEdit ActiveEditor
+		{
+			get { return null; }
+		}
+
+		/// <summary>Whether ActiveFilterString applies.</summary>
+		public bool ActiveFilterEnabled { get; set; } = true;
 	}
 }
 

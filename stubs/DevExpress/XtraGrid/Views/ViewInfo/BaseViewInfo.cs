@@ -190,6 +190,23 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		{
 			return Rectangle.Intersect(bounds, new Rectangle(ViewRects.Rows.X, bounds.Y, ViewRects.Rows.Width, bounds.Height));
 		}
+
+		/// <summary>The cell a hit falls on, with where the grid draws it; null off the cells.</summary>
+		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo GetGridCellInfo(DevExpress.XtraGrid.Views.Grid.GridHitInfo hitInfo)
+		{
+			if (hitInfo == null || !hitInfo.InRowCell || View.GridControl == null)
+				return null;
+			int column = -1;
+			foreach (System.Windows.Forms.DataGridViewColumn gridColumn in View.GridControl.Columns)
+			{
+				if (gridColumn.Tag == hitInfo.Column)
+					column = gridColumn.Index;
+			}
+			return new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(hitInfo.Column, hitInfo.RowHandle, null)
+			{
+				Bounds = column < 0 ? System.Drawing.Rectangle.Empty : View.GridControl.GetCellDisplayRectangle(column, hitInfo.RowHandle, false)
+			};
+		}
 	}
 }
 

@@ -156,5 +156,13 @@ namespace Devart.Windows.Forms.XtraBars
       return new DBarButtonItemLink(links, item, linkedObject);
     }
     #endregion
+
+    /// <summary>
+    /// Presses the button if it is up, or lets it up if it is pressed.
+    /// </summary>
+    public void Toggle()
+    {
+      Down = !Down;
+    }
   }
 }

@@ -22,6 +22,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		/// <summary>Whether the cell is focused, selected or under the mouse.</summary>
 		public GridRowCellState State { get; set; }
+
+		/// <summary>Where the cell is drawn in the grid.</summary>
+		public System.Drawing.Rectangle Bounds { get; set; }
 	}
 
 	[System.Flags]

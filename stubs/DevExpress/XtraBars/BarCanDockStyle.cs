@@ -1,0 +1,16 @@
+// Stand-in for DevExpress.XtraBars.BarCanDockStyle (DevExpress WinForms is not served): where a bar may be docked.
+namespace DevExpress.XtraBars
+{
+	[System.Flags]
+	public enum BarCanDockStyle
+	{
+		None = 0,
+		Floating = 1,
+		Left = 2,
+		Top = 4,
+		Right = 8,
+		Bottom = 16,
+		Standalone = 32,
+		All = Floating | Left | Top | Right | Bottom | Standalone
+	}
+}
