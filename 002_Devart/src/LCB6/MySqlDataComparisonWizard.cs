@@ -24,8 +24,7 @@ namespace LCB6
 			// Pages are registered in wizard order: connections, then options, then mapping.
 			RegisterPage(typeof(MySqlDataComparisonConnectionPage), "PageDataComparisonConnections", ComparisonSourceTargetPageCaption, ComparisonSourceTargetPageDescription, DbHelpKeywords.DataComparisonConnectionsPage);
 			RegisterPage(typeof(MySqlDataComparisonOptionsPage), "PageDataComparisonOptions", DataComparisonOptionsPage_Caption, DataComparisonOptionsPage_Description, DbHelpKeywords.DataComparisonOptionsPage);
-			// The mapping page waits outside the build (the mapping page base, its controller and the column model).
-			// RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", DataComparisonMappingPage_Caption, DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
+			RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", DataComparisonMappingPage_Caption, DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
 		}
 	}
 }

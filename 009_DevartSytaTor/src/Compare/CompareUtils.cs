@@ -84,5 +84,23 @@ namespace Devart.SytaTor.Compare
 				name = name.Replace(c.ToString(), string.Empty);
 			return name.Length == 0 ? "Report" : name;
 		}
+
+		/// <summary>
+		/// The conditions a table's rows are read through on each side, a line each (with the side's name when
+		/// withSideNames); empty when neither side is filtered.
+		/// </summary>
+		public static string GetFullFilter(DataComparisonObject comparisonObject, bool withSideNames)
+		{
+			System.Text.StringBuilder text = new System.Text.StringBuilder();
+			if (comparisonObject.IsSourceFiltered)
+				text.Append(withSideNames ? Devart.Shell.GlossaryRes.Source + ": " : string.Empty).Append("WHERE ").Append(comparisonObject.SourceFilter);
+			if (comparisonObject.IsTargetFiltered)
+			{
+				if (text.Length > 0)
+					text.AppendLine();
+				text.Append(withSideNames ? Devart.Shell.GlossaryRes.Target + ": " : string.Empty).Append("WHERE ").Append(comparisonObject.TargetFilter);
+			}
+			return text.ToString();
+		}
 	}
 }

@@ -52,5 +52,7 @@ namespace Devart.SytaTor.Compare
 		SourceConflicted = Conflict,
 		TargetConflicted = Conflict,
 		Both = All,
+		Error = NotComparable,
+		MappingConflict = Conflict,
 	}
 }

@@ -11,7 +11,7 @@ namespace Devart.SytaTor.Compare
 	/// their key values: equal, different, only in the source, only in the target. A table on one
 	/// side only, or with no key to match by, is not compared row by row.
 	/// </summary>
-	public class DataComparisonObject : IComparisonObject
+	public partial class DataComparisonObject : IComparisonObject
 	{
 		private readonly List<DataRecordComparison> records = new List<DataRecordComparison>();
 		private bool includeInScript;
@@ -74,7 +74,7 @@ namespace Devart.SytaTor.Compare
 
 		public IList<string> KeyColumns
 		{
-			get { return Source?.KeyColumns ?? new string[0]; }
+			get { return chosenKeyColumns ?? Source?.KeyColumns ?? new string[0]; }
 		}
 
 		public IList<DataRecordComparison> Records
@@ -273,8 +273,10 @@ namespace Devart.SytaTor.Compare
 				DataComparisonObjectValidity validity = DataComparisonObjectValidity.Valid;
 				if (Unmapped)
 					validity |= DataComparisonObjectValidity.TableAbsent;
-				if (State == ComparisonState.NotComparable)
+				if (State == ComparisonState.NotComparable && chosenKeyColumns == null)
 					validity |= Source.KeyColumns.Count == 0 ? DataComparisonObjectValidity.NoKey : DataComparisonObjectValidity.KeyMismatch;
+				if (chosenKeyColumns != null && chosenKeyColumns.Count == 0)
+					validity |= DataComparisonObjectValidity.NoKey;
 				if (ValidityDescription != null)
 					validity |= DataComparisonObjectValidity.UnmatchedColumns;
 				return validity;

@@ -17,5 +17,6 @@ namespace Devart.SytaTor.Compare
 
 		NoKeyColumnsSelected = NoKey,
 		TableOrViewAbsent = TableAbsent,
+		InvalidMapping = NoKey | TableAbsent | KeyMismatch,
 	}
 }

@@ -29,5 +29,15 @@ namespace Devart.SytaTor.Compare
 		/// Whether the object takes part in the comparison (a wizard's mapping may leave one out).
 		/// </summary>
 		bool IncludeInComparison { get; }
+
+		/// <summary>
+		/// Whether the object has no pair on the other side (the mapping lists only pairs).
+		/// </summary>
+		bool Unmapped { get; }
+
+		/// <summary>
+		/// The object's name as the comparison's pages show it.
+		/// </summary>
+		string ResultObjectName { get; }
 	}
 }

@@ -20,5 +20,10 @@ namespace Devart.SytaTor.Compare
 		/// Runs the statements one by one in the provider's schema.
 		/// </summary>
 		void Execute(IEnumerable<string> statements);
+
+		/// <summary>
+		/// A table's columns and keys without its rows, for mapping the tables before they are compared.
+		/// </summary>
+		TableRecords ReadStructure(string tableName);
 	}
 }

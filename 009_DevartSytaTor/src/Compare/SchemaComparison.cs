@@ -36,16 +36,28 @@ namespace Devart.SytaTor.Compare
 			foreach (SchemaObjectDefinition obj in target)
 				targetByKey[obj.ObjectType + "\u0001" + obj.Name] = obj;
 			List<IComparisonObject> result = new List<IComparisonObject>();
+			HashSet<string> unpaired = UnpairedTables(names);
+			HashSet<string> excluded = ExcludedTables(names);
 			foreach (SchemaObjectDefinition obj in source)
 			{
 				if (IsCancelRequested)
 					break;
 				string key = obj.ObjectType + "\u0001" + obj.Name;
+				if (excluded.Contains(key))
+				{
+					targetByKey.Remove(key);
+					continue;
+				}
+				if (unpaired.Contains(key))
+				{
+					result.Add(new SchemaComparisonObject(obj, null));
+					continue;
+				}
 				targetByKey.TryGetValue(key, out SchemaObjectDefinition match);
 				targetByKey.Remove(key);
 				result.Add(new SchemaComparisonObject(obj, match));
 			}
-			foreach (SchemaObjectDefinition obj in target.Where(o => targetByKey.ContainsKey(o.ObjectType + "\u0001" + o.Name)))
+			foreach (SchemaObjectDefinition obj in target.Where(o => targetByKey.ContainsKey(o.ObjectType + "\u0001" + o.Name) && !excluded.Contains(o.ObjectType + "\u0001" + o.Name)))
 				result.Add(new SchemaComparisonObject(null, obj));
 			ApplyExcludedObjects(result);
 			lastCompared = DateTime.Now;
@@ -173,6 +185,76 @@ namespace Devart.SytaTor.Compare
 		public object TargetDependencies
 		{
 			get { return null; }
+		}
+
+		/// <summary>
+		/// The tables of both sides paired by name (as the target server compares names), then those of one side;
+		/// the mapping the table mapping page shows. ReloadObjectDefinition reads the sides again; otherwise a mapping
+		/// already made is kept.
+		/// </summary>
+		public void Map(ResetMapType resetMapType)
+		{
+			if (resetMapType == ResetMapType.None && Mapper.MappingDone && Mapper.ComparisonObjects != null)
+				return;
+			SourceProvider.Open();
+			TargetProvider.Open();
+			StringComparer names = TargetProvider.ServerInformation != null && TargetProvider.ServerInformation.IsDatabaseNameCaseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase;
+			List<SchemaObjectDefinition> source = SourceProvider.GetObjects().Where(o => o.ObjectType == "Table").ToList();
+			List<SchemaObjectDefinition> target = TargetProvider.GetObjects().Where(o => o.ObjectType == "Table").ToList();
+			List<IComparisonObject> mapping = new List<IComparisonObject>();
+			foreach (SchemaObjectDefinition obj in source)
+				mapping.Add(new SchemaComparisonObject(obj, target.FirstOrDefault(t => names.Equals(t.Name, obj.Name))));
+			foreach (SchemaObjectDefinition obj in target.Where(t => !source.Any(s => names.Equals(s.Name, t.Name))))
+				mapping.Add(new SchemaComparisonObject(null, obj));
+			Mapper.ComparisonObjects = mapping;
+			Mapper.MappingDone = true;
+		}
+
+		/// <summary>
+		/// Maps the tables anew, forgetting the pairs the user split.
+		/// </summary>
+		public void Remap(ResetMapType resetMapType)
+		{
+			Mapper.MappingDone = false;
+			Mapper.ComparisonObjects = null;
+			Map(resetMapType);
+		}
+
+		protected override IComparisonObject CreateMappingObject(object source, object target)
+		{
+			return new SchemaComparisonObject((SchemaObjectDefinition)source, (SchemaObjectDefinition)target);
+		}
+
+		/// <summary>
+		/// The keys (kind and name) of the tables both sides have that the mapping split into two unpaired sides.
+		/// </summary>
+		private HashSet<string> UnpairedTables(StringComparer names)
+		{
+			HashSet<string> unpaired = new HashSet<string>(names);
+			if (!Mapper.MappingDone || Mapper.ComparisonObjects == null)
+				return unpaired;
+			HashSet<string> sourceOnly = new HashSet<string>(Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.Target == null).Select(o => o.Source.Name), names);
+			foreach (SchemaComparisonObject obj in Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.Source == null && sourceOnly.Contains(o.Target.Name)))
+				unpaired.Add(obj.ObjectType + "\u0001" + obj.Target.Name);
+			return unpaired;
+		}
+
+		/// <summary>
+		/// The keys (kind and name) of the tables the mapping leaves out of the comparison.
+		/// </summary>
+		private HashSet<string> ExcludedTables(StringComparer names)
+		{
+			HashSet<string> excluded = new HashSet<string>(names);
+			if (!Mapper.MappingDone || Mapper.ComparisonObjects == null)
+				return excluded;
+			foreach (SchemaComparisonObject obj in Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => !o.IncludeInComparison))
+			{
+				if (obj.Source != null)
+					excluded.Add(obj.ObjectType + "\u0001" + obj.Source.Name);
+				if (obj.Target != null)
+					excluded.Add(obj.ObjectType + "\u0001" + obj.Target.Name);
+			}
+			return excluded;
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// A schema object matched by kind and name: the source's definition, the target's, or both.
 	/// </summary>
-	public class SchemaComparisonObject : ISchemaComparisonObject
+	public partial class SchemaComparisonObject : ISchemaComparisonObject
 	{
 		private bool includeInScript;
 
@@ -224,12 +224,9 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Every matched object takes part in a schema comparison.
+		/// Whether the object takes part in the comparison; the table mapping page leaves tables out.
 		/// </summary>
-		public bool IncludeInComparison
-		{
-			get { return true; }
-		}
+		public bool IncludeInComparison { get; set; } = true;
 
 		/// <summary>
 		/// The object's name as the synchronization's pages show it.

@@ -111,5 +111,15 @@ namespace Devart.SytaTor.Compare
 		{
 			get { return "Table"; }
 		}
+
+		/// <summary>
+		/// The table's keys by name (PRIMARY and its unique keys) with their columns, as the provider read them.
+		/// </summary>
+		public IDictionary<string, IList<string>> Keys { get; } = new Dictionary<string, IList<string>>(System.StringComparer.OrdinalIgnoreCase);
+
+		public string Name
+		{
+			get { return TableName; }
+		}
 	}
 }

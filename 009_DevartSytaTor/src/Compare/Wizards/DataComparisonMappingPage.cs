@@ -20,7 +20,6 @@ using Devart.Controls;
 using Devart;
 using Devart.SytaTor;
 using Devart.Shell;
-using Devart.Shell.UI.Controls;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -36,7 +35,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		private DBarButtonItem tbCustomQuery;
 		private DBarButtonItem biClearWhereFilter;
 		private DBarButtonItem tbWhereFilter;
-		private mw.bD3 m_repositoryItemKeysEdit;
+		private DataComparisonRepositoryItemKeyEdit m_repositoryItemKeysEdit;
 		public event EventHandler CustomQueryClick;
 
 		public event EventHandler ClearWhereFilterClick;
@@ -124,7 +123,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			DataComparisonObject current = (DataComparisonObject)compareObject;
 			// A row counts as valid when the InvalidMapping bit is clear, regardless of other
 			// validity flags.
-			bool valid = ((current.Validity & ValidityCode.InvalidMapping) == 0);
+			bool valid = ((current.Validity & DataComparisonObjectValidity.InvalidMapping) == 0);
 
             dataRow[ColumnFullyMapped] = current.IsFullyMapped;
             dataRow[ColumnValid] = valid;
@@ -165,7 +164,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// directly on it.
 			newRow[ColumnKeys] = dbComparisonObject;
 			newRow[ColumnColumns] = dbComparisonObject;
-			newRow[ColumnValid] = ((dbComparisonObject.Validity & ValidityCode.InvalidMapping) == 0);
+			newRow[ColumnValid] = ((dbComparisonObject.Validity & DataComparisonObjectValidity.InvalidMapping) == 0);
 			// A row counts as auto-mapped when the object is not custom mapped.
 			newRow[ColumnAutoMapped] = !dbComparisonObject.CustomMapped;
 			
@@ -176,7 +175,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			// Returns true only when invalidOnly is set and the object has no InvalidMapping flag;
 			// with invalidOnly false every row yields false.
-			return invalidOnly && (((DataComparisonObject)dataRow[ColumnInclude]).Validity & ValidityCode.InvalidMapping) == 0;
+			return invalidOnly && (((DataComparisonObject)dataRow[ColumnInclude]).Validity & DataComparisonObjectValidity.InvalidMapping) == 0;
 		}
 
 		protected override void SelectObject(IComparisonObject comparisonObject)
@@ -336,7 +335,7 @@ namespace Devart.SytaTor.Compare.Wizards
             
 			tbWhereFilter = new DBarButtonItem();
             tbCustomQuery = new DBarButtonItem();
-            m_repositoryItemKeysEdit = new mw.bD3();
+            m_repositoryItemKeysEdit = new DataComparisonRepositoryItemKeyEdit();
 			((DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)(m_repositoryItemKeysEdit)).AllowNullInput = DevExpress.Utils.DefaultBoolean.False;
 			m_repositoryItemColumnsEdit = new DataComparisonRepositoryItemColumnsEdit();
 			m_repositoryItemIncludeEdit = new DataComparisonRepositoryItemIncludeEdit();
@@ -404,7 +403,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			// Escape is passed to dialog key handling except on the step for selecting target
 			// items.
-			if (e.KeyCode == Keys.Escape && Wizard.Steps != UISequenceSteps.SelectTargetItems)
+			if (e.KeyCode == Keys.Escape && ((Devart.Shell.Wizards.Wizard)Wizard).Steps != UISequenceSteps.SelectTargetItems)
 			{				
 				ProcessDialogKey(e.KeyData);
 			}
@@ -464,7 +463,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private void toolTipController_GetActiveObjectInfo(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e)
 		{
-			DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hi = gridView.CalcHitInfo(e.ControlMousePosition);
+			DevExpress.XtraGrid.Views.Grid.GridHitInfo hi = gridView.CalcHitInfo(e.ControlMousePosition);
 			
 			// Column with absolute index 0 carries the validity warning; its tooltip is the
 			// object's validity description, shown only when that is not empty.

@@ -8,6 +8,7 @@ using Devart.SytaTor.Compare;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
+using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Wizards;
 
 namespace Devart.SytaTor.Compare.Wizards
@@ -117,7 +118,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 if (obj.Unmapped)
                     continue;
 
-                IDbTable obj1 = isSource ? obj.Source : obj.Target;
+                IDbObject obj1 = isSource ? obj.Source : obj.Target;
                 // Entries whose side on the searched end is a custom query are skipped, so a table
                 // is matched only against real tables and views.
                 if (obj1.ObjectType == "CustomQuery")
@@ -130,35 +131,36 @@ namespace Devart.SytaTor.Compare.Wizards
             return null;
         }
 
-        protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(DataComparison comparison, IComparisonObject compareObject, IIocContainer container)
-        {
-            DataComparisonCustomColumnMappingForm customColumnMappingForm = this.CreateForm<DataComparisonCustomColumnMappingForm>();
-            customColumnMappingForm.Initialize(comparison, compareObject as DataComparisonObject);
-            return customColumnMappingForm;
-        }
-
-        protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
-        {
-            // In custom query mode a row is preselected only when neither side is a custom query;
-            // the other modes preselect any selected row.
-            bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
-            IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
-            // This is captured before the dialog opens so the loading text is hidden only when the
-            // dialog creates the first mapping.
-            bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
-
-            Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
-
-            using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
-            {
-                form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
-                form.ShowDialog(this.Page);
-            }
-
-            UpdateToolbar();
-            if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
-                this.Page.HideLoadingText();
-        }
+        // The column mapping and custom query dialogs wait outside the build (DatabaseComparisonCustomColumnMappingForm, CustomQueriesMappingForm); columns are paired by name.
+        // protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(DataComparison comparison, IComparisonObject compareObject, IIocContainer container)
+        // {
+        //     DataComparisonCustomColumnMappingForm customColumnMappingForm = this.CreateForm<DataComparisonCustomColumnMappingForm>();
+        //     customColumnMappingForm.Initialize(comparison, compareObject as DataComparisonObject);
+        //     return customColumnMappingForm;
+        // }
+        //
+        // protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
+        // {
+        //     // In custom query mode a row is preselected only when neither side is a custom query;
+        //     // the other modes preselect any selected row.
+        //     bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
+        //     IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
+        //     // This is captured before the dialog opens so the loading text is hidden only when the
+        //     // dialog creates the first mapping.
+        //     bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
+        //
+        //     Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
+        //
+        //     using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
+        //     {
+        //         form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
+        //         form.ShowDialog(this.Page);
+        //     }
+        //
+        //     UpdateToolbar();
+        //     if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
+        //         this.Page.HideLoadingText();
+        // }
 
         protected override void UpdateToolbar()
         {
@@ -175,19 +177,21 @@ namespace Devart.SytaTor.Compare.Wizards
 
         protected override bool IsComparisonObjectValid(IComparisonObject comparisonObject)
         {
-            DataComparisonValidities validity = ((DataComparisonObject)comparisonObject).Validity;
+            DataComparisonObjectValidity validity = ((DataComparisonObject)comparisonObject).Validity;
             // A row counts as valid only when it has no absent-table, absent-table-or-view or
             // missing-key flags; other validity flags are ignored here.
-            return (validity & (DataComparisonValidities.TableAbsent | DataComparisonValidities.TableOrViewAbsent | DataComparisonValidities.NoKeyColumnsSelected)) == 0;
+            return (validity & (DataComparisonObjectValidity.TableAbsent | DataComparisonObjectValidity.TableOrViewAbsent | DataComparisonObjectValidity.NoKeyColumnsSelected)) == 0;
         }
 
         void OnFilter_Click(object sender, EventArgs e)
         {
-            EditSqlFilter();
+            // The SQL filter dialog waits outside the build (see EditSqlFilter below).
+            // EditSqlFilter();
         }
         void OnCustomQuery_Click(object sender, EventArgs e)
         {
-            this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
+            // The custom query dialog waits outside the build (see EditSqlFilter below).
+            // this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
         }
 
         void OnClearWhereFilterClick(object sender, EventArgs e)
@@ -200,37 +204,38 @@ namespace Devart.SytaTor.Compare.Wizards
             }
         }
 
-        private void EditSqlFilter()
-        {
-            DataComparisonObject selectedObject = this.Page.SelectedComparisonObject as DataComparisonObject;
-            string prevSourceFilter = selectedObject.SourceSqlFilter;
-            string prevTargetFilter = selectedObject.TargetSqlFilter;
-            using (FilterForm form = CreateForm<FilterForm>())
-            {
-                ILanguageService languageService = ServiceManager.GetService<ILanguageService>();
-                form.Initialize(Comparison, selectedObject, languageService);
-                if (form.ShowDialog() == DialogResult.OK)
-                {
-                    // Ordinal comparison means any change to a filter, even only in letter case,
-                    // raises Map; cancelling the dialog or saving unchanged text leaves the flags
-                    // alone.
-                    if ((!String.Equals(selectedObject.SourceSqlFilter, prevSourceFilter, StringComparison.Ordinal) ||
-                        !String.Equals(selectedObject.TargetSqlFilter, prevTargetFilter, StringComparison.Ordinal)) &&
-                        (CompareOperations & CompareOperationType.Map) != CompareOperationType.Map)
-                    {
-                        CompareOperations |= CompareOperationType.Map;
-                    }
-                }
-                // Focus is restored even when the dialog is cancelled.
-                this.Page.UpdateTableFocus();
-            }
-        }
-
-        private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
-        {
-            CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
-            return form;
-        }
+        // The SQL filter and custom query dialogs wait outside the build (FilterForm: ValueFormatter and the validation types; CustomQueriesMappingForm: the custom query model DbCustomQuery).
+        // private void EditSqlFilter()
+        // {
+        //     DataComparisonObject selectedObject = this.Page.SelectedComparisonObject as DataComparisonObject;
+        //     string prevSourceFilter = selectedObject.SourceSqlFilter;
+        //     string prevTargetFilter = selectedObject.TargetSqlFilter;
+        //     using (FilterForm form = CreateForm<FilterForm>())
+        //     {
+        //         ILanguageService languageService = ServiceManager.GetService<ILanguageService>();
+        //         form.Initialize(Comparison, selectedObject, languageService);
+        //         if (form.ShowDialog() == DialogResult.OK)
+        //         {
+        //             // Ordinal comparison means any change to a filter, even only in letter case,
+        //             // raises Map; cancelling the dialog or saving unchanged text leaves the flags
+        //             // alone.
+        //             if ((!String.Equals(selectedObject.SourceSqlFilter, prevSourceFilter, StringComparison.Ordinal) ||
+        //                 !String.Equals(selectedObject.TargetSqlFilter, prevTargetFilter, StringComparison.Ordinal)) &&
+        //                 (CompareOperations & CompareOperationType.Map) != CompareOperationType.Map)
+        //             {
+        //                 CompareOperations |= CompareOperationType.Map;
+        //             }
+        //         }
+        //         // Focus is restored even when the dialog is cancelled.
+        //         this.Page.UpdateTableFocus();
+        //     }
+        // }
+        //
+        // private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
+        // {
+        //     CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
+        //     return form;
+        // }
 
         private static bool IsMappingEqual(IList<IComparisonObject> mapping, IList<IComparisonObject> origMapping)
         {
@@ -328,9 +333,10 @@ namespace Devart.SytaTor.Compare.Wizards
                 row.SetUniqueKey((string)e.NewValue, true);
                 // Every key column is forced into the comparison, because a key column left out
                 // would leave rows without a usable key.
-                foreach (var pair in row.KeyColumns)
+                foreach (ColumnComparisonObject column in row.MappedColumns)
                 {
-                    row.MappedColumns[pair.Value].IncludeInComparison = true;
+                    if (row.KeyColumns.Contains(column.SourceName))
+                        column.IncludeInComparison = true;
                 }
             }
         }

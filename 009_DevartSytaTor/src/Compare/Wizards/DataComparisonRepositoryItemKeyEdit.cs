@@ -9,6 +9,7 @@ using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraEditors.Controls;
 using Devart.Shell;
 using Devart.SytaTor.Compare;
 
@@ -35,7 +36,7 @@ namespace Devart.SytaTor.Compare.Wizards
                                 return true;
                         // Only an absent table disables this cell; missing key columns still leave
                         // the column count visible.
-                        return (obj.Validity & DataComparisonValidities.TableAbsent) == 0;
+                        return (obj.Validity & DataComparisonObjectValidity.TableAbsent) == 0;
                 }
 
                 /// <summary>

@@ -25,7 +25,7 @@ namespace Devart.SytaTor.Compare.Wizards
             {
                 return true;
             }
-            return (c.Validity & DataComparisonValidities.TableAbsent) == 0;
+            return (c.Validity & DataComparisonObjectValidity.TableAbsent) == 0;
         }
 
         protected override EditorClassInfo EditorClassInfo

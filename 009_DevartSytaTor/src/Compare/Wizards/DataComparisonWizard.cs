@@ -185,9 +185,8 @@ namespace Devart.SytaTor.Compare.Wizards
 				CompareSR.ComparisonSourceTargetPageDescription, DbHelpKeywords.DataComparisonConnectionsPage);
 			RegisterPage(typeof(DataComparisonOptionsPage), "PageDataComparisonOptions", CompareSR.DataComparisonOptionsPage_Caption,
 				CompareSR.DataComparisonOptionsPage_Description, DbHelpKeywords.DataComparisonOptionsPage);
-			// The mapping page waits outside the build (the mapping page base, its controller and the column model).
-			// RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", CompareSR.DataComparisonMappingPage_Caption,
-			// 	CompareSR.DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
+			RegisterPage(typeof(DataComparisonMappingPage), "PageComparisonMapping", CompareSR.DataComparisonMappingPage_Caption,
+				CompareSR.DataComparisonMappingPage_Description, DbHelpKeywords.DataComparisonMappingPage);
 		}
 
 		protected override UISequenceSteps GetUISequenceStep(string pageId)

@@ -181,13 +181,11 @@ namespace Devart.SytaTor.Compare.Wizards
 				}
 				return true;
 			}
-			// The mapping page waits outside the build (the mapping page base, its controller and the column model); no
-			// wizard registers it, so no page hands itself over here yet.
-			// if (propertyName == "PageComparisonMapping")
-			// {
-			// 	this.mappingPage = (DataComparisonMappingPage)value;
-			// 	return true;
-			// }
+			if (propertyName == "PageComparisonMapping")
+			{
+				this.mappingPage = (DataComparisonMappingPage)value;
+				return true;
+			}
 			if (propertyName == "Comparison")
 			{
 				// This goes through the setter, which throws if a comparison was already assigned.
@@ -271,10 +269,10 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			this.UpdateCompareChanges(this.DataComparison);
 			((DatabaseComparison)this.DataComparison).ErrorProvider = (IErrorProvider)this.document;
-			// if (this.mappingPage != null)
-			// {
-			// 	this.mappingPage.Unsubscribe();
-			// }
+			if (this.mappingPage != null)
+			{
+				this.mappingPage.Unsubscribe();
+			}
 			// The comparison is attached to the document only when work is pending. With 0, the
 			// document keeps its existing comparison.
 			if (this.CompareOperations != (CompareOperationType)0)
@@ -343,10 +341,10 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				if (this.messageService.AskQuestion(this.WizardWindow, DbStringsRes.AbortWizard))
 				{
-					// if (this.mappingPage != null)
-					// {
-					// 	this.mappingPage.Unsubscribe();
-					// }
+					if (this.mappingPage != null)
+					{
+						this.mappingPage.Unsubscribe();
+					}
 					((DatabaseComparison)this.dataComparison).Cancel();
 					return true;
 				}
@@ -654,8 +652,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private ComparisonDocument<DataComparisonObject> document;
 
-		// The mapping page waits outside the build: no page is shown, so it stays null.
-		private object mappingPage;
+		private DataComparisonMappingPage mappingPage;
 
 		private readonly DataComparisonSettingsStorage settingsStorage;
 

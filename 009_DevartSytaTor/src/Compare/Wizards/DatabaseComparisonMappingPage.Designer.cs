@@ -16,6 +16,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 using Devart.Shell.Common.Utils;
+using Devart.SytaTor.DbObjects;
 using Devart.SytaTor;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Compare;
@@ -24,7 +25,6 @@ using Devart.Shell.UI.XtraBars;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.Utils;
 using Devart.Windows.Forms.XtraEditors;
-using Devart.Windows.Forms.XtraGrid.Repository;
 using Devart.Windows.Forms.Data;
 using DevExpress.XtraBars;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;
@@ -331,7 +331,7 @@ namespace Devart.SytaTor.Compare.Wizards
       gridView.RowHeight = 20;
       gridView.SimulateMultiCheck = true;
       gridView.UseGdiPlusPainter = false;
-      gridView.CheckChanged += new EventHandler<CheckChangedEventArgs>(gridView_CheckChanged);
+      gridView.CheckChanged += new CheckChangedEventHandler(gridView_CheckChanged);
 
       //
       // gridControl

@@ -3,8 +3,7 @@ using System;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
-using Devart.SytaTor.OptionsControl;
-using Devart.Common;
+using Devart.SytaTor.DbObjects;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -31,6 +30,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		PartiallyMapped = 32,
 		Included = 64,
 		Excluded = 128,
+		IncludedExcluded = Included | Excluded,
 		All = 255
 	}
 }

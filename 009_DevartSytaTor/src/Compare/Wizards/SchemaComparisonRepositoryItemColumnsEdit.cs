@@ -13,6 +13,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
+using Devart.SytaTor.DbObjects;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

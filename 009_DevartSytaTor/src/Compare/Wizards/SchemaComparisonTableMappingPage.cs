@@ -1,13 +1,9 @@
-using Devart.SytaTor.Compare.Properties;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.Wizards;
-using Devart.SytaTor.Wizards.WizardResultMessages;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Controls;
-using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
-using Devart.Tools.Common;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -16,7 +12,8 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using CompareAction = Devart.SytaTor.ComparisonState;
+using Devart.SytaTor.DbObjects;
+using CompareAction = Devart.SytaTor.Compare.ComparisonState;
 
 namespace Devart.SytaTor.Compare.Wizards
 {
@@ -367,7 +364,7 @@ namespace Devart.SytaTor.Compare.Wizards
         contentWidth += rcSchemaName.Width;
 
         Color textColor = SystemColors.GrayText;
-        if (e.Cell is DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo cellInfo && (cellInfo.State & DevExpress.XtraGrid.Views.Base.GridRowCellState.Focused) != 0)
+        if (e.Cell is DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo cellInfo && (cellInfo.State & DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused) != 0)
         {
           textColor = e.Appearance.ForeColor;
         }

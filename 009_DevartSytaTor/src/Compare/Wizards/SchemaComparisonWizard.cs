@@ -33,9 +33,7 @@ namespace Devart.SytaTor.Compare.Wizards
         private bool isExecuteStage;
         private string comparisonFileName;
         private SchemaComparison schemaComparison;
-        // The table mapping page waits outside the build (the column model and the mapping page's controller); neither
-        // wizard registers it, so no page hands itself over here yet.
-        // private SchemaComparisonTableMappingPage comparisonTableMappingPage;
+        private SchemaComparisonTableMappingPage comparisonTableMappingPage;
         private SchemaComparisonSourceTargetPage pageComparisonSourceTarget;
         private SchemaComparisonWizardMemento savedMemento;
         private bool momentarily;
@@ -327,6 +325,8 @@ namespace Devart.SytaTor.Compare.Wizards
                          Devart.SytaTor.CompareSR.ComparisonSourceTargetPageCaption, Devart.SytaTor.CompareSR.ComparisonSourceTargetPageDescription, DbHelpKeywords.SchemaComparisonSourceTargetPage);
             RegisterPage(typeof(SchemaComparisonOptionsPage), "PageSchemaComparisonOptions",
                          SytaTor.CompareSR.SchemaComparisonOptionsPageCaption, SytaTor.CompareSR.SchemaComparisonOptionsPageDescription, DbHelpKeywords.SchemaComparisonOptionsPage);
+            RegisterPage(typeof(SchemaComparisonTableMappingPage), "PageSchemaComparisonMapping",
+                         SytaTor.CompareSR.SchemaComparisonMappingPage_Caption, SytaTor.CompareSR.SchemaComparisonMappingPage_Description, DbHelpKeywords.SchemaComparisonMappingPage);
         }
 
         protected override bool CanShowPage(bool forward, string currentPageId, string candidateId)
@@ -471,8 +471,8 @@ namespace Devart.SytaTor.Compare.Wizards
                 schemaComparison = null;
             }
 
-            // if (comparisonTableMappingPage != null)
-            //     comparisonTableMappingPage.Unsubscribe();
+            if (comparisonTableMappingPage != null)
+                comparisonTableMappingPage.Unsubscribe();
         }
 
         protected override void AfterWork(bool success)
@@ -624,9 +624,9 @@ namespace Devart.SytaTor.Compare.Wizards
                     Caption = (string)value;
                     break;
 
-                // case "PageComparisonMapping":
-                //     comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
-                //     break;
+                case "PageComparisonMapping":
+                    comparisonTableMappingPage = (SchemaComparisonTableMappingPage)value;
+                    break;
 
                 case "PageSchemaComparisonSourceTarget":
                     pageComparisonSourceTarget = (SchemaComparisonSourceTargetPage)value;

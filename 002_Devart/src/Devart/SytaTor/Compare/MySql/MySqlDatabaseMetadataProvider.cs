@@ -88,17 +88,10 @@ namespace Devart.SytaTor.Compare.MySql
 		/// </summary>
 		public TableRecords ReadRecords(string tableName)
 		{
-			Open();
-			List<string> columns = Select("SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @schema AND TABLE_NAME = @table ORDER BY ORDINAL_POSITION", tableName).Select(r => r[0]).ToList();
-			List<string[]> keys = Select("SELECT s.INDEX_NAME, s.COLUMN_NAME, c.IS_NULLABLE FROM information_schema.STATISTICS s JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = s.TABLE_SCHEMA AND c.TABLE_NAME = s.TABLE_NAME AND c.COLUMN_NAME = s.COLUMN_NAME WHERE s.TABLE_SCHEMA = @schema AND s.TABLE_NAME = @table AND s.NON_UNIQUE = 0 ORDER BY s.INDEX_NAME, s.SEQ_IN_INDEX", tableName);
-			string keyName = keys.Select(k => k[0])
-				.Distinct()
-				.OrderBy(n => n == "PRIMARY" ? 0 : keys.Any(k => k[0] == n && k[2] == "YES") ? 2 : 1)
-				.ThenBy(n => n, StringComparer.Ordinal)
-				.FirstOrDefault();
-			List<string> keyColumns = keys.Where(k => k[0] == keyName).Select(k => k[1]).ToList();
+			TableRecords records = ReadStructure(tableName);
+			IList<string> keyColumns = records.KeyColumns;
+			List<string> columns = records.Columns.ToList();
 			MySqlDmlGenerator generator = new MySqlDmlGenerator();
-			TableRecords records = new TableRecords(tableName, columns, keyColumns);
 			string query = "SELECT " + string.Join(", ", columns.Select(generator.QuoteIdentifier)) + " FROM " + generator.QuoteIdentifier(SchemaName) + "." + generator.QuoteIdentifier(tableName);
 			if (keyColumns.Count > 0)
 				query += " ORDER BY " + string.Join(", ", keyColumns.Select(generator.QuoteIdentifier));
@@ -111,6 +104,26 @@ namespace Devart.SytaTor.Compare.MySql
 					records.Rows.Add(values);
 				}
 			});
+			return records;
+		}
+
+		/// <summary>
+		/// The table's columns and keys (the primary key and the unique keys, by name) without its rows; the key is
+		/// chosen as ReadRecords does.
+		/// </summary>
+		public TableRecords ReadStructure(string tableName)
+		{
+			Open();
+			List<string> columns = Select("SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @schema AND TABLE_NAME = @table ORDER BY ORDINAL_POSITION", tableName).Select(r => r[0]).ToList();
+			List<string[]> keys = Select("SELECT s.INDEX_NAME, s.COLUMN_NAME, c.IS_NULLABLE FROM information_schema.STATISTICS s JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = s.TABLE_SCHEMA AND c.TABLE_NAME = s.TABLE_NAME AND c.COLUMN_NAME = s.COLUMN_NAME WHERE s.TABLE_SCHEMA = @schema AND s.TABLE_NAME = @table AND s.NON_UNIQUE = 0 ORDER BY s.INDEX_NAME, s.SEQ_IN_INDEX", tableName);
+			string keyName = keys.Select(k => k[0])
+				.Distinct()
+				.OrderBy(n => n == "PRIMARY" ? 0 : keys.Any(k => k[0] == n && k[2] == "YES") ? 2 : 1)
+				.ThenBy(n => n, StringComparer.Ordinal)
+				.FirstOrDefault();
+			TableRecords records = new TableRecords(tableName, columns, keys.Where(k => k[0] == keyName).Select(k => k[1]).ToList());
+			foreach (IGrouping<string, string[]> key in keys.GroupBy(k => k[0]))
+				records.Keys[key.Key] = key.Select(k => k[1]).ToList();
 			return records;
 		}
 

@@ -39,12 +39,13 @@ namespace Devart.SytaTor.Compare.Wizards
 		#region Overrides
 
 		/// <summary>
-		/// Registers the source/target page first, then the options page.
+		/// Registers the source/target page first, then the options page, then the table mapping page.
 		/// </summary>
 		protected override void RegisterPages()
 		{
 			RegisterPage(typeof(MySqlSchemaComparisonSourceTargetPage), "PageSchemaComparisonSourceTarget", ComparisonSourceTargetPageCaption, ComparisonSourceTargetPageDescription, DbHelpKeywords.SchemaComparisonSourceTargetPage);
 			RegisterPage(typeof(MySqlSchemaComparisonOptionsPage), "PageSchemaComparisonOptions", SchemaComparisonOptionsPageCaption, SchemaComparisonOptionsPageDescription, DbHelpKeywords.SchemaComparisonOptionsPage);
+			RegisterPage(typeof(SchemaComparisonTableMappingPage), "PageSchemaComparisonMapping", SchemaComparisonMappingPage_Caption, SchemaComparisonMappingPage_Description, DbHelpKeywords.SchemaComparisonMappingPage);
 		}
 
 		/// <summary>

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// The mapping of a table pair as the data comparison wizard's mapping page edits it: the key its rows are matched
+	/// by (one of the keys both sides have, or columns chosen by the user: "Columns") and the columns compared.
+	/// </summary>
+	public partial class DataComparisonObject
+	{
+		public const string CustomKeyName = "Columns";
+
+		private IList<string> chosenKeyColumns;
+		private string uniqueKey;
+		private List<ColumnComparisonObject> mappedColumns;
+
+		/// <summary>
+		/// The keys the rows can be matched by: each key of the source whose columns the target has under the same
+		/// key name, then "Columns" (the key columns chosen now).
+		/// </summary>
+		public IDictionary<string, IList<string>> UniqueKeys
+		{
+			get
+			{
+				Dictionary<string, IList<string>> keys = new Dictionary<string, IList<string>>(StringComparer.OrdinalIgnoreCase);
+				if (Source != null && Target != null)
+				{
+					foreach (KeyValuePair<string, IList<string>> key in Source.Keys)
+					{
+						if (Target.Keys.TryGetValue(key.Key, out IList<string> targetKey) && SameNames(key.Value, targetKey))
+							keys[key.Key] = key.Value;
+					}
+				}
+				keys[CustomKeyName] = KeyColumns;
+				return keys;
+			}
+		}
+
+		/// <summary>
+		/// The name of the key the rows are matched by: the one chosen, else the source's key of the columns read as
+		/// the key, else "Columns".
+		/// </summary>
+		public string UniqueKey
+		{
+			get
+			{
+				if (uniqueKey != null)
+					return uniqueKey;
+				if (Source == null)
+					return CustomKeyName;
+				foreach (KeyValuePair<string, IList<string>> key in Source.Keys)
+				{
+					if (SameNames(key.Value, Source.KeyColumns))
+						return key.Key;
+				}
+				return CustomKeyName;
+			}
+		}
+
+		/// <summary>
+		/// Chooses the key by name; with applyColumns a key of the table also becomes the key columns ("Columns"
+		/// keeps the columns chosen).
+		/// </summary>
+		public void SetUniqueKey(string name, bool applyColumns)
+		{
+			uniqueKey = name;
+			if (name != CustomKeyName && (applyColumns || chosenKeyColumns != null) && UniqueKeys.TryGetValue(name, out IList<string> columns))
+				chosenKeyColumns = columns.ToList();
+		}
+
+		/// <summary>
+		/// Makes the given columns the key ("Columns").
+		/// </summary>
+		public void SetKeyColumns(IEnumerable<string> columns)
+		{
+			uniqueKey = CustomKeyName;
+			chosenKeyColumns = columns.ToList();
+		}
+
+		/// <summary>
+		/// Whether a key was chosen on the mapping page rather than read with the table.
+		/// </summary>
+		public bool IsKeyChosen
+		{
+			get { return chosenKeyColumns != null; }
+		}
+
+		/// <summary>
+		/// The table's columns paired by name: both sides' columns, then the source's that the target lacks, then the
+		/// target's that the source lacks.
+		/// </summary>
+		public IList<ColumnComparisonObject> MappedColumns
+		{
+			get
+			{
+				if (mappedColumns == null)
+				{
+					mappedColumns = new List<ColumnComparisonObject>();
+					IList<string> source = Source?.Columns ?? new string[0];
+					IList<string> target = Target?.Columns ?? new string[0];
+					foreach (string column in source)
+						mappedColumns.Add(new ColumnComparisonObject(column, target.FirstOrDefault(t => string.Equals(t, column, StringComparison.OrdinalIgnoreCase))));
+					foreach (string column in target.Where(t => !source.Contains(t, StringComparer.OrdinalIgnoreCase)))
+						mappedColumns.Add(new ColumnComparisonObject(null, column));
+				}
+				return mappedColumns;
+			}
+		}
+
+		/// <summary>
+		/// The column pairs whose values are compared.
+		/// </summary>
+		public IList<ColumnComparisonObject> CompareColumns
+		{
+			get { return MappedColumns.Where(c => c.IncludeInComparison).ToList(); }
+		}
+
+		/// <summary>
+		/// The column pairs that can be compared (all: whether included or not), else those included.
+		/// </summary>
+		public IList<ColumnComparisonObject> GetColumnsToCompare(bool all)
+		{
+			return MappedColumns.Where(c => c.WarningType == ColumnWarningType.NoWarning && (all || c.IncludeInComparison)).ToList();
+		}
+
+		public int IncludedColumnsCount
+		{
+			get { return GetColumnsToCompare(false).Count; }
+		}
+
+		/// <summary>
+		/// Whether every column of both sides has its pair.
+		/// </summary>
+		public bool IsFullyMapped
+		{
+			get { return MappedColumns.All(c => c.WarningType == ColumnWarningType.NoWarning); }
+		}
+
+		/// <summary>
+		/// Whether the pair can be compared: both sides there and a key to match their rows by.
+		/// </summary>
+		public bool CanIncludeInComparison
+		{
+			get { return (Validity & DataComparisonObjectValidity.InvalidMapping) == 0; }
+		}
+
+		public string SourceSqlFilter
+		{
+			get { return SourceFilter; }
+			set { SourceFilter = value; }
+		}
+
+		public string TargetSqlFilter
+		{
+			get { return TargetFilter; }
+			set { TargetFilter = value; }
+		}
+
+		public string ResultObjectName
+		{
+			get { return Name; }
+		}
+
+		/// <summary>
+		/// A side's table cut to the compared columns (in the source's order, under the source's names) and keyed by
+		/// the chosen key; the side as read when nothing was chosen.
+		/// </summary>
+		public TableRecords ApplyMapping(TableRecords records, bool isSource)
+		{
+			if (records == null || (chosenKeyColumns == null && mappedColumns == null))
+				return records;
+			List<ColumnComparisonObject> columns = CompareColumns.ToList();
+			foreach (string key in KeyColumns)
+			{
+				if (!columns.Any(c => string.Equals(c.SourceName, key, StringComparison.OrdinalIgnoreCase)))
+					columns.Add(MappedColumns.First(c => string.Equals(c.SourceName, key, StringComparison.OrdinalIgnoreCase)));
+			}
+			int[] indexes = columns.Select(c => IndexOf(records.Columns, isSource ? c.SourceName : c.TargetName)).ToArray();
+			TableRecords result = new TableRecords(records.TableName, columns.Select(c => c.SourceName).ToList(), KeyColumns.ToList());
+			foreach (KeyValuePair<string, IList<string>> key in records.Keys)
+				result.Keys[key.Key] = key.Value;
+			foreach (object[] row in records.Rows)
+				result.Rows.Add(indexes.Select(i => row[i]).ToArray());
+			return result;
+		}
+
+		private static int IndexOf(IList<string> columns, string name)
+		{
+			for (int i = 0; i < columns.Count; i++)
+			{
+				if (string.Equals(columns[i], name, StringComparison.OrdinalIgnoreCase))
+					return i;
+			}
+			throw new InvalidOperationException("The table has no column " + name + ".");
+		}
+	}
+}

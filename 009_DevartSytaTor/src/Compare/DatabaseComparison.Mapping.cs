@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+namespace Devart.SytaTor.Compare
+{
+	/// <summary>
+	/// The mapping a wizard's mapping page edits before the comparison runs.
+	/// </summary>
+	public abstract partial class DatabaseComparison
+	{
+		/// <summary>
+		/// Splits a mapped pair into its two sides, each without a pair: the comparison then takes the source's as
+		/// only in the source and the target's as only in the target.
+		/// </summary>
+		public void Unmap(IComparisonObject pair)
+		{
+			IList<IComparisonObject> mapping = Mapper.ComparisonObjects;
+			int index = mapping == null ? -1 : mapping.IndexOf(pair);
+			if (index < 0 || pair.Unmapped)
+				return;
+			mapping[index] = CreateMappingObject(pair.Source, null);
+			mapping.Insert(index + 1, CreateMappingObject(null, pair.Target));
+		}
+
+		/// <summary>
+		/// A mapping's object of the given sides (either may be null).
+		/// </summary>
+		protected virtual IComparisonObject CreateMappingObject(object source, object target)
+		{
+			throw new NotSupportedException("The comparison keeps no mapping.");
+		}
+	}
+}
