@@ -176,7 +176,17 @@ namespace DevExpress.XtraGrid
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			base.OnPaint(e);
+			try
+			{
+				base.OnPaint(e);
+			}
+			catch (ArgumentOutOfRangeException)
+			{
+				// Mono's DataGridView may paint once with the row or column list of before a rebinding (its scroll
+				// position past the rows left); the next paint has the new lists.
+				Invalidate();
+				return;
+			}
 			if (mainView != null)
 			{
 				BaseViewInfo viewInfo = mainView.GetViewInfo();
