@@ -224,8 +224,8 @@ namespace Devart.SytaTor.Compare.Wizards
 			StringBuilder filter = new StringBuilder(base.BuildFilterString());
 			
 			// Include and exclude filtering is applied only when the mapping filter narrows to one
-			// side; All and IncludedExcluded add nothing.
-			if (mappingFilter != MappingFilterState.All && mappingFilter != MappingFilterState.IncludedExcluded)
+			// side; None, All and IncludedExcluded add nothing.
+			if (mappingFilter != MappingFilterState.None && mappingFilter != MappingFilterState.All && mappingFilter != MappingFilterState.IncludedExcluded)
 			{
 				AppendBoolFilter(ColumnCachedInclude, MappingFilterState.Included, MappingFilterState.Excluded, filter);  
 			}

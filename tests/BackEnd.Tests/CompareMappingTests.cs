@@ -1,0 +1,457 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Core.Interfaces.Services.Command;
+using Devart.Shell.Wizards;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.Wizards;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// The comparison wizards' mapping pages as the shell opens them (002's ExportModule; SchemaComparer and DataComparer
+	/// on) on two databases of the server in BACKEND_TEST_MYSQL, and the mapping rules the pages rest on.
+	/// </summary>
+	public class CompareMappingTests
+	{
+		private const string Db = "backend_cmpmap";
+
+		private static string ConnectionString
+		{
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		private sealed class YesMessages : IMessageService
+		{
+			public readonly List<string> Asked = new List<string>();
+
+			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Asked.Add(text);
+				return 0;
+			}
+
+			public void ShowError(IWin32Window owner, string text)
+			{
+				Asked.Add(text);
+			}
+
+			public string DefaultCaption
+			{
+				get { return "Test"; }
+			}
+		}
+
+		/// <summary>
+		/// Source: a (id key, code unique), b, only_source; target: a with the same codes under other ids, b, only_target.
+		/// </summary>
+		private static IDataConnection CreateDatabases()
+		{
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			foreach (string statement in new[]
+			{
+				"DROP DATABASE IF EXISTS " + Db, "DROP DATABASE IF EXISTS " + Db + "2",
+				"CREATE DATABASE " + Db, "CREATE DATABASE " + Db + "2",
+				"CREATE TABLE " + Db + ".a (id INT PRIMARY KEY, code VARCHAR(10) NOT NULL, v INT, UNIQUE KEY uq_code (code))",
+				"CREATE TABLE " + Db + "2.a (id INT PRIMARY KEY, code VARCHAR(10) NOT NULL, v INT, UNIQUE KEY uq_code (code))",
+				"INSERT INTO " + Db + ".a VALUES (1, 'x', 1), (2, 'y', 2)",
+				"INSERT INTO " + Db + "2.a VALUES (11, 'x', 1), (12, 'y', 5)",
+				"CREATE TABLE " + Db + ".b (id INT PRIMARY KEY, v INT)",
+				"CREATE TABLE " + Db + "2.b (id INT PRIMARY KEY, v INT, w INT)",
+				"INSERT INTO " + Db + ".b VALUES (1, 1)",
+				"CREATE TABLE " + Db + ".only_source (id INT PRIMARY KEY)",
+				"CREATE TABLE " + Db + "2.only_target (id INT PRIMARY KEY)"
+			})
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			return connection;
+		}
+
+		private static void DropDatabases(IDataConnection connection)
+		{
+			QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+			QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
+		}
+
+		private static List<string> Names(DatabaseComparisonMappingPage page)
+		{
+			return page.DataTable.Rows.Cast<DataRow>().Select(r => (string)r[DatabaseComparisonMappingPage.ColumnObjectName]).OrderBy(n => n).ToList();
+		}
+
+		private static int RowOf(DatabaseComparisonMappingPage page, string name)
+		{
+			for (int i = 0; i < page.GridView.RowCount; i++)
+			{
+				if ((string)page.GridView.GetDataRow(i)[DatabaseComparisonMappingPage.ColumnObjectName] == name)
+					return i;
+			}
+			throw new InvalidOperationException(name + " is not listed: " + page.GridView.RowCount + " rows, " + page.DataTable.Rows.Count + " in the table, filter " + page.GridView.ActiveFilterString);
+		}
+
+		/// <summary>
+		/// Runs the command; the user goes Next from each page until the page of type TPage, where act runs (true: it
+		/// finished the wizard itself); otherwise the wizard is cancelled. Returns the pages' type names in order.
+		/// </summary>
+		private static List<string> RunWizard<TPage>(string commandGroup, IDataConnection connection, Func<WizardForm, TPage, bool> act) where TPage : Control
+		{
+			List<string> pages = new List<string>();
+			DateTime giveUp = DateTime.Now.AddSeconds(90);
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+					if (shown != null && DateTime.Now > giveUp)
+					{
+						user.Stop();
+						shown.Close();
+						return;
+					}
+					if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
+						return;
+					pages.Add(shown.Page.GetType().Name);
+					if (shown.Page is TPage page)
+					{
+						user.Stop();
+						if (!act(shown, page))
+							Find<Button>(shown, "btnCancel").PerformClick();
+					}
+					else
+						Find<Button>(shown, "btnNext").PerformClick();
+				};
+				user.Start();
+				ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection, TargetSchema = Db + "2" };
+				ICommand command = ServiceManager.Commands.FindCommand(commandGroup, "MySqlDatabaseCompare");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, parameters));
+			}
+			return pages;
+		}
+
+		/// <summary>
+		/// The data comparison wizard's mapping page lists the tables both databases have (the two one side has are
+		/// counted apart); a table unchecked there is left out of the comparison, and a table whose key is chosen there
+		/// has its rows matched by that key.
+		/// </summary>
+		[Fact]
+		public void DataMappingPageListsPairsAndTheComparisonFollowsIt()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				// The studio shell's visual style service, as it registers it; the pages take their colours from it.
+				ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+				IDataConnection connection = CreateDatabases();
+				// An exception of a window's message handler is kept (Mono would print it and close every form).
+				Exception failure = null;
+				System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
+				Application.ThreadException += recorded;
+				try
+				{
+					List<string> listed = null;
+					string message = null;
+					DataComparison comparison = null;
+					List<string> pages = RunWizard<DataComparisonMappingPage>("DataComparison", connection, (form, page) =>
+					{
+						listed = Names(page);
+						message = Find<DevExpress.XtraEditors.LabelControl>(page, "lbMessage").Text;
+						page.GridView.SetRowChecked(RowOf(page, "b"), false);
+						// The key is chosen as the key column's editor does it, through the page's editor settings.
+						int row = RowOf(page, "a");
+						page.GridView.FocusedRowHandle = row;
+						DataComparisonObject a = (DataComparisonObject)page.GridView.GetDataRow(row)[DatabaseComparisonMappingPage.ColumnColumns];
+						using (DataComparisonRepositoryItemKeyEditControl editor = new DataComparisonRepositoryItemKeyEditControl())
+						{
+							editor.Properties.Assign(page.GridView.Columns[DataComparisonMappingPage.ColumnKeys].ColumnEdit);
+							editor.EditValue = a;
+							editor.EditValue = new KeyColumnSpecimen("uq_code", true);
+						}
+						comparison = ((DataComparisonWizard)page.Wizard).Controller.DataComparison;
+						return false;
+					});
+					Assert.Equal(new[] { "MySqlDataComparisonConnectionPage", "MySqlDataComparisonOptionsPage", "DataComparisonMappingPage" }, pages);
+					Assert.Equal(new[] { "a", "b" }, listed);
+					Assert.Contains("2", message);
+
+					comparison.Start();
+					DataComparisonObject compared = comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => !o.Unmapped);
+					Assert.Equal("a", compared.Name);
+					Assert.Equal(new[] { "code" }, compared.KeyColumns);
+					// Matched by code: x is equal but for its id, y differs in id and v; none is on one side only.
+					Assert.Equal(0, compared.GetRecordsCount(ComparisonState.Source | ComparisonState.Target));
+					Assert.Equal(2, compared.GetRecordsCount(ComparisonState.Different));
+					Assert.DoesNotContain(comparison.Result.ComparisonObjects, o => o.Name == "b");
+					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
+					Assert.True(failure == null, failure?.ToString());
+				}
+				finally
+				{
+					Application.ThreadException -= recorded;
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The schema comparison wizard (opened by a .scomp document) shows its table mapping page with the tables both
+		/// databases have; a pair the page unmaps is compared apart (its source table only in the source, its target
+		/// table only in the target) once Finish compares.
+		/// </summary>
+		[Fact]
+		public void SchemaMappingPageListsTablePairsAndAnUnmappedPairIsComparedApart()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+				IDataConnection connection = CreateDatabases();
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap.scomp");
+				Form host = new Form { Width = 900, Height = 600 };
+				// An exception of a window's message handler is kept (Mono would print it and close every form).
+				Exception failure = null;
+				System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
+				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+				try
+				{
+					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db + "2");
+					using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+					WindowsFormsSynchronizationContext.AutoInstall = false;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+					Application.ThreadException += recorded;
+					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					Control control = document.ComparisonControl;
+					control.Dock = DockStyle.Fill;
+					host.Controls.Add(control);
+					host.Show();
+					List<string> pages = new List<string>();
+					List<string> listed = null;
+					DateTime until;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
+								return;
+							pages.Add(shown.Page.GetType().Name);
+							if (shown.Page is SchemaComparisonTableMappingPage page)
+							{
+								user.Stop();
+								try
+								{
+								listed = Names(page);
+								page.GridView.ClearSelection();
+								page.GridView.FocusedRowHandle = RowOf(page, "b");
+								page.GridView.SelectRow(RowOf(page, "b"));
+								FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DatabaseComparisonMappingPage_biUnmapTables_Caption).PerformClick();
+								Find<Button>(shown, "btnFinish").PerformClick();
+								}
+								catch (Exception exception)
+								{
+									failure = exception;
+								}
+							}
+							else
+								Find<Button>(shown, "btnNext").PerformClick();
+						};
+						user.Start();
+						until = DateTime.Now.AddSeconds(60);
+						while (!(document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning) && DateTime.Now < until)
+						{
+							Application.DoEvents();
+							System.Threading.Thread.Sleep(20);
+						}
+					}
+					Assert.Equal(new[] { "MySqlSchemaComparisonSourceTargetPage", "MySqlSchemaComparisonOptionsPage", "SchemaComparisonTableMappingPage" }, pages);
+					Assert.Equal(new[] { "a", "b" }, listed);
+					Assert.True(document.Comparison?.Result != null, failure + "; " + (DateTime.Now - until).TotalSeconds + " s to the limit; host " + host.Visible + "; pages " + string.Join(",", pages) + "; no result (comparison " + (document.Comparison == null ? "none" : "running " + document.Comparison.IsRunning) + "); messages: " + string.Join(" / ", messages.Asked) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible)));
+					List<string> states = document.Comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>()
+						.Select(o => (o.Source?.Name ?? "") + "|" + (o.Target?.Name ?? "") + "|" + (o.State == ComparisonState.Equal ? "equal" : "apart")).OrderBy(s => s).ToList();
+					Assert.Equal(new[] { "|b|apart", "|only_target|apart", "a|a|equal", "b||apart", "only_source||apart" }, states);
+					Assert.True(failure == null, failure?.ToString());
+				}
+				finally
+				{
+					Application.ThreadException -= recorded;
+					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+					WindowsFormsSynchronizationContext.AutoInstall = true;
+					host.Dispose();
+					foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
+						form.Close();
+					System.IO.File.Delete(file);
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The data comparison's mapping pairs the tables both databases have by name and lists those one side has
+		/// apart; a pair it leaves out is not compared, a pair it unmaps is compared as two tables of one side each,
+		/// and a new mapping forgets both.
+		/// </summary>
+		[Fact]
+		public void DataMappingPairsTablesByNameAndComparesWhatItIncludes()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					DataComparison comparison = CreateComparison<DataComparison>(connection);
+					comparison.Map(ResetMapType.None);
+					Assert.True(comparison.Mapper.MappingDone);
+					Assert.Equal(new[] { "a|a", "b|b", "only_source|", "|only_target" }, Pairs(comparison.Mapper.ComparisonObjects.Cast<DataComparisonObject>(), o => o.Source?.TableName, o => o.Target?.TableName));
+					Assert.Equal(new[] { false, false, true, true }, comparison.Mapper.ComparisonObjects.OrderBy(o => o.Name).Select(o => o.Unmapped));
+
+					Table(comparison, "b").IncludeInComparison = false;
+					comparison.Unmap(Table(comparison, "a"));
+					comparison.Start();
+					Assert.Equal(new[] { "|a", "a|", "only_source|", "|only_target" }, Pairs(comparison.Result.ComparisonObjects.Cast<DataComparisonObject>(), o => o.Source?.TableName, o => o.Target?.TableName));
+
+					comparison.Remap(ResetMapType.None);
+					Assert.True(Table(comparison, "b").IncludeInComparison);
+					Assert.False(Table(comparison, "a").Unmapped);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A pair's rows are matched by the key chosen among the keys both sides have ("Columns" keeps the columns
+		/// chosen), and only the columns left in the comparison are compared; a column one side lacks is never.
+		/// </summary>
+		[Fact]
+		public void ChosenKeyAndColumnsDecideHowRowsMatch()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					DataComparison comparison = CreateComparison<DataComparison>(connection);
+					comparison.Map(ResetMapType.None);
+					DataComparisonObject a = Table(comparison, "a");
+					Assert.Equal("PRIMARY", a.UniqueKey);
+					Assert.Equal(new[] { "Columns", "PRIMARY", "uq_code" }, a.UniqueKeys.Keys.OrderBy(k => k, StringComparer.Ordinal));
+
+					// By the primary key no row of one side has its pair on the other.
+					comparison.Start();
+					Assert.Equal(4, Compared(comparison, "a").GetRecordsCount(ComparisonState.Source | ComparisonState.Target));
+
+					// By the unique key, without the id column: x is equal, y differs in v.
+					a.SetUniqueKey("uq_code", true);
+					a.MappedColumns.Single(c => c.SourceName == "id").IncludeInComparison = false;
+					comparison.Start();
+					DataComparisonObject compared = Compared(comparison, "a");
+					Assert.Equal(new[] { "code" }, compared.KeyColumns);
+					Assert.Equal(new[] { "code", "v" }, compared.Columns);
+					Assert.Equal(1, compared.GetRecordsCount(ComparisonState.Equal));
+					Assert.Equal(1, compared.GetRecordsCount(ComparisonState.Different));
+
+					// A key of no columns leaves the pair invalid; the target's extra column has no pair to compare.
+					a.SetKeyColumns(new string[0]);
+					Assert.False(a.CanIncludeInComparison);
+					DataComparisonObject b = Table(comparison, "b");
+					ColumnComparisonObject w = b.MappedColumns.Single(c => c.TargetName == "w");
+					w.IncludeInComparison = true;
+					Assert.False(w.IncludeInComparison);
+					Assert.False(b.IsFullyMapped);
+					Assert.Equal(2, b.GetColumnsToCompare(true).Count);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The schema comparison's mapping pairs the two databases' tables by name; a table it leaves out is not
+		/// compared, the others are compared as before.
+		/// </summary>
+		[Fact]
+		public void SchemaMappingPairsTablesByNameAndLeavesOutWhatItExcludes()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					SchemaComparison comparison = CreateComparison<SchemaComparison>(connection);
+					comparison.Map(ResetMapType.None);
+					Assert.Equal(new[] { "a|a", "b|b", "only_source|", "|only_target" }, Pairs(comparison.Mapper.ComparisonObjects.Cast<SchemaComparisonObject>(), o => o.Source?.Name, o => o.Target?.Name));
+
+					((SchemaComparisonObject)comparison.Mapper.ComparisonObjects.Single(o => o.Name == "b")).IncludeInComparison = false;
+					comparison.Start();
+					Assert.Equal(new[] { "a|a", "only_source|", "|only_target" }, Pairs(comparison.Result.ComparisonObjects.Cast<SchemaComparisonObject>(), o => o.Source?.Name, o => o.Target?.Name));
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		private static T CreateComparison<T>(IDataConnection connection) where T : DatabaseComparison
+		{
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			T comparison = typeof(T) == typeof(DataComparison) ? (T)(object)container.Resolve<IDataComparison>() : (T)(object)container.Resolve<ISchemaComparison>();
+			comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+			comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db + "2");
+			return comparison;
+		}
+
+		private static DataComparisonObject Table(DataComparison comparison, string name)
+		{
+			return comparison.Mapper.ComparisonObjects.Cast<DataComparisonObject>().Single(o => o.Name == name && !o.Unmapped);
+		}
+
+		private static DataComparisonObject Compared(DataComparison comparison, string name)
+		{
+			return comparison.Result.ComparisonObjects.Cast<DataComparisonObject>().Single(o => o.Name == name);
+		}
+
+		private static List<string> Pairs<T>(IEnumerable<T> objects, Func<T, string> source, Func<T, string> target)
+		{
+			return objects.Select(o => source(o) + "|" + target(o)).OrderBy(p => p.TrimStart('|'), StringComparer.Ordinal).ThenBy(p => p, StringComparer.Ordinal).ToList();
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true).Single();
+		}
+	}
+}
