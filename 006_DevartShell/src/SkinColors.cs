@@ -46,6 +46,11 @@ namespace Devart.Shell
 		BorderDefaultColor,
 		ExecutionStatementText,
 		MainPanel,
-		AlertingControl
+		AlertingControl,
+		DashboardContentBackgroundColor,
+		DashboardTitleColor,
+		DashboardTitleBackgroundColor,
+		ContentTextColor,
+		ButtonBorderDefaultColor
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Linq;
 using Devart.Windows.Forms.Data;
 using DevExpress.XtraGrid.Views.Grid;
@@ -129,7 +130,7 @@ namespace Devart.Shell.Controls
 		{
 			if (string.IsNullOrEmpty(text))
 				return string.Empty;
-			string pattern = "'%" + text.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]") + "%'";
+			string pattern = "'%" + EscapeSearchFilter(text) + "%'";
 			System.Collections.Generic.List<string> conditions = new System.Collections.Generic.List<string>();
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.Columns)
 			{
@@ -137,6 +138,25 @@ namespace Devart.Shell.Controls
 					conditions.Add("[" + column.FieldName + "] LIKE " + pattern);
 			}
 			return string.Join(" OR ", conditions);
+		}
+
+		/// <summary>
+		/// The text as a literal inside a filter string's LIKE pattern: quotes doubled, the wildcards and brackets
+		/// bracketed.
+		/// </summary>
+		public static string EscapeSearchFilter(string text)
+		{
+			StringBuilder escaped = new StringBuilder(text.Length);
+			foreach (char c in text)
+			{
+				if (c == '\'')
+					escaped.Append("''");
+				else if (c == '*' || c == '%' || c == '[' || c == ']')
+					escaped.Append('[').Append(c).Append(']');
+				else
+					escaped.Append(c);
+			}
+			return escaped.ToString();
 		}
 	}
 }

@@ -110,14 +110,6 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The column pairs whose values are compared.
-		/// </summary>
-		public IList<ColumnComparisonObject> CompareColumns
-		{
-			get { return MappedColumns.Where(c => c.IncludeInComparison).ToList(); }
-		}
-
-		/// <summary>
 		/// The column pairs that can be compared (all: whether included or not), else those included.
 		/// </summary>
 		public IList<ColumnComparisonObject> GetColumnsToCompare(bool all)
@@ -171,7 +163,7 @@ namespace Devart.SytaTor.Compare
 		{
 			if (records == null || (chosenKeyColumns == null && mappedColumns == null))
 				return records;
-			List<ColumnComparisonObject> columns = CompareColumns.ToList();
+			List<ColumnComparisonObject> columns = GetColumnsToCompare(false).ToList();
 			foreach (string key in KeyColumns)
 			{
 				if (!columns.Any(c => string.Equals(c.SourceName, key, StringComparison.OrdinalIgnoreCase)))

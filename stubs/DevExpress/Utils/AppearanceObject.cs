@@ -126,6 +126,11 @@ namespace DevExpress.Utils
 
 		/// <summary>The direction of a gradient background.</summary>
 		public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+
+		/// <summary>The second colour of a gradient background.</summary>
+		public Color BackColor2 { get; set; }
+
+		public Color BorderColor { get; set; }
 	}
 
 	public class AppearanceOptions
@@ -136,5 +141,6 @@ namespace DevExpress.Utils
 		public bool UseTextOptions { get; set; }
 		public bool UseImage { get; set; }
 		public bool UseImageAlign { get; set; }
+		public bool UseBorderColor { get; set; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.Utils.DXMouseEventArgs (DevExpress WinForms is not served): the mouse arguments a view's
-// events pass, which a handler may mark handled.
+// events carry, with Handled.
 using System.Windows.Forms;
 
 namespace DevExpress.Utils
@@ -11,11 +11,17 @@ namespace DevExpress.Utils
 		{
 		}
 
-		public DXMouseEventArgs(MouseEventArgs e)
-			: this(e.Button, e.Clicks, e.X, e.Y, e.Delta)
-		{
-		}
-
 		public bool Handled { get; set; }
+
+		/// <summary>The arguments as a DXMouseEventArgs: mouse arguments copied, others at the pointer's place.</summary>
+		public static DXMouseEventArgs GetMouseArgs(Control control, System.EventArgs e)
+		{
+			if (e is DXMouseEventArgs args)
+				return args;
+			if (e is MouseEventArgs mouse)
+				return new DXMouseEventArgs(mouse.Button, mouse.Clicks, mouse.X, mouse.Y, mouse.Delta);
+			System.Drawing.Point point = control == null ? Control.MousePosition : control.PointToClient(Control.MousePosition);
+			return new DXMouseEventArgs(Control.MouseButtons, 2, point.X, point.Y, 0);
+		}
 	}
 }

@@ -284,15 +284,15 @@ namespace Devart.SytaTor.Compare.Wizards
 
             // Key columns are compared only by count; the compare columns are compared pairwise by
             // position on their source and target names.
-            if (tableObject.CompareColumns.Count != origTableObject.CompareColumns.Count ||
+            if (tableObject.GetColumnsToCompare(false).Count != origTableObject.GetColumnsToCompare(false).Count ||
                 tableObject.KeyColumns.Count != origTableObject.KeyColumns.Count)
             {
                 return false;
             }
-            for (int k = 0; k < tableObject.CompareColumns.Count; k++)
+            for (int k = 0; k < tableObject.GetColumnsToCompare(false).Count; k++)
             {
-                if (tableObject.CompareColumns[k].SourceName != origTableObject.CompareColumns[k].SourceName ||
-                    tableObject.CompareColumns[k].TargetName != origTableObject.CompareColumns[k].TargetName)
+                if (tableObject.GetColumnsToCompare(false)[k].SourceName != origTableObject.GetColumnsToCompare(false)[k].SourceName ||
+                    tableObject.GetColumnsToCompare(false)[k].TargetName != origTableObject.GetColumnsToCompare(false)[k].TargetName)
                 {
                     return false;
                 }

@@ -55,6 +55,9 @@ namespace DevExpress.XtraEditors.Repository
 			EditValueChanged += item.EditValueChanged;
 			ReadOnly = item.ReadOnly;
 		}
+
+		/// <summary>Whether the editor's captions may hold HTML tags (kept; the stand-in shows the text as it is).</summary>
+		public DefaultBoolean AllowHtmlDraw { get; set; }
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem

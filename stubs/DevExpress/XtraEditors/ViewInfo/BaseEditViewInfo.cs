@@ -117,5 +117,10 @@ namespace DevExpress.XtraEditors.ViewInfo
 
 		/// <summary>The size of the error icon the layout leaves room for.</summary>
 		protected Size fErrorIconSize;
+
+		/// <summary>Lays the editor out in its bounds; the stand-in's editors lay themselves out.</summary>
+		public virtual void CalcViewInfo(System.Drawing.Graphics g)
+		{
+		}
 	}
 }

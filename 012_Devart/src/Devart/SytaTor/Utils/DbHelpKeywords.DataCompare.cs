@@ -9,5 +9,7 @@ namespace Devart.SytaTor.Utils
 		public const string DataComparisonMappingPage = "DataComparisonMappingPage";
 
 		public const string SchemaComparisonMappingPage = "SchemaComparisonMappingPage";
+
+		public const string DataComparison = "DataComparison";
 	}
 }
