@@ -124,6 +124,9 @@ namespace DevExpress.Utils
 		{
 		}
 
+		/// <summary>The direction of a gradient background.</summary>
+		public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+
 		/// <summary>The second colour of a gradient background.</summary>
 		public Color BackColor2 { get; set; }
 

@@ -92,6 +92,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
 		public bool AutoPopulateColumns { get; set; } = true;
+		/// <summary>Whether the focused row stays where it was when the rows change.</summary>
+		public bool KeepFocusedRowOnUpdate { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -102,6 +104,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool InGroupRow { get; set; }
 		public bool InDataRow => InRow && !InGroupRow;
 		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest HitTest { get; set; }
+
+		/// <summary>The point the hit was calculated for.</summary>
+		public Point HitPoint { get; set; }
 	}
 
 	public partial class GridView : ColumnView
@@ -242,8 +247,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public DrawFocusRectStyle FocusRectStyle { get; set; }
 
-		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-
 		public event PopupMenuShowingEventHandler PopupMenuShowing;
 
 		/// <summary>Raises PopupMenuShowing; false where a handler kept the menu hidden.</summary>
@@ -281,6 +284,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (hit.RowIndex >= 0)
 			{
 				info.RowHandle = hit.RowIndex;
+				info.HitPoint = point;
 				info.InRow = true;
 				if (hit.ColumnIndex >= 0)
 				{
@@ -325,6 +329,27 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>The appearances the view paints with now.</summary>
 		public DevExpress.XtraGrid.Views.Base.ViewInfo.ViewAppearances PaintAppearance => GetViewInfo().PaintAppearance;
+
+		/// <summary>Whether the focused row is the view's last.</summary>
+		public bool IsLastRow
+		{
+			get { return FocusedRowHandle == RowCount - 1; }
+		}
+
+		/// <summary>Whether the focused row is the view's first.</summary>
+		public bool IsFirstRow
+		{
+			get { return FocusedRowHandle == 0; }
+		}
+
+		/// <summary>The editor of the cell being edited; the stand-in's cells are edited by the grid itself, so none.</summary>
+		public DevExpress.XtraEditors.BaseEdit ActiveEditor
+		{
+			get { return null; }
+		}
+
+		/// <summary>Whether ActiveFilterString applies.</summary>
+		public bool ActiveFilterEnabled { get; set; } = true;
 	}
 }
 
