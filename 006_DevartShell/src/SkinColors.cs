@@ -45,6 +45,8 @@ namespace Devart.Shell
 		ExplorerTreeColor,
 		BorderDefaultColor,
 		ExecutionStatementText,
+		MainPanel,
+		AlertingControl,
 		DashboardContentBackgroundColor,
 		DashboardTitleColor,
 		DashboardTitleBackgroundColor,

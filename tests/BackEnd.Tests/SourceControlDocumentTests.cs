@@ -115,6 +115,27 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Answers each message with its first button and keeps its text.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(text);
+				return 0;
+			}
+
+			public void ShowError(System.Windows.Forms.IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption => "Test";
+		}
+
 		private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
 		{
 			foreach (System.Windows.Forms.Control child in control.Controls)
@@ -151,7 +172,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void TheNewDocumentCommandOpensTheLinksDocumentWhoseChangeListShowsAChangedTableAndCommitsIt()
+		public void TheNewDocumentCommandOpensTheLinksDocumentWhichCommitsRefreshesAndGetsLatest()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
@@ -226,6 +247,23 @@ namespace BackEnd.Tests
 				Assert.DoesNotContain("`total`", pane.TargetText);
 				Assert.StartsWith("CREATE TABLE `orders`", pane.TargetText);
 
+				// A table new in the working copy is in the get-latest list; getting it makes it in the database (no table of
+				// the database is rebuilt, so no warning of lost data).
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
+				Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
+				Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
+				Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
+				getLatestRows().Single().Checked = true;
+				Descendants(window).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btnGetLatest").PerformClick();
+				Pump(() => ok.Visible, () => "messages " + string.Join(" / ", messages.Shown));
+				Assert.Empty(messages.Shown);
+				Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'invoices'", null)));
+				ok.PerformClick();
+
 				// The command shows the open document rather than a second one; unlinking closes it.
 				ServiceManager.Commands.InvokeCommand(open, link);
 				Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
@@ -262,7 +300,8 @@ namespace BackEnd.Tests
 			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
 			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
 			ComparisonObjectTreeNode mine = new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.BothChanged);
-			ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customers, SourceControlComparisonState.BothChanged);
+			IDbObject customersScript = new MySqlDbObject(null, "shop", "customers", "Table");
+			ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customersScript, SourceControlComparisonState.BothChanged);
 			ComparisonObjectTreeNode other = new ComparisonObjectTreeNode(customers, null, SourceControlComparisonState.InSource);
 			model.GetDeletedObjects().Add(mine);
 			model.GetDeletedObjects().Add(theirs);
@@ -275,6 +314,10 @@ namespace BackEnd.Tests
 				Assert.Same(mine, Assert.Single(model.GetNewObjects()));
 				Assert.Same(theirs, Assert.Single(model.GetModifiedObjects()));
 				Assert.Empty(model.GetDeletedObjects());
+				Assert.Same(orders, mine.Source);
+				// A get-latest row's node reads from the working copy's side.
+				Assert.Same(customersScript, theirs.Source);
+				Assert.Same(customers, theirs.Target);
 			}
 		}
 

@@ -6,6 +6,10 @@ namespace Devart.SytaTor.Utils
 
 		public const string DataComparisonOptionsPage = "DataComparisonOptionsPage";
 
+		public const string DataComparisonMappingPage = "DataComparisonMappingPage";
+
+		public const string SchemaComparisonMappingPage = "SchemaComparisonMappingPage";
+
 		public const string DataComparison = "DataComparison";
 	}
 }

@@ -15,8 +15,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public event MouseEventHandler MouseWheel;
 
-		public bool IsFirstRow => FocusedRowHandle == 0;
-
 		public bool IsLastVisibleRow => RowCount > 0 && FocusedRowHandle == RowCount - 1;
 
 		public void MoveFirst()
