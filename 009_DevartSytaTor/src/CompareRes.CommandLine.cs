@@ -194,5 +194,30 @@ namespace Devart.SytaTor
 		{
 			get { return "Clear the folder first"; }
 		}
+
+		public static string SnapshotCommandLineSettingsEditor_Connection
+		{
+			get { return "Connection"; }
+		}
+
+		public static string SnapshotCommandLineSettingsEditor_Database
+		{
+			get { return "Database"; }
+		}
+
+		public static string SnapshotCommandLineSettingsEditor_Password
+		{
+			get { return "Password"; }
+		}
+
+		public static string SnapshotCommandLineSettingsEditor_File
+		{
+			get { return "Snapshot file"; }
+		}
+
+		public static string SnapshotCommandLineSettingsEditor_Compress
+		{
+			get { return "Compress the file"; }
+		}
 	}
 }

@@ -69,5 +69,10 @@ namespace Devart.SytaTor
 		{
 			get { return "Crossed-out words"; }
 		}
+
+		public static string SnapshotFilesFilter
+		{
+			get { return "Schema snapshot files (*.snap)|*.snap|All files (*.*)|*.*"; }
+		}
 	}
 }

@@ -50,6 +50,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.DataGeneration.MySql.MySqlDgOptionGroupcs),
 				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
 				typeof(Devart.SytaTor.Compare.UI.IocModuleRegistration),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSnapshotCommandLine),
 			};
 		}
 	}
