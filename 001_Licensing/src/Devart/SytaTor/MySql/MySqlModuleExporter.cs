@@ -52,6 +52,7 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.UI.IocModuleRegistration),
 				typeof(Devart.Shell.EditorStylesOptionGroup),
 				typeof(Devart.SytaTor.SourceControl.SourceControlDocumentFactory),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSnapshotCommandLine),
 			};
 		}
 	}
