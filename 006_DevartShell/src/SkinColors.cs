@@ -51,6 +51,7 @@ namespace Devart.Shell
 		DashboardTitleColor,
 		DashboardTitleBackgroundColor,
 		ContentTextColor,
-		ButtonBorderDefaultColor
+		ButtonBorderDefaultColor,
+		Control
 	}
 }

@@ -6,7 +6,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
@@ -65,6 +67,8 @@ namespace BackEnd.Tests
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
 				Assert.IsType<TextCompareService>(ServiceManager.GetService<ITextCompareService>());
+				Answers answers = new Answers();
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
@@ -77,6 +81,7 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				IDocumentWindow documentWindow = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -104,7 +109,7 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning);
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => "messages: " + string.Join(" / ", answers.Asked));
 					}
 					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First();
 					DataTable rows = null;
@@ -133,11 +138,49 @@ namespace BackEnd.Tests
 					Assert.DoesNotContain("bigint", targetLines[amount], StringComparison.OrdinalIgnoreCase);
 					Assert.Equal(new[] { amount }, MarkedLines(sourceEditor));
 					Assert.Equal(new[] { amount }, MarkedLines(targetEditor));
+
+					// The grid's context menu: the comparison's commands (ShowChangesPopupProvider's) with the schema grid's,
+					// in their order; the group-by menu holds its four groupings; the object menus offer nothing here, as no
+					// object type has a menu of its own in this program.
+					IPopupProvider popup = (IPopupProvider)typeof(ComparisonControl<SchemaComparisonObject>).GetProperty("PopupProvider", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+					List<IComparisonObject> selected = new List<IComparisonObject> { (IComparisonObject)view.GetDataRow(view.FocusedRowHandle)["Object"] };
+					Assert.Equal(new[] { "ComparisonGroupBy", "ObjectsFilter", "ExpandAll", "CollapseAll", "ExcludeSelected", "IncludeSelected", "ResetOperationToDefault", "ComparisonSourceObject", "ComparisonTargetObject", "GenerateComparisonReport", "ScriptPreview", "ChangeComparison", "Refresh", "Synchronize" },
+						popup.GetPopupCommands(selected, null).Select(c => c.Name));
+					Assert.Equal(new[] { "ComparisonGroupByStatus", "ComparisonGroupByType", "ComparisonGroupByOperation", "ComparisonGroupByNoGroup" },
+						popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonGroupBy", "DocumentCompare")).Select(c => c.Name));
+					Assert.Empty(popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonSourceObject", "DocumentCompare")));
+
+					// The script preview command shows its window; once the document's window is activated, the window
+					// shows the script that synchronizes the selected table, and says which.
+					ServiceManager.Options.RegisterOptionGroup(new EditorStylesOptionGroup());
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
+					IToolWindow preview = ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview);
+					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
+					ITextEditor script = FindAll<Control>(preview.HostedControl).OfType<ITextEditor>().Single();
+					document.SelectedObjects = selected;
+					documentWindow = ServiceManager.Windows.CreateDocumentWindow(document);
+					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(documentWindow);
+					Pump(() => script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
+					Assert.Contains("bigint", script.Text, StringComparison.OrdinalIgnoreCase);
+					Assert.StartsWith(CompareSR.SchemaComparisonPreviewWindow + " - ", preview.Caption);
+					Assert.Contains("changed", preview.Caption);
+
+					// The preview's own commands, registered with its editor: word wrap toggles, the large font is 1.2 times the
+					// code font.
+					ICommand wrap = new EditorCommand("WordWrapLocal"), large = new EditorCommand("LargeFontLocal");
+					IPropertyProvider properties = (IPropertyProvider)script;
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).UpdateCommand(wrap, null));
+					Assert.True(wrap.Enabled && !wrap.Checked);
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(wrap, null));
+					Assert.True((bool)properties.GetProperty("WordWrap"));
+					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)script).InvokeCommand(large, null));
+					Assert.Equal(12f, ((System.Drawing.Font)properties.GetProperty("Font")).Size, 3);
 				}
 				finally
 				{
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
+					(documentWindow as Form)?.Dispose();
 					host.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
@@ -169,6 +212,26 @@ namespace BackEnd.Tests
 			{
 				get { return "Test"; }
 			}
+		}
+
+		/// <summary>
+		/// A command of the text comparison's group, by name.
+		/// </summary>
+		private sealed class EditorCommand : ICommand
+		{
+			public EditorCommand(string name)
+			{
+				Name = name;
+			}
+
+			public string Name { get; }
+			public string Group { get { return "TextCompare"; } }
+			public bool Enabled { get; set; }
+			public bool Checked { get; set; }
+			public string Text { get; set; }
+			public string ToolTip { get; set; }
+			public int ImageId { get; set; }
+			public bool Visible { get; set; }
 		}
 
 		private static void Close(IDocument document)

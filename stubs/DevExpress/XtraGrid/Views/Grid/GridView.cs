@@ -92,6 +92,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>Whether the focused row stays where it was when the rows change.</summary>
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+
+		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
+		public bool AutoPopulateColumns { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
