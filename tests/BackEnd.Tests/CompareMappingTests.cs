@@ -49,6 +49,18 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The studio's data viewer, which the data document's grids tell the value they show; nothing is viewed here.
+		/// </summary>
+		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
+		{
+			public ILobDataProvider ActiveLobDataControl { get; set; }
+
+			public void ShowDataViewer()
+			{
+			}
+		}
+
+		/// <summary>
 		/// Source: a (id key, code unique), b, only_source; target: a with the same codes under other ids, b, only_target.
 		/// </summary>
 		private static IDataConnection CreateDatabases()
@@ -94,111 +106,6 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Runs the command; the user goes Next from each page until the page of type TPage, where act runs (true: it
-		/// finished the wizard itself); otherwise the wizard is cancelled. Returns the pages' type names in order.
-		/// </summary>
-		private static List<string> RunWizard<TPage>(string commandGroup, IDataConnection connection, Func<WizardForm, TPage, bool> act) where TPage : Control
-		{
-			List<string> pages = new List<string>();
-			DateTime giveUp = DateTime.Now.AddSeconds(90);
-			using (Timer user = new Timer { Interval = 50 })
-			{
-				user.Tick += (sender, e) =>
-				{
-					WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-					if (shown != null && DateTime.Now > giveUp)
-					{
-						user.Stop();
-						shown.Close();
-						return;
-					}
-					if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
-						return;
-					pages.Add(shown.Page.GetType().Name);
-					if (shown.Page is TPage page)
-					{
-						user.Stop();
-						if (!act(shown, page))
-							Find<Button>(shown, "btnCancel").PerformClick();
-					}
-					else
-						Find<Button>(shown, "btnNext").PerformClick();
-				};
-				user.Start();
-				ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection, TargetSchema = Db + "2" };
-				ICommand command = ServiceManager.Commands.FindCommand(commandGroup, "MySqlDatabaseCompare");
-				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, parameters));
-			}
-			return pages;
-		}
-
-		/// <summary>
-		/// The data comparison wizard's mapping page lists the tables both databases have (the two one side has are
-		/// counted apart); a table unchecked there is left out of the comparison, and a table whose key is chosen there
-		/// has its rows matched by that key.
-		/// </summary>
-		[Fact]
-		public void DataMappingPageListsPairsAndTheComparisonFollowsIt()
-		{
-			if (ConnectionString == null)
-				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
-			{
-				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
-				// The studio shell's visual style service, as it registers it; the pages take their colours from it.
-				ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-				IDataConnection connection = CreateDatabases();
-				// An exception of a window's message handler is kept (Mono would print it and close every form).
-				Exception failure = null;
-				System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
-				Application.ThreadException += recorded;
-				try
-				{
-					List<string> listed = null;
-					string message = null;
-					DataComparison comparison = null;
-					List<string> pages = RunWizard<DataComparisonMappingPage>("DataComparison", connection, (form, page) =>
-					{
-						listed = Names(page);
-						message = Find<DevExpress.XtraEditors.LabelControl>(page, "lbMessage").Text;
-						page.GridView.SetRowChecked(RowOf(page, "b"), false);
-						// The key is chosen as the key column's editor does it, through the page's editor settings.
-						int row = RowOf(page, "a");
-						page.GridView.FocusedRowHandle = row;
-						DataComparisonObject a = (DataComparisonObject)page.GridView.GetDataRow(row)[DatabaseComparisonMappingPage.ColumnColumns];
-						using (DataComparisonRepositoryItemKeyEditControl editor = new DataComparisonRepositoryItemKeyEditControl())
-						{
-							editor.Properties.Assign(page.GridView.Columns[DataComparisonMappingPage.ColumnKeys].ColumnEdit);
-							editor.EditValue = a;
-							editor.EditValue = new KeyColumnSpecimen("uq_code", true);
-						}
-						comparison = ((DataComparisonWizard)page.Wizard).Controller.DataComparison;
-						return false;
-					});
-					Assert.Equal(new[] { "MySqlDataComparisonConnectionPage", "MySqlDataComparisonOptionsPage", "DataComparisonMappingPage" }, pages);
-					Assert.Equal(new[] { "a", "b" }, listed);
-					Assert.Contains("2", message);
-
-					comparison.Start();
-					DataComparisonObject compared = comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => !o.Unmapped);
-					Assert.Equal("a", compared.Name);
-					Assert.Equal(new[] { "code" }, compared.KeyColumns);
-					// Matched by code: x is equal but for its id, y differs in id and v; none is on one side only.
-					Assert.Equal(0, compared.GetRecordsCount(ComparisonState.Source | ComparisonState.Target));
-					Assert.Equal(2, compared.GetRecordsCount(ComparisonState.Different));
-					Assert.DoesNotContain(comparison.Result.ComparisonObjects, o => o.Name == "b");
-					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
-					Assert.True(failure == null, failure?.ToString());
-				}
-				finally
-				{
-					Application.ThreadException -= recorded;
-					DropDatabases(connection);
-				}
-			}
-		}
-
-		/// <summary>
 		/// The schema comparison wizard (opened by a .scomp document) shows its table mapping page with the tables both
 		/// databases have; a pair the page unmaps is compared apart (its source table only in the source, its target
 		/// table only in the target) once Finish compares.
@@ -210,91 +117,170 @@ namespace BackEnd.Tests
 				return;
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
-				YesMessages messages = new YesMessages();
-				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 				IDataConnection connection = CreateDatabases();
-				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-				string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap.scomp");
-				Form host = new Form { Width = 900, Height = 600 };
-				// An exception of a window's message handler is kept (Mono would print it and close every form).
-				Exception failure = null;
-				System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
-					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
-					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
-					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db + "2");
-					using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
-						saved.SaveToXml(writer);
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-					Application.ThreadException += recorded;
-					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
-					Control control = document.ComparisonControl;
-					control.Dock = DockStyle.Fill;
-					host.Controls.Add(control);
-					host.Show();
-					List<string> pages = new List<string>();
 					List<string> listed = null;
-					DateTime until;
-					using (Timer user = new Timer { Interval = 50 })
+					List<string> pages = FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(connection, container => container.Resolve<ISchemaComparison>(), ".scomp", "607691B4-73F3-4D19-A638-EA6566D94B62", page =>
 					{
-						user.Tick += (sender, e) =>
-						{
-							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
-							if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
-								return;
-							pages.Add(shown.Page.GetType().Name);
-							if (shown.Page is SchemaComparisonTableMappingPage page)
-							{
-								user.Stop();
-								try
-								{
-								listed = Names(page);
-								page.GridView.ClearSelection();
-								page.GridView.FocusedRowHandle = RowOf(page, "b");
-								page.GridView.SelectRow(RowOf(page, "b"));
-								FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DatabaseComparisonMappingPage_biUnmapTables_Caption).PerformClick();
-								Find<Button>(shown, "btnFinish").PerformClick();
-								}
-								catch (Exception exception)
-								{
-									failure = exception;
-								}
-							}
-							else
-								Find<Button>(shown, "btnNext").PerformClick();
-						};
-						user.Start();
-						until = DateTime.Now.AddSeconds(60);
-						while (!(document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning) && DateTime.Now < until)
-						{
-							Application.DoEvents();
-							System.Threading.Thread.Sleep(20);
-						}
-					}
+						listed = Names(page);
+						page.GridView.ClearSelection();
+						page.GridView.FocusedRowHandle = RowOf(page, "b");
+						page.GridView.SelectRow(RowOf(page, "b"));
+						FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DatabaseComparisonMappingPage_biUnmapTables_Caption).PerformClick();
+					}, document =>
+					{
+						List<string> states = document.Comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>()
+							.Select(o => (o.Source?.Name ?? "") + "|" + (o.Target?.Name ?? "") + "|" + (o.State == ComparisonState.Equal ? "equal" : "apart")).OrderBy(n => n).ToList();
+						Assert.Equal(new[] { "|b|apart", "|only_target|apart", "a|a|equal", "b||apart", "only_source||apart" }, states);
+					});
 					Assert.Equal(new[] { "MySqlSchemaComparisonSourceTargetPage", "MySqlSchemaComparisonOptionsPage", "SchemaComparisonTableMappingPage" }, pages);
 					Assert.Equal(new[] { "a", "b" }, listed);
-					Assert.True(document.Comparison?.Result != null, failure + "; " + (DateTime.Now - until).TotalSeconds + " s to the limit; host " + host.Visible + "; pages " + string.Join(",", pages) + "; no result (comparison " + (document.Comparison == null ? "none" : "running " + document.Comparison.IsRunning) + "); messages: " + string.Join(" / ", messages.Asked) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible)));
-					List<string> states = document.Comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>()
-						.Select(o => (o.Source?.Name ?? "") + "|" + (o.Target?.Name ?? "") + "|" + (o.State == ComparisonState.Equal ? "equal" : "apart")).OrderBy(s => s).ToList();
-					Assert.Equal(new[] { "|b|apart", "|only_target|apart", "a|a|equal", "b||apart", "only_source||apart" }, states);
-					Assert.True(failure == null, failure?.ToString());
 				}
 				finally
 				{
-					Application.ThreadException -= recorded;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					WindowsFormsSynchronizationContext.AutoInstall = true;
-					host.Dispose();
-					foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
-						form.Close();
-					System.IO.File.Delete(file);
 					DropDatabases(connection);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The data comparison wizard (opened by a .dcomp document) shows its mapping page with the tables both
+		/// databases have (the two one side has are counted apart); once Finish compares, a table unchecked there is
+		/// left out and a table whose key was chosen there has its rows matched by that key.
+		/// </summary>
+		[Fact]
+		public void DataMappingPageListsPairsAndFinishComparesAsMapped()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					List<string> listed = null;
+					string message = null;
+					List<string> pages = FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(connection, container => container.Resolve<IDataComparison>(), ".dcomp", "A77F8CE3-6705-4312-9814-C45CE6CBDBF6", page =>
+					{
+						listed = Names(page);
+						message = Find<DevExpress.XtraEditors.LabelControl>(page, "lbMessage").Text;
+						page.GridView.SetRowChecked(RowOf(page, "b"), false);
+						// The key is chosen as the key column's editor does it, through the page's editor settings.
+						int row = RowOf(page, "a");
+						page.GridView.FocusedRowHandle = row;
+						using (DataComparisonRepositoryItemKeyEditControl editor = new DataComparisonRepositoryItemKeyEditControl())
+						{
+							editor.Properties.Assign(page.GridView.Columns[DataComparisonMappingPage.ColumnKeys].ColumnEdit);
+							editor.EditValue = page.GridView.GetDataRow(row)[DatabaseComparisonMappingPage.ColumnColumns];
+							editor.EditValue = new KeyColumnSpecimen("uq_code", true);
+						}
+					}, document =>
+					{
+						DataComparisonObject compared = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => !o.Unmapped);
+						Assert.Equal("a", compared.Name);
+						Assert.Equal(new[] { "code" }, compared.KeyColumns);
+						// Matched by code: x is equal but for its id, y differs in id and v; none is on one side only.
+						Assert.Equal(0, compared.GetRecordsCount(ComparisonState.Source | ComparisonState.Target));
+						Assert.Equal(2, compared.GetRecordsCount(ComparisonState.Different));
+						Assert.DoesNotContain(document.Comparison.Result.ComparisonObjects, o => o.Name == "b");
+					});
+					Assert.Equal(new[] { "MySqlDataComparisonConnectionPage", "MySqlDataComparisonOptionsPage", "DataComparisonMappingPage" }, pages);
+					Assert.Equal(new[] { "a", "b" }, listed);
+					Assert.Contains("2", message);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Opens a comparison of the two databases in its document as the studio does (saved to a file, opened by its
+		/// factory, its control on a form, the studio's visual style); the document shows its wizard, where the user
+		/// goes Next up to the mapping page, acts there and finishes. check gets the document once its comparison has
+		/// its result. Returns the pages shown, in order.
+		/// </summary>
+		private static List<string> FinishInDocument<TObject, TPage>(IDataConnection connection, Func<IIocContainer, IStorageComparison> create, string extension, string factory, Action<TPage> act, Action<ComparisonDocument<TObject>> check)
+			where TObject : class, IComparisonObject
+			where TPage : Control
+		{
+			YesMessages messages = new YesMessages();
+			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+			ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap" + extension);
+			Form host = new Form { Width = 900, Height = 600 };
+			// An exception of a window's message handler is kept (Mono would print it and close every form).
+			Exception failure = null;
+			System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
+			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+			List<string> pages = new List<string>();
+			try
+			{
+				IStorageComparison saved = create(container);
+				saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+				saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db + "2");
+				using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
+					saved.SaveToXml(writer);
+				WindowsFormsSynchronizationContext.AutoInstall = false;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+				Application.ThreadException += recorded;
+				ComparisonDocument<TObject> document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
+				Control control = document.ComparisonControl;
+				control.Dock = DockStyle.Fill;
+				host.Controls.Add(control);
+				host.Show();
+				using (Timer user = new Timer { Interval = 50 })
+				{
+					user.Tick += (sender, e) =>
+					{
+						WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+						if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
+							return;
+						pages.Add(shown.Page.GetType().Name);
+						if (shown.Page is TPage page)
+						{
+							user.Stop();
+							try
+							{
+								act(page);
+								Find<Button>(shown, "btnFinish").PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								shown.Close();
+							}
+						}
+						else
+							Find<Button>(shown, "btnNext").PerformClick();
+					};
+					user.Start();
+					DateTime until = DateTime.Now.AddSeconds(60);
+					while (!(document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning) && failure == null && DateTime.Now < until)
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(20);
+					}
+				}
+				Assert.True(failure == null, failure?.ToString());
+				Assert.True(document.Comparison?.Result != null, "No result after the pages " + string.Join(", ", pages) + "; messages: " + string.Join(" / ", messages.Asked));
+				check(document);
+			}
+			finally
+			{
+				Application.ThreadException -= recorded;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+				WindowsFormsSynchronizationContext.AutoInstall = true;
+				host.Dispose();
+				foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
+					form.Close();
+				System.IO.File.Delete(file);
+			}
+			return pages;
 		}
 
 		/// <summary>
