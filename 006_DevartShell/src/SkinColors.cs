@@ -45,10 +45,18 @@ namespace Devart.Shell
 		ExplorerTreeColor,
 		BorderDefaultColor,
 		ExecutionStatementText,
+		MainPanel,
+		AlertingControl,
 		DashboardContentBackgroundColor,
 		DashboardTitleColor,
 		DashboardTitleBackgroundColor,
 		ContentTextColor,
-		ButtonBorderDefaultColor
+		ButtonBorderDefaultColor,
+		Control,
+		Highlight,
+		Border,
+		LocalChangesHeader,
+		RemoteChangesHeader,
+		ConflictsHeader
 	}
 }

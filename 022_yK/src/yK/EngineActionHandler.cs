@@ -9,7 +9,8 @@ namespace yK
 	/// <summary>
 	/// One operation of the source-control document run on the built engine of its link (the context's Engine): the step
 	/// it shows, the engine's call, then the document's change lists refilled from the engine's rows - the commit list with
-	/// the database's changes, the get-latest list with the working copy's, the conflicts with the objects both changed.
+	/// the database's changes, the get-latest list with the working copy's (from the working copy's side), the conflicts
+	/// with the objects both changed.
 	/// </summary>
 	internal abstract class EngineActionHandler : SourceControlActionHandler
 	{
@@ -70,26 +71,35 @@ namespace yK
 		protected static List<SourceControlRevisionItem> FindRows(SourceControlEngine engine, IEnumerable<ComparisonObjectTreeNode> nodes)
 		{
 			List<SourceControlRevisionItem> rows = engine.Model.ComparedDatabaseRevisions.Concat(engine.Model.Revisions).Distinct().ToList();
-			return nodes.Select(node => rows.FirstOrDefault(row => row.ComparisonObject.Source == node.Source && row.ComparisonObject.Target == node.Target))
+			return nodes.Select(node => rows.FirstOrDefault(row => row.ComparisonObject.Source == node.Source && row.ComparisonObject.Target == node.Target
+					|| row.ComparisonObject.Source == node.Target && row.ComparisonObject.Target == node.Source))
 				.Where(row => row != null).Distinct().ToList();
 		}
 
 		private void FillLists(ISourceControlModel model)
 		{
-			Fill(SourceControlModel.GetNewObjects(), model.ComparedDatabaseRevisions.Where(r => r.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked));
-			Fill(SourceControlModel.GetModifiedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked));
-			Fill(SourceControlModel.GetDeletedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.BothChanged));
+			Fill(SourceControlModel.GetNewObjects(), model.ComparedDatabaseRevisions.Where(r => r.ChangeState == SourceControlComparisonState.LocalChangedRemoteUnlinked), false);
+			Fill(SourceControlModel.GetModifiedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked), true);
+			Fill(SourceControlModel.GetDeletedObjects(), model.Revisions.Where(r => r.ChangeState == SourceControlComparisonState.BothChanged), false);
 			// The dependencies are built again for the objects read now.
 			SourceControlModel.SetNewObjectDependencies(null);
 			SourceControlModel.SetModifiedObjectDependencies(null);
 			SourceControlModel.SetDeletedObjectDependencies(null);
 		}
 
-		private static void Fill(IList<ComparisonObjectTreeNode> list, IEnumerable<SourceControlRevisionItem> rows)
+		/// <summary>
+		/// The rows' nodes; a get-latest node has the working copy as its source (reversed), as the get-latest rows read it.
+		/// </summary>
+		private static void Fill(IList<ComparisonObjectTreeNode> list, IEnumerable<SourceControlRevisionItem> rows, bool reversed)
 		{
 			list.Clear();
 			foreach (SourceControlRevisionItem row in rows)
-				list.Add(new ComparisonObjectTreeNode(row.ComparisonObject));
+			{
+				ComparisonObjectTreeNode node = row.ObjectType == ComparisonObjectType.Data ? new Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel(row.ComparisonObject, row.State) : new ComparisonObjectTreeNode(row.ComparisonObject);
+				if (reversed)
+					ComparisonObjectTreeNode.Swap(node);
+				list.Add(node);
+			}
 		}
 	}
 }

@@ -23,5 +23,11 @@ namespace DevExpress.Utils
 			System.Drawing.Point point = control == null ? Control.MousePosition : control.PointToClient(Control.MousePosition);
 			return new DXMouseEventArgs(Control.MouseButtons, 2, point.X, point.Y, 0);
 		}
+
+		/// <summary>The mouse arguments themselves when they are DXMouseEventArgs, a copy otherwise.</summary>
+		public static DXMouseEventArgs GetMouseArgs(MouseEventArgs e)
+		{
+			return e as DXMouseEventArgs ?? new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+		}
 	}
 }

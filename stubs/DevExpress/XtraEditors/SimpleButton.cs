@@ -13,6 +13,9 @@ namespace DevExpress.XtraEditors
 	{
 		public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
 
+		/// <summary>Whether the text's HTML tags are drawn as formatting (the button shows the text as it is).</summary>
+		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+
 		public new object ImageList
 		{
 			get { return ImageOptions.ImageList; }
@@ -63,5 +66,11 @@ namespace DevExpress.XtraEditors
 
 		/// <summary>Where the image stands beside the text.</summary>
 		public ImageLocation ImageLocation { get; set; }
+
+		/// <summary>The layout control whose look the button takes (kept).</summary>
+		public object StyleController { get; set; }
+
+		/// <summary>Whether a layout control sizes the button to its text (kept).</summary>
+		public bool AutoWidthInLayoutControl { get; set; }
 	}
 }

@@ -162,7 +162,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public object GetRowCellValue(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
-			if (row == null || column == null)
+			if (row == null || column == null || column.FieldName == null)
 				return null;
 			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
 			return property?.GetValue(row);
@@ -236,8 +236,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		public int SelectedRowsCount => GetSelectedRows().Length;
 
 		/// <summary>
-		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2"); it filters rows that come from a
-		/// data table.
+		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2", "==" read as "="); it filters rows
+		/// that come from a data table.
 		/// </summary>
 		public string ActiveFilterString
 		{
@@ -245,8 +245,9 @@ namespace DevExpress.XtraGrid.Views.Base
 			set
 			{
 				activeFilterString = value;
+				// The criteria language's "==" is the row filter's "=".
 				if (DataController.ListSource is System.Data.DataView dataView)
-					dataView.RowFilter = value ?? string.Empty;
+					dataView.RowFilter = (value ?? string.Empty).Replace("==", "=");
 				GridControl?.BindRows();
 			}
 		}
@@ -504,6 +505,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		public void SetFocusedRowCellValue(string fieldName, object value) => SetRowCellValue(FocusedRowHandle, fieldName, value);
 
 		public object GetFocusedRowCellValue(string fieldName) => GetRowCellValue(FocusedRowHandle, fieldName);
+
+		public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
+
+		/// <summary>The value of the field in the row of the data source at that index.</summary>
+		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
 
 		/// <summary>The rows the view shows: its grid control's data source.</summary>
 		public object DataSource => GridControl?.DataSource;

@@ -119,6 +119,19 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		public GridRowInfoCollection RowsInfo { get; }
 
+		/// <summary>The shown row of the handle; null when it is not shown.</summary>
+		public GridRowInfo GetGridRowInfo(int rowHandle) => RowsInfo.GetInfoByHandle(rowHandle);
+
+		/// <summary>The height the view needs for its headers and all its rows, at most the bounds' height.</summary>
+		public int CalcRealViewHeight(Rectangle bounds, bool ignoreHorizontalScrollBar)
+		{
+			System.Windows.Forms.DataGridView grid = View.GridControl;
+			if (grid == null)
+				return 0;
+			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.GetRowsHeight(System.Windows.Forms.DataGridViewElementStates.Visible) + 2;
+			return System.Math.Min(bounds.Height, height);
+		}
+
 		private readonly GridViewRects viewRects = new GridViewRects();
 
 		/// <summary>The areas as the grid control lays them out now.</summary>
@@ -189,6 +202,23 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public Rectangle UpdateFixedRange(Rectangle bounds)
 		{
 			return Rectangle.Intersect(bounds, new Rectangle(ViewRects.Rows.X, bounds.Y, ViewRects.Rows.Width, bounds.Height));
+		}
+
+		/// <summary>The cell a hit falls on, with where the grid draws it; null off the cells.</summary>
+		public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo GetGridCellInfo(DevExpress.XtraGrid.Views.Grid.GridHitInfo hitInfo)
+		{
+			if (hitInfo == null || !hitInfo.InRowCell || View.GridControl == null)
+				return null;
+			int column = -1;
+			foreach (System.Windows.Forms.DataGridViewColumn gridColumn in View.GridControl.Columns)
+			{
+				if (gridColumn.Tag == hitInfo.Column)
+					column = gridColumn.Index;
+			}
+			return new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(hitInfo.Column, hitInfo.RowHandle, null)
+			{
+				Bounds = column < 0 ? System.Drawing.Rectangle.Empty : View.GridControl.GetCellDisplayRectangle(column, hitInfo.RowHandle, false)
+			};
 		}
 	}
 }
