@@ -265,6 +265,9 @@ namespace BackEnd.Tests
 						Application.DoEvents();
 						System.Threading.Thread.Sleep(20);
 					}
+					// The document shows the result through work it posts here; that runs before the document goes.
+					for (DateTime shown = DateTime.Now.AddSeconds(1); DateTime.Now < shown; System.Threading.Thread.Sleep(20))
+						Application.DoEvents();
 				}
 				Assert.True(failure == null, failure?.ToString());
 				Assert.True(document.Comparison?.Result != null, "No result after the pages " + string.Join(", ", pages) + "; messages: " + string.Join(" / ", messages.Asked));

@@ -80,14 +80,6 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Whether a key was chosen on the mapping page rather than read with the table.
-		/// </summary>
-		public bool IsKeyChosen
-		{
-			get { return chosenKeyColumns != null; }
-		}
-
-		/// <summary>
 		/// The table's columns paired by name: both sides' columns, then the source's that the target lacks, then the
 		/// target's that the source lacks.
 		/// </summary>

@@ -32,13 +32,8 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>The editor these settings belong to; null for a grid column's or bar item's settings.</summary>
 		public DevExpress.XtraEditors.BaseEdit OwnerEdit { get; internal set; }
 
-		/// <summary>An editor of these settings was double-clicked.</summary>
+		/// <summary>An editor of these settings was double-clicked (the stand-in's grid shows its cells as text, so none is).</summary>
 		public event EventHandler DoubleClick;
-
-		public void RaiseDoubleClick(object editor)
-		{
-			DoubleClick?.Invoke(editor, EventArgs.Empty);
-		}
 
 		/// <summary>The value is about to change; a handler may cancel it.</summary>
 		public event DevExpress.XtraEditors.Controls.ChangingEventHandler EditValueChanging;
