@@ -75,10 +75,10 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The arguments of a saved command line: the words after the program, a quoted run kept whole (its doubled
-		/// quotes one quote).
+		/// The arguments of a saved command line: its words (after the program, with skipProgram), a quoted run kept
+		/// whole (its doubled quotes one quote).
 		/// </summary>
-		private static string[] SplitArguments(string commandLine)
+		private static string[] SplitArguments(string commandLine, bool skipProgram = true)
 		{
 			List<string> words = new List<string>();
 			StringBuilder word = new StringBuilder();
@@ -111,7 +111,7 @@ namespace BackEnd.Tests
 			}
 			if (word.Length > 0)
 				words.Add(word.ToString());
-			return words.Skip(1).ToArray();
+			return words.Skip(skipProgram ? 1 : 0).ToArray();
 		}
 
 		private static T Find<T>(Control parent, string name) where T : Control
@@ -133,7 +133,10 @@ namespace BackEnd.Tests
 			string source = Db + "_src", target = Db + "_tgt";
 			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_sync");
 			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline.bat");
-			string commandText = null;
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmdline_report.html");
+			string log = Path.Combine(Path.GetTempPath(), "backend_cmdline.log");
+			string argumentsFile = Path.Combine(Path.GetTempPath(), "backend_cmdline_args.txt");
+			string commandText = null, reportCommand = null, argumentsCommand = null;
 			List<string> rows = new List<string>();
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
@@ -155,6 +158,17 @@ namespace BackEnd.Tests
 						commandText = editor.CommandText;
 						rows.AddRange(editor.EditorModel.AllAttributes.Select(a => a.Name));
 						editor.EditorModel.SaveCommandLine(bat);
+						// A report and a log checked, then the arguments moved to a file that the saved command names.
+						CompareCommandLineParameters parameters = (CompareCommandLineParameters)editor.EditorModel.BuilderModel.Parameters;
+						parameters.ReportFile = report;
+						parameters.LogFile = log;
+						parameters.ArgFile = argumentsFile;
+						editor.EditorModel.SetChecked(editor.EditorModel["report"], true);
+						editor.EditorModel.SetChecked(editor.EditorModel["log"], true);
+						reportCommand = editor.EditorModel.GetCmdText();
+						editor.EditorModel.SetChecked(editor.EditorModel["argfile"], true);
+						argumentsCommand = editor.EditorModel.GetCmdText();
+						editor.EditorModel.SaveCommandLine(bat);
 					});
 					Assert.NotNull(commandText);
 					Assert.Contains("Source", rows);
@@ -162,11 +176,15 @@ namespace BackEnd.Tests
 					Assert.StartsWith("\"" + typeof(CompareCommandLineGenerator).Assembly.Location + "\" /schemacompare /source:\"", commandText);
 					Assert.Contains("Database=" + source + "\" /target:\"", commandText);
 					Assert.Contains("/syncfile:\"" + file + ".sql\"", commandText);
-					Assert.Equal(commandText + Environment.NewLine, File.ReadAllText(bat));
+					Assert.True(reportCommand.Contains("/report:\"" + report + "\" /reportformat:Html /IncludeObjects:ComparisonData /log:\"" + log + "\" /syncfile:"), reportCommand);
+					Assert.Equal("\"" + typeof(CompareCommandLineGenerator).Assembly.Location + "\" /argfile:\"" + argumentsFile + "\"", argumentsCommand);
+					Assert.Equal(argumentsCommand + Environment.NewLine, File.ReadAllText(bat));
+					Assert.StartsWith("/schemacompare /source:", File.ReadAllText(argumentsFile));
 				}
 				catch
 				{
 					DropDatabases(connection, source, target);
+					File.Delete(argumentsFile);
 					throw;
 				}
 				finally
@@ -180,11 +198,19 @@ namespace BackEnd.Tests
 				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
 				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", run.Output);
 				Assert.Contains("ALTER TABLE `changed` MODIFY COLUMN `amount` bigint(20) NOT NULL", File.ReadAllText(file + ".sql"));
+				File.Delete(file + ".sql");
+
+				run = ShellHost.Start("Ent", SplitArguments(argumentsCommand));
+				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.Contains("`added`", File.ReadAllText(report));
+				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", File.ReadAllText(log));
+				Assert.True(File.Exists(file + ".sql"));
 			}
 			finally
 			{
 				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, target);
-				File.Delete(file + ".sql");
+				foreach (string path in new[] { file + ".sql", report, log, argumentsFile })
+					File.Delete(path);
 			}
 		}
 
@@ -359,6 +385,243 @@ namespace BackEnd.Tests
 
 			parameters.SynchronizeType = SynchronizeType.ExecuteAgainstServer;
 			Assert.Equal("/sync", generator.GetCommandLineText(new[] { "sync" }));
+		}
+
+		/// <summary>
+		/// The schema synchronization wizard to a scripts folder: its output page's Scripts Folder Structure button (with
+		/// execution chosen) opens the structure dialog on the options' entries; OK writes the entries changed back to the
+		/// options, the dialog opened again shows them, Cancel leaves them.
+		/// </summary>
+		[Fact]
+		public void ScriptsFolderStructureRoundTripsThroughTheOutputPage()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_fsrc";
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_folder");
+			Directory.CreateDirectory(folder);
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE " + source, null);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + source + ".t (id INT PRIMARY KEY)", null);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				try
+				{
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					IScriptFolderMetadataProvider target = container.Resolve<IScriptFolderMetadataProvider>();
+					target.FolderPath = folder;
+					comparison.TargetProvider = target;
+					comparison.Start();
+					SchemaSynchronization synchronization = (SchemaSynchronization)container.Resolve<ISchemaSynchronization>();
+					synchronization.Initialize(comparison);
+					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
+					wizard.SetDatabaseSynchronization(synchronization);
+					ScriptFolderEntriesDataModel structure = null;
+					List<string> shown = new List<string>();
+					Exception failure = null;
+					int step = 0;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm wizardForm = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								ScriptsFolderStructureOptionsForm dialog = Application.OpenForms.OfType<ScriptsFolderStructureOptionsForm>().FirstOrDefault();
+								if (wizardForm == null || wizardForm.Page == null)
+									return;
+								Control button = Find<Control>(wizardForm.Page, "btScriptsFolderStructure");
+								if (dialog == null && (step == 0 || step == 2 || step == 4))
+								{
+									if (step == 0)
+									{
+										Assert.True(button.Visible);
+										Find<DevExpress.XtraEditors.CheckEdit>(wizardForm.Page, "rbExecuteToDatabase").Checked = true;
+										Assert.True(button.Enabled);
+										structure = ((SchemaComparisonOptions)((ComparisonOptionsContainer)wizard.Options).ComparisonOptions).ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure");
+									}
+									else if (step == 4)
+									{
+										user.Stop();
+										wizardForm.Close();
+										return;
+									}
+									step++;
+									wizardForm.BeginInvoke((Action)((Button)button).PerformClick);
+									return;
+								}
+								if (dialog == null)
+									return;
+								ScriptFolderEntriesDataModel entries = Find<ScriptsFolderStructureOptionsControl>(dialog, "ScriptsFolderStructureOptionsControl").ViewModel.Entries;
+								ScriptFolderEntry view = entries.Single(entry => entry.Type == "View");
+								shown.Add(view.Include + " " + view.SubfolderName);
+								if (step == 1)
+								{
+									view.Include = false;
+									view.SubfolderName = "V";
+									Find<Button>(dialog, "btOk").PerformClick();
+								}
+								else
+								{
+									entries.Single(entry => entry.Type == "Table").Include = false;
+									Find<Button>(dialog, "btCancel").PerformClick();
+								}
+								step++;
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+									form.Close();
+							}
+						};
+						user.Start();
+						wizard.Execute();
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Equal(new[] { "True Views", "False V" }, shown);
+					Assert.False(structure.Single(entry => entry.Type == "View").Include);
+					Assert.Equal("V", structure.Single(entry => entry.Type == "View").SubfolderName);
+					Assert.True(structure.Single(entry => entry.Type == "Table").Include);
+				}
+				finally
+				{
+					DropDatabases(connection, source);
+					Directory.Delete(folder, true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The scripts folder command-line editor as the export dialog opens it (the builder the MySQL comparison
+		/// container gives): its rows for the connection, database, folder, data and clearing, the /scriptsfolder command
+		/// they make, which the shell runs to write the database's scripts and rows to the folder.
+		/// </summary>
+		[Fact]
+		public void ScriptsFolderEditorWritesTheCommandTheVerbRuns()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_ssrc";
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_scripts");
+			string command;
+			IDataConnection connection;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			{
+				connection = CreateDatabases(source, Db + "_stgt");
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				ScriptsFolderCommandLineParameters parameters = new ScriptsFolderCommandLineParameters { Connection = connection.ConnectionSupport, DatabaseName = source, Path = folder, IncludeData = true };
+				CmdSettingsEditorModel editor = container.Resolve<ScriptsFolderCmdEditorBuilder>(container, parameters).EditorModel;
+				Assert.Equal(new[] { "connection", "database", "password", "path", "includedata", "clearfolder", "pause" }, editor.AllAttributes.Select(a => a.Key));
+				Assert.False(editor["clearfolder"].Enabled);
+				editor.SetChecked(editor["clearfolder"], true);
+				command = editor.GetCmdText();
+				Assert.StartsWith("/scriptsfolder /connection:\"", command);
+				Assert.EndsWith(" /database:\"" + source + "\" /path:\"" + folder + "\" /includedata:Yes /clearfolder:Yes", command);
+			}
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(command, false));
+				Assert.True(run.ExitCode == 0, run.Output + run.Error);
+				Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(folder, "Table", "changed")));
+				Assert.Contains("'a'", File.ReadAllText(Path.Combine(folder, "Data", "changed.sql")));
+			}
+			finally
+			{
+				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, Db + "_stgt");
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
+		}
+
+		/// <summary>
+		/// The schema comparison command's wizard (the shell's SchemaComparison command on two databases): on its options
+		/// page, Save Command Line opens the editor with the /schemacompare arguments of the two sides; the arguments file
+		/// it saves, run through the shell, compares them.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonWizardOpensTheEditorOnItsSides()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_wsrc", target = Db + "_wtgt";
+			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_wizard.txt");
+			string commandText = null;
+			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = CreateDatabases(source, target);
+				try
+				{
+					Exception failure = null;
+					bool clicked = false;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
+								if (editor != null)
+								{
+									user.Stop();
+									commandText = editor.CommandText;
+									((ComparisonCmdEditorModel)editor.EditorModel.BuilderModel).SaveArgFile(arguments);
+									editor.Close();
+									shown.Close();
+								}
+								else if (shown?.Page is Devart.SytaTor.Compare.Wizards.MySqlSchemaComparisonSourceTargetPage)
+									Find<Button>(shown, "btnNext").PerformClick();
+								else if (shown?.Page != null && !clicked)
+								{
+									clicked = true;
+									shown.BeginInvoke((Action)Find<Button>(shown, "btnOption1").PerformClick);
+								}
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+									form.Close();
+							}
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = source, TargetConnection = connection, TargetSchema = target };
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare"), parameters);
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Contains(" /schemacompare /source:\"", commandText);
+					Assert.Contains("Database=" + source + "\" /target:\"", commandText);
+					Assert.Contains("Database=" + target + "\"", commandText);
+				}
+				catch
+				{
+					DropDatabases(connection, source, target);
+					File.Delete(arguments);
+					throw;
+				}
+			}
+			try
+			{
+				string[] lines = File.ReadAllLines(arguments);
+				Assert.Equal("/schemacompare", lines[0]);
+				Assert.StartsWith("/compoptions:\"", lines[3]);
+				ShellHost.Run run = ShellHost.Start("Ent", "/argfile:" + arguments);
+				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", run.Output);
+			}
+			finally
+			{
+				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, target);
+				File.Delete(arguments);
+			}
 		}
 	}
 }
