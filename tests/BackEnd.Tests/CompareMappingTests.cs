@@ -288,8 +288,8 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// The data comparison's mapping pairs the tables both databases have by name and lists those one side has
-		/// apart; a pair it leaves out is not compared, a pair it unmaps is compared as two tables of one side each,
-		/// and a new mapping forgets both.
+		/// apart; a pair it leaves out is not compared, a pair it unmaps is compared as two tables of one side each, a
+		/// table new since the mapping is compared unless new tables are left out, and a new mapping forgets all.
 		/// </summary>
 		[Fact]
 		public void DataMappingPairsTablesByNameAndComparesWhatItIncludes()
@@ -311,6 +311,14 @@ namespace BackEnd.Tests
 					comparison.Unmap(Table(comparison, "a"));
 					comparison.Start();
 					Assert.Equal(new[] { "|a", "a|", "only_source|", "|only_target" }, Pairs(comparison.Result.ComparisonObjects.Cast<DataComparisonObject>(), o => o.Source?.TableName, o => o.Target?.TableName));
+
+					// A table made after the mapping is compared by name, unless new tables are to be left out.
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + ".c (id INT PRIMARY KEY)", null);
+					comparison.Start();
+					Assert.Contains(comparison.Result.ComparisonObjects, o => o.Name == "c");
+					comparison.Options.SetValue("ExcludeNewAddedObjects", true);
+					comparison.Start();
+					Assert.DoesNotContain(comparison.Result.ComparisonObjects, o => o.Name == "c");
 
 					comparison.Remap(ResetMapType.None);
 					Assert.True(Table(comparison, "b").IncludeInComparison);

@@ -229,7 +229,7 @@ namespace Devart.SytaTor.Compare
 
 		/// <summary>
 		/// Compares the mapped pairs the mapping includes, each by its chosen key and columns; the tables one side
-		/// has are listed as they are.
+		/// has are listed as they are, and tables new since the mapping by name unless ExcludeNewAddedObjects.
 		/// </summary>
 		private IList<IComparisonObject> CompareMapped(IDatabaseMetadataProvider source, IDatabaseMetadataProvider target)
 		{
@@ -246,8 +246,28 @@ namespace Devart.SytaTor.Compare
 				TableRecords targetRecords = mapped.Target == null ? null : mapped.ApplyMapping(target.ReadRecords(mapped.Target.TableName), false);
 				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
 			}
+			if (!(Options.IsOptionSupported("ExcludeNewAddedObjects") && Equals(Options.GetValue("ExcludeNewAddedObjects"), true)))
+				result.AddRange(CompareNewTables(source, target));
 			ApplyExcludedObjects(result);
 			return result;
+		}
+
+		/// <summary>
+		/// The tables that appeared after the mapping was made (on either side, not in it), paired by name.
+		/// </summary>
+		private IEnumerable<IComparisonObject> CompareNewTables(IDatabaseMetadataProvider source, IDatabaseMetadataProvider target)
+		{
+			IList<DataComparisonObject> mapped = Mapper.ComparisonObjects.OfType<DataComparisonObject>().ToList();
+			List<string> sourceTables = source.GetTableNames().Where(t => !mapped.Any(o => o.Source != null && string.Equals(o.Source.TableName, t, StringComparison.OrdinalIgnoreCase))).ToList();
+			List<string> targetTables = target.GetTableNames().Where(t => !mapped.Any(o => o.Target != null && string.Equals(o.Target.TableName, t, StringComparison.OrdinalIgnoreCase))).ToList();
+			foreach (string name in sourceTables)
+			{
+				string targetName = targetTables.FirstOrDefault(t => string.Equals(t, name, StringComparison.OrdinalIgnoreCase));
+				targetTables.Remove(targetName);
+				yield return new DataComparisonObject(source.ReadRecords(name), targetName == null ? null : target.ReadRecords(targetName));
+			}
+			foreach (string name in targetTables)
+				yield return new DataComparisonObject(null, target.ReadRecords(name));
 		}
 
 		protected override IComparisonObject CreateMappingObject(object source, object target)
