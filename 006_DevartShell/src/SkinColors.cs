@@ -52,6 +52,11 @@ namespace Devart.Shell
 		DashboardTitleBackgroundColor,
 		ContentTextColor,
 		ButtonBorderDefaultColor,
-		Control
+		Control,
+		Highlight,
+		Border,
+		LocalChangesHeader,
+		RemoteChangesHeader,
+		ConflictsHeader
 	}
 }

@@ -47,20 +47,26 @@ namespace kB4N
 
 		protected override void OnAddObjects(IEnumerable<ComparisonObjectTreeNode> objects)
 		{
-			Move(objects.ToList(), GetState().GetNewObjects());
+			Move(objects.ToList(), GetState().GetNewObjects(), false);
 		}
 
+		/// <summary>
+		/// A get-latest row reads its node from the working copy's side.
+		/// </summary>
 		protected override void OnRemoveObjects(IEnumerable<ComparisonObjectTreeNode> objects)
 		{
-			Move(objects.ToList(), GetState().GetModifiedObjects());
+			Move(objects.ToList(), GetState().GetModifiedObjects(), true);
 		}
 
-		private void Move(List<ComparisonObjectTreeNode> objects, IList<ComparisonObjectTreeNode> to)
+		private void Move(List<ComparisonObjectTreeNode> objects, IList<ComparisonObjectTreeNode> to, bool reversed)
 		{
 			foreach (ComparisonObjectTreeNode item in objects)
 			{
-				if (GetState().GetDeletedObjects().Remove(item))
-					to.Add(item);
+				if (!GetState().GetDeletedObjects().Remove(item))
+					continue;
+				if (reversed)
+					ComparisonObjectTreeNode.Swap(item);
+				to.Add(item);
 			}
 		}
 	}

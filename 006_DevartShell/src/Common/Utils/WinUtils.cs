@@ -45,5 +45,13 @@ namespace Devart.Shell.Common.Utils
 		public static void FixFPU()
 		{
 		}
+
+		/// <summary>
+		/// Whether the screen shows text larger than at 96 DPI.
+		/// </summary>
+		public static bool SystemHasLargeFonts
+		{
+			get { return ScaleFactor > 1.0; }
+		}
 	}
 }

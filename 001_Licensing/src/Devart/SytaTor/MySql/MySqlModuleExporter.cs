@@ -51,6 +51,8 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Copilot.MySql.ExportModule),
 				typeof(Devart.SytaTor.Compare.UI.IocModuleRegistration),
 				typeof(Devart.Shell.EditorStylesOptionGroup),
+				typeof(Devart.SytaTor.SourceControl.SourceControlDocumentFactory),
+				typeof(Devart.SytaTor.Compare.MySql.MySqlSnapshotCommandLine),
 			};
 		}
 	}

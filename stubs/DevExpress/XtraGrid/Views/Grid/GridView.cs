@@ -33,6 +33,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Whether group rows draw HTML tags (the stand-in draws the text as it is).</summary>
 		public bool AllowHtmlDrawGroups { get; set; }
 
+		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
+
 		public bool AllowCellMerge { get; set; }
 
 		public bool ShowFooter { get; set; }
@@ -90,10 +92,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
 
-		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
-		public bool AutoPopulateColumns { get; set; } = true;
 		/// <summary>Whether the focused row stays where it was when the rows change.</summary>
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+
+		/// <summary>Whether the view makes its columns from the data source's fields (the stand-in grid makes none by itself).</summary>
+		public bool AutoPopulateColumns { get; set; } = true;
 	}
 
 	public class GridHitInfo : BaseHitInfo
@@ -162,6 +165,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				previous.CellMouseEnter -= GridControl_CellMouseEnter;
 				previous.CellMouseLeave -= GridControl_CellMouseLeave;
 				previous.KeyPress -= GridControl_KeyPress;
+				previous.MouseWheel -= GridControl_MouseWheel;
 			}
 			if (current != null)
 			{
@@ -173,6 +177,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				current.CellMouseEnter += GridControl_CellMouseEnter;
 				current.CellMouseLeave += GridControl_CellMouseLeave;
 				current.KeyPress += GridControl_KeyPress;
+				current.MouseWheel += GridControl_MouseWheel;
 			}
 		}
 
