@@ -82,17 +82,7 @@ namespace Devart.Shell
 		public void ShowPopup (System.Drawing.Point screenPoint, object instance, Common.IPopupProvider provider)
 		{
 			System.Windows.Forms.ContextMenuStrip menu = new System.Windows.Forms.ContextMenuStrip();
-			foreach (CommandInfo info in provider.GetPopupCommands(instance, null))
-			{
-				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(info.Name, info.Group) ?? new PopupCommand { Name = info.Name, Group = info.Group, Text = info.Text };
-				UpdateCommand(command, instance, provider);
-				if (!command.Visible)
-					continue;
-				System.Windows.Forms.ToolStripItem item = menu.Items.Add(command.Text ?? info.Text ?? info.Name);
-				item.ToolTipText = command.ToolTip;
-				item.Enabled = command.Enabled;
-				item.Click += (sender, e) => InvokeCommand(command, instance, provider);
-			}
+			AddPopupItems(menu.Items, instance, provider, null);
 			if (menu.Items.Count == 0)
 			{
 				menu.Dispose();
@@ -100,6 +90,39 @@ namespace Devart.Shell
 			}
 			menu.Closed += (sender, e) => menu.BeginInvoke(new System.Action(menu.Dispose));
 			menu.Show(screenPoint);
+		}
+
+		/// <summary>
+		/// The provider's visible commands of the menu (parent null) or of the parent command's sub-menu: a command with
+		/// commands of its own opens them (asked again as it opens, as they may follow what was asked last), the others run.
+		/// </summary>
+		internal void AddPopupItems (System.Windows.Forms.ToolStripItemCollection items, object instance, Common.IPopupProvider provider, Core.Interfaces.Services.Command.ICommand parent)
+		{
+			IList<CommandInfo> infos = provider.GetPopupCommands(instance, parent);
+			if (infos == null)
+				return;
+			foreach (CommandInfo info in infos)
+			{
+				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(info.Name, info.Group) ?? new PopupCommand { Name = info.Name, Group = info.Group, Text = info.Text };
+				UpdateCommand(command, instance, provider);
+				if (!command.Visible)
+					continue;
+				System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(command.Text ?? info.Text ?? info.Name);
+				item.ToolTipText = command.ToolTip;
+				item.Enabled = command.Enabled;
+				AddPopupItems(item.DropDownItems, instance, provider, command);
+				if (item.DropDownItems.Count > 0)
+				{
+					item.DropDownOpening += (sender, e) =>
+					{
+						item.DropDownItems.Clear();
+						AddPopupItems(item.DropDownItems, instance, provider, command);
+					};
+				}
+				else
+					item.Click += (sender, e) => InvokeCommand(command, instance, provider);
+				items.Add(item);
+			}
 		}
 
 		public Core.Interfaces.Services.Command.CommandStatus UpdateCommand (Core.Interfaces.Services.Command.ICommand command, object instance, Common.IPopupProvider provider)

@@ -149,6 +149,18 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "ComparisonGroupByStatus", "ComparisonGroupByType", "ComparisonGroupByOperation", "ComparisonGroupByNoGroup" },
 						popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonGroupBy", "DocumentCompare")).Select(c => c.Name));
 					Assert.Empty(popup.GetPopupCommands(selected, ServiceManager.Commands.FindCommand("ComparisonSourceObject", "DocumentCompare")));
+					// The grid's context menu as the shell shows it: the group-by command opens its groupings, which group.
+					using (ContextMenuStrip menu = new ContextMenuStrip())
+					{
+						((CommandBarService)ServiceManager.CommandBars).AddPopupItems(menu.Items, selected, popup, null);
+						ToolStripMenuItem groupBy = menu.Items.OfType<ToolStripMenuItem>().Single(item => item.DropDownItems.Count > 0);
+						Assert.Equal(ServiceManager.Commands.FindCommand("ComparisonGroupBy", "DocumentCompare").Text, groupBy.Text);
+						Assert.Equal(4, groupBy.DropDownItems.Count);
+						groupBy.DropDownItems[3].PerformClick();
+						Assert.Equal("", ((SchemaComparison)document.Comparison).CurrentGroupType);
+						groupBy.DropDownItems[1].PerformClick();
+						Assert.Equal("ObjectType", ((SchemaComparison)document.Comparison).CurrentGroupType);
+					}
 
 					// The script preview command shows its window; once the document's window is activated, the window
 					// shows the script that synchronizes the selected table, and says which.
