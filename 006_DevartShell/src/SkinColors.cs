@@ -45,11 +45,18 @@ namespace Devart.Shell
 		ExplorerTreeColor,
 		BorderDefaultColor,
 		ExecutionStatementText,
+		MainPanel,
+		AlertingControl,
 		DashboardContentBackgroundColor,
 		DashboardTitleColor,
 		DashboardTitleBackgroundColor,
 		ContentTextColor,
 		ButtonBorderDefaultColor,
-		Control
+		Control,
+		Highlight,
+		Border,
+		LocalChangesHeader,
+		RemoteChangesHeader,
+		ConflictsHeader
 	}
 }

@@ -16,9 +16,11 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The change lists of the source-control document: its rows over the compared objects of a linked database (the server
-	/// in BACKEND_TEST_MYSQL), their order (by the comparison's object types, a table's static data beside the table), the
-	/// rows' change types and linked check boxes, and the selection a command hands the lists.
+	/// The source-control document as its command opens it behind the licence check, under Xvfb, for a database of the
+	/// server in BACKEND_TEST_MYSQL linked to a working folder (its change list, commit, refresh, compare pane); its engine
+	/// on the built one (the lists it refills, a commit's dependencies, a conflict's sides); and its change lists' rows:
+	/// their order (by the comparison's object types, a table's static data beside the table), change types and linked
+	/// check boxes, and the selection a command hands the lists.
 	/// </summary>
 	public class SourceControlDocumentTests
 	{
@@ -110,6 +112,212 @@ namespace BackEnd.Tests
 			public override ComparisonObjectType GetComparisonObjectType()
 			{
 				return ComparisonObjectType.Data;
+			}
+		}
+
+		/// <summary>
+		/// Answers each message with its first button and keeps its text.
+		/// </summary>
+		private sealed class Messages : IMessageService
+		{
+			public readonly List<string> Shown = new List<string>();
+
+			public int ShowMessage(System.Windows.Forms.IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
+			{
+				Shown.Add(text);
+				return 0;
+			}
+
+			public void ShowError(System.Windows.Forms.IWin32Window owner, string text)
+			{
+				Shown.Add(text);
+			}
+
+			public string DefaultCaption => "Test";
+		}
+
+		private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+		{
+			foreach (System.Windows.Forms.Control child in control.Controls)
+			{
+				yield return child;
+				foreach (System.Windows.Forms.Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
+
+		private static void Pump(Func<bool> done, Func<string> state)
+		{
+			DateTime until = DateTime.Now.AddSeconds(60);
+			while (!done() && DateTime.Now < until)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out: " + state());
+		}
+
+		/// <summary>
+		/// Closes a source-control document once the refresh it starts when it opens has ended (its buttons are enabled
+		/// again after they were disabled for it).
+		/// </summary>
+		internal static void CloseAfterRefresh(yK.U7D document)
+		{
+			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
+			bool started = false;
+			Pump(() => (started |= !commit.Enabled) && commit.Enabled, () => "refresh " + (started ? "running" : "not started"));
+			ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+			window.Close();
+		}
+
+		[Fact]
+		public void TheNewDocumentCommandOpensTheLinksDocumentWhichCommitsRefreshesAndGetsLatest()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(root);
+			// The main window the shell's notifications run on and the visual style, as the studio shell has them.
+			System.Windows.Forms.Form main = new System.Windows.Forms.Form();
+			Assert.NotEqual(IntPtr.Zero, main.Handle);
+			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(main);
+			ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
+			SynchronizationContext previous = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			yK.U7D document = null;
+			try
+			{
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				service.AddLink(link);
+
+				Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(open, null));
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
+				document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+				Assert.Same(link, document.I7z().Link);
+				System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+				Assert.True(window.Visible);
+				Assert.Equal("Source Control - " + Db, window.Text);
+
+				// The document refreshes itself: its commit list shows the database's tables.
+				DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
+				Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+				Assert.Equal(Db, Descendants(window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single().SourceLine2);
+
+				// Commit from the document writes the checked row's script to the working folder.
+				commitRows().Single(r => r.ObjectName == "orders").Checked = true;
+				Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
+				string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
+				// The progress shows the commit's step until its OK; a refresh then lists what is left.
+				System.Windows.Forms.Button ok = Descendants(window).OfType<Devart.SytaTor.Controls.ProgressControl>().Single().Controls.Find("btnOk", true).OfType<System.Windows.Forms.Button>().Single();
+				Pump(() => ok.Visible, () => "script " + File.Exists(ordersScript));
+				Assert.StartsWith("CREATE TABLE `orders`", File.ReadAllText(ordersScript));
+				ok.PerformClick();
+				Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				Pump(() => commitRows().Count == 1, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal("customers", commitRows().Single().ObjectName);
+
+				// A changed table shows in the commit list after the document's refresh.
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+				Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
+
+				// The selected row's two sides show in the compare pane: the database's table has the new column, the
+				// working copy's has not.
+				DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
+				commitView.FocusedRowHandle = -1;
+				commitView.FocusedRowHandle = commitRows().FindIndex(r => r.ObjectName == "orders");
+				CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
+				Assert.Equal(VersionControlCompareMode.SchemaCompare, pane.Mode);
+				Assert.Contains("`total`", pane.SourceText);
+				Assert.DoesNotContain("`total`", pane.TargetText);
+				Assert.StartsWith("CREATE TABLE `orders`", pane.TargetText);
+
+				// A table new in the working copy is in the get-latest list; getting it makes it in the database (no table of
+				// the database is rebuilt, so no warning of lost data).
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+				DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
+				Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
+				Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
+				Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
+				getLatestRows().Single().Checked = true;
+				Descendants(window).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btnGetLatest").PerformClick();
+				Pump(() => ok.Visible, () => "messages " + string.Join(" / ", messages.Shown));
+				Assert.Empty(messages.Shown);
+				Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'invoices'", null)));
+				ok.PerformClick();
+
+				// The command shows the open document rather than a second one; unlinking closes it.
+				ServiceManager.Commands.InvokeCommand(open, link);
+				Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
+				service.RemoveLink(link);
+				Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
+				window.Close();
+				document = null;
+			}
+			finally
+			{
+				if (document != null)
+				{
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
+					window?.Close();
+				}
+				foreach (IDatabaseToVersionControlLink left in ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
+					ServiceManager.Container.Resolve<ISourceControlService>().RemoveLink(left);
+				main.Dispose();
+				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+				SynchronizationContext.SetSynchronizationContext(previous);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				if (Directory.Exists(root))
+					Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
+		public void TakingASideOfAConflictMovesItToTheCommitOrTheGetLatestList()
+		{
+			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
+			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "shop", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.GetTempPath()) };
+			LinkWizardModel model = new LinkWizardModel { Link = link };
+			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
+			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
+			ComparisonObjectTreeNode mine = new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.BothChanged);
+			IDbObject customersScript = new MySqlDbObject(null, "shop", "customers", "Table");
+			ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customersScript, SourceControlComparisonState.BothChanged);
+			ComparisonObjectTreeNode other = new ComparisonObjectTreeNode(customers, null, SourceControlComparisonState.InSource);
+			model.GetDeletedObjects().Add(mine);
+			model.GetDeletedObjects().Add(theirs);
+			using (LinkOperationsManager manager = new LinkOperationsManager(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+			{
+				// The database's side goes to the commit list, the repository's to the get-latest list; a row that is no
+				// conflict stays where it is.
+				manager.AddObjects(new[] { mine });
+				manager.RemoveObjects(new[] { theirs, other });
+				Assert.Same(mine, Assert.Single(model.GetNewObjects()));
+				Assert.Same(theirs, Assert.Single(model.GetModifiedObjects()));
+				Assert.Empty(model.GetDeletedObjects());
+				Assert.Same(orders, mine.Source);
+				// A get-latest row's node reads from the working copy's side.
+				Assert.Same(customersScript, theirs.Source);
+				Assert.Same(customers, theirs.Target);
 			}
 		}
 
