@@ -131,11 +131,11 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_src", target = Db + "_tgt";
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_sync");
-			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline.bat");
-			string report = Path.Combine(Path.GetTempPath(), "backend_cmdline_report.html");
-			string log = Path.Combine(Path.GetTempPath(), "backend_cmdline.log");
-			string argumentsFile = Path.Combine(Path.GetTempPath(), "backend_cmdline_args.txt");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_sync_" + Guid.NewGuid().ToString("N"));
+			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline_" + Guid.NewGuid().ToString("N") + ".bat");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmdline_report_" + Guid.NewGuid().ToString("N") + ".html");
+			string log = Path.Combine(Path.GetTempPath(), "backend_cmdline_" + Guid.NewGuid().ToString("N") + ".log");
+			string argumentsFile = Path.Combine(Path.GetTempPath(), "backend_cmdline_args_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null, reportCommand = null, argumentsCommand = null;
 			List<string> rows = new List<string>();
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
@@ -286,9 +286,9 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_dsrc", target = Db + "_dtgt";
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_datasync");
-			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline_data.bat");
-			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_data.txt");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_datasync_" + Guid.NewGuid().ToString("N"));
+			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline_data_" + Guid.NewGuid().ToString("N") + ".bat");
+			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_data_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null;
 			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
 			{
@@ -398,7 +398,7 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_fsrc";
-			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_folder");
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_folder_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{
@@ -508,7 +508,7 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_ssrc";
-			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_scripts");
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_scripts_" + Guid.NewGuid().ToString("N"));
 			string command;
 			IDataConnection connection;
 			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
@@ -550,7 +550,7 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			string source = Db + "_wsrc", target = Db + "_wtgt";
-			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_wizard.txt");
+			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_wizard_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null;
 			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
 			{

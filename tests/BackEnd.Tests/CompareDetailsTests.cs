@@ -72,7 +72,7 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
-				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdet.scomp");
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdet_" + Guid.NewGuid().ToString("N") + ".scomp");
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
@@ -81,6 +81,11 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+				// of its own; without it they would fill the document's grid from that thread).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				IDocumentWindow documentWindow = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
@@ -195,6 +200,7 @@ namespace BackEnd.Tests
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					(documentWindow as Form)?.Dispose();
 					host.Dispose();
+					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
@@ -263,7 +269,7 @@ namespace BackEnd.Tests
 				// The comparison control asks its comparison's container for the factory.
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				ISynchronizationFileOpenFactory factory = container.Resolve<ISynchronizationFileOpenFactory>();
-				string directory = Path.Combine(Path.GetTempPath(), "backend_cmpsync");
+				string directory = Path.Combine(Path.GetTempPath(), "backend_cmpsync_" + Guid.NewGuid().ToString("N"));
 				Directory.CreateDirectory(directory);
 				List<IDocument> opened = new List<IDocument>();
 				try

@@ -110,8 +110,8 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
-				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc.scomp");
-				string report = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_report");
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + ".scomp");
+				string report = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_report_" + Guid.NewGuid().ToString("N"));
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
@@ -122,6 +122,11 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+				// of its own; without it they would fill the document's grid from that thread).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -231,6 +236,7 @@ namespace BackEnd.Tests
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					context = null;
 					host.Dispose();
+					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
@@ -298,7 +304,7 @@ namespace BackEnd.Tests
 			filters.Add(Row(FiltersCollection.AllObjectTypes, null, true, string.Empty));
 			filters.Add(Row("Table", false, true, string.Empty));
 			filters.Add(Row("View", null, false, "[SourceObject] LIKE 'v''%'"));
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_filter.scflt");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_filter_" + Guid.NewGuid().ToString("N") + ".scflt");
 			try
 			{
 				FilterXmlSerializer.Serialize(file, filters);

@@ -215,8 +215,13 @@ namespace BackEnd.Tests
 				ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 				IDataConnection connection = CreateDatabases();
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-				string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap.scomp");
+				string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap_" + Guid.NewGuid().ToString("N") + ".scomp");
 				Form host = new Form { Width = 900, Height = 600 };
+				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+				// of its own; without it they would fill the document's grid from that thread).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				// An exception of a window's message handler is kept (Mono would print it and close every form).
 				Exception failure = null;
 				System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
@@ -289,6 +294,7 @@ namespace BackEnd.Tests
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					host.Dispose();
+					mainWindow.Dispose();
 					foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
 						form.Close();
 					System.IO.File.Delete(file);

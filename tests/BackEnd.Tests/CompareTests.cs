@@ -86,7 +86,7 @@ namespace BackEnd.Tests
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "twice"));
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "a_names"));
 
-				string file = Path.Combine(Path.GetTempPath(), "backend_cmp_schema.sql");
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmp_schema_" + Guid.NewGuid().ToString("N") + ".sql");
 				ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();
 				synchronization.Initialize(comparison);
 				synchronization.Options.SetValue("SynchronizationFileName", file);
@@ -98,11 +98,13 @@ namespace BackEnd.Tests
 				Assert.Contains("DELIMITER $$", text);
 				Assert.True(text.IndexOf("CREATE TABLE `added`", StringComparison.Ordinal) < text.IndexOf("VIEW `names`", StringComparison.Ordinal));
 
-				ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup { FilePath = Path.Combine(Path.GetTempPath(), "backend_cmp_report") };
+				ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup { FilePath = Path.Combine(Path.GetTempPath(), "backend_cmp_report_" + Guid.NewGuid().ToString("N")) };
 				IReportRenderer renderer = new SchemaComparisonHtmlReportRenderer(reportOptions, comparison, (SchemaSynchronization)synchronization, container);
 				renderer.Render();
 				string report = File.ReadAllText(renderer.ReportPath);
-				Assert.EndsWith("backend_cmp_report.html", renderer.ReportPath);
+				File.Delete(file);
+				File.Delete(renderer.ReportPath);
+				Assert.EndsWith(Path.GetFileName(reportOptions.FilePath) + ".html", renderer.ReportPath);
 				Assert.Contains("<td>Table</td><td>changed</td><td>Different</td>", report);
 				Assert.Contains("<td>Table</td><td>dropped</td><td>Only in target</td>", report);
 				Assert.DoesNotContain("<td>same</td>", report);
@@ -221,9 +223,9 @@ namespace BackEnd.Tests
 				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
 				"CREATE TABLE " + SourceDb + ".a (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".a (id INT PRIMARY KEY)",
 				"CREATE TABLE " + TargetDb + ".old (id INT PRIMARY KEY)");
-			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.html");
-			string script = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.sql");
-			string document = Path.Combine(Path.GetTempPath(), "backend_cmp_verb.scomp");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_verb_" + Guid.NewGuid().ToString("N") + ".html");
+			string script = Path.Combine(Path.GetTempPath(), "backend_cmp_verb_" + Guid.NewGuid().ToString("N") + ".sql");
+			string document = Path.Combine(Path.GetTempPath(), "backend_cmp_verb_" + Guid.NewGuid().ToString("N") + ".scomp");
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/syncfile:" + script);
@@ -249,6 +251,8 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				foreach (string written in new[] { report, script, document })
+					File.Delete(written);
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}
@@ -264,7 +268,7 @@ namespace BackEnd.Tests
 				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
 				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
 				"INSERT INTO " + SourceDb + ".t VALUES (1, 'a'), (2, 'b')", "INSERT INTO " + TargetDb + ".t VALUES (2, 'c'), (3, 'd')");
-			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_data.html");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_data_" + Guid.NewGuid().ToString("N") + ".html");
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", "/datacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/sync");
@@ -277,6 +281,7 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				File.Delete(report);
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}
@@ -287,7 +292,7 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			IIocContainer container = StartEngine(out IDataConnection connection);
-			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_folder");
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_folder_" + Guid.NewGuid().ToString("N"));
 			if (Directory.Exists(folder))
 				Directory.Delete(folder, true);
 			Run(connection,
@@ -321,6 +326,8 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}
@@ -331,7 +338,7 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			IIocContainer container = StartEngine(out IDataConnection connection);
-			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_verbfolder");
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_verbfolder_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(folder, "Tables"));
 			File.WriteAllText(Path.Combine(folder, "Tables", "stale.sql"), "CREATE TABLE stale (id INT);");
 			Run(connection,
@@ -351,6 +358,8 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb);
 			}
 		}
@@ -418,7 +427,7 @@ namespace BackEnd.Tests
 				new SchemaComparisonObject(null, View("v_dropped", "dropped")),
 				new SchemaComparisonObject(Table("added", string.Empty), null),
 			};
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_order.sql");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_order_" + Guid.NewGuid().ToString("N") + ".sql");
 			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
 			synchronization.Initialize(new ComparisonResult(objects), new SchemaComparisonOptions { SynchronizationFileName = file }, null, null);
 			try
@@ -563,7 +572,7 @@ namespace BackEnd.Tests
 			IIocContainer container = StartEngine(out IDataConnection connection);
 			Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb, "CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
 				"CREATE TABLE " + SourceDb + ".added (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + TargetDb + ".dropped (id INT NOT NULL PRIMARY KEY)");
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_document.scomp");
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_document_" + Guid.NewGuid().ToString("N") + ".scomp");
 			File.Delete(file);
 			try
 			{
@@ -575,7 +584,7 @@ namespace BackEnd.Tests
 				document.SetModified(true);
 				document.Save(file, 0, false);
 				Assert.Equal(file, document.FileName);
-				Assert.Equal("backend_cmp_document.scomp", document.Name);
+				Assert.Equal(Path.GetFileName(file), document.Name);
 				Assert.False(document.IsNew);
 				Assert.False(document.Modified);
 

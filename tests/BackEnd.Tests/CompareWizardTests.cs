@@ -37,7 +37,7 @@ namespace BackEnd.Tests
 			ShellHost.Start("Ent");
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz.snap");
+			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_" + Guid.NewGuid().ToString("N") + ".snap");
 			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			try
@@ -68,7 +68,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void AFileThatIsNoSnapshotIsRefused()
 		{
-			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_bad.snap");
+			string path = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_bad_" + Guid.NewGuid().ToString("N") + ".snap");
 			File.WriteAllText(path, "<Project />");
 			try
 			{
@@ -192,7 +192,7 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
-				string file = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_sync");
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_sync_" + Guid.NewGuid().ToString("N"));
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,

@@ -132,8 +132,8 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
-				string file = Path.Combine(Path.GetTempPath(), "backend_dcmpdoc.dcomp");
-				string report = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "backend_dcmpdoc");
+				string file = Path.Combine(Path.GetTempPath(), "backend_dcmpdoc_" + Guid.NewGuid().ToString("N") + ".dcomp");
+				string report = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), Path.GetFileNameWithoutExtension(file));
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,

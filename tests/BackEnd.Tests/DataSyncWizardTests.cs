@@ -151,7 +151,7 @@ namespace BackEnd.Tests
 				ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-				string file = Path.Combine(Path.GetTempPath(), "backend_datasync.dcomp");
+				string file = Path.Combine(Path.GetTempPath(), "backend_datasync_" + Guid.NewGuid().ToString("N") + ".dcomp");
 				CreateDatabases(connection);
 				Form host = new Form { Width = 900, Height = 600 };
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
@@ -293,7 +293,7 @@ namespace BackEnd.Tests
 			equal.Rows.Add(new object[] { 1 });
 			DataComparisonObject table = new DataComparisonObject(source, target);
 			GivenComparison comparison = new GivenComparison(table, new DataComparisonObject(equal, equal));
-			string folder = Path.Combine(Path.GetTempPath(), "backend_datasync_render");
+			string folder = Path.Combine(Path.GetTempPath(), "backend_datasync_render_" + Guid.NewGuid().ToString("N"));
 			Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup options = new Devart.SytaTor.Compare.Report.ComparisonReportOptionGroup
 			{
 				FilePath = Path.Combine(folder, "r"),
