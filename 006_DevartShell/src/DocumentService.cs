@@ -106,7 +106,10 @@ namespace Devart.Shell
 				if (document is INotifyPropertyChanged notifying)
 					notifying.PropertyChanged -= OnDocumentPropertyChanged;
 				DocumentClosed?.Invoke(document);
+				// The document's window goes with it (and the view controls it holds, which the document leaves to it).
+				IWindow window = (document as Document)?.Window;
 				(document as IDisposable)?.Dispose();
+				window?.Close();
 			}
 		}
 
