@@ -87,6 +87,7 @@ namespace BackEnd.Tests
 				mainWindow.CreateControl();
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				IDocumentWindow documentWindow = null;
+				ComparisonDocument<SchemaComparisonObject> document = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -98,7 +99,7 @@ namespace BackEnd.Tests
 
 					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
 					control.Dock = DockStyle.Fill;
 					host.Controls.Add(control);
@@ -163,7 +164,8 @@ namespace BackEnd.Tests
 					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
 					ITextEditor script = FindAll<Control>(preview.HostedControl).OfType<ITextEditor>().Single();
 					document.SelectedObjects = selected;
-					documentWindow = ServiceManager.Windows.CreateDocumentWindow(document);
+					// The window the wizard's Finish made for the document.
+					documentWindow = document.Window ?? ServiceManager.Windows.CreateDocumentWindow(document);
 					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(documentWindow);
 					Pump(() => script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
 					Assert.Contains("bigint", script.Text, StringComparison.OrdinalIgnoreCase);
@@ -196,6 +198,8 @@ namespace BackEnd.Tests
 				}
 				finally
 				{
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					(documentWindow as Form)?.Dispose();

@@ -127,6 +127,7 @@ namespace BackEnd.Tests
 				Control mainWindow = new Control();
 				mainWindow.CreateControl();
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
+				ComparisonDocument<SchemaComparisonObject> document = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -139,7 +140,7 @@ namespace BackEnd.Tests
 					// Making the document's control must not put a Windows Forms context in place of this one.
 					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
-					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
 					Assert.IsType<MySqlSchemaComparisonControl>(control);
 					control.Dock = DockStyle.Fill;
@@ -232,6 +233,9 @@ namespace BackEnd.Tests
 				}
 				finally
 				{
+					// The document's window (the wizard's Finish made it) goes with it.
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					context = null;

@@ -223,6 +223,7 @@ namespace BackEnd.Tests
 			System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
 			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			List<string> pages = new List<string>();
+			ComparisonDocument<TObject> document = null;
 			try
 			{
 				IStorageComparison saved = create(container);
@@ -233,7 +234,7 @@ namespace BackEnd.Tests
 				WindowsFormsSynchronizationContext.AutoInstall = false;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
 				Application.ThreadException += recorded;
-				ComparisonDocument<TObject> document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
+				document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
 				// The document hears of the comparison's end (after its control, which shows the result) on this thread.
 				bool done = false;
 				document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
@@ -280,6 +281,9 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				// The document's window (the wizard's Finish made it) goes with it.
+				if (document != null)
+					ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 				Application.ThreadException -= recorded;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 				WindowsFormsSynchronizationContext.AutoInstall = true;

@@ -154,6 +154,12 @@ namespace BackEnd.Tests
 				string file = Path.Combine(Path.GetTempPath(), "backend_datasync_" + Guid.NewGuid().ToString("N") + ".dcomp");
 				CreateDatabases(connection);
 				Form host = new Form { Width = 900, Height = 600 };
+				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+				// of its own; without it they would fill the document's grid from that thread).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
+				ComparisonDocument<DataComparisonObject> document = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				PumpedContext context = new PumpedContext();
 				try
@@ -166,7 +172,10 @@ namespace BackEnd.Tests
 
 					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(context);
-					ComparisonDocument<DataComparisonObject> document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
+					document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
+					// The document hears of the comparison's end (after its control, which shows the result) on this thread.
+					bool done = false;
+					document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
 					Control control = document.ComparisonControl;
 					control.Dock = DockStyle.Fill;
 					host.Controls.Add(control);
@@ -182,15 +191,19 @@ namespace BackEnd.Tests
 							Find<Button>(wizard, "btnFinish").PerformClick();
 						};
 						user.Start();
-						Pump(context, () => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
+						Pump(context, () => done && document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
 					}
 					test(document, control, context);
 				}
 				finally
 				{
+					// The document's window (the wizard's Finish made it) goes with it.
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					host.Dispose();
+					mainWindow.Dispose();
 					Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 					File.Delete(file);
 				}
