@@ -266,6 +266,8 @@ namespace BackEnd.Tests
 					{
 						ServiceManager.Options.SetValue("Shell", "VisualStyle", style);
 					}
+					// Its window goes with the document (the main window's closing left it open).
+					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
 				}
 			}
 			finally
