@@ -72,7 +72,7 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
-				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdet.scomp");
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdet_" + Guid.NewGuid().ToString("N") + ".scomp");
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
@@ -81,7 +81,13 @@ namespace BackEnd.Tests
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				Form host = new Form { Width = 900, Height = 600 };
+				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+				// of its own; without it they would fill the document's grid from that thread).
+				Control mainWindow = new Control();
+				mainWindow.CreateControl();
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				IDocumentWindow documentWindow = null;
+				ComparisonDocument<SchemaComparisonObject> document = null;
 				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
@@ -93,7 +99,7 @@ namespace BackEnd.Tests
 
 					WindowsFormsSynchronizationContext.AutoInstall = false;
 					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-					ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
+					document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
 					Control control = document.ComparisonControl;
 					control.Dock = DockStyle.Fill;
 					host.Controls.Add(control);
@@ -170,7 +176,8 @@ namespace BackEnd.Tests
 					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
 					ITextEditor script = FindAll<Control>(preview.HostedControl).OfType<ITextEditor>().Single();
 					document.SelectedObjects = selected;
-					documentWindow = ServiceManager.Windows.CreateDocumentWindow(document);
+					// The window the wizard's Finish made for the document.
+					documentWindow = document.Window ?? ServiceManager.Windows.CreateDocumentWindow(document);
 					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(documentWindow);
 					Pump(() => script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
 					Assert.Contains("bigint", script.Text, StringComparison.OrdinalIgnoreCase);
@@ -203,10 +210,13 @@ namespace BackEnd.Tests
 				}
 				finally
 				{
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 					WindowsFormsSynchronizationContext.AutoInstall = true;
 					(documentWindow as Form)?.Dispose();
 					host.Dispose();
+					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
@@ -275,7 +285,7 @@ namespace BackEnd.Tests
 				// The comparison control asks its comparison's container for the factory.
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				ISynchronizationFileOpenFactory factory = container.Resolve<ISynchronizationFileOpenFactory>();
-				string directory = Path.Combine(Path.GetTempPath(), "backend_cmpsync");
+				string directory = Path.Combine(Path.GetTempPath(), "backend_cmpsync_" + Guid.NewGuid().ToString("N"));
 				Directory.CreateDirectory(directory);
 				List<IDocument> opened = new List<IDocument>();
 				try

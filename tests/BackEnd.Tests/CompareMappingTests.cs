@@ -211,13 +211,19 @@ namespace BackEnd.Tests
 			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 			ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
 			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap" + extension);
+			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap_" + Guid.NewGuid().ToString("N") + extension);
 			Form host = new Form { Width = 900, Height = 600 };
+			// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
+			// of its own; without it they would fill the document's grid from that thread).
+			Control mainWindow = new Control();
+			mainWindow.CreateControl();
+			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 			// An exception of a window's message handler is kept (Mono would print it and close every form).
 			Exception failure = null;
 			System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
 			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			List<string> pages = new List<string>();
+			ComparisonDocument<TObject> document = null;
 			try
 			{
 				IStorageComparison saved = create(container);
@@ -228,7 +234,10 @@ namespace BackEnd.Tests
 				WindowsFormsSynchronizationContext.AutoInstall = false;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
 				Application.ThreadException += recorded;
-				ComparisonDocument<TObject> document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
+				document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
+				// The document hears of the comparison's end (after its control, which shows the result) on this thread.
+				bool done = false;
+				document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
 				Control control = document.ComparisonControl;
 				control.Dock = DockStyle.Fill;
 				host.Controls.Add(control);
@@ -260,7 +269,7 @@ namespace BackEnd.Tests
 					};
 					user.Start();
 					DateTime until = DateTime.Now.AddSeconds(60);
-					while (!(document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning) && failure == null && DateTime.Now < until)
+					while (!(done && document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning) && failure == null && DateTime.Now < until)
 					{
 						Application.DoEvents();
 						System.Threading.Thread.Sleep(20);
@@ -275,10 +284,14 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
+				// The document's window (the wizard's Finish made it) goes with it.
+				if (document != null)
+					ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 				Application.ThreadException -= recorded;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 				WindowsFormsSynchronizationContext.AutoInstall = true;
 				host.Dispose();
+				mainWindow.Dispose();
 				foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
 					form.Close();
 				System.IO.File.Delete(file);
