@@ -237,7 +237,10 @@ namespace BackEnd.Tests
 
 					// The report command asks for the report in its dialog, which offers the document's name in the
 					// documents folder; Generate there writes the HTML report.
+					// A first report: no choices of an earlier one (another test's) are stored for the dialog.
+					Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\DataComparisonReportForm", false);
 					Exception failure = null;
+					bool generated = false;
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -245,15 +248,19 @@ namespace BackEnd.Tests
 							Devart.SytaTor.Compare.Report.DataComparisonReportForm form = Application.OpenForms.OfType<Devart.SytaTor.Compare.Report.DataComparisonReportForm>().FirstOrDefault();
 							if (form == null)
 								return;
-							user.Stop();
 							try
 							{
+								// Generate closes the dialog; one still open at the next tick refused it.
+								if (generated)
+									throw new InvalidOperationException("The report dialog stayed open: " + string.Join(" / ", messages.Shown));
+								generated = true;
 								((Button)form.Controls.Find("btnGenerate", true).Single()).PerformClick();
 							}
 							catch (Exception exception)
 							{
+								user.Stop();
 								failure = exception;
-								form.Close();
+								form.DialogResult = DialogResult.Cancel;
 							}
 						};
 						user.Start();
