@@ -623,45 +623,5 @@ namespace BackEnd.Tests
 				File.Delete(arguments);
 			}
 		}
-
-		/// <summary>
-		/// The snapshot command-line editor as the export dialog opens it: the /snapshot command of its connection,
-		/// database, file and compression, which the shell runs to take the snapshot; the compressed file opens as a
-		/// comparison side with the database's tables.
-		/// </summary>
-		[Fact]
-		public void SnapshotEditorWritesTheCommandTheVerbRuns()
-		{
-			if (ConnectionString == null)
-				return;
-			string source = Db + "_snsrc";
-			string file = Path.Combine(Path.GetTempPath(), "backend_cmdline_" + Guid.NewGuid().ToString("N") + ".snap");
-			string command;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
-			{
-				IDataConnection connection = CreateDatabases(source, Db + "_sntgt");
-				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
-				SnapshotCommandLineParameters parameters = new SnapshotCommandLineParameters { Connection = connection.ConnectionSupport, DatabaseName = source, File = file };
-				CmdSettingsEditorModel editor = container.Resolve<SnapshotCmdEditorBuilder>(container, parameters).EditorModel;
-				Assert.Equal(new[] { "connection", "database", "password", "file", "compress", "pause" }, editor.AllAttributes.Select(a => a.Key));
-				editor.SetChecked(editor["compress"], true);
-				command = editor.GetCmdText();
-				Assert.EndsWith(" /database:\"" + source + "\" /file:\"" + file + "\" /compress:Yes", command);
-			}
-			try
-			{
-				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparerSnapshot" }, SplitArguments(command, false));
-				Assert.True(run.ExitCode == 0, run.Output + run.Error);
-				Assert.Equal(0x1F, File.ReadAllBytes(file)[0]);
-				SnapshotMetadataProvider snapshot = new SnapshotMetadataProvider(null, file);
-				Assert.Equal(new[] { "added", "changed" }, snapshot.GetObjects().Select(o => o.Name).OrderBy(n => n));
-				Assert.Equal(source, snapshot.SnapshotInfo.DatabaseName);
-			}
-			finally
-			{
-				DropDatabases(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), source, Db + "_sntgt");
-				File.Delete(file);
-			}
-		}
 	}
 }

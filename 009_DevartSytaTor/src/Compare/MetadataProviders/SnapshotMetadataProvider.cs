@@ -57,7 +57,7 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 			XElement root;
 			try
 			{
-				root = Load(SnapshotPath).Root;
+				root = XDocument.Load(SnapshotPath).Root;
 			}
 			catch (Exception exception) when (exception is IOException || exception is XmlException || exception is UnauthorizedAccessException || exception is ArgumentException)
 			{
@@ -94,27 +94,9 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 		}
 
 		/// <summary>
-		/// The file's XML, read through gzip when the file is compressed (starts with gzip's signature).
+		/// Takes a snapshot: writes the objects and what is said of their database to the file.
 		/// </summary>
-		private static XDocument Load(string path)
-		{
-			using (FileStream stream = File.OpenRead(path))
-			{
-				int first = stream.ReadByte(), second = stream.ReadByte();
-				bool compressed = first == 0x1F && second == 0x8B;
-				stream.Position = 0;
-				if (!compressed)
-					return XDocument.Load(stream);
-				using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(stream, System.IO.Compression.CompressionMode.Decompress))
-					return XDocument.Load(gzip);
-			}
-		}
-
-		/// <summary>
-		/// Takes a snapshot: writes the objects and what is said of their database to the file (gzip-compressed with
-		/// compress).
-		/// </summary>
-		public static void Save(string snapshotPath, ISnapshotInfo info, IEnumerable<SchemaObjectDefinition> objects, bool compress = false)
+		public static void Save(string snapshotPath, ISnapshotInfo info, IEnumerable<SchemaObjectDefinition> objects)
 		{
 			XElement root = new XElement("Snapshot",
 				new XAttribute("Database", info.DatabaseName ?? string.Empty),
@@ -123,14 +105,7 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 				new XAttribute("Date", info.Date.ToString("o", CultureInfo.InvariantCulture)),
 				new XAttribute("CategoryId", info.CategoryId),
 				objects.Select(o => new XElement("Object", new XAttribute("Type", o.ObjectType), new XAttribute("Name", o.Name), new XElement("Text", o.Text), new XElement("Definition", o.Definition))));
-			if (!compress)
-			{
-				new XDocument(root).Save(snapshotPath);
-				return;
-			}
-			using (FileStream stream = File.Create(snapshotPath))
-			using (System.IO.Compression.GZipStream gzip = new System.IO.Compression.GZipStream(stream, System.IO.Compression.CompressionMode.Compress))
-				new XDocument(root).Save(gzip);
+			new XDocument(root).Save(snapshotPath);
 		}
 	}
 }

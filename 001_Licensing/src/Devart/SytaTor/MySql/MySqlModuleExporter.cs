@@ -52,7 +52,6 @@ namespace Devart.SytaTor.MySql
 				typeof(Devart.SytaTor.Compare.UI.IocModuleRegistration),
 				typeof(Devart.Shell.EditorStylesOptionGroup),
 				typeof(Devart.SytaTor.SourceControl.SourceControlDocumentFactory),
-				typeof(Devart.SytaTor.Compare.MySql.MySqlSnapshotCommandLine),
 			};
 		}
 	}
