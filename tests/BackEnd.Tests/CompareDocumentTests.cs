@@ -30,30 +30,6 @@ namespace BackEnd.Tests
 			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
-		/// <summary>
-		/// Answers the first button and keeps the texts shown.
-		/// </summary>
-		private sealed class Messages : IMessageService
-		{
-			public readonly List<string> Shown = new List<string>();
-
-			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
-			{
-				Shown.Add(text);
-				return 0;
-			}
-
-			public void ShowError(IWin32Window owner, string text)
-			{
-				Shown.Add(text);
-			}
-
-			public string DefaultCaption
-			{
-				get { return "Test"; }
-			}
-		}
-
 		private static PumpedContext context;
 
 		private static void Pump(Func<bool> done, Func<string> state = null)

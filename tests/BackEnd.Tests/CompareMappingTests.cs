@@ -27,27 +27,6 @@ namespace BackEnd.Tests
 			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
-		private sealed class YesMessages : IMessageService
-		{
-			public readonly List<string> Asked = new List<string>();
-
-			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
-			{
-				Asked.Add(text);
-				return 0;
-			}
-
-			public void ShowError(IWin32Window owner, string text)
-			{
-				Asked.Add(text);
-			}
-
-			public string DefaultCaption
-			{
-				get { return "Test"; }
-			}
-		}
-
 		/// <summary>
 		/// The studio's data viewer, which the data document's grids tell the value they show; nothing is viewed here.
 		/// </summary>
@@ -206,7 +185,7 @@ namespace BackEnd.Tests
 			where TObject : class, IComparisonObject
 			where TPage : Control
 		{
-			YesMessages messages = new YesMessages();
+			Messages messages = new Messages();
 			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
 			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
 			ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
@@ -279,7 +258,7 @@ namespace BackEnd.Tests
 						Application.DoEvents();
 				}
 				Assert.True(failure == null, failure?.ToString());
-				Assert.True(document.Comparison?.Result != null, "No result after the pages " + string.Join(", ", pages) + "; messages: " + string.Join(" / ", messages.Asked));
+				Assert.True(document.Comparison?.Result != null, "No result after the pages " + string.Join(", ", pages) + "; messages: " + string.Join(" / ", messages.Shown));
 				check(document);
 			}
 			finally

@@ -28,30 +28,6 @@ namespace BackEnd.Tests
 			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
-		/// <summary>
-		/// Answers Yes to every question and keeps the texts shown.
-		/// </summary>
-		private sealed class YesMessages : IMessageService
-		{
-			public readonly List<string> Shown = new List<string>();
-
-			public int ShowMessage(IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
-			{
-				Shown.Add(text);
-				return 0;
-			}
-
-			public void ShowError(IWin32Window owner, string text)
-			{
-				Shown.Add(text);
-			}
-
-			public string DefaultCaption
-			{
-				get { return "Test"; }
-			}
-		}
-
 		private static void Run(IDataConnection connection, params string[] statements)
 		{
 			foreach (string statement in statements)
@@ -112,7 +88,7 @@ namespace BackEnd.Tests
 		/// test databases (DataComparer on), once its comparison wizard's Finish has compared them; the document's
 		/// control shows on a form, the test thread's context runs what the document posts.
 		/// </summary>
-		private static void WithDocument(YesMessages messages, Action<ComparisonDocument<DataComparisonObject>, Control, PumpedContext> test)
+		private static void WithDocument(Messages messages, Action<ComparisonDocument<DataComparisonObject>, Control, PumpedContext> test)
 		{
 			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
 			{
@@ -250,7 +226,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			YesMessages messages = new YesMessages();
+			Messages messages = new Messages();
 			string file = Path.Combine(Path.GetTempPath(), "backend_datasync_script");
 			WithDocument(messages, (document, control, context) =>
 			{
@@ -318,7 +294,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			YesMessages messages = new YesMessages();
+			Messages messages = new Messages();
 			string folder = Path.Combine(Path.GetTempPath(), "backend_datasync_reports");
 			if (Directory.Exists(folder))
 				Directory.Delete(folder, true);
