@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -5,11 +6,12 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The images of a shell without the image library (it is not part of the program): each image is a blank placeholder
-	/// of the image size, and no image has an index in the image list.
+	/// of the image size; an image asked for by index gets a place in the image list when first asked for.
 	/// </summary>
 	public sealed class BlankImageRepository : IImageRepository
 	{
 		private readonly ImageList imageList = new ImageList();
+		private readonly Dictionary<int, int> indexes = new Dictionary<int, int>();
 
 		public Image GetImage(int index)
 		{
@@ -23,12 +25,18 @@ namespace Devart.Shell
 
 		public int GetImageIndex(int index)
 		{
-			return -1;
+			if (!indexes.TryGetValue(index, out int place))
+			{
+				place = imageList.Images.Count;
+				imageList.Images.Add(GetImage(index));
+				indexes[index] = place;
+			}
+			return place;
 		}
 
 		public int GetImageIndex(int index, SkinColors colors)
 		{
-			return -1;
+			return GetImageIndex(index);
 		}
 
 		public Size ImageSize

@@ -102,6 +102,13 @@ namespace Devart.Shell
 		{
 		}
 
+		/// <summary>
+		/// Registers the services of the host, before the modules load; the command line has none of its own.
+		/// </summary>
+		protected virtual void RegisterCoreServices ()
+		{
+		}
+
 		public void Start ()
 		{
 			Initialize();
@@ -124,6 +131,7 @@ namespace Devart.Shell
 			container.RegisterSingletone<OptionService, IOptionService>();
 			container.RegisterSingletone<MefService, IMefService>();
 			integration = new ShellIntegration(container);
+			RegisterCoreServices();
 
 			(ProductInfo as ILicenseInfo)?.ValidateLicense(false);
 			InitializeFeatures(features);

@@ -263,7 +263,6 @@ namespace BackEnd.Tests
 			ShellHost.Run run = ShellHost.Start("Ent");
 			using (run.Shell)
 			{
-				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
 				Func<DgColumnType, Form, ConstantGeneratorView> open = (type, window) =>
 				{
 					MySqlConstantGeneratorOptions options = new MySqlConstantGeneratorOptions(ServiceManager.Container, null);
@@ -303,7 +302,6 @@ namespace BackEnd.Tests
 			ShellHost.Run run = ShellHost.Start("Ent");
 			using (run.Shell)
 			{
-				ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new Devart.SytaTor.DataGeneration.MySql.MySqlDgColumnTypeHelper());
 				MySqlWeightedListGeneratorSingleValuesOptions options = new MySqlWeightedListGeneratorSingleValuesOptions(ServiceManager.Container);
 				options.Assign(new DgColumn("n", new DgColumnType("INT")), new DgSettings());
 				using (Form window = new Form())

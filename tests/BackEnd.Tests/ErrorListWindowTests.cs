@@ -54,6 +54,8 @@ namespace BackEnd.Tests
 					ErrorListControl control = Assert.IsType<ErrorListControl>(((IToolWindow)window).HostedControl);
 					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
 					Assert.Equal(new[] { "Unknown column 'a'", "Implicit conversion" }, Descriptions(grid));
+					// The kind of each row is shown as its image (blank placeholders: the image library is missing art).
+					Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.IsAssignableFrom<Image>(row.Cells[0].FormattedValue));
 
 					// Later changes reach the window on its timer.
 					errorList.Add(new Error(null, ErrorCategory.Message, "3 rows affected", "a.sql", TextSpan.Empty));

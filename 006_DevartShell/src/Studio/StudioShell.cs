@@ -52,15 +52,20 @@ namespace Devart.Shell.Studio
 		protected override void Initialize ()
 		{
 			base.Initialize();
-			RegisterCoreServices();
 			RegisterCommandHandlers();
 		}
 
 		/// <summary>
-		/// Registers the services of the host (the main window's); the stand-in has none beyond the command-line shell's.
+		/// Registers the services of the host (the main window's): its messages, connection categories, desktop
+		/// notifications and the analytics stand-in.
 		/// </summary>
-		protected virtual void RegisterCoreServices ()
+		protected override void RegisterCoreServices ()
 		{
+			ServiceManager.Container.RegisterSingletone<MessageService, IMessageService>();
+			ServiceManager.Container.RegisterSingletone<CategoryProvider, ICategoryProvider>();
+			ServiceManager.Container.RegisterSingletone<CategoryService, ICategoryService>();
+			ServiceManager.Container.RegisterSingletone<NotificationService, INotificationService>();
+			ServiceManager.Container.RegisterSingletone<NoAnalyticsService, IAnalyticsService>();
 		}
 
 		protected virtual void RegisterCommandHandlers ()

@@ -154,7 +154,7 @@ namespace DevExpress.XtraGrid
 					view.PopulateColumns(ListSource);
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
-					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) ? new DataGridViewImageColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
@@ -170,9 +170,16 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>The cells of unbound columns show the values their view gives.</summary>
+		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images.</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
+			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo && Columns[e.ColumnIndex] is DataGridViewImageColumn)
+			{
+				int index = combo.Items.FirstOrDefault(item => Equals(item.Value, e.Value))?.ImageIndex ?? -1;
+				ImageList images = combo.SmallImages as ImageList;
+				e.Value = images != null && index >= 0 && index < images.Images.Count ? images.Images[index] : null;
+				e.FormattingApplied = true;
+			}
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
 			{
 				e.Value = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);

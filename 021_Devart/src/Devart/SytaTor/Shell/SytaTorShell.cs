@@ -367,8 +367,14 @@ namespace Devart.SytaTor.Shell
         protected override void RegisterCoreServices()
         {
             // Registered before the base core services, so anything the base sets up can already
-            // resolve the visual style service.
-            ServiceManager.RegisterService<IVisualStyleService>(new StandaloneToolVisualStyleService());
+            // resolve the visual style service; made when first asked for, as its style is read from
+            // the Shell options, which the modules register.
+            ServiceManager.Container.RegisterSingletone<StandaloneToolVisualStyleService, IVisualStyleService>();
+
+            // The studio shows no Database Explorer (a host window, not rebuilt), as the command-line shell.
+            ServiceManager.RegisterService<IExplorerService>(new Shell2.NoExplorerService());
+
+            ServiceManager.RegisterService<Interfaces.Data.Controls.IDataViewService>(new Interfaces.Data.Controls.DataViewService());
 
             base.RegisterCoreServices();
         }

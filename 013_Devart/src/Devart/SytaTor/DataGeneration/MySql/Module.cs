@@ -1,4 +1,6 @@
 using Devart.Shell;
+using Devart.Shell.Integration.Interfaces;
+using Devart.SytaTor.DataGeneration.Interfaces;
 using System.Runtime.InteropServices;
 
 namespace Devart.SytaTor.DataGeneration.MySql
@@ -15,5 +17,14 @@ namespace Devart.SytaTor.DataGeneration.MySql
         /// Passes the provider id so the shared base module binds to this server.
         /// </summary>
         public Module() : base(Constants.MySqlProviderId) { }
+
+        /// <summary>
+        /// The MySQL column types' helper the generators' options ask.
+        /// </summary>
+        public override void RegisterServices(IServicesIntegration services)
+        {
+            base.RegisterServices(services);
+            services.RegisterService<IDgColumnTypeHelper, MySqlDgColumnTypeHelper>();
+        }
     }
 }
