@@ -6,86 +6,17 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
-using Devart.Shell.Integration.Interfaces;
-using Devart.Shell.Studio;
-using Devart.SytaTor.Core.Events.Shell.Events;
 using Devart.SytaTor.Shell;
-using Features;
 using Xunit;
 
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The studio shell of 021 on the studio-host stand-in, built as a program would build it, behind the licence check.
+	/// The studio as its start builds it (021's shell on the studio-host stand-in), behind the licence check.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class StudioShellTests
 	{
-		/// <summary>
-		/// The studio shell with the edition's features, as 001's MainShell turns them on; it closes its main window once it
-		/// has run its startup action.
-		/// </summary>
-		private sealed class StudioProgramShell : SytaTorShell
-		{
-			public StudioProgramShell (string[] args)
-				: base(new StudioInitParameters(new Product.ProductInfo()) { Arguments = args })
-			{
-			}
-
-			public bool FirstIdleDone;
-
-			protected override void InitializeFeatures (IFeaturesContainer features)
-			{
-				base.InitializeFeatures(features);
-				FeatureRegistrar.RegisterFeatures(ProductInfo, features);
-			}
-
-			/// <summary>
-			/// A start that never gets to its first idle closes the window after half a minute rather than hang the run.
-			/// </summary>
-			protected override void OnStarted ()
-			{
-				base.OnStarted();
-				Timer timer = new Timer { Interval = 30000 };
-				timer.Tick += (sender, e) => MainForm.Close();
-				MainForm.Disposed += (sender, e) => timer.Dispose();
-				timer.Start();
-			}
-
-			public override void Attach (IShellIntegration shellIntegration)
-			{
-				base.Attach(shellIntegration);
-				ServiceManager.Events.GetEvent<AfterFirstIdleEvent>().Subscribe(shell =>
-				{
-					FirstIdleDone = shell == this;
-					MainForm.Close();
-				});
-			}
-		}
-
-		/// <summary>
-		/// Runs the shell on the test's thread as the program's main thread runs it. The program's main thread has the Windows
-		/// Forms context the shell posts its startup action to; a test's thread has the test framework's, which would run it
-		/// on another thread. Mono's Windows Forms context posts to the thread that made the process's first control (the
-		/// program's main thread, but in a test run any earlier test's thread), so the test's thread gets a context of its own
-		/// that controls made leave in place.
-		/// </summary>
-		private static void Start (StudioProgramShell shell)
-		{
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-			System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-			WindowsFormsSynchronizationContext.AutoInstall = false;
-			try
-			{
-				shell.Start();
-			}
-			finally
-			{
-				WindowsFormsSynchronizationContext.AutoInstall = true;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-			}
-		}
-
 		private sealed class Project : IProject
 		{
 			public string ProjectPath { get; set; }
@@ -150,25 +81,10 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class Messages : IMessageService
+		[Fact]
+		public void WithoutLicenceTheStudioStartEndsAtTheCheck ()
 		{
-			public readonly List<string> Shown = new List<string>();
-
-			public int ShowMessage (IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
-			{
-				Shown.Add(text);
-				return 0;
-			}
-
-			public void ShowError (IWin32Window owner, string text)
-			{
-				Shown.Add(text);
-			}
-
-			public string DefaultCaption
-			{
-				get { return "Test"; }
-			}
+			Assert.Throws<System.ComponentModel.LicenseException>(() => StudioHost.Run(null, shell => { }));
 		}
 
 		[Fact]
@@ -178,10 +94,8 @@ namespace BackEnd.Tests
 			File.WriteAllText(project, "<project/>");
 			try
 			{
-				ShellHost.SetLicence("Ent");
-				using (StudioProgramShell shell = new StudioProgramShell(new string[0]))
+				StudioHost.Run("Ent", shell =>
 				{
-					Start(shell);
 					Workspace workspace = new Workspace();
 					Messages messages = new Messages();
 					ServiceManager.Container.RegisterInstance<IProjectService>(workspace);
@@ -204,7 +118,7 @@ namespace BackEnd.Tests
 					Assert.False(shell.OpenProject("notes.txt"));
 					Assert.Equal(string.Format(ShellSR.FileCouldNotBeOpenedAsProject, "notes.txt"), messages.Shown.Last());
 					Assert.Empty(workspace.Open);
-				}
+				});
 			}
 			finally
 			{
@@ -213,19 +127,14 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void StudioShellOpensTheFilesNamedAndBlocksItsCommandsUntilALicenceIsReported ()
+		public void StudioOpensTheFilesNamedAndItsCommandsRunForALicensedSession ()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "studio4-" + Guid.NewGuid().ToString("N") + ".xml");
 			File.WriteAllText(file, "<root><item/></root>");
 			try
 			{
-				ShellHost.SetLicence("Ent");
-				using (StudioProgramShell shell = new StudioProgramShell(new[] { file }))
+				StudioHost.Run("Ent", shell =>
 				{
-					Start(shell);
-					Assert.True(shell.FirstIdleDone);
-					Assert.Equal(0, shell.ExitCode);
-
 					// The file named on the command line is open in a window of its own.
 					IDocument document = ServiceManager.Documents.FindDocument(file);
 					Assert.NotNull(document);
@@ -245,21 +154,22 @@ namespace BackEnd.Tests
 					Assert.StartsWith("Application started at ", shown);
 					Assert.EndsWith("found" + Environment.NewLine, shown);
 					window.Close();
-					Assert.IsType<ShortcutManager>(ServiceManager.Shortcuts);
+					Assert.IsType<Devart.Shell.Studio.ShortcutManager>(ServiceManager.Shortcuts);
 
-					// The trial commands are there; every command is blocked until a licence is reported.
+					// The trial commands are there; the start reported the licensed session, so the trial filter lets commands run.
 					Assert.NotNull(ServiceManager.Commands.FindCommand("ActivateProduct", "Standard"));
 					VisualStyle style = ServiceManager.VisualStyle.Style;
 					VisualStyle other = style == VisualStyle.Dark ? VisualStyle.Light : VisualStyle.Dark;
 					try
 					{
 						ICommand command = ServiceManager.Commands.FindCommand(other.ToString(), "Standard");
-						Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
-						Assert.Equal(style, ServiceManager.VisualStyle.Style);
-
-						ServiceManager.Events.GetEvent<LicenseInfoEvent>().Publish(new LicenseInfoEventArgs(true));
-						command = ServiceManager.Commands.FindCommand(other.ToString(), "Standard");
 						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
+						Assert.Equal(other, ServiceManager.VisualStyle.Style);
+
+						// A session reported as no longer licensed blocks them again.
+						ServiceManager.Events.GetEvent<LicenseInfoEvent>().Publish(new LicenseInfoEventArgs(false));
+						command = ServiceManager.Commands.FindCommand(style.ToString(), "Standard");
+						Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
 						Assert.Equal(other, ServiceManager.VisualStyle.Style);
 					}
 					finally
@@ -268,7 +178,7 @@ namespace BackEnd.Tests
 					}
 					// Its window goes with the document (the main window's closing left it open).
 					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
-				}
+				}, file);
 			}
 			finally
 			{

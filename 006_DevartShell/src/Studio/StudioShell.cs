@@ -104,6 +104,7 @@ namespace Devart.Shell.Studio
 			SynchronizationContext context = SynchronizationContext.Current;
 			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName") })
 			{
+				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
 				OnStarted();
 				Application.Idle += OnIdle;
 				Application.ThreadException += OnThreadException;

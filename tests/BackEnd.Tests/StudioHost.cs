@@ -1,0 +1,82 @@
+using System;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor.Core.Events.Shell.Events;
+using Devart.SytaTor.Shell;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// Starts the studio as its start (Studio.exe) does, behind the licence check with the test's licence.
+	/// </summary>
+	internal static class StudioHost
+	{
+		/// <summary>
+		/// Starts the studio as the program's studio start does (the program's own shell class: features, services,
+		/// main window), behind the licence check with the test's edition (null = no licence: the start ends at the check);
+		/// once the studio is idle, runs body on the main window's thread inside its message loop, then closes the main
+		/// window. Exceptions of body are rethrown to the test.
+		/// </summary>
+		public static void Run (string edition, Action<SytaTorShell> body, params string[] args)
+		{
+			ShellHost.SetLicence(edition);
+			if (edition == null)
+			{
+				Startup.StudioProgram.Main(args);
+				return;
+			}
+			Exception failure = null;
+			bool ran = false;
+			EventHandler idle = null;
+			idle = (sender, e) =>
+			{
+				SytaTorShell shell = ServiceManager.Shell as SytaTorShell;
+				if (shell?.MainForm == null)
+					return;
+				Application.Idle -= idle;
+				// A start that never gets past its first idle closes after a minute rather than hang the run.
+				Timer timeout = new Timer { Interval = 60000 };
+				timeout.Tick += (s, a) => shell.MainForm.Close();
+				shell.MainForm.Disposed += (s, a) => timeout.Dispose();
+				timeout.Start();
+				ServiceManager.Events.GetEvent<AfterFirstIdleEvent>().Subscribe(started =>
+				{
+					ran = true;
+					try
+					{
+						body(shell);
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+					}
+					finally
+					{
+						shell.MainForm.Close();
+					}
+				});
+			};
+			// Mono's Windows Forms context posts to the thread that made the process's first control (the program's main
+			// thread, but in a test run any earlier test's thread): the test's thread gets a context of its own.
+			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			Application.Idle += idle;
+			try
+			{
+				Startup.StudioProgram.Run(args);
+			}
+			finally
+			{
+				Application.Idle -= idle;
+				WindowsFormsSynchronizationContext.AutoInstall = true;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+				Environment.ExitCode = 0;
+			}
+			if (failure != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+			if (!ran)
+				throw new TimeoutException("The studio did not get to its first idle.");
+		}
+	}
+}
