@@ -1,6 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Interfaces;
 using Devart.SytaTor.LanguageService;
@@ -10,53 +13,10 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The AnalyzeCode command of the code analysis (part 008) as the shell loads its module.
+	/// The AnalyzeCode command of the code analysis (part 008) as the shell loads its module, on the program's SQL document.
 	/// </summary>
 	public class CodeAnalysisTests
 	{
-		private sealed class ScriptDocument : IDocument, ICodeEditor, IDbEditorSource
-		{
-			private readonly string text;
-
-			public ScriptDocument (string moniker, string text)
-			{
-				Moniker = moniker;
-				this.text = text;
-			}
-
-			public IDocumentWindow Window { get { return null; } }
-			public string Moniker { get; }
-			public string Name { get { return Moniker; } set { } }
-			public bool Modified { get { return false; } }
-			public bool IsNew { get { return false; } }
-			public bool ReadOnly { get; set; }
-			public object EditorSource { get { return this; } set { } }
-			public void Load (string fileName) { }
-			public void Reload (string fileName) { }
-			public ISqlTokenSource GetTokenSource () { return new MySqlLexer().GetTokens(text); }
-			public string Text { get { return text; } set { } }
-			bool ITextEditor.Modified { get { return false; } set { } }
-			public bool IsEmpty { get { return text.Length == 0; } }
-			public event System.EventHandler<TextChangedEventArgs> TextChanged { add { } remove { } }
-			public void ReplaceText (System.Drawing.Point start, System.Drawing.Point end, string newText) { }
-			public ITextMarkerCollection Markers { get { return null; } }
-			public System.Drawing.Point CaretPosition { get; set; }
-			public string SelectedText { get { return string.Empty; } }
-			public System.Drawing.Point PosToClient (int column, int line) { return System.Drawing.Point.Empty; }
-			public void SetProperty (string name, object value) { }
-			public CommandStatus InvokeCommand (ICommand command, object instance) { return CommandStatus.NotHandled; }
-			public event System.EventHandler<TextMouseEventArgs> MouseAction { add { } remove { } }
-			public event System.Windows.Forms.KeyEventHandler KeyUp { add { } remove { } }
-			public event System.Windows.Forms.KeyEventHandler KeyDown { add { } remove { } }
-			public int LinesCount { get { return text.Split('\n').Length; } }
-			public void GetScrollInfo (bool vertical, out int minimum, out int maximum, out int position, out int pageSize) { minimum = maximum = position = pageSize = 0; }
-			public void SetScrollPosition (bool vertical, int position) { }
-			public bool IsPropertySupported (string name) { return false; }
-			public object GetProperty (string name) { return null; }
-			public void RegisterCommandHandlers (string commandName, string commandGroup, CommandHandler invoke, CommandHandler update) { }
-			public event System.EventHandler<TextPaintEventArgs> TextPainted { add { } remove { } }
-		}
-
 		/// <summary>
 		/// A rule of the test's own (the project ships none): each * in the script.
 		/// </summary>
@@ -82,28 +42,46 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private static IError[] Analyze (string moniker, string text)
+		/// <summary>
+		/// Opens the text as a .sql file of that name in the program's SQL document and runs AnalyzeCode on it; returns the
+		/// errors the error list got for it. The analysis ends on the thread's context, which the test pumps.
+		/// </summary>
+		private static IError[] Analyze (string name, string text)
 		{
-			ScriptDocument document = new ScriptDocument(moniker, text);
-			using (ManualResetEventSlim published = new ManualResetEventSlim())
+			string fileName = Path.Combine(Path.GetTempPath(), "backend_analysis_" + Guid.NewGuid().ToString("N"), name);
+			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+			File.WriteAllText(fileName, text);
+			SynchronizationContext previous = SynchronizationContext.Current;
+			PumpedContext context = new PumpedContext();
+			SynchronizationContext.SetSynchronizationContext(context);
+			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			IDocument document = ServiceManager.Documents.CreateDocument(fileName, new DocumentData { View = "Code" });
+			try
 			{
-				System.EventHandler<ErrorListEventArgs> handler = (sender, e) => published.Set();
+				ServiceManager.Windows.CreateDocumentWindow(document);
+				bool published = false;
+				EventHandler<ErrorListEventArgs> handler = (sender, e) => published = true;
 				ServiceManager.ErrorList.ErrorsAdded += handler;
 				try
 				{
 					ICommand command = ServiceManager.Commands.FindCommand("AnalyzeCode", "CodeAnalysis");
 					Assert.False(command.Enabled);
 					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, document));
-					Assert.True(published.Wait(10000));
+					// The errors are published before the analysis unlocks an editor it locked (a run over 300 ms).
+					Assert.True(SpinWait.SpinUntil(() => { context.RunPosted(); System.Windows.Forms.Application.DoEvents(); return published && !document.GetTextEditor().ReadOnly; }, 10000));
 				}
 				finally
 				{
 					ServiceManager.ErrorList.ErrorsAdded -= handler;
 				}
+				return ServiceManager.ErrorList.GetErrors(fileName);
 			}
-			// The errors are published before the analysis unlocks an editor it locked (a run over 300 ms).
-			Assert.True(SpinWait.SpinUntil(() => !document.ReadOnly, 10000));
-			return ServiceManager.ErrorList.GetErrors(moniker);
+			finally
+			{
+				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
+				SynchronizationContext.SetSynchronizationContext(previous);
+				Directory.Delete(Path.GetDirectoryName(fileName), true);
+			}
 		}
 
 		[Fact]

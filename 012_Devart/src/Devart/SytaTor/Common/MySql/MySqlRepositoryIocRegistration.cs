@@ -8,7 +8,7 @@ namespace Devart.SytaTor.Common.MySql
 	/// <summary>
 	/// The MySQL services for reading databases and scripts into models (beside MySqlIocRegistration's names, objects and
 	/// formatter): server information, the repository with its server, built-in and script mappers, the language
-	/// service, and the CSV export.
+	/// service, the CSV export, and the opening of SQL text in a SQL document.
 	/// </summary>
 	[IocRegistration]
 	public class MySqlRepositoryIocRegistration : IIocModuleRegistration
@@ -23,6 +23,7 @@ namespace Devart.SytaTor.Common.MySql
 			builder.Register<MySqlBuiltInMapper, IBuiltInMapper>();
 			builder.Register<SqlScriptState, ISqlScriptState>();
 			builder.Register<DataExportCsv, IDataExportCsv>();
+			builder.Register<OpenDocumentProvider, IOpenDocumentProvider>();
 		}
 	}
 }

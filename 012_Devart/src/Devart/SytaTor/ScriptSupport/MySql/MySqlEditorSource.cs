@@ -6,7 +6,8 @@ using Devart.SytaTor.LanguageService.MySql;
 namespace Devart.SytaTor.ScriptSupport.MySql
 {
 	/// <summary>
-	/// A code editor's text to the MySQL language service: the tokens of the editor's text as it is now.
+	/// A code editor's text to the MySQL language service: the tokens of the editor's text as it is now, what the lexer
+	/// could not read (an unclosed comment or string) among them as error tokens, which the code analysis reports.
 	/// </summary>
 	public class MySqlEditorSource : IDbEditorSource, Devart.Shell.LanguageService.IEditorSource
 	{
@@ -19,7 +20,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 
 		public ISqlTokenSource GetTokenSource()
 		{
-			return new MySqlLexer().GetTokens(editor.Text, true);
+			return new MySqlLexer().GetTokens(editor.Text);
 		}
 	}
 }

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
+using Devart.Shell;
+using Devart.Shell.Common.Document;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Interfaces;
+using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.LanguageService.Lexer;
+using Devart.SytaTor.LanguageService.MySql;
+
+namespace Devart.SytaTor.ScriptSupport.MySql
+{
+	/// <summary>
+	/// The studio's SQL document (.sql files, New SQL): a text document on a connection and a database of its server, whose
+	/// editor is the MySQL code editor. Execute runs its text on the connection once the listeners of BeforeScriptExecuteEvent
+	/// let it, and tells of the run by QueryExecutedEvent. Errors it is given for its text go to the error list and lead back
+	/// to their place in the editor.
+	/// </summary>
+	internal class SqlDocument : ErrorList.TextDocument, ISqlDocument, IErrorProvider
+	{
+		/// <summary>
+		/// The provider id the MySQL execution rules are kept under.
+		/// </summary>
+		private static readonly Guid RulesProviderId = new Guid("59F90733-4D68-4FDF-82A7-F0FCBF5460AA");
+
+		public SqlDocument(string moniker, IDocumentData documentData)
+			: base(moniker, documentData)
+		{
+		}
+
+		public string DatabaseName { get; set; }
+
+		public IDataConnectionSupport ConnectionSupport { get; set; }
+
+		protected override TextEditorType EditorType
+		{
+			get { return TextEditorType.SQL; }
+		}
+
+		/// <summary>
+		/// The editor of the view, with the MySQL language service's source of its text; it is the view's control.
+		/// </summary>
+		public override IDocumentViewControl CreateViewControl(IDocumentView view)
+		{
+			ICodeEditor editor = (ICodeEditor)base.CreateViewControl(view);
+			if (!(editor.EditorSource is IDbEditorSource))
+				ServiceManager.GetContainer(Constants.MySqlProviderId).Resolve<ILanguageService>().CreateEditorSource(editor);
+			if (view is DocumentView documentView)
+				documentView.Control = editor;
+			return editor;
+		}
+
+		/// <summary>
+		/// Runs the text statement by statement (DELIMITER commands change the delimiter) in the document's database, unless
+		/// a listener of BeforeScriptExecuteEvent cancels it. An error of the server ends the run and is thrown.
+		/// </summary>
+		public void Execute()
+		{
+			string text = Text;
+			BeforeScriptExecuteEventArgs before = new BeforeScriptExecuteEventArgs(text, RulesProviderId, ConnectionSupport.DataConnection?.CategoryId ?? Guid.Empty);
+			ServiceManager.Events.GetEvent<BeforeScriptExecuteEvent>().Publish(before);
+			if (before.CancelExecution)
+				return;
+
+			QueryExecutedEventArgs executed = new QueryExecutedEventArgs { Moniker = Moniker, FileName = FileName, Database = DatabaseName, QueryText = text, ConnectionSupport = ConnectionSupport, Status = ExecutionStatus.Error };
+			Stopwatch watch = Stopwatch.StartNew();
+			try
+			{
+				foreach (string statement in SplitStatements(text))
+					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement, DatabaseName);
+				executed.Status = ExecutionStatus.Succeed;
+			}
+			finally
+			{
+				executed.Duration = watch.Elapsed;
+				executed.Connection = ConnectionSupport.IsOpen ? ConnectionSupport.Connection : null;
+				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(executed);
+			}
+		}
+
+		/// <summary>
+		/// The data is the error's span in the text (one-based, as the error list's).
+		/// </summary>
+		public IError AddError(ErrorCategory category, string description, string moniker, object data)
+		{
+			IError error = new Error(this, category, description, moniker, data is TextSpan span ? span : TextSpan.Empty);
+			ServiceManager.ErrorList.Add(error);
+			return error;
+		}
+
+		public bool CanNavigate(IError error)
+		{
+			return Window != null;
+		}
+
+		public void NavigateToError(IError error)
+		{
+			Window.Show();
+			ICodeEditor editor = this.GetTextEditor();
+			if (editor != null)
+				editor.CaretPosition = new System.Drawing.Point(error.Span.Start.X - 1, error.Span.Start.Y - 1);
+		}
+
+		public void OnRemoveError(IError error)
+		{
+		}
+
+		private static IEnumerable<string> SplitStatements(string text)
+		{
+			StringBuilder statement = new StringBuilder();
+			foreach (IToken token in new MySqlLexer().GetTokens(text, true).AsEnumerable())
+			{
+				if (token.Type == MySqlTokens.Delimiter || token.Type == MySqlTokens.DelimiterCommand || token.Type == MySqlTokens.Eof)
+				{
+					if (statement.ToString().Trim().Length > 0)
+						yield return statement.ToString();
+					statement.Clear();
+				}
+				else
+				{
+					statement.Append(token.Text);
+				}
+			}
+		}
+	}
+}
