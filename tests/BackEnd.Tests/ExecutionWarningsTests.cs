@@ -337,6 +337,45 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A SQL document on a connection of no category: the defaults turn every rule on for "any category".
+		/// </summary>
+		[Fact]
+		public void ASqlDocumentRunsItsDeleteWithAWhereAndIsStoppedWithout ()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.SetLicence("Ent");
+			using (WarningsShell shell = new WarningsShell())
+			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
+			using (MySqlDataConnectionSupport documentConnection = new MySqlDataConnectionSupport(connectionString))
+			{
+				shell.Start();
+				connection.Open();
+				Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
+				Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
+				Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
+				var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.CreateDocument(DocumentUtils.GenerateSqlMoniker(string.Empty, "Code"), new Devart.Shell.Common.Document.DocumentData { View = "Code" });
+				document.ConnectionSupport = documentConnection;
+				document.DatabaseName = "backend_sqldoc";
+				document.Text = "DELETE FROM t;";
+				document.Execute();
+				Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", shell.Messages.Texts.Single());
+				document.Text = "DELETE FROM t WHERE id = 1;";
+				document.Execute();
+				Assert.Single(shell.Messages.Texts);
+				using (System.Data.IDbCommand command = connection.CreateCommand())
+				{
+					command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
+					Assert.Equal("2", command.ExecuteScalar());
+				}
+				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
+				Execute(connection, "DROP DATABASE backend_sqldoc");
+				Environment.ExitCode = 0;
+			}
+		}
+
 		private static void Execute (MySqlDataConnectionSupport connection, string sql)
 		{
 			using (System.Data.IDbCommand command = connection.Connection.CreateCommand())
