@@ -27,6 +27,22 @@ namespace BackEnd.Tests
 			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
+		/// <summary>
+		/// New SQL of the studio opens a SQL document in a window of its own, its editor the MySQL code editor.
+		/// </summary>
+		[Fact]
+		public void NewSqlOpensASqlDocumentWithTheMySqlEditor()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null));
+				ISqlDocument document = Assert.IsAssignableFrom<ISqlDocument>(ServiceManager.Documents.ActiveDocument);
+				Assert.EndsWith(".sql", document.Name);
+				Assert.True(document.Window.Visible);
+				Assert.IsType<Devart.SytaTor.ScriptSupport.MySql.MySqlEditorSource>(document.GetTextEditor().EditorSource);
+			});
+		}
+
 		[Fact]
 		public void ShellServesConnectionsFromAConnectionString()
 		{
