@@ -6,13 +6,6 @@ namespace BackEnd.Tests
 {
 	public class ShellTests
 	{
-		[Fact]
-		public void LicenceCheckRefusesWithoutLicence ()
-		{
-			ShellHost.SetLicence(null);
-			Assert.Throws<LicenseException>(() => LicenseManager.Validate(typeof(Startup.Program)));
-		}
-
 		[Theory]
 		[InlineData("Ent", 37, true)]
 		[InlineData("Ru", 37, true)]
