@@ -9,7 +9,7 @@ namespace EvoPdf
 	/// <summary>Reads the visible text of an HTML page as words, in order.</summary>
 	internal static class HtmlTextReader
 	{
-		private static readonly Regex Token = new Regex(@"<!--.*?-->|<(/?)([a-zA-Z0-9]+)([^>]*)>|[^<]+", RegexOptions.Singleline);
+		private static readonly Regex Token = new Regex(@"<!--.*?-->|<![^>]*>|<(/?)([a-zA-Z0-9]+)([^>]*)>|[^<]+", RegexOptions.Singleline);
 
 		private static readonly Regex Href = new Regex(@"href\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase);
 
@@ -27,7 +27,7 @@ namespace EvoPdf
 			bool newLine = true;
 			foreach (Match match in Token.Matches(html ?? string.Empty))
 			{
-				if (match.Value.StartsWith("<!--", StringComparison.Ordinal))
+				if (match.Value.StartsWith("<!", StringComparison.Ordinal))
 				{
 					continue;
 				}

@@ -68,7 +68,11 @@ namespace BackEnd.Tests
 			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.html", SearchOption.AllDirectories).Select(File.ReadAllText)));
 			// The dependencies the definitions name: the view, the procedure and the trigger depend on the table.
 			Assert.Equal("customers", Panel("active_customers.html", "DependsOn"));
-			Assert.Equal("active_customers add_customer customers_bi", Panel("customers.html", "UsedBy"));
+			Assert.Equal("active_customers add_customer customers_bi orders", Panel("customers.html", "UsedBy"));
+			// A foreign key is a dependency; a column's row holds its cells under the headers (name, data type, length, precision, scale).
+			Assert.Equal("customers", Panel("orders.html", "DependsOn"));
+			string orders = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			Assert.Contains("<td>total</td><td>decimal</td><td></td><td>10</td><td>2</td>", orders);
 		}
 
 		/// <summary>
@@ -89,7 +93,7 @@ namespace BackEnd.Tests
 				return;
 			ShellHost.Run run = Document("markdown", folder);
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
-			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));			Assert.Contains("|total|decimal||10|2|", File.ReadAllText(Directory.GetFiles(folder, "orders.md", SearchOption.AllDirectories).Single()));
 		}
 
 		/// <summary>

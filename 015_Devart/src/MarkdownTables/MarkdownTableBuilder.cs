@@ -90,9 +90,8 @@ namespace MarkdownTables
 
                 int indexColumn = 0;
 
-                // The header lists every visible property, but value rows skip non-Property
-                // presentation types and the description member, so a model with such properties
-                // can yield rows shorter than the header.
+                // The header lists every visible property; value rows skip only the description
+                // member, which is appended as the last cell.
                 if (firstItem)
                 {
                     //fill in the table header with column names no spaces
@@ -127,7 +126,7 @@ namespace MarkdownTables
                 {
                     // Skipping the description here keeps it from appearing twice, since it is
                     // appended as the last cell after the loop.
-                    if (!p.Visible || p.PresentationType != PresentationType.Property || p == descriptionProperty)
+                    if (!p.Visible || p == descriptionProperty)
                     {
                         continue;
                     }

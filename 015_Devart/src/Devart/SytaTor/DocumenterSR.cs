@@ -396,7 +396,7 @@ namespace Devart.SytaTor
 
 		public static string NameProperty
 		{
-			get { return "Name Property"; }
+			get { return "Name"; }
 		}
 
 		public static string ObjectTypes

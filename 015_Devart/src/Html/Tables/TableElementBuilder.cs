@@ -160,9 +160,8 @@ namespace Html.Tables
 					foreach (IProperty prop in props)
 					{
 						// The description is left out here and written after the loop, so it
-						// always fills the last column, matching the header order. Only
-						// Property-type members get a cell.
-						if (prop.Visible && prop.PresentationType == PresentationType.Property && !ReferenceEquals(prop, descProp))
+						// always fills the last column, matching the header order.
+						if (prop.Visible && !ReferenceEquals(prop, descProp))
 						{
 							WriteValueCell(w, prop.Value, GetImageProvider(), GetIncludeAllLinks(), GetMappingContext());
 						}

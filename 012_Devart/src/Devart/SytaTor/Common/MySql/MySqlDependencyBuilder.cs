@@ -9,7 +9,7 @@ namespace Devart.SytaTor.Common.MySql
 	/// <summary>
 	/// The MySQL "Database" dependency builder: a view, routine, trigger or event depends on the tables, views and routines
 	/// its CREATE text names (MySqlDefinitionParser's references, an unqualified name taken in the object's own database),
-	/// where they are among the given objects.
+	/// where they are among the given objects; a table depends on the tables its foreign keys reference.
 	/// </summary>
 	public class MySqlDependencyBuilder : IDependencyBuilder
 	{
@@ -19,6 +19,10 @@ namespace Devart.SytaTor.Common.MySql
 
 		private IServerInformation serverInformation;
 
+		private string[] databases;
+
+		private IDataConnectionSupport connectionSupport;
+
 		public bool UpdateStatusBar { get; set; }
 
 		public IList<Devart.Shell.IError> Warnings { get; } = new List<Devart.Shell.IError>();
@@ -27,6 +31,8 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			this.objects = objects;
 			this.serverInformation = serverInformation;
+			this.databases = databases;
+			this.connectionSupport = connectionSupport;
 		}
 
 		public IDictionary<IDbObject, IList<DependencyInfo>> BuildDependencies()
@@ -52,7 +58,50 @@ namespace Devart.SytaTor.Common.MySql
 				if (dependencies.Count > 0)
 					result[dbObject] = dependencies;
 			}
+			AddForeignKeyDependencies(all, result);
 			return result;
+		}
+
+		/// <summary>
+		/// Each table of the given databases depends on the tables its foreign keys reference, where they are among the
+		/// given objects.
+		/// </summary>
+		private void AddForeignKeyDependencies(List<IDbObject> all, Dictionary<IDbObject, IList<DependencyInfo>> result)
+		{
+			if (connectionSupport == null || databases == null)
+				return;
+			foreach (string database in databases)
+			{
+				using (System.Data.IDbCommand command = connectionSupport.CreateCommand())
+				{
+					command.CommandText = "SELECT TABLE_NAME, UNIQUE_CONSTRAINT_SCHEMA, REFERENCED_TABLE_NAME FROM information_schema.REFERENTIAL_CONSTRAINTS WHERE CONSTRAINT_SCHEMA = @schema";
+					System.Data.IDbDataParameter parameter = command.CreateParameter();
+					parameter.ParameterName = "@schema";
+					parameter.Value = database;
+					command.Parameters.Add(parameter);
+					using (System.Data.IDataReader reader = command.ExecuteReader())
+					{
+						while (reader.Read())
+						{
+							IDbObject table = FindTable(all, database, reader.GetString(0));
+							IDbObject target = FindTable(all, reader.GetString(1), reader.GetString(2));
+							if (table == null || target == null || table == target)
+								continue;
+							IList<DependencyInfo> dependencies;
+							if (!result.TryGetValue(table, out dependencies))
+								result[table] = dependencies = new List<DependencyInfo>();
+							if (!dependencies.Any(d => d.DependsOn == target))
+								dependencies.Add(new DependencyInfo(target) { DbObject = table });
+						}
+					}
+				}
+			}
+		}
+
+		private static IDbObject FindTable(List<IDbObject> all, string database, string name)
+		{
+			return all.FirstOrDefault(o => string.Equals(o.ObjectType, "Table", StringComparison.OrdinalIgnoreCase)
+				&& string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase) && string.Equals(o.Owner, database, StringComparison.OrdinalIgnoreCase));
 		}
 
 		/// <summary>
