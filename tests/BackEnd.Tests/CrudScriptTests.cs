@@ -1,9 +1,13 @@
+using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Devart.Shell;
 using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.Controllers.Crud;
 using Devart.SytaTor.DbObjectModels.MySql;
+using Devart.SytaTor.Repository;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -160,6 +164,71 @@ namespace BackEnd.Tests
 			{
 				if (fileName != null)
 					System.IO.File.Delete(fileName);
+			}
+		}
+
+		/// <summary>
+		/// Runs a procedure with its arguments as parameters; the first column of the last row it returns, if any.
+		/// </summary>
+		private static string Call (IDataConnectionSupport support, string procedure, params object[] values)
+		{
+			using (System.Data.IDbCommand command = support.CreateCommand())
+			{
+				command.CommandText = "CALL " + procedure + "(" + string.Join(", ", values.Select((v, i) => "@p" + i)) + ")";
+				for (int i = 0; i < values.Length; i++)
+				{
+					System.Data.IDbDataParameter parameter = command.CreateParameter();
+					parameter.ParameterName = "@p" + i;
+					parameter.Value = values[i];
+					command.Parameters.Add(parameter);
+				}
+				string last = null;
+				using (System.Data.IDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+						last = string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue));
+				}
+				return last;
+			}
+		}
+
+		[Fact]
+		public void TheProceduresWrittenForATableReadFromTheServerRunOnIt ()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString).ConnectionSupport;
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS backend_crud", null);
+				QueryHelper.ExecuteNonQuery(support, "CREATE DATABASE backend_crud", null);
+				try
+				{
+					QueryHelper.ExecuteNonQuery(support, "CREATE TABLE products (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, sku CHAR(8) NOT NULL, full_name VARCHAR(60), price DECIMAL(10,2))", "backend_crud");
+					IServerReaderProvider reader = container.Resolve<IServerReaderProvider>("DocumenterReaderProvider");
+					IDbObjectModel database = new ServerModelReader(reader).Read(support, "backend_crud", container).GetRootModel(DbObjectType.Database);
+					new ServerModelReader(reader).Read(support, database, "backend_crud", container);
+					TableModel table = (TableModel)database.Members.GetMember(DbObjectType.Table, "products");
+
+					string[] scripts = new[] { "Insert", "Select", "Update", "Delete" }.Select(s => ServiceManager.Container.Resolve<IScriptBuilder>("CRUD." + s + "ScriptBuilder").Build(table)).ToArray();
+					Assert.Contains("(IN p_sku char(8),\n     IN p_full_name varchar(60),\n     IN p_price decimal(10,2))", scripts[0]);
+					foreach (string script in scripts)
+						QueryHelper.ExecuteNonQuery(support, Regex.Match(script, @"CREATE PROCEDURE.*?END(?=\$\$)", RegexOptions.Singleline).Value, "backend_crud");
+
+					Assert.Equal("ABCD-123|Sea otter, large|12.34", Call(support, "usp_products_Insert", "ABCD-123", "Sea otter, large", 12.34m));
+					Assert.Equal("1|ABCD-123|Sea otter, large|12.34", Call(support, "usp_products_Select", 1));
+					Call(support, "usp_products_Update", 1, "ABCD-999", "Sea otter", 99.5m);
+					Assert.Equal("1|ABCD-999|Sea otter|99.50", Call(support, "usp_products_Select", 1));
+					Call(support, "usp_products_Delete", 1);
+					Assert.Null(Call(support, "usp_products_Select", 1));
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(support, "DROP DATABASE backend_crud", null);
+				}
 			}
 		}
 	}

@@ -1,11 +1,12 @@
 using Antlr4.StringTemplate;
 using Antlr4.StringTemplate.Misc;
+using Devart.SytaTor.DbObjectModels.MySql;
 
 namespace Devart.SytaTor.DbObjectModels.Controllers.Crud
 {
 	/// <summary>
 	/// What a template reads of a column: Name (as SQL writes it), AsParameter (the name with the parameter prefix) and
-	/// Type (its SQL type); any other property as the object has it.
+	/// Type (its SQL type with length, precision and scale); any other property as the object has it.
 	/// </summary>
 	public class ColumnModelAdaptor : ObjectModelAdaptor
 	{
@@ -28,7 +29,7 @@ namespace Devart.SytaTor.DbObjectModels.Controllers.Crud
 				case "AsParameter":
 					return nameConverter.Validate(parameterPrefix + column.Name, null);
 				case "Type":
-					return column.TypeName;
+					return ((column as ColumnModel)?.DataType?.Object as MySqlDataTypeModel)?.Definition ?? column.TypeName;
 				default:
 					return base.GetProperty(interpreter, frame, o, property, propertyName);
 			}
