@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.SplitContainerControl (DevExpress WinForms is not served): a Windows Forms
-// SplitContainer; Horizontal places the panels side by side, SplitterPosition is the fixed panel's size.
+// SplitContainer; Horizontal places the panels side by side, SplitterPosition is the fixed panel's size
+// (kept until the control is large enough); SuspendLayout/ResumeLayout hold the panels' layout too.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
@@ -52,14 +53,60 @@ namespace DevExpress.XtraEditors
 
 		public System.Drawing.Rectangle SplitterBounds => SplitterRectangle;
 
+		/// <summary>
+		/// The fixed panel's size; one given before the control is large enough for it is kept and taken once it is.
+		/// </summary>
 		public int SplitterPosition
 		{
 			get { return SplitterDistance; }
 			set
 			{
 				if (value > 0)
-					SplitterDistance = value;
+				{
+					pendingPosition = value;
+					ApplySplitterPosition();
+				}
 			}
+		}
+
+		private int pendingPosition;
+
+		private void ApplySplitterPosition()
+		{
+			int size = Orientation == Orientation.Vertical ? Width : Height;
+			if (pendingPosition > 0 && pendingPosition + SplitterWidth < size)
+			{
+				SplitterDistance = pendingPosition;
+				pendingPosition = 0;
+			}
+		}
+
+		protected override void OnSizeChanged(System.EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			ApplySplitterPosition();
+		}
+
+		/// <summary>
+		/// The panels' layout is held with the container's, as the split container's own panels are.
+		/// </summary>
+		public new void SuspendLayout()
+		{
+			base.SuspendLayout();
+			base.Panel1.SuspendLayout();
+			base.Panel2.SuspendLayout();
+		}
+
+		public new void ResumeLayout(bool performLayout)
+		{
+			base.Panel1.ResumeLayout(performLayout);
+			base.Panel2.ResumeLayout(performLayout);
+			base.ResumeLayout(performLayout);
+		}
+
+		public new void ResumeLayout()
+		{
+			ResumeLayout(true);
 		}
 	}
 }

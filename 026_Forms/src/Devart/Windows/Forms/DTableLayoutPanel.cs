@@ -3,12 +3,14 @@ using System.Windows.Forms;
 namespace Devart.Windows.Forms
 {
   /// <summary>
-  /// The layout table of the product's screens: sizes itself to its cells, which size to their controls.
+  /// The layout table of the product's screens: fills its parent unless a caller docks it otherwise (callers that
+  /// place it themselves set Dock None); its cells size to their controls.
   /// </summary>
   public class DTableLayoutPanel : TableLayoutPanel
   {
     public DTableLayoutPanel()
     {
+      Dock = DockStyle.Fill;
       AutoSize = true;
       AutoSizeMode = AutoSizeMode.GrowAndShrink;
     }

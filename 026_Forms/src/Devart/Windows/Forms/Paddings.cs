@@ -5,7 +5,7 @@ namespace Devart.Windows.Forms
   /// <summary>
   /// The margins and paddings screens share: a default margin around controls, a default padding inside pages, and
   /// indents of 12 pixels a level on single sides; IndentLeft/IndentTop/IndentBottom/Indent indent a control, Stick
-  /// anchors it.
+  /// takes the margin off the sides named.
   /// </summary>
   public static class Paddings
   {
@@ -73,11 +73,14 @@ namespace Devart.Windows.Forms
     }
 
     /// <summary>
-    /// Anchors the control to the given sides of its cell and returns it.
+    /// Sticks the control to its neighbours on the sides named: no margin on those sides; returns the control.
     /// </summary>
     public static Control Stick(this Control control, AnchorStyles dock)
     {
-      control.Anchor = dock;
+      Padding m = control.Margin;
+      control.Margin = new Padding(
+        (dock & AnchorStyles.Left) != 0 ? 0 : m.Left, (dock & AnchorStyles.Top) != 0 ? 0 : m.Top,
+        (dock & AnchorStyles.Right) != 0 ? 0 : m.Right, (dock & AnchorStyles.Bottom) != 0 ? 0 : m.Bottom);
       return control;
     }
   }
