@@ -55,15 +55,27 @@ namespace SearchOperations
                 {
                     searchAllowed = value;
                     
-                    if (PropertyChanged != null)
+                    if (PropertyChanged != null || SearchAllowedChanged != null)
                     {
                         if (searchPanel.InvokeRequired)
-                            searchPanel.Invoke(new System.Action(() => OnPropertyChanged("SearchAllowed")));
+                            searchPanel.Invoke(new System.Action(OnSearchAllowedChanged));
                         else
-                            OnPropertyChanged("SearchAllowed");
+                            OnSearchAllowedChanged();
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Mono's Windows Forms binding follows a property by its &lt;Name&gt;Changed event only, not by
+        /// INotifyPropertyChanged: the search panel's Enabled binding follows SearchAllowed by this one.
+        /// </summary>
+        public event EventHandler SearchAllowedChanged;
+
+        private void OnSearchAllowedChanged()
+        {
+            OnPropertyChanged("SearchAllowed");
+            SearchAllowedChanged?.Invoke(this, EventArgs.Empty);
         }
 
         [Bindable(true)]

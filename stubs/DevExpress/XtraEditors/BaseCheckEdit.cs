@@ -49,10 +49,17 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItem PropertiesCore => properties;
 
+		/// <summary>
+		/// True when checked or indeterminate; setting the value it has already leaves an indeterminate box so.
+		/// </summary>
 		public bool Checked
 		{
 			get { return CheckBox.Checked; }
-			set { CheckBox.Checked = value; }
+			set
+			{
+				if (value != CheckBox.Checked)
+					CheckBox.Checked = value;
+			}
 		}
 
 		public override object EditValue

@@ -36,8 +36,9 @@ namespace DevExpress.XtraEditors
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
 				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+				// The item chosen becomes the value as one set in code does (through an editor's own EditValue).
 				if (!setting && ComboBox.SelectedIndex >= 0)
-					base.EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
+					EditValue = ComboBox.SelectedItem is ComboBoxItem item ? item.Value : ComboBox.SelectedItem;
 			};
 			ComboBox.DropDownClosed += (sender, e) =>
 			{

@@ -103,13 +103,13 @@ namespace DevExpress.XtraEditors
 				return;
 			if (popupForm == null)
 				popupForm = CreatePopupForm();
+			Size minSize = popupForm.MinimumFormSize;
+			popupForm.Size = new Size(Math.Max(minSize.Width, Width), Math.Max(minSize.Height, popupForm.Height));
 			if (dropDown == null)
 			{
 				dropDown = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
 				dropDown.Items.Add(new ToolStripControlHost(popupForm) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
 			}
-			Size minSize = popupForm.MinimumFormSize;
-			popupForm.Size = new Size(Math.Max(minSize.Width, Width), Math.Max(minSize.Height, popupForm.Height));
 			dropDown.Items[0].Size = popupForm.Size;
 			popupForm.OnShowing();
 			dropDown.Show(this, new Point(0, Height));
