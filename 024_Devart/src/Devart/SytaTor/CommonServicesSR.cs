@@ -42,7 +42,7 @@ namespace Devart.SytaTor
 
 		public static string SqlSearchBody
 		{
-			get { return "Search"; }
+			get { return "Body"; }
 		}
 
 		public static string SqlSearchCaption

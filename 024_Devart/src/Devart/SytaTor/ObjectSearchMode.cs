@@ -2,7 +2,8 @@ namespace Devart.SytaTor
 {
 	/// <summary>
 	/// What a search looks at: object names, object definitions (DDL), or table data. The search
-	/// UI's generations name the same three modes differently; those names are aliases here.
+	/// UI's generations name the same three modes differently; those names are aliases here (the result list's
+	/// generation names the search by name ObjectByDependency: its items found so are found in the name).
 	/// </summary>
 	public enum ObjectSearchMode
 	{
@@ -16,6 +17,7 @@ namespace Devart.SytaTor
 		Simple = Metadata,
 		Programmability = Metadata,
 		DdlOnly = Metadata,
+		ObjectByDependency = Metadata,
 
 		/// <summary>Object definitions: each object's script.</summary>
 		ObjectByDefinition = 1,
@@ -32,8 +34,6 @@ namespace Devart.SytaTor
 		Specific = Data,
 		DataByValue = Data,
 		DataOnly = Data,
-		TablesOnly = Data,
-
-		ObjectByDependency = 3
+		TablesOnly = Data
 	}
 }
