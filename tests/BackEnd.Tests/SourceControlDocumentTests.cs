@@ -214,6 +214,10 @@ namespace BackEnd.Tests
 				Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
 				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 				Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+				// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
+				DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
+				Assert.Equal(209, split.Height - split.SplitterDistance - split.SplitterWidth);
+				Assert.True(split.SplitterDistance > 209, "lists " + split.SplitterDistance + " px high");
 				Assert.Equal(Db, Descendants(window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single().SourceLine2);
 
 				// Commit from the document writes the checked row's script to the working folder.
@@ -490,7 +494,7 @@ namespace BackEnd.Tests
 			Directory.CreateDirectory(root);
 			try
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
 				ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
@@ -502,7 +506,9 @@ namespace BackEnd.Tests
 				using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
 				{
 					manager.RefreshAsync().GetAwaiter().GetResult();
-					Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
+					// The static table's rows, in the database alone, are added by a commit.
+					Assert.Equal(new[] { "StaticData customers (Data) Add", "Table customers Add", "Table orders Add", "View order_ids Add" },
+						model.GetNewObjects().Select(o => new jEIq(o)).Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).OrderBy(n => n, StringComparer.Ordinal));
 					Assert.Empty(model.GetModifiedObjects());
 					Assert.Empty(model.GetDeletedObjects());
 					Assert.Contains("Compare/None Done", steps.Seen);
@@ -520,7 +526,7 @@ namespace BackEnd.Tests
 					manager.CommitAsync(new[] { view, orders }, "orders").GetAwaiter().GetResult();
 					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
 					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
-					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
+					Assert.Equal(new[] { "customers", "customers" }, model.GetNewObjects().Select(o => o.Source.Name));
 
 					// A change of the committed table shows in the commit list after a refresh.
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);

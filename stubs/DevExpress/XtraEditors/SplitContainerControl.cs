@@ -54,12 +54,20 @@ namespace DevExpress.XtraEditors
 
 		public int SplitterPosition
 		{
-			get { return SplitterDistance; }
+			get { return FixedPanel == SplitFixedPanel.Panel2 ? Length - SplitterDistance - SplitterWidth : SplitterDistance; }
 			set
 			{
+				if (FixedPanel == SplitFixedPanel.Panel2)
+					value = Length - value - SplitterWidth;
 				if (value > 0)
 					SplitterDistance = value;
 			}
+		}
+
+		/// <summary>The size the two panels and the splitter share (the height when the panels are stacked).</summary>
+		private int Length
+		{
+			get { return Orientation == Orientation.Horizontal ? Height : Width; }
 		}
 	}
 }
