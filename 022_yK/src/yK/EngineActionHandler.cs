@@ -96,6 +96,10 @@ namespace yK
 			foreach (SourceControlRevisionItem row in rows)
 			{
 				ComparisonObjectTreeNode node = row.ObjectType == ComparisonObjectType.Data ? new Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel(row.ComparisonObject, row.State) : new ComparisonObjectTreeNode(row.ComparisonObject);
+				// The engine names a table's rows on one side alone by the side that lacks them (CompareDataAction), a node
+				// by the side that holds them.
+				if (row.ObjectType == ComparisonObjectType.Data && (row.State == SourceControlComparisonState.InSource || row.State == SourceControlComparisonState.InTarget))
+					node.State = row.State == SourceControlComparisonState.InSource ? SourceControlComparisonState.InTarget : SourceControlComparisonState.InSource;
 				if (reversed)
 					ComparisonObjectTreeNode.Swap(node);
 				list.Add(node);
