@@ -423,6 +423,7 @@ namespace BackEnd.Tests
 			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
 			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
 			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+			string commandLine;
 			try
 			{
 				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
@@ -452,6 +453,10 @@ namespace BackEnd.Tests
 						string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)))).ToArray();
 						Assert.Single(rows);
 						Assert.Contains("broken", rows[0]);
+						// The connection box names the connection; the command line saved names the program that runs it.
+						Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
+						object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+						commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
 						host.FindForm().Close();
 					}
 					finally
@@ -465,6 +470,11 @@ namespace BackEnd.Tests
 				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 			}
+			string[] args = System.Text.RegularExpressions.Regex.Matches(commandLine, "(?:\"[^\"]*\"|\\S)+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", string.Empty)).ToArray();
+			Assert.Equal("BackEnd.exe", Path.GetFileName(args[0]));
+			Assert.True(File.Exists(args[0]));
+			ShellHost.Run saved = ShellHost.Start("Ent", args.Skip(1).ToArray());
+			Assert.True(saved.ExitCode == 101, saved.Error + saved.Output);
 		}
 
 		/// <summary>

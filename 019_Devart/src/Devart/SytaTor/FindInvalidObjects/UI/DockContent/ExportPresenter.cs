@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Devart.Shell;
 
@@ -29,11 +28,13 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
 		}
 
 		/// <summary>
-		/// All databases ticked, or none, is written as /alldatabases; otherwise the ticked ones as one /database list.
+		/// The program is the one that holds this window and takes /findinvalidobjects (whatever started it), by its path as
+		/// the comparison's command line names it. All databases ticked, or none, is written as /alldatabases; otherwise the
+		/// ticked ones as one /database list.
 		/// </summary>
 		internal static string GetCommandLine(Model.Parameters parameters)
 		{
-			string program = Path.GetFileName(Assembly.GetEntryAssembly()?.Location ?? "BackEnd.exe");
+			string program = typeof(ExportPresenter).Assembly.Location;
 			string databases = parameters.Databases.SelectedDatabases.Count == parameters.Databases.Count || parameters.Databases.SelectedDatabases.Count == 0
 				? "/alldatabases"
 				: "/database:" + string.Join(",", parameters.Databases.SelectedDatabases.Select(d => d.Name));
