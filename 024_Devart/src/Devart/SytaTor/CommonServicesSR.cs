@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The texts of the search commands and the search window.
+	/// The texts of the search commands and the search window, and the Output options page's name.
 	/// </summary>
 	public static class CommonServicesSR
 	{
@@ -38,6 +38,11 @@ namespace Devart.SytaTor
 		public static string NavigateToSourceHint
 		{
 			get { return "Double-click a row to open the object"; }
+		}
+
+		public static string OptionsForm_Output
+		{
+			get { return "Output"; }
 		}
 
 		public static string SqlSearchBody
