@@ -4,12 +4,13 @@ using System.Collections.Generic;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// Holds the registered option groups; each is read from and saved to the settings directory (OptionStore). An edit works on a copy of the group, which FinishEditGroup applies or drops.
+	/// Holds the registered option groups; each is read from and saved to the settings directory (OptionStore). An edit works on a copy of the group, which FinishEditGroup applies or drops; those who start an edit of one group at once share the copy.
 	/// </summary>
 	public class OptionService : IOptionService
 	{
 		private readonly Dictionary<string, IOptionGroup> groups = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<string, IOptionGroup> edits = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, int> editors = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
 		public event EventHandler<OptionsChangedEventArgs> OptionsChanged;
 
@@ -56,6 +57,7 @@ namespace Devart.Shell
 				edit = (IOptionGroup)GetOptionGroup(groupName).Clone();
 				edits.Add(groupName, edit);
 			}
+			editors[groupName] = editors.TryGetValue(groupName, out int count) ? count + 1 : 1;
 			return edit;
 		}
 
@@ -63,7 +65,13 @@ namespace Devart.Shell
 		{
 			if (!edits.TryGetValue(groupName, out IOptionGroup edit))
 				return;
-			edits.Remove(groupName);
+			// Those who started an edit of the group share it (two option pages of one group): each applies it, the
+			// last one ends it.
+			if (--editors[groupName] == 0)
+			{
+				edits.Remove(groupName);
+				editors.Remove(groupName);
+			}
 			if (!apply)
 				return;
 			IOptionGroup group = GetOptionGroup(groupName);

@@ -69,8 +69,12 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The Options dialog, its General page and then its Output page (by its caption) changed, both of the "Shell"
+		/// group: OK keeps the change of each, read back by the next shell.
+		/// </summary>
 		[Fact]
-		public void ShellOptionsChangedOnTheOutputPageAreSavedAndReadBack ()
+		public void ShellOptionsChangedOnTheGeneralAndOutputPagesOfOneDialogAreBothKept ()
 		{
 			string[] fileNames = null;
 			try
@@ -78,33 +82,40 @@ namespace BackEnd.Tests
 				ShellHost.Run run = ShellHost.Start("Ent");
 				using (run.Shell)
 				{
-					fileNames = new[] { OptionStore.GetFileName("Shell"), OptionStore.GetFileName("Document") };
+					fileNames = new[] { OptionStore.GetFileName("Shell"), OptionStore.GetFileName("Document"), OptionStore.GetFileName("RestoreDocuments") };
 					foreach (string fileName in fileNames)
 						File.Delete(fileName);
-					Assert.Equal(System.Diagnostics.TraceLevel.Off, ServiceManager.Options.GetValue<System.Diagnostics.TraceLevel>("Shell", "TraceLevel"));
-					Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "EnvOutput");
-					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
-					using (Form form = new Form { Width = 400, Height = 300 })
+					// Polled: the dialog is modal, and its page loads once it is shown.
+					using (Timer edit = new Timer { Interval = 50 })
 					{
-						page.Dock = DockStyle.Fill;
-						form.Controls.Add(page);
-						form.Show();
-						page.LoadToControls();
-						Application.DoEvents();
-						DevExpress.XtraEditors.CheckEdit eventTime = (DevExpress.XtraEditors.CheckEdit)page.Controls.Find("chkShowEventTime", true).Single();
-						DevExpress.XtraEditors.CheckEdit logging = (DevExpress.XtraEditors.CheckEdit)page.Controls.Find("chkEnableLogging", true).Single();
-						Assert.False(eventTime.Checked);
-						Assert.False(logging.Checked);
-						eventTime.Checked = true;
-						logging.Checked = true;
-						page.ApplyChanges();
+						edit.Tick += (sender, e) =>
+						{
+							OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
+							if (form == null || form.CurrentPage == null)
+								return;
+							edit.Stop();
+							try
+							{
+								((DevExpress.XtraEditors.SpinEdit)form.CurrentPage.Controls.Find("edMruItemsCount", true).Single()).Value = 5m;
+								ListBox pages = (ListBox)form.Controls.Find("lbPages", true).Single();
+								pages.SelectedItem = pages.Items.Cast<object>().Single(item => item.ToString() == "Environment - Output");
+								((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowEventTime", true).Single()).Checked = true;
+								((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkEnableLogging", true).Single()).Checked = true;
+							}
+							finally
+							{
+								((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
+							}
+						};
+						edit.Start();
+						ServiceManager.Options.EditOptions("EnvGeneral");
 					}
-					Assert.True(ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"));
 				}
 
 				run = ShellHost.Start("Ent");
 				using (run.Shell)
 				{
+					Assert.Equal(5, ServiceManager.Options.GetValue<int>("Shell", "MruItemsCount"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"));
 					// The box maps to two levels only: ticked is Verbose.
 					Assert.Equal(System.Diagnostics.TraceLevel.Verbose, ServiceManager.Options.GetValue<System.Diagnostics.TraceLevel>("Shell", "TraceLevel"));
