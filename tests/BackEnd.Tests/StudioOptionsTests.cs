@@ -167,7 +167,9 @@ namespace BackEnd.Tests
 					{
 						DevExpress.XtraEditors.CheckedListBoxControl types = (DevExpress.XtraEditors.CheckedListBoxControl)page.Controls.Find("lbxExstencions", true).Single();
 						int text = types.Items.ToList().FindIndex(item => (string)item.Value == "*.txt");
-						Assert.Equal(0, types.CheckedItemsCount);
+						// The SQL document's files are restored unless the user says otherwise.
+						Assert.Equal(1, types.CheckedItemsCount);
+						Assert.Equal(CheckState.Checked, types.Items.Single(item => (string)item.Value == "*.sql").CheckState);
 						Assert.Contains(types.Items, item => (string)item.Value == "*.xml;*.xsd;*.xsl;*.xslt");
 						types.SetItemChecked(text, true);
 						((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edAutosaveInterval", true).Single()).Value = 5m;
@@ -184,7 +186,7 @@ namespace BackEnd.Tests
 					// "After the active tab" is the pair of options right and next to the active tab.
 					Assert.True(ServiceManager.Options.GetValue<bool>("TabsAndWindows", "InsertTabsToTheRight"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("TabsAndWindows", "InsertTabsNextToActive"));
-					Assert.Equal("txt", ServiceManager.Options.GetValue<string>("RestoreDocuments", "RestorableFileTypes"));
+					Assert.Equal("sql|txt", ServiceManager.Options.GetValue<string>("RestoreDocuments", "RestorableFileTypes"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("RestoreDocuments", "RestoreOpenDocuments"));
 					Assert.Equal(5, ServiceManager.Options.GetValue<int>("RestoreDocuments", "AutoSaveInterval"));
 				}
