@@ -154,7 +154,7 @@ namespace DevExpress.XtraGrid
 					view.PopulateColumns(ListSource);
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
-					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox imageEdit && imageEdit.GlyphAlignment == HorzAlignment.Center ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
@@ -170,7 +170,8 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images.</summary>
+		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images
+		/// where its glyphs are centred (no text beside them), else their text.</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo && Columns[e.ColumnIndex] is DataGridViewImageColumn)
