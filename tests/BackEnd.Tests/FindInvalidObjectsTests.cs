@@ -371,47 +371,28 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The FindInvalidObjects command (feature FindInvalidObjects) shows the tool window with its view, whose SQL viewer
-		/// holds the shell's text editor.
+		/// In the studio, the FindInvalidObjects command (feature FindInvalidObjects) shows the tool window with its view, whose
+		/// SQL viewer holds the shell's text editor.
 		/// </summary>
 		[Fact]
 		public void CommandShowsTheWindowWithItsSqlViewer ()
 		{
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
-			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
-			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
-				using (run.Shell)
-				{
-					// The studio shell (021) adds the standard commands and its images; here they are added as it would.
-					Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
-					commands.AddGroup("Standard");
-					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
-					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
-					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
-					Devart.Shell.Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects");
-					ServiceManager.Commands.InvokeCommand(command, null);
-					Pump(300);
-					System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
-					Assert.True(host.FindForm().Visible);
-					Assert.IsType<InvalidObjectReaders.FindInvalidObjectsWindow>(host);
-					Assert.Single(Descendants(host).OfType<Devart.Shell.TextEditors.PlainTextEditor>());
-					host.FindForm().Close();
-				}
-			}
-			finally
-			{
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-			}
+				AddStandardCommands(shell);
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), null);
+				Pump(300);
+				System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+				Assert.True(host.FindForm().Visible);
+				Assert.IsType<InvalidObjectReaders.FindInvalidObjectsWindow>(host);
+				Assert.Single(Descendants(host).OfType<Devart.Shell.TextEditors.PlainTextEditor>());
+			});
 		}
 
 		/// <summary>
-		/// The command, given the database, shows the window on the default MySQL connection with the database ticked; Analyze
-		/// fills the result grid with the view whose table was dropped, and only with it.
+		/// In the studio, the command, given the database, shows the window on the default MySQL connection (named in its
+		/// box) with the database ticked; Analyze fills the result grid with the view whose table was dropped, and only with
+		/// it; the command line the window saves runs the same search.
 		/// </summary>
 		[Fact]
 		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
@@ -419,57 +400,39 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			CreateDatabase();
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
-			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
-			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-			string commandLine;
-			try
+			string commandLine = null;
+			StudioHost.Run("Ent", shell =>
 			{
-				ShellHost.Run run = ShellHost.StartWithFeatures("Ent", new[] { "FindInvalidObjects" });
-				using (run.Shell)
+				AddStandardCommands(shell);
+				// The window opens on the default connection: connections earlier tests left are put away first.
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				try
 				{
-					Devart.Shell.Integration.Interfaces.ICommandsIntegration commands = ((CommandLineShell)run.Shell).Integration.Commands;
-					commands.AddGroup("Standard");
-					commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
-					commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
-					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
-					// The window opens on the default connection: connections earlier tests left are put away first.
-					IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
-					foreach (IDataConnection left in connections.GetConnections().ToList())
-						connections.RemoveConnection(left);
-					IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-					try
-					{
-						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
-						System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
-						Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view = Descendants(host).OfType<Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView>().Single();
-						DevExpress.XtraBars.BarItem analyze = (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("btnAnalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-						Assert.True(PumpUntil(() => analyze.Enabled), "The database was not ticked.");
-						analyze.PerformClick();
-						DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
-						Assert.True(PumpUntil(() => grid.Rows.Count > 0), "No invalid object was listed.");
-						Pump(300);
-						string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)))).ToArray();
-						Assert.Single(rows);
-						Assert.Contains("broken", rows[0]);
-						// The connection box names the connection; the command line saved names the program that runs it.
-						Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
-						object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-						commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
-						host.FindForm().Close();
-					}
-					finally
-					{
-						ServiceManager.GetService<IDataConnectionService>().RemoveConnection(connection);
-					}
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
+					System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
+					Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view = Descendants(host).OfType<Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView>().Single();
+					DevExpress.XtraBars.BarItem analyze = (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("btnAnalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+					Assert.True(PumpUntil(() => analyze.Enabled), "The database was not ticked.");
+					analyze.PerformClick();
+					DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
+					Assert.True(PumpUntil(() => grid.Rows.Count > 0), "No invalid object was listed.");
+					Pump(300);
+					string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.FormattedValue)))).ToArray();
+					Assert.Single(rows);
+					Assert.Contains("|View|" + Database + "|broken|", rows[0]);
+					// The connection box names the connection; the command line saved names the program that runs it.
+					Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
+					object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+					commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
 				}
-			}
-			finally
-			{
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-			}
+				finally
+				{
+					connections.RemoveConnection(connection);
+				}
+			});
 			string[] args = System.Text.RegularExpressions.Regex.Matches(commandLine, "(?:\"[^\"]*\"|\\S)+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", string.Empty)).ToArray();
 			Assert.Equal("BackEnd.exe", Path.GetFileName(args[0]));
 			Assert.True(File.Exists(args[0]));
@@ -478,27 +441,16 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// What the window posts to the UI thread runs on the test's thread as it pumps (xunit moves tests between threads,
-		/// and a Windows Forms context stays with the thread that made it).
+		/// The standard SelectAll and Copy commands the SQL viewer's menu names, as the studio shell would add them (its
+		/// start does not yet).
 		/// </summary>
-		private sealed class PostedContext : System.Threading.SynchronizationContext
+		private static void AddStandardCommands (Devart.SytaTor.Shell.SytaTorShell shell)
 		{
-			private readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-			public override void Post (System.Threading.SendOrPostCallback callback, object state)
-			{
-				posted.Enqueue(() => callback(state));
-			}
-
-			public void Run ()
-			{
-				Action action;
-				while (posted.TryDequeue(out action))
-					action();
-			}
+			if (ServiceManager.Commands.FindCommand("SelectAll", "Standard") != null)
+				return;
+			shell.Integration.Commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
+			shell.Integration.Commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
 		}
-
-		private static readonly PostedContext Posted = new PostedContext();
 
 		private static bool PumpUntil (Func<bool> condition)
 		{
@@ -507,7 +459,6 @@ namespace BackEnd.Tests
 			{
 				if (watch.ElapsedMilliseconds > 15000)
 					return false;
-				Posted.Run();
 				System.Windows.Forms.Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -529,7 +480,6 @@ namespace BackEnd.Tests
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
 			while (watch.ElapsedMilliseconds < milliseconds)
 			{
-				Posted.Run();
 				System.Windows.Forms.Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}

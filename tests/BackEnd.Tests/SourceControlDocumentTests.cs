@@ -16,7 +16,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The source-control document as its command opens it behind the licence check, under Xvfb, for a database of the
+	/// The source-control document as its command opens it in the studio (behind the licence check, under Xvfb), for a database of the
 	/// server in BACKEND_TEST_MYSQL linked to a working folder (its change list, commit, refresh, compare pane); its engine
 	/// on the built one (the lists it refills, a commit's dependencies, a conflict's sides); and its change lists' rows:
 	/// their order (by the comparison's object types, a table's static data beside the table), change types and linked
@@ -177,122 +177,114 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
-			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(root);
-			// The main window the shell's notifications run on and the visual style, as the studio shell has them.
-			System.Windows.Forms.Form main = new System.Windows.Forms.Form();
-			Assert.NotEqual(IntPtr.Zero, main.Handle);
-			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(main);
-			ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-			SynchronizationContext previous = SynchronizationContext.Current;
-			SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-			yK.U7D document = null;
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
-				service.AddLink(link);
-
-				Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
-				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(open, null));
-				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
-				document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
-				Assert.Same(link, document.I7z().Link);
-				System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
-				Assert.True(window.Visible);
-				Assert.Equal("Source Control - " + Db, window.Text);
-
-				// The document refreshes itself: its commit list shows the database's tables.
-				DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
-				Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
-				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
-				Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
-				// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
-				DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
-				Assert.Equal(209, split.Height - split.SplitterDistance - split.SplitterWidth);
-				Assert.True(split.SplitterDistance > 209, "lists " + split.SplitterDistance + " px high");
-				Assert.Equal(Db, Descendants(window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single().SourceLine2);
-
-				// Commit from the document writes the checked row's script to the working folder.
-				commitRows().Single(r => r.ObjectName == "orders").Checked = true;
-				Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
-				string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
-				// The progress shows the commit's step until its OK; a refresh then lists what is left.
-				System.Windows.Forms.Button ok = Descendants(window).OfType<Devart.SytaTor.Controls.ProgressControl>().Single().Controls.Find("btnOk", true).OfType<System.Windows.Forms.Button>().Single();
-				Pump(() => ok.Visible, () => "script " + File.Exists(ordersScript));
-				Assert.StartsWith("CREATE TABLE `orders`", File.ReadAllText(ordersScript));
-				ok.PerformClick();
-				Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
-				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-				Pump(() => commitRows().Count == 1, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
-				Assert.Equal("customers", commitRows().Single().ObjectName);
-
-				// A changed table shows in the commit list after the document's refresh.
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
-				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-				Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
-				Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
-
-				// The selected row's two sides show in the compare pane: the database's table has the new column, the
-				// working copy's has not.
-				DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
-				commitView.FocusedRowHandle = -1;
-				commitView.FocusedRowHandle = commitRows().FindIndex(r => r.ObjectName == "orders");
-				CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
-				Assert.Equal(VersionControlCompareMode.SchemaCompare, pane.Mode);
-				Assert.Contains("`total`", pane.SourceText);
-				Assert.DoesNotContain("`total`", pane.TargetText);
-				Assert.StartsWith("CREATE TABLE `orders`", pane.TargetText);
-
-				// A table new in the working copy is in the get-latest list; getting it makes it in the database (no table of
-				// the database is rebuilt, so no warning of lost data).
-				Messages messages = new Messages();
-				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
-				Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-				DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
-				Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
-				Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
-				Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
-				getLatestRows().Single().Checked = true;
-				Descendants(window).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btnGetLatest").PerformClick();
-				Pump(() => ok.Visible, () => "messages " + string.Join(" / ", messages.Shown));
-				Assert.Empty(messages.Shown);
-				Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'invoices'", null)));
-				ok.PerformClick();
-
-				// The command shows the open document rather than a second one; unlinking closes it.
-				ServiceManager.Commands.InvokeCommand(open, link);
-				Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
-				service.RemoveLink(link);
-				Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
-				window.Close();
-				document = null;
-			}
-			finally
-			{
-				if (document != null)
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				yK.U7D document = null;
+				try
 				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+					service.AddLink(link);
+
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(open, null));
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
+					document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					Assert.Same(link, document.I7z().Link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
-					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
-					window?.Close();
+					Assert.True(window.Visible);
+					Assert.Equal("Source Control - " + Db, window.Text);
+
+					// The document refreshes itself: its commit list shows the database's tables.
+					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
+					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+					Assert.Equal("Add Table customers", string.Join(" ", commitGrid.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
+					// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
+					DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
+					Assert.Equal(209, split.Height - split.SplitterDistance - split.SplitterWidth);
+					Assert.True(split.SplitterDistance > 209, "lists " + split.SplitterDistance + " px high");
+					Assert.Equal(Db, Descendants(window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single().SourceLine2);
+
+					// Commit from the document writes the checked row's script to the working folder.
+					commitRows().Single(r => r.ObjectName == "orders").Checked = true;
+					Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
+					string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
+					// The progress shows the commit's step until its OK; a refresh then lists what is left.
+					System.Windows.Forms.Button ok = Descendants(window).OfType<Devart.SytaTor.Controls.ProgressControl>().Single().Controls.Find("btnOk", true).OfType<System.Windows.Forms.Button>().Single();
+					Pump(() => ok.Visible, () => "script " + File.Exists(ordersScript));
+					Assert.StartsWith("CREATE TABLE `orders`", File.ReadAllText(ordersScript));
+					ok.PerformClick();
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+					Pump(() => commitRows().Count == 1, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Assert.Equal("customers", commitRows().Single().ObjectName);
+
+					// A changed table shows in the commit list after the document's refresh.
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
+
+					// The selected row's two sides show in the compare pane: the database's table has the new column, the
+					// working copy's has not.
+					DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
+					commitView.FocusedRowHandle = -1;
+					commitView.FocusedRowHandle = commitRows().FindIndex(r => r.ObjectName == "orders");
+					CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
+					Assert.Equal(VersionControlCompareMode.SchemaCompare, pane.Mode);
+					Assert.Contains("`total`", pane.SourceText);
+					Assert.DoesNotContain("`total`", pane.TargetText);
+					Assert.StartsWith("CREATE TABLE `orders`", pane.TargetText);
+
+					// A table new in the working copy is in the get-latest list; getting it makes it in the database (no table of
+					// the database is rebuilt, so no warning of lost data).
+					Messages messages = new Messages();
+					ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+					File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
+					DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
+					Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
+					Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
+					Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
+					getLatestRows().Single().Checked = true;
+					Descendants(window).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btnGetLatest").PerformClick();
+					Pump(() => ok.Visible, () => "messages " + string.Join(" / ", messages.Shown));
+					Assert.Empty(messages.Shown);
+					Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'invoices'", null)));
+					ok.PerformClick();
+
+					// The command shows the open document rather than a second one; unlinking closes it.
+					ServiceManager.Commands.InvokeCommand(open, link);
+					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
+					service.RemoveLink(link);
+					Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
+					window.Close();
+					document = null;
 				}
-				foreach (IDatabaseToVersionControlLink left in ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
-					ServiceManager.Container.Resolve<ISourceControlService>().RemoveLink(left);
-				main.Dispose();
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
-				SynchronizationContext.SetSynchronizationContext(previous);
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+				finally
+				{
+					if (document != null)
+					{
+						System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
+						ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
+						window?.Close();
+					}
+					foreach (IDatabaseToVersionControlLink left in ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
+						ServiceManager.Container.Resolve<ISourceControlService>().RemoveLink(left);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				}
+			});
+			if (Directory.Exists(root))
+				Directory.Delete(root, true);
 		}
 
 		[Fact]

@@ -70,7 +70,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The Options dialog, its General page and then its Output page (by its caption) changed, both of the "Shell"
+		/// In the studio, the Options dialog, its General page and then its Output page (by its caption) changed, both of the "Shell"
 		/// group: OK keeps the change of each, read back by the next shell.
 		/// </summary>
 		[Fact]
@@ -79,8 +79,7 @@ namespace BackEnd.Tests
 			string[] fileNames = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					fileNames = new[] { OptionStore.GetFileName("Shell"), OptionStore.GetFileName("Document"), OptionStore.GetFileName("RestoreDocuments") };
 					foreach (string fileName in fileNames)
@@ -110,17 +109,16 @@ namespace BackEnd.Tests
 						edit.Start();
 						ServiceManager.Options.EditOptions("EnvGeneral");
 					}
-				}
+				});
 
-				run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					Assert.Equal(5, ServiceManager.Options.GetValue<int>("Shell", "MruItemsCount"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"));
 					// The box maps to two levels only: ticked is Verbose.
 					Assert.Equal(System.Diagnostics.TraceLevel.Verbose, ServiceManager.Options.GetValue<System.Diagnostics.TraceLevel>("Shell", "TraceLevel"));
 					Assert.False(ServiceManager.Options.GetValue<bool>("Shell", "DeleteAppLogFile"));
-				}
+				});
 			}
 			finally
 			{
