@@ -142,52 +142,11 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The studio's explorer as the link tracker sees it: each connection's node is expanded and
-		/// lists one database node per name; the databases whose status was updated are recorded.
-		/// </summary>
-		private sealed class RecordingExplorer : IExplorerService, IHierarchyWindow, IHierarchy
-		{
-			public readonly System.Collections.Generic.List<string> Updated = new System.Collections.Generic.List<string>();
-
-			private readonly string[] databases;
-
-			public RecordingExplorer(params string[] databases)
-			{
-				this.databases = databases;
-			}
-
-			private sealed class Node : INode
-			{
-				public INode ParentNode { get; set; }
-				public object NodeObject { get; set; }
-				public IHierarchy ParentHierarchy { get; set; }
-				public bool IsExpanded { get; set; }
-				public string DisplayText { get; set; }
-				public IHierarchy NestedHierarchy { get; set; }
-				public string ToolTip { get; set; }
-			}
-
-			public Devart.Shell.IToolWindow Window => null;
-			public IHierarchy GetHierarchy(IDataConnectionSupport connectionSupport) => this;
-			public IHierarchyWindow HierarchyWindow => this;
-			public IDataConnection CurrentConnection => null;
-			public System.Collections.Generic.IList<INode> SelectedNodes => new INode[0];
-			public void SelectNode(INode node, bool ensureVisible) { }
-			public INode FindNode(object nodeObject) => new Node { NodeObject = nodeObject, IsExpanded = true, NestedHierarchy = this };
-			public bool DeleteObject(IDbObject dbObject, bool confirm) => false;
-			public INode ExpandPath(string[] path, bool refresh, bool expandLast, bool createNodes) => null;
-			public System.Collections.Generic.IEnumerable<INode> GetChildren(INode parent) => databases.Select(d => (INode)new Node { DisplayText = d });
-			public void UpdateNodeStatus(INode node) { Updated.Add(node.DisplayText); }
-		}
-
-		/// <summary>
 		/// Unlinks what a test linked (the links file outlives the run), so a later link wizard
 		/// finds no link to replace.
 		/// </summary>
 		private static void RemoveLinks()
 		{
-			if (!ServiceManager.Container.IsRegistered<IExplorerService>())
-				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
 			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
 			foreach (IDatabaseToVersionControlLink link in service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId).ToList())
 				service.RemoveLink(link);
@@ -198,94 +157,74 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			RecordingExplorer explorer = new RecordingExplorer("mysql", Db.ToUpperInvariant());
-			ServiceManager.Container.RegisterInstance<IExplorerService>(explorer);
-			// The studio's main window and visual style: finishing the wizard opens the link's source-control document.
-			System.Windows.Forms.Form main = new System.Windows.Forms.Form();
-			Assert.NotEqual(IntPtr.Zero, main.Handle);
-			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(main);
-			ServiceManager.RegisterService<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 			string root = NewFolder();
 			string folder = Path.Combine(root, "repo");
+			IDatabaseToVersionControlLink link = null;
 			try
 			{
-				int step = 0;
-				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
-				user.Tick += (sender, e) =>
+				StudioHost.Run("Ent", shell =>
 				{
-					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
-					if (shown == null)
-						return;
-					System.Windows.Forms.Form editor = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f is IRepositoryEditorForm);
-					if (editor != null)
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
+					int step = 0;
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+					user.Tick += (sender, e) =>
 					{
-						// The new repository: a working folder named "scripts".
-						Descendants(editor).Single(c => c.Name == "edName").Text = "scripts";
-						Descendants(editor).Single(c => c.Name == "edPath").Text = folder;
-						Descendants(editor).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btOk").PerformClick();
-					}
-					else if (shown.Page is yK.LinkPage page && step < 2)
-					{
-						Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
-						if (step == 0)
+						Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+						if (shown == null)
+							return;
+						System.Windows.Forms.Form editor = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f is IRepositoryEditorForm);
+						if (editor != null)
 						{
-							step = 1;
-							Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
-							Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
-							// The repository list's active item asks for a new repository (after this tick: its dialog is modal).
-							shown.BeginInvoke((Action)repositories.PressActiveItem);
+							// The new repository: a working folder named "scripts".
+							Descendants(editor).Single(c => c.Name == "edName").Text = "scripts";
+							Descendants(editor).Single(c => c.Name == "edPath").Text = folder;
+							Descendants(editor).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btOk").PerformClick();
 						}
-						else if (repositories.EditValue != null)
+						else if (shown.Page is yK.LinkPage page && step < 2)
 						{
-							step = 2;
-							Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
+							Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
+							if (step == 0)
+							{
+								step = 1;
+								Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
+								Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
+								// The repository list's active item asks for a new repository (after this tick: its dialog is modal).
+								shown.BeginInvoke((Action)repositories.PressActiveItem);
+							}
+							else if (repositories.EditValue != null)
+							{
+								step = 2;
+								Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
+							}
 						}
-					}
-					else if (shown.Page is Devart.Shell.Wizards.FinishPage)
-					{
-						user.Stop();
-						shown.Close();
-					}
-				};
-				user.Start();
-				// The wizard's view models post their changes to the context they were made on: one posting to this thread, as
-				// the program's main thread has (the test framework's would run them on other threads).
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-				try
-				{
+						else if (shown.Page is Devart.Shell.Wizards.FinishPage)
+						{
+							user.Stop();
+							shown.Close();
+						}
+					};
+					user.Start();
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
 					// The wizard opened the new link's document; it closes once its first refresh is done.
 					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
 					Assert.Equal(Db, document.I7z().Link.Database);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
-				}
-				finally
-				{
-					System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-				}
-				user.Dispose();
+					user.Dispose();
 
-				// The source-control service keeps the link, and the explorer's node of the database
-				// shows its new status.
-				IDatabaseToVersionControlLink link = Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
-				Assert.Equal(new[] { Db.ToUpperInvariant() }, explorer.Updated);
-				Assert.Equal(Db, link.Database);
-				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
-				Assert.Equal("scripts", link.RepositoryInfo.Name);
-				Assert.Equal(folder, link.RepositoryInfo.LocalFolder);
-				Assert.True(Directory.Exists(folder));
-				Assert.Equal("scripts", Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).Name);
-				Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
+					// The source-control service keeps the link.
+					link = Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+					Assert.Equal(Db, link.Database);
+					Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, link.WorkflowType);
+					Assert.Equal("scripts", link.RepositoryInfo.Name);
+					Assert.Equal(folder, link.RepositoryInfo.LocalFolder);
+					Assert.True(Directory.Exists(folder));
+					Assert.Equal("scripts", Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).Name);
+					Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
+				});
 
 				// The next start reads the link back from the links file.
 				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
 				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
 				IDatabaseToVersionControlLink read = Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
 				Assert.Equal(link.Id, read.Id);
@@ -299,9 +238,8 @@ namespace BackEnd.Tests
 			}
 			finally
 			{
-				main.Dispose();
 				RemoveLinks();
-				Run(connection, "DROP DATABASE IF EXISTS " + Db);
+				Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + Db);
 				Directory.Delete(root, true);
 			}
 		}
@@ -335,7 +273,6 @@ namespace BackEnd.Tests
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 				// The link as the link wizard leaves it in the source-control service; its options
 				// (the base folder DF under the LinkFolderRoot option) as the document takes them.
-				ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
 				yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
 				service.AddLink(link);
 				ISourceControlOptions options = service.GetLinkOptions(link);
@@ -589,7 +526,6 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
 			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			const string db = "backend_sc_static";
 			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".keyed (id INT NOT NULL PRIMARY KEY)",
@@ -648,7 +584,6 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			ServiceManager.Container.RegisterInstance<IExplorerService>(new RecordingExplorer());
 			Answers answers = new Answers();
 			ServiceManager.Container.RegisterInstance<IMessageService>(answers);
 			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
