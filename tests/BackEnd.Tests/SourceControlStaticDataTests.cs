@@ -213,59 +213,50 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_data_list";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)",
-				"CREATE TABLE " + db + ".loose (v INT)");
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-scdata-list")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				List<string> shown = null;
-				List<bool> enabled = null;
-				string caption = null;
-				System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
-				user.Tick += (sender, e) =>
-				{
-					System.Windows.Forms.Form form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "LinkStaticDataForm");
-					Devart.Shell.Controls.CustomGridControl grid = form == null ? null : SourceControlTests.Descendants(form).OfType<Devart.Shell.Controls.CustomGridControl>().Single();
-					if (!(grid?.DataSource is IList<StaticDataTableItem> tables) || !form.Visible)
-						return;
-					user.Stop();
-					caption = form.Text;
-					shown = tables.Select(t => t.Name).ToList();
-					enabled = tables.Select(t => t.LinkedEnabled).ToList();
-					// The user ticks the table, then applies.
-					Devart.Shell.Controls.CheckColumnGridView view = (Devart.Shell.Controls.CheckColumnGridView)grid.MainView;
-					view.SetCellCheckState(view.Columns["Linked"], view.GetRowHandle(shown.IndexOf("codes")), System.Windows.Forms.CheckState.Checked);
-					SourceControlTests.Descendants(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btApply").PerformClick();
-				};
-				user.Start();
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-				System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_data_list";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)",
+					"CREATE TABLE " + db + ".loose (v INT)");
 				try
 				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-scdata-list")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					List<string> shown = null;
+					List<bool> enabled = null;
+					string caption = null;
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+					user.Tick += (sender, e) =>
+					{
+						System.Windows.Forms.Form form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "LinkStaticDataForm");
+						Devart.Shell.Controls.CustomGridControl grid = form == null ? null : SourceControlTests.Descendants(form).OfType<Devart.Shell.Controls.CustomGridControl>().Single();
+						if (!(grid?.DataSource is IList<StaticDataTableItem> tables) || !form.Visible)
+							return;
+						user.Stop();
+						caption = form.Text;
+						shown = tables.Select(t => t.Name).ToList();
+						enabled = tables.Select(t => t.LinkedEnabled).ToList();
+						// The user ticks the table, then applies.
+						Devart.Shell.Controls.CheckColumnGridView view = (Devart.Shell.Controls.CheckColumnGridView)grid.MainView;
+						view.SetCellCheckState(view.Columns["Linked"], view.GetRowHandle(shown.IndexOf("codes")), System.Windows.Forms.CheckState.Checked);
+						SourceControlTests.Descendants(form).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.Name == "btApply").PerformClick();
+					};
+					user.Start();
 					ICommand command = ServiceManager.Commands.FindCommand("LinkUnlinkStaticData", "SourceControl");
 					Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
 					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, link));
+					user.Dispose();
+					Assert.Equal("Link/Unlink Static Data - " + db, caption);
+					Assert.Equal(new[] { "codes", "loose" }, shown);
+					Assert.Equal(new[] { true, false }, enabled);
+					Assert.Equal(new[] { "codes" }, link.LinkedData);
 				}
 				finally
 				{
-					System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					user.Dispose();
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
 				}
-				Assert.Equal("Link/Unlink Static Data - " + db, caption);
-				Assert.Equal(new[] { "codes", "loose" }, shown);
-				Assert.Equal(new[] { true, false }, enabled);
-				Assert.Equal(new[] { "codes" }, link.LinkedData);
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-			}
+			});
 		}
 
 		private static void Invoke(string name, SourceControlEngine engine)
