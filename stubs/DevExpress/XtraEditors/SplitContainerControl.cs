@@ -58,7 +58,7 @@ namespace DevExpress.XtraEditors
 		/// </summary>
 		public int SplitterPosition
 		{
-			get { return SplitterDistance; }
+			get { return FixedPanel == SplitFixedPanel.Panel2 ? Length - SplitterDistance - SplitterWidth : SplitterDistance; }
 			set
 			{
 				if (value > 0)
@@ -73,10 +73,10 @@ namespace DevExpress.XtraEditors
 
 		private void ApplySplitterPosition()
 		{
-			int size = Orientation == Orientation.Vertical ? Width : Height;
-			if (pendingPosition > 0 && pendingPosition + SplitterWidth < size)
+			int distance = FixedPanel == SplitFixedPanel.Panel2 ? Length - pendingPosition - SplitterWidth : pendingPosition;
+			if (pendingPosition > 0 && distance > 0 && distance + SplitterWidth < Length)
 			{
-				SplitterDistance = pendingPosition;
+				SplitterDistance = distance;
 				pendingPosition = 0;
 			}
 		}
@@ -107,6 +107,12 @@ namespace DevExpress.XtraEditors
 		public new void ResumeLayout()
 		{
 			ResumeLayout(true);
+		}
+
+		/// <summary>The size the two panels and the splitter share (the height when the panels are stacked).</summary>
+		private int Length
+		{
+			get { return Orientation == Orientation.Horizontal ? Height : Width; }
 		}
 	}
 }
