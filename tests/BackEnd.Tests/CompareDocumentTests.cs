@@ -176,6 +176,23 @@ namespace BackEnd.Tests
 					using (XmlReader reader = XmlReader.Create(file))
 						reopened.LoadFromXml(reader);
 					Assert.Equal(new[] { source, target }, new[] { reopened.SourceProvider.SchemaName, reopened.TargetProvider.SchemaName });
+
+					// Synchronize, run on the target through its wizard, leaves every object equal once the document compares again.
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							((DevExpress.XtraEditors.CheckEdit)wizard.Controls.Find("rbExecuteToDatabase", true).Single()).Checked = true;
+							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+						};
+						user.Start();
+						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null));
+					}
+					Pump(() => document.Synchronization.IsDone && !document.Comparison.IsRunning && document.Comparison.Result.ComparisonObjects.All(o => o.State == ComparisonState.Equal), () => string.Join(" / ", messages.Shown));
 				}
 				finally
 				{

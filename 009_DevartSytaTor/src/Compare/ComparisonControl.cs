@@ -1303,9 +1303,9 @@ namespace Devart.SytaTor.Compare
 		/// <param name="e">Arguments.</param>
 		private void ReportOperationProgress(object sender, ComparisonProgressEventArgs e)
 		{
-			// Detailed progress is dropped in the standalone shell and forwarded only inside a
-			// hosting IDE.
-			if(ServiceManager.Shell.IdeType == IdeType.Standalone)
+			// Detailed progress is forwarded in the standalone shell and dropped inside a hosting
+			// IDE.
+			if(ServiceManager.Shell.IdeType != IdeType.Standalone)
 			{
 				return;
 			}

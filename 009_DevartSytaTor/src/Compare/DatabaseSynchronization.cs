@@ -51,11 +51,11 @@ namespace Devart.SytaTor.Compare
 		public SynchronizationWarnings Warnings { get; } = new SynchronizationWarnings();
 
 		/// <summary>
-		/// No step-by-step progress (OperationProgress) is raised, only the overall Progress.
+		/// A run on the target starts its step (OperationProgress) before it reports the step's Progress.
 		/// </summary>
 		public virtual bool SupportsDetailedProgress
 		{
-			get { return false; }
+			get { return true; }
 		}
 
 		/// <summary>
@@ -149,6 +149,7 @@ namespace Devart.SytaTor.Compare
 					if (target == null)
 						throw new InvalidOperationException("Only a database target can run the synchronization script.");
 					int executed = 0;
+					RaiseEvent(OperationProgress, this, new ComparisonProgressEventArgs(0) { ObjectsCount = script.Statements.Count });
 					foreach (string statement in script.Statements)
 					{
 						if (CancelRequested)
