@@ -126,6 +126,7 @@ namespace BackEnd.Tests
 				{
 					string caption = null;
 					object source = null, target = null;
+					bool empty = false;
 					System.Collections.Generic.List<string> pages = new System.Collections.Generic.List<string>();
 					using (Timer user = new Timer { Interval = 50 })
 					{
@@ -140,6 +141,13 @@ namespace BackEnd.Tests
 								caption = shown.Text;
 								source = page.SourceTargetControl.SourceDestination.GetProperty(DestinationProperty.SchemaName);
 								target = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.SchemaName);
+								// With no target the page keeps Next and Compare off.
+								object connection = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.ConnectionSupport);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, null);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.SchemaName, null);
+								empty = !Find<Button>(shown, "btnNext").Enabled && !Find<Button>(shown, "btnFinish").Enabled;
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.SchemaName, target);
 								Find<Button>(shown, "btnNext").PerformClick();
 							}
 							else
@@ -157,6 +165,7 @@ namespace BackEnd.Tests
 					Assert.Contains("Schema Comparison", caption);
 					Assert.Equal(Db, source);
 					Assert.Equal(Db + "2", target);
+					Assert.True(empty, string.Join(" / ", messages.Asked));
 					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
 					// Leaving after the sides were checked asks first.
 					Assert.Contains(Devart.SytaTor.DbStringsRes.AbortWizard, messages.Asked);

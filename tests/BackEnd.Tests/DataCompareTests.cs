@@ -70,6 +70,7 @@ namespace BackEnd.Tests
 				{
 					string caption = null;
 					object source = null, target = null;
+					bool empty = false;
 					List<string> pages = new List<string>();
 					DateTime giveUp = DateTime.Now.AddSeconds(60);
 					using (Timer user = new Timer { Interval = 50 })
@@ -92,6 +93,14 @@ namespace BackEnd.Tests
 								caption = shown.Text;
 								source = page.SourceTargetControl.SourceDestination.GetProperty(DestinationProperty.SchemaName);
 								target = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.SchemaName);
+								// With no target the page says so and keeps the user on it.
+								object connection = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.ConnectionSupport);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, null);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.SchemaName, null);
+								Find<Button>(shown, "btnNext").PerformClick();
+								empty = messages.Asked.Contains(Devart.SytaTor.DbErrorsRes.Comparison_SelectDatabases) && shown.Page == page;
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection);
+								page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.SchemaName, target);
 								Find<Button>(shown, "btnNext").PerformClick();
 							}
 							else
@@ -109,6 +118,7 @@ namespace BackEnd.Tests
 					Assert.Contains("Data Comparison", caption);
 					Assert.Equal(Db, source);
 					Assert.Equal(Db + "2", target);
+					Assert.True(empty, string.Join(" / ", messages.Asked));
 					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
 					Assert.Contains(DbStringsRes.AbortWizard, messages.Asked);
 				}

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Compare
 			IIocContainer comparisonContainer = container.IsRegistered<IComparisonService>() ? container.Resolve<IComparisonService>().Container : container;
 			IDatabaseMetadataProvider provider = comparisonContainer.Resolve<IDatabaseMetadataProvider>();
 			provider.ConnectionSupport = connectionSupport;
-			provider.SchemaName = string.IsNullOrEmpty(databaseName) ? connectionSupport.Database : databaseName;
+			provider.SchemaName = string.IsNullOrEmpty(databaseName) ? connectionSupport?.Database : databaseName;
 			return provider;
 		}
 	}

@@ -3,6 +3,7 @@ using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Wizards;
+using Devart.ComponentModel.Runtime;
 using System.Threading;
 using System.Threading.Tasks;
 using IMetadataProvider = Devart.SytaTor.Compare.IMetadataProvider;
@@ -133,14 +134,14 @@ namespace Devart.SytaTor.Compare.Wizards
     {
       base.UpdateButtons();
 
-      // A source control destination on either side disables Next and Finish, after the base has
-      // set them.
+      // A source control destination on either side, or a side the page finds invalid, disables
+      // Next and Finish, after the base has set them.
       var sourceIsSourceControl = SourceTargetControl.SourceStorageType == StorageTypes.SourceControl;
       var targetIsSourceControl = SourceTargetControl.TargetStorageType == StorageTypes.SourceControl;
 
       var sourceControlIsSelected = sourceIsSourceControl || targetIsSourceControl;
-      Wizard.SetButtonsState(WizardButtons.Next, !sourceControlIsSelected);
-      Wizard.SetButtonsState(WizardButtons.Finish, !sourceControlIsSelected);
+      Wizard.SetButtonsState(WizardButtons.Next, !sourceControlIsSelected && Validity.Severity.IsOK());
+      Wizard.SetButtonsState(WizardButtons.Finish, !sourceControlIsSelected && Validity.Severity.IsOK());
     }
     #region IMetadataProviderFactory
 
