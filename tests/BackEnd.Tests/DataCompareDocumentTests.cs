@@ -198,6 +198,12 @@ namespace BackEnd.Tests
 						Assert.Equal(tab.Value, Enumerable.Range(0, data.Count).Select(i => Convert.ToString(data.GetRow(i)[data.FixedColumnsCount - 1])).OrderBy(k => k));
 						Assert.Equal(tab.Value.Length, shown.MainView is DevExpress.XtraGrid.Views.Base.ColumnView view ? view.RowCount : -1);
 					}
+					// The records grid shows no internal column, and the rows' states by their names.
+					results.SetComparisonObject(items, DataComparisonResultTab.All);
+					DataGridView records = (CompareGridControl)tabs.SelectedTabPage.Controls[0];
+					Assert.DoesNotContain(records.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText.StartsWith("{"));
+					DataGridViewColumn status = records.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == CompareSR.Status);
+					Assert.Equal(new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(CompareUtils.GetComparisonStateName), records.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[status.Index].FormattedValue));
 					XtraTabPage Page(string name) => tabs.TabPages.Cast<XtraTabPage>().Single(p => p.Name == name);
 					Assert.Equal("4", tabs.GetCounterText(Page("tpAll")));
 					Assert.Equal("1", tabs.GetCounterText(Page("tpEqual")));
@@ -327,24 +333,24 @@ namespace BackEnd.Tests
 			DataComparisonObject items = Compared();
 			IocContainer container = new IocContainer();
 			container.RegisterInstance<IDataSerializer>(new DataSerializer());
-			Assert.Equal(new object[] { 2 }, new DifferentDataSource(container, items).GetRow(0).Skip(3).Take(1));
-			Assert.Equal(3, new InSourceDataSource(container, items).GetRow(0)[3]);
-			Assert.Equal(4, new InTargetDataSource(container, items).GetRow(0)[3]);
-			Assert.Equal(1, new EqualDataSource(container, items).GetRow(0)[3]);
+			Assert.Equal(new object[] { 2 }, new DifferentDataSource(container, items).GetRow(0).Skip(2).Take(1));
+			Assert.Equal(3, new InSourceDataSource(container, items).GetRow(0)[2]);
+			Assert.Equal(4, new InTargetDataSource(container, items).GetRow(0)[2]);
+			Assert.Equal(1, new EqualDataSource(container, items).GetRow(0)[2]);
 			Assert.Equal(4, new AllRecordsDataSource(container, items).Count);
 
-			// Marks, state, difference flags and key, then each compared column's source and target values; a side
-			// without the row has nulls.
+			// Marks, state and key, each compared column's source and target values (a side without the row has nulls),
+			// then the difference flags.
 			DifferentDataSource different = new DifferentDataSource(container, items);
-			Assert.Equal(4, different.FixedColumnsCount);
+			Assert.Equal(3, different.FixedColumnsCount);
 			IList<object> changed = different.GetRow(0);
 			Assert.Equal(new object[] { true, ComparisonState.Different }, changed.Take(2));
-			Assert.Equal(new[] { false, true }, (bool[])changed[2]);
-			Assert.Equal(new object[] { 2, 2, "changed", "other" }, changed.Skip(4));
-			Assert.Equal(new object[] { 3, DBNull.Value, "source only", DBNull.Value }, new InSourceDataSource(container, items).GetRow(0).Skip(4));
+			Assert.Equal(new[] { false, true }, (bool[])changed.Last());
+			Assert.Equal(new object[] { 2, 2, "changed", "other" }, changed.Skip(3).Take(4));
+			Assert.Equal(new object[] { 3, DBNull.Value, "source only", DBNull.Value }, new InSourceDataSource(container, items).GetRow(0).Skip(3).Take(4));
 			PropertyDescriptorCollection columns = different.GetItemProperties(null);
-			Assert.Equal(new[] { "id", "Source:id", "Target:id", "Source:name", "Target:name" }, columns.Cast<PropertyDescriptor>().Skip(3).Select(p => p.Name));
-			Assert.Equal(new[] { "name", "name" }, columns.Cast<VirtualDataSourcePropertyDescriptor>().Skip(6).Select(p => p.Name));
+			Assert.Equal(new[] { "id", "Source:id", "Target:id", "Source:name", "Target:name" }, columns.Cast<PropertyDescriptor>().Skip(2).Take(5).Select(p => p.Name));
+			Assert.Equal(new[] { "name", "name" }, columns.Cast<VirtualDataSourcePropertyDescriptor>().Skip(5).Take(2).Select(p => p.Name));
 
 			// The grid's check marks are the rows' include marks.
 			ISyncRecordsStorage marks = different;
@@ -370,9 +376,9 @@ namespace BackEnd.Tests
 			for (int i = 0; i < ComparisonRecordsDataSource.PageSize; i++)
 				equal.GetRow(i);
 			Assert.Equal(1, serializer.Reads);
-			Assert.Equal(100 + ComparisonRecordsDataSource.PageSize - 1, equal.GetRow(ComparisonRecordsDataSource.PageSize)[3]);
+			Assert.Equal(100 + ComparisonRecordsDataSource.PageSize - 1, equal.GetRow(ComparisonRecordsDataSource.PageSize)[2]);
 			Assert.Equal(2, serializer.Reads);
-			Assert.Equal(1, equal.GetRow(0)[3]);
+			Assert.Equal(1, equal.GetRow(0)[2]);
 			Assert.Equal(3, serializer.Reads);
 			Assert.Throws<ArgumentOutOfRangeException>(() => equal.GetRow(equal.Count));
 

@@ -154,7 +154,8 @@ namespace DevExpress.XtraGrid
 					view.PopulateColumns(ListSource);
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
-					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images.
+					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
@@ -170,14 +171,20 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images.</summary>
+		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images
+		/// or texts (an item of a number stands for the enumeration's member of that number).</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
-			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo && Columns[e.ColumnIndex] is DataGridViewImageColumn)
+			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo)
 			{
-				int index = combo.Items.FirstOrDefault(item => Equals(item.Value, e.Value))?.ImageIndex ?? -1;
+				object value = e.Value is System.Enum ? System.Convert.ToInt32(e.Value) : e.Value;
+				DevExpress.XtraEditors.Controls.ImageComboBoxItem item = combo.Items.FirstOrDefault(i => Equals(i.Value, e.Value) || Equals(i.Value, value));
+				int index = item?.ImageIndex ?? -1;
 				ImageList images = combo.SmallImages as ImageList;
-				e.Value = images != null && index >= 0 && index < images.Images.Count ? images.Images[index] : null;
+				if (Columns[e.ColumnIndex] is DataGridViewImageColumn)
+					e.Value = images != null && index >= 0 && index < images.Images.Count ? images.Images[index] : null;
+				else if (item != null)
+					e.Value = item.Description;
 				e.FormattingApplied = true;
 			}
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)

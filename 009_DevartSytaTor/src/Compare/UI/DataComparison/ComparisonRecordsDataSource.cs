@@ -10,8 +10,9 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 {
 	/// <summary>
 	/// The rows of one kind of a compared table as a result grid shows them, read a page at a time through the data
-	/// serializer. Columns: the include mark, the row's state, its per-column difference flags, the key columns, then
-	/// a source and a target column for each compared column. It is also the grid's include marks (by row index).
+	/// serializer. Columns: the include mark, the row's state, the key columns (these are the fixed ones), a source and a
+	/// target column for each compared column, then its per-column difference flags (read by the grid, not shown). It is
+	/// also the grid's include marks (by row index).
 	/// </summary>
 	public abstract class ComparisonRecordsDataSource : VirtualDataSource, ISyncRecordsStorage
 	{
@@ -57,7 +58,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 
 		public override int FixedColumnsCount
 		{
-			get { return 3 + ComparisonObject.KeyColumns.Count; }
+			get { return 2 + ComparisonObject.KeyColumns.Count; }
 		}
 
 		/// <summary>
@@ -80,11 +81,10 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 		{
 			DataRecordComparison record = GetRecord(index);
 			IList<string> columns = ComparisonObject.Columns;
-			List<object> row = new List<object>(FixedColumnsCount + columns.Count * 2)
+			List<object> row = new List<object>(FixedColumnsCount + columns.Count * 2 + 1)
 			{
 				record.IncludeInScript,
-				record.State,
-				columns.Select((c, i) => record.DifferentColumns.Contains(i)).ToArray()
+				record.State
 			};
 			foreach (string key in ComparisonObject.KeyColumns)
 			{
@@ -96,6 +96,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 				row.Add(Value(record.SourceValues, i));
 				row.Add(Value(record.TargetValues, i));
 			}
+			row.Add(columns.Select((c, i) => record.DifferentColumns.Contains(i)).ToArray());
 			return row;
 		}
 
@@ -104,8 +105,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 			List<PropertyDescriptor> properties = new List<PropertyDescriptor>
 			{
 				new VirtualDataSourcePropertyDescriptor(IncludeFieldName, IncludeFieldName, typeof(bool), "bool"),
-				new VirtualDataSourcePropertyDescriptor(StateFieldName, StateFieldName, typeof(ComparisonState), "state"),
-				new VirtualDataSourcePropertyDescriptor(DifferencesFieldName, DifferencesFieldName, typeof(object), "flags")
+				new VirtualDataSourcePropertyDescriptor(StateFieldName, StateFieldName, typeof(ComparisonState), "state")
 			};
 			foreach (string key in ComparisonObject.KeyColumns)
 				properties.Add(new VirtualDataSourcePropertyDescriptor(key, key, typeof(object), TypeName(IndexOf(key))));
@@ -116,6 +116,7 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 				properties.Add(new VirtualDataSourcePropertyDescriptor("Source:" + columns[i], columns[i], typeof(object), TypeName(i)));
 				properties.Add(new VirtualDataSourcePropertyDescriptor("Target:" + columns[i], columns[i], typeof(object), TypeName(i)));
 			}
+			properties.Add(new VirtualDataSourcePropertyDescriptor(DifferencesFieldName, DifferencesFieldName, typeof(object), "flags"));
 			return new PropertyDescriptorCollection(properties.ToArray());
 		}
 
