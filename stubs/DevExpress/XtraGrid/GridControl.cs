@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraGrid.GridControl (DevExpress WinForms is not served): a DataGridView showing the rows of
 // its DataSource through its MainView; the view's columns become the DataGridView's columns (all public properties of
-// the row type when the view has none), and the view's painter draws over the rows.
+// the row type when the view has none), and the view's painter draws over the rows. A view that draws its rows itself
+// (ItemsView) gets no cells.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -148,7 +149,7 @@ namespace DevExpress.XtraGrid
 		{
 			Columns.Clear();
 			base.DataSource = null;
-			if (mainView is ColumnView view)
+			if (mainView is ColumnView view && view.ShowsCells)
 			{
 				if (view.Columns.Count == 0 && ListSource != null)
 					view.PopulateColumns(ListSource);
@@ -164,7 +165,7 @@ namespace DevExpress.XtraGrid
 				}
 				ColumnHeadersVisible = view.ShowColumnHeaders;
 			}
-			if (ListSource != null && ListSource.Count > 0)
+			if (ListSource != null && ListSource.Count > 0 && (mainView as ColumnView)?.ShowsCells != false)
 				base.DataSource = ListSource;
 			mainView?.VisualClientNotifyDataRefreshInternal();
 			Invalidate();

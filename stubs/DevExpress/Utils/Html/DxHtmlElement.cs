@@ -48,7 +48,10 @@ namespace DevExpress.Utils.Html
 
 		public DxHtmlElement FindElementById (string id)
 		{
-			return FindElement(e => e.Id == id);
+			DxHtmlElement element = FindElement(e => e.Id == id);
+			if (element == null && (this as DxHtmlRootElement)?.MakesMissingElements == true)
+				AppendChild(element = new DxHtmlElement("div") { Id = id });
+			return element;
 		}
 
 		public DxHtmlElement[] FindElementsByClass (string className)

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Utils.Html.DxHtmlRootElement (DevExpress WinForms is not served): the root of a rendered
-// HTML template.
+// HTML template. A root that makes missing elements (an item of ItemsView, whose HTML is drawn plainly) makes an element
+// asked for by an id it does not hold.
 namespace DevExpress.Utils.Html
 {
 	public class DxHtmlRootElement : DxHtmlElement
@@ -8,5 +9,7 @@ namespace DevExpress.Utils.Html
 			: base("#root")
 		{
 		}
+
+		internal bool MakesMissingElements { get; set; }
 	}
 }

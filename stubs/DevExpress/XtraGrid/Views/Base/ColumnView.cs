@@ -99,6 +99,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		internal virtual bool ShowColumnHeaders => true;
 
+		/// <summary>Whether the grid shows the rows' cells (a view that draws its rows itself shows none).</summary>
+		internal virtual bool ShowsCells => true;
+
 		public virtual bool IsMultiSelect => false;
 
 		public int FocusedRowHandle

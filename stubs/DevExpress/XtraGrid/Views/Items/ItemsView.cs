@@ -1,9 +1,11 @@
 // Stand-in for DevExpress.XtraGrid.Views.Items.ItemsView and its event arguments (DevExpress WinForms is not served):
 // a view of one HTML item a row. The template of each row is asked for through QueryItemTemplate and its elements
-// customised through CustomizeItem; the HTML is not rendered, so no element is clicked here. A refresh that changes
-// the number of rows raises RowCountChanged.
+// customised through CustomizeItem; the grid draws the items one under another, each template's HTML drawn plainly
+// (HtmlPlainText; ${Field} takes the row's field), the last at the bottom, and the mouse wheel scrolls them. No element
+// is clicked here. A refresh that changes the number of rows raises RowCountChanged.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Html;
@@ -15,7 +17,9 @@ namespace DevExpress.XtraGrid.Views.Items
 {
 	public class ItemsView : ColumnView
 	{
+		private static readonly System.Text.RegularExpressions.Regex Field = new System.Text.RegularExpressions.Regex("\\$\\{(\\w+)\\}");
 		private int lastRowCount;
+		private int scrolledUp;
 		private ItemsViewInfo viewInfo;
 
 		public event EventHandler<QueryItemTemplateEventArgs> QueryItemTemplate;
@@ -33,9 +37,71 @@ namespace DevExpress.XtraGrid.Views.Items
 		{
 			base.OnGridControlChanged(prevControl);
 			if (prevControl != null)
+			{
 				prevControl.KeyDown -= OnGridKeyDown;
+				prevControl.Paint -= OnGridPaint;
+				prevControl.MouseWheel -= OnGridMouseWheel;
+			}
 			if (GridControl != null)
+			{
 				GridControl.KeyDown += OnGridKeyDown;
+				GridControl.Paint += OnGridPaint;
+				GridControl.MouseWheel += OnGridMouseWheel;
+			}
+		}
+
+		internal override bool ShowsCells => false;
+
+		private const int Margin = 8, Padding = 6;
+
+		/// <summary>The items, the last at the bottom of the grid, over what the grid drew.</summary>
+		private void OnGridPaint (object sender, PaintEventArgs e)
+		{
+			System.Drawing.Rectangle client = GridControl.ClientRectangle;
+			using (System.Drawing.SolidBrush back = new System.Drawing.SolidBrush(GridControl.BackgroundColor))
+				e.Graphics.FillRectangle(back, client);
+			List<HtmlPlainText> items = new List<HtmlPlainText>();
+			List<int> heights = new List<int>();
+			int width = client.Width - 2 * (Margin + Padding);
+			for (int handle = 0; handle < RowCount; handle++)
+			{
+				object row = GetRow(handle);
+				HtmlPlainText item = new HtmlPlainText(Field.Replace(GetItemTemplate(handle).Template, m => System.Convert.ToString(System.ComponentModel.TypeDescriptor.GetProperties(row)[m.Groups[1].Value]?.GetValue(row))));
+				items.Add(item);
+				heights.Add(item.Draw(e.Graphics, new System.Drawing.Rectangle(0, 0, width, 0), GridControl.Font, GridControl.ForeColor, true));
+			}
+			int total = heights.Sum(h => h + 2 * Padding + Margin) + Margin;
+			scrolledUp = System.Math.Max(0, System.Math.Min(scrolledUp, total - client.Height));
+			int y = System.Math.Min(Margin, client.Height - total + Margin) + scrolledUp;
+			for (int i = 0; i < items.Count; i++)
+			{
+				System.Drawing.Rectangle box = new System.Drawing.Rectangle(Margin, y, client.Width - 2 * Margin, heights[i] + 2 * Padding);
+				if (box.Bottom > 0 && box.Top < client.Height && heights[i] > 0)
+				{
+					if (items[i].BackColor != null)
+						using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(items[i].BackColor.Value))
+							e.Graphics.FillRectangle(brush, box);
+					e.Graphics.DrawRectangle(System.Drawing.SystemPens.ControlLight, box);
+					items[i].Draw(e.Graphics, new System.Drawing.Rectangle(Margin + Padding, y + Padding, width, heights[i]), GridControl.Font, GridControl.ForeColor, false);
+				}
+				y += heights[i] + 2 * Padding + Margin;
+			}
+		}
+
+		private void OnGridMouseWheel (object sender, MouseEventArgs e)
+		{
+			scrolledUp += e.Delta / 4;
+			Invalidate();
+		}
+
+		/// <summary>A rebinding that changed the number of rows raises RowCountChanged.</summary>
+		protected override void VisualClientNotifyDataRefresh ()
+		{
+			base.VisualClientNotifyDataRefresh();
+			if (RowCount == lastRowCount)
+				return;
+			lastRowCount = RowCount;
+			OnDataController_VisibleRowCountChanged(DataController, EventArgs.Empty);
 		}
 
 		private void OnGridKeyDown(object sender, KeyEventArgs e)
@@ -70,7 +136,7 @@ namespace DevExpress.XtraGrid.Views.Items
 		{
 			QueryItemTemplateEventArgs args = new QueryItemTemplateEventArgs(rowHandle, GetRow(rowHandle), new HtmlTemplate());
 			QueryItemTemplate?.Invoke(this, args);
-			CustomizeItem?.Invoke(this, new CustomizeItemArgs(rowHandle, args.Row, new DxHtmlRootElement()));
+			CustomizeItem?.Invoke(this, new CustomizeItemArgs(rowHandle, args.Row, new DxHtmlRootElement { MakesMissingElements = true }));
 			return args.Template;
 		}
 
@@ -99,8 +165,10 @@ namespace DevExpress.XtraGrid.Views.Items
 
 		public void ScrollToEnd ()
 		{
+			scrolledUp = 0;
 			if (RowCount > 0)
 				MakeRowVisibleCore(RowCount - 1, false);
+			Invalidate();
 		}
 
 		protected virtual void DoChangeFocusedRow (int oldFocusedRow, int newFocusedRow, bool hotTrackedChanged)

@@ -1,0 +1,153 @@
+// Part of the DevExpress WinForms stand-in (DevExpress WinForms is not served): draws the HTML of a template plainly,
+// in place of DevExpress's HTML-CSS renderer. Block elements (div, p, br, li, headings, pre, tr) break the line, text
+// inside code or pre (or an element whose class names code) is drawn in a fixed-width font, an inline style's color
+// colours the text and the first element's background-color fills the item; the CSS of the template is not applied.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils.Html
+{
+	internal sealed class HtmlPlainText
+	{
+		private static readonly Regex Token = new Regex("<(/?)([a-zA-Z0-9]+)([^>]*)>|<!--.*?-->|([^<]+)", RegexOptions.Singleline);
+		private static readonly Regex Color = new Regex("(?<![-\\w])color\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
+		private static readonly Regex Background = new Regex("background(?:-color)?\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
+		private static readonly Regex Class = new Regex("class\\s*=\\s*['\"]([^'\"]*)['\"]", RegexOptions.IgnoreCase);
+		private static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "div", "p", "br", "li", "ul", "ol", "pre", "tr", "table", "h1", "h2", "h3", "h4", "h5", "h6", "hr", "blockquote" };
+		private static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
+
+		private readonly List<List<Run>> lines = new List<List<Run>>();
+
+		private struct Run
+		{
+			public string Text;
+			public bool Code;
+			public Color? Color;
+		}
+
+		private struct State
+		{
+			public string Tag;
+			public bool Code;
+			public Color? Color;
+		}
+
+		public HtmlPlainText (string html)
+		{
+			List<Run> line = new List<Run>();
+			Stack<State> states = new Stack<State>();
+			State state = new State();
+			bool skip = false;
+			foreach (Match match in Token.Matches(html ?? string.Empty))
+			{
+				if (match.Groups[4].Success)
+				{
+					if (skip)
+						continue;
+					string text = Regex.Replace(WebUtility.HtmlDecode(match.Value).Replace("\u200E", string.Empty), "[ \\t\\r\\n]+", " ").Replace('\u00A0', ' ');
+					if (line.Count == 0)
+						text = text.TrimStart();
+					if (text.Length > 0)
+						line.Add(new Run { Text = text, Code = state.Code, Color = state.Color });
+					continue;
+				}
+				if (!match.Groups[2].Success)
+					continue;
+				string tag = match.Groups[2].Value;
+				if (tag.Equals("style", StringComparison.OrdinalIgnoreCase) || tag.Equals("script", StringComparison.OrdinalIgnoreCase))
+					skip = match.Groups[1].Length == 0;
+				if (Blocks.Contains(tag) && line.Count > 0)
+				{
+					lines.Add(line);
+					line = new List<Run>();
+				}
+				if (Empty.Contains(tag) || match.Groups[3].Value.TrimEnd().EndsWith("/"))
+					continue;
+				if (match.Groups[1].Length > 0)
+				{
+					while (states.Count > 0)
+					{
+						State closed = states.Pop();
+						state = closed;
+						if (string.Equals(closed.Tag, tag, StringComparison.OrdinalIgnoreCase))
+							break;
+					}
+					continue;
+				}
+				string attributes = match.Groups[3].Value;
+				if (BackColor == null && lines.Count == 0 && line.Count == 0 && states.Count == 0)
+					BackColor = ParseColor(Background.Match(attributes));
+				states.Push(new State { Tag = tag, Code = state.Code, Color = state.Color });
+				Match cssClass = Class.Match(attributes);
+				state.Code = state.Code || tag.Equals("code", StringComparison.OrdinalIgnoreCase) || tag.Equals("pre", StringComparison.OrdinalIgnoreCase)
+					|| cssClass.Success && cssClass.Groups[1].Value.IndexOf("code", StringComparison.OrdinalIgnoreCase) >= 0;
+				state.Color = ParseColor(Color.Match(attributes)) ?? state.Color;
+			}
+			if (line.Count > 0)
+				lines.Add(line);
+		}
+
+		/// <summary>The background-color of the template's first element, if it has one.</summary>
+		public Color? BackColor { get; }
+
+		/// <summary>The text without tags, a line for each block.</summary>
+		public string Text => string.Join(Environment.NewLine, lines.Select(l => string.Concat(l.Select(r => r.Text))));
+
+		private static Color? ParseColor (Match match)
+		{
+			if (!match.Success)
+				return null;
+			try
+			{
+				return ColorTranslator.FromHtml(match.Groups[1].Value);
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>Draws the lines into bounds (wrapped at words to its width); returns the height they take.</summary>
+		public int Draw (Graphics graphics, Rectangle bounds, Font font, Color foreColor, bool measureOnly)
+		{
+			using (Font code = new Font(FontFamily.GenericMonospace, font.Size, font.Style, font.Unit))
+			{
+				const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
+				int y = bounds.Top;
+				foreach (List<Run> line in lines)
+				{
+					int x = bounds.Left, height = TextRenderer.MeasureText(graphics, " ", font, Size.Empty, flags).Height;
+					foreach (Run run in line)
+					{
+						Font runFont = run.Code ? code : font;
+						foreach (string word in Regex.Split(run.Text, "(?<= )"))
+						{
+							if (word.Length == 0)
+								continue;
+							// The measure leaves out a trailing space: it is added as the width "a a" has over "aa".
+							Size size = TextRenderer.MeasureText(graphics, word.TrimEnd(' '), runFont, Size.Empty, flags);
+							if (word.EndsWith(" "))
+								size.Width += TextRenderer.MeasureText(graphics, "a a", runFont, Size.Empty, flags).Width - TextRenderer.MeasureText(graphics, "aa", runFont, Size.Empty, flags).Width;
+							if (x > bounds.Left && x + size.Width > bounds.Right && word.Trim().Length > 0)
+							{
+								x = bounds.Left;
+								y += height;
+							}
+							if (!measureOnly)
+								TextRenderer.DrawText(graphics, word, runFont, new Point(x, y), run.Color ?? foreColor, flags);
+							x += size.Width;
+							height = Math.Max(height, size.Height);
+						}
+					}
+					y += height;
+				}
+				return y - bounds.Top;
+			}
+		}
+	}
+}
