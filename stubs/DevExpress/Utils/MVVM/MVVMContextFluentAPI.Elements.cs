@@ -56,7 +56,7 @@ namespace DevExpress.Utils.MVVM
 
 		/// <summary>
 		/// With no converter at all the values are converted both ways by Convert.ChangeType; with one, the binding goes
-		/// only the way it converts.
+		/// only the way it converts. A view-model property without a public setter is only read.
 		/// </summary>
 		public void SetBinding<TTarget, TTargetValue, TValue> (TTarget target, Expression<Func<TTarget, TTargetValue>> targetProperty, Expression<Func<TViewModel, TValue>> viewModelProperty, Func<TValue, TTargetValue> toTarget = null, Func<TTargetValue, TValue> fromTarget = null)
 		{
@@ -80,7 +80,7 @@ namespace DevExpress.Utils.MVVM
 					};
 			}
 			EventInfo changed = typeof(TTarget).GetEvent(targetInfo.Name + "Changed");
-			if (fromTarget != null && changed != null)
+			if (fromTarget != null && changed != null && sourceInfo.GetSetMethod() != null)
 				Subscribe(target, changed.Name, args => sourceInfo.SetValue(viewModel, fromTarget((TTargetValue)targetInfo.GetValue(target))));
 		}
 
