@@ -61,11 +61,23 @@ namespace DevExpress.XtraTreeList
 
 		/// <summary>
 		/// A node whose children are still to come has none a TreeView could expand: BeforeExpand is raised for it
-		/// here, so that a handler may load them.
+		/// here, so that a handler may load them; the TreeView's expanding of it then raises none again. False when a
+		/// handler refused.
 		/// </summary>
-		internal void RaiseBeforeExpand(TreeListNode node)
+		internal bool RaiseBeforeExpand(TreeListNode node)
 		{
-			BeforeExpand?.Invoke(this, new BeforeExpandEventArgs(node));
+			BeforeExpandEventArgs args = new BeforeExpandEventArgs(node);
+			RaiseBeforeExpand(args);
+			return args.CanExpand;
+		}
+
+		/// <summary>The node being expanded whose BeforeExpand was raised already.</summary>
+		internal TreeListNode ExpandingNode;
+
+		/// <summary>Raises BeforeExpand; a derived tree may keep it from its handlers.</summary>
+		protected virtual void RaiseBeforeExpand(BeforeExpandEventArgs args)
+		{
+			BeforeExpand?.Invoke(this, args);
 		}
 
 		internal void RaiseNodeChanged(TreeListNode node, NodeChangeTypeEnum changeType)

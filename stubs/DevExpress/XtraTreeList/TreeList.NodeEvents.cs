@@ -86,10 +86,10 @@ namespace DevExpress.XtraTreeList
 		protected override void OnBeforeExpand (TreeViewCancelEventArgs e)
 		{
 			base.OnBeforeExpand(e);
-			if (e.Node?.Tag is TreeListNode node && BeforeExpand != null)
+			if (e.Node?.Tag is TreeListNode node && node != ExpandingNode)
 			{
 				BeforeExpandEventArgs args = new BeforeExpandEventArgs(node);
-				BeforeExpand(this, args);
+				RaiseBeforeExpand(args);
 				e.Cancel |= !args.CanExpand;
 			}
 		}

@@ -66,12 +66,25 @@ namespace DevExpress.XtraTreeList.Nodes
 			get { return NativeNode.IsExpanded; }
 			set
 			{
-				if (value && NativeNode.Nodes.Count == 0 && hasChildren)
-					TreeList?.RaiseBeforeExpand(this);
-				if (value)
-					NativeNode.Expand();
-				else
-					NativeNode.Collapse();
+				TreeList tree = TreeList;
+				if (value && NativeNode.Nodes.Count == 0 && hasChildren && tree != null)
+				{
+					if (!tree.RaiseBeforeExpand(this))
+						return;
+					tree.ExpandingNode = this;
+				}
+				try
+				{
+					if (value)
+						NativeNode.Expand();
+					else
+						NativeNode.Collapse();
+				}
+				finally
+				{
+					if (tree != null && tree.ExpandingNode == this)
+						tree.ExpandingNode = null;
+				}
 			}
 		}
 

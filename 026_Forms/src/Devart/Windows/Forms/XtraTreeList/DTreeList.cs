@@ -58,14 +58,32 @@ namespace Devart.Windows.Forms.XtraTreeList
       return AppendNode(new object[] { null }, parentNode);
     }
 
+    private bool relayingOut;
+
     /// <summary>
-    /// Collapses the node and expands it again (when it still has children), so the tree lays out its rows anew.
+    /// Collapses the node and expands it again (when it still has children), so the tree lays out its rows anew; that
+    /// expanding is no user's: BeforeExpand is not raised for it.
     /// </summary>
     public void Collapse(TreeListNode node)
     {
       node.Expanded = false;
-      if (node.Nodes.Count > 0)
+      if (node.Nodes.Count == 0)
+        return;
+      relayingOut = true;
+      try
+      {
         node.Expanded = true;
+      }
+      finally
+      {
+        relayingOut = false;
+      }
+    }
+
+    protected override void RaiseBeforeExpand(BeforeExpandEventArgs args)
+    {
+      if (!relayingOut)
+        base.RaiseBeforeExpand(args);
     }
 
     private void RefreshStateImages(TreeListNodes nodes)
