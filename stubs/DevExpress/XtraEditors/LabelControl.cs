@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.LabelControl (DevExpress WinForms is not served): draws its text, with
-// simple HTML tags (<b>, <href=...>) left out; a click on a label holding a link raises HyperlinkClick.
+// simple HTML tags (<b>, <href=...>) left out, and fits its size to the text as its AutoSizeMode says; a click on a
+// label holding a link raises HyperlinkClick.
 using System;
 using System.Drawing;
 using System.Text.RegularExpressions;
@@ -38,7 +39,59 @@ namespace DevExpress.XtraEditors
 
 		public ImageAlignToText ImageAlignToText { get; set; }
 
-		public LabelAutoSizeMode AutoSizeMode { get; set; }
+		/// <summary>
+		/// How the label grows to show its text: Default and Horizontal fit its size to the text on one line, Vertical its
+		/// height to the text wrapped at its width, None not at all.
+		/// </summary>
+		public LabelAutoSizeMode AutoSizeMode
+		{
+			get { return autoSizeMode; }
+			set
+			{
+				autoSizeMode = value;
+				FitToText();
+			}
+		}
+
+		private LabelAutoSizeMode autoSizeMode;
+
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			bool wrap = autoSizeMode == LabelAutoSizeMode.Vertical;
+			string text = string.IsNullOrEmpty(DisplayText) ? " " : DisplayText;
+			Size size = TextRenderer.MeasureText(text, Font, wrap ? new Size(Math.Max(1, Width - Padding.Horizontal), int.MaxValue) : Size.Empty, wrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine);
+			return new Size(wrap ? Width : size.Width + Padding.Horizontal, size.Height + Padding.Vertical);
+		}
+
+		private void FitToText()
+		{
+			if (autoSizeMode == LabelAutoSizeMode.None)
+				return;
+			Size preferred = GetPreferredSize(Size.Empty);
+			if (autoSizeMode == LabelAutoSizeMode.Vertical)
+				Height = preferred.Height;
+			else
+				Size = preferred;
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			base.OnFontChanged(e);
+			FitToText();
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			if (autoSizeMode == LabelAutoSizeMode.Vertical)
+				FitToText();
+		}
+
+		protected override void OnPaddingChanged(EventArgs e)
+		{
+			base.OnPaddingChanged(e);
+			FitToText();
+		}
 
 		/// <summary>
 		/// Text too long for the label ends in an ellipsis.
@@ -58,6 +111,7 @@ namespace DevExpress.XtraEditors
 		protected override void OnTextChanged(EventArgs e)
 		{
 			base.OnTextChanged(e);
+			FitToText();
 			Invalidate();
 		}
 
