@@ -2,6 +2,7 @@
 // in place of DevExpress's HTML-CSS renderer. Block elements (div, p, br, li, headings, pre, tr) break the line, text
 // inside code or pre (or an element whose class names code) is drawn in a fixed-width font, an inline style's color
 // colours the text and the first element's background-color fills the item; the CSS of the template is not applied.
+// ${Field} in a template takes the row's value of that field.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -92,6 +93,14 @@ namespace DevExpress.Utils.Html
 				lines.Add(line);
 		}
 
+		private static readonly Regex Field = new Regex("\\$\\{(\\w+)\\}");
+
+		/// <summary>The template with each ${Field} replaced by the row's value of that field.</summary>
+		public static string Bind (string template, object row)
+		{
+			return Field.Replace(template ?? string.Empty, m => Convert.ToString(System.ComponentModel.TypeDescriptor.GetProperties(row)[m.Groups[1].Value]?.GetValue(row)));
+		}
+
 		/// <summary>The background-color of the template's first element, if it has one.</summary>
 		public Color? BackColor { get; }
 
@@ -112,16 +121,29 @@ namespace DevExpress.Utils.Html
 			}
 		}
 
-		/// <summary>Draws the lines into bounds (wrapped at words to its width); returns the height they take.</summary>
+		/// <summary>
+		/// Draws the lines into bounds (wrapped at words to its width, the words of a row on one baseline); returns the
+		/// height they take.
+		/// </summary>
 		public int Draw (Graphics graphics, Rectangle bounds, Font font, Color foreColor, bool measureOnly)
 		{
 			using (Font code = new Font(FontFamily.GenericMonospace, font.Size, font.Style, font.Unit))
 			{
-				const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
+				const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoClipping;
 				int y = bounds.Top;
+				List<Tuple<string, Font, Color, Rectangle>> row = new List<Tuple<string, Font, Color, Rectangle>>();
+				Action endRow = () =>
+				{
+					int height = row.Count == 0 ? TextRenderer.MeasureText(graphics, " ", font, Size.Empty, flags).Height : row.Max(w => w.Item4.Height);
+					if (!measureOnly)
+						foreach (Tuple<string, Font, Color, Rectangle> word in row)
+							TextRenderer.DrawText(graphics, word.Item1, word.Item2, new Point(word.Item4.X, y + height - word.Item4.Height), word.Item3, flags);
+					y += height;
+					row.Clear();
+				};
 				foreach (List<Run> line in lines)
 				{
-					int x = bounds.Left, height = TextRenderer.MeasureText(graphics, " ", font, Size.Empty, flags).Height;
+					int x = bounds.Left;
 					foreach (Run run in line)
 					{
 						Font runFont = run.Code ? code : font;
@@ -135,16 +157,14 @@ namespace DevExpress.Utils.Html
 								size.Width += TextRenderer.MeasureText(graphics, "a a", runFont, Size.Empty, flags).Width - TextRenderer.MeasureText(graphics, "aa", runFont, Size.Empty, flags).Width;
 							if (x > bounds.Left && x + size.Width > bounds.Right && word.Trim().Length > 0)
 							{
+								endRow();
 								x = bounds.Left;
-								y += height;
 							}
-							if (!measureOnly)
-								TextRenderer.DrawText(graphics, word, runFont, new Point(x, y), run.Color ?? foreColor, flags);
+							row.Add(Tuple.Create(word, runFont, run.Color ?? foreColor, new Rectangle(new Point(x, 0), size)));
 							x += size.Width;
-							height = Math.Max(height, size.Height);
 						}
 					}
-					y += height;
+					endRow();
 				}
 				return y - bounds.Top;
 			}

@@ -17,7 +17,6 @@ namespace DevExpress.XtraGrid.Views.Items
 {
 	public class ItemsView : ColumnView
 	{
-		private static readonly System.Text.RegularExpressions.Regex Field = new System.Text.RegularExpressions.Regex("\\$\\{(\\w+)\\}");
 		private int lastRowCount;
 		private int scrolledUp;
 		private ItemsViewInfo viewInfo;
@@ -66,7 +65,7 @@ namespace DevExpress.XtraGrid.Views.Items
 			for (int handle = 0; handle < RowCount; handle++)
 			{
 				object row = GetRow(handle);
-				HtmlPlainText item = new HtmlPlainText(Field.Replace(GetItemTemplate(handle).Template, m => System.Convert.ToString(System.ComponentModel.TypeDescriptor.GetProperties(row)[m.Groups[1].Value]?.GetValue(row))));
+				HtmlPlainText item = new HtmlPlainText(HtmlPlainText.Bind(GetItemTemplate(handle).Template, row));
 				items.Add(item);
 				heights.Add(item.Draw(e.Graphics, new System.Drawing.Rectangle(0, 0, width, 0), GridControl.Font, GridControl.ForeColor, true));
 			}
