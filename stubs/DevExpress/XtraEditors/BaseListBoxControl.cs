@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.BaseListBoxControl, ListBoxControl and ListBoxControlHandler (DevExpress WinForms
-// is not served): a Windows Forms ListBox that keeps its HTML templates (not rendered), asks for the template of each
-// item through CustomItemTemplate, and tracks the item under the mouse through its handler.
+// is not served): a Windows Forms ListBox that asks for the HTML template of each item through CustomItemTemplate and,
+// when it has templates, shows an item as its template's text (${Field} taking the item's field), and tracks the item
+// under the mouse through its handler.
 using System;
 using System.Windows.Forms;
 using DevExpress.Utils.Html;
@@ -11,6 +12,11 @@ namespace DevExpress.XtraEditors
 	public class BaseListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
 	{
 		private ListBoxControlHandler handler;
+
+		public BaseListBoxControl ()
+		{
+			FormattingEnabled = true;
+		}
 
 		public HtmlTemplateCollection HtmlTemplates { get; } = new HtmlTemplateCollection();
 
@@ -52,6 +58,14 @@ namespace DevExpress.XtraEditors
 
 		protected virtual void UpdateBindingManager ()
 		{
+		}
+
+		protected override void OnFormat (ListControlConvertEventArgs e)
+		{
+			base.OnFormat(e);
+			string template = HtmlTemplates.Count > 0 ? GetItemTemplate(e.ListItem)?.Template : null;
+			if (!string.IsNullOrEmpty(template))
+				e.Value = new HtmlPlainText(HtmlPlainText.Bind(template, e.ListItem)).Text;
 		}
 
 		protected override void OnDataSourceChanged (EventArgs e)
