@@ -1,5 +1,6 @@
 // Stand-in for the node events, filtering, unbound loading and appearances of DevExpress.XtraTreeList.TreeList
-// (DevExpress WinForms is not served): BeforeExpand/BeforeCollapse may refuse the change; a right click raises
+// (DevExpress WinForms is not served): BeforeExpand/BeforeCollapse may refuse the change; a double click expands a node
+// whose children are still to come (a TreeView shows no expand button for a node without children); a right click raises
 // PopupMenuShowing with a menu the handlers fill, then shows it; FilterNodes hides the nodes whose first value does not
 // hold the find text (a parent stays while a child matches).
 using System;
@@ -92,6 +93,13 @@ namespace DevExpress.XtraTreeList
 				RaiseBeforeExpand(args);
 				e.Cancel |= !args.CanExpand;
 			}
+		}
+
+		protected override void OnNodeMouseDoubleClick (TreeNodeMouseClickEventArgs e)
+		{
+			base.OnNodeMouseDoubleClick(e);
+			if (e.Node?.Tag is TreeListNode node && e.Node.Nodes.Count == 0 && node.HasChildren)
+				node.Expanded = true;
 		}
 
 		protected override void OnBeforeCollapse (TreeViewCancelEventArgs e)

@@ -228,7 +228,7 @@ namespace DevExpress.XtraTreeList
 		public void RefreshNode (TreeListNode node)
 		{
 			if (node != null && node.NativeNode != null)
-				node.NativeNode.Text = node.GetValue(0) as string;
+				node.NativeNode.Text = node.GetDisplayText(0);
 		}
 
 		protected override void OnBeforeCheck (TreeViewCancelEventArgs e)

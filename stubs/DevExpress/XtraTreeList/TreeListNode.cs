@@ -140,7 +140,7 @@ namespace DevExpress.XtraTreeList.Nodes
 		{
 			values[column] = value;
 			if (column == 0)
-				NativeNode.Text = value as string;
+				NativeNode.Text = GetDisplayText(0);
 		}
 
 		public void Expand (bool recursive)
