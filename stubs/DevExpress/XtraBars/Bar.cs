@@ -75,10 +75,20 @@ namespace DevExpress.XtraBars
 			}
 		}
 
+		/// <summary>
+		/// The bar docks outside the form's other controls, as DevExpress's bar dock controls do: it stays last in their
+		/// order (docking goes from the last), also when controls are added after it.
+		/// </summary>
 		internal void AttachTo(Control form)
 		{
-			if (form != null && ToolStrip.Parent != form && standaloneBarDockControl == null)
-				form.Controls.Add(ToolStrip);
+			if (form == null || ToolStrip.Parent == form || standaloneBarDockControl != null)
+				return;
+			form.Controls.Add(ToolStrip);
+			form.ControlAdded += (sender, e) =>
+			{
+				if (e.Control != ToolStrip && ToolStrip.Parent == form)
+					ToolStrip.SendToBack();
+			};
 		}
 	}
 }
