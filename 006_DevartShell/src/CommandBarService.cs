@@ -5,22 +5,46 @@ using System.Linq;
 namespace Devart.Shell
 {
 	/// <summary>
-	/// The table of command bars and their controls that modules fill; a window shell draws it.
+	/// The table of command bars and their controls that modules fill; a window shell draws it: the menus under "CRMainMenu"
+	/// as its main menu (CreateMainMenu), a popup bar as a context menu.
 	/// </summary>
 	public class CommandBarService : ICommandBarService, IPopupService
 	{
+		/// <summary>
+		/// The bar the main window's menus are under.
+		/// </summary>
+		public const string MainMenu = "CRMainMenu";
+
 		private sealed class BarControl
 		{
 			public string Key;
 			public int Order;
+			public CommandBarControlType Type;
+			public string Command;
+			public string Group;
+			public object Data;
+			public CommandBarItemFlags Flags;
+		}
+
+		private sealed class Bar
+		{
+			public string DisplayName;
+			public string ParentBar;
+			public int Order;
+			public string PopupCommand;
+			public string PopupCommandGroup;
 		}
 
 		private readonly Dictionary<string, List<BarControl>> bars = new Dictionary<string, List<BarControl>>(StringComparer.OrdinalIgnoreCase);
-		private readonly HashSet<string> added = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, Bar> added = new Dictionary<string, Bar>(StringComparer.OrdinalIgnoreCase);
 
+		/// <summary>
+		/// A bar added again keeps what it was first added with.
+		/// </summary>
 		public void AddCommandBar (CommandBarType type, string name, string displayName = null, string parentBar = null, int order = -1, bool visible = false, string popupCommand = null, string popupCommandGroup = null, Guid menuId = default(Guid))
 		{
-			added.Add(name);
+			if (!added.ContainsKey(name))
+				added.Add(name, new Bar { DisplayName = displayName, ParentBar = parentBar, Order = order, PopupCommand = popupCommand, PopupCommandGroup = popupCommandGroup });
 			if (!bars.ContainsKey(name))
 				bars.Add(name, new List<BarControl>());
 		}
@@ -32,12 +56,12 @@ namespace Devart.Shell
 		{
 			if (!bars.TryGetValue(commandBar, out List<BarControl> controls))
 				bars.Add(commandBar, controls = new List<BarControl>());
-			controls.Add(new BarControl { Key = commandGroup + "." + command, Order = order });
+			controls.Add(new BarControl { Key = commandGroup + "." + command, Order = order, Type = type, Command = command, Group = commandGroup, Data = data, Flags = flags });
 		}
 
 		public bool ContainsCommandBar (string name)
 		{
-			return added.Contains(name);
+			return added.ContainsKey(name);
 		}
 
 		public IList<string> GetBarCommands (string commandBar)
@@ -46,18 +70,178 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// A context menu of the bar's commands ("group.name"); a bar without commands shows nothing.
+		/// A context menu of the bar's commands, each running its command; a bar without commands shows nothing.
 		/// </summary>
 		public void ShowPopup (string commandBar, System.Drawing.Point screenPoint, System.Windows.Forms.Control owner)
 		{
-			IList<string> commands = GetBarCommands(commandBar);
-			if (commands.Count == 0)
-				return;
 			System.Windows.Forms.ContextMenuStrip menu = new System.Windows.Forms.ContextMenuStrip();
-			foreach (string command in commands)
-				menu.Items.Add(command);
-			menu.Closed += (sender, e) => menu.Dispose();
+			AddBarItems(menu.Items, commandBar);
+			if (menu.Items.Count == 0)
+			{
+				menu.Dispose();
+				return;
+			}
+			menu.Closed += (sender, e) => menu.BeginInvoke(new System.Action(menu.Dispose));
 			menu.Show(screenPoint);
+		}
+
+		/// <summary>
+		/// The main window's menu: the menus under "CRMainMenu" in their order, and each registered command with a text that
+		/// no menu holds under its category's menu ("CR" + category + "Menu", or a menu of the category's name). A menu is
+		/// filled again as it opens: its commands visible, enabled and checked as UpdateCommand answers then.
+		/// </summary>
+		public System.Windows.Forms.MenuStrip CreateMainMenu (IEnumerable<CommandInfo> commands)
+		{
+			HashSet<string> held = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			CollectHeld(MainMenu, held);
+			// A command named as a bar opens it, so the bar's commands are held too.
+			foreach (CommandInfo info in commands.Where(info => !held.Contains(info.Group + "." + info.Name) && bars.ContainsKey(info.Name)).ToList())
+				CollectHeld(info.Name, held);
+			Dictionary<string, List<CommandInfo>> byMenu = new Dictionary<string, List<CommandInfo>>(StringComparer.OrdinalIgnoreCase);
+			foreach (CommandInfo info in commands)
+			{
+				if (string.IsNullOrEmpty(info.Category) || string.IsNullOrEmpty(info.Text) || held.Contains(info.Group + "." + info.Name))
+					continue;
+				string menu = held.Contains("CR" + info.Category + "Menu") ? "CR" + info.Category + "Menu" : info.Category;
+				if (!byMenu.TryGetValue(menu, out List<CommandInfo> list))
+					byMenu.Add(menu, list = new List<CommandInfo>());
+				list.Add(info);
+			}
+			System.Windows.Forms.MenuStrip strip = new System.Windows.Forms.MenuStrip();
+			List<KeyValuePair<string, Bar>> menus = added.Where(bar => string.Equals(bar.Value.ParentBar, MainMenu, StringComparison.OrdinalIgnoreCase)).OrderBy(bar => bar.Value.Order).ToList();
+			menus.AddRange(byMenu.Keys.Where(name => !added.ContainsKey(name)).OrderBy(name => name).Select(name => new KeyValuePair<string, Bar>(name, new Bar { DisplayName = name })));
+			foreach (KeyValuePair<string, Bar> menu in menus)
+			{
+				List<CommandInfo> extra;
+				byMenu.TryGetValue(menu.Key, out extra);
+				System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(menu.Value.DisplayName ?? menu.Key);
+				System.Action fill = () =>
+				{
+					item.DropDownItems.Clear();
+					AddBarItems(item.DropDownItems, menu.Key);
+					if (extra != null && item.DropDownItems.Count > 0)
+						item.DropDownItems.Add(new System.Windows.Forms.ToolStripSeparator());
+					foreach (CommandInfo info in extra ?? new List<CommandInfo>())
+						AddCommandItem(item.DropDownItems, info.Name, info.Group, null);
+				};
+				fill();
+				if (item.DropDownItems.Count == 0)
+					continue;
+				item.DropDownOpening += (sender, e) => fill();
+				strip.Items.Add(item);
+			}
+			return strip;
+		}
+
+		/// <summary>
+		/// The commands and bars a bar holds, and those of the bars under it, its popups and the bars its commands open.
+		/// </summary>
+		private void CollectHeld (string commandBar, HashSet<string> held)
+		{
+			if (!held.Add(commandBar))
+				return;
+			foreach (KeyValuePair<string, Bar> child in added.Where(bar => string.Equals(bar.Value.ParentBar, commandBar, StringComparison.OrdinalIgnoreCase)))
+				CollectHeld(child.Key, held);
+			if (!bars.TryGetValue(commandBar, out List<BarControl> controls))
+				return;
+			foreach (BarControl control in controls)
+			{
+				held.Add(control.Key);
+				string popup = PopupBar(control);
+				if (popup != null)
+					CollectHeld(popup, held);
+			}
+		}
+
+		/// <summary>
+		/// The bar a control opens: a popup control's bar, or the bar named as its command; null for none.
+		/// </summary>
+		private string PopupBar (BarControl control)
+		{
+			if ((control.Type == CommandBarControlType.Popup || control.Type == CommandBarControlType.SubItemMenu) && control.Data is string popup)
+				return popup;
+			return bars.ContainsKey(control.Command) ? control.Command : null;
+		}
+
+		/// <summary>
+		/// The items of a bar: its controls and the bars under it, in their order; a control beginning a group has a separator
+		/// before it, a bar or popup opens its own items, a command runs.
+		/// </summary>
+		internal void AddBarItems (System.Windows.Forms.ToolStripItemCollection items, string commandBar)
+		{
+			List<KeyValuePair<int, System.Action>> entries = new List<KeyValuePair<int, System.Action>>();
+			if (bars.TryGetValue(commandBar, out List<BarControl> controls))
+			{
+				foreach (BarControl control in controls)
+				{
+					entries.Add(new KeyValuePair<int, System.Action>(control.Order, () =>
+					{
+						if ((control.Flags & CommandBarItemFlags.BeginGroup) != 0 && items.Count > 0)
+							items.Add(new System.Windows.Forms.ToolStripSeparator());
+						AddCommandItem(items, control.Command, control.Group, PopupBar(control));
+					}));
+				}
+			}
+			foreach (KeyValuePair<string, Bar> child in added.Where(bar => string.Equals(bar.Value.ParentBar, commandBar, StringComparison.OrdinalIgnoreCase)))
+				entries.Add(new KeyValuePair<int, System.Action>(child.Value.Order, () => AddSubMenu(items, child.Key, child.Value)));
+			foreach (KeyValuePair<int, System.Action> entry in entries.OrderBy(entry => entry.Key))
+				entry.Value();
+		}
+
+		/// <summary>
+		/// A bar under another: shown while its popup command (if any) is visible, and when it holds items.
+		/// </summary>
+		private void AddSubMenu (System.Windows.Forms.ToolStripItemCollection items, string name, Bar bar)
+		{
+			if (bar.PopupCommand != null)
+			{
+				Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(bar.PopupCommand, bar.PopupCommandGroup);
+				if (command != null)
+				{
+					ServiceManager.Commands.UpdateCommand(command, null);
+					if (!command.Visible)
+						return;
+				}
+			}
+			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(bar.DisplayName ?? name);
+			AddBarItems(item.DropDownItems, name);
+			if (item.DropDownItems.Count == 0)
+				return;
+			item.DropDownOpening += (sender, e) =>
+			{
+				item.DropDownItems.Clear();
+				AddBarItems(item.DropDownItems, name);
+			};
+			items.Add(item);
+		}
+
+		/// <summary>
+		/// A registered command's item, as UpdateCommand leaves it: none when it is invisible, has no text or the menu shows
+		/// its text already (a command registered under two groups); it opens the popup bar's items (or the bar named as the
+		/// command), or runs the command on click.
+		/// </summary>
+		private void AddCommandItem (System.Windows.Forms.ToolStripItemCollection items, string name, string group, string popupBar)
+		{
+			Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(name, group);
+			if (command == null)
+				return;
+			ServiceManager.Commands.UpdateCommand(command, null);
+			if (!command.Visible || string.IsNullOrEmpty(command.Text) || items.OfType<System.Windows.Forms.ToolStripMenuItem>().Any(shown => shown.Text == command.Text))
+				return;
+			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(command.Text) { Enabled = command.Enabled, Checked = command.Checked, ToolTipText = command.ToolTip };
+			popupBar = popupBar ?? (bars.ContainsKey(name) ? name : null);
+			if (popupBar != null)
+			{
+				AddBarItems(item.DropDownItems, popupBar);
+				item.DropDownOpening += (sender, e) =>
+				{
+					item.DropDownItems.Clear();
+					AddBarItems(item.DropDownItems, popupBar);
+				};
+			}
+			if (item.DropDownItems.Count == 0)
+				item.Click += (sender, e) => ServiceManager.Commands.InvokeCommand(command, null);
+			items.Add(item);
 		}
 
 		private sealed class PopupCommand : Core.Interfaces.Services.Command.ICommand

@@ -59,9 +59,15 @@ namespace Devart.Shell
 			return window;
 		}
 
+		/// <summary>
+		/// A document's window activated makes its document the active one.
+		/// </summary>
 		internal void OnWindowActivated (IWindow window)
 		{
 			ActiveWindow = window;
+			IDocumentService documents = ServiceManager.Documents;
+			if (window is IDocumentWindow documentWindow && documents != null && documents.ActiveDocument != documentWindow.Document)
+				documents.ActiveDocument = documentWindow.Document;
 			WindowActivated?.Invoke(window);
 		}
 

@@ -20,11 +20,6 @@ namespace BackEnd.Tests
 		public static void Run (string edition, Action<SytaTorShell> body, params string[] args)
 		{
 			ShellHost.SetLicence(edition);
-			if (edition == null)
-			{
-				Startup.StudioProgram.Main(args);
-				return;
-			}
 			Exception failure = null;
 			bool ran = false;
 			EventHandler idle = null;
@@ -64,7 +59,10 @@ namespace BackEnd.Tests
 			Application.Idle += idle;
 			try
 			{
-				Startup.StudioProgram.Run(args);
+				if (edition == null)
+					Startup.StudioProgram.Main(args);
+				else
+					Startup.StudioProgram.Run(args);
 			}
 			finally
 			{

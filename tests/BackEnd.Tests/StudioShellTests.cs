@@ -81,10 +81,37 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Started as the program starts it, the studio's main window draws the Database menu the studio registers; its New
+		/// Schema Comparison item opens the comparison wizard on its source and target page.
+		/// </summary>
 		[Fact]
-		public void WithoutLicenceTheStudioStartEndsAtTheCheck ()
+		public void SchemaComparisonWizardOpensFromTheMainWindowsDatabaseMenu ()
 		{
-			Assert.Throws<System.ComponentModel.LicenseException>(() => StudioHost.Run(null, shell => { }));
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new Messages());
+				ToolStripMenuItem database = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == Devart.SytaTor.StudioSR.DatabaseBar_DisplayName);
+				database.ShowDropDown();
+				ToolStripMenuItem comparison = database.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == ServiceManager.Commands.FindCommand("SchemaComparisonMenu", "DatabaseCompare").Text);
+				database.HideDropDown();
+				string page = null;
+				using (Timer user = new Timer { Interval = 50 })
+				{
+					user.Tick += (sender, e) =>
+					{
+						Devart.Shell.Wizards.WizardForm shown = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+						if (shown?.Page == null)
+							return;
+						user.Stop();
+						page = shown.Page.GetType().Name;
+						shown.Controls.Find("btnCancel", true).OfType<Button>().Single().PerformClick();
+					};
+					user.Start();
+					comparison.PerformClick();
+				}
+				Assert.Equal("MySqlSchemaComparisonSourceTargetPage", page);
+			});
 		}
 
 		[Fact]

@@ -63,8 +63,65 @@ namespace Devart.Shell.Studio
 		{
 		}
 
+		/// <summary>
+		/// The host's handlers: Save writes the active document; Copy and Select All work on the focused control; the
+		/// connection commands open the connection dialog.
+		/// </summary>
 		protected virtual void RegisterCommandHandlers ()
 		{
+			commandTarget.RegisterCommandHandlers("Save", "Standard", OnSave, OnSaveStatus);
+			commandTarget.RegisterCommandHandlers("Copy", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
+			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
+			commandTarget.RegisterCommandHandlers("NewConnectionNew", "SytaTor", OnNewConnection, null);
+			commandTarget.RegisterCommandHandlers("ConnectionManager", "SytaTor", OnNewConnection, null);
+		}
+
+		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
+		{
+			IDocument document = ServiceManager.Documents?.ActiveDocument;
+			if (document != null)
+				ServiceManager.Documents.SaveDocument(document, document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null);
+		}
+
+		private static void OnSaveStatus (ICommand command, ref CommandStatus status, object parameter)
+		{
+			command.Enabled = ServiceManager.Documents?.ActiveDocument != null;
+		}
+
+		/// <summary>
+		/// The control with the focus in the active window.
+		/// </summary>
+		private static Control FocusedControl ()
+		{
+			Control control = Form.ActiveForm;
+			while (control is ContainerControl container && container.ActiveControl != null)
+				control = container.ActiveControl;
+			return control;
+		}
+
+		private static void OnFocusedControlCommand (ICommand command, ref CommandStatus status, object parameter)
+		{
+			Control control = FocusedControl();
+			if (control is ICommandTarget target && !(control is Form))
+				status = target.InvokeCommand(command, parameter);
+			else if (control is TextBoxBase text && command.Name == "Copy")
+				text.Copy();
+			else if (control is TextBoxBase all)
+				all.SelectAll();
+		}
+
+		private static void OnFocusedControlCommandStatus (ICommand command, ref CommandStatus status, object parameter)
+		{
+			Control control = FocusedControl();
+			if (control is ICommandTarget target && !(control is Form))
+				target.UpdateCommand(command, parameter);
+			else
+				command.Enabled = control is TextBoxBase text && (command.Name != "Copy" || text.SelectionLength > 0);
+		}
+
+		private static void OnNewConnection (ICommand command, ref CommandStatus status, object parameter)
+		{
+			ConnectionDialog.CreateConnection(ServiceManager.Windows?.DialogOwner);
 		}
 
 		public virtual void Attach (IShellIntegration shellIntegration)
@@ -81,8 +138,25 @@ namespace Devart.Shell.Studio
 		{
 		}
 
+		/// <summary>
+		/// The host's menus under the main menu, and its standard and connection commands.
+		/// </summary>
 		public virtual void RegisterCommands (ICommandsIntegration commands)
 		{
+			ICommandBarService bars = ServiceManager.CommandBars;
+			bars.AddCommandBar(CommandBarType.Menu, CommandBarService.MainMenu);
+			bars.AddCommandBar(CommandBarType.Menu, "CRFileMenu", "&File", CommandBarService.MainMenu, 100);
+			bars.AddCommandBar(CommandBarType.Menu, "CRFileNew", "&New", "CRFileMenu", 100);
+			bars.AddCommandBar(CommandBarType.Menu, "CREditMenu", "&Edit", CommandBarService.MainMenu, 200);
+			bars.AddCommandBar(CommandBarType.Menu, "CRViewMenu", "&View", CommandBarService.MainMenu, 300);
+			bars.AddCommandBar(CommandBarType.Menu, "CRViewOtherWindowsMenu", "Other &Windows", "CRViewMenu", 3000);
+			bars.AddCommandBar(CommandBarType.Menu, "CRToolsMenu", "&Tools", CommandBarService.MainMenu, 800);
+			bars.AddCommandBar(CommandBarType.Menu, "CRHelpMenu", "&Help", CommandBarService.MainMenu, 1000);
+			commands.Add("Save", "Standard", "File", "&Save", "Save the active document", -1);
+			commands.Add("Copy", "Standard", "Edit", "&Copy", "Copy the selection", -1);
+			commands.Add("SelectAll", "Standard", "Edit", "Select &All", "Select all", -1);
+			commands.Add("NewConnectionNew", "SytaTor", "Database", "New &Connection...", "Create a connection", -1);
+			commands.Add("ConnectionManager", "SytaTor", "Database", "Connection &Manager...", "Create a connection", -1);
 		}
 
 		public virtual CommandStatus InvokeCommand (ICommand command, object instance)
@@ -102,9 +176,12 @@ namespace Devart.Shell.Studio
 		{
 			FilesToOpen = args.Where(arg => File.Exists(arg) || !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
 			SynchronizationContext context = SynchronizationContext.Current;
-			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName") })
+			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1000, 700) })
 			{
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
+				MainForm.MainMenuStrip = ((CommandBarService)ServiceManager.CommandBars).CreateMainMenu(((ShellIntegration)Integration).RegisteredCommands);
+				MainForm.Controls.Add(MainForm.MainMenuStrip);
+				ConnectionDialog.Start();
 				OnStarted();
 				Application.Idle += OnIdle;
 				Application.ThreadException += OnThreadException;

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.ImageComboBoxEdit (DevExpress WinForms is not served): a drop-down list whose
-// items are the values of its Properties.Items.
+// items are the values of its Properties.Items, each shown by its item's description.
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
@@ -8,6 +8,18 @@ namespace DevExpress.XtraEditors
 	public class ImageComboBoxEdit : ComboBoxEdit
 	{
 		private RepositoryItemImageComboBox properties;
+
+		/// <summary>The list shows each value by its item's description.</summary>
+		public ImageComboBoxEdit()
+		{
+			ComboBox.FormattingEnabled = true;
+			ComboBox.Format += (sender, e) =>
+			{
+				ImageComboBoxItem item = System.Linq.Enumerable.FirstOrDefault(Properties.Items, i => Equals(i.Value, e.ListItem));
+				if (item != null)
+					e.Value = item.Description;
+			};
+		}
 
 		public new RepositoryItemImageComboBox Properties => properties ?? (properties = CreateProperties());
 

@@ -52,7 +52,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)
 		{
-			foreach (ICommandTarget target in targets)
+			foreach (ICommandTarget target in Targets())
 			{
 				if (target.UpdateCommand(command, instance) != CommandStatus.NotSupported)
 					return CommandStatus.Handled;
@@ -65,12 +65,30 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			UpdateCommand(command, instance);
 			if (!command.Enabled)
 				return CommandStatus.NotHandled;
-			foreach (ICommandTarget target in targets)
+			foreach (ICommandTarget target in Targets())
 			{
 				if (target.InvokeCommand(command, instance) != CommandStatus.NotSupported)
 					return CommandStatus.Handled;
 			}
 			return CommandStatus.NotSupported;
+		}
+
+		/// <summary>
+		/// The filters, then the active tool window's control, the active document's view control and the document, then the
+		/// modules' targets.
+		/// </summary>
+		private IEnumerable<ICommandTarget> Targets()
+		{
+			List<ICommandTarget> active = new List<ICommandTarget>();
+			IWindowService windows = ServiceManager.Windows;
+			if ((windows?.ActiveWindow as IToolWindow)?.HostedControl is ICommandTarget window)
+				active.Add(window);
+			IDocument document = ServiceManager.Documents?.ActiveDocument;
+			if ((document as Document)?.Window?.ActiveView?.Control is ICommandTarget view)
+				active.Add(view);
+			if (document is ICommandTarget documentTarget)
+				active.Add(documentTarget);
+			return targets.Take(filterCount).Concat(active.Distinct()).Concat(targets.Skip(filterCount).Where(target => !active.Contains(target))).ToList();
 		}
 
 		/// <summary>
