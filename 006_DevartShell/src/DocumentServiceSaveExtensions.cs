@@ -5,8 +5,9 @@ namespace Devart.Shell
 	public static class DocumentServiceSaveExtensions
 	{
 		/// <summary>
-		/// Saves the document to fileName (null: its own file); SaveAs lets the user choose the file first. False when
-		/// the document declined (OnSaving), the user cancelled, or the document can't be saved.
+		/// Saves the document to fileName (null: its own file); SaveAs lets the user choose the file first. A document with
+		/// file formats of its own writes itself (not as a copy: it takes the file's name). False when the document declined
+		/// (OnSaving), the user cancelled, or the document can't be saved.
 		/// </summary>
 		public static bool SaveDocument(this IDocumentService service, IDocument document, SaveOptions options, string fileName)
 		{
@@ -33,7 +34,10 @@ namespace Devart.Shell
 					path = dialog.FileName;
 				}
 			}
-			saved.Save(path, 0, true);
+			if (saved is Common.Document.IPersistFileFormat persisted)
+				persisted.Save(path, 0, false);
+			else
+				saved.Save(path, 0, true);
 			(service as DocumentService)?.RaiseDocumentSaved(document);
 			return true;
 		}

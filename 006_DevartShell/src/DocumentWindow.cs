@@ -34,6 +34,11 @@ namespace Devart.Shell
 
 		public IDocumentView ActiveView { get; private set; }
 
+		/// <summary>
+		/// The control the window shows for its active view.
+		/// </summary>
+		internal Control ViewControl { get; private set; }
+
 		public string Caption
 		{
 			get { return Text; }
@@ -54,6 +59,7 @@ namespace Devart.Shell
 				Controls.Add(control);
 			}
 			ActiveView = view;
+			ViewControl = control;
 			if (activate)
 				Activate();
 		}

@@ -50,11 +50,7 @@ namespace Devart.SytaTor.Controls
 			}
 		}
 
-		public bool AllowChangeDatabase
-		{
-			get { return cbDatabase.Enabled; }
-			set { cbDatabase.Enabled = value; }
-		}
+		public bool AllowChangeDatabase { get; set; }
 
 		public bool AllowEditConnections { get; set; }
 

@@ -84,7 +84,7 @@ namespace Devart.Shell.Core.Interfaces.Services.Command
 			if ((windows?.ActiveWindow as IToolWindow)?.HostedControl is ICommandTarget window)
 				active.Add(window);
 			IDocument document = ServiceManager.Documents?.ActiveDocument;
-			if ((document as Document)?.Window?.ActiveView?.Control is ICommandTarget view)
+			if (((document as Document)?.Window as DocumentWindow)?.ViewControl is ICommandTarget view)
 				active.Add(view);
 			if (document is ICommandTarget documentTarget)
 				active.Add(documentTarget);
