@@ -30,14 +30,11 @@ namespace BackEnd.Tests
 			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
-		private static PumpedContext context;
-
 		private static void Pump(Func<bool> done, Func<string> state = null)
 		{
 			DateTime until = DateTime.Now.AddSeconds(30);
 			while (!done() && DateTime.Now < until)
 			{
-				context?.RunPosted();
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -49,7 +46,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Messages messages = new Messages();
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
@@ -67,14 +64,7 @@ namespace BackEnd.Tests
 					"CREATE TABLE " + target + ".dropped (id INT PRIMARY KEY)",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				Form host = new Form { Width = 900, Height = 600 };
-				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
-				// of its own; without it they would fill the document's grid from that thread).
-				Control mainWindow = new Control();
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				ComparisonDocument<SchemaComparisonObject> document = null;
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
 					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
@@ -83,17 +73,8 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
-					// Making the document's control must not put a Windows Forms context in place of this one.
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
-					document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
-					Control control = document.ComparisonControl;
-					Assert.IsType<MySqlSchemaComparisonControl>(control);
-					control.Dock = DockStyle.Fill;
-					host.Controls.Add(control);
-					host.Show();
 					// The document reads its file once it is active, then shows its comparison wizard; the wizard's
-					// Finish compares.
+					// Finish compares and closes it.
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -105,10 +86,14 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						Assert.Same(context, System.Threading.SynchronizationContext.Current);
-					Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
+						Assert.True(shell.OpenFile(file, null));
+						document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.FindDocument(file);
+						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
 							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
 					}
+					Assert.Empty(Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
+					Control control = document.ComparisonControl;
+					Assert.IsType<MySqlSchemaComparisonControl>(control);
 					DevExpress.XtraGrid.GridControl grid = control.Controls.Find("grid", true).OfType<DevExpress.XtraGrid.GridControl>().FirstOrDefault()
 						?? FindAll<DevExpress.XtraGrid.GridControl>(control).First();
 					DataTable rows = null;
@@ -122,7 +107,7 @@ namespace BackEnd.Tests
 					SchemaComparison comparison = (SchemaComparison)document.Comparison;
 					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByNoGroup", "" }, { "ComparisonGroupByStatus", "Status" } })
 					{
-						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
 						Assert.Equal(group.Value, comparison.CurrentGroupType);
 						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
 						Assert.Equal(group.Value, view.GroupedColumns.Count == 0 ? "" : view.GroupedColumns[0].FieldName);
@@ -160,7 +145,7 @@ namespace BackEnd.Tests
 							}
 						};
 						user.Start();
-						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(command, null));
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
 					}
 					Assert.True(failure == null, failure?.ToString());
 					string html = File.ReadAllText(report + ".html");
@@ -190,7 +175,7 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
-						Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null));
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null));
 					}
 					Pump(() => document.Synchronization.IsDone && !document.Comparison.IsRunning && document.Comparison.Result.ComparisonObjects.All(o => o.State == ComparisonState.Equal), () => string.Join(" / ", messages.Shown));
 				}
@@ -199,17 +184,12 @@ namespace BackEnd.Tests
 					// The document's window (the wizard's Finish made it) goes with it.
 					if (document != null)
 						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					WindowsFormsSynchronizationContext.AutoInstall = true;
-					context = null;
-					host.Dispose();
-					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
 					File.Delete(report + ".html");
 				}
-			}
+			});
 		}
 
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
