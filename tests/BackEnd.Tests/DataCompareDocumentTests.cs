@@ -56,26 +56,11 @@ namespace BackEnd.Tests
 			}
 		}
 
-		/// <summary>
-		/// The data viewer: which control's value it shows.
-		/// </summary>
-		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
-		{
-			public ILobDataProvider ActiveLobDataControl { get; set; }
-
-			public void ShowDataViewer()
-			{
-			}
-		}
-
-		private static PumpedContext context;
-
 		private static void Pump(Func<bool> done, Func<string> state = null)
 		{
 			DateTime until = DateTime.Now.AddSeconds(30);
 			while (!done() && DateTime.Now < until)
 			{
-				context?.RunPosted();
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -87,19 +72,10 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Messages messages = new Messages();
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				// The studio's main window runs the comparison's notifications on the window's thread (the comparison runs
-				// on a thread of its own).
-				Control mainWindow = new Control();
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
-				// The studio's services the document's grids use: its visual style, its data viewer.
-				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-				DataViewer viewer = new DataViewer();
-				ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(viewer);
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
@@ -114,9 +90,7 @@ namespace BackEnd.Tests
 					"INSERT INTO " + target + ".items VALUES (1, 'same'), (2, 'other'), (4, 'target only')",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				Form host = new Form { Width = 900, Height = 600 };
 				ComparisonDocument<DataComparisonObject> document = null;
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
 					IDataComparison saved = container.Resolve<IDataComparison>();
@@ -125,16 +99,8 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(context = new PumpedContext());
-					document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
-					Control control = document.ComparisonControl;
-					Assert.IsType<MySqlDataComparisonControl>(control);
-					control.Dock = DockStyle.Fill;
-					host.Controls.Add(control);
-					host.Show();
 					// The document reads its file once it is active, then shows its comparison wizard; the wizard's
-					// Finish compares.
+					// Finish compares and closes it.
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						DateTime clicked = DateTime.MinValue, giveUp = DateTime.Now.AddSeconds(40);
@@ -158,9 +124,15 @@ namespace BackEnd.Tests
 							}
 						};
 						user.Start();
+						Assert.True(shell.OpenFile(file, null));
+						document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.FindDocument(file);
 						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning,
 							() => "comparison " + (document.Comparison == null ? "none" : "result " + (document.Comparison.Result != null) + ", running " + document.Comparison.IsRunning) + "; forms: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "; messages: " + string.Join(" / ", messages.Shown));
 					}
+
+					Assert.Empty(Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
+					Control control = document.ComparisonControl;
+					Assert.IsType<MySqlDataComparisonControl>(control);
 
 					// The document's grid has the table's row, its counts by kind.
 					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First(g => g.MainView is DataCompareGridView);
@@ -175,7 +147,7 @@ namespace BackEnd.Tests
 					DevExpress.XtraGrid.Views.Grid.GridView tables = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
 					foreach (KeyValuePair<string, int> filter in new Dictionary<string, int> { { "ComparisonFilterEqual", 0 }, { "ComparisonFilterDifferent", 1 }, { "ComparisonFilterAll", 1 } })
 					{
-						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(filter.Key, "DocumentCompare"), null));
+						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(filter.Key, "DocumentCompare"), null));
 						Assert.Equal(filter.Value, tables.RowCount);
 					}
 
@@ -241,7 +213,7 @@ namespace BackEnd.Tests
 							}
 						};
 						user.Start();
-						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare"), null));
+						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare"), null));
 					}
 					Assert.True(failure == null, failure?.ToString());
 					Assert.Contains("items", File.ReadAllText(report + ".html"));
@@ -252,17 +224,12 @@ namespace BackEnd.Tests
 					// The document's window goes with it, so the next document of the shell is the active one.
 					if (document != null)
 						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					WindowsFormsSynchronizationContext.AutoInstall = true;
-					context = null;
-					host.Dispose();
-					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
 					File.Delete(report + ".html");
 				}
-			}
+			});
 		}
 
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
