@@ -28,18 +28,6 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The studio's data viewer, which the data document's grids tell the value they show; nothing is viewed here.
-		/// </summary>
-		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
-		{
-			public ILobDataProvider ActiveLobDataControl { get; set; }
-
-			public void ShowDataViewer()
-			{
-			}
-		}
-
-		/// <summary>
 		/// Source: a (id key, code unique), b, only_source; target: a with the same codes under other ids, b, only_target.
 		/// </summary>
 		private static IDataConnection CreateDatabases()
@@ -94,13 +82,13 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				IDataConnection connection = CreateDatabases();
 				try
 				{
 					List<string> listed = null;
-					List<string> pages = FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(connection, container => container.Resolve<ISchemaComparison>(), ".scomp", "607691B4-73F3-4D19-A638-EA6566D94B62", page =>
+					List<string> pages = FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp", page =>
 					{
 						listed = Names(page);
 						page.GridView.ClearSelection();
@@ -120,7 +108,7 @@ namespace BackEnd.Tests
 				{
 					DropDatabases(connection);
 				}
-			}
+			});
 		}
 
 		/// <summary>
@@ -133,14 +121,14 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				IDataConnection connection = CreateDatabases();
 				try
 				{
 					List<string> listed = null;
 					string message = null;
-					List<string> pages = FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(connection, container => container.Resolve<IDataComparison>(), ".dcomp", "A77F8CE3-6705-4312-9814-C45CE6CBDBF6", page =>
+					List<string> pages = FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp", page =>
 					{
 						listed = Names(page);
 						message = Find<DevExpress.XtraEditors.LabelControl>(page, "lbMessage").Text;
@@ -172,35 +160,25 @@ namespace BackEnd.Tests
 				{
 					DropDatabases(connection);
 				}
-			}
+			});
 		}
 
 		/// <summary>
-		/// Opens a comparison of the two databases in its document as the studio does (saved to a file, opened by its
-		/// factory, its control on a form, the studio's visual style); the document shows its wizard, where the user
-		/// goes Next up to the mapping page, acts there and finishes. check gets the document once its comparison has
-		/// its result. Returns the pages shown, in order.
+		/// Opens a comparison of the two databases in its document as the studio opens a file; the document shows its
+		/// wizard, where the user goes Next up to the mapping page, acts there and finishes, which closes the wizard.
+		/// check gets the document once its comparison has its result. Returns the pages shown, in order.
 		/// </summary>
-		private static List<string> FinishInDocument<TObject, TPage>(IDataConnection connection, Func<IIocContainer, IStorageComparison> create, string extension, string factory, Action<TPage> act, Action<ComparisonDocument<TObject>> check)
+		private static List<string> FinishInDocument<TObject, TPage>(Devart.SytaTor.Shell.SytaTorShell shell, IDataConnection connection, Func<IIocContainer, IStorageComparison> create, string extension, Action<TPage> act, Action<ComparisonDocument<TObject>> check)
 			where TObject : class, IComparisonObject
 			where TPage : Control
 		{
 			Messages messages = new Messages();
 			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-			ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
 			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 			string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "backend_cmpmap_" + Guid.NewGuid().ToString("N") + extension);
-			Form host = new Form { Width = 900, Height = 600 };
-			// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
-			// of its own; without it they would fill the document's grid from that thread).
-			Control mainWindow = new Control();
-			mainWindow.CreateControl();
-			ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 			// An exception of a window's message handler is kept (Mono would print it and close every form).
 			Exception failure = null;
 			System.Threading.ThreadExceptionEventHandler recorded = (sender, e) => failure = e.Exception;
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 			List<string> pages = new List<string>();
 			ComparisonDocument<TObject> document = null;
 			try
@@ -210,17 +188,12 @@ namespace BackEnd.Tests
 				saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db + "2");
 				using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
 					saved.SaveToXml(writer);
-				WindowsFormsSynchronizationContext.AutoInstall = false;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
 				Application.ThreadException += recorded;
-				document = (ComparisonDocument<TObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid(factory));
-				// The document hears of the comparison's end (after its control, which shows the result) on this thread.
+				Assert.True(shell.OpenFile(file, null));
+				document = (ComparisonDocument<TObject>)ServiceManager.Documents.FindDocument(file);
+				// The document hears of the comparison's end (after its control, which shows the result).
 				bool done = false;
 				document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
-				Control control = document.ComparisonControl;
-				control.Dock = DockStyle.Fill;
-				host.Controls.Add(control);
-				host.Show();
 				using (Timer user = new Timer { Interval = 50 })
 				{
 					user.Tick += (sender, e) =>
@@ -258,6 +231,7 @@ namespace BackEnd.Tests
 						Application.DoEvents();
 				}
 				Assert.True(failure == null, failure?.ToString());
+				Assert.Empty(Application.OpenForms.OfType<WizardForm>());
 				Assert.True(document.Comparison?.Result != null, "No result after the pages " + string.Join(", ", pages) + "; messages: " + string.Join(" / ", messages.Shown));
 				check(document);
 			}
@@ -267,10 +241,6 @@ namespace BackEnd.Tests
 				if (document != null)
 					ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 				Application.ThreadException -= recorded;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-				WindowsFormsSynchronizationContext.AutoInstall = true;
-				host.Dispose();
-				mainWindow.Dispose();
 				foreach (Form form in Application.OpenForms.OfType<WizardForm>().ToList())
 					form.Close();
 				System.IO.File.Delete(file);
