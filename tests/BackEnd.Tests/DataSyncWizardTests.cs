@@ -62,21 +62,11 @@ namespace BackEnd.Tests
 			return (T)parent.Controls.Find(name, true).Single();
 		}
 
-		private sealed class DataViewer : Devart.SytaTor.Interfaces.Data.Controls.IDataViewService
-		{
-			public ILobDataProvider ActiveLobDataControl { get; set; }
-
-			public void ShowDataViewer()
-			{
-			}
-		}
-
-		private static void Pump(PumpedContext context, Func<bool> done, Func<string> state = null)
+		private static void Pump(Func<bool> done, Func<string> state = null)
 		{
 			DateTime until = DateTime.Now.AddSeconds(30);
 			while (!done() && DateTime.Now < until)
 			{
-				context.RunPosted();
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
@@ -84,31 +74,19 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Runs <paramref name="test"/> on the MySQL data comparison document as the shell opens a .dcomp file of the two
-		/// test databases (DataComparer on), once its comparison wizard's Finish has compared them; the document's
-		/// control shows on a form, the test thread's context runs what the document posts.
+		/// Runs <paramref name="test"/> on the MySQL data comparison document as the studio opens a .dcomp file of the two
+		/// test databases, once its comparison wizard's Finish has compared them.
 		/// </summary>
-		private static void WithDocument(Messages messages, Action<ComparisonDocument<DataComparisonObject>, Control, PumpedContext> test)
+		private static void WithDocument(Messages messages, Action<ComparisonDocument<DataComparisonObject>, Control> test)
 		{
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-				// The studio's services the document's grids use: its visual style, its data viewer.
-				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Devart.SytaTor.Shell.Services.StandaloneToolVisualStyleService());
-				ServiceManager.Container.RegisterInstance<Devart.SytaTor.Interfaces.Data.Controls.IDataViewService>(new DataViewer());
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string file = Path.Combine(Path.GetTempPath(), "backend_datasync_" + Guid.NewGuid().ToString("N") + ".dcomp");
 				CreateDatabases(connection);
-				Form host = new Form { Width = 900, Height = 600 };
-				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
-				// of its own; without it they would fill the document's grid from that thread).
-				Control mainWindow = new Control();
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				ComparisonDocument<DataComparisonObject> document = null;
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-				PumpedContext context = new PumpedContext();
 				try
 				{
 					IDataComparison saved = container.Resolve<IDataComparison>();
@@ -117,16 +95,12 @@ namespace BackEnd.Tests
 					using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(context);
-					document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("A77F8CE3-6705-4312-9814-C45CE6CBDBF6"));
-					// The document hears of the comparison's end (after its control, which shows the result) on this thread.
+					Assert.True(shell.OpenFile(file, null));
+					document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.FindDocument(file);
+					// The document hears of the comparison's end (after its control, which shows the result).
 					bool done = false;
 					document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
 					Control control = document.ComparisonControl;
-					control.Dock = DockStyle.Fill;
-					host.Controls.Add(control);
-					host.Show();
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -138,33 +112,29 @@ namespace BackEnd.Tests
 							Find<Button>(wizard, "btnFinish").PerformClick();
 						};
 						user.Start();
-						Pump(context, () => done && document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
+						Pump(() => done && document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => string.Join(" / ", messages.Shown));
 					}
 					// The document shows the result on its grid once the comparison is over.
 					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First(g => g.MainView is Devart.SytaTor.Compare.DataCompareGridView);
-					Pump(context, () => grid.DataSource is System.Data.DataTable rows && rows.Rows.Count == 1, () => string.Join(" / ", messages.Shown));
-					test(document, control, context);
+					Pump(() => grid.DataSource is System.Data.DataTable rows && rows.Rows.Count == 1, () => string.Join(" / ", messages.Shown));
+					test(document, control);
 				}
 				finally
 				{
 					// The document's window (the wizard's Finish made it) goes with it.
 					if (document != null)
 						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					WindowsFormsSynchronizationContext.AutoInstall = true;
-					host.Dispose();
-					mainWindow.Dispose();
 					Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 					File.Delete(file);
 				}
-			}
+			});
 		}
 
 		/// <summary>
 		/// Invokes the document's command while the user's hand does <paramref name="user"/> on each tick; returns the
 		/// failure the hand met.
 		/// </summary>
-		private static void InvokeWithUser(Control control, string command, Func<bool> user)
+		private static void InvokeWithUser(string command, Func<bool> user)
 		{
 			Exception failure = null;
 			using (Timer timer = new Timer { Interval = 50 })
@@ -185,7 +155,7 @@ namespace BackEnd.Tests
 					}
 				};
 				timer.Start();
-				Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
 			}
 			Assert.True(failure == null, failure?.ToString());
 		}
@@ -228,7 +198,7 @@ namespace BackEnd.Tests
 				return;
 			Messages messages = new Messages();
 			string file = Path.Combine(Path.GetTempPath(), "backend_datasync_script");
-			WithDocument(messages, (document, control, context) =>
+			WithDocument(messages, (document, control) =>
 			{
 				try
 				{
@@ -236,7 +206,7 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(table.GetRecordsCount));
 
 					List<string> pages = new List<string>();
-					InvokeWithUser(control, "Synchronize", WizardUser(pages, page =>
+					InvokeWithUser("Synchronize", WizardUser(pages, page =>
 					{
 						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
 						{
@@ -245,7 +215,7 @@ namespace BackEnd.Tests
 						}
 					}));
 					Assert.Equal(new[] { "DataSynchronizationOutputPage", "MySqlDataSynchronizationOptionsPage", "DataSynchronizationAdditionalScriptsPage", "DatabaseSynchronizationSummaryPage`1" }, pages);
-					Pump(context, () => File.Exists(file + ".sql") && document.Synchronization.IsDone, () => string.Join(" / ", messages.Shown));
+					Pump(() => File.Exists(file + ".sql") && document.Synchronization.IsDone, () => string.Join(" / ", messages.Shown));
 					// Saving a script asks nothing.
 					Assert.Empty(messages.Shown);
 					string text = File.ReadAllText(file + ".sql");
@@ -254,14 +224,14 @@ namespace BackEnd.Tests
 					Assert.Contains("INSERT INTO `t` (`id`, `v`) VALUES (3, 'only source')", text);
 					Assert.DoesNotContain("WHERE `id` = 1", text);
 
-					InvokeWithUser(control, "Synchronize", WizardUser(new List<string>(), page =>
+					InvokeWithUser("Synchronize", WizardUser(new List<string>(), page =>
 					{
 						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
 							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbExecuteToDatabase").Checked = true;
 					}));
 					Assert.Contains(messages.Shown, m => m.Contains(TargetDb));
 					// The document compares again once the script ran on the target.
-					Pump(context, () => document.Synchronization.IsDone && !document.Comparison.IsRunning
+					Pump(() => document.Synchronization.IsDone && !document.Comparison.IsRunning
 						&& ((DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single()).State == ComparisonState.Equal,
 						() => string.Join(" / ", messages.Shown));
 					Assert.Equal(3, ((DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single()).GetRecordsCount(ComparisonState.Equal));
@@ -299,13 +269,13 @@ namespace BackEnd.Tests
 			if (Directory.Exists(folder))
 				Directory.Delete(folder, true);
 			Directory.CreateDirectory(folder);
-			WithDocument(messages, (document, control, context) =>
+			WithDocument(messages, (document, control) =>
 			{
 				try
 				{
 					foreach (string[] format in new[] { new[] { "HTML", "htmlReportOptionsPage", "report" }, new[] { "Excel", "excelReportOptionsPage", "report" }, new[] { "CSV", "csvReportOptionsPage", "csv" } })
 					{
-						InvokeWithUser(control, "GenerateComparisonReport", () =>
+						InvokeWithUser("GenerateComparisonReport", () =>
 						{
 							Form form = Application.OpenForms.OfType<Devart.SytaTor.Compare.Report.DataComparisonReportForm>().FirstOrDefault();
 							if (form == null)
