@@ -115,7 +115,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				YesMessages messages = new YesMessages();
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
@@ -175,7 +175,7 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
 				}
-			}
+			});
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				YesMessages messages = new YesMessages();
 				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
@@ -127,7 +127,7 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db + "2", null);
 				}
-			}
+			});
 		}
 
 		/// <summary>
