@@ -190,14 +190,9 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
-			using (Control mainWindow = new Control())
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
-				// The studio's main window runs the shell's notifications on the window's thread (the summary page's action
-				// plan is worked out on a thread of its own).
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string source = Db + "_src", target = Db + "_tgt";
@@ -291,7 +286,7 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file + ".sql");
 				}
-			}
+			});
 		}
 
 		private static T Find<T>(Control parent, string name) where T : Control
