@@ -64,7 +64,7 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Assert.IsType<TextCompareService>(ServiceManager.GetService<ITextCompareService>());
 				Answers answers = new Answers();
@@ -80,15 +80,7 @@ namespace BackEnd.Tests
 					"CREATE TABLE " + target + ".changed (id INT PRIMARY KEY, amount INT NOT NULL, note VARCHAR(10))",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				Form host = new Form { Width = 900, Height = 600 };
-				// The studio's main window runs the comparison's notifications on its thread (the comparison runs on a thread
-				// of its own; without it they would fill the document's grid from that thread).
-				Control mainWindow = new Control();
-				mainWindow.CreateControl();
-				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(mainWindow);
-				IDocumentWindow documentWindow = null;
 				ComparisonDocument<SchemaComparisonObject> document = null;
-				System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
 				try
 				{
 					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
@@ -97,13 +89,6 @@ namespace BackEnd.Tests
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
-					WindowsFormsSynchronizationContext.AutoInstall = false;
-					System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
-					document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.CreateDocument(file, null, new Guid("607691B4-73F3-4D19-A638-EA6566D94B62"));
-					Control control = document.ComparisonControl;
-					control.Dock = DockStyle.Fill;
-					host.Controls.Add(control);
-					host.Show();
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -115,8 +100,11 @@ namespace BackEnd.Tests
 							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
 						};
 						user.Start();
+						Assert.True(shell.OpenFile(file, null));
+						document = (ComparisonDocument<SchemaComparisonObject>)ServiceManager.Documents.FindDocument(file);
 						Pump(() => document.Comparison != null && document.Comparison.Result != null && !document.Comparison.IsRunning, () => "messages: " + string.Join(" / ", answers.Asked));
 					}
+					Control control = document.ComparisonControl;
 					DevExpress.XtraGrid.GridControl grid = FindAll<DevExpress.XtraGrid.GridControl>(control).First();
 					DataTable rows = null;
 					Pump(() => (rows = grid.DataSource as DataTable) != null && rows.Rows.Count >= 1);
@@ -171,14 +159,13 @@ namespace BackEnd.Tests
 					// The script preview command shows its window; once the document's window is activated, the window
 					// shows the script that synchronizes the selected table, and says which.
 					Assert.IsType<EditorStylesOptionGroup>(ServiceManager.Options.GetOptionGroup("Text"));
-					Assert.Equal(CommandStatus.Handled, ((ICommandTarget)control).InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
 					IToolWindow preview = ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview);
 					Assert.IsType<Devart.SytaTor.Controls.ScriptPreviewControl>(preview.HostedControl);
 					ITextEditor script = FindAll<Control>(preview.HostedControl).OfType<ITextEditor>().Single();
 					document.SelectedObjects = selected;
 					// The window the wizard's Finish made for the document.
-					documentWindow = document.Window ?? ServiceManager.Windows.CreateDocumentWindow(document);
-					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(documentWindow);
+					((ToolWindowService)ServiceManager.Windows).OnWindowActivated(document.Window);
 					Pump(() => script.Text.Contains("ALTER TABLE"), () => "preview: " + script.Text);
 					Assert.Contains("bigint", script.Text, StringComparison.OrdinalIgnoreCase);
 					Assert.StartsWith(CompareSR.SchemaComparisonPreviewWindow + " - ", preview.Caption);
@@ -212,16 +199,11 @@ namespace BackEnd.Tests
 				{
 					if (document != null)
 						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
-					System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-					WindowsFormsSynchronizationContext.AutoInstall = true;
-					(documentWindow as Form)?.Dispose();
-					host.Dispose();
-					mainWindow.Dispose();
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file);
 				}
-			}
+			});
 		}
 
 		/// <summary>
