@@ -138,7 +138,7 @@ namespace BackEnd.Tests
 			string argumentsFile = Path.Combine(Path.GetTempPath(), "backend_cmdline_args_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null, reportCommand = null, argumentsCommand = null;
 			List<string> rows = new List<string>();
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 				IDataConnection connection = CreateDatabases(source, target);
@@ -191,7 +191,7 @@ namespace BackEnd.Tests
 				{
 					File.Delete(bat);
 				}
-			}
+			});
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(commandText));
@@ -290,7 +290,7 @@ namespace BackEnd.Tests
 			string bat = Path.Combine(Path.GetTempPath(), "backend_cmdline_data_" + Guid.NewGuid().ToString("N") + ".bat");
 			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_data_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 				IDataConnection connection = CreateDatabases(source, target);
@@ -333,7 +333,7 @@ namespace BackEnd.Tests
 				{
 					File.Delete(bat);
 				}
-			}
+			});
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(commandText));
@@ -400,7 +400,7 @@ namespace BackEnd.Tests
 			string source = Db + "_fsrc";
 			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_folder_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
@@ -494,7 +494,7 @@ namespace BackEnd.Tests
 					DropDatabases(connection, source);
 					Directory.Delete(folder, true);
 				}
-			}
+			});
 		}
 
 		/// <summary>
@@ -509,11 +509,10 @@ namespace BackEnd.Tests
 				return;
 			string source = Db + "_ssrc";
 			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_scripts_" + Guid.NewGuid().ToString("N"));
-			string command;
-			IDataConnection connection;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "DataComparer" }).Shell)
+			string command = null;
+			StudioHost.Run("Ent", shell =>
 			{
-				connection = CreateDatabases(source, Db + "_stgt");
+				IDataConnection connection = CreateDatabases(source, Db + "_stgt");
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				ScriptsFolderCommandLineParameters parameters = new ScriptsFolderCommandLineParameters { Connection = connection.ConnectionSupport, DatabaseName = source, Path = folder, IncludeData = true };
 				CmdSettingsEditorModel editor = container.Resolve<ScriptsFolderCmdEditorBuilder>(container, parameters).EditorModel;
@@ -523,7 +522,7 @@ namespace BackEnd.Tests
 				command = editor.GetCmdText();
 				Assert.StartsWith("/scriptsfolder /connection:\"", command);
 				Assert.EndsWith(" /database:\"" + source + "\" /path:\"" + folder + "\" /includedata:Yes /clearfolder:Yes", command);
-			}
+			});
 			try
 			{
 				ShellHost.Run run = ShellHost.Start("Ent", SplitArguments(command, false));
@@ -552,7 +551,7 @@ namespace BackEnd.Tests
 			string source = Db + "_wsrc", target = Db + "_wtgt";
 			string arguments = Path.Combine(Path.GetTempPath(), "backend_cmdline_wizard_" + Guid.NewGuid().ToString("N") + ".txt");
 			string commandText = null;
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 				IDataConnection connection = CreateDatabases(source, target);
@@ -607,7 +606,7 @@ namespace BackEnd.Tests
 					File.Delete(arguments);
 					throw;
 				}
-			}
+			});
 			try
 			{
 				string[] lines = File.ReadAllLines(arguments);
