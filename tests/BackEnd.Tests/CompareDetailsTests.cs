@@ -260,7 +260,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void SynchronizationScriptOpensAsANewDocumentOrInTheDocumentOfItsFile()
 		{
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Answers answers = new Answers { Answer = 1 };
 				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
@@ -318,13 +318,13 @@ namespace BackEnd.Tests
 						Close(document);
 					Directory.Delete(directory, true);
 				}
-			}
+			});
 		}
 
 		[Fact]
 		public void TextCompareControlLinesUpBothTextsAndMarksWhatDiffers()
 		{
-			using (ShellHost.StartWithFeatures("Ent", new[] { "SchemaComparer" }).Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				ITextCompareControl compare = ServiceManager.GetService<ITextCompareService>().CreateControl(ServiceManager.GetService<ILanguageService>());
 				using ((Control)compare)
@@ -363,7 +363,7 @@ namespace BackEnd.Tests
 					Assert.Equal(TextCompareControlProperties.WrapMode, Assert.Single(changes));
 					Assert.True((bool)((IPropertyProvider)source).GetProperty("WordWrap") && (bool)((IPropertyProvider)target).GetProperty("WordWrap"));
 				}
-			}
+			});
 		}
 
 		private static string Kinds(IList<TextDiffLine> lines)
