@@ -631,9 +631,6 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
         private void BuildActionPlanWorker(object state) {
             BackgroundWorkerArgs args = (BackgroundWorkerArgs)state;
             BuildActionPlan(args.refreshDone);
-            // The worker clears the field itself when it finishes. StopBuildActionPlan then sees
-            // no running thread.
-            this.buildThread = null;
         }
         
         private void BuildActionPlan(EventHandler refreshHandleMethod) {
