@@ -160,11 +160,9 @@ namespace Devart.SytaTor.Compare.Forms.View
         /// <param name="args">Object data</param>
         public void Progress(ProgressEventArgs args)
         {
-            // Where no step was reported (the standalone shell drops the detailed progress), the
-            // overall progress is the first task's, which it starts.
-            TaskViewModel task = tasks.LastOrDefault(t => t.Status == TaskState.Processing) ?? tasks[0];
-            task.Status = TaskState.Processing;
-            task.Position = (Int32)args.Progress;
+            // Last throws if no task is Processing. This overload therefore relies on the other
+            // Progress overload having marked a task as Processing first.
+            tasks.Last(t => t.Status == TaskState.Processing).Position = (Int32)args.Progress;
         }
 
         /// <summary>
