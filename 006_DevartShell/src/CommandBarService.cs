@@ -216,19 +216,24 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// A registered command's item, as UpdateCommand leaves it: none when it is invisible, has no text or the menu shows
-		/// its text already (a command registered under two groups); it opens the popup bar's items (or the bar named as the
-		/// command), or runs the command on click.
+		/// A registered command's item, as UpdateCommand leaves it: none when it is invisible or has no text; of commands of
+		/// one text in a menu (one registered under two groups) the menu shows one, a handled one before one no target
+		/// answers. It opens the popup bar's items (or the bar named as the command), or runs the command on click.
 		/// </summary>
 		private void AddCommandItem (System.Windows.Forms.ToolStripItemCollection items, string name, string group, string popupBar)
 		{
 			Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(name, group);
 			if (command == null)
 				return;
-			ServiceManager.Commands.UpdateCommand(command, null);
-			if (!command.Visible || string.IsNullOrEmpty(command.Text) || items.OfType<System.Windows.Forms.ToolStripMenuItem>().Any(shown => shown.Text == command.Text))
+			Core.Interfaces.Services.Command.CommandStatus status = ServiceManager.Commands.UpdateCommand(command, null);
+			if (!command.Visible || string.IsNullOrEmpty(command.Text))
 				return;
-			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(command.Text) { Enabled = command.Enabled, Checked = command.Checked, ToolTipText = command.ToolTip };
+			System.Windows.Forms.ToolStripMenuItem same = items.OfType<System.Windows.Forms.ToolStripMenuItem>().FirstOrDefault(shown => shown.Text == command.Text);
+			if (same != null && (status == Core.Interfaces.Services.Command.CommandStatus.NotSupported || !Equals(same.Tag, Core.Interfaces.Services.Command.CommandStatus.NotSupported)))
+				return;
+			if (same != null)
+				items.Remove(same);
+			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(command.Text) { Enabled = command.Enabled, Checked = command.Checked, ToolTipText = command.ToolTip, Tag = status };
 			popupBar = popupBar ?? (bars.ContainsKey(name) ? name : null);
 			if (popupBar != null)
 			{
