@@ -11,8 +11,9 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// Text and XML documents opened from files through their factories, behind the licence check.
+	/// Text and XML documents opened from files through their factories, in the studio started as its start does.
 	/// </summary>
+	[Collection("Windows Forms")]
 	public class DocumentsTests : IDisposable
 	{
 		private readonly string directory = Path.Combine(Path.GetTempPath(), "documents-" + Guid.NewGuid().ToString("N"));
@@ -36,41 +37,6 @@ namespace BackEnd.Tests
 			public string DefaultCaption
 			{
 				get { return "Test"; }
-			}
-		}
-
-		private sealed class Windows : IWindowService
-		{
-			public event WindowEventHandler WindowActivated;
-
-			public IDocumentWindow ActiveDocumentWindow
-			{
-				get { return null; }
-			}
-
-			public IWindow ActiveWindow
-			{
-				get { return null; }
-			}
-
-			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
-			{
-				yield break;
-			}
-
-			public IDocumentWindow CreateDocumentWindow (IDocument document)
-			{
-				return null;
-			}
-
-			public IWin32Window DialogOwner
-			{
-				get { return null; }
-			}
-
-			public IToolWindow FindToolWindow (Guid id)
-			{
-				return null;
 			}
 		}
 
@@ -105,8 +71,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TextAndXmlDocumentsOpenFromFilesThroughTheirFactories ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				string textFile = File("notes.txt", "first line\nsecond line", new UTF8Encoding(true));
 				TextDocumentFactory textFactory = new TextDocumentFactory();
@@ -129,14 +94,13 @@ namespace BackEnd.Tests
 				// A file without a byte order mark reads as UTF-8, the XML default.
 				Assert.Equal(Encoding.UTF8, ((ISupportEncoding)xml).Encoding);
 				Assert.Empty(ServiceManager.ErrorList.GetErrors());
-			}
+			});
 		}
 
 		[Fact]
 		public void SavedTextDocumentKeepsItsEncodingAndLeavesACopyUnnamed ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				string fileName = File("a.txt", "abc", Encoding.Unicode);
 				TextDocument document = (TextDocument)new TextDocumentFactory().CreateDocument(fileName, new DocumentData());
@@ -151,7 +115,7 @@ namespace BackEnd.Tests
 				Assert.Equal("b.txt", document.Name);
 				Assert.Equal("changed", System.IO.File.ReadAllText(copy, Encoding.Unicode));
 				Assert.Equal(Encoding.Unicode, FileUtilsEncoding(renamed));
-			}
+			});
 		}
 
 		private static Encoding FileUtilsEncoding (string fileName)
@@ -162,12 +126,10 @@ namespace BackEnd.Tests
 		[Fact]
 		public void BigXmlFileIsRefusedUnlessTheUserOpensItAndThenOpensAsPlainText ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Answers answers = new Answers { Answer = 1 };
 				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
-				ServiceManager.Container.RegisterInstance<IWindowService>(new Windows());
 				XmlFileVerifier verifier = new XmlFileVerifier();
 
 				string small = File("small.xml", "<a/>", Encoding.UTF8);
@@ -185,14 +147,13 @@ namespace BackEnd.Tests
 				IError warning = ServiceManager.ErrorList.GetErrors(big).Single();
 				Assert.Equal(ErrorCategory.Warning, warning.Category);
 				Assert.Equal(TextEditorSR.FileOpenWithoutHighlight, warning.Description);
-			}
+			});
 		}
 
 		[Fact]
 		public void ShellKeepsTheDocumentsItOpensByExtensionAndClosesThemWithoutSaving ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				// 021's export module lists the text and XML factories.
 				DocumentService documents = Assert.IsType<DocumentService>(ServiceManager.Documents);
@@ -212,7 +173,7 @@ namespace BackEnd.Tests
 				Assert.Same(log, closed);
 				Assert.Equal(new[] { xml }, documents.ToArray());
 				Assert.Equal("line", System.IO.File.ReadAllText(logFile));
-			}
+			});
 		}
 	}
 }

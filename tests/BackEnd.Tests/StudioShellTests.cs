@@ -82,6 +82,18 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The item of the main window's menu as the menu shows it when it opens.
+		/// </summary>
+		private static ToolStripMenuItem MenuItem (SytaTorShell shell, string menu, string text)
+		{
+			ToolStripMenuItem opened = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == menu);
+			opened.ShowDropDown();
+			ToolStripMenuItem found = opened.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == text);
+			opened.HideDropDown();
+			return found;
+		}
+
+		/// <summary>
 		/// Started as the program starts it, the studio's main window draws the Database menu the studio registers; its New
 		/// Schema Comparison item opens the comparison wizard on its source and target page.
 		/// </summary>
@@ -91,10 +103,7 @@ namespace BackEnd.Tests
 			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new Messages());
-				ToolStripMenuItem database = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == Devart.SytaTor.StudioSR.DatabaseBar_DisplayName);
-				database.ShowDropDown();
-				ToolStripMenuItem comparison = database.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == ServiceManager.Commands.FindCommand("SchemaComparisonMenu", "DatabaseCompare").Text);
-				database.HideDropDown();
+				ToolStripMenuItem comparison = MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("SchemaComparisonMenu", "DatabaseCompare").Text);
 				string page = null;
 				using (Timer user = new Timer { Interval = 50 })
 				{
@@ -154,7 +163,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void StudioOpensTheFilesNamedAndItsCommandsRunForALicensedSession ()
+		public void StudioOpensTheFilesNamedSavesThemFromItsMenuAndItsCommandsRunForALicensedSession ()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "studio4-" + Guid.NewGuid().ToString("N") + ".xml");
 			File.WriteAllText(file, "<root><item/></root>");
@@ -166,6 +175,10 @@ namespace BackEnd.Tests
 					IDocument document = ServiceManager.Documents.FindDocument(file);
 					Assert.NotNull(document);
 					Assert.Equal("<root><item/></root>", ((ErrorList.TextDocument)document).Text);
+					// File > Save writes the active document.
+					((ErrorList.TextDocument)document).Text = "<root/>";
+					MenuItem(shell, "&File", "&Save").PerformClick();
+					Assert.Equal("<root/>", File.ReadAllText(file));
 
 					// The start is written to the General pane of the studio's output, nothing to another pane.
 					ErrorList.OutputService output = Assert.IsType<ErrorList.OutputService>(ServiceManager.Output);

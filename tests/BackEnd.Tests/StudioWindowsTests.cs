@@ -12,7 +12,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The studio's Options dialog, window layout and document windows, behind the licence check.
+	/// The studio's Options dialog, window layout and document windows, in the studio started as its start does.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class StudioWindowsTests
@@ -23,8 +23,7 @@ namespace BackEnd.Tests
 			string fileName = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					fileName = OptionStore.GetFileName("ScrollBar");
 					File.Delete(fileName);
@@ -47,7 +46,7 @@ namespace BackEnd.Tests
 					}
 					Assert.Equal("ScrollBar", shown.GetCustomAttributes(typeof(OptionPageAttribute), false).Cast<OptionPageAttribute>().Single().Id);
 					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
-				}
+				});
 			}
 			finally
 			{
@@ -59,14 +58,13 @@ namespace BackEnd.Tests
 		[Fact]
 		public void WindowLayoutShowsTheToolWindowsItSavedAndClosesTheOthers ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				IToolWindow errors = ServiceManager.Windows.FindToolWindow(ToolWindows.ErrorList);
 				IToolWindow output = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
 				errors.Show();
 				Application.DoEvents();
-				UserSettingsProvider layout = (UserSettingsProvider)Activator.CreateInstance(run.Shell.ExportedTypes.Single(t => t.GetCustomAttributes(typeof(UserSettingsOptionAttribute), false).Cast<UserSettingsOptionAttribute>().Any(o => o.OptionGroup == "WindowLayouts")), true);
+				UserSettingsProvider layout = (UserSettingsProvider)Activator.CreateInstance(shell.ExportedTypes.Single(t => t.GetCustomAttributes(typeof(UserSettingsOptionAttribute), false).Cast<UserSettingsOptionAttribute>().Any(o => o.OptionGroup == "WindowLayouts")), true);
 				StringWriter saved = new StringWriter();
 				using (XmlWriter writer = XmlWriter.Create(saved))
 				{
@@ -87,7 +85,7 @@ namespace BackEnd.Tests
 				Assert.True(errors.Visible);
 				Assert.False(output.Visible);
 				errors.Close();
-			}
+			});
 		}
 
 		[Fact]
@@ -97,8 +95,7 @@ namespace BackEnd.Tests
 			File.WriteAllText(fileName, "select 1");
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					IDocument document = ServiceManager.Documents.CreateDocument(fileName, new DocumentData());
 					IDocumentWindow window = ServiceManager.Windows.CreateDocumentWindow(document);
@@ -109,7 +106,7 @@ namespace BackEnd.Tests
 					Assert.Equal("Text", window.ActiveView.Name);
 					Assert.Contains(((Form)window).Controls.Cast<Control>(), control => control.Text == "select 1");
 					window.Close();
-				}
+				});
 			}
 			finally
 			{

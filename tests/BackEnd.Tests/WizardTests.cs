@@ -123,12 +123,17 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private static RecordingMessages StartShell ()
+		/// <summary>
+		/// Runs the test in the studio started as its start does, its messages recorded.
+		/// </summary>
+		private static void InStudio (Action<RecordingMessages> body)
 		{
-			ShellHost.Start("Ent");
-			RecordingMessages messages = new RecordingMessages();
-			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-			return messages;
+			StudioHost.Run("Ent", shell =>
+			{
+				RecordingMessages messages = new RecordingMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				body(messages);
+			});
 		}
 
 		private static void Click (WizardForm form, string button)
@@ -139,91 +144,97 @@ namespace BackEnd.Tests
 		[Fact]
 		public void PagesAreValidatedBeforeTheWizardMovesOnAndRuns ()
 		{
-			RecordingMessages messages = StartShell();
-			using (TestWizard wizard = new TestWizard())
+			InStudio(messages =>
 			{
-				List<string> seen = new List<string>();
-				wizard.Script = (w, form) =>
+				using (TestWizard wizard = new TestWizard())
 				{
-					seen.Add(w.CurrentPageId);
-					Assert.False(w.CanGoBack);
-					Click(form, "btnNext");
-					seen.Add(w.CurrentPageId);
-					((SourcePage)w.CurrentPage).Source.Text = "sakila";
-					Click(form, "btnNext");
-					seen.Add(w.CurrentPageId);
-					Click(form, "btnBack");
-					seen.Add(w.CurrentPageId);
-					Assert.Equal(2, ((SourcePage)w.CurrentPage).Loads);
-					Assert.Equal("sakila", ((SourcePage)w.CurrentPage).Source.Text);
-					Click(form, "btnFinish");
-				};
-				wizard.SetProperty("Source", null);
+					List<string> seen = new List<string>();
+					wizard.Script = (w, form) =>
+					{
+						seen.Add(w.CurrentPageId);
+						Assert.False(w.CanGoBack);
+						Click(form, "btnNext");
+						seen.Add(w.CurrentPageId);
+						((SourcePage)w.CurrentPage).Source.Text = "sakila";
+						Click(form, "btnNext");
+						seen.Add(w.CurrentPageId);
+						Click(form, "btnBack");
+						seen.Add(w.CurrentPageId);
+						Assert.Equal(2, ((SourcePage)w.CurrentPage).Loads);
+						Assert.Equal("sakila", ((SourcePage)w.CurrentPage).Source.Text);
+						Click(form, "btnFinish");
+					};
+					wizard.SetProperty("Source", null);
 
-				WizardResult result = wizard.Execute();
+					WizardResult result = wizard.Execute();
 
-				Assert.Equal(new[] { "PageSource", "PageSource", "PageOptions", "PageSource" }, seen);
-				Assert.Equal(new[] { "Choose a source." }, messages.Errors);
-				Assert.Equal(WizardResultState.Success, result.State);
-				Assert.Equal(new[] { "PageSource", "sakila" }, wizard.Work);
-			}
+					Assert.Equal(new[] { "PageSource", "PageSource", "PageOptions", "PageSource" }, seen);
+					Assert.Equal(new[] { "Choose a source." }, messages.Errors);
+					Assert.Equal(WizardResultState.Success, result.State);
+					Assert.Equal(new[] { "PageSource", "sakila" }, wizard.Work);
+				}
+			});
 		}
 
 		[Fact]
 		public void AWizardClosedBeforeItsWorkIsCancelledAndAFailedWorkKeepsTheWindow ()
 		{
-			RecordingMessages messages = StartShell();
-			using (TestWizard wizard = new TestWizard { SkipOptions = true })
+			InStudio(messages =>
 			{
-				wizard.Script = (w, form) =>
+				using (TestWizard wizard = new TestWizard { SkipOptions = true })
 				{
-					Assert.False(w.CanGoNext);
-					Click(form, "btnCancel");
-				};
-				wizard.SetProperty("Source", "world");
-				Assert.Equal(WizardResultState.Cancel, wizard.Execute().State);
-				Assert.Empty(wizard.Work);
-				Assert.True(wizard.Aborted);
-			}
+					wizard.Script = (w, form) =>
+					{
+						Assert.False(w.CanGoNext);
+						Click(form, "btnCancel");
+					};
+					wizard.SetProperty("Source", "world");
+					Assert.Equal(WizardResultState.Cancel, wizard.Execute().State);
+					Assert.Empty(wizard.Work);
+					Assert.True(wizard.Aborted);
+				}
 
-			using (TestWizard wizard = new TestWizard { Failure = new InvalidOperationException("The server went away.") })
-			{
-				wizard.Source = "world";
-				wizard.Script = (w, form) =>
+				using (TestWizard wizard = new TestWizard { Failure = new InvalidOperationException("The server went away.") })
 				{
-					Click(form, "btnFinish");
-					Assert.True(form.Visible);
-					Click(form, "btnCancel");
-				};
-				Assert.Equal(WizardResultState.Error, wizard.Execute().State);
-				Assert.Equal(new[] { "The server went away." }, messages.Errors);
-			}
+					wizard.Source = "world";
+					wizard.Script = (w, form) =>
+					{
+						Click(form, "btnFinish");
+						Assert.True(form.Visible);
+						Click(form, "btnCancel");
+					};
+					Assert.Equal(WizardResultState.Error, wizard.Execute().State);
+					Assert.Equal(new[] { "The server went away." }, messages.Errors);
+				}
+			});
 		}
 
 		[Fact]
 		public void TheWorkRunsOnTheProgressPageAndItsResultStaysOnTheFinishPage ()
 		{
-			StartShell();
-			using (TestWizard wizard = new TestWizard { WithResultPages = true, Source = "sakila" })
+			InStudio(messages =>
 			{
-				List<string> seen = new List<string>();
-				wizard.Script = (w, form) =>
+				using (TestWizard wizard = new TestWizard { WithResultPages = true, Source = "sakila" })
 				{
-					Click(form, "btnNext");
-					seen.Add(w.CurrentPageId);
-					Assert.False(w.CanGoNext);
-					Click(form, "btnFinish");
-					seen.Add(w.CurrentPageId);
-					Assert.True(form.Visible);
-					Assert.False(w.CanGoBack || w.CanGoNext || w.CanFinish);
-					Assert.Equal("Done with sakila", ((FinishPage)w.CurrentPage).Summary);
-					Click(form, "btnCancel");
-				};
+					List<string> seen = new List<string>();
+					wizard.Script = (w, form) =>
+					{
+						Click(form, "btnNext");
+						seen.Add(w.CurrentPageId);
+						Assert.False(w.CanGoNext);
+						Click(form, "btnFinish");
+						seen.Add(w.CurrentPageId);
+						Assert.True(form.Visible);
+						Assert.False(w.CanGoBack || w.CanGoNext || w.CanFinish);
+						Assert.Equal("Done with sakila", ((FinishPage)w.CurrentPage).Summary);
+						Click(form, "btnCancel");
+					};
 
-				Assert.Equal(WizardResultState.Success, wizard.Execute().State);
-				Assert.Equal(new[] { "PageOptions", "PageFinish" }, seen);
-				Assert.Equal(new[] { "PageProgress", "sakila" }, wizard.Work);
-			}
+					Assert.Equal(WizardResultState.Success, wizard.Execute().State);
+					Assert.Equal(new[] { "PageOptions", "PageFinish" }, seen);
+					Assert.Equal(new[] { "PageProgress", "sakila" }, wizard.Work);
+				}
+			});
 		}
 	}
 }
