@@ -123,6 +123,59 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// Database > New Connection: a login the server refuses is told and not made; one it accepts is made through the
+		/// connection service, and the next start makes it again.
+		/// </summary>
+		[Fact]
+		public void ANewConnectionFromTheDatabaseMenuIsMadeAndKeptForTheNextStart ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			System.Data.Common.DbConnectionStringBuilder login = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = server };
+			string identity = string.Format("{0}@{1}:{2}", login["User Id"], login["Server"], login["Port"]);
+			string kept = null, before = null;
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					kept = Path.Combine(shell.GetDirectory(ShellDirectoryType.Settings), "Connections.xml");
+					before = File.Exists(kept) ? File.ReadAllText(kept) : null;
+					Messages messages = new Messages();
+					ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("host"));
+							if (dialog == null)
+								return;
+							dialog.Controls["host"].Text = (string)login["Server"];
+							dialog.Controls["port"].Text = (string)login["Port"];
+							dialog.Controls["user"].Text = (string)login["User Id"];
+							dialog.Controls["password"].Text = messages.Shown.Count == 0 ? "wrong" : (string)login["Password"];
+							if (messages.Shown.Count > 0)
+								user.Stop();
+							((Button)dialog.Controls["ok"]).PerformClick();
+						};
+						user.Start();
+						MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("NewConnectionNew", "SytaTor").Text).PerformClick();
+					}
+					Assert.Contains("Access denied", messages.Shown.Single());
+					Assert.Single(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity && connection.ConnectionSupport.IsOpen);
+				});
+				StudioHost.Run("Ent", shell => Assert.Contains(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity));
+			}
+			finally
+			{
+				if (before != null)
+					File.WriteAllText(kept, before);
+				else if (kept != null)
+					File.Delete(kept);
+			}
+		}
+
 		[Fact]
 		public void ProjectFilesOpenInTheWorkspaceAndAreNotOpenedAgainAsDocuments ()
 		{

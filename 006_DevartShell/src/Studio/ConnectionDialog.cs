@@ -82,7 +82,7 @@ namespace Devart.Shell.Studio
 			int portNumber;
 			if (!int.TryParse(port.Text, out portNumber))
 			{
-				MessageBox.Show(this, "The port must be a number.", Text);
+				ServiceManager.Messages.ShowError(this, "The port must be a number.");
 				return;
 			}
 			string connectionString = new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = host.Text, Port = portNumber, UserId = user.Text, Password = password.Text, Database = database.Text }.ConnectionString;
@@ -95,7 +95,7 @@ namespace Devart.Shell.Studio
 			catch (Exception exception) when (exception is System.Data.Common.DbException || exception is InvalidOperationException)
 			{
 				service.RemoveConnection(connection);
-				MessageBox.Show(this, exception.Message, Text);
+				ServiceManager.Messages.ShowError(this, exception.Message);
 				return;
 			}
 			List<DataConnectionModelSerializer> kept = Read();
