@@ -33,7 +33,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A shell that also turns on features no edition's list in FeatureRegistrar holds (the studio shell of 021 adds its own).
+		/// A command-line shell that also turns on features no edition's list in FeatureRegistrar holds (the studio's start adds them).
 		/// </summary>
 		private sealed class FeaturedShell : MainShell
 		{

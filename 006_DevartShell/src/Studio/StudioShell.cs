@@ -15,7 +15,8 @@ namespace Devart.Shell.Studio
 	/// Stands in for the studio host: the shell with a main window that the GUI edition of the program is built on. It starts as
 	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
 	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
-	/// until the window closes; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
+	/// until the window closes. The main window draws the command bars as its menu and is the ISynchronizeInvoke the modules
+	/// post to; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
 	/// and keeps no session between runs, so there is nothing to restore.
 	/// </summary>
 	public class StudioShell : CommandLineShell, IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
