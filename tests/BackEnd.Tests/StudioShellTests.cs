@@ -81,6 +81,12 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void WithoutLicenceTheStudioStartEndsAtTheCheck ()
+		{
+			Assert.Throws<System.ComponentModel.LicenseException>(() => StudioHost.Run(null, shell => { }));
+		}
+
 		/// <summary>
 		/// The item of the main window's menu as the menu shows it when it opens.
 		/// </summary>
