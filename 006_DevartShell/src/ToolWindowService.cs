@@ -191,6 +191,11 @@ namespace Devart.Shell
 					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(900, 600) };
 					form.Controls.Add(HostedControl);
 					form.FormClosing += Form_FormClosing;
+					form.Activated += (sender, e) =>
+					{
+						if (service.ActiveWindow != this)
+							service.OnWindowActivated(this);
+					};
 				}
 				if (!form.Visible)
 					form.Show();

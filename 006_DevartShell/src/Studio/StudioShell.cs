@@ -95,11 +95,13 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The control with the focus in the active window.
+		/// The control with the focus in the active tool or document window (the main window's menu takes the focus while
+		/// it is open), else in the active form.
 		/// </summary>
 		private static Control FocusedControl ()
 		{
-			Control control = Form.ActiveForm;
+			IWindow window = ServiceManager.Windows?.ActiveWindow;
+			Control control = (window as IToolWindow)?.HostedControl?.FindForm() ?? window as Form ?? Form.ActiveForm;
 			while (control is ContainerControl container && container.ActiveControl != null)
 				control = container.ActiveControl;
 			return control;
