@@ -338,7 +338,48 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A SQL document on a connection of no category: the defaults turn every rule on for "any category".
+		/// Answers the program's execution warnings as the user would, with "Don't execute" (the button of the message box
+		/// on screen), and keeps their texts.
+		/// </summary>
+		private sealed class DontExecuteAnswer : IDisposable
+		{
+			public readonly List<string> Texts = new List<string>();
+			private readonly Timer timer = new Timer { Interval = 50 };
+
+			public DontExecuteAnswer ()
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+					{
+						Button button = Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text == ExecutionWarningsSR.DontExecute && b.Visible);
+						if (button == null)
+							continue;
+						Texts.Add(Descendants(form).OfType<Label>().First().Text);
+						button.PerformClick();
+					}
+				};
+				timer.Start();
+			}
+
+			public void Dispose ()
+			{
+				timer.Dispose();
+			}
+		}
+
+		private static IEnumerable<Control> Descendants (Control control)
+		{
+			foreach (Control child in control.Controls)
+			{
+				yield return child;
+				foreach (Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
+
+		/// <summary>
+		/// New SQL of the studio on a connection of no category: the defaults turn every rule on for "any category".
 		/// </summary>
 		[Fact]
 		public void ASqlDocumentRunsItsDeleteWithAWhereAndIsStoppedWithout ()
@@ -346,34 +387,33 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.SetLicence("Ent");
-			using (WarningsShell shell = new WarningsShell())
-			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
-			using (MySqlDataConnectionSupport documentConnection = new MySqlDataConnectionSupport(connectionString))
+			StudioHost.Run("Ent", shell =>
 			{
-				shell.Start();
-				connection.Open();
-				Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
-				Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
-				Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
-				var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.CreateDocument(DocumentUtils.GenerateSqlMoniker(string.Empty, "Code"), new Devart.Shell.Common.Document.DocumentData { View = "Code" });
-				document.ConnectionSupport = documentConnection;
-				document.DatabaseName = "backend_sqldoc";
-				document.Text = "DELETE FROM t;";
-				document.Execute();
-				Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", shell.Messages.Texts.Single());
-				document.Text = "DELETE FROM t WHERE id = 1;";
-				document.Execute();
-				Assert.Single(shell.Messages.Texts);
-				using (System.Data.IDbCommand command = connection.CreateCommand())
+				using (DontExecuteAnswer answer = new DontExecuteAnswer())
+				using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
 				{
-					command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
-					Assert.Equal("2", command.ExecuteScalar());
+					connection.Open();
+					Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
+					Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
+					Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+					document.ConnectionSupport = new MySqlDataConnectionSupport(connectionString);
+					document.DatabaseName = "backend_sqldoc";
+					document.Text = "DELETE FROM t;";
+					document.Execute();
+					Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", answer.Texts.Single());
+					document.Text = "DELETE FROM t WHERE id = 1;";
+					document.Execute();
+					Assert.Single(answer.Texts);
+					using (System.Data.IDbCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
+						Assert.Equal("2", command.ExecuteScalar());
+					}
+					Execute(connection, "DROP DATABASE backend_sqldoc");
 				}
-				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
-				Execute(connection, "DROP DATABASE backend_sqldoc");
-				Environment.ExitCode = 0;
-			}
+			});
 		}
 
 		private static void Execute (MySqlDataConnectionSupport connection, string sql)
