@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
-using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Interfaces;
 using Devart.SytaTor.LanguageService;
@@ -43,22 +42,18 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Opens the text as a .sql file of that name in the program's SQL document and runs AnalyzeCode on it; returns the
-		/// errors the error list got for it. The analysis ends on the thread's context, which the test pumps.
+		/// Opens the text as a .sql file of that name in the studio (its SQL document) and runs AnalyzeCode on it; returns
+		/// the errors the error list got for it. The analysis ends on the main thread, whose messages the test pumps.
 		/// </summary>
 		private static IError[] Analyze (string name, string text)
 		{
 			string fileName = Path.Combine(Path.GetTempPath(), "backend_analysis_" + Guid.NewGuid().ToString("N"), name);
 			Directory.CreateDirectory(Path.GetDirectoryName(fileName));
 			File.WriteAllText(fileName, text);
-			SynchronizationContext previous = SynchronizationContext.Current;
-			PumpedContext context = new PumpedContext();
-			SynchronizationContext.SetSynchronizationContext(context);
-			System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
-			IDocument document = ServiceManager.Documents.CreateDocument(fileName, new DocumentData { View = "Code" });
 			try
 			{
-				ServiceManager.Windows.CreateDocumentWindow(document);
+				Assert.True(((Devart.Shell.Studio.StudioShell)ServiceManager.Shell).OpenFile(fileName, null));
+				IDocument document = ServiceManager.Documents.FindDocument(fileName);
 				bool published = false;
 				EventHandler<ErrorListEventArgs> handler = (sender, e) => published = true;
 				ServiceManager.ErrorList.ErrorsAdded += handler;
@@ -68,18 +63,18 @@ namespace BackEnd.Tests
 					Assert.False(command.Enabled);
 					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, document));
 					// The errors are published before the analysis unlocks an editor it locked (a run over 300 ms).
-					Assert.True(SpinWait.SpinUntil(() => { context.RunPosted(); System.Windows.Forms.Application.DoEvents(); return published && !document.GetTextEditor().ReadOnly; }, 10000));
+					Assert.True(SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return published && !document.GetTextEditor().ReadOnly; }, 10000));
 				}
 				finally
 				{
 					ServiceManager.ErrorList.ErrorsAdded -= handler;
 				}
-				return ServiceManager.ErrorList.GetErrors(fileName);
+				IError[] errors = ServiceManager.ErrorList.GetErrors(fileName);
+				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
+				return errors;
 			}
 			finally
 			{
-				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
-				SynchronizationContext.SetSynchronizationContext(previous);
 				Directory.Delete(Path.GetDirectoryName(fileName), true);
 			}
 		}
@@ -87,8 +82,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void AnalyzeCodeReportsAnUnclosedStringAndNothingForACleanScript ()
 		{
-			ShellHost.Run run = ShellHost.Start("Pro");
-			using (run.Shell)
+			StudioHost.Run("Pro", shell =>
 			{
 				IError error = Analyze("broken.sql", "SELECT 1;\nSELECT 'abc FROM t;").Single();
 				Assert.Equal(ErrorCategory.SyntaxError, error.Category);
@@ -98,19 +92,18 @@ namespace BackEnd.Tests
 
 				Assert.Empty(Analyze("clean.sql", "SELECT 'a' /* note */ FROM t;\nDELIMITER $$\nCREATE PROCEDURE p() BEGIN SELECT 1; END$$"));
 				Assert.Empty(Analyze("broken.sql", "SELECT 1;"));
-			}
+			});
 		}
 
 		[Fact]
 		public void AnUnclosedCommentIsASyntaxErrorAndADisabledCommandDoesNotRun ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Assert.Equal("Unclosed comment.", Analyze("comment.sql", "SELECT 1; /* open").Single().Description);
 				ICommand command = ServiceManager.Commands.FindCommand("AnalyzeCode", "CodeAnalysis");
 				Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
-			}
+			});
 		}
 
 		[Fact]
@@ -127,8 +120,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TheRulesTheActiveProfileEnablesWalkTheTree ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				var profile = (Devart.SytaTor.CodeAnalysis.CodeAnalysisProfile)((Devart.SytaTor.Utils.Profiles.IProfileOptionGroup)ServiceManager.Options.GetOptionGroup("CodeAnalysisProfiles")).ActiveProfile;
 				profile.Rules.Add(new Devart.SytaTor.CodeAnalysis.CodeAnalysisRule("ST0001", "No star", "Name the columns.", Devart.SytaTor.CodeAnalysis.CodeAnalysisRuleGroup.BestPractice, typeof(StarAnalyzer)) { Enabled = true, Status = ErrorCategory.Warning });
@@ -141,7 +133,7 @@ namespace BackEnd.Tests
 				Assert.Equal(2, warning.Line);
 				Assert.Equal(8, warning.Column);
 				Assert.Equal("ST0001", ((Devart.SytaTor.CodeAnalysis.ICodeAnalysisError)warning).Rule.Id);
-			}
+			});
 		}
 
 		[Fact]
@@ -153,8 +145,7 @@ namespace BackEnd.Tests
 			System.IO.File.WriteAllText(fileName, "<Profile Signature='SqlAnalyzer.AnalyzerProfiles' Name='Strict'><Rule Id='ST0001'><Status>1</Status><Enabled>True</Enabled></Rule><Rule Id='ST0002'><Status>3</Status><Enabled>False</Enabled></Rule></Profile>");
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					var profile = (Devart.SytaTor.CodeAnalysis.CodeAnalysisProfile)((Devart.SytaTor.Utils.Profiles.IProfileOptionGroup)ServiceManager.Options.GetOptionGroup("CodeAnalysisProfiles")).ActiveProfile;
 					Assert.Equal("Strict", profile.Name);
@@ -164,7 +155,7 @@ namespace BackEnd.Tests
 					IError error = Assert.Single(Analyze("strict.sql", "SELECT * FROM t;"));
 					Assert.Equal(ErrorCategory.Error, error.Category);
 					Assert.Equal("Name the columns.", error.Description);
-				}
+				});
 			}
 			finally
 			{

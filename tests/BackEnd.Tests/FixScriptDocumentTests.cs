@@ -20,33 +20,34 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
-			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(connectionString + ";Database=mysql"))
+			StudioHost.Run("Ent", shell =>
 			{
-				support.Open();
-				MySqlViewModel view = new MySqlViewModel(new ObjectModelName(null, "broken"), null) { DefinitionText = "CREATE VIEW broken AS\nSELECT id FROM gone" };
-				InvalidObjectModel model = new InvalidObjectModel(new Devart.SytaTor.TextCache()) { FullName = "broken", Type = "View", DbObjectModel = view };
-				model.FullNameParts["database"] = "db";
-				model.Errors.Add(new InvalidObjectError { Type = ErrorType.Critical, Message = "The object 'gone' does not exist.", BrokenObjectName = "gone", Position = new TextSpan(15, 1, 19, 1) });
+				using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(connectionString + ";Database=mysql"))
+				{
+					support.Open();
+					MySqlViewModel view = new MySqlViewModel(new ObjectModelName(null, "broken"), null) { DefinitionText = "CREATE VIEW broken AS\nSELECT id FROM gone" };
+					InvalidObjectModel model = new InvalidObjectModel(new Devart.SytaTor.TextCache()) { FullName = "broken", Type = "View", DbObjectModel = view };
+					model.FullNameParts["database"] = "db";
+					model.Errors.Add(new InvalidObjectError { Type = ErrorType.Critical, Message = "The object 'gone' does not exist.", BrokenObjectName = "gone", Position = new TextSpan(15, 1, 19, 1) });
 
-				Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.AlterScriptToNewDocument(support, new[] { model });
-				SqlDocument alter = (SqlDocument)ServiceManager.Documents.ActiveDocument;
-				Assert.True(((System.Windows.Forms.Form)alter.Window).Visible);
-				Assert.StartsWith("USE `db`;", alter.Text);
-				Assert.Contains("\nCREATE VIEW broken AS\nSELECT id FROM gone\n$$", alter.Text.Replace("\r\n", "\n"));
-				Assert.Equal(support.ServerIdentity, alter.ConnectionSupport.ServerIdentity);
-				Assert.Equal("mysql", alter.DatabaseName);
-				IError warning = Assert.Single(ServiceManager.ErrorList.GetErrors(alter.Moniker));
-				Assert.Equal(new TextSpan(16, 13, 20, 13), warning.Span);
+					Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.AlterScriptToNewDocument(support, new[] { model });
+					SqlDocument alter = (SqlDocument)ServiceManager.Documents.ActiveDocument;
+					Assert.True(alter.Window.Visible);
+					Assert.StartsWith("USE `db`;", alter.Text);
+					Assert.Contains("\nCREATE VIEW broken AS\nSELECT id FROM gone\n$$", alter.Text.Replace("\r\n", "\n"));
+					Assert.Equal(support.ServerIdentity, alter.ConnectionSupport.ServerIdentity);
+					Assert.Equal("mysql", alter.DatabaseName);
+					IError warning = Assert.Single(ServiceManager.ErrorList.GetErrors(alter.Moniker));
+					Assert.Equal(new TextSpan(16, 13, 20, 13), warning.Span);
 
-				Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.DropScriptToNewDocument(support, new[] { model });
-				SqlDocument drop = (SqlDocument)ServiceManager.Documents.ActiveDocument;
-				Assert.NotSame(alter, drop);
-				Assert.EndsWith("\nDROP VIEW broken;", drop.Text.Replace("\r\n", "\n"));
-				ServiceManager.Documents.CloseDocument(alter, SaveOptions.DontSave);
-				ServiceManager.Documents.CloseDocument(drop, SaveOptions.DontSave);
-			}
+					Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.DropScriptToNewDocument(support, new[] { model });
+					SqlDocument drop = (SqlDocument)ServiceManager.Documents.ActiveDocument;
+					Assert.NotSame(alter, drop);
+					Assert.EndsWith("\nDROP VIEW broken;", drop.Text.Replace("\r\n", "\n"));
+					ServiceManager.Documents.CloseDocument(alter, SaveOptions.DontSave);
+					ServiceManager.Documents.CloseDocument(drop, SaveOptions.DontSave);
+				}
+			});
 		}
 	}
 }
