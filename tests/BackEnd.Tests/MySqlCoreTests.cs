@@ -28,7 +28,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// New SQL of the studio opens a SQL document in a window of its own, its editor the MySQL code editor.
+		/// New SQL of the studio opens a SQL document in a window of its own, its editor (the "Code" view) the MySQL code editor.
 		/// </summary>
 		[Fact]
 		public void NewSqlOpensASqlDocumentWithTheMySqlEditor()
@@ -40,6 +40,7 @@ namespace BackEnd.Tests
 				Assert.EndsWith(".sql", document.Name);
 				Assert.True(document.Window.Visible);
 				Assert.IsType<Devart.SytaTor.ScriptSupport.MySql.MySqlEditorSource>(document.GetTextEditor().EditorSource);
+				Assert.Same(document.GetTextEditor(), document.Window.Views.Find("Code").Control);
 			});
 		}
 

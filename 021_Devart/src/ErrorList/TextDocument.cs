@@ -93,6 +93,11 @@ internal class TextDocument : Document, IPersistFileFormat, ISupportEncoding, IR
     protected virtual TextEditorType EditorType => TextEditorType.Text;
 
     /// <summary>
+    /// The name of the view that shows the text.
+    /// </summary>
+    protected virtual string TextViewName => "Text";
+
+    /// <summary>
     /// Used when no encoding was given and none was detected. An explicit encoding from document
     /// data takes precedence.
     /// </summary>
@@ -113,7 +118,7 @@ internal class TextDocument : Document, IPersistFileFormat, ISupportEncoding, IR
     public TextDocument(string e, IDocumentData a)
         : base(a)
     {
-        InitialView = "Text";
+        InitialView = TextViewName;
         encoding = a.Encoding;
         FileName = e;
         this.Name = Path.GetFileName(fileName);

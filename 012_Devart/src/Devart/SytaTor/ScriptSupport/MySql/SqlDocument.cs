@@ -40,6 +40,14 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
+		/// The SQL text is the "Code" view, whose control is the editor.
+		/// </summary>
+		protected override string TextViewName
+		{
+			get { return "Code"; }
+		}
+
+		/// <summary>
 		/// The editor of the view, with the MySQL language service's source of its text; it is the view's control.
 		/// </summary>
 		public override IDocumentViewControl CreateViewControl(IDocumentView view)
