@@ -32,7 +32,6 @@ namespace BackEnd.Tests
 			public readonly RecordingMessages Messages = new RecordingMessages();
 			public readonly Categories Categories = new Categories();
 			public readonly Notifications Notifications = new Notifications();
-			public readonly Images Images = new Images();
 
 			public WarningsShell ()
 				: base(new ShellInitParameters(new Product.ProductInfo()))
@@ -50,38 +49,6 @@ namespace BackEnd.Tests
 				ServiceManager.Container.RegisterInstance<IMessageService>(Messages);
 				ServiceManager.Container.RegisterInstance<ICategoryService>(Categories);
 				ServiceManager.Container.RegisterInstance<INotificationService>(Notifications);
-				ServiceManager.Container.RegisterInstance<IImageRepository>(Images);
-			}
-		}
-
-		/// <summary>
-		/// Blank 16 by 16 images.
-		/// </summary>
-		private sealed class Images : IImageRepository
-		{
-			public System.Drawing.Image GetImage (int index)
-			{
-				return new System.Drawing.Bitmap(16, 16);
-			}
-
-			public object ImageList
-			{
-				get { return null; }
-			}
-
-			public int GetImageIndex (int index)
-			{
-				return index;
-			}
-
-			public int GetImageIndex (int index, SkinColors colors)
-			{
-				return index;
-			}
-
-			public System.Drawing.Size ImageSize
-			{
-				get { return new System.Drawing.Size(16, 16); }
 			}
 		}
 
