@@ -23,7 +23,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		/// <summary>
 		/// The provider id the MySQL execution rules are kept under.
 		/// </summary>
-		private static readonly Guid RulesProviderId = new Guid("59F90733-4D68-4FDF-82A7-F0FCBF5460AA");
+		private static readonly Guid RulesProviderId = new Guid(ExecutionWarnings.MySql.ExecutionWarningsOptionsController.RulesProviderId);
 
 		public SqlDocument(string moniker, IDocumentData documentData)
 			: base(moniker, documentData)
