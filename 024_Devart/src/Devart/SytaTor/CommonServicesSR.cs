@@ -1,7 +1,7 @@
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The texts of the search commands and the search window.
+	/// The texts of the search commands and the search window, and the Output options page's name.
 	/// </summary>
 	public static class CommonServicesSR
 	{
@@ -40,9 +40,14 @@ namespace Devart.SytaTor
 			get { return "Double-click a row to open the object"; }
 		}
 
+		public static string OptionsForm_Output
+		{
+			get { return "Output"; }
+		}
+
 		public static string SqlSearchBody
 		{
-			get { return "Search"; }
+			get { return "Body"; }
 		}
 
 		public static string SqlSearchCaption
