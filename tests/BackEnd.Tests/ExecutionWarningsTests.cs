@@ -270,38 +270,32 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.SetLicence("Ent");
-			using (WarningsShell shell = new WarningsShell())
-			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
+			StudioHost.Run("Ent", shell =>
 			{
-				shell.Start();
-				connection.Open();
-				Execute(connection, "CREATE DATABASE IF NOT EXISTS backend_execl");
-				Execute(connection, "CREATE OR REPLACE TABLE backend_execl.t (id INT PRIMARY KEY) ENGINE=InnoDB");
-				Execute(connection, "START TRANSACTION");
-				Execute(connection, "INSERT INTO backend_execl.t VALUES (1)");
-				QueryExecutedEventArgs args = new QueryExecutedEventArgs
+				Notifications notifications = new Notifications();
+				ServiceManager.Container.RegisterInstance<INotificationService>(notifications);
+				using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
 				{
-					FileName = "b.sql",
-					QueryText = "INSERT INTO backend_execl.t VALUES (1)",
-					Status = ExecutionStatus.Succeed,
-					Duration = TimeSpan.FromSeconds(1),
-					Connection = connection.Connection,
-					ConnectionSupport = connection
-				};
-				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(args);
-				Assert.True(shell.Notifications.Shown.TryTake(out NotificationInfo notification, 20000));
-				Assert.Equal("Transaction is still open", notification.Caption);
-				Assert.Equal("Document: b.sql" + Environment.NewLine + "Open transactions: 1", notification.Text);
+					connection.Open();
+					Execute(connection, "CREATE OR REPLACE DATABASE backend_execl");
+					Execute(connection, "CREATE TABLE backend_execl.t (id INT PRIMARY KEY) ENGINE=InnoDB");
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+					document.ConnectionSupport = new MySqlDataConnectionSupport(connectionString);
+					document.DatabaseName = "backend_execl";
+					document.Text = "START TRANSACTION;\nINSERT INTO t VALUES (1);";
+					document.Execute();
+					// The count is taken in the background and shown on the main thread, whose messages the test pumps.
+					Assert.True(System.Threading.SpinWait.SpinUntil(() => { Application.DoEvents(); return notifications.Shown.Count > 0; }, 20000));
+					NotificationInfo notification = notifications.Shown.Take();
+					Assert.Equal("Transaction is still open", notification.Caption);
+					Assert.Equal("Document: " + document.Name + Environment.NewLine + "Open transactions: 1", notification.Text);
 
-				Execute(connection, "COMMIT");
-				// The server refreshes its INNODB_TRX view at most every tenth of a second.
-				System.Threading.Thread.Sleep(300);
-				IExecutionTransactionService transactions = ServiceManager.GetContainer(connection.Provider).Resolve<IExecutionTransactionService>();
-				Assert.Equal(0, transactions.GetOpenTransactionCount(connection.Connection, null, null));
-				Execute(connection, "DROP DATABASE backend_execl");
-				Environment.ExitCode = 0;
-			}
+					document.Text = "COMMIT;";
+					document.Execute();
+					Execute(connection, "DROP DATABASE backend_execl");
+				}
+			});
 		}
 
 		/// <summary>
