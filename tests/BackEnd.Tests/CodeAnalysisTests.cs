@@ -61,7 +61,8 @@ namespace BackEnd.Tests
 				{
 					ICommand command = ServiceManager.Commands.FindCommand("AnalyzeCode", "CodeAnalysis");
 					Assert.False(command.Enabled);
-					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, document));
+					// As the menu runs it: on the active document.
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
 					// The errors are published before the analysis unlocks an editor it locked (a run over 300 ms).
 					Assert.True(SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return published && !document.GetTextEditor().ReadOnly; }, 10000));
 				}

@@ -8,8 +8,8 @@ namespace Devart.SytaTor.CodeAnalysis.MySql
 {
 	/// <summary>
 	/// The MySQL code analysis: its services in the module's container (the service, the tree builder over the MySQL lexer,
-	/// the walker) and the AnalyzeCode handlers. The command analyzes the document it is run on; it is enabled for a
-	/// document with a code editor.
+	/// the walker) and the AnalyzeCode handlers. The command analyzes the document it is run on (from the menu, which gives
+	/// none, the active document); it is enabled for a document with a code editor.
 	/// </summary>
 	[Module(ModuleId, false)]
 	internal class MySqlCodeAnalysisModule : CodeAnalysisModule, IModuleServices
@@ -31,12 +31,17 @@ namespace Devart.SytaTor.CodeAnalysis.MySql
 
 		private void AnalyzeCode_Update(ICommand command, ref CommandStatus status, object instance)
 		{
-			command.Enabled = (instance as IDocument).GetTextEditor() != null;
+			command.Enabled = GetDocument(instance).GetTextEditor() != null;
 		}
 
 		private void AnalyzeCode_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			Container.Resolve<ICodeAnalysisService>().AnalyzeDocument((IDocument)instance);
+			Container.Resolve<ICodeAnalysisService>().AnalyzeDocument(GetDocument(instance));
+		}
+
+		private static IDocument GetDocument(object instance)
+		{
+			return instance as IDocument ?? ServiceManager.Documents?.ActiveDocument;
 		}
 	}
 }
