@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using Devart.Shell;
-using Devart.Shell.UI.Forms.Options;
 using Devart.Windows.Forms.XtraEditors;
 using Xunit;
 
@@ -22,33 +19,22 @@ namespace BackEnd.Tests
 			string fileName = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					fileName = OptionStore.GetFileName("DbExplorer");
 					File.Delete(fileName);
 					Assert.False(ServiceManager.Options.GetValue<bool>("DbExplorer", "ShowTableSize"));
-					Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "MySqlExplorerGeneral");
-					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
-					using (Form form = new Form { Width = 400, Height = 300 })
+					StudioOptionsTests.EditPage("MySqlExplorerGeneral", page =>
 					{
-						page.Dock = DockStyle.Fill;
-						form.Controls.Add(page);
-						form.Show();
-						page.LoadToControls();
-						Application.DoEvents();
 						DCheckEdit check = (DCheckEdit)page.Controls.Find("chkShowTableSize", true).Single();
 						Assert.True(check.Visible);
 						Assert.False(check.Checked);
 						check.Checked = true;
-						page.ApplyChanges();
-					}
+					});
 					Assert.True(ServiceManager.Options.GetValue<bool>("DbExplorer", "ShowTableSize"));
-				}
+				});
 
-				run = ShellHost.Start("Ent");
-				using (run.Shell)
-					Assert.True(ServiceManager.Options.GetValue<bool>("DbExplorer", "ShowTableSize"));
+				StudioHost.Run("Ent", shell => Assert.True(ServiceManager.Options.GetValue<bool>("DbExplorer", "ShowTableSize")));
 			}
 			finally
 			{

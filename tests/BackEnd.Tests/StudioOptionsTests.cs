@@ -28,20 +28,12 @@ namespace BackEnd.Tests
 			string fileName = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					fileName = OptionStore.GetFileName("ScrollBar");
 					File.Delete(fileName);
-					Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == "ScrollBar");
-					using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
-					using (Form form = new Form { Width = 400, Height = 300 })
+					EditPage("ScrollBar", page =>
 					{
-						page.Dock = DockStyle.Fill;
-						form.Controls.Add(page);
-						form.Show();
-						page.LoadToControls();
-						Application.DoEvents();
 						DCheckEdit annotations = (DCheckEdit)page.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single();
 						DCheckEdit errors = (DCheckEdit)page.Controls.Find("chkShowErrorsAndWarnings", true).Single();
 						Assert.True(annotations.Checked);
@@ -50,17 +42,15 @@ namespace BackEnd.Tests
 						Application.DoEvents();
 						// The markers depend on the annotations.
 						Assert.False(errors.Enabled);
-						page.ApplyChanges();
-					}
+					});
 					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
-				}
+				});
 
-				run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowMarks"));
-				}
+				});
 			}
 			finally
 			{
@@ -139,13 +129,12 @@ namespace BackEnd.Tests
 			string[] fileNames = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					fileNames = groups.Select(OptionStore.GetFileName).ToArray();
 					foreach (string fileName in fileNames)
 						File.Delete(fileName);
-					EditPage(run, "EnvGeneral", page =>
+					EditPage("EnvGeneral", page =>
 					{
 						DevExpress.XtraEditors.SpinEdit mruItems = (DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edMruItemsCount", true).Single();
 						DevExpress.XtraEditors.ImageComboBoxEdit startup = (DevExpress.XtraEditors.ImageComboBoxEdit)page.Controls.Find("cbStart", true).Single();
@@ -154,14 +143,14 @@ namespace BackEnd.Tests
 						mruItems.Value = 5m;
 						startup.EditValue = StartupAction.ShowEmptyEnvironment;
 					});
-					EditPage(run, "TabsAndWindows", page =>
+					EditPage("TabsAndWindows", page =>
 					{
 						DevExpress.XtraEditors.ComboBoxEdit insertTabs = (DevExpress.XtraEditors.ComboBoxEdit)page.Controls.Find("cbInsertTabsPosition", true).Single();
 						Assert.Equal(200m, ((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edMaxTabWidth", true).Single()).Value);
 						Assert.Equal("First in the active group", insertTabs.EditValue);
 						insertTabs.SelectedIndex = 2;
 					});
-					EditPage(run, "EnvRestoreDocument", page =>
+					EditPage("EnvRestoreDocument", page =>
 					{
 						DevExpress.XtraEditors.CheckedListBoxControl types = (DevExpress.XtraEditors.CheckedListBoxControl)page.Controls.Find("lbxExstencions", true).Single();
 						int text = types.Items.ToList().FindIndex(item => (string)item.Value == "*.txt");
@@ -172,10 +161,9 @@ namespace BackEnd.Tests
 						types.SetItemChecked(text, true);
 						((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edAutosaveInterval", true).Single()).Value = 5m;
 					});
-				}
+				});
 
-				run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					Assert.Equal(5, ServiceManager.Options.GetValue<int>("Shell", "MruItemsCount"));
 					Assert.Equal(StartupAction.ShowEmptyEnvironment, ServiceManager.Options.GetValue<StartupAction>("Shell", "StartupAction"));
@@ -187,7 +175,7 @@ namespace BackEnd.Tests
 					Assert.Equal("sql|txt", ServiceManager.Options.GetValue<string>("RestoreDocuments", "RestorableFileTypes"));
 					Assert.True(ServiceManager.Options.GetValue<bool>("RestoreDocuments", "RestoreOpenDocuments"));
 					Assert.Equal(5, ServiceManager.Options.GetValue<int>("RestoreDocuments", "AutoSaveInterval"));
-				}
+				});
 			}
 			finally
 			{
@@ -197,21 +185,41 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private static void EditPage (ShellHost.Run run, string id, Action<OptionPage> edit)
+		/// <summary>
+		/// The Options dialog opened at the page, the page edited as the user would, then OK.
+		/// </summary>
+		internal static void EditPage (string id, Action<OptionPage> edit)
 		{
-			Type pageType = run.Shell.ExportedTypes.Single(t => t.GetCustomAttribute<OptionPageAttribute>()?.Id == id);
-			using (OptionPage page = (OptionPage)Activator.CreateInstance(pageType, true))
-			using (Form form = new Form { Width = 600, Height = 500 })
+			Exception failure = null;
+			// Polled: the dialog is modal, and its page loads once it is shown.
+			using (Timer user = new Timer { Interval = 50 })
 			{
-				page.Dock = DockStyle.Fill;
-				form.Controls.Add(page);
-				form.Show();
-				page.LoadToControls();
-				Application.DoEvents();
-				edit(page);
-				Application.DoEvents();
-				page.ApplyChanges();
+				user.Tick += (sender, e) =>
+				{
+					OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
+					if (form == null || form.CurrentPage == null)
+						return;
+					user.Stop();
+					try
+					{
+						Application.DoEvents();
+						edit(form.CurrentPage);
+						Application.DoEvents();
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+					}
+					finally
+					{
+						((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
+					}
+				};
+				user.Start();
+				ServiceManager.Options.EditOptions(id);
 			}
+			if (failure != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 		}
 
 		[Fact]
