@@ -109,10 +109,24 @@ namespace DevExpress.XtraGrid
 
 		protected virtual void OnDataSourceChanged()
 		{
+			if (ListSource is IBindingList observed)
+				observed.ListChanged -= OnListSourceChanged;
 			ListSource = ToList(dataSource);
+			if (ListSource is IBindingList changing)
+				changing.ListChanged += OnListSourceChanged;
 			if (mainView != null)
 				mainView.DataController.ListSource = ListSource;
 			BindRows();
+		}
+
+		/// <summary>
+		/// A bound list's rows follow it; one that was empty when bound (no rows to bind then) is bound once it has rows, before
+		/// the list's later listeners look at the grid.
+		/// </summary>
+		private void OnListSourceChanged(object sender, ListChangedEventArgs e)
+		{
+			if (base.DataSource == null && ListSource.Count > 0)
+				BindRows();
 		}
 
 		/// <summary>Whether the grid or the cell editor in it has the focus.</summary>
