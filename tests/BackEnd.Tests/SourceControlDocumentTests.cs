@@ -188,7 +188,7 @@ namespace BackEnd.Tests
 				yK.U7D document = null;
 				try
 				{
-					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
 					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
 					service.AddLink(link);
@@ -202,12 +202,14 @@ namespace BackEnd.Tests
 					Assert.True(window.Visible);
 					Assert.Equal("Source Control - " + Db, window.Text);
 
-					// The document refreshes itself: its commit list shows the database's tables.
+					// The document refreshes itself: its commit list shows the database's tables and the static table's rows, which a
+					// commit adds.
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
 					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
-					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
-					Assert.Equal(new[] { "Table customers Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
-					Assert.Equal("Add Table customers", string.Join(" ", commitGrid.Rows[0].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
+					Pump(() => commitRows().Count == 3, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Assert.Equal(new[] { "Table customers Add", "StaticData customers (Data) Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+					Assert.Equal("Add StaticData customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
+					Assert.True(commitGrid.Height > 3 * commitGrid.Rows[0].Height, "list " + commitGrid.Height + " px high");
 					// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
 					DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
 					Assert.Equal(209, split.Height - split.SplitterDistance - split.SplitterWidth);
@@ -225,13 +227,13 @@ namespace BackEnd.Tests
 					ok.PerformClick();
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-					Pump(() => commitRows().Count == 1, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
-					Assert.Equal("customers", commitRows().Single().ObjectName);
+					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Assert.Equal(new[] { "customers", "customers (Data)" }, commitRows().Select(r => r.ObjectName));
 
 					// A changed table shows in the commit list after the document's refresh.
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					Pump(() => commitRows().Count == 3, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					Assert.Equal("Modify", commitRows().Single(r => r.ObjectName == "orders").ChangeType);
 
 					// The selected row's two sides show in the compare pane: the database's table has the new column, the
