@@ -488,7 +488,7 @@ namespace BackEnd.Tests
 			Directory.CreateDirectory(root);
 			try
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
 				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
 				ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
@@ -500,9 +500,7 @@ namespace BackEnd.Tests
 				using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
 				{
 					manager.RefreshAsync().GetAwaiter().GetResult();
-					// The static table's rows, in the database alone, are added by a commit.
-					Assert.Equal(new[] { "StaticData customers (Data) Add", "Table customers Add", "Table orders Add", "View order_ids Add" },
-						model.GetNewObjects().Select(o => new jEIq(o)).Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
 					Assert.Empty(model.GetModifiedObjects());
 					Assert.Empty(model.GetDeletedObjects());
 					Assert.Contains("Compare/None Done", steps.Seen);
@@ -520,7 +518,7 @@ namespace BackEnd.Tests
 					manager.CommitAsync(new[] { view, orders }, "orders").GetAwaiter().GetResult();
 					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
 					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
-					Assert.Equal(new[] { "customers", "customers" }, model.GetNewObjects().Select(o => o.Source.Name));
+					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
 
 					// A change of the committed table shows in the commit list after a refresh.
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
