@@ -30,7 +30,7 @@ namespace Devart.Shell
 				form.FormBorderStyle = FormBorderStyle.FixedDialog;
 				form.MinimizeBox = form.MaximizeBox = false;
 				form.ShowInTaskbar = false;
-				form.StartPosition = FormStartPosition.CenterParent;
+				form.StartPosition = FormStartPosition.CenterScreen;
 				form.AutoSize = true;
 				form.AutoSizeMode = AutoSizeMode.GrowAndShrink;
 				form.Padding = new Padding(12);

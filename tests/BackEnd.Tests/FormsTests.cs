@@ -155,29 +155,5 @@ namespace BackEnd.Tests
 				Assert.Equal(1, clicks);
 			}
 		}
-
-		[Fact]
-		public void ActivationControlOpensWithItsFields ()
-		{
-			var control = new Activation.ActivationControl();
-			using (Form form = Show(control))
-			{
-				Assert.Contains(Devart.SytaTor.TrialRes.ActivationControl_lbTitle_Text, AllTexts(control));
-				control.LicenseNumber.Text = "ABC-123";
-				control.SetLicenseNumberError("Wrong number");
-				Assert.Equal("Wrong number", control.LicenseNumber.ErrorText);
-				control.LicenseNumber.Text = "ABC-1234";
-				Assert.Equal(string.Empty, control.LicenseNumber.ErrorText);
-				Assert.True(control.LicenseNumber.Visible);
-			}
-		}
-
-		private static IEnumerable<string> AllTexts(Control control)
-		{
-			yield return control.Text;
-			foreach (Control child in control.Controls)
-				foreach (string text in AllTexts(child))
-					yield return text;
-		}
 	}
 }

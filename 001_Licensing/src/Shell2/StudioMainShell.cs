@@ -37,5 +37,13 @@ namespace Shell2
 			base.OnStarted();
 			ServiceManager.Events.GetEvent<LicenseInfoEvent>().Publish(new LicenseInfoEventArgs(LicenseSession.Manager.GetCurrent().IsLicensed));
 		}
+
+		/// <summary>
+		/// Help's Activate and Deactivate Product.
+		/// </summary>
+		protected override Devart.SytaTor.Core.Trial.IActivationCommands CreateActivationCommands ()
+		{
+			return new Activation.ActivationCommands();
+		}
 	}
 }
