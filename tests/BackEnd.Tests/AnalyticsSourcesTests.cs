@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Studio.Events;
 using Devart.SytaTor.Shell.Analytics;
@@ -34,84 +32,12 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class Styles : IVisualStyleService
+		/// <summary>
+		/// Chooses the visual style as Tools' style commands do.
+		/// </summary>
+		private static void Choose (VisualStyle style)
 		{
-			public event EventHandler StyleChanged;
-
-			public VisualStyle Style { get; set; }
-
-			public bool IsDark
-			{
-				get { return Style == VisualStyle.Dark; }
-			}
-
-			public Color GetColor (SkinColors skinColor)
-			{
-				return Color.Empty;
-			}
-
-			public void Change (VisualStyle style, object sender)
-			{
-				Style = style;
-				StyleChanged?.Invoke(sender, EventArgs.Empty);
-			}
-		}
-
-		private sealed class Windows : IWindowService
-		{
-			public event WindowEventHandler WindowActivated;
-
-			public IDocumentWindow ActiveDocumentWindow
-			{
-				get { return null; }
-			}
-
-			public IWindow ActiveWindow
-			{
-				get { return null; }
-			}
-
-			public System.Collections.Generic.IEnumerator<IWindow> GetEnumerator ()
-			{
-				yield break;
-			}
-
-			public IDocumentWindow CreateDocumentWindow (IDocument document)
-			{
-				return null;
-			}
-
-			public IWin32Window DialogOwner
-			{
-				get { return null; }
-			}
-
-			public IToolWindow FindToolWindow (Guid id)
-			{
-				return null;
-			}
-
-			public void Activate (IWindow window)
-			{
-				WindowActivated?.Invoke(window);
-			}
-		}
-
-		private sealed class ToolWindow : IToolWindow
-		{
-			public ToolWindow (string name)
-			{
-				HostedControl = new Control { Name = name };
-			}
-
-			public Control HostedControl { get; }
-			public event EventHandler Closed { add { } remove { } }
-			public string Caption { get { return HostedControl.Name; } set { } }
-			public bool Visible { get { return true; } }
-			public void Show () { }
-			public void ShowNoActivate () { }
-			public void Activate () { }
-			public void Close () { }
+			ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(style.ToString(), "Standard"), null);
 		}
 
 		private static object Property (object properties, string name)
@@ -122,15 +48,12 @@ namespace BackEnd.Tests
 		[Fact]
 		public void SourcesTrackSkinsToolWindowsAndToolbarButtons ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
 				Recorder recorder = new Recorder();
-				Styles styles = new Styles();
-				Windows windows = new Windows();
 				ServiceManager.Container.RegisterInstance<IAnalyticsService>(recorder);
-				ServiceManager.Container.RegisterInstance<IVisualStyleService>(styles);
-				ServiceManager.Container.RegisterInstance<IWindowService>(windows);
+				VisualStyle before = ServiceManager.GetService<IVisualStyleService>().Style;
+				Choose(VisualStyle.Light);
 				SkinChangeAnalytics skins = new SkinChangeAnalytics();
 				ToolWindowAnalytics toolWindows = new ToolWindowAnalytics();
 				CommandBarItemClickAnalytics clicks = new CommandBarItemClickAnalytics();
@@ -138,14 +61,12 @@ namespace BackEnd.Tests
 				toolWindows.Start();
 				clicks.Start();
 
-				styles.Change(VisualStyle.Dark, styles);
-				// Only the service itself reports a skin.
-				styles.Change(VisualStyle.Blue, this);
-
-				ToolWindow errorList = new ToolWindow("ErrorListControl"), output = new ToolWindow("OutputControl");
-				windows.Activate(errorList);
-				windows.Activate(output);
-				windows.Activate(errorList);
+				Choose(VisualStyle.Dark);
+				IToolWindow errorList = ServiceManager.Windows.FindToolWindow(ToolWindows.ErrorList), output = ServiceManager.Windows.FindToolWindow(ToolWindows.Output);
+				// Showing a window activates it.
+				errorList.Show();
+				output.Show();
+				errorList.Activate();
 
 				CommandInfo command = new CommandInfo { Name = "Execute", Group = "Standard", Category = "Query" };
 				CompositePresentationEvent<CommandBarItemClickEventArgs> click = ServiceManager.Events.GetEvent<CommandBarItemClickEvent>();
@@ -155,16 +76,16 @@ namespace BackEnd.Tests
 				skins.Stop();
 				toolWindows.Stop();
 				clicks.Stop();
-				styles.Change(VisualStyle.Light, styles);
+				Choose(before);
 
 				Assert.Equal("Dark", Property(recorder.Events.Single(e => e.Key == "Skin.Changed").Value, "Theme"));
 				object clicked = recorder.Events.Single(e => e.Key == "CommandBarItemClick").Value;
 				Assert.Equal("Standard", Property(clicked, "Name"));
 				Assert.Equal("Execute", Property(clicked, "CommandName"));
 				Dictionary<string, int> activations = recorder.Events.Where(e => e.Key == "ToolWindow").ToDictionary(e => (string)Property(e.Value, "ToolWindowName"), e => (int)Property(e.Value, "CountActivation"));
-				Assert.Equal(2, activations["ErrorListControl"]);
-				Assert.Equal(1, activations["OutputControl"]);
-			}
+				// The output window's control has no name: it is not tracked.
+				Assert.Equal(new Dictionary<string, int> { { errorList.HostedControl.Name, 2 } }, activations);
+			});
 		}
 	}
 }

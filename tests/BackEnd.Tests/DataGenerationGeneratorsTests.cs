@@ -34,16 +34,19 @@ namespace BackEnd.Tests
 			return Enumerable.Range(0, count).Select(i => { context.RowIndex = i; return generator.Next(context); }).ToArray();
 		}
 
-		private static IocContainer Container ()
+		/// <summary>
+		/// The MySQL container of a shell started behind the licence check (its data generator module registers the
+		/// column-type helper).
+		/// </summary>
+		private static IIocContainer Container ()
 		{
-			IocContainer container = new IocContainer();
-			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
-			return container;
+			ShellHost.Start("Ent");
+			return ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
 		}
 
 		private static object Create (string table, string column, DgColumnType type)
 		{
-			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			Container();
 			MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
 			DgColumn dgColumn = new DgColumn(column, type);
 			Type generatorType = registrator.FindGenerator(table, dgColumn);
@@ -328,7 +331,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void GeometryPatternsWriteWellKnownText ()
 		{
-			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			Container();
 			foreach (string type in new[] { "POINT", "LINESTRING", "POLYGON", "MULTIPOINT", "MULTILINESTRING", "MULTIPOLYGON", "GEOMETRYCOLLECTION" })
 			{
 				MySqlGeometryRegularExpressionGeneratorOptions options = new MySqlGeometryRegularExpressionGeneratorOptions(new DgColumn("g", new DgColumnType(type)), NoNulls);

@@ -19,32 +19,14 @@ namespace BackEnd.Tests
 {
 	public class DataGenerationTests
 	{
-		private sealed class TypeHelper : IDgColumnTypeHelper
-		{
-			public bool IsUnsigned (DgColumnType columnType) { return columnType.Unsigned; }
-
-			public int GetPreferredMaxSize (DgColumnType columnType) { return columnType.Length; }
-
-			public bool IsBlob (DgColumnType columnType) { return false; }
-
-			public bool IsBinary (DgColumnType columnType) { return false; }
-
-			public bool IsInteger (DgColumnType columnType) { return columnType.Name.EndsWith("int"); }
-
-			public bool IsFloat (DgColumnType columnType) { return false; }
-
-			public bool IsNumeric (DgColumnType columnType) { return false; }
-
-			public bool IsDateTime (DgColumnType columnType) { return false; }
-
-			public bool IsDateTimeOffset (DgColumnType columnType) { return false; }
-		}
-
+		/// <summary>
+		/// The MySQL container of a shell started behind the licence check (its data generator module registers the
+		/// column-type helper).
+		/// </summary>
 		private static IIocContainer Container ()
 		{
-			IocContainer container = new IocContainer();
-			container.RegisterInstance<IDgColumnTypeHelper>(new TypeHelper());
-			return container;
+			ShellHost.Start("Ent");
+			return ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
 		}
 
 		private static object[] Take (DataGenerator<short> generator, int count)
@@ -55,7 +37,7 @@ namespace BackEnd.Tests
 
 		private static MySqlTinyIntegerGeneratorOptions TinyInt (bool unsigned, int precision = 4)
 		{
-			ServiceManager.Container.RegisterInstance<IDgColumnTypeHelper>(new TypeHelper());
+			Container();
 			DgColumn column = new DgColumn("age", new DgColumnType("tinyint", precision: precision) { Unsigned = unsigned });
 			return new MySqlTinyIntegerGeneratorOptions(column, new DgSettings { Seed = 7, NullsPercentage = 0 });
 		}
@@ -167,8 +149,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void EnumMembersComeByTheirWeights ()
 		{
-			IocContainer container = new IocContainer();
-			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			IIocContainer container = Container();
 			MySqlEnumGeneratorOptions options = new MySqlEnumGeneratorOptions { Container = container };
 			options.Assign(new DgColumn("size", new DgColumnType("ENUM") { NativeType = MySqlColumnType.Parse("enum('S','M','L')") }), new DgSettings { NullsPercentage = 0 });
 			Assert.Equal(new[] { 10, 20, 30 }, options.Values.Select(v => v.Weight));
@@ -185,8 +166,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void PatternsMakeMatchingText ()
 		{
-			IocContainer container = new IocContainer();
-			container.RegisterInstance<IDgColumnTypeHelper>(new MySqlDgColumnTypeHelper());
+			IIocContainer container = Container();
 			MySqlRegularExpressionGeneratorOptions options = new MySqlRegularExpressionGeneratorOptions { Container = container };
 			options.Assign(new DgColumn("code", new DgColumnType("VARCHAR", 30)), new DgSettings { NullsPercentage = 0 });
 			Assert.Equal("[0-9A-Z]+", options.Expression);

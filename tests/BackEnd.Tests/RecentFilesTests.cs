@@ -9,7 +9,6 @@ using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.SytaTor.Shell.RecentFiles.Model;
 using Devart.SytaTor.Shell.RecentFiles.View;
-using Devart.SytaTor.Shell.Services;
 using Devart.SytaTor.Shell.RecentFiles.ViewModel;
 using Devart.ComponentModel.MVVM;
 using Devart.Windows.Forms.XtraEditors;
@@ -50,16 +49,13 @@ namespace BackEnd.Tests
 			string optionFile = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					optionFile = OptionStore.GetFileName("Shell");
 					System.IO.File.Delete(optionFile);
 					string xmlFile = File("data.xml", "<a/>");
 					string textFile = File("notes.txt", "line");
 					RecentFilesDataModel data = new RecentFilesDataModel(new[] { xmlFile, textFile });
-					// The studio shell's visual style service, as the studio shell registers it.
-					ServiceManager.Container.RegisterInstance<IVisualStyleService>(new StandaloneToolVisualStyleService());
 					using (RecentFilesView view = new RecentFilesView(new ViewModelInfo<RecentFilesViewModel>("Recent Files", data)))
 					using (Form form = new Form { Width = 400, Height = 400 })
 					{
@@ -81,7 +77,7 @@ namespace BackEnd.Tests
 						Assert.False(grid.Columns.Contains("colPath"));
 						Assert.Equal(RecentFilesViewMode.Brief, ServiceManager.Options.GetValue<RecentFilesViewMode>("Shell", "RecentFilesView"));
 					}
-				}
+				});
 			}
 			finally
 			{
