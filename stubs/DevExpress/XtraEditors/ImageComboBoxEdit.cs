@@ -9,6 +9,7 @@ namespace DevExpress.XtraEditors
 	{
 		private RepositoryItemImageComboBox properties;
 
+		/// <summary>The list shows each value by its item's description.</summary>
 		public ImageComboBoxEdit()
 		{
 			ComboBox.FormattingEnabled = true;
