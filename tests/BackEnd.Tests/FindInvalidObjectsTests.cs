@@ -379,7 +379,6 @@ namespace BackEnd.Tests
 		{
 			StudioHost.Run("Ent", shell =>
 			{
-				AddStandardCommands(shell);
 				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), null);
 				Pump(300);
 				System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
@@ -403,7 +402,6 @@ namespace BackEnd.Tests
 			string commandLine = null;
 			StudioHost.Run("Ent", shell =>
 			{
-				AddStandardCommands(shell);
 				// The window opens on the default connection: connections earlier tests left are put away first.
 				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
 				foreach (IDataConnection left in connections.GetConnections().ToList())
@@ -438,18 +436,6 @@ namespace BackEnd.Tests
 			Assert.True(File.Exists(args[0]));
 			ShellHost.Run saved = ShellHost.Start("Ent", args.Skip(1).ToArray());
 			Assert.True(saved.ExitCode == 101, saved.Error + saved.Output);
-		}
-
-		/// <summary>
-		/// The standard SelectAll and Copy commands the SQL viewer's menu names, as the studio shell would add them (its
-		/// start does not yet).
-		/// </summary>
-		private static void AddStandardCommands (Devart.SytaTor.Shell.SytaTorShell shell)
-		{
-			if (ServiceManager.Commands.FindCommand("SelectAll", "Standard") != null)
-				return;
-			shell.Integration.Commands.Add("SelectAll", "Standard", "Edit", "Select All", "Select all", 0);
-			shell.Integration.Commands.Add("Copy", "Standard", "Edit", "Copy", "Copy", 0);
 		}
 
 		private static bool PumpUntil (Func<bool> condition)

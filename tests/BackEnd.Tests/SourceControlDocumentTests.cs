@@ -208,7 +208,7 @@ namespace BackEnd.Tests
 					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 3, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					Assert.Equal(new[] { "Table customers Add", "StaticData customers (Data) Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
-					Assert.Equal("Add StaticData customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
+					Assert.Equal("Add Static data customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
 					Assert.True(commitGrid.Height > 3 * commitGrid.Rows[0].Height, "list " + commitGrid.Height + " px high");
 					// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
 					DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
