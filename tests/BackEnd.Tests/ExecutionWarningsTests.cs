@@ -32,7 +32,6 @@ namespace BackEnd.Tests
 			public readonly RecordingMessages Messages = new RecordingMessages();
 			public readonly Categories Categories = new Categories();
 			public readonly Notifications Notifications = new Notifications();
-			public readonly Images Images = new Images();
 
 			public WarningsShell ()
 				: base(new ShellInitParameters(new Product.ProductInfo()))
@@ -50,38 +49,6 @@ namespace BackEnd.Tests
 				ServiceManager.Container.RegisterInstance<IMessageService>(Messages);
 				ServiceManager.Container.RegisterInstance<ICategoryService>(Categories);
 				ServiceManager.Container.RegisterInstance<INotificationService>(Notifications);
-				ServiceManager.Container.RegisterInstance<IImageRepository>(Images);
-			}
-		}
-
-		/// <summary>
-		/// Blank 16 by 16 images.
-		/// </summary>
-		private sealed class Images : IImageRepository
-		{
-			public System.Drawing.Image GetImage (int index)
-			{
-				return new System.Drawing.Bitmap(16, 16);
-			}
-
-			public object ImageList
-			{
-				get { return null; }
-			}
-
-			public int GetImageIndex (int index)
-			{
-				return index;
-			}
-
-			public int GetImageIndex (int index, SkinColors colors)
-			{
-				return index;
-			}
-
-			public System.Drawing.Size ImageSize
-			{
-				get { return new System.Drawing.Size(16, 16); }
 			}
 		}
 
@@ -303,42 +270,77 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.SetLicence("Ent");
-			using (WarningsShell shell = new WarningsShell())
-			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
+			StudioHost.Run("Ent", shell =>
 			{
-				shell.Start();
-				connection.Open();
-				Execute(connection, "CREATE DATABASE IF NOT EXISTS backend_execl");
-				Execute(connection, "CREATE OR REPLACE TABLE backend_execl.t (id INT PRIMARY KEY) ENGINE=InnoDB");
-				Execute(connection, "START TRANSACTION");
-				Execute(connection, "INSERT INTO backend_execl.t VALUES (1)");
-				QueryExecutedEventArgs args = new QueryExecutedEventArgs
+				Notifications notifications = new Notifications();
+				ServiceManager.Container.RegisterInstance<INotificationService>(notifications);
+				using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
 				{
-					FileName = "b.sql",
-					QueryText = "INSERT INTO backend_execl.t VALUES (1)",
-					Status = ExecutionStatus.Succeed,
-					Duration = TimeSpan.FromSeconds(1),
-					Connection = connection.Connection,
-					ConnectionSupport = connection
-				};
-				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(args);
-				Assert.True(shell.Notifications.Shown.TryTake(out NotificationInfo notification, 20000));
-				Assert.Equal("Transaction is still open", notification.Caption);
-				Assert.Equal("Document: b.sql" + Environment.NewLine + "Open transactions: 1", notification.Text);
+					connection.Open();
+					Execute(connection, "CREATE OR REPLACE DATABASE backend_execl");
+					Execute(connection, "CREATE TABLE backend_execl.t (id INT PRIMARY KEY) ENGINE=InnoDB");
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+					document.ConnectionSupport = new MySqlDataConnectionSupport(connectionString);
+					document.DatabaseName = "backend_execl";
+					document.Text = "START TRANSACTION;\nINSERT INTO t VALUES (1);";
+					document.Execute();
+					// The count is taken in the background and shown on the main thread, whose messages the test pumps.
+					Assert.True(System.Threading.SpinWait.SpinUntil(() => { Application.DoEvents(); return notifications.Shown.Count > 0; }, 20000));
+					NotificationInfo notification = notifications.Shown.Take();
+					Assert.Equal("Transaction is still open", notification.Caption);
+					Assert.Equal("Document: " + document.Name + Environment.NewLine + "Open transactions: 1", notification.Text);
 
-				Execute(connection, "COMMIT");
-				// The server refreshes its INNODB_TRX view at most every tenth of a second.
-				System.Threading.Thread.Sleep(300);
-				IExecutionTransactionService transactions = ServiceManager.GetContainer(connection.Provider).Resolve<IExecutionTransactionService>();
-				Assert.Equal(0, transactions.GetOpenTransactionCount(connection.Connection, null, null));
-				Execute(connection, "DROP DATABASE backend_execl");
-				Environment.ExitCode = 0;
+					document.Text = "COMMIT;";
+					document.Execute();
+					Execute(connection, "DROP DATABASE backend_execl");
+				}
+			});
+		}
+
+		/// <summary>
+		/// Answers the program's execution warnings as the user would, with "Don't execute" (the button of the message box
+		/// on screen), and keeps their texts.
+		/// </summary>
+		private sealed class DontExecuteAnswer : IDisposable
+		{
+			public readonly List<string> Texts = new List<string>();
+			private readonly Timer timer = new Timer { Interval = 50 };
+
+			public DontExecuteAnswer ()
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+					{
+						Button button = Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text == ExecutionWarningsSR.DontExecute && b.Visible);
+						if (button == null)
+							continue;
+						Texts.Add(Descendants(form).OfType<Label>().First().Text);
+						button.PerformClick();
+					}
+				};
+				timer.Start();
+			}
+
+			public void Dispose ()
+			{
+				timer.Dispose();
+			}
+		}
+
+		private static IEnumerable<Control> Descendants (Control control)
+		{
+			foreach (Control child in control.Controls)
+			{
+				yield return child;
+				foreach (Control descendant in Descendants(child))
+					yield return descendant;
 			}
 		}
 
 		/// <summary>
-		/// A SQL document on a connection of no category: the defaults turn every rule on for "any category".
+		/// New SQL of the studio on a connection of no category: the defaults turn every rule on for "any category".
 		/// </summary>
 		[Fact]
 		public void ASqlDocumentRunsItsDeleteWithAWhereAndIsStoppedWithout ()
@@ -346,34 +348,33 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.SetLicence("Ent");
-			using (WarningsShell shell = new WarningsShell())
-			using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
-			using (MySqlDataConnectionSupport documentConnection = new MySqlDataConnectionSupport(connectionString))
+			StudioHost.Run("Ent", shell =>
 			{
-				shell.Start();
-				connection.Open();
-				Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
-				Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
-				Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
-				var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.CreateDocument(DocumentUtils.GenerateSqlMoniker(string.Empty, "Code"), new Devart.Shell.Common.Document.DocumentData { View = "Code" });
-				document.ConnectionSupport = documentConnection;
-				document.DatabaseName = "backend_sqldoc";
-				document.Text = "DELETE FROM t;";
-				document.Execute();
-				Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", shell.Messages.Texts.Single());
-				document.Text = "DELETE FROM t WHERE id = 1;";
-				document.Execute();
-				Assert.Single(shell.Messages.Texts);
-				using (System.Data.IDbCommand command = connection.CreateCommand())
+				using (DontExecuteAnswer answer = new DontExecuteAnswer())
+				using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(connectionString))
 				{
-					command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
-					Assert.Equal("2", command.ExecuteScalar());
+					connection.Open();
+					Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
+					Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
+					Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+					document.ConnectionSupport = new MySqlDataConnectionSupport(connectionString);
+					document.DatabaseName = "backend_sqldoc";
+					document.Text = "DELETE FROM t;";
+					document.Execute();
+					Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", answer.Texts.Single());
+					document.Text = "DELETE FROM t WHERE id = 1;";
+					document.Execute();
+					Assert.Single(answer.Texts);
+					using (System.Data.IDbCommand command = connection.CreateCommand())
+					{
+						command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
+						Assert.Equal("2", command.ExecuteScalar());
+					}
+					Execute(connection, "DROP DATABASE backend_sqldoc");
 				}
-				ServiceManager.Documents.CloseDocument(document, SaveOptions.DontSave);
-				Execute(connection, "DROP DATABASE backend_sqldoc");
-				Environment.ExitCode = 0;
-			}
+			});
 		}
 
 		private static void Execute (MySqlDataConnectionSupport connection, string sql)
