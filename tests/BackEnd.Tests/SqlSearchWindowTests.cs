@@ -3,136 +3,147 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Devart.Shell;
-using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.SqlSearch;
-using Devart.SytaTor.SqlSearch.Interfaces;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using Xunit;
 
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The SQL search window under the X display, behind the licence check with the "Search" feature turned on as the
-	/// studio shell would: the FindObject command opens it and its controller refuses an empty search text. The studio's image and message services are stood in by the test.
+	/// The SQL search window in the studio under the X display, used as a user would (the mouse and keys by xdotool):
+	/// Search in the Database menu opens it; on a connection chosen in its box and a database checked in its list, a
+	/// term in a table's name, in a procedure's body and in a row's value each list their match in the results grid.
 	/// </summary>
 	public class SqlSearchWindowTests
 	{
 		private const string Database = "backend_search_window";
 
-		private sealed class BlankImages : IImageRepository
+		private static string ConnectionString
 		{
-			private readonly ImageList imageList = new ImageList();
-
-			public Image GetImage (int index)
-			{
-				return null;
-			}
-
-			public int GetImageIndex (int index)
-			{
-				return -1;
-			}
-
-			public int GetImageIndex (int index, SkinColors colors)
-			{
-				return -1;
-			}
-
-			public Size ImageSize
-			{
-				get { return new Size(16, 16); }
-			}
-
-			public object ImageList
-			{
-				get { return imageList; }
-			}
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
 		}
 
-		private sealed class RecordingMessages : IMessageService
-		{
-			public readonly List<string> Texts = new List<string>();
-
-			public string DefaultCaption
-			{
-				get { return null; }
-			}
-
-			public int ShowMessage (IWin32Window owner, string text, string caption, string details, string[] buttons, int defaultButton, int cancelButton, MessageIcon icon, string checkBoxText, ref bool checkBoxValue)
-			{
-				Texts.Add(text);
-				return 0;
-			}
-
-			public void ShowError (IWin32Window owner, string text)
-			{
-				Texts.Add(text);
-			}
-		}
-
-		private static void Pump (Func<bool> done, int milliseconds)
+		private static void Pump (int milliseconds, Func<bool> done = null)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.ElapsedMilliseconds < milliseconds)
+			while ((done == null || !done()) && watch.ElapsedMilliseconds < milliseconds)
 			{
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
 		}
 
-		private static RecordingMessages StartShell ()
+		private static void User (string arguments)
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "Search" });
-			RecordingMessages messages = new RecordingMessages();
-			ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImages());
-			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
-			return messages;
+			Process.Start("xdotool", arguments).WaitForExit();
+			Pump(300);
 		}
 
-		private static SqlSearchToolWindow OpenByCommand ()
+		private static void Click (Control control, Point at, string click = "click 1")
 		{
-			ICommand command = ServiceManager.Commands.FindCommand("FindObject", "SytaTor");
-			Assert.NotNull(command);
-			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
-			IToolWindow window = ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch);
-			Assert.True(window.Visible);
-			return Assert.IsAssignableFrom<SqlSearchToolWindow>(window.HostedControl);
+			Point point = control.PointToScreen(at);
+			User("mousemove " + point.X + " " + point.Y + " " + click);
 		}
 
-		private static PscSearchController Controller (SqlSearchToolWindow window)
+		private static void Click (Control control)
 		{
-			return (PscSearchController)typeof(SqlSearchToolWindow).GetField("searchController", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			Click(control, new Point(control.Width / 2, control.Height / 2));
+		}
+
+		private static ToolStripMenuItem MenuItem (ToolStripItemCollection items, string text)
+		{
+			foreach (ToolStripMenuItem item in items.OfType<ToolStripMenuItem>())
+			{
+				if (item.Text == text)
+					return item;
+				ToolStripMenuItem found = MenuItem(item.DropDownItems, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Types the term into the search box and presses Enter; the rows the results grid shows then, as their cells read.
+		/// </summary>
+		private static List<string> Search (SqlSearchToolWindow window, string term)
+		{
+			TextBox box = window.Controls.Find("edSearch", true).Single().Controls.OfType<TextBox>().Single();
+			Click(box);
+			User("key ctrl+a BackSpace" + (term.Length > 0 ? " type " + term : ""));
+			User("key Return");
+			Pump(20000, () => !window.SearchPanelView.Model.SearchProcessing);
+			GridView view = (GridView)((DevExpress.XtraGrid.GridControl)window.SearchResultView.Controls.Find("gridControl", true).Single()).MainView;
+			return Enumerable.Range(0, view.RowCount)
+				.Select(row => string.Join("|", view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Where(c => c.Visible).Select(c => view.GetRowCellDisplayText(row, c))))
+				.ToList();
 		}
 
 		[Fact]
-		public void FindObjectOpensTheSearchWindowAndAnEmptySearchTextIsRefused ()
+		public void SearchListsTheMatchesOfACheckedDatabaseByNameBodyAndData ()
 		{
-			RecordingMessages messages = StartShell();
-			SqlSearchToolWindow window = OpenByCommand();
-			try
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
 			{
-				Assert.NotNull(window.Controls.Find("edSearch", true).SingleOrDefault());
-				Assert.NotNull(window.Controls.Find("btSearchByObjects", true).SingleOrDefault());
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString).ConnectionSupport;
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+					"CREATE TABLE " + Database + ".gizmo_parts (id INT PRIMARY KEY, label VARCHAR(40))",
+					"INSERT INTO " + Database + ".gizmo_parts VALUES (1, 'Zebrafinch feathers'), (2, 'bolts')",
+					"CREATE PROCEDURE " + Database + ".tally() SELECT 'quokka count' AS note" })
+					QueryHelper.ExecuteNonQuery(support, statement, null);
+				try
+				{
+					MenuItem(shell.MainForm.MainMenuStrip.Items, CommonServicesSR.DatabaseFindCmdText).PerformClick();
+					Pump(500);
+					SqlSearchToolWindow window = (SqlSearchToolWindow)ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).HostedControl;
+					Assert.True(window.Visible);
+					Assert.True(window.SearchResultView.Height > 200 && window.SearchResultView.Width > window.Width / 2);
 
-				PscSearchController controller = Controller(window);
-				controller.Settings.SearchString = string.Empty;
-				controller.Search();
-				Assert.Equal(new[] { CommonServicesSR.FindObjectForm_Invalid_DataMask }, messages.Texts);
-				Assert.False(controller.Settings.SearchProcessing);
+					// The connection is chosen in its box, then the database checked in the list the database box drops down.
+					ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
+					Click(connections);
+					User("key Down Return");
+					Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+					CheckDatabasesControlEdit databases = (CheckDatabasesControlEdit)window.Controls.Find("edCheckDatabasesControl", true).Single();
+					Click(databases, new Point(databases.Width - 8, databases.Height / 2));
+					TreeList tree = (TreeList)databases.DatabasesView.Controls.Find("tree", true).Single();
+					TreeListNode node = tree.Nodes[0].Nodes.Cast<TreeListNode>().Single(n => n.GetDisplayText(0) == Database);
+					Rectangle bounds = node.NativeNode.Bounds;
+					Click(tree, new Point(bounds.Left - 26, bounds.Top + bounds.Height / 2));
+					Click(databases.DatabasesView.Controls.Find("btOk", true).Single());
+					Assert.Equal(Database, databases.Text);
 
-				// With no connection left the window stops and clears at once: no data search ran, so
-				// none is waited for.
-				Task<bool> cleared = controller.SetConnection(null);
-				Assert.True(cleared.Wait(10000) && cleared.Result);
-			}
-			finally
-			{
-				ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
-			}
+					Assert.Empty(Search(window, ""));
+					Assert.Equal(new[] { CommonServicesSR.FindObjectForm_Invalid_DataMask }, messages.Shown);
+					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
+
+					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told
+					// it is not found there.
+					DataGridView grid = (DataGridView)window.SearchResultView.Controls.Find("gridControl", true).Single();
+					Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
+					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "click --repeat 2 --delay 80 1");
+					Pump(3000, () => messages.Shown.Count > 1);
+					Assert.Contains(Database + ".tally", messages.Shown.Last());
+
+					Click(window.Controls.Find("btSearchByData", true).Single());
+					Assert.Equal(new[] { "gizmo_parts|" + Database + "|Table|1" }, Search(window, "Zebrafinch"));
+				}
+				finally
+				{
+					ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
+					QueryHelper.ExecuteNonQuery(support, "DROP DATABASE " + Database, null);
+				}
+			});
 		}
 	}
 }

@@ -166,7 +166,8 @@ namespace DevExpress.XtraGrid
 				}
 				ColumnHeadersVisible = view.ShowColumnHeaders;
 			}
-			if (ListSource != null && ListSource.Count > 0 && (mainView as ColumnView)?.ShowsCells != false)
+			// A binding list is bound even when empty: the rows added to it later show as they come.
+			if (ListSource != null && (ListSource.Count > 0 || ListSource is IBindingList) && (mainView as ColumnView)?.ShowsCells != false)
 				base.DataSource = ListSource;
 			mainView?.VisualClientNotifyDataRefreshInternal();
 			Invalidate();
