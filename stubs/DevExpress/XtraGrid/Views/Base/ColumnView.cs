@@ -286,7 +286,8 @@ namespace DevExpress.XtraGrid.Views.Base
 				PopulateColumns(GridControl.ListSource);
 		}
 
-		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries), in place of the columns there were.</summary>
+		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries), in place of the columns there were;
+		/// a column is captioned with its property's display name.</summary>
 		public void PopulateColumns(IList rows)
 		{
 			Columns.Clear();
@@ -300,7 +301,13 @@ namespace DevExpress.XtraGrid.Views.Base
 			PropertyDescriptorCollection properties = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : ListBindingHelper.GetListItemProperties(rows);
 			foreach (PropertyDescriptor property in properties)
 				if (property.IsBrowsable)
-					Columns.AddVisible(property.Name).ColumnType = property.PropertyType;
+				{
+					GridColumn column = Columns.AddVisible(property.Name);
+					column.ColumnType = property.PropertyType;
+					// The caption is the property's display name (its DisplayName attribute), as DevExpress gives it.
+					if (property.DisplayName != property.Name)
+						column.Caption = property.DisplayName;
+				}
 			OnPopulateColumns();
 		}
 
