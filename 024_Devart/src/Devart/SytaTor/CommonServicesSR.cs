@@ -60,6 +60,36 @@ namespace Devart.SytaTor
 			get { return "Database"; }
 		}
 
+		public static string SqlSearchColumnFoundIn
+		{
+			get { return "Found In"; }
+		}
+
+		public static string SqlSearchColumnMatchesCount
+		{
+			get { return "Matches"; }
+		}
+
+		public static string SqlSearchColumnName
+		{
+			get { return "Name"; }
+		}
+
+		public static string SqlSearchColumnObjectType
+		{
+			get { return "Type"; }
+		}
+
+		public static string SqlSearchColumnSchema
+		{
+			get { return "Schema"; }
+		}
+
+		public static string SqlSearchOwnerName
+		{
+			get { return "Owner"; }
+		}
+
 		public static string SqlSearchDataModeTooltip
 		{
 			get { return "Search in data"; }
