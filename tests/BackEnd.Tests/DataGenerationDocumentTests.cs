@@ -22,6 +22,7 @@ namespace BackEnd.Tests
 	/// The data generator's module and .dgen document behind the licence check: the document factory the program
 	/// exports opens a project file, the New Data Generation command opens a project window (under the X display).
 	/// </summary>
+	[Collection("Windows Forms")]
 	public class DataGenerationDocumentTests : IDisposable
 	{
 		private readonly string directory = Path.Combine(Path.GetTempPath(), "dgen-" + Guid.NewGuid().ToString("N"));
@@ -323,6 +324,63 @@ namespace BackEnd.Tests
 					Assert.Equal(0, options.Values[3].Value);
 				}
 			}
+		}
+
+		private static object Scalar (string sql)
+		{
+			using (Devart.Data.MySql.MySqlConnection connection = new Devart.Data.MySql.MySqlConnection(Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL")))
+			{
+				connection.Open();
+				using (Devart.Data.MySql.MySqlCommand command = new Devart.Data.MySql.MySqlCommand(sql, connection))
+					return command.ExecuteScalar();
+			}
+		}
+
+		[Fact]
+		public void ADgenOnTheStudiosCommandLinePopulatesItsCheckedTablesThroughSynchronize ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			Scalar("DROP DATABASE IF EXISTS backend_dgdoc; CREATE DATABASE backend_dgdoc; "
+				+ "CREATE TABLE backend_dgdoc.orders (id INT AUTO_INCREMENT PRIMARY KEY, amount TINYINT NOT NULL, note VARCHAR(40) NOT NULL); "
+				+ "CREATE TABLE backend_dgdoc.customers (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(60) NOT NULL)");
+			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgdoc" };
+			project.Tables.Add(new DgDocumentTable { Name = "orders", RowCount = 25 });
+			project.Tables.Add(new DgDocumentTable { Name = "customers", RowCount = 12 });
+			project.Tables.Add(new DgDocumentTable { Name = "suppliers", RowCount = 5, Checked = false });
+			string fileName = Path.Combine(directory, "shop.dgen");
+			project.Save(fileName);
+			string output = null;
+			StudioHost.Run("Ent", shell =>
+			{
+				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.FindDocument(fileName);
+				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
+				// The database's columns with their generators; the auto-increment key is left to the server.
+				Assert.Equal(new[] { "id INT  False", "amount TINYINT MySqlTinyIntegerGenerator True", "note VARCHAR MySqlStringRegularExpressionGenerator True" },
+					view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.Checked));
+				Assert.Equal(new[] { false, false, true }, view.Tables.Items.Cast<ListViewItem>().Select(i => i.ToolTipText == DataGeneratorSR.TableMissing));
+
+				// The user populates, then closes the step.
+				EventHandler answer = null;
+				answer = (sender, e) =>
+				{
+					DataPopulationWizard wizard = Application.OpenForms.OfType<DataPopulationWizard>().SingleOrDefault();
+					if (wizard == null)
+						return;
+					Application.Idle -= answer;
+					Assert.Equal("2 tables to populate", wizard.Controls.Find("lbTables", false).Single().Text.Split('\n')[0].Trim());
+					((Button)wizard.Controls.Find("btPopulate", true).Single()).PerformClick();
+					output = wizard.Output.Text;
+					wizard.Close();
+				};
+				Application.Idle += answer;
+				ICommand synchronize = ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(synchronize, null));
+			}, fileName);
+			Assert.Equal("Table backend_dgdoc.orders: 25 rows inserted.\r\nTable backend_dgdoc.customers: 12 rows inserted.\r\n", output.Replace(Environment.NewLine, "\r\n"));
+			Assert.Equal(25L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgdoc.orders")));
+			Assert.Equal(12L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgdoc.customers")));
 		}
 
 		[Fact]

@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using Devart.Shell;
 using Devart.Shell.Common.Document;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.DataGeneration.Serialization;
 using Devart.SytaTor.DataGeneration.Views;
 
@@ -9,13 +11,16 @@ namespace Devart.SytaTor.DataGeneration
 {
 	/// <summary>
 	/// A data generation project: the connection, the settings and the tables with their columns' generators, read
-	/// from and saved to a .dgen file. Its one view, Design, lists them.
+	/// from and saved to a .dgen file. Its one view, Design, lists them (with the database's columns, read on the project's
+	/// connection). Synchronize (the Compare menu's) opens the populate step, DataPopulationWizard.
 	/// </summary>
-	public class DataGenerationDocument : Document
+	public class DataGenerationDocument : Document, ICommandTarget
 	{
 		public const string DesignView = "Design";
 
+		private readonly CommandTargetHelper commandTarget = new CommandTargetHelper();
 		private DataGenerationProjectView designControl;
+		private IDataConnectionSupport connection;
 
 		public DataGenerationDocument(string providerId, IDocumentData documentData)
 			: base(documentData)
@@ -23,6 +28,7 @@ namespace Devart.SytaTor.DataGeneration
 			ProviderId = providerId;
 			Project = new DgDocument();
 			RegisterView(new DocumentView(this, DesignView, DataGeneratorSR.DesignViewCaption, null, null, -1));
+			commandTarget.RegisterCommandHandlers("Synchronize", "DocumentCompare", OnPopulate, OnPopulateStatus);
 		}
 
 		public string ProviderId { get; }
@@ -39,7 +45,11 @@ namespace Devart.SytaTor.DataGeneration
 			Name = Path.GetFileName(fileName);
 			IsNew = false;
 			SetModified(false);
-			designControl?.Bind(Project);
+			if (designControl != null)
+			{
+				designControl.DatabaseColumns = DatabaseColumns();
+				designControl.Bind(Project);
+			}
 		}
 
 		public void Save(string fileName)
@@ -57,7 +67,7 @@ namespace Devart.SytaTor.DataGeneration
 				return null;
 			if (designControl == null)
 			{
-				designControl = new DataGenerationProjectView();
+				designControl = new DataGenerationProjectView { DatabaseColumns = DatabaseColumns() };
 				designControl.Bind(Project);
 				designControl.Changed += (sender, e) => SetModified(true);
 			}
@@ -66,10 +76,60 @@ namespace Devart.SytaTor.DataGeneration
 			return designControl;
 		}
 
+		/// <summary>
+		/// Reads tables' columns on the project's connection; null when there is none or it does not open.
+		/// </summary>
+		private Func<DgDocumentTable, System.Collections.Generic.List<Tuple<DgColumn, object>>> DatabaseColumns()
+		{
+			connection?.Close();
+			connection = null;
+			if (string.IsNullOrEmpty(Project.Connection))
+				return null;
+			try
+			{
+				connection = ServiceManager.Container.Resolve<IDataConnectionService>().CreateConnection(ProviderId, Project.Connection).ConnectionSupport;
+				connection.Open();
+			}
+			catch (Exception exception)
+			{
+				Devart.Shell.Common.Tracer.WriteException(exception);
+				connection = null;
+				return null;
+			}
+			DgPopulation population = new DgPopulation(Project, connection);
+			return population.Columns;
+		}
+
+		private void OnPopulate(ICommand command, ref CommandStatus status, object parameter)
+		{
+			using (DataPopulationWizard wizard = new DataPopulationWizard())
+				wizard.Run(this, ServiceManager.Windows?.DialogOwner);
+			status = CommandStatus.Handled;
+		}
+
+		private void OnPopulateStatus(ICommand command, ref CommandStatus status, object parameter)
+		{
+			command.Enabled = Project.Tables.Any(t => t.Checked);
+			command.Visible = true;
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance)
+		{
+			return commandTarget.InvokeCommand(command, instance);
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance)
+		{
+			return commandTarget.UpdateCommand(command, instance);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				designControl?.Dispose();
+				connection?.Close();
+			}
 			base.Dispose(disposing);
 		}
 	}

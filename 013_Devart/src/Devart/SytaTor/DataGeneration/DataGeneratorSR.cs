@@ -37,5 +37,11 @@ namespace Devart.SytaTor.DataGeneration
 		public static string ColumnColumn => "Column";
 		public static string ColumnDataType => "Data type";
 		public static string ColumnGenerator => "Generator";
+		public static string TableToPopulate => "{0} table to populate";
+		public static string TablesToPopulate => "{0} tables to populate";
+		public static string DataPopulationWizardCaption => "Populate Data";
+		public static string PopulateButton => "Populate";
+		public static string CloseButton => "Close";
+		public static string TableMissing => "The database has no table of this name.";
 	}
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.SytaTor.DataGeneration.Serialization;
@@ -7,7 +10,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 {
 	/// <summary>
 	/// The Design view of a data generation project: the tables (checked ones are filled, with their row counts) and
-	/// the columns of the selected table with their generators.
+	/// the columns of the selected table with their generators: the database's columns when the view can read them
+	/// (DatabaseColumns), where a table the database lacks is flagged, else the columns the project lists.
 	/// </summary>
 	public class DataGenerationProjectView : UserControl, IDocumentViewControl
 	{
@@ -49,6 +53,12 @@ namespace Devart.SytaTor.DataGeneration.Views
 			get { return columns; }
 		}
 
+		/// <summary>
+		/// Reads a table's columns in the database with the generator each gets (null: left to the server); none when the
+		/// database lacks the table. Null when the project has no connection to read them on.
+		/// </summary>
+		public Func<DgDocumentTable, List<Tuple<DgColumn, object>>> DatabaseColumns { get; set; }
+
 		public void Bind(DgDocument document)
 		{
 			project = document;
@@ -57,7 +67,14 @@ namespace Devart.SytaTor.DataGeneration.Views
 			{
 				tables.Items.Clear();
 				foreach (DgDocumentTable table in project.Tables)
-					tables.Items.Add(new ListViewItem(new[] { table.Name, table.RowCount.ToString() }) { Checked = table.Checked, Tag = table });
+				{
+					ListViewItem item = tables.Items.Add(new ListViewItem(new[] { table.Name, table.RowCount.ToString() }) { Checked = table.Checked, Tag = table });
+					if (DatabaseColumns != null && DatabaseColumns(table).Count == 0)
+					{
+						item.ForeColor = Color.Red;
+						item.ToolTipText = DataGeneratorSR.TableMissing;
+					}
+				}
 			}
 			finally
 			{
@@ -77,6 +94,17 @@ namespace Devart.SytaTor.DataGeneration.Views
 				DgDocumentTable table = tables.SelectedItems.Count > 0 ? (DgDocumentTable)tables.SelectedItems[0].Tag : null;
 				if (table == null)
 					return;
+				if (DatabaseColumns != null)
+				{
+					foreach (Tuple<DgColumn, object> column in DatabaseColumns(table))
+					{
+						DgDocumentColumn projectColumn = table.Columns.FirstOrDefault(c => string.Equals(c.Name, column.Item1.Name, StringComparison.OrdinalIgnoreCase))
+							?? new DgDocumentColumn { Name = column.Item1.Name, DataType = column.Item1.DataType.Name, Checked = column.Item2 != null };
+						string generatorName = projectColumn.Options != null ? projectColumn.Options.GetType().Name : column.Item2?.GetType().Name;
+						columns.Items.Add(new ListViewItem(new[] { column.Item1.Name, column.Item1.DataType.Name, generatorName }) { Checked = projectColumn.Checked, Tag = projectColumn });
+					}
+					return;
+				}
 				foreach (DgDocumentColumn column in table.Columns)
 				{
 					string generator = column.Options != null ? column.Options.GetType().Name : column.Generator;
@@ -101,7 +129,11 @@ namespace Devart.SytaTor.DataGeneration.Views
 		{
 			if (binding)
 				return;
-			((DgDocumentColumn)e.Item.Tag).Checked = e.Item.Checked;
+			DgDocumentColumn column = (DgDocumentColumn)e.Item.Tag;
+			column.Checked = e.Item.Checked;
+			DgDocumentTable table = (DgDocumentTable)tables.SelectedItems[0].Tag;
+			if (!table.Columns.Contains(column))
+				table.Columns.Add(column);
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
 	}
