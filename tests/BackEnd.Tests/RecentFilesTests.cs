@@ -87,6 +87,37 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void FilesOpenedAreListedUnderRecentFilesAfterARestartAndReopenFromThere ()
+		{
+			string xmlFile = File("data.xml", "<a/>");
+			string textFile = File("notes.txt", "line");
+			string store = null;
+			try
+			{
+				StudioHost.Run("Ent", shell => store = Path.Combine(shell.GetDirectory(ShellDirectoryType.Settings), "RecentFiles.txt"), xmlFile, textFile);
+				StudioHost.Run("Ent", shell =>
+				{
+					ToolStripMenuItem recent = shell.MainForm.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&File")
+						.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == ShellSR.FileRecentFilesBar_DisplayName);
+					Assert.Equal(new[] { "1 " + textFile, "2 " + xmlFile }, recent.DropDownItems.Cast<ToolStripItem>().Take(2).Select(i => i.Text));
+					// The panel lists them in the same order.
+					Devart.Shell.Studio.IRecentFilesService files = ServiceManager.GetService<Devart.Shell.Studio.IRecentFilesService>();
+					RecentFilesDataModel data = new RecentFilesDataModel(files.Files);
+					Assert.Equal(new[] { "notes.txt", "data.xml" }, data.Take(2).Select(r => r.Name));
+
+					recent.DropDownItems[1].PerformClick();
+					Assert.Equal(xmlFile, ServiceManager.Documents.ActiveDocument.Moniker);
+					Assert.Equal(new[] { xmlFile, textFile }, files.Files.Take(2));
+				});
+			}
+			finally
+			{
+				if (store != null)
+					System.IO.File.Delete(store);
+			}
+		}
+
+		[Fact]
 		public void PanelListsTheOpenedFilesAndKeepsItsModeInTheShellOptions ()
 		{
 			string optionFile = null;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Devart.Shell.Studio
 {
 	/// <summary>
@@ -5,5 +7,14 @@ namespace Devart.Shell.Studio
 	/// </summary>
 	public interface IRecentFilesService
 	{
+		/// <summary>
+		/// The files opened, the latest first; the position of a file is its RecentFile command's number.
+		/// </summary>
+		IList<string> Files { get; }
+
+		/// <summary>
+		/// Puts an opened file first in the list.
+		/// </summary>
+		void Add (string fileName);
 	}
 }

@@ -79,6 +79,34 @@ namespace Devart.Shell.Studio
 			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("NewConnectionNew", "SytaTor", OnNewConnection, null);
 			commandTarget.RegisterCommandHandlers("ConnectionManager", "SytaTor", OnNewConnection, null);
+			for (int i = 0; i < 30; i++)
+				commandTarget.RegisterCommandHandlers("RecentFile" + i, "Standard", OnRecentFile, OnRecentFileStatus);
+		}
+
+		/// <summary>
+		/// The recent file a RecentFile command stands for; null when the list is shorter.
+		/// </summary>
+		private static string RecentFile (ICommand command)
+		{
+			if (!ServiceManager.Container.IsRegistered<IRecentFilesService>())
+				return null;
+			IList<string> files = ServiceManager.GetService<IRecentFilesService>().Files;
+			int index = int.Parse(command.Name.Substring("RecentFile".Length));
+			return index < files.Count ? files[index] : null;
+		}
+
+		private void OnRecentFile (ICommand command, ref CommandStatus status, object parameter)
+		{
+			string file = RecentFile(command);
+			if (file != null)
+				OpenFile(file, null);
+		}
+
+		private static void OnRecentFileStatus (ICommand command, ref CommandStatus status, object parameter)
+		{
+			string file = RecentFile(command);
+			command.Visible = file != null;
+			command.Text = file == null ? string.Empty : (int.Parse(command.Name.Substring("RecentFile".Length)) + 1) + " " + file;
 		}
 
 		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
@@ -265,13 +293,16 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Opens the file as a document in a window of its own; false when no document factory takes it.
+		/// Opens the file as a document in a window of its own and lists it first among the recent files; false when no
+		/// document factory takes it.
 		/// </summary>
 		public virtual bool OpenFile (string filePath, Encoding encoding)
 		{
-			if (!File.Exists(filePath))
+			if (!File.Exists(filePath) || OpenEditor(filePath, Guid.Empty, new DocumentData { Encoding = encoding }) == null)
 				return false;
-			return OpenEditor(filePath, Guid.Empty, new DocumentData { Encoding = encoding }) != null;
+			if (ServiceManager.Container.IsRegistered<IRecentFilesService>())
+				ServiceManager.GetService<IRecentFilesService>().Add(filePath);
+			return true;
 		}
 
 		/// <summary>
