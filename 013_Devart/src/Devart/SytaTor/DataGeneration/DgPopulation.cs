@@ -43,11 +43,21 @@ namespace Devart.SytaTor.DataGeneration
 
 		/// <summary>
 		/// The table's columns in the database (none when it lacks the table), each with the generator that fills it (null
-		/// for a column left to the server).
+		/// for a column left to the server or that no generator can fill).
 		/// </summary>
 		public List<Tuple<DgColumn, object>> Columns(DgDocumentTable table)
 		{
-			return writer.ReadColumns(Database, table.Name).Select(column => Tuple.Create(column, CreateGenerator(table, column))).ToList();
+			return writer.ReadColumns(Database, table.Name).Select(column =>
+			{
+				try
+				{
+					return Tuple.Create(column, CreateGenerator(table, column));
+				}
+				catch (CommandLineException)
+				{
+					return Tuple.Create(column, (object)null);
+				}
+			}).ToList();
 		}
 
 		/// <summary>
@@ -61,11 +71,20 @@ namespace Devart.SytaTor.DataGeneration
 			var work = new List<Tuple<DgDocumentTable, List<DgColumn>, List<object>>>();
 			foreach (DgDocumentTable table in document.Tables.Where(t => t.Checked))
 			{
-				List<Tuple<DgColumn, object>> columns = Columns(table);
+				List<DgColumn> columns = writer.ReadColumns(database, table.Name);
 				if (columns.Count == 0)
 					throw new CommandLineException(CommandLineExitCodes.Error, string.Format("The table '{0}.{1}' does not exist.", database, table.Name));
-				columns = columns.Where(column => column.Item2 != null).ToList();
-				work.Add(Tuple.Create(table, columns.Select(column => column.Item1).ToList(), columns.Select(column => column.Item2).ToList()));
+				List<DgColumn> filled = new List<DgColumn>();
+				List<object> generators = new List<object>();
+				foreach (DgColumn column in columns)
+				{
+					object generator = CreateGenerator(table, column);
+					if (generator == null)
+						continue;
+					filled.Add(column);
+					generators.Add(generator);
+				}
+				work.Add(Tuple.Create(table, filled, generators));
 			}
 			foreach (var item in work)
 			{
