@@ -200,6 +200,14 @@ namespace BackEnd.Tests
 					Assert.Equal(DialogResult.None, dialog.DialogResult);
 					Assert.Null(document.Properties.GetGenerationOptions().FileName);
 
+					// Yes: the HTML options and the folder typed go to the document's options.
+					messages.Answer = 0;
+					generate.PerformClick();
+					Assert.Equal(DialogResult.OK, dialog.DialogResult);
+					Assert.Equal(FileFormat.Html, document.Properties.GetGenerationOptions().FileFormat);
+					Assert.Equal(folder, document.Properties.GetGenerationOptions().FileName);
+					dialog.DialogResult = DialogResult.None;
+
 					// The PDF button picks the format; the file name is kept with the .pdf extension.
 					Find<ToolStrip>(dialog).Items.Cast<ToolStripItem>().Single(i => i.Text == "PDF").PerformClick();
 					Assert.Equal(FileFormat.Pdf, presenter.SelectedFormat);

@@ -58,6 +58,8 @@ namespace ConnectionSelection
       this.colStatusImage.MinWidth = WinUtils.Scale(36);
       LoadConnections();
       this.btnConnect.DataBindings.Add("Enabled", this.viewModel, "SelectButtonEnabled");
+      // Mono's Windows Forms binding takes the value once and does not follow INotifyPropertyChanged.
+      this.viewModel.PropertyChanged += (sender, e) => this.btnConnect.Enabled = this.viewModel.SelectButtonEnabled;
       this.btnManageConnections.Visible = ServiceManager.Commands.FindCommand("ConnectionManager", "SytaTor") != null;
     }
 

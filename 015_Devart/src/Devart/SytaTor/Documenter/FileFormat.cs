@@ -8,7 +8,6 @@ namespace Devart.SytaTor.Documenter
         /// </summary>
         Html = 0,
         Pdf,
-        Markdown,
-        Excel
+        Markdown
     }
 }

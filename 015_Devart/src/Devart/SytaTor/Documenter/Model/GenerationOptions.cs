@@ -76,14 +76,14 @@ namespace Devart.SytaTor.Documenter.Model
         public IGenerationFormatOptions FormatOptions
         {
             // Returns only the options of the current format. Any FileFormat value other than Pdf,
-            // Excel or Markdown throws.
+            // Html or Markdown throws.
             get
             {
                 if (this.FileFormat == FileFormat.Pdf)
                 {
                     return this.formatOptions;
                 }
-                else if (this.FileFormat == FileFormat.Excel)
+                else if (this.FileFormat == FileFormat.Html)
                 {
                     return this.exlOptions;
                 }
