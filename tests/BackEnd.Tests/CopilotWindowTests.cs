@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Devart.AiAssistant.StandIn;
 using Devart.Shell;
-using Devart.SytaTor.Copilot;
-using Devart.SytaTor.Copilot.Data;
-using Devart.SytaTor.Copilot.Services;
+using Devart.SytaTor;
+using Devart.SytaTor.Common.MySql;
+using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Xunit;
@@ -15,155 +16,149 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The assistant's window as the shell joins 003's module: its command shows it, on the sign-in page; signed in, a
-	/// message sent from it is answered by the stand-in AI server.
+	/// The assistant's window in the studio, with the stand-in AI server: the user signs in from its page with the
+	/// licence's number, attaches a database from its panel, asks, and finds the chat again after a restart.
 	/// </summary>
+	[Collection("Windows Forms")]
 	public class CopilotWindowTests
 	{
-		[Fact]
-		public void WindowCommandShowsTheAssistantOnItsSignInPage ()
-		{
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
-			// A control made on the thread would otherwise put a Windows Forms context in place of the test's.
-			WindowsFormsSynchronizationContext.AutoInstall = false;
-			try
-			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
-				{
-					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
-					ICommand command = ServiceManager.Commands.FindCommand("Window", "AiAssistant");
-					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
-					Pump(300);
-					Control host = (Control)ServiceManager.Windows.FindToolWindow(ToolWindows.AiAssistant).HostedControl;
-					Assert.True(host.FindForm().Visible);
-					Assert.IsType<Devart.SytaTor.Copilot.View.MySqlCopilotToolWindow>(host);
-					Assert.True(Descendants(host).OfType<Devart.SytaTor.Copilot.View.Login.LoginControlDevX>().Single().Visible);
-					host.FindForm().Close();
-				}
-			}
-			finally
-			{
-				WindowsFormsSynchronizationContext.AutoInstall = true;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-			}
-		}
-
-		/// <summary>
-		/// Signed in with the stand-in server, a message typed into the window and sent gets its streamed answer in the
-		/// window's message list.
-		/// </summary>
-		[Fact]
-		public void MessageTypedIntoTheWindowGetsItsAnswer ()
-		{
-			System.Threading.SynchronizationContext previous = System.Threading.SynchronizationContext.Current;
-			System.Threading.SynchronizationContext.SetSynchronizationContext(Posted);
-			WindowsFormsSynchronizationContext.AutoInstall = false;
-			// An exception a window's message handler throws (here the message box's binding, when the chat page is made)
-			// goes to Application.ThreadException; with no handler Mono prints it and calls Application.Exit, which closes
-			// every form of the process, and closing one an earlier test left open on another thread never ends. The
-			// handler prints it as Mono does, without the exit.
-			System.Threading.ThreadExceptionEventHandler printed = (sender, e) => Console.WriteLine(e.Exception);
-			Application.ThreadException += printed;
-			try
-			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
-				{
-					ServiceManager.Shell = new CopilotEngineTests.ConfiguredShell(ServiceManager.Shell, Server.Url);
-					ServiceManager.Container.RegisterInstance<IImageRepository>(new BlankImageRepository());
-					// The studio shell (021) gives the editor's text styles and a visual style; here they are added as it would.
-					ServiceManager.Options.RegisterOptionGroup(new EditorStylesOptionGroup());
-					ServiceManager.Container.RegisterInstance<IVisualStyleService>(new LightStyle());
-					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Window", "AiAssistant"), null);
-					Pump(300);
-					Control host = (Control)ServiceManager.Windows.FindToolWindow(ToolWindows.AiAssistant).HostedControl;
-
-					IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
-					CopilotModel model = container.Resolve<CopilotModel>();
-					Task<Devart.ComponentModel.Runtime.Result> signIn = SignInAsync(container, model);
-					Assert.True(PumpUntil(() => signIn.IsCompleted));
-					Assert.Equal(Devart.ComponentModel.Runtime.Severity.Success, signIn.Result.Severity);
-					Pump(300);
-
-					MemoEdit edMessage = Descendants(host).OfType<MemoEdit>().Single(e => e.Name == "edMessage");
-					edMessage.Text = "How do I write a join?";
-					Descendants(host).OfType<HtmlContentControl>().Single(c => c.Name == "typingBox").PerformElementClick("btnSend");
-					DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridControl");
-					Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> answer = () => ((IEnumerable<object>)grid.DataSource)
-						.OfType<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel>().FirstOrDefault(m => !m.IsLoading && !string.IsNullOrEmpty(m.Text));
-					Assert.True(PumpUntil(() => answer() != null));
-					Assert.Equal("You asked: \"How do I write a join?\".", answer().Text);
-					host.FindForm().Close();
-				}
-			}
-			finally
-			{
-				Application.ThreadException -= printed;
-				WindowsFormsSynchronizationContext.AutoInstall = true;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
-			}
-		}
-
-		private static async Task<Devart.ComponentModel.Runtime.Result> SignInAsync (IIocContainer container, CopilotModel model)
-		{
-			LicenseStatusResult status = await CopilotService.CheckLicenseAsync(container, "LIC-WINDOW-1");
-			Devart.ComponentModel.Runtime.Result result = await model.SignInAsync(new LicenseModel(status.Licenses.Single()), true);
-			return result.Severity == Devart.ComponentModel.Runtime.Severity.Success ? await model.LoadAsync() : result;
-		}
-
-		private sealed class LightStyle : IVisualStyleService
-		{
-			public event EventHandler StyleChanged;
-
-			public VisualStyle Style => VisualStyle.Light;
-
-			public bool IsDark => false;
-
-			public System.Drawing.Color GetColor (SkinColors skinColor)
-			{
-				return System.Drawing.SystemColors.Window;
-			}
-		}
-
+		private const string Database = "backend_copilot_window";
 		private static readonly AiAssistantServer Server = new AiAssistantServer().Start();
 
-		private static bool PumpUntil (Func<bool> condition)
+		private static string ConnectionString
 		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!condition())
+			get { return Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL"); }
+		}
+
+		[Fact]
+		public void SignedInFromTheWindowTheUserAsksAboutAnAttachedDatabaseAndFindsTheChatAfterARestart ()
+		{
+			if (ConnectionString == null)
+				return;
+			using (var support = new MySqlDataConnectionSupport(ConnectionString))
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database, "CREATE TABLE " + Database + ".actor (actor_id SMALLINT UNSIGNED NOT NULL PRIMARY KEY, first_name VARCHAR(45))" })
+					QueryHelper.ExecuteNonQuery(support, statement, null);
+			string question = "What are the Columns of table `actor`?";
+			InWindow("LIC-WINDOW-1", host =>
 			{
-				if (watch.ElapsedMilliseconds > 15000)
-					return false;
-				Posted.Run();
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
-			}
-			return true;
+				Assert.True(SignIn(host));
+				ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				HtmlContentControl typingBox = Find<HtmlContentControl>(host, "typingBox");
+				typingBox.PerformElementClick("btnAttachDatabase");
+				ListBox items = Descendants(AttachPanel(host)).OfType<ListBox>().Single();
+				Assert.Equal("Select a connection", items.GetItemText(items.Items[0]));
+				Click(items, items.GetItemRectangle(0), 1);
+				TreeView tree = Descendants(AttachPanel(host)).OfType<TreeView>().Single();
+				Click(tree, tree.Nodes[0].Bounds, 2);
+				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1));
+				// The server's databases are listed once, however often the tree lays its rows out again.
+				Pump(500);
+				TreeNode database = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == Database);
+				Click(tree, database.Bounds, 2);
+
+				DevExpress.XtraGrid.Views.Items.ItemsView messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
+				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false));
+				Ask(host, messages, question, "`actor_id`:unsigned smallint,`first_name`:varchar(45)");
+				Ask(host, messages, "How do I write a join?", "You asked: \"How do I write a join?\".");
+				// The window draws what each row's template holds: the database attached (its text), the questions and the answers.
+				string[] drawn = Enumerable.Range(0, messages.RowCount).Select(row => messages.GetItemTemplate(row).Template).ToArray();
+				Assert.Equal(5, drawn.Length);
+				Assert.Contains("${Text}", drawn[0]);
+				Assert.Contains(Database, ((Devart.SytaTor.Copilot.ViewModel.Message.MessageViewModel)messages.GetRow(0)).Text);
+				Assert.Contains("actor_id", drawn[2]);
+				Assert.Contains("unsigned smallint", drawn[2]);
+				Assert.Contains("How do I write a join?", drawn[3]);
+			});
+			InWindow("LIC-WINDOW-1", host =>
+			{
+				Assert.True(SignIn(host));
+				ToolStripItem allChats = Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "All Chats");
+				allChats.PerformClick();
+				Pump(500);
+				AccordionControl chats = Descendants(host).OfType<AccordionControl>().Single(c => c.Visible);
+				Assert.Contains(chats.Elements.SelectMany(g => g.Elements), e => e.Text == question);
+			});
+		}
+
+		[Fact]
+		public void AnExpiredLicenceNumberShowsTheServicesMessageOnTheLoginPage ()
+		{
+			InWindow("EXPIRED-WINDOW-1", host =>
+			{
+				Assert.False(SignIn(host));
+				Control status = Find<Control>(Find<Control>(host, "loginView"), "lbStatus");
+				Assert.Equal(CopilotSR.AuthenticatorErrorSubscriptionExpired, status.Text);
+				Assert.True(status.Visible && status.Height > 1);
+			});
 		}
 
 		/// <summary>
-		/// What the window posts to the UI thread runs on the test's thread as it pumps.
+		/// Starts the studio with a licence of that number (AiAssistantServiceUrl set to the stand-in server, the chats kept
+		/// in the run's own user data folder) and shows the assistant's window through its command.
 		/// </summary>
-		private sealed class PostedContext : System.Threading.SynchronizationContext
+		private static void InWindow (string licenseNumber, Action<Control> body)
 		{
-			private readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-			public override void Post (System.Threading.SendOrPostCallback callback, object state)
+			StudioHost.Run("Ent", shell =>
 			{
-				posted.Enqueue(() => callback(state));
-			}
-
-			public void Run ()
-			{
-				Action action;
-				while (posted.TryDequeue(out action))
-					action();
-			}
+				IShell studio = ServiceManager.Shell;
+				ServiceManager.Shell = new CopilotEngineTests.ConfiguredShell(studio, Server.Url);
+				try
+				{
+					Licensing.LicenseSession.Manager.SetCurrentState(Licensing.LicenseState.Valid, "Ent", licenseNumber);
+					ICommand window = ServiceManager.Commands.FindCommand("Window", "AiAssistant");
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(window, null));
+					Pump(300);
+					body((Control)ServiceManager.Windows.FindToolWindow(ToolWindows.AiAssistant).HostedControl);
+				}
+				finally
+				{
+					ServiceManager.Shell = studio;
+				}
+			});
 		}
 
-		private static readonly PostedContext Posted = new PostedContext();
+		/// <summary>
+		/// Clicks Sign In on the login page (unless signed in already); true once the chat page shows, false when the
+		/// login page shows a status instead.
+		/// </summary>
+		private static bool SignIn (Control host)
+		{
+			Control login = Find<Control>(host, "loginView");
+			if (login.Visible)
+				((IButtonControl)Find<Control>(login, "btTrial")).PerformClick();
+			Func<bool> chat = () => Descendants(host).Any(c => c.Name == "messengerView" && c.Visible);
+			PumpUntil(() => chat() || Find<Control>(login, "lbStatus").Text.Length > 0);
+			return chat();
+		}
+
+		private static void Ask (Control host, DevExpress.XtraGrid.Views.Items.ItemsView messages, string question, string answer)
+		{
+			Find<MemoEdit>(host, "edMessage").Text = question;
+			Find<HtmlContentControl>(host, "typingBox").PerformElementClick("btnSend");
+			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
+			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question));
+			Assert.Contains(answer, last().Text);
+		}
+
+		private static Control AttachPanel (Control host)
+		{
+			Pump(500);
+			Control messenger = Find<Control>(host, "messengerView");
+			return (Control)messenger.GetType().GetField("attachDatabaseControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(messenger);
+		}
+
+		/// <summary>Clicks (or double-clicks) the middle of the left part of bounds with the mouse, as a user does.</summary>
+		private static void Click (Control control, Rectangle bounds, int clicks)
+		{
+			Point point = control.PointToScreen(new Point(bounds.X + Math.Min(bounds.Width / 2, 20), bounds.Y + bounds.Height / 2));
+			Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
+			Pump(500);
+		}
+
+		private static T Find<T> (Control host, string name) where T : Control
+		{
+			return Descendants(host).OfType<T>().First(c => c.Name == name);
+		}
 
 		private static IEnumerable<Control> Descendants (Control control)
 		{
@@ -175,15 +170,27 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private static bool PumpUntil (Func<bool> condition, int milliseconds = 15000)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.ElapsedMilliseconds > milliseconds)
+					return false;
+				Pump(20);
+			}
+			return true;
+		}
+
 		private static void Pump (int milliseconds)
 		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (watch.ElapsedMilliseconds < milliseconds)
+			Stopwatch watch = Stopwatch.StartNew();
+			do
 			{
-				Posted.Run();
 				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
+				System.Threading.Thread.Sleep(10);
 			}
+			while (watch.ElapsedMilliseconds < milliseconds);
 		}
 	}
 }
