@@ -9,7 +9,6 @@ using Devart.ComponentModel.Runtime;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Copilot;
 using Devart.SytaTor.Copilot.Data;
-using Devart.SytaTor.Copilot.MySql;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -92,18 +91,6 @@ namespace BackEnd.Tests
 			ShellHost.Start("Ent");
 			ServiceManager.Shell = new CopilotEngineTests.ConfiguredShell(ServiceManager.Shell, server.Url);
 			container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
-			// What 003's IocModuleRegistration registers; it stands in MySqlCopilotModule.cs with the tool window, out of the
-			// build until 010's view layer compiles.
-			container.RegisterSingletone<LicenseManagerModel, LicenseManagerModel>();
-			container.RegisterSingletone<MySqlCopilotModel, CopilotModel>();
-			container.RegisterSingletone<AiAssistantClientFactory, AiAssistantClientFactory>();
-			container.RegisterSingletone<MySqlMetadataProvider, Devart.SytaTor.Copilot.Metadata.ICopilotMetadataProvider>();
-			container.RegisterSingletone<MySqlCopilotToolsProvider, ICopilotToolsProvider>();
-			container.RegisterSingletone<MySqlDeclarationFormatter, Devart.SytaTor.Copilot.Metadata.IDeclarationFormatter>();
-			container.RegisterSingletone<MySqlDbObjectTypeConverter, Devart.SytaTor.Copilot.Metadata.IDbObjectTypeConverter>();
-			container.RegisterSingletone<Devart.SytaTor.Copilot.Data.Prompts.PromptStorage, Devart.SytaTor.Copilot.Data.Prompts.PromptStorage>();
-			container.RegisterSingletone<Devart.SytaTor.Copilot.Metadata.DefaultNameMapFactory, Devart.SytaTor.Copilot.Metadata.IDefaultNameMapFactory>();
-			container.RegisterSingletone<Devart.SytaTor.Copilot.Resources.UiResources, Devart.SytaTor.Copilot.Resources.IUiResources>();
 			connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			connection.ConnectionSupport.Open();
 
