@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraEditors.HtmlContentControl (DevExpress WinForms is not served): a scrollable panel
 // that holds its HTML template, images and data context; child controls show as in a panel, the HTML is not drawn.
 // An element asked for by id is kept under the root (made on first request); PerformElementClick raises
-// ElementMouseClick for it; CustomFieldValue is asked for a field's value; the content is as high as its child controls.
+// ElementMouseClick for it; CustomFieldValue is asked for a field's value; the content is as high as its child controls,
+// and the control is made at least that high when a child is added (the HTML that would give its height is not drawn).
 using System;
 using System.Drawing;
 using System.Linq;
@@ -52,6 +53,12 @@ namespace DevExpress.XtraEditors
 			CustomFieldValueEventArgs args = new CustomFieldValueEventArgs(propertyName);
 			CustomFieldValue?.Invoke(this, args);
 			return args.Value;
+		}
+
+		protected override void OnControlAdded (ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			Height = Math.Max(Height, GetContentSize().Height);
 		}
 
 		public Size GetContentSize ()
