@@ -133,8 +133,12 @@ namespace BackEnd.Tests
 
 		private static void Ask (Control host, DevExpress.XtraGrid.Views.Items.ItemsView messages, string question, string answer)
 		{
-			Find<MemoEdit>(host, "edMessage").Text = question;
-			Find<HtmlContentControl>(host, "typingBox").PerformElementClick("btnSend");
+			// Typed into the message box and sent with Ctrl+Enter (the typing box's HTML, with its Send button, is not drawn).
+			MemoEdit edit = Find<MemoEdit>(host, "edMessage");
+			edit.Text = question;
+			edit.Focus();
+			Pump(200);
+			Process.Start("xdotool", "key ctrl+Return").WaitForExit();
 			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
 			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question));
 			Assert.Contains(answer, last().Text);

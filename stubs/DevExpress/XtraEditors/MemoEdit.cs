@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.MemoEdit (DevExpress WinForms is not served): a multi-line TextBox; with
 // AutoHeightEnabled a change of its text raises HeightChanged; ViewInfo measures it; scrollHelper holds its scroll bar.
+// Keys typed in it reach its KeyDown, as DevExpress's memo raises them (a handler may suppress the key press).
 using System;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -18,6 +19,7 @@ namespace DevExpress.XtraEditors
 		{
 			TextBox.Multiline = true;
 			TextBox.AcceptsReturn = true;
+			TextBox.KeyDown += (sender, e) => OnKeyDown(e);
 			TextBox.TextChanged += (sender, e) =>
 			{
 				if (autoHeightEnabled)
