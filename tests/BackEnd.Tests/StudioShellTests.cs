@@ -81,6 +81,24 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void WithoutLicenceTheStudioStartEndsAtTheCheck ()
+		{
+			Assert.Throws<System.ComponentModel.LicenseException>(() => StudioHost.Run(null, shell => { }));
+		}
+
+		/// <summary>
+		/// The item of the main window's menu as the menu shows it when it opens.
+		/// </summary>
+		private static ToolStripMenuItem MenuItem (SytaTorShell shell, string menu, string text)
+		{
+			ToolStripMenuItem opened = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == menu);
+			opened.ShowDropDown();
+			ToolStripMenuItem found = opened.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == text);
+			opened.HideDropDown();
+			return found;
+		}
+
 		/// <summary>
 		/// Started as the program starts it, the studio's main window draws the Database menu the studio registers; its New
 		/// Schema Comparison item opens the comparison wizard on its source and target page.
@@ -91,10 +109,7 @@ namespace BackEnd.Tests
 			StudioHost.Run("Ent", shell =>
 			{
 				ServiceManager.Container.RegisterInstance<IMessageService>(new Messages());
-				ToolStripMenuItem database = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == Devart.SytaTor.StudioSR.DatabaseBar_DisplayName);
-				database.ShowDropDown();
-				ToolStripMenuItem comparison = database.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == ServiceManager.Commands.FindCommand("SchemaComparisonMenu", "DatabaseCompare").Text);
-				database.HideDropDown();
+				ToolStripMenuItem comparison = MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("SchemaComparisonMenu", "DatabaseCompare").Text);
 				string page = null;
 				using (Timer user = new Timer { Interval = 50 })
 				{
@@ -112,6 +127,59 @@ namespace BackEnd.Tests
 				}
 				Assert.Equal("MySqlSchemaComparisonSourceTargetPage", page);
 			});
+		}
+
+		/// <summary>
+		/// Database > New Connection: a login the server refuses is told and not made; one it accepts is made through the
+		/// connection service, and the next start makes it again.
+		/// </summary>
+		[Fact]
+		public void ANewConnectionFromTheDatabaseMenuIsMadeAndKeptForTheNextStart ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			System.Data.Common.DbConnectionStringBuilder login = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = server };
+			string identity = string.Format("{0}@{1}:{2}", login["User Id"], login["Server"], login["Port"]);
+			string kept = null, before = null;
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					kept = Path.Combine(shell.GetDirectory(ShellDirectoryType.Settings), "Connections.xml");
+					before = File.Exists(kept) ? File.ReadAllText(kept) : null;
+					Messages messages = new Messages();
+					ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("host"));
+							if (dialog == null)
+								return;
+							dialog.Controls["host"].Text = (string)login["Server"];
+							dialog.Controls["port"].Text = (string)login["Port"];
+							dialog.Controls["user"].Text = (string)login["User Id"];
+							dialog.Controls["password"].Text = messages.Shown.Count == 0 ? "wrong" : (string)login["Password"];
+							if (messages.Shown.Count > 0)
+								user.Stop();
+							((Button)dialog.Controls["ok"]).PerformClick();
+						};
+						user.Start();
+						MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("NewConnectionNew", "SytaTor").Text).PerformClick();
+					}
+					Assert.Contains("Access denied", messages.Shown.Single());
+					Assert.Single(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity && connection.ConnectionSupport.IsOpen);
+				});
+				StudioHost.Run("Ent", shell => Assert.Contains(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity));
+			}
+			finally
+			{
+				if (before != null)
+					File.WriteAllText(kept, before);
+				else if (kept != null)
+					File.Delete(kept);
+			}
 		}
 
 		[Fact]
@@ -154,7 +222,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void StudioOpensTheFilesNamedAndItsCommandsRunForALicensedSession ()
+		public void StudioOpensTheFilesNamedSavesThemFromItsMenuAndItsCommandsRunForALicensedSession ()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "studio4-" + Guid.NewGuid().ToString("N") + ".xml");
 			File.WriteAllText(file, "<root><item/></root>");
@@ -166,6 +234,10 @@ namespace BackEnd.Tests
 					IDocument document = ServiceManager.Documents.FindDocument(file);
 					Assert.NotNull(document);
 					Assert.Equal("<root><item/></root>", ((ErrorList.TextDocument)document).Text);
+					// File > Save writes the active document.
+					((ErrorList.TextDocument)document).Text = "<root/>";
+					MenuItem(shell, "&File", "&Save").PerformClick();
+					Assert.Equal("<root/>", File.ReadAllText(file));
 
 					// The start is written to the General pane of the studio's output, nothing to another pane.
 					ErrorList.OutputService output = Assert.IsType<ErrorList.OutputService>(ServiceManager.Output);

@@ -23,7 +23,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		/// <summary>
 		/// The provider id the MySQL execution rules are kept under.
 		/// </summary>
-		private static readonly Guid RulesProviderId = new Guid("59F90733-4D68-4FDF-82A7-F0FCBF5460AA");
+		private static readonly Guid RulesProviderId = new Guid(ExecutionWarnings.MySql.ExecutionWarningsOptionsController.RulesProviderId);
 
 		public SqlDocument(string moniker, IDocumentData documentData)
 			: base(moniker, documentData)
@@ -37,6 +37,14 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		protected override TextEditorType EditorType
 		{
 			get { return TextEditorType.SQL; }
+		}
+
+		/// <summary>
+		/// The SQL text is the "Code" view, whose control is the editor.
+		/// </summary>
+		protected override string TextViewName
+		{
+			get { return "Code"; }
 		}
 
 		/// <summary>
