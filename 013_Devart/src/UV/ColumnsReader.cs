@@ -15,7 +15,7 @@ using Devart.SytaTor.DataGeneration.ConsoleMode;
 namespace UV
 {
 /// <summary>
-/// Reads name, type, nullability and auto-increment of every column of one table or view, or of all tables or views
+/// Reads name, type and nullability of every column of one table or view, or of all tables or views
 /// in the database, from information_schema.columns.
 /// </summary>
 internal class ColumnsReader : ColumnsReaderBase
@@ -30,9 +30,9 @@ public ColumnsReader(DbObjectType parentType)
 }
 public override string GetQuery(string database)
 {
-// Rows come sorted by table name, then the column's position in its table, so FindParent can resume its forward scan from
+// Rows come sorted by table name, then column name, so FindParent can resume its forward scan from
 // the last match instead of starting over.
-string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable,\r\n  c.extra\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.ordinal_position;" , ServerInfo);
+string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
 string tableFilter;
 tableFilter = string.Empty;
 if ((parentModel != null))
@@ -52,7 +52,6 @@ string tableName = reader.GetString(reader.GetOrdinal("table_name"));
 ((DbObjectModel)(column)).Name = reader.GetString(reader.GetOrdinal("column_name"));
 this.SetDataType(column, reader.GetString(reader.GetOrdinal("column_type")));
 ((ColumnModel)(column)).Nullable = (reader.GetString(reader.GetOrdinal("is_nullable")) == "YES");
-column.IsAutoIncrement = reader.GetString(reader.GetOrdinal("extra")).IndexOf("auto_increment", StringComparison.OrdinalIgnoreCase) >= 0;
 // If no parent table is found for tableName, the column is dropped without an error.
 this.AttachToParent(column, tableName);
 }
