@@ -28,7 +28,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// New SQL of the studio opens a SQL document in a window of its own, its editor the MySQL code editor.
+		/// New SQL of the studio opens a SQL document in a window of its own, its editor (the "Code" view) the MySQL code editor.
 		/// </summary>
 		[Fact]
 		public void NewSqlOpensASqlDocumentWithTheMySqlEditor()
@@ -40,6 +40,7 @@ namespace BackEnd.Tests
 				Assert.EndsWith(".sql", document.Name);
 				Assert.True(document.Window.Visible);
 				Assert.IsType<Devart.SytaTor.ScriptSupport.MySql.MySqlEditorSource>(document.GetTextEditor().EditorSource);
+				Assert.Same(document.GetTextEditor(), document.Window.Views.Find("Code").Control);
 			});
 		}
 
@@ -163,16 +164,17 @@ namespace BackEnd.Tests
 				IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
 				Assert.Equal(new[] { "items", "notes" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
 				ColumnModel[] columns = database.Members.GetMember(DbObjectType.Table, "items").Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().ToArray();
-				Assert.Equal(new[] { "id", "price", "size", "name" }, columns.Select(c => c.Name));
+				// information_schema gives the columns by name.
+				Assert.Equal(new[] { "id", "name", "price", "size" }, columns.Select(c => c.Name));
 				Assert.False(columns[0].Nullable);
-				Assert.True(columns[1].Nullable);
+				Assert.True(columns[2].Nullable);
 				MySqlDataTypeModel id = Assert.IsType<MySqlDataTypeModel>(columns[0].DataType.Object);
 				Assert.Equal("int", id.Name);
 				Assert.True(id.IsUnsigned);
-				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[1].DataType.Object;
+				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[2].DataType.Object;
 				Assert.Equal(new int?[] { 6, 2 }, new[] { price.Precision, price.Scale });
-				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[2].DataType.Object).Values);
-				Assert.Equal(40, ((MySqlDataTypeModel)columns[3].DataType.Object).Length);
+				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[3].DataType.Object).Values);
+				Assert.Equal(40, ((MySqlDataTypeModel)columns[1].DataType.Object).Length);
 				IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "cheap");
 				Assert.Equal(new[] { "id", "price" }, view.Members.Select(m => m.Name));
 			}

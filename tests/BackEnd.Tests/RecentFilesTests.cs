@@ -9,7 +9,6 @@ using Devart.Shell.Common;
 using Devart.Shell.Common.Document;
 using Devart.SytaTor.Shell.RecentFiles.Model;
 using Devart.SytaTor.Shell.RecentFiles.View;
-using Devart.SytaTor.Shell.Services;
 using Devart.SytaTor.Shell.RecentFiles.ViewModel;
 using Devart.ComponentModel.MVVM;
 using Devart.Windows.Forms.XtraEditors;
@@ -50,16 +49,13 @@ namespace BackEnd.Tests
 			string optionFile = null;
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent");
-				using (run.Shell)
+				StudioHost.Run("Ent", shell =>
 				{
 					optionFile = OptionStore.GetFileName("Shell");
 					System.IO.File.Delete(optionFile);
 					string xmlFile = File("data.xml", "<a/>");
 					string textFile = File("notes.txt", "line");
 					RecentFilesDataModel data = new RecentFilesDataModel(new[] { xmlFile, textFile });
-					// The studio shell's visual style service, as the studio shell registers it.
-					ServiceManager.Container.RegisterInstance<IVisualStyleService>(new StandaloneToolVisualStyleService());
 					using (RecentFilesView view = new RecentFilesView(new ViewModelInfo<RecentFilesViewModel>("Recent Files", data)))
 					using (Form form = new Form { Width = 400, Height = 400 })
 					{
@@ -81,12 +77,43 @@ namespace BackEnd.Tests
 						Assert.False(grid.Columns.Contains("colPath"));
 						Assert.Equal(RecentFilesViewMode.Brief, ServiceManager.Options.GetValue<RecentFilesViewMode>("Shell", "RecentFilesView"));
 					}
-				}
+				});
 			}
 			finally
 			{
 				if (optionFile != null)
 					System.IO.File.Delete(optionFile);
+			}
+		}
+
+		[Fact]
+		public void FilesOpenedAreListedUnderRecentFilesAfterARestartAndReopenFromThere ()
+		{
+			string xmlFile = File("data.xml", "<a/>");
+			string textFile = File("notes.txt", "line");
+			string store = null;
+			try
+			{
+				StudioHost.Run("Ent", shell => store = Path.Combine(shell.GetDirectory(ShellDirectoryType.Settings), "RecentFiles.txt"), xmlFile, textFile);
+				StudioHost.Run("Ent", shell =>
+				{
+					ToolStripMenuItem recent = shell.MainForm.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "&File")
+						.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == ShellSR.FileRecentFilesBar_DisplayName);
+					Assert.Equal(new[] { "1 " + textFile, "2 " + xmlFile }, recent.DropDownItems.Cast<ToolStripItem>().Take(2).Select(i => i.Text));
+					// The panel lists them in the same order.
+					Devart.Shell.Studio.IRecentFilesService files = ServiceManager.GetService<Devart.Shell.Studio.IRecentFilesService>();
+					RecentFilesDataModel data = new RecentFilesDataModel(files.Files);
+					Assert.Equal(new[] { "notes.txt", "data.xml" }, data.Take(2).Select(r => r.Name));
+
+					recent.DropDownItems[1].PerformClick();
+					Assert.Equal(xmlFile, ServiceManager.Documents.ActiveDocument.Moniker);
+					Assert.Equal(new[] { xmlFile, textFile }, files.Files.Take(2));
+				});
+			}
+			finally
+			{
+				if (store != null)
+					System.IO.File.Delete(store);
 			}
 		}
 

@@ -15,7 +15,8 @@ namespace Devart.Shell.Studio
 	/// Stands in for the studio host: the shell with a main window that the GUI edition of the program is built on. It starts as
 	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
 	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
-	/// until the window closes; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
+	/// until the window closes. The main window draws the command bars as its menu and is the ISynchronizeInvoke the modules
+	/// post to; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
 	/// and keeps no session between runs, so there is nothing to restore.
 	/// </summary>
 	public class StudioShell : CommandLineShell, IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
@@ -79,6 +80,34 @@ namespace Devart.Shell.Studio
 			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("NewConnectionNew", "SytaTor", OnNewConnection, null);
 			commandTarget.RegisterCommandHandlers("ConnectionManager", "SytaTor", OnNewConnection, null);
+			for (int i = 0; i < 30; i++)
+				commandTarget.RegisterCommandHandlers("RecentFile" + i, "Standard", OnRecentFile, OnRecentFileStatus);
+		}
+
+		/// <summary>
+		/// The recent file a RecentFile command stands for; null when the list is shorter.
+		/// </summary>
+		private static string RecentFile (ICommand command)
+		{
+			if (!ServiceManager.Container.IsRegistered<IRecentFilesService>())
+				return null;
+			IList<string> files = ServiceManager.GetService<IRecentFilesService>().Files;
+			int index = int.Parse(command.Name.Substring("RecentFile".Length));
+			return index < files.Count ? files[index] : null;
+		}
+
+		private void OnRecentFile (ICommand command, ref CommandStatus status, object parameter)
+		{
+			string file = RecentFile(command);
+			if (file != null)
+				OpenFile(file, null);
+		}
+
+		private static void OnRecentFileStatus (ICommand command, ref CommandStatus status, object parameter)
+		{
+			string file = RecentFile(command);
+			command.Visible = file != null;
+			command.Text = file == null ? string.Empty : (int.Parse(command.Name.Substring("RecentFile".Length)) + 1) + " " + file;
 		}
 
 		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
@@ -94,11 +123,13 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The control with the focus in the active window.
+		/// The control with the focus in the active tool or document window (the main window's menu takes the focus while
+		/// it is open), else in the active form.
 		/// </summary>
 		private static Control FocusedControl ()
 		{
-			Control control = Form.ActiveForm;
+			IWindow window = ServiceManager.Windows?.ActiveWindow;
+			Control control = (window as IToolWindow)?.HostedControl?.FindForm() ?? window as Form ?? Form.ActiveForm;
 			while (control is ContainerControl container && container.ActiveControl != null)
 				control = container.ActiveControl;
 			return control;
@@ -265,13 +296,16 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Opens the file as a document in a window of its own; false when no document factory takes it.
+		/// Opens the file as a document in a window of its own and lists it first among the recent files; false when no
+		/// document factory takes it.
 		/// </summary>
 		public virtual bool OpenFile (string filePath, Encoding encoding)
 		{
-			if (!File.Exists(filePath))
+			if (!File.Exists(filePath) || OpenEditor(filePath, Guid.Empty, new DocumentData { Encoding = encoding }) == null)
 				return false;
-			return OpenEditor(filePath, Guid.Empty, new DocumentData { Encoding = encoding }) != null;
+			if (ServiceManager.Container.IsRegistered<IRecentFilesService>())
+				ServiceManager.GetService<IRecentFilesService>().Add(filePath);
+			return true;
 		}
 
 		/// <summary>
