@@ -7,14 +7,12 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The comparison commands as the shell joins them: no edition turns on SchemaComparer or DataComparer (the window shell
-	/// does), so the tests add those features on top of the edition's.
+	/// The comparison commands as the studio joins them (its start turns on SchemaComparer and DataComparer for the
+	/// edition); the command-line shell has none of them.
 	/// </summary>
 	public class CompareUITests
 	{
 		private const string Group = "MySqlDatabaseCompare";
-
-		private static readonly string[] Features = { "SchemaComparer", "DataComparer" };
 
 		/// <summary>
 		/// Stands in for the MySQL comparison wizard: keeps what the command set on it and that it was shown.
@@ -49,7 +47,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ComparisonCommandsCameWithTheirFeatures ()
 		{
-			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
+			StudioHost.Run ("Ent", shell =>
 			{
 				foreach (string name in new[] { "SchemaComparison", "DataComparison" })
 				{
@@ -60,7 +58,7 @@ namespace BackEnd.Tests
 					Assert.True(command.Enabled);
 				}
 				Assert.NotNull(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"));
-			}
+			});
 
 			ShellHost.Run plain = ShellHost.Start("Ent");
 			Assert.Null(ServiceManager.Commands.FindCommand("SchemaComparison", Group));
@@ -71,7 +69,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void SchemaComparisonCommandShowsItsWizardWithAComparisonAndBothSides ()
 		{
-			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
+			StudioHost.Run ("Ent", shell =>
 			{
 				RecordingWizard wizard = new RecordingWizard();
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
@@ -86,13 +84,13 @@ namespace BackEnd.Tests
 				Assert.Equal("/tmp/source", wizard.Properties["SourceScriptsFolderMetadataProvider"]);
 				Assert.Equal("/tmp/target", wizard.Properties["TargetScriptsFolderMetadataProvider"]);
 				Assert.False(wizard.Properties.ContainsKey("TargetSchema"));
-			}
+			});
 		}
 
 		[Fact]
 		public void DataComparisonCommandWithoutASelectionShowsAnEmptyWizard ()
 		{
-			using (ShellHost.StartWithFeatures("Ent", Features).Shell)
+			StudioHost.Run ("Ent", shell =>
 			{
 				RecordingWizard wizard = new RecordingWizard();
 				ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container.RegisterInstance<IDataComparisonWizard>(wizard);
@@ -103,7 +101,7 @@ namespace BackEnd.Tests
 				Assert.Equal(1, wizard.Shown);
 				Assert.IsType<DataComparison>(wizard.Properties["Comparison"]);
 				Assert.Single(wizard.Properties);
-			}
+			});
 		}
 	}
 }
