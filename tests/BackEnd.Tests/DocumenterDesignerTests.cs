@@ -226,6 +226,81 @@ namespace BackEnd.Tests
 			}
 		}
 
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static void PumpUntil(Func<bool> done)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(60); !done(); System.Threading.Thread.Sleep(20))
+			{
+				Assert.True(DateTime.Now < end, "The designer did not get there in a minute.");
+				Application.DoEvents();
+			}
+		}
+
+		/// <summary>
+		/// In the studio, a new .ddoc (the document factory's own) takes the program's connection in Add Connection's picker;
+		/// the database given, Generate writes the HTML pages into the folder typed in the dialog.
+		/// </summary>
+		[Fact]
+		public void NewDocumentOnAConnectionGeneratesHtmlIntoTheFolderChosen()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string folder = Path.Combine(Path.GetTempPath(), "ddoc-html-" + Guid.NewGuid().ToString("N"));
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				IDataConnection connection = connections.CreateConnection(Constants.MySqlProviderId, connectionString);
+				connection.ConnectionSupport.Open();
+				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS backend_docdesign", null);
+				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE IF NOT EXISTS backend_docdesign.customers (id INT PRIMARY KEY)", null);
+				shell.OpenEditor("Documentation1.ddoc", typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, new Devart.Shell.Common.Document.DocumentData());
+				DataGeneratorDocument document = (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
+				// The dialogs are answered as they open: every connection listed is ticked and selected; the folder is typed.
+				Timer answer = new Timer { Interval = 200 };
+				answer.Tick += (sender, e) =>
+				{
+					if (Application.OpenForms.OfType<ConnectionSelection.SelectConnectionForm>().LastOrDefault() is ConnectionSelection.SelectConnectionForm picker)
+					{
+						DataConnectionSelection.ConnectionSelectionViewModel rows = (DataConnectionSelection.ConnectionSelectionViewModel)Field(picker, "viewModel");
+						Assert.Equal(new[] { connection }, rows.Connections.Select(row => row.Connection));
+						rows.Connections.Single().Included = true;
+						((Button)Field(picker, "btnConnect")).PerformClick();
+					}
+					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)
+					{
+						dialog.GetPresenter().GetHtmlOptions().Directory = folder;
+						((Button)Field(dialog, "btnGenerate")).PerformClick();
+					}
+				};
+				answer.Start();
+				try
+				{
+					Control view = document.GetView();
+					view.BeginInvoke((Action)(() => ((DevExpress.XtraBars.BarItem)Field(view, "btnAddConnection")).PerformClick()));
+					PumpUntil(() => document.Model != null);
+					document.GetPresenter().LoadDatabases(new[] { "backend_docdesign" });
+					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
+					PumpUntil(() => generate.Enabled);
+					view.BeginInvoke((Action)(() => generate.PerformClick()));
+					PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder, "customers.html", SearchOption.AllDirectories).Length == 1);
+				}
+				finally
+				{
+					answer.Dispose();
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS backend_docdesign", null);
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			});
+		}
+
 		private static DocModelCollection Collection(string name, params string[] objects)
 		{
 			DocModelCollection collection = new DocModelCollection { Name = name };

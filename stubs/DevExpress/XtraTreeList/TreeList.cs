@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraTreeList.TreeList (DevExpress WinForms is not served): a Windows Forms TreeView whose
 // nodes are TreeListNodes. With OptionsView.ShowCheckBoxes the nodes carry check boxes: a click toggles a node (the
-// TreeView's own state image; hit tests report it as the node's cell), recursively when
+// TreeView's own state image; hit tests report it as the node's cell) and focuses it, recursively when
 // OptionsBehavior.AllowRecursiveNodeChecking is set, and raises AfterCheckNode. FindFilterText focuses the first node
 // whose text holds it; nodes are not hidden.
 using System;
@@ -246,6 +246,9 @@ namespace DevExpress.XtraTreeList
 			TreeListNode node = e.Node.Tag as TreeListNode;
 			if (checking || node == null || e.Action == TreeViewAction.Unknown)
 				return;
+			// A node's check box clicked focuses the node first, as a click anywhere on its row does.
+			if (e.Action == TreeViewAction.ByMouse)
+				SelectedNode = e.Node;
 			checking = true;
 			try
 			{
