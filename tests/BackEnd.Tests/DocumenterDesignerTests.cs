@@ -67,20 +67,6 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class Styles : IVisualStyleService
-		{
-			public event EventHandler StyleChanged;
-
-			public VisualStyle Style { get; set; }
-
-			public bool IsDark { get; set; }
-
-			public Color GetColor(SkinColors skinColor)
-			{
-				return SystemColors.Control;
-			}
-		}
-
 		/// <summary>
 		/// Answers every question with the answer given, and keeps the texts asked.
 		/// </summary>
@@ -108,15 +94,12 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A new document's window (a visual style and 016's designer services, as the studio shell registers them).
+		/// A new .ddoc in the studio, in its window, made by the documenter's document factory.
 		/// </summary>
-		private static DataGeneratorDocument OpenDocument()
+		private static DataGeneratorDocument OpenDocument(Devart.SytaTor.Shell.SytaTorShell shell)
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
-			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
-			return new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+			shell.OpenEditor("Documentation1.ddoc", typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, new Devart.Shell.Common.Document.DocumentData());
+			return (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
 		}
 
 		private static T Find<T>(Control control) where T : Control
@@ -136,13 +119,9 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TreeFilterHidesTheBranchesWithNoMatchingObjectAndKeepsTheCoverPage()
 		{
-			DataGeneratorDocument document = OpenDocument();
-			using (Form form = new Form { Width = 800, Height = 600 })
+			StudioHost.Run("Ent", shell =>
 			{
-				Control view = document.GetView();
-				view.Dock = DockStyle.Fill;
-				form.Controls.Add(view);
-				form.Show();
+				Control view = OpenDocument(shell).GetView();
 				Application.DoEvents();
 
 				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
@@ -167,15 +146,17 @@ namespace BackEnd.Tests
 				// Cleared, the filter shows everything again.
 				Find<FilterControl>(tree).SetTextAndActivate(string.Empty);
 				Assert.All(names, name => Assert.True(visible(name), name));
-				form.Close();
-			}
-			document.Dispose();
+			});
 		}
 
 		[Fact]
 		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
 		{
-			DataGeneratorDocument document = OpenDocument();
+			StudioHost.Run("Ent", shell => GenerateDialog(OpenDocument(shell)));
+		}
+
+		private static void GenerateDialog(DataGeneratorDocument document)
+		{
 			Messages messages = new Messages();
 			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
 			document.Properties = new DocumenterProperties(new IDataConnection[0], null);
@@ -222,7 +203,6 @@ namespace BackEnd.Tests
 			finally
 			{
 				Directory.Delete(folder, true);
-				document.Dispose();
 			}
 		}
 
