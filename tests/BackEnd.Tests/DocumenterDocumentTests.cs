@@ -11,7 +11,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The .ddoc document through the factory 016 exports, behind the licence check (Windows Forms: needs DISPLAY).
+	/// The .ddoc document through the factory 016 exports, in the studio, behind the licence check (Windows Forms: needs DISPLAY).
 	/// </summary>
 	public class DocumenterDocumentTests : IDisposable
 	{
@@ -27,37 +27,12 @@ namespace BackEnd.Tests
 			Directory.Delete(directory, true);
 		}
 
-		/// <summary>
-		/// The studio shell's visual style, which the command-line shell lacks.
-		/// </summary>
-		private sealed class Styles : IVisualStyleService
-		{
-			public event EventHandler StyleChanged;
-
-			public VisualStyle Style { get; set; }
-
-			public bool IsDark { get; set; }
-
-			public System.Drawing.Color GetColor (SkinColors skinColor)
-			{
-				return System.Drawing.Color.Empty;
-			}
-
-			public void Change (VisualStyle style, object sender)
-			{
-				Style = style;
-				StyleChanged?.Invoke(sender, EventArgs.Empty);
-			}
-		}
-
 		[Fact]
 		public void DdocFilesOpenThroughTheExportedFactoryWithTheirDesignView ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			StudioHost.Run("Ent", shell =>
 			{
-				ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
-				Type type = run.Shell.ExportedTypes.Single(t => typeof(IDocumentFactory).IsAssignableFrom(t)
+				Type type = shell.ExportedTypes.Single(t => typeof(IDocumentFactory).IsAssignableFrom(t)
 					&& t.GetCustomAttributes<DocumentFactoryExtensionAttribute>().Any(e => e.Extension == "ddoc"));
 				Assert.Equal("Documenter", type.GetCustomAttribute<DocumentFactoryAttribute>().Feature);
 				IDocumentFactory factory = (IDocumentFactory)Activator.CreateInstance(type, true);
@@ -73,7 +48,7 @@ namespace BackEnd.Tests
 					Assert.Same(document, document.GetView().Document);
 					Assert.Equal(Devart.SytaTor.Constants.MySqlProviderId, document.GetProviderId());
 				}
-			}
+			});
 		}
 	}
 }
