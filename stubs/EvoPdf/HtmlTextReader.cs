@@ -21,6 +21,7 @@ namespace EvoPdf
 		{
 			List<HtmlWord> words = new List<HtmlWord>();
 			int hidden = 0;
+			int cells = 0;
 			int bold = 0;
 			float size = 1f;
 			string href = null;
@@ -40,7 +41,12 @@ namespace EvoPdf
 						hidden = Math.Max(0, hidden + (closing ? -1 : 1));
 						continue;
 					}
-					if (Blocks.Contains(tag))
+					if (tag == "td" || tag == "th")
+					{
+						cells = Math.Max(0, cells + (closing ? -1 : 1));
+					}
+					// A block inside a table cell stays in the cell's row.
+					if (Blocks.Contains(tag) && (cells == 0 || tag == "tr" || tag == "table"))
 					{
 						newLine = true;
 					}
