@@ -67,20 +67,6 @@ namespace BackEnd.Tests
 			}
 		}
 
-		private sealed class Styles : IVisualStyleService
-		{
-			public event EventHandler StyleChanged;
-
-			public VisualStyle Style { get; set; }
-
-			public bool IsDark { get; set; }
-
-			public Color GetColor(SkinColors skinColor)
-			{
-				return SystemColors.Control;
-			}
-		}
-
 		/// <summary>
 		/// Answers every question with the answer given, and keeps the texts asked.
 		/// </summary>
@@ -108,15 +94,12 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A new document's window (a visual style and 016's designer services, as the studio shell registers them).
+		/// A new .ddoc in the studio, in its window, made by the documenter's document factory.
 		/// </summary>
-		private static DataGeneratorDocument OpenDocument()
+		private static DataGeneratorDocument OpenDocument(Devart.SytaTor.Shell.SytaTorShell shell)
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "Documenter" });
-			ServiceManager.Container.RegisterInstance<IVisualStyleService>(new Styles());
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.ViewModelFactory, IViewModelFactory>();
-			ServiceManager.Container.Register<Devart.SytaTor.Documenter.MySql.TreeBuilder, IDocumentTreeBuilder>();
-			return new DataGeneratorDocument(ServiceManager.GetContainer(Constants.MySqlProviderId), "/tmp/sales.ddoc", "Design");
+			shell.OpenEditor("Documentation1.ddoc", typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, new Devart.Shell.Common.Document.DocumentData());
+			return (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
 		}
 
 		private static T Find<T>(Control control) where T : Control
@@ -136,13 +119,9 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TreeFilterHidesTheBranchesWithNoMatchingObjectAndKeepsTheCoverPage()
 		{
-			DataGeneratorDocument document = OpenDocument();
-			using (Form form = new Form { Width = 800, Height = 600 })
+			StudioHost.Run("Ent", shell =>
 			{
-				Control view = document.GetView();
-				view.Dock = DockStyle.Fill;
-				form.Controls.Add(view);
-				form.Show();
+				Control view = OpenDocument(shell).GetView();
 				Application.DoEvents();
 
 				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
@@ -167,15 +146,17 @@ namespace BackEnd.Tests
 				// Cleared, the filter shows everything again.
 				Find<FilterControl>(tree).SetTextAndActivate(string.Empty);
 				Assert.All(names, name => Assert.True(visible(name), name));
-				form.Close();
-			}
-			document.Dispose();
+			});
 		}
 
 		[Fact]
 		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
 		{
-			DataGeneratorDocument document = OpenDocument();
+			StudioHost.Run("Ent", shell => GenerateDialog(OpenDocument(shell)));
+		}
+
+		private static void GenerateDialog(DataGeneratorDocument document)
+		{
 			Messages messages = new Messages();
 			ServiceManager.Container.RegisterInstance<IMessageService>(messages);
 			document.Properties = new DocumenterProperties(new IDataConnection[0], null);
@@ -222,8 +203,82 @@ namespace BackEnd.Tests
 			finally
 			{
 				Directory.Delete(folder, true);
-				document.Dispose();
 			}
+		}
+
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static void PumpUntil(Func<bool> done)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(60); !done(); System.Threading.Thread.Sleep(20))
+			{
+				Assert.True(DateTime.Now < end, "The designer did not get there in a minute.");
+				Application.DoEvents();
+			}
+		}
+
+		/// <summary>
+		/// In the studio, a new .ddoc (the document factory's own) takes the program's connection in Add Connection's picker;
+		/// the database given, Generate writes the HTML pages into the folder typed in the dialog.
+		/// </summary>
+		[Fact]
+		public void NewDocumentOnAConnectionGeneratesHtmlIntoTheFolderChosen()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string folder = Path.Combine(Path.GetTempPath(), "ddoc-html-" + Guid.NewGuid().ToString("N"));
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				IDataConnection connection = connections.CreateConnection(Constants.MySqlProviderId, connectionString);
+				connection.ConnectionSupport.Open();
+				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS backend_docdesign", null);
+				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE IF NOT EXISTS backend_docdesign.customers (id INT PRIMARY KEY)", null);
+				shell.OpenEditor("Documentation1.ddoc", typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, new Devart.Shell.Common.Document.DocumentData());
+				DataGeneratorDocument document = (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
+				// The dialogs are answered as they open: every connection listed is ticked and selected; the folder is typed.
+				Timer answer = new Timer { Interval = 200 };
+				answer.Tick += (sender, e) =>
+				{
+					if (Application.OpenForms.OfType<ConnectionSelection.SelectConnectionForm>().LastOrDefault() is ConnectionSelection.SelectConnectionForm picker)
+					{
+						DataConnectionSelection.ConnectionSelectionViewModel rows = (DataConnectionSelection.ConnectionSelectionViewModel)Field(picker, "viewModel");
+						Assert.Equal(new[] { connection }, rows.Connections.Select(row => row.Connection));
+						rows.Connections.Single().Included = true;
+						((Button)Field(picker, "btnConnect")).PerformClick();
+					}
+					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)
+					{
+						dialog.GetPresenter().GetHtmlOptions().Directory = folder;
+						((Button)Field(dialog, "btnGenerate")).PerformClick();
+					}
+				};
+				answer.Start();
+				try
+				{
+					Control view = document.GetView();
+					view.BeginInvoke((Action)(() => ((DevExpress.XtraBars.BarItem)Field(view, "btnAddConnection")).PerformClick()));
+					PumpUntil(() => document.Model != null);
+					document.GetPresenter().LoadDatabases(new[] { "backend_docdesign" });
+					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
+					PumpUntil(() => generate.Enabled);
+					view.BeginInvoke((Action)(() => generate.PerformClick()));
+					PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder, "customers.html", SearchOption.AllDirectories).Length == 1);
+				}
+				finally
+				{
+					answer.Dispose();
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS backend_docdesign", null);
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			});
 		}
 
 		private static DocModelCollection Collection(string name, params string[] objects)
