@@ -50,14 +50,14 @@ namespace BackEnd.Tests
 				Click(items, items.GetItemRectangle(0), 1);
 				TreeView tree = Descendants(AttachPanel(host)).OfType<TreeView>().Single();
 				Click(tree, tree.Nodes[0].Bounds, 2);
-				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1));
+				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1), "the server did not expand");
 				// The server's databases are listed once, however often the tree lays its rows out again.
 				Pump(500);
 				TreeNode database = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == Database);
 				Click(tree, database.Bounds, 2);
 
 				DevExpress.XtraGrid.Views.Items.ItemsView messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
-				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false));
+				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false), "the database was not attached");
 				Ask(host, messages, question, "`actor_id`:unsigned smallint,`first_name`:varchar(45)");
 				Ask(host, messages, "How do I write a join?", "You asked: \"How do I write a join?\".");
 				// The window draws what each row's template holds: the database attached (its text), the questions and the answers.
@@ -140,7 +140,7 @@ namespace BackEnd.Tests
 			Pump(200);
 			Process.Start("xdotool", "key ctrl+Return").WaitForExit();
 			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
-			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question));
+			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question), "no answer to " + question);
 			Assert.Contains(answer, last().Text);
 		}
 
