@@ -155,7 +155,7 @@ namespace BackEnd.Tests
 		private static void Click (Control control, Rectangle bounds, int clicks)
 		{
 			Point point = control.PointToScreen(new Point(bounds.X + Math.Min(bounds.Width / 2, 20), bounds.Y + bounds.Height / 2));
-			Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
+			Process.Start("xdotool", "mousemove --sync " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
 			Pump(500);
 		}
 
