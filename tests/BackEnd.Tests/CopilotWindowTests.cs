@@ -77,6 +77,10 @@ namespace BackEnd.Tests
 				Pump(500);
 				AccordionControl chats = Descendants(host).OfType<AccordionControl>().Single(c => c.Visible);
 				Assert.Contains(chats.Elements.SelectMany(g => g.Elements), e => e.Text == question);
+				// New Chat (its command through the command service too) opens an empty chat.
+				Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "New Chat").PerformClick();
+				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "no chat page");
+				Assert.Equal(0, Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount);
 			});
 		}
 
