@@ -59,7 +59,7 @@ namespace BackEnd.Tests
 				DevExpress.XtraGrid.Views.Items.ItemsView messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
 				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false), "the database was not attached");
 				Ask(host, messages, question, "`actor_id`:unsigned smallint,`first_name`:varchar(45)");
-				Ask(host, messages, "How do I write a join?", "You asked: \"How do I write a join?\".");
+				Ask(host, messages, "How do I write a join?\n```sql\nSELECT a.first_name FROM actor a JOIN film_actor f ON a.actor_id = f.actor_id\n```", "You asked: \"How do I write a join?");
 				// The window draws what each row's template holds: the database attached (its text), the questions and the answers.
 				string[] drawn = Enumerable.Range(0, messages.RowCount).Select(row => messages.GetItemTemplate(row).Template).ToArray();
 				Assert.Equal(5, drawn.Length);
@@ -68,6 +68,8 @@ namespace BackEnd.Tests
 				Assert.Contains("actor_id", drawn[2]);
 				Assert.Contains("unsigned smallint", drawn[2]);
 				Assert.Contains("How do I write a join?", drawn[3]);
+				// The SQL in a message is a code block, its lines highlighted by the SQL lexer.
+				Assert.Matches("<div class='code-line'><span style='color:#[0-9a-f]{6}'>SELECT</span>", drawn[3]);
 			});
 			InWindow("LIC-WINDOW-1", host =>
 			{
