@@ -50,16 +50,16 @@ namespace BackEnd.Tests
 				Click(items, items.GetItemRectangle(0), 1);
 				TreeView tree = Descendants(AttachPanel(host)).OfType<TreeView>().Single();
 				Click(tree, tree.Nodes[0].Bounds, 2);
-				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1));
+				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1), "the server did not expand");
 				// The server's databases are listed once, however often the tree lays its rows out again.
 				Pump(500);
 				TreeNode database = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == Database);
 				Click(tree, database.Bounds, 2);
 
 				DevExpress.XtraGrid.Views.Items.ItemsView messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
-				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false));
+				Assert.True(PumpUntil(() => (messages.GetRow(0) as Devart.SytaTor.Copilot.ViewModel.Message.MetadataMessageViewModel)?.IsLoading == false), "the database was not attached");
 				Ask(host, messages, question, "`actor_id`:unsigned smallint,`first_name`:varchar(45)");
-				Ask(host, messages, "How do I write a join?", "You asked: \"How do I write a join?\".");
+				Ask(host, messages, "How do I write a join?\n```sql\nSELECT a.first_name FROM actor a JOIN film_actor f ON a.actor_id = f.actor_id\n```", "You asked: \"How do I write a join?");
 				// The window draws what each row's template holds: the database attached (its text), the questions and the answers.
 				string[] drawn = Enumerable.Range(0, messages.RowCount).Select(row => messages.GetItemTemplate(row).Template).ToArray();
 				Assert.Equal(5, drawn.Length);
@@ -68,6 +68,8 @@ namespace BackEnd.Tests
 				Assert.Contains("actor_id", drawn[2]);
 				Assert.Contains("unsigned smallint", drawn[2]);
 				Assert.Contains("How do I write a join?", drawn[3]);
+				// The SQL in a message is a code block, its lines highlighted by the SQL lexer.
+				Assert.Matches("<div class='code-line'><span style='color:#[0-9a-f]{6}'>SELECT</span>", drawn[3]);
 			});
 			InWindow("LIC-WINDOW-1", host =>
 			{
@@ -77,6 +79,10 @@ namespace BackEnd.Tests
 				Pump(500);
 				AccordionControl chats = Descendants(host).OfType<AccordionControl>().Single(c => c.Visible);
 				Assert.Contains(chats.Elements.SelectMany(g => g.Elements), e => e.Text == question);
+				// New Chat (its command through the command service too) opens an empty chat.
+				Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "New Chat").PerformClick();
+				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "no chat page");
+				Assert.Equal(0, Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount);
 			});
 		}
 
@@ -140,7 +146,7 @@ namespace BackEnd.Tests
 			Pump(200);
 			Process.Start("xdotool", "key ctrl+Return").WaitForExit();
 			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
-			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question));
+			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question), "no answer to " + question);
 			Assert.Contains(answer, last().Text);
 		}
 
@@ -155,7 +161,7 @@ namespace BackEnd.Tests
 		private static void Click (Control control, Rectangle bounds, int clicks)
 		{
 			Point point = control.PointToScreen(new Point(bounds.X + Math.Min(bounds.Width / 2, 20), bounds.Y + bounds.Height / 2));
-			Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
+			Process.Start("xdotool", "mousemove --sync " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
 			Pump(500);
 		}
 
