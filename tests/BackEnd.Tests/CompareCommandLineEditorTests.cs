@@ -229,7 +229,7 @@ namespace BackEnd.Tests
 				{
 					try
 					{
-						WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+						WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 						CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
 						if (editor != null)
 						{
@@ -430,7 +430,7 @@ namespace BackEnd.Tests
 						{
 							try
 							{
-								WizardForm wizardForm = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								WizardForm wizardForm = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 								ScriptsFolderStructureOptionsForm dialog = Application.OpenForms.OfType<ScriptsFolderStructureOptionsForm>().FirstOrDefault();
 								if (wizardForm == null || wizardForm.Page == null)
 									return;
@@ -565,7 +565,7 @@ namespace BackEnd.Tests
 						{
 							try
 							{
-								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 								CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
 								if (editor != null)
 								{

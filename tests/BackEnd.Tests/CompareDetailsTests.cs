@@ -93,7 +93,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 							if (wizard == null)
 								return;
 							user.Stop();

@@ -79,7 +79,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 							if (wizard == null)
 								return;
 							user.Stop();
@@ -167,7 +167,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 							if (wizard == null)
 								return;
 							user.Stop();

@@ -198,7 +198,7 @@ namespace BackEnd.Tests
 				{
 					user.Tick += (sender, e) =>
 					{
-						WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+						WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 						if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
 							return;
 						pages.Add(shown.Page.GetType().Name);

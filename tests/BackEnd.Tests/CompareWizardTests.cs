@@ -132,7 +132,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 							if (shown == null || shown.Page == null || pages.Contains(shown.Page.GetType().Name))
 								return;
 							pages.Add(shown.Page.GetType().Name);
@@ -227,7 +227,7 @@ namespace BackEnd.Tests
 						{
 							try
 							{
-								WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 								if (shown == null || shown.Page == null || pages.LastOrDefault() == shown.Page.GetType().Name)
 									return;
 								pages.Add(shown.Page.GetType().Name);
@@ -255,7 +255,7 @@ namespace BackEnd.Tests
 							{
 								failure = exception;
 								user.Stop();
-								Application.OpenForms.OfType<WizardForm>().FirstOrDefault()?.Close();
+								Application.OpenForms.OfType<WizardForm>().LastOrDefault()?.Close();
 							}
 						};
 						user.Start();

@@ -106,7 +106,7 @@ namespace BackEnd.Tests
 						DateTime clicked = DateTime.MinValue, giveUp = DateTime.Now.AddSeconds(40);
 						user.Tick += (sender, e) =>
 						{
-							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 							if (wizard == null || wizard.Page == null)
 								return;
 							// A wizard that does not finish is closed, so the test fails instead of waiting.

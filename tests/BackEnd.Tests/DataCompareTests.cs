@@ -77,7 +77,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 							// A wizard that never reaches the pages expected is closed, so the test fails instead of waiting.
 							if (shown != null && DateTime.Now > giveUp)
 							{

@@ -105,7 +105,7 @@ namespace BackEnd.Tests
 					{
 						user.Tick += (sender, e) =>
 						{
-							WizardForm wizard = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+							WizardForm wizard = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 							if (wizard == null)
 								return;
 							user.Stop();
@@ -168,7 +168,7 @@ namespace BackEnd.Tests
 		{
 			return () =>
 			{
-				WizardForm shown = Application.OpenForms.OfType<WizardForm>().FirstOrDefault();
+				WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
 				if (shown == null || shown.Page == null || pages.LastOrDefault() == shown.Page.GetType().Name)
 					return false;
 				pages.Add(shown.Page.GetType().Name);

@@ -114,7 +114,7 @@ namespace BackEnd.Tests
 				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
 				answer.Tick += (sender, e) =>
 				{
-					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 					if (shown == null || !(shown.Page is yK.LinkPage page))
 						return;
 					answer.Stop();
@@ -170,7 +170,7 @@ namespace BackEnd.Tests
 					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
 					user.Tick += (sender, e) =>
 					{
-						Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+						Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 						if (shown == null)
 							return;
 						System.Windows.Forms.Form editor = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f is IRepositoryEditorForm);

@@ -115,7 +115,7 @@ namespace BackEnd.Tests
 				{
 					user.Tick += (sender, e) =>
 					{
-						Devart.Shell.Wizards.WizardForm shown = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault();
+						Devart.Shell.Wizards.WizardForm shown = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
 						if (shown?.Page == null)
 							return;
 						user.Stop();
