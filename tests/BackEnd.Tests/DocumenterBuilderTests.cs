@@ -119,7 +119,6 @@ namespace BackEnd.Tests
 				return;
 			MySqlDatabaseModel database = Database(false);
 			Devart.SytaTor.Documenter.MySql.DocModelDirector director = new Devart.SytaTor.Documenter.MySql.DocModelDirector(container, new TextCache());
-			ServiceManager.Container.RegisterInstance<IHtmlImageProvider>(new HtmlImageProvider());
 
 			// As the describer does: the servers first, then each database with its objects, copied into its place.
 			DocModel root = director.Build(new[] { server });

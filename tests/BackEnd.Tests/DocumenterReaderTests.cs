@@ -87,7 +87,6 @@ namespace BackEnd.Tests
 
 				// As the describer does: the servers first, then the database with its objects, copied into its place.
 				Devart.SytaTor.Documenter.MySql.DocModelDirector director = new Devart.SytaTor.Documenter.MySql.DocModelDirector(container, new TextCache());
-				ServiceManager.Container.RegisterInstance<IHtmlImageProvider>(new HtmlImageProvider());
 				List<IDbObjectModel> described = database.Members.ToList();
 				database.Members.Clear();
 				DocModel root = director.Build(new[] { server });

@@ -28,7 +28,6 @@ namespace BackEnd.Tests
 		public DocumenterTests ()
 		{
 			ShellHost.Start("Ent");
-			ServiceManager.Container.RegisterInstance<IHtmlImageProvider>(new HtmlImageProvider());
 		}
 
 		public void Dispose ()
