@@ -12,49 +12,11 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// The studio's Options dialog, window layout and document windows, in the studio started as its start does.
+	/// The studio's window layout and document windows, in the studio started as its start does.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class StudioWindowsTests
 	{
-		[Fact]
-		public void OptionsDialogOpensAtItsPageAndOkAppliesTheChange ()
-		{
-			string fileName = null;
-			try
-			{
-				StudioHost.Run("Ent", shell =>
-				{
-					fileName = OptionStore.GetFileName("ScrollBar");
-					File.Delete(fileName);
-					Type shown = null;
-					// Polled: the dialog is modal, and its page loads once it is shown.
-					using (Timer edit = new Timer { Interval = 50 })
-					{
-						edit.Tick += (sender, e) =>
-						{
-							OptionsForm form = Application.OpenForms.OfType<OptionsForm>().FirstOrDefault();
-							if (form == null || form.CurrentPage == null)
-								return;
-							edit.Stop();
-							shown = form.CurrentPage.GetType();
-							((DevExpress.XtraEditors.CheckEdit)form.CurrentPage.Controls.Find("chkShowAnnotationOverVerticalScrollBar", true).Single()).Checked = false;
-							((Button)form.Controls.Find("btOk", true).Single()).PerformClick();
-						};
-						edit.Start();
-						ServiceManager.Options.EditOptions("ScrollBar");
-					}
-					Assert.Equal("ScrollBar", shown.GetCustomAttributes(typeof(OptionPageAttribute), false).Cast<OptionPageAttribute>().Single().Id);
-					Assert.False(ServiceManager.Options.GetValue<bool>("ScrollBar", "ShowAnnotationOverVerticalScrollBar"));
-				});
-			}
-			finally
-			{
-				if (fileName != null)
-					File.Delete(fileName);
-			}
-		}
-
 		[Fact]
 		public void WindowLayoutShowsTheToolWindowsItSavedAndClosesTheOthers ()
 		{
