@@ -31,7 +31,12 @@ namespace BackEnd.Tests
 				Application.Idle -= idle;
 				// A start that never gets past its first idle closes after a minute rather than hang the run.
 				Timer timeout = new Timer { Interval = 60000 };
-				timeout.Tick += (s, a) => shell.MainForm.Close();
+				// The dialogs still open go first, so that a body waiting on a modal one goes on and fails.
+				timeout.Tick += (s, a) =>
+				{
+					foreach (Form form in System.Linq.Enumerable.Reverse(System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Form>(Application.OpenForms))))
+						form.Close();
+				};
 				shell.MainForm.Disposed += (s, a) => timeout.Dispose();
 				timeout.Start();
 				ServiceManager.Events.GetEvent<AfterFirstIdleEvent>().Subscribe(started =>
