@@ -204,15 +204,23 @@ namespace Devart.Shell
 				}
 			}
 			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(bar.DisplayName ?? name);
-			AddBarItems(item.DropDownItems, name);
+			FillAsItOpens(item, name);
 			if (item.DropDownItems.Count == 0)
 				return;
+			items.Add(item);
+		}
+
+		/// <summary>
+		/// Fills the item's drop-down with the bar's items now and again each time it opens.
+		/// </summary>
+		private void FillAsItOpens (System.Windows.Forms.ToolStripMenuItem item, string commandBar)
+		{
+			AddBarItems(item.DropDownItems, commandBar);
 			item.DropDownOpening += (sender, e) =>
 			{
 				item.DropDownItems.Clear();
-				AddBarItems(item.DropDownItems, name);
+				AddBarItems(item.DropDownItems, commandBar);
 			};
-			items.Add(item);
 		}
 
 		/// <summary>
@@ -236,14 +244,7 @@ namespace Devart.Shell
 			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(command.Text) { Enabled = command.Enabled, Checked = command.Checked, ToolTipText = command.ToolTip, Tag = status };
 			popupBar = popupBar ?? (bars.ContainsKey(name) ? name : null);
 			if (popupBar != null)
-			{
-				AddBarItems(item.DropDownItems, popupBar);
-				item.DropDownOpening += (sender, e) =>
-				{
-					item.DropDownItems.Clear();
-					AddBarItems(item.DropDownItems, popupBar);
-				};
-			}
+				FillAsItOpens(item, popupBar);
 			if (item.DropDownItems.Count == 0)
 				item.Click += (sender, e) => ServiceManager.Commands.InvokeCommand(command, null);
 			items.Add(item);

@@ -92,8 +92,16 @@ namespace Devart.Shell.Studio
 			if (!ServiceManager.Container.IsRegistered<IRecentFilesService>())
 				return null;
 			IList<string> files = ServiceManager.GetService<IRecentFilesService>().Files;
-			int index = int.Parse(command.Name.Substring("RecentFile".Length));
+			int index = RecentFileIndex(command);
 			return index < files.Count ? files[index] : null;
+		}
+
+		/// <summary>
+		/// The place in the list a RecentFile command stands for (RecentFile0: the first).
+		/// </summary>
+		private static int RecentFileIndex (ICommand command)
+		{
+			return int.Parse(command.Name.Substring("RecentFile".Length));
 		}
 
 		private void OnRecentFile (ICommand command, ref CommandStatus status, object parameter)
@@ -107,7 +115,7 @@ namespace Devart.Shell.Studio
 		{
 			string file = RecentFile(command);
 			command.Visible = file != null;
-			command.Text = file == null ? string.Empty : (int.Parse(command.Name.Substring("RecentFile".Length)) + 1) + " " + file;
+			command.Text = file == null ? string.Empty : (RecentFileIndex(command) + 1) + " " + file;
 		}
 
 		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
