@@ -32,33 +32,7 @@ namespace BackEnd.Tests
 				Licensing.LicenseSession.Manager.SetCurrentState(Licensing.LicenseState.Valid, edition);
 		}
 
-		/// <summary>
-		/// A command-line shell that also turns on features no edition's list in FeatureRegistrar holds (the studio's start adds them).
-		/// </summary>
-		private sealed class FeaturedShell : MainShell
-		{
-			private readonly string[] features;
-
-			public FeaturedShell (string[] features, string[] args)
-				: base(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args })
-			{
-				this.features = features;
-			}
-
-			protected override void InitializeFeatures (IFeaturesContainer featuresContainer)
-			{
-				base.InitializeFeatures(featuresContainer);
-				foreach (string feature in features)
-					featuresContainer.AddFeature(feature);
-			}
-		}
-
 		public static Run Start (string edition, params string[] args)
-		{
-			return StartWithFeatures(edition, new string[0], args);
-		}
-
-		public static Run StartWithFeatures (string edition, string[] features, params string[] args)
 		{
 			TextWriter output = Console.Out, error = Console.Error;
 			StringWriter capturedOutput = new StringWriter(), capturedError = new StringWriter();
@@ -67,7 +41,7 @@ namespace BackEnd.Tests
 			try
 			{
 				SetLicence(edition);
-				MainShell shell = features.Length == 0 ? new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args }) : new FeaturedShell(features, args);
+				MainShell shell = new MainShell(new ShellInitParameters(new Product.ProductInfo()) { Arguments = args });
 				shell.Start();
 				return new Run { Shell = shell, ExitCode = shell.ExitCode, Output = capturedOutput.ToString(), Error = capturedError.ToString() };
 			}

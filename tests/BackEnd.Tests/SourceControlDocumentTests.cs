@@ -292,31 +292,33 @@ namespace BackEnd.Tests
 		[Fact]
 		public void TakingASideOfAConflictMovesItToTheCommitOrTheGetLatestList()
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "shop", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.GetTempPath()) };
-			LinkWizardModel model = new LinkWizardModel { Link = link };
-			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
-			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
-			ComparisonObjectTreeNode mine = new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.BothChanged);
-			IDbObject customersScript = new MySqlDbObject(null, "shop", "customers", "Table");
-			ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customersScript, SourceControlComparisonState.BothChanged);
-			ComparisonObjectTreeNode other = new ComparisonObjectTreeNode(customers, null, SourceControlComparisonState.InSource);
-			model.GetDeletedObjects().Add(mine);
-			model.GetDeletedObjects().Add(theirs);
-			using (LinkOperationsManager manager = new LinkOperationsManager(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+			StudioHost.Run("Ent", shell =>
 			{
-				// The database's side goes to the commit list, the repository's to the get-latest list; a row that is no
-				// conflict stays where it is.
-				manager.AddObjects(new[] { mine });
-				manager.RemoveObjects(new[] { theirs, other });
-				Assert.Same(mine, Assert.Single(model.GetNewObjects()));
-				Assert.Same(theirs, Assert.Single(model.GetModifiedObjects()));
-				Assert.Empty(model.GetDeletedObjects());
-				Assert.Same(orders, mine.Source);
-				// A get-latest row's node reads from the working copy's side.
-				Assert.Same(customersScript, theirs.Source);
-				Assert.Same(customers, theirs.Target);
-			}
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "shop", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.GetTempPath()) };
+				LinkWizardModel model = new LinkWizardModel { Link = link };
+				IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
+				IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
+				ComparisonObjectTreeNode mine = new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.BothChanged);
+				IDbObject customersScript = new MySqlDbObject(null, "shop", "customers", "Table");
+				ComparisonObjectTreeNode theirs = new ComparisonObjectTreeNode(customers, customersScript, SourceControlComparisonState.BothChanged);
+				ComparisonObjectTreeNode other = new ComparisonObjectTreeNode(customers, null, SourceControlComparisonState.InSource);
+				model.GetDeletedObjects().Add(mine);
+				model.GetDeletedObjects().Add(theirs);
+				using (LinkOperationsManager manager = new LinkOperationsManager(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+				{
+					// The database's side goes to the commit list, the repository's to the get-latest list; a row that is no
+					// conflict stays where it is.
+					manager.AddObjects(new[] { mine });
+					manager.RemoveObjects(new[] { theirs, other });
+					Assert.Same(mine, Assert.Single(model.GetNewObjects()));
+					Assert.Same(theirs, Assert.Single(model.GetModifiedObjects()));
+					Assert.Empty(model.GetDeletedObjects());
+					Assert.Same(orders, mine.Source);
+					// A get-latest row's node reads from the working copy's side.
+					Assert.Same(customersScript, theirs.Source);
+					Assert.Same(customers, theirs.Target);
+				}
+			});
 		}
 
 		[Fact]
@@ -325,32 +327,34 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
-			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)",
-				"CREATE VIEW " + Db + ".all_orders AS SELECT id FROM " + Db + ".orders",
-				"CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(root);
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
-				new SourceControlEngine(model).InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)",
+					"CREATE VIEW " + Db + ".all_orders AS SELECT id FROM " + Db + ".orders",
+					"CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(root);
+				try
+				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+					StudioHost.Wait(new SourceControlEngine(model).InitializeAsync(CancellationToken.None));
 
-				List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new jEIq(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
-				rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
-				Assert.Equal(new[] { "Table customers Add", "Table orders Add", "View all_orders Add" }, rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
-			}
-			finally
-			{
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new jEIq(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
+					rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
+					Assert.Equal(new[] { "Table customers Add", "Table orders Add", "View all_orders Add" }, rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					if (Directory.Exists(root))
+						Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -418,58 +422,62 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ThePoolHandsOutAsManyTasksOfATypeAsItsSlotsAndReusesReleasedOnes()
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			LinkWizardModel model = new LinkWizardModel();
-			using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+			StudioHost.Run("Ent", shell =>
 			{
-				yK.ActionHandlerPool pool = context.ServerRepository;
-				pool.Register(SourceControlTaskType.Compare, typeof(PooledTask), 2);
-				Assert.Throws<ArgumentException>(() => pool.Register(SourceControlTaskType.Compare, typeof(PooledTask)));
-				Assert.Throws<ArgumentException>(() => pool.Acquire(SourceControlTaskType.Checkin));
+				LinkWizardModel model = new LinkWizardModel();
+				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
+				{
+					yK.ActionHandlerPool pool = context.ServerRepository;
+					pool.Register(SourceControlTaskType.Compare, typeof(PooledTask), 2);
+					Assert.Throws<ArgumentException>(() => pool.Register(SourceControlTaskType.Compare, typeof(PooledTask)));
+					Assert.Throws<ArgumentException>(() => pool.Acquire(SourceControlTaskType.Checkin));
 
-				SourceControlTask first = pool.Acquire(SourceControlTaskType.Compare);
-				SourceControlTask second = pool.Acquire(SourceControlTaskType.Compare);
-				Assert.NotSame(first, second);
-				Assert.Throws<InvalidOperationException>(() => pool.Acquire(SourceControlTaskType.Compare));
-				pool.Release(first);
-				Assert.Throws<InvalidOperationException>(() => pool.Release(first));
-				Assert.Same(first, pool.Acquire(SourceControlTaskType.Compare));
-			}
+					SourceControlTask first = pool.Acquire(SourceControlTaskType.Compare);
+					SourceControlTask second = pool.Acquire(SourceControlTaskType.Compare);
+					Assert.NotSame(first, second);
+					Assert.Throws<InvalidOperationException>(() => pool.Acquire(SourceControlTaskType.Compare));
+					pool.Release(first);
+					Assert.Throws<InvalidOperationException>(() => pool.Release(first));
+					Assert.Same(first, pool.Acquire(SourceControlTaskType.Compare));
+				}
+			});
 		}
 
 		[Fact]
 		public void AnActionPublishesItsStepsAndReportsThemUntilItFailsAndEmptiesTheChangeLists()
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			LinkWizardModel model = new LinkWizardModel();
-			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
-			Steps steps = new Steps();
-			using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model) { Facade = steps })
+			StudioHost.Run("Ent", shell =>
 			{
-				context.ServerRepository.Register(SourceControlTaskType.Compare, typeof(PooledTask), 1);
-				CompareAction action = new CompareAction(model, context);
-				yK.OperationStep refresh = new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
+				LinkWizardModel model = new LinkWizardModel();
+				IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
+				Steps steps = new Steps();
+				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model) { Facade = steps })
+				{
+					context.ServerRepository.Register(SourceControlTaskType.Compare, typeof(PooledTask), 1);
+					CompareAction action = new CompareAction(model, context);
+					yK.OperationStep refresh = new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
 
-				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
-				action.RunAsync(new yK.XF4(), refresh).GetAwaiter().GetResult();
-				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
+					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
+					StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh));
+					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
 
-				// A failing step fails the action: the lists the document shows are emptied.
-				steps.Seen.Clear();
-				model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
-				PooledTask.Body = token => throw new InvalidOperationException("no server");
-				Assert.Throws<InvalidOperationException>(() => action.RunAsync(new yK.XF4(), refresh).GetAwaiter().GetResult());
-				Assert.Empty(model.GetNewObjects());
-				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
+					// A failing step fails the action: the lists the document shows are emptied.
+					steps.Seen.Clear();
+					model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
+					PooledTask.Body = token => throw new InvalidOperationException("no server");
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh)));
+					Assert.Empty(model.GetNewObjects());
+					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
 
-				// A cancelled run starts no step: the task reports nothing.
-				steps.Seen.Clear();
-				yK.XF4 cancelled = new yK.XF4();
-				cancelled.nFv(new CancellationToken(true));
-				PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
-				Assert.Throws<OperationCanceledException>(() => action.RunAsync(cancelled, refresh).GetAwaiter().GetResult());
-				Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
-			}
+					// A cancelled run starts no step: the task reports nothing.
+					steps.Seen.Clear();
+					yK.XF4 cancelled = new yK.XF4();
+					cancelled.nFv(new CancellationToken(true));
+					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
+					Assert.Throws<OperationCanceledException>(() => StudioHost.Wait(action.RunAsync(cancelled, refresh)));
+					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
+				}
+			});
 		}
 
 		[Fact]
@@ -478,62 +486,64 @@ namespace BackEnd.Tests
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
-			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-				"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)",
-				"CREATE VIEW " + Db + ".order_ids AS SELECT id FROM " + Db + ".orders" })
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(root);
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
-				ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
-				options.SourceFolderPath = link.SourceFolderPath;
-				options.DatabaseFolderPath = Path.Combine(root, "DF");
-				options.IncludeDependencies = true;
-				LinkWizardModel model = new LinkWizardModel { Link = link, Options = options };
-				Steps steps = new Steps();
-				using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)",
+					"CREATE VIEW " + Db + ".order_ids AS SELECT id FROM " + Db + ".orders" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(root);
+				try
 				{
-					manager.RefreshAsync().GetAwaiter().GetResult();
-					Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
-					Assert.Empty(model.GetModifiedObjects());
-					Assert.Empty(model.GetDeletedObjects());
-					Assert.Contains("Compare/None Done", steps.Seen);
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+					ISourceControlOptions options = container.Resolve<ISourceControlOptions>();
+					options.SourceFolderPath = link.SourceFolderPath;
+					options.DatabaseFolderPath = Path.Combine(root, "DF");
+					options.IncludeDependencies = true;
+					LinkWizardModel model = new LinkWizardModel { Link = link, Options = options };
+					Steps steps = new Steps();
+					using (LinkOperationsManager manager = new LinkOperationsManager(container, model) { Listener = steps })
+					{
+						StudioHost.Wait(manager.RefreshAsync());
+						Assert.Equal(new[] { "customers", "order_ids", "orders" }, model.GetNewObjects().Select(o => o.Source.Name).OrderBy(n => n, StringComparer.Ordinal));
+						Assert.Empty(model.GetModifiedObjects());
+						Assert.Empty(model.GetDeletedObjects());
+						Assert.Contains("Compare/None Done", steps.Seen);
 
-					// Committing the view alone asks for the table it reads, which is not committed either.
-					ComparisonObjectTreeNode view = model.GetNewObjects().Single(o => o.Source.Name == "order_ids");
-					ICollection<ISchemaComparisonObject> dependencies = manager.GetDependenciesAsync(new[] { view }, SourceControlOperation.Commit).GetAwaiter().GetResult();
-					Assert.Equal("orders", ((IDbObject)Assert.Single(dependencies).Source).Name);
-					Assert.Equal("orders", model.GetNewObjectDependencies().Single(d => d.Key.Name == "order_ids").Value.Single().DependsOn.Name);
-					// The tables' own dependencies (for their static data) are those of tables alone.
-					Assert.Empty(manager.GetTableDependencies(model.GetNewObjectDependencies()));
+						// Committing the view alone asks for the table it reads, which is not committed either.
+						ComparisonObjectTreeNode view = model.GetNewObjects().Single(o => o.Source.Name == "order_ids");
+						ICollection<ISchemaComparisonObject> dependencies = StudioHost.Wait(manager.GetDependenciesAsync(new[] { view }, SourceControlOperation.Commit));
+						Assert.Equal("orders", ((IDbObject)Assert.Single(dependencies).Source).Name);
+						Assert.Equal("orders", model.GetNewObjectDependencies().Single(d => d.Key.Name == "order_ids").Value.Single().DependsOn.Name);
+						// The tables' own dependencies (for their static data) are those of tables alone.
+						Assert.Empty(manager.GetTableDependencies(model.GetNewObjectDependencies()));
 
-					// Commit writes the checked rows' scripts alone; the other stays in the commit list.
-					ComparisonObjectTreeNode orders = model.GetNewObjects().Single(o => o.Source.Name == "orders");
-					manager.CommitAsync(new[] { view, orders }, "orders").GetAwaiter().GetResult();
-					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
-					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
-					Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
+						// Commit writes the checked rows' scripts alone; the other stays in the commit list.
+						ComparisonObjectTreeNode orders = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+						StudioHost.Wait(manager.CommitAsync(new[] { view, orders }, "orders"));
+						Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders")));
+						Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
+						Assert.Equal("customers", Assert.Single(model.GetNewObjects()).Source.Name);
 
-					// A change of the committed table shows in the commit list after a refresh.
-					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
-					manager.RefreshAsync().GetAwaiter().GetResult();
-					ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
-					Assert.Equal(SourceControlComparisonState.Different, changed.State);
-					Assert.Equal("Modify", new jEIq(changed).ChangeType);
+						// A change of the committed table shows in the commit list after a refresh.
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);
+						StudioHost.Wait(manager.RefreshAsync());
+						ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
+						Assert.Equal(SourceControlComparisonState.Different, changed.State);
+						Assert.Equal("Modify", new jEIq(changed).ChangeType);
+					}
 				}
-			}
-			finally
-			{
-				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					if (Directory.Exists(root))
+						Directory.Delete(root, true);
+				}
+			});
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace BackEnd.Tests
 			link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 			LinkStaticDataViewModel list = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<LinkStaticDataViewModel>();
 			list.InitializeFrom(link, new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connection.ConnectionSupport, db));
-			list.LoadData().GetAwaiter().GetResult();
+			StudioHost.Wait(list.LoadData());
 			list.Tables[list.FindTable(null, staticTable)].Linked = true;
 			list.Apply();
 			return new SourceControlModel(link, Path.Combine(root, "DF"));
@@ -61,68 +61,70 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_data";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db,
-				"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))",
-				"INSERT INTO " + db + ".codes VALUES ('de', 'Germany'), ('fr', 'O''Brien\\\\s \"France\"'), ('xx', NULL)",
-				"CREATE TABLE " + db + ".orders (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + db + ".orders VALUES (1)");
-			string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				SourceControlModel model = Link(connection, db, root, "codes");
-				Assert.Equal(new[] { "codes" }, model.Link.LinkedData);
-				SourceControlEngine engine = new SourceControlEngine(model);
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				// The static table's rows are a change of their own; the other table's rows are not kept.
-				SourceControlRevisionItem rows = Assert.Single(model.ComparedDatabaseRevisions, r => r.ObjectType == ComparisonObjectType.Data);
-				Assert.Equal("codes", rows.Name);
-				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, rows.ChangeState);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_data";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db,
+					"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))",
+					"INSERT INTO " + db + ".codes VALUES ('de', 'Germany'), ('fr', 'O''Brien\\\\s \"France\"'), ('xx', NULL)",
+					"CREATE TABLE " + db + ".orders (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + db + ".orders VALUES (1)");
+				string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
+				try
+				{
+					SourceControlModel model = Link(connection, db, root, "codes");
+					Assert.Equal(new[] { "codes" }, model.Link.LinkedData);
+					SourceControlEngine engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					// The static table's rows are a change of their own; the other table's rows are not kept.
+					SourceControlRevisionItem rows = Assert.Single(model.ComparedDatabaseRevisions, r => r.ObjectType == ComparisonObjectType.Data);
+					Assert.Equal("codes", rows.Name);
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, rows.ChangeState);
 
-				CommitAction commit = engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
-				string script = Path.Combine(model.Link.SourceFolderPath, "Data", "codes.sql");
-				Assert.Equal("INSERT INTO `codes` (`code`, `name`) VALUES ('de', 'Germany');" + Environment.NewLine
-					+ "INSERT INTO `codes` (`code`, `name`) VALUES ('fr', 'O\\'Brien\\\\s \"France\"');" + Environment.NewLine
-					+ "INSERT INTO `codes` (`code`, `name`) VALUES ('xx', NULL);" + Environment.NewLine, File.ReadAllText(script));
-				Assert.False(File.Exists(Path.Combine(model.Link.SourceFolderPath, "Data", "orders.sql")));
-				Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Add && i.Path == script);
-				Assert.Empty(model.ComparedDatabaseRevisions);
-				Assert.Empty(model.Revisions);
+					CommitAction commit = StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
+					string script = Path.Combine(model.Link.SourceFolderPath, "Data", "codes.sql");
+					Assert.Equal("INSERT INTO `codes` (`code`, `name`) VALUES ('de', 'Germany');" + Environment.NewLine
+						+ "INSERT INTO `codes` (`code`, `name`) VALUES ('fr', 'O\\'Brien\\\\s \"France\"');" + Environment.NewLine
+						+ "INSERT INTO `codes` (`code`, `name`) VALUES ('xx', NULL);" + Environment.NewLine, File.ReadAllText(script));
+					Assert.False(File.Exists(Path.Combine(model.Link.SourceFolderPath, "Data", "orders.sql")));
+					Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Add && i.Path == script);
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					Assert.Empty(model.Revisions);
 
-				// A row changed in the database is listed, and the module's commit command writes it.
-				Run(connection, "UPDATE " + db + ".codes SET name = 'Deutschland' WHERE code = 'de'", "DELETE FROM " + db + ".codes WHERE code = 'xx'");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				DataRevisionItem changed = Assert.IsType<DataRevisionItem>(Assert.Single(model.ComparedDatabaseRevisions));
-				Assert.Equal(SourceControlComparisonState.Changed, changed.State);
-				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, changed.ChangeState);
-				Assert.Equal(1, changed.ComparedData.GetRecordsCount(ComparisonState.Different));
-				Assert.Equal(1, changed.ComparedData.GetRecordsCount(ComparisonState.Target));
-				Invoke("CommitChanges", engine);
-				Assert.Contains("('de', 'Deutschland')", File.ReadAllText(script));
-				Assert.DoesNotContain("'xx'", File.ReadAllText(script));
-				Assert.Empty(model.ComparedDatabaseRevisions);
+					// A row changed in the database is listed, and the module's commit command writes it.
+					Run(connection, "UPDATE " + db + ".codes SET name = 'Deutschland' WHERE code = 'de'", "DELETE FROM " + db + ".codes WHERE code = 'xx'");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					DataRevisionItem changed = Assert.IsType<DataRevisionItem>(Assert.Single(model.ComparedDatabaseRevisions));
+					Assert.Equal(SourceControlComparisonState.Changed, changed.State);
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, changed.ChangeState);
+					Assert.Equal(1, changed.ComparedData.GetRecordsCount(ComparisonState.Different));
+					Assert.Equal(1, changed.ComparedData.GetRecordsCount(ComparisonState.Target));
+					Invoke("CommitChanges", engine);
+					Assert.Contains("('de', 'Deutschland')", File.ReadAllText(script));
+					Assert.DoesNotContain("'xx'", File.ReadAllText(script));
+					Assert.Empty(model.ComparedDatabaseRevisions);
 
-				// The data script changes in the working copy: get latest makes the table's rows like it.
-				File.WriteAllText(script, "-- edited by hand\nINSERT INTO `codes` (`name`, `code`) VALUES ('Deutschland', 'de'), ('España', 'es');\r\n"
-					+ "INSERT INTO codes (code, name) VALUES (\"fr\", 'France');\n");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				SourceControlRevisionItem theirs = Assert.Single(model.Revisions);
-				Assert.IsType<DataRevisionItem>(theirs);
-				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, theirs.ChangeState);
-				Assert.Empty(model.ComparedDatabaseRevisions);
-				engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("de=Deutschland,es=España,fr=France", Rows(connection, db + ".codes"));
-				Assert.Empty(model.Revisions);
-				Assert.Empty(model.ComparedDatabaseRevisions);
-				Assert.Equal(File.ReadAllText(script), File.ReadAllText(Path.Combine(model.DatabaseFolderPath, "Data", "codes.sql")));
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+					// The data script changes in the working copy: get latest makes the table's rows like it.
+					File.WriteAllText(script, "-- edited by hand\nINSERT INTO `codes` (`name`, `code`) VALUES ('Deutschland', 'de'), ('España', 'es');\r\n"
+						+ "INSERT INTO codes (code, name) VALUES (\"fr\", 'France');\n");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					SourceControlRevisionItem theirs = Assert.Single(model.Revisions);
+					Assert.IsType<DataRevisionItem>(theirs);
+					Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, theirs.ChangeState);
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					StudioHost.Wait(engine.GetLatestAsync(null, CancellationToken.None));
+					Assert.Equal("de=Deutschland,es=España,fr=France", Rows(connection, db + ".codes"));
+					Assert.Empty(model.Revisions);
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					Assert.Equal(File.ReadAllText(script), File.ReadAllText(Path.Combine(model.DatabaseFolderPath, "Data", "codes.sql")));
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					if (Directory.Exists(root))
+						Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -130,42 +132,44 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_data_undo";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db,
-				"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))", "INSERT INTO " + db + ".codes VALUES ('a', 'one'), ('b', 'two')");
-			string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				SourceControlModel model = Link(connection, db, root, "codes");
-				SourceControlEngine engine = new SourceControlEngine(model);
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
-				string script = Path.Combine(model.Link.SourceFolderPath, "Data", "codes.sql");
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_data_undo";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db,
+					"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))", "INSERT INTO " + db + ".codes VALUES ('a', 'one'), ('b', 'two')");
+				string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
+				try
+				{
+					SourceControlModel model = Link(connection, db, root, "codes");
+					SourceControlEngine engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
+					string script = Path.Combine(model.Link.SourceFolderPath, "Data", "codes.sql");
 
-				File.WriteAllText(script, File.ReadAllText(script).Replace("'two'", "'theirs'"));
-				Run(connection, "UPDATE " + db + ".codes SET name = 'mine' WHERE code = 'a'");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				SourceControlRevisionItem conflict = Assert.Single(model.ComparedDatabaseRevisions);
-				Assert.Equal(SourceControlComparisonState.BothChanged, conflict.ChangeState);
-				Assert.Same(conflict, Assert.Single(model.Revisions));
-				// Neither side's rows move until the user takes one.
-				Assert.Throws<InvalidOperationException>(() => engine.CommitAsync(null, "none", CancellationToken.None).GetAwaiter().GetResult());
-				engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("a=mine,b=two", Rows(connection, db + ".codes"));
+					File.WriteAllText(script, File.ReadAllText(script).Replace("'two'", "'theirs'"));
+					Run(connection, "UPDATE " + db + ".codes SET name = 'mine' WHERE code = 'a'");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					SourceControlRevisionItem conflict = Assert.Single(model.ComparedDatabaseRevisions);
+					Assert.Equal(SourceControlComparisonState.BothChanged, conflict.ChangeState);
+					Assert.Same(conflict, Assert.Single(model.Revisions));
+					// Neither side's rows move until the user takes one.
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(engine.CommitAsync(null, "none", CancellationToken.None)));
+					StudioHost.Wait(engine.GetLatestAsync(null, CancellationToken.None));
+					Assert.Equal("a=mine,b=two", Rows(connection, db + ".codes"));
 
-				// Undo puts back the rows as last committed.
-				engine.UndoAsync(new[] { conflict }, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("a=one,b=two", Rows(connection, db + ".codes"));
-				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Assert.Single(model.Revisions).ChangeState);
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+					// Undo puts back the rows as last committed.
+					StudioHost.Wait(engine.UndoAsync(new[] { conflict }, CancellationToken.None));
+					Assert.Equal("a=one,b=two", Rows(connection, db + ".codes"));
+					Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Assert.Single(model.Revisions).ChangeState);
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					if (Directory.Exists(root))
+						Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -173,39 +177,41 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_data_new";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))");
-			string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				SourceControlModel model = Link(connection, db, root, "codes");
-				SourceControlEngine engine = new SourceControlEngine(model);
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_data_new";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY, name VARCHAR(40))");
+				string root = Path.Combine(Path.GetTempPath(), "backend-scdata-" + Guid.NewGuid().ToString("N"));
+				try
+				{
+					SourceControlModel model = Link(connection, db, root, "codes");
+					SourceControlEngine engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
 
-				// Another user committed a new table with its rows.
-				string folder = model.Link.SourceFolderPath;
-				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(folder, "Table", "kinds"),
-					"CREATE TABLE `kinds` (\n  `id` int(11) NOT NULL,\n  `label` varchar(20) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
-				File.WriteAllText(Path.Combine(folder, "Data", "kinds.sql"), "INSERT INTO `kinds` (`id`, `label`) VALUES (1, 'one'), (2, NULL);\n");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal(2, model.Revisions.Count(r => r.Name == "kinds"));
-				Assert.All(model.Revisions, r => Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, r.ChangeState));
+					// Another user committed a new table with its rows.
+					string folder = model.Link.SourceFolderPath;
+					File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(folder, "Table", "kinds"),
+						"CREATE TABLE `kinds` (\n  `id` int(11) NOT NULL,\n  `label` varchar(20) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
+					File.WriteAllText(Path.Combine(folder, "Data", "kinds.sql"), "INSERT INTO `kinds` (`id`, `label`) VALUES (1, 'one'), (2, NULL);\n");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(2, model.Revisions.Count(r => r.Name == "kinds"));
+					Assert.All(model.Revisions, r => Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, r.ChangeState));
 
-				engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("1=one,2=NULL", Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(CONCAT(id, '=', IFNULL(label, 'NULL')) ORDER BY id) FROM " + db + ".kinds", null)));
-				Assert.Equal(new[] { "codes", "kinds" }, model.Link.LinkedData.OrderBy(n => n, StringComparer.Ordinal));
-				Assert.Empty(model.Revisions);
-				Assert.Empty(model.ComparedDatabaseRevisions);
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-				if (Directory.Exists(root))
-					Directory.Delete(root, true);
-			}
+					StudioHost.Wait(engine.GetLatestAsync(null, CancellationToken.None));
+					Assert.Equal("1=one,2=NULL", Convert.ToString(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(CONCAT(id, '=', IFNULL(label, 'NULL')) ORDER BY id) FROM " + db + ".kinds", null)));
+					Assert.Equal(new[] { "codes", "kinds" }, model.Link.LinkedData.OrderBy(n => n, StringComparer.Ordinal));
+					Assert.Empty(model.Revisions);
+					Assert.Empty(model.ComparedDatabaseRevisions);
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					if (Directory.Exists(root))
+						Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -263,7 +269,7 @@ namespace BackEnd.Tests
 		{
 			ICommand command = ServiceManager.Commands.FindCommand(name, "SourceControl");
 			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, engine));
-			SpinWait.SpinUntil(() => !engine.IsBusy, 30000);
+			SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return !engine.IsBusy; }, 30000);
 			Assert.False(engine.IsBusy);
 		}
 

@@ -53,46 +53,48 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "sales-repo")) };
-			link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-			connection.ConnectionSupport.Open();
-			string serverIdentity = connection.ConnectionSupport.ServerIdentity;
-			using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
+			StudioHost.Run("Ent", shell =>
 			{
-				SourceTargetPanelLarge panel = null;
-				dialog.Shown += (sender, e) =>
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "sales-repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				connection.ConnectionSupport.Open();
+				string serverIdentity = connection.ConnectionSupport.ServerIdentity;
+				using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
 				{
-					panel = Descendants(dialog).OfType<SourceTargetPanelLarge>().Single();
-					Descendants(dialog).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.DialogResult == System.Windows.Forms.DialogResult.No).PerformClick();
-				};
-				Assert.Equal(System.Windows.Forms.DialogResult.No, dialog.ShowDialog());
-				Assert.Equal(serverIdentity, panel.SourceServer);
-				Assert.Equal("sales", panel.SourceDatabase);
-				Assert.Equal("Working Folder", panel.TargetServer);
-				Assert.Equal(link.RepositoryInfo.RepositoryPath, panel.TargetDatabase);
-				Assert.Equal("Unlink Database From Source Control", dialog.Text);
-			}
+					SourceTargetPanelLarge panel = null;
+					dialog.Shown += (sender, e) =>
+					{
+						panel = Descendants(dialog).OfType<SourceTargetPanelLarge>().Single();
+						Descendants(dialog).OfType<DevExpress.XtraEditors.SimpleButton>().Single(b => b.DialogResult == System.Windows.Forms.DialogResult.No).PerformClick();
+					};
+					Assert.Equal(System.Windows.Forms.DialogResult.No, dialog.ShowDialog());
+					Assert.Equal(serverIdentity, panel.SourceServer);
+					Assert.Equal("sales", panel.SourceDatabase);
+					Assert.Equal("Working Folder", panel.TargetServer);
+					Assert.Equal(link.RepositoryInfo.RepositoryPath, panel.TargetDatabase);
+					Assert.Equal("Unlink Database From Source Control", dialog.Text);
+				}
 
-			// The module's UnlinkDatabase command asks with the same dialog; No leaves the link.
-			ICommand unlink = ServiceManager.Commands.FindCommand("UnlinkDatabase", "SourceControl");
-			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(unlink, null));
-			string asked = null;
-			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
-			answer.Tick += (sender, e) =>
-			{
-				UnlinkDialogForm shown = System.Windows.Forms.Application.OpenForms.OfType<UnlinkDialogForm>().FirstOrDefault();
-				if (shown == null)
-					return;
-				answer.Stop();
-				asked = Descendants(shown).OfType<SourceTargetPanelLarge>().Single().SourceDatabase;
-				shown.DialogResult = System.Windows.Forms.DialogResult.No;
-			};
-			answer.Start();
-			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(unlink, link));
-			answer.Dispose();
-			Assert.Equal("sales", asked);
+				// The module's UnlinkDatabase command asks with the same dialog; No leaves the link.
+				ICommand unlink = ServiceManager.Commands.FindCommand("UnlinkDatabase", "SourceControl");
+				Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(unlink, null));
+				string asked = null;
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+				answer.Tick += (sender, e) =>
+				{
+					UnlinkDialogForm shown = System.Windows.Forms.Application.OpenForms.OfType<UnlinkDialogForm>().FirstOrDefault();
+					if (shown == null)
+						return;
+					answer.Stop();
+					asked = Descendants(shown).OfType<SourceTargetPanelLarge>().Single().SourceDatabase;
+					shown.DialogResult = System.Windows.Forms.DialogResult.No;
+				};
+				answer.Start();
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(unlink, link));
+				answer.Dispose();
+				Assert.Equal("sales", asked);
+			});
 		}
 
 		[Fact]
@@ -100,45 +102,47 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
-			RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-wizard"));
-			ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				string caption = null;
-				object connectionValue = null;
-				System.Collections.Generic.List<string> databases = null;
-				System.Collections.Generic.List<string> repositories = null;
-				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
-				answer.Tick += (sender, e) =>
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
+				RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-wizard"));
+				ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
+				try
 				{
-					Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
-					if (shown == null || !(shown.Page is yK.LinkPage page))
-						return;
-					answer.Stop();
-					caption = shown.Text;
-					connectionValue = Descendants(page).OfType<ConnectionComboBox>().Single().EditValue;
-					databases = Descendants(page).OfType<DatabaseComboBox>().Single().Properties.Items.Select(i => (string)i.Value).ToList();
-					repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Where(c => !(c is ConnectionComboBox) && !(c is DatabaseComboBox)).Single().Properties.Items.Select(i => i.Description).ToList();
-					shown.CancelButton.PerformClick();
-				};
-				answer.Start();
-				ICommand link = ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl");
-				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(link, connection.ConnectionSupport));
-				answer.Dispose();
-				Assert.Contains("Link Database to Source Control", caption);
-				Assert.Same(connection.ConnectionSupport, connectionValue);
-				Assert.Contains(Db, databases);
-				Assert.DoesNotContain("mysql", databases);
-				Assert.Equal(new[] { repository.Name }, repositories);
-			}
-			finally
-			{
-				ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Remove(repository);
-				Run(connection, "DROP DATABASE IF EXISTS " + Db);
-			}
+					string caption = null;
+					object connectionValue = null;
+					System.Collections.Generic.List<string> databases = null;
+					System.Collections.Generic.List<string> repositories = null;
+					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+					answer.Tick += (sender, e) =>
+					{
+						Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
+						if (shown == null || !(shown.Page is yK.LinkPage page))
+							return;
+						answer.Stop();
+						caption = shown.Text;
+						connectionValue = Descendants(page).OfType<ConnectionComboBox>().Single().EditValue;
+						databases = Descendants(page).OfType<DatabaseComboBox>().Single().Properties.Items.Select(i => (string)i.Value).ToList();
+						repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Where(c => !(c is ConnectionComboBox) && !(c is DatabaseComboBox)).Single().Properties.Items.Select(i => i.Description).ToList();
+						shown.CancelButton.PerformClick();
+					};
+					answer.Start();
+					ICommand link = ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl");
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(link, connection.ConnectionSupport));
+					answer.Dispose();
+					Assert.Contains("Link Database to Source Control", caption);
+					Assert.Same(connection.ConnectionSupport, connectionValue);
+					Assert.Contains(Db, databases);
+					Assert.DoesNotContain("mysql", databases);
+					Assert.Equal(new[] { repository.Name }, repositories);
+				}
+				finally
+				{
+					ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Remove(repository);
+					Run(connection, "DROP DATABASE IF EXISTS " + Db);
+				}
+			});
 		}
 
 		/// <summary>
@@ -224,22 +228,27 @@ namespace BackEnd.Tests
 				});
 
 				// The next start reads the link back from the links file.
-				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
-				IDatabaseToVersionControlLink read = Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
-				Assert.Equal(link.Id, read.Id);
-				Assert.Equal(Db, read.Database);
-				Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
-				Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
-				service.RemoveLink(read);
-				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
-				// Unlinking deletes the working folder (a working folder's copy is the link's own).
-				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(folder), 10000));
+				StudioHost.Run("Ent", shell =>
+				{
+					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+					IDatabaseToVersionControlLink read = Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+					Assert.Equal(link.Id, read.Id);
+					Assert.Equal(Db, read.Database);
+					Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
+					Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
+					service.RemoveLink(read);
+					Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+					// Unlinking deletes the working folder (a working folder's copy is the link's own).
+					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(folder), 10000));
+				});
 			}
 			finally
 			{
-				RemoveLinks();
-				Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + Db);
+				StudioHost.Run("Ent", shell =>
+				{
+					RemoveLinks();
+					Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + Db);
+				});
 				Directory.Delete(root, true);
 			}
 		}
@@ -259,84 +268,86 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			Run(connection, "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-				"CREATE TABLE " + Db + ".customers (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, name VARCHAR(40))",
-				"INSERT INTO " + Db + ".customers (name) VALUES ('a'), ('b')",
-				"CREATE VIEW " + Db + ".customer_names AS SELECT name FROM " + Db + ".customers");
-			string root = NewFolder();
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				string workingFolder = Path.Combine(root, "repo");
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(workingFolder) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				// The link as the link wizard leaves it in the source-control service; its options
-				// (the base folder DF under the LinkFolderRoot option) as the document takes them.
-				yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
-				service.AddLink(link);
-				ISourceControlOptions options = service.GetLinkOptions(link);
-				Assert.Equal(workingFolder, options.SourceFolderPath);
-				Assert.Equal("DF", Path.GetFileName(options.DatabaseFolderPath));
-				Assert.Equal(Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), "SourceControl"), Path.GetDirectoryName(Path.GetDirectoryName(options.DatabaseFolderPath)));
-				Assert.Equal(options.DatabaseFolderPath, service.GetLinkOptions(link).DatabaseFolderPath);
-				SourceControlModel model = new SourceControlModel(link, options.DatabaseFolderPath);
-				SourceControlEngine engine = new SourceControlEngine(model);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				Run(connection, "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
+					"CREATE TABLE " + Db + ".customers (id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, name VARCHAR(40))",
+					"INSERT INTO " + Db + ".customers (name) VALUES ('a'), ('b')",
+					"CREATE VIEW " + Db + ".customer_names AS SELECT name FROM " + Db + ".customers");
+				string root = NewFolder();
+				try
+				{
+					string workingFolder = Path.Combine(root, "repo");
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(workingFolder) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					// The link as the link wizard leaves it in the source-control service; its options
+					// (the base folder DF under the LinkFolderRoot option) as the document takes them.
+					yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
+					service.AddLink(link);
+					ISourceControlOptions options = service.GetLinkOptions(link);
+					Assert.Equal(workingFolder, options.SourceFolderPath);
+					Assert.Equal("DF", Path.GetFileName(options.DatabaseFolderPath));
+					Assert.Equal(Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), "SourceControl"), Path.GetDirectoryName(Path.GetDirectoryName(options.DatabaseFolderPath)));
+					Assert.Equal(options.DatabaseFolderPath, service.GetLinkOptions(link).DatabaseFolderPath);
+					SourceControlModel model = new SourceControlModel(link, options.DatabaseFolderPath);
+					SourceControlEngine engine = new SourceControlEngine(model);
 
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				Assert.True(Directory.Exists(workingFolder));
-				Assert.Equal(new[] { "customer_names", "customers" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
-				Assert.All(model.ComparedDatabaseRevisions, r => Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, r.ChangeState));
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					Assert.True(Directory.Exists(workingFolder));
+					Assert.Equal(new[] { "customer_names", "customers" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.All(model.ComparedDatabaseRevisions, r => Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, r.ChangeState));
 
-				CommitAction commit = engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
-				string tableScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "customers");
-				Assert.StartsWith("CREATE TABLE `customers`", File.ReadAllText(tableScript));
-				Assert.DoesNotContain("AUTO_INCREMENT=", File.ReadAllText(tableScript));
-				Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names")));
-				Assert.Equal(2, commit.RevisionItems.Count(i => i.ChangeType == ChangeType.Add));
-				Assert.Empty(model.ComparedDatabaseRevisions);
-				Assert.Empty(model.Revisions);
+					CommitAction commit = StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
+					string tableScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "customers");
+					Assert.StartsWith("CREATE TABLE `customers`", File.ReadAllText(tableScript));
+					Assert.DoesNotContain("AUTO_INCREMENT=", File.ReadAllText(tableScript));
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names")));
+					Assert.Equal(2, commit.RevisionItems.Count(i => i.ChangeType == ChangeType.Add));
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					Assert.Empty(model.Revisions);
 
-				// The module's commands run the engine of the document they are given.
-				Run(connection, "ALTER TABLE " + Db + ".customers ADD COLUMN email VARCHAR(60)");
-				Invoke("Refresh", engine);
-				SourceControlRevisionItem changed = Assert.Single(model.ComparedDatabaseRevisions);
-				Assert.Equal("customers", changed.Name);
-				Assert.Equal(SourceControlComparisonState.Different, changed.State);
-				Invoke("CommitChanges", engine);
-				Assert.Contains("`email` varchar(60)", File.ReadAllText(tableScript));
-				Assert.Empty(model.ComparedDatabaseRevisions);
+					// The module's commands run the engine of the document they are given.
+					Run(connection, "ALTER TABLE " + Db + ".customers ADD COLUMN email VARCHAR(60)");
+					Invoke("Refresh", engine);
+					SourceControlRevisionItem changed = Assert.Single(model.ComparedDatabaseRevisions);
+					Assert.Equal("customers", changed.Name);
+					Assert.Equal(SourceControlComparisonState.Different, changed.State);
+					Invoke("CommitChanges", engine);
+					Assert.Contains("`email` varchar(60)", File.ReadAllText(tableScript));
+					Assert.Empty(model.ComparedDatabaseRevisions);
 
-				// The working copy moves on (a new table's script, the view's script changed) while a
-				// table made in the database alone stays uncommitted.
-				File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "orders"),
-					"CREATE TABLE `orders` (\n  `id` int(11) NOT NULL,\n  `customer_id` int(11) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
-				string viewScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names");
-				File.WriteAllText(viewScript, File.ReadAllText(viewScript).Replace("select `customers`.`name` AS `name`", "select `customers`.`name` AS `name`,`customers`.`email` AS `email`"));
-				Run(connection, "CREATE TABLE " + Db + ".local_only (id INT NOT NULL PRIMARY KEY)");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "orders").ChangeState);
-				Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "customer_names").ChangeState);
-				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, Row(model.ComparedDatabaseRevisions, "local_only").ChangeState);
+					// The working copy moves on (a new table's script, the view's script changed) while a
+					// table made in the database alone stays uncommitted.
+					File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(workingFolder, "Table", "orders"),
+						"CREATE TABLE `orders` (\n  `id` int(11) NOT NULL,\n  `customer_id` int(11) DEFAULT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COLLATE=latin1_swedish_ci;\n");
+					string viewScript = ScriptFolderUtils.GetObjectFilePath(workingFolder, "View", "customer_names");
+					File.WriteAllText(viewScript, File.ReadAllText(viewScript).Replace("select `customers`.`name` AS `name`", "select `customers`.`name` AS `name`,`customers`.`email` AS `email`"));
+					Run(connection, "CREATE TABLE " + Db + ".local_only (id INT NOT NULL PRIMARY KEY)");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "orders").ChangeState);
+					Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "customer_names").ChangeState);
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, Row(model.ComparedDatabaseRevisions, "local_only").ChangeState);
 
-				GetLatestAction getLatest = engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal(new[] { "customer_names", "orders" }, getLatest.AppliedObjects.Select(o => o.Name).OrderBy(n => n, StringComparer.Ordinal));
-				Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'customer_names' AND COLUMN_NAME = 'email'", null)));
-				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME IN ('orders', 'local_only')", null)));
-				Assert.Empty(model.Revisions);
-				Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
-				Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
+					GetLatestAction getLatest = StudioHost.Wait(engine.GetLatestAsync(null, CancellationToken.None));
+					Assert.Equal(new[] { "customer_names", "orders" }, getLatest.AppliedObjects.Select(o => o.Name).OrderBy(n => n, StringComparer.Ordinal));
+					Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'customer_names' AND COLUMN_NAME = 'email'", null)));
+					Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME IN ('orders', 'local_only')", null)));
+					Assert.Empty(model.Revisions);
+					Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
+					Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
 
-				// Unlinking deletes the link's base folder with the working folder.
-				service.RemoveLink(link);
-				Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(options.DatabaseFolderPath) && !Directory.Exists(workingFolder), 10000));
-			}
-			finally
-			{
-				RemoveLinks();
-				Run(connection, "DROP DATABASE IF EXISTS " + Db);
-				Directory.Delete(root, true);
-			}
+					// Unlinking deletes the link's base folder with the working folder.
+					service.RemoveLink(link);
+					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(options.DatabaseFolderPath) && !Directory.Exists(workingFolder), 10000));
+				}
+				finally
+				{
+					RemoveLinks();
+					Run(connection, "DROP DATABASE IF EXISTS " + Db);
+					Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -344,47 +355,49 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_conflict";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".items (id INT NOT NULL PRIMARY KEY)");
-			string root = NewFolder();
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
-				SourceControlEngine engine = new SourceControlEngine(model);
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_conflict";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".items (id INT NOT NULL PRIMARY KEY)");
+				string root = NewFolder();
+				try
+				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+					SourceControlEngine engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
 
-				string script = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "items");
-				File.WriteAllText(script, File.ReadAllText(script).Replace("`id` int(11) NOT NULL,", "`id` int(11) NOT NULL,\n  `theirs` int(11) DEFAULT NULL,"));
-				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN mine INT");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal(SourceControlComparisonState.BothChanged, Assert.Single(model.ComparedDatabaseRevisions).ChangeState);
-				Assert.Same(model.ComparedDatabaseRevisions[0], Assert.Single(model.Revisions));
-				Assert.Throws<InvalidOperationException>(() => engine.CommitAsync(null, "none", CancellationToken.None).GetAwaiter().GetResult());
-				Assert.Empty(engine.GetLatestAsync(null, CancellationToken.None).GetAwaiter().GetResult().AppliedObjects);
+					string script = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "items");
+					File.WriteAllText(script, File.ReadAllText(script).Replace("`id` int(11) NOT NULL,", "`id` int(11) NOT NULL,\n  `theirs` int(11) DEFAULT NULL,"));
+					Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN mine INT");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(SourceControlComparisonState.BothChanged, Assert.Single(model.ComparedDatabaseRevisions).ChangeState);
+					Assert.Same(model.ComparedDatabaseRevisions[0], Assert.Single(model.Revisions));
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(engine.CommitAsync(null, "none", CancellationToken.None)));
+					Assert.Empty(StudioHost.Wait(engine.GetLatestAsync(null, CancellationToken.None)).AppliedObjects);
 
-				// Taking theirs applies the working copy's table, and the database's own column goes.
-				engine.GetLatestAsync(model.Revisions.ToList(), CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("id,theirs", Columns(connection, db));
+					// Taking theirs applies the working copy's table, and the database's own column goes.
+					StudioHost.Wait(engine.GetLatestAsync(model.Revisions.ToList(), CancellationToken.None));
+					Assert.Equal("id,theirs", Columns(connection, db));
 
-				Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN scratch INT");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				SourceControlRevisionItem local = Assert.Single(model.ComparedDatabaseRevisions);
-				Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, local.ChangeState);
-				engine.UndoAsync(new[] { local }, CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal("id,theirs", Columns(connection, db));
-				Assert.Empty(model.ComparedDatabaseRevisions);
-				Assert.Empty(model.Revisions);
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-				Directory.Delete(root, true);
-			}
+					Run(connection, "ALTER TABLE " + db + ".items ADD COLUMN scratch INT");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					SourceControlRevisionItem local = Assert.Single(model.ComparedDatabaseRevisions);
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, local.ChangeState);
+					StudioHost.Wait(engine.UndoAsync(new[] { local }, CancellationToken.None));
+					Assert.Equal("id,theirs", Columns(connection, db));
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					Assert.Empty(model.Revisions);
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					Directory.Delete(root, true);
+				}
+			});
 		}
 
 		[Fact]
@@ -392,45 +405,47 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_rows";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".a (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".b (id INT NOT NULL PRIMARY KEY)");
-			string root = NewFolder();
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
-				SourceControlEngine engine = new SourceControlEngine(model);
-				engine.InitializeAsync(CancellationToken.None).GetAwaiter().GetResult();
-				engine.CommitAsync(null, "first", CancellationToken.None).GetAwaiter().GetResult();
-				string a = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "a"), b = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "b");
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_rows";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".a (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".b (id INT NOT NULL PRIMARY KEY)");
+				string root = NewFolder();
+				try
+				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
+					SourceControlEngine engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
+					string a = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "a"), b = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "b");
 
-				// Only the chosen row is written: b's new column stays a change of the database.
-				Run(connection, "DROP TABLE " + db + ".a", "ALTER TABLE " + db + ".b ADD COLUMN x INT");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				Assert.Equal(new[] { "a", "b" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
-				CommitAction commit = engine.CommitAsync(model.ComparedDatabaseRevisions.Where(r => r.Name == "a").ToList(), "drop a", CancellationToken.None).GetAwaiter().GetResult();
-				Assert.False(File.Exists(a));
-				Assert.Equal(ChangeType.Delete, Assert.Single(commit.RevisionItems).ChangeType);
-				Assert.DoesNotContain("`x`", File.ReadAllText(b));
-				Assert.Equal("b", Assert.Single(model.ComparedDatabaseRevisions).Name);
+					// Only the chosen row is written: b's new column stays a change of the database.
+					Run(connection, "DROP TABLE " + db + ".a", "ALTER TABLE " + db + ".b ADD COLUMN x INT");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(new[] { "a", "b" }, model.ComparedDatabaseRevisions.Select(r => r.Name).OrderBy(n => n, StringComparer.Ordinal));
+					CommitAction commit = StudioHost.Wait(engine.CommitAsync(model.ComparedDatabaseRevisions.Where(r => r.Name == "a").ToList(), "drop a", CancellationToken.None));
+					Assert.False(File.Exists(a));
+					Assert.Equal(ChangeType.Delete, Assert.Single(commit.RevisionItems).ChangeType);
+					Assert.DoesNotContain("`x`", File.ReadAllText(b));
+					Assert.Equal("b", Assert.Single(model.ComparedDatabaseRevisions).Name);
 
-				// Dropping the last table empties its folder, which goes with the script.
-				Run(connection, "DROP TABLE " + db + ".b");
-				engine.RefreshAsync(CancellationToken.None).GetAwaiter().GetResult();
-				commit = engine.CommitAsync(null, "drop b", CancellationToken.None).GetAwaiter().GetResult();
-				Assert.False(Directory.Exists(Path.GetDirectoryName(b)));
-				Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Delete && i.ItemType == RevisionItemType.Folder);
-				Assert.True(Directory.Exists(link.SourceFolderPath));
-				Assert.Empty(model.ComparedDatabaseRevisions);
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
-				Directory.Delete(root, true);
-			}
+					// Dropping the last table empties its folder, which goes with the script.
+					Run(connection, "DROP TABLE " + db + ".b");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					commit = StudioHost.Wait(engine.CommitAsync(null, "drop b", CancellationToken.None));
+					Assert.False(Directory.Exists(Path.GetDirectoryName(b)));
+					Assert.Contains(commit.RevisionItems, i => i.ChangeType == ChangeType.Delete && i.ItemType == RevisionItemType.Folder);
+					Assert.True(Directory.Exists(link.SourceFolderPath));
+					Assert.Empty(model.ComparedDatabaseRevisions);
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					Directory.Delete(root, true);
+				}
+			});
 		}
 
 		private sealed class RecordingErrors : IErrorProvider
@@ -453,71 +468,75 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			const string db = "backend_sc_repo";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE VIEW " + db + ".v AS SELECT 1 AS one",
-				"CREATE PROCEDURE " + db + ".p() SELECT 1", "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'", "CREATE USER 'backend_sc_reader'@'localhost'",
-				"GRANT SELECT ON " + db + ".v TO 'backend_sc_reader'@'localhost'");
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				// As the source-control scan builds it: the server read through the source-control reader provider.
-				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
-				IDataConnectionSupport connectivity = connection.ConnectionSupport;
-				connectivity.Open();
-				SourceControlErrorTarget errors = container.Resolve<SourceControlErrorTarget>(container);
-				RecordingErrors recorded = new RecordingErrors();
-				errors.ErrorProvider = recorded;
-				Devart.SytaTor.Repository.IDbObjectSourceConnection source = container.Resolve<Devart.SytaTor.Repository.IDbObjectSourceConnection>("Server", connectivity, db);
-				Devart.SytaTor.Repository.IObjectRepository repository = container.Resolve<Devart.SytaTor.Repository.IObjectRepository>(new Devart.SytaTor.Repository.RepositoryOptions(source) { ErrorHandler = errors });
-				Devart.SytaTor.Repository.IServerObjectMapper mapper = container.Resolve<Devart.SytaTor.Repository.IServerObjectMapper>(source);
-				mapper.ReaderProvider = container.Resolve<Devart.SytaTor.Repository.IServerReaderProvider>("SourceControlServerReaderProvider");
-				repository.AddMapper(mapper);
-				IDatabase database = new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connectivity, db);
-				using (ISourceControlRepository objects = container.Resolve<ISourceControlRepository>(repository, connectivity, connectivity.ServerInformation, database))
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_repo";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE VIEW " + db + ".v AS SELECT 1 AS one",
+					"CREATE PROCEDURE " + db + ".p() SELECT 1", "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'", "CREATE USER 'backend_sc_reader'@'localhost'",
+					"GRANT SELECT ON " + db + ".v TO 'backend_sc_reader'@'localhost'");
+				try
 				{
-					objects.Fill();
-					Assert.Equal(new[] { "Procedure:p", "View:v" }, objects.DbObjects.Select(o => o.ObjectType + ":" + o.Name).OrderBy(n => n, StringComparer.Ordinal));
-					Assert.False(errors.HasErrors);
-					// The objects share the database read with them, which holds the principal its grants name.
-					Devart.SytaTor.DbObjects.MySql.MySqlDatabase read = Assert.IsType<Devart.SytaTor.DbObjects.MySql.MySqlDatabase>(((Devart.SytaTor.DbObjects.DbObject)objects.DbObjects.First()).Database);
-					Assert.All(objects.DbObjects, o => Assert.Same(read, ((Devart.SytaTor.DbObjects.DbObject)o).Database));
-					Assert.Equal(db, read.Name);
-					IDbObject principal = Assert.Single(read.Security.Principals);
-					Assert.Equal("User", principal.ObjectType);
-					Assert.Equal("backend_sc_reader", principal.Name);
+					// As the source-control scan builds it: the server read through the source-control reader provider.
+					IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+					IDataConnectionSupport connectivity = connection.ConnectionSupport;
+					connectivity.Open();
+					SourceControlErrorTarget errors = container.Resolve<SourceControlErrorTarget>(container);
+					RecordingErrors recorded = new RecordingErrors();
+					errors.ErrorProvider = recorded;
+					Devart.SytaTor.Repository.IDbObjectSourceConnection source = container.Resolve<Devart.SytaTor.Repository.IDbObjectSourceConnection>("Server", connectivity, db);
+					Devart.SytaTor.Repository.IObjectRepository repository = container.Resolve<Devart.SytaTor.Repository.IObjectRepository>(new Devart.SytaTor.Repository.RepositoryOptions(source) { ErrorHandler = errors });
+					Devart.SytaTor.Repository.IServerObjectMapper mapper = container.Resolve<Devart.SytaTor.Repository.IServerObjectMapper>(source);
+					mapper.ReaderProvider = container.Resolve<Devart.SytaTor.Repository.IServerReaderProvider>("SourceControlServerReaderProvider");
+					repository.AddMapper(mapper);
+					IDatabase database = new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connectivity, db);
+					using (ISourceControlRepository objects = container.Resolve<ISourceControlRepository>(repository, connectivity, connectivity.ServerInformation, database))
+					{
+						objects.Fill();
+						Assert.Equal(new[] { "Procedure:p", "View:v" }, objects.DbObjects.Select(o => o.ObjectType + ":" + o.Name).OrderBy(n => n, StringComparer.Ordinal));
+						Assert.False(errors.HasErrors);
+						// The objects share the database read with them, which holds the principal its grants name.
+						Devart.SytaTor.DbObjects.MySql.MySqlDatabase read = Assert.IsType<Devart.SytaTor.DbObjects.MySql.MySqlDatabase>(((Devart.SytaTor.DbObjects.DbObject)objects.DbObjects.First()).Database);
+						Assert.All(objects.DbObjects, o => Assert.Same(read, ((Devart.SytaTor.DbObjects.DbObject)o).Database));
+						Assert.Equal(db, read.Name);
+						IDbObject principal = Assert.Single(read.Security.Principals);
+						Assert.Equal("User", principal.ObjectType);
+						Assert.Equal("backend_sc_reader", principal.Name);
+					}
 				}
-			}
-			finally
-			{
-				Run(connection, "DROP DATABASE IF EXISTS " + db, "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'");
-			}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db, "DROP USER IF EXISTS 'backend_sc_reader'@'localhost'");
+				}
+			});
 		}
 
 		[Fact]
 		public void MySqlErrorTargetTakesTheUserReadersAccessDeniedAsInformation()
 		{
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
-			SourceControlErrorTarget target = container.Resolve<SourceControlErrorTarget>(container);
-			Assert.NotEqual(typeof(SourceControlErrorTarget), target.GetType());
-			RecordingErrors recorded = new RecordingErrors();
-			target.ErrorProvider = recorded;
-			Devart.Data.MySql.MySqlException denied = new Devart.Data.MySql.MySqlException("SELECT command denied", 1142);
+			StudioHost.Run("Ent", shell =>
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				SourceControlErrorTarget target = container.Resolve<SourceControlErrorTarget>(container);
+				Assert.NotEqual(typeof(SourceControlErrorTarget), target.GetType());
+				RecordingErrors recorded = new RecordingErrors();
+				target.ErrorProvider = recorded;
+				Devart.Data.MySql.MySqlException denied = new Devart.Data.MySql.MySqlException("SELECT command denied", 1142);
 
-			// Without rights on the privilege tables the objects are still read: the user reader's denial is information.
-			Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no users", denied) { ReaderName = "User" }, ErrorCategory.Error));
-			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users") }, recorded.Errors);
-			// Another reader's denial, or another error of the user reader, is reported as it came, for the caller to stop.
-			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no tables", denied) { ReaderName = "Table" }, ErrorCategory.Error));
-			Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("gone", new Devart.Data.MySql.MySqlException("gone", 2013)) { ReaderName = "User" }, ErrorCategory.Warning));
-			Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users"), Tuple.Create(ErrorCategory.Error, "no tables"), Tuple.Create(ErrorCategory.Warning, "gone") }, recorded.Errors);
-			Assert.False(target.HasErrors);
-			// Other errors count as errors by their category.
-			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Warning);
-			Assert.False(target.HasErrors);
-			target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Error);
-			Assert.True(target.HasErrors);
+				// Without rights on the privilege tables the objects are still read: the user reader's denial is information.
+				Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no users", denied) { ReaderName = "User" }, ErrorCategory.Error));
+				Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users") }, recorded.Errors);
+				// Another reader's denial, or another error of the user reader, is reported as it came, for the caller to stop.
+				Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no tables", denied) { ReaderName = "Table" }, ErrorCategory.Error));
+				Assert.False(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("gone", new Devart.Data.MySql.MySqlException("gone", 2013)) { ReaderName = "User" }, ErrorCategory.Warning));
+				Assert.Equal(new[] { Tuple.Create(ErrorCategory.Information, "no users"), Tuple.Create(ErrorCategory.Error, "no tables"), Tuple.Create(ErrorCategory.Warning, "gone") }, recorded.Errors);
+				Assert.False(target.HasErrors);
+				// Other errors count as errors by their category.
+				target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Warning);
+				Assert.False(target.HasErrors);
+				target.ProcessException(new InvalidOperationException("broken"), ErrorCategory.Error);
+				Assert.True(target.HasErrors);
+			});
 		}
 
 		[Fact]
@@ -525,40 +544,46 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 			const string db = "backend_sc_static";
-			Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".keyed (id INT NOT NULL PRIMARY KEY)",
-				"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".loose (v INT)");
+			System.Collections.Generic.List<string> kept = null;
 			try
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-static")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				ISchemaObjectNameConverter names = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<ISchemaObjectNameConverter>();
-				link.LinkedData = new System.Collections.Generic.List<string> { names.Validate("codes", connection.ConnectionSupport.ServerInformation) };
-				ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
+				StudioHost.Run("Ent", shell =>
+				{
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".keyed (id INT NOT NULL PRIMARY KEY)",
+						"CREATE TABLE " + db + ".codes (code CHAR(2) NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".loose (v INT)");
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-static")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					ISchemaObjectNameConverter names = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<ISchemaObjectNameConverter>();
+					link.LinkedData = new System.Collections.Generic.List<string> { names.Validate("codes", connection.ConnectionSupport.ServerInformation) };
+					ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
 
-				LinkStaticDataViewModel model = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<LinkStaticDataViewModel>();
-				model.InitializeFrom(link, new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connection.ConnectionSupport, db));
-				System.Collections.Generic.IList<StaticDataTableItem> tables = model.LoadData().GetAwaiter().GetResult();
-				Assert.Equal(new[] { "codes", "keyed", "loose" }, tables.Select(t => t.Name));
-				Assert.Equal(new[] { true, true, false }, tables.Select(t => t.LinkedEnabled));
-				Assert.Equal(new[] { true, false, false }, tables.Select(t => t.Linked));
-				Assert.Equal(2, model.FindTable(null, "LOOSE"));
-				Assert.Equal(-1, model.FindTable(null, "missing"));
+					LinkStaticDataViewModel model = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<LinkStaticDataViewModel>();
+					model.InitializeFrom(link, new Devart.SytaTor.DbObjects.MySql.MySqlDatabase(connection.ConnectionSupport, db));
+					System.Collections.Generic.IList<StaticDataTableItem> tables = StudioHost.Wait(model.LoadData());
+					Assert.Equal(new[] { "codes", "keyed", "loose" }, tables.Select(t => t.Name));
+					Assert.Equal(new[] { true, true, false }, tables.Select(t => t.LinkedEnabled));
+					Assert.Equal(new[] { true, false, false }, tables.Select(t => t.Linked));
+					Assert.Equal(2, model.FindTable(null, "LOOSE"));
+					Assert.Equal(-1, model.FindTable(null, "missing"));
 
-				// A table without a primary key is not kept even when checked; the links file keeps the rest.
-				tables[1].Linked = true;
-				tables[2].Linked = true;
-				model.Apply();
-				Assert.Equal(new[] { names.Validate("codes", connection.ConnectionSupport.ServerInformation), names.Validate("keyed", connection.ConnectionSupport.ServerInformation) }, link.LinkedData);
-				ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-				Assert.Equal(link.LinkedData, Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId)).LinkedData);
+					// A table without a primary key is not kept even when checked; the links file keeps the rest.
+					tables[1].Linked = true;
+					tables[2].Linked = true;
+					model.Apply();
+					Assert.Equal(new[] { names.Validate("codes", connection.ConnectionSupport.ServerInformation), names.Validate("keyed", connection.ConnectionSupport.ServerInformation) }, link.LinkedData);
+					kept = link.LinkedData.ToList();
+				});
+				StudioHost.Run("Ent", shell => Assert.Equal(kept, Assert.Single(ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Devart.SytaTor.Constants.MySqlProviderId)).LinkedData));
 			}
 			finally
 			{
-				RemoveLinks();
-				Run(connection, "DROP DATABASE IF EXISTS " + db);
+				StudioHost.Run("Ent", shell =>
+				{
+					RemoveLinks();
+					Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + db);
+				});
 			}
 		}
 
@@ -583,40 +608,42 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			ShellHost.StartWithFeatures("Ent", new[] { "SourceControl" });
-			Answers answers = new Answers();
-			ServiceManager.Container.RegisterInstance<IMessageService>(answers);
-			IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
-			IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-			ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
-			try
+			StudioHost.Run("Ent", shell =>
 			{
-				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-kept")) };
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				service.AddLink(link);
+				Answers answers = new Answers();
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				try
+				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = "sales", RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-kept")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					service.AddLink(link);
 
-				// Cancel keeps the connection and the link; Leave removes the connection alone.
-				answers.Answer = 2;
-				connections.RemoveConnection(connection);
-				Assert.Contains(connection, connections.GetConnections());
-				answers.Answer = 1;
-				connections.RemoveConnection(connection);
-				Assert.DoesNotContain(connection, connections.GetConnections());
-				Assert.Same(link, Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId)));
-				Assert.Equal(2, answers.Asked);
+					// Cancel keeps the connection and the link; Leave removes the connection alone.
+					answers.Answer = 2;
+					connections.RemoveConnection(connection);
+					Assert.Contains(connection, connections.GetConnections());
+					answers.Answer = 1;
+					connections.RemoveConnection(connection);
+					Assert.DoesNotContain(connection, connections.GetConnections());
+					Assert.Same(link, Assert.Single(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId)));
+					Assert.Equal(2, answers.Asked);
 
-				// Delete removes the connection's links with it.
-				connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
-				answers.Answer = 0;
-				connections.RemoveConnection(connection);
-				Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
-				Assert.Equal(3, answers.Asked);
-			}
-			finally
-			{
-				RemoveLinks();
-			}
+					// Delete removes the connection's links with it.
+					connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					answers.Answer = 0;
+					connections.RemoveConnection(connection);
+					Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
+					Assert.Equal(3, answers.Asked);
+				}
+				finally
+				{
+					RemoveLinks();
+				}
+			});
 		}
 
 		private static string Columns(IDataConnection connection, string db)
@@ -629,7 +656,7 @@ namespace BackEnd.Tests
 			ICommand command = ServiceManager.Commands.FindCommand(name, "SourceControl");
 			Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
 			Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, engine));
-			SpinWait.SpinUntil(() => !engine.IsBusy, 30000);
+			SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return !engine.IsBusy; }, 30000);
 			Assert.False(engine.IsBusy);
 		}
 

@@ -81,5 +81,28 @@ namespace BackEnd.Tests
 			if (!ran)
 				throw new TimeoutException("The studio did not get to its first idle.");
 		}
+
+		/// <summary>
+		/// Waits in the body for a task it started, as the studio's message loop would: what the task posts to the main
+		/// window's thread runs meanwhile. A task not done within a minute fails the test.
+		/// </summary>
+		public static void Wait (System.Threading.Tasks.Task task)
+		{
+			DateTime until = DateTime.Now.AddMinutes(1);
+			while (!task.IsCompleted && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(5);
+			}
+			if (!task.IsCompleted)
+				throw new TimeoutException("The task did not end within a minute.");
+			task.GetAwaiter().GetResult();
+		}
+
+		public static T Wait<T> (System.Threading.Tasks.Task<T> task)
+		{
+			Wait((System.Threading.Tasks.Task)task);
+			return task.Result;
+		}
 	}
 }
