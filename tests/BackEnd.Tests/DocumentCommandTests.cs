@@ -36,7 +36,8 @@ namespace BackEnd.Tests
 					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id))",
 				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
-				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)" })
+				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
+				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY) AUTO_INCREMENT = 7" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			connection.ConnectionSupport.Close();
 		}
@@ -73,6 +74,20 @@ namespace BackEnd.Tests
 			Assert.Equal("customers", Panel("orders.html", "DependsOn"));
 			string orders = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
 			Assert.Contains("<td>total</td><td>decimal</td><td></td><td>10</td><td>2</td>", orders);
+		}
+
+		/// <summary>
+		/// A table's Properties hold the server's AUTO_INCREMENT of it.
+		/// </summary>
+		[Fact]
+		public void ATablesPropertiesHoldItsAutoIncrement ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			string tickets = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "tickets.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			Assert.Contains("<td>Auto Increment</td><td>7</td>", tickets);
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 namespace MySql5.Core.Scripting.Readers {
     using MySql5.Core.Scripting;
 using System;
+    using System.Collections.Generic;
     using System.Data;
     using Devart.ComponentModel;
     using Devart.Data.MySql;
@@ -28,6 +29,28 @@ using System;
             return string.Format(sqlFormat, this.Context.NameConverter.DoubleStringQuote(schemaName));
         }
         
+        /// <summary>
+        /// AUTO_INCREMENT and AVG_ROW_LENGTH of the schema's tables by name, which the table query does not select.
+        /// </summary>
+        private Dictionary<string, object[]> statistics;
+        
+        public override void BeforeFetch() {
+            base.BeforeFetch();
+            this.statistics = new Dictionary<string, object[]>();
+            using (IDbCommand command = this.Context.ConnectionSupport.CreateCommand()) {
+                command.CommandText = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT t.TABLE_NAME, t.AUTO_INCREMENT, t.AVG_ROW_LENGTH FROM information_schema.TABLES t WHERE t.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#= @schema", this.ServerInfo);
+                IDbDataParameter parameter = command.CreateParameter();
+                parameter.ParameterName = "@schema";
+                parameter.Value = this.Context.GetDatabaseName();
+                command.Parameters.Add(parameter);
+                using (IDataReader reader = command.ExecuteReader()) {
+                    while (reader.Read()) {
+                        this.statistics[reader.GetString(0)] = new object[] { reader.GetValue(1), reader.GetValue(2) };
+                    }
+                }
+            }
+        }
+        
         public override void Read(IDataReader reader) {
             string tableName = reader.GetString(reader.GetOrdinal("name"));
             string sqlMode = reader.GetString(reader.GetOrdinal("sql_mode"));
@@ -52,6 +75,11 @@ using System;
             // This must stay set, because ColumnReader calls Engine.Equals and would throw on
             // null.
             table.Engine = reader.GetString(reader.GetOrdinal("engine"));
+            object[] values;
+            if (this.statistics.TryGetValue(tableName, out values)) {
+                table.AutoIncrement = values[0] is DBNull ? (long?)null : Convert.ToInt64(values[0]);
+                table.AverageRowLength = values[1] is DBNull ? (long?)null : Convert.ToInt64(values[1]);
+            }
             this.AddModel(table, null);
         }
     }
