@@ -37,7 +37,8 @@ namespace BackEnd.Tests
 				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
-				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY) AUTO_INCREMENT = 7" })
+				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY) AUTO_INCREMENT = 7",
+				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			connection.ConnectionSupport.Close();
 		}
@@ -88,6 +89,22 @@ namespace BackEnd.Tests
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			string tickets = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "tickets.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
 			Assert.Contains("<td>Auto Increment</td><td>7</td>", tickets);
+		}
+
+		/// <summary>
+		/// The server's page lists its roles (a MariaDB role here).
+		/// </summary>
+		[Fact]
+		public void TheServerPageListsTheServersRoles ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			string server = Directory.GetDirectories(Path.Combine(folder, "Servers")).Single();
+			string html = File.ReadAllText(Path.Combine(server, Path.GetFileName(server) + ".html"));
+			string roles = html.Substring(html.IndexOf("id=\"Roles\""));
+			Assert.Contains(">" + Database + "_clerk<", roles.Substring(0, roles.IndexOf("</ul>")));
 		}
 
 		/// <summary>

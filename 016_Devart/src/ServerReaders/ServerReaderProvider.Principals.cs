@@ -4,8 +4,7 @@ using Devart.SytaTor.Repository;
 namespace ServerReaders
 {
     /// <summary>
-    /// The user and role readers of the server: their readers are not written yet (left out of the build,
-    /// README "Left out of the build").
+    /// The user and role readers of the server and the readers of the permissions granted to them.
     /// </summary>
     internal partial class ServerReaderProvider
     {
@@ -22,83 +21,70 @@ namespace ServerReaders
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddUserReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
         {
-            jFkXZe23vPLj89DbOa4.MyXqrR2YxJZbE9QZhoA userReader = new jFkXZe23vPLj89DbOa4.MyXqrR2YxJZbE9QZhoA();
+            c3Kb.UsersReader userReader = new c3Kb.UsersReader();
             userReader.AddDependency(m.Name);
             c.AddReader(userReader);
             // When both default-role flags are set, only the multiple-default-roles reader is
             // added, never both.
             if (this.serverInformation.IsPropertySupported("SupportsMultipleDefaultRoles"))
             {
-                e5lZIS21Fv1a1BEn37Q.mpVZe22Ug1iP09vPsI2 multipleDefaultRolesReader = new e5lZIS21Fv1a1BEn37Q.mpVZe22Ug1iP09vPsI2();
+                Devart.SytaTor.Documenter.MySql.Readers.DefaultRolesReader multipleDefaultRolesReader = new Devart.SytaTor.Documenter.MySql.Readers.DefaultRolesReader();
                 multipleDefaultRolesReader.AddDependency(userReader.Name);
                 c.AddReader(multipleDefaultRolesReader);
             }
             else if (this.serverInformation.IsPropertySupported("SupportsDefaultRole"))
             {
-                IpulXE2fDHZT5XTwwQb.JVQXtV2NQrbOFW7cRmu defaultRoleReader = new IpulXE2fDHZT5XTwwQb.JVQXtV2NQrbOFW7cRmu();
+                Devart.SytaTor.Documenter.MySql.Readers.UserDefaultRoleReader defaultRoleReader = new Devart.SytaTor.Documenter.MySql.Readers.UserDefaultRoleReader();
                 defaultRoleReader.AddDependency(userReader.Name);
                 c.AddReader(defaultRoleReader);
             }
-            lMIvAM2JZNjA7N64T3Y.ldN0KD2Py3AefT99Vkr serverChildReader = new lMIvAM2JZNjA7N64T3Y.ldN0KD2Py3AefT99Vkr();
+            MySql5.Core.Scripting.Readers.DatabasePermissionReader serverChildReader = new MySql5.Core.Scripting.Readers.DatabasePermissionReader();
             serverChildReader.AddDependency(m.Name);
             c.AddReader(serverChildReader);
-            IcFw9p2GWSWfYnB4B3n.U0LQb22c3727cp7NnqW otherServerChildReader = new IcFw9p2GWSWfYnB4B3n.U0LQb22c3727cp7NnqW();
+            c3Kb.TableObjectPermissionsReader otherServerChildReader = new c3Kb.TableObjectPermissionsReader();
             otherServerChildReader.AddDependency(m.Name);
             c.AddReader(otherServerChildReader);
-            jsrka72KS3wOcVR5VqG.vWBCcW2AnhfCO958jeW userDetailsReader = new jsrka72KS3wOcVR5VqG.vWBCcW2AnhfCO958jeW();
+            MySql5.Core.Scripting.Readers.ColumnPermissionReader userDetailsReader = new MySql5.Core.Scripting.Readers.ColumnPermissionReader();
             userDetailsReader.AddDependency(userReader.Name);
             c.AddReader(userDetailsReader);
             // Per-user function and procedure readers follow the same capability flags as the
             // database-level routine readers.
             if (this.serverInformation.IsPropertySupported("Function"))
             {
-                RdCGCK2VX2oTNDBXC2j.qbCrnj2kFJS4KpR8rPZ userFunctionReader = new RdCGCK2VX2oTNDBXC2j.qbCrnj2kFJS4KpR8rPZ();
+                Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader userFunctionReader = new Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader();
                 userFunctionReader.AddDependency(userReader.Name);
                 c.AddReader(userFunctionReader);
             }
             if (this.serverInformation.IsPropertySupported("Procedure"))
             {
-                xnFvo42p91fKAlBvVXN.Vqto3q2whtxSRusPPL1 userProcedureReader = new xnFvo42p91fKAlBvVXN.Vqto3q2whtxSRusPPL1();
+                Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader userProcedureReader = new Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader();
                 userProcedureReader.AddDependency(userReader.Name);
                 c.AddReader(userProcedureReader);
             }
             if (this.serverInformation.IsPropertySupported("DatabaseRole"))
             {
-                CtRKXY2TwSpFc1TlUDF.u8ftu52MhiPbyoJy1fh serverRoleReader = new CtRKXY2TwSpFc1TlUDF.u8ftu52MhiPbyoJy1fh();
+                Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader serverRoleReader = new Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader();
                 serverRoleReader.AddDependency(m.Name);
                 c.AddReader(serverRoleReader);
             }
-            // The type reader is added only on servers without the MariaDB engine flag whose
-            // version number exceeds 80000; a number of exactly 80000 is excluded.
-            if (!this.serverInformation.IsPropertySupported("SupportsMariaEngine") && this.serverInformation.ServerVersionNumber > 80000)
-            {
-                UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0 userTypeReader = new UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0(DbObjectType.User);
-                userTypeReader.AddDependency(userReader.Name);
-                c.AddReader(userTypeReader);
-            }
+            // MySQL after 8.0.0 had a further reader of users and of roles here (UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0),
+            // defined nowhere; it is left out (README).
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddRoleReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
         {
-            WLSaC022RwNBbuKPJTM.EyAG842Z1qjjH0tgAlk roleReader = new WLSaC022RwNBbuKPJTM.EyAG842Z1qjjH0tgAlk();
+            Yl.RolesReader roleReader = new Yl.RolesReader();
             roleReader.AddDependency(m.Name);
             c.AddReader(roleReader);
             // The mapping reader hangs off the server reader, not the role reader, so it does not
             // depend on the role list being loaded first.
-            oqMoBdziKRrtAmMvbl.RoleMappingReader roleMappingReader = new oqMoBdziKRrtAmMvbl.RoleMappingReader();
+            Devart.SytaTor.Documenter.MySql.RoleRolesReader roleMappingReader = new Devart.SytaTor.Documenter.MySql.RoleRolesReader();
             roleMappingReader.AddDependency(m.Name);
             c.AddReader(roleMappingReader);
-            kTVA6J2g0bN9Fvn83PZ.bVvfA02IP90wYDWyLr2 roleDetailsReader = new kTVA6J2g0bN9Fvn83PZ.bVvfA02IP90wYDWyLr2();
+            Yl.RoleUserPrivilegesReader roleDetailsReader = new Yl.RoleUserPrivilegesReader();
             roleDetailsReader.AddDependency(roleReader.Name);
             c.AddReader(roleDetailsReader);
-            // Same version and engine gate as the user type reader, applied here to roles.
-            if (!this.serverInformation.IsPropertySupported("SupportsMariaEngine") && this.serverInformation.ServerVersionNumber > 80000)
-            {
-                UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0 roleTypeReader = new UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0(DbObjectType.DatabaseRole);
-                roleTypeReader.AddDependency(roleReader.Name);
-                c.AddReader(roleTypeReader);
-            }
         }
     }
 }

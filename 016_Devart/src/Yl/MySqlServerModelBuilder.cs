@@ -152,7 +152,7 @@ internal class MySqlServerModelBuilder : IModelBuilder, IEmptyModelBuilder
         {
             // The user builders need a context, so when the caller passed none, one is made from
             // the MySQL provider container. This happens only when there is at least one user.
-            var userContext = context ?? new BuilderContext(ServiceManager.GetContainer(Constants.MySqlProviderId), null);
+            var userContext = context ?? new BuilderContext(ServiceManager.GetContainer(Constants.MySqlProviderId), model.Location.FindConnectionSupport());
 
             foreach (var model2 in list)
             {
@@ -187,7 +187,7 @@ internal class MySqlServerModelBuilder : IModelBuilder, IEmptyModelBuilder
 
             if (list.Count > 0)
             {
-                var roleContext = context ?? new BuilderContext(ServiceManager.GetContainer(Constants.MySqlProviderId), null);
+                var roleContext = context ?? new BuilderContext(ServiceManager.GetContainer(Constants.MySqlProviderId), model.Location.FindConnectionSupport());
 
                 foreach (var model2 in list)
                 {

@@ -6,7 +6,7 @@ namespace Yl
     /// <summary>
     /// Links each role to the users it is granted to, using a user@host key for every grantee.
     /// </summary>
-    internal class RoleUserPrivilegesReader : nmj
+    internal class RoleUserPrivilegesReader : Devart.SytaTor.Documenter.MySql.MySqlPrincipalReader
     {
         public RoleUserPrivilegesReader() : base(DbObjectType.DatabaseRole, "Role User Privileges")
         {
@@ -14,9 +14,9 @@ namespace Yl
 
         public override string GetQuery(string databaseName)
         {
-            // When dmu() holds, grants come from mysql.roles_mapping; the format call has no
+            // When IsMariaDbRoles holds, grants come from mysql.roles_mapping; the format call has no
             // placeholders, so the text passes through unchanged.
-            if (dmu())
+            if (IsMariaDbRoles)
             return string.Format("SELECT\r\n  rm.User as TO_USER,\r\n  rm.Host as TO_HOST,\r\n  rm.Role as PrincipalName\r\nFROM mysql.roles_mapping rm\r\nORDER BY PrincipalName, Host;", new object[0]);
             // Otherwise grants come from role_edges joined to the role-like accounts in
             // mysql.user.
@@ -25,12 +25,12 @@ namespace Yl
 
         public override void Read(IDataReader reader)
         {
-            MySqlPrincipalModel principal = vml(reader);
+            MySqlPrincipalModel principal = GetPrincipalModel(reader);
             if (principal != null)
             {
                 // The grantee key is user@host, for example app@localhost, matching how users are
                 // named elsewhere.
-                aG(principal, reader.GetString(reader.GetOrdinal("TO_USER")) + "@" + reader.GetString(reader.GetOrdinal("TO_HOST")), DbObjectType.User, DbObjectReferenceType.UserRoleAssociation);
+                AddReference(principal, reader.GetString(reader.GetOrdinal("TO_USER")) + "@" + reader.GetString(reader.GetOrdinal("TO_HOST")), DbObjectType.User, DbObjectReferenceType.UserRoleAssociation);
             }
         }
     }

@@ -7,7 +7,7 @@ using System;
 
 namespace c3Kb
 {
-    internal class TableObjectPermissionsReader : e3Am
+    internal class TableObjectPermissionsReader : Devart.SytaTor.Documenter.MySql.ModelReader
     {
         private IDbObjectModel serverModel;
 
@@ -15,19 +15,19 @@ namespace c3Kb
 
         public override string GetQuery(string c)
         {
-            // When O3A8 fails, an empty query is returned and no permissions are read.
-            if (!O3A8())
+            // When EventsEnabled fails, an empty query is returned and no permissions are read.
+            if (!EventsEnabled)
                 return string.Empty;
             string format;
-            // The Q3AB branch adds is_role and the t3AT branch adds account fields. M3Ar in Read
+            // The IsMariaDbRoles branch adds is_role and the IsMySqlRoles branch adds account fields. IsUserRole in Read
             // presumably depends on these to tell roles apart from users.
-            if (Q3AB())
+            if (IsMariaDbRoles)
                 format = "SELECT tt.Host,\r\n  tt.User,\r\n  tt.Table_priv,\r\n  tt.Db,\r\n  tt.Table_name,\r\n  u.is_role,\r\n  it.table_type\r\n  FROM mysql.tables_priv tt\r\n  JOIN mysql.user u ON u.user = tt.user AND u.host = tt.host\r\n  JOIN information_schema.tables it ON it.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = tt.Db\r\n    AND it.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = tt.Table_name\r\nORDER BY tt.user, tt.Host;";
-            else if (t3AT())
+            else if (IsMySqlRoles)
                 format = "SELECT tt.Host,\r\n  tt.User,\r\n  tt.Table_priv,\r\n  tt.Db,\r\n  tt.Table_name,\r\n  it.table_type,\r\n  u.account_locked,\r\n  u.password_expired,\r\n  u.authentication_string\r\n  FROM mysql.tables_priv tt\r\n  JOIN mysql.user u ON u.user = tt.user AND u.host = tt.host\r\n  JOIN information_schema.tables it\r\n    ON it.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = tt.Db\r\n      AND it.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = tt.Table_name\r\nORDER BY tt.user, tt.Host;";
             else
                 format = "SELECT tt.Host,\r\n  tt.User,\r\n  tt.Table_priv,\r\n  tt.Db,\r\n  tt.Table_name,\r\n  it.table_type\r\n  FROM mysql.tables_priv tt\r\n  JOIN mysql.user u ON u.user = tt.user AND u.host = tt.host\r\n  JOIN information_schema.tables it\r\n    ON it.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = tt.Db\r\n      AND it.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = tt.Table_name\r\nORDER BY tt.user, tt.Host;";
-            return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(format, P3go());
+            return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(format, ServerInfo);
         }
 
         public override void BeforeFetch()
@@ -45,7 +45,7 @@ namespace c3Kb
             ','
             }))
             {
-                MySqlPermissionModel permissionModel = new MySqlPermissionModel((IObjectModelName) new ObjectModelName(Context.NameConverter, (IServerInformation) null), P3K6());
+                MySqlPermissionModel permissionModel = new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), ParentLocation);
                 permissionModel.PermissionType = permission.ToUpperInvariant();
                 string tableName = c.GetString(c.GetOrdinal("Table_name"));
                 string tableType = c.GetString(c.GetOrdinal("Table_type"));
@@ -54,26 +54,26 @@ namespace c3Kb
                 // as a Table.
                 if (string.Equals(tableType, "Sequence", StringComparison.InvariantCultureIgnoreCase))
                     dbObjectType = DbObjectType.Sequence;
-                permissionModel.Target = j3KK(tableName, dbObjectType, default(DbObjectReferenceType));
+                permissionModel.Target = GetReference(tableName, dbObjectType, default(DbObjectReferenceType));
                 string databaseName = c.GetString(c.GetOrdinal("Db"));
-                permissionModel.Target.Parent = j3KK(databaseName, DbObjectType.Database, default(DbObjectReferenceType));
+                permissionModel.Target.Parent = GetReference(databaseName, DbObjectType.Database, default(DbObjectReferenceType));
                 string userName = c.GetString(c.GetOrdinal("User"));
                 string hostName = c.GetString(c.GetOrdinal("Host"));
-                if (M3Ar(c))
+                if (IsUserRole(c))
                 {
-                    // A role grantee is named as user@host only on t3AT servers, and by the bare
+                    // A role grantee is named as user@host only on IsMySqlRoles servers, and by the bare
                     // user name otherwise. Users are always named user@host.
-                    string roleName = t3AT() ? userName + "@" + hostName : userName;
-                    permissionModel.Grantee = j3KK(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.User);
+                    string roleName = IsMySqlRoles ? userName + "@" + hostName : userName;
+                    permissionModel.Grantee = GetReference(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.User);
                 }
                 else
-                    permissionModel.Grantee = j3KK(string.Format("{0}@{1}", (object) userName, (object) hostName), DbObjectType.User, DbObjectReferenceType.User);
+                    permissionModel.Grantee = GetReference(string.Format("{0}@{1}", (object) userName, (object) hostName), DbObjectType.User, DbObjectReferenceType.User);
                 ((DbObjectModel) permissionModel).RootUID = ((DbObjectModel) permissionModel).ParentUID = serverModel.UID;
                 ((DbObjectModel) permissionModel).Parent = (IDbObjectReference) new DbObjectReference()
                 {
                     ObjectType = DbObjectType.Server
                 };
-                k3KX(permissionModel, null);
+                AddModel(permissionModel, null);
             }
         }
     }

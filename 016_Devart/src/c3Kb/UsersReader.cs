@@ -9,7 +9,7 @@ using System.Data;
 
 namespace c3Kb
 {
-    internal class UsersReader : t3Ao
+    internal class UsersReader : Devart.SytaTor.Documenter.MySql.PermissionReader
     {
         private IDbObjectModel serverModel;
 
@@ -17,26 +17,26 @@ namespace c3Kb
 
         public override string GetQuery(string c)
         {
-            // An empty query is returned when O3A8 fails, and no user rows are read.
-            if (!O3A8())
+            // An empty query is returned when EventsEnabled fails, and no user rows are read.
+            if (!EventsEnabled)
                 return string.Empty;
             // The branches are tried in order and the first match wins, so the newest server
             // feature is tested first. Moving a branch lower would let an older, narrower query
             // shadow it. Every query keeps the same leading columns so that Read can address them
             // by name.
-            if (p3AH() && ((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportAccountLocking"))
+            if (IsMariaDbServer && ((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportAccountLocking"))
                 return "SELECT\r\n  u.User,\r\n  u.Host,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv,\r\n  u.Delete_history_priv,\r\n  u.default_role,\r\n  JSON_EXTRACT(gp.Priv, '$.account_locked') AS account_locked\r\nFROM mysql.user u\r\n  JOIN mysql.global_priv gp\r\n    ON u.User = gp.User\r\n    AND u.Host = gp.Host\r\nWHERE BINARY u.is_role = BINARY 'N'\r\nORDER BY u.User, u.Host;";
             if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportsDeleteHistoryPrivileges"))
                 return "SELECT\r\n  u.USER,\r\n  u.HOST,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv,\r\n  u.Delete_history_priv,\r\n  u.default_role\r\nFROM mysql.user u\r\nWHERE BINARY u.is_role = BINARY 'N'\r\nORDER BY USER, HOST;";
             if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportsDefaultRole"))
                 return "SELECT\r\n  u.USER,\r\n  u.HOST,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv,\r\n  u.default_role\r\nFROM mysql.user u\r\nWHERE BINARY u.is_role = BINARY 'N'\r\nORDER BY USER, HOST;";
-            if (Q3AB())
+            if (IsMariaDbRoles)
                 return "SELECT\r\n  u.USER,\r\n  u.HOST,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv\r\nFROM mysql.user u\r\nWHERE BINARY u.is_role = BINARY 'N'\r\nORDER BY USER, HOST;";
             // This branch selects password_expired, password_lifetime and account_locked directly
             // from mysql.user, and also the role privileges. Its WHERE keeps a row when any one of
             // the three tests passes, so only rows that are locked, expired and have an empty
             // authentication string are dropped.
-            if (t3AT())
+            if (IsMySqlRoles)
                 return "SELECT\r\n  u.USER,\r\n  u.HOST,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.password_expired,\r\n  u.password_lifetime,\r\n  u.account_locked,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv,\r\n  u.Create_Role_priv,\r\n  u.Drop_Role_priv\r\nFROM mysql.user u\r\nWHERE account_locked <> 'Y' OR password_expired <> 'Y' OR authentication_string <> ''\r\nORDER BY USER, HOST;";
             if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportsPasswordExpired"))
                 return "SELECT\r\n  u.USER,\r\n  u.HOST,\r\n  u.max_connections,\r\n  u.max_questions,\r\n  u.max_updates,\r\n  u.max_user_connections,\r\n  u.ssl_type,\r\n  u.authentication_string,\r\n  u.plugin,\r\n  u.password_expired,\r\n  u.password_lifetime,\r\n  u.account_locked,\r\n  u.Select_priv,\r\n  u.Insert_priv,\r\n  u.Update_priv,\r\n  u.Delete_priv,\r\n  u.Create_priv,\r\n  u.Drop_priv,\r\n  u.Reload_priv,\r\n  u.Shutdown_priv,\r\n  u.Process_priv,\r\n  u.File_priv,\r\n  u.Grant_priv,\r\n  u.References_priv,\r\n  u.Index_priv,\r\n  u.Alter_priv,\r\n  u.Show_db_priv,\r\n  u.Super_priv,\r\n  u.Create_tmp_table_priv,\r\n  u.Lock_tables_priv,\r\n  u.Execute_priv,\r\n  u.Repl_client_priv,\r\n  u.Repl_slave_priv,\r\n  u.Create_view_priv,\r\n  u.Show_view_priv,\r\n  u.Create_routine_priv,\r\n  u.Alter_routine_priv,\r\n  u.Create_user_priv,\r\n  u.Event_priv,\r\n  u.Trigger_priv,\r\n  u.Create_tablespace_priv\r\nFROM mysql.user u\r\nORDER BY USER, HOST;";
@@ -65,7 +65,7 @@ namespace c3Kb
         {
             // Name and Host together identify the account. Both columns must exist under these
             // names in every query branch.
-            MySqlUserModel mySqlUserModel = new MySqlUserModel((IObjectModelName) new ObjectModelName(Context.NameConverter, (IServerInformation) null), P3K6());
+            MySqlUserModel mySqlUserModel = new MySqlUserModel(new ObjectModelName(Context.NameConverter, null), ParentLocation);
             ((DbObjectModel) mySqlUserModel).Name = c.GetString(c.GetOrdinal("User"));
             mySqlUserModel.Host = c.GetString(c.GetOrdinal("Host"));
             MySqlUserModel model = mySqlUserModel;
@@ -127,16 +127,16 @@ namespace c3Kb
             // HasColumn is also checked, since the SupportAccountLocking branch can be chosen
             // while the default_role column is absent.
             if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportsDefaultRole") && c.HasColumn("default_role"))
-                v3KA(model, c.GetString(c.GetOrdinal("default_role")), DbObjectType.DatabaseRole, DbObjectReferenceType.Default);
+                AddReference(model, c.GetString(c.GetOrdinal("default_role")), DbObjectType.DatabaseRole, DbObjectReferenceType.Default);
             // Once the model is filled in, it is parented under the server and then handed to
-            // k3KX.
-            l3A4(c, model);
+            // AddModel.
+            DeterminePrivileges(c, model);
             ((DbObjectModel) model).RootUID = ((DbObjectModel) model).ParentUID = serverModel.UID;
             ((DbObjectModel) model).Parent = (IDbObjectReference) new DbObjectReference()
             {
                 ObjectType = DbObjectType.Server
             };
-            k3KX(model, null);
+            AddModel(model, null);
         }
 
         public static string ReaderName = "Users";

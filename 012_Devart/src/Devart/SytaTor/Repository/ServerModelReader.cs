@@ -79,7 +79,7 @@ namespace Devart.SytaTor.Repository
 						rows.Load(dataReader);
 					}
 				}
-				using (IDataReader dataReader = rows.CreateDataReader())
+				using (IDataReader dataReader = new BufferedRowsReader(rows))
 				{
 					while (dataReader.Read())
 					{

@@ -151,6 +151,8 @@ namespace Devart.SytaTor.Common.MySql
 				case "CheckConstraint":
 					return maria ? v >= 100201 : v >= 80016;
 				case "SupportsPasswordExpired":
+					// MariaDB's users are read with their account lock (global_priv), never with password_expired.
+					return !maria && v >= 50706;
 				case "SupportAccountLocking":
 					return maria ? v >= 100402 : v >= 50706;
 				case "SupportsDateTimePrecision":

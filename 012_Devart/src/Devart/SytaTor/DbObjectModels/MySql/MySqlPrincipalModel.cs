@@ -20,6 +20,11 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public IList<IDbObjectModel> RolePrivileges { get; } = new List<IDbObjectModel>();
 
+		public void AddSystemPrivilege(string privilege)
+		{
+			SystemPrivileges.Add(privilege);
+		}
+
 		/// <summary>
 		/// Adds a permission granted to the principal.
 		/// </summary>

@@ -29,6 +29,17 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public string AuthenticationString { get; set; }
 
+		public string AuthenticationPlugin { get; set; }
+
+		/// <summary>
+		/// The password's lifetime in days (ExpireMode Interval), -1 where the server sets none.
+		/// </summary>
+		public int ExpireInterval { get; set; }
+
+		public ExpireMode ExpireMode { get; set; }
+
+		public bool AccountLock { get; set; }
+
 		public IList<IDbObjectReference> DefaultRoles { get; } = new List<IDbObjectReference>();
 	}
 }

@@ -4,12 +4,13 @@ using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.MySql;
+using Devart.SytaTor.Repository;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Documenter.MySql
 {
 	// Class: ModelReader
-	internal abstract class ModelReader : Reader
+	internal abstract class ModelReader : ServerReaderBase, ICategorizedErrorHandler
 	{
 		protected IDbObjectModel parentModel;
 
@@ -93,9 +94,9 @@ namespace Devart.SytaTor.Documenter.MySql
 			{
 				ReferenceType = referenceType,
 				Name = name,
-				Location = this.Location,
+				Location = this.ParentLocation,
 				ObjectType = type,
-				Parent = this.CreateRef(parent, DbObjectType.Database, DbObjectReferenceType.None),
+				Parent = this.GetReference(parent, DbObjectType.Database, DbObjectReferenceType.None),
 			};
 		}
 
@@ -109,7 +110,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			{
 				ReferenceType = referenceType,
 				Name = name,
-				Location = this.Location,
+				Location = this.ParentLocation,
 				Parent = baseRef,
 				ObjectType = type
 			};
@@ -131,7 +132,7 @@ namespace Devart.SytaTor.Documenter.MySql
 		{
 			// When sqlMode is null the server model's SQL mode is used instead.
 			return MySqlCommonUtils.ParseModel<IDbObjectModel>(
-				SQLTemplates.CreateModel(this.Location.FindConnectionSupport(), type, this.parentModel.Name, name),
+				global::Yl.MySqlObjectHelper.GetDefinition(this.ParentLocation.FindConnectionSupport(), type, this.parentModel.Name, name),
 				type,
 				this.parentModel.Name,
 				this.Context.ServerInfo,
@@ -139,6 +140,13 @@ namespace Devart.SytaTor.Documenter.MySql
 				this,
 				null
 			);
+		}
+
+		// Parse errors are reported and handled, so one invalid definition does not stop the read.
+		bool ICategorizedErrorHandler.ProcessException(Exception e, ErrorCategory category)
+		{
+			ServiceManager.HandleException(this, e);
+			return true;
 		}
 	}
 }

@@ -46,19 +46,19 @@ WHERE account_locked = 'Y' AND password_expired = 'Y'
 
 		public override void Read(IDataReader reader)
 		{
-			MySqlPermissionModel model = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.Location);
+			MySqlPermissionModel model = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.ParentLocation);
 
 			// MySQL names are written as user@host, for example admin@%; MariaDB rows give role
 			// and user names alone.
 			if (IsMySqlRoles)
 			{
-				model.Target = this.CreateRef(string.Format("{0}@{1}", reader.GetString(reader.GetOrdinal("FROM_USER")), reader.GetString(reader.GetOrdinal("FROM_HOST"))), DbObjectType.DatabaseRole, DbObjectReferenceType.None);
-				model.Grantee = this.CreateRef(string.Format("{0}@{1}", reader.GetString(reader.GetOrdinal("TO_USER")), reader.GetString(reader.GetOrdinal("TO_HOST"))), DbObjectType.DatabaseRole, DbObjectReferenceType.RoleRoleGrantee);
+				model.Target = this.GetReference(string.Format("{0}@{1}", reader.GetString(reader.GetOrdinal("FROM_USER")), reader.GetString(reader.GetOrdinal("FROM_HOST"))), DbObjectType.DatabaseRole, DbObjectReferenceType.None);
+				model.Grantee = this.GetReference(string.Format("{0}@{1}", reader.GetString(reader.GetOrdinal("TO_USER")), reader.GetString(reader.GetOrdinal("TO_HOST"))), DbObjectType.DatabaseRole, DbObjectReferenceType.RoleRoleGrantee);
 			}
 			else
 			{
-				model.Target = this.CreateRef(reader.GetString(reader.GetOrdinal("Role")), DbObjectType.DatabaseRole, DbObjectReferenceType.None);
-				model.Grantee = this.CreateRef(reader.GetString(reader.GetOrdinal("User")), DbObjectType.DatabaseRole, DbObjectReferenceType.RoleRoleGrantee);
+				model.Target = this.GetReference(reader.GetString(reader.GetOrdinal("Role")), DbObjectType.DatabaseRole, DbObjectReferenceType.None);
+				model.Grantee = this.GetReference(reader.GetString(reader.GetOrdinal("User")), DbObjectType.DatabaseRole, DbObjectReferenceType.RoleRoleGrantee);
 			}
 
 			// GetBoolean must be able to convert the Admin_option column's type, which differs
@@ -69,7 +69,7 @@ WHERE account_locked = 'Y' AND password_expired = 'Y'
 			model.RootUID = model.ParentUID = this.serverModel.UID;
 			model.Parent = new DbObjectReference() { ObjectType = DbObjectType.Server };
 
-			this.SetModel(model);
+			this.AddModel(model);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace MySql5.Core.Scripting.Readers {
     /// Emits one permission model per privilege in mysql.columns_priv, each parented to the server
     /// root model.
     /// </summary>
-    internal class ColumnPermissionReader : ObjectFetcher {
+    internal class ColumnPermissionReader : Devart.SytaTor.Documenter.MySql.ModelReader {
         private IDbObjectModel m_serverModel;
         
         public ColumnPermissionReader() : 
@@ -21,15 +21,15 @@ namespace MySql5.Core.Scripting.Readers {
         
         public override string GetQuery(string schemaName) {
             // An empty query string is returned when the server does not support permissions.
-            if (!this.SupportsPermissions()) {
+            if (!this.EventsEnabled) {
                 return string.Empty;
             }
-            if (this.SupportsRoles()) {
+            if (this.IsMariaDbRoles) {
                 // is_role is selected only when roles are supported. IsRole depends on it to
                 // decide between a role grantee and a user grantee.
                 return "SELECT cp.Host,\r\n  cp.User,\r\n  cp.Column_priv,\r\n  cp.Db,\r\n  cp.Table_name,\r\n  cp.Column_name,\r\n  u.is_role\r\n  FROM mysql.columns_priv cp\r\n  JOIN mysql.user u ON u.user = cp.user AND u.host = cp.host\r\nORDER BY cp.user, cp.Host;";
             }
-            if (this.Include_host_port()) {
+            if (this.IsMySqlRoles) {
                 return "SELECT cp.Host,\r\n  cp.User,\r\n  cp.Column_priv,\r\n  cp.Db,\r\n  cp.Table_name,\r\n  cp.Column_name,\r\n  u.account_locked,\r\n  u.password_expired,\r\n  u.authentication_string\r\n  FROM mysql.columns_priv cp\r\n  JOIN mysql.user u ON u.user = cp.user AND u.host = cp.host\r\nORDER BY cp.user, cp.Host;";
             }
             return "SELECT cp.Host,\r\n  cp.User,\r\n  cp.Column_priv,\r\n  cp.Db,\r\n  cp.Table_name,\r\n  cp.Column_name\r\n  FROM mysql.columns_priv cp\r\n  JOIN mysql.user u ON u.user = cp.user AND u.host = cp.host\r\nORDER BY cp.user, cp.Host;";
@@ -48,34 +48,33 @@ namespace MySql5.Core.Scripting.Readers {
             // Column_priv is a comma-separated set such as "Select,Insert", and it yields one
             // model per entry. An empty set still yields one model whose PermissionType is empty.
             foreach (string permission in reader.GetString(reader.GetOrdinal("Column_priv")).Split(',')) {
-                MySqlPermissionModel item = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.GetObjectType());
+                MySqlPermissionModel item = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.ParentLocation);
                 item.PermissionType = permission.ToUpperInvariant();
                 string columnName = reader.GetString(reader.GetOrdinal("Column_name"));
-                item.TargetColumn = this.GatherReference(columnName, DbObjectType.Column, DbObjectReferenceType.SimpleReferenced);
+                item.TargetColumn = this.GetReference(columnName, DbObjectType.Column, DbObjectReferenceType.SimpleReferenced);
                 string tableName = reader.GetString(reader.GetOrdinal("Table_name"));
-                item.Target = this.GatherReference(tableName, (DbObjectType.Table | DbObjectType.View), DbObjectReferenceType.SimpleReferenced);
+                item.Target = this.GetReference(tableName, (DbObjectType.Table | DbObjectType.View), DbObjectReferenceType.SimpleReferenced);
                 string dBName = reader.GetString(reader.GetOrdinal("Db"));
                 // The database reference is attached as the parent of the table reference, which
                 // gives the Db, table and column target chain.
-                item.Target.Parent = this.GatherReference(dBName, DbObjectType.Database, DbObjectReferenceType.SimpleReferenced);
+                item.Target.Parent = this.GetReference(dBName, DbObjectType.Database, DbObjectReferenceType.SimpleReferenced);
                 string user = reader.GetString(reader.GetOrdinal("User"));
                 string host = reader.GetString(reader.GetOrdinal("Host"));
-                if (this.IsRole(reader)) {
-                    // Role names carry @host only when Include_host_port holds, while user
+                if (this.IsUserRole(reader)) {
+                    // Role names carry @host only when IsMySqlRoles holds, while user
                     // grantees always take the user@host form.
-                    string roleName = (this.Include_host_port() ? (user + ("@" + host)) : user);
-                    item.Grantee = this.GatherReference(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.BasedOn);
+                    string roleName = (this.IsMySqlRoles ? (user + ("@" + host)) : user);
+                    item.Grantee = this.GetReference(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.BasedOn);
                 }
                 else {
-                    item.Grantee = this.GatherReference(string.Format("{0}@{1}", user, host), DbObjectType.User, DbObjectReferenceType.BasedOn);
+                    item.Grantee = this.GetReference(string.Format("{0}@{1}", user, host), DbObjectType.User, DbObjectReferenceType.BasedOn);
                 }
-                // UID and ParentUID are both set to the server UID, so every permission from this
-                // reader shares that UID.
-                item.UID = (item.ParentUID = this.m_serverModel.UID);
+                // RootUID and ParentUID are set to the server's UID, as the other permission readers set them.
+                item.RootUID = (item.ParentUID = this.m_serverModel.UID);
                 item.Parent = new DbObjectReference {
                         ObjectType = DbObjectType.Server,
                         Object = this.m_serverModel};
-                this.AddModelToCurrentCollection(item, null);
+                this.AddModel(item, null);
             }
         }
     }

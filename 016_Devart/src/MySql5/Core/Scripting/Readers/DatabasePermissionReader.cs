@@ -12,7 +12,7 @@ using System.Collections.Generic;
     /// <summary>
     /// Turns each mysql.db row into one permission model per privilege column that is granted.
     /// </summary>
-    internal class DatabasePermissionReader : ObjectFetcher {
+    internal class DatabasePermissionReader : Devart.SytaTor.Documenter.MySql.ModelReader {
         private IDbObjectModel m_serverModel;
         private Dictionary<string, string> m_mapping;
         
@@ -109,15 +109,15 @@ using System.Collections.Generic;
         }
         
         public override string GetQuery(string schemaName) {
-            if (!this.SupportsPermissions()) {
+            if (!this.EventsEnabled) {
                 return string.Empty;
             }
-            if (this.SupportsRoles()) {
+            if (this.IsMariaDbRoles) {
                 // db.* is selected so that GetPermissionList can find the privilege columns by
                 // their names.
                 return string.Format("SELECT db.*,\r\n  u.is_role\r\n  FROM mysql.db db \r\n  JOIN mysql.user u ON u.user = db.user AND u.host = db.host \r\nORDER BY db.user, db.Host;");
             }
-            if (this.Include_host_port()) {
+            if (this.IsMySqlRoles) {
                 return string.Format("SELECT db.*,\r\n  u.account_locked,\r\n  u.password_expired,\r\n  u.authentication_string\r\n  FROM mysql.db db \r\n  JOIN mysql.user u ON u.user = db.user AND u.host = db.host \r\nORDER BY db.user, db.Host;");
             }
             return string.Format("SELECT db.*\r\n  FROM mysql.db db \r\n  JOIN mysql.user u ON u.user = db.user AND u.host = db.host \r\nORDER BY db.user, db.Host;");
@@ -130,10 +130,10 @@ using System.Collections.Generic;
         
         public override void Read(IDataReader reader) {
             foreach (string permission in this.GetPermissionList(reader)) {
-                MySqlPermissionModel item = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.GetObjectType());
+                MySqlPermissionModel item = new MySqlPermissionModel(new ObjectModelName(this.Context.NameConverter, null), this.ParentLocation);
                 item.PermissionType = permission;
                 string dBName = reader.GetString(reader.GetOrdinal("Db"));
-                item.Target = this.GatherReference(dBName, DbObjectType.Database, DbObjectReferenceType.SimpleReferenced);
+                item.Target = this.GetReference(dBName, DbObjectType.Database, DbObjectReferenceType.SimpleReferenced);
                 // The server parent reference carries only the object type here and has no Object
                 // set.
                 item.Target.Parent = new DbObjectReference {
@@ -141,18 +141,18 @@ using System.Collections.Generic;
                 string user = reader.GetString(reader.GetOrdinal("User"));
                 string host = reader.GetString(reader.GetOrdinal("Host"));
                 // The role and user naming rules here are the same as in ColumnPermissionReader.
-                if (this.IsRole(reader)) {
-                    string roleName = (this.Include_host_port() ? (user + ("@" + host)) : user);
-                    item.Grantee = this.GatherReference(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.BasedOn);
+                if (this.IsUserRole(reader)) {
+                    string roleName = (this.IsMySqlRoles ? (user + ("@" + host)) : user);
+                    item.Grantee = this.GetReference(roleName, DbObjectType.DatabaseRole, DbObjectReferenceType.BasedOn);
                 }
                 else {
-                    item.Grantee = this.GatherReference(string.Format("{0}@{1}", user, host), DbObjectType.User, DbObjectReferenceType.BasedOn);
+                    item.Grantee = this.GetReference(string.Format("{0}@{1}", user, host), DbObjectType.User, DbObjectReferenceType.BasedOn);
                 }
                 // RootUID and ParentUID are set here instead of UID.
                 item.RootUID = (item.ParentUID = this.m_serverModel.UID);
                 item.Parent = new DbObjectReference {
                         ObjectType = DbObjectType.Server};
-                this.AddModelToCurrentCollection(item, null);
+                this.AddModel(item, null);
             }
         }
         

@@ -41,7 +41,7 @@ ORDER BY PrincipalName, HOST;";
 					// Role references carry a host, e.g. "r1" and "%" become "r1@%".
 					defaultRole = defaultRole + "@" + reader.GetString(reader.GetOrdinal("DEFAULT_ROLE_HOST"));
 					
-					AddExtendedReference(userModel, defaultRole, DbObjectType.DatabaseRole,
+					AddReference(userModel, defaultRole, DbObjectType.DatabaseRole,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store | DbObjectReferenceType.DefaultRole);
 				}
 			}

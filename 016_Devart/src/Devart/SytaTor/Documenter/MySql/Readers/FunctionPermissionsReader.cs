@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 	/// Builds one permission entry per privilege in each FUNCTION row of mysql.procs_priv, all hung
 	/// under the server model.
 	/// </summary>
-	internal class FunctionPermissionsReader:MySqlObjectReader
+	internal class FunctionPermissionsReader:ModelReader
 	{
 		private	IDbObjectModel	serverModel;	
 	
@@ -21,14 +21,14 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 
 		public override string GetQuery(string databaseName)
 		{
-			if (!isSupported())
+			if (!EventsEnabled)
 			{
 				return string.Empty;
 			}
 
 			// MariaDB adds u.is_role and MySQL adds account columns; the fallback selects only the
 			// grant columns.
-			if (isMariaDB())
+			if (IsMariaDbRoles)
 			{
 				return string.Format(
 					@"SELECT pp.Host,
@@ -44,7 +44,7 @@ ORDER BY pp.user, pp.Host;"
    							);
  			}
 
-			if (isMySql())
+			if (IsMySqlRoles)
 			{
 				return string.Format(
 					@"SELECT pp.Host,
@@ -90,15 +90,15 @@ ORDER BY pp.user, pp.Host;"
 			var permissions = reader.GetString(reader.GetOrdinal(@"Proc_priv")).Split(',');
 			foreach (var permission in permissions)
 			{
-				var o	=	new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), CreateServerInfo());
+				var o	=	new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), ParentLocation);
 				o.PermissionType = permission.ToUpperInvariant();
 				
 				// Target
 				var parentRoutineName = reader.GetString(reader.GetOrdinal("Routine_name"));
-				o.Target					=	CreateReference(parentRoutineName, DbObjectType.Function);
+				o.Target					=	GetReference(parentRoutineName, DbObjectType.Function);
 
 				var databaseName = reader.GetString(reader.GetOrdinal("Db"));
-				o.Target.Parent		=	CreateReference(databaseName, DbObjectType.Database);
+				o.Target.Parent		=	GetReference(databaseName, DbObjectType.Database);
 				
 				// Grantee as user
 				var user	=	reader.GetString(reader.GetOrdinal("User"));
@@ -106,16 +106,16 @@ ORDER BY pp.user, pp.Host;"
 
 				// A row granted to a role is recorded as a DatabaseRole; on MySQL the name keeps
 				// the host, e.g. "r1@%", on MariaDB it is the bare name.
-				if (HasRoleOption(reader))
+				if (IsUserRole(reader))
 				{
-					var grantee	=	isMySql()	?	user + "@" + host : user;
-					o.Grantee	=	CreateReference(grantee, DbObjectType.DatabaseRole,
+					var grantee	=	IsMySqlRoles	?	user + "@" + host : user;
+					o.Grantee	=	GetReference(grantee, DbObjectType.DatabaseRole,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store);
 				}
 				else
 				{
 					// Users are always referenced as user@host, e.g. "app@localhost".
-					o.Grantee	=	CreateReference(string.Format("{0}@{1}", user, host), DbObjectType.User,
+					o.Grantee	=	GetReference(string.Format("{0}@{1}", user, host), DbObjectType.User,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store);
 				}
 
@@ -124,7 +124,7 @@ ORDER BY pp.user, pp.Host;"
 				o.RootUID		=	o.ParentUID	=	serverModel.UID;
 				o.Parent		=	new DbObjectReference { ObjectType = DbObjectType.Server };
                                     
-				AddObject(o);
+				AddModel(o);
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 	/// <summary>
 	/// Same as the function reader, but restricted to PROCEDURE rows of mysql.procs_priv.
 	/// </summary>
-	internal class ProcedurePermissionsReader:MySqlObjectReader
+	internal class ProcedurePermissionsReader:ModelReader
 	{
 		private	IDbObjectModel	serverModel;
       
@@ -20,12 +20,12 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 
 		public override string GetQuery(string databaseName)
 		{
-			if (!isSupported())
+			if (!EventsEnabled)
 			{
 				return string.Empty;
 			}
 
-			if (isMariaDB())
+			if (IsMariaDbRoles)
 			{
 				return string.Format(
 					@"SELECT pp.Host,
@@ -41,7 +41,7 @@ ORDER BY pp.user, pp.Host;"
    							);
 			}
 
-		    if (isMySql())
+		    if (IsMySqlRoles)
 			{
 				return string.Format(
 					@"SELECT pp.Host,
@@ -85,32 +85,32 @@ ORDER BY pp.user, pp.Host;"
 			var permissions = reader.GetString(reader.GetOrdinal(@"Proc_priv")).Split(',');
 			foreach (var permission in permissions)
 			{
-				var o	=	new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), CreateServerInfo());
+				var o	=	new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), ParentLocation);
 				o.PermissionType = permission.ToUpperInvariant();
 				
 				// Target
 				var parentRoutineName = reader.GetString(reader.GetOrdinal("Routine_name"));
-				o.Target					=	CreateReference(parentRoutineName, DbObjectType.Procedure);
+				o.Target					=	GetReference(parentRoutineName, DbObjectType.Procedure);
 
 				var databaseName = reader.GetString(reader.GetOrdinal("Db"));
-				o.Target.Parent		=	CreateReference(databaseName, DbObjectType.Database);
+				o.Target.Parent		=	GetReference(databaseName, DbObjectType.Database);
 				
 				// Grantee as user
 				var user	=	reader.GetString(reader.GetOrdinal("User"));
 				var host	=	reader.GetString(reader.GetOrdinal("Host"));
 
 				// Role grantees keep the host only on MySQL; MariaDB role names stand alone.
-				if (HasRoleOption(reader))
+				if (IsUserRole(reader))
 				{
-					var grantee	=	isMySql()	?	user + "@" + host : user;
-					o.Grantee	=	CreateReference(grantee, DbObjectType.DatabaseRole,
+					var grantee	=	IsMySqlRoles	?	user + "@" + host : user;
+					o.Grantee	=	GetReference(grantee, DbObjectType.DatabaseRole,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store);
 				}
 				else
 				{
 					// Non-role grantees are named user@host, matching the user references built
 					// elsewhere.
-					o.Grantee	=	CreateReference(string.Format("{0}@{1}", user, host), DbObjectType.User,
+					o.Grantee	=	GetReference(string.Format("{0}@{1}", user, host), DbObjectType.User,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store);
 				}
 
@@ -118,7 +118,7 @@ ORDER BY pp.user, pp.Host;"
 				o.RootUID		=	o.ParentUID	=	serverModel.UID;
 				o.Parent		=	new DbObjectReference { ObjectType = DbObjectType.Server };
                                     
-				AddObject(o);
+				AddModel(o);
 			}
 		}
 	}

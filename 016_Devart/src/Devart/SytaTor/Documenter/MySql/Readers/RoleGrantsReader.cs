@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 	/// Records each role granted to an account as a server-level permission whose Target is the
 	/// role.
 	/// </summary>
-	internal class RoleGrantsReader:MySqlObjectReader
+	internal class RoleGrantsReader:ModelReader
 	{
 		private	Devart.SytaTor.IDbObjectModel	serverModel;
 	
@@ -21,12 +21,12 @@ namespace Devart.SytaTor.Documenter.MySql.Readers
 
 		public override string GetQuery(string databaseName)
 		{
-			if (!isSupported())
+			if (!EventsEnabled)
 			{
 				return string.Empty;
 			}
 
-			if (isMariaDB())
+			if (IsMariaDbRoles)
 			{
 				return string.Format(
    						@"SELECT Host, User, Role, Admin_option 
@@ -37,7 +37,7 @@ ORDER BY t.User"
 		
 			// MySQL's role_edges is aliased to MariaDB's roles_mapping column names so Read can
 			// share lookups; only FROM_HOST is extra.
-			if (isMySql())
+			if (IsMySqlRoles)
 			{
 				return string.Format(
 						@"SELECT 
@@ -66,35 +66,35 @@ ORDER BY t.User"
 
 		public override void Read(IDataReader reader)
 		{
-			var o = new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), CreateServerInfo());
+			var o = new MySqlPermissionModel(new ObjectModelName(Context.NameConverter, null), ParentLocation);
 			
 			// Grantee as user
 			var user = reader.GetString(reader.GetOrdinal("User"));
 			var host = reader.GetString(reader.GetOrdinal("Host"));
-			o.Grantee = CreateReference(string.Format("{0}@{1}", user, host), Devart.SytaTor.DbObjectType.User,
+			o.Grantee = GetReference(string.Format("{0}@{1}", user, host), Devart.SytaTor.DbObjectType.User,
 			                            DbObjectReferenceType.Defined | DbObjectReferenceType.Store);
 			
 			// Admin_option
 			o.WithAdminOption = reader.GetBoolean(reader.GetOrdinal("Admin_option"));
 			
 			// Target
-			if (isMySql())
+			if (IsMySqlRoles)
 			{
 				// MySQL roles are accounts, so the role name gains its host, e.g. "r1@%".
 				var roleName = reader.GetString(reader.GetOrdinal("Role")) + "@" + reader.GetString(reader.GetOrdinal("FROM_HOST"));
-				o.Target = CreateReference(roleName, Devart.SytaTor.DbObjectType.DatabaseRole);
+				o.Target = GetReference(roleName, Devart.SytaTor.DbObjectType.DatabaseRole);
 			}
-			else if (isMariaDB())
+			else if (IsMariaDbRoles)
 			{
 				var roleName = reader.GetString(reader.GetOrdinal("Role"));
-				o.Target = CreateReference(roleName, Devart.SytaTor.DbObjectType.DatabaseRole);
+				o.Target = GetReference(roleName, Devart.SytaTor.DbObjectType.DatabaseRole);
 			}
                                                 
 			// If the server is neither MySQL nor MariaDB, Target stays unset.
 			o.RootUID		= o.ParentUID = serverModel.UID;
 			o.Parent		= new DbObjectReference { ObjectType = Devart.SytaTor.DbObjectType.Server };
                                     
-			AddObject(o);
+			AddModel(o);
 
 		}
 	}

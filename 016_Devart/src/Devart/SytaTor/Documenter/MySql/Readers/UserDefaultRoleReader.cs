@@ -36,7 +36,7 @@ ORDER BY PrincipalName, HOST;";
 				// An empty value means no default role; unlike MySQL, the name has no host part.
 				if (!string.IsNullOrEmpty(defaultRole))
 				{
-					AddExtendedReference(userModel, defaultRole, Devart.SytaTor.DbObjectType.DatabaseRole,
+					AddReference(userModel, defaultRole, Devart.SytaTor.DbObjectType.DatabaseRole,
 						DbObjectReferenceType.Defined | DbObjectReferenceType.Store | DbObjectReferenceType.DefaultRole);
 				}
 			}
