@@ -6,8 +6,34 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
+	internal sealed class ModuleInitializerAttribute : Attribute
+	{
+	}
+}
+
 namespace BackEnd.Tests
 {
+	internal static class TestRun
+	{
+		/// <summary>
+		/// The program keeps its settings, links and histories under the user's configuration folder: a test run keeps
+		/// them in a folder of its own, so that what a run killed earlier left (or the user's own) is not what the next finds.
+		/// </summary>
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void UseAConfigurationFolderOfItsOwn ()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "backend-tests-config-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+			if (Directory.Exists(folder))
+				Directory.Delete(folder, true);
+			Directory.CreateDirectory(folder);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(folder, true);
+		}
+	}
+
 	/// <summary>
 	/// Starts Shell2.MainShell as Program.Run builds it, behind the licence check: the test sets the licence's edition itself.
 	/// </summary>

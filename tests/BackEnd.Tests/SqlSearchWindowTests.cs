@@ -78,6 +78,8 @@ namespace BackEnd.Tests
 			Click(box);
 			User("key ctrl+a BackSpace" + (term.Length > 0 ? " type " + term : ""));
 			User("key Return");
+			// The search may start after the key's pump: its start is waited for first (an empty term starts none).
+			Pump(3000, () => window.SearchPanelView.Model.SearchProcessing);
 			Pump(20000, () => !window.SearchPanelView.Model.SearchProcessing);
 			GridView view = (GridView)((DevExpress.XtraGrid.GridControl)window.SearchResultView.Controls.Find("gridControl", true).Single()).MainView;
 			return Enumerable.Range(0, view.RowCount)

@@ -31,11 +31,16 @@ namespace BackEnd.Tests
 				Application.Idle -= idle;
 				// A start that never gets past its first idle closes after a minute rather than hang the run.
 				Timer timeout = new Timer { Interval = 60000 };
-				// The dialogs still open go first, so that a body waiting on a modal one goes on and fails.
+				// The dialogs still open go first, so that a body waiting on a modal one goes on and fails; the main
+				// window goes once no other window is left (a dialog may first answer its closing with a message).
 				timeout.Tick += (s, a) =>
 				{
-					foreach (Form form in System.Linq.Enumerable.Reverse(System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Form>(Application.OpenForms))))
+					timeout.Interval = 2000;
+					System.Collections.Generic.List<Form> others = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<Form>(Application.OpenForms), form => form != shell.MainForm && form.Visible && !form.InvokeRequired));
+					foreach (Form form in System.Linq.Enumerable.Reverse(others))
 						form.Close();
+					if (others.Count == 0)
+						shell.MainForm.Close();
 				};
 				shell.MainForm.Disposed += (s, a) => timeout.Dispose();
 				timeout.Start();
