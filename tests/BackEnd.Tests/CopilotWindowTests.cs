@@ -143,6 +143,7 @@ namespace BackEnd.Tests
 			MemoEdit edit = Find<MemoEdit>(host, "edMessage");
 			edit.Text = question;
 			edit.Focus();
+			(edit.TopLevelControl ?? edit).BringToFront();
 			Pump(200);
 			Process.Start("xdotool", "key ctrl+Return").WaitForExit();
 			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
@@ -161,6 +162,8 @@ namespace BackEnd.Tests
 		private static void Click (Control control, Rectangle bounds, int clicks)
 		{
 			Point point = control.PointToScreen(new Point(bounds.X + Math.Min(bounds.Width / 2, 20), bounds.Y + bounds.Height / 2));
+			// A window another test left on screen may lie over the spot: the control's window comes to the top first.
+			(control.TopLevelControl ?? control).BringToFront();
 			Process.Start("xdotool", "mousemove --sync " + point.X + " " + point.Y + " click --repeat " + clicks + " 1").WaitForExit();
 			Pump(500);
 		}

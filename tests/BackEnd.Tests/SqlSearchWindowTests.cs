@@ -48,6 +48,9 @@ namespace BackEnd.Tests
 		private static void Click (Control control, Point at, string click = "click 1")
 		{
 			Point point = control.PointToScreen(at);
+			// A window another test left on screen may lie over the spot (the keys then go there too, the pointer's window
+			// having the focus): the control's window comes to the top first.
+			(control.TopLevelControl ?? control).BringToFront();
 			User("mousemove " + point.X + " " + point.Y + " " + click);
 		}
 
