@@ -18,7 +18,8 @@ namespace BackEnd.Tests
 	/// <summary>
 	/// The SQL search window in the studio under the X display, used as a user would (the mouse and keys by xdotool):
 	/// Search in the Database menu opens it; on a connection chosen in its box and a database checked in its list, a
-	/// term in a table's name, in a procedure's body and in a row's value each list their match in the results grid.
+	/// term in a table's name, in a procedure's body and in a row's value each list their match in the results grid; back
+	/// from data to objects, the first search's matches again.
 	/// </summary>
 	public class SqlSearchWindowTests
 	{
@@ -130,11 +131,12 @@ namespace BackEnd.Tests
 					Assert.Empty(Search(window, ""));
 					Assert.Equal(new[] { CommonServicesSR.FindObjectForm_Invalid_DataMask }, messages.Shown);
 					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+					DataGridView grid = (DataGridView)window.SearchResultView.Controls.Find("gridControl", true).Single();
+					Assert.True(grid.ColumnHeadersVisible);
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
 
 					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told
 					// it is not found there.
-					DataGridView grid = (DataGridView)window.SearchResultView.Controls.Find("gridControl", true).Single();
 					Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
 					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "click --repeat 2 --delay 80 1");
 					Pump(3000, () => messages.Shown.Count > 1);
@@ -142,6 +144,17 @@ namespace BackEnd.Tests
 
 					Click(window.Controls.Find("btSearchByData", true).Single());
 					Assert.Equal(new[] { "gizmo_parts|" + Database + "|Table|1" }, Search(window, "Zebrafinch"));
+
+					// Back in objects, the search finds what it found the first time; a result clicked shows its SQL in the
+					// details pane.
+					Click(window.Controls.Find("btSearchByObjects", true).Single());
+					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+					cell = grid.GetCellDisplayRectangle(0, 1, false);
+					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
+					Control sql = window.SearchResultDetailsView.Controls.OfType<global::SytaTor.SqlSearch.SqlViewer>().Single();
+					Pump(5000, () => sql.Controls.OfType<TextBoxBase>().Single().Text.StartsWith("CREATE TABLE `gizmo_parts`"));
+					Assert.True(sql.Visible);
+					Assert.StartsWith("CREATE TABLE `gizmo_parts`", sql.Controls.OfType<TextBoxBase>().Single().Text);
 				}
 				finally
 				{

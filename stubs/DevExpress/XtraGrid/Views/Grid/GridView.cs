@@ -12,7 +12,21 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public class GridOptionsView
 	{
-		public bool ShowColumnHeaders { get; set; } = true;
+		private bool showColumnHeaders = true;
+
+		/// <summary>The view whose grid shows or hides its headers as soon as ShowColumnHeaders changes.</summary>
+		internal GridView View { get; set; }
+
+		public bool ShowColumnHeaders
+		{
+			get { return showColumnHeaders; }
+			set
+			{
+				showColumnHeaders = value;
+				if (View?.GridControl != null && View.GridControl.MainView == View)
+					View.GridControl.ColumnHeadersVisible = value;
+			}
+		}
 		public bool ShowAutoFilterRow { get; set; }
 		public bool ShowGroupPanel { get; set; } = true;
 		public bool ShowIndicator { get; set; } = true;
@@ -114,7 +128,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public partial class GridView : ColumnView
 	{
-		public GridOptionsView OptionsView { get; } = new GridOptionsView();
+		public GridView()
+		{
+			OptionsView = new GridOptionsView { View = this };
+		}
+
+		public GridOptionsView OptionsView { get; }
 
 		public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
 
