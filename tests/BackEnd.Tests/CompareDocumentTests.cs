@@ -162,6 +162,29 @@ namespace BackEnd.Tests
 						reopened.LoadFromXml(reader);
 					Assert.Equal(new[] { source, target }, new[] { reopened.SourceProvider.SchemaName, reopened.TargetProvider.SchemaName });
 
+					// Synchronize, opened in the internal editor, shows the script in a SQL document on the target.
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
+							if (wizard == null)
+								return;
+							user.Stop();
+							((DevExpress.XtraEditors.CheckEdit)wizard.Controls.Find("rbOpenScriptInEditor", true).Single()).Checked = true;
+							((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+						};
+						user.Start();
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null));
+					}
+					ISqlDocument script = null;
+					Pump(() => (script = ServiceManager.Documents.OfType<ISqlDocument>().FirstOrDefault()) != null, () => string.Join(" / ", messages.Shown));
+					Assert.Contains("CREATE TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
+					Assert.Equal(target, script.DatabaseName);
+					Assert.NotNull(script.ConnectionSupport);
+					ServiceManager.Documents.CloseDocuments(new IDocument[] { script }, SaveOptions.NoSave);
+					ServiceManager.Documents.ActiveDocument = document;
+
 					// Synchronize, run on the target through its wizard, leaves every object equal once the document compares again.
 					using (Timer user = new Timer { Interval = 50 })
 					{

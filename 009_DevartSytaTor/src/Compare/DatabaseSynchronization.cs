@@ -11,7 +11,8 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// The synchronization of one comparison's result: the objects marked IncludeInScript go into a
 	/// script through the server type's generator; the options' SynchronizeType runs it on the target
-	/// (ExecuteAgainstServer) or writes it to SynchronizationFileName (SaveToFile). As an operation, Start or Invoke
+	/// (ExecuteAgainstServer), writes it to SynchronizationFileName (SaveToFile) or to a file the editor opens
+	/// (OpenScriptInEditor). As an operation, Start or Invoke
 	/// runs Synchronize; Progress follows the statements run on the target.
 	/// </summary>
 	public abstract class DatabaseSynchronization<TComparisonObject> : AsyncOperation, IStorageSynchronization where TComparisonObject : class, IComparisonObject
@@ -78,10 +79,13 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The file the script is saved to; empty when none is named.
+		/// The file the script is saved to; empty when none is named. A script for the editor goes to a file of the
+		/// temporary folder, which the editor reads and deletes.
 		/// </summary>
 		public string GetSynchronizationFileName()
 		{
+			if (GetOption("SynchronizeType", SynchronizeType.SaveToFile) == SynchronizeType.OpenScriptInEditor)
+				return Path.Combine(Path.GetTempPath(), GetSynchronizationDefaultFileName(false) + ".sql");
 			return GetOption("SynchronizationFileName", string.Empty);
 		}
 
@@ -168,13 +172,14 @@ namespace Devart.SytaTor.Compare
 					}
 					break;
 				case SynchronizeType.SaveToFile:
+				case SynchronizeType.OpenScriptInEditor:
 					string fileName = GetSynchronizationFileName();
 					if (string.IsNullOrEmpty(fileName))
 						throw new InvalidOperationException("No file is named for the synchronization script.");
 					File.WriteAllText(fileName, script.Text, new UTF8Encoding(false));
 					break;
 			}
-			RaiseEvent(Output, this, new OutputMessageEventArgs(OutputMessageType.Message, type == SynchronizeType.SaveToFile ? "Script saved to " + GetSynchronizationFileName() : "Script executed on the target"));
+			RaiseEvent(Output, this, new OutputMessageEventArgs(OutputMessageType.Message, type == SynchronizeType.ExecuteAgainstServer ? "Script executed on the target" : "Script saved to " + GetSynchronizationFileName()));
 			return script;
 		}
 

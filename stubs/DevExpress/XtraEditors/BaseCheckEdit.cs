@@ -20,6 +20,9 @@ namespace DevExpress.XtraEditors
 			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
 			CheckBox.CheckStateChanged += (sender, e) => CheckStateChanged?.Invoke(this, e);
 			CheckBox.CheckedChanged += (sender, e) => UncheckRadioGroup();
+			// A click (or the space key) moves the check state on through Toggle.
+			CheckBox.AutoCheck = false;
+			CheckBox.Click += (sender, e) => Toggle();
 			ViewInfo.Update = () =>
 			{
 				ViewInfo.EditValue = EditValue;
@@ -85,9 +88,14 @@ namespace DevExpress.XtraEditors
 			set { CheckBox.Text = value; }
 		}
 
-		/// <summary>Moves the check state on as a click does: checked becomes unchecked, anything else checked.</summary>
+		/// <summary>
+		/// Moves the check state on as a click does: checked becomes unchecked, anything else checked; a radio-style editor
+		/// checked stays checked (another of its group is checked instead).
+		/// </summary>
 		public virtual void Toggle()
 		{
+			if (CheckState == CheckState.Checked && properties.CheckStyle == DevExpress.XtraEditors.Controls.CheckStyles.Radio)
+				return;
 			CheckState = CheckState == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
 		}
 
