@@ -234,12 +234,13 @@ namespace Licensing
 			/// <summary>
 			/// For tests only: replaces the current session with one in the given state and edition
 			/// (for example LicenseState.Valid and "Ent"), its owner holding the licence number given
-			/// (none without one). The program never calls it.
+			/// and an e-mail made from it, as a licence's owner has (no owner without a number). The
+			/// program never calls it.
 			/// </summary>
 			internal LicenseSession SetCurrentState(LicenseState value, string editionCode, string ownerLicenseNumber = null)
 			{
 				LicenseSession session = new LicenseSession();
-				session.SetLicense(value, editionCode, licenseOwner: ownerLicenseNumber == null ? null : new LicenseOwner(null, null, ownerLicenseNumber));
+				session.SetLicense(value, editionCode, licenseOwner: ownerLicenseNumber == null ? null : new LicenseOwner(null, ownerLicenseNumber.ToLowerInvariant() + "@example.com", ownerLicenseNumber));
 				lock (syncLock)
 				{
 					current = session;

@@ -383,6 +383,14 @@ namespace Devart.SytaTor.Copilot.View.Chat
             viewBinder.OfType<ChatMessengerViewModel>()
                 .SetObjectDataSourceBinding(viewModelBindingSource, x => x.UpdateMessageText);
 
+            // The box reads the message again when the view model changes it (cleared once sent, or for a new chat).
+            viewBinder.OfType<ChatMessengerViewModel>()
+                .SetTrigger(vm => vm.MessageText, text =>
+                {
+                    if (edMessage.Text != (text ?? string.Empty))
+                        viewModelBindingSource.ResetBindings(false);
+                });
+
             // Each row type picks its template. AI answers that are still loading use the loading
             // wrapper but keep the AI text CSS. Rows of any other type keep the default template.
             messagesItemsView.QueryItemTemplate += (s, e) =>
