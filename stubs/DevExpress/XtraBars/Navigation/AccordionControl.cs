@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraBars.Navigation.AccordionControl (DevExpress WinForms is not served): a list of element
-// headers drawn one under another (text only; the HTML templates are kept, not rendered), with a group's items under it
+// headers drawn one under another, below the filter box (the text, or the element's HTML template of its style drawn
+// plainly with ${Field} from the element), with a group's items under it
 // when it is expanded or its header hidden. A click selects an item (when AllowItemSelection and IsSelectableAccordionElement
 // allow it) or raises ElementClick; a click on the right end of a row clicks its context buttons (one 20-pixel cell each);
 // the mouse over a header raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
@@ -10,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
+using DevExpress.Utils.Html;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
@@ -251,7 +253,12 @@ namespace DevExpress.XtraBars.Navigation
 				if (args.Handled)
 					continue;
 				drawBackground();
-				TextRenderer.DrawText(e.Graphics, element.Text ?? string.Empty, Font, info.HeaderContentBounds, element == selectedElement ? SystemColors.HighlightText : ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
+				Color color = element == selectedElement ? SystemColors.HighlightText : ForeColor;
+				HtmlTemplate template = element.Style == ElementStyle.Item ? HtmlTemplates.Item : HtmlTemplates.Group;
+				if (template.Template.Length > 0)
+					new HtmlPlainText(HtmlPlainText.Bind(template.Template, element)).Draw(e.Graphics, info.HeaderContentBounds, Font, color, false);
+				else
+					TextRenderer.DrawText(e.Graphics, element.Text ?? string.Empty, Font, info.HeaderContentBounds, color, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
 			}
 			PaintEx?.Invoke(this, new AccordionControlPaintEventArgs(cache));
 		}

@@ -36,10 +36,11 @@ namespace DevExpress.XtraBars.Navigation
 			return info;
 		}
 
-		/// <summary>Places each root element's header row under the one before it.</summary>
+		/// <summary>Places each root element's header row under the one before it (the first under the filter box).</summary>
 		public void CalcLayout ()
 		{
-			int top = 0;
+			Control filter = AccordionControl.FilterControl;
+			int top = filter != null && AccordionControl.ShowFilterControl != ShowFilterControl.Never ? filter.Bottom : 0;
 			int width = AccordionControl.ClientSize.Width;
 			foreach (AccordionControlElement element in AccordionControl.ShownElements)
 			{
