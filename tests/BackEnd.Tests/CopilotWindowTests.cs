@@ -44,7 +44,8 @@ namespace BackEnd.Tests
 				Assert.True(SignIn(host));
 				ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				HtmlContentControl typingBox = Find<HtmlContentControl>(host, "typingBox");
-				typingBox.PerformElementClick("btnAttachDatabase");
+				// The typing box's Attach element, clicked with the mouse, opens the attach panel.
+				Click(typingBox, typingBox.FindElementById("btnAttachDatabase").AbsoluteBounds, 1);
 				ListBox items = Descendants(AttachPanel(host)).OfType<ListBox>().Single();
 				Assert.Equal("Select a connection", items.GetItemText(items.Items[0]));
 				Click(items, items.GetItemRectangle(0), 1);
@@ -139,13 +140,12 @@ namespace BackEnd.Tests
 
 		private static void Ask (Control host, DevExpress.XtraGrid.Views.Items.ItemsView messages, string question, string answer)
 		{
-			// Typed into the message box and sent with Ctrl+Enter (the typing box's HTML, with its Send button, is not drawn).
+			// Typed into the message box and sent with the typing box's Send button; the box empties.
 			MemoEdit edit = Find<MemoEdit>(host, "edMessage");
 			edit.Text = question;
-			edit.Focus();
-			(edit.TopLevelControl ?? edit).BringToFront();
-			Pump(200);
-			Process.Start("xdotool", "key ctrl+Return").WaitForExit();
+			HtmlContentControl typingBox = Find<HtmlContentControl>(host, "typingBox");
+			Click(typingBox, typingBox.FindElementById("btnSend").AbsoluteBounds, 1);
+			Assert.Equal(string.Empty, edit.Text);
 			Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
 			Assert.True(PumpUntil(() => last() != null && !last().IsLoading && last().UserMessage.Text == question), "no answer to " + question);
 			Assert.Contains(answer, last().Text);
