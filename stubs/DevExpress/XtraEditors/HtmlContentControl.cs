@@ -3,10 +3,10 @@
 // elements (id, class) stand under the root, block elements (as HtmlPlainText names them) start a line, the others and
 // text flow along it; an <input name="..."> places the child control of that name there, as wide as the rest of the
 // line; an element whose class names button is framed; a disabled element's text is grey. A click raises
-// ElementMouseClick for the innermost element under the mouse (none while it or a parent is disabled), as
-// PerformElementClick does for an id. An element asked for by an id the template lacks is made under the root.
-// CustomFieldValue is asked for a field's value. The content is as high as the laid-out template (without one, as its
-// child controls), and the control is made at least that high when the template is laid out or a child is added.
+// ElementMouseClick for the innermost element under the mouse (none while it or a parent is disabled). An element
+// asked for by an id the template lacks is made under the root. CustomFieldValue is asked for a field's value. The
+// content is as high as the laid-out template (without one, as its child controls), and the control is made at least
+// that high when the template is laid out or a child is added.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -36,10 +36,7 @@ namespace DevExpress.XtraEditors
 
 		public event EventHandler<CustomFieldValueEventArgs> CustomFieldValue;
 
-		private static readonly Regex Token = new Regex("<(/?)([a-zA-Z0-9]+)([^>]*)>|<!--.*?-->|([^<]+)", RegexOptions.Singleline);
 		private static readonly Regex Attribute = new Regex("([\\w-]+)\\s*=\\s*['\"]([^'\"]*)['\"]");
-		private static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "div", "p", "br", "li", "ul", "ol", "pre", "tr", "table", "h1", "h2", "h3", "h4", "h5", "h6", "hr", "blockquote" };
-		private static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
 		private const int ButtonPadding = 4;
 
 		private readonly List<Tuple<string, Rectangle, DxHtmlElement>> texts = new List<Tuple<string, Rectangle, DxHtmlElement>>();
@@ -60,14 +57,6 @@ namespace DevExpress.XtraEditors
 			return element;
 		}
 
-		/// <summary>A click on the element of that id (ignored while it is disabled).</summary>
-		public void PerformElementClick (string id)
-		{
-			DxHtmlElement element = FindElementById(id);
-			if (!element.Disabled)
-				ElementMouseClick?.Invoke(this, new HtmlElementMouseEventArgs(element));
-		}
-
 		/// <summary>Reads the template's elements anew when its text has changed.</summary>
 		private bool Parse ()
 		{
@@ -77,7 +66,7 @@ namespace DevExpress.XtraEditors
 			Root.ChildNodes.Clear();
 			inputs.Clear();
 			DxHtmlElement parent = Root;
-			foreach (Match match in Token.Matches(parsedTemplate))
+			foreach (Match match in HtmlPlainText.Token.Matches(parsedTemplate))
 			{
 				if (match.Groups[4].Success)
 					parent.AppendChild(new DxHtmlTextElement(WebUtility.HtmlDecode(match.Value)));
@@ -100,7 +89,7 @@ namespace DevExpress.XtraEditors
 					if (attributes.TryGetValue("name", out value))
 						inputs[element] = value;
 					parent.AppendChild(element);
-					if (!Empty.Contains(element.NodeName) && !match.Groups[3].Value.TrimEnd().EndsWith("/"))
+					if (!HtmlPlainText.Empty.Contains(element.NodeName) && !match.Groups[3].Value.TrimEnd().EndsWith("/"))
 						parent = element;
 				}
 			}
@@ -154,7 +143,7 @@ namespace DevExpress.XtraEditors
 			DxHtmlElement element = (DxHtmlElement)node;
 			if (element.Hidden)
 				return;
-			bool block = Blocks.Contains(element.NodeName);
+			bool block = HtmlPlainText.Blocks.Contains(element.NodeName);
 			if (block)
 				NewLine();
 			string name;

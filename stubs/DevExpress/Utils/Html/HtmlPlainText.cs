@@ -15,12 +15,12 @@ namespace DevExpress.Utils.Html
 {
 	internal sealed class HtmlPlainText
 	{
-		private static readonly Regex Token = new Regex("<(/?)([a-zA-Z0-9]+)([^>]*)>|<!--.*?-->|([^<]+)", RegexOptions.Singleline);
+		internal static readonly Regex Token = new Regex("<(/?)([a-zA-Z0-9]+)([^>]*)>|<!--.*?-->|([^<]+)", RegexOptions.Singleline);
 		private static readonly Regex Color = new Regex("(?<![-\\w])color\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
 		private static readonly Regex Background = new Regex("background(?:-color)?\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
 		private static readonly Regex Class = new Regex("class\\s*=\\s*['\"]([^'\"]*)['\"]", RegexOptions.IgnoreCase);
-		private static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "div", "p", "br", "li", "ul", "ol", "pre", "tr", "table", "h1", "h2", "h3", "h4", "h5", "h6", "hr", "blockquote" };
-		private static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
+		internal static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "div", "p", "br", "li", "ul", "ol", "pre", "tr", "table", "h1", "h2", "h3", "h4", "h5", "h6", "hr", "blockquote" };
+		internal static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
 
 		private readonly List<List<Run>> lines = new List<List<Run>>();
 
