@@ -196,11 +196,12 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// Answers the program's execution warnings as the user would, with "Don't execute" (the button of the message box
-		/// on screen), and keeps their texts.
+		/// on screen), and keeps their texts; the connection asked for before a run is Connection.
 		/// </summary>
 		private sealed class DontExecuteAnswer : IDisposable
 		{
 			public readonly List<string> Texts = new List<string>();
+			public IDataConnection Connection;
 			private readonly Timer timer = new Timer { Interval = 50 };
 
 			public DontExecuteAnswer ()
@@ -209,6 +210,12 @@ namespace BackEnd.Tests
 				{
 					foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
 					{
+						if (form.Controls["connection"] is ComboBox connections && form.Visible)
+						{
+							connections.SelectedItem = Connection;
+							form.AcceptButton.PerformClick();
+							continue;
+						}
 						Button button = Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text == ExecutionWarningsSR.DontExecute && b.Visible);
 						if (button == null)
 							continue;
@@ -236,10 +243,12 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// New SQL of the studio on a connection of no category: the defaults turn every rule on for "any category".
+		/// New SQL of the studio run by its Execute command: with no connection, the user chooses one of the program's and a
+		/// database; it has no category, so the defaults turn every rule on. A DELETE without a WHERE is stopped, one with a
+		/// WHERE runs; the server's error is shown.
 		/// </summary>
 		[Fact]
-		public void ASqlDocumentRunsItsDeleteWithAWhereAndIsStoppedWithout ()
+		public void ExecuteRunsTheSqlDocumentOnAChosenConnectionAndStopsADeleteWithoutAWhere ()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
@@ -253,21 +262,27 @@ namespace BackEnd.Tests
 					Execute(connection, "CREATE OR REPLACE DATABASE backend_sqldoc");
 					Execute(connection, "CREATE TABLE backend_sqldoc.t (id INT)");
 					Execute(connection, "INSERT INTO backend_sqldoc.t VALUES (1), (2)");
+					answer.Connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString + ";Database=backend_sqldoc");
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
 					var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
-					document.ConnectionSupport = new MySqlDataConnectionSupport(connectionString);
-					document.DatabaseName = "backend_sqldoc";
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand execute = ServiceManager.Commands.FindCommand("Execute", "Standard");
 					document.Text = "DELETE FROM t;";
-					document.Execute();
+					ServiceManager.Commands.InvokeCommand(execute, null);
+					Assert.Equal("backend_sqldoc", document.DatabaseName);
 					Assert.Equal("The DELETE statement at line 1 has no WHERE clause and deletes all rows of t.", answer.Texts.Single());
 					document.Text = "DELETE FROM t WHERE id = 1;";
-					document.Execute();
+					ServiceManager.Commands.InvokeCommand(execute, null);
 					Assert.Single(answer.Texts);
 					using (System.Data.IDbCommand command = connection.CreateCommand())
 					{
 						command.CommandText = "SELECT GROUP_CONCAT(id) FROM backend_sqldoc.t";
 						Assert.Equal("2", command.ExecuteScalar());
 					}
+					Messages messages = new Messages();
+					ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+					document.Text = "SELEC 1;";
+					ServiceManager.Commands.InvokeCommand(execute, null);
+					Assert.Contains("SQL syntax", messages.Shown.Single());
 					Execute(connection, "DROP DATABASE backend_sqldoc");
 				}
 			});

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Devart.SytaTor;
@@ -62,6 +63,48 @@ namespace Devart.Shell.Studio
 			{
 				dialog.ShowDialog(owner);
 				return dialog.Connection;
+			}
+		}
+
+		/// <summary>
+		/// Gives the SQL document one of the program's connections and a database of its server, as the user chooses them
+		/// (with none yet, the user makes one first); false when the user cancelled.
+		/// </summary>
+		public static bool ChooseConnection (IWin32Window owner, ISqlDocument document)
+		{
+			IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
+			if (!service.GetConnections().Any() && CreateConnection(owner) == null)
+				return false;
+			using (Form dialog = new Form { Text = "Choose Connection", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, ClientSize = new System.Drawing.Size(360, 120) })
+			{
+				ComboBox connections = new ComboBox { Name = "connection", DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", Location = new System.Drawing.Point(100, 12), Width = 245 };
+				ComboBox databases = new ComboBox { Name = "database", Location = new System.Drawing.Point(100, 44), Width = 245 };
+				connections.SelectedIndexChanged += (sender, e) =>
+				{
+					IDataConnection connection = (IDataConnection)connections.SelectedItem;
+					databases.Items.Clear();
+					try
+					{
+						databases.Items.AddRange(connection.ConnectionSupport.GetDatabaseNames(false).ToArray<object>());
+					}
+					catch (Exception exception) when (exception is System.Data.Common.DbException || exception is InvalidOperationException)
+					{
+						ServiceManager.Messages.ShowError(dialog, exception.Message);
+					}
+					databases.Text = connection.Database;
+				};
+				connections.Items.AddRange(service.GetConnections().ToArray<object>());
+				connections.SelectedIndex = 0;
+				Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(189, 84) };
+				Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(270, 84) };
+				dialog.Controls.AddRange(new Control[] { new Label { Text = "&Connection:", Location = new System.Drawing.Point(12, 15), AutoSize = true }, connections, new Label { Text = "&Database:", Location = new System.Drawing.Point(12, 47), AutoSize = true }, databases, ok, cancel });
+				dialog.AcceptButton = ok;
+				dialog.CancelButton = cancel;
+				if (dialog.ShowDialog(owner) != DialogResult.OK)
+					return false;
+				document.ConnectionSupport = ((IDataConnection)connections.SelectedItem).ConnectionSupport;
+				document.DatabaseName = databases.Text;
+				return true;
 			}
 		}
 

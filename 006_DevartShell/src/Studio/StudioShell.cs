@@ -70,12 +70,13 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The host's handlers: Save writes the active document; Copy and Select All work on the focused control; the
-		/// connection commands open the connection dialog.
+		/// The host's handlers: Save writes the active document; Execute runs the active SQL document; Copy and Select All
+		/// work on the focused control; the connection commands open the connection dialog.
 		/// </summary>
 		protected virtual void RegisterCommandHandlers ()
 		{
 			commandTarget.RegisterCommandHandlers("Save", "Standard", OnSave, OnSaveStatus);
+			commandTarget.RegisterCommandHandlers("Execute", "Standard", OnExecute, OnExecuteStatus);
 			commandTarget.RegisterCommandHandlers("Copy", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("NewConnectionNew", "SytaTor", OnNewConnection, null);
@@ -128,6 +129,33 @@ namespace Devart.Shell.Studio
 		private static void OnSaveStatus (ICommand command, ref CommandStatus status, object parameter)
 		{
 			command.Enabled = ServiceManager.Documents?.ActiveDocument != null;
+		}
+
+		/// <summary>
+		/// Runs the active SQL document; one without a connection is first given one of the program's connections and a
+		/// database. The run goes to the output, the server's error to a message.
+		/// </summary>
+		private static void OnExecute (ICommand command, ref CommandStatus status, object parameter)
+		{
+			if (!(ServiceManager.Documents?.ActiveDocument is Devart.SytaTor.ISqlDocument document))
+				return;
+			if (document.ConnectionSupport == null && !ConnectionDialog.ChooseConnection(ServiceManager.Windows?.DialogOwner, document))
+				return;
+			try
+			{
+				if (document.Execute())
+					ServiceManager.Output.OutputString("General", document.Name + ": executed on " + document.ConnectionSupport.Name + (string.IsNullOrEmpty(document.DatabaseName) ? string.Empty : ", database " + document.DatabaseName) + ".", true);
+			}
+			catch (Exception exception) when (exception is System.Data.Common.DbException || exception is InvalidOperationException)
+			{
+				ServiceManager.Output.OutputString("General", document.Name + ": " + exception.Message, false);
+				ServiceManager.Messages.ShowError(ServiceManager.Windows?.DialogOwner, exception.Message);
+			}
+		}
+
+		private static void OnExecuteStatus (ICommand command, ref CommandStatus status, object parameter)
+		{
+			command.Enabled = ServiceManager.Documents?.ActiveDocument is Devart.SytaTor.ISqlDocument;
 		}
 
 		/// <summary>
@@ -197,6 +225,7 @@ namespace Devart.Shell.Studio
 			bars.AddCommandBar(CommandBarType.Menu, "CRToolsMenu", "&Tools", CommandBarService.MainMenu, 800);
 			bars.AddCommandBar(CommandBarType.Menu, "CRHelpMenu", "&Help", CommandBarService.MainMenu, 1000);
 			commands.Add("Save", "Standard", "File", "&Save", "Save the active document", -1);
+			commands.Add("Execute", "Standard", "SQL", "E&xecute", "Execute the script of the active SQL document", -1);
 			commands.Add("Copy", "Standard", "Edit", "&Copy", "Copy the selection", -1);
 			commands.Add("SelectAll", "Standard", "Edit", "Select &All", "Select all", -1);
 			commands.Add("NewConnectionNew", "SytaTor", "Database", "New &Connection...", "Create a connection", -1);

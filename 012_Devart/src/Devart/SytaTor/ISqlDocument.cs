@@ -10,5 +10,10 @@ namespace Devart.SytaTor
 		string DatabaseName { get; set; }
 
 		IDataConnectionSupport ConnectionSupport { get; set; }
+
+		/// <summary>
+		/// Runs the text on the connection, in the database; false when a listener of the run cancelled it.
+		/// </summary>
+		bool Execute();
 	}
 }

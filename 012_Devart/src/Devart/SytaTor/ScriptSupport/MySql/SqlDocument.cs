@@ -62,15 +62,15 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 
 		/// <summary>
 		/// Runs the text statement by statement (DELIMITER commands change the delimiter) in the document's database, unless
-		/// a listener of BeforeScriptExecuteEvent cancels it. An error of the server ends the run and is thrown.
+		/// a listener of BeforeScriptExecuteEvent cancels it (false). An error of the server ends the run and is thrown.
 		/// </summary>
-		public void Execute()
+		public bool Execute()
 		{
 			string text = Text;
 			BeforeScriptExecuteEventArgs before = new BeforeScriptExecuteEventArgs(text, RulesProviderId, ConnectionSupport.DataConnection?.CategoryId ?? Guid.Empty);
 			ServiceManager.Events.GetEvent<BeforeScriptExecuteEvent>().Publish(before);
 			if (before.CancelExecution)
-				return;
+				return false;
 
 			QueryExecutedEventArgs executed = new QueryExecutedEventArgs { Moniker = Moniker, FileName = FileName, Database = DatabaseName, QueryText = text, ConnectionSupport = ConnectionSupport, Status = ExecutionStatus.Error };
 			Stopwatch watch = Stopwatch.StartNew();
@@ -86,6 +86,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				executed.Connection = ConnectionSupport.IsOpen ? ConnectionSupport.Connection : null;
 				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(executed);
 			}
+			return true;
 		}
 
 		/// <summary>
