@@ -94,12 +94,19 @@ namespace Devart.Shell
 			return documents.FirstOrDefault(document => string.Equals(document.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
 		}
 
+		/// <summary>
+		/// Closes the documents with their windows; with Ask, each may refuse (OnSaving) and a modified one asks to be saved
+		/// first: Cancel, or a save not done, keeps it and those after it open.
+		/// </summary>
 		public void CloseDocuments (IEnumerable<IDocument> closing, SaveOptions options)
 		{
 			foreach (IDocument document in closing.ToList())
 			{
-				if (!documents.Remove(document))
+				if (!documents.Contains(document))
 					continue;
+				if (options == SaveOptions.Ask && !AskToSave(document))
+					return;
+				documents.Remove(document);
 				if (ActiveDocument == document)
 					ActiveDocument = null;
 				(document as Document)?.OnClosing();
@@ -111,6 +118,27 @@ namespace Devart.Shell
 				(document as IDisposable)?.Dispose();
 				window?.Close();
 			}
+		}
+
+		/// <summary>
+		/// Whether the closing document may go: its OnSaving lets it, and a modified one is saved (Yes; a new one as the user
+		/// names it) or its changes are left (No).
+		/// </summary>
+		private bool AskToSave (IDocument document)
+		{
+			SaveOptions options = SaveOptions.Ask;
+			try
+			{
+				(document as Document)?.OnSaving(ref options);
+			}
+			catch (OperationCanceledException)
+			{
+				return false;
+			}
+			if (!document.Modified)
+				return true;
+			int answer = ServiceManager.Messages.ShowMessage(ServiceManager.Windows?.DialogOwner, "Save changes to " + document.Name + "?", null, new[] { GlossaryRes.YesButton, GlossaryRes.NoButton, GlossaryRes.CancelButton }, 0, 2, MessageIcon.Question);
+			return answer == 1 || answer == 0 && this.SaveDocument(document, document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null);
 		}
 
 		private void OnDocumentPropertyChanged (object sender, PropertyChangedEventArgs e)

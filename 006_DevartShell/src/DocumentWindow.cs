@@ -10,6 +10,7 @@ namespace Devart.Shell
 	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
 	{
 		private readonly ToolWindowService service;
+		private bool closing;
 
 		public DocumentWindow (IDocument document, ToolWindowService service)
 		{
@@ -89,6 +90,33 @@ namespace Devart.Shell
 		{
 			ShowNoActivate();
 			Activate();
+		}
+
+		/// <summary>
+		/// The window closed by the user closes its document (a modified one asks first); one the document service closes
+		/// goes with its document.
+		/// </summary>
+		protected override void OnFormClosing (FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (closing || e.Cancel || ServiceManager.Documents == null)
+				return;
+			closing = true;
+			ServiceManager.Documents.CloseDocuments(new[] { Document }, SaveOptions.Ask);
+			e.Cancel = ServiceManager.Documents.Contains(Document);
+			closing = !e.Cancel;
+		}
+
+		protected override void OnFormClosed (FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			service.OnWindowClosed(this);
+		}
+
+		void IWindow.Close ()
+		{
+			if (!closing)
+				Close();
 		}
 
 		protected override void OnActivated (System.EventArgs e)

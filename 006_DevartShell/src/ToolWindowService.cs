@@ -71,6 +71,16 @@ namespace Devart.Shell
 			WindowActivated?.Invoke(window);
 		}
 
+		/// <summary>
+		/// A document's window closed is neither listed nor active any more.
+		/// </summary>
+		internal void OnWindowClosed (IDocumentWindow window)
+		{
+			documentWindows.Remove(window);
+			if (ActiveWindow == window)
+				ActiveWindow = null;
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }

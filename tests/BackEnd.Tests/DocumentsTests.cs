@@ -175,5 +175,44 @@ namespace BackEnd.Tests
 				Assert.Equal("line", System.IO.File.ReadAllText(logFile));
 			});
 		}
+
+		/// <summary>
+		/// A changed document's window closed by the user asks to save it: Cancel keeps it open (quitting too), No closes it
+		/// unsaved and out of the document service, so reopening the file shows the file's text; Yes saves it as it closes.
+		/// </summary>
+		[Fact]
+		public void ClosingAChangedDocumentAsksToSaveItAndTakesItOutOfTheService ()
+		{
+			string file = File("script.sql", "SELECT 1;", Encoding.UTF8);
+			StudioHost.Run("Ent", shell =>
+			{
+				Answers answers = new Answers { Answer = 2 };
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+				TextDocument document = (TextDocument)ServiceManager.Documents.ActiveDocument;
+				// Text set by code leaves the editor unmodified; the user's typing marks it.
+				document.Text = "SELECT 2;";
+				document.SetModified(true);
+				((Form)document.Window).Close();
+				Assert.Equal("Save changes to script.sql?", answers.Asked);
+				shell.MainForm.Close();
+				Assert.False(shell.MainForm.IsDisposed);
+				Assert.Contains(document, ServiceManager.Documents);
+
+				answers.Answer = 1;
+				((Form)document.Window).Close();
+				Assert.Empty(ServiceManager.Documents);
+				Assert.Null(ServiceManager.Documents.ActiveDocument);
+				Assert.True(shell.OpenFile(file, null));
+				document = (TextDocument)ServiceManager.Documents.Single();
+				Assert.Equal("SELECT 1;", document.Text);
+
+				answers.Answer = 0;
+				document.Text = "SELECT 3;";
+				document.SetModified(true);
+				((Form)document.Window).Close();
+				Assert.Empty(ServiceManager.Documents);
+				Assert.Equal("SELECT 3;", System.IO.File.ReadAllText(file));
+			}, file);
+		}
 	}
 }

@@ -40,7 +40,7 @@ namespace BackEnd.Tests
 					foreach (Form form in System.Linq.Enumerable.Reverse(others))
 						form.Close();
 					if (others.Count == 0)
-						shell.MainForm.Close();
+						Quit(shell);
 				};
 				shell.MainForm.Disposed += (s, a) => timeout.Dispose();
 				timeout.Start();
@@ -57,7 +57,7 @@ namespace BackEnd.Tests
 					}
 					finally
 					{
-						shell.MainForm.Close();
+						Quit(shell);
 					}
 				});
 			};
@@ -85,6 +85,15 @@ namespace BackEnd.Tests
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 			if (!ran)
 				throw new TimeoutException("The studio did not get to its first idle.");
+		}
+
+		/// <summary>
+		/// Closes the main window, the documents left open first without saving them (quitting would ask for each changed one).
+		/// </summary>
+		private static void Quit (SytaTorShell shell)
+		{
+			ServiceManager.Documents?.CloseDocuments(System.Linq.Enumerable.ToList(ServiceManager.Documents), SaveOptions.NoSave);
+			shell.MainForm.Close();
 		}
 
 		/// <summary>

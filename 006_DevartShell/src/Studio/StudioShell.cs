@@ -254,6 +254,7 @@ namespace Devart.Shell.Studio
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
 				MainForm.MainMenuStrip = ((CommandBarService)ServiceManager.CommandBars).CreateMainMenu(((ShellIntegration)Integration).RegisteredCommands);
 				MainForm.Controls.Add(MainForm.MainMenuStrip);
+				MainForm.FormClosing += OnMainFormClosing;
 				ConnectionDialog.Start();
 				OnStarted();
 				Application.Idle += OnIdle;
@@ -271,6 +272,15 @@ namespace Devart.Shell.Studio
 			}
 			MainForm = null;
 			return 0;
+		}
+
+		/// <summary>
+		/// Quitting closes the documents, each modified one asking to be saved first; Cancel keeps the studio open.
+		/// </summary>
+		private void OnMainFormClosing (object sender, FormClosingEventArgs e)
+		{
+			ServiceManager.Documents.CloseDocuments(ServiceManager.Documents.ToList(), SaveOptions.Ask);
+			e.Cancel = ServiceManager.Documents.Any();
 		}
 
 		/// <summary>
