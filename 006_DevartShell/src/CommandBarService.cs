@@ -28,6 +28,7 @@ namespace Devart.Shell
 
 		private sealed class Bar
 		{
+			public CommandBarType Type;
 			public string DisplayName;
 			public string ParentBar;
 			public int Order;
@@ -44,7 +45,7 @@ namespace Devart.Shell
 		public void AddCommandBar (CommandBarType type, string name, string displayName = null, string parentBar = null, int order = -1, bool visible = false, string popupCommand = null, string popupCommandGroup = null, Guid menuId = default(Guid))
 		{
 			if (!added.ContainsKey(name))
-				added.Add(name, new Bar { DisplayName = displayName, ParentBar = parentBar, Order = order, PopupCommand = popupCommand, PopupCommandGroup = popupCommandGroup });
+				added.Add(name, new Bar { Type = type, DisplayName = displayName, ParentBar = parentBar, Order = order, PopupCommand = popupCommand, PopupCommandGroup = popupCommandGroup });
 			if (!bars.ContainsKey(name))
 				bars.Add(name, new List<BarControl>());
 		}
@@ -134,6 +135,34 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
+		/// The main window's toolbars, each a plain tool strip of its bar's commands as text buttons (a command with a popup
+		/// bar, such as Open's recent files, a split button whose arrow opens it), filled again when the loop is idle and its
+		/// commands' state has changed.
+		/// </summary>
+		public IEnumerable<System.Windows.Forms.ToolStrip> CreateToolbars ()
+		{
+			foreach (KeyValuePair<string, Bar> bar in added.Where(bar => bar.Value.Type == CommandBarType.Toolbar).OrderBy(bar => bar.Value.Order).ToList())
+			{
+				System.Windows.Forms.ToolStrip strip = new System.Windows.Forms.ToolStrip { Name = bar.Key, Text = bar.Value.DisplayName };
+				string shown = null;
+				EventHandler idle = (sender, e) =>
+				{
+					string state = string.Join("|", bars[bar.Key].Select(control => ServiceManager.Commands?.FindCommand(control.Command, control.Group)).Where(command => command != null)
+						.Select(command => ServiceManager.Commands.UpdateCommand(command, null) + command.Visible.ToString() + command.Enabled + command.Text));
+					if (state == shown)
+						return;
+					shown = state;
+					strip.Items.Clear();
+					AddBarItems(strip.Items, bar.Key, true);
+				};
+				idle(null, EventArgs.Empty);
+				System.Windows.Forms.Application.Idle += idle;
+				strip.Disposed += (sender, e) => System.Windows.Forms.Application.Idle -= idle;
+				yield return strip;
+			}
+		}
+
+		/// <summary>
 		/// The commands and bars a bar holds, and those of the bars under it, its popups and the bars its commands open.
 		/// </summary>
 		private void CollectHeld (string commandBar, HashSet<string> held)
@@ -158,7 +187,7 @@ namespace Devart.Shell
 		/// </summary>
 		private string PopupBar (BarControl control)
 		{
-			if ((control.Type == CommandBarControlType.Popup || control.Type == CommandBarControlType.SubItemMenu) && control.Data is string popup)
+			if ((control.Type == CommandBarControlType.Popup || control.Type == CommandBarControlType.SubItemMenu || control.Type == CommandBarControlType.CommandFileOpen) && control.Data is string popup)
 				return popup;
 			return bars.ContainsKey(control.Command) ? control.Command : null;
 		}
@@ -167,7 +196,7 @@ namespace Devart.Shell
 		/// The items of a bar: its controls and the bars under it, in their order; a control beginning a group has a separator
 		/// before it, a bar or popup opens its own items, a command runs.
 		/// </summary>
-		internal void AddBarItems (System.Windows.Forms.ToolStripItemCollection items, string commandBar)
+		internal void AddBarItems (System.Windows.Forms.ToolStripItemCollection items, string commandBar, bool toolbar = false)
 		{
 			List<KeyValuePair<int, System.Action>> entries = new List<KeyValuePair<int, System.Action>>();
 			if (bars.TryGetValue(commandBar, out List<BarControl> controls))
@@ -178,7 +207,7 @@ namespace Devart.Shell
 					{
 						if ((control.Flags & CommandBarItemFlags.BeginGroup) != 0 && items.Count > 0)
 							items.Add(new System.Windows.Forms.ToolStripSeparator());
-						AddCommandItem(items, control.Command, control.Group, PopupBar(control));
+						AddCommandItem(items, control.Command, control.Group, PopupBar(control), toolbar);
 					}));
 				}
 			}
@@ -228,7 +257,7 @@ namespace Devart.Shell
 		/// one text in a menu (one registered under two groups) the menu shows one, a handled one before one no target
 		/// answers. It opens the popup bar's items (or the bar named as the command), or runs the command on click.
 		/// </summary>
-		private void AddCommandItem (System.Windows.Forms.ToolStripItemCollection items, string name, string group, string popupBar)
+		private void AddCommandItem (System.Windows.Forms.ToolStripItemCollection items, string name, string group, string popupBar, bool toolbar = false)
 		{
 			Core.Interfaces.Services.Command.ICommand command = ServiceManager.Commands?.FindCommand(name, group);
 			if (command == null)
@@ -236,6 +265,19 @@ namespace Devart.Shell
 			Core.Interfaces.Services.Command.CommandStatus status = ServiceManager.Commands.UpdateCommand(command, null);
 			if (!command.Visible || string.IsNullOrEmpty(command.Text))
 				return;
+			if (toolbar && popupBar != null)
+			{
+				System.Windows.Forms.ToolStripSplitButton split = new System.Windows.Forms.ToolStripSplitButton(command.Text.Replace("&", string.Empty)) { Enabled = command.Enabled, ToolTipText = command.ToolTip };
+				AddBarItems(split.DropDownItems, popupBar);
+				split.DropDownOpening += (sender, e) =>
+				{
+					split.DropDownItems.Clear();
+					AddBarItems(split.DropDownItems, popupBar);
+				};
+				split.ButtonClick += (sender, e) => ServiceManager.Commands.InvokeCommand(command, null);
+				items.Add(split);
+				return;
+			}
 			System.Windows.Forms.ToolStripMenuItem same = items.OfType<System.Windows.Forms.ToolStripMenuItem>().FirstOrDefault(shown => shown.Text == command.Text);
 			if (same != null && (status == Core.Interfaces.Services.Command.CommandStatus.NotSupported || !Equals(same.Tag, Core.Interfaces.Services.Command.CommandStatus.NotSupported)))
 				return;

@@ -29,6 +29,10 @@ namespace Devart.Shell
 				Guid? id = type.GetCustomAttribute<DocumentFactoryAttribute>()?.Id;
 				if (id.HasValue)
 					factoriesById[id.Value] = factory;
+				DocumentFactoryFilterAttribute filter = type.GetCustomAttributes<DocumentFactoryFilterAttribute>().FirstOrDefault();
+				string own = type.GetCustomAttributes<DocumentFactoryExtensionAttribute>().OrderBy(extension => extension.Order).FirstOrDefault(extension => extension.Extension != "*")?.Extension;
+				if (id.HasValue && filter != null && own != null)
+					NewDocumentKinds.Add(Tuple.Create(FilterText(filter).Split('|')[0], id.Value, own));
 				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
 				{
 					if (!factories.TryGetValue(extension.Extension, out KeyValuePair<int, IDocumentFactory> known) || extension.Order < known.Key)
@@ -37,11 +41,24 @@ namespace Devart.Shell
 			}
 		}
 
+		/// <summary>
+		/// The kinds of document New File makes: each factory with an id, a file filter and an extension of its own, as the
+		/// filter's description, the factory's id and the extension.
+		/// </summary>
+		public List<Tuple<string, Guid, string>> NewDocumentKinds { get; } = new List<Tuple<string, Guid, string>>();
+
+		/// <summary>
+		/// A filter text is "description|patterns", pairs of them one after another.
+		/// </summary>
+		private static string FilterText (DocumentFactoryFilterAttribute filter)
+		{
+			return Convert.ToString(filter.Resource?.GetProperty(filter.Name ?? string.Empty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null));
+		}
+
 		public override IEnumerable<Tuple<string, string>> GetSupportedExtensions ()
 		{
-			// A filter text is "description|patterns", pairs of them one after another.
 			return filters.OrderBy(filter => filter.Order)
-				.Select(filter => Convert.ToString(filter.Resource?.GetProperty(filter.Name ?? string.Empty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null)).Split('|'))
+				.Select(filter => FilterText(filter).Split('|'))
 				.SelectMany(parts => Enumerable.Range(0, parts.Length / 2).Select(i => Tuple.Create(parts[2 * i + 1], parts[2 * i])))
 				.Distinct()
 				.ToList();

@@ -15,7 +15,7 @@ namespace Devart.Shell.Studio
 	/// Stands in for the studio host: the shell with a main window that the GUI edition of the program is built on. It starts as
 	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
 	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
-	/// until the window closes. The main window draws the command bars as its menu and is the ISynchronizeInvoke the modules
+	/// until the window closes. The main window draws the command bars as its menu and toolbars and is the ISynchronizeInvoke the modules
 	/// post to; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
 	/// and keeps no session between runs, so there is nothing to restore.
 	/// </summary>
@@ -70,12 +70,14 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The host's handlers: Save writes the active document; Execute runs the active SQL document; Copy and Select All
+		/// The host's handlers: Open and New File open a document; Save writes the active document; Execute runs the active SQL document; Copy and Select All
 		/// work on the focused control; the connection commands open the connection dialog.
 		/// </summary>
 		protected virtual void RegisterCommandHandlers ()
 		{
 			commandTarget.RegisterCommandHandlers("Save", "Standard", OnSave, OnSaveStatus);
+			commandTarget.RegisterCommandHandlers("Open", "Standard", OnOpen, null);
+			commandTarget.RegisterCommandHandlers("NewFile", "Standard", OnNewFile, null);
 			commandTarget.RegisterCommandHandlers("Execute", "Standard", OnExecute, OnExecuteStatus);
 			commandTarget.RegisterCommandHandlers("Copy", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
@@ -117,6 +119,46 @@ namespace Devart.Shell.Studio
 			string file = RecentFile(command);
 			command.Visible = file != null;
 			command.Text = file == null ? string.Empty : (RecentFileIndex(command) + 1) + " " + file;
+		}
+
+		/// <summary>
+		/// Opens the file the user chooses as a file named on the command line opens.
+		/// </summary>
+		private void OnOpen (ICommand command, ref CommandStatus status, object parameter)
+		{
+			IEnumerable<string> kinds = (ServiceManager.Documents as AbstractDocumentService)?.GetSupportedExtensions().Select(kind => kind.Item2 + "|" + kind.Item1) ?? Enumerable.Empty<string>();
+			using (OpenFileDialog dialog = new OpenFileDialog { Filter = string.Join("|", new[] { "All Files (*.*)|*.*" }.Concat(kinds)) })
+			{
+				if (dialog.ShowDialog(ServiceManager.Windows?.DialogOwner) == DialogResult.OK)
+					OpenFile(dialog.FileName, null);
+			}
+		}
+
+		/// <summary>
+		/// Makes a new document of the kind the user chooses among those of the document factories (Document1.ddoc...).
+		/// </summary>
+		private void OnNewFile (ICommand command, ref CommandStatus status, object parameter)
+		{
+			if (!(ServiceManager.Documents is DocumentService documents))
+				return;
+			using (Form dialog = new Form { Text = "New File", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, ClientSize = new System.Drawing.Size(360, 240) })
+			{
+				ListBox list = new ListBox { Name = "kinds", DisplayMember = "Item1", Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(336, 180) };
+				list.Items.AddRange(documents.NewDocumentKinds.ToArray<object>());
+				list.SelectedIndex = list.Items.Count > 0 ? 0 : -1;
+				Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(189, 204) };
+				Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(270, 204) };
+				list.DoubleClick += (sender, e) => ok.PerformClick();
+				dialog.Controls.AddRange(new Control[] { list, ok, cancel });
+				dialog.AcceptButton = ok;
+				dialog.CancelButton = cancel;
+				if (dialog.ShowDialog(ServiceManager.Windows?.DialogOwner) != DialogResult.OK || !(list.SelectedItem is Tuple<string, Guid, string> kind))
+					return;
+				int number = 1;
+				while (documents.FindDocument("Document" + number + "." + kind.Item3) != null)
+					number++;
+				OpenEditor("Document" + number + "." + kind.Item3, kind.Item2, new DocumentData());
+			}
 		}
 
 		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
@@ -224,6 +266,8 @@ namespace Devart.Shell.Studio
 			bars.AddCommandBar(CommandBarType.Menu, "CRViewOtherWindowsMenu", "Other &Windows", "CRViewMenu", 3000);
 			bars.AddCommandBar(CommandBarType.Menu, "CRToolsMenu", "&Tools", CommandBarService.MainMenu, 800);
 			bars.AddCommandBar(CommandBarType.Menu, "CRHelpMenu", "&Help", CommandBarService.MainMenu, 1000);
+			commands.Add("Open", "Standard", "File", "&Open...", "Open a file", -1);
+			commands.Add("NewFile", "Standard", "File", "New &File...", "Make a new document", -1);
 			commands.Add("Save", "Standard", "File", "&Save", "Save the active document", -1);
 			commands.Add("Execute", "Standard", "SQL", "E&xecute", "Execute the script of the active SQL document", -1);
 			commands.Add("Copy", "Standard", "Edit", "&Copy", "Copy the selection", -1);
@@ -252,6 +296,8 @@ namespace Devart.Shell.Studio
 			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1000, 700) })
 			{
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
+				foreach (ToolStrip toolbar in ((CommandBarService)ServiceManager.CommandBars).CreateToolbars())
+					MainForm.Controls.Add(toolbar);
 				MainForm.MainMenuStrip = ((CommandBarService)ServiceManager.CommandBars).CreateMainMenu(((ShellIntegration)Integration).RegisteredCommands);
 				MainForm.Controls.Add(MainForm.MainMenuStrip);
 				MainForm.FormClosing += OnMainFormClosing;
