@@ -131,7 +131,7 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// Database > New Connection: a login the server refuses is told and not made; one it accepts is made through the
-		/// connection service, and the next start makes it again.
+		/// connection service, and the next start makes it again: two of one login to two databases, each with its own.
 		/// </summary>
 		[Fact]
 		public void ANewConnectionFromTheDatabaseMenuIsMadeAndKeptForTheNextStart ()
@@ -142,6 +142,8 @@ namespace BackEnd.Tests
 			System.Data.Common.DbConnectionStringBuilder login = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = server };
 			string identity = string.Format("{0}@{1}:{2}", login["User Id"], login["Server"], login["Port"]);
 			string kept = null, before = null;
+			string[] databases = { "mysql", "information_schema" };
+			int made = 0;
 			try
 			{
 				StudioHost.Run("Ent", shell =>
@@ -161,17 +163,19 @@ namespace BackEnd.Tests
 							dialog.Controls["port"].Text = (string)login["Port"];
 							dialog.Controls["user"].Text = (string)login["User Id"];
 							dialog.Controls["password"].Text = messages.Shown.Count == 0 ? "wrong" : (string)login["Password"];
+							dialog.Controls["database"].Text = databases[made];
 							if (messages.Shown.Count > 0)
-								user.Stop();
+								made++;
 							((Button)dialog.Controls["ok"]).PerformClick();
 						};
 						user.Start();
 						MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("NewConnectionNew", "SytaTor").Text).PerformClick();
+						MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("NewConnectionNew", "SytaTor").Text).PerformClick();
 					}
 					Assert.Contains("Access denied", messages.Shown.Single());
-					Assert.Single(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity && connection.ConnectionSupport.IsOpen);
+					Assert.Equal(databases, ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections().Where(connection => connection.ConnectionSupport.ServerIdentity == identity && connection.ConnectionSupport.IsOpen).Select(connection => connection.Database));
 				});
-				StudioHost.Run("Ent", shell => Assert.Contains(ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections(), connection => connection.ConnectionSupport.ServerIdentity == identity));
+				StudioHost.Run("Ent", shell => Assert.Equal(databases, ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().GetConnections().Where(connection => connection.ConnectionSupport.ServerIdentity == identity).Select(connection => connection.Database).Intersect(databases)));
 			}
 			finally
 			{

@@ -77,7 +77,7 @@ namespace Devart.Shell.Studio
 				return false;
 			using (Form dialog = new Form { Text = "Choose Connection", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, ClientSize = new System.Drawing.Size(360, 120) })
 			{
-				ComboBox connections = new ComboBox { Name = "connection", DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", Location = new System.Drawing.Point(100, 12), Width = 245 };
+				ComboBox connections = new ComboBox { Name = "connection", DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, Location = new System.Drawing.Point(100, 12), Width = 245 };
 				ComboBox databases = new ComboBox { Name = "database", Location = new System.Drawing.Point(100, 44), Width = 245 };
 				connections.SelectedIndexChanged += (sender, e) =>
 				{
@@ -93,6 +93,7 @@ namespace Devart.Shell.Studio
 					}
 					databases.Text = connection.Database;
 				};
+				connections.Format += (sender, e) => e.Value = ((IDataConnection)e.ListItem).Name + (string.IsNullOrEmpty(((IDataConnection)e.ListItem).Database) ? string.Empty : " (" + ((IDataConnection)e.ListItem).Database + ")");
 				connections.Items.AddRange(service.GetConnections().ToArray<object>());
 				connections.SelectedIndex = 0;
 				Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(189, 84) };
@@ -142,7 +143,7 @@ namespace Devart.Shell.Studio
 				return;
 			}
 			List<DataConnectionModelSerializer> kept = Read();
-			kept.Add(new DataConnectionModelSerializer(connection.ConnectionSupport.DataConnectionModel));
+			kept.Add(new DataConnectionModelSerializer(connection));
 			using (StreamWriter writer = new StreamWriter(Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), FileName)))
 				new XmlSerializer(typeof(List<DataConnectionModelSerializer>)).Serialize(writer, kept);
 			Connection = connection;

@@ -33,6 +33,16 @@ namespace Devart.SytaTor
 			ConnectionString = Protect(connection.ConnectionSupport.ConnectionString, true);
 		}
 
+		/// <summary>
+		/// The connection given itself (of several with one model, such as one login's connections to two databases).
+		/// </summary>
+		public DataConnectionModelSerializer(IDataConnection connection)
+		{
+			dataConnectionModel = connection.ConnectionSupport.DataConnectionModel;
+			Provider = connection.Provider;
+			ConnectionString = Protect(connection.ConnectionSupport.ConnectionString, true);
+		}
+
 		public string Provider { get; set; }
 
 		public string ConnectionString { get; set; }
