@@ -5,7 +5,8 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The window of a document: a form that shows one of the document's views at a time (the control the document makes
-	/// for it); its caption is the document's name, with "*" while the document is modified.
+	/// for it); its caption is the document's name, with "*" while the document is modified, brought up to date whenever the
+	/// loop is idle (a text editor marks its document modified without telling).
 	/// </summary>
 	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
 	{
@@ -24,6 +25,15 @@ namespace Devart.Shell
 				?? (document as Document)?.Views.FirstOrDefault();
 			if (first != null)
 				ShowView(first, false);
+			Application.Idle += OnIdle;
+		}
+
+		private void OnIdle (object sender, System.EventArgs e)
+		{
+			if (IsDisposed)
+				Application.Idle -= OnIdle;
+			else
+				OnDocumentStateChanged();
 		}
 
 		public IDocument Document { get; }
@@ -77,7 +87,9 @@ namespace Devart.Shell
 
 		public void OnDocumentStateChanged ()
 		{
-			Text = Document.Name + (Document.Modified ? "*" : string.Empty);
+			string caption = Document.Name + (Document.Modified ? "*" : string.Empty);
+			if (Text != caption)
+				Text = caption;
 		}
 
 		public void ShowNoActivate ()
@@ -110,6 +122,7 @@ namespace Devart.Shell
 		protected override void OnFormClosed (FormClosedEventArgs e)
 		{
 			base.OnFormClosed(e);
+			Application.Idle -= OnIdle;
 			service.OnWindowClosed(this);
 		}
 
