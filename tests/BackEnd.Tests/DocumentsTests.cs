@@ -214,5 +214,36 @@ namespace BackEnd.Tests
 				Assert.Equal("SELECT 3;", System.IO.File.ReadAllText(file));
 			}, file);
 		}
+
+		/// <summary>
+		/// New File on the main window's toolbar offers the document factories' kinds; the documentation one makes a new
+		/// .ddoc in a window of its own.
+		/// </summary>
+		[Fact]
+		public void NewFileMakesADocumentOfTheKindChosen ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ToolStripItem newFile = shell.MainForm.Controls.OfType<ToolStrip>().Where(strip => !(strip is MenuStrip)).SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == ServiceManager.Commands.FindCommand("NewFile", "Standard").Text);
+				using (Timer user = new Timer { Interval = 50 })
+				{
+					user.Tick += (sender, e) =>
+					{
+						Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("kinds") && form.Visible);
+						if (dialog == null)
+							return;
+						ListBox kinds = (ListBox)dialog.Controls["kinds"];
+						kinds.SelectedItem = kinds.Items.Cast<Tuple<string, Guid, string>>().Single(kind => kind.Item3 == "ddoc");
+						((IButtonControl)dialog.AcceptButton).PerformClick();
+					};
+					user.Start();
+					newFile.PerformClick();
+				}
+				IDocument document = ServiceManager.Documents.Single();
+				Assert.Equal("Document1.ddoc", document.Moniker);
+				Assert.Equal(typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, ((Document)document).EditorFactoryId);
+				Assert.NotNull(((Document)document).Window);
+			});
+		}
 	}
 }
