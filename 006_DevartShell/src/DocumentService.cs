@@ -29,6 +29,10 @@ namespace Devart.Shell
 				Guid? id = type.GetCustomAttribute<DocumentFactoryAttribute>()?.Id;
 				if (id.HasValue)
 					factoriesById[id.Value] = factory;
+				DocumentFactoryFilterAttribute filter = type.GetCustomAttributes<DocumentFactoryFilterAttribute>().FirstOrDefault();
+				string own = type.GetCustomAttributes<DocumentFactoryExtensionAttribute>().OrderBy(extension => extension.Order).FirstOrDefault(extension => extension.Extension != "*")?.Extension;
+				if (id.HasValue && filter != null && own != null)
+					NewDocumentKinds.Add(Tuple.Create(FilterText(filter).Split('|')[0], id.Value, own));
 				foreach (DocumentFactoryExtensionAttribute extension in type.GetCustomAttributes<DocumentFactoryExtensionAttribute>())
 				{
 					if (!factories.TryGetValue(extension.Extension, out KeyValuePair<int, IDocumentFactory> known) || extension.Order < known.Key)
@@ -37,11 +41,24 @@ namespace Devart.Shell
 			}
 		}
 
+		/// <summary>
+		/// The kinds of document New File makes: each factory with an id, a file filter and an extension of its own, as the
+		/// filter's description, the factory's id and the extension.
+		/// </summary>
+		public List<Tuple<string, Guid, string>> NewDocumentKinds { get; } = new List<Tuple<string, Guid, string>>();
+
+		/// <summary>
+		/// A filter text is "description|patterns", pairs of them one after another.
+		/// </summary>
+		private static string FilterText (DocumentFactoryFilterAttribute filter)
+		{
+			return Convert.ToString(filter.Resource?.GetProperty(filter.Name ?? string.Empty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null));
+		}
+
 		public override IEnumerable<Tuple<string, string>> GetSupportedExtensions ()
 		{
-			// A filter text is "description|patterns", pairs of them one after another.
 			return filters.OrderBy(filter => filter.Order)
-				.Select(filter => Convert.ToString(filter.Resource?.GetProperty(filter.Name ?? string.Empty, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null)).Split('|'))
+				.Select(filter => FilterText(filter).Split('|'))
 				.SelectMany(parts => Enumerable.Range(0, parts.Length / 2).Select(i => Tuple.Create(parts[2 * i + 1], parts[2 * i])))
 				.Distinct()
 				.ToList();
@@ -94,12 +111,19 @@ namespace Devart.Shell
 			return documents.FirstOrDefault(document => string.Equals(document.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
 		}
 
+		/// <summary>
+		/// Closes the documents with their windows; with Ask, each may refuse (OnSaving) and a modified one asks to be saved
+		/// first: Cancel, or a save not done, keeps it and those after it open.
+		/// </summary>
 		public void CloseDocuments (IEnumerable<IDocument> closing, SaveOptions options)
 		{
 			foreach (IDocument document in closing.ToList())
 			{
-				if (!documents.Remove(document))
+				if (!documents.Contains(document))
 					continue;
+				if (options == SaveOptions.Ask && !AskToSave(document))
+					return;
+				documents.Remove(document);
 				if (ActiveDocument == document)
 					ActiveDocument = null;
 				(document as Document)?.OnClosing();
@@ -111,6 +135,27 @@ namespace Devart.Shell
 				(document as IDisposable)?.Dispose();
 				window?.Close();
 			}
+		}
+
+		/// <summary>
+		/// Whether the closing document may go: its OnSaving lets it, and a modified one is saved (Yes; a new one as the user
+		/// names it) or its changes are left (No).
+		/// </summary>
+		private bool AskToSave (IDocument document)
+		{
+			SaveOptions options = SaveOptions.Ask;
+			try
+			{
+				(document as Document)?.OnSaving(ref options);
+			}
+			catch (OperationCanceledException)
+			{
+				return false;
+			}
+			if (!document.Modified)
+				return true;
+			int answer = ServiceManager.Messages.ShowMessage(ServiceManager.Windows?.DialogOwner, "Save changes to " + document.Name + "?", null, new[] { GlossaryRes.YesButton, GlossaryRes.NoButton, GlossaryRes.CancelButton }, 0, 2, MessageIcon.Question);
+			return answer == 1 || answer == 0 && this.SaveDocument(document, document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null);
 		}
 
 		private void OnDocumentPropertyChanged (object sender, PropertyChangedEventArgs e)

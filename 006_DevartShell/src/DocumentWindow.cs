@@ -5,11 +5,13 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The window of a document: a form that shows one of the document's views at a time (the control the document makes
-	/// for it); its caption is the document's name, with "*" while the document is modified.
+	/// for it); its caption is the document's name, with "*" while the document is modified, brought up to date whenever the
+	/// loop is idle (a text editor marks its document modified without telling).
 	/// </summary>
 	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
 	{
 		private readonly ToolWindowService service;
+		private bool closing;
 
 		public DocumentWindow (IDocument document, ToolWindowService service)
 		{
@@ -23,6 +25,15 @@ namespace Devart.Shell
 				?? (document as Document)?.Views.FirstOrDefault();
 			if (first != null)
 				ShowView(first, false);
+			Application.Idle += OnIdle;
+		}
+
+		private void OnIdle (object sender, System.EventArgs e)
+		{
+			if (IsDisposed)
+				Application.Idle -= OnIdle;
+			else
+				OnDocumentStateChanged();
 		}
 
 		public IDocument Document { get; }
@@ -76,7 +87,9 @@ namespace Devart.Shell
 
 		public void OnDocumentStateChanged ()
 		{
-			Text = Document.Name + (Document.Modified ? "*" : string.Empty);
+			string caption = Document.Name + (Document.Modified ? "*" : string.Empty);
+			if (Text != caption)
+				Text = caption;
 		}
 
 		public void ShowNoActivate ()
@@ -89,6 +102,34 @@ namespace Devart.Shell
 		{
 			ShowNoActivate();
 			Activate();
+		}
+
+		/// <summary>
+		/// The window closed by the user closes its document (a modified one asks first); one the document service closes
+		/// goes with its document.
+		/// </summary>
+		protected override void OnFormClosing (FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (closing || e.Cancel || ServiceManager.Documents == null)
+				return;
+			closing = true;
+			ServiceManager.Documents.CloseDocuments(new[] { Document }, SaveOptions.Ask);
+			e.Cancel = ServiceManager.Documents.Contains(Document);
+			closing = !e.Cancel;
+		}
+
+		protected override void OnFormClosed (FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			Application.Idle -= OnIdle;
+			service.OnWindowClosed(this);
+		}
+
+		void IWindow.Close ()
+		{
+			if (!closing)
+				Close();
 		}
 
 		protected override void OnActivated (System.EventArgs e)

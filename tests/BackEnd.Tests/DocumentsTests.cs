@@ -175,5 +175,75 @@ namespace BackEnd.Tests
 				Assert.Equal("line", System.IO.File.ReadAllText(logFile));
 			});
 		}
+
+		/// <summary>
+		/// A changed document's window closed by the user asks to save it: Cancel keeps it open (quitting too), No closes it
+		/// unsaved and out of the document service, so reopening the file shows the file's text; Yes saves it as it closes.
+		/// </summary>
+		[Fact]
+		public void ClosingAChangedDocumentAsksToSaveItAndTakesItOutOfTheService ()
+		{
+			string file = File("script.sql", "SELECT 1;", Encoding.UTF8);
+			StudioHost.Run("Ent", shell =>
+			{
+				Answers answers = new Answers { Answer = 2 };
+				ServiceManager.Container.RegisterInstance<IMessageService>(answers);
+				TextDocument document = (TextDocument)ServiceManager.Documents.ActiveDocument;
+				// Text set by code leaves the editor unmodified; the user's typing marks it.
+				document.Text = "SELECT 2;";
+				document.SetModified(true);
+				((Form)document.Window).Close();
+				Assert.Equal("Save changes to script.sql?", answers.Asked);
+				shell.MainForm.Close();
+				Assert.False(shell.MainForm.IsDisposed);
+				Assert.Contains(document, ServiceManager.Documents);
+
+				answers.Answer = 1;
+				((Form)document.Window).Close();
+				Assert.Empty(ServiceManager.Documents);
+				Assert.Null(ServiceManager.Documents.ActiveDocument);
+				Assert.True(shell.OpenFile(file, null));
+				document = (TextDocument)ServiceManager.Documents.Single();
+				Assert.Equal("SELECT 1;", document.Text);
+
+				answers.Answer = 0;
+				document.Text = "SELECT 3;";
+				document.SetModified(true);
+				((Form)document.Window).Close();
+				Assert.Empty(ServiceManager.Documents);
+				Assert.Equal("SELECT 3;", System.IO.File.ReadAllText(file));
+			}, file);
+		}
+
+		/// <summary>
+		/// New File on the main window's toolbar offers the document factories' kinds; the documentation one makes a new
+		/// .ddoc in a window of its own.
+		/// </summary>
+		[Fact]
+		public void NewFileMakesADocumentOfTheKindChosen ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ToolStripItem newFile = shell.MainForm.Controls.OfType<ToolStrip>().Where(strip => !(strip is MenuStrip)).SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == ServiceManager.Commands.FindCommand("NewFile", "Standard").Text);
+				using (Timer user = new Timer { Interval = 50 })
+				{
+					user.Tick += (sender, e) =>
+					{
+						Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("kinds") && form.Visible);
+						if (dialog == null)
+							return;
+						ListBox kinds = (ListBox)dialog.Controls["kinds"];
+						kinds.SelectedItem = kinds.Items.Cast<Tuple<string, Guid, string>>().Single(kind => kind.Item3 == "ddoc");
+						((IButtonControl)dialog.AcceptButton).PerformClick();
+					};
+					user.Start();
+					newFile.PerformClick();
+				}
+				IDocument document = ServiceManager.Documents.Single();
+				Assert.Equal("Document1.ddoc", document.Moniker);
+				Assert.Equal(typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, ((Document)document).EditorFactoryId);
+				Assert.NotNull(((Document)document).Window);
+			});
+		}
 	}
 }
