@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common.Document;
+using Devart.SytaTor;
 using Devart.SytaTor.DataGeneration;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Generators;
@@ -20,7 +21,7 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The data generator's module and .dgen document behind the licence check: the document factory the program
-	/// exports opens a project file, the New Data Generation command opens a project window (under the X display).
+	/// exports opens a project file; in the studio, New Data Generation makes a project document on the database the user picks.
 	/// </summary>
 	[Collection("Windows Forms")]
 	public class DataGenerationDocumentTests : IDisposable
@@ -93,58 +94,52 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void NewDataGenerationOpensAProjectWindowAndTheDesignViewEditsTheProject ()
+		public void NewDataGenerationMakesAProjectOnThePickedDatabaseThatTheDesignViewEditsAndSaveWrites ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			Scalar("DROP DATABASE IF EXISTS backend_dgnew; CREATE DATABASE backend_dgnew; CREATE TABLE backend_dgnew.orders (id INT PRIMARY KEY, amount TINYINT NOT NULL); "
+				+ "CREATE TABLE backend_dgnew.customers (id INT PRIMARY KEY); CREATE VIEW backend_dgnew.big AS SELECT * FROM backend_dgnew.orders");
+			StudioHost.Run("Ent", shell =>
 			{
+				IDataConnectionSupport connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, server).ConnectionSupport;
+				// The user picks the connection and database, then OK.
+				EventHandler answer = null;
+				answer = (sender, e) =>
+				{
+					var wizard = Application.OpenForms.OfType<Devart.SytaTor.DataGeneration.Views.PropertiesWizard.PropertiesWizard>().SingleOrDefault();
+					if (wizard == null)
+						return;
+					Application.Idle -= answer;
+					wizard.ConnectionSupport = connection;
+					wizard.Database = "backend_dgnew";
+					((Button)wizard.Controls.Find("btOk", false).Single()).PerformClick();
+				};
+				Application.Idle += answer;
 				ICommand command = ServiceManager.Commands.FindCommand(DgModule.NewDataGenerationCommand, DgModule.CommandGroup);
-				Assert.NotNull(command);
-				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, "Server=127.0.0.1"));
-				Form window = Application.OpenForms.Cast<Form>().Single(f => f.Tag is DataGenerationDocument);
-				try
-				{
-					DataGenerationDocument created = (DataGenerationDocument)window.Tag;
-					Assert.Equal("Data Generation1.dgen", window.Text);
-					Assert.Equal("Server=127.0.0.1", created.Project.Connection);
-					Assert.True(created.IsNew);
-					Assert.Empty(window.Controls.OfType<DataGenerationProjectView>().Single().Tables.Items);
-				}
-				finally
-				{
-					window.Close();
-				}
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, null));
+				DataGenerationDocument document = Assert.IsType<DataGenerationDocument>(ServiceManager.Documents.ActiveDocument);
+				Assert.Equal("Data Generation1.dgen", document.Name);
+				Assert.True(document.IsNew);
+				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
+				Assert.Equal(new[] { "customers 1000 True", "orders 1000 True" }, view.Tables.Items.Cast<ListViewItem>()
+					.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
+				view.Tables.Items[1].Selected = true;
+				Assert.Equal(new[] { "id INT MySqlIntegerGenerator", "amount TINYINT MySqlTinyIntegerGenerator" }, view.Columns.Items.Cast<ListViewItem>()
+					.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text));
 
-				DataGenerationDocument document = (DataGenerationDocument)Factory(run).CreateDocument(null, new DocumentData());
-				document.Load(Project());
-				Form projectWindow = DgModule.ShowDocument(document);
-				try
-				{
-					DataGenerationProjectView view = projectWindow.Controls.OfType<DataGenerationProjectView>().Single();
-					Assert.Equal(new[] { "orders 250 True", "customers 40 False" }, view.Tables.Items.Cast<ListViewItem>()
-						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
-					Assert.Equal(new[] { "id int False", "amount tinyint True" }, view.Columns.Items.Cast<ListViewItem>()
-						.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.Checked));
-					Assert.Equal("MySqlTinyIntegerGeneratorOptions", view.Columns.Items[1].SubItems[2].Text);
-
-					// Checking a table in the view puts it into the project and marks the document changed.
-					Assert.False(document.Modified);
-					view.Tables.Items[1].Checked = true;
-					Assert.True(document.Project.Tables[1].Checked);
-					Assert.True(document.Modified);
-					view.Tables.Items[1].Selected = true;
-					Assert.Empty(view.Columns.Items);
-
-					string saved = Path.Combine(directory, "saved.dgen");
-					document.Save(saved);
-					Assert.False(document.Modified);
-					Assert.True(DgDocument.Load(saved).Tables[1].Checked);
-				}
-				finally
-				{
-					projectWindow.Close();
-				}
-			}
+				// Unchecking a table in the view takes it out of the run; Save writes the project to the file.
+				view.Tables.Items[0].Checked = false;
+				Assert.False(document.Project.Tables[0].Checked);
+				string saved = Path.Combine(directory, "saved.dgen");
+				Assert.True(ServiceManager.Documents.SaveDocument(document, SaveOptions.Overrite, saved));
+				Assert.False(document.Modified);
+				Assert.Equal(saved, document.Moniker);
+				DgDocument project = DgDocument.Load(saved);
+				Assert.Equal(new[] { "customers False", "orders True" }, project.Tables.Select(t => t.Name + " " + t.Checked));
+				Assert.Equal(new[] { server, "backend_dgnew" }, new[] { project.Connection, project.Database });
+			});
 		}
 
 		private static SpinEdit Spin (Control view, string name)
@@ -343,8 +338,9 @@ namespace BackEnd.Tests
 			if (server == null)
 				return;
 			Scalar("DROP DATABASE IF EXISTS backend_dgdoc; CREATE DATABASE backend_dgdoc; "
-				+ "CREATE TABLE backend_dgdoc.orders (id INT AUTO_INCREMENT PRIMARY KEY, amount TINYINT NOT NULL, note VARCHAR(40) NOT NULL); "
-				+ "CREATE TABLE backend_dgdoc.customers (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(60) NOT NULL)");
+				+ "CREATE TABLE backend_dgdoc.customers (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(60) NOT NULL); "
+				+ "CREATE TABLE backend_dgdoc.orders (id INT AUTO_INCREMENT PRIMARY KEY, amount TINYINT NOT NULL, note VARCHAR(40) NOT NULL, "
+				+ "customer_id INT NOT NULL, FOREIGN KEY (customer_id) REFERENCES backend_dgdoc.customers (id))");
 			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgdoc" };
 			project.Tables.Add(new DgDocumentTable { Name = "orders", RowCount = 25 });
 			project.Tables.Add(new DgDocumentTable { Name = "customers", RowCount = 12 });
@@ -356,9 +352,10 @@ namespace BackEnd.Tests
 			{
 				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.FindDocument(fileName);
 				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
-				// The database's columns with their generators; the auto-increment key is left to the server.
-				Assert.Equal(new[] { "id INT  False", "amount TINYINT MySqlTinyIntegerGenerator True", "note VARCHAR MySqlStringRegularExpressionGenerator True" },
-					view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.Checked));
+				// The database's columns with their generators; the auto-increment key is left to the server, the foreign key
+				// takes the referenced column's values.
+				string[] columns = { "id INT  False", "amount TINYINT MySqlTinyIntegerGenerator True", "note VARCHAR MySqlStringRegularExpressionGenerator True", "customer_id INT MySqlTableValuesGenerator True" };
+				Assert.Equal(columns, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.Checked));
 				Assert.Equal(new[] { false, false, true }, view.Tables.Items.Cast<ListViewItem>().Select(i => i.ToolTipText == DataGeneratorSR.TableMissing));
 
 				// The user populates, then closes the step.
@@ -377,8 +374,14 @@ namespace BackEnd.Tests
 				Application.Idle += answer;
 				ICommand synchronize = ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare");
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(synchronize, null));
+				// The Design view still reads the database after the populate step.
+				view.Tables.Items[1].Selected = true;
+				view.Tables.Items[0].Selected = true;
+				Assert.Equal(columns, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.Checked));
 			}, fileName);
-			Assert.Equal("Table backend_dgdoc.orders: 25 rows inserted.\r\nTable backend_dgdoc.customers: 12 rows inserted.\r\n", output.Replace(Environment.NewLine, "\r\n"));
+			// The referenced table is filled first; each order's customer is one of them.
+			Assert.Equal("Table backend_dgdoc.customers: 12 rows inserted.\r\nTable backend_dgdoc.orders: 25 rows inserted.\r\n", output.Replace(Environment.NewLine, "\r\n"));
+			Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgdoc.orders WHERE customer_id NOT IN (SELECT id FROM backend_dgdoc.customers)")));
 			Assert.Equal(25L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgdoc.orders")));
 			Assert.Equal(12L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgdoc.customers")));
 		}

@@ -21,6 +21,7 @@ namespace Devart.SytaTor.DataGeneration
 		private readonly CommandTargetHelper commandTarget = new CommandTargetHelper();
 		private DataGenerationProjectView designControl;
 		private IDataConnectionSupport connection;
+		private bool openedConnection;
 
 		public DataGenerationDocument(string providerId, IDocumentData documentData)
 			: base(documentData)
@@ -52,6 +53,34 @@ namespace Devart.SytaTor.DataGeneration
 			}
 		}
 
+		/// <summary>
+		/// A new project, named, on the connection's database: each of its tables, with the generators the database's
+		/// columns get.
+		/// </summary>
+		public void Create(string name, IDataConnectionSupport connectionSupport, string database)
+		{
+			Name = Moniker = name;
+			Project.Connection = connectionSupport.ConnectionString;
+			Project.Database = database;
+			connectionSupport.Open();
+			Project.Tables.AddRange(new MySql.MySqlDgDataWriter(connectionSupport).ReadTables(database).Select(table => new DgDocumentTable { Name = table }));
+			SetModified(true);
+		}
+
+		public override void GetFormatList(System.Collections.IList formatList, ref int defIndex)
+		{
+			formatList.Add(DataGeneratorSR.DocumentDataGeneratorFileFilter);
+			defIndex = formatList.Count - 1;
+		}
+
+		/// <summary>
+		/// File > Save: the project goes to the file, which becomes the document's.
+		/// </summary>
+		public override void Save(string fileName, int formatIndex, bool remember)
+		{
+			Save(fileName);
+		}
+
 		public void Save(string fileName)
 		{
 			Project.Save(fileName);
@@ -81,23 +110,33 @@ namespace Devart.SytaTor.DataGeneration
 		/// </summary>
 		private Func<DgDocumentTable, System.Collections.Generic.List<Tuple<DgColumn, object>>> DatabaseColumns()
 		{
-			connection?.Close();
-			connection = null;
+			CloseConnection();
 			if (string.IsNullOrEmpty(Project.Connection))
 				return null;
 			try
 			{
+				// The program's connection of that string: closed with the document only when the document opened it.
 				connection = ServiceManager.Container.Resolve<IDataConnectionService>().CreateConnection(ProviderId, Project.Connection).ConnectionSupport;
+				openedConnection = !connection.IsOpen;
 				connection.Open();
 			}
 			catch (Exception exception)
 			{
 				Devart.Shell.Common.Tracer.WriteException(exception);
 				connection = null;
+				openedConnection = false;
 				return null;
 			}
 			DgPopulation population = new DgPopulation(Project, connection);
 			return population.Columns;
+		}
+
+		private void CloseConnection()
+		{
+			if (openedConnection)
+				connection.Close();
+			connection = null;
+			openedConnection = false;
 		}
 
 		private void OnPopulate(ICommand command, ref CommandStatus status, object parameter)
@@ -128,7 +167,7 @@ namespace Devart.SytaTor.DataGeneration
 			if (disposing)
 			{
 				designControl?.Dispose();
-				connection?.Close();
+				CloseConnection();
 			}
 			base.Dispose(disposing);
 		}

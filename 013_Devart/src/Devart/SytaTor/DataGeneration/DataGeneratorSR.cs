@@ -42,6 +42,10 @@ namespace Devart.SytaTor.DataGeneration
 		public static string DataPopulationWizardCaption => "Populate Data";
 		public static string PopulateButton => "Populate";
 		public static string CloseButton => "Close";
+		public static string PropertiesWizardCaption => "New Data Generation";
+		public static string ConnectionLabel => "&Connection:";
+		public static string DatabaseLabel => "&Database:";
+		public static string CancelButton => "Cancel";
 		public static string TableMissing => "The database has no table of this name.";
 	}
 }

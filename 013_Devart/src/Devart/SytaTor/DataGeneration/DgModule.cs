@@ -1,6 +1,6 @@
-using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Common.Document;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 
@@ -8,7 +8,7 @@ namespace Devart.SytaTor.DataGeneration
 {
 	/// <summary>
 	/// A provider's data generator module: it registers the data generation commands; New Data Generation opens a new
-	/// project of the provider in a document window.
+	/// project of the provider as a document.
 	/// </summary>
 	public abstract class DgModule : ModuleBase
 	{
@@ -38,30 +38,20 @@ namespace Devart.SytaTor.DataGeneration
 		}
 
 		/// <summary>
-		/// The new, unsaved project; the command's instance, when a string, is the connection it generates into.
+		/// The new, unsaved project on the connection and database the user picks, as a document of the studio.
 		/// </summary>
 		private void NewDataGeneration_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			DataGenerationDocument document = new DataGenerationDocument(ProviderId, null);
-			document.Name = string.Format(DataGeneratorSR.NewDocumentName, ++newDocuments);
-			document.Project.Connection = instance as string;
-			ShowDocument(document);
 			status = CommandStatus.Handled;
-		}
-
-		/// <summary>
-		/// Shows the document's Design view in a window of its own, closed with the document.
-		/// </summary>
-		public static Form ShowDocument(DataGenerationDocument document)
-		{
-			IDocumentView view = document.Views.First(v => v.Name == DataGenerationDocument.DesignView);
-			Control control = (Control)document.CreateViewControl(view);
-			control.Dock = DockStyle.Fill;
-			Form window = new Form { Text = document.Name, Width = 640, Height = 480, Tag = document };
-			window.Controls.Add(control);
-			window.FormClosed += (sender, e) => document.Dispose();
-			window.Show();
-			return window;
+			using (Views.PropertiesWizard.PropertiesWizard wizard = new Views.PropertiesWizard.PropertiesWizard(ProviderId))
+			{
+				if (wizard.ShowDialog(ServiceManager.Windows?.DialogOwner) != DialogResult.OK)
+					return;
+				string name = string.Format(DataGeneratorSR.NewDocumentName, ++newDocuments);
+				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.CreateDocument(name, new DocumentData());
+				document.Create(name, wizard.ConnectionSupport, wizard.Database);
+				ServiceManager.Windows.CreateDocumentWindow(document);
+			}
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Devart.Shell;
 using Devart.Shell.Core.CommandLine;
+using Devart.SytaTor.DataGeneration.Generators;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql;
 using Devart.SytaTor.DataGeneration.Options;
@@ -22,6 +23,7 @@ namespace Devart.SytaTor.DataGeneration
 		private readonly IDataConnectionSupport connectionSupport;
 		private readonly MySqlDataGeneratorRegistrator registrator = new MySqlDataGeneratorRegistrator();
 		private readonly MySqlDgDataWriter writer;
+		private readonly Dictionary<string, Dictionary<string, string[]>> references = new Dictionary<string, Dictionary<string, string[]>>(StringComparer.OrdinalIgnoreCase);
 
 		public DgPopulation(DgDocument document, IDataConnectionSupport connectionSupport)
 		{
@@ -69,7 +71,7 @@ namespace Devart.SytaTor.DataGeneration
 			if (string.IsNullOrEmpty(database))
 				throw new CommandLineException(CommandLineExitCodes.UsageError, "Neither the project nor the connection names a database.");
 			var work = new List<Tuple<DgDocumentTable, List<DgColumn>, List<object>>>();
-			foreach (DgDocumentTable table in document.Tables.Where(t => t.Checked))
+			foreach (DgDocumentTable table in ReferencedFirst(document.Tables.Where(t => t.Checked).ToList(), database))
 			{
 				List<DgColumn> columns = writer.ReadColumns(database, table.Name);
 				if (columns.Count == 0)
@@ -94,8 +96,35 @@ namespace Devart.SytaTor.DataGeneration
 		}
 
 		/// <summary>
+		/// The table's foreign-key columns with the schema, table and column each references.
+		/// </summary>
+		private Dictionary<string, string[]> References(string table)
+		{
+			Dictionary<string, string[]> tableReferences;
+			if (!references.TryGetValue(table, out tableReferences))
+				references.Add(table, tableReferences = writer.ReadReferences(Database, table));
+			return tableReferences;
+		}
+
+		/// <summary>
+		/// The tables in the order they are filled: a table after the other tables of the run that it references.
+		/// </summary>
+		private IEnumerable<DgDocumentTable> ReferencedFirst(List<DgDocumentTable> left, string database)
+		{
+			while (left.Count > 0)
+			{
+				DgDocumentTable next = left.FirstOrDefault(table => !References(table.Name).Values.Any(reference => string.Equals(reference[0], database, StringComparison.OrdinalIgnoreCase)
+					&& !string.Equals(reference[1], table.Name, StringComparison.OrdinalIgnoreCase)
+					&& left.Any(other => string.Equals(other.Name, reference[1], StringComparison.OrdinalIgnoreCase)))) ?? left[0];
+				left.Remove(next);
+				yield return next;
+			}
+		}
+
+		/// <summary>
 		/// The column's generator; null for a column that is left to the server (unchecked, computed,
-		/// auto-increment, or nullable with no generator for its type).
+		/// auto-increment, or nullable with no generator for its type). A foreign-key column the project gives no generator
+		/// takes the values of the column it references (the table-values generator).
 		/// </summary>
 		private object CreateGenerator(DgDocumentTable table, DgColumn column)
 		{
@@ -104,6 +133,7 @@ namespace Devart.SytaTor.DataGeneration
 				return null;
 			Type generatorType;
 			Guid id;
+			string[] reference = null;
 			if (projectColumn != null && Guid.TryParse(projectColumn.Generator, out id))
 			{
 				generatorType = registrator.FindGenerator(id);
@@ -111,7 +141,11 @@ namespace Devart.SytaTor.DataGeneration
 					throw new CommandLineException(CommandLineExitCodes.Error, string.Format("The generator {0} of column '{1}.{2}' is unknown.", projectColumn.Generator, table.Name, column.Name));
 			}
 			else
-				generatorType = registrator.FindGenerator(table.Name, column);
+			{
+				if (projectColumn?.Options == null)
+					References(table.Name).TryGetValue(column.Name, out reference);
+				generatorType = registrator.FindGenerator(table.Name, column, reference != null ? typeof(TableValuesGenerator) : null);
+			}
 			if (generatorType == null)
 			{
 				if (column.IsNullable)
@@ -125,6 +159,12 @@ namespace Devart.SytaTor.DataGeneration
 			else if (options is DatabaseTableValuesGeneratorOptions tableOptions)
 			{
 				tableOptions.ConnectionSupport = connectionSupport;
+				if (reference != null)
+				{
+					tableOptions.DatabaseName = reference[0];
+					tableOptions.TableName = reference[1];
+					tableOptions.ColumnName = reference[2];
+				}
 				if (string.IsNullOrEmpty(tableOptions.DatabaseName))
 					tableOptions.DatabaseName = Database;
 			}

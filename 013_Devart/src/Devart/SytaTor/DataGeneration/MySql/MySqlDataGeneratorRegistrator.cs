@@ -41,9 +41,10 @@ namespace Devart.SytaTor.DataGeneration.MySql
 		}
 
 		/// <summary>
-		/// The generator of highest priority for the column; null when no generator makes its type.
+		/// The generator of highest priority for the column (of the kind when one is given, such as the table-values
+		/// generator for a foreign-key column); null when no generator makes its type.
 		/// </summary>
-		public Type FindGenerator(string tableName, DgColumn column)
+		public Type FindGenerator(string tableName, DgColumn column, Type kind = null)
 		{
 			string typeName = column.DataType.Name;
 			// Unsigned types are named with a "u" in front (uint, udecimal...).
@@ -51,7 +52,7 @@ namespace Devart.SytaTor.DataGeneration.MySql
 				typeName = "u" + typeName;
 			Type best = null;
 			int bestPriority = int.MinValue;
-			foreach (Type type in generators.Where(t => GeneratesType(t, typeName)))
+			foreach (Type type in generators.Where(t => GeneratesType(t, typeName) && (kind == null || kind.IsAssignableFrom(t))))
 			{
 				foreach (DgMatchPatternAttribute pattern in DescribingType(type).GetCustomAttributes<DgMatchPatternAttribute>())
 				{

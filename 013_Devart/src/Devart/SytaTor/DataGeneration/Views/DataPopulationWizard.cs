@@ -58,9 +58,13 @@ namespace Devart.SytaTor.DataGeneration.Views
 		{
 			populateButton.Enabled = false;
 			IDataConnectionSupport connection = null;
+			bool opened = false;
 			try
 			{
+				// The program's connection of that string, which the document's Design view reads on too: closed again only
+				// when this step opened it.
 				connection = ServiceManager.Container.Resolve<IDataConnectionService>().CreateConnection(document.ProviderId, document.Project.Connection).ConnectionSupport;
+				opened = !connection.IsOpen;
 				connection.Open();
 				new DgPopulation(document.Project, connection).Run(line => output.AppendText(line + Environment.NewLine));
 			}
@@ -70,7 +74,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 			}
 			finally
 			{
-				connection?.Close();
+				if (opened)
+					connection.Close();
 			}
 		}
 	}
