@@ -221,11 +221,12 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// In the studio, a new .ddoc (the document factory's own) takes the program's connection in Add Connection's picker;
-		/// the database given, Generate writes the HTML pages into the folder typed in the dialog.
+		/// In the studio, a new .ddoc (the document factory's own) takes the program's connection, not open (as one kept from
+		/// an earlier run), in Add Connection's picker, whose hint names it; two tables picked in the database's objects,
+		/// listed when it is expanded, Generate writes their HTML pages into the folder typed in the dialog.
 		/// </summary>
 		[Fact]
-		public void NewDocumentOnAConnectionGeneratesHtmlIntoTheFolderChosen()
+		public void NewDocumentOnAKeptConnectionGeneratesHtmlOfTheTablesPickedIntoTheFolderChosen()
 		{
 			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
 			if (connectionString == null)
@@ -239,7 +240,9 @@ namespace BackEnd.Tests
 				IDataConnection connection = connections.CreateConnection(Constants.MySqlProviderId, connectionString);
 				connection.ConnectionSupport.Open();
 				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS backend_docdesign", null);
-				Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE IF NOT EXISTS backend_docdesign.customers (id INT PRIMARY KEY)", null);
+				foreach (string table in new[] { "customers", "orders", "notes" })
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE IF NOT EXISTS backend_docdesign." + table + " (id INT PRIMARY KEY)", null);
+				connection.ConnectionSupport.Close();
 				shell.OpenEditor("Documentation1.ddoc", typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, new Devart.Shell.Common.Document.DocumentData());
 				DataGeneratorDocument document = (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
 				// The dialogs are answered as they open: every connection listed is ticked and selected; the folder is typed.
@@ -250,6 +253,10 @@ namespace BackEnd.Tests
 					{
 						DataConnectionSelection.ConnectionSelectionViewModel rows = (DataConnectionSelection.ConnectionSelectionViewModel)Field(picker, "viewModel");
 						Assert.Equal(new[] { connection }, rows.Connections.Select(row => row.Connection));
+						DataGridView grid = (DataGridView)Field(picker, "gridMain");
+						DevExpress.Utils.ToolTipController tips = (DevExpress.Utils.ToolTipController)Field(picker, "toolTipController");
+						Assert.Contains(Enumerable.Range(0, grid.ColumnCount).Select(column => grid.GetCellDisplayRectangle(column, 0, false))
+							.Select(cell => tips.GetObjectInfo(grid, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2))?.Text), tip => tip != null && tip.Contains(connection.ConnectionSupport.ServerIdentity));
 						rows.Connections.Single().Included = true;
 						((Button)Field(picker, "btnConnect")).PerformClick();
 					}
@@ -265,11 +272,24 @@ namespace BackEnd.Tests
 					Control view = document.GetView();
 					view.BeginInvoke((Action)(() => ((DevExpress.XtraBars.BarItem)Field(view, "btnAddConnection")).PerformClick()));
 					PumpUntil(() => document.Model != null);
-					document.GetPresenter().LoadDatabases(new[] { "backend_docdesign" });
+					TreeList tree = (TreeList)Field(((Control)Field(view, "pnHostLeft")).Controls.OfType<Devart.SytaTor.Documenter.Views.TreeView>().Single(), "treeList");
+					Func<DevExpress.XtraTreeList.Nodes.TreeListNode, string> name = node => ((TreeNodeViewModel)node.Tag).Name;
+					DevExpress.XtraTreeList.Nodes.TreeListNode database = null;
+					PumpUntil(() => (database = tree.FindNode(node => name(node) == "backend_docdesign")) != null);
+					// The user opens the database's expander.
+					database.NativeNode.Expand();
+					PumpUntil(() => database.Nodes.Count > 0);
+					foreach (DevExpress.XtraTreeList.Nodes.TreeListNode table in database.Nodes.Single(node => name(node) == "Tables").Nodes.Where(node => name(node) != "notes"))
+					{
+						// As a click on its check box: the node is focused, then checked.
+						tree.SetFocusedNode(table);
+						tree.SetNodeCheckState(table, CheckState.Checked, true);
+					}
 					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
 					PumpUntil(() => generate.Enabled);
 					view.BeginInvoke((Action)(() => generate.PerformClick()));
-					PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder, "customers.html", SearchOption.AllDirectories).Length == 1);
+					PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories).Length == 1);
+					Assert.Equal(new[] { "Tables.html", "customers.html", "orders.html" }, Directory.GetFiles(Path.GetDirectoryName(Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories)[0]), "*.html").Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
 				}
 				finally
 				{

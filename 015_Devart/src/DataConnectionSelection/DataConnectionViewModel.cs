@@ -1,3 +1,5 @@
+using System;
+using System.Data.Common;
 using System.Drawing;
 using Devart.SytaTor;
 using Devart.ComponentModel.MVVM;
@@ -29,6 +31,20 @@ namespace DataConnectionSelection
         if (included == value)
           return;
         included = value;
+        // A connection that is not open (one kept from an earlier run) is opened when it is picked, as the host
+        // opens its connections; a failure shows as its status.
+        if (value && !IsNotSupported && !IsOpen)
+        {
+          try
+          {
+            Connection.ConnectionSupport.Open();
+            UpdateStatus(this);
+          }
+          catch (Exception exception) when (exception is DbException || exception is InvalidOperationException)
+          {
+            Status = exception.Message;
+          }
+        }
         RaisePropertyChanged();
       }
     }

@@ -98,7 +98,7 @@ namespace DevExpress.XtraTreeList
 		protected override void OnNodeMouseDoubleClick (TreeNodeMouseClickEventArgs e)
 		{
 			base.OnNodeMouseDoubleClick(e);
-			if (e.Node?.Tag is TreeListNode node && e.Node.Nodes.Count == 0 && node.HasChildren)
+			if (e.Node?.Tag is TreeListNode node && node.Nodes.Count == 0 && node.HasChildren)
 				node.Expanded = true;
 		}
 

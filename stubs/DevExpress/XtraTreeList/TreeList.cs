@@ -144,6 +144,7 @@ namespace DevExpress.XtraTreeList
 			{
 				node.SetValue(0, nodeData);
 			}
+			parentNode?.RemovePlaceholder();
 			(parentNode != null ? parentNode.NativeNode.Nodes : base.Nodes).Add(node.NativeNode);
 			node.CheckState = checkState;
 			return node;

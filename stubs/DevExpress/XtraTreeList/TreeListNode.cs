@@ -51,15 +51,32 @@ namespace DevExpress.XtraTreeList.Nodes
 		public object Tag { get; set; }
 
 		/// <summary>
-		/// Shows the expand button before the children are added.
+		/// Shows the expand button before the children are added: a TreeView draws one only for a node with children, so
+		/// the node holds an empty placeholder until its first child comes.
 		/// </summary>
 		public bool HasChildren
 		{
-			get { return hasChildren || NativeNode.Nodes.Count > 0; }
-			set { hasChildren = value; }
+			get { return hasChildren || Nodes.Count > 0; }
+			set
+			{
+				hasChildren = value;
+				if (value && NativeNode.Nodes.Count == 0)
+					NativeNode.Nodes.Add(new TreeNode());
+				else if (!value)
+					RemovePlaceholder();
+			}
 		}
 
 		private bool hasChildren;
+
+		/// <summary>
+		/// Takes out the empty placeholder that stood for the children to come.
+		/// </summary>
+		internal void RemovePlaceholder()
+		{
+			if (NativeNode.Nodes.Count == 1 && NativeNode.Nodes[0].Tag == null)
+				NativeNode.Nodes.RemoveAt(0);
+		}
 
 		public bool Expanded
 		{
@@ -67,7 +84,7 @@ namespace DevExpress.XtraTreeList.Nodes
 			set
 			{
 				TreeList tree = TreeList;
-				if (value && NativeNode.Nodes.Count == 0 && hasChildren && tree != null)
+				if (value && Nodes.Count == 0 && hasChildren && tree != null)
 				{
 					if (!tree.RaiseBeforeExpand(this))
 						return;

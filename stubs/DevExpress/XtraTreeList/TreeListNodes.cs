@@ -15,9 +15,12 @@ namespace DevExpress.XtraTreeList.Nodes
 			this.nodes = nodes;
 		}
 
+		/// <summary>
+		/// The nodes, not counting the placeholder of a node whose children are still to come.
+		/// </summary>
 		public int Count
 		{
-			get { return nodes.Count; }
+			get { return nodes.Count == 1 && nodes[0].Tag == null ? 0 : nodes.Count; }
 		}
 
 		public TreeListNode this[int index]
@@ -33,7 +36,10 @@ namespace DevExpress.XtraTreeList.Nodes
 		public IEnumerator<TreeListNode> GetEnumerator()
 		{
 			foreach (TreeNode node in nodes)
-				yield return (TreeListNode)node.Tag;
+			{
+				if (node.Tag is TreeListNode listNode)
+					yield return listNode;
+			}
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()

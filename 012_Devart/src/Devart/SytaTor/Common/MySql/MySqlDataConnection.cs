@@ -1,9 +1,10 @@
 namespace Devart.SytaTor.Common.MySql
 {
 	/// <summary>
-	/// A connection of this run, named after its server identity unless given a name.
+	/// A connection of this run, named after its server identity unless given a name; as a node (the connection pickers'
+	/// hint reads it) it stands alone, with no explorer tree around it.
 	/// </summary>
-	public class MySqlDataConnection : IDataConnection
+	public class MySqlDataConnection : IDataConnection, INode
 	{
 		private readonly string name;
 
@@ -45,6 +46,44 @@ namespace Devart.SytaTor.Common.MySql
 		public string Provider
 		{
 			get { return ConnectionSupport.Provider; }
+		}
+
+		INode INode.ParentNode
+		{
+			get { return null; }
+		}
+
+		object INode.NodeObject
+		{
+			get { return this; }
+		}
+
+		IHierarchy INode.ParentHierarchy
+		{
+			get { return null; }
+		}
+
+		bool INode.IsExpanded
+		{
+			get { return false; }
+		}
+
+		string INode.DisplayText
+		{
+			get { return Name; }
+		}
+
+		IHierarchy INode.NestedHierarchy
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The connection's name, server identity and database.
+		/// </summary>
+		string INode.ToolTip
+		{
+			get { return string.Join(System.Environment.NewLine, Name, ConnectionSupport.ServerIdentity, Database); }
 		}
 	}
 }
