@@ -142,6 +142,25 @@ namespace Devart.Shell.Controls
 			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
 		}
 
+		protected override void OnGridControlChanged(DevExpress.XtraGrid.GridControl prevControl)
+		{
+			base.OnGridControlChanged(prevControl);
+			if (prevControl != null)
+				prevControl.CellMouseClick -= OnGridCellMouseClick;
+			if (GridControl != null)
+				GridControl.CellMouseClick += OnGridCellMouseClick;
+		}
+
+		/// <summary>
+		/// A click on a row's box in a check column checks or clears it through the view, as its editor does.
+		/// </summary>
+		private void OnGridCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			GridColumn column = e.RowIndex >= 0 && e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex].Tag as GridColumn : null;
+			if (column != null && checkColumns.Contains(column) && GetRowCellValue(e.RowIndex, column) is bool isChecked)
+				SetRowCellValue(e.RowIndex, column, !isChecked);
+		}
+
 		protected virtual void OnCheckChanged(CheckChangedEventArgs e)
 		{
 			CheckChanged?.Invoke(this, e);

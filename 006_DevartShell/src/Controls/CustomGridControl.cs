@@ -27,7 +27,7 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Whether a right click shows the context menu: the grid is enabled and not editing a cell.
+		/// Whether a right click shows the context menu (after BeforeShowPopupMenu): the grid is enabled and not editing a cell.
 		/// </summary>
 		public bool CanShowMenu
 		{
@@ -72,7 +72,10 @@ namespace Devart.Shell.Controls
 		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Right && PopupMenu != null && CanShowMenu)
+			{
 				BeforeShowPopupMenu?.Invoke(this, e.Location);
+				PopupMenu.ShowPopup(PointToScreen(e.Location));
+			}
 			base.OnMouseUp(e);
 		}
 	}

@@ -3,7 +3,8 @@ using System.Windows.Forms;
 namespace Devart.Shell.Wizards
 {
 	/// <summary>
-	/// The page a wizard shows when its work is over: the summary and the description of its result.
+	/// The page a wizard shows when its work is over: the summary of its result, and its description (what to do about
+	/// an error) when the work failed.
 	/// </summary>
 	public class FinishPage : WizardPage
 	{
@@ -31,7 +32,7 @@ namespace Devart.Shell.Wizards
 		{
 			WizardResult result = (Wizard as Wizard)?.Result;
 			lbSummary.Text = result?.Summary ?? string.Empty;
-			lbDescription.Text = result?.Description ?? string.Empty;
+			lbDescription.Text = result != null && (result.State & WizardResultState.Error) != 0 ? result.Description : string.Empty;
 		}
 	}
 }

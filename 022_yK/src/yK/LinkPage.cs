@@ -638,6 +638,7 @@ namespace yK
 					cbDatabase.Presenter.AllowSystemDatabases = false;
 				}
 				linkWizard.ConnectionSupport = cbDatabase.ConnectionSupport = connection;
+				cbDatabase.Enabled = connection != null;
 				UpdateButtons();
 			}
 		}

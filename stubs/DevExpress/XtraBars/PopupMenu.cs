@@ -62,6 +62,8 @@ namespace DevExpress.XtraBars
 		public void ShowPopup(Point point)
 		{
 			HidePopup();
+			// The items leave the menu shown before (an item shows in one menu at a time).
+			popupControl?.Items.Clear();
 			popupControl = CreatePopupControl(Manager);
 			CreateForm(Manager, popupControl);
 			foreach (BarItemLink link in ItemLinks)

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (DevExpress WinForms is not served): a ComboBox over
 // Properties.Items; EditValue is the selected item (a ComboBoxItem's value) or the typed text when typing is allowed.
+// Its properties' other buttons are small Windows Forms buttons at its right, as ButtonEdit's.
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,9 +14,12 @@ namespace DevExpress.XtraEditors
 		private readonly RepositoryItemComboBox properties;
 		private bool setting;
 		private bool showing;
+		private readonly FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
+		private readonly ToolTip buttonTips = new ToolTip();
 
 		public ComboBoxEdit()
 		{
+			Controls.Add(buttonPanel);
 			properties = (RepositoryItemComboBox)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemComboBox();
 			properties.OwnerEdit = this;
 			ViewInfo = new DevExpress.XtraEditors.ViewInfo.ComboBoxViewInfo(properties);
@@ -65,6 +69,34 @@ namespace DevExpress.XtraEditors
 		{
 			add { ((RepositoryItemButtonEdit)PropertiesCore).ButtonClick += value; }
 			remove { ((RepositoryItemButtonEdit)PropertiesCore).ButtonClick -= value; }
+		}
+
+		/// <summary>
+		/// Draws the properties' buttons but the list's own arrow (Combo, DropDown or a kind the stand-in doesn't name); a
+		/// click raises ButtonPressed with its button. A button's name is its tool tip.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			buttonPanel.Controls.Clear();
+			RepositoryItemButtonEdit buttonProperties = (RepositoryItemButtonEdit)PropertiesCore;
+			foreach (EditorButton editorButton in buttonProperties.Buttons)
+			{
+				if (!editorButton.Visible || editorButton.Kind == ButtonPredefines.Combo || editorButton.Kind == ButtonPredefines.DropDown || !Enum.IsDefined(typeof(ButtonPredefines), editorButton.Kind))
+					continue;
+				EditorButton current = editorButton;
+				Button button = new Button { Width = 20, Text = string.IsNullOrEmpty(current.Caption) ? "…" : current.Caption, AccessibleName = current.ToolTip, Margin = Padding.Empty, Enabled = current.Enabled };
+				buttonTips.SetToolTip(button, current.ToolTip);
+				button.Click += (sender, args) => buttonProperties.RaiseButtonClick(this, current);
+				buttonPanel.Controls.Add(button);
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				buttonTips.Dispose();
+			base.Dispose(disposing);
 		}
 
 		/// <summary>The value changed (EditValueChanged too).</summary>

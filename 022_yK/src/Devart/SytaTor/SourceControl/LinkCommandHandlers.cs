@@ -7,8 +7,8 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
-	/// The source-control commands that work on a link (the command's instance): unlink asks with the unlink dialog and
-	/// removes the link from the source-control service on Yes. Link shows the link wizard for the connection given (the
+	/// The source-control commands that work on a link (the command's instance, or the active source-control document's):
+	/// unlink asks with the unlink dialog and removes the link from the source-control service on Yes. Link shows the link wizard for the connection given (the
 	/// command's instance, if one). Link/unlink static data shows the link's static-data list for its database. The
 	/// source-control document of a link (or of the linked database given) opens once: a second command shows the open one.
 	/// </summary>
@@ -31,7 +31,8 @@ namespace Devart.SytaTor.SourceControl
 		{
 			if (instance is IDbObject dbObject && ServiceManager.Container.IsRegistered<ISourceControlService>())
 				return (ServiceManager.Container.Resolve<ISourceControlService>() as yK.SourceControlService)?.FindLinkForDbObject(dbObject);
-			return instance as IDatabaseToVersionControlLink;
+			// Without an explorer's selection (the menus give none) the link is the active source-control document's.
+			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as yK.U7D)?.I7z().Link : null);
 		}
 
 		private static void NewDocument_Update(ICommand command, ref CommandStatus status, object instance)
@@ -62,7 +63,7 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void Link_Update(ICommand command, ref CommandStatus status, object instance)
 		{
-			command.Enabled = instance is IDatabaseToVersionControlLink;
+			command.Enabled = FindLink(instance) != null;
 		}
 
 		private static void LinkDatabase_Update(ICommand command, ref CommandStatus status, object instance)
@@ -79,7 +80,8 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void Unlink_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			if (!(instance is IDatabaseToVersionControlLink link))
+			IDatabaseToVersionControlLink link = FindLink(instance);
+			if (link == null)
 				return;
 			using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
 			{
@@ -91,7 +93,8 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void StaticData_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			if (!(instance is IDatabaseToVersionControlLink link))
+			IDatabaseToVersionControlLink link = FindLink(instance);
+			if (link == null)
 				return;
 			IDataConnectionSupport connection = link.GetDataConnectionSupport();
 			IDbObject found = ServiceManager.GetContainer(link.ConnectionModel.Provider).Resolve<IDbObjectCache>().GetManager(connection).CreateObjectByType(link.Database, true, true, false, "Database");
