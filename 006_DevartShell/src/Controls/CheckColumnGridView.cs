@@ -152,12 +152,17 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// A click on a row's box in a check column checks or clears it through the view, as its editor does.
+		/// A click on a row's box in a check column checks or clears it through the view, as its editor does (where the
+		/// column and the ShowingEditor handlers let the cell be edited).
 		/// </summary>
 		private void OnGridCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
 			GridColumn column = e.RowIndex >= 0 && e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex].Tag as GridColumn : null;
-			if (column != null && checkColumns.Contains(column) && GetRowCellValue(e.RowIndex, column) is bool isChecked)
+			if (column == null || !checkColumns.Contains(column) || !column.OptionsColumn.AllowEdit || !(GetRowCellValue(e.RowIndex, column) is bool isChecked))
+				return;
+			FocusedRowHandle = e.RowIndex;
+			FocusedColumn = column;
+			if (RaiseShowingEditor())
 				SetRowCellValue(e.RowIndex, column, !isChecked);
 		}
 

@@ -53,8 +53,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Opens the focused cell's editor unless a ShowingEditor handler cancels; the stand-in edits in place.</summary>
 		public void ShowEditor()
 		{
+			RaiseShowingEditor();
+		}
+
+		/// <summary>Asks the ShowingEditor handlers; false when one cancels.</summary>
+		protected bool RaiseShowingEditor()
+		{
 			System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
 			ShowingEditor?.Invoke(this, args);
+			return !args.Cancel;
 		}
 
 		/// <summary>Ends the focused row's edit; the stand-in writes values at once, so there is nothing pending.</summary>
