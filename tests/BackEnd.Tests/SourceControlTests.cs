@@ -97,54 +97,6 @@ namespace BackEnd.Tests
 			});
 		}
 
-		[Fact]
-		public void LinkDatabaseCommandShowsTheLinkWizardWithTheConnectionItsDatabasesAndTheRepositories()
-		{
-			if (ConnectionString == null)
-				return;
-			StudioHost.Run("Ent", shell =>
-			{
-				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
-				Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
-				RepositoryInfo repository = RepositoryInfo.CreateWorkingFolder(Path.Combine(Path.GetTempPath(), "backend-sc-wizard"));
-				ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Add(repository);
-				try
-				{
-					string caption = null;
-					object connectionValue = null;
-					System.Collections.Generic.List<string> databases = null;
-					System.Collections.Generic.List<string> repositories = null;
-					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
-					answer.Tick += (sender, e) =>
-					{
-						Devart.Shell.Wizards.WizardForm shown = System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
-						if (shown == null || !(shown.Page is yK.LinkPage page))
-							return;
-						answer.Stop();
-						caption = shown.Text;
-						connectionValue = Descendants(page).OfType<ConnectionComboBox>().Single().EditValue;
-						databases = Descendants(page).OfType<DatabaseComboBox>().Single().Properties.Items.Select(i => (string)i.Value).ToList();
-						repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Where(c => !(c is ConnectionComboBox) && !(c is DatabaseComboBox)).Single().Properties.Items.Select(i => i.Description).ToList();
-						shown.CancelButton.PerformClick();
-					};
-					answer.Start();
-					ICommand link = ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl");
-					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(link, connection.ConnectionSupport));
-					answer.Dispose();
-					Assert.Contains("Link Database to Source Control", caption);
-					Assert.Same(connection.ConnectionSupport, connectionValue);
-					Assert.Contains(Db, databases);
-					Assert.DoesNotContain("mysql", databases);
-					Assert.Equal(new[] { repository.Name }, repositories);
-				}
-				finally
-				{
-					ServiceManager.Container.Resolve<IVersionControlService>().Repositories.Remove(repository);
-					Run(connection, "DROP DATABASE IF EXISTS " + Db);
-				}
-			});
-		}
-
 		/// <summary>
 		/// Unlinks what a test linked (the links file outlives the run), so a later link wizard
 		/// finds no link to replace.
@@ -156,8 +108,24 @@ namespace BackEnd.Tests
 				service.RemoveLink(link);
 		}
 
+		/// <summary>
+		/// The main window's menu item, as a user opens its menus (each fills as it opens) down the path of texts given.
+		/// </summary>
+		private static System.Windows.Forms.ToolStripMenuItem MenuItem(Devart.SytaTor.Shell.SytaTorShell shell, params string[] path)
+		{
+			System.Windows.Forms.ToolStripItemCollection items = shell.MainForm.MainMenuStrip.Items;
+			System.Windows.Forms.ToolStripMenuItem item = null;
+			foreach (string text in path)
+			{
+				item = items.OfType<System.Windows.Forms.ToolStripMenuItem>().Single(i => i.Text == text);
+				item.ShowDropDown();
+				items = item.DropDownItems;
+			}
+			return item;
+		}
+
 		[Fact]
-		public void LinkWizardLinksTheChosenDatabaseToAWorkingFolder()
+		public void LinkWizardFromTheMenuLinksTheChosenDatabaseToANewWorkingFolder()
 		{
 			if (ConnectionString == null)
 				return;
@@ -171,6 +139,8 @@ namespace BackEnd.Tests
 					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 					Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 					int step = 0;
+					string caption = null;
+					System.Collections.Generic.List<string> databases = null, repositories = null;
 					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
 					user.Tick += (sender, e) =>
 					{
@@ -187,18 +157,28 @@ namespace BackEnd.Tests
 						}
 						else if (shown.Page is yK.LinkPage page && step < 2)
 						{
-							Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repositories = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
+							Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repository = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
 							if (step == 0)
 							{
 								step = 1;
-								Descendants(page).OfType<DatabaseComboBox>().Single().Text = Db;
+								caption = shown.Text;
+								// The user picks the connection; the database box, disabled until then, lists its databases.
+								ConnectionComboBox connections = Descendants(page).OfType<ConnectionComboBox>().Single();
+								DatabaseComboBox database = Descendants(page).OfType<DatabaseComboBox>().Single();
+								Assert.False(database.Enabled);
+								connections.ComboBox.SelectedIndex = connections.ComboBox.Items.IndexOf(connection.ConnectionSupport);
+								Assert.True(database.Enabled);
+								databases = database.Properties.Items.Select(i => (string)i.Value).ToList();
+								database.ComboBox.SelectedIndex = databases.IndexOf(Db);
 								Descendants(page).OfType<DevExpress.XtraEditors.CheckEdit>().Single(c => c.Name == "rbDedicated").Checked = true;
-								// The repository list's active item asks for a new repository (after this tick: its dialog is modal).
-								shown.BeginInvoke((Action)repositories.PressActiveItem);
+								// The repository box's Create new repository button asks for one (after this tick: its dialog is modal).
+								System.Windows.Forms.Button create = Descendants(repository).OfType<System.Windows.Forms.Button>().Single(b => b.AccessibleName == SourceControlSR.CreateNewRepository);
+								shown.BeginInvoke((Action)create.PerformClick);
 							}
-							else if (repositories.EditValue != null)
+							else if (repository.EditValue != null)
 							{
 								step = 2;
+								repositories = repository.Properties.Items.Select(i => i.Description).ToList();
 								Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
 							}
 						}
@@ -209,7 +189,11 @@ namespace BackEnd.Tests
 						}
 					};
 					user.Start();
-					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkDatabase", "SourceControl"), connection.ConnectionSupport);
+					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.DbDatabase_LinkDatabaseCmdText).PerformClick();
+					Assert.Contains("Link Database to Source Control", caption);
+					Assert.Contains(Db, databases);
+					Assert.DoesNotContain("mysql", databases);
+					Assert.Equal(new[] { "scripts" }, repositories);
 					// The wizard opened the new link's document; it closes once its first refresh is done.
 					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
 					Assert.Equal(Db, document.I7z().Link.Database);
