@@ -251,8 +251,13 @@ namespace BackEnd.Tests
 					user.Start();
 					ICommand command = ServiceManager.Commands.FindCommand("LinkUnlinkStaticData", "SourceControl");
 					Assert.Equal(CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(command, null));
-					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(command, link));
+					// With the link's source-control document active, the Database menu's item works on its link.
+					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+					service.AddLink(link);
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
+					SourceControlTests.MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.DbDatabase_LinkUnlinkStaticDataCmdText).PerformClick();
 					user.Dispose();
+					service.RemoveLink(link);
 					Assert.Equal("Link/Unlink Static Data - " + db, caption);
 					Assert.Equal(new[] { "codes", "loose" }, shown);
 					Assert.Equal(new[] { true, false }, enabled);

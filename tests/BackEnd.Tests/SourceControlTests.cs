@@ -111,7 +111,7 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// The main window's menu item, as a user opens its menus (each fills as it opens) down the path of texts given.
 		/// </summary>
-		private static System.Windows.Forms.ToolStripMenuItem MenuItem(Devart.SytaTor.Shell.SytaTorShell shell, params string[] path)
+		internal static System.Windows.Forms.ToolStripMenuItem MenuItem(Devart.SytaTor.Shell.SytaTorShell shell, params string[] path)
 		{
 			System.Windows.Forms.ToolStripItemCollection items = shell.MainForm.MainMenuStrip.Items;
 			System.Windows.Forms.ToolStripMenuItem item = null;
