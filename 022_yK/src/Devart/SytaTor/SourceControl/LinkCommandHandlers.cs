@@ -8,9 +8,10 @@ namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
 	/// The source-control commands that work on a link (the command's instance, or the active source-control document's):
-	/// unlink asks with the unlink dialog and removes the link from the source-control service on Yes. Link shows the link wizard for the connection given (the
-	/// command's instance, if one). Link/unlink static data shows the link's static-data list for its database. The
-	/// source-control document of a link (or of the linked database given) opens once: a second command shows the open one.
+	/// unlink asks with the unlink dialog and removes the link from the source-control service on Yes. Link (and the
+	/// Database menu's own Link item) shows the link wizard for the connection given (the command's instance, if one).
+	/// Link/unlink static data shows the link's static-data list for its database. The source-control document of a link
+	/// (or of the linked database given) opens once: a second command shows the open one.
 	/// </summary>
 	internal sealed class LinkCommandHandlers
 	{
@@ -18,6 +19,7 @@ namespace Devart.SytaTor.SourceControl
 		{
 			registrator.RegisterCommandHandlers("UnlinkDatabase", "SourceControl", Unlink_Invoke, Link_Update);
 			registrator.RegisterCommandHandlers("LinkDatabase", "SourceControl", LinkDatabase_Invoke, LinkDatabase_Update);
+			registrator.RegisterCommandHandlers("LinkDatabaseMenu", "SourceControl", LinkDatabase_Invoke, LinkDatabase_Update);
 			registrator.RegisterCommandHandlers("LinkUnlinkStaticData", "SourceControl", StaticData_Invoke, Link_Update);
 			registrator.RegisterCommandHandlers("NewSourceControlDocument", "SourceControl", NewDocument_Invoke, NewDocument_Update);
 		}
