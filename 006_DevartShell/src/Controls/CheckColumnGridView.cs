@@ -142,6 +142,30 @@ namespace Devart.Shell.Controls
 			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
 		}
 
+		protected override void OnGridControlChanged(DevExpress.XtraGrid.GridControl prevControl)
+		{
+			base.OnGridControlChanged(prevControl);
+			if (prevControl != null)
+				prevControl.CellMouseClick -= OnGridCellMouseClick;
+			if (GridControl != null)
+				GridControl.CellMouseClick += OnGridCellMouseClick;
+		}
+
+		/// <summary>
+		/// A click on a row's box in a check column checks or clears it through the view, as its editor does (where the
+		/// column and the ShowingEditor handlers let the cell be edited).
+		/// </summary>
+		private void OnGridCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			GridColumn column = e.RowIndex >= 0 && e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex].Tag as GridColumn : null;
+			if (column == null || !checkColumns.Contains(column) || !column.OptionsColumn.AllowEdit || !(GetRowCellValue(e.RowIndex, column) is bool isChecked))
+				return;
+			FocusedRowHandle = e.RowIndex;
+			FocusedColumn = column;
+			if (RaiseShowingEditor())
+				SetRowCellValue(e.RowIndex, column, !isChecked);
+		}
+
 		protected virtual void OnCheckChanged(CheckChangedEventArgs e)
 		{
 			CheckChanged?.Invoke(this, e);
