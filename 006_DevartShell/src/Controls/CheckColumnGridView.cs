@@ -173,11 +173,16 @@ namespace Devart.Shell.Controls
 			long count = 0;
 			for (int handle = 0; handle < RowCount; handle++)
 			{
-				object value = GetRowCellValue(handle, column);
-				if (value is bool flag ? flag : value != null && column.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit item && item.GetCheckState(value) == CheckState.Checked)
+				if (IsCellChecked(column, handle))
 					count++;
 			}
 			return count;
+		}
+
+		private bool IsCellChecked(GridColumn column, int rowHandle)
+		{
+			object value = GetRowCellValue(rowHandle, column);
+			return value is bool flag ? flag : value != null && column.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit item && item.GetCheckState(value) == CheckState.Checked;
 		}
 
 		/// <summary>
@@ -206,6 +211,48 @@ namespace Devart.Shell.Controls
 		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
 		{
 			SetCellCheckState(column, rowHandle, state, null);
+		}
+
+		protected override void OnGridControlChanged(DevExpress.XtraGrid.GridControl prevControl)
+		{
+			base.OnGridControlChanged(prevControl);
+			if (prevControl != null)
+			{
+				prevControl.CellMouseClick -= GridControl_CellMouseClick;
+				prevControl.KeyDown -= GridControl_KeyDown;
+			}
+			if (GridControl != null)
+			{
+				GridControl.CellMouseClick += GridControl_CellMouseClick;
+				GridControl.KeyDown += GridControl_KeyDown;
+			}
+		}
+
+		/// <summary>
+		/// A left click on a row's check box toggles it.
+		/// </summary>
+		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && GridControl.Columns[e.ColumnIndex].Tag is GridColumn column && IsCheckColumn(column))
+				ToggleCell(column, e.RowIndex);
+		}
+
+		/// <summary>
+		/// Space toggles the focused row's check box (unless a handler of the view took the key).
+		/// </summary>
+		private void GridControl_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (!e.Handled && e.KeyData == Keys.Space && checkColumns.Count > 0 && IsDataRow(FocusedRowHandle))
+			{
+				ToggleCell(checkColumns[0], FocusedRowHandle);
+				e.Handled = true;
+			}
+		}
+
+		private void ToggleCell(GridColumn column, int rowHandle)
+		{
+			SetCellCheckState(column, rowHandle, IsCellChecked(column, rowHandle) ? CheckState.Unchecked : CheckState.Checked, null);
+			UpdateCheckStates(column);
 		}
 
 		/// <summary>

@@ -78,9 +78,8 @@ namespace DevExpress.Utils
 
 		public bool ShowPopup() => ShowBeakForm();
 
-		public void HidePopup() => HideBeakForm(false);
-
-		public void HideBeakForm(bool immediate)
+		/// <summary>Hides the panel: Hiding (a handler may cancel, or close the window itself), the window closed, Hidden.</summary>
+		public void HidePopup()
 		{
 			if (form == null)
 				return;
@@ -88,10 +87,18 @@ namespace DevExpress.Utils
 			Hiding?.Invoke(this, e);
 			if (e.Cancel)
 				return;
+			HideBeakForm(false);
+			Hidden?.Invoke(this, new FlyoutPanelEventArgs());
+		}
+
+		/// <summary>Closes the window the panel shows in.</summary>
+		public void HideBeakForm(bool immediate)
+		{
+			if (form == null)
+				return;
 			FlyoutPanelToolForm closing = form;
 			form = null;
 			closing.HideToolWindow(immediate);
-			Hidden?.Invoke(this, new FlyoutPanelEventArgs());
 		}
 
 		protected virtual FlyoutPanelToolForm CreateFlyoutPanelBeakFormInstance(Control owner, FlyoutPanel flyoutPanel, BeakFlyoutPanelOptions options)

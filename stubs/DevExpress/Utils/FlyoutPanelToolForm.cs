@@ -62,7 +62,11 @@ namespace DevExpress.Utils
 			previousParent?.Controls.Add(flyoutPanel);
 			if (ActivateOwnerFormBeforeHide)
 				GetOwnerForm()?.Activate();
-			Dispose();
+			// The hide may come from the window's own key or mouse handling: it is disposed once that is done.
+			if (IsHandleCreated)
+				BeginInvoke(new System.Action(Dispose));
+			else
+				Dispose();
 			return true;
 		}
 
@@ -96,7 +100,7 @@ namespace DevExpress.Utils
 		private void OwnerForm_Deactivate(object sender, System.EventArgs e)
 		{
 			if (Options.CloseOnOuterClick && !ContainsFocus)
-				flyoutPanel.HideBeakForm(false);
+				flyoutPanel.HidePopup();
 		}
 	}
 

@@ -62,16 +62,20 @@ namespace DevExpress.XtraBars
 		public void ShowPopup(Point point)
 		{
 			HidePopup();
-			popupControl = CreatePopupControl(Manager);
-			CreateForm(Manager, popupControl);
+			// One menu control serves each showing: the links' items moved into a new one each time were drawn blank.
+			if (popupControl == null)
+			{
+				popupControl = CreatePopupControl(Manager);
+				CreateForm(Manager, popupControl);
+				popupControl.Closed += (sender, e) => OnCloseUp(popupControl);
+			}
+			popupControl.Items.Clear();
 			foreach (BarItemLink link in ItemLinks)
 			{
 				if (link.BeginGroup && popupControl.Items.Count > 0)
 					popupControl.Items.Add(new ToolStripSeparator());
 				popupControl.Items.Add(link.ToolStripItem);
 			}
-			CustomPopupBarControl shown = popupControl;
-			popupControl.Closed += (sender, e) => OnCloseUp(shown);
 			OnPopup();
 			popupControl.Show(CalcLocationInfo(point).Location);
 		}

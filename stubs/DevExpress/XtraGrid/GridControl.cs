@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.XtraGrid.GridControl (DevExpress WinForms is not served): a DataGridView showing the rows of
 // its DataSource through its MainView; the view's columns become the DataGridView's columns (all public properties of
-// the row type when the view has none), and the view's painter draws over the rows. A view that draws its rows itself
-// (ItemsView) gets no cells.
+// the row type when the view has none; a flag is a check box), and the view's painter draws over the rows. A view that
+// draws its rows itself (ItemsView) gets no cells.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,10 +167,13 @@ namespace DevExpress.XtraGrid
 			{
 				if (view.Columns.Count == 0 && ListSource != null)
 					view.PopulateColumns(ListSource);
+				PropertyDescriptorCollection properties = ListSource == null ? null : ListBindingHelper.GetListItemProperties(ListSource);
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
-					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images.
-					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images;
+					// a flag shows as a check box.
+					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } }
+						: properties?.Find(column.FieldName, false)?.PropertyType == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
@@ -229,6 +232,15 @@ namespace DevExpress.XtraGrid
 				BaseViewInfo viewInfo = mainView.GetViewInfo();
 				mainView.GetPainter().Draw(new ViewDrawArgs(new GraphicsCache(e.Graphics), viewInfo, ClientRectangle));
 			}
+		}
+
+		/// <summary>A click in the grid focuses it (Mono's grid takes no focus from a click in a window that isn't active, such
+		/// as a popup).</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (!Focused)
+				Focus();
+			base.OnMouseDown(e);
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)
