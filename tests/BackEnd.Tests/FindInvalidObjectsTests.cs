@@ -389,20 +389,14 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// In the studio, the command, given the database, shows the window on the default MySQL connection (named in its
-		/// box) with the database ticked; Analyze fills the result grid with the view whose table was dropped, and only with
-		/// it; the command line the window saves runs the same search.
+		/// In the studio, on the default MySQL connection (connections earlier tests left are put away first), the
+		/// FindInvalidObjects command, given the database, shows the window with the database ticked; Analyze fills the result
+		/// grid; body then runs on the window.
 		/// </summary>
-		[Fact]
-		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
+		private static void Analyze (Action<System.Windows.Forms.Control, Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView, DevExpress.XtraGrid.GridControl, IDataConnection> body)
 		{
-			if (ConnectionString == null)
-				return;
-			CreateDatabase();
-			string commandLine = null;
 			StudioHost.Run("Ent", shell =>
 			{
-				// The window opens on the default connection: connections earlier tests left are put away first.
 				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
 				foreach (IDataConnection left in connections.GetConnections().ToList())
 					connections.RemoveConnection(left);
@@ -412,30 +406,120 @@ namespace BackEnd.Tests
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
 					System.Windows.Forms.Control host = (System.Windows.Forms.Control)ServiceManager.Windows.FindToolWindow(ToolWindows.FindInvalidObjects).HostedControl;
 					Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view = Descendants(host).OfType<Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView>().Single();
-					DevExpress.XtraBars.BarItem analyze = (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("btnAnalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+					DevExpress.XtraBars.BarItem analyze = Button(view, "btnAnalize");
 					Assert.True(PumpUntil(() => analyze.Enabled), "The database was not ticked.");
 					analyze.PerformClick();
 					DevExpress.XtraGrid.GridControl grid = Descendants(host).OfType<DevExpress.XtraGrid.GridControl>().Single();
 					Assert.True(PumpUntil(() => grid.Rows.Count > 0), "No invalid object was listed.");
 					Pump(300);
-					string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.FormattedValue)))).ToArray();
-					Assert.Single(rows);
-					Assert.Contains("|View|" + Database + "|broken|", rows[0]);
-					// The connection box names the connection; the command line saved names the program that runs it.
-					Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
-					object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-					commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
+					body(host, view, grid, connection);
 				}
 				finally
 				{
 					connections.RemoveConnection(connection);
 				}
 			});
+		}
+
+		private static DevExpress.XtraBars.BarItem Button (Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView view, string name)
+		{
+			return (DevExpress.XtraBars.BarItem)typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+		}
+
+		/// <summary>
+		/// Analyze lists the view whose table was dropped, and only it, on the connection named in the window's box; the
+		/// command line the window saves runs the same search.
+		/// </summary>
+		[Fact]
+		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			string commandLine = null;
+			Analyze((host, view, grid, connection) =>
+			{
+				string[] rows = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => string.Join("|", row.Cells.Cast<System.Windows.Forms.DataGridViewCell>().Select(cell => Convert.ToString(cell.FormattedValue)))).ToArray();
+				Assert.Single(rows);
+				Assert.Contains("|View|" + Database + "|broken|", rows[0]);
+				// The connection box names the connection; the command line saved names the program that runs it.
+				Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
+				object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+				commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
+			});
 			string[] args = System.Text.RegularExpressions.Regex.Matches(commandLine, "(?:\"[^\"]*\"|\\S)+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", string.Empty)).ToArray();
 			Assert.Equal("BackEnd.exe", Path.GetFileName(args[0]));
 			Assert.True(File.Exists(args[0]));
 			ShellHost.Run saved = ShellHost.Start("Ent", args.Skip(1).ToArray());
 			Assert.True(saved.ExitCode == 101, saved.Error + saved.Output);
+		}
+
+		private static void User (string arguments)
+		{
+			System.Diagnostics.Process.Start("xdotool", arguments).WaitForExit();
+			Pump(300);
+		}
+
+		private static void Click (System.Windows.Forms.Control control, System.Drawing.Point at)
+		{
+			System.Drawing.Point point = control.PointToScreen(at);
+			control.FindForm().BringToFront();
+			User("mousemove " + point.X + " " + point.Y + " click 1");
+		}
+
+		/// <summary>
+		/// As a user does it, by xdotool: the databases popup opened by its button closes on Escape and the studio goes on; the
+		/// listed object is ticked by a click on its check box and by Space on the row. Script as ALTER then opens a SQL
+		/// document on the window's connection with the object's ALTER script, and Script as DROP one with its DROP.
+		/// </summary>
+		[Fact]
+		public void TickedObjectIsScriptedAsAlterAndDropInSqlDocuments ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			Analyze((host, view, grid, connection) =>
+			{
+				DevExpress.XtraBars.BarItem alter = Button(view, "btnScriptAsAlter"), drop = Button(view, "btnScriptAsDrop");
+				Assert.False(alter.Enabled);
+				System.Windows.Forms.DataGridViewColumn check = grid.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().Single(c => c.DataPropertyName == "Checked");
+				Assert.IsType<System.Windows.Forms.DataGridViewCheckBoxColumn>(check);
+				In.DatabasesView databases = Descendants(host).OfType<In.DatabasesView>().Single();
+				In.BeakFlyoutPanel popup = (In.BeakFlyoutPanel)typeof(In.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
+				System.Windows.Forms.Control button = Descendants(databases).Single(c => c.Name == "btShowBeakForm");
+				System.Windows.Forms.TextBox filter = Descendants(popup).OfType<System.Windows.Forms.TextBox>().Single();
+				// The popup shows as the list of databases comes; once closed, its button opens it again. Escape goes in as the
+				// studio's message loop hands a key on (a test's pump passes keys to the control's handlers only).
+				for (int time = 0; time < 2; time++)
+				{
+					if (time > 0)
+						Click(button, new System.Drawing.Point(button.Width - 8, button.Height / 2));
+					Assert.True(PumpUntil(() => popup.IsPopupOpen), "The databases popup is not open.");
+					System.Windows.Forms.Message escape = System.Windows.Forms.Message.Create(filter.Handle, 0x100, (IntPtr)System.Windows.Forms.Keys.Escape, IntPtr.Zero);
+					filter.PreProcessControlMessage(ref escape);
+					Pump(300);
+					Assert.False(popup.IsPopupOpen);
+				}
+
+				System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(check.Index, 0, false);
+				Click(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+				Assert.True(alter.Enabled && drop.Enabled, "The click did not tick the row.");
+				User("key space");
+				Assert.False(alter.Enabled, "Space did not clear the row.");
+				User("key space");
+				Assert.True(alter.Enabled, "Space did not tick the row.");
+
+				alter.PerformClick();
+				SqlDocument script = (SqlDocument)ServiceManager.Documents.ActiveDocument;
+				Assert.Contains("\nDROP VIEW broken;\n\nDELIMITER $$\n", script.Text.Replace("\r\n", "\n"));
+				Assert.Equal(connection.ConnectionSupport.ServerIdentity, script.ConnectionSupport.ServerIdentity);
+				ServiceManager.Documents.CloseDocument(script, SaveOptions.DontSave);
+				drop.PerformClick();
+				script = (SqlDocument)ServiceManager.Documents.ActiveDocument;
+				Assert.EndsWith("\nDROP VIEW broken;", script.Text.Replace("\r\n", "\n"));
+				Assert.Equal(connection.ConnectionSupport.ServerIdentity, script.ConnectionSupport.ServerIdentity);
+				ServiceManager.Documents.CloseDocument(script, SaveOptions.DontSave);
+			});
 		}
 
 		private static bool PumpUntil (Func<bool> condition)

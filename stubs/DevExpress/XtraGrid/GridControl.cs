@@ -173,7 +173,7 @@ namespace DevExpress.XtraGrid
 					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images;
 					// a flag shows as a check box.
 					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } }
-						: properties?.Find(column.FieldName, false)?.PropertyType == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+						: column.FieldName != null && properties?.Find(column.FieldName, false)?.PropertyType == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
