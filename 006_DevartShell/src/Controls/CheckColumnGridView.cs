@@ -142,30 +142,6 @@ namespace Devart.Shell.Controls
 			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
 		}
 
-		protected override void OnGridControlChanged(DevExpress.XtraGrid.GridControl prevControl)
-		{
-			base.OnGridControlChanged(prevControl);
-			if (prevControl != null)
-				prevControl.CellMouseClick -= OnGridCellMouseClick;
-			if (GridControl != null)
-				GridControl.CellMouseClick += OnGridCellMouseClick;
-		}
-
-		/// <summary>
-		/// A click on a row's box in a check column checks or clears it through the view, as its editor does (where the
-		/// column and the ShowingEditor handlers let the cell be edited).
-		/// </summary>
-		private void OnGridCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
-		{
-			GridColumn column = e.RowIndex >= 0 && e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex].Tag as GridColumn : null;
-			if (column == null || !checkColumns.Contains(column) || !column.OptionsColumn.AllowEdit || !(GetRowCellValue(e.RowIndex, column) is bool isChecked))
-				return;
-			FocusedRowHandle = e.RowIndex;
-			FocusedColumn = column;
-			if (RaiseShowingEditor())
-				SetRowCellValue(e.RowIndex, column, !isChecked);
-		}
-
 		protected virtual void OnCheckChanged(CheckChangedEventArgs e)
 		{
 			CheckChanged?.Invoke(this, e);
@@ -253,11 +229,16 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// A left click on a row's check box toggles it.
+		/// A left click on a row's box in a check column toggles it, as its editor does (where the column and the
+		/// ShowingEditor handlers let the cell be edited).
 		/// </summary>
 		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && GridControl.Columns[e.ColumnIndex].Tag is GridColumn column && IsCheckColumn(column))
+			if (e.Button != MouseButtons.Left || e.RowIndex < 0 || e.ColumnIndex < 0 || !(GridControl.Columns[e.ColumnIndex].Tag is GridColumn column) || !IsCheckColumn(column) || !column.OptionsColumn.AllowEdit)
+				return;
+			FocusedRowHandle = e.RowIndex;
+			FocusedColumn = column;
+			if (RaiseShowingEditor())
 				ToggleCell(column, e.RowIndex);
 		}
 

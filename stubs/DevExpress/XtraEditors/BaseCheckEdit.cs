@@ -17,24 +17,17 @@ namespace DevExpress.XtraEditors
 			properties = (RepositoryItemCheckEdit)EditorClassInfo?.CreateRepositoryItem() ?? new RepositoryItemCheckEdit();
 			CheckBox.CheckedChanged += (sender, e) => base.EditValue = objectValue ?? CheckBox.Checked;
 			properties.CheckBox = CheckBox;
-			// A click moves the state as the editor's own does (Mono's three-state box goes from unchecked to indeterminate):
-			// a radio-style editor is checked, another toggled.
-			CheckBox.AutoCheck = false;
-			CheckBox.Click += (sender, e) =>
-			{
-				if (properties.ReadOnly)
-					return;
-				if (properties.CheckStyle == DevExpress.XtraEditors.Controls.CheckStyles.Radio)
-					Checked = true;
-				else
-					Toggle();
-			};
 			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
 			CheckBox.CheckStateChanged += (sender, e) => CheckStateChanged?.Invoke(this, e);
 			CheckBox.CheckedChanged += (sender, e) => UncheckRadioGroup();
-			// A click (or the space key) moves the check state on through Toggle.
+			// A click (or the space key) moves the check state on through Toggle, as the editor's own does (Mono's
+			// three-state box would go from unchecked to indeterminate); a read-only editor keeps its state.
 			CheckBox.AutoCheck = false;
-			CheckBox.Click += (sender, e) => Toggle();
+			CheckBox.Click += (sender, e) =>
+			{
+				if (!properties.ReadOnly)
+					Toggle();
+			};
 			ViewInfo.Update = () =>
 			{
 				ViewInfo.EditValue = EditValue;
