@@ -257,7 +257,15 @@ namespace BackEnd.Tests
 						DevExpress.Utils.ToolTipController tips = (DevExpress.Utils.ToolTipController)Field(picker, "toolTipController");
 						Assert.Contains(Enumerable.Range(0, grid.ColumnCount).Select(column => grid.GetCellDisplayRectangle(column, 0, false))
 							.Select(cell => tips.GetObjectInfo(grid, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2))?.Text), tip => tip != null && tip.Contains(connection.ConnectionSupport.ServerIdentity));
-						rows.Connections.Single().Included = true;
+						// The connection is ticked as a user does it, by a click on its box (the click comes back on a later tick).
+						if (!rows.Connections.Single().Included)
+						{
+							Rectangle box = grid.GetCellDisplayRectangle(0, 0, false);
+							Point at = grid.PointToScreen(new Point(box.X + box.Width / 2, box.Y + box.Height / 2));
+							picker.BringToFront();
+							System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").WaitForExit();
+							return;
+						}
 						((Button)Field(picker, "btnConnect")).PerformClick();
 					}
 					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)

@@ -14,6 +14,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
 namespace DevExpress.XtraGrid
@@ -241,6 +242,24 @@ namespace DevExpress.XtraGrid
 			if (!Focused)
 				Focus();
 			base.OnMouseDown(e);
+		}
+
+		/// <summary>
+		/// A left click on a flag's check box that no handler of the grid answered toggles the flag through the view, as the
+		/// check editor does in place (where the view, the column and the ShowingEditor handlers let the cell be edited).
+		/// </summary>
+		protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
+		{
+			GridColumn column = e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? Columns[e.ColumnIndex].Tag as GridColumn : null;
+			GridView view = mainView as GridView;
+			object before = column == null || view == null ? null : view.GetRowCellValue(e.RowIndex, column);
+			base.OnCellMouseClick(e);
+			if (!(before is bool flag) || !Equals(view.GetRowCellValue(e.RowIndex, column), before) || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+				return;
+			view.FocusedRowHandle = e.RowIndex;
+			view.FocusedColumn = column;
+			if (view.RaiseShowingEditor())
+				view.SetRowCellValue(e.RowIndex, column, !flag);
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

@@ -57,7 +57,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>Asks the ShowingEditor handlers; false when one cancels.</summary>
-		protected bool RaiseShowingEditor()
+		protected internal bool RaiseShowingEditor()
 		{
 			System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
 			ShowingEditor?.Invoke(this, args);
