@@ -96,6 +96,10 @@ namespace BackEnd.Tests
 				Control status = Find<Control>(Find<Control>(host, "loginView"), "lbStatus");
 				Assert.Equal(CopilotSR.AuthenticatorErrorSubscriptionExpired, status.Text);
 				Assert.True(status.Visible && status.Height > 1);
+				// The login features show between the buttons and the status, each row inside the accordion's height.
+				AccordionControl features = Find<AccordionControl>(Find<Control>(host, "loginView"), "accordionControl");
+				Assert.Equal(5, features.ShownItems.Length);
+				Assert.True(features.ShownElements.All(e => features.ViewInfo.GetElementInfo(e).RealHeaderBounds.Bottom <= features.Height), "the features get no height");
 			});
 		}
 

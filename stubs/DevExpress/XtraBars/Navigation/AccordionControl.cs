@@ -321,7 +321,7 @@ namespace DevExpress.XtraBars.Navigation
 					foreach (AccordionControlElement other in Elements)
 						other.Expanded = false;
 				info.Element.Expanded = !info.Element.Expanded;
-				Invalidate();
+				OnElementsChanged();
 			}
 		}
 	}

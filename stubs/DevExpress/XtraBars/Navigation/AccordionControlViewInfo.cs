@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraBars.Navigation.AccordionControlViewInfo and the element view infos (DevExpress WinForms
 // is not served): the layout of an accordion, one header row an element shown (each row as high as its text; the items
-// of a group show under it when it is expanded or its header hidden), what the mouse is over, and the skin element a
-// header is drawn with.
+// of a group show under it when it is expanded or its header hidden, an expanded element's content container under its
+// row; docked to the top, the accordion is as high as its rows), what the mouse is over, and the skin element a header
+// is drawn with.
 using System.Collections.Generic;
 using DevExpress.Skins;
 using System.Drawing;
@@ -47,8 +48,21 @@ namespace DevExpress.XtraBars.Navigation
 				AccordionElementBaseViewInfo info = GetElementInfo(element);
 				int height = info.CalcBestHeight(width);
 				info.SetHeaderBounds(new Rectangle(0, top, width, height));
-				top += height + AccordionControl.DistanceBetweenRootGroups;
+				top += height;
+				AccordionContentContainer content = element.ContentContainer;
+				if (content != null && element.Expanded)
+				{
+					content.SetBounds(0, top, width, content.Height);
+					top += content.Height;
+				}
+				top += AccordionControl.DistanceBetweenRootGroups;
 			}
+			foreach (Control child in AccordionControl.Controls)
+				if (child is AccordionContentContainer container)
+					container.Visible = System.Linq.Enumerable.Any(AccordionControl.ShownElements, e => e.Expanded && e.ContentContainer == container);
+			// Docked to the top, the accordion is as high as its rows (a table cell sized to its control gives it no height).
+			if (AccordionControl.Dock == DockStyle.Top && AccordionControl.Height != top)
+				AccordionControl.Height = top;
 		}
 
 		public AccordionElementBaseViewInfo HitTest (Point point)
