@@ -31,6 +31,7 @@ namespace BackEnd.Tests
 				Application.Idle -= idle;
 				// A start that never gets past its first idle closes after a minute rather than hang the run.
 				Timer timeout = new Timer { Interval = 60000 };
+				bool quitting = false;
 				// The dialogs still open go first, so that a body waiting on a modal one goes on and fails; the main
 				// window goes once no other window is left (a dialog may first answer its closing with a message).
 				timeout.Tick += (s, a) =>
@@ -39,10 +40,22 @@ namespace BackEnd.Tests
 					System.Collections.Generic.List<Form> others = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<Form>(Application.OpenForms), form => form != shell.MainForm && form.Visible && !form.InvokeRequired));
 					foreach (Form form in System.Linq.Enumerable.Reverse(others))
 						form.Close();
-					if (others.Count == 0)
+					// A main window whose close was refused (or failed) on the tick before ends the loop itself.
+					if (others.Count == 0 && quitting)
+						Application.ExitThread();
+					else if (others.Count == 0)
+					{
+						quitting = true;
 						Quit(shell);
+					}
 				};
-				shell.MainForm.Disposed += (s, a) => timeout.Dispose();
+				// A main window gone ends the loop (its close may have failed before the loop heard of it).
+				shell.MainForm.Disposed += (s, a) =>
+				{
+					timeout.Dispose();
+					if (Application.MessageLoop)
+						Application.ExitThread();
+				};
 				timeout.Start();
 				ServiceManager.Events.GetEvent<AfterFirstIdleEvent>().Subscribe(started =>
 				{
