@@ -23,12 +23,19 @@ namespace BackEnd.Tests
 			Exception failure = null;
 			bool ran = false;
 			EventHandler idle = null;
+			// Mono raises Idle for the loops of every thread: only the studio's own loop (this thread's) starts the body.
+			System.Threading.Thread runner = System.Threading.Thread.CurrentThread;
+			// A start whose main window never comes to an idle of this thread ends its loop after two minutes.
+			Timer watchdog = new Timer { Interval = 120000 };
+			watchdog.Tick += (sender, e) => Application.ExitThread();
+			watchdog.Start();
 			idle = (sender, e) =>
 			{
 				SytaTorShell shell = ServiceManager.Shell as SytaTorShell;
-				if (shell?.MainForm == null)
+				if (shell?.MainForm == null || System.Threading.Thread.CurrentThread != runner)
 					return;
 				Application.Idle -= idle;
+				watchdog.Dispose();
 				// A start that never gets past its first idle closes after a minute rather than hang the run.
 				Timer timeout = new Timer { Interval = 60000 };
 				bool quitting = false;
@@ -90,6 +97,7 @@ namespace BackEnd.Tests
 			finally
 			{
 				Application.Idle -= idle;
+				watchdog.Dispose();
 				WindowsFormsSynchronizationContext.AutoInstall = true;
 				System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
 				Environment.ExitCode = 0;
