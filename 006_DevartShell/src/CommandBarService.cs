@@ -136,8 +136,8 @@ namespace Devart.Shell
 
 		/// <summary>
 		/// The main window's toolbars, each a plain tool strip of its bar's commands as text buttons (a command with a popup
-		/// bar, such as Open's recent files, a split button whose arrow opens it), filled again when the loop is idle and its
-		/// commands' state has changed.
+		/// bar, such as Open's recent files, a split button whose arrow opens it), filled again when its commands' state has
+		/// changed (looked at a few times a second).
 		/// </summary>
 		public IEnumerable<System.Windows.Forms.ToolStrip> CreateToolbars ()
 		{
@@ -156,8 +156,11 @@ namespace Devart.Shell
 					AddBarItems(strip.Items, bar.Key, true);
 				};
 				idle(null, EventArgs.Empty);
-				System.Windows.Forms.Application.Idle += idle;
-				strip.Disposed += (sender, e) => System.Windows.Forms.Application.Idle -= idle;
+				// Looked at a few times a second rather than on every idle: each look asks every command's status.
+				System.Windows.Forms.Timer refresh = new System.Windows.Forms.Timer { Interval = 300 };
+				refresh.Tick += idle;
+				refresh.Start();
+				strip.Disposed += (sender, e) => refresh.Dispose();
 				yield return strip;
 			}
 		}
