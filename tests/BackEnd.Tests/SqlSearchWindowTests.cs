@@ -91,6 +91,17 @@ namespace BackEnd.Tests
 				.ToList();
 		}
 
+		/// <summary>Clicks a mode's button until the panel is in that mode (a click can land before the window is on top).</summary>
+		private static void SwitchMode (SqlSearchToolWindow window, string button, ObjectSearchMode mode)
+		{
+			for (int attempt = 0; attempt < 3 && window.SearchPanelView.Model.ObjectSearchMode != mode; attempt++)
+			{
+				Click(window.Controls.Find(button, true).Single());
+				Pump(2000, () => window.SearchPanelView.Model.ObjectSearchMode == mode);
+			}
+			Assert.Equal(mode, window.SearchPanelView.Model.ObjectSearchMode);
+		}
+
 		[Fact]
 		public void SearchListsTheMatchesOfACheckedDatabaseByNameBodyAndData ()
 		{
@@ -142,12 +153,12 @@ namespace BackEnd.Tests
 					Pump(3000, () => messages.Shown.Count > 1);
 					Assert.Contains(Database + ".tally", messages.Shown.Last());
 
-					Click(window.Controls.Find("btSearchByData", true).Single());
+					SwitchMode(window, "btSearchByData", ObjectSearchMode.DataOnly);
 					Assert.Equal(new[] { "gizmo_parts|" + Database + "|Table|1" }, Search(window, "Zebrafinch"));
 
 					// Back in objects, the search finds what it found the first time; a result clicked shows its SQL in the
 					// details pane.
-					Click(window.Controls.Find("btSearchByObjects", true).Single());
+					SwitchMode(window, "btSearchByObjects", ObjectSearchMode.DdlOnly);
 					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
 					cell = grid.GetCellDisplayRectangle(0, 1, false);
 					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
