@@ -145,7 +145,7 @@ namespace Devart.Shell
 			{
 				System.Windows.Forms.ToolStrip strip = new System.Windows.Forms.ToolStrip { Name = bar.Key, Text = bar.Value.DisplayName };
 				string shown = null;
-				EventHandler idle = (sender, e) =>
+				EventHandler look = (sender, e) =>
 				{
 					string state = string.Join("|", bars[bar.Key].Select(control => ServiceManager.Commands?.FindCommand(control.Command, control.Group)).Where(command => command != null)
 						.Select(command => ServiceManager.Commands.UpdateCommand(command, null) + command.Visible.ToString() + command.Enabled + command.Text));
@@ -155,10 +155,10 @@ namespace Devart.Shell
 					strip.Items.Clear();
 					AddBarItems(strip.Items, bar.Key, true);
 				};
-				idle(null, EventArgs.Empty);
+				look(null, EventArgs.Empty);
 				// Looked at a few times a second rather than on every idle: each look asks every command's status.
 				System.Windows.Forms.Timer refresh = new System.Windows.Forms.Timer { Interval = 300 };
-				refresh.Tick += idle;
+				refresh.Tick += look;
 				refresh.Start();
 				strip.Disposed += (sender, e) => refresh.Dispose();
 				yield return strip;
