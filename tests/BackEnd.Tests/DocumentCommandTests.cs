@@ -37,7 +37,8 @@ namespace BackEnd.Tests
 				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
-				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY) AUTO_INCREMENT = 7",
+				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
+					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL) AUTO_INCREMENT = 7",
 				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			connection.ConnectionSupport.Close();
@@ -78,10 +79,11 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A table's Properties hold the server's AUTO_INCREMENT of it.
+		/// A table's Properties hold the server's AUTO_INCREMENT of it; its columns' rows their flags (Nulls, Auto Increment,
+		/// Default, Virtual, Invisible, Description): an auto-increment key, a default with a comment, a generated column.
 		/// </summary>
 		[Fact]
-		public void ATablesPropertiesHoldItsAutoIncrement ()
+		public void ATablesPageHoldsItsAutoIncrementAndItsColumnsFlags ()
 		{
 			if (ConnectionString == null)
 				return;
@@ -89,6 +91,10 @@ namespace BackEnd.Tests
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			string tickets = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "tickets.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
 			Assert.Contains("<td>Auto Increment</td><td>7</td>", tickets);
+			tickets = System.Text.RegularExpressions.Regex.Replace(tickets, "<(?!/?td>)[^>]*>", "");
+			Assert.Contains("<td>ticket_id</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>True</td><td>True</td><td></td><td>False</td><td>False</td><td></td>", tickets);
+			Assert.Contains("<td>True</td><td>False</td><td>'open'</td><td>False</td><td>False</td><td>Where it stands</td>", tickets);
+			Assert.Contains("<td>state_length</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>False</td><td>False</td><td></td><td>True</td>", tickets);
 		}
 
 		/// <summary>

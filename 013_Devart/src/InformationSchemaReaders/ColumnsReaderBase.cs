@@ -18,17 +18,6 @@ namespace InformationSchemaReaders
   /// </summary>
   internal abstract class ColumnsReaderBase : DbObjectReaderBase
   {
-    /// <summary>
-    /// Token type ids for the MySQL provider's token source, matched against the tokens of the
-    /// "extra" column text.
-    /// </summary>
-    private const int AutoIncrementTokenType = 125;
-    private const int StoredTokenType = 1470;
-    private const int PersistentTokenType = 997;
-    private const int VirtualTokenType = 1328;
-    private const int OnTokenType = 947;
-    private const int UpdateTokenType = 1434;
-    private const int CurrentTimestampTokenType = 292;
     private const int LeftParenTokenId = 1008;
     private const int RightParenTokenId = 1007;
 
@@ -78,67 +67,6 @@ namespace InformationSchemaReaders
     protected ColumnsReaderBase(DbObjectType type)
             : base(type, @"Columns of " + type.ToString())
     {
-    }
-
-    /// <summary>
-    /// Reads the "extra" column and sets auto-increment, generated-column storage and
-    /// on-update-timestamp flags; an empty or null value leaves the model unchanged.
-    /// </summary>
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    protected void ApplyExtraColumnInfo(MySqlColumnModel model, IDataReader table)
-    {
-      var extra = table.GetString(table.GetOrdinal(@"extra"));
-      if (string.IsNullOrEmpty(extra))
-      {
-        return;
-      }
-
-      var source = ServiceManager.GetContainer(Constants.MySqlProviderId).Resolve<ITokenSourceProvider>().GetTokens(extra, true);
-
-      while (source.NextToken())
-      {
-        switch (source.CurrentToken.Type)
-        {
-          case AutoIncrementTokenType:
-            model.IsAutoIncrement = true;
-            continue;
-
-          case StoredTokenType:
-            model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Stored;
-            continue;
-
-          // PERSISTENT and VIRTUAL both map to Virtual storage.
-          case PersistentTokenType:
-          case VirtualTokenType:
-            model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Virtual;
-            continue;
-
-          // Only the exact sequence ON UPDATE CURRENT_TIMESTAMP sets the flag; any other token
-          // after ON is consumed and the loop moves on.
-          case OnTokenType:
-            if (source.NextToken() && source.CurrentToken.Type == UpdateTokenType
-                && source.NextToken() && source.CurrentToken.Type == CurrentTimestampTokenType)
-            {
-              model.OnUpdateCurrentTimestamp = true;
-            }
-
-            continue;
-        }
-      }
-
-      // Any generated-column keyword marks the column virtual and clears its default value.
-      if (model.ComputedValuesStorageType != MySqlComputedValuesStorageType.NoParameter)
-      {
-        model.IsVirtual = true;
-        model.DefaultValue = string.Empty;
-
-        // The expression is read only when the server reports support for it and the result set
-        // actually has the column.
-        if (Context.ServerInfo.IsPropertySupported(@"SupportsComputeExpressionFromIS") && table.HasColumn("generation_expression"))
-        {
-          model.ComputeExpression = table.GetString(table.GetOrdinal("generation_expression"));
-        }
-      }
     }
 
     /// <summary>

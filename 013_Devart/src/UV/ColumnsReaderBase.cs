@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
@@ -10,6 +11,8 @@ using Devart.Shell;
 using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
+using Devart.SytaTor.LanguageService;
+using Devart.SytaTor.LanguageService.MySql;
 
 namespace UV
 {
@@ -19,6 +22,17 @@ namespace UV
 /// </summary>
 internal abstract class ColumnsReaderBase : CollectionChildObjectReader
 {
+/// <summary>
+/// Token types of the MySQL provider's token source (its lexer), matched against the tokens of the
+/// "extra" column text.
+/// </summary>
+private const int AutoIncrementTokenType = MySqlTokens.Auto_Increment;
+private const int StoredTokenType = MySqlTokens.Stored;
+private const int PersistentTokenType = MySqlTokens.Persistent;
+private const int VirtualTokenType = MySqlTokens.Virtual;
+private const int OnTokenType = MySqlTokens.On;
+private const int UpdateTokenType = MySqlTokens.Update;
+private const int CurrentTimestampTokenType = MySqlTokens.Current_TimeStamp;
 public static ColumnsReaderBase CreateForModel(IServerInformation serverInfo, IDbObjectModel parent)
 {
 if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
@@ -32,7 +46,7 @@ else
 if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
 || !serverInfo.IsPropertySupported("SupportsSrid")))
 {
-return new ColumnsReader(parent);
+return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parent);
 }
 else
 {
@@ -46,14 +60,14 @@ if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
 {
 // Without information_schema this still returns the information_schema reader; callers in this
 // provider check that support before calling.
-return new ColumnsReader(parentType);
+return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parentType);
 }
 else
 {
 if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
 || !serverInfo.IsPropertySupported("SupportsSrid")))
 {
-return new ColumnsReader(parentType);
+return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parentType);
 }
 else
 {
@@ -96,6 +110,56 @@ IDataTypeModel dataTypeModel = (hasModels
 ? (models[0] as IDataTypeModel) : null);
 ((ColumnModel)(column)).DataType = ((dataTypeModel != null) 
 ? dataTypeModel.GetReference(DbObjectReferenceType.Definition) : null);
+}
+/// <summary>
+/// Reads the "extra" column and sets auto-increment, generated-column storage and
+/// on-update-timestamp flags; an empty or null value leaves the model unchanged.
+/// </summary>
+protected void ApplyExtraColumnInfo(MySqlColumnModel model, IDataReader table)
+{
+var extra = table.GetString(table.GetOrdinal(@"extra"));
+if (string.IsNullOrEmpty(extra))
+{
+return;
+}
+var source = ServiceManager.GetContainer(Constants.MySqlProviderId).Resolve<ITokenSourceProvider>().GetTokens(extra, true);
+while (source.NextToken())
+{
+switch (source.CurrentToken.Type)
+{
+case AutoIncrementTokenType:
+model.IsAutoIncrement = true;
+continue;
+case StoredTokenType:
+model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Stored;
+continue;
+// PERSISTENT and VIRTUAL both map to Virtual storage.
+case PersistentTokenType:
+case VirtualTokenType:
+model.ComputedValuesStorageType = MySqlComputedValuesStorageType.Virtual;
+continue;
+// Only the exact sequence ON UPDATE CURRENT_TIMESTAMP sets the flag; any other token
+// after ON is consumed and the loop moves on.
+case OnTokenType:
+if (source.NextToken() && source.CurrentToken.Type == UpdateTokenType
+&& source.NextToken() && source.CurrentToken.Type == CurrentTimestampTokenType)
+{
+model.OnUpdateCurrentTimestamp = true;
+}
+continue;
+}
+}
+// Any generated-column keyword marks the column virtual (its storage type) and clears its default value.
+if (model.ComputedValuesStorageType != MySqlComputedValuesStorageType.NoParameter)
+{
+model.DefaultValue = string.Empty;
+// The expression is read only when the server reports support for it and the result set
+// actually has the column.
+if (Context.ServerInfo.IsPropertySupported(@"SupportsComputeExpressionFromIS") && table.HasColumn("generation_expression"))
+{
+model.ComputeExpression = table.GetString(table.GetOrdinal("generation_expression"));
+}
+}
 }
 private static bool IsMySqlServer(IServerInformation serverInfo)
 {

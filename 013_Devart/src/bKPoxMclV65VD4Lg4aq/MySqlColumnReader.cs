@@ -2,7 +2,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
-using InformationSchemaReaders;
+using UV;
 
 namespace bKPoxMclV65VD4Lg4aq
 {
@@ -31,9 +31,9 @@ namespace bKPoxMclV65VD4Lg4aq
 			string text = string.Empty;
 			// When a specific table or view is set, the query is limited to that object; otherwise
 			// every table in the schema is read.
-			if (wNU17pSJlR != null)
+			if (parentModel != null)
 			{
-				text = string.Format(TableFilter, EscapeLiteral(wNU17pSJlR.Name));
+				text = string.Format(TableFilter, EscapeLiteral(parentModel.Name));
 			}
 			return string.Format(ColumnsQuery, EscapeLiteral(c), text);
 		}
@@ -51,16 +51,16 @@ namespace bKPoxMclV65VD4Lg4aq
 
 		public override void Read(IDataReader c)
 		{
-			MySqlColumnModel mySqlColumnModel = new MySqlColumnModel(new ObjectModelName(Context.NameConverter), GCMjncY09u());
+			MySqlColumnModel mySqlColumnModel = new MySqlColumnModel(new ObjectModelName(Context.NameConverter), ParentLocation);
 			string parent = c.GetString(c.GetOrdinal("table_name"));
 			mySqlColumnModel.Name = c.GetString(c.GetOrdinal("column_name"));
-			ParseColumnDefinition(mySqlColumnModel, c.GetString(c.GetOrdinal("column_type")));
+			SetDataType(mySqlColumnModel, c.GetString(c.GetOrdinal("column_type")));
 			// information_schema reports nullability as the text "YES" or "NO".
 			mySqlColumnModel.Nullable = c.GetString(c.GetOrdinal("is_nullable")) == "YES";
 			mySqlColumnModel.DefaultValue = c.GetString(c.GetOrdinal("column_default"));
 			ApplyExtraColumnInfo(mySqlColumnModel, c);
 			mySqlColumnModel.Description = c.GetString(c.GetOrdinal("column_comment"));
-			w0v1enDEpD(mySqlColumnModel, parent);
+			AttachToParent(mySqlColumnModel, parent);
 		}
 	}
 }

@@ -99,7 +99,7 @@ namespace ServerReaders
             MySql5.Core.Scripting.Readers.TableReader tableReader = new MySql5.Core.Scripting.Readers.TableReader();
             tableReader.AddDependency(m.Name);
             c.AddReader(tableReader);
-            UV.ColumnsReaderBase columnReader = UV.ColumnsReaderBase.CreateForType(this.serverInformation, DbObjectType.Table);
+            bKPoxMclV65VD4Lg4aq.MySqlColumnReader columnReader = new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(DbObjectType.Table);
             columnReader.AddDependency(tableReader.Name);
             c.AddReader(columnReader);
             PrimaryKeys.PrimaryKeyReader primaryKeyReader = new PrimaryKeys.PrimaryKeyReader();
@@ -139,7 +139,7 @@ namespace ServerReaders
             UV.ViewsReader viewReader = new UV.ViewsReader();
             viewReader.AddDependency(m.Name);
             c.AddReader(viewReader);
-            UV.ColumnsReaderBase viewColumnReader = UV.ColumnsReaderBase.CreateForType(this.serverInformation, DbObjectType.View);
+            bKPoxMclV65VD4Lg4aq.MySqlColumnReader viewColumnReader = new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(DbObjectType.View);
             viewColumnReader.AddDependency(viewReader.Name);
             c.AddReader(viewColumnReader);
         }

@@ -8,7 +8,7 @@ namespace Devart.SytaTor.Repository
 	/// <summary>
 	/// The rows a reader's query gave, read to the end beforehand, as the server's reader gives them: a one-letter text
 	/// (an ENUM('N','Y') flag) is read as a char, 'Y'/'N' or true/false text as a bool (NULL as false), an unsigned number as a signed
-	/// one.
+	/// one, a NULL text as null (a column's missing default).
 	/// </summary>
 	internal sealed class BufferedRowsReader : DbDataReader
 	{
@@ -154,7 +154,7 @@ namespace Devart.SytaTor.Repository
 
 		public override string GetString(int ordinal)
 		{
-			return rows.GetString(ordinal);
+			return rows.IsDBNull(ordinal) ? null : rows.GetString(ordinal);
 		}
 
 		public override object GetValue(int ordinal)

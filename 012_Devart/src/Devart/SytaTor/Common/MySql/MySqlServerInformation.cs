@@ -147,6 +147,7 @@ namespace Devart.SytaTor.Common.MySql
 				case "SupportsSrid":
 					return maria ? v >= 100100 : v >= 80000;
 				case "SupportsComputeExpressionFromIS":
+				case "SupportsComputedColumns":
 					return maria ? v >= 100200 : v >= 50700;
 				case "CheckConstraint":
 					return maria ? v >= 100201 : v >= 80016;

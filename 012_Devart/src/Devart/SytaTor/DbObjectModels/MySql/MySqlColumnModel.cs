@@ -23,6 +23,8 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public bool WithoutSystemVersioning { get; set; }
 
+		public bool OnUpdateCurrentTimestamp { get; set; }
+
 		/// <summary>
 		/// The spatial reference system of a geometry column (REF_SYSTEM_ID); 0 when none is set.
 		/// </summary>

@@ -2,17 +2,19 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 {
 	/// <summary>
 	/// How a generated column keeps its values: not at all (not generated), computed when read (VIRTUAL), stored (STORED,
-	/// or PERSISTENT in MariaDB), or the server has no generated columns.
+	/// or PERSISTENT in MariaDB: one value), or the server has no generated columns. NoParameter is None.
 	/// </summary>
 	public enum MySqlComputedValuesStorageType
 	{
 		None,
 
+		NoParameter = None,
+
 		Virtual,
 
 		Stored,
 
-		Persistent,
+		Persistent = Stored,
 
 		NotSupported
 	}
