@@ -427,8 +427,9 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Analyze lists the view whose table was dropped, and only it, on the connection named in the window's box; the
-		/// command line the window saves runs the same search.
+		/// Analyze lists the view whose table was dropped, and only it, on the connection named in the window's box; run again
+		/// with that row selected, the command drops the results and the next Analyze lists them anew; the command line the
+		/// window saves runs the same search.
 		/// </summary>
 		[Fact]
 		public void WindowAnalyzesTheChosenDatabaseAndListsTheBrokenView ()
@@ -445,7 +446,21 @@ namespace BackEnd.Tests
 				// The connection box names the connection; the command line saved names the program that runs it.
 				Assert.Equal(connection.Name, Descendants(host).OfType<Devart.SytaTor.Controls.ConnectionComboBox>().Single().ComboBox.Text);
 				object presenter = typeof(Devart.SytaTor.FindInvalidObjects.View.FindInvalidObjectsView).GetField("_presenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
-				commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters);
+				Devart.SytaTor.FindInvalidObjects.Model.Parameters parameters = ((Devart.SytaTor.FindInvalidObjects.UI.DockContent.FindInvalidObjectDockContentViewModelPresenter)presenter).Parameters;
+				commandLine = Devart.SytaTor.FindInvalidObjects.UI.DockContent.ExportPresenter.GetCommandLine(parameters);
+				// With the view's row selected, the command run again reloads the databases (on a pool thread) and drops the
+				// results; Analyze then lists those of the new run.
+				System.Drawing.Rectangle name = grid.GetCellDisplayRectangle(grid.Columns.Count - 1, 0, false);
+				Click(grid, new System.Drawing.Point(name.X + name.Width / 2, name.Y + name.Height / 2));
+				Assert.True(grid.Rows[0].Selected, "The row was not selected.");
+				bool offThread = false;
+				grid.RowsRemoved += (sender, e) => offThread |= grid.InvokeRequired;
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("FindInvalidObjects", "FindInvalidObjects"), new[] { Database });
+				Assert.True(PumpUntil(() => grid.Rows.Count == 0 && !parameters.Databases.IsLoading), "The results of the first run stayed.");
+				Assert.False(offThread, "The results were dropped off the UI thread.");
+				Pump(300);
+				Button(view, "btnAnalize").PerformClick();
+				Assert.True(PumpUntil(() => grid.Rows.Count == 1), "The second run listed nothing.");
 			});
 			string[] args = System.Text.RegularExpressions.Regex.Matches(commandLine, "(?:\"[^\"]*\"|\\S)+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", string.Empty)).ToArray();
 			Assert.Equal("BackEnd.exe", Path.GetFileName(args[0]));
@@ -468,9 +483,10 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// As a user does it, by xdotool: the databases popup opened by its button closes on Escape and the studio goes on; the
-		/// listed object is ticked by a click on its check box and by Space on the row. Script as ALTER then opens a SQL
-		/// document on the window's connection with the object's ALTER script, and Script as DROP one with its DROP.
+		/// As a user does it, by xdotool: the databases popup opened by its button filters its list by the text in its box
+		/// and closes on Escape, and the studio goes on; the listed object is ticked by a click on its check box and by Space on
+		/// the row. Script as ALTER then opens a SQL document on the window's connection with the object's ALTER script, and
+		/// Script as DROP one with its DROP.
 		/// </summary>
 		[Fact]
 		public void TickedObjectIsScriptedAsAlterAndDropInSqlDocuments ()
@@ -495,6 +511,13 @@ namespace BackEnd.Tests
 					if (time > 0)
 						Click(button, new System.Drawing.Point(button.Width - 8, button.Height / 2));
 					Assert.True(PumpUntil(() => popup.IsPopupOpen), "The databases popup is not open.");
+					// The list shows only the databases whose names hold the filter box's text (none for a text no name holds).
+					DevExpress.XtraGrid.GridControl list = Descendants(popup).OfType<DevExpress.XtraGrid.GridControl>().Single();
+					Func<string[]> shown = () => list.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Where(row => list.Visible && row.Visible).Select(row => Convert.ToString(row.Cells[row.Cells.Count - 1].Value)).ToArray();
+					filter.Text = "no such database";
+					Assert.Empty(shown());
+					filter.Text = time == 0 ? "findinv" : string.Empty;
+					Assert.Equal(time == 0 ? new[] { Database } : list.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => Convert.ToString(row.Cells[row.Cells.Count - 1].Value)), shown());
 					System.Windows.Forms.Message escape = System.Windows.Forms.Message.Create(filter.Handle, 0x100, (IntPtr)System.Windows.Forms.Keys.Escape, IntPtr.Zero);
 					filter.PreProcessControlMessage(ref escape);
 					Pump(300);

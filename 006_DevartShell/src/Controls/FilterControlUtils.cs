@@ -24,18 +24,22 @@ namespace Devart.Shell.Controls
 				return;
 			string[] columns = (view.OptionsFind.FindFilterColumns ?? "*").Split(';').Select(c => c.Trim()).ToArray();
 			string text = e.FilterValue ?? string.Empty;
-			int shown = 0;
-			view.GridControl.CurrentCell = null;
-			foreach (System.Windows.Forms.DataGridViewRow row in view.GridControl.Rows)
-			{
-				bool match = text.Length == 0 || row.Cells.Cast<System.Windows.Forms.DataGridViewCell>()
-					.Where(cell => columns.Contains("*") || columns.Contains(cell.OwningColumn.DataPropertyName, StringComparer.OrdinalIgnoreCase))
-					.Any(cell => Matches(Convert.ToString(cell.Value), text, matchFromStart));
-				row.Visible = match;
-				if (match)
-					shown++;
-			}
-			e.TotalCount = view.GridControl.Rows.Count;
+			System.Windows.Forms.DataGridView grid = view.GridControl;
+			bool[] matches = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => text.Length == 0 || row.Cells.Cast<System.Windows.Forms.DataGridViewCell>()
+				.Where(cell => columns.Contains("*") || columns.Contains(cell.OwningColumn.DataPropertyName, StringComparer.OrdinalIgnoreCase))
+				.Any(cell => Matches(Convert.ToString(cell.Value), text, matchFromStart))).ToArray();
+			int shown = matches.Count(match => match);
+			// A bound grid can't hide the row at its list's position: the position goes to the first row shown, and a grid
+			// that shows no row is hidden itself.
+			System.Windows.Forms.CurrencyManager manager = grid.DataSource == null ? null : grid.BindingContext?[grid.DataSource, grid.DataMember] as System.Windows.Forms.CurrencyManager;
+			grid.CurrentCell = null;
+			if (manager != null && shown > 0)
+				manager.Position = Array.IndexOf(matches, true);
+			foreach (System.Windows.Forms.DataGridViewRow row in grid.Rows)
+				if (matches[row.Index] || manager == null || manager.Position != row.Index)
+					row.Visible = matches[row.Index];
+			grid.Visible = shown > 0 || grid.Rows.Count == 0;
+			e.TotalCount = grid.Rows.Count;
 			e.FilteredCount = shown;
 		}
 

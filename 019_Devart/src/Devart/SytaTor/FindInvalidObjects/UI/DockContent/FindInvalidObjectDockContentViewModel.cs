@@ -194,10 +194,16 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
 
         /// <summary>
         /// Any change to the selected databases makes the current results stale, so they are
-        /// dropped and script generation is turned off.
+        /// dropped and script generation is turned off. Refresh raises it on a pool thread, so the work
+        /// is handed to the UI thread through the view.
         /// </summary>
         private void SelectedDatabases_StructureChanged(object sender, EventArgs e)
         {
+            if (View.InvokeRequired)
+            {
+                View.BeginInvoke(new EventHandler(SelectedDatabases_StructureChanged), new[] { sender, e });
+                return;
+            }
             ResultViewModel.ClearAll();
             ResultToolbarViewModel.SelectedItems = null;
             View.CanGenerateScript = false;
