@@ -80,10 +80,16 @@ namespace BackEnd.Tests
 				Pump(500);
 				AccordionControl chats = Descendants(host).OfType<AccordionControl>().Single(c => c.Visible);
 				Assert.Contains(chats.Elements.SelectMany(g => g.Elements), e => e.Text == question);
+				// A chat double-clicked in the list opens; All Chats lists the chats again.
+				Click(chats, chats.ViewInfo.GetElementInfo(chats.Elements.SelectMany(g => g.Elements).First(e => e.Text == question)).RealHeaderBounds, 2);
+				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "the chat did not open");
+				allChats.PerformClick();
+				Pump(500);
+				Assert.Contains(chats.Elements.SelectMany(g => g.Elements), e => e.Text == question);
 				// New Chat (its command through the command service too) opens an empty chat.
 				Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "New Chat").PerformClick();
 				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "no chat page");
-				Assert.Equal(0, Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount);
+				Assert.True(PumpUntil(() => Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount == 0), "the new chat is not empty");
 			});
 		}
 

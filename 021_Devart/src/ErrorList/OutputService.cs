@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text;
 using Devart.Shell;
@@ -7,8 +8,8 @@ namespace ErrorList
 {
 	/// <summary>
 	/// The studio's output: each pane (by name) keeps the lines written to it, and each line is raised as Output for the
-	/// Output window; a write that asks to be activated shows that window. Groups are written as their opening and closing
-	/// lines.
+	/// Output window, after the time while the Shell option ShowEventTime is on; a write that asks to be activated shows
+	/// that window. Groups are written as their opening and closing lines.
 	/// </summary>
 	internal class OutputService : IOutputService
 	{
@@ -36,6 +37,8 @@ namespace ErrorList
 		public void OutputString (string paneName, string text, bool activate)
 		{
 			paneName = paneName ?? string.Empty;
+			if (ServiceManager.Options.GetValue<bool>("Shell", "ShowEventTime"))
+				text = DateTime.Now.ToLongTimeString() + " " + text;
 			if (!panes.TryGetValue(paneName, out StringBuilder pane))
 				panes[paneName] = pane = new StringBuilder();
 			pane.AppendLine(text);

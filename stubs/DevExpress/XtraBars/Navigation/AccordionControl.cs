@@ -226,8 +226,9 @@ namespace DevExpress.XtraBars.Navigation
 		{
 			if (updateCount > 0)
 				return;
+			// An element taken out of the control is no longer selected; no selection was made, so no SelectedElementChanged.
 			if (selectedElement != null && !Elements.Contains(selectedElement))
-				SetSelectedElement(null);
+				selectedElement = KeyNavHelper.SelectedElement = null;
 			PerformLayout();
 			Invalidate();
 		}

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Devart.Windows.Forms
@@ -13,6 +14,17 @@ namespace Devart.Windows.Forms
       Dock = DockStyle.Fill;
       AutoSize = true;
       AutoSizeMode = AutoSizeMode.GrowAndShrink;
+    }
+
+    /// <summary>
+    /// A table capped in width is measured at that width, its flow panels wrapped to it (Mono's table measures them at
+    /// no width at all, one control a row).
+    /// </summary>
+    public override Size GetPreferredSize(Size proposedSize)
+    {
+      if (MaximumSize.Width > 0 && (proposedSize.Width <= 0 || proposedSize.Width > MaximumSize.Width))
+        proposedSize.Width = MaximumSize.Width;
+      return base.GetPreferredSize(proposedSize);
     }
 
     /// <summary>
