@@ -19,8 +19,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL data comparison document as the shell opens a .dcomp file (DataComparer on): after comparing a table of
-	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts, and its report
-	/// command writes the HTML report; then the rules
+	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts, its report
+	/// command writes the HTML report and Change Direction turns its tables; then the rules
 	/// the results rest on (the rows each data source selects, the data source's paging, the cached data source).
 	/// </summary>
 	public class DataCompareDocumentTests
@@ -218,6 +218,10 @@ namespace BackEnd.Tests
 					Assert.True(failure == null, failure?.ToString());
 					Assert.Contains("items", File.ReadAllText(report + ".html"));
 					Assert.Contains(CompareSR.ComparisonReportGenerateSuccess, messages.Shown);
+
+					// Change Direction turns each table of the grid to be synchronized from the target to the source.
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ChangeSyncDirection", "DocumentCompare"), null));
+					Assert.Equal(SyncDirection.TargetToSource, items.Direction);
 				}
 				finally
 				{

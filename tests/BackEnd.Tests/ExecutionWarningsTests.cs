@@ -297,10 +297,15 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The Execution Warnings page of the Options dialog shows the category's row with its rules ticked; a click on the
+		/// Delete rule's box unticks it, and the rules and the script size set there are kept across a restart.
+		/// </summary>
 		[Fact]
-		public void ScriptSizeSetOnTheOptionPageIsSavedAndReadBack ()
+		public void RuleUntickedAndScriptSizeSetOnTheOptionPageAreSavedAndReadBack ()
 		{
 			string fileName = null;
+			Func<IExecutionWarningsOptions, string[]> active = options => options.GetActiveDefinitions(MySqlRulesProvider, Guid.Empty).Select(rule => rule.Name).ToArray();
 			try
 			{
 				StudioHost.Run("Ent", shell =>
@@ -311,16 +316,33 @@ namespace BackEnd.Tests
 						DevExpress.XtraGrid.GridControl grid = (DevExpress.XtraGrid.GridControl)page.Controls.Find("gcWarnings", true).Single();
 						DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
 						// A row for "any category", the one category of the program's connections; a column for each MySQL rule.
-						Assert.Equal(1, grid.ListSource.Count);
-						Assert.Equal(ExecutionWarningsSR.AnyCategoryDisplayName, ((ICategory)((IDictionary<string, object>)grid.ListSource[0])["CategoryName"]).Name);
+						Assert.Equal(1, grid.Rows.Count);
 						Assert.Equal("Category", view.Columns["CategoryName"].Caption);
-						Assert.Contains(view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>(), c => c.FieldName == "MySqlDelete");
+						Assert.Equal(ExecutionWarningsSR.AnyCategoryDisplayName, grid.Rows[0].Cells[grid.Columns["colCategoryName"].Index].FormattedValue);
+						DataGridViewCell delete = grid.Rows[0].Cells[grid.Columns["colMySqlDelete"].Index];
+						Assert.Equal(true, delete.FormattedValue);
+						System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(delete.ColumnIndex, 0, false);
+						System.Drawing.Point at = grid.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+						System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+						System.Threading.SpinWait.SpinUntil(() =>
+						{
+							Application.DoEvents();
+							return Equals(false, delete.FormattedValue);
+						}, 5000);
+						Assert.Equal(false, delete.FormattedValue);
 						((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("udMaxScriptSize", true).Single()).Value = 2048;
 					});
-					Assert.Equal(2048, ((IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions")).MaxScriptSize);
+					IExecutionWarningsOptions options = (IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions");
+					Assert.Equal(2048, options.MaxScriptSize);
+					Assert.DoesNotContain("MySqlDelete", active(options));
 				});
 
-				StudioHost.Run("Ent", shell => Assert.Equal(2048, ((IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions")).MaxScriptSize));
+				StudioHost.Run("Ent", shell =>
+				{
+					IExecutionWarningsOptions options = (IExecutionWarningsOptions)ServiceManager.Options.GetOptionGroup("ExecutionWarningsOptions");
+					Assert.Equal(2048, options.MaxScriptSize);
+					Assert.Equal(new[] { "MySqlTruncate", "MySqlUpdate" }, active(options).OrderBy(name => name));
+				});
 			}
 			finally
 			{

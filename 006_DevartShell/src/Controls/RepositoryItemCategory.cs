@@ -21,5 +21,10 @@ namespace Devart.Shell.Controls
 			categories.Clear();
 			categories.AddRange(items ?? Enumerable.Empty<ICategory>());
 		}
+
+		public override string GetDisplayText (object editValue)
+		{
+			return editValue is ICategory category ? category.Name : base.GetDisplayText(editValue);
+		}
 	}
 }

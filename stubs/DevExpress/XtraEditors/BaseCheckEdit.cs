@@ -20,6 +20,11 @@ namespace DevExpress.XtraEditors
 			CheckBox.KeyUp += (sender, e) => OnEditorKeyUp(e);
 			CheckBox.CheckStateChanged += (sender, e) => CheckStateChanged?.Invoke(this, e);
 			CheckBox.CheckedChanged += (sender, e) => UncheckRadioGroup();
+			CheckBox.TextChanged += (sender, e) =>
+			{
+				if (properties.AutoWidth)
+					Width = CheckBox.PreferredSize.Width;
+			};
 			// A click (or the space key) moves the check state on through Toggle, as the editor's own does (Mono's
 			// three-state box would go from unchecked to indeterminate); a read-only editor keeps its state.
 			CheckBox.AutoCheck = false;
@@ -52,6 +57,12 @@ namespace DevExpress.XtraEditors
 		}
 
 		public CheckBox CheckBox => (CheckBox)InnerControl;
+
+		/// <summary>With AutoWidth the editor is as wide as its box and caption need, whatever width it is given.</summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, properties?.AutoWidth == true ? CheckBox.PreferredSize.Width : width, height, specified);
+		}
 
 		protected override Control CreateInnerControl() => new CheckBox();
 

@@ -57,13 +57,22 @@ namespace DevExpress.XtraEditors
 				if (!editorButton.Visible)
 					continue;
 				EditorButton current = editorButton;
-				Button button = new Button { Width = 20, Dock = DockStyle.Right, Text = current.Kind == ButtonPredefines.DropDown || current.Kind == ButtonPredefines.Combo ? "v" : "…", Margin = Padding.Empty, Enabled = current.Enabled };
+				Button button = new Button { Width = 20, AutoSize = !string.IsNullOrEmpty(current.Caption), AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Right, Text = ButtonText(current), Margin = Padding.Empty, Enabled = current.Enabled };
+				current.CaptionChanged += (sender, args) => button.Text = ButtonText(current);
 				Properties.RaiseCustomDrawButton(this, new CustomDrawButtonEventArgs(current));
 				button.Click += (sender, args) => OnPressButton(new EditorButtonObjectInfoArgs(current));
 				buttonPanel.Controls.Add(button);
 			}
 			TextBox.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
 			TextBox.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle == TextEditStyles.DisableTextEditor;
+		}
+
+		/// <summary>A button shows its caption; one without an arrow or dots by its kind.</summary>
+		private static string ButtonText(EditorButton button)
+		{
+			if (!string.IsNullOrEmpty(button.Caption))
+				return button.Caption;
+			return button.Kind == ButtonPredefines.DropDown || button.Kind == ButtonPredefines.Combo ? "v" : "…";
 		}
 
 		protected virtual void OnPressButton(EditorButtonObjectInfoArgs e)

@@ -174,7 +174,7 @@ namespace DevExpress.XtraGrid
 					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images;
 					// a flag shows as a check box.
 					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } }
-						: column.FieldName != null && properties?.Find(column.FieldName, false)?.PropertyType == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
+						: column.FieldName != null && (properties?.Find(column.FieldName, false)?.PropertyType ?? column.ColumnType) == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
 					gridColumn.DataPropertyName = column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
@@ -191,8 +191,17 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
+		/// <summary>A cell of no property of its row (a dictionary row's) holds the value its view gives.</summary>
+		protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
+		{
+			if (Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
+				e.Value = view.GetRowCellValue(e.RowIndex, column);
+			base.OnCellValueNeeded(e);
+		}
+
 		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images
-		/// or texts (an item of a number stands for the enumeration's member of that number).</summary>
+		/// or texts (an item of a number stands for the enumeration's member of that number), other text cells of a column with an
+		/// editor the editor's text.</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
 			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo)
@@ -210,6 +219,11 @@ namespace DevExpress.XtraGrid
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
 			{
 				e.Value = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
+				e.FormattingApplied = true;
+			}
+			if (Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn editedColumn && editedColumn.ColumnEdit != null && !(editedColumn.ColumnEdit is RepositoryItemImageComboBox))
+			{
+				e.Value = editedColumn.ColumnEdit.GetDisplayText(e.Value);
 				e.FormattingApplied = true;
 			}
 			base.OnCellFormatting(e);

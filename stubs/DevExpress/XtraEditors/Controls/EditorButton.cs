@@ -52,7 +52,20 @@ namespace DevExpress.XtraEditors.Controls
 
 		public ButtonPredefines Kind { get; set; }
 
-		public string Caption { get; set; }
+		private string caption;
+
+		/// <summary>The button's text; an editor's button shows it as it changes.</summary>
+		public string Caption
+		{
+			get { return caption; }
+			set
+			{
+				caption = value;
+				CaptionChanged?.Invoke(this, System.EventArgs.Empty);
+			}
+		}
+
+		internal event System.EventHandler CaptionChanged;
 
 		public int Width { get; set; }
 

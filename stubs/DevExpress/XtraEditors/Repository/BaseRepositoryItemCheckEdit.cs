@@ -1,5 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit (DevExpress WinForms is not served): the
-// settings of a check editor, applied to its CheckBox (Caption is its text, AllowGrayed its third state).
+// settings of a check editor, applied to its CheckBox (Caption is its text, without its HTML tags where they are allowed;
+// AllowGrayed its third state; AutoWidth makes the editor as wide as the caption).
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Repository
@@ -8,11 +10,20 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		private string caption;
 		private bool allowGrayed;
+		private bool autoWidth;
 
 		internal CheckBox CheckBox { get; set; }
 
-		/// <summary>Whether the caption's HTML tags are drawn as formatting (the CheckBox shows the text as it is).</summary>
-		public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+		/// <summary>Whether the caption's HTML tags are formatting rather than text (the CheckBox leaves them out).</summary>
+		public override DevExpress.Utils.DefaultBoolean AllowHtmlDraw
+		{
+			get { return base.AllowHtmlDraw; }
+			set
+			{
+				base.AllowHtmlDraw = value;
+				Caption = caption;
+			}
+		}
 
 		public string Caption
 		{
@@ -21,7 +32,7 @@ namespace DevExpress.XtraEditors.Repository
 			{
 				caption = value;
 				if (CheckBox != null)
-					CheckBox.Text = value;
+					CheckBox.Text = AllowHtmlDraw == DevExpress.Utils.DefaultBoolean.True && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value;
 			}
 		}
 
@@ -36,6 +47,16 @@ namespace DevExpress.XtraEditors.Repository
 			}
 		}
 
-		public bool AutoWidth { get; set; }
+		/// <summary>Whether the editor is as wide as its box and caption (the CheckBox's size then follows its text).</summary>
+		public bool AutoWidth
+		{
+			get { return autoWidth; }
+			set
+			{
+				autoWidth = value;
+				if (CheckBox != null)
+					CheckBox.AutoSize = value;
+			}
+		}
 	}
 }

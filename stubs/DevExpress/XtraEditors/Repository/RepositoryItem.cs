@@ -51,8 +51,11 @@ namespace DevExpress.XtraEditors.Repository
 			ReadOnly = item.ReadOnly;
 		}
 
+		/// <summary>The text the editor shows for the value (a grid's cell of its column).</summary>
+		public virtual string GetDisplayText(object editValue) => Convert.ToString(editValue);
+
 		/// <summary>Whether the editor's captions may hold HTML tags (kept; the stand-in shows the text as it is).</summary>
-		public DefaultBoolean AllowHtmlDraw { get; set; }
+		public virtual DefaultBoolean AllowHtmlDraw { get; set; }
 	}
 
 	public class RepositoryItemTextEdit : RepositoryItem

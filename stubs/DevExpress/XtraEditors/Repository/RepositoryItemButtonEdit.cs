@@ -109,7 +109,7 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>
 		/// The text a row shows: its DisplayMember property, else the row itself as text.
 		/// </summary>
-		public string GetDisplayText(object row)
+		public override string GetDisplayText(object row)
 		{
 			if (row == null)
 				return string.Empty;

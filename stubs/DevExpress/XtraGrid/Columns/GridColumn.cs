@@ -16,7 +16,20 @@ namespace DevExpress.XtraGrid.Columns
 
 		public string FieldName { get; set; }
 
-		public string Caption { get; set; }
+		private string caption;
+
+		/// <summary>The header's text; a bound grid's header shows it as it changes.</summary>
+		public string Caption
+		{
+			get { return caption; }
+			set
+			{
+				caption = value;
+				System.Windows.Forms.DataGridViewColumn shown = View?.GridControl?.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().FirstOrDefault(c => c.Tag == this);
+				if (shown != null)
+					shown.HeaderText = GetCaption();
+			}
+		}
 
 		public int Width { get; set; } = 100;
 

@@ -167,6 +167,8 @@ namespace DevExpress.XtraGrid.Views.Base
 			object row = GetRow(rowHandle);
 			if (row == null || column == null || column.FieldName == null)
 				return null;
+			if (row is System.Collections.Generic.IDictionary<string, object> values)
+				return values.TryGetValue(column.FieldName, out object value) ? value : null;
 			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
 			return property?.GetValue(row);
 		}
@@ -279,22 +281,25 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>Makes a visible column for each column of the table.</summary>
 		public void PopulateColumns(System.Data.DataTable table) => PopulateColumns(table.DefaultView);
 
-		/// <summary>Makes a visible column for each public property of the grid's rows.</summary>
+		/// <summary>Makes a visible column for each public property of the grid's rows, and shows them.</summary>
 		public override void PopulateColumns()
 		{
 			if (GridControl?.ListSource != null)
+			{
 				PopulateColumns(GridControl.ListSource);
+				GridControl.BindRows();
+			}
 		}
 
-		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries), in place of the columns there were;
-		/// a column is captioned with its property's display name.</summary>
+		/// <summary>Makes a visible column for each public property of the rows (each key of rows that are dictionaries, of its value's type), in place of the
+		/// columns there were; a column is captioned with its property's display name.</summary>
 		public void PopulateColumns(IList rows)
 		{
 			Columns.Clear();
 			if (rows.Count > 0 && rows[0] is System.Collections.Generic.IDictionary<string, object> dictionary)
 			{
 				foreach (string key in dictionary.Keys)
-					Columns.AddVisible(key);
+					Columns.AddVisible(key).ColumnType = dictionary[key]?.GetType() ?? typeof(object);
 				OnPopulateColumns();
 				return;
 			}
@@ -496,16 +501,21 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>A cell's value was changed through the view.</summary>
 		public event CellValueChangedEventHandler CellValueChanged;
 
-		/// <summary>Writes the value to the row's field and tells CellValueChanged.</summary>
+		/// <summary>Writes the value to the row's field (a dictionary row's key) and tells CellValueChanged.</summary>
 		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
 		{
 			object row = GetRow(rowHandle);
 			if (row == null || column == null)
 				return;
-			PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
-			if (property == null || property.IsReadOnly)
-				return;
-			property.SetValue(row, value);
+			if (row is System.Collections.Generic.IDictionary<string, object> values)
+				values[column.FieldName] = value;
+			else
+			{
+				PropertyDescriptor property = TypeDescriptor.GetProperties(row)[column.FieldName];
+				if (property == null || property.IsReadOnly)
+					return;
+				property.SetValue(row, value);
+			}
 			GridControl?.Invalidate();
 			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
 		}
@@ -521,8 +531,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>The value of the field in the row of the data source at that index.</summary>
 		public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName) => GetRowCellValue(GetRowHandle(listSourceRowIndex), fieldName);
 
-		/// <summary>The rows the view shows: its grid control's data source.</summary>
-		public object DataSource => GridControl?.DataSource;
+		/// <summary>The rows the view shows: the list a list source such as a table gives (its DataView); a typed list or a list as set.</summary>
+		public object DataSource => GridControl?.DataSource is IListSource && !(GridControl.DataSource is ITypedList) ? GridControl.ListSource : GridControl?.DataSource;
 	}
 
 	public class ColumnViewOptionsFilter

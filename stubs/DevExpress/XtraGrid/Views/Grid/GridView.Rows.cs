@@ -32,8 +32,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public int DataRowCount => RowCount;
 
-		public object DataSource => GridControl?.DataSource;
-
 		/// <summary>The first row shown; setting it scrolls that row into view.</summary>
 		public int TopRowIndex
 		{
