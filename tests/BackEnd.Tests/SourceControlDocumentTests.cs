@@ -158,15 +158,15 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// Closes a source-control document once the refresh it starts when it opens has ended (its buttons are enabled
-		/// again after they were disabled for it).
+		/// Closes a source-control document once the refresh it starts when it opens has ended (its controller, busy from
+		/// its start, is no longer, and its buttons are enabled again; a quick refresh may end between two looks).
 		/// </summary>
 		internal static void CloseAfterRefresh(yK.U7D document)
 		{
 			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
-			bool started = false;
-			Pump(() => (started |= !commit.Enabled) && commit.Enabled, () => "refresh " + (started ? "running" : "not started"));
+			kB4N.SourceControlDocumentController controller = Descendants(window).OfType<kB4N.DocumentView>().Single().Model;
+			Pump(() => !controller.IsBusy && commit.Enabled, () => "refresh running");
 			ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 			window.Close();
 		}
@@ -194,7 +194,6 @@ namespace BackEnd.Tests
 					service.AddLink(link);
 
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
-					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.NotHandled, ServiceManager.Commands.InvokeCommand(open, null));
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
 					document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
 					Assert.Same(link, document.I7z().Link);

@@ -139,7 +139,7 @@ namespace BackEnd.Tests
 					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 					Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
 					int step = 0;
-					string caption = null;
+					string caption = null, summary = null;
 					System.Collections.Generic.List<string> databases = null, repositories = null;
 					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
 					user.Tick += (sender, e) =>
@@ -182,10 +182,12 @@ namespace BackEnd.Tests
 								Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
 							}
 						}
-						else if (shown.Page is Devart.Shell.Wizards.FinishPage)
+						else if (shown.Page is Devart.Shell.Wizards.FinishPage finish)
 						{
+							// The finish page says what was linked; its Finish closes the wizard.
 							user.Stop();
-							shown.Close();
+							summary = finish.Summary;
+							Descendants(shown).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btnFinish").PerformClick();
 						}
 					};
 					user.Start();
@@ -194,6 +196,8 @@ namespace BackEnd.Tests
 					Assert.Contains(Db, databases);
 					Assert.DoesNotContain("mysql", databases);
 					Assert.Equal(new[] { "scripts" }, repositories);
+					Assert.Equal("The database '" + Db + "' is linked to the repository 'scripts'.", summary);
+					Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
 					// The wizard opened the new link's document; it closes once its first refresh is done.
 					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
 					Assert.Equal(Db, document.I7z().Link.Database);
@@ -211,7 +215,8 @@ namespace BackEnd.Tests
 					Assert.True(connection.ConnectionSupport.LoginEquivalentTo(link.ConnectionModel, null));
 				});
 
-				// The next start reads the link back from the links file.
+				// The next start reads the link back from the links file; with no explorer, the menu's command asks for the
+				// connection and database, and opens the linked database's document.
 				StudioHost.Run("Ent", shell =>
 				{
 					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
@@ -220,6 +225,26 @@ namespace BackEnd.Tests
 					Assert.Equal(Db, read.Database);
 					Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
 					Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
+					Assert.Equal(folder, Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).LocalFolder);
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+					user.Tick += (sender, e) =>
+					{
+						System.Windows.Forms.Form choose = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f.Text == "Choose Connection");
+						if (choose == null)
+							return;
+						user.Stop();
+						System.Windows.Forms.ComboBox connections = (System.Windows.Forms.ComboBox)Descendants(choose).Single(c => c.Name == "connection");
+						connections.SelectedItem = connection;
+						Descendants(choose).Single(c => c.Name == "database").Text = Db;
+						Descendants(choose).OfType<System.Windows.Forms.Button>().Single(b => b.Text == "OK").PerformClick();
+					};
+					user.Start();
+					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.NewSourceControlDocumentCmdText).PerformClick();
+					user.Dispose();
+					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					Assert.Equal(link.Id, document.I7z().Link.Id);
+					SourceControlDocumentTests.CloseAfterRefresh(document);
 					service.RemoveLink(read);
 					Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
 					// Unlinking deletes the working folder (a working folder's copy is the link's own).

@@ -67,10 +67,11 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Gives the SQL document one of the program's connections and a database of its server, as the user chooses them
-		/// (with none yet, the user makes one first); false when the user cancelled.
+		/// Hands on one of the program's connections and a database of its server, as the user chooses them (with none yet,
+		/// the user makes one first): to a SQL document, or to a command that works on a database; false when the user
+		/// cancelled.
 		/// </summary>
-		public static bool ChooseConnection (IWin32Window owner, ISqlDocument document)
+		public static bool ChooseConnection (IWin32Window owner, Action<IDataConnectionSupport, string> choose)
 		{
 			IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
 			if (!service.GetConnections().Any() && CreateConnection(owner) == null)
@@ -103,8 +104,7 @@ namespace Devart.Shell.Studio
 				dialog.CancelButton = cancel;
 				if (dialog.ShowDialog(owner) != DialogResult.OK)
 					return false;
-				document.ConnectionSupport = ((IDataConnection)connections.SelectedItem).ConnectionSupport;
-				document.DatabaseName = databases.Text;
+				choose(((IDataConnection)connections.SelectedItem).ConnectionSupport, databases.Text);
 				return true;
 			}
 		}

@@ -181,7 +181,7 @@ namespace Devart.Shell.Studio
 		{
 			if (!(ServiceManager.Documents?.ActiveDocument is Devart.SytaTor.ISqlDocument document))
 				return;
-			if (document.ConnectionSupport == null && !ConnectionDialog.ChooseConnection(ServiceManager.Windows?.DialogOwner, document))
+			if (document.ConnectionSupport == null && !ConnectionDialog.ChooseConnection(ServiceManager.Windows?.DialogOwner, (connection, database) => { document.ConnectionSupport = connection; document.DatabaseName = database; }))
 				return;
 			try
 			{

@@ -14,7 +14,8 @@ namespace Devart.Shell.Wizards
 	/// valid (IsPageValid), and the work starts only when the whole wizard is (IsWizardValid). A validation that throws a
 	/// MessageException shows its message; an OperationCanceledException keeps the user where he is. Execute returns the
 	/// result: Cancel when the window closed before the work ran. A registered ProgressPage is shown while the work runs
-	/// and a FinishPage, with the result, when it is over; they are not pages the user steps through. The wizard's settings
+	/// and a FinishPage, with the result, when it is over; they are not pages the user steps through (Finish on the finish
+	/// page, where the wizard's steps offer it there, closes the window). The wizard's settings
 	/// are its properties, set by name.
 	/// </summary>
 	public abstract class Wizard : IWizard, IDisposable
@@ -332,9 +333,11 @@ namespace Devart.Shell.Wizards
 		{
 			get
 			{
-				if (ExecutionStarted || !IsButtonEnabled(WizardButtons.Finish) || CurrentPage is ProgressPage || CurrentPage is FinishPage || (CurrentPage != null && !CurrentPage.CanLeave))
+				if (ExecutionStarted || !IsButtonEnabled(WizardButtons.Finish) || CurrentPage is ProgressPage || (CurrentPage != null && !CurrentPage.CanLeave))
 					return false;
 				UISequenceSteps step = current == null ? UISequenceSteps.None : GetUISequenceStep(current.Id);
+				if (CurrentPage is FinishPage)
+					return (step & UISequenceSteps.Finish) != 0;
 				return (step & (UISequenceSteps.Finish | UISequenceSteps.AllowFinish)) != 0 || (step & UISequenceSteps.Required) == 0 || FindNext() == null;
 			}
 		}
@@ -368,6 +371,11 @@ namespace Devart.Shell.Wizards
 		/// </summary>
 		public bool Finish()
 		{
+			if (CurrentPage is FinishPage && CanFinish)
+			{
+				CloseWindow(DialogResult.OK);
+				return true;
+			}
 			if (ExecutionStarted || !LeaveCurrentPage() || !Validate(IsWizardValid) || !PreExecute())
 				return false;
 			ExecutionStarted = true;

@@ -88,6 +88,7 @@ namespace Devart.Shell.Wizards
 			btnBack.Enabled = wizard.CanGoBack;
 			btnNext.Enabled = wizard.CanGoNext;
 			btnFinish.Enabled = wizard.CanFinish;
+			btnFinish.Text = wizard.CurrentPage is FinishPage ? "Finish" : wizard.ActionText;
 			btnOption1.Enabled = wizard.IsButtonEnabled(WizardButtons.Option1);
 			btnOption2.Enabled = wizard.IsButtonEnabled(WizardButtons.Option2);
 			AcceptButton = btnNext.Enabled ? btnNext : btnFinish;

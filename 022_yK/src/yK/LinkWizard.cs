@@ -347,6 +347,7 @@ namespace yK
 				return;
 			}
 			ServiceManager.Output.OutputString("General", string.Format(CultureInfo.CurrentCulture, SourceControlSR.RepositoryInitializationDone, this.LinkModel.Link.RepositoryInfo.Name), false);
+			this.wizardResult.Summary = string.Format(CultureInfo.CurrentCulture, SourceControlSR.LinkWizard_SuccessMsg, this.LinkModel.Link.Database, this.LinkModel.Link.RepositoryInfo.Name);
 		}
 
 		private void CompleteExecution()

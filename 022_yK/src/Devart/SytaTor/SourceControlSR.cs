@@ -170,6 +170,11 @@ namespace Devart.SytaTor
 			get { return "The database was not linked to source control."; }
 		}
 
+		public static string LinkWizard_SuccessMsg
+		{
+			get { return "The database '{0}' is linked to the repository '{1}'."; }
+		}
+
 		public static string RepositoryInitializationDone
 		{
 			get { return "The repository '{0}' is initialized."; }

@@ -53,6 +53,14 @@ namespace Devart.SytaTor.Controls
 			Controls.Add(layout);
 		}
 
+		/// <summary>
+		/// As large as its layout prefers (an auto-sized panel is as high as its two rows).
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			return layout.GetPreferredSize(proposedSize);
+		}
+
 		public string SourceServer
 		{
 			get { return sourceServer.Text; }

@@ -11,7 +11,9 @@ namespace Devart.SytaTor.SourceControl
 	/// unlink asks with the unlink dialog and removes the link from the source-control service on Yes. Link (and the
 	/// Database menu's own Link item) shows the link wizard for the connection given (the command's instance, if one).
 	/// Link/unlink static data shows the link's static-data list for its database. The source-control document of a link
-	/// (or of the linked database given) opens once: a second command shows the open one.
+	/// (or of the linked database given) opens once: a second command shows the open one. Edit Link edits the link's
+	/// repository. Where the menus give no object and no source-control document is active, the user chooses the
+	/// connection and database, as the explorer's selection would give them (this program shows no explorer).
 	/// </summary>
 	internal sealed class LinkCommandHandlers
 	{
@@ -22,6 +24,7 @@ namespace Devart.SytaTor.SourceControl
 			registrator.RegisterCommandHandlers("LinkDatabaseMenu", "SourceControl", LinkDatabase_Invoke, LinkDatabase_Update);
 			registrator.RegisterCommandHandlers("LinkUnlinkStaticData", "SourceControl", StaticData_Invoke, Link_Update);
 			registrator.RegisterCommandHandlers("NewSourceControlDocument", "SourceControl", NewDocument_Invoke, NewDocument_Update);
+			registrator.RegisterCommandHandlers("EditLink", "SourceControl", EditLink_Invoke, Link_Update);
 		}
 
 		/// <summary>
@@ -37,14 +40,30 @@ namespace Devart.SytaTor.SourceControl
 			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as yK.U7D)?.I7z().Link : null);
 		}
 
+		/// <summary>
+		/// The link found for the command, or else (no object given, and links kept) the link of the database the user chooses.
+		/// </summary>
+		private static IDatabaseToVersionControlLink ChooseLink(object instance)
+		{
+			IDatabaseToVersionControlLink link = FindLink(instance);
+			if (link == null && CanChoose(instance))
+				Devart.Shell.Studio.ConnectionDialog.ChooseConnection(ServiceManager.Windows?.DialogOwner, (connection, name) => link = FindLink(ServiceManager.GetContainer(connection.Provider).Resolve<IDbObjectCache>().GetManager(connection).FindDatabase(name)));
+			return link;
+		}
+
+		private static bool CanChoose(object instance)
+		{
+			return instance == null && ServiceManager.Container.IsRegistered<ISourceControlService>() && ServiceManager.Container.Resolve<ISourceControlService>().GetLinks(Constants.MySqlProviderId).Any();
+		}
+
 		private static void NewDocument_Update(ICommand command, ref CommandStatus status, object instance)
 		{
-			command.Enabled = FindLink(instance) != null;
+			command.Enabled = FindLink(instance) != null || CanChoose(instance);
 		}
 
 		private static void NewDocument_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			IDatabaseToVersionControlLink link = FindLink(instance);
+			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
 			yK.U7D document = ServiceManager.Documents.OfType<yK.U7D>().FirstOrDefault(d => d.I7z().Link == link);
@@ -65,7 +84,7 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void Link_Update(ICommand command, ref CommandStatus status, object instance)
 		{
-			command.Enabled = FindLink(instance) != null;
+			command.Enabled = FindLink(instance) != null || CanChoose(instance);
 		}
 
 		private static void LinkDatabase_Update(ICommand command, ref CommandStatus status, object instance)
@@ -82,7 +101,7 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void Unlink_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			IDatabaseToVersionControlLink link = FindLink(instance);
+			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
 			using (UnlinkDialogForm dialog = new UnlinkDialogForm(link))
@@ -93,9 +112,18 @@ namespace Devart.SytaTor.SourceControl
 			status = CommandStatus.Handled;
 		}
 
+		private static void EditLink_Invoke(ICommand command, ref CommandStatus status, object instance)
+		{
+			IDatabaseToVersionControlLink link = ChooseLink(instance);
+			if (link == null)
+				return;
+			((yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).EditLink(link);
+			status = CommandStatus.Handled;
+		}
+
 		private static void StaticData_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			IDatabaseToVersionControlLink link = FindLink(instance);
+			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
 			IDataConnectionSupport connection = link.GetDataConnectionSupport();

@@ -52,8 +52,9 @@ namespace Devart.SytaTor.SourceControl
             base.OnHandleCreated(e);
             int savedWidth = Width;            
             // Fits the client area to the preferred size of the layout after the handle exists, so
-            // localized text widths are taken into account.
-            ClientSize = tlpMain.PreferredSize;
+            // localized text widths are taken into account; it never shrinks below the designed size
+            // (a layout of fill-docked rows may prefer next to nothing).
+            ClientSize = new Size(Math.Max(ClientSize.Width, tlpMain.PreferredSize.Width), Math.Max(ClientSize.Height, tlpMain.PreferredSize.Height));
             // The fitted size becomes the minimum, and the height stays fixed because the maximum
             // uses the same height.
             MinimumSize = Size;
