@@ -17,7 +17,7 @@ namespace Devart.Shell.Wizards
 		private readonly Panel pnPage = new Panel { Dock = DockStyle.Fill, Name = "pnPage" };
 		private readonly FlowLayoutPanel pnButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Name = "pnButtons" };
 		private readonly Button btnCancel = new Button { Name = "btnCancel", Text = "Cancel" };
-		private readonly Button btnFinish = new Button { Name = "btnFinish" };
+		private readonly Button btnFinish = new Button { Name = "btnFinish", AutoSize = true };
 		private readonly Button btnNext = new Button { Name = "btnNext", Text = "Next >" };
 		private readonly Button btnBack = new Button { Name = "btnBack", Text = "< Back" };
 		private readonly Button btnOption1 = new Button { Name = "btnOption1", Visible = false, AutoSize = true };

@@ -64,7 +64,7 @@ namespace DevExpress.XtraEditors
 			base.SetBoundsCore(x, y, properties?.AutoWidth == true ? CheckBox.PreferredSize.Width : width, height, specified);
 		}
 
-		protected override Control CreateInnerControl() => new CheckBox();
+		protected override Control CreateInnerControl() => new CheckBox { AutoSize = true };
 
 		protected override RepositoryItem PropertiesCore => properties;
 

@@ -25,6 +25,13 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
+		/// <summary>An auto-sized group is as high as its controls and the caption above them.</summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			Size size = base.GetPreferredSize(proposedSize);
+			return AutoSize ? new Size(size.Width, size.Height + Font.Height + 4) : size;
+		}
+
 		public override string Text
 		{
 			get { return base.Text; }
