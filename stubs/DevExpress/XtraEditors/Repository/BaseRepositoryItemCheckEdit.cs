@@ -10,7 +10,6 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		private string caption;
 		private bool allowGrayed;
-		private bool autoWidth;
 
 		internal CheckBox CheckBox { get; set; }
 
@@ -47,16 +46,7 @@ namespace DevExpress.XtraEditors.Repository
 			}
 		}
 
-		/// <summary>Whether the editor is as wide as its box and caption (the CheckBox's size then follows its text).</summary>
-		public bool AutoWidth
-		{
-			get { return autoWidth; }
-			set
-			{
-				autoWidth = value;
-				if (CheckBox != null)
-					CheckBox.AutoSize = value;
-			}
-		}
+		/// <summary>Whether the editor is as wide as its box and caption (the CheckBox measures its text).</summary>
+		public bool AutoWidth { get; set; }
 	}
 }
