@@ -41,6 +41,13 @@ namespace BackEnd.Tests
 			Assert.True(done(), "Timed out. " + state?.Invoke());
 		}
 
+		private static void Click(DataGridViewCell cell)
+		{
+			System.Drawing.Rectangle bounds = cell.DataGridView.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
+			System.Drawing.Point at = cell.DataGridView.PointToScreen(new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2));
+			System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+		}
+
 		[Fact]
 		public void ScompDocumentShowsEachStateGroupsFiltersAndWritesItsReport()
 		{
@@ -105,7 +112,7 @@ namespace BackEnd.Tests
 
 					// Grouping follows the group commands; the comparison keeps the choice.
 					SchemaComparison comparison = (SchemaComparison)document.Comparison;
-					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByNoGroup", "" }, { "ComparisonGroupByStatus", "Status" } })
+					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByStatus", "Status" }, { "ComparisonGroupByNoGroup", "" } })
 					{
 						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(group.Key, "DocumentCompare"), null));
 						Assert.Equal(group.Value, comparison.CurrentGroupType);
@@ -162,6 +169,14 @@ namespace BackEnd.Tests
 						reopened.LoadFromXml(reader);
 					Assert.Equal(new[] { source, target }, new[] { reopened.SourceProvider.SchemaName, reopened.TargetProvider.SchemaName });
 
+					// A click on a row's Include box leaves its object out of the script (the box shows it cleared); a second click takes it in again.
+					SchemaComparisonObject dropped = comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Single(o => o.Name == "dropped");
+					Func<DataGridViewCell> box = () => grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["TargetObject"], "dropped")).Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Include");
+					Assert.Equal(CheckState.Checked, box().Value);
+					Click(box());
+					Pump(() => !dropped.IncludeInScript);
+					Assert.Equal(CheckState.Unchecked, box().Value);
+
 					// Synchronize, opened in the internal editor, shows the script in a SQL document on the target.
 					using (Timer user = new Timer { Interval = 50 })
 					{
@@ -180,10 +195,13 @@ namespace BackEnd.Tests
 					ISqlDocument script = null;
 					Pump(() => (script = ServiceManager.Documents.OfType<ISqlDocument>().FirstOrDefault()) != null, () => string.Join(" / ", messages.Shown));
 					Assert.Contains("CREATE TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
+					Assert.DoesNotContain("DROP TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
 					Assert.Equal(target, script.DatabaseName);
 					Assert.NotNull(script.ConnectionSupport);
 					ServiceManager.Documents.CloseDocuments(new IDocument[] { script }, SaveOptions.NoSave);
 					ServiceManager.Documents.ActiveDocument = document;
+					Click(box());
+					Pump(() => dropped.IncludeInScript);
 
 					// Synchronize, run on the target through its wizard, leaves every object equal once the document compares again.
 					using (Timer user = new Timer { Interval = 50 })

@@ -25,7 +25,8 @@ namespace Devart.SytaTor.Compare
 			get
 			{
 				Devart.SytaTor.Compare.DataComparisonResult result = ComparisonObject.ComparisonResult;
-				if (result == null)
+				// An object left out of the script (its box cleared, or Exclude Selected) reads as cleared.
+				if (result == null || !ComparisonObject.IncludeInScript)
 					return System.Windows.Forms.CheckState.Unchecked;
 				Devart.SytaTor.Compare.SyncRecordsStorage records = result.GetRecordsSelection(Devart.SytaTor.Compare.ComparisonState.Updated);
 				// Both flags start true so that empty or missing groups do not affect the result;

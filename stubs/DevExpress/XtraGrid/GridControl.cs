@@ -172,11 +172,13 @@ namespace DevExpress.XtraGrid
 				foreach (GridColumn column in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex))
 				{
 					// An image combo box whose items have texts shows the texts (the images by number are blank), one without texts its images;
-					// a flag shows as a check box.
+					// a flag, or a value a check editor shows as its box alone (not beside a text), shows as a check box.
 					DataGridViewColumn gridColumn = column.UnboundDataType == typeof(System.Drawing.Image) || column.ColumnEdit is RepositoryItemImageComboBox images && images.Items.All(item => string.IsNullOrEmpty(item.Description)) ? new DataGridViewImageColumn { DefaultCellStyle = { NullValue = null } }
+						: column.ColumnEdit is RepositoryItemCheckEdit box && box.GlyphAlignment != HorzAlignment.Near ? new DataGridViewCheckBoxColumn { ThreeState = true }
 						: column.FieldName != null && (properties?.Find(column.FieldName, false)?.PropertyType ?? column.ColumnType) == typeof(bool) ? new DataGridViewCheckBoxColumn() : (DataGridViewColumn)new DataGridViewTextBoxColumn();
 					gridColumn.Name = column.Name ?? column.FieldName;
-					gridColumn.DataPropertyName = column.FieldName;
+					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
+					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
 					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 					gridColumn.Tag = column;
@@ -191,11 +193,12 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>A cell of no property of its row (a dictionary row's) holds the value its view gives.</summary>
+		/// <summary>A cell of no property of its row (a dictionary row's) holds the value its view gives, a check editor's cell the
+		/// state that the editor gives that value.</summary>
 		protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
 		{
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
-				e.Value = view.GetRowCellValue(e.RowIndex, column);
+				e.Value = Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit check ? check.GetCheckState(view.GetRowCellValue(e.RowIndex, column)) : view.GetRowCellValue(e.RowIndex, column);
 			base.OnCellValueNeeded(e);
 		}
 
