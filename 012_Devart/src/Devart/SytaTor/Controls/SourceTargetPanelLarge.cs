@@ -54,11 +54,11 @@ namespace Devart.SytaTor.Controls
 		}
 
 		/// <summary>
-		/// As large as its layout prefers (an auto-sized panel is as high as its two rows).
+		/// As large as its layout prefers and its padding (an auto-sized panel is as high as its two rows).
 		/// </summary>
 		public override Size GetPreferredSize(Size proposedSize)
 		{
-			return layout.GetPreferredSize(proposedSize);
+			return layout.GetPreferredSize(proposedSize) + Padding.Size;
 		}
 
 		public string SourceServer
