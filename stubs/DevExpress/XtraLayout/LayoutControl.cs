@@ -1,6 +1,9 @@
 // Stand-in for DevExpress.XtraLayout.LayoutControl (DevExpress WinForms is not served): a panel holding the controls
-// of its items where the form's designer placed them.
+// of its items where the form's designer placed them, with the texts of its root's items.
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -18,6 +21,9 @@ namespace DevExpress.XtraLayout
 
 		public OptionsFocus OptionsFocus { get; } = new OptionsFocus();
 
+		/// <summary>Where each root item's text is drawn: how far right of the designer's place.</summary>
+		private readonly Dictionary<BaseLayoutItem, int> shifts = new Dictionary<BaseLayoutItem, int>();
+
 		public void BeginInit()
 		{
 		}
@@ -25,6 +31,42 @@ namespace DevExpress.XtraLayout
 		public void EndInit()
 		{
 		}
+
+		/// <summary>An item's text stands left of its control; where the text is wider than the designer measured it, the
+		/// control and the items after it on its row move right by the difference (and the items after a control wider than
+		/// its item with it).</summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			shifts.Clear();
+			foreach (IGrouping<int, BaseLayoutItem> row in (Root?.Items ?? new LayoutItemCollection()).GroupBy(item => item.Location.Y))
+			{
+				int shift = 0;
+				foreach (BaseLayoutItem item in row.OrderBy(item => item.Location.X))
+				{
+					shifts[item] = shift;
+					if (item is LayoutControlItem withControl && withControl.Control != null)
+					{
+						if (HasText(item))
+							shift += Math.Max(0, TextRenderer.MeasureText(item.Text, Font).Width - item.TextSize.Width);
+						withControl.Control.Left += shift;
+						shift = Math.Max(shift, withControl.Control.Right - item.Location.X - item.Size.Width);
+					}
+				}
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			foreach (KeyValuePair<BaseLayoutItem, int> shifted in shifts.Where(shifted => HasText(shifted.Key)))
+			{
+				BaseLayoutItem item = shifted.Key;
+				TextRenderer.DrawText(e.Graphics, item.Text, Font, new Point(item.Location.X + shifted.Value + item.Spacing.Left, item.Location.Y + (item.Size.Height - Font.Height) / 2), ForeColor);
+			}
+		}
+
+		private static bool HasText(BaseLayoutItem item) => item.TextVisible && !string.IsNullOrEmpty(item.Text) && !(item is LayoutControlGroup);
 	}
 
 	public class OptionsCustomizationForm
