@@ -41,13 +41,6 @@ namespace BackEnd.Tests
 			Assert.True(done(), "Timed out. " + state?.Invoke());
 		}
 
-		private static void Click(DataGridViewCell cell)
-		{
-			System.Drawing.Rectangle bounds = cell.DataGridView.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
-			System.Drawing.Point at = cell.DataGridView.PointToScreen(new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2));
-			System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
-		}
-
 		[Fact]
 		public void ScompDocumentShowsEachStateGroupsFiltersAndWritesItsReport()
 		{
@@ -173,7 +166,7 @@ namespace BackEnd.Tests
 					SchemaComparisonObject dropped = comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Single(o => o.Name == "dropped");
 					Func<DataGridViewCell> box = () => grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["TargetObject"], "dropped")).Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Include");
 					Assert.Equal(CheckState.Checked, box().Value);
-					Click(box());
+					StudioHost.Click(box());
 					Pump(() => !dropped.IncludeInScript);
 					Assert.Equal(CheckState.Unchecked, box().Value);
 
@@ -200,7 +193,7 @@ namespace BackEnd.Tests
 					Assert.NotNull(script.ConnectionSupport);
 					ServiceManager.Documents.CloseDocuments(new IDocument[] { script }, SaveOptions.NoSave);
 					ServiceManager.Documents.ActiveDocument = document;
-					Click(box());
+					StudioHost.Click(box());
 					Pump(() => dropped.IncludeInScript);
 
 					// Synchronize, run on the target through its wizard, leaves every object equal once the document compares again.

@@ -321,9 +321,7 @@ namespace BackEnd.Tests
 						Assert.Equal(ExecutionWarningsSR.AnyCategoryDisplayName, grid.Rows[0].Cells[grid.Columns["colCategoryName"].Index].FormattedValue);
 						DataGridViewCell delete = grid.Rows[0].Cells[grid.Columns["colMySqlDelete"].Index];
 						Assert.Equal(true, delete.FormattedValue);
-						System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(delete.ColumnIndex, 0, false);
-						System.Drawing.Point at = grid.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
-						System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+						StudioHost.Click(delete);
 						System.Threading.SpinWait.SpinUntil(() =>
 						{
 							Application.DoEvents();

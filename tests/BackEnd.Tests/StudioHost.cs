@@ -117,6 +117,14 @@ namespace BackEnd.Tests
 			shell.MainForm.Close();
 		}
 
+		/// <summary>Clicks the middle of a grid's cell with the mouse, as a user does (xdotool).</summary>
+		public static void Click (DataGridViewCell cell)
+		{
+			System.Drawing.Rectangle bounds = cell.DataGridView.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, false);
+			System.Drawing.Point at = cell.DataGridView.PointToScreen(new System.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2));
+			System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+		}
+
 		/// <summary>
 		/// Waits in the body for a task it started, as the studio's message loop would: what the task posts to the main
 		/// window's thread runs meanwhile. A task not done within a minute fails the test.

@@ -57,8 +57,9 @@ namespace DevExpress.XtraEditors
 				if (!editorButton.Visible)
 					continue;
 				EditorButton current = editorButton;
-				Button button = new Button { Width = 20, AutoSize = !string.IsNullOrEmpty(current.Caption), AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Right, Text = ButtonText(current), Margin = Padding.Empty, Enabled = current.Enabled };
-				current.CaptionChanged += (sender, args) => button.Text = ButtonText(current);
+				Button button = new Button { Width = 20, AutoSizeMode = AutoSizeMode.GrowAndShrink, Dock = DockStyle.Right, Margin = Padding.Empty, Enabled = current.Enabled };
+				ShowCaption(button, current);
+				current.CaptionChanged += (sender, args) => ShowCaption(button, current);
 				Properties.RaiseCustomDrawButton(this, new CustomDrawButtonEventArgs(current));
 				button.Click += (sender, args) => OnPressButton(new EditorButtonObjectInfoArgs(current));
 				buttonPanel.Controls.Add(button);
@@ -67,12 +68,11 @@ namespace DevExpress.XtraEditors
 			TextBox.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle == TextEditStyles.DisableTextEditor;
 		}
 
-		/// <summary>A button shows its caption; one without an arrow or dots by its kind.</summary>
-		private static string ButtonText(EditorButton button)
+		/// <summary>A button shows its caption, as wide as it needs; one without an arrow or dots by its kind.</summary>
+		private static void ShowCaption(Button button, EditorButton editorButton)
 		{
-			if (!string.IsNullOrEmpty(button.Caption))
-				return button.Caption;
-			return button.Kind == ButtonPredefines.DropDown || button.Kind == ButtonPredefines.Combo ? "v" : "…";
+			button.AutoSize = !string.IsNullOrEmpty(editorButton.Caption);
+			button.Text = button.AutoSize ? editorButton.Caption : editorButton.Kind == ButtonPredefines.DropDown || editorButton.Kind == ButtonPredefines.Combo ? "v" : "…";
 		}
 
 		protected virtual void OnPressButton(EditorButtonObjectInfoArgs e)

@@ -38,7 +38,9 @@ namespace DevExpress.XtraLayout
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);
-			shifts.Clear();
+			// Once: a handle made again finds its controls moved already.
+			if (shifts.Count > 0)
+				return;
 			foreach (IGrouping<int, BaseLayoutItem> row in (Root?.Items ?? new LayoutItemCollection()).GroupBy(item => item.Location.Y))
 			{
 				int shift = 0;
