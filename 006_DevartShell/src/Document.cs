@@ -11,7 +11,7 @@ namespace Devart.Shell
 	/// of the old and new moniker), its state (new, modified, read-only), the views it registers and the controls it makes
 	/// for them.
 	/// </summary>
-	public abstract class Document : IDocument, INotifyPropertyChanged, IDisposable
+	public abstract class Document : IDocument, IDocumentPresentation, INotifyPropertyChanged, IDisposable
 	{
 		private readonly List<IDocumentView> views = new List<IDocumentView>();
 		private string moniker;

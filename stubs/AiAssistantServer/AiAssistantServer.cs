@@ -2,7 +2,8 @@
 // 127.0.0.1 that speaks the JSON the assistant's client sends. It signs in any licence number (an
 // unsigned JWT is the token), streams an answer made from the request, and when the request offers
 // tools it first calls the tool whose name appears in the question, filling its parameters from the
-// question. Set the program's AiAssistantServiceUrl setting to its Url.
+// question. It keeps the feedback form it is sent. Set the program's AiAssistantServiceUrl and
+// AiAssistantFeedbackUrl settings to its Url.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -48,6 +49,9 @@ namespace Devart.AiAssistant.StandIn
 
 		/// <summary>The last chat request the server received, as sent.</summary>
 		public JObject LastChatRequest { get; private set; }
+
+		/// <summary>The last feedback form the server received (POST /ai-assistant), as sent.</summary>
+		public JObject LastFeedback { get; private set; }
 
 		public AiAssistantServer Start()
 		{
@@ -125,6 +129,15 @@ namespace Devart.AiAssistant.StandIn
 						return;
 					}
 					await Reply(response, 200, SignIn(path, license));
+					return;
+				}
+
+				// The feedback form is sent with no sign-in; it is kept and shown on the console.
+				if (path == "/ai-assistant")
+				{
+					LastFeedback = body;
+					Console.WriteLine("Feedback received: " + body.ToString(Formatting.None));
+					await Reply(response, 200, new JObject());
 					return;
 				}
 

@@ -207,7 +207,7 @@ namespace BackEnd.Tests
 
 			public string GetConfigurationSetting (string name)
 			{
-				return name == "AiAssistantServiceUrl" ? serviceUrl : shell.GetConfigurationSetting(name);
+				return name == "AiAssistantServiceUrl" || name == "AiAssistantFeedbackUrl" ? serviceUrl : shell.GetConfigurationSetting(name);
 			}
 
 			public string GetDirectory (ShellDirectoryType directoryType)

@@ -109,9 +109,40 @@ namespace BackEnd.Tests
 			});
 		}
 
+		[Fact]
+		public void SendFeedbackSubmitsTheFormToTheFeedbackServer ()
+		{
+			InWindow("LIC-FEEDBACK-1", host =>
+			{
+				Form dialog = null;
+				using (Timer user = new Timer { Interval = 200 })
+				{
+					// The user picks a satisfaction level, writes a comment and submits; the dialog closes once the server took it.
+					user.Tick += delegate
+					{
+						dialog = Application.OpenForms.OfType<Devart.SytaTor.Copilot.View.FeedbackDialog>().FirstOrDefault();
+						if (dialog == null)
+							return;
+						user.Stop();
+						CheckEdit satisfied = Find<CheckEdit>(dialog, "chkSatisfaction4");
+						Click(satisfied, satisfied.ClientRectangle, 1);
+						Find<MemoEdit>(dialog, "edComment").Text = "Answers come quickly.";
+						Control submit = Find<Control>(dialog, "btSubmit");
+						Click(submit, submit.ClientRectangle, 1);
+					};
+					user.Start();
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SendFeeedback", "AiAssistant"), null));
+				}
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+				Assert.Equal(CopilotSR.FeedbackForm_SatisfactionLevel_4, (string)Server.LastFeedback["satisfactionLevel"]);
+				Assert.Equal("Answers come quickly.", (string)Server.LastFeedback["comments"]);
+				Assert.Equal(((ILicenseInfo)ServiceManager.Shell.ProductInfo).Owner.Email, (string)Server.LastFeedback["email"]);
+			});
+		}
+
 		/// <summary>
-		/// Starts the studio with a licence of that number (AiAssistantServiceUrl set to the stand-in server, the chats kept
-		/// in the run's own user data folder) and shows the assistant's window through its command.
+		/// Starts the studio with a licence of that number (AiAssistantServiceUrl and AiAssistantFeedbackUrl set to the stand-in
+		/// server, the chats kept in the run's own user data folder) and shows the assistant's window through its command.
 		/// </summary>
 		private static void InWindow (string licenseNumber, Action<Control> body)
 		{

@@ -58,8 +58,9 @@ namespace Devart.SytaTor.Copilot.ViewModel
 			{
 				if (_webService == null)
 				{
+					// The AiAssistantFeedbackUrl setting, when present, replaces the built-in address.
 					_webService = new WebService<IDevartFeedbackProxy>(
-						"https://integration-api.vendor.example/api/v1/feedback/",
+						Devart.Shell.ServiceManager.Shell.GetConfigurationSetting("AiAssistantFeedbackUrl") ?? "https://integration-api.vendor.example/api/v1/feedback/",
 						url => new T8.FeedbackWebClient(url));
 				}
 				return _webService;

@@ -97,7 +97,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
             // The tooltip is hidden first so it does not stay on screen after a click switches
             // pages or attaches.
             ttc?.HideHint();
-            if (this.lbxItems.SelectedItem is ConnectionItem ci)
+            if (this.lbxItems.SelectedItem is ConnectableItem ci)
             {
                 this.AttachDatabase?.Invoke(this, new AttachDatabaseEventArgs(ci.ConnectionSupport, ci.Database));
                 return;
@@ -117,7 +117,7 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
             switch (e.Value)
             {
                 case GroupName _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[2]; break;
-                case ConnectionItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[1]; break;
+                case ConnectableItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[1]; break;
                 case InitialItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[0]; break;
                 case MessageItem _: e.HtmlTemplate = this.lbxItems.HtmlTemplates[3]; break;
             }

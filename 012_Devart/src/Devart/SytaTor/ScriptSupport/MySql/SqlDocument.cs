@@ -18,7 +18,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 	/// let it, and tells of the run by QueryExecutedEvent. Errors it is given for its text go to the error list and lead back
 	/// to their place in the editor.
 	/// </summary>
-	internal class SqlDocument : ErrorList.TextDocument, ISqlDocument, IErrorProvider
+	internal class SqlDocument : ErrorList.TextDocument, ISqlDocument, IConnectable, IErrorProvider
 	{
 		/// <summary>
 		/// The provider id the MySQL execution rules are kept under.
