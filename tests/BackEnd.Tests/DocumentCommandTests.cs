@@ -34,7 +34,7 @@ namespace BackEnd.Tests
 				"CREATE TABLE " + Database + ".customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))",
 				"CREATE TABLE " + Database + ".orders (order_id INT NOT NULL PRIMARY KEY, customer_id INT, total DECIMAL(10,2), "
 					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id))",
-				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers",
+				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers WITH CHECK OPTION",
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
 				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
@@ -95,6 +95,26 @@ namespace BackEnd.Tests
 			Assert.Contains("<td>ticket_id</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>True</td><td>True</td><td></td><td>False</td><td>False</td><td></td>", tickets);
 			Assert.Contains("<td>True</td><td>False</td><td>'open'</td><td>False</td><td>False</td><td>Where it stands</td>", tickets);
 			Assert.Contains("<td>state_length</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>False</td><td>False</td><td></td><td>True</td>", tickets);
+		}
+
+		/// <summary>
+		/// A view's page holds its columns with their types, and its Properties what the server gives of it: the check option,
+		/// the security type and the definer.
+		/// </summary>
+		[Fact]
+		public void AViewsPageHoldsItsColumnsAndItsCheckOption ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			string view = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "active_customers.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			view = System.Text.RegularExpressions.Regex.Replace(view, "<(?!/?td>)[^>]*>", "");
+			Assert.Contains("<td>With Check Option</td><td>CASCADED</td>", view);
+			Assert.Contains("<td>Security</td><td>DEFINER</td>", view);
+			Assert.Matches("<td>Definer</td><td>root@[^<]+</td>", view);
+			Assert.Contains("<td>customer_id</td><td>int</td><td>11</td>", view);
+			Assert.Contains("<td>email</td><td>varchar</td><td>100</td>", view);
 		}
 
 		/// <summary>

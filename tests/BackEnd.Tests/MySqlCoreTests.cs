@@ -238,7 +238,7 @@ namespace BackEnd.Tests
 			public void FillReaders(IServerReaderContext context)
 			{
 				TablesServerDbObjectProvider tables = new TablesServerDbObjectProvider();
-				UV.ViewsReader views = new UV.ViewsReader();
+				c3Kb.ViewsReader views = new c3Kb.ViewsReader();
 				UV.ColumnsReaderBase tableColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
 				tableColumns.AddDependency(tables.Name);
 				UV.ColumnsReaderBase viewColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);

@@ -136,7 +136,7 @@ namespace ServerReaders
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddViewReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
         {
-            UV.ViewsReader viewReader = new UV.ViewsReader();
+            c3Kb.ViewsReader viewReader = new c3Kb.ViewsReader();
             viewReader.AddDependency(m.Name);
             c.AddReader(viewReader);
             bKPoxMclV65VD4Lg4aq.MySqlColumnReader viewColumnReader = new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(DbObjectType.View);

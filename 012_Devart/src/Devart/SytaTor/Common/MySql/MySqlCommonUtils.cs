@@ -32,7 +32,8 @@ namespace Devart.SytaTor.Common.MySql
 		/// <summary>
 		/// The first object of the type that a create statement describes, parsed in the given SQL mode with unqualified
 		/// names resolved against the database; null when there is no statement. Parse errors go to the handler when given.
-		/// The models keep the script location they were parsed from; location names the place the statement was read.
+		/// The models are at location, the place the statement was read (a server's, so that their scripts are read from
+		/// it), or, with none, at the script's own location.
 		/// </summary>
 		public static TModel ParseModel<TModel>(string source, DbObjectType type, string databaseName, IServerInformation serverInformation, string sqlMode, Repository.ICategorizedErrorHandler errorHandler, ILocation location) where TModel : class, IDbObjectModel
 		{
@@ -40,7 +41,7 @@ namespace Devart.SytaTor.Common.MySql
 				return null;
 			Devart.Shell.IIocContainer container = Devart.Shell.ServiceManager.GetContainer(Constants.MySqlProviderId);
 			Repository.IScriptSourceConnection connection = container.Resolve<Repository.IScriptSourceConnection>(source,
-				new Repository.ScriptLocation(Constants.MySqlProviderId, Guid.NewGuid().ToString(), Devart.Shell.TextSpan.Empty, Repository.LocationType.Type));
+				location ?? new Repository.ScriptLocation(Constants.MySqlProviderId, Guid.NewGuid().ToString(), Devart.Shell.TextSpan.Empty, Repository.LocationType.Type));
 			connection.ScriptState = container.Resolve<ISqlScriptState>(IsAnsiQuotesEnabled(sqlMode), string.Empty, string.Empty, serverInformation);
 			connection.ServerInformation = serverInformation;
 			connection.DefaultOwners.Add(DbObjectType.Database, databaseName);

@@ -19,7 +19,13 @@ namespace Devart.SytaTor.DbObjectModels.MySql
 
 		public string CheckOptionValue { get; set; }
 
-		public IList<IDbObjectModel> Columns { get; } = new List<IDbObjectModel>();
+		/// <summary>
+		/// Its column members, as a table's.
+		/// </summary>
+		public IList<IDbObjectModel> Columns
+		{
+			get { return Members.GetMembersOfType(DbObjectType.Column); }
+		}
 
 		public string Security { get; set; }
 	}

@@ -138,7 +138,7 @@ namespace Devart.SytaTor.Documenter.MySql
 				this.Context.ServerInfo,
 				sqlMode ?? ((MySqlServerModel)this.parentModel.Parent.Object).SqlMode,
 				this,
-				null
+				this.ParentLocation
 			);
 		}
 
