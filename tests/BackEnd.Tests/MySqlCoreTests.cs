@@ -44,6 +44,44 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A SQL document on one database runs a script whose USE switches to another: the statements after the USE run in
+		/// that one, and the document's next run starts again in its own database.
+		/// </summary>
+		[Fact]
+		public void SqlDocumentsScriptRunsItsStatementsAfterAUseInTheDatabaseItNames()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				using (MySqlDataConnectionSupport connection = new MySqlDataConnectionSupport(ConnectionString))
+				using (MySqlDataConnectionSupport documentConnection = new MySqlDataConnectionSupport(ConnectionString))
+				{
+					connection.Open();
+					QueryHelper.ExecuteNonQuery(connection, "CREATE OR REPLACE DATABASE backend_use_a", null);
+					QueryHelper.ExecuteNonQuery(connection, "CREATE OR REPLACE DATABASE backend_use_b", null);
+					try
+					{
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+						var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+						document.ConnectionSupport = documentConnection;
+						document.DatabaseName = "backend_use_a";
+						document.Text = "CREATE TABLE t1 (x INT);\nUSE backend_use_b;\nCREATE TABLE t2 (x INT);";
+						Assert.True(document.Execute());
+						document.Text = "CREATE TABLE t3 (x INT);";
+						Assert.True(document.Execute());
+						Assert.Equal("backend_use_a.t1,backend_use_b.t2,backend_use_a.t3", QueryHelper.ExecuteScalar(connection, "SELECT GROUP_CONCAT(table_schema, '.', table_name ORDER BY table_name) FROM information_schema.tables WHERE table_schema IN ('backend_use_a', 'backend_use_b')", null));
+					}
+					finally
+					{
+						QueryHelper.ExecuteNonQuery(connection, "DROP DATABASE backend_use_a", null);
+						QueryHelper.ExecuteNonQuery(connection, "DROP DATABASE backend_use_b", null);
+					}
+				}
+			});
+		}
+
 		[Fact]
 		public void ShellServesConnectionsFromAConnectionString()
 		{

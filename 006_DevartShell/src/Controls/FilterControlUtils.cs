@@ -16,7 +16,8 @@ namespace Devart.Shell.Controls
 	{
 		/// <summary>
 		/// Shows only the grid's rows whose find columns (OptionsFind.FindFilterColumns, "*" for all) hold the text, case
-		/// ignored (at the start of the value when matchFromStart); tells the filter box the total and shown counts.
+		/// ignored (at the start of the value when matchFromStart), from the first of them; tells the filter box the total and
+		/// shown counts. The view keeps the text as its find filter: the rows bound again (a list reloaded) are filtered by it.
 		/// </summary>
 		public static void ApplyGridFilter(GridView view, ApplyFilterEventArgs e, bool matchFromStart)
 		{
@@ -25,6 +26,9 @@ namespace Devart.Shell.Controls
 			string[] columns = (view.OptionsFind.FindFilterColumns ?? "*").Split(';').Select(c => c.Trim()).ToArray();
 			string text = e.FilterValue ?? string.Empty;
 			System.Windows.Forms.DataGridView grid = view.GridControl;
+			if (view.FindFilterText == null)
+				grid.DataBindingComplete += (sender, args) => ApplyGridFilter(view, new ApplyFilterEventArgs(view.FindFilterText), matchFromStart);
+			view.FindFilterText = text;
 			bool[] matches = grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => text.Length == 0 || row.Cells.Cast<System.Windows.Forms.DataGridViewCell>()
 				.Where(cell => columns.Contains("*") || columns.Contains(cell.OwningColumn.DataPropertyName, StringComparer.OrdinalIgnoreCase))
 				.Any(cell => Matches(Convert.ToString(cell.Value), text, matchFromStart))).ToArray();
@@ -38,6 +42,7 @@ namespace Devart.Shell.Controls
 			foreach (System.Windows.Forms.DataGridViewRow row in grid.Rows)
 				if (matches[row.Index] || manager == null || manager.Position != row.Index)
 					row.Visible = matches[row.Index];
+			view.TopRowIndex = 0;
 			grid.Visible = shown > 0 || grid.Rows.Count == 0;
 			e.TotalCount = grid.Rows.Count;
 			e.FilteredCount = shown;

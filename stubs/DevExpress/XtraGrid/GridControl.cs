@@ -131,6 +131,14 @@ namespace DevExpress.XtraGrid
 				BindRows();
 		}
 
+		/// <summary>Scrolls the row to the top. Mono's grid only keeps FirstDisplayedScrollingRowIndex: it draws from the row that its
+		/// scroll bar's offset, counted over the rows shown, comes to when it is resized.</summary>
+		internal void ScrollToRow(int rowIndex)
+		{
+			VerticalScrollBar.Value = System.Math.Min(VerticalScrollBar.Maximum, Rows.Cast<DataGridViewRow>().Take(rowIndex).Where(row => row.Visible).Sum(row => row.Height));
+			OnResize(System.EventArgs.Empty);
+		}
+
 		/// <summary>Whether the grid or the cell editor in it has the focus.</summary>
 		public bool IsFocused => ContainsFocus;
 

@@ -32,7 +32,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public int DataRowCount => RowCount;
 
-		/// <summary>The first row shown; setting it scrolls that row into view.</summary>
+		/// <summary>The first row shown; setting it scrolls that row to the top.</summary>
 		public int TopRowIndex
 		{
 			get
@@ -43,7 +43,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			set
 			{
 				if (IsDataRow(value))
-					MakeRowVisible(value);
+					GridControl?.ScrollToRow(value);
 			}
 		}
 

@@ -61,8 +61,9 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// Runs the text statement by statement (DELIMITER commands change the delimiter) in the document's database, unless
-		/// a listener of BeforeScriptExecuteEvent cancels it (false). An error of the server ends the run and is thrown.
+		/// Runs the text statement by statement (DELIMITER commands change the delimiter) from the document's database (a USE of
+		/// the script holds for the statements after it), unless a listener of BeforeScriptExecuteEvent cancels it (false). An
+		/// error of the server ends the run and is thrown.
 		/// </summary>
 		public bool Execute()
 		{
@@ -76,8 +77,12 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			Stopwatch watch = Stopwatch.StartNew();
 			try
 			{
+				string database = DatabaseName;
 				foreach (string statement in SplitStatements(text))
-					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement, DatabaseName);
+				{
+					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement, database);
+					database = null;
+				}
 				executed.Status = ExecutionStatus.Succeed;
 			}
 			finally
