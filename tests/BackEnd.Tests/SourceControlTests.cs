@@ -97,6 +97,65 @@ namespace BackEnd.Tests
 			});
 		}
 
+		[Fact]
+		public void EditLinkTellsTheLinksListenersAndTheOpenDocumentOfTheNewFolder()
+		{
+			if (ConnectionString == null)
+				return;
+			string root = NewFolder();
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					Run(connection, "CREATE DATABASE IF NOT EXISTS " + Db);
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "old")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+					service.AddLink(link);
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
+					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					Devart.SytaTor.SourceControl.Views.DocumentTopPanel header = Descendants((System.Windows.Forms.Form)document.Window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single();
+					System.Collections.Specialized.NotifyCollectionChangedEventArgs told = null;
+					service.LinksChanged += (sender, e) => told = e;
+
+					// The repository editor's OK keeps the new folder.
+					string folder = Path.Combine(root, "new");
+					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+					user.Tick += (sender, e) =>
+					{
+						System.Windows.Forms.Form editor = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.Form>().FirstOrDefault(f => f is IRepositoryEditorForm);
+						if (editor == null)
+							return;
+						user.Stop();
+						Descendants(editor).Single(c => c.Name == "edPath").Text = folder;
+						Descendants(editor).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btOk").PerformClick();
+					};
+					user.Start();
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("EditLink", "SourceControl"), link));
+					user.Dispose();
+					Assert.Equal(folder, link.RepositoryInfo.LocalFolder);
+
+					// The listeners hear of the link replaced by itself, and the open document shows its new folder.
+					Assert.Equal(System.Collections.Specialized.NotifyCollectionChangedAction.Replace, told.Action);
+					Assert.Same(link, Assert.Single(told.NewItems.Cast<object>()));
+					Assert.Same(link, Assert.Single(told.OldItems.Cast<object>()));
+					Assert.True(SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return header.TargetLine2 == folder; }, 10000), header.TargetLine2);
+					SourceControlDocumentTests.CloseAfterRefresh(document);
+					RemoveLinks();
+				});
+			}
+			finally
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					RemoveLinks();
+					Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + Db);
+				});
+				Directory.Delete(root, true);
+			}
+		}
+
 		/// <summary>
 		/// Unlinks what a test linked (the links file outlives the run), so a later link wizard
 		/// finds no link to replace.

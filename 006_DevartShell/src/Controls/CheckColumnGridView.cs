@@ -117,7 +117,7 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Sets one row's box in the column, as a click on it does.
+		/// Sets one row's box in the column, as a click on it does (a flag through the view, which tells CellValueChanged).
 		/// </summary>
 		protected virtual void SetCellCheckState(GridColumn column, int rowHandle, CheckState state, CheckEdit checkEdit)
 		{
@@ -137,7 +137,7 @@ namespace Devart.Shell.Controls
 				}
 			}
 			else
-				property.SetValue(row, state == CheckState.Checked);
+				SetRowCellValue(rowHandle, column, state == CheckState.Checked);
 			GridControl?.Refresh();
 			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
 		}

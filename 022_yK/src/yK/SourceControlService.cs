@@ -187,6 +187,7 @@ internal class SourceControlService : ISourceControlService
 		((DatabaseToVersionControlLink)link).RepositoryInfo = clone;
 		SaveLinks();
 		OnLinksChanged(link, NotifyCollectionChangedAction.Replace);
+		ServiceManager.Events.GetEvent<LinkChangedEvent>().Publish(new EventArgs<IDatabaseToVersionControlLink>(link));
 	}
 
 	private List<IDocument> GetLinkedDocuments(ICollection<IDatabaseToVersionControlLink> links)
@@ -402,7 +403,8 @@ internal class SourceControlService : ISourceControlService
 		{
 			return;
 		}
-		NotifyCollectionChangedEventArgs e = ((!index.HasValue) ? new NotifyCollectionChangedEventArgs(action, link) : new NotifyCollectionChangedEventArgs(action, link, index.Value));
+		// A replaced link is both the new and the old item (it is edited in place).
+		NotifyCollectionChangedEventArgs e = action == NotifyCollectionChangedAction.Replace ? new NotifyCollectionChangedEventArgs(action, link, link) : ((!index.HasValue) ? new NotifyCollectionChangedEventArgs(action, link) : new NotifyCollectionChangedEventArgs(action, link, index.Value));
 		this.linksChanged(this, e);
 	}
 

@@ -450,7 +450,8 @@ namespace yK
 
 		private void OnLinkChanged(global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink> args)
 		{
-			this.ActivityView.DoRefresh();
+			// The header shows the link's repository too: the controller's Refresh fills it again with the list.
+			viewControl.Model.Refresh();
 		}
 
 		private bool IsOwnLink(global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink> args)

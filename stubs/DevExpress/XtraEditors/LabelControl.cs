@@ -41,7 +41,7 @@ namespace DevExpress.XtraEditors
 
 		/// <summary>
 		/// How the label grows to show its text: Default and Horizontal fit its size to the text on one line, Vertical its
-		/// height to the text wrapped at its width, None not at all.
+		/// height to the text wrapped at its width (unless it fills its container, which gives the height), None not at all.
 		/// </summary>
 		public LabelAutoSizeMode AutoSizeMode
 		{
@@ -65,7 +65,7 @@ namespace DevExpress.XtraEditors
 
 		private void FitToText()
 		{
-			if (autoSizeMode == LabelAutoSizeMode.None)
+			if (autoSizeMode == LabelAutoSizeMode.None || autoSizeMode == LabelAutoSizeMode.Vertical && Dock == DockStyle.Fill)
 				return;
 			Size preferred = GetPreferredSize(Size.Empty);
 			if (autoSizeMode == LabelAutoSizeMode.Vertical)

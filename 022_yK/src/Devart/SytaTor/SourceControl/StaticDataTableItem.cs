@@ -17,6 +17,7 @@ namespace Devart.SytaTor.SourceControl
 
 		public bool Linked { get; set; }
 
+		[System.ComponentModel.Browsable(false)]
 		public bool LinkedEnabled
 		{
 			get { return !string.IsNullOrEmpty(Key); }

@@ -160,7 +160,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
 
-		public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName]);
+		/// <summary>The row's field, whether a column shows it or not.</summary>
+		public object GetRowCellValue(int rowHandle, string fieldName) => GetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName });
 
 		public object GetRowCellValue(int rowHandle, GridColumn column)
 		{
