@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.BaseEdit (DevExpress WinForms is not served): an editor that hosts the
 // Windows Forms control it stands for (a TextBox, a ComboBox...) filling it; EditValue is that control's value.
-// ErrorText shows through a Windows Forms ErrorProvider.
+// ErrorText shows as an icon inside the editor, on the side its alignment names, with the text as its tooltip.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -13,7 +13,8 @@ namespace DevExpress.XtraEditors
 	{
 		private object editValue;
 		private string errorText = string.Empty;
-		private ErrorProvider errorProvider;
+		private PictureBox errorBox;
+		private ToolTip errorToolTip;
 
 		protected BaseEdit()
 		{
@@ -70,14 +71,18 @@ namespace DevExpress.XtraEditors
 			set
 			{
 				errorText = value ?? string.Empty;
-				if (errorProvider == null && errorText.Length == 0)
+				if (errorBox == null && errorText.Length == 0)
 					return;
-				if (errorProvider == null)
-					errorProvider = new ErrorProvider();
-				errorProvider.SetIconAlignment(this, ErrorIconAlignment);
-				if (ErrorIcon != null)
-					errorProvider.Icon = Icon.FromHandle(new Bitmap(ErrorIcon).GetHicon());
-				errorProvider.SetError(this, errorText);
+				if (errorBox == null)
+				{
+					errorBox = new PictureBox { Width = 18, SizeMode = PictureBoxSizeMode.CenterImage };
+					errorToolTip = new ToolTip { ShowAlways = true };
+					Controls.Add(errorBox);
+				}
+				errorBox.Dock = ErrorIconAlignment.ToString().EndsWith("Left") ? DockStyle.Left : DockStyle.Right;
+				errorBox.Image = ErrorIcon ?? SystemIcons.Error.ToBitmap();
+				errorToolTip.SetToolTip(errorBox, errorText);
+				errorBox.Visible = errorText.Length > 0;
 			}
 		}
 
@@ -97,7 +102,7 @@ namespace DevExpress.XtraEditors
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
-				errorProvider?.Dispose();
+				errorToolTip?.Dispose();
 			base.Dispose(disposing);
 		}
 	}
