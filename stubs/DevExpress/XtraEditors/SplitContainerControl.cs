@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.SplitContainerControl (DevExpress WinForms is not served): a Windows Forms
 // SplitContainer; Horizontal places the panels side by side, SplitterPosition is the fixed panel's size
-// (kept until the control is large enough); SuspendLayout/ResumeLayout hold the panels' layout too.
+// (kept until the control is large enough for it and the other panel); SuspendLayout/ResumeLayout hold the panels' layout too.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
@@ -54,7 +54,8 @@ namespace DevExpress.XtraEditors
 		public System.Drawing.Rectangle SplitterBounds => SplitterRectangle;
 
 		/// <summary>
-		/// The fixed panel's size; one given before the control is large enough for it is kept and taken once it is.
+		/// The fixed panel's size; one given before the control is large enough for it and the other panel's MinSize is kept
+		/// and taken once it is.
 		/// </summary>
 		public int SplitterPosition
 		{
@@ -77,7 +78,9 @@ namespace DevExpress.XtraEditors
 			if (pendingPosition > 0 && distance > 0 && distance + SplitterWidth < Length)
 			{
 				SplitterDistance = distance;
-				pendingPosition = 0;
+				// The other panel's MinSize may have left the fixed panel less: it is tried again as the control grows.
+				if (SplitterPosition >= pendingPosition)
+					pendingPosition = 0;
 			}
 		}
 
