@@ -25,6 +25,7 @@ namespace DevExpress.XtraEditors
 		public LabelControl()
 		{
 			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.SupportsTransparentBackColor, true);
+			AutoSize = true;
 		}
 
 		public bool AllowHtmlString { get; set; }
@@ -41,7 +42,8 @@ namespace DevExpress.XtraEditors
 
 		/// <summary>
 		/// How the label grows to show its text: Default and Horizontal fit its size to the text on one line, Vertical its
-		/// height to the text wrapped at its width, None not at all.
+		/// height to the text wrapped at its width, None not at all. A label fitted to one line is AutoSize, so that a layout
+		/// measures it by its text (Mono's table measures other controls by the size last set, which scaling may have cut).
 		/// </summary>
 		public LabelAutoSizeMode AutoSizeMode
 		{
@@ -49,6 +51,7 @@ namespace DevExpress.XtraEditors
 			set
 			{
 				autoSizeMode = value;
+				AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
 				FitToText();
 			}
 		}

@@ -37,6 +37,9 @@ namespace Devart.Shell.UI.Forms.Options
 
 			foreach (Type type in pageTypes.OrderBy(t => t.GetCustomAttribute<OptionPageAttribute>().Category).ThenBy(t => t.GetCustomAttribute<OptionPageAttribute>().Order))
 				lbPages.Items.Add(new PageItem(type));
+			// The list is as wide as its longest page name.
+			foreach (PageItem item in lbPages.Items)
+				lbPages.Width = Math.Max(lbPages.Width, TextRenderer.MeasureText(item.ToString(), lbPages.Font).Width + SystemInformation.VerticalScrollBarWidth);
 			lbPages.SelectedIndexChanged += (sender, e) => ShowPage(((PageItem)lbPages.SelectedItem)?.Type);
 			this.pageId = pageId;
 		}
