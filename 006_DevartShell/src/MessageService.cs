@@ -48,7 +48,7 @@ namespace Devart.Shell
 					checkBox = new CheckBox { Text = checkBoxText, Checked = checkBoxValue, AutoSize = true };
 					layout.Controls.Add(checkBox, 1, 2);
 				}
-				FlowLayoutPanel buttonPanel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Anchor = AnchorStyles.Right };
+				FlowLayoutPanel buttonPanel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, FlowDirection = FlowDirection.RightToLeft, Anchor = AnchorStyles.Right };
 				for (int i = buttons.Length - 1; i >= 0; i--)
 				{
 					int index = i;
