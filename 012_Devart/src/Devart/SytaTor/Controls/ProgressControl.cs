@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Devart.SytaTor.UI.ProgressControl;
 
@@ -119,8 +120,12 @@ namespace Devart.SytaTor.Controls
 			{
 				foreach (TaskViewModel task in presenter.DataSource.OfType<TaskViewModel>())
 				{
-					string progress = !string.IsNullOrEmpty(task.ProgressDescription) ? task.ProgressDescription : task.Maximum > task.Minimum ? string.Format("{0}%", 100 * (task.Position - task.Minimum) / (task.Maximum - task.Minimum)) : string.Empty;
-					tasksView.Items.Add(new ListViewItem(new[] { task.Description, task.Status.ToString(), progress }));
+					// A done step is complete; the state reads by its own name, the first declared for its value (the
+					// names after it alias it, and ToString may give any of them).
+					int position = task.Status == TaskState.Done ? task.Maximum : task.Position;
+					string progress = !string.IsNullOrEmpty(task.ProgressDescription) ? task.ProgressDescription : task.Maximum > task.Minimum ? string.Format("{0}%", 100 * (position - task.Minimum) / (task.Maximum - task.Minimum)) : string.Empty;
+					string state = typeof(TaskState).GetFields(BindingFlags.Public | BindingFlags.Static).First(field => Equals(field.GetValue(null), task.Status)).Name;
+					tasksView.Items.Add(new ListViewItem(new[] { task.Description, state, progress }));
 				}
 			}
 			tasksView.EndUpdate();
