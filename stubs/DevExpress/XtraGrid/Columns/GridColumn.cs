@@ -78,8 +78,8 @@ namespace DevExpress.XtraGrid.Columns
 			}
 		}
 
-		/// <summary>The caption, or the field name when there is none.</summary>
-		public string GetCaption() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
+		/// <summary>The caption, or the field name when none was set (one set empty stays empty).</summary>
+		public string GetCaption() => Caption ?? FieldName;
 
 		/// <summary>The width the header needs for its caption.</summary>
 		/// <summary>Takes the width its caption and its rows' texts need.</summary>
