@@ -198,7 +198,8 @@ namespace Devart.Shell
 				{
 					HostedControl = createControl();
 					HostedControl.Dock = DockStyle.Fill;
-					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(900, 600) };
+					// As wide as a docked tool window of a studio on a common screen: the Search window's panels need ~1030 px.
+					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(1100, 600) };
 					form.Controls.Add(HostedControl);
 					form.FormClosing += Form_FormClosing;
 					form.Activated += (sender, e) =>
