@@ -55,6 +55,9 @@ namespace BackEnd.Tests
 				// The server's databases are listed once, however often the tree lays its rows out again.
 				Pump(500);
 				TreeNode database = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == Database);
+				// (A server with many databases lists it below the panel's rows: it is scrolled into view first.)
+				database.EnsureVisible();
+				Pump(200);
 				Click(tree, database.Bounds, 2);
 
 				DevExpress.XtraGrid.Views.Items.ItemsView messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
