@@ -61,6 +61,10 @@ namespace BackEnd.Tests
 					connection.Open();
 					QueryHelper.ExecuteNonQuery(connection, "CREATE OR REPLACE DATABASE backend_use_a", null);
 					QueryHelper.ExecuteNonQuery(connection, "CREATE OR REPLACE DATABASE backend_use_b", null);
+					// The transaction reminder counts open transactions on the document's connection off the UI thread after a
+					// run; the user has it off, so the second run does not meet that count on the connection.
+					var notifications = ServiceManager.Options.GetOptionGroup("ExecutionNotificationsOptions");
+					notifications.SetValue("EnableTransactionReminder", false);
 					try
 					{
 						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
@@ -75,6 +79,7 @@ namespace BackEnd.Tests
 					}
 					finally
 					{
+						notifications.SetValue("EnableTransactionReminder", true);
 						QueryHelper.ExecuteNonQuery(connection, "DROP DATABASE backend_use_a", null);
 						QueryHelper.ExecuteNonQuery(connection, "DROP DATABASE backend_use_b", null);
 					}
