@@ -114,7 +114,8 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// The describer's repository with the provider as DocumenterReaderProvider: the server first (its databases listed,
-		/// not read), then the database asked for with its objects; a database the server lacks is an error naming it.
+		/// not read), then the database asked for with its objects, its step in progress done; a database the server lacks is
+		/// an error naming it.
 		/// </summary>
 		[Fact]
 		public void TheRepositoryLoadsTheServerThenDescribesTheDatabaseAskedFor ()
@@ -137,8 +138,11 @@ namespace BackEnd.Tests
 				Assert.Contains(Database, server.Members.GetMembersOfType(DbObjectType.Database).Select(d => d.Name));
 				Assert.Empty(server.Members.GetMember(DbObjectType.Database, Database).Members);
 
-				IDbObjectModel database = controller.DescribeAsync(Database, DbObjectType.Database, new Progress()).GetAwaiter().GetResult();
+				// The studio's steps of a database's metadata: its own, the first, reads done once it is described.
+				TaskProgress.TaskProgressReporter steps = new TaskProgress.TaskProgressReporter(Database);
+				IDbObjectModel database = controller.DescribeAsync(Database, DbObjectType.Database, steps).GetAwaiter().GetResult();
 				Assert.Equal(Database, database.Name);
+				Assert.Equal(new[] { Devart.SytaTor.Controls.TaskState.Done, Devart.SytaTor.Controls.TaskState.Waiting }, steps.GetTasks().Take(2).Select(task => task.Status).ToArray());
 				IDbObjectModel customers = database.Members.GetMember(DbObjectType.Table, "customers");
 				Assert.Equal(new[] { "customer_id", "email" }, customers.Members.GetMembersOfType(DbObjectType.Column).Select(c => c.Name));
 

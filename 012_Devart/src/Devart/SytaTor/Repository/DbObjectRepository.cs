@@ -206,13 +206,16 @@ namespace Devart.SytaTor.Repository
 		public Task LoadUpAsync(IEnumerable<ModelLoadUpInfo> models, IProgress progress)
 		{
 			List<ModelLoadUpInfo> list = models.ToList();
+			// The load-up is the caller's step in progress: it starts here and finishes once the models are read.
 			return Task.Run(() =>
 			{
+				progress?.StartProgress(string.Empty);
 				foreach (ModelLoadUpInfo info in list)
 				{
 					progress?.CancellationToken.ThrowIfCancellationRequested();
 					Fill(info.Model);
 				}
+				progress?.FinishProgress();
 			});
 		}
 
