@@ -293,11 +293,19 @@ namespace BackEnd.Tests
 						tree.SetFocusedNode(table);
 						tree.SetNodeCheckState(table, CheckState.Checked, true);
 					}
+					// The database is the node shown when the run ends.
+					tree.SetFocusedNode(database);
 					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
 					PumpUntil(() => generate.Enabled);
 					view.BeginInvoke((Action)(() => generate.PerformClick()));
 					PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories).Length == 1);
 					Assert.Equal(new[] { "Tables.html", "customers.html", "orders.html" }, Directory.GetFiles(Path.GetDirectoryName(Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories)[0]), "*.html").Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+					// OK of the progress panel gives the designer back: its actions and its tree.
+					Button ok = (Button)Field(Find<Devart.SytaTor.Controls.ProgressControl>(view), "okButton");
+					PumpUntil(() => ok.Visible);
+					ok.PerformClick();
+					PumpUntil(() => generate.Enabled);
+					Assert.True(tree.Enabled);
 				}
 				finally
 				{

@@ -17,7 +17,11 @@ namespace Devart.SytaTor.Documenter.MySql
             : base(model, section, eventAggregator)
         {
             Dictionary<IDocModelCollection, Section> sections = new Dictionary<IDocModelCollection, Section>();
-            SectionToIncludeUtils.CreateSectionsToInclude(sections, model);
+            // Sections come from the database's collections alone, as the databases page builds them: the
+            // database's own Objects list (its kinds) is no collection's member list.
+            foreach (IProperty member in model.Members)
+                if (member.Value is DocModelCollection collection)
+                    SectionToIncludeUtils.CreateSectionsToInclude(sections, collection);
             List<IDocModelCollection> collections = sections.Keys.Where(c => c.Objects.Any()).ToList();
             List<IProperty> list = new List<IProperty>
             {
