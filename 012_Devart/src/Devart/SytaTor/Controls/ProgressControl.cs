@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,12 @@ namespace Devart.SytaTor.Controls
 		private readonly ListView tasksView = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HeaderStyle = ColumnHeaderStyle.None, Name = "lvTasks" };
 		private readonly Button cancelButton = new Button { Text = "Cancel", Name = "btnCancel" };
 		private readonly Button okButton = new Button { Text = "OK", Name = "btnOk", Visible = false };
+		/// <summary>
+		/// Each state's own name, the first declared for its value (the names after it alias it, and ToString may give any of
+		/// them).
+		/// </summary>
+		private static readonly Dictionary<TaskState, string> stateNames = typeof(TaskState).GetFields(BindingFlags.Public | BindingFlags.Static)
+			.GroupBy(field => (TaskState)field.GetValue(null)).ToDictionary(group => group.Key, group => group.First().Name);
 		private IProgressControlPresenter presenter;
 		private int updateCount;
 
@@ -120,12 +127,10 @@ namespace Devart.SytaTor.Controls
 			{
 				foreach (TaskViewModel task in presenter.DataSource.OfType<TaskViewModel>())
 				{
-					// A done step is complete; the state reads by its own name, the first declared for its value (the
-					// names after it alias it, and ToString may give any of them).
+					// A done step is complete; the state reads by its own name.
 					int position = task.Status == TaskState.Done ? task.Maximum : task.Position;
 					string progress = !string.IsNullOrEmpty(task.ProgressDescription) ? task.ProgressDescription : task.Maximum > task.Minimum ? string.Format("{0}%", 100 * (position - task.Minimum) / (task.Maximum - task.Minimum)) : string.Empty;
-					string state = typeof(TaskState).GetFields(BindingFlags.Public | BindingFlags.Static).First(field => Equals(field.GetValue(null), task.Status)).Name;
-					tasksView.Items.Add(new ListViewItem(new[] { task.Description, state, progress }));
+					tasksView.Items.Add(new ListViewItem(new[] { task.Description, stateNames[task.Status], progress }));
 				}
 			}
 			tasksView.EndUpdate();
