@@ -7,9 +7,8 @@ using System.Linq;
 namespace Devart.ComponentModel.Data
 {
     /// <summary>
-    /// A list of model objects for views to show. StructureChanged follows each change of the list, once for a batch between
-    /// BeginUpdate and EndUpdate; StateChanged follows BeginLoad and EndLoad. The list listens to its items' property changes
-    /// (OnPropertyChanged).
+    /// A list of model objects for views to show. StructureChanged follows each change of the list, StateChanged each change of an
+    /// item's property (OnPropertyChanged), BeginLoad and EndLoad; a batch between BeginUpdate and EndUpdate raises each once.
     /// </summary>
     public class DataModel<T> : IDataSource, IEnumerable<T>, INotifyPropertyChanged, IDisposable where T : class
     {
@@ -17,6 +16,7 @@ namespace Devart.ComponentModel.Data
         private readonly object sync = new object();
         private int updateCount;
         private bool changedInUpdate;
+        private bool stateChangedInUpdate;
         private int loadCount;
 
         public event EventHandler StateChanged;
@@ -104,6 +104,11 @@ namespace Devart.ComponentModel.Data
                 changedInUpdate = false;
                 StructureChanged?.Invoke(this, EventArgs.Empty);
             }
+            if (stateChangedInUpdate)
+            {
+                stateChangedInUpdate = false;
+                StateChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         public void BeginLoad()
@@ -156,10 +161,14 @@ namespace Devart.ComponentModel.Data
         }
 
         /// <summary>
-        /// An item's property changed.
+        /// An item's property changed: StateChanged follows (at EndUpdate inside a batch).
         /// </summary>
         protected virtual void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (updateCount > 0)
+                stateChangedInUpdate = true;
+            else
+                StateChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private sealed class ItemsView : ICollection<T>

@@ -4,7 +4,7 @@ using System.Collections;
 namespace Devart.ComponentModel.Data
 {
     /// <summary>
-    /// Rows a view shows: StructureChanged when rows come or go, StateChanged when loading starts or ends.
+    /// Rows a view shows: StructureChanged when rows come or go, StateChanged when an item's state changes or loading starts or ends.
     /// </summary>
     public interface IDataSource : IEnumerable
     {
