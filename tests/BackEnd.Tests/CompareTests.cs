@@ -453,6 +453,38 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// With AppendTimestamp, as the synchronization wizard's output page sets it, the script goes to the named file
+		/// with the time before its extension, and Output names that file; without it, to the file as named.
+		/// </summary>
+		[Fact]
+		public void SynchronizationFileTakesTheTimestampWhenAsked()
+		{
+			string name = Path.Combine(Path.GetTempPath(), "backend_cmp_stamp_" + Guid.NewGuid().ToString("N"));
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(new List<IComparisonObject>()), new SchemaComparisonOptions { SynchronizationFileName = name + ".sql" }, null, null);
+			List<string> output = new List<string>();
+			synchronization.Output += (sender, e) => output.Add(e.Message);
+			try
+			{
+				synchronization.Options.SetValue("AppendTimestamp", true);
+				synchronization.Synchronize();
+				string stamped = Assert.Single(Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(name) + "*.sql"));
+				Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(name) + "_[0-9]{12}\\.sql$", stamped);
+				Assert.Equal("Script saved to " + stamped, output.Single());
+
+				synchronization.Options.SetValue("AppendTimestamp", false);
+				synchronization.Synchronize();
+				Assert.True(File.Exists(name + ".sql"));
+				Assert.Equal("Script saved to " + name + ".sql", output.Last());
+			}
+			finally
+			{
+				foreach (string file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(name) + "*.sql"))
+					File.Delete(file);
+			}
+		}
+
 		[Fact]
 		public void RowsAreMatchedByKey()
 		{

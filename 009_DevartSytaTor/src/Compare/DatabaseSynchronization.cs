@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
+using Devart.Shell.Common.Utils;
 
 namespace Devart.SytaTor.Compare
 {
@@ -79,14 +80,18 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The file the script is saved to; empty when none is named. A script for the editor goes to a file of the
+		/// The file the script is saved to; empty when none is named. With AppendTimestamp the name takes the current
+		/// time before its extension, as the wizard's output page shows it. A script for the editor goes to a file of the
 		/// temporary folder, which the editor reads and deletes.
 		/// </summary>
 		public string GetSynchronizationFileName()
 		{
 			if (GetOption("SynchronizeType", SynchronizeType.SaveToFile) == SynchronizeType.OpenScriptInEditor)
 				return Path.Combine(Path.GetTempPath(), GetSynchronizationDefaultFileName(false) + ".sql");
-			return GetOption("SynchronizationFileName", string.Empty);
+			string fileName = GetOption("SynchronizationFileName", string.Empty);
+			if (string.IsNullOrEmpty(fileName) || !GetOption("AppendTimestamp", false))
+				return fileName;
+			return FileUtils.AppendTimestamp(Path.ChangeExtension(fileName, null), true, "yyyyMMddHHmm") + Path.GetExtension(fileName);
 		}
 
 		public void Initialize(IStorageComparison comparison)
@@ -143,6 +148,7 @@ namespace Devart.SytaTor.Compare
 		{
 			SynchronizationScript script = GenerateScript();
 			SynchronizeType type = GetOption("SynchronizeType", SynchronizeType.SaveToFile);
+			string fileName = GetSynchronizationFileName();
 			switch (type)
 			{
 				case SynchronizeType.ExecuteAgainstServer when TargetProvider is IScriptFolderMetadataProvider folder:
@@ -173,13 +179,12 @@ namespace Devart.SytaTor.Compare
 					break;
 				case SynchronizeType.SaveToFile:
 				case SynchronizeType.OpenScriptInEditor:
-					string fileName = GetSynchronizationFileName();
 					if (string.IsNullOrEmpty(fileName))
 						throw new InvalidOperationException("No file is named for the synchronization script.");
 					File.WriteAllText(fileName, script.Text, new UTF8Encoding(false));
 					break;
 			}
-			RaiseEvent(Output, this, new OutputMessageEventArgs(OutputMessageType.Message, type == SynchronizeType.ExecuteAgainstServer ? "Script executed on the target" : "Script saved to " + GetSynchronizationFileName()));
+			RaiseEvent(Output, this, new OutputMessageEventArgs(OutputMessageType.Message, type == SynchronizeType.ExecuteAgainstServer ? "Script executed on the target" : "Script saved to " + fileName));
 			return script;
 		}
 
