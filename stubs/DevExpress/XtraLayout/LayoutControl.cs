@@ -32,6 +32,19 @@ namespace DevExpress.XtraLayout
 		{
 		}
 
+		/// <summary>The items' places are in the designer's units, as the controls' are: they scale with the controls (a form
+		/// whose font is larger than the designer's).</summary>
+		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+		{
+			base.ScaleControl(factor, specified);
+			foreach (BaseLayoutItem item in Root?.Items ?? new LayoutItemCollection())
+			{
+				item.Location = Point.Round(new PointF(item.Location.X * factor.Width, item.Location.Y * factor.Height));
+				item.Size = Size.Round(new SizeF(item.Size.Width * factor.Width, item.Size.Height * factor.Height));
+				item.TextSize = Size.Round(new SizeF(item.TextSize.Width * factor.Width, item.TextSize.Height * factor.Height));
+			}
+		}
+
 		/// <summary>An item's text stands left of its control; where the text is wider than the designer measured it, the
 		/// control and the items after it on its row move right by the difference (and the items after a control wider than
 		/// its item with it).</summary>
