@@ -122,12 +122,15 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		/// <summary>The shown row of the handle; null when it is not shown.</summary>
 		public GridRowInfo GetGridRowInfo(int rowHandle) => RowsInfo.GetInfoByHandle(rowHandle);
 
-		/// <summary>The height the view needs for its headers and all its rows, at most the bounds' height.</summary>
+		/// <summary>The height the view needs for its headers and all its rows, at most the bounds' height. The rows are those of
+		/// the list now: a bound list that raised one change for several (its updates suspended) is bound again before it is measured.</summary>
 		public int CalcRealViewHeight(Rectangle bounds, bool ignoreHorizontalScrollBar)
 		{
 			System.Windows.Forms.DataGridView grid = View.GridControl;
 			if (grid == null)
 				return 0;
+			if (grid.DataSource != null && grid.Rows.Count != View.GridControl.ListSource.Count)
+				View.GridControl.BindRows();
 			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.GetRowsHeight(System.Windows.Forms.DataGridViewElementStates.Visible) + 2;
 			return System.Math.Min(bounds.Height, height);
 		}
