@@ -74,7 +74,7 @@ namespace BackEnd.Tests
 			Assert.Equal("active_customers add_customer customers_bi orders", Panel("customers.html", "UsedBy"));
 			// A foreign key is a dependency; a column's row holds its cells under the headers (name, data type, length, precision, scale).
 			Assert.Equal("customers", Panel("orders.html", "DependsOn"));
-			string orders = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "orders.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			string orders = Page("orders.html");
 			Assert.Contains("<td>total</td><td>decimal</td><td></td><td>10</td><td>2</td>", orders);
 		}
 
@@ -89,7 +89,7 @@ namespace BackEnd.Tests
 				return;
 			ShellHost.Run run = Document("html", folder);
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
-			string tickets = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "tickets.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			string tickets = Page("tickets.html");
 			Assert.Contains("<td>Auto Increment</td><td>7</td>", tickets);
 			tickets = System.Text.RegularExpressions.Regex.Replace(tickets, "<(?!/?td>)[^>]*>", "");
 			Assert.Contains("<td>ticket_id</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>True</td><td>True</td><td></td><td>False</td><td>False</td><td></td>", tickets);
@@ -108,7 +108,7 @@ namespace BackEnd.Tests
 				return;
 			ShellHost.Run run = Document("html", folder);
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
-			string view = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, "active_customers.html", SearchOption.AllDirectories).Single()), ">\\s+<", "><");
+			string view = Page("active_customers.html");
 			view = System.Text.RegularExpressions.Regex.Replace(view, "<(?!/?td>)[^>]*>", "");
 			Assert.Contains("<td>With Check Option</td><td>CASCADED</td>", view);
 			Assert.Contains("<td>Security</td><td>DEFINER</td>", view);
@@ -131,6 +131,14 @@ namespace BackEnd.Tests
 			string html = File.ReadAllText(Path.Combine(server, Path.GetFileName(server) + ".html"));
 			string roles = html.Substring(html.IndexOf("id=\"Roles\""));
 			Assert.Contains(">" + Database + "_clerk<", roles.Substring(0, roles.IndexOf("</ul>")));
+		}
+
+		/// <summary>
+		/// An object's page, with no white space between its tags.
+		/// </summary>
+		private string Page (string page)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Directory.GetFiles(folder, page, SearchOption.AllDirectories).Single()), ">\\s+<", "><");
 		}
 
 		/// <summary>
