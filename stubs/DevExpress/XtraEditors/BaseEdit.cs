@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors
 		private string errorText = string.Empty;
 		private PictureBox errorBox;
 		private ToolTip errorToolTip;
+		private static Bitmap defaultErrorIcon;
 
 		protected BaseEdit()
 		{
@@ -80,7 +81,7 @@ namespace DevExpress.XtraEditors
 					Controls.Add(errorBox);
 				}
 				errorBox.Dock = ErrorIconAlignment.ToString().EndsWith("Left") ? DockStyle.Left : DockStyle.Right;
-				errorBox.Image = ErrorIcon ?? SystemIcons.Error.ToBitmap();
+				errorBox.Image = ErrorIcon ?? (defaultErrorIcon = defaultErrorIcon ?? SystemIcons.Error.ToBitmap());
 				errorToolTip.SetToolTip(errorBox, errorText);
 				errorBox.Visible = errorText.Length > 0;
 			}
