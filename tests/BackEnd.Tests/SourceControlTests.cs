@@ -306,8 +306,8 @@ namespace BackEnd.Tests
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					service.RemoveLink(read);
 					Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));
-					// Unlinking deletes the working folder (a working folder's copy is the link's own).
-					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(folder), 10000));
+					// Unlinking keeps the working folder: it is the user's own.
+					Assert.False(SpinWait.SpinUntil(() => !Directory.Exists(folder), 1000));
 				});
 			}
 			finally
@@ -405,9 +405,20 @@ namespace BackEnd.Tests
 					Assert.Equal("local_only", Assert.Single(model.ComparedDatabaseRevisions).Name);
 					Assert.Equal(2L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM " + Db + ".customers", null)));
 
-					// Unlinking deletes the link's base folder with the working folder.
+					// Unlinking deletes the link's own folder (with its base folder) and options, and leaves the working
+					// folder with its scripts and the user's own files.
+					File.WriteAllText(Path.Combine(workingFolder, "README.txt"), "mine");
+					string[] files = Directory.GetFiles(workingFolder, "*", SearchOption.AllDirectories);
 					service.RemoveLink(link);
-					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(options.DatabaseFolderPath) && !Directory.Exists(workingFolder), 10000));
+					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(Path.GetDirectoryName(options.DatabaseFolderPath)) && !File.Exists(Path.Combine(yK.SourceControlService.GetSourceControlDirectory(), link.Id + ".xml")), 10000));
+					Assert.Equal(files, Directory.GetFiles(workingFolder, "*", SearchOption.AllDirectories));
+					// A folder made for a link under the settings' Repositories folder (a repository that names none) goes.
+					DatabaseToVersionControlLink made = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = new RepositoryInfo(VersionControlType.DBVC) { LocalFolder = VersionControlUtils.GetNewRepositoryLocalFolder() } };
+					made.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					Directory.CreateDirectory(made.SourceFolderPath);
+					service.AddLink(made);
+					service.RemoveLink(made);
+					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(made.SourceFolderPath), 10000));
 				}
 				finally
 				{

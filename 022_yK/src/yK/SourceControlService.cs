@@ -326,8 +326,10 @@ internal class SourceControlService : ISourceControlService
 			// in use when deletion starts.
 			await clientManager.CloseClientsAsync(item.RepositoryInfo);
 			// For Vault, TFS and TFSVC the source folder is kept, and for any type it is skipped
-			// when it no longer exists.
-			if (!item.RepositoryInfo.VersionControl.IsOneOf(VersionControlType.Vault, VersionControlType.TFS, VersionControlType.TFSVC) && Directory.Exists(options.SourceFolderPath))
+			// when it no longer exists. Only a folder the link wizard made for the link (under the
+			// settings' Repositories folder) goes: a working folder's is the user's own folder.
+			if (!item.RepositoryInfo.VersionControl.IsOneOf(VersionControlType.Vault, VersionControlType.TFS, VersionControlType.TFSVC) && Directory.Exists(options.SourceFolderPath)
+				&& string.Equals(Path.GetDirectoryName(options.SourceFolderPath), Path.Combine(ServiceManager.Shell.GetDirectory(ShellDirectoryType.Settings), "Repositories"), StringComparison.OrdinalIgnoreCase))
 			{
 				Task.Run(delegate
 				{
