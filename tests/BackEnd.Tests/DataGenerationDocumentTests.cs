@@ -387,6 +387,24 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TheStudioOpensAProjectOfAnOlderVersionConverted ()
+		{
+			// Version 5.0 named the table-values options by their general type, which is abstract now.
+			string fileName = Path.Combine(directory, "old.dgen");
+			File.WriteAllText(fileName, "<DataGenDocument xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" Version=\"5.0\"><Database>shop</Database>"
+				+ "<Tables><Table Name=\"visits\" RowCount=\"10\"><Columns><Column Name=\"city_id\" Generator=\"" + typeof(Devart.SytaTor.DataGeneration.Generators.MySql.MySqlTableValuesGenerator).GUID + "\">"
+				+ "<GeneratorOptions xsi:type=\"DatabaseTableValuesGeneratorOptions\"><TableName>cities</TableName><ColumnName>id</ColumnName></GeneratorOptions>"
+				+ "</Column></Columns></Table></Tables></DataGenDocument>");
+			StudioHost.Run("Ent", shell =>
+			{
+				Assert.True(shell.OpenFile(fileName, null));
+				DataGenerationDocument document = Assert.IsType<DataGenerationDocument>(ServiceManager.Documents.ActiveDocument);
+				MySqlDatabaseTableValuesGeneratorOptions options = Assert.IsType<MySqlDatabaseTableValuesGeneratorOptions>(document.Project.Tables.Single().Columns.Single().Options);
+				Assert.Equal("cities.id", options.TableName + "." + options.ColumnName);
+			});
+		}
+
+		[Fact]
 		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
 		{
 			ShellHost.Run run = ShellHost.Start("Std");

@@ -19,12 +19,14 @@ namespace Devart.SytaTor.DataGeneration.MySql
         public Module() : base(Constants.MySqlProviderId) { }
 
         /// <summary>
-        /// The MySQL column types' helper the generators' options ask.
+        /// The MySQL column types' helper the generators' options ask, and the converter that upgrades a project
+        /// of an older version as it is opened.
         /// </summary>
         public override void RegisterServices(IServicesIntegration services)
         {
             base.RegisterServices(services);
             services.RegisterService<IDgColumnTypeHelper, MySqlDgColumnTypeHelper>();
+            services.RegisterService<IDgDocumentConverter, MySqlDgDocumentConverter>();
         }
     }
 }
