@@ -26,6 +26,11 @@ namespace Devart.Shell
 		string SelectedText { get; }
 
 		/// <summary>
+		/// The selected text's span; empty (at the caret) when nothing is selected.
+		/// </summary>
+		TextSpan Selection { get; }
+
+		/// <summary>
 		/// A client point of the text position (column, line).
 		/// </summary>
 		Point PosToClient(int column, int line);

@@ -96,6 +96,51 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// In a SQL document of New SQL, the Edit menu's assistant commands are enabled only with text selected: Send to AI
+		/// Assistant puts the selection in a new chat's typing box, Explain Code asks about it. The statement at a position
+		/// (Explain Error's) is the one holding it.
+		/// </summary>
+		[Fact]
+		public void TheEditCommandsSendTheSqlDocumentsSelectionAndItsStatementAtAPosition ()
+		{
+			InWindow("LIC-EDITOR-1", host =>
+			{
+				Assert.True(SignIn(host), "not signed in");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null));
+				var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+				document.Text = "SELECT * FROM actor;\nSELECT first_name\n  FROM actor WHERE actor_id = 1;\n";
+				// The user clicks into the document's window (the assistant's window came after it): a window manager activates it.
+				((ToolWindowService)ServiceManager.Windows).OnWindowActivated(document.Window);
+				ICommand sendTo = ServiceManager.Commands.FindCommand("SendTo", "AiAssistant");
+				ICommand explain = ServiceManager.Commands.FindCommand("ExplainCode", "AiAssistant");
+				ServiceManager.Commands.UpdateCommand(sendTo, null);
+				Assert.False(sendTo.Enabled);
+				((TextBoxBase)document.GetTextEditor()).Select(0, "SELECT * FROM actor;".Length);
+				ServiceManager.Commands.UpdateCommand(sendTo, null);
+				Assert.True(sendTo.Enabled, "Send to AI Assistant is disabled with text selected");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(sendTo, null));
+				Assert.True(PumpUntil(() => Find<MemoEdit>(host, "edMessage").Text.StartsWith("SELECT * FROM actor;")), "the selection is not in the typing box");
+
+				var messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
+				// Back in the document, Explain Code asks about the selection in the chat.
+				((ToolWindowService)ServiceManager.Windows).OnWindowActivated(document.Window);
+				ServiceManager.Commands.UpdateCommand(explain, null);
+				Assert.True(explain.Enabled, "Explain Code is disabled in a chat with text selected");
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(explain, null));
+				Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
+				Assert.True(PumpUntil(() => last() != null && !last().IsLoading), "no answer");
+				Assert.Matches("```sql\\r?\\nSELECT \\* FROM actor;\\r?\\n```", last().UserMessage.Text);
+				Assert.Contains("SELECT * FROM actor;", last().Text);
+
+				// A statement holds its delimiter and the line break and spaces before it; past the last one there is none.
+				Assert.Equal("SELECT * FROM actor", document.GetStatementByPosition(new Point(20, 0)));
+				Assert.Equal("SELECT first_name\n  FROM actor WHERE actor_id = 1", document.GetStatementByPosition(new Point(0, 1)));
+				Assert.Equal("SELECT first_name\n  FROM actor WHERE actor_id = 1", document.GetStatementByPosition(new Point(4, 2)));
+				Assert.Equal(string.Empty, document.GetStatementByPosition(new Point(0, 3)));
+			});
+		}
+
 		[Fact]
 		public void AnExpiredLicenceNumberShowsTheServicesMessageOnTheLoginPage ()
 		{

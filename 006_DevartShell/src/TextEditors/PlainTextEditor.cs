@@ -50,13 +50,17 @@ namespace Devart.Shell.TextEditors
 		{
 			get
 			{
-				int line = GetLineFromCharIndex(SelectionStart);
-				return new Point(SelectionStart - GetFirstCharIndexFromLine(line), line);
+				return Position(SelectionStart);
 			}
 			set
 			{
 				Select(CharIndex(value), 0);
 			}
+		}
+
+		public TextSpan Selection
+		{
+			get { return new TextSpan(Position(SelectionStart), Position(SelectionStart + SelectionLength)); }
 		}
 
 		event EventHandler<TextChangedEventArgs> ITextEditor.TextChanged
@@ -206,6 +210,12 @@ namespace Devart.Shell.TextEditors
 				using (Graphics graphics = CreateGraphics())
 					TextPainted?.Invoke(this, new TextPaintEventArgs(graphics));
 			}
+		}
+
+		private Point Position(int charIndex)
+		{
+			int line = GetLineFromCharIndex(charIndex);
+			return new Point(charIndex - GetFirstCharIndexFromLine(line), line);
 		}
 
 		private int CharIndex(Point position)

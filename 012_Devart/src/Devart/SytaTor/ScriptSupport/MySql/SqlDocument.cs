@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Text;
 using Devart.Shell;
 using Devart.Shell.Common.Document;
@@ -16,9 +17,9 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 	/// The studio's SQL document (.sql files, New SQL): a text document on a connection and a database of its server, whose
 	/// editor is the MySQL code editor. Execute runs its text on the connection once the listeners of BeforeScriptExecuteEvent
 	/// let it, and tells of the run by QueryExecutedEvent. Errors it is given for its text go to the error list and lead back
-	/// to their place in the editor.
+	/// to their place in the editor. The AI assistant reads its selection and statements and inserts code through it.
 	/// </summary>
-	internal class SqlDocument : ErrorList.TextDocument, ISqlDocument, IConnectable, IErrorProvider
+	internal class SqlDocument : ErrorList.TextDocument, ISqlDocument, IConnectable, IErrorProvider, ICodeEditorHost
 	{
 		/// <summary>
 		/// The provider id the MySQL execution rules are kept under.
@@ -78,9 +79,9 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			try
 			{
 				string database = DatabaseName;
-				foreach (string statement in SplitStatements(text))
+				foreach (KeyValuePair<TextSpan, string> statement in SplitStatements(text))
 				{
-					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement, database);
+					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement.Value, database);
 					database = null;
 				}
 				executed.Status = ExecutionStatus.Succeed;
@@ -121,16 +122,86 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		{
 		}
 
-		private static IEnumerable<string> SplitStatements(string text)
+		/// <summary>
+		/// The editor's selection (zero-based column and line); empty without an editor.
+		/// </summary>
+		public TextSpan Selection
+		{
+			get { return this.GetTextEditor()?.Selection ?? TextSpan.Empty; }
+		}
+
+		public Point CaretPosition
+		{
+			get { return this.GetTextEditor()?.CaretPosition ?? Point.Empty; }
+		}
+
+		public bool CanReplaceText
+		{
+			get
+			{
+				ICodeEditor editor = this.GetTextEditor();
+				return editor != null && !editor.ReadOnly;
+			}
+		}
+
+		public string GetSpanText(Point start, Point end)
+		{
+			string text = Text ?? string.Empty;
+			int first = Offset(text, start);
+			return text.Substring(first, Math.Max(0, Offset(text, end) - first));
+		}
+
+		/// <summary>
+		/// The statement, as Execute splits the text, whose span (from the end of the one before to its delimiter) holds the
+		/// position; empty when the position lies past the last.
+		/// </summary>
+		public string GetStatementByPosition(Point position)
+		{
+			foreach (KeyValuePair<TextSpan, string> statement in SplitStatements(Text ?? string.Empty))
+			{
+				if (statement.Key.End.Y > position.Y || statement.Key.End.Y == position.Y && statement.Key.End.X >= position.X)
+					return statement.Value.Trim();
+			}
+			return string.Empty;
+		}
+
+		public void ReplaceText(Point start, Point end, string text)
+		{
+			this.GetTextEditor()?.ReplaceText(start, end, text);
+		}
+
+		/// <summary>
+		/// The index in the text of a position (column and line from 0), kept inside the text and its line.
+		/// </summary>
+		private static int Offset(string text, Point position)
+		{
+			int offset = 0;
+			for (int line = 0; line < position.Y; line++)
+			{
+				int next = text.IndexOf('\n', offset);
+				if (next < 0)
+					return text.Length;
+				offset = next + 1;
+			}
+			int end = text.IndexOf('\n', offset);
+			return Math.Min(offset + Math.Max(0, position.X), end < 0 ? text.Length : end);
+		}
+
+		/// <summary>
+		/// The statements of the text, each with its span: from the end of the statement before to the end of its delimiter.
+		/// </summary>
+		private static IEnumerable<KeyValuePair<TextSpan, string>> SplitStatements(string text)
 		{
 			StringBuilder statement = new StringBuilder();
+			Point start = Point.Empty;
 			foreach (IToken token in new MySqlLexer().GetTokens(text, true).AsEnumerable())
 			{
 				if (token.Type == MySqlTokens.Delimiter || token.Type == MySqlTokens.DelimiterCommand || token.Type == MySqlTokens.Eof)
 				{
 					if (statement.ToString().Trim().Length > 0)
-						yield return statement.ToString();
+						yield return new KeyValuePair<TextSpan, string>(new TextSpan(start, token.End), statement.ToString());
 					statement.Clear();
+					start = token.End;
 				}
 				else
 				{
