@@ -66,8 +66,12 @@ namespace Devart.Shell
 		{
 			ActiveWindow = window;
 			IDocumentService documents = ServiceManager.Documents;
-			if (window is IDocumentWindow documentWindow && documents != null && documents.ActiveDocument != documentWindow.Document)
-				documents.ActiveDocument = documentWindow.Document;
+			if (window is IDocumentWindow documentWindow)
+			{
+				ActiveDocumentWindow = documentWindow;
+				if (documents != null && documents.ActiveDocument != documentWindow.Document)
+					documents.ActiveDocument = documentWindow.Document;
+			}
 			WindowActivated?.Invoke(window);
 		}
 
@@ -79,6 +83,8 @@ namespace Devart.Shell
 			documentWindows.Remove(window);
 			if (ActiveWindow == window)
 				ActiveWindow = null;
+			if (ActiveDocumentWindow == window)
+				ActiveDocumentWindow = null;
 		}
 
 		public IWin32Window DialogOwner
@@ -87,12 +93,10 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// The window activated last when it is a document's; null otherwise.
+		/// The document window activated last: a tool window activated since (the assistant's chat, the preview) leaves it
+		/// in front; null once it closed.
 		/// </summary>
-		public IDocumentWindow ActiveDocumentWindow
-		{
-			get { return ActiveWindow as IDocumentWindow; }
-		}
+		public IDocumentWindow ActiveDocumentWindow { get; private set; }
 
 		/// <summary>
 		/// The tool windows, then the document windows made here.

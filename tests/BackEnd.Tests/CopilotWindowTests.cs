@@ -123,8 +123,7 @@ namespace BackEnd.Tests
 				Assert.True(PumpUntil(() => Find<MemoEdit>(host, "edMessage").Text.StartsWith("SELECT * FROM actor;")), "the selection is not in the typing box");
 
 				var messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
-				// Back in the document, Explain Code asks about the selection in the chat.
-				((ToolWindowService)ServiceManager.Windows).OnWindowActivated(document.Window);
+				// The chat's window in front, the document's stays the active one: Explain Code asks about its selection.
 				ServiceManager.Commands.UpdateCommand(explain, null);
 				Assert.True(explain.Enabled, "Explain Code is disabled in a chat with text selected");
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(explain, null));
@@ -138,6 +137,13 @@ namespace BackEnd.Tests
 				Assert.Equal("SELECT first_name\n  FROM actor WHERE actor_id = 1", document.GetStatementByPosition(new Point(0, 1)));
 				Assert.Equal("SELECT first_name\n  FROM actor WHERE actor_id = 1", document.GetStatementByPosition(new Point(4, 2)));
 				Assert.Equal(string.Empty, document.GetStatementByPosition(new Point(0, 3)));
+
+				// An answer's code sent to the editor replaces the selection, then goes in at the caret.
+				var chat = (Devart.SytaTor.Copilot.ViewModel.Chat.ChatMessengerViewModel)Find<Control>(host, "messengerView").GetType().GetMethod("GetViewModel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Find<Control>(host, "messengerView"), null);
+				Assert.False(chat.SendCodeInEditorDisabled);
+				chat.InsertIntoEditor("SELECT actor_id FROM actor;");
+				chat.InsertIntoEditor(" -- ids");
+				Assert.StartsWith("SELECT actor_id FROM actor; -- ids\nSELECT first_name", document.Text);
 			});
 		}
 
