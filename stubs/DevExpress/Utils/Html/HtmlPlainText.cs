@@ -2,7 +2,8 @@
 // in place of DevExpress's HTML-CSS renderer. Block elements (div, p, br, li, headings, pre, tr) break the line, text
 // inside code or pre (or an element whose class names code) is drawn in a fixed-width font, an inline style's color
 // colours the text and the first element's background-color fills the item; the CSS of the template is not applied.
-// ${Field} in a template takes the row's value of that field.
+// ${Field} in a template takes the row's value of that field. The elements (id, class, their text) stand under Root; once
+// drawn, each has the bounds of its words, an element of class button is framed and a disabled one's text is grey.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -19,16 +20,19 @@ namespace DevExpress.Utils.Html
 		private static readonly Regex Color = new Regex("(?<![-\\w])color\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
 		private static readonly Regex Background = new Regex("background(?:-color)?\\s*:\\s*([#\\w]+)", RegexOptions.IgnoreCase);
 		private static readonly Regex Class = new Regex("class\\s*=\\s*['\"]([^'\"]*)['\"]", RegexOptions.IgnoreCase);
+		private static readonly Regex Id = new Regex("(?<![-\\w])id\\s*=\\s*['\"]([^'\"]*)['\"]", RegexOptions.IgnoreCase);
 		internal static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "div", "p", "br", "li", "ul", "ol", "pre", "tr", "table", "h1", "h2", "h3", "h4", "h5", "h6", "hr", "blockquote" };
 		internal static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
 
 		private readonly List<List<Run>> lines = new List<List<Run>>();
+		private readonly List<Tuple<Rectangle, DxHtmlElement>> words = new List<Tuple<Rectangle, DxHtmlElement>>();
 
 		private struct Run
 		{
 			public string Text;
 			public bool Code;
 			public Color? Color;
+			public DxHtmlElement Element;
 		}
 
 		private struct State
@@ -44,17 +48,20 @@ namespace DevExpress.Utils.Html
 			Stack<State> states = new Stack<State>();
 			State state = new State();
 			bool skip = false;
+			DxHtmlElement parent = Root;
 			foreach (Match match in Token.Matches(html ?? string.Empty))
 			{
 				if (match.Groups[4].Success)
 				{
 					if (skip)
 						continue;
+					for (DxHtmlElement open = parent; open != null; open = open.ParentElement)
+						open.InnerText += WebUtility.HtmlDecode(match.Value);
 					string text = Regex.Replace(WebUtility.HtmlDecode(match.Value).Replace("\u200E", string.Empty), "[ \\t\\r\\n]+", " ").Replace('\u00A0', ' ');
 					if (line.Count == 0)
 						text = text.TrimStart();
 					if (text.Length > 0)
-						line.Add(new Run { Text = text, Code = state.Code, Color = state.Color });
+						line.Add(new Run { Text = text, Code = state.Code, Color = state.Color, Element = parent });
 					continue;
 				}
 				if (!match.Groups[2].Success)
@@ -66,6 +73,23 @@ namespace DevExpress.Utils.Html
 				{
 					lines.Add(line);
 					line = new List<Run>();
+				}
+				if (match.Groups[1].Length > 0)
+				{
+					for (DxHtmlElement open = parent; open != Root; open = open.ParentElement)
+						if (string.Equals(open.NodeName, tag, StringComparison.OrdinalIgnoreCase))
+						{
+							parent = open.ParentElement;
+							break;
+						}
+				}
+				else
+				{
+					Match id = Id.Match(match.Groups[3].Value), names = Class.Match(match.Groups[3].Value);
+					DxHtmlElement element = new DxHtmlElement(tag.ToLowerInvariant()) { Id = id.Success ? id.Groups[1].Value : null, ClassName = names.Success ? names.Groups[1].Value : null };
+					parent.AppendChild(element);
+					if (!Empty.Contains(tag) && !match.Groups[3].Value.TrimEnd().EndsWith("/"))
+						parent = element;
 				}
 				if (Empty.Contains(tag) || match.Groups[3].Value.TrimEnd().EndsWith("/"))
 					continue;
@@ -101,6 +125,23 @@ namespace DevExpress.Utils.Html
 			return Field.Replace(template ?? string.Empty, m => Convert.ToString(System.ComponentModel.TypeDescriptor.GetProperties(row)[m.Groups[1].Value]?.GetValue(row)));
 		}
 
+		/// <summary>The template's elements; one asked for by an id it lacks is made (not drawn).</summary>
+		public DxHtmlRootElement Root { get; } = new DxHtmlRootElement { MakesMissingElements = true };
+
+		/// <summary>The innermost element of the word drawn at the point; null off the words.</summary>
+		public DxHtmlElement ElementAt (Point point)
+		{
+			return words.LastOrDefault(w => w.Item1.Contains(point))?.Item2;
+		}
+
+		internal static bool IsDisabled (DxHtmlElement element)
+		{
+			for (; element != null; element = element.ParentElement)
+				if (element.Disabled)
+					return true;
+			return false;
+		}
+
 		/// <summary>The background-color of the template's first element, if it has one.</summary>
 		public Color? BackColor { get; }
 
@@ -131,13 +172,19 @@ namespace DevExpress.Utils.Html
 			{
 				const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoClipping;
 				int y = bounds.Top;
-				List<Tuple<string, Font, Color, Rectangle>> row = new List<Tuple<string, Font, Color, Rectangle>>();
+				List<Tuple<string, Font, Color, Rectangle, DxHtmlElement>> row = new List<Tuple<string, Font, Color, Rectangle, DxHtmlElement>>();
 				Action endRow = () =>
 				{
 					int height = row.Count == 0 ? TextRenderer.MeasureText(graphics, " ", font, Size.Empty, flags).Height : row.Max(w => w.Item4.Height);
 					if (!measureOnly)
-						foreach (Tuple<string, Font, Color, Rectangle> word in row)
-							TextRenderer.DrawText(graphics, word.Item1, word.Item2, new Point(word.Item4.X, y + height - word.Item4.Height), word.Item3, flags);
+						foreach (Tuple<string, Font, Color, Rectangle, DxHtmlElement> word in row)
+						{
+							Rectangle bounds = new Rectangle(word.Item4.X, y + height - word.Item4.Height, word.Item4.Width, word.Item4.Height);
+							TextRenderer.DrawText(graphics, word.Item1, word.Item2, bounds.Location, IsDisabled(word.Item5) ? SystemColors.GrayText : word.Item3, flags);
+							words.Add(Tuple.Create(bounds, word.Item5));
+							for (DxHtmlElement element = word.Item5; element != null; element = element.ParentElement)
+								element.AbsoluteBounds = element.AbsoluteBounds.IsEmpty ? bounds : Rectangle.Union(element.AbsoluteBounds, bounds);
+						}
 					y += height;
 					row.Clear();
 				};
@@ -160,12 +207,15 @@ namespace DevExpress.Utils.Html
 								endRow();
 								x = bounds.Left;
 							}
-							row.Add(Tuple.Create(word, runFont, run.Color ?? foreColor, new Rectangle(new Point(x, 0), size)));
+							row.Add(Tuple.Create(word, runFont, run.Color ?? foreColor, new Rectangle(new Point(x, 0), size), run.Element));
 							x += size.Width;
 						}
 					}
 					endRow();
 				}
+				if (!measureOnly)
+					foreach (DxHtmlElement button in Root.Descendants().Where(d => d.ClassName != null && d.ClassName.Split(' ').Contains("button") && !d.AbsoluteBounds.IsEmpty))
+						graphics.DrawRectangle(SystemPens.ControlDark, button.AbsoluteBounds.X - 2, button.AbsoluteBounds.Y, button.AbsoluteBounds.Width + 3, button.AbsoluteBounds.Height - 1);
 				return y - bounds.Top;
 			}
 		}

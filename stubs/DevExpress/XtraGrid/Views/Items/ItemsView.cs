@@ -1,8 +1,10 @@
 // Stand-in for DevExpress.XtraGrid.Views.Items.ItemsView and its event arguments (DevExpress WinForms is not served):
 // a view of one HTML item a row. The template of each row is asked for through QueryItemTemplate and its elements
 // customised through CustomizeItem; the grid draws the items one under another, each template's HTML drawn plainly
-// (HtmlPlainText; ${Field} takes the row's field), the last at the bottom, and the mouse wheel scrolls them. No element
-// is clicked here. A refresh that changes the number of rows raises RowCountChanged.
+// (HtmlPlainText; ${Field} takes the row's field), the last at the bottom, and the mouse wheel scrolls them. Each drawn
+// item's elements are customised through CustomizeItem too, and a click on an item's words raises ElementMouseClick for
+// the innermost element there (none while it or a parent is disabled). A refresh that changes the number of rows raises
+// RowCountChanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +22,7 @@ namespace DevExpress.XtraGrid.Views.Items
 		private int lastRowCount;
 		private int scrolledUp;
 		private ItemsViewInfo viewInfo;
+		private readonly List<Tuple<int, HtmlPlainText>> drawnItems = new List<Tuple<int, HtmlPlainText>>();
 
 		public event EventHandler<QueryItemTemplateEventArgs> QueryItemTemplate;
 		public event EventHandler<CustomizeItemArgs> CustomizeItem;
@@ -40,12 +43,14 @@ namespace DevExpress.XtraGrid.Views.Items
 				prevControl.KeyDown -= OnGridKeyDown;
 				prevControl.Paint -= OnGridPaint;
 				prevControl.MouseWheel -= OnGridMouseWheel;
+				prevControl.MouseClick -= OnGridMouseClick;
 			}
 			if (GridControl != null)
 			{
 				GridControl.KeyDown += OnGridKeyDown;
 				GridControl.Paint += OnGridPaint;
 				GridControl.MouseWheel += OnGridMouseWheel;
+				GridControl.MouseClick += OnGridMouseClick;
 			}
 		}
 
@@ -66,12 +71,14 @@ namespace DevExpress.XtraGrid.Views.Items
 			{
 				object row = GetRow(handle);
 				HtmlPlainText item = new HtmlPlainText(HtmlPlainText.Bind(GetItemTemplate(handle).Template, row));
+				CustomizeItem?.Invoke(this, new CustomizeItemArgs(handle, row, item.Root));
 				items.Add(item);
 				heights.Add(item.Draw(e.Graphics, new System.Drawing.Rectangle(0, 0, width, 0), GridControl.Font, GridControl.ForeColor, true));
 			}
 			int total = heights.Sum(h => h + 2 * Padding + Margin) + Margin;
 			scrolledUp = System.Math.Max(0, System.Math.Min(scrolledUp, total - client.Height));
 			int y = System.Math.Min(Margin, client.Height - total + Margin) + scrolledUp;
+			drawnItems.Clear();
 			for (int i = 0; i < items.Count; i++)
 			{
 				System.Drawing.Rectangle box = new System.Drawing.Rectangle(Margin, y, client.Width - 2 * Margin, heights[i] + 2 * Padding);
@@ -82,8 +89,21 @@ namespace DevExpress.XtraGrid.Views.Items
 							e.Graphics.FillRectangle(brush, box);
 					e.Graphics.DrawRectangle(System.Drawing.SystemPens.ControlLight, box);
 					items[i].Draw(e.Graphics, new System.Drawing.Rectangle(Margin + Padding, y + Padding, width, heights[i]), GridControl.Font, GridControl.ForeColor, false);
+					drawnItems.Add(Tuple.Create(i, items[i]));
 				}
 				y += heights[i] + 2 * Padding + Margin;
+			}
+		}
+
+		private void OnGridMouseClick (object sender, MouseEventArgs e)
+		{
+			foreach (Tuple<int, HtmlPlainText> item in drawnItems.ToArray())
+			{
+				DxHtmlElement element = item.Item2.ElementAt(e.Location);
+				if (element != null && !HtmlPlainText.IsDisabled(element))
+					ElementMouseClick?.Invoke(this, new ItemsViewHtmlElementEventArgs(item.Item1, element));
+				if (element != null)
+					return;
 			}
 		}
 
