@@ -242,9 +242,9 @@ namespace Devart.SytaTor.Compare
 					continue;
 				if (Tables.Count > 0 && !Tables.Contains(mapped.Name, StringComparer.OrdinalIgnoreCase))
 					continue;
-				TableRecords sourceRecords = mapped.Source == null ? null : mapped.ApplyMapping(source.ReadRecords(mapped.Source.TableName), true);
-				TableRecords targetRecords = mapped.Target == null ? null : mapped.ApplyMapping(target.ReadRecords(mapped.Target.TableName), false);
-				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				TableRecords sourceRecords = mapped.Source == null ? null : mapped.ApplyMapping(source.ReadRecords(mapped.Source.TableName, mapped.SourceFilter), true);
+				TableRecords targetRecords = mapped.Target == null ? null : mapped.ApplyMapping(target.ReadRecords(mapped.Target.TableName, mapped.TargetFilter), false);
+				result.Add(new DataComparisonObject(sourceRecords, targetRecords).TakeMapping(mapped));
 			}
 			if (!(Options.IsOptionSupported("ExcludeNewAddedObjects") && Equals(Options.GetValue("ExcludeNewAddedObjects"), true)))
 				result.AddRange(CompareNewTables(source, target));

@@ -170,6 +170,37 @@ namespace Devart.SytaTor.Compare
 			return result;
 		}
 
+		/// <summary>
+		/// The target's names of the columns paired by hand under other names (by the source's name).
+		/// </summary>
+		private Dictionary<string, string> targetNames;
+
+		/// <summary>
+		/// Takes over from the mapped pair it was compared as: its filters and the target's names of its columns.
+		/// </summary>
+		public DataComparisonObject TakeMapping(DataComparisonObject mapped)
+		{
+			SourceFilter = mapped.SourceFilter;
+			TargetFilter = mapped.TargetFilter;
+			if (mapped.mappedColumns != null)
+			{
+				targetNames = mapped.mappedColumns.Where(c => c.SourceName != null && c.TargetName != null && !string.Equals(c.SourceName, c.TargetName, StringComparison.OrdinalIgnoreCase))
+					.ToDictionary(c => c.SourceName, c => c.TargetName, StringComparer.OrdinalIgnoreCase);
+			}
+			return this;
+		}
+
+		/// <summary>
+		/// One side's names of the given columns (named as the source names them): the target's differ where columns
+		/// were paired by hand.
+		/// </summary>
+		public IList<string> GetSideNames(IList<string> columns, bool isSource)
+		{
+			if (isSource || targetNames == null)
+				return columns;
+			return columns.Select(c => targetNames.TryGetValue(c, out string name) ? name : c).ToList();
+		}
+
 		private static int IndexOf(IList<string> columns, string name)
 		{
 			for (int i = 0; i < columns.Count; i++)

@@ -297,8 +297,8 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// The condition a side's rows are read through; empty: the whole table. This engine reads whole tables, so
-		/// none is set.
+		/// The condition a side's rows are read through (the text of a WHERE clause, set by the mapping page's
+		/// Filter...); empty: the whole table.
 		/// </summary>
 		public string SourceFilter { get; set; }
 

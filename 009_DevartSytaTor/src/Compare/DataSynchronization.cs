@@ -32,6 +32,9 @@ namespace Devart.SytaTor.Compare
 			foreach (DataComparisonObject table in ComparisonObjects.Where(o => o.IncludeInScript))
 			{
 				int[] keyIndexes = table.KeyColumns.Select(k => IndexOf(table.Columns, k)).ToArray();
+				// The side written names the columns paired by hand its own way.
+				IList<string> columns = table.GetSideNames(table.Columns, !SourceToTargetDirection);
+				IList<string> keyColumns = table.GetSideNames(table.KeyColumns, !SourceToTargetDirection);
 				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
 				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
 				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
@@ -39,11 +42,11 @@ namespace Devart.SytaTor.Compare
 					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
 					object[] written = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
 					if (record.State == onlyWritten && deleteRows)
-						statements.Add(Generator.GetDeleteStatement(table.Name, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+						statements.Add(Generator.GetDeleteStatement(table.Name, keyColumns, keyIndexes.Select(i => written[i]).ToArray()));
 					else if (record.State == ComparisonState.Different && updateRows)
-						statements.Add(Generator.GetUpdateStatement(table.Name, table.Columns, read, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+						statements.Add(Generator.GetUpdateStatement(table.Name, columns, read, record.DifferentColumns, keyColumns, keyIndexes.Select(i => written[i]).ToArray()));
 					else if (record.State == onlyRead && insertRows)
-						statements.Add(Generator.GetInsertStatement(table.Name, table.Columns, read));
+						statements.Add(Generator.GetInsertStatement(table.Name, columns, read));
 				}
 			}
 			return statements;

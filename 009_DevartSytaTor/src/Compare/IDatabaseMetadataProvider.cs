@@ -17,6 +17,11 @@ namespace Devart.SytaTor.Compare
 		TableRecords ReadRecords(string tableName);
 
 		/// <summary>
+		/// The table's rows that the condition (the text of a WHERE clause; empty: all) selects.
+		/// </summary>
+		TableRecords ReadRecords(string tableName, string filter);
+
+		/// <summary>
 		/// Runs the statements one by one in the provider's schema.
 		/// </summary>
 		void Execute(IEnumerable<string> statements);

@@ -88,11 +88,21 @@ namespace Devart.SytaTor.Compare.MySql
 		/// </summary>
 		public TableRecords ReadRecords(string tableName)
 		{
+			return ReadRecords(tableName, null);
+		}
+
+		/// <summary>
+		/// The rows the filter (the user's own WHERE text) selects, ordered as ReadRecords orders them.
+		/// </summary>
+		public TableRecords ReadRecords(string tableName, string filter)
+		{
 			TableRecords records = ReadStructure(tableName);
 			IList<string> keyColumns = records.KeyColumns;
 			List<string> columns = records.Columns.ToList();
 			MySqlDmlGenerator generator = new MySqlDmlGenerator();
 			string query = "SELECT " + string.Join(", ", columns.Select(generator.QuoteIdentifier)) + " FROM " + generator.QuoteIdentifier(SchemaName) + "." + generator.QuoteIdentifier(tableName);
+			if (!string.IsNullOrWhiteSpace(filter))
+				query += " WHERE (" + filter + "\n)";
 			if (keyColumns.Count > 0)
 				query += " ORDER BY " + string.Join(", ", keyColumns.Select(generator.QuoteIdentifier));
 			QueryHelper.ExecuteReader(ConnectionSupport, query, reader =>
