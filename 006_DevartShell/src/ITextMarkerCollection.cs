@@ -3,7 +3,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The marks laid over an editor's text.
 	/// </summary>
-	public interface ITextMarkerCollection
+	public interface ITextMarkerCollection : System.IDisposable
 	{
 		ITextMarker Add(TextMarkerType type, TextSpan span);
 

@@ -13,6 +13,7 @@ namespace Devart.Shell
 		/// </summary>
 		Normal = Standalone,
 		VisualStudio = VsPackage,
+		VsIde = VsPackage,
 		/// <summary>
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>

@@ -28,6 +28,8 @@ namespace Devart.Shell
 		MessagePanelForebG,
 		ResultsPanelHintForecolor,
 		Window,
+		EditorColorBack,
+		EditorColorForBack,
 		WindowText,
 		Background,
 		Text,

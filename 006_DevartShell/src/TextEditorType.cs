@@ -15,6 +15,11 @@ namespace Devart.Shell
 		Inplace,
 
 		/// <summary>
+		/// An SQL editor placed in a dialog (a filter's expression).
+		/// </summary>
+		SqlInplaced,
+
+		/// <summary>
 		/// A plain text editor (no highlighting): the same as Text.
 		/// </summary>
 		Plain = Text,

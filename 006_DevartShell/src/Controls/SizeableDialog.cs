@@ -37,8 +37,11 @@ namespace Devart.Shell.Controls
 		/// </summary>
 		protected virtual string HelpKeyword
 		{
-			get { return null; }
+			get { return helpKeyword; }
+			set { helpKeyword = value; }
 		}
+
+		private string helpKeyword;
 
 		private System.ComponentModel.IContainer extraComponents;
 

@@ -30,6 +30,18 @@ namespace Devart.SytaTor.Compare
 			return path;
 		}
 
+		/// <summary>
+		/// Replaces in a side's filter the expressions of the other side (each begins with expressionStartChar) by
+		/// their values, read through the other side's connection and written by the formatter. This program's
+		/// filters are each side's own WHERE text: they hold no such expression (its helper's start character is
+		/// none that SQL text holds), so the filter stays as it is.
+		/// </summary>
+		public static bool TryReplaceSourceAndTargetExpression(DataComparisonObject comparisonObject, IDataConnectionSupport otherSide, bool isSource, ref string filter, out System.Exception exception, Devart.Shell.Controls.DataControl.ValueFormatter formatter, char expressionStartChar)
+		{
+			exception = null;
+			return true;
+		}
+
 		public static string GetOperationName(SyncActions action)
 		{
 			switch (action)

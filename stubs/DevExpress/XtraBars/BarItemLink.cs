@@ -55,6 +55,19 @@ namespace DevExpress.XtraBars
 
 		public bool BeginGroup { get; set; }
 
+		private bool visible = true;
+
+		/// <summary>Whether the link is shown in its menu or bar.</summary>
+		public bool Visible
+		{
+			get { return visible; }
+			set
+			{
+				visible = value;
+				Update();
+			}
+		}
+
 		public string Caption => Item.Caption;
 
 		public BaseAccessible AccessibleInstance => accessible ?? (accessible = CreateAccessibleInstance());
@@ -85,6 +98,7 @@ namespace DevExpress.XtraBars
 			toolStripItem.Text = Item.Caption;
 			toolStripItem.Name = Item.Name;
 			toolStripItem.Enabled = Item.Enabled;
+			toolStripItem.Visible = visible;
 			toolStripItem.Image = Item.ImageOptions.Image;
 			toolStripItem.ToolTipText = Item.Hint;
 			toolStripItem.AccessibleName = AccessibleInstance.Accessible.GetChildCount() > 0

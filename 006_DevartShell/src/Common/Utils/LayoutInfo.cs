@@ -15,6 +15,10 @@ namespace Devart.Shell.Common.Utils
 		Resizable = 8,
 		MoveWithParent = 16,
 		RemoveCancelButton = 32,
-		MaximizeHeight = 64
+		MaximizeHeight = 64,
+		/// <summary>
+		/// A dialog whose controls stretch to its right edge as it is resized; its place and size are kept.
+		/// </summary>
+		TopLeftControlRightResizeRight = Location | Size | Resizable
 	}
 }

@@ -185,8 +185,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
         void OnFilter_Click(object sender, EventArgs e)
         {
-            // The SQL filter dialog waits outside the build (see EditSqlFilter below).
-            // EditSqlFilter();
+            EditSqlFilter();
         }
         void OnCustomQuery_Click(object sender, EventArgs e)
         {
@@ -204,33 +203,33 @@ namespace Devart.SytaTor.Compare.Wizards
             }
         }
 
-        // The SQL filter and custom query dialogs wait outside the build (FilterForm: ValueFormatter and the validation types; CustomQueriesMappingForm: the custom query model DbCustomQuery).
-        // private void EditSqlFilter()
-        // {
-        //     DataComparisonObject selectedObject = this.Page.SelectedComparisonObject as DataComparisonObject;
-        //     string prevSourceFilter = selectedObject.SourceSqlFilter;
-        //     string prevTargetFilter = selectedObject.TargetSqlFilter;
-        //     using (FilterForm form = CreateForm<FilterForm>())
-        //     {
-        //         ILanguageService languageService = ServiceManager.GetService<ILanguageService>();
-        //         form.Initialize(Comparison, selectedObject, languageService);
-        //         if (form.ShowDialog() == DialogResult.OK)
-        //         {
-        //             // Ordinal comparison means any change to a filter, even only in letter case,
-        //             // raises Map; cancelling the dialog or saving unchanged text leaves the flags
-        //             // alone.
-        //             if ((!String.Equals(selectedObject.SourceSqlFilter, prevSourceFilter, StringComparison.Ordinal) ||
-        //                 !String.Equals(selectedObject.TargetSqlFilter, prevTargetFilter, StringComparison.Ordinal)) &&
-        //                 (CompareOperations & CompareOperationType.Map) != CompareOperationType.Map)
-        //             {
-        //                 CompareOperations |= CompareOperationType.Map;
-        //             }
-        //         }
-        //         // Focus is restored even when the dialog is cancelled.
-        //         this.Page.UpdateTableFocus();
-        //     }
-        // }
-        //
+        private void EditSqlFilter()
+        {
+            DataComparisonObject selectedObject = this.Page.SelectedComparisonObject as DataComparisonObject;
+            string prevSourceFilter = selectedObject.SourceSqlFilter;
+            string prevTargetFilter = selectedObject.TargetSqlFilter;
+            using (FilterForm form = CreateForm<FilterForm>())
+            {
+                ILanguageService languageService = ServiceManager.GetService<ILanguageService>();
+                form.Initialize(Comparison, selectedObject, languageService);
+                if (form.ShowDialog() == DialogResult.OK)
+                {
+                    // Ordinal comparison means any change to a filter, even only in letter case,
+                    // raises Map; cancelling the dialog or saving unchanged text leaves the flags
+                    // alone.
+                    if ((!String.Equals(selectedObject.SourceSqlFilter, prevSourceFilter, StringComparison.Ordinal) ||
+                        !String.Equals(selectedObject.TargetSqlFilter, prevTargetFilter, StringComparison.Ordinal)) &&
+                        (CompareOperations & CompareOperationType.Map) != CompareOperationType.Map)
+                    {
+                        CompareOperations |= CompareOperationType.Map;
+                    }
+                }
+                // Focus is restored even when the dialog is cancelled.
+                this.Page.UpdateTableFocus();
+            }
+        }
+
+        // The custom query dialog waits outside the build (CustomQueriesMappingForm: the custom query model DbCustomQuery).
         // private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
         // {
         //     CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();

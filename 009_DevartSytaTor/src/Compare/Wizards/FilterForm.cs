@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
@@ -24,7 +26,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		private DataComparison _dataComparison;
 		private DataComparisonObject _comparisonObject;
 		private ILanguageService _languageService;
-		private CompareProviderSpecifics _providerSpecifics;
+		private ComparisonProviderSpecifics _providerSpecifics;
         private ValueFormatter _formatter;
 
 		private string _savedFilter;
@@ -37,7 +39,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		private bool _dirtySourceFilter;
 		private bool _dirtyTargetFilter;
 
-        private IDbTable _currentTable;
+        private TableRecords _currentTable;
 		private ITextEditor _currentEditor;
 		private BitmapBarManager _barManager;
 		private PopupMenu _popupMenu;
@@ -86,7 +88,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			this._container = container;
 
-			_providerSpecifics = container.Resolve<CompareProviderSpecifics>();
+			_providerSpecifics = container.Resolve<ComparisonProviderSpecifics>();
 			_formatter = container.Resolve<ValueFormatter>();
 		}
 
@@ -234,7 +236,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			editor.SetProperty("AllowSplitHorz", false);
 			editor.SetProperty("AllowSplitVert", false);
 			editor.SetProperty("DrawStatementContours", false);
-			editor.SetProperty("ScrollBars", Devart.Shell.ScrollBars.Both | Devart.Shell.ScrollBars.VisibleWithoutFocus);
+			editor.SetProperty("ScrollBars", RichTextBoxScrollBars.ForcedBoth);
 			editor.SetProperty("Inplaced", true);
 		}
 
@@ -309,8 +311,8 @@ namespace Devart.SytaTor.Compare.Wizards
 
 			if (_comparisonObject != null)
 			{
-				lbSource.Text = ((DbObject)_comparisonObject.Source).GetNameWithSchema();
-				lbTarget.Text = ((DbObject)_comparisonObject.Target).GetNameWithSchema();
+				lbSource.Text = _comparisonObject.Source.TableName;
+				lbTarget.Text = _comparisonObject.Target.TableName;
 
 				lbSource.Appearance.ImageIndex = ServiceManager.Images.GetImageIndex(SytaTorUtils.GetImageByType(_comparisonObject.Source.ObjectType));
 				lbTarget.Appearance.ImageIndex = ServiceManager.Images.GetImageIndex(SytaTorUtils.GetImageByType(_comparisonObject.Target.ObjectType));
@@ -598,27 +600,28 @@ namespace Devart.SytaTor.Compare.Wizards
 				int pkIndex = ServiceManager.Images.GetImageIndex(1014); //Primary key column
 				int ukIndex = ServiceManager.Images.GetImageIndex(1016); //Unique columns
 
-				foreach (DbColumn column in _comparisonObject.GetColumnsToCompare(_currentTable == _comparisonObject.Source))
+				bool isSource = _currentTable == _comparisonObject.Source;
+				IDmlGenerator generator = _container.Resolve<IDmlGenerator>();
+				foreach (ColumnComparisonObject column in _comparisonObject.GetColumnsToCompare(true))
 				{
 					int imgIndex = imageIndex;
-					DbIndex pk = _currentTable.ObjectType == "Table" ? ((DbTable)_currentTable).PrimaryKey : null;
 					// A column gets the primary key icon only when it belongs to the key chosen
 					// for matching rows and that key is the table's primary key. Other unique keys
 					// get the unique icon, and all remaining columns get the plain icon.
-					KeyIndexesMapping idxSet = _comparisonObject.UniqueKeys[_comparisonObject.UniqueKey];
-					DbIndex idx = _currentTable == _comparisonObject.Source ? idxSet.SourceKey : idxSet.TargetKey;
-					if (idx != null && idx.Columns.IndexOf(column) != -1)
+					IList<string> idx = _comparisonObject.UniqueKeys[_comparisonObject.UniqueKey];
+					if (idx.Contains(column.SourceName, StringComparer.OrdinalIgnoreCase))
 					{
-						if (idx == pk)
+						if (_comparisonObject.UniqueKey == "PRIMARY")
 							imgIndex = pkIndex; //Primary key column
-						else if (idx.Unique)
+						else if (_currentTable.Keys.ContainsKey(_comparisonObject.UniqueKey))
 							imgIndex = ukIndex; //Unique columns
 					}
 
-					BarItem item = new Windows.Forms.XtraBars.DBarButtonItem(_barManager, column.Name + " (" + column.DataType.Name + ")", imgIndex);
-					// The tag holds ValidName, which is the text inserted into the editor, while
-					// the caption shows the plain name and the data type.
-					item.Tag = column.ValidName;
+					string name = isSource ? column.SourceName : column.TargetName;
+					BarItem item = new Windows.Forms.XtraBars.DBarButtonItem(_barManager, name, imgIndex);
+					// The tag holds the quoted name, which is the text inserted into the editor,
+					// while the caption shows the plain name.
+					item.Tag = generator.QuoteIdentifier(name);
 					item.ItemClick += itemInsertColumn_ItemClick;
 					((BarLinkContainerItem)barSubItem).AddItem(item);
 				}
@@ -661,8 +664,8 @@ namespace Devart.SytaTor.Compare.Wizards
                     DataComparisonHelper helper = (DataComparisonHelper)_container.Resolve<IDataComparisonHelper>();
                     Exception exception;
 
-                    DatabaseMetadataProvider sourceProvider = _dataComparison.SourceProvider as DatabaseMetadataProvider;
-                    DatabaseMetadataProvider targetProvider = _dataComparison.TargetProvider as DatabaseMetadataProvider;                    
+                    IDatabaseMetadataProvider sourceProvider = _dataComparison.SourceProvider as IDatabaseMetadataProvider;
+                    IDatabaseMetadataProvider targetProvider = _dataComparison.TargetProvider as IDatabaseMetadataProvider;                    
 
                     string fitler = _dirtySourceFilter ? _edtSourceFilter.Text : null;
 
@@ -674,7 +677,7 @@ namespace Devart.SytaTor.Compare.Wizards
                             return;
 
                         if (!CompareUtils.TryReplaceSourceAndTargetExpression(_comparisonObject, targetProvider.ConnectionSupport, true, ref fitler, out exception, _formatter, helper.ExpressionStartChar)
-                            || !(_isSourceDirty = validator.Validate(sourceProvider.ConnectionSupport, sourceProvider.SchemaName, _comparisonObject.Source.FullName, fitler, out exception)))
+                            || !(_isSourceDirty = validator.Validate(sourceProvider.ConnectionSupport, sourceProvider.SchemaName, _comparisonObject.Source.TableName, fitler, out exception)))
                         {
                             ServiceManager.Messages.ShowError(this, string.Format(CultureInfo.CurrentCulture, CompareSR.FilterForm_SourceFilterInvalid, exception.Message));
                             return;
@@ -688,7 +691,7 @@ namespace Devart.SytaTor.Compare.Wizards
                         if (sourceProvider == null || targetProvider == null)
                             return;
                         if (!CompareUtils.TryReplaceSourceAndTargetExpression(_comparisonObject, sourceProvider.ConnectionSupport, false, ref fitler, out exception, _formatter, helper.ExpressionStartChar)
-                            || !(_isTargetDirty = validator.Validate(targetProvider.ConnectionSupport, targetProvider.SchemaName, _comparisonObject.Target.FullName, fitler, out exception)))
+                            || !(_isTargetDirty = validator.Validate(targetProvider.ConnectionSupport, targetProvider.SchemaName, _comparisonObject.Target.TableName, fitler, out exception)))
                         {
                             ServiceManager.Messages.ShowError(this, String.Format(CultureInfo.CurrentCulture, CompareSR.FilterForm_TargetFilterInvalid, exception.Message));
                             return;

@@ -11,5 +11,9 @@ namespace Devart.SytaTor.Utils
 		public const string SchemaComparisonMappingPage = "SchemaComparisonMappingPage";
 
 		public const string DataComparison = "DataComparison";
+
+		public const string FilterForm = "FilterForm";
+
+		public const string CustomColumnMappingForm = "CustomColumnMappingForm";
 	}
 }

@@ -65,6 +65,10 @@ namespace Devart.SytaTor.Shell.Services
                     return dark ? Color.FromArgb(153, 153, 153) : SystemColors.GrayText;
                 case SkinColors.InfoBackgroundColor:
                     return dark ? Color.FromArgb(66, 66, 69) : SystemColors.Info;
+                case SkinColors.EditorColorBack:
+                    return dark ? Color.FromArgb(30, 30, 30) : SystemColors.Window;
+                case SkinColors.EditorColorForBack:
+                    return dark ? Color.FromArgb(45, 45, 48) : SystemColors.Control;
                 case SkinColors.InfoTextColor:
                     return dark ? Color.FromArgb(241, 241, 241) : SystemColors.InfoText;
                 default:

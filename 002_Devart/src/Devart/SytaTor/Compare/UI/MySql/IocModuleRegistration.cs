@@ -48,7 +48,8 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<DataSerializer, IDataSerializer>();
 
 			// container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
-			// container.Register<FilterForm, FilterForm>();
+			container.Register<FilterForm, FilterForm>();
+			container.Register<DataComparisonHelper, IDataComparisonHelper>();
 
 			// The same control type is registered under both its generic and its specific base, so
 			// either kind of lookup gets the server-specific control.
