@@ -29,6 +29,8 @@ namespace Devart.Shell
 		ResultsPanelHintForecolor,
 		Window,
 		EditorColorBack,
+		LightTheme,
+		Red16,
 		EditorColorForBack,
 		WindowText,
 		Background,

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 
 namespace Devart.Shell.Controls
@@ -7,5 +8,13 @@ namespace Devart.Shell.Controls
 	/// </summary>
 	public class RepositoryItemCheckableEdit : RepositoryItemCheckEdit
 	{
+		/// <summary>
+		/// A cell's ICheckable shows its own state.
+		/// </summary>
+		protected override CheckState GetStateByValue(object editValue, bool checkedAsActive)
+		{
+			ICheckable checkable = editValue as ICheckable;
+			return checkable != null ? checkable.CheckState : base.GetStateByValue(editValue, checkedAsActive);
+		}
 	}
 }

@@ -59,5 +59,84 @@ namespace Devart.Shell.Controls
 				extraComponents?.Dispose();
 			base.Dispose(disposing);
 		}
+
+		private DevExpress.Utils.Drawing.ScaleDPI scaleDpi;
+
+		/// <summary>
+		/// Scales pixel sizes laid out at 96 DPI to the screen's DPI.
+		/// </summary>
+		public DevExpress.Utils.Drawing.ScaleDPI ScaleDPI
+		{
+			get
+			{
+				if (scaleDpi == null)
+				{
+					using (System.Drawing.Graphics graphics = CreateGraphics())
+						scaleDpi = new DevExpress.Utils.Drawing.ScaleDPI(graphics);
+				}
+				return scaleDpi;
+			}
+		}
+
+		/// <summary>
+		/// Places the controls that follow the dialog's size; runs as the dialog is shown and on each resize after.
+		/// </summary>
+		protected virtual void AdjustControls()
+		{
+		}
+
+		protected override void OnResize(System.EventArgs e)
+		{
+			base.OnResize(e);
+			if (IsHandleCreated)
+				AdjustControls();
+		}
+
+		/// <summary>
+		/// The dialog's key of the settings (Dialogs\its name under the shell's registry root).
+		/// </summary>
+		private string RegistryPath
+		{
+			get { return ServiceManager.Shell == null ? null : ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" + Name; }
+		}
+
+		/// <summary>
+		/// Reads what the dialog kept of its last showing (LoadRegistryAdditionalInfo) as it is shown.
+		/// </summary>
+		protected override void OnLoad(System.EventArgs e)
+		{
+			base.OnLoad(e);
+			AdjustControls();
+			string path = RegistryPath;
+			if (path == null)
+				return;
+			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+			{
+				if (key != null)
+					LoadRegistryAdditionalInfo(key);
+			}
+		}
+
+		/// <summary>
+		/// Keeps what the dialog reads at its next showing (SaveRegistryAdditionalInfo) as it closes.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			string path = RegistryPath;
+			if (path != null)
+			{
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(path))
+					SaveRegistryAdditionalInfo(key);
+			}
+			base.OnFormClosed(e);
+		}
+
+		protected virtual void SaveRegistryAdditionalInfo(Microsoft.Win32.RegistryKey key)
+		{
+		}
+
+		protected virtual void LoadRegistryAdditionalInfo(Microsoft.Win32.RegistryKey key)
+		{
+		}
 	}
 }

@@ -28,6 +28,12 @@ namespace Devart.SytaTor.Compare
 			set { includeInComparison = value && WarningType == ColumnWarningType.NoWarning; }
 		}
 
+		/// <summary>
+		/// Whether the synchronization writes the column's values (a compared column's); true unless the column
+		/// mapping turned it off.
+		/// </summary>
+		public bool Synchronize { get; set; } = true;
+
 		public ColumnWarningType WarningType
 		{
 			get { return SourceName == null || TargetName == null ? ColumnWarningType.ColumnAbsent : ColumnWarningType.NoWarning; }

@@ -8,7 +8,7 @@ namespace Devart.SytaTor.Compare
 	/// The mapping of a table pair as the data comparison wizard's mapping page edits it: the key its rows are matched
 	/// by (one of the keys both sides have, or columns chosen by the user: "Columns") and the columns compared.
 	/// </summary>
-	public partial class DataComparisonObject
+	public partial class DataComparisonObject : ICloneable
 	{
 		public const string CustomKeyName = "Columns";
 
@@ -176,7 +176,45 @@ namespace Devart.SytaTor.Compare
 		private Dictionary<string, string> targetNames;
 
 		/// <summary>
-		/// Takes over from the mapped pair it was compared as: its filters and the target's names of its columns.
+		/// The compared columns (by the source's name) whose values the synchronization leaves as they are.
+		/// </summary>
+		private HashSet<string> unsynchronized;
+
+		/// <summary>
+		/// The columns the options leave out of the comparison, with why; the column mapping dialog keeps them.
+		/// </summary>
+		public IDictionary<string, string> ExcludedByOptionsColumns { get; set; }
+
+		/// <summary>
+		/// Whether the synchronization writes the column's values (named as the source names it).
+		/// </summary>
+		public bool IsSynchronized(string column)
+		{
+			return unsynchronized == null || !unsynchronized.Contains(column);
+		}
+
+		/// <summary>
+		/// A copy of the pair's mapping (its key, column pairs, filters and marks) that the column mapping dialog edits;
+		/// the pair itself changes only where the dialog's OK writes the copy back.
+		/// </summary>
+		public object Clone()
+		{
+			DataComparisonObject copy = new DataComparisonObject(Source, Target);
+			copy.uniqueKey = uniqueKey;
+			copy.chosenKeyColumns = chosenKeyColumns?.ToList();
+			copy.mappedColumns = mappedColumns?.Select(c => new ColumnComparisonObject(c.SourceName, c.TargetName) { IncludeInComparison = c.IncludeInComparison, Synchronize = c.Synchronize }).ToList();
+			copy.SourceFilter = SourceFilter;
+			copy.TargetFilter = TargetFilter;
+			copy.IncludeInComparison = IncludeInComparison;
+			copy.CustomMapped = CustomMapped;
+			copy.CustomColumnMapped = CustomColumnMapped;
+			copy.ExcludedByOptionsColumns = ExcludedByOptionsColumns;
+			return copy;
+		}
+
+		/// <summary>
+		/// Takes over from the mapped pair it was compared as: its filters, the target's names of its columns and which
+		/// of them are synchronized.
 		/// </summary>
 		public DataComparisonObject TakeMapping(DataComparisonObject mapped)
 		{
@@ -186,6 +224,7 @@ namespace Devart.SytaTor.Compare
 			{
 				targetNames = mapped.mappedColumns.Where(c => c.SourceName != null && c.TargetName != null && !string.Equals(c.SourceName, c.TargetName, StringComparison.OrdinalIgnoreCase))
 					.ToDictionary(c => c.SourceName, c => c.TargetName, StringComparer.OrdinalIgnoreCase);
+				unsynchronized = new HashSet<string>(mapped.mappedColumns.Where(c => c.SourceName != null && c.TargetName != null && !c.Synchronize).Select(c => c.SourceName), StringComparer.OrdinalIgnoreCase);
 			}
 			return this;
 		}

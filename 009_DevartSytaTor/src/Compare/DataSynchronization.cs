@@ -35,18 +35,24 @@ namespace Devart.SytaTor.Compare
 				// The side written names the columns paired by hand its own way.
 				IList<string> columns = table.GetSideNames(table.Columns, !SourceToTargetDirection);
 				IList<string> keyColumns = table.GetSideNames(table.KeyColumns, !SourceToTargetDirection);
+				// The columns whose values the synchronization writes (the column mapping may leave some as they are).
+				int[] written = Enumerable.Range(0, table.Columns.Count).Where(i => table.IsSynchronized(table.Columns[i])).ToArray();
 				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
 				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
 				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
 				{
 					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
-					object[] written = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
+					object[] writtenValues = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
 					if (record.State == onlyWritten && deleteRows)
-						statements.Add(Generator.GetDeleteStatement(table.Name, keyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+						statements.Add(Generator.GetDeleteStatement(table.Name, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
 					else if (record.State == ComparisonState.Different && updateRows)
-						statements.Add(Generator.GetUpdateStatement(table.Name, columns, read, record.DifferentColumns, keyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+					{
+						List<int> changed = record.DifferentColumns.Where(i => written.Contains(i)).ToList();
+						if (changed.Count > 0)
+							statements.Add(Generator.GetUpdateStatement(table.Name, columns, read, changed, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
+					}
 					else if (record.State == onlyRead && insertRows)
-						statements.Add(Generator.GetInsertStatement(table.Name, columns, read));
+						statements.Add(Generator.GetInsertStatement(table.Name, written.Select(i => columns[i]).ToList(), written.Select(i => read[i]).ToArray()));
 				}
 			}
 			return statements;

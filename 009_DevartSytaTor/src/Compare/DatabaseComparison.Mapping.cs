@@ -23,6 +23,15 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
+		/// The pair of the same sides as the mapping makes it by itself (its columns paired by name), for a column
+		/// mapping dialog's Reset.
+		/// </summary>
+		public IComparisonObject MapComparisonObject(IComparisonObject pair)
+		{
+			return CreateMappingObject(pair.Source, pair.Target);
+		}
+
+		/// <summary>
 		/// A mapping's object of the given sides (either may be null).
 		/// </summary>
 		protected virtual IComparisonObject CreateMappingObject(object source, object target)

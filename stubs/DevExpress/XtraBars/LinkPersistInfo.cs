@@ -68,6 +68,12 @@ namespace DevExpress.XtraBars
 			menu.ItemLinks.Insert(index, link);
 		}
 
+		/// <summary>Lists a link already put in the menu.</summary>
+		internal void Record(LinkPersistInfo info)
+		{
+			base.Add(info);
+		}
+
 		public new void AddRange(IEnumerable<LinkPersistInfo> infos)
 		{
 			foreach (LinkPersistInfo info in infos)

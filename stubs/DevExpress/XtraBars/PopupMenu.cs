@@ -47,8 +47,11 @@ namespace DevExpress.XtraBars
 
 		public bool Opened => popupControl != null && popupControl.Visible;
 
+		/// <summary>Puts the item in the menu; the designer's list of links has it too, in the order added.</summary>
 		public BarItemLink AddItem(BarItem item)
 		{
+			if (!LinksPersistInfo.Exists(info => info.Item == item))
+				LinksPersistInfo.Record(new LinkPersistInfo(item));
 			return ItemLinks.AddLink(item);
 		}
 

@@ -114,7 +114,7 @@ namespace DevExpress.XtraEditors
 			set { FillItems(); ComboBox.SelectedIndex = value; }
 		}
 
-		public object SelectedItem
+		public virtual object SelectedItem
 		{
 			get { return ComboBox.SelectedItem; }
 			set { EditValue = value; }

@@ -17,7 +17,7 @@ namespace DevExpress.XtraEditors
 			{
 				ImageComboBoxItem item = System.Linq.Enumerable.FirstOrDefault(Properties.Items, i => Equals(i.Value, e.ListItem));
 				if (item != null)
-					e.Value = item.Description;
+					e.Value = Properties.AllowHtmlDraw == DevExpress.Utils.DefaultBoolean.True ? DevExpress.XtraGrid.GridControl.HtmlText(item.Description) : item.Description;
 			};
 		}
 
@@ -31,7 +31,7 @@ namespace DevExpress.XtraEditors
 		protected override System.Collections.IList ListItems => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(Properties.Items, item => item.Value));
 
 		/// <summary>The item chosen (its value is the editor's value).</summary>
-		public new object SelectedItem
+		public override object SelectedItem
 		{
 			get { return SelectedIndex >= 0 && SelectedIndex < Properties.Items.Count ? Properties.Items[SelectedIndex] : null; }
 			set { EditValue = value is ImageComboBoxItem item ? item.Value : value; }

@@ -26,6 +26,41 @@ namespace DevExpress.XtraEditors
 			get { return panel.Controls; }
 		}
 
+		public string Name
+		{
+			get { return panel.Name; }
+			set { panel.Name = value; }
+		}
+
+		/// <summary>The panel's place and size follow its container's splitter.</summary>
+		public System.Drawing.Point Location
+		{
+			get { return panel.Location; }
+			set { }
+		}
+
+		public System.Drawing.Size Size
+		{
+			get { return panel.Size; }
+			set { }
+		}
+
+		public int TabIndex
+		{
+			get { return panel.TabIndex; }
+			set { panel.TabIndex = value; }
+		}
+
+		public void SuspendLayout()
+		{
+			panel.SuspendLayout();
+		}
+
+		public void ResumeLayout(bool performLayout)
+		{
+			panel.ResumeLayout(performLayout);
+		}
+
 		public bool Enabled
 		{
 			get { return panel.Enabled; }

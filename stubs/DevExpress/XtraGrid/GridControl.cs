@@ -224,7 +224,7 @@ namespace DevExpress.XtraGrid
 				if (Columns[e.ColumnIndex] is DataGridViewImageColumn)
 					e.Value = images != null && index >= 0 && index < images.Images.Count ? images.Images[index] : null;
 				else if (item != null)
-					e.Value = item.Description;
+					e.Value = combo.AllowHtmlDraw == DefaultBoolean.True ? HtmlText(item.Description) : item.Description;
 				e.FormattingApplied = true;
 			}
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
@@ -275,6 +275,12 @@ namespace DevExpress.XtraGrid
 		/// </summary>
 		protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
 		{
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn comboColumn && comboColumn.ColumnEdit is RepositoryItemComboBox)
+			{
+				base.OnCellMouseClick(e);
+				ShowComboEditor(e.RowIndex, e.ColumnIndex, comboColumn);
+				return;
+			}
 			GridColumn column = e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? Columns[e.ColumnIndex].Tag as GridColumn : null;
 			GridView view = mainView as GridView;
 			object before = column == null || view == null ? null : view.GetRowCellValue(e.RowIndex, column);
@@ -285,6 +291,95 @@ namespace DevExpress.XtraGrid
 			view.FocusedColumn = column;
 			if (view.RaiseShowingEditor())
 				view.SetRowCellValue(e.RowIndex, column, !flag);
+		}
+
+		/// <summary>The text of a caption that holds HTML tags ("<<" stands for "<"), as it is drawn.</summary>
+		internal static string HtmlText(string text)
+		{
+			return text == null ? null : System.Text.RegularExpressions.Regex.Replace(text.Replace("<<", "\u0001"), "<[^<>]*>", string.Empty).Replace("\u0001", "<");
+		}
+
+		private DevExpress.XtraEditors.ComboBoxEdit comboEditor;
+		private int comboRow;
+		private GridColumn comboEditorColumn;
+
+		/// <summary>
+		/// Opens a combo box over a cell of a column edited by one (where the view, the column and the ShowingEditor handlers
+		/// let it be edited), as the grid's in-place editor: it has the column's items and handlers, tells the column's
+		/// settings it is entered (they may fill its items anew) and drops its list down; the value chosen goes to the cell
+		/// once the handlers of the change ran (or as they post it), and the box closes.
+		/// </summary>
+		private void ShowComboEditor(int rowIndex, int columnIndex, GridColumn column)
+		{
+			GridView view = mainView as GridView;
+			if (view == null || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+				return;
+			view.FocusedRowHandle = rowIndex;
+			view.FocusedColumn = column;
+			if (!view.RaiseShowingEditor())
+				return;
+			CloseComboEditor();
+			RepositoryItemComboBox settings = (RepositoryItemComboBox)column.ColumnEdit;
+			DevExpress.XtraEditors.ComboBoxEdit editor;
+			if (settings is RepositoryItemImageComboBox images)
+			{
+				DevExpress.XtraEditors.ImageComboBoxEdit imageEditor = new DevExpress.XtraEditors.ImageComboBoxEdit();
+				imageEditor.Properties.Items.AddRange(images.Items.ToArray());
+				imageEditor.Properties.AllowHtmlDraw = images.AllowHtmlDraw;
+				editor = imageEditor;
+			}
+			else
+			{
+				editor = new DevExpress.XtraEditors.ComboBoxEdit();
+				foreach (object item in settings.Items)
+					editor.Properties.Items.Add(item);
+			}
+			editor.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
+			editor.EditValue = view.GetRowCellValue(rowIndex, column);
+			comboEditor = editor;
+			comboRow = rowIndex;
+			comboEditorColumn = column;
+			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
+			Controls.Add(editor);
+			settings.RaiseEnter(editor);
+			// (A handler that fills an image combo box's items as a combo box's fills the one list they are in DevExpress.)
+			DevExpress.XtraEditors.Controls.ComboBoxItemCollection filled = editor.Properties.Items;
+			if (editor is DevExpress.XtraEditors.ImageComboBoxEdit imageBox && filled.Count > 0)
+			{
+				imageBox.Properties.Items.Clear();
+				imageBox.Properties.Items.AddRange(filled.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToArray());
+				filled.Clear();
+			}
+			(editor as DevExpress.XtraEditors.ImageComboBoxEdit)?.RefreshItems();
+			editor.EditValue = editor.EditValue;
+			RepositoryItem editorSettings = ((DevExpress.XtraEditors.BaseEdit)editor).Properties;
+			editorSettings.Assign(settings);
+			editorSettings.EditValueChanged += (sender, e) =>
+			{
+				PostComboEditor();
+				BeginInvoke((Action)CloseComboEditor);
+			};
+			editor.ComboBox.DropDownClosed += (sender, e) => BeginInvoke((Action)CloseComboEditor);
+			editor.Focus();
+			editor.ComboBox.DroppedDown = true;
+		}
+
+		/// <summary>Writes the in-place combo box's value to its cell.</summary>
+		internal void PostComboEditor()
+		{
+			if (comboEditor != null && mainView is ColumnView view && !Equals(view.GetRowCellValue(comboRow, comboEditorColumn), comboEditor.EditValue))
+				view.SetRowCellValue(comboRow, comboEditorColumn, comboEditor.EditValue);
+		}
+
+		private void CloseComboEditor()
+		{
+			if (comboEditor == null)
+				return;
+			DevExpress.XtraEditors.ComboBoxEdit editor = comboEditor;
+			comboEditor = null;
+			Controls.Remove(editor);
+			editor.Dispose();
+			Focus();
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

@@ -6,6 +6,7 @@ using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Globalization;
 using System.Text;
@@ -104,28 +105,25 @@ namespace Devart.SytaTor.Compare.Wizards
             // CustomColumnMapped ends up false only for a copy that was modified while Reset was
             // disabled.
             origin.CustomColumnMapped = !isChanged;
-            // Kept to detect whether the number of mapped columns changes, which shifts every
-            // mapped index stored in the unique keys.
-            int prevColumnCount = origin.MappedColumns.Count;
             // Key columns, mapped columns and compare flags are rebuilt from scratch from the grid
             // rows below.
-            origin.KeyColumns.Clear();
             origin.MappedColumns.Clear();
-            origin.ResetCompareColumns();
-            int iKeyColumn = 0;
-            DataTable dt = (DataTable)viewColumns.DataController.DataSource;
+            List<string> keyColumns = new List<string>();
+            List<string> targets = new List<string>();
+            DataTable dt = dtColumns;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow row = dt.Rows[i];
-                DbColumn target = row[DatabaseComparisonCustomColumnMappingForm.colTarget] as DbColumn;
-                // Rows with no target column (shown as None) are not mapped and are skipped.
+                string source = (string)row[DatabaseComparisonCustomColumnMappingForm.colSource];
+                string target = TargetOf(row);
+                // Rows with no target column (shown as None) are not mapped: the source column stays
+                // without its pair.
                 if (target != null)
                 {
-                    DbColumn source = (DbColumn)row[DatabaseComparisonCustomColumnMappingForm.colSource];
-                    IncludeInfo keyIncludeInfo = (IncludeInfo)row[GlossaryRes.Key];
+                    IncludeNulableInfo keyIncludeInfo = (IncludeNulableInfo)row[GlossaryRes.Key];
                     IncludeNulableInfo Include = ((IncludeNulableInfo)(row[DatabaseComparisonCustomColumnMappingForm.colInclude]));
-                    IncludeInfo compare = (IncludeInfo)row[colComp];
-                    IncludeInfo sync = (IncludeInfo)row[colSync];
+                    IncludeNulableInfo compare = (IncludeNulableInfo)row[colComp];
+                    IncludeNulableInfo sync = (IncludeNulableInfo)row[colSync];
                     bool key = false;
                     bool comp = false;
                     bool sinc = false;
@@ -138,42 +136,47 @@ namespace Devart.SytaTor.Compare.Wizards
                     // selected.
                     if (Include.Enabled)
                         comp = Include.Included == true || !Include.Included.HasValue;
-                    // sinc is taken from the Comp cell and syncOnly from the Sync cell, and both
-                    // are passed to Initialize in that order.
+                    // sinc is taken from the Comp cell and syncOnly from the Sync cell: the values
+                    // of a column are read and compared where it is compared, and written by the
+                    // synchronization where it is also synchronized.
                     if (Include.Enabled)
                         sinc = compare.Included == true;
                     if (Include.Enabled && sync.Enabled)
                         syncOnly = sync.Included == true;
 
-                    ColumnComparisonObject obj = container.Resolve<ColumnComparisonObject>();
-                    obj.Initialize(source, target, comp, sinc, syncOnly);
+                    ColumnComparisonObject obj = new ColumnComparisonObject(source, target);
+                    obj.IncludeInComparison = comp && sinc;
+                    obj.Synchronize = syncOnly;
                     origin.MappedColumns.Add(obj);
+                    targets.Add(target);
 
-                    // Key indexes point into MappedColumns, so each key is added right after its
-                    // column, using Count - 1; for example, the third mapped row becomes key entry
-                    // 0 -> 2 when it is the first key.
                     if ((customMapped || isUseCustomColumnMapped) && key)
-                        origin.KeyColumns.Add(iKeyColumn++, (origin.MappedColumns.Count - 1));
+                        keyColumns.Add(source);
                 }
+                else
+                    origin.MappedColumns.Add(new ColumnComparisonObject(source, null));
             }
-
-            // When the mapped count changed, every named unique key is rebuilt against the new
-            // indexes, quietly skipping columns that are no longer mapped.
-            if (prevColumnCount != origin.MappedColumns.Count)
-                foreach (string key in origin.UniqueKeys.Keys)
-                {
-                    if (key == "Columns")
-                        continue;
-
-                    origin.UniqueKeys[key].Clear();
-                    FillKeyColumnsByUniqueKey(origin, origin.UniqueKeys[key], false);
-                }
-
-            else if (!isUseCustomColumnMapped)
+            foreach (string target in updated.Target.Columns)
             {
-                KeyIndexesMapping selectedKey = origin.KeyColumns;
-                FillKeyColumnsByUniqueKey(origin, selectedKey, true);
+                if (!targets.Contains(target, StringComparer.OrdinalIgnoreCase))
+                    origin.MappedColumns.Add(new ColumnComparisonObject(null, target));
             }
+
+            // The key chosen by its columns keeps the columns checked; a key of the tables keeps its
+            // own.
+            if (customMapped || isUseCustomColumnMapped)
+                origin.SetKeyColumns(keyColumns);
+            else
+                origin.SetUniqueKey(origin.UniqueKey, true);
+        }
+
+        /// <summary>
+        /// The row's target column; null where it shows None.
+        /// </summary>
+        private static string TargetOf(DataRow row)
+        {
+            object target = row[DatabaseComparisonCustomColumnMappingForm.colTarget];
+            return target == (object)GlossaryRes.None ? null : (string)target;
         }
         /// <summary>
         /// Fills the key combo with the named unique keys and selects the current one, falling back
@@ -198,7 +201,7 @@ namespace Devart.SytaTor.Compare.Wizards
             xDl.EditValueChanged += cbKeys_EditValueChanged;
         }
         
-        protected override string FormatItemText(DbColumn column, bool isSourceColumn)
+        protected override string FormatItemText(string column, bool isSourceColumn)
         {
             StringBuilder sb = new StringBuilder(base.FormatItemText(column, isSourceColumn));
 
@@ -208,52 +211,28 @@ namespace Devart.SytaTor.Compare.Wizards
             if (origin.UniqueKey == "Columns")
                 return sb.ToString();
 
-            // Only tables have a primary key; other owners never get the PK marker.
-            DbIndex primaryKey = column.OwnerObject.ObjectType == "Table" ?
-                ((DbTable)column.OwnerObject).PrimaryKey : null;
-
-            KeyIndexesMapping selectedKey = origin.UniqueKeys[origin.UniqueKey];
-            DbIndex key = isSourceColumn ? selectedKey.SourceKey : selectedKey.TargetKey;
-
-            if ((key != null) && key.Columns.IndexOf(column) != -1)
+            // The key's columns of the side: each table has the key under its name.
+            TableRecords table = isSourceColumn ? origin.Source : origin.Target;
+            IList<string> key;
+            if (table.Keys.TryGetValue(origin.UniqueKey, out key) && key.Contains(column, StringComparer.OrdinalIgnoreCase))
             {
                 // The PK marker takes precedence over the UK marker when the selected key is the
                 // primary key, matched by name.
-                if ((primaryKey != null) && (string.Compare(key.Name, primaryKey.Name) == 0))
+                if (string.Compare(origin.UniqueKey, "PRIMARY") == 0)
                     sb.Append(" (<b>").Append(DbStringsRes.PrimaryKeyAbbr).Append("</b>)");
-                else if (key.Unique)
+                else
                     sb.Append(" (<b>").Append(DbStringsRes.UniqueKeyAbbr).Append("</b>)");
             }
             return sb.ToString();
         }
 
-        /// <summary>
-        /// Points each pair in the key's column map at its index in the mapped columns; with
-        /// throwError the first unmapped source column raises InvalidOperationException, otherwise
-        /// that slot is left unchanged.
-        /// </summary>
-        private void FillKeyColumnsByUniqueKey(DataComparisonObject origin, KeyIndexesMapping uniqueKey, bool throwError)
-        {
-            IList<KeyValuePair<IDbColumn, IDbColumn>> columnsMap = uniqueKey.ColumnsMap;
-
-            for (int i = 0; i < columnsMap.Count; i++)
-            {
-                int mappedIndex = origin.GetMappedColumnIndex(true, columnsMap[i].Key);
-                if (throwError && mappedIndex < 0)
-                    throw new InvalidOperationException();
-                if (mappedIndex >= 0)
-                    uniqueKey[i] = mappedIndex;
-            }
-
-        }
-        
         #region image and message
 
         /// <summary>
         /// Returns the image id shown for a mapping: 22 when unmapped, 20 when the conversion is
         /// disallowed or changes data, 21 when there is a warning, 70 when compatible.
         /// </summary>
-        protected override int GetCompatibilityImage(DbColumn source, DbColumn target)
+        protected override int GetCompatibilityImage(string source, string target)
         {
             if (target == null)
                 return 22;
@@ -273,7 +252,7 @@ namespace Devart.SytaTor.Compare.Wizards
         /// <summary>
         /// Builds the tooltip text that goes with the image from GetCompatibilityImage.
         /// </summary>
-        protected override string GetCompatibilityMessage(DbColumn source, DbColumn target)
+        protected override string GetCompatibilityMessage(string source, string target)
         {
             if (target == null)
                 return string.Format(CultureInfo.InvariantCulture, CompareSR.ComparisonColumnUnmapped, source);
@@ -307,8 +286,8 @@ namespace Devart.SytaTor.Compare.Wizards
             CheckEdit checkEdit = (CheckEdit)sender;
             DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
             IncludeNulableInfo include = ((IncludeNulableInfo)row[colInclude]);
-            IncludeInfo comp = ((IncludeInfo)row[colComp]);
-            IncludeInfo sync = ((IncludeInfo)row[colSync]);
+            IncludeNulableInfo comp = ((IncludeNulableInfo)row[colComp]);
+            IncludeNulableInfo sync = ((IncludeNulableInfo)row[colSync]);
             // The editor is closed first so that the checked value is committed before the row's
             // other cells are forced on.
             viewColumns.CloseEditor();
@@ -337,8 +316,8 @@ namespace Devart.SytaTor.Compare.Wizards
         private void repositoryItemComp_EditValueChanged(object sender, EventArgs e)
         {
             DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
-            IncludeInfo comp = ((IncludeInfo)row[colComp]);
-            IncludeInfo key = ((IncludeInfo)row[colKey]);
+            IncludeNulableInfo comp = ((IncludeNulableInfo)row[colComp]);
+            IncludeNulableInfo key = ((IncludeNulableInfo)row[colKey]);
             // key.Included.Value throws when the key is null; null only occurs on rows where Key
             // is disabled, and these are short-circuited by Enabled.
             if (key.Enabled && key.Included.Value)
@@ -353,8 +332,8 @@ namespace Devart.SytaTor.Compare.Wizards
         private void repositoryItemSync_EditValueChanged(object sender, EventArgs e)
         {
             DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
-            IncludeInfo sync = ((IncludeInfo)row[colSync]);
-            IncludeInfo key = ((IncludeInfo)row[colKey]);
+            IncludeNulableInfo sync = ((IncludeNulableInfo)row[colSync]);
+            IncludeNulableInfo key = ((IncludeNulableInfo)row[colKey]);
             if (key.Enabled && key.Included.Value)
                 sync.Included = true;
             row.AcceptChanges();
@@ -371,7 +350,7 @@ namespace Devart.SytaTor.Compare.Wizards
             DataRow dr = dtColumns.Rows[e.RowIndex];
             if ((e.CheckState == CheckState.Unchecked))
             {
-                IncludeInfo keyInfo = ((IncludeInfo)dr[GlossaryRes.Key]);
+                IncludeNulableInfo keyInfo = ((IncludeNulableInfo)dr[GlossaryRes.Key]);
 
                 if (keyInfo.Included != null)
                 {
@@ -395,23 +374,23 @@ namespace Devart.SytaTor.Compare.Wizards
         {
             ImageComboBoxEdit comboBox = (ImageComboBoxEdit)sender;
             DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
-            IncludeInfo key = ((IncludeInfo)row[colKey]);
+            IncludeNulableInfo key = ((IncludeNulableInfo)row[colKey]);
             IncludeNulableInfo include = ((IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude]);
-            IncludeInfo comp = ((IncludeInfo)row[colComp]);
-            IncludeInfo sync = ((IncludeInfo)row[colSync]);
+            IncludeNulableInfo comp = ((IncludeNulableInfo)row[colComp]);
+            IncludeNulableInfo sync = ((IncludeNulableInfo)row[colSync]);
             if (key.Enabled && key.Included == true)
                 customMapped = true;
 
-            DbColumn source = (DbColumn)row[DatabaseComparisonCustomColumnMappingForm.colSource];
-            DbColumn target = null;
+            string source = (string)row[DatabaseComparisonCustomColumnMappingForm.colSource];
+            string target = null;
 
             // The previous target goes to the front so that it is listed first among the free
             // targets.
             if (row[DatabaseComparisonCustomColumnMappingForm.colTarget] != GlossaryRes.None)
-                targetUnMappedColumns.Insert(0, (IDbColumn)row[DatabaseComparisonCustomColumnMappingForm.colTarget]);
+                targetUnMappedColumns.Insert(0, (string)row[DatabaseComparisonCustomColumnMappingForm.colTarget]);
             if (comboBox.EditValue != GlossaryRes.None)
             {
-                target = (DbColumn)comboBox.EditValue;
+                target = (string)comboBox.EditValue;
                 targetUnMappedColumns.Remove(target);
 
                 if (excludedByOptionsColumnsTemp != null && excludedByOptionsColumnsTemp.ContainsKey(source))
@@ -436,9 +415,8 @@ namespace Devart.SytaTor.Compare.Wizards
                     include.Included = true;
                     include.Enabled = true;
                     comp.Included = true;
-                    // Computed target columns cannot be synchronized, so Sync is disabled (null)
-                    // for them.
-                    sync.Included = !target.IsComputed ? true : (bool?)null;
+                    // The data comparison synchronizes any column it reads.
+                    sync.Included = true;
                 }
                 else
                 {
@@ -454,10 +432,10 @@ namespace Devart.SytaTor.Compare.Wizards
                 if (key.Included != null && true == key.Included && comboBox.EditValue == GlossaryRes.None)
                     xDl.EditValue = CustomKeyColumnSpecimen;
 
-                IncludeInfo keyIncludeInfo = (IncludeInfo)row[colKey];
+                IncludeNulableInfo keyIncludeInfo = (IncludeNulableInfo)row[colKey];
                 IncludeNulableInfo includeInfo = (IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude];
-                IncludeInfo compareInfo = (IncludeInfo)row[colComp];
-                IncludeInfo synchronizeInfo = (IncludeInfo)row[colSync];
+                IncludeNulableInfo compareInfo = (IncludeNulableInfo)row[colComp];
+                IncludeNulableInfo synchronizeInfo = (IncludeNulableInfo)row[colSync];
 
                 includeInfo.Enabled = false;
                 includeInfo.Included = false;
@@ -483,8 +461,8 @@ namespace Devart.SytaTor.Compare.Wizards
         private void UpdateRowControls(DataRow row)
         {
             IncludeNulableInfo inc = ((IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude]);
-            IncludeInfo comp = ((IncludeInfo)row[colComp]);
-            IncludeInfo sync = ((IncludeInfo)row[colSync]);
+            IncludeNulableInfo comp = ((IncludeNulableInfo)row[colComp]);
+            IncludeNulableInfo sync = ((IncludeNulableInfo)row[colSync]);
             if (inc.Included != null)
             {
                 comp.Included = inc.Included;
@@ -500,8 +478,8 @@ namespace Devart.SytaTor.Compare.Wizards
         private void UpdateRowInclude(DataRow row)
         {
             IncludeNulableInfo include = ((IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude]);
-            IncludeInfo comp = ((IncludeInfo)row[colComp]);
-            IncludeInfo sync = ((IncludeInfo)row[colSync]);
+            IncludeNulableInfo comp = ((IncludeNulableInfo)row[colComp]);
+            IncludeNulableInfo sync = ((IncludeNulableInfo)row[colSync]);
             // .Value throws if Comp, or an enabled Sync, is null; callers reach this only from
             // edits of enabled cells.
             bool isNeedUpdate = comp.Included.Value != (!sync.Enabled ? comp.Included.Value : sync.Included.Value);
@@ -541,7 +519,7 @@ namespace Devart.SytaTor.Compare.Wizards
             tlpLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
             tlpLayout.RowStyles.Add(new System.Windows.Forms.RowStyle());
 
-            this.viewColumns.CheckChanged += new EventHandler<CheckChangedEventArgs>(this.viewColumns_CheckChanged);
+            this.viewColumns.CheckChanged += new CheckChangedEventHandler(this.viewColumns_CheckChanged);
             // 
             // lbKeys
             // 
@@ -625,25 +603,26 @@ namespace Devart.SytaTor.Compare.Wizards
             // The None entry is added first so that any row can be unmapped.
             repositoryItemTarget.Items.Add(CreateNoneItem());
 
-            sourceUnMappedColumns = new List<IDbColumn>(temp.Source.Columns.Count);
-            targetUnMappedColumns = new List<IDbColumn>(temp.Target.Columns.Count);
+            sourceUnMappedColumns = new List<string>(temp.Source.Columns.Count);
+            targetUnMappedColumns = new List<string>(temp.Target.Columns.Count);
 
             if ((temp as DataComparisonObject).ExcludedByOptionsColumns != null)
-                excludedByOptionsColumnsTemp = new Dictionary<IDbColumn, string>((temp as DataComparisonObject).ExcludedByOptionsColumns);
+                excludedByOptionsColumnsTemp = new Dictionary<string, string>((temp as DataComparisonObject).ExcludedByOptionsColumns);
 
-            foreach (IDbColumn column in temp.GetColumnsToCompare(true))
+            repositoryItemSource.Items.Clear();
+            foreach (string column in temp.Source.Columns)
             {
                 sourceUnMappedColumns.Add(column);
                 DevExpress.XtraEditors.Controls.ImageComboBoxItem item =
-                    CreateColumnItem((DbColumn)column, null, true);
+                    CreateColumnItem(column, null, true);
                 repositoryItemSource.Items.Add(item);
             }
 
-            foreach (IDbColumn column in temp.GetColumnsToCompare(false))
+            foreach (string column in temp.Target.Columns)
             {
                 targetUnMappedColumns.Add(column);
                 DevExpress.XtraEditors.Controls.ImageComboBoxItem item =
-                    CreateColumnItem(null, (DbColumn)column, false);
+                    CreateColumnItem(null, column, false);
                 // Target items start with the "compatible" image; mapped rows replace it later in
                 // FillColumnGridRow.
                 item.ImageIndex = ServiceManager.Images.GetImageIndex(70, SkinColors.LightTheme);
@@ -654,19 +633,19 @@ namespace Devart.SytaTor.Compare.Wizards
             try
             {
                 dtColumns.Clear();
+                // Only the pairs a row shows: the target's columns without a pair are listed in
+                // the target drop-down.
                 for (int i = 0; i < temp.MappedColumns.Count; i++)
                 {
                     ColumnComparisonObject co = temp.MappedColumns[i];
-                    if (co.CanIncludeInComparison)
-                        FillColumnGridRow(co, temp.KeyColumns.ContainsValue(i), true, co.Compare, co.Synchronize);
+                    if (co.SourceName != null && co.TargetName != null)
+                        FillColumnGridRow(co, temp.KeyColumns.Contains(co.SourceName, StringComparer.OrdinalIgnoreCase), true, co.IncludeInComparison, co.Synchronize);
                 }
 
-                foreach (IDbColumn column in sourceUnMappedColumns)
+                foreach (string column in sourceUnMappedColumns.ToList())
                 {
-                    ColumnComparisonObject co = container.Resolve<ColumnComparisonObject>();
-                    co.Initialize(column, null, false);
-                    if (co.CanIncludeInComparison)
-                        FillColumnGridRow(co, false, false, co.Compare, co.Synchronize);
+                    ColumnComparisonObject co = new ColumnComparisonObject(column, null);
+                    FillColumnGridRow(co, false, false, co.IncludeInComparison, co.Synchronize);
                 }
 
                 dtColumns.AcceptChanges();
@@ -693,9 +672,9 @@ namespace Devart.SytaTor.Compare.Wizards
         {
             base.InitializeDataTable();
             // Order matters: these become data columns 4, 5 and 6 (colKey, colComp, colSync).
-            this.dtColumns.Columns.Add(GlossaryRes.Key, typeof(IncludeInfo));
-            this.dtColumns.Columns.Add(CompareSR.ComparisonCompColumnName, typeof(IncludeInfo));
-            this.dtColumns.Columns.Add(CompareSR.ComparisonSyncColumnName, typeof(IncludeInfo));
+            this.dtColumns.Columns.Add(GlossaryRes.Key, typeof(IncludeNulableInfo));
+            this.dtColumns.Columns.Add(CompareSR.ComparisonCompColumnName, typeof(IncludeNulableInfo));
+            this.dtColumns.Columns.Add(CompareSR.ComparisonSyncColumnName, typeof(IncludeNulableInfo));
         }
 
         protected override void InitializeColumnGrid()
@@ -752,10 +731,10 @@ namespace Devart.SytaTor.Compare.Wizards
         /// Adds one grid row; Key is null when the types cannot be keys, and Comp and Sync are null
         /// when the pair is incompatible.
         /// </summary>
-        private void FillColumnGridRow(IComparisonObject item, bool isKey, bool isMapped, bool isCompare, bool isSync)
+        private void FillColumnGridRow(ColumnComparisonObject item, bool isKey, bool isMapped, bool isCompare, bool isSync)
         {
-            DbColumn source = item.Source as DbColumn;
-            DbColumn target = item.Target as DbColumn;
+            string source = item.SourceName;
+            string target = item.TargetName;
             int savedIndex = ((DataComparisonObject)comparisonObjectTemp).Source.Columns.IndexOf(source);
             bool? key = null;
             bool? includeInComparisonLocal = null;
@@ -781,7 +760,7 @@ namespace Devart.SytaTor.Compare.Wizards
                     isSync = false;
                 }
 
-                dtColumns.Rows.Add(include, source, target, savedIndex, new IncludeInfo(key), new IncludeInfo(!include.Enabled ? (bool?)null : (bool?)isCompare), new IncludeInfo(!include.Enabled || target.IsComputed ? (bool?)null : (bool?)isSync));
+                dtColumns.Rows.Add(include, source, target, savedIndex, new IncludeNulableInfo(key), new IncludeNulableInfo(!include.Enabled ? (bool?)null : (bool?)isCompare), new IncludeNulableInfo(!include.Enabled ? (bool?)null : (bool?)isSync));
                 DevExpress.XtraEditors.Controls.ImageComboBoxItem comboBoxItem = repositoryItemTarget.Items.GetItem(target);
                 if (comboBoxItem != null)
                     comboBoxItem.ImageIndex = ServiceManager.Images.GetImageIndex(GetCompatibilityImage(source, target), SkinColors.LightTheme);
@@ -790,16 +769,16 @@ namespace Devart.SytaTor.Compare.Wizards
             {
                 IncludeNulableInfo include = new IncludeNulableInfo((bool?)false);
                 include.Enabled = false;
-                dtColumns.Rows.Add(include, source, GlossaryRes.None, savedIndex, new IncludeInfo((bool?)null), new IncludeInfo((bool?)null), new IncludeInfo((bool?)null));
+                dtColumns.Rows.Add(include, source, GlossaryRes.None, savedIndex, new IncludeNulableInfo((bool?)null), new IncludeNulableInfo((bool?)null), new IncludeNulableInfo((bool?)null));
             }
 
             // Only mapped rows take their columns out of the unmapped lists.
             if (!isMapped)
                 return;
 
-            int index = sourceUnMappedColumns.IndexOf(item.Source);
+            int index = sourceUnMappedColumns.IndexOf(item.SourceName);
             if (index >= 0) sourceUnMappedColumns.RemoveAt(index);
-            index = targetUnMappedColumns.IndexOf(item.Target);
+            index = targetUnMappedColumns.IndexOf(item.TargetName);
             if (index >= 0) targetUnMappedColumns.RemoveAt(index);
         }
 
@@ -825,12 +804,12 @@ namespace Devart.SytaTor.Compare.Wizards
             {
                 foreach (DataRow row in dtColumns.Rows)
                 {
-                    IncludeInfo keyInfo = (IncludeInfo)row[GlossaryRes.Key];
+                    IncludeNulableInfo keyInfo = (IncludeNulableInfo)row[GlossaryRes.Key];
                     // Null keys mark rows where a key is not possible and stay null.
                     if (keyInfo.Included != null)
                         keyInfo.Included = false;
                 }
-                foreach (KeyValuePair<IDbColumn, IDbColumn> kvp in origin.KeyColumns.ColumnsMap)
+                foreach (KeyValuePair<string, string> kvp in origin.KeyColumns.Select(k => new KeyValuePair<string, string>(k, origin.GetSideNames(new[] { k }, false)[0])))
                 {
                     foreach (DataRow dr in dtColumns.Rows)
                         if (dr[DatabaseComparisonCustomColumnMappingForm.colSource] == kvp.Key)
@@ -839,8 +818,8 @@ namespace Devart.SytaTor.Compare.Wizards
                             targetUnMappedColumns.Remove(kvp.Value);
                             IncludeNulableInfo Include = ((IncludeNulableInfo)dr[DatabaseComparisonCustomColumnMappingForm.colInclude]);
                             Include.Enabled = true;
-                            IncludeInfo Key = ((IncludeInfo)dr[GlossaryRes.Key]);
-                            ((IncludeInfo)dr[colComp]).Included = ((IncludeInfo)dr[colSync]).Included = true;
+                            IncludeNulableInfo Key = ((IncludeNulableInfo)dr[GlossaryRes.Key]);
+                            ((IncludeNulableInfo)dr[colComp]).Included = ((IncludeNulableInfo)dr[colSync]).Included = true;
                             Key.Included = Include.Included = true;
                             // Each source column appears in one row, so the search stops at the
                             // first match.

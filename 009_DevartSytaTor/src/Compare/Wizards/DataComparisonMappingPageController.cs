@@ -131,14 +131,14 @@ namespace Devart.SytaTor.Compare.Wizards
             return null;
         }
 
-        // The column mapping and custom query dialogs wait outside the build (DatabaseComparisonCustomColumnMappingForm, CustomQueriesMappingForm); columns are paired by name.
-        // protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(DataComparison comparison, IComparisonObject compareObject, IIocContainer container)
-        // {
-        //     DataComparisonCustomColumnMappingForm customColumnMappingForm = this.CreateForm<DataComparisonCustomColumnMappingForm>();
-        //     customColumnMappingForm.Initialize(comparison, compareObject as DataComparisonObject);
-        //     return customColumnMappingForm;
-        // }
-        //
+        protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(DataComparison comparison, IComparisonObject compareObject, IIocContainer container)
+        {
+            DataComparisonCustomColumnMappingForm customColumnMappingForm = this.CreateForm<DataComparisonCustomColumnMappingForm>();
+            customColumnMappingForm.Initialize(comparison, compareObject as DataComparisonObject);
+            return customColumnMappingForm;
+        }
+
+        // The custom query dialog waits outside the build (CustomQueriesMappingForm).
         // protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
         // {
         //     // In custom query mode a row is preselected only when neither side is a custom query;

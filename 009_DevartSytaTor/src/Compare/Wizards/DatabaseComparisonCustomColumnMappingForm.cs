@@ -117,10 +117,10 @@ namespace Devart.SytaTor.Compare.Wizards
 		public virtual void Initialize(IStorageComparison dataComparison, IComparisonObject comparisonObject)
 		{
 			comparisonObjectOriginal = comparisonObject;
-			comparisonObjectTemp = (IComparisonObject)comparisonObjectOriginal.Clone();
+			comparisonObjectTemp = (IComparisonObject)((ICloneable)comparisonObjectOriginal).Clone();
 			this.dataComparison = dataComparison;
 			this.repositoryItemTarget.SmallImages = ServiceManager.Images.ImageList;
-			sourceTargetPresenter.Initialize(dataComparison, container.Resolve<CompareProviderSpecifics>());
+			sourceTargetPresenter.Initialize(dataComparison, container.Resolve<ComparisonProviderSpecifics>());
 			// The data tables must have their columns before the grids populate from them, and the
 			// grid must be set up before it is filled.
 			this.InitializeDataTable();
@@ -131,7 +131,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			customMapped = btReset.Enabled = this.CustomColumnMapped;
 		}
 
-		protected virtual object[] GetPropertyRowForColumnDetails(DbColumn source, DbColumn target, string description, object sourceVal, object targetVal)
+		protected virtual object[] GetPropertyRowForColumnDetails(string source, string target, string description, object sourceVal, object targetVal)
 		{
 			return new object[] { description, sourceVal, targetVal };
 		}
@@ -208,7 +208,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// The compatibility icon is shown only when both columns are known. The item's value is
 		/// the DbColumn object itself, not its name.
 		/// </summary>
-		protected ImageComboBoxItem CreateColumnItem(DbColumn source, DbColumn target, bool isSource)
+		protected ImageComboBoxItem CreateColumnItem(string source, string target, bool isSource)
 		{
 			ImageComboBoxItem item = new ImageComboBoxItem();
 			if (source != null && target != null)
@@ -218,9 +218,10 @@ namespace Devart.SytaTor.Compare.Wizards
 			return item;
 		}
 
-		protected virtual string FormatItemText(DbColumn column, bool isSourceColumn)
+		protected virtual string FormatItemText(string column, bool isSourceColumn)
 		{
-			string text = column.Name + " <" + column.DataType.GetTypeString(column.ServerInformation) + '>';
+			// The data comparison knows its columns by name alone.
+			string text = column;
 			// The combo editors use HTML drawing, where "<<" shows a literal "<". Without this,
 			// the type in angle brackets would be read as markup.
 			text = text.Replace("<", "<<");
@@ -240,8 +241,8 @@ namespace Devart.SytaTor.Compare.Wizards
 
 			// Captions come from the source and target names, which assumes both sides of the
 			// comparison object are tables.
-			dtColumns.Columns[columnSource].Caption = dtDetails.Columns[columnSource].Caption = ((IDbTable)comparisonObjectOriginal.Source).Name;
-			dtColumns.Columns[columnTarget].Caption = dtDetails.Columns[columnTarget].Caption = ((IDbTable)comparisonObjectOriginal.Target).Name;
+			dtColumns.Columns[columnSource].Caption = dtDetails.Columns[columnSource].Caption = ((IDbObject)comparisonObjectOriginal.Source).Name;
+			dtColumns.Columns[columnTarget].Caption = dtDetails.Columns[columnTarget].Caption = ((IDbObject)comparisonObjectOriginal.Target).Name;
 		}
 
 		protected virtual void InitializeColumnGrid()
@@ -332,8 +333,8 @@ namespace Devart.SytaTor.Compare.Wizards
 			if (viewColumns.IsDataRow(rowHandle))
 			{
 				DataRow row = viewColumns.GetDataRow(rowHandle);
-				DbColumn source = (DbColumn)row[colSource];
-				DbColumn target = row[colTarget] as DbColumn;
+				string source = (string)row[colSource];
+				string target = row[colTarget] == (object)GlossaryRes.None ? null : (string)row[colTarget];
 				this.UpdateDetails(source, target);
 			}
 		}
@@ -343,36 +344,14 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// row is added only when the source value is present. With no target, the target column
 		/// shows an empty string.
 		/// </summary>
-		protected void UpdateDetails(DbColumn source, DbColumn target)
+		protected void UpdateDetails(string source, string target)
 		{
 			viewDetails.BeginUpdate();
 			try
 			{
-				object sourceObject = BrowseComponentBuilder.GetBrowseComponent(source.GetType().Name, source, source.Name, false);
-				object targetObject = null;
-				if (target != null)
-					targetObject = BrowseComponentBuilder.GetBrowseComponent(target.GetType().Name, target, target.Name, false);
-
-				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(sourceObject, new Attribute[] { BrowsableAttribute.Yes, DesignerSerializationVisibilityAttribute.Visible })
-					.Sort(detailsColumnList());
-
+				// The data comparison knows a column by its name: that is the one property shown.
 				dtDetails.Rows.Clear();
-
-				foreach (PropertyDescriptor prop in properties)
-				{
-					if (prop.Name == "Extended Properties")
-						continue;
-
-					object sourceVal = prop.GetValue(sourceObject);
-					object targetVal = String.Empty;
-					if (target != null)
-					{
-						targetVal = prop.GetValue(targetObject);
-					}
-
-					if (sourceVal != null && sourceVal != (object)String.Empty)
-						dtDetails.Rows.Add(this.GetPropertyRowForColumnDetails(source, target, prop.Name, sourceVal, targetVal));
-				}
+				dtDetails.Rows.Add(this.GetPropertyRowForColumnDetails(source, target, "Name", source, target ?? String.Empty));
 				lbInfo.Appearance.ImageIndex = ServiceManager.Images.GetImageIndex(this.GetCompatibilityImage(source, target));
 				lbInfo.Text = this.GetCompatibilityMessage(source, target);
 			}
@@ -391,9 +370,9 @@ namespace Devart.SytaTor.Compare.Wizards
 			btReset.Enabled = true;
 		}
 
-		protected bool IsColumnsCompatible(DbColumn source, DbColumn target)
+		protected bool IsColumnsCompatible(string source, string target)
 		{
-			return (typesTable.IsTypesCompatible(source, target) & TypesCompatibilityLevel.Compatible) == 0;
+			return (typesTable.IsTypesCompatible(source, target) & (ConversionFlags.Disallow | ConversionFlags.Change)) == 0;
 		}
 
 		/// <summary>
@@ -415,8 +394,8 @@ namespace Devart.SytaTor.Compare.Wizards
 		}
 
 		protected abstract bool CustomColumnMapped { get; }
-		protected abstract int GetCompatibilityImage(DbColumn source, DbColumn target);
-		protected abstract string GetCompatibilityMessage(DbColumn source, DbColumn target);
+		protected abstract int GetCompatibilityImage(string source, string target);
+		protected abstract string GetCompatibilityMessage(string source, string target);
 		#endregion
 
 		#region Internal methods (UI)
@@ -435,7 +414,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			this.btCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.btOk = new DevExpress.XtraEditors.SimpleButton();
 			this.btReset = new DevExpress.XtraEditors.SimpleButton();
-			this.lbSeparator = new Devart.Shell.Controls.LineControl();
+			this.lbSeparator = new Devart.Controls.LineControl();
 			this.dtColumns = new System.Data.DataTable();
 			this.dtDetails = new System.Data.DataTable();
 			this.bottomBorder = new Devart.Shell.Controls.BorderControl();
@@ -537,9 +516,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			this.viewColumns.OptionsFind.AllowFindPanel = true;
 			this.viewColumns.OptionsFind.AlwaysVisible = true;
 			this.viewColumns.OptionsFind.ShowFindButton = false;
-			this.viewColumns.SetFindFilterColumns(new string[] {
-				columnSource,
-				columnTarget});
+			this.viewColumns.OptionsFind.FindFilterColumns = columnSource + ";" + columnTarget;
 			this.viewColumns.RowHeight = 20;
 			this.viewColumns.SimulateMultiCheck = true;
 			this.viewColumns.UseGdiPlusPainter = false;
@@ -665,7 +642,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			this.lbSeparator.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
 						| System.Windows.Forms.AnchorStyles.Right)));
 			this.lbSeparator.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
-			this.lbSeparator.LineLocation = DevExpress.XtraEditors.LineLocation.Top;
+			this.lbSeparator.LineLocation = Devart.Controls.LineLocation.Top;
 			this.lbSeparator.LineVisible = true;
 			this.lbSeparator.Location = new System.Drawing.Point(8, 408);
 			this.lbSeparator.Name = "lbSeparator";
@@ -818,7 +795,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		private void btReset_Click(object sender, EventArgs e)
 		{
-			comparisonObjectTemp = dataComparison.Mapper.MapComparisonObject(comparisonObjectTemp.Source, comparisonObjectTemp.Target, true);
+			comparisonObjectTemp = ((DatabaseComparison)dataComparison).MapComparisonObject(comparisonObjectTemp);
 			FillColumnsGrid();
 			SetModified();
 			viewColumns.UpdateCheckStates(viewColumns.Columns[colInclude]);
@@ -834,7 +811,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		private DevExpress.XtraEditors.SimpleButton btCancel;
 		private DevExpress.XtraEditors.SimpleButton btOk;
 		protected DevExpress.XtraEditors.SimpleButton btReset;
-		private Devart.Shell.Controls.LineControl lbSeparator;
+		private Devart.Controls.LineControl lbSeparator;
 		protected DevExpress.XtraEditors.LabelControl lbInfo;
 		private DevExpress.XtraEditors.LabelControl lbDetails;
 		private Devart.SytaTor.Controls.SourceTargetPanelLarge ucSourceTarget;
@@ -856,9 +833,9 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox repositoryItemTarget;
 		protected DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox repositoryItemSource;
 
-		protected List<IDbColumn> sourceUnMappedColumns;
-		protected List<IDbColumn> targetUnMappedColumns;
-		protected IDictionary<IDbColumn, string> excludedByOptionsColumnsTemp;
+		protected List<string> sourceUnMappedColumns;
+		protected List<string> targetUnMappedColumns;
+		protected IDictionary<string, string> excludedByOptionsColumnsTemp;
 		protected bool modified;
 		protected bool customMapped;
 		protected TypesCompatibility typesTable;
@@ -880,7 +857,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			if (selectedItem.Value != (object)GlossaryRes.None)
 			{
 				comboBox.Properties.Items.Add(CreateNoneItem());
-				DbColumn value = (DbColumn)selectedItem.Value;
+				string value = (string)selectedItem.Value;
 				selectedItem.Description = this.FormatItemText(value, false);
 			}
 			comboBox.Properties.Items.Add(selectedItem);
@@ -888,9 +865,9 @@ namespace Devart.SytaTor.Compare.Wizards
 			// The focused row's source column is used for each item's icon so that compatibility
 			// is judged against the column being mapped.
 			DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
-			DbColumn focusedColumn = row[colSource] as DbColumn;
+			string focusedColumn = row[colSource] as string;
 
-			foreach (DbColumn column in targetUnMappedColumns)
+			foreach (string column in targetUnMappedColumns)
 			{
 				comboBox.Properties.Items.Add(CreateColumnItem(focusedColumn, column, false));
 			}

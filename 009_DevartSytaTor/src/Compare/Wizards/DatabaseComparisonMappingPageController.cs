@@ -152,12 +152,25 @@ namespace Devart.SytaTor.Compare.Wizards
         }
 
         /// <summary>
-        /// Lets the user edit the columns of a pair; true when they were changed. This wizard pairs columns by name,
-        /// so nothing is edited.
+        /// Lets the user edit the columns of a pair in the comparison's column mapping dialog; true when they were
+        /// changed (OK after an edit). A comparison without such a dialog pairs columns by name: nothing is edited.
         /// </summary>
         protected virtual bool EditColumnMapping(IComparisonObject compareObject)
         {
-            return false;
+            using (DatabaseComparisonCustomColumnMappingForm form = CreateCustomColumnMappingForm(Comparison, compareObject, Container))
+            {
+                if (form == null)
+                    return false;
+                return form.ShowDialog(Page) == DialogResult.OK && form.Modified;
+            }
+        }
+
+        /// <summary>
+        /// The column mapping dialog of a pair, set up with it; null where the comparison has none.
+        /// </summary>
+        protected virtual DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(TComparison comparison, IComparisonObject compareObject, IIocContainer container)
+        {
+            return null;
         }
 
         /// <summary>

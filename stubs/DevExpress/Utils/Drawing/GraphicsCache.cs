@@ -25,6 +25,8 @@ namespace DevExpress.Utils.Drawing
 			scaleY = graphics == null ? 1f : graphics.DpiY / 96f;
 		}
 
+		public float ScaleFactorVert => scaleY;
+
 		public Size ScaleSize(Size size) => new Size(ScaleHorizontal(size.Width), ScaleVertical(size.Height));
 
 		public int ScaleHorizontal(int value) => (int)(value * scaleX);

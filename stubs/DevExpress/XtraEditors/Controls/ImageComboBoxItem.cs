@@ -53,5 +53,16 @@ namespace DevExpress.XtraEditors.Controls
 		{
 			Add(new ImageComboBoxItem(description, value, imageIndex));
 		}
+
+		/// <summary>The item of the value; null where none has it.</summary>
+		public ImageComboBoxItem GetItem(object value)
+		{
+			foreach (ImageComboBoxItem item in this)
+			{
+				if (Equals(item.Value, value))
+					return item;
+			}
+			return null;
+		}
 	}
 }

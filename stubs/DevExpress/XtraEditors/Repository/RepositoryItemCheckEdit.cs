@@ -26,6 +26,9 @@ namespace DevExpress.XtraEditors.Repository
 
 		public int RadioGroupIndex { get; set; } = -1;
 
+		/// <summary>The edit value that shows the grayed state, where it is allowed.</summary>
+		public object ValueGrayed { get; set; }
+
 		/// <summary>Where the check box sits beside the caption.</summary>
 		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
 

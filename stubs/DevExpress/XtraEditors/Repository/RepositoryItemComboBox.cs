@@ -32,8 +32,13 @@ namespace DevExpress.XtraEditors.Repository
 
 		public int UpdateLock { get; private set; }
 
-		/// <summary>Raised when an editor of the item gets the focus (the stand-in's grid edits in its own cells).</summary>
+		/// <summary>Raised when an editor of the item gets the focus (a grid's in-place editor as it opens).</summary>
 		public event System.EventHandler Enter;
+
+		public void RaiseEnter(object editor)
+		{
+			Enter?.Invoke(editor, System.EventArgs.Empty);
+		}
 
 		/// <summary>When a click opens the list.</summary>
 		public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;

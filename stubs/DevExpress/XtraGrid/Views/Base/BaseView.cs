@@ -165,5 +165,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		{
 			GridControl?.Invalidate();
 		}
+
+		/// <summary>Draws a cell of the row again with the value it holds now.</summary>
+		public void InvalidateRowCell(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column)
+		{
+			GridControl?.Invalidate();
+		}
 	}
 }

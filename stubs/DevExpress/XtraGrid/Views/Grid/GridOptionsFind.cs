@@ -6,5 +6,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool AllowFindPanel { get; set; } = true;
 
 		public string FindFilterColumns { get; set; } = "*";
+
+		/// <summary>Whether the find panel shows without being asked for.</summary>
+		public bool AlwaysVisible { get; set; }
+
+		public bool ShowFindButton { get; set; } = true;
 	}
 }

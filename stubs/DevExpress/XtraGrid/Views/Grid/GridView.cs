@@ -135,6 +135,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public GridOptionsView OptionsView { get; }
 
+		/// <summary>When the horizontal scroll bar shows; the grid's columns fill its width where it never does.</summary>
+		public DevExpress.XtraGrid.Views.Base.ScrollVisibility HorzScrollVisibility { get; set; }
+
 		public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
 
 		public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
@@ -167,6 +170,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Saves the value being edited in the focused cell to the data source.</summary>
 		public void PostEditor()
 		{
+			GridControl?.PostComboEditor();
 			GridControl?.EndEdit();
 		}
 

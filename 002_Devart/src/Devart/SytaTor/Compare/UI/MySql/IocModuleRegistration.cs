@@ -47,7 +47,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<ConflictCompareController, ConflictCompareController>();
 			container.Register<DataSerializer, IDataSerializer>();
 
-			// container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
+			container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
 			container.Register<FilterForm, FilterForm>();
 			container.Register<DataComparisonHelper, IDataComparisonHelper>();
 
