@@ -9,6 +9,7 @@ using Devart.Shell.Wizards;
 using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
+using Devart.SytaTor.Compare.MySql;
 using Devart.SytaTor.Compare.Wizards;
 using Xunit;
 
@@ -161,6 +162,109 @@ namespace BackEnd.Tests
 					DropDatabases(connection);
 				}
 			});
+		}
+
+		/// <summary>
+		/// On the data mapping page, Filter... gives a pair the WHERE text "id > 2" of both sides and Edit Column Mapping
+		/// pairs the source's full_name with the target's name, as a user does in the two dialogs; once Finish compares,
+		/// only the filtered rows are compared, full_name with name, and the synchronization writes name.
+		/// </summary>
+		[Fact]
+		public void FilterAndColumnsMappedByHandDecideWhichRowsAndValuesAreCompared()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					foreach (string statement in new[]
+					{
+						"CREATE TABLE " + Db + ".person (id INT PRIMARY KEY, full_name VARCHAR(20), city VARCHAR(20))",
+						"CREATE TABLE " + Db + "2.person (id INT PRIMARY KEY, name VARCHAR(20), city VARCHAR(20))",
+						"INSERT INTO " + Db + ".person VALUES (1, 'Ann Lee', 'Oslo'), (2, 'Bob Ray', 'Rome'), (3, 'Cid Moe', 'Pisa'), (4, 'Dan Fox', 'Bonn'), (5, 'Eve Kim', 'Lyon')",
+						"INSERT INTO " + Db + "2.person VALUES (1, 'Ann L', 'Oslo'), (2, 'Bob Ray', 'Roma'), (3, 'Cid Moe', 'Pisa'), (4, 'Dan F', 'Bonn'), (6, 'Fay Oz', 'Nice')"
+					})
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+					FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp", page =>
+					{
+						page.GridView.ClearSelection();
+						page.GridView.FocusedRowHandle = RowOf(page, "person");
+						page.GridView.SelectRow(RowOf(page, "person"));
+						// The filter dialog: the source's expression, which the target shares; the server refuses one of no
+						// column of the table, and the dialog tells so.
+						AnswerDialog<FilterForm>(form =>
+						{
+							Devart.Shell.ITextEditor source = (Devart.Shell.ITextEditor)typeof(FilterForm).GetField("_edtSourceFilter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+							source.Text = "idd > 2";
+							Find<DevExpress.XtraEditors.SimpleButton>(form, "btnValidate").PerformClick();
+							Assert.Contains(((Messages)ServiceManager.Messages).Shown, m => m.StartsWith(string.Format(CompareSR.FilterForm_SourceFilterInvalid, string.Empty)) && m.Contains("idd"));
+							source.Text = "id > 2";
+							Find<DevExpress.XtraEditors.SimpleButton>(form, "btnOk").PerformClick();
+						}, () => FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DataComparisonMappingPage_biWhereFilter_Caption).PerformClick());
+						// The column mapping dialog (the page's Edit Column Mapping): full_name's target cell is clicked and name chosen.
+						AnswerDialog<DataComparisonCustomColumnMappingForm>(form =>
+						{
+							DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
+							DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+							int row = Enumerable.Range(0, view.RowCount).Single(r => (string)view.GetRowCellValue(r, "source") == "full_name");
+							int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "target").Index;
+							typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+								.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+							grid.Controls.OfType<DevExpress.XtraEditors.ImageComboBoxEdit>().Single().EditValue = "name";
+							Application.DoEvents();
+							Find<DevExpress.XtraEditors.SimpleButton>(form, "btOk").PerformClick();
+						}, () => typeof(DatabaseComparisonMappingPage).GetMethod("OnMapColumns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, null));
+					}, document =>
+					{
+						DataComparisonObject compared = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "person");
+						Assert.Equal(new[] { "id", "city", "full_name" }, compared.Columns);
+						// Ids 1 and 2 are left out; 3 is equal, 4 differs in full_name (name), 5 and 6 are on one side.
+						Assert.Equal(new[] { "3 Equal", "4 Different full_name", "5 Source", "6 Target" }, compared.Records
+							.Select(r => Convert.ToString((r.SourceValues ?? r.TargetValues)[0]) + " " + (r.State == ComparisonState.Equal ? "Equal" : r.State == ComparisonState.Different ? "Different " + string.Join(",", r.DifferentColumns.Select(i => compared.Columns[i])) : r.State == ComparisonState.Source ? "Source" : "Target"))
+							.OrderBy(r => r));
+						DataSynchronization synchronization = new DataSynchronization(new MySqlDmlGenerator());
+						synchronization.Initialize(new ComparisonResult(new IComparisonObject[] { compared }), new DataComparisonOptions { DisableForeignKeys = false }, null, null);
+						Assert.Equal(new[] { "UPDATE `person` SET `name` = 'Dan Fox' WHERE `id` = 4", "INSERT INTO `person` (`id`, `city`, `name`) VALUES (5, 'Lyon', 'Eve Kim')", "DELETE FROM `person` WHERE `id` = 6" }.OrderBy(t => t),
+							synchronization.GenerateScript().Statements.Select(t => t.TrimEnd(';')).OrderBy(t => t));
+					});
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Opens a modal dialog (open) and answers it once it shows (answer), as a user does.
+		/// </summary>
+		private static void AnswerDialog<T>(Action<T> answer, Action open) where T : Form
+		{
+			Exception failure = null;
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					T shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+					if (shown == null)
+						return;
+					user.Stop();
+					try
+					{
+						answer(shown);
+					}
+					catch (Exception exception)
+					{
+						failure = exception;
+						shown.Close();
+					}
+				};
+				user.Start();
+				open();
+			}
+			Assert.True(failure == null, failure?.ToString());
 		}
 
 		/// <summary>
