@@ -275,7 +275,7 @@ namespace DevExpress.XtraGrid
 		/// </summary>
 		protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn comboColumn && comboColumn.ColumnEdit is RepositoryItemComboBox)
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn comboColumn && comboColumn.ColumnEdit is RepositoryItemImageComboBox)
 			{
 				base.OnCellMouseClick(e);
 				ShowComboEditor(e.RowIndex, e.ColumnIndex, comboColumn);
@@ -304,8 +304,8 @@ namespace DevExpress.XtraGrid
 		private GridColumn comboEditorColumn;
 
 		/// <summary>
-		/// Opens a combo box over a cell of a column edited by one (where the view, the column and the ShowingEditor handlers
-		/// let it be edited), as the grid's in-place editor: it has the column's items and handlers, tells the column's
+		/// Opens a combo box over a cell of a column edited by an image combo box (where the view, the column and the
+		/// ShowingEditor handlers let it be edited), as the grid's in-place editor: it has the column's items and handlers, tells the column's
 		/// settings it is entered (they may fill its items anew) and drops its list down; the value chosen goes to the cell
 		/// once the handlers of the change ran (or as they post it), and the box closes.
 		/// </summary>
@@ -319,22 +319,11 @@ namespace DevExpress.XtraGrid
 			if (!view.RaiseShowingEditor())
 				return;
 			CloseComboEditor();
-			RepositoryItemComboBox settings = (RepositoryItemComboBox)column.ColumnEdit;
-			DevExpress.XtraEditors.ComboBoxEdit editor;
-			if (settings is RepositoryItemImageComboBox images)
-			{
-				DevExpress.XtraEditors.ImageComboBoxEdit imageEditor = new DevExpress.XtraEditors.ImageComboBoxEdit();
-				imageEditor.Properties.Items.AddRange(images.Items.ToArray());
-				imageEditor.Properties.AllowHtmlDraw = images.AllowHtmlDraw;
-				editor = imageEditor;
-			}
-			else
-			{
-				editor = new DevExpress.XtraEditors.ComboBoxEdit();
-				foreach (object item in settings.Items)
-					editor.Properties.Items.Add(item);
-			}
-			editor.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
+			RepositoryItemImageComboBox settings = (RepositoryItemImageComboBox)column.ColumnEdit;
+			DevExpress.XtraEditors.ImageComboBoxEdit editor = new DevExpress.XtraEditors.ImageComboBoxEdit();
+			editor.Properties.Items.AddRange(settings.Items.ToArray());
+			editor.Properties.AllowHtmlDraw = settings.AllowHtmlDraw;
+			((DevExpress.XtraEditors.ComboBoxEdit)editor).Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
 			editor.EditValue = view.GetRowCellValue(rowIndex, column);
 			comboEditor = editor;
 			comboRow = rowIndex;
@@ -342,15 +331,15 @@ namespace DevExpress.XtraGrid
 			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
 			Controls.Add(editor);
 			settings.RaiseEnter(editor);
-			// (A handler that fills an image combo box's items as a combo box's fills the one list they are in DevExpress.)
-			DevExpress.XtraEditors.Controls.ComboBoxItemCollection filled = editor.Properties.Items;
-			if (editor is DevExpress.XtraEditors.ImageComboBoxEdit imageBox && filled.Count > 0)
+			// (A handler that fills the items as a combo box's fills the one list they are in DevExpress.)
+			DevExpress.XtraEditors.Controls.ComboBoxItemCollection filled = ((DevExpress.XtraEditors.ComboBoxEdit)editor).Properties.Items;
+			if (filled.Count > 0)
 			{
-				imageBox.Properties.Items.Clear();
-				imageBox.Properties.Items.AddRange(filled.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToArray());
+				editor.Properties.Items.Clear();
+				editor.Properties.Items.AddRange(filled.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToArray());
 				filled.Clear();
 			}
-			(editor as DevExpress.XtraEditors.ImageComboBoxEdit)?.RefreshItems();
+			editor.RefreshItems();
 			editor.EditValue = editor.EditValue;
 			RepositoryItem editorSettings = ((DevExpress.XtraEditors.BaseEdit)editor).Properties;
 			editorSettings.Assign(settings);
