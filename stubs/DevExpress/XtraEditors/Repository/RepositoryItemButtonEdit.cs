@@ -37,6 +37,24 @@ namespace DevExpress.XtraEditors.Repository
 			get { return null; }
 		}
 
+		/// <summary>The text a cell of these settings shows: its editor class's view info's where it has one.</summary>
+		public override string GetDisplayText(object editValue)
+		{
+			System.Type viewInfoType = EditorClassInfo?.ViewInfoType;
+			if (viewInfoType == null || !typeof(DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo).IsAssignableFrom(viewInfoType))
+				return base.GetDisplayText(editValue);
+			DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo viewInfo = (DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo)System.Activator.CreateInstance(viewInfoType, this);
+			try
+			{
+				viewInfo.EditValue = editValue;
+				return viewInfo.DisplayText;
+			}
+			finally
+			{
+				viewInfo.Dispose();
+			}
+		}
+
 		internal void RaiseButtonClick(object sender, EditorButton button)
 		{
 			ButtonClick?.Invoke(sender, new ButtonPressedEventArgs(button));

@@ -110,11 +110,13 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
 			foreach (string key in ComparisonObject.KeyColumns)
 				properties.Add(new VirtualDataSourcePropertyDescriptor(key, key, typeof(object), TypeName(IndexOf(key))));
 			IList<string> columns = ComparisonObject.Columns;
+			// A target's column paired by hand shows under its own name.
+			IList<string> targetColumns = ComparisonObject.GetSideNames(columns, false);
 			for (int i = 0; i < columns.Count; i++)
 			{
 				// The key columns' fields take the plain names, so a compared column's two fields are named by side.
 				properties.Add(new VirtualDataSourcePropertyDescriptor("Source:" + columns[i], columns[i], typeof(object), TypeName(i)));
-				properties.Add(new VirtualDataSourcePropertyDescriptor("Target:" + columns[i], columns[i], typeof(object), TypeName(i)));
+				properties.Add(new VirtualDataSourcePropertyDescriptor("Target:" + columns[i], targetColumns[i], typeof(object), TypeName(i)));
 			}
 			properties.Add(new VirtualDataSourcePropertyDescriptor(DifferencesFieldName, DifferencesFieldName, typeof(object), "flags"));
 			return new PropertyDescriptorCollection(properties.ToArray());

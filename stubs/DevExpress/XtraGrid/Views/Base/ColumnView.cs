@@ -344,7 +344,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		private void Grid_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) => MouseUp?.Invoke(this, e);
 
-		private void Grid_DoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(this, e);
+		/// <summary>The view tells of a double click with the mouse's arguments (DXMouseEventArgs), as DevExpress's does.</summary>
+		private void Grid_DoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(this, DevExpress.Utils.DXMouseEventArgs.GetMouseArgs(sender as System.Windows.Forms.Control, e));
 
 		protected override void OnGridControlChanged(GridControl prevControl)
 		{
