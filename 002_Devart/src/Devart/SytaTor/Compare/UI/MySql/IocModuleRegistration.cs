@@ -47,8 +47,9 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<ConflictCompareController, ConflictCompareController>();
 			container.Register<DataSerializer, IDataSerializer>();
 
-			// container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
-			// container.Register<FilterForm, FilterForm>();
+			container.Register<DataComparisonCustomColumnMappingForm, DataComparisonCustomColumnMappingForm>();
+			container.Register<FilterForm, FilterForm>();
+			container.Register<DataComparisonHelper, IDataComparisonHelper>();
 
 			// The same control type is registered under both its generic and its specific base, so
 			// either kind of lookup gets the server-specific control.
