@@ -57,5 +57,20 @@ namespace Devart.Shell
 		/// Scrolls the text so the line (vertical) or column given is the first shown.
 		/// </summary>
 		void SetScrollPosition(bool vertical, int position);
+
+		/// <summary>
+		/// Whether the text can be changed by the user.
+		/// </summary>
+		bool ReadOnly { get; set; }
+
+		/// <summary>
+		/// The selected text's span (lines and columns from 0); empty where nothing is selected.
+		/// </summary>
+		TextSpan Selection { get; }
+
+		/// <summary>
+		/// The screen point of a column of a line.
+		/// </summary>
+		Point TextToScreen(int column, int line);
 	}
 }

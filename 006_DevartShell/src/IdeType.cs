@@ -13,6 +13,8 @@ namespace Devart.Shell
 		/// </summary>
 		Normal = Standalone,
 		VisualStudio = VsPackage,
+		VsIde = VsPackage,
+		Visual_Studio = VsPackage,
 		/// <summary>
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>

@@ -57,6 +57,10 @@ namespace Devart.Shell
 		Border,
 		LocalChangesHeader,
 		RemoteChangesHeader,
-		ConflictsHeader
+		ConflictsHeader,
+		EditorBackColor,
+		ScriptWindowBackColor,
+		smColorSchemeDarkest,
+		smColorSchemeMostDarkest
 	}
 }

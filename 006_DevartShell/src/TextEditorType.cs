@@ -22,6 +22,11 @@ namespace Devart.Shell
 		/// <summary>
 		/// The SQL code editor: the same as SQL.
 		/// </summary>
-		Code = SQL
+		Code = SQL,
+
+		/// <summary>
+		/// An SQL editor placed in a dialog (a custom query's text): the same as SQL.
+		/// </summary>
+		CodeEditor = SQL
 	}
 }

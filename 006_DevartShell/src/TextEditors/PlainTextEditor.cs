@@ -11,7 +11,7 @@ namespace Devart.Shell.TextEditors
 	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands and those whose
 	/// handlers are registered with it.
 	/// </summary>
-	public class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget
+	public class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget, IClipboardUser
 	{
 		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		private readonly MarkerList markers;
@@ -79,6 +79,40 @@ namespace Devart.Shell.TextEditors
 			return GetPositionFromCharIndex(CharIndex(new Point(column, line)));
 		}
 
+		public Point TextToScreen(int column, int line)
+		{
+			return PointToScreen(PosToClient(column, line));
+		}
+
+		public TextSpan Selection
+		{
+			get
+			{
+				int first = GetLineFromCharIndex(SelectionStart), last = GetLineFromCharIndex(SelectionStart + SelectionLength);
+				return new TextSpan(SelectionStart - GetFirstCharIndexFromLine(first), first, SelectionStart + SelectionLength - GetFirstCharIndexFromLine(last), last);
+			}
+		}
+
+		public bool CanCut
+		{
+			get { return !ReadOnly && SelectionLength > 0; }
+		}
+
+		public bool CanCopy
+		{
+			get { return SelectionLength > 0; }
+		}
+
+		public bool CanPaste
+		{
+			get { return !ReadOnly && Clipboard.ContainsText(); }
+		}
+
+		void IClipboardUser.Paste()
+		{
+			Paste(DataFormats.GetFormat(DataFormats.Text));
+		}
+
 		public bool IsPropertySupported(string name)
 		{
 			return true;
@@ -104,6 +138,8 @@ namespace Devart.Shell.TextEditors
 				WordWrap = Convert.ToBoolean(value);
 			else if (name == "Font" && value is Font font)
 				Font = font;
+			else if (name == "BackColor" && value is Color color && !color.IsEmpty)
+				BackColor = color;
 			else
 				properties[name] = value;
 		}
@@ -253,8 +289,18 @@ namespace Devart.Shell.TextEditors
 
 			public void RemoveAll()
 			{
+				if (editor.IsDisposed)
+					return;
 				foreach (ITextMarker marker in this)
 					Paint(marker.Span, editor.BackColor);
+				Clear();
+			}
+
+			/// <summary>
+			/// The markers go with their editor: nothing is left to free but the list.
+			/// </summary>
+			public void Dispose()
+			{
 				Clear();
 			}
 

@@ -7,7 +7,17 @@ namespace Devart.Shell.TextEditors
 	{
 		public object CreateEditor(TextEditorType editorType, IDocumentView documentView)
 		{
-			return new PlainTextEditor();
+			PlainTextEditor editor = new PlainTextEditor();
+			editor.Enter += (sender, e) =>
+			{
+				ActiveEditor = editor;
+				ActiveEditorChanged?.Invoke(this, System.EventArgs.Empty);
+			};
+			return editor;
 		}
+
+		public ITextEditor ActiveEditor { get; private set; }
+
+		public event System.EventHandler ActiveEditorChanged;
 	}
 }

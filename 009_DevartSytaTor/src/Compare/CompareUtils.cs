@@ -7,6 +7,46 @@ namespace Devart.SytaTor.Compare
 	public static class CompareUtils
 	{
 		/// <summary>
+		/// Whether a side of the comparison is a backup file: its objects are mapped by hand, not queried.
+		/// </summary>
+		public static bool HasComparisonBackup(IStorageComparison comparison)
+		{
+			return comparison.SourceProvider?.Type == StorageTypes.Backup || comparison.TargetProvider?.Type == StorageTypes.Backup;
+		}
+
+		/// <summary>
+		/// Checks a custom query of one side: it has a name and a text, no other object of that side mapped (but the
+		/// one edited) has its name, and the side's database runs it; message tells what is wrong.
+		/// </summary>
+		public static bool ValidateCustomQuery(DataComparison comparison, bool source, Wizards.ShowObjectMappingFormMode mode, IComparisonObject original, string script, string name, ref string message, System.Threading.CancellationToken ct)
+		{
+			if (string.IsNullOrWhiteSpace(script))
+			{
+				message = CompareSR.CustomQuery_EmptyQuery;
+				return false;
+			}
+			if (comparison.Mapper.ComparisonObjects != null && System.Linq.Enumerable.Any(comparison.Mapper.ComparisonObjects, o => o != original && string.Equals((source ? o.Source : o.Target)?.Name, name, System.StringComparison.OrdinalIgnoreCase)))
+			{
+				message = string.Format(CompareSR.CustomQuery_NameInUse, name);
+				return false;
+			}
+			if (ct.IsCancellationRequested)
+				return false;
+			IDatabaseMetadataProvider provider = (IDatabaseMetadataProvider)(source ? comparison.SourceProvider : comparison.TargetProvider);
+			CustomQuery.DbCustomQuery query = new CustomQuery.DbCustomQuery { Name = name, SourceText = script, Owner = provider.SchemaName, ConnectionSupport = provider.ConnectionSupport };
+			try
+			{
+				new CustomQuery.DbCustomQueryDescriber().DescribeQuery(query);
+			}
+			catch (System.Data.Common.DbException exception)
+			{
+				message = exception.Message;
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// Shows the error of a comparison or synchronization unless the user chose to ignore all of them; returns
 		/// whether all further errors are ignored.
 		/// </summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Devart.SytaTor.Compare
 {
@@ -11,6 +12,16 @@ namespace Devart.SytaTor.Compare
 		public bool MappingDone { get; set; }
 
 		public IList<IComparisonObject> ComparisonObjects { get; set; }
+
+		public IEnumerable<IDbObject> SourceUnmappedObjects
+		{
+			get { return (ComparisonObjects ?? new IComparisonObject[0]).Where(o => o.Unmapped && o.Source != null).Select(o => o.Source).ToList(); }
+		}
+
+		public IEnumerable<IDbObject> TargetUnmappedObjects
+		{
+			get { return (ComparisonObjects ?? new IComparisonObject[0]).Where(o => o.Unmapped && o.Target != null).Select(o => o.Target).ToList(); }
+		}
 
 		public void CopyTo(IComparisonObjectMapper target)
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare
@@ -60,6 +61,17 @@ namespace Devart.SytaTor.Compare
 		{
 			IMetadataProvider provider = source ? synchronization.SourceProvider : synchronization.TargetProvider;
 			return provider?.SchemaName ?? string.Empty;
+		}
+
+		/// <summary>
+		/// How many databases a side of a schema mapping has (one where nothing is mapped).
+		/// </summary>
+		public virtual int GetDatabasesCount(ISchemaMappingProvider provider, bool source)
+		{
+			ISchemaMappingData data = provider?.SchemaMapping?.MappingData;
+			if (data == null || data.SchemasMap.Count == 0)
+				return 1;
+			return source ? data.SchemasMap.Count : data.SchemasMap.Values.SelectMany(m => m).Select(m => m.TargetSchema).Distinct().Count();
 		}
 	}
 }

@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
+using System.Collections.Generic;
+using System.Linq;
 
 using Devart.Shell;
 using Devart.SytaTor.Compare.CustomQuery;
@@ -456,7 +458,7 @@ namespace Devart.SytaTor.Compare
             editor.SetProperty("AllowOutlining", false);
             editor.SetProperty("DrawLineModifiers", false);
             editor.SetProperty("DrawStatementContours", false);
-            editor.SetProperty("ScrollBars", Devart.Shell.ScrollBars.Vertical | Devart.Shell.ScrollBars.Horizontal);
+            editor.SetProperty("ScrollBars", System.Windows.Forms.ScrollBars.Both);
             editor.SetProperty("Inplaced", true);
             editor.SetProperty("BorderVisible", true);
             editor.SetProperty("AllowSplitHorz", false);
@@ -539,20 +541,20 @@ namespace Devart.SytaTor.Compare
             QueryName = customQuery != null ? customQuery.Name : string.Format(TableQueryNameTemplate, table.Name); 
             // A custom query brings back its saved text; a plain table gets a proposed SELECT over
             // only the columns being compared on this side.
-            QueryScript = customQuery != null ? customQuery.SourceText : GetTableSelectScript(table, comparisonObject.GetColumnsToCompare(isSource));
+            QueryScript = customQuery != null ? customQuery.SourceText : GetTableSelectScript(table, comparisonObject.GetColumnsToCompare(false).Select(c => isSource ? c.SourceName : c.TargetName).ToList());
         }
 
 
-        protected virtual string GetTableSelectScript(IDbTable table, IDbColumnCollection columns)
+        protected virtual string GetTableSelectScript(IDbTable table, IList<string> columns)
         {
             StringBuilder columnNames = new StringBuilder();
 
-            foreach (DbColumn column in columns)
+            foreach (string column in columns)
             {
                 // The comma is put before every column except the first. For columns A and B this
                 // builds "\r\n  A" then "\r\n  ,B", so the query reads SELECT, A and ,B each on
                 // its own indented line.
-                columnNames.AppendFormat("\r\n  {1}{0}", column.ValidName, columnNames.Length == 0 ? string.Empty : ",");
+                columnNames.AppendFormat("\r\n  {1}{0}", column, columnNames.Length == 0 ? string.Empty : ",");
             }
 
             // With no columns, the SELECT list is empty and the text becomes "SELECT\r\nFROM\r\n

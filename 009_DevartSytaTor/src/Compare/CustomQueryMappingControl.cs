@@ -164,7 +164,7 @@ namespace Devart.SytaTor.Compare
 			// A side whose provider is not a DatabaseMetadataProvider passes a null connection
 			// support to Initialize. Its query radio button is disabled by the constructor in that
 			// case.
-			DatabaseMetadataProvider provider = (isSource ? _comparison.SourceProvider : _comparison.TargetProvider) as DatabaseMetadataProvider;
+			IDatabaseMetadataProvider provider = (isSource ? _comparison.SourceProvider : _comparison.TargetProvider) as IDatabaseMetadataProvider;
 			IDataConnectionSupport connectionSupport = null;
 			if (provider != null)
 				connectionSupport = provider.ConnectionSupport;

@@ -11,10 +11,10 @@ using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.UI;
 using Devart.Shell;
-using Devart.SytaTor.Compare.Options;
 using Devart.SytaTor.Interfaces;
 using Devart.Shell.Controls;
 using Devart.SytaTor.Compare.CustomQuery;
+using DbColumn = Devart.SytaTor.DbObjects.DbColumn;
 
 namespace Devart.SytaTor.Compare
 {
@@ -25,7 +25,7 @@ namespace Devart.SytaTor.Compare
 
         protected const string SourceQuery = "SourceQuery";
         protected const string TargetQuery = "TargetQuery";
-        private CompareProviderSpecifics compareProviderSpecifics;
+        private ComparisonProviderSpecifics compareProviderSpecifics;
         private bool sourceToTarget;
         protected CustomQueryMappingControl customQueryMappingControl;
         protected CustomQueriesMappingForm customQueriesMappingForm;
@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Compare
         #region Events handlers
 
 
-        public void Initialize(CompareProviderSpecifics providerSpecifics, bool sourceToTarget)
+        public void Initialize(ComparisonProviderSpecifics providerSpecifics, bool sourceToTarget)
         {
             this.compareProviderSpecifics = providerSpecifics;
             this.sourceToTarget = sourceToTarget;
@@ -317,7 +317,7 @@ namespace Devart.SytaTor.Compare
         bool ValidateQueryScript(bool source, bool needCreate, out string message, CancellationToken ct)
         {
             message = string.Empty;
-            var provider = source ? ((IStorageRoutine)comparison).SourceProvider : ((IStorageRoutine)comparison).TargetProvider;
+            var provider = (IDatabaseMetadataProvider)(source ? ((IStorageRoutine)comparison).SourceProvider : ((IStorageRoutine)comparison).TargetProvider);
 
             bool isOk = CompareUtils.ValidateCustomQuery(comparison as DataComparison, source, editMode,
                                                          NewMapping(editMode) ? null : originalComparisonObject,
@@ -472,7 +472,7 @@ namespace Devart.SytaTor.Compare
                 ? Devart.SytaTor.CompareSR.Form_btCancel_Text
                 : Devart.SytaTor.CompareSR.Form_btCancel_CloseText;
 
-            var mappingProvider = comparison as SytaTor.ISchemaMappingProvider;
+            var mappingProvider = comparison as ISchemaMappingProvider;
             if (mappingProvider != null)
                 compareProviderSpecifics.GetDatabasesCount(mappingProvider, true);
             string sourceCaption = (customQueryMappingControl.IsSourceQuery

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.Shell;
+using Devart.SytaTor.Compare.CustomQuery;
 
 namespace Devart.SytaTor.Compare
 {
@@ -111,6 +112,14 @@ namespace Devart.SytaTor.Compare
 			if (database == null)
 				throw new InvalidOperationException("Only a database side reads a table's rows.");
 			return database.ReadRecords(table.Name);
+		}
+
+		/// <summary>
+		/// The rows of a side of the mapping: a custom query's as it runs, a table's as the side's database reads them.
+		/// </summary>
+		private static TableRecords ReadSide(TableRecords side, IDatabaseMetadataProvider provider)
+		{
+			return side is DbCustomQuery query ? query.ReadRecords() : provider.ReadRecords(side.TableName);
 		}
 
 		/// <summary>
@@ -242,9 +251,13 @@ namespace Devart.SytaTor.Compare
 					continue;
 				if (Tables.Count > 0 && !Tables.Contains(mapped.Name, StringComparer.OrdinalIgnoreCase))
 					continue;
-				TableRecords sourceRecords = mapped.Source == null ? null : mapped.ApplyMapping(source.ReadRecords(mapped.Source.TableName), true);
-				TableRecords targetRecords = mapped.Target == null ? null : mapped.ApplyMapping(target.ReadRecords(mapped.Target.TableName), false);
-				result.Add(new DataComparisonObject(sourceRecords, targetRecords));
+				TableRecords sourceRecords = mapped.Source == null ? null : mapped.ApplyMapping(ReadSide(mapped.Source, source), true);
+				TableRecords targetRecords = mapped.Target == null ? null : mapped.ApplyMapping(ReadSide(mapped.Target, target), false);
+				DataComparisonObject compared = new DataComparisonObject(sourceRecords, targetRecords);
+				// A custom query's rows are compared, not written: no table takes them.
+				if (mapped.Source is DbCustomQuery || mapped.Target is DbCustomQuery)
+					compared.CanIncludeInScript = false;
+				result.Add(compared);
 			}
 			if (!(Options.IsOptionSupported("ExcludeNewAddedObjects") && Equals(Options.GetValue("ExcludeNewAddedObjects"), true)))
 				result.AddRange(CompareNewTables(source, target));

@@ -43,12 +43,12 @@ namespace Devart.SytaTor.Compare
 
 		public TableRecords Target { get; }
 
-		object IComparisonObject.Source
+		IDbObject IComparisonObject.Source
 		{
 			get { return Source; }
 		}
 
-		object IComparisonObject.Target
+		IDbObject IComparisonObject.Target
 		{
 			get { return Target; }
 		}

@@ -32,6 +32,8 @@ namespace Devart.SytaTor.Compare
 			foreach (DataComparisonObject table in ComparisonObjects.Where(o => o.IncludeInScript))
 			{
 				int[] keyIndexes = table.KeyColumns.Select(k => IndexOf(table.Columns, k)).ToArray();
+				// The side written has its own table: one mapped by hand may be named otherwise.
+				string tableName = (SourceToTargetDirection ? table.Target : table.Source).TableName;
 				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
 				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
 				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
@@ -39,11 +41,11 @@ namespace Devart.SytaTor.Compare
 					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
 					object[] written = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
 					if (record.State == onlyWritten && deleteRows)
-						statements.Add(Generator.GetDeleteStatement(table.Name, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+						statements.Add(Generator.GetDeleteStatement(tableName, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
 					else if (record.State == ComparisonState.Different && updateRows)
-						statements.Add(Generator.GetUpdateStatement(table.Name, table.Columns, read, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
+						statements.Add(Generator.GetUpdateStatement(tableName, table.Columns, read, record.DifferentColumns, table.KeyColumns, keyIndexes.Select(i => written[i]).ToArray()));
 					else if (record.State == onlyRead && insertRows)
-						statements.Add(Generator.GetInsertStatement(table.Name, table.Columns, read));
+						statements.Add(Generator.GetInsertStatement(tableName, table.Columns, read));
 				}
 			}
 			return statements;

@@ -8,6 +8,11 @@ namespace Devart.SytaTor.Compare
 	/// </summary>
 	public abstract partial class DatabaseComparison
 	{
+		IComparisonObjectMapper IStorageComparison.Mapper
+		{
+			get { return Mapper; }
+		}
+
 		/// <summary>
 		/// Splits a mapped pair into its two sides, each without a pair: the comparison then takes the source's as
 		/// only in the source and the target's as only in the target.
@@ -20,6 +25,27 @@ namespace Devart.SytaTor.Compare
 				return;
 			mapping[index] = CreateMappingObject(pair.Source, null);
 			mapping.Insert(index + 1, CreateMappingObject(null, pair.Target));
+		}
+
+		/// <summary>
+		/// Pairs a source object with a target object by hand (a custom query with a query or a table): the entries
+		/// each had without a pair leave the mapping, and the pair takes the place of the first of them.
+		/// </summary>
+		public IComparisonObject Map(IDbObject source, IDbObject target)
+		{
+			IList<IComparisonObject> mapping = Mapper.ComparisonObjects;
+			int index = mapping.Count;
+			for (int i = mapping.Count - 1; i >= 0; i--)
+			{
+				if (mapping[i].Unmapped && ((mapping[i].Source != null && mapping[i].Source == source) || (mapping[i].Target != null && mapping[i].Target == target)))
+				{
+					mapping.RemoveAt(i);
+					index = i;
+				}
+			}
+			IComparisonObject pair = CreateMappingObject(source, target);
+			mapping.Insert(index, pair);
+			return pair;
 		}
 
 		/// <summary>

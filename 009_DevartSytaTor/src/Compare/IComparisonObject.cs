@@ -10,9 +10,9 @@ namespace Devart.SytaTor.Compare
 
 		string Name { get; }
 
-		object Source { get; }
+		IDbObject Source { get; }
 
-		object Target { get; }
+		IDbObject Target { get; }
 
 		ComparisonState State { get; }
 

@@ -11,6 +11,16 @@ namespace Devart.SytaTor.Compare
 
 		IList<IComparisonObject> ComparisonObjects { get; set; }
 
+		/// <summary>
+		/// The source's objects that have no pair.
+		/// </summary>
+		IEnumerable<IDbObject> SourceUnmappedObjects { get; }
+
+		/// <summary>
+		/// The target's objects that have no pair.
+		/// </summary>
+		IEnumerable<IDbObject> TargetUnmappedObjects { get; }
+
 		void CopyTo(IComparisonObjectMapper target);
 
 		/// <summary>

@@ -11,6 +11,11 @@ namespace Devart.SytaTor.Compare
 
 		bool IsRunning { get; }
 
+		/// <summary>
+		/// The pairing of the sides' objects the comparison runs on.
+		/// </summary>
+		IComparisonObjectMapper Mapper { get; }
+
 		bool IsCancelRequested { get; }
 
 		string[] SupportedObjectTypes { get; }

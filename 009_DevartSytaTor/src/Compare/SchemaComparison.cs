@@ -38,6 +38,7 @@ namespace Devart.SytaTor.Compare
 			List<IComparisonObject> result = new List<IComparisonObject>();
 			HashSet<string> unpaired = UnpairedTables(names);
 			HashSet<string> excluded = ExcludedTables(names);
+			Dictionary<string, string> mappedByHand = TablesMappedByHand(names);
 			foreach (SchemaObjectDefinition obj in source)
 			{
 				if (IsCancelRequested)
@@ -46,6 +47,13 @@ namespace Devart.SytaTor.Compare
 				if (excluded.Contains(key))
 				{
 					targetByKey.Remove(key);
+					continue;
+				}
+				if (mappedByHand.TryGetValue(key, out string targetKey))
+				{
+					targetByKey.TryGetValue(targetKey, out SchemaObjectDefinition mappedTarget);
+					targetByKey.Remove(targetKey);
+					result.Add(new SchemaComparisonObject(obj, mappedTarget));
 					continue;
 				}
 				if (unpaired.Contains(key))
@@ -237,6 +245,20 @@ namespace Devart.SytaTor.Compare
 			foreach (SchemaComparisonObject obj in Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.Source == null && sourceOnly.Contains(o.Target.Name)))
 				unpaired.Add(obj.ObjectType + "\u0001" + obj.Target.Name);
 			return unpaired;
+		}
+
+		/// <summary>
+		/// The source's tables the user paired with a target table of another name: the source's key (kind and name)
+		/// to the target's.
+		/// </summary>
+		private Dictionary<string, string> TablesMappedByHand(StringComparer names)
+		{
+			Dictionary<string, string> mapped = new Dictionary<string, string>(names);
+			if (!Mapper.MappingDone || Mapper.ComparisonObjects == null)
+				return mapped;
+			foreach (SchemaComparisonObject obj in Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().Where(o => o.Source != null && o.Target != null && !names.Equals(o.Source.Name, o.Target.Name)))
+				mapped[obj.ObjectType + "\u0001" + obj.Source.Name] = obj.ObjectType + "\u0001" + obj.Target.Name;
+			return mapped;
 		}
 
 		/// <summary>

@@ -20,9 +20,22 @@ namespace Devart.SytaTor.Compare
 			else if (source == null)
 				State = ComparisonState.Target;
 			else
-				State = source.Definition == target.Definition ? ComparisonState.Equal : ComparisonState.Different;
+				State = SameDefinition(source, target) ? ComparisonState.Equal : ComparisonState.Different;
 			includeInScript = CanIncludeInScript;
 			Operation = GetDefaultOperation(State);
+		}
+
+		/// <summary>
+		/// Whether the two definitions are alike; objects paired by hand under other names are compared as if the
+		/// target's had the source's name.
+		/// </summary>
+		private static bool SameDefinition(SchemaObjectDefinition source, SchemaObjectDefinition target)
+		{
+			string definition = target.Definition;
+			int name = source.Name == target.Name || definition == null ? -1 : definition.IndexOf(target.Name, StringComparison.Ordinal);
+			if (name >= 0)
+				definition = definition.Substring(0, name) + source.Name + definition.Substring(name + target.Name.Length);
+			return source.Definition == definition;
 		}
 
 		/// <summary>
@@ -47,12 +60,12 @@ namespace Devart.SytaTor.Compare
 
 		public SchemaObjectDefinition Target { get; }
 
-		object IComparisonObject.Source
+		IDbObject IComparisonObject.Source
 		{
 			get { return Source; }
 		}
 
-		object IComparisonObject.Target
+		IDbObject IComparisonObject.Target
 		{
 			get { return Target; }
 		}

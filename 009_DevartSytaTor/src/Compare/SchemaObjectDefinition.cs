@@ -1,9 +1,11 @@
+using Devart.SytaTor.DbObjects;
+
 namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// One object of a schema as a metadata provider reads it: its kind, its name and its DDL.
 	/// </summary>
-	public class SchemaObjectDefinition : IDbObject
+	public class SchemaObjectDefinition : IDbTable
 	{
 		public SchemaObjectDefinition(string objectType, string name, string text, string definition)
 		{
@@ -87,6 +89,19 @@ namespace Devart.SytaTor.Compare
 		/// <summary>
 		/// A definition does not change: its copy is a new definition alike.
 		/// </summary>
+		/// <summary>
+		/// A definition is compared as a whole: the objects mapping dialog lists it without its columns.
+		/// </summary>
+		IDbColumnCollection IDbColumnsContainer.Columns
+		{
+			get { return new DbColumnCollection(); }
+		}
+
+		System.Collections.Generic.IList<IDbObject> IDbTable.Triggers
+		{
+			get { return new IDbObject[0]; }
+		}
+
 		IDbObject IDbObject.CloneTo(IDbObject target)
 		{
 			if (target != null)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Devart.SytaTor.DbObjects;
 
 namespace Devart.SytaTor.Compare
 {
@@ -6,7 +7,7 @@ namespace Devart.SytaTor.Compare
 	/// A table's rows as a metadata provider reads them: the column names, which of them make the
 	/// key, and each row's values in column order.
 	/// </summary>
-	public class TableRecords : IDbObject
+	public class TableRecords : IDbTable
 	{
 		public TableRecords(string tableName, IList<string> columns, IList<string> keyColumns)
 		{
@@ -16,7 +17,7 @@ namespace Devart.SytaTor.Compare
 			Rows = new List<object[]>();
 		}
 
-		public string TableName { get; }
+		public string TableName { get; protected set; }
 
 		public IList<string> Columns { get; }
 
@@ -120,6 +121,25 @@ namespace Devart.SytaTor.Compare
 		public string Name
 		{
 			get { return TableName; }
+		}
+
+		/// <summary>
+		/// The columns as the objects mapping dialog lists them.
+		/// </summary>
+		IDbColumnCollection IDbColumnsContainer.Columns
+		{
+			get
+			{
+				DbColumnCollection columns = new DbColumnCollection();
+				foreach (string column in Columns)
+					columns.Add(new TableRecordsColumn(this, column));
+				return columns;
+			}
+		}
+
+		IList<IDbObject> IDbTable.Triggers
+		{
+			get { return new IDbObject[0]; }
 		}
 	}
 }

@@ -15,12 +15,31 @@ namespace DevExpress.XtraEditors
 
 		public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
 
+		/// <summary>Whether the caption is drawn above the controls (and takes its room).</summary>
+		public bool ShowCaption
+		{
+			get { return showCaption; }
+			set
+			{
+				showCaption = value;
+				PerformLayout();
+				Invalidate();
+			}
+		}
+
+		private bool showCaption = true;
+
+		private int CaptionHeight
+		{
+			get { return ShowCaption ? Font.Height + 4 : 0; }
+		}
+
 		public override Rectangle DisplayRectangle
 		{
 			get
 			{
 				Rectangle area = base.DisplayRectangle;
-				int caption = Font.Height + 4;
+				int caption = CaptionHeight;
 				return new Rectangle(area.X, area.Y + caption, area.Width, System.Math.Max(0, area.Height - caption));
 			}
 		}
@@ -29,7 +48,7 @@ namespace DevExpress.XtraEditors
 		public override Size GetPreferredSize(Size proposedSize)
 		{
 			Size size = base.GetPreferredSize(proposedSize);
-			return AutoSize ? new Size(size.Width, size.Height + Font.Height + 4) : size;
+			return AutoSize ? new Size(size.Width, size.Height + CaptionHeight) : size;
 		}
 
 		public override string Text
@@ -45,7 +64,8 @@ namespace DevExpress.XtraEditors
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			TextRenderer.DrawText(e.Graphics, Text, Font, new Point(2, 2), ForeColor, TextFormatFlags.HidePrefix);
+			if (ShowCaption)
+				TextRenderer.DrawText(e.Graphics, Text, Font, new Point(2, 2), ForeColor, TextFormatFlags.HidePrefix);
 		}
 	}
 }

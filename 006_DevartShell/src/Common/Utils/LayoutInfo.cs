@@ -9,6 +9,12 @@ namespace Devart.Shell.Common.Utils
 	public enum LayoutInfo
 	{
 		None = 0,
+		/// <summary>
+		/// A comparison dialog that checks its source and target panel and its comparison options: it lays out as
+		/// a plain dialog.
+		/// </summary>
+		CheckSourceTargetControl = 128,
+		CheckCompareOptions = 256,
 		Location = 1,
 		Size = 2,
 		State = 4,

@@ -1,9 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Devart.SytaTor;
-using Devart.SytaTor.Compare.Comparison;
-using Devart.SytaTor.Compare.RowComparison;
-using Devart.SytaTor.CompareProvider.ServiceObjects;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Resources;
@@ -11,7 +8,6 @@ using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
-using Devart.Shell.Texting;
 using DevExpress.XtraEditors;
 
 namespace Devart.SytaTor.Compare.Wizards
@@ -111,7 +107,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// The controller takes the mapping control, so that control must exist before this
 			// line.
 			cqmController = new CustomQueryMappingController(container, this, comparison, spOptionsPresenter, selectedComparisonObject, customMap, mode);
-			CompareProviderSpecifics specifics = container.Resolve<CompareProviderSpecifics>();
+			ComparisonProviderSpecifics specifics = container.Resolve<ComparisonProviderSpecifics>();
 			LayoutInfo = LayoutInfo.CheckSourceTargetControl | LayoutInfo.CheckCompareOptions;
 			stpPresenter = new SourceTargetPanelLargePresenter(sourceTargetPanel);
 			stpPresenter.Initialize(comparison, specifics);

@@ -131,36 +131,36 @@ namespace Devart.SytaTor.Compare.Wizards
             return null;
         }
 
-        // The column mapping and custom query dialogs wait outside the build (DatabaseComparisonCustomColumnMappingForm, CustomQueriesMappingForm); columns are paired by name.
+        // The column mapping dialog waits outside the build (DatabaseComparisonCustomColumnMappingForm); columns are paired by name.
         // protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(DataComparison comparison, IComparisonObject compareObject, IIocContainer container)
         // {
         //     DataComparisonCustomColumnMappingForm customColumnMappingForm = this.CreateForm<DataComparisonCustomColumnMappingForm>();
         //     customColumnMappingForm.Initialize(comparison, compareObject as DataComparisonObject);
         //     return customColumnMappingForm;
         // }
-        //
-        // protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
-        // {
-        //     // In custom query mode a row is preselected only when neither side is a custom query;
-        //     // the other modes preselect any selected row.
-        //     bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
-        //     IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
-        //     // This is captured before the dialog opens so the loading text is hidden only when the
-        //     // dialog creates the first mapping.
-        //     bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
-        //
-        //     Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
-        //
-        //     using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
-        //     {
-        //         form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
-        //         form.ShowDialog(this.Page);
-        //     }
-        //
-        //     UpdateToolbar();
-        //     if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
-        //         this.Page.HideLoadingText();
-        // }
+
+        protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
+        {
+            // In custom query mode a row is preselected only when neither side is a custom query;
+            // the other modes preselect any selected row.
+            bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
+            IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
+            // This is captured before the dialog opens so the loading text is hidden only when the
+            // dialog creates the first mapping.
+            bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
+
+            Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
+
+            using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
+            {
+                form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
+                form.ShowDialog(this.Page);
+            }
+
+            UpdateToolbar();
+            if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
+                this.Page.HideLoadingText();
+        }
 
         protected override void UpdateToolbar()
         {
@@ -190,8 +190,7 @@ namespace Devart.SytaTor.Compare.Wizards
         }
         void OnCustomQuery_Click(object sender, EventArgs e)
         {
-            // The custom query dialog waits outside the build (see EditSqlFilter below).
-            // this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
+            this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
         }
 
         void OnClearWhereFilterClick(object sender, EventArgs e)
@@ -204,7 +203,7 @@ namespace Devart.SytaTor.Compare.Wizards
             }
         }
 
-        // The SQL filter and custom query dialogs wait outside the build (FilterForm: ValueFormatter and the validation types; CustomQueriesMappingForm: the custom query model DbCustomQuery).
+        // The SQL filter dialog waits outside the build (FilterForm: ValueFormatter and the validation types).
         // private void EditSqlFilter()
         // {
         //     DataComparisonObject selectedObject = this.Page.SelectedComparisonObject as DataComparisonObject;
@@ -230,12 +229,12 @@ namespace Devart.SytaTor.Compare.Wizards
         //         this.Page.UpdateTableFocus();
         //     }
         // }
-        //
-        // private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
-        // {
-        //     CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
-        //     return form;
-        // }
+
+        private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
+        {
+            CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
+            return form;
+        }
 
         private static bool IsMappingEqual(IList<IComparisonObject> mapping, IList<IComparisonObject> origMapping)
         {

@@ -61,6 +61,7 @@ namespace Devart.SytaTor.Compare.Wizards
             page.UnMapAllButThisClick += OnUnmapAllButThis;
             page.UnMapAllInvalidClick += OnUnmapAllInvalid;
             page.MapColumns += OnMapColumns;
+            page.MapTablesClick += OnMapTables;
             page.GridView.SelectionChanged += OnSelectionChanged;
             SubscribeComparer(true);
         }
@@ -117,6 +118,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 Page.UnMapAllButThisClick -= OnUnmapAllButThis;
                 Page.UnMapAllInvalidClick -= OnUnmapAllInvalid;
                 Page.MapColumns -= OnMapColumns;
+                Page.MapTablesClick -= OnMapTables;
                 Page.GridView.SelectionChanged -= OnSelectionChanged;
             }
         }
@@ -161,6 +163,14 @@ namespace Devart.SytaTor.Compare.Wizards
         }
 
         /// <summary>
+        /// Opens the objects mapping dialog (Map Objects..., Custom Query...): the pairs it makes are mapped through
+        /// CustomMappingHandler.
+        /// </summary>
+        protected virtual void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
+        {
+        }
+
+        /// <summary>
         /// Whether the pair can be compared as it is mapped.
         /// </summary>
         protected virtual bool IsComparisonObjectValid(IComparisonObject comparisonObject)
@@ -178,7 +188,7 @@ namespace Devart.SytaTor.Compare.Wizards
             Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdRefresh, idle);
             Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdRestore, idle && Comparison.Mapper.MappingDone);
             Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdUnmapTables, idle && Page.GridView.SelectedRowsCount > 0);
-            Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdMapTables, false);
+            Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdMapTables, idle && Comparison.Mapper.MappingDone);
             Page.EnableToolBarButton(DatabaseComparisonMappingPage.CmdFilter, idle);
         }
 
@@ -194,7 +204,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
         /// <summary>
         /// Maps a source table to a target table (the handler a custom mapping dialog calls): the pairs the two had
-        /// are split first.
+        /// are split first, then the two are paired.
         /// </summary>
         protected void CustomMappingHandler(IDbTable source, IDbTable target, bool navigate, IComparisonObject comparisonObjectToRemove)
         {
@@ -203,6 +213,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 if (pair != null)
                     Comparison.Unmap(pair);
             }
+            Comparison.Map(source, target);
             CompareOperations |= CompareOperationType.Map;
             ShowMapping();
         }
@@ -293,6 +304,11 @@ namespace Devart.SytaTor.Compare.Wizards
         private void OnReset(object sender, EventArgs e)
         {
             RunMapping(ResetMapType.ReloadObjectDefinition, true);
+        }
+
+        private void OnMapTables(object sender, EventArgs e)
+        {
+            ShowObjectMappingForm(ShowObjectMappingFormMode.ManuallyMap);
         }
 
         private void OnMapColumns(object sender, EventArgs e)

@@ -100,36 +100,36 @@ namespace Devart.SytaTor.Compare.Wizards
             ((SchemaComparisonWizard)this.ComparisonWizard).SelectedObject = null;
         }
 
-        // The column mapping and objects mapping dialogs wait outside the build (DatabaseComparisonCustomColumnMappingForm, CustomQueriesMappingForm); tables are paired by name.
+        // The column mapping dialog waits outside the build (DatabaseComparisonCustomColumnMappingForm); a table's definition is compared whole.
         // protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(SchemaComparison comparison, IComparisonObject compareObject, IIocContainer container)
         // {
         //     SchemaComparisonCustomColumnMappingForm form = new SchemaComparisonCustomColumnMappingForm(container);
         //     form.Initialize(comparison, compareObject);
         //     return form;
         // }
-        //
-        // protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
-        // {
-        //     Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
-        //
-        //     CustomQueriesMappingForm objectMappingForm = CreateObjectMappingForm();
-        //     // Whatever the requested mode, the form always opens in EditCustomQueries mode; mode
-        //     // only decides whether the current selection is passed in.
-        //     objectMappingForm.Initialize(Comparison, CustomMappingHandler, Page.SourceToTarget,
-        //         (mode == ShowObjectMappingFormMode.EditCustomQueries) ? null : Page.SelectedComparisonObject,
-        //         ShowObjectMappingFormMode.EditCustomQueries, null);
-        //
-        //     objectMappingForm.ShowDialog(Page);
-        //     // ShowDialog does not dispose the form on close, so it is released here before the
-        //     // toolbar is refreshed to reflect any mapping changes.
-        //     objectMappingForm.Dispose();
-        //     UpdateToolbar();
-        // }
-        //
-        // protected virtual CustomQueriesMappingForm CreateObjectMappingForm()
-        // {
-        //     return this.CreateForm<CustomQueriesMappingForm>();
-        // }
+
+        protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
+        {
+            Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
+
+            CustomQueriesMappingForm objectMappingForm = CreateObjectMappingForm();
+            // Whatever the requested mode, the form always opens in EditCustomQueries mode; mode
+            // only decides whether the current selection is passed in.
+            objectMappingForm.Initialize(Comparison, CustomMappingHandler, Page.SourceToTarget,
+                (mode == ShowObjectMappingFormMode.EditCustomQueries) ? null : Page.SelectedComparisonObject,
+                ShowObjectMappingFormMode.EditCustomQueries, null);
+
+            objectMappingForm.ShowDialog(Page);
+            // ShowDialog does not dispose the form on close, so it is released here before the
+            // toolbar is refreshed to reflect any mapping changes.
+            objectMappingForm.Dispose();
+            UpdateToolbar();
+        }
+
+        protected virtual CustomQueriesMappingForm CreateObjectMappingForm()
+        {
+            return this.CreateForm<CustomQueriesMappingForm>();
+        }
     }
 
     /// <summary>

@@ -32,5 +32,7 @@ namespace DevExpress.XtraGrid.Columns
 		public bool ReadOnly { get; set; }
 
 		public bool AllowShowHide { get; set; } = true;
+
+		public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
 	}
 }

@@ -58,6 +58,14 @@ namespace Devart.SytaTor.DbObjects
 
 		public abstract string GetDdlText(object options);
 
+		/// <summary>
+		/// The name after its schema's (Owner), where it has one.
+		/// </summary>
+		public string GetNameWithSchema()
+		{
+			return string.IsNullOrEmpty(Owner) ? Name : Owner + "." + Name;
+		}
+
 		public abstract IDbObject CloneTo(IDbObject target);
 	}
 }

@@ -5,5 +5,9 @@ namespace Devart.SytaTor.DbObjects
 	/// </summary>
 	public interface DbSourceObject : IDbObject
 	{
+		/// <summary>
+		/// The source text as written.
+		/// </summary>
+		string SourceTextInternal { get; set; }
 	}
 }

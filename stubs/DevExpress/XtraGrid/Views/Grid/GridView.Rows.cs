@@ -47,6 +47,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 		}
 
+		/// <summary>Whether the row is shown whole, in part or not at all in the grid's window.</summary>
+		public RowVisibleState IsRowVisible(int rowHandle)
+		{
+			System.Windows.Forms.DataGridView view = GridControl;
+			if (view == null || !IsDataRow(rowHandle) || rowHandle >= view.Rows.Count)
+				return RowVisibleState.Hidden;
+			int whole = view.DisplayedRowCount(false), shown = view.DisplayedRowCount(true), top = TopRowIndex;
+			if (rowHandle >= top && rowHandle < top + whole)
+				return RowVisibleState.Visible;
+			return rowHandle >= top && rowHandle < top + shown ? RowVisibleState.Partially : RowVisibleState.Hidden;
+		}
+
 		public int GetVisibleIndex(int rowHandle) => IsDataRow(rowHandle) ? rowHandle : -1;
 
 		public int GetVisibleRowHandle(int rowVisibleIndex) => IsDataRow(rowVisibleIndex) ? rowVisibleIndex : GridControl.InvalidRowHandle;

@@ -106,7 +106,7 @@ namespace Devart.SytaTor.Compare.MySql
 				return GetDropStatements(target).Concat(GetCreateStatements(source)).ToList();
 			TableParts from = TableParts.Parse(target.Text);
 			TableParts to = TableParts.Parse(source.Text);
-			string table = "ALTER TABLE " + QuoteIdentifier(source.Name) + " ";
+			string table = "ALTER TABLE " + QuoteIdentifier(target.Name) + " ";
 			List<string> statements = new List<string>();
 			List<string> dropForeignKeys = from.Constraints.Where(c => c.Value.Contains("FOREIGN KEY") && !to.Constraints.Contains(c)).Select(c => "DROP FOREIGN KEY " + c.Key).ToList();
 			if (dropForeignKeys.Count > 0)

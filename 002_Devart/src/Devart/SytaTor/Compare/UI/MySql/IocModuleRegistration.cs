@@ -55,8 +55,8 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<MySqlDataComparisonControl, ComparisonControl<DataComparisonObject>>();
 			container.Register<MySqlDataComparisonControl, DataComparisonControl>();
 
-			// container.Register<CustomQueryEditControl, CustomQueryEditControl>();
-			// container.Register<DataObjectsViewControl, DataObjectsViewControl>();
+			container.Register<CustomQueryEditControl, CustomQueryEditControl>();
+			container.Register<DataObjectsViewControl, DataObjectsViewControl>();
 
 			// The keys of the option group controllers are the lookup names; renaming one leaves
 			// that option page unresolved.
@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
 
 			// Schema comparison wizard
 			container.Register<global::Wizards.MySqlDatabaseComparisonDestinationForm, DatabaseComparisonDestinationForm>();
-			// container.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
+			container.Register<CustomQueriesMappingForm, CustomQueriesMappingForm>();
 			container.Register<MySqlSchemaComparisonWizardController, SchemaComparisonWizardController>();
 			container.Register<MySqlSchemaComparisonWizard, ISchemaComparisonWizard>();
 			container.Register<MySqlSchemaSynchronizationWizard, SchemaSynchronizationWizard>();

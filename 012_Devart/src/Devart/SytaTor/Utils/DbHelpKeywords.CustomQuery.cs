@@ -1,0 +1,9 @@
+namespace Devart.SytaTor.Utils
+{
+	public static partial class DbHelpKeywords
+	{
+		public const string CustomObjectMappingForm = "CustomObjectMappingForm";
+
+		public const string CustomQueryMappingForm = "CustomQueryMappingForm";
+	}
+}
