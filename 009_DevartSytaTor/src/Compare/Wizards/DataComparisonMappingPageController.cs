@@ -113,7 +113,7 @@ namespace Devart.SytaTor.Compare.Wizards
             if (findObject.ObjectType == "CustomQuery")
                 return null;
 
-            foreach (DataComparisonObject obj in Comparison.Result.ComparisonObjects)
+            foreach (DataComparisonObject obj in Comparison.Mapper.ComparisonObjects)
             {
                 if (obj.Unmapped)
                     continue;

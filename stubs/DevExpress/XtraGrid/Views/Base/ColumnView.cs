@@ -135,7 +135,18 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		protected virtual void RaiseFocusedRowChanged(int prevFocused, int focusedRowHandle)
 		{
-			FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prevFocused, focusedRowHandle));
+			// A disposed view tells its handlers of nothing (its grid may still rebind as it is freed).
+			if (!IsDisposing)
+				FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prevFocused, focusedRowHandle));
+		}
+
+		/// <summary>The view is being freed or was freed.</summary>
+		public bool IsDisposing { get; private set; }
+
+		protected override void Dispose(bool disposing)
+		{
+			IsDisposing = true;
+			base.Dispose(disposing);
 		}
 
 		protected virtual void RaiseSelectionChanged(DevExpress.Data.SelectionChangedEventArgs e)
