@@ -164,6 +164,118 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// Map Objects on the data mapping page: the tables paired in its dialog (only_source with only_target) are
+		/// compared with each other, row by row.
+		/// </summary>
+		[Fact]
+		public void AnObjectMappedByHandIsComparedWithItsPair()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + ".only_source VALUES (1), (2)", null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + "2.only_target VALUES (2), (3)", null);
+					FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp",
+						page => InDialog(page, typeof(DatabaseComparisonMappingPage), "biMapTables", dialog =>
+						{
+							CustomQueryMappingControl mapping = FindAll<CustomQueryMappingControl>(dialog).Single();
+							FocusObject(mapping.SourceDataObjectsView, "only_source");
+							FocusObject(mapping.TargetDataObjectsView, "only_target");
+							dialog.btOk.PerformClick();
+						}), document =>
+						{
+							DataComparisonObject pair = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "only_source");
+							Assert.Equal("only_target", pair.Target.TableName);
+							Assert.Equal(1, pair.GetRecordsCount(ComparisonState.Equal));
+							Assert.Equal(2, pair.GetRecordsCount(ComparisonState.Source | ComparisonState.Target));
+						});
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Custom Query... on the data mapping page: the rows of the query given on each side are compared by the key
+		/// they carry (the table's primary key), and only those rows.
+		/// </summary>
+		[Fact]
+		public void ACustomQueryIsComparedAsATable()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + ".b VALUES (2, 2)", null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + "2.b VALUES (1, 5, 0)", null);
+					FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp",
+						page => InDialog(page, typeof(DataComparisonMappingPage), "tbCustomQuery", dialog =>
+						{
+							CustomQueryMappingControl mapping = FindAll<CustomQueryMappingControl>(dialog).Single();
+							mapping.IsSourceQuery = mapping.IsTargetQuery = true;
+							mapping.SourceQueryEdit.QueryName = mapping.TargetQueryEdit.QueryName = "Q";
+							mapping.SourceQueryEdit.QueryScript = mapping.TargetQueryEdit.QueryScript = "SELECT id, v FROM b WHERE id < 2";
+							dialog.btOk.PerformClick();
+						}), document =>
+						{
+							DataComparisonObject query = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "Q");
+							Assert.Equal(new[] { "id" }, query.KeyColumns);
+							Assert.Equal(1, query.GetRecordsCount(ComparisonState.Different));
+							Assert.Equal(0, query.GetRecordsCount(ComparisonState.Source | ComparisonState.Target | ComparisonState.Equal));
+						});
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Clicks a button of the mapping page's toolbar that opens the objects mapping dialog, and acts in the dialog
+		/// (closed unless the act closed it).
+		/// </summary>
+		private static void InDialog(Control page, Type owner, string button, Action<CustomQueriesMappingForm> act)
+		{
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					CustomQueriesMappingForm dialog = Application.OpenForms.OfType<CustomQueriesMappingForm>().FirstOrDefault();
+					if (dialog == null)
+						return;
+					user.Stop();
+					try
+					{
+						act(dialog);
+					}
+					finally
+					{
+						if (dialog.DialogResult == DialogResult.None)
+							dialog.Close();
+					}
+				};
+				user.Start();
+				((DevExpress.XtraBars.BarItem)owner.GetField(button, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).PerformClick();
+			}
+		}
+
+		private static void FocusObject(DataObjectsViewControl objects, string name)
+		{
+			DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(objects, "grid").MainView;
+			view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).Single(row => ((IDbObject)view.GetDataRow(row)["colObject"]).Name == name);
+		}
+
+		/// <summary>
 		/// Opens a comparison of the two databases in its document as the studio opens a file; the document shows its
 		/// wizard, where the user goes Next up to the mapping page, acts there and finishes, which closes the wizard.
 		/// check gets the document once its comparison has its result. Returns the pages shown, in order.

@@ -52,8 +52,9 @@ namespace Devart.SytaTor.Compare
 			gbTarget.Text = CompareSR.TargetWord;
 			// The query choice is enabled only for a side whose provider is a live database. Any
 			// other storage type leaves that side on the table-or-view choice.
-			this.rbSourceQuery.Enabled = comparison.SourceProvider.Type == StorageTypes.Database;
-			this.rbTargetQuery.Enabled = comparison.TargetProvider.Type == StorageTypes.Database;
+			// Only a data comparison compares a query's rows.
+			this.rbSourceQuery.Enabled = comparison.SourceProvider.Type == StorageTypes.Database && comparison is IDataComparison;
+			this.rbTargetQuery.Enabled = comparison.TargetProvider.Type == StorageTypes.Database && comparison is IDataComparison;
 
 			this.pnSourceMappingControl.ResumeLayout();
 			this.pnTargetMappingControl.ResumeLayout();
