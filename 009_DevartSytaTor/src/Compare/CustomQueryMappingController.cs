@@ -184,14 +184,14 @@ namespace Devart.SytaTor.Compare
 
 
         /// <summary>
-        /// Reads originalComparisonObject.Source and .Target, so it is only safe when an original
-        /// object exists or NewMapping short-circuits first.
+        /// A new mapping, or one without an original object (nothing was selected when the dialog
+        /// opened), always counts as changed.
         /// </summary>
         private bool Changed
         {
             get
             {
-                return NewMapping(editMode) || IsTypeCast(originalComparisonObject.Source, SourceObject) ||
+                return NewMapping(editMode) || originalComparisonObject == null || IsTypeCast(originalComparisonObject.Source, SourceObject) ||
                                                IsTypeCast(originalComparisonObject.Target, TargetObject);
             }
         }
