@@ -69,11 +69,6 @@ namespace Devart.Shell
 		bool ReadOnly { get; set; }
 
 		/// <summary>
-		/// The selected text's span (lines and columns from 0); empty where nothing is selected.
-		/// </summary>
-		TextSpan Selection { get; }
-
-		/// <summary>
 		/// The screen point of a column of a line.
 		/// </summary>
 		Point TextToScreen(int column, int line);

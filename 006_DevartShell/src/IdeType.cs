@@ -14,6 +14,7 @@ namespace Devart.Shell
 		Normal = Standalone,
 		VisualStudio = VsPackage,
 		VsIde = VsPackage,
+		Visual_Studio = VsPackage,
 		/// <summary>
 		/// The studio that hosts the tools (the comparison's menu entries): the standalone shell.
 		/// </summary>

@@ -88,15 +88,6 @@ namespace Devart.Shell.TextEditors
 			return PointToScreen(PosToClient(column, line));
 		}
 
-		public TextSpan Selection
-		{
-			get
-			{
-				int first = GetLineFromCharIndex(SelectionStart), last = GetLineFromCharIndex(SelectionStart + SelectionLength);
-				return new TextSpan(SelectionStart - GetFirstCharIndexFromLine(first), first, SelectionStart + SelectionLength - GetFirstCharIndexFromLine(last), last);
-			}
-		}
-
 		public bool CanCut
 		{
 			get { return !ReadOnly && SelectionLength > 0; }

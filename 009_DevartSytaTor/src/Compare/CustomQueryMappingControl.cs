@@ -52,8 +52,9 @@ namespace Devart.SytaTor.Compare
 			gbTarget.Text = CompareSR.TargetWord;
 			// The query choice is enabled only for a side whose provider is a live database. Any
 			// other storage type leaves that side on the table-or-view choice.
-			this.rbSourceQuery.Enabled = comparison.SourceProvider.Type == StorageTypes.Database;
-			this.rbTargetQuery.Enabled = comparison.TargetProvider.Type == StorageTypes.Database;
+			// Only a data comparison compares a query's rows.
+			this.rbSourceQuery.Enabled = comparison.SourceProvider.Type == StorageTypes.Database && comparison is IDataComparison;
+			this.rbTargetQuery.Enabled = comparison.TargetProvider.Type == StorageTypes.Database && comparison is IDataComparison;
 
 			this.pnSourceMappingControl.ResumeLayout();
 			this.pnTargetMappingControl.ResumeLayout();
@@ -164,7 +165,7 @@ namespace Devart.SytaTor.Compare
 			// A side whose provider is not a DatabaseMetadataProvider passes a null connection
 			// support to Initialize. Its query radio button is disabled by the constructor in that
 			// case.
-			DatabaseMetadataProvider provider = (isSource ? _comparison.SourceProvider : _comparison.TargetProvider) as DatabaseMetadataProvider;
+			IDatabaseMetadataProvider provider = (isSource ? _comparison.SourceProvider : _comparison.TargetProvider) as IDatabaseMetadataProvider;
 			IDataConnectionSupport connectionSupport = null;
 			if (provider != null)
 				connectionSupport = provider.ConnectionSupport;

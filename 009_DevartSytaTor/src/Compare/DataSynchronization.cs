@@ -37,6 +37,8 @@ namespace Devart.SytaTor.Compare
 				IList<string> keyColumns = table.GetSideNames(table.KeyColumns, !SourceToTargetDirection);
 				// The columns whose values the synchronization writes (the column mapping may leave some as they are).
 				int[] written = Enumerable.Range(0, table.Columns.Count).Where(i => table.IsSynchronized(table.Columns[i])).ToArray();
+				// The side written has its own table: one mapped by hand may be named otherwise.
+				string tableName = (SourceToTargetDirection ? table.Target : table.Source).TableName;
 				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
 				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
 				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
@@ -44,15 +46,15 @@ namespace Devart.SytaTor.Compare
 					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
 					object[] writtenValues = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
 					if (record.State == onlyWritten && deleteRows)
-						statements.Add(Generator.GetDeleteStatement(table.Name, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
+						statements.Add(Generator.GetDeleteStatement(tableName, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
 					else if (record.State == ComparisonState.Different && updateRows)
 					{
 						List<int> changed = record.DifferentColumns.Where(i => written.Contains(i)).ToList();
 						if (changed.Count > 0)
-							statements.Add(Generator.GetUpdateStatement(table.Name, columns, read, changed, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
+							statements.Add(Generator.GetUpdateStatement(tableName, columns, read, changed, keyColumns, keyIndexes.Select(i => writtenValues[i]).ToArray()));
 					}
 					else if (record.State == onlyRead && insertRows)
-						statements.Add(Generator.GetInsertStatement(table.Name, written.Select(i => columns[i]).ToList(), written.Select(i => read[i]).ToArray()));
+						statements.Add(Generator.GetInsertStatement(tableName, written.Select(i => columns[i]).ToList(), written.Select(i => read[i]).ToArray()));
 				}
 			}
 			return statements;

@@ -113,7 +113,7 @@ namespace Devart.SytaTor.Compare.Wizards
             if (findObject.ObjectType == "CustomQuery")
                 return null;
 
-            foreach (DataComparisonObject obj in Comparison.Result.ComparisonObjects)
+            foreach (DataComparisonObject obj in Comparison.Mapper.ComparisonObjects)
             {
                 if (obj.Unmapped)
                     continue;
@@ -138,29 +138,28 @@ namespace Devart.SytaTor.Compare.Wizards
             return customColumnMappingForm;
         }
 
-        // The custom query dialog waits outside the build (CustomQueriesMappingForm).
-        // protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
-        // {
-        //     // In custom query mode a row is preselected only when neither side is a custom query;
-        //     // the other modes preselect any selected row.
-        //     bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
-        //     IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
-        //     // This is captured before the dialog opens so the loading text is hidden only when the
-        //     // dialog creates the first mapping.
-        //     bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
-        //
-        //     Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
-        //
-        //     using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
-        //     {
-        //         form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
-        //         form.ShowDialog(this.Page);
-        //     }
-        //
-        //     UpdateToolbar();
-        //     if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
-        //         this.Page.HideLoadingText();
-        // }
+        protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
+        {
+            // In custom query mode a row is preselected only when neither side is a custom query;
+            // the other modes preselect any selected row.
+            bool selectedObject = this.Page.SelectedComparisonObject != null && (mode != ShowObjectMappingFormMode.ShowWizardChoice || this.Page.SelectedComparisonObject.Source.ObjectType != "CustomQuery" && this.Page.SelectedComparisonObject.Target.ObjectType != "CustomQuery");
+            IComparisonObject preselectComparisonObject = mode == ShowObjectMappingFormMode.Add ? null : (selectedObject ? this.Page.SelectedComparisonObject : null);
+            // This is captured before the dialog opens so the loading text is hidden only when the
+            // dialog creates the first mapping.
+            bool showMappingText = Comparison.Mapper.ComparisonObjects == null || Comparison.Mapper.ComparisonObjects.Count == 0;
+
+            Devart.Shell.Common.Tracer.WriteInfoLine("MappingPage: Edit Custom queries & objects mapping.");
+
+            using (CustomQueriesMappingForm form = CreateCustomQueriesMappingForm())
+            {
+                form.Initialize(this.Comparison, this.CustomMappingHandler, this.Page.SourceToTarget, preselectComparisonObject, mode, null);
+                form.ShowDialog(this.Page);
+            }
+
+            UpdateToolbar();
+            if (showMappingText && this.Comparison.Mapper.ComparisonObjects != null && this.Comparison.Mapper.ComparisonObjects.Count > 0)
+                this.Page.HideLoadingText();
+        }
 
         protected override void UpdateToolbar()
         {
@@ -189,8 +188,7 @@ namespace Devart.SytaTor.Compare.Wizards
         }
         void OnCustomQuery_Click(object sender, EventArgs e)
         {
-            // The custom query dialog waits outside the build (see EditSqlFilter below).
-            // this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
+            this.ShowObjectMappingForm(ShowObjectMappingFormMode.ShowWizardChoice);
         }
 
         void OnClearWhereFilterClick(object sender, EventArgs e)
@@ -229,12 +227,11 @@ namespace Devart.SytaTor.Compare.Wizards
             }
         }
 
-        // The custom query dialog waits outside the build (CustomQueriesMappingForm: the custom query model DbCustomQuery).
-        // private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
-        // {
-        //     CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
-        //     return form;
-        // }
+        private CustomQueriesMappingForm CreateCustomQueriesMappingForm()
+        {
+            CustomQueriesMappingForm form = this.CreateForm<CustomQueriesMappingForm>();
+            return form;
+        }
 
         private static bool IsMappingEqual(IList<IComparisonObject> mapping, IList<IComparisonObject> origMapping)
         {
