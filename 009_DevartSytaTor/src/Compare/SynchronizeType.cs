@@ -25,12 +25,12 @@ namespace Devart.SytaTor.Compare
 		File = SaveToFile,
 		SaveScript = SaveToFile,
 		Script = SaveToFile,
-		GenerateScript = SaveToFile,
+		Edit = SaveToFile,
 		DatabaseToDdl = SaveToFile,
 		Snapshot = SaveToFile,
 		OpenScript = OpenScriptInEditor,
 		Editor = OpenScriptInEditor,
-		Edit = OpenScriptInEditor,
+		GenerateScript = OpenScriptInEditor,
 		ComparisonResultSynchronization = OpenScriptInEditor,
 	}
 }
