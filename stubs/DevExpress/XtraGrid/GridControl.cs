@@ -31,6 +31,7 @@ namespace DevExpress.XtraGrid
 
 		public GridControl()
 		{
+			ViewCollection = new ViewCollection(this);
 			AutoGenerateColumns = false;
 			AllowUserToAddRows = false;
 			AllowUserToDeleteRows = false;
@@ -41,7 +42,7 @@ namespace DevExpress.XtraGrid
 		}
 
 
-		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+		public ViewCollection ViewCollection { get; }
 
 		/// <summary>The record navigator under the grid: the stand-in shows none; its settings are kept.</summary>
 		public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();

@@ -243,7 +243,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		/// <summary>
 		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2", "==" read as "="); it filters rows
-		/// that come from a data table.
+		/// that come from a data table. A column of objects of a class (no simple type) is compared by the objects' text, as
+		/// the grid compares a value with a text, where the row filter could compare no such object.
 		/// </summary>
 		public string ActiveFilterString
 		{
@@ -253,7 +254,13 @@ namespace DevExpress.XtraGrid.Views.Base
 				activeFilterString = value;
 				// The criteria language's "==" is the row filter's "=".
 				if (DataController.ListSource is System.Data.DataView dataView)
-					dataView.RowFilter = (value ?? string.Empty).Replace("==", "=");
+				{
+					string filter = (value ?? string.Empty).Replace("==", "=");
+					foreach (System.Data.DataColumn column in dataView.Table.Columns)
+						if (Type.GetTypeCode(column.DataType) == TypeCode.Object && !column.DataType.IsValueType && column.DataType != typeof(object) && column.DataType != typeof(byte[]))
+							filter = filter.Replace("[" + column.ColumnName + "]", "Convert([" + column.ColumnName + "], 'System.String')");
+					dataView.RowFilter = filter;
+				}
 				GridControl?.BindRows();
 			}
 		}
