@@ -2,7 +2,9 @@ namespace Devart.SytaTor.Controls
 {
 	/// <summary>
 	/// The properties a comparison side (a destination: database, snapshot, scripts folder, repository...) exposes by
-	/// name; each destination supports those its kind has (IDestination.IsPropertySupported).
+	/// name; each destination supports those its kind has (IDestination.IsPropertySupported). Where the callers name one
+	/// property twice, one name is the other's alias (a scripts folder's path, its collation, and its metadata provider,
+	/// which stands for a database side's connection).
 	/// </summary>
 	public enum DestinationProperty
 	{
@@ -12,7 +14,6 @@ namespace Devart.SytaTor.Controls
 		AllowExportAsPackage,
 		AlwaysPrepareProps,
 		Collation,
-		ConnectionCharacterSet,
 		ConnectionStringBuilder,
 		ConnectionSupport,
 		ConnectionType,
@@ -31,11 +32,9 @@ namespace Devart.SytaTor.Controls
 		FileInVersionControlPath,
 		FileName,
 		Folder,
-		FolderPath,
 		IsSchemaMapping,
 		IsSource,
 		IsValid,
-		MetadataProvider,
 		MoveToTop,
 		Options,
 		OptionsMessage,
@@ -68,5 +67,9 @@ namespace Devart.SytaTor.Controls
 		Type,
 		UseScriptsAsPackage,
 		UseScriptsAsPackageCaption,
+
+		ConnectionCharacterSet = DefaultCollation,
+		FolderPath = ScriptsFolder,
+		MetadataProvider = Database,
 	}
 }

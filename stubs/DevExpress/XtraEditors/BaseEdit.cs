@@ -31,6 +31,17 @@ namespace DevExpress.XtraEditors
 		/// <summary>The Windows Forms control this editor stands for.</summary>
 		public Control InnerControl { get; }
 
+		/// <summary>
+		/// Whether the editor is one line of its text high, whatever height its layout gives it (a text editor's auto
+		/// height: a table row lower than the editor does not squeeze it, a taller one does not stretch it).
+		/// </summary>
+		protected virtual bool HasTextHeight => false;
+
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, width, HasTextHeight ? FontHeight + 7 : height, specified);
+		}
+
 		protected abstract Control CreateInnerControl();
 
 		public RepositoryItem Properties => PropertiesCore;

@@ -60,6 +60,8 @@ namespace DevExpress.XtraEditors
 
 		protected override Control CreateInnerControl() => new ComboBox();
 
+		protected override bool HasTextHeight => true;
+
 		public new RepositoryItemComboBox Properties => properties;
 
 		protected override RepositoryItem PropertiesCore => properties;

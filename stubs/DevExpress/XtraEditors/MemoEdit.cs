@@ -31,6 +31,8 @@ namespace DevExpress.XtraEditors
 
 		protected override RepositoryItemTextEdit CreateProperties() => new RepositoryItemMemoEdit();
 
+		protected override bool HasTextHeight => false;
+
 		protected BaseStyleControlViewInfo ViewInfo => new MemoEditViewInfo(this);
 
 		bool IAutoHeightControlEx.AutoHeightEnabled

@@ -21,6 +21,8 @@ namespace DevExpress.XtraEditors
 
 		protected override Control CreateInnerControl() => new TextBox();
 
+		protected override bool HasTextHeight => true;
+
 		public new RepositoryItemTextEdit Properties => properties ?? (properties = CreateProperties());
 
 		protected virtual RepositoryItemTextEdit CreateProperties() => new RepositoryItemTextEdit();

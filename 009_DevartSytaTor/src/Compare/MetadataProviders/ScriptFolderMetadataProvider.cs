@@ -16,6 +16,7 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 	public abstract partial class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
 	{
 		private readonly Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+		private string schemaName;
 
 		protected ScriptFolderMetadataProvider(IIocContainer container)
 		{
@@ -31,7 +32,15 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 
 		public string FolderPath { get; set; }
 
-		public string SchemaName { get; set; }
+		/// <summary>
+		/// The schema the folder's scripts stand for: the one given (the database the folder is written from), else the
+		/// folder's own name, so that a folder compared with a database has a schema to name.
+		/// </summary>
+		public string SchemaName
+		{
+			get { return schemaName ?? (string.IsNullOrEmpty(FolderPath) ? null : Path.GetFileName(FolderPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar))); }
+			set { schemaName = value; }
+		}
 
 		public abstract IServerInformation ServerInformation { get; }
 
