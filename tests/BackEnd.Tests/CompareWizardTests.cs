@@ -179,6 +179,65 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The schema comparison wizard with a scripts folder typed on the target side: Compare is offered, and the document
+		/// it opens lists the database's differences from the folder's scripts.
+		/// </summary>
+		[Fact]
+		public void SchemaComparisonWizardComparesADatabaseWithATypedScriptsFolder()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				string folder = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_folder_" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(Path.Combine(folder, "Tables"));
+				File.WriteAllText(Path.Combine(folder, "Tables", "changed.sql"), "CREATE TABLE `changed` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB;\n");
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".changed (id INT PRIMARY KEY, v INT)", "CREATE TABLE " + Db + ".added (id INT PRIMARY KEY)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					bool offered = false;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+							if (!(shown?.Page is Devart.SytaTor.Compare.Wizards.MySqlSchemaComparisonSourceTargetPage page))
+								return;
+							user.Stop();
+							page.SourceTargetControl.TargetStorageType = StorageTypes.ScriptsFolder;
+							page.SourceTargetControl.TargetDestination.SetProperty(DestinationProperty.ScriptsFolder, folder);
+							Application.DoEvents();
+							offered = Find<Button>(shown, "btnFinish").Enabled;
+							Find<Button>(shown, offered ? "btnFinish" : "btnCancel").PerformClick();
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection, TargetSchema = Db };
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare"), parameters));
+					}
+					Assert.True(offered, string.Join(" / ", messages.Asked));
+					ComparisonDocument<SchemaComparisonObject> document = ServiceManager.Documents.OfType<ComparisonDocument<SchemaComparisonObject>>().Single();
+					DateTime until = DateTime.Now.AddSeconds(30);
+					while ((document.Comparison?.Result == null || document.Comparison.IsRunning) && DateTime.Now < until)
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(20);
+					}
+					Assert.Equal(new[] { ("added", ComparisonState.Source), ("changed", ComparisonState.Different) }, document.Comparison.Result.ComparisonObjects.Select(o => (o.Name, o.State)).OrderBy(o => o.Name));
+					ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					Directory.Delete(folder, true);
+				}
+			});
+		}
+
+		/// <summary>
 		/// The schema synchronization wizard the comparison document opens (the MySQL one the shell registers), on a
 		/// comparison of two databases (a table added, one changed, one dropped): its output page saves the script to the
 		/// file typed, Next leads through the options and the additional scripts (a statement to run after) to the summary
@@ -285,6 +344,84 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
 					File.Delete(file + ".sql");
+				}
+			});
+		}
+
+		/// <summary>
+		/// The synchronization wizard's output page checks the file only of the output to a file: Synchronize with the
+		/// file's name emptied warns and keeps the page; with the script opened in the editor it asks nothing about the
+		/// file box's file, even one that exists, and the wizard finishes.
+		/// </summary>
+		[Fact]
+		public void SynchronizationOutputPageChecksTheFileOfTheFileOutputOnly()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_outsrc", target = Db + "_outtgt";
+				string existing = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_out_" + Guid.NewGuid().ToString("N"));
+				File.WriteAllText(existing + ".sql", "-- kept");
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target, "CREATE TABLE " + source + ".added (id INT PRIMARY KEY)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					comparison.Start();
+					SchemaSynchronization synchronization = (SchemaSynchronization)container.Resolve<ISchemaSynchronization>();
+					synchronization.Initialize(comparison);
+					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
+					wizard.SetDatabaseSynchronization(synchronization);
+					System.Collections.Generic.List<string> refused = null;
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+							if (shown == null || !(shown.Page is Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOutputPage<SchemaComparisonObject>))
+								return;
+							user.Stop();
+							try
+							{
+								Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbSaveToFile").Checked = true;
+								Find<DevExpress.XtraEditors.ButtonEdit>(shown.Page, "edOutFile").Text = string.Empty;
+								Find<Button>(shown, "btnFinish").PerformClick();
+								refused = messages.Asked.ToList();
+								Assert.Same(shown, Application.OpenForms.OfType<WizardForm>().LastOrDefault());
+								messages.Asked.Clear();
+								Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbOpenScriptInEditor").Checked = true;
+								Find<DevExpress.XtraEditors.ButtonEdit>(shown.Page, "edOutFile").Text = existing;
+								Find<Button>(shown, "btnFinish").PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								shown.Close();
+							}
+						};
+						user.Start();
+						wizard.Execute();
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Equal(new[] { ErrorsRes.FileNameIsEmpty }, refused);
+					Assert.Empty(messages.Asked);
+					Assert.False(wizard.Aborted);
+					Assert.Equal(SynchronizeType.OpenScriptInEditor, synchronization.Options.GetValue("SynchronizeType"));
+					Assert.Equal("-- kept", File.ReadAllText(existing + ".sql"));
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(existing + ".sql");
 				}
 			});
 		}

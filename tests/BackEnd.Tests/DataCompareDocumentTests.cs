@@ -143,12 +143,13 @@ namespace BackEnd.Tests
 					Assert.Equal(GlossaryRes.Different, (string)row["Status"]);
 					Assert.Equal("1", (string)row[DataCompareGridView.AllName]);
 
-					// The filter commands show the tables with rows to synchronize, or those without.
+					// The filter commands show the tables with rows to synchronize, or those without; Selected the tables
+					// included in the synchronization, Unselected those left out, with the unmodified columns hidden too.
 					DevExpress.XtraGrid.Views.Grid.GridView tables = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
-					foreach (KeyValuePair<string, int> filter in new Dictionary<string, int> { { "ComparisonFilterEqual", 0 }, { "ComparisonFilterDifferent", 1 }, { "ComparisonFilterAll", 1 } })
+					foreach ((string command, int shown) in new[] { ("ComparisonFilterEqual", 0), ("ComparisonFilterDifferent", 1), ("ComparisonFilterAll", 1), ("ComparisonFilterSelected", 1), ("ComparisonFilterAll", 1), ("HideUnmodifiedColumns", 1), ("ComparisonFilterAll", 1), ("ComparisonFilterUnSelected", 0), ("ComparisonFilterAll", 1), ("HideUnmodifiedColumns", 1) })
 					{
-						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(filter.Key, "DocumentCompare"), null));
-						Assert.Equal(filter.Value, tables.RowCount);
+						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
+						Assert.Equal(shown, tables.RowCount);
 					}
 
 					// Each tab of the results control shows its kind of row; the tabs count them.
