@@ -6,7 +6,7 @@ namespace Devart.Shell
 	/// <summary>
 	/// The window of a document: a form that shows one of the document's views at a time (the control the document makes
 	/// for it); its caption is the document's name, with "*" while the document is modified, brought up to date whenever the
-	/// loop is idle (a text editor marks its document modified without telling).
+	/// loop is idle (a text editor marks its document modified without telling). F3 in it runs Find Next.
 	/// </summary>
 	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
 	{
@@ -130,6 +130,18 @@ namespace Devart.Shell
 		{
 			if (!closing)
 				Close();
+		}
+
+		/// <summary>
+		/// The host's shortcut in a document: F3 runs Edit > Find Next.
+		/// </summary>
+		protected override bool ProcessCmdKey (ref Message msg, Keys keyData)
+		{
+			Core.Interfaces.Services.Command.ICommand findNext = keyData == Keys.F3 ? ServiceManager.Commands?.FindCommand("FindNext", "Standard") : null;
+			if (findNext == null)
+				return base.ProcessCmdKey(ref msg, keyData);
+			ServiceManager.Commands.InvokeCommand(findNext, null);
+			return true;
 		}
 
 		protected override void OnActivated (System.EventArgs e)

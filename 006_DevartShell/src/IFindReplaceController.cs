@@ -10,13 +10,24 @@ namespace Devart.Shell
 		FindReplaceOptions Options { get; set; }
 
 		/// <summary>
+		/// The searchable control the search goes to: the one the user works in, else the one of the document that was
+		/// active when the Find and Replace window was shown; null with none.
+		/// </summary>
+		ISearchable Target { get; }
+
+		/// <summary>
 		/// Shows the Find and Replace window.
 		/// </summary>
 		void ShowFindReplace();
 
 		/// <summary>
-		/// Finds the next match of Pattern in the searchable control that has the focus; false when there is none.
+		/// Finds the next match of Pattern in Target; false when there is none.
 		/// </summary>
 		bool FindNext();
+
+		/// <summary>
+		/// Adds every match of Pattern in Target to results; false when there is none.
+		/// </summary>
+		bool FindAll(ISearchResultSet results);
 	}
 }

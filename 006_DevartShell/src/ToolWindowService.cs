@@ -145,6 +145,7 @@ namespace Devart.Shell
 			private readonly ToolWindowService service;
 			private readonly Func<Control> createControl;
 			private Form form;
+			private int width = 1100;
 
 			public ToolWindow (ToolWindowService service, Type controlType)
 			{
@@ -158,6 +159,7 @@ namespace Devart.Shell
 				this.service = service;
 				createControl = () => (Control)info.CreateToolWindowControl();
 				Caption = info.Caption;
+				width = (info as UI.ToolWindowInfo)?.Width ?? width;
 			}
 
 			public Control HostedControl { get; private set; }
@@ -198,8 +200,9 @@ namespace Devart.Shell
 				{
 					HostedControl = createControl();
 					HostedControl.Dock = DockStyle.Fill;
-					// As wide as a docked tool window of a studio on a common screen: the Search window's panels need ~1030 px.
-					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(1100, 600) };
+					// As wide as its info asks, else as a docked tool window of a studio on a common screen: the Search
+					// window's panels need ~1030 px.
+					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(width, 600) };
 					form.Controls.Add(HostedControl);
 					form.FormClosing += Form_FormClosing;
 					form.Activated += (sender, e) =>

@@ -9,7 +9,7 @@ namespace Devart.Shell.Controls
 {
 	/// <summary>
 	/// Text search over the visible cells of the grid's view, row by row from the cell after the focused one: Find
-	/// focuses the next cell whose text holds the pattern, FindAll collects every such cell.
+	/// focuses the next cell whose text holds the pattern (and selects its row), FindAll collects every such cell.
 	/// </summary>
 	public partial class CustomGridControl : ISearchable, ITargetSelection
 	{
@@ -85,8 +85,7 @@ namespace Devart.Shell.Controls
 				GridColumn column = columns[cell % columns.Count];
 				if (Matches(view, rowHandle, column, parameters))
 				{
-					view.FocusedRowHandle = rowHandle;
-					view.FocusedColumn = column;
+					Select(view, rowHandle, column);
 					return true;
 				}
 			}
@@ -145,12 +144,24 @@ namespace Devart.Shell.Controls
 			ColumnView view = MainView as ColumnView;
 			if (match == null || view == null || match.Target != this)
 				return;
-			view.FocusedRowHandle = match.RowHandle;
-			view.FocusedColumn = match.Column;
+			Select(view, match.RowHandle, match.Column);
 		}
 
 		public void TrackResults(IList<ISearchResult> results)
 		{
+		}
+
+		/// <summary>
+		/// Focuses the cell; a view of several selected rows selects its row alone, so that it shows as the found one.
+		/// </summary>
+		private static void Select(ColumnView view, int rowHandle, GridColumn column)
+		{
+			view.FocusedRowHandle = rowHandle;
+			view.FocusedColumn = column;
+			if (!view.IsMultiSelect)
+				return;
+			view.ClearSelection();
+			view.SelectRow(rowHandle);
 		}
 
 		private static bool Matches(ColumnView view, int rowHandle, GridColumn column, IFindReplaceParameters parameters)
@@ -174,7 +185,8 @@ namespace Devart.Shell.Controls
 				Moniker = grid.Moniker;
 				DocumentView = grid.DocumentView;
 				EditorFactoryId = grid.EditorFactoryId;
-				LocationInfo = string.Format(CultureInfo.CurrentCulture, "({0}, {1})", rowHandle + 1, column.GetCaption());
+				// The caption's first line: a compare grid's caption adds the column's type in markup below its name.
+				LocationInfo = string.Format(CultureInfo.CurrentCulture, "({0}, {1})", rowHandle + 1, column.GetCaption()?.Split('\r', '\n')[0]);
 				Description = text;
 			}
 

@@ -99,8 +99,8 @@ namespace Devart.SytaTor.Compare
         /// <summary>
         /// A column is paired with whichever neighbour is resizable: if the previous column allows
         /// sizing it is the first of the pair, otherwise the column itself is first and the next
-        /// one second. The next column is read before that check, so the focused column must never
-        /// be the last visible one or the indexer throws.
+        /// one second. The next column is read before that check: after the last visible column the
+        /// indexer gives null.
         /// </summary>
         private ValueTuple<GridColumn, GridColumn> GetColumnPair(GridColumn column)
         {

@@ -88,6 +88,17 @@ namespace ErrorList
 			}
 		}
 
+		/// <summary>
+		/// As wide as its boxes and buttons need, not as a docked tool window.
+		/// </summary>
+		public override int? Width
+		{
+			get
+			{
+				return 420;
+			}
+		}
+
 		public override IToolWindowControl CreateToolWindowControl()
 		{
 			return new FindReplaceControl();

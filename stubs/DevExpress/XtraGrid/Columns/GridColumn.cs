@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraGrid.Columns.GridColumn, GridColumnCollection and
+// Stand-in for DevExpress.XtraGrid.Columns.GridColumn, GridColumnCollection, GridColumnReadOnlyCollection and
 // DevExpress.XtraGrid.Views.BandedGrid.BandedGridColumn (DevExpress WinForms is not served): a column of a view,
 // shown as a DataGridView column bound to FieldName.
 using System.Collections.ObjectModel;
@@ -238,6 +238,20 @@ namespace DevExpress.XtraGrid.Columns
 			Add(column);
 			return column;
 		}
+	}
+
+	/// <summary>
+	/// The columns a view shows, in their visible order; an index out of range gives null (the compare grid reads the
+	/// column after its last one).
+	/// </summary>
+	public class GridColumnReadOnlyCollection : System.Collections.Generic.List<GridColumn>
+	{
+		public GridColumnReadOnlyCollection(System.Collections.Generic.IEnumerable<GridColumn> columns)
+			: base(columns)
+		{
+		}
+
+		public new GridColumn this[int index] => index < 0 || index >= Count ? null : base[index];
 	}
 }
 

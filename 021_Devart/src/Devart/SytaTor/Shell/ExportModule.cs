@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Devart.SytaTor.Shell.Options;
 using Devart.SytaTor.Shell.RestoreDocuments;
+using Devart.SytaTor.Shell.Windows;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Window;
 using Devart.Shell.Integration.Interfaces;
@@ -60,7 +61,8 @@ namespace Devart.SytaTor.Shell
 				new ErrorListToolWindowInfo(),
 				new OutputToolWindowInfo(),
 				new PropertyBrowserToolWindowInfo(),
-				new FindReplaceToolWindowInfo()
+				new FindReplaceToolWindowInfo(),
+				new FindResultsToolWindowInfo()
 			});
 		}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -7,10 +8,15 @@ namespace Devart.SytaTor.Shell
 	/// <summary>
 	/// The studio's find and replace: Find and Replace show the Find and Replace window, Find Next finds the pattern
 	/// again, Find Next Selected finds the text selected in the searchable control. The searchable control is the
-	/// focused control of the active form or the nearest of its parents that is an ISearchable.
+	/// outermost ISearchable among the focused control of the active form and its parents (a document's view that hands
+	/// the search to its parts, as the data comparison does, before the part), else the one a document's view hands the
+	/// search to (ITextSearchProvider); where the active form has none (the Find and Replace window itself), the one of
+	/// the document that was active when Find was chosen.
 	/// </summary>
 	public class FindReplaceController : IFindReplaceController, IFindReplaceParameters
 	{
+		private ISearchable findTarget;
+
 		public string Pattern { get; set; }
 
 		public FindReplaceOptions Options { get; set; }
@@ -23,8 +29,12 @@ namespace Devart.SytaTor.Shell
 			commandTarget.RegisterCommandHandlers("FindNextSelected", "Standard", OnFindNextSelected, OnSearchStatus);
 		}
 
+		/// <summary>
+		/// Remembers the searchable control the user works in, else the active document's, for the window to search.
+		/// </summary>
 		public void ShowFindReplace()
 		{
+			findTarget = FindTarget(Form.ActiveForm) ?? FindTarget(ServiceManager.Documents?.ActiveDocument?.Window as Control) ?? findTarget;
 			ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace)?.Show();
 		}
 
@@ -34,15 +44,47 @@ namespace Devart.SytaTor.Shell
 			return target != null && !string.IsNullOrEmpty(Pattern) && target.Find(this);
 		}
 
-		private static ISearchable Target
+		public bool FindAll(ISearchResultSet results)
+		{
+			ISearchable target = Target;
+			return target != null && !string.IsNullOrEmpty(Pattern) && target.FindAll(this, results);
+		}
+
+		public ISearchable Target
 		{
 			get
 			{
-				Control control = Form.ActiveForm?.ActiveControl;
-				while (control != null && !(control is ISearchable))
-					control = control.Parent;
-				return control as ISearchable;
+				Control remembered = findTarget as Control;
+				return FindTarget(Form.ActiveForm) ?? (remembered == null || remembered.IsDisposed ? null : findTarget);
 			}
+		}
+
+		/// <summary>
+		/// The outermost ISearchable among the window's focused control and its parents, else the one a document window's
+		/// view hands the search to; null with none.
+		/// </summary>
+		private static ISearchable FindTarget(Control window)
+		{
+			Control control = window;
+			while (control is ContainerControl container && container.ActiveControl != null)
+				control = container.ActiveControl;
+			ISearchable target = null;
+			for (; control != null; control = control.Parent)
+				target = control as ISearchable ?? target;
+			return target ?? ViewTarget(window as IDocumentWindow);
+		}
+
+		/// <summary>
+		/// The view's search target when it is searchable, else the first of its next targets that is (a schema
+		/// comparison's grid after its text panes).
+		/// </summary>
+		private static ISearchable ViewTarget(IDocumentWindow window)
+		{
+			ITextSearchProvider view = ((Control)window)?.Controls.OfType<ITextSearchProvider>().FirstOrDefault();
+			ITextSearchProvider target = view?.SearchTarget;
+			for (int i = 0; view != null && !(target is ISearchable) && i < view.ItemCount; i++)
+				target = view.NextTarget;
+			return target as ISearchable;
 		}
 
 		private static IFindReplaceController Controller
@@ -63,7 +105,7 @@ namespace Devart.SytaTor.Shell
 		private static void OnFindNextSelected(ICommand command, ref CommandStatus status, object parameter)
 		{
 			IFindReplaceController controller = Controller;
-			controller.Pattern = Target?.CurrentText;
+			controller.Pattern = controller.Target?.CurrentText;
 			controller.FindNext();
 		}
 
@@ -74,7 +116,7 @@ namespace Devart.SytaTor.Shell
 
 		private static void OnSearchStatus(ICommand command, ref CommandStatus status, object parameter)
 		{
-			command.Enabled = Target != null;
+			command.Enabled = Controller.Target != null;
 		}
 	}
 }

@@ -243,6 +243,7 @@ namespace Devart.SytaTor.Shell
 		{
 			commandTarget.RegisterCommandHandlers("ShowErrorList", "Standard", new CommandHandler(cmdShowErrorList_Exec), null);
 			commandTarget.RegisterCommandHandlers("ShowOutput", "Standard", new CommandHandler(cmdShowOutput_Exec), null);
+			commandTarget.RegisterCommandHandlers("ShowFindResults", "Standard", new CommandHandler(cmdShowFindResults_Exec), null);
 			commandTarget.RegisterCommandHandlers("Options", "Standard", new CommandHandler(cmdOptions_Exec), null);
 			FindReplaceController.RegisterCommandHandlers(commandTarget);
 			commandTarget.RegisterCommandHandlers("NewDefaultDocument", "Standard", new CommandHandler(cmdNewSql_Exec), null);
@@ -263,6 +264,11 @@ namespace Devart.SytaTor.Shell
 		private static void cmdShowOutput_Exec(ICommand command, ref CommandStatus status, object args)
 		{
 			ServiceManager.Windows.FindToolWindow(ToolWindows.Output).Show();
+		}
+
+		private static void cmdShowFindResults_Exec(ICommand command, ref CommandStatus status, object args)
+		{
+			ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindResults).Show();
 		}
 
 		private static void cmdOptions_Exec(ICommand command, ref CommandStatus status, object args)

@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		}
 
 		/// <summary>The shown columns in their visible order.</summary>
-		public System.Collections.Generic.IList<GridColumn> VisibleColumns => System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(Columns, c => c.Visible), c => c.VisibleIndex));
+		public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(Columns, c => c.Visible), c => c.VisibleIndex));
 
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 
