@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Common.MySql;
+using DevExpress.XtraGrid.Views.Base;
+using ErrorList;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	/// <summary>
+	/// Edit > Find in the studio: the Find and Replace window searches the data comparison document that was active
+	/// when Find was chosen.
+	/// </summary>
+	public class FindReplaceTests
+	{
+		private const string Db = "backend_find";
+
+		private static void Pump(Func<bool> done, Func<string> state = null)
+		{
+			DateTime until = DateTime.Now.AddSeconds(30);
+			while (!done() && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(done(), "Timed out. " + state?.Invoke());
+		}
+
+		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (T inner in FindAll<T>(child))
+					yield return inner;
+			}
+		}
+
+		[Fact]
+		public void FindNextSelectsTheMatchingRowOfTheDataComparison()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_src", target = Db + "_tgt";
+				string file = Path.Combine(Path.GetTempPath(), "backend_find_" + Guid.NewGuid().ToString("N") + ".dcomp");
+				foreach (string statement in new[]
+				{
+					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".animals (id INT PRIMARY KEY, name VARCHAR(20))",
+					"CREATE TABLE " + target + ".animals (id INT PRIMARY KEY, name VARCHAR(20))",
+					"INSERT INTO " + source + ".animals VALUES (1, 'lion'), (2, 'zebra'), (3, 'okapi')",
+					"INSERT INTO " + target + ".animals VALUES (1, 'lion'), (2, 'horse'), (3, 'okapi')",
+				})
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				ComparisonDocument<DataComparisonObject> document = null;
+				try
+				{
+					IDataComparison saved = container.Resolve<IDataComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+
+					// The document shows its comparison wizard; its Finish compares.
+					using (Timer user = new Timer { Interval = 200 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
+							Button finish = wizard?.Page == null ? null : (Button)wizard.Controls.Find("btnFinish", true).Single();
+							if (finish != null && finish.Enabled)
+								finish.PerformClick();
+						};
+						user.Start();
+						Assert.True(shell.OpenFile(file, null));
+						document = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.FindDocument(file);
+						Pump(() => document.Comparison?.Result != null && !document.Comparison.IsRunning, () => "comparing");
+					}
+					// The user clicks the table's row: the details show its records.
+					ColumnView tables = (ColumnView)FindAll<DevExpress.XtraGrid.GridControl>(document.ComparisonControl).First(g => g.MainView is DataCompareGridView).MainView;
+					Pump(() => tables.RowCount == 1, () => "tables " + tables.RowCount + " focused " + tables.FocusedRowHandle);
+					tables.FocusedRowHandle = 0;
+					CompareGridControl records = null;
+					ColumnView view = null;
+					Pump(() => (view = (records = FindAll<CompareGridControl>(document.ComparisonControl).FirstOrDefault(g => g.Visible))?.MainView as ColumnView) != null && view.RowCount == 3, () => "focused " + tables.FocusedRowHandle + "; " + string.Join(", ", FindAll<CompareGridControl>(document.ComparisonControl).Select(g => g.Visible + " " + ((g.MainView as ColumnView)?.RowCount ?? -1))));
+
+					// Edit > Find, then the window's Find Next on "zebra": the row that holds it is the selected one.
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Find", "Standard"), null));
+					FindReplaceControl find = (FindReplaceControl)ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace).HostedControl;
+					find.FindWhat.Text = "zebra";
+					find.FindNextButton.PerformClick();
+					Assert.Equal("zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
+					int found = view.FocusedRowHandle;
+
+					// A term found nowhere leaves the selection where it was.
+					find.FindWhat.Text = "giraffe";
+					find.FindNextButton.PerformClick();
+					Assert.Equal(found, view.FocusedRowHandle);
+					Assert.Equal("zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
+				}
+				finally
+				{
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+					File.Delete(file);
+				}
+			});
+		}
+	}
+}
