@@ -1,23 +1,18 @@
-using Devart.SytaTor.Common.MySql.Constants;
+using static Devart.SytaTor.Common.MySql.Constants;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using Devart.SytaTor.Common.CodeCompletion;
+using Devart.ComponentModel;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.MySql;
 using Devart.Shell;
-using Devart.SytaTor.Forms;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.Controls;
-using Devart.SytaTor.Drawing;
-using Devart.SytaTor.Common.MySql.Forms;
 using Devart.SytaTor.Compare.MySql;
-using Devart.CompareLibrary;
-using Devart.CompareLibrary.MySql;
 
 
 namespace Devart.SytaTor.Controls

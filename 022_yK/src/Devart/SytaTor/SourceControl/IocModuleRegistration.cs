@@ -5,8 +5,8 @@ namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
 	/// The services source control shares across providers: one version-control client manager,
-	/// one repository list and one link store (the source-control service) for the program, and the
-	/// repository editor.
+	/// one repository list and one link store (the source-control service) for the program, the
+	/// repository editor and the repository box of a comparison side.
 	/// </summary>
 	[IocRegistration(Feature = "SourceControl")]
 	public class IocModuleRegistration : IIocModuleRegistration
@@ -16,6 +16,7 @@ namespace Devart.SytaTor.SourceControl
 			builder.RegisterSingletone<VersionControlClientManager, IVersionControlClientManager>();
 			builder.RegisterSingletone<VersionControlService, IVersionControlService>();
 			builder.Register<RepositoryEditorForm, IRepositoryEditorForm>();
+			builder.Register<VersionControlSelector, Devart.SytaTor.Controls.IVersionControlSelector>();
 			builder.RegisterSingletone<yK.SourceControlService, ISourceControlService>();
 		}
 	}

@@ -18,6 +18,7 @@ namespace Devart.SytaTor.Compare.MySql
 			Container.Register<MySqlDmlGenerator, IDmlGenerator>();
 			Container.Register<MySqlDatabaseMetadataProvider, IDatabaseMetadataProvider>();
 			Container.Register<MySqlScriptsFolderMetadataProvider, IScriptFolderMetadataProvider>();
+			Container.Register<MySqlSourceControlMetadataProvider, ISourceControlMetadataProvider>();
 			Container.Register<MySqlSchemaComparison, ISchemaComparison>();
 			Container.Register<DataComparison, IDataComparison>();
 			Container.Register<SchemaSynchronization, ISchemaSynchronization>();

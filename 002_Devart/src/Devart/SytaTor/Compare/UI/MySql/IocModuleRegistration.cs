@@ -33,7 +33,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<ScriptsFolderCmdEditorBuilder, ScriptsFolderCmdEditorBuilder>();
 			container.Register<ScriptsFolderCmdEditorModel, ScriptsFolderCmdEditorModel>();
 			container.Register<MySqlScriptsFolderDestinationControl, ScriptsFolderDestinationControl>();
-			// container.Register<MySqlSourceControlDestinationControl, SourceControlDestinationControl>();
+			container.Register<MySqlSourceControlDestinationControl, SourceControlDestinationControl>();
 
 			// container.Register<DataSourceExportForm, IDataSourceExportForm>();
 			// container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
