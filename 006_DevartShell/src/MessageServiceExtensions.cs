@@ -24,8 +24,16 @@ namespace Devart.Shell
 
 		public static void ShowInformation (this IMessageService messages, IWin32Window owner, string text)
 		{
+			messages.ShowMessage(owner, text, MessageIcon.Information);
+		}
+
+		/// <summary>
+		/// Shows the text with the icon and an OK button.
+		/// </summary>
+		public static void ShowMessage (this IMessageService messages, IWin32Window owner, string text, MessageIcon icon)
+		{
 			bool checkBoxValue = false;
-			messages.ShowMessage(owner, text, null, null, new[] { "OK" }, 0, 0, MessageIcon.Information, null, ref checkBoxValue);
+			messages.ShowMessage(owner, text, null, null, new[] { "OK" }, 0, 0, icon, null, ref checkBoxValue);
 		}
 	}
 }

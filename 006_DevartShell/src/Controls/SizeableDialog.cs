@@ -11,6 +11,11 @@ namespace Devart.Shell.Controls
 	{
 		private LayoutInfo layoutInfo;
 
+		/// <summary>
+		/// Whether the dialog keeps its state in the registry (LoadRegistryAdditionalInfo, SaveRegistryAdditionalInfo).
+		/// </summary>
+		protected bool useRegistrySaving;
+
 		public SizeableDialog()
 		{
 			ShowInTaskbar = false;
@@ -38,6 +43,40 @@ namespace Devart.Shell.Controls
 		protected virtual string HelpKeyword
 		{
 			get { return null; }
+		}
+
+		/// <summary>
+		/// Reads the dialog's kept state (HKCU, under the shell's registry root, Dialogs\&lt;Name&gt;) as it loads.
+		/// </summary>
+		protected virtual void LoadRegistryAdditionalInfo(Microsoft.Win32.RegistryKey key)
+		{
+		}
+
+		/// <summary>
+		/// Keeps the dialog's state in the registry key LoadRegistryAdditionalInfo reads, as it closes.
+		/// </summary>
+		protected virtual void SaveRegistryAdditionalInfo(Microsoft.Win32.RegistryKey key)
+		{
+		}
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			if (useRegistrySaving && ServiceManager.Shell != null)
+			{
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" + Name))
+					LoadRegistryAdditionalInfo(key);
+			}
+			base.OnLoad(e);
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			if (useRegistrySaving && ServiceManager.Shell != null)
+			{
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" + Name))
+					SaveRegistryAdditionalInfo(key);
+			}
+			base.OnFormClosed(e);
 		}
 
 		private System.ComponentModel.IContainer extraComponents;

@@ -82,6 +82,21 @@ namespace Devart.SytaTor.Compare
             }
         }
 
+        // The view model's names of the dialog's controls.
+        internal DSimpleButton CloseButton => btCancel;
+
+        internal DSimpleButton ButtonOptions => btScriptsFolderStructure;
+
+        internal DButtonEdit cbDestinationPath => edPath;
+
+        internal DImageComboBoxEdit cbSources => cbSourceType;
+
+        internal DImageComboBoxEdit cbDestination => cbDestinationType;
+
+        internal DProgressBarControl processBar => pbProgress;
+
+        internal DLabelControl lbProcessObject => lbOperationType;
+
         [SuppressMessage("ReSharper", "UnusedMember.Local")]
         internal DSimpleButton CancelDialogButton
         {
@@ -447,8 +462,8 @@ namespace Devart.SytaTor.Compare
                     };
                     // These are two-way bindings: the getter fills the editor and the setter
                     // pushes the user's choice back into the model.
-                    dbDestination.Bind(DestinationProperty.Server, _model, x => x.Connection, (m, v) => { m.Connection = v; });
-                    dbDestination.Bind(DestinationProperty.Database, _model, x => x.Database, (m, v) => { m.Database = v; });
+                    dbDestination.Bind(DestinationProperty.ConnectionSupport, _model, x => x.Connection, (m, v) => { m.Connection = v; });
+                    dbDestination.Bind(DestinationProperty.SchemaName, _model, x => x.Database, (m, v) => { m.Database = v; });
                     control = dbDestination;
 
                     break;
@@ -458,7 +473,7 @@ namespace Devart.SytaTor.Compare
                     snapshotControl.SetProperty(DestinationProperty.IsSource, true);
                     // Reads the shared SourcePath but writes SourceSnapshotPath, so each source
                     // type updates only its own path in the model.
-                    snapshotControl.Bind(DestinationProperty.File, _model, x => x.SourcePath, (m, v) => { m.SourceSnapshotPath = v; });
+                    snapshotControl.Bind(DestinationProperty.SnapshotPath, _model, x => x.SourcePath, (m, v) => { m.SourceSnapshotPath = v; });
                     control = snapshotControl;
                     break;
                 case StorageTypes.Folder:
@@ -469,7 +484,7 @@ namespace Devart.SytaTor.Compare
                     folderControl.SetProperty(DestinationProperty.IsSource, true);
                     // As with the snapshot editor, the getter is the shared SourcePath and the
                     // setter is the folder-specific path.
-                    folderControl.Bind(DestinationProperty.Path, _model, x => x.SourcePath, (m, v) => { m.SourceFolderPath = v; });
+                    folderControl.Bind(DestinationProperty.ScriptsFolder, _model, x => x.SourcePath, (m, v) => { m.SourceFolderPath = v; });
                     control = folderControl;
                     break;
             }
@@ -573,20 +588,11 @@ namespace Devart.SytaTor.Compare
             {
                 return _model.Caption;
             }
-
-            // Writes are ignored. The caption always comes from the model through the Text
-            // binding.
-            set
-            {
-            }
         }
 
-        bool IWindow.Close()
+        void IWindow.Close()
         {
             Close();
-            // Close can be cancelled by a Closing handler. The result reports whether the window
-            // actually went away.
-            return !Visible;
         }
 
         void IWindow.Show()
@@ -602,18 +608,6 @@ namespace Devart.SytaTor.Compare
             {
                 return Visible;
             }
-        }
-
-        event EventHandler IWindow.Closed
-        {
-            add { Closed += value; }
-            remove { Closed -= value; }
-        }
-
-        event CancelEventHandler IWindow.Closing
-        {
-            add { Closing += value; }
-            remove { Closing -= value; }
         }
 
         #endregion
@@ -721,9 +715,9 @@ namespace Devart.SytaTor.Compare
             // The image list is required below by the error label and the command-line button.
             Argument.VerifyNotNull(ServiceManager.Images, "Images");
 
-            var lnSource = new DSeparator(CompareRes.DataSourceExportForm_lnSource_Text, HorzAlignment.Default) { Name = nameof(lnSource) };
+            var lnSource = new DSeparator(CompareRes.DataSourceExportForm_lnSource_Text, HorzAlignment.Default) { Name = "lnSource" };
 
-            var lbSourceType = new DLabelControl() { Name = nameof(lbSourceType), Text = CompareRes.DataSourceExportForm_lbSourceType_Text };
+            var lbSourceType = new DLabelControl() { Name = "lbSourceType", Text = CompareRes.DataSourceExportForm_lbSourceType_Text };
             this.cbSourceType = new DImageComboBoxEdit() { Name = nameof(cbSourceType), Margin = new Padding(4, 0, 4, 4) };
             this.chkDecrypt = new DCheckEdit() { Name = nameof(chkDecrypt) };
             this.chkDecrypt.Properties.AutoWidth = true;
@@ -739,9 +733,9 @@ namespace Devart.SytaTor.Compare
             tlpSource.Controls.Add(chkDecrypt, 0, 3);
             tlpSource.ResumeLayout(false);
 
-            var lnDestination = new DSeparator(CompareRes.DataSourceExportForm_lnDestination_Text, HorzAlignment.Default) { Name = nameof(lnDestination) };
+            var lnDestination = new DSeparator(CompareRes.DataSourceExportForm_lnDestination_Text, HorzAlignment.Default) { Name = "lnDestination" };
 
-            var lbDestinationType = new DLabelControl() { Name = nameof(lbDestinationType), Text = CompareRes.DataSourceExportForm_lbDestinationType_Text };
+            var lbDestinationType = new DLabelControl() { Name = "lbDestinationType", Text = CompareRes.DataSourceExportForm_lbDestinationType_Text };
             this.cbDestinationType = new DImageComboBoxEdit() { Name = nameof(cbDestinationType), Margin = new Padding(4, 0, 4, 4) };
             this.lbDestinationPath = new DLabelControl() { Name = nameof(lbDestinationPath), Text = CompareRes.DataSourceExportForm_lbDestinationPath_Text };
             this.edPath = new DButtonEdit() { Name = nameof(edPath), Margin = new Padding(4, 0, 4, 4) };
@@ -833,8 +827,8 @@ namespace Devart.SytaTor.Compare
             tlpButtons.Controls.Add(btOk, 1, 1);
             tlpButtons.Controls.Add(btCancel, 2, 1);
             tlpButtons.ResumeLayout(false);
-            var lnButtons = new DSeparator(LabelLineOrientation.Horizontal) { Name = nameof(lnButtons), Margin = Padding.Empty };
-            var tlpMain = new DTableLayoutPanel { Name = nameof(tlpMain) };
+            var lnButtons = new DSeparator(LabelLineOrientation.Horizontal) { Name = "lnButtons", Margin = Padding.Empty };
+            var tlpMain = new DTableLayoutPanel { Name = "tlpMain" };
             tlpMain.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100)));
             tlpMain.InitRowStyles(3, (0, new RowStyle(SizeType.Percent, 100)));
             tlpMain.SuspendLayout();

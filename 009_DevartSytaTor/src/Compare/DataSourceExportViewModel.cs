@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.ComponentModel.MVVM;
 using Devart.Shell;
+using Devart.Shell.Common.AsyncOperation;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using System.IO;
@@ -385,6 +386,14 @@ public class DataSourceExportViewModel : ViewModelBase
         view.cbDestinationPath.ButtonClick += (o, e) => btnDestinationPath_Click();
         view.cbDestinationPath.KeyPress += cbDestinationPath_KeyPress;
         view.FormClosing += View_FormClosing;
+    }
+
+    /// <summary>
+    /// Fills the dialog's source and destination lists from the model and shows its source.
+    /// </summary>
+    public void SyncStorageObjects()
+    {
+        UpdateSource();
     }
 
     internal void UpdateSource()

@@ -9,10 +9,19 @@ namespace DevExpress.XtraEditors
 		/// <summary>How the bar is drawn; the Windows Forms bar draws itself, so these are kept only.</summary>
 		public DevExpress.XtraEditors.Repository.RepositoryItemProgressBar Properties { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemProgressBar();
 
+		public event System.EventHandler PositionChanged;
+
 		public int Position
 		{
 			get { return Value; }
-			set { Value = System.Math.Max(Minimum, System.Math.Min(Maximum, value)); }
+			set
+			{
+				int position = System.Math.Max(Minimum, System.Math.Min(Maximum, value));
+				if (position == Value)
+					return;
+				Value = position;
+				PositionChanged?.Invoke(this, System.EventArgs.Empty);
+			}
 		}
 	}
 }

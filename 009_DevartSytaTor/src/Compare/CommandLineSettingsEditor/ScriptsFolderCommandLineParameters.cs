@@ -10,6 +10,8 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
 	{
 		public string DatabaseName { get; set; }
 
+		public bool NeedDecrypt { get; set; }
+
 		public string Path { get; set; }
 
 		public bool IncludeData { get; set; }

@@ -10,5 +10,12 @@ namespace Devart.SytaTor
 		/// false for an arguments file or a single switch).
 		/// </summary>
 		public bool NeedAssemblyName { get; set; } = true;
+
+		public System.Guid ProviderId { get; set; }
+
+		/// <summary>
+		/// The window the editor of the command line is shown in.
+		/// </summary>
+		public System.Windows.Forms.IWin32Window Parent { get; set; }
 	}
 }

@@ -9,6 +9,8 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		public DefaultBoolean AllowAnimationOnValueChanged { get; set; }
 
+		public int Maximum { get; set; } = 100;
+
 		public BorderStyles BorderStyle { get; set; }
 
 		public bool FlowAnimationEnabled { get; set; }

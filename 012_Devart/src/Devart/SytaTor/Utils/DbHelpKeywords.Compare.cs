@@ -11,5 +11,7 @@ namespace Devart.SytaTor.Utils
 		public const string DataComparisonProgress = "DataComparisonProgress";
 
 		public const string SchemaUpdateScriptWindow = "SchemaUpdateScriptWindow";
+
+		public const string DataSourceExportForm = "DataSourceExportForm";
 	}
 }

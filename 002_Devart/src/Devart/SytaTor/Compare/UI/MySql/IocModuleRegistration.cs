@@ -5,6 +5,7 @@ using Devart.SytaTor.Compare.Wizards;
 using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MySql;
+using Devart.SytaTor.Compare.UI.MySqlSupport;
 using LCB6;
 
 namespace Devart.SytaTor.Compare.UI.MySql
@@ -35,8 +36,8 @@ namespace Devart.SytaTor.Compare.UI.MySql
 			container.Register<MySqlScriptsFolderDestinationControl, ScriptsFolderDestinationControl>();
 			container.Register<MySqlSourceControlDestinationControl, SourceControlDestinationControl>();
 
-			// container.Register<DataSourceExportForm, IDataSourceExportForm>();
-			// container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
+			container.Register<DataSourceExportForm, IDataSourceExportForm>();
+			container.Register<MySqlDataSourceExportViewModel, DataSourceExportViewModel>();
 			// Data comparison wizard
 			container.Register<MySqlDataComparisonWizard, IDataComparisonWizard>();
 			container.Register<MySqlDataSynchronizationWizard, DatabaseSynchronizationWizard<DataComparisonObject>>();

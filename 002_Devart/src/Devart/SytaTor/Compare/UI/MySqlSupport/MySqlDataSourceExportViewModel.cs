@@ -1,6 +1,5 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
-using Devart.SytaTor.Compare.Cache;
 using Devart.SytaTor.DbObjects.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
