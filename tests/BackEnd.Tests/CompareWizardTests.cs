@@ -289,6 +289,80 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The export dialog the scripts folder side's "..." opens (registered for IDataSourceExportForm), on a database:
+		/// OK with no destination keeps it open with its message; OK with a new folder (created on Yes) writes one script
+		/// an object, closes it with the folder, and the database compares equal to that folder.
+		/// </summary>
+		[Fact]
+		public void ExportDialogWritesAScriptsFolderEqualToTheDatabase()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string folder = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_export_" + Guid.NewGuid().ToString("N"));
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					string emptyError = null;
+					bool stayedOpen = false;
+					DialogResult result;
+					using (IDataSourceExportForm form = container.Resolve<IDataSourceExportForm>())
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						DataSourceExportForm shown = Assert.IsType<DataSourceExportForm>(form);
+						form.InitFromDb(connection, Db, StorageTypes.Scripts);
+						user.Tick += (sender, e) =>
+						{
+							if (!shown.Visible || !shown.OkButton.Enabled)
+								return;
+							if (emptyError == null)
+							{
+								shown.PathEdit.Text = string.Empty;
+								shown.OkButton.PerformClick();
+								emptyError = shown.Error;
+								stayedOpen = shown.Visible;
+								shown.PathEdit.Text = folder;
+							}
+							else
+							{
+								user.Stop();
+								shown.OkButton.PerformClick();
+							}
+						};
+						user.Start();
+						result = form.ShowDialog();
+						Assert.Equal(folder, form.DestinationPath);
+					}
+					Assert.Equal(ErrorsRes.EmptyDirectory, emptyError);
+					Assert.True(stayedOpen);
+					Assert.Equal(DialogResult.OK, result);
+					Assert.True(File.Exists(Path.Combine(folder, "Tables", "t.sql")));
+					Assert.True(File.Exists(Path.Combine(folder, "Views", "w.sql")));
+
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					IScriptFolderMetadataProvider scripts = container.Resolve<IScriptFolderMetadataProvider>();
+					scripts.FolderPath = folder;
+					comparison.TargetProvider = scripts;
+					comparison.Start();
+					Assert.Equal(new[] { "t", "w" }, comparison.Result.ComparisonObjects.Select(o => o.Name).OrderBy(n => n));
+					Assert.All(comparison.Result.ComparisonObjects, o => Assert.Equal(ComparisonState.Equal, o.State));
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			});
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();

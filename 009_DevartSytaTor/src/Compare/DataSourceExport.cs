@@ -55,8 +55,16 @@ namespace Devart.SytaTor.Compare
 				WriteScriptsFolder(source);
 			}
 			RaiseEvent(Progress, this, new StorageProgressEventArgs(ProcessType.SavingSnapshot, 100));
-			if (!CancelRequested)
+		}
+
+		/// <summary>
+		/// Completed comes once the run is over (before Done), when it wrote its destination and was not cancelled.
+		/// </summary>
+		protected override void OnDone(AsyncOperationEventArgs e)
+		{
+			if (HasCompleted && !CancelRequested)
 				RaiseEvent(Completed, this, new AsyncOperationEventArgs(this));
+			base.OnDone(e);
 		}
 
 		private IMetadataProvider CreateSource()

@@ -27,7 +27,7 @@ public class DataSourceExportViewModel : ViewModelBase
     protected DataSourceExportForm view;
     private readonly DataSourceExportModel _model;
     private readonly List<StorageTypeItem> sourceItemsCache;
-    private List<StorageTypeItem> destinationItemCache;
+    private List<StorageTypeItem> destinationItemCache = new List<StorageTypeItem>();
     /// <summary>
     /// Set once the user types into the destination path box or picks a different file in the save
     /// dialog; while it is set, CheckDestinationPath leaves the path alone instead of renaming it

@@ -56,6 +56,10 @@ namespace DevExpress.XtraEditors
 			};
 		}
 
+		private object settingValue;
+
+		private bool assigning;
+
 		public ComboBox ComboBox => (ComboBox)InnerControl;
 
 		protected override Control CreateInnerControl() => new ComboBox();
@@ -85,7 +89,7 @@ namespace DevExpress.XtraEditors
 				if (!editorButton.Visible || editorButton.Kind == ButtonPredefines.Combo || editorButton.Kind == ButtonPredefines.DropDown || !Enum.IsDefined(typeof(ButtonPredefines), editorButton.Kind))
 					continue;
 				EditorButton current = editorButton;
-				Button button = new Button { Width = 20, Text = string.IsNullOrEmpty(current.Caption) ? "…" : current.Caption, AccessibleName = current.ToolTip, Margin = Padding.Empty, Enabled = current.Enabled };
+				Button button = new Button { Width = 20, Text = !string.IsNullOrEmpty(current.Caption) ? current.Caption : current.Kind == ButtonPredefines.Plus ? "+" : "…", AccessibleName = current.ToolTip, Margin = Padding.Empty, Enabled = current.Enabled };
 				buttonTips.SetToolTip(button, current.ToolTip);
 				button.Click += (sender, args) => buttonProperties.RaiseButtonClick(this, current);
 				buttonPanel.Controls.Add(button);
@@ -111,7 +115,8 @@ namespace DevExpress.XtraEditors
 		public int SelectedIndex
 		{
 			get { FillItems(); return ComboBox.SelectedIndex; }
-			set { FillItems(); ComboBox.SelectedIndex = value; }
+			// An index past the list (a binding read before the list is filled) chooses none.
+			set { FillItems(); ComboBox.SelectedIndex = value < ComboBox.Items.Count ? value : -1; }
 		}
 
 		public object SelectedItem
@@ -122,10 +127,13 @@ namespace DevExpress.XtraEditors
 
 		public override object EditValue
 		{
-			get { return base.EditValue; }
+			// While a value is set, the list's change events already read it.
+			get { return assigning ? settingValue : base.EditValue; }
 			set
 			{
 				// The list shows the value given; its own change events don't write a value back meanwhile.
+				settingValue = value;
+				assigning = true;
 				setting = true;
 				try
 				{
@@ -138,6 +146,7 @@ namespace DevExpress.XtraEditors
 				}
 				finally
 				{
+					assigning = false;
 					setting = false;
 				}
 				base.EditValue = value;

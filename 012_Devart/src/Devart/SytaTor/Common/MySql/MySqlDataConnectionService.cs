@@ -23,7 +23,7 @@ namespace Devart.SytaTor.Common.MySql
 
 		public IEnumerable<IDataConnection> GetConnections(string providerId)
 		{
-			return providerId == null || providerId == Constants.MySqlProviderId ? GetConnections() : Enumerable.Empty<IDataConnection>();
+			return providerId == null || providerId == Constants.MySqlProviderId || providerId == MySqlDatabaseProvider.Id.ToString("D") ? GetConnections() : Enumerable.Empty<IDataConnection>();
 		}
 
 		public IDataConnection GetDefaultConnection(string providerId)
