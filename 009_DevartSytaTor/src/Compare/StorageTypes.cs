@@ -21,6 +21,8 @@ namespace Devart.SytaTor.Compare
 		History = 1024,
 		PreStaging = 2048,
 		StatefulStaging = 4096,
+		// A single script file, which the comparison wizards list apart from a scripts folder.
+		ScriptFile = 8192,
 
 		DatabaseConnection = Database,
 		Connection = Database,
@@ -31,7 +33,6 @@ namespace Devart.SytaTor.Compare
 		MySqlScriptsFolder = ScriptsFolder,
 		Folder = ScriptsFolder,
 		Scripts = ScriptsFolder,
-		ScriptFile = ScriptsFolder,
 		FileStorage = Snapshot,
 		File = Snapshot,
 		DataFile = Snapshot,

@@ -161,6 +161,7 @@ namespace Devart.SytaTor.Controls
         public override bool IsPropertySupported(DestinationProperty property)
         {
             return property == DestinationProperty.ScriptsFolder ||
+                   property == DestinationProperty.FolderPath ||
                    property == DestinationProperty.ServerVersion ||
                    property == DestinationProperty.DefaultCollation ||
                    property == DestinationProperty.AllowBrowseScriptsFolder ||
@@ -173,12 +174,18 @@ namespace Devart.SytaTor.Controls
         {
             switch (property)
             {
+                // The comparison page reads the folder as FolderPath, the collation as ConnectionCharacterSet, and a
+                // side's database (a scripts folder has none) as Database.
                 case DestinationProperty.ScriptsFolder:
+                case DestinationProperty.FolderPath:
                     return cbScriptsFolder.ScriptsFolderPath;
                 case DestinationProperty.ServerVersion:
                     return cbServerVersion.EditValue;
                 case DestinationProperty.DefaultCollation:
+                case DestinationProperty.ConnectionCharacterSet:
                     return cbDefaultCollation.EditValue;
+                case DestinationProperty.Database:
+                    return null;
                 case DestinationProperty.SchemaName:
                     return ScriptsFolderMetadataProvider.SchemaName;
                 case DestinationProperty.AllowBrowseScriptsFolder:
@@ -204,6 +211,7 @@ namespace Devart.SytaTor.Controls
             switch (property)
             {
                 case DestinationProperty.ScriptsFolder:
+                case DestinationProperty.FolderPath:
                     cbScriptsFolder.Initialize(stringValue);
                     RaiseBindablePropertyChanged(DestinationProperty.ScriptsFolder);
                     break;
@@ -217,6 +225,7 @@ namespace Devart.SytaTor.Controls
                     }
                     break;
                 case DestinationProperty.DefaultCollation:
+                case DestinationProperty.ConnectionCharacterSet:
                     // Same rule as the version: an empty collation never clears the selection.
                     if (!string.IsNullOrEmpty(stringValue))
                     {

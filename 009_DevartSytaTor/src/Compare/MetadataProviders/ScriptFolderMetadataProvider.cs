@@ -31,7 +31,17 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 
 		public string FolderPath { get; set; }
 
-		public string SchemaName { get; set; }
+		private string schemaName;
+
+		/// <summary>
+		/// The database the scripts are of: the folder's name unless one is given (the export dialog names a new folder after
+		/// its database).
+		/// </summary>
+		public string SchemaName
+		{
+			get { return schemaName ?? (string.IsNullOrEmpty(FolderPath) ? null : System.IO.Path.GetFileName(FolderPath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar))); }
+			set { schemaName = value; }
+		}
 
 		public abstract IServerInformation ServerInformation { get; }
 
