@@ -363,6 +363,34 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The Source Control side of the comparison wizards (the MySQL one the comparison container serves): its repository
+		/// box lists the studio's repositories, one chosen is the side's repository, and a working folder is refused with
+		/// the side's message.
+		/// </summary>
+		[Fact]
+		public void SourceControlSideListsTheStudiosRepositories()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				Devart.SytaTor.VersionControl.RepositoryInfo repository = new Devart.SytaTor.VersionControl.RepositoryInfo(Devart.SytaTor.VersionControl.VersionControlType.WorkingFolder) { Name = "backend_cmpwiz_repository", LocalFolder = Path.GetTempPath() };
+				ServiceManager.Container.Resolve<Devart.SytaTor.VersionControl.IVersionControlService>().Repositories.Add(repository);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				using (SourceControlDestinationControl side = container.Resolve<SourceControlDestinationControl>())
+				{
+					Assert.IsType<MySqlSourceControlDestinationControl>(side);
+					Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem box = Find<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>(side, "cbRepository");
+					Assert.Contains(box.Properties.Items.Cast<DevExpress.XtraEditors.Controls.ImageComboBoxItem>(), item => item.Description == repository.Name);
+					side.SetProperty(DestinationProperty.ProviderRepositoryInfo, repository);
+					Assert.Same(repository, side.GetProperty(DestinationProperty.ProviderRepositoryInfo));
+					Assert.False(side.IsValid);
+					Assert.Contains(CompareSR.CompareWorkingFolderNotAllowed, messages.Asked);
+				}
+			});
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();
