@@ -292,7 +292,8 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// The export dialog the scripts folder side's "..." opens (registered for IDataSourceExportForm), on a database:
 		/// OK with no destination keeps it open with its message; OK with a new folder (created on Yes) writes one script
-		/// an object, closes it with the folder, and the database compares equal to that folder.
+		/// an object (and with Include table data the rows), closes it with the folder, and the database compares equal to
+		/// that folder.
 		/// </summary>
 		[Fact]
 		public void ExportDialogWritesAScriptsFolderEqualToTheDatabase()
@@ -305,7 +306,7 @@ namespace BackEnd.Tests
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 				string folder = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_export_" + Guid.NewGuid().ToString("N"));
-				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t" })
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t", "INSERT INTO " + Db + ".t VALUES (1, 'one')" })
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				try
 				{
@@ -332,6 +333,7 @@ namespace BackEnd.Tests
 							else
 							{
 								user.Stop();
+								Find<DevExpress.XtraEditors.CheckEdit>(shown, "chkIncludeData").Checked = true;
 								shown.OkButton.PerformClick();
 							}
 						};
@@ -344,6 +346,7 @@ namespace BackEnd.Tests
 					Assert.Equal(DialogResult.OK, result);
 					Assert.True(File.Exists(Path.Combine(folder, "Tables", "t.sql")));
 					Assert.True(File.Exists(Path.Combine(folder, "Views", "w.sql")));
+					Assert.Contains("'one'", File.ReadAllText(Path.Combine(folder, "Data", "t.sql")));
 
 					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
 					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);

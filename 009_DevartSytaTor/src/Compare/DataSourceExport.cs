@@ -9,7 +9,7 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// The export dialog's run: reads its source (a connection's database, a snapshot file or a scripts folder) and
 	/// writes its objects into a scripts folder, one script an object (the schema synchronization the /scriptsfolder verb
-	/// runs, with Options), or into a snapshot file (SnapshotMetadataProvider.Save). Completed follows a run that was
+	/// runs, with Options; with IncludeData a database's rows too, as /includedata writes them), or into a snapshot file (SnapshotMetadataProvider.Save). Completed follows a run that was
 	/// not cancelled.
 	/// </summary>
 	public class DataSourceExport : AsyncOperation
@@ -97,6 +97,8 @@ namespace Devart.SytaTor.Compare
 			ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();
 			synchronization.Initialize(comparison);
 			synchronization.Synchronize();
+			if (model.IncludeData && source is IDatabaseMetadataProvider database)
+				ConsoleMode.ScriptsFolderCommandLineProvider.WriteData(container.Resolve<IDmlGenerator>(), database, System.IO.Path.Combine(model.DestinationPath, "Data"), message => { });
 		}
 	}
 }

@@ -105,11 +105,15 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			Output.WriteMessage(string.Format("{0} objects in the folder, {1} of them written or deleted: {2}", comparison.Result.ComparisonObjects.Count(o => o.State != ComparisonState.Target), changed, folderPath));
 
 			if (includeData)
-				WriteData(container.Resolve<IDmlGenerator>(), source, Path.Combine(folderPath, "Data"));
+				WriteData(container.Resolve<IDmlGenerator>(), source, Path.Combine(folderPath, "Data"), Output.WriteMessage);
 			return CommandLineExitCodes.Success;
 		}
 
-		private void WriteData(IDmlGenerator generator, IDatabaseMetadataProvider source, string dataPath)
+		/// <summary>
+		/// Writes each table's rows as INSERT statements to &lt;table&gt;.sql in dataPath (the export dialog's Include table
+		/// data too), telling each file written.
+		/// </summary>
+		internal static void WriteData(IDmlGenerator generator, IDatabaseMetadataProvider source, string dataPath, Action<string> written)
 		{
 			foreach (string table in source.GetTableNames())
 			{
@@ -123,7 +127,7 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 				}
 				Directory.CreateDirectory(dataPath);
 				File.WriteAllText(file, generator.FormatScript(records.Rows.Select(row => generator.GetInsertStatement(table, records.Columns, row))), new UTF8Encoding(false));
-				Output.WriteMessage(string.Format("{0} rows of {1} written.", records.Rows.Count, table));
+				written(string.Format("{0} rows of {1} written.", records.Rows.Count, table));
 			}
 		}
 	}
