@@ -11,6 +11,11 @@ namespace Devart.Shell.Controls
 	{
 		private LayoutInfo layoutInfo;
 
+		/// <summary>
+		/// Whether the dialog keeps its state in the registry (LoadRegistryAdditionalInfo, SaveRegistryAdditionalInfo).
+		/// </summary>
+		protected bool useRegistrySaving;
+
 		public SizeableDialog()
 		{
 			ShowInTaskbar = false;
@@ -93,11 +98,11 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// The dialog's key of the settings (Dialogs\its name under the shell's registry root).
+		/// The dialog's key of the settings (Dialogs\its name under the shell's registry root), for a dialog that keeps its state.
 		/// </summary>
 		private string RegistryPath
 		{
-			get { return ServiceManager.Shell == null ? null : ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" + Name; }
+			get { return !useRegistrySaving || ServiceManager.Shell == null ? null : ServiceManager.Shell.GetRegistryRoot() + @"Dialogs\" + Name; }
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Devart.ComponentModel.MVVM;
 using Devart.Shell;
+using Devart.Shell.Common.AsyncOperation;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
 using System.IO;
@@ -26,7 +27,7 @@ public class DataSourceExportViewModel : ViewModelBase
     protected DataSourceExportForm view;
     private readonly DataSourceExportModel _model;
     private readonly List<StorageTypeItem> sourceItemsCache;
-    private List<StorageTypeItem> destinationItemCache;
+    private List<StorageTypeItem> destinationItemCache = new List<StorageTypeItem>();
     /// <summary>
     /// Set once the user types into the destination path box or picks a different file in the save
     /// dialog; while it is set, CheckDestinationPath leaves the path alone instead of renaming it
@@ -385,6 +386,14 @@ public class DataSourceExportViewModel : ViewModelBase
         view.cbDestinationPath.ButtonClick += (o, e) => btnDestinationPath_Click();
         view.cbDestinationPath.KeyPress += cbDestinationPath_KeyPress;
         view.FormClosing += View_FormClosing;
+    }
+
+    /// <summary>
+    /// Fills the dialog's source and destination lists from the model and shows its source.
+    /// </summary>
+    public void SyncStorageObjects()
+    {
+        UpdateSource();
     }
 
     internal void UpdateSource()
