@@ -366,8 +366,9 @@ namespace Devart.SytaTor.Compare
 
         private void OnSizeChange(object sender, EventArgs e)
         {
-            // Keeps the width and fits the height to the navigation frame's preferred height.
-            ClientSize = new Size(ClientSize.Width, npMain.PreferredSize.Height);
+            // Keeps the width and fits the height to the navigation frame's preferred height, the
+            // buttons below it kept.
+            ClientSize = new Size(ClientSize.Width, ClientSize.Height - npMain.Height + npMain.PreferredSize.Height);
         }
 
         private void OnCreateCmdLine(object sender, EventArgs e)
@@ -723,6 +724,7 @@ namespace Devart.SytaTor.Compare
             this.chkDecrypt.Properties.AutoWidth = true;
             this.chkDecrypt.Properties.Caption = CompareRes.DataSourceExportForm_chkDecrypt_Properties_Caption;
             this.pnSourceContainer = new PanelControl() { Name = "pnSourceContainer", Dock = DockStyle.Fill, Margin = Paddings.DefaultMargin, AutoSize = true, BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder };
+            this.pnSourceContainer.SizeChanged += this.OnSizeChange;
             var tlpSource = new DTableLayoutPanel() { Name = "tlpSource", Margin = new Padding(8, 0, 0, 12) };
             tlpSource.InitColumnStyles(1);
             tlpSource.InitRowStyles(4);

@@ -59,6 +59,9 @@ namespace DevExpress.XtraEditors
 
 		private LabelAutoSizeMode autoSizeMode;
 
+		/// <summary>The size of a label that neither fits itself to its text nor is given one (Windows Forms' Label's).</summary>
+		protected override Size DefaultSize => new Size(100, 23);
+
 		public override Size GetPreferredSize(Size proposedSize)
 		{
 			bool wrap = autoSizeMode == LabelAutoSizeMode.Vertical;
@@ -131,7 +134,7 @@ namespace DevExpress.XtraEditors
 					e.Graphics.DrawLine(SystemPens.ControlDark, 0, r.Height / 2, r.Width, r.Height / 2);
 				return;
 			}
-			TextRenderer.DrawText(e.Graphics, DisplayText, Font, ClientRectangle, ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.Left);
+			TextRenderer.DrawText(e.Graphics, DisplayText, Font, ClientRectangle, ForeColor, AutoEllipsis ? TextFormatFlags.EndEllipsis : TextFormatFlags.WordBreak | TextFormatFlags.Left);
 		}
 
 		protected override void OnClick(EventArgs e)

@@ -4,6 +4,7 @@
 // asks QueryControl for its control when it is first shown.
 using System;
 using System.Collections.ObjectModel;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Accessibility;
 using DevExpress.Utils;
@@ -57,6 +58,15 @@ namespace DevExpress.XtraBars.Navigation
 		}
 
 		public NavigationPageCollection Pages { get; }
+
+		/// <summary>The frame measures as its selected page, with its own padding.</summary>
+		public override Size GetPreferredSize (Size proposedSize)
+		{
+			if (selectedPage == null)
+				return base.GetPreferredSize(proposedSize);
+			Size page = selectedPage.GetPreferredSize(proposedSize);
+			return new Size(page.Width + Padding.Horizontal, page.Height + Padding.Vertical);
+		}
 
 		public DefaultBoolean AllowTransitionAnimation { get; set; }
 
