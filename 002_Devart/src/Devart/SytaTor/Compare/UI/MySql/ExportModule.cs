@@ -27,6 +27,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
                 typeof(SchemaCompareDocumentOptionGroup),
                 typeof(DataComparisonCommonOptionGroup),
                 typeof(Devart.SytaTor.DataEditor.DataEditorOptionGroup),
+                typeof(ScriptsFolderSynchronizationOptionGroup),
             };
         }
 
