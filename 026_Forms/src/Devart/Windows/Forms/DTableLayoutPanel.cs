@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 
 namespace Devart.Windows.Forms
 {
@@ -14,6 +15,17 @@ namespace Devart.Windows.Forms
       Dock = DockStyle.Fill;
       AutoSize = true;
       AutoSizeMode = AutoSizeMode.GrowAndShrink;
+    }
+
+    /// <summary>
+    /// An editor added with neither anchor nor dock, and not sizing itself, spans its cell's width (callers anchor to
+    /// the left the editors they keep narrow).
+    /// </summary>
+    protected override void OnControlAdded(ControlEventArgs e)
+    {
+      base.OnControlAdded(e);
+      if (e.Control is BaseEdit && !e.Control.AutoSize && e.Control.Dock == DockStyle.None && e.Control.Anchor == (AnchorStyles.Top | AnchorStyles.Left))
+        e.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
     }
 
     /// <summary>
