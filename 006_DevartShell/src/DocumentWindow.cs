@@ -17,7 +17,9 @@ namespace Devart.Shell
 		{
 			this.service = service;
 			Document = document;
-			Size = new System.Drawing.Size(900, 600);
+			// As wide as a document in a studio's main window on a common screen: the schema comparison's header shows
+			// its sides' names beside its 300 px object filter from about 1100 px.
+			Size = new System.Drawing.Size(1100, 600);
 			if (document is Document owned)
 				owned.Window = this;
 			OnDocumentStateChanged();
