@@ -192,9 +192,20 @@ namespace DevExpress.XtraBars
 				if (subControl == null)
 					OnCreateForm();
 			};
-			foreach (BarItemLink link in ((BarSubItem)Item).ItemLinks)
-				menuItem.DropDownItems.Add(link.ToolStripItem);
 			return menuItem;
+		}
+
+		/// <summary>The sub-menu shows the item's links as they are now: links added or cleared since are followed.</summary>
+		internal override void Update()
+		{
+			base.Update();
+			ToolStripMenuItem menuItem = (ToolStripMenuItem)ToolStripItem;
+			menuItem.DropDownItems.Clear();
+			foreach (BarItemLink link in ((BarSubItem)Item).ItemLinks)
+			{
+				link.Update();
+				menuItem.DropDownItems.Add(link.ToolStripItem);
+			}
 		}
 
 		/// <summary>Makes the sub-menu's drop-down and the form that hosts it.</summary>

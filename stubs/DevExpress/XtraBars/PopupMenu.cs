@@ -61,7 +61,7 @@ namespace DevExpress.XtraBars
 				AddItem(item);
 		}
 
-		/// <summary>Builds the menu from the links (a separator before each BeginGroup link) and shows it at the screen point.</summary>
+		/// <summary>Raises BeforePopup, then builds the menu from the links (a separator before each BeginGroup link) and shows it at the screen point.</summary>
 		public void ShowPopup(Point point)
 		{
 			HidePopup();
@@ -70,16 +70,26 @@ namespace DevExpress.XtraBars
 			{
 				popupControl = CreatePopupControl(Manager);
 				CreateForm(Manager, popupControl);
-				popupControl.Closed += (sender, e) => OnCloseUp(popupControl);
+				// Mono closes the menu before it raises the clicked item's Click (Windows Forms after it): then CloseUp waits
+				// for the click, so the item's handler still finds what the menu was opened for.
+				popupControl.Closed += (sender, e) =>
+				{
+					if (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked && popupControl.IsHandleCreated)
+						popupControl.BeginInvoke((System.Action)(() => OnCloseUp(popupControl)));
+					else
+						OnCloseUp(popupControl);
+				};
 			}
+			// BeforePopup comes first: the links as its handlers leave them (a sub-menu's items added or cleared) are shown.
+			OnPopup();
 			popupControl.Items.Clear();
 			foreach (BarItemLink link in ItemLinks)
 			{
 				if (link.BeginGroup && popupControl.Items.Count > 0)
 					popupControl.Items.Add(new ToolStripSeparator());
+				link.Update();
 				popupControl.Items.Add(link.ToolStripItem);
 			}
-			OnPopup();
 			popupControl.Show(CalcLocationInfo(point).Location);
 		}
 
