@@ -203,19 +203,7 @@ namespace BackEnd.Tests
 							source.Text = "id > 2";
 							Find<DevExpress.XtraEditors.SimpleButton>(form, "btnOk").PerformClick();
 						}, () => FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DataComparisonMappingPage_biWhereFilter_Caption).PerformClick());
-						// The column mapping dialog (the page's Edit Column Mapping): full_name's target cell is clicked and name chosen.
-						AnswerDialog<DataComparisonCustomColumnMappingForm>(form =>
-						{
-							DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
-							DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
-							int row = Enumerable.Range(0, view.RowCount).Single(r => (string)view.GetRowCellValue(r, "source") == "full_name");
-							int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "target").Index;
-							typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-								.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
-							grid.Controls.OfType<DevExpress.XtraEditors.ImageComboBoxEdit>().Single().EditValue = "name";
-							Application.DoEvents();
-							Find<DevExpress.XtraEditors.SimpleButton>(form, "btOk").PerformClick();
-						}, () => typeof(DatabaseComparisonMappingPage).GetMethod("OnMapColumns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, null));
+						MapColumnByHand(page, "full_name", "name");
 					}, document =>
 					{
 						DataComparisonObject compared = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "person");
@@ -235,6 +223,97 @@ namespace BackEnd.Tests
 					DropDatabases(connection);
 				}
 			});
+		}
+
+		/// <summary>
+		/// The column mapping dialog (the page's Edit Column Mapping): the source column's target cell is clicked and the
+		/// target column chosen, as a user does.
+		/// </summary>
+		private static void MapColumnByHand(DatabaseComparisonMappingPage page, string source, string target)
+		{
+			AnswerDialog<DataComparisonCustomColumnMappingForm>(form =>
+			{
+				DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
+				DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+				int row = Enumerable.Range(0, view.RowCount).Single(r => (string)view.GetRowCellValue(r, "source") == source);
+				int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "target").Index;
+				typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+				grid.Controls.OfType<DevExpress.XtraEditors.ImageComboBoxEdit>().Single().EditValue = target;
+				Application.DoEvents();
+				Find<DevExpress.XtraEditors.SimpleButton>(form, "btOk").PerformClick();
+			}, () => typeof(DatabaseComparisonMappingPage).GetMethod("OnMapColumns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, null));
+		}
+
+		/// <summary>
+		/// In the filter dialog (the data mapping page's Filter..., each side its own expression), an editor's Insert
+		/// Column menu lists the compared columns, the source's names in the source editor and the target's in the
+		/// target's (full_name mapped by hand to name), the key column with the primary key icon; a click on a column puts
+		/// its quoted name at the caret, or over the selection.
+		/// </summary>
+		[Fact]
+		public void FilterInsertColumnListsEachSidesColumnsAndInsertsTheQuotedName()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + ".person (id INT PRIMARY KEY, full_name VARCHAR(20), city VARCHAR(20))", null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + "2.person (id INT PRIMARY KEY, name VARCHAR(20), city VARCHAR(20))", null);
+					List<string> sourceColumns = null, targetColumns = null;
+					FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp", page =>
+					{
+						page.GridView.ClearSelection();
+						page.GridView.FocusedRowHandle = RowOf(page, "person");
+						page.GridView.SelectRow(RowOf(page, "person"));
+						MapColumnByHand(page, "full_name", "name");
+						AnswerDialog<FilterForm>(form =>
+						{
+							Find<DevExpress.XtraEditors.CheckEdit>(form, "chkSame").Checked = false;
+							Devart.Shell.TextEditors.PlainTextEditor source = (Devart.Shell.TextEditors.PlainTextEditor)typeof(FilterForm).GetField("_edtSourceFilter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+							Devart.Shell.TextEditors.PlainTextEditor target = (Devart.Shell.TextEditors.PlainTextEditor)typeof(FilterForm).GetField("_edtTargetFilter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+							source.Text = "id > 2 and ";
+							source.Select(source.TextLength, 0);
+							sourceColumns = InsertColumn(form, source, "full_name");
+							target.Text = "id > 2 and zz";
+							target.Select(11, 2);
+							targetColumns = InsertColumn(form, target, "name");
+							Assert.Equal("id > 2 and `full_name`", source.Text);
+							Assert.Equal("id > 2 and `name`", target.Text);
+							form.Close();
+						}, () => FindAll<ToolStrip>(page).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == CompareRes.DataComparisonMappingPage_biWhereFilter_Caption).PerformClick());
+					}, document => { });
+					Assert.Equal(new[] { "id*", "city", "full_name" }, sourceColumns);
+					Assert.Equal(new[] { "id*", "city", "name" }, targetColumns);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
+		/// A right click in the editor opens the dialog's menu; its Insert Column sub-menu is opened and the column named
+		/// clicked. Returns the columns it listed, the primary key icon's marked by a star.
+		/// </summary>
+		private static List<string> InsertColumn(FilterForm form, Devart.Shell.TextEditors.PlainTextEditor editor, string column)
+		{
+			typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(editor, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+			DevExpress.XtraBars.PopupMenu menu = (DevExpress.XtraBars.PopupMenu)typeof(FilterForm).GetField("_popupMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+			Assert.True(menu.Opened);
+			ToolStripMenuItem insertColumn = (ToolStripMenuItem)menu.ItemLinks[0].ToolStripItem;
+			insertColumn.ShowDropDown();
+			int keyImage = ServiceManager.Images.GetImageIndex(1014);
+			List<string> listed = ((DevExpress.XtraBars.BarSubItem)menu.ItemLinks[0].Item).ItemLinks.Select(l => l.Item.Caption + (l.Item.ImageIndex == keyImage ? "*" : "")).ToList();
+			Assert.Equal(listed.Select(c => c.TrimEnd('*')), insertColumn.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+			insertColumn.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == column).PerformClick();
+			Application.DoEvents();
+			Assert.False(menu.Opened);
+			return listed;
 		}
 
 		/// <summary>
