@@ -70,8 +70,8 @@ namespace DevExpress.XtraBars
 			{
 				popupControl = CreatePopupControl(Manager);
 				CreateForm(Manager, popupControl);
-				// Mono closes the menu before it raises the clicked item's Click (Windows Forms after it): then CloseUp waits
-				// for the click, so the item's handler still finds what the menu was opened for.
+				// The menu closes before the clicked item's Click is raised: CloseUp then waits for the click, so the item's
+				// handler still finds what a CloseUp handler clears (the editor the menu was opened for).
 				popupControl.Closed += (sender, e) =>
 				{
 					if (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked && popupControl.IsHandleCreated)
