@@ -791,9 +791,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// 
 			// lbDescription
 			// 
-			this.tlpLayout.SetColumnSpan(this.lbDescription, 2);
-			this.lbDescription.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			this.lbDescription.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+			this.lbDescription.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Horizontal;
 			this.lbDescription.Location = new Point(11, 8);
 			this.lbDescription.Margin = new Padding(3, 8, 0, 12);
 			this.lbDescription.Name = "lbDescription";
