@@ -621,8 +621,8 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The options editor of the comparison and synchronization options pages: an edited flag is written to the group
-		/// and told, the filter shows the options that name it, Restore Defaults puts the defaults back.
+		/// The options editor of the comparison and synchronization options pages: an edited flag or choice is written to
+		/// the group and told, the filter shows the options that name it, Restore Defaults puts the defaults back.
 		/// </summary>
 		[Fact]
 		public void OptionsEditorWritesFiltersAndRestoresTheOptions()
@@ -642,6 +642,11 @@ namespace BackEnd.Tests
 				views.Cells[1].Value = false;
 				Assert.Equal("CompareViews", changed);
 				Assert.False(options.CompareViews);
+				// A choice shows its value's own name, not another name the enum gives the same value; a chosen name is written as its value.
+				DataGridViewRow output = editor.Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "SynchronizeType");
+				Assert.Equal("SaveToFile", output.Cells[1].FormattedValue);
+				output.Cells[1].Value = "OpenScriptInEditor";
+				Assert.Equal(SynchronizeType.OpenScriptInEditor, options.SynchronizeType);
 
 				((DevExpress.XtraEditors.TextEdit)editor.FilterControl).EditValue = "Views";
 				Assert.Equal(new[] { "CompareViews" }, editor.Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[0].Value));

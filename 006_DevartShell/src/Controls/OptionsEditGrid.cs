@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Devart.Shell.Common.OptionGroup;
 
@@ -91,7 +92,7 @@ namespace Devart.Shell.Controls
 			try
 			{
 				foreach (DataGridViewRow row in Rows)
-					row.Cells[1].Value = options.GetValue(((OptionInfo)row.Tag).Id);
+					row.Cells[1].Value = ShownValue(options.GetValue(((OptionInfo)row.Tag).Id));
 			}
 			finally
 			{
@@ -119,13 +120,22 @@ namespace Devart.Shell.Controls
 				return new DataGridViewCheckBoxCell { Value = value };
 			if (value is Enum)
 			{
-				DataGridViewComboBoxCell choice = new DataGridViewComboBoxCell { ValueType = value.GetType() };
+				DataGridViewComboBoxCell choice = new DataGridViewComboBoxCell { ValueType = typeof(string) };
 				foreach (object item in Enum.GetValues(value.GetType()).Cast<object>().Distinct())
-					choice.Items.Add(item);
-				choice.Value = value;
+					choice.Items.Add(ShownValue(item));
+				choice.Value = ShownValue(value);
 				return choice;
 			}
 			return new DataGridViewTextBoxCell { Value = value };
+		}
+
+		/// <summary>
+		/// A choice is shown by the name its enum declares first for its value (an enum may give one value other names
+		/// too, which Enum.ToString may pick).
+		/// </summary>
+		private static object ShownValue(object value)
+		{
+			return value is Enum ? value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(f => f.GetValue(null).Equals(value))?.Name ?? value.ToString() : value;
 		}
 
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
