@@ -324,7 +324,10 @@ namespace Devart.AiAssistant.StandIn
 
 		private static string MakeAnswer(JArray messages, string question)
 		{
-			var answer = new StringBuilder("You asked: \"" + question + "\".");
+			// A question that opens or ends with a fenced block keeps its fences on lines of their own.
+			string quoted = Regex.IsMatch(question, @"^\s*```") ? "\n" + question : question;
+			quoted = Regex.IsMatch(quoted, @"```\s*$") ? quoted + "\n" : quoted;
+			var answer = new StringBuilder("You asked: \"" + quoted + "\".");
 			foreach (JObject tool in messages.OfType<JObject>().Where(m => (string)m["Role"] == "tool"))
 			{
 				answer.Append(" The tool answered:\n" + (string)tool["Content"]);
