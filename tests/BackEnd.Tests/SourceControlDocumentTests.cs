@@ -219,15 +219,17 @@ namespace BackEnd.Tests
 					commitRows().Single(r => r.ObjectName == "orders").Checked = true;
 					Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
 					string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
-					// The progress shows the commit's step until its OK; a refresh then lists what is left.
+					// The progress shows the commit's step until its OK; the document then refreshes by itself: the list holds what
+					// was not ticked, and its buttons are enabled again.
 					System.Windows.Forms.Button ok = Descendants(window).OfType<Devart.SytaTor.Controls.ProgressControl>().Single().Controls.Find("btnOk", true).OfType<System.Windows.Forms.Button>().Single();
 					Pump(() => ok.Visible, () => "script " + File.Exists(ordersScript));
 					Assert.StartsWith("CREATE TABLE `orders`", File.ReadAllText(ordersScript));
 					ok.PerformClick();
-					Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
-					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
-					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					System.Windows.Forms.Control commitButton = Descendants(window).Single(c => c.Name == "btnCommit");
+					Pump(() => commitRows().Count == 2 && commitButton.Enabled, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					Assert.Equal(new[] { "customers", "customers (Data)" }, commitRows().Select(r => r.ObjectName));
+					Assert.DoesNotContain(commitRows(), r => r.Checked);
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand refresh = ServiceManager.Commands.FindCommand("Refresh", "SourceControl");
 
 					// A changed table shows in the commit list after the document's refresh.
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "ALTER TABLE " + Db + ".orders ADD COLUMN total INT", null);

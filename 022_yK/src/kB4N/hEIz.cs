@@ -56,8 +56,10 @@ namespace kB4N
         [System.Runtime.CompilerServices.SpecialName]
         public bool KEgg()
         {
-            // True also when the list is empty, because All over no items returns true.
-            return taskModels.All(item => item.Status == TaskState.Cancelled);
+            // True also when the list is empty, because All over no items returns true. A step that
+            // ends well reports Completed (SourceControlTask, EngineActionHandler), so the document
+            // refreshes after its OK once every step has done so.
+            return taskModels.All(item => item.Status == TaskState.Completed);
         }
 
         private yK.QueuedOperationsManager SourceControl
