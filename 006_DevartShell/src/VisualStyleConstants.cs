@@ -9,9 +9,12 @@ namespace Devart.Shell
 	{
 		private static Font fontUIBold;
 
+		/// <summary>
+		/// The message-box font's family at 9 pt, the size Windows gives it and the screens are laid out for.
+		/// </summary>
 		public static Font FontUI
 		{
-			get { return SystemFonts.MessageBoxFont ?? System.Windows.Forms.Control.DefaultFont; }
+			get { return new Font((SystemFonts.MessageBoxFont ?? System.Windows.Forms.Control.DefaultFont).FontFamily, 9f); }
 		}
 
 		public static Font FontUIBold
