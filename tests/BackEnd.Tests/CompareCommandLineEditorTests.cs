@@ -540,8 +540,9 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// The schema comparison command's wizard (the shell's SchemaComparison command on two databases): on its options
-		/// page, Save Command Line opens the editor with the /schemacompare arguments of the two sides; the arguments file
-		/// it saves, run through the shell, compares them.
+		/// page, with the synchronization to the database chosen, Save Command Line opens the editor with the /schemacompare
+		/// arguments of the two sides and /sync; the arguments file it saves, run through the shell, compares them and
+		/// synchronizes the target.
 		/// </summary>
 		[Fact]
 		public void SchemaComparisonWizardOpensTheEditorOnItsSides()
@@ -580,6 +581,7 @@ namespace BackEnd.Tests
 								else if (shown?.Page != null && !clicked)
 								{
 									clicked = true;
+									Find<Devart.Shell.Controls.OptionsEditControl>(shown.Page, "optionsEditControl").Grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "SynchronizeType").Cells[1].Value = "ExecuteAgainstServer";
 									shown.BeginInvoke((Action)Find<Button>(shown, "btnOption1").PerformClick);
 								}
 							}
@@ -599,6 +601,7 @@ namespace BackEnd.Tests
 					Assert.Contains(" /schemacompare /source:\"", commandText);
 					Assert.Contains("Database=" + source + "\" /target:\"", commandText);
 					Assert.Contains("Database=" + target + "\"", commandText);
+					Assert.Contains(" /sync ", commandText);
 				}
 				catch
 				{
@@ -612,9 +615,13 @@ namespace BackEnd.Tests
 				string[] lines = File.ReadAllLines(arguments);
 				Assert.Equal("/schemacompare", lines[0]);
 				Assert.StartsWith("/compoptions:\"", lines[3]);
+				Assert.Equal("/sync", lines[4]);
 				ShellHost.Run run = ShellHost.Start("Ent", "/argfile:" + arguments);
-				Assert.True(CompareCommandLineProvider.DifferencesFound == run.ExitCode, run.Output + run.Error);
+				Assert.True(run.ExitCode == 0, run.Output + run.Error);
 				Assert.Contains("3 objects compared, 0 equal, 1 different, 1 only in the source, 1 only in the target.", run.Output);
+				Assert.Contains("The target is synchronized", run.Output);
+				run = ShellHost.Start("Ent", "/argfile:" + arguments);
+				Assert.Contains("2 objects compared, 2 equal, 0 different, 0 only in the source, 0 only in the target.", run.Output);
 			}
 			finally
 			{

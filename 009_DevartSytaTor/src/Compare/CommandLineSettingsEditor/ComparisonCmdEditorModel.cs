@@ -151,6 +151,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                 "source",
                 "target",
                 "compoptions",
+                "sync",
                 "syncoptions"
             };
         }
