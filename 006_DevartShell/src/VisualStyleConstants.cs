@@ -7,6 +7,7 @@ namespace Devart.Shell
 	/// </summary>
 	public static class VisualStyleConstants
 	{
+		private static Font fontUI;
 		private static Font fontUIBold;
 
 		/// <summary>
@@ -14,7 +15,7 @@ namespace Devart.Shell
 		/// </summary>
 		public static Font FontUI
 		{
-			get { return new Font((SystemFonts.MessageBoxFont ?? System.Windows.Forms.Control.DefaultFont).FontFamily, 9f); }
+			get { return fontUI ?? (fontUI = new Font((SystemFonts.MessageBoxFont ?? System.Windows.Forms.Control.DefaultFont).FontFamily, 9f)); }
 		}
 
 		public static Font FontUIBold
