@@ -67,7 +67,9 @@ namespace DevExpress.XtraEditors
 			bool wrap = autoSizeMode == LabelAutoSizeMode.Vertical;
 			string text = string.IsNullOrEmpty(DisplayText) ? " " : DisplayText;
 			Size size = TextRenderer.MeasureText(text, Font, wrap ? new Size(Math.Max(1, Width - Padding.Horizontal), int.MaxValue) : Size.Empty, wrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine);
-			return new Size(wrap ? Width : size.Width + Padding.Horizontal, size.Height + Padding.Vertical);
+			// As high as the lines are drawn, descenders and underscores included (Mono draws them a pixel below the height
+			// it measures), as the real label is its font's line high.
+			return new Size(wrap ? Width : size.Width + Padding.Horizontal, size.Height + 1 + Padding.Vertical);
 		}
 
 		private void FitToText()
