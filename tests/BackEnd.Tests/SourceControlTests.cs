@@ -283,8 +283,11 @@ namespace BackEnd.Tests
 					Assert.Equal(link.Id, read.Id);
 					Assert.Equal(Db, read.Database);
 					Assert.Equal(folder, read.RepositoryInfo.LocalFolder);
+					Assert.Equal("scripts", read.RepositoryInfo.Name);
 					Assert.Equal(DatabaseDevelopmentModelType.DedicatedDatabase, read.WorkflowType);
-					Assert.Equal(folder, Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories).LocalFolder);
+					IRepositoryInfo listed = Assert.Single(ServiceManager.Container.Resolve<IVersionControlService>().Repositories);
+					Assert.Equal(folder, listed.LocalFolder);
+					Assert.Equal("scripts", listed.Name);
 					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 					System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
 					user.Tick += (sender, e) =>

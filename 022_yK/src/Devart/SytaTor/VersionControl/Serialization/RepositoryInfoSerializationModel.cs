@@ -3,7 +3,7 @@ using System;
 namespace Devart.SytaTor.VersionControl.Serialization
 {
 	/// <summary>
-	/// The XML form of a repository: its kind, server, path and working copy folder.
+	/// The XML form of a repository: its kind, name, server, path and working copy folder.
 	/// </summary>
 	[Serializable]
 	public class RepositoryInfoSerializationModel
@@ -15,12 +15,15 @@ namespace Devart.SytaTor.VersionControl.Serialization
 		public RepositoryInfoSerializationModel(IRepositoryInfo repositoryInfo)
 		{
 			VersionControl = repositoryInfo.VersionControl;
+			Name = repositoryInfo.Name;
 			Server = repositoryInfo.Server;
 			RepositoryPath = repositoryInfo.RepositoryPath;
 			LocalFolder = repositoryInfo.LocalFolder;
 		}
 
 		public VersionControlType VersionControl { get; set; }
+
+		public string Name { get; set; }
 
 		public string Server { get; set; }
 
@@ -30,7 +33,7 @@ namespace Devart.SytaTor.VersionControl.Serialization
 
 		public virtual IRepositoryInfo ToRepositoryInfo()
 		{
-			return new RepositoryInfo(VersionControl) { Server = Server, RepositoryPath = RepositoryPath, LocalFolder = LocalFolder };
+			return new RepositoryInfo(VersionControl) { Name = Name, Server = Server, RepositoryPath = RepositoryPath, LocalFolder = LocalFolder };
 		}
 	}
 }
