@@ -28,6 +28,19 @@ namespace Devart.SytaTor.Compare
 
 		public IList<object[]> Rows { get; }
 
+		/// <summary>
+		/// Adds each row the reader has left, its values in the reader's column order.
+		/// </summary>
+		public void ReadRows(System.Data.IDataReader reader)
+		{
+			while (reader.Read())
+			{
+				object[] values = new object[reader.FieldCount];
+				reader.GetValues(values);
+				Rows.Add(values);
+			}
+		}
+
 		string IDbObject.Name
 		{
 			get { return TableName; }

@@ -86,12 +86,7 @@ namespace Devart.SytaTor.Compare.CustomQuery
 			QueryHelper.ExecuteReader(ConnectionSupport, SourceText, Owner, reader =>
 			{
 				records.Describe(reader);
-				while (reader.Read())
-				{
-					object[] values = new object[reader.FieldCount];
-					reader.GetValues(values);
-					records.Rows.Add(values);
-				}
+				records.ReadRows(reader);
 			});
 			return records;
 		}

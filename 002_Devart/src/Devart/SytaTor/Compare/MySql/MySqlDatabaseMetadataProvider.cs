@@ -105,15 +105,7 @@ namespace Devart.SytaTor.Compare.MySql
 				query += " WHERE (" + filter + "\n)";
 			if (keyColumns.Count > 0)
 				query += " ORDER BY " + string.Join(", ", keyColumns.Select(generator.QuoteIdentifier));
-			QueryHelper.ExecuteReader(ConnectionSupport, query, reader =>
-			{
-				while (reader.Read())
-				{
-					object[] values = new object[reader.FieldCount];
-					reader.GetValues(values);
-					records.Rows.Add(values);
-				}
-			});
+			QueryHelper.ExecuteReader(ConnectionSupport, query, records.ReadRows);
 			return records;
 		}
 
