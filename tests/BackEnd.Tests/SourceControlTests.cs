@@ -483,6 +483,50 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void RelinkToAFolderHoldingTheScriptsTakesTheObjectsAlikeAsTheBase()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				const string db = "backend_sc_relink";
+				Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".a (id INT NOT NULL PRIMARY KEY)",
+					"CREATE TABLE " + db + ".b (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".c (id INT NOT NULL PRIMARY KEY)");
+				string root = NewFolder();
+				try
+				{
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					SourceControlEngine engine = new SourceControlEngine(new SourceControlModel(link, Path.Combine(root, "DF")));
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					StudioHost.Wait(engine.CommitAsync(null, "first", CancellationToken.None));
+					Run(connection, "ALTER TABLE " + db + ".c ADD COLUMN unlinked INT");
+
+					// Linked again, the link has no base yet: what is alike on both sides makes it.
+					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF2"));
+					engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					Assert.Equal(SourceControlComparisonState.BothChanged, Assert.Single(model.ComparedDatabaseRevisions).ChangeState);
+					Run(connection, "ALTER TABLE " + db + ".a ADD COLUMN email INT");
+					string b = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "b");
+					File.WriteAllText(b, File.ReadAllText(b).Replace("`id` int(11) NOT NULL,", "`id` int(11) NOT NULL,\n  `theirs` int(11) DEFAULT NULL,"));
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, Row(model.ComparedDatabaseRevisions, "a").ChangeState);
+					Assert.Equal(SourceControlComparisonState.RemoteChangedLocalUnlinked, Row(model.Revisions, "b").ChangeState);
+					Assert.Equal(SourceControlComparisonState.BothChanged, Row(model.Revisions, "c").ChangeState);
+					StudioHost.Wait(engine.CommitAsync(null, "email", CancellationToken.None));
+					Assert.Contains("`email`", File.ReadAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "a")));
+				}
+				finally
+				{
+					Run(connection, "DROP DATABASE IF EXISTS " + db);
+					Directory.Delete(root, true);
+				}
+			});
+		}
+
+		[Fact]
 		public void CommitWritesOnlyTheChosenRowsAndDeletesTheScriptsOfDroppedObjects()
 		{
 			if (ConnectionString == null)

@@ -91,7 +91,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         /// The database is the comparison's source: its side is written, and a missing one deletes
         /// the script.
         /// </summary>
-        private static void WriteScripts(string folder, IList<SchemaComparisonObject> objects, IList<IRevisionItem> revisionItems)
+        internal static void WriteScripts(string folder, IList<SchemaComparisonObject> objects, IList<IRevisionItem> revisionItems)
         {
             List<string> emptied = new List<string>();
             foreach (SchemaComparisonObject obj in objects)

@@ -34,7 +34,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
             }, actionParams.CancellationToken);
         }
 
-        private static void CopyToBase(string workingCopy, string baseFile)
+        internal static void CopyToBase(string workingCopy, string baseFile)
         {
             if (File.Exists(workingCopy))
             {

@@ -64,7 +64,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
         /// <summary>
         /// Tables of one shape whose rows match one by one.
         /// </summary>
-        private static bool AreEqual(TableRecords first, TableRecords second)
+        internal static bool AreEqual(TableRecords first, TableRecords second)
         {
             if (first == null || second == null)
                 return first == second;

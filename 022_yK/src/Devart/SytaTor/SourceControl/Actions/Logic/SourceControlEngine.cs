@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Devart.Shell;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.VersionControl;
 
 namespace Devart.SytaTor.SourceControl.Actions.Logic
@@ -113,12 +115,15 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
 
         private async Task RefreshCoreAsync(CancellationToken cancellationToken)
         {
+            bool baseMissing = !Directory.Exists(Model.DatabaseFolderPath);
             Model.ComparedDatabaseRevisions.Clear();
             Model.FilteredRevisions.Clear();
             Model.Revisions.Clear();
             CompareAction compare = new CompareAction(Model, VisualModel);
             await compare.ExecuteAsync(cancellationToken);
             WorkingSchemaMetadataProvider sides = compare.WorkingSchemaMetadataProvider;
+            if (baseMissing)
+                MakeBase(sides);
             RevisionClassifier.Classify(Model.ComparedDatabaseRevisions, sides.BaseSchemaMetadata.DbObjects, sides.NamingContext, true);
             await new CompareDataAction(Model, VisualModel).ExecuteAsync(sides, cancellationToken);
             RevisionClassifier.ClassifyData(Model.ComparedDatabaseRevisions.OfType<DataRevisionItem>(), sides);
@@ -129,6 +134,23 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                 Model.Revisions.Add(item);
                 if (item.ChangeState == SourceControlComparisonState.RemoteChangedLocalUnlinked)
                     Model.ComparedDatabaseRevisions.Remove(item);
+            }
+        }
+
+        /// <summary>
+        /// The base of a link that has none yet (a new link, also one made again to a folder that holds the
+        /// scripts): the scripts of the objects, and the data scripts of the static data, that the database and
+        /// the working copy hold alike, so that a later difference is a change of the side that made it. What
+        /// differs when linked stays a change of both sides.
+        /// </summary>
+        private void MakeBase(WorkingSchemaMetadataProvider sides)
+        {
+            Directory.CreateDirectory(Model.DatabaseFolderPath);
+            CommitAction.WriteScripts(Model.DatabaseFolderPath, Model.FilteredRevisions.Select(i => i.ComparisonObject).OfType<SchemaComparisonObject>().Where(o => o.State == ComparisonState.Equal).ToList(), null);
+            foreach (KeyValuePair<string, TableRecords> table in sides.SourceDataTables)
+            {
+                if (sides.TargetDataTables.TryGetValue(table.Key, out TableRecords workingCopy) && RevisionClassifier.AreEqual(table.Value, workingCopy))
+                    CompareStateUpdater.CopyToBase(StaticDataScript.GetFilePath(Model.Link.SourceFolderPath, table.Key), StaticDataScript.GetFilePath(Model.DatabaseFolderPath, table.Key));
             }
         }
 
