@@ -117,6 +117,15 @@ namespace BackEnd.Tests
 					Assert.Empty(model.Revisions);
 					Assert.Empty(model.ComparedDatabaseRevisions);
 					Assert.Equal(File.ReadAllText(script), File.ReadAllText(Path.Combine(model.DatabaseFolderPath, "Data", "codes.sql")));
+
+					// Linked again (no base yet), the rows alike on both sides make the base: a row changed in the database is its change.
+					model = new SourceControlModel(model.Link, Path.Combine(root, "DF2"));
+					engine = new SourceControlEngine(model);
+					StudioHost.Wait(engine.InitializeAsync(CancellationToken.None));
+					Assert.Empty(model.ComparedDatabaseRevisions);
+					Run(connection, "UPDATE " + db + ".codes SET name = 'Francia' WHERE code = 'fr'");
+					StudioHost.Wait(engine.RefreshAsync(CancellationToken.None));
+					Assert.Equal(SourceControlComparisonState.LocalChangedRemoteUnlinked, Assert.IsType<DataRevisionItem>(Assert.Single(model.ComparedDatabaseRevisions)).ChangeState);
 				}
 				finally
 				{
