@@ -20,9 +20,10 @@ namespace Devart.SytaTor.Compare
 		IList<string> GetDropStatements(SchemaObjectDefinition target);
 
 		/// <summary>
-		/// Statements that turn the target's object into the source's, keeping a table's rows.
+		/// Statements that turn the target's object into the source's, keeping a table's rows; a table's column of
+		/// renamedColumns (the target's name to the source's) is renamed with its values.
 		/// </summary>
-		IList<string> GetAlterStatements(SchemaObjectDefinition source, SchemaObjectDefinition target);
+		IList<string> GetAlterStatements(SchemaObjectDefinition source, SchemaObjectDefinition target, IDictionary<string, string> renamedColumns = null);
 
 		string GetInsertStatement(string tableName, IList<string> columns, object[] values);
 

@@ -53,7 +53,7 @@ namespace Devart.SytaTor.Compare
 				{
 					targetByKey.TryGetValue(targetKey, out SchemaObjectDefinition mappedTarget);
 					targetByKey.Remove(targetKey);
-					result.Add(new SchemaComparisonObject(obj, mappedTarget));
+					result.Add(new SchemaComparisonObject(obj, mappedTarget) { MappedSubObjects = MappedColumns(key, names) });
 					continue;
 				}
 				if (unpaired.Contains(key))
@@ -63,7 +63,7 @@ namespace Devart.SytaTor.Compare
 				}
 				targetByKey.TryGetValue(key, out SchemaObjectDefinition match);
 				targetByKey.Remove(key);
-				result.Add(new SchemaComparisonObject(obj, match));
+				result.Add(new SchemaComparisonObject(obj, match) { MappedSubObjects = MappedColumns(key, names) });
 			}
 			foreach (SchemaObjectDefinition obj in target.Where(o => targetByKey.ContainsKey(o.ObjectType + "\u0001" + o.Name) && !excluded.Contains(o.ObjectType + "\u0001" + o.Name)))
 				result.Add(new SchemaComparisonObject(null, obj));
@@ -211,9 +211,9 @@ namespace Devart.SytaTor.Compare
 			List<SchemaObjectDefinition> target = TargetProvider.GetObjects().Where(o => o.ObjectType == "Table").ToList();
 			List<IComparisonObject> mapping = new List<IComparisonObject>();
 			foreach (SchemaObjectDefinition obj in source)
-				mapping.Add(new SchemaComparisonObject(obj, target.FirstOrDefault(t => names.Equals(t.Name, obj.Name))));
+				mapping.Add(CreateMappingObject(obj, target.FirstOrDefault(t => names.Equals(t.Name, obj.Name))));
 			foreach (SchemaObjectDefinition obj in target.Where(t => !source.Any(s => names.Equals(s.Name, t.Name))))
-				mapping.Add(new SchemaComparisonObject(null, obj));
+				mapping.Add(CreateMappingObject(null, obj));
 			Mapper.ComparisonObjects = mapping;
 			Mapper.MappingDone = true;
 		}
@@ -228,9 +228,25 @@ namespace Devart.SytaTor.Compare
 			Map(resetMapType);
 		}
 
+		/// <summary>
+		/// A mapping's pair, its columns paired by name.
+		/// </summary>
 		protected override IComparisonObject CreateMappingObject(object source, object target)
 		{
-			return new SchemaComparisonObject((SchemaObjectDefinition)source, (SchemaObjectDefinition)target);
+			SchemaComparisonObject pair = new SchemaComparisonObject((SchemaObjectDefinition)source, (SchemaObjectDefinition)target);
+			pair.MapColumnsByName();
+			return pair;
+		}
+
+		/// <summary>
+		/// The column pairs the mapping keeps for the source's table of the key (kind and name); null without a
+		/// mapping, where the columns are compared by name.
+		/// </summary>
+		private IList<SchemaComparisonObject> MappedColumns(string key, StringComparer names)
+		{
+			if (!Mapper.MappingDone || Mapper.ComparisonObjects == null)
+				return null;
+			return Mapper.ComparisonObjects.OfType<SchemaComparisonObject>().FirstOrDefault(o => o.Source != null && o.Target != null && names.Equals(o.ObjectType + "\u0001" + o.Source.Name, key))?.MappedSubObjects;
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// A schema object matched by kind and name: the source's definition, the target's, or both.
 	/// </summary>
-	public partial class SchemaComparisonObject : ISchemaComparisonObject
+	public partial class SchemaComparisonObject : ISchemaComparisonObject, ICloneable
 	{
 		private bool includeInScript;
 
@@ -226,13 +226,15 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// A copy sharing both sides' definitions, with its own operation and include flag.
+		/// A copy sharing both sides' definitions, with its own operation, include flag and list of column pairs.
 		/// </summary>
 		public object Clone()
 		{
 			SchemaComparisonObject copy = (SchemaComparisonObject)MemberwiseClone();
 			copy.owner = null;
 			copy.childCount = 0;
+			if (MappedSubObjects != null)
+				copy.MappedSubObjects = new System.Collections.Generic.List<SchemaComparisonObject>(MappedSubObjects);
 			return copy;
 		}
 

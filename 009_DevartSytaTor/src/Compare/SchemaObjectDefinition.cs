@@ -1,12 +1,17 @@
+using System.Text.RegularExpressions;
 using Devart.SytaTor.DbObjects;
 
 namespace Devart.SytaTor.Compare
 {
 	/// <summary>
-	/// One object of a schema as a metadata provider reads it: its kind, its name and its DDL.
+	/// One object of a schema as a metadata provider reads it: its kind, its name and its DDL. A table's columns are
+	/// such objects too, of the kind "Column", each with its line of the table's DDL.
 	/// </summary>
-	public class SchemaObjectDefinition : IDbTable
+	public class SchemaObjectDefinition : IDbTable, IDbColumn
 	{
+		private static readonly Regex ColumnName = new Regex(@"^`((?:[^`]|``)*)`");
+		private DbColumnCollection columns;
+
 		public SchemaObjectDefinition(string objectType, string name, string text, string definition)
 		{
 			ObjectType = objectType;
@@ -90,11 +95,28 @@ namespace Devart.SytaTor.Compare
 		/// A definition does not change: its copy is a new definition alike.
 		/// </summary>
 		/// <summary>
-		/// A definition is compared as a whole: the objects mapping dialog lists it without its columns.
+		/// A table's columns, read from the lines of its DDL that begin with a quoted name (SHOW CREATE TABLE); the
+		/// column mapping dialog pairs them.
 		/// </summary>
-		IDbColumnCollection IDbColumnsContainer.Columns
+		public IDbColumnCollection Columns
 		{
-			get { return new DbColumnCollection(); }
+			get
+			{
+				if (columns == null)
+				{
+					columns = new DbColumnCollection();
+					int open = ObjectType == "Table" && Text != null ? Text.IndexOf("(\n", System.StringComparison.Ordinal) : -1;
+					int close = open < 0 ? -1 : Text.LastIndexOf("\n)", System.StringComparison.Ordinal);
+					foreach (string line in close > open ? Text.Substring(open + 2, close - open - 2).Split('\n') : new string[0])
+					{
+						string definition = line.Trim().TrimEnd(',');
+						Match name = ColumnName.Match(definition);
+						if (name.Success)
+							columns.Add(new SchemaObjectDefinition("Column", name.Groups[1].Value.Replace("``", "`"), definition, definition) { SchemaName = SchemaName });
+					}
+				}
+				return columns;
+			}
 		}
 
 		System.Collections.Generic.IList<IDbObject> IDbTable.Triggers

@@ -68,7 +68,7 @@ namespace Devart.SytaTor.Compare
 				if (obj.State == ComparisonState.Source)
 					statements.AddRange(Generator.GetCreateStatements(obj.Source));
 				else
-					statements.AddRange(Generator.GetAlterStatements(obj.Source, obj.Target));
+					statements.AddRange(Generator.GetAlterStatements(obj.Source, obj.Target, obj.GetRenamedColumns()));
 			}
 			return statements;
 		}

@@ -10,11 +10,9 @@ using System.Windows.Forms;
 using DbResources = Devart.SytaTor.CompareSR;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Utils;
-using Devart.SytaTor.UI.Reports;
 using Devart.Shell;
 using Devart.Windows.Forms;
 using Devart.SytaTor;
-using Devart.SytaTor.Compare.Data;
 namespace Devart.SytaTor.Compare.Wizards
 {
 	/// <summary>
@@ -62,7 +60,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			bool isCustomMapped = (comparisonObjectTemp != comparisonObjectOriginal) && this.modified && !btReset.Enabled;
 			SchemaComparisonObject destinationObject = comparisonObjectOriginal as SchemaComparisonObject;
 			if (destinationObject.MappedSubObjects == null)
-				destinationObject.MappedSubObjects = new List<IComparisonObject>();
+				destinationObject.MappedSubObjects = new List<SchemaComparisonObject>();
 			else
 				destinationObject.MappedSubObjects.Clear();
 			// The stored flag is the inverse of isCustomMapped.
@@ -71,12 +69,12 @@ namespace Devart.SytaTor.Compare.Wizards
 			for (int i = 0; i < viewColumns.RowCount; i++)
 			{
 				DataRow row = viewColumns.GetDataRow(i);
-				DbColumn target = row[colTarget] as DbColumn;
-				if (target != null)
+				if (row[colTarget] != (object)GlossaryRes.None)
 				{
-					DbColumn source = (DbColumn)row[colSource];
-					SchemaComparisonObject pair = (SchemaComparisonObject)container.Resolve<ISchemaComparisonObject>();
-					pair.Initialize(source, target, true);
+					// The rows hold the columns' names; the pair is of the tables' columns of those names.
+					IDbColumn source = ((IDbTable)destinationObject.Source).Columns[(string)row[colSource]];
+					IDbColumn target = ((IDbTable)destinationObject.Target).Columns[(string)row[colTarget]];
+					SchemaComparisonObject pair = new SchemaComparisonObject((SchemaObjectDefinition)source, (SchemaObjectDefinition)target);
 					destinationObject.MappedSubObjects.Add(pair);
 				}
 			}
@@ -90,11 +88,11 @@ namespace Devart.SytaTor.Compare.Wizards
 		/// </summary>
 		private void AddColumnRow(IComparisonObject comparisonObject, bool removeFromUnmapped)
 		{
-			DbColumn sourceColumn = comparisonObject.Source as DbColumn;
+			string sourceColumn = comparisonObject.Source.Name;
 			// Keeps the source column position so rows can follow table order; it is -1 if the
 			// column is not in the working source table.
-			int columnIndex = (comparisonObjectTemp.Source as IDbTable).Columns.IndexOf(sourceColumn);
-			DbColumn targetColumn = comparisonObject.Target as DbColumn;
+			int columnIndex = (comparisonObjectTemp.Source as IDbTable).Columns.Select(c => c.Name).ToList().IndexOf(sourceColumn);
+			string targetColumn = comparisonObject.Target?.Name;
 			if (targetColumn != null)
 			{
 				this.dtColumns.Rows.Add(new object[] {
@@ -116,12 +114,12 @@ namespace Devart.SytaTor.Compare.Wizards
 					columnIndex
 				});
 			if (!removeFromUnmapped) return;
-			int index = sourceUnMappedColumns.IndexOf((IDbColumn)comparisonObject.Source);
+			int index = sourceUnMappedColumns.IndexOf(sourceColumn);
 			if (index >= 0)
 			{
 				this.sourceUnMappedColumns.RemoveAt(index);
 			}
-			index = targetUnMappedColumns.IndexOf((IDbColumn)comparisonObject.Target);
+			index = targetUnMappedColumns.IndexOf(targetColumn);
 			if (index >= 0)
 			{
 				this.targetUnMappedColumns.RemoveAt(index);
@@ -145,18 +143,19 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			repositoryItemTarget.Items.Clear();
 			repositoryItemTarget.Items.Add(DatabaseComparisonCustomColumnMappingForm.CreateNoneItem());
-			sourceUnMappedColumns = new List<IDbColumn>(((IDbTable)schemaComparedColumn.Source).Columns.Count);
-			targetUnMappedColumns = new List<IDbColumn>(((IDbTable)schemaComparedColumn.Target).Columns.Count);
+			repositoryItemSource.Items.Clear();
+			sourceUnMappedColumns = new List<string>(((IDbTable)schemaComparedColumn.Source).Columns.Count);
+			targetUnMappedColumns = new List<string>(((IDbTable)schemaComparedColumn.Target).Columns.Count);
 			foreach (IDbColumn c in ((IDbTable)schemaComparedColumn.Source).Columns)
 			{
-				this.sourceUnMappedColumns.Add(c);
+				this.sourceUnMappedColumns.Add(c.Name);
 				repositoryItemSource.Items.Add
-					(CreateColumnItem((DbColumn)c, null, true));
+					(CreateColumnItem(c.Name, null, true));
 			}
 			foreach (IDbColumn c in ((IDbTable)schemaComparedColumn.Target).Columns)
 			{
-				this.targetUnMappedColumns.Add(c);
-				ImageComboBoxItem item = CreateColumnItem(null, (DbColumn)c, false);
+				this.targetUnMappedColumns.Add(c.Name);
+				ImageComboBoxItem item = CreateColumnItem(null, c.Name, false);
 				// Every target starts with the incompatible icon until it is paired with a source.
 				item.ImageIndex = ServiceManager.Images.GetImageIndex(IncompatibleImage);
 				repositoryItemTarget.Items.Add(item);
@@ -176,10 +175,9 @@ namespace Devart.SytaTor.Compare.Wizards
 				}
 				// Iterates the list after the mapped loop removed paired columns, so each leftover
 				// source column gets exactly one row.
-				foreach (IDbColumn c in sourceUnMappedColumns)
+				foreach (string c in sourceUnMappedColumns)
 				{
-					ComparisonObject<IDbColumn> cs = new ComparisonObject<IDbColumn>(this.container);
-					cs.Initialize(c, null, false);
+					SchemaComparisonObject cs = new SchemaComparisonObject((SchemaObjectDefinition)((IDbTable)schemaComparedColumn.Source).Columns[c], null);
 					AddColumnRow(cs, false);
 				}
 				// Marks the refill as unchanged so only later user edits count as changes.
@@ -194,40 +192,24 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			base.FillColumnsGrid();
 		}
-		protected override int GetCompatibilityImage(DbColumn source, DbColumn target)
+		/// <summary>
+		/// Any column of a table can be changed into another (its values converted by the server): a pair is
+		/// compatible unless the container's types compatibility says the values do not convert or change.
+		/// </summary>
+		protected override int GetCompatibilityImage(string source, string target)
 		{
 			if (target == null)
 				return UnmappedImage;
-			// Target comes first in the call, checking conversion of target data into the source
-			// type.
-			ConversionFlags conversionType = container.Resolve<TypesCompatibility>().IsTypesCompatible(target, source);
-			// Incompatible when no conversion exists, or when it is by value without data loss.
-			// Data-loss conversions count as compatible and only carry a warning message.
-			if (conversionType == ConversionFlags.None ||
-				((conversionType & ConversionFlags.DataLoss) != ConversionFlags.DataLoss &&
-				(conversionType & ConversionFlags.ByValue) == ConversionFlags.ByValue))
-				return IncompatibleImage;
-			return CompatibleImage;
+			return IsColumnsCompatible(source, target) ? CompatibleImage : IncompatibleImage;
 		}
-		/// <summary>
-		/// Message order: unmapped, then data loss, then table rebuild when the conversion is not
-		/// by value, else compatible.
-		/// </summary>
-		protected override string GetCompatibilityMessage(DbColumn source, DbColumn target)
+
+		protected override string GetCompatibilityMessage(string source, string target)
 		{
 			if (target == null)
 				return string.Format(DbResources.ComparisonColumnUnmapped, source);
-			ConversionFlags conversionType = container.Resolve<TypesCompatibility>().IsTypesCompatible(target, source);
-			if (conversionType != ConversionFlags.None)
-			{
-				if ((conversionType & ConversionFlags.DataLoss) == ConversionFlags.DataLoss)
-					return string.Format(DbResources.SchemaCompareWarning_DataLossDescription,
-						target.Name);
-				if ((conversionType & ConversionFlags.ByValue) != ConversionFlags.ByValue)
-					return string.Format(DbResources.SchemaCompareWarning_TableNameRebuild, target.Owner);
-			}
 			return string.Format(DbResources.ComparisonColumnCompatible, source, target);
 		}
+
 		protected override void InitializeComponent()
 		{
 			base.InitializeComponent();
@@ -242,17 +224,17 @@ namespace Devart.SytaTor.Compare.Wizards
 			ImageComboBoxEdit edit = (ImageComboBoxEdit)sender;
 			DataRow row = viewColumns.GetDataRow(viewColumns.FocusedRowHandle);
 			IncludeNulableInfo info = (IncludeNulableInfo)row[colInclude];
-			DbColumn source = (DbColumn)row[colSource];
-			DbColumn target = null;
+			string source = (string)row[colSource];
+			string target = null;
 			// The previous target, unless it was None, goes back to the front of the unmapped
 			// list.
 			if (row[colTarget] != (object)GlossaryRes.None)
 			{
-				targetUnMappedColumns.Insert(0, (IDbColumn)row[colTarget]);
+				targetUnMappedColumns.Insert(0, (string)row[colTarget]);
 			}
 			if (edit.EditValue != (object)GlossaryRes.None)
 			{
-				target = (DbColumn)edit.EditValue;
+				target = (string)edit.EditValue;
 				targetUnMappedColumns.Remove(target);
 				if (this.excludedByOptionsColumnsTemp != null && this.excludedByOptionsColumnsTemp.ContainsKey(source))
 					this.excludedByOptionsColumnsTemp.Remove(source);

@@ -100,13 +100,12 @@ namespace Devart.SytaTor.Compare.Wizards
             ((SchemaComparisonWizard)this.ComparisonWizard).SelectedObject = null;
         }
 
-        // The column mapping dialog waits outside the build (DatabaseComparisonCustomColumnMappingForm); a table's definition is compared whole.
-        // protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(SchemaComparison comparison, IComparisonObject compareObject, IIocContainer container)
-        // {
-        //     SchemaComparisonCustomColumnMappingForm form = new SchemaComparisonCustomColumnMappingForm(container);
-        //     form.Initialize(comparison, compareObject);
-        //     return form;
-        // }
+        protected override DatabaseComparisonCustomColumnMappingForm CreateCustomColumnMappingForm(SchemaComparison comparison, IComparisonObject compareObject, IIocContainer container)
+        {
+            SchemaComparisonCustomColumnMappingForm form = new SchemaComparisonCustomColumnMappingForm(container);
+            form.Initialize(comparison, compareObject);
+            return form;
+        }
 
         protected override void ShowObjectMappingForm(ShowObjectMappingFormMode mode)
         {

@@ -15,5 +15,7 @@ namespace Devart.SytaTor.Utils
 		public const string FilterForm = "FilterForm";
 
 		public const string CustomColumnMappingForm = "CustomColumnMappingForm";
+
+		public const string SchemaComparisonColumnMappingForm = "SchemaComparisonColumnMappingForm";
 	}
 }

@@ -15,6 +15,7 @@ namespace Devart.SytaTor.Compare.MySql
 	public class MySqlDmlGenerator : IDmlGenerator
 	{
 		private static readonly Regex AutoIncrement = new Regex(@"\s*AUTO_INCREMENT=\d+", RegexOptions.IgnoreCase);
+		private static readonly Regex QuotedName = new Regex(@"`(?:[^`]|``)*`");
 		private static readonly Regex CompoundStatement = new Regex(@"^\s*CREATE\b.*?\b(PROCEDURE|FUNCTION|TRIGGER|EVENT)\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
 		public string QuoteIdentifier(string name)
@@ -100,11 +101,12 @@ namespace Devart.SytaTor.Compare.MySql
 			return new[] { "DROP " + target.ObjectType.ToUpperInvariant() + " IF EXISTS " + QuoteIdentifier(target.Name) };
 		}
 
-		public IList<string> GetAlterStatements(SchemaObjectDefinition source, SchemaObjectDefinition target)
+		public IList<string> GetAlterStatements(SchemaObjectDefinition source, SchemaObjectDefinition target, IDictionary<string, string> renamedColumns = null)
 		{
 			if (source.ObjectType != "Table")
 				return GetDropStatements(target).Concat(GetCreateStatements(source)).ToList();
-			TableParts from = TableParts.Parse(target.Text);
+			Dictionary<string, string> renamed = (renamedColumns ?? new Dictionary<string, string>()).ToDictionary(r => QuoteIdentifier(r.Key), r => QuoteIdentifier(r.Value));
+			TableParts from = TableParts.Parse(RenameColumns(target.Text, renamed));
 			TableParts to = TableParts.Parse(source.Text);
 			string table = "ALTER TABLE " + QuoteIdentifier(target.Name) + " ";
 			List<string> statements = new List<string>();
@@ -126,9 +128,10 @@ namespace Devart.SytaTor.Compare.MySql
 				int targetIndex = targetOrder.IndexOf(column.Key);
 				if (targetIndex < 0)
 					clauses.Add("ADD COLUMN " + column.Value + position);
-				else if (from.Columns[column.Key] != column.Value || (targetIndex == 0 ? null : targetOrder[targetIndex - 1]) != previous)
+				else if (renamed.ContainsValue(column.Key) || from.Columns[column.Key] != column.Value || (targetIndex == 0 ? null : targetOrder[targetIndex - 1]) != previous)
 				{
-					clauses.Add("MODIFY COLUMN " + column.Value + position);
+					string oldName = renamed.FirstOrDefault(r => r.Value == column.Key).Key;
+					clauses.Add((oldName == null ? "MODIFY COLUMN " : "CHANGE COLUMN " + oldName + " ") + column.Value + position);
 					targetOrder.Remove(column.Key);
 					targetOrder.Insert(previous == null ? 0 : targetOrder.IndexOf(previous) + 1, column.Key);
 				}
@@ -147,6 +150,24 @@ namespace Devart.SytaTor.Compare.MySql
 			if (addForeignKeys.Count > 0)
 				statements.Add(table + string.Join(", ", addForeignKeys));
 			return statements;
+		}
+
+		/// <summary>
+		/// The table's text with its columns' quoted names of renamed (quoted too) given the new names, in the column and
+		/// key lines (a foreign key's referenced columns stay).
+		/// </summary>
+		private static string RenameColumns(string text, IDictionary<string, string> renamed)
+		{
+			if (renamed.Count == 0)
+				return text;
+			string[] lines = text.Split('\n');
+			for (int i = 1; i < lines.Length; i++)
+			{
+				int references = lines[i].IndexOf(" REFERENCES ", StringComparison.Ordinal);
+				string head = references < 0 ? lines[i] : lines[i].Substring(0, references);
+				lines[i] = QuotedName.Replace(head, m => renamed.TryGetValue(m.Value, out string name) ? name : m.Value) + (references < 0 ? string.Empty : lines[i].Substring(references));
+			}
+			return string.Join("\n", lines);
 		}
 
 		public string GetInsertStatement(string tableName, IList<string> columns, object[] values)
