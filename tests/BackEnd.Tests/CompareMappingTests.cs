@@ -113,6 +113,55 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// On the schema mapping page, Edit Column Mapping pairs the source's full_name with the target's name, as a user
+		/// does in the dialog, and the table counts as fully mapped; once Finish compares, the synchronization changes the
+		/// target's name into full_name, its rows' values kept, and the two tables compare equal.
+		/// </summary>
+		[Fact]
+		public void SchemaSynchronizationChangesAColumnMappedByHandKeepingItsRows()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + ".person (id INT PRIMARY KEY, full_name VARCHAR(20), city VARCHAR(20))", null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + "2.person (id INT PRIMARY KEY, name VARCHAR(20), city VARCHAR(20))", null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + "2.person VALUES (1, 'Ann', 'Oslo'), (2, 'Bob', 'Rome')", null);
+					bool fullyMapped = false;
+					FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp", page =>
+					{
+						page.GridView.ClearSelection();
+						page.GridView.FocusedRowHandle = RowOf(page, "person");
+						page.GridView.SelectRow(RowOf(page, "person"));
+						MapColumnByHand(page, "full_name", "name");
+						fullyMapped = (bool)page.GridView.GetDataRow(RowOf(page, "person"))[DatabaseComparisonMappingPage.ColumnFullyMapped];
+					}, document =>
+					{
+						IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+						foreach (IComparisonObject other in document.Comparison.Result.ComparisonObjects.Where(o => o.Name != "person"))
+							other.IncludeInScript = false;
+						ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();
+						synchronization.Initialize(document.Comparison);
+						synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
+						Assert.Contains("ALTER TABLE `person` CHANGE COLUMN `name` `full_name` varchar(20) DEFAULT NULL AFTER `id`", synchronization.Synchronize().Text);
+					});
+					Assert.True(fullyMapped);
+					Assert.Equal("Ann,Bob", QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(full_name ORDER BY id) FROM " + Db + "2.person", null));
+					SchemaComparison again = CreateComparison<SchemaComparison>(connection);
+					again.Start();
+					Assert.Equal(ComparisonState.Equal, again.Result.ComparisonObjects.Single(o => o.Name == "person").State);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
 		/// The data comparison wizard (opened by a .dcomp document) shows its mapping page with the tables both
 		/// databases have (the two one side has are counted apart); once Finish compares, a table unchecked there is
 		/// left out and a table whose key was chosen there has its rows matched by that key.
@@ -231,7 +280,7 @@ namespace BackEnd.Tests
 		/// </summary>
 		private static void MapColumnByHand(DatabaseComparisonMappingPage page, string source, string target)
 		{
-			AnswerDialog<DataComparisonCustomColumnMappingForm>(form =>
+			AnswerDialog<DatabaseComparisonCustomColumnMappingForm>(form =>
 			{
 				DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
 				DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
