@@ -92,9 +92,6 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// A definition does not change: its copy is a new definition alike.
-		/// </summary>
-		/// <summary>
 		/// A table's columns, read from the lines of its DDL that begin with a quoted name (SHOW CREATE TABLE); the
 		/// column mapping dialog pairs them.
 		/// </summary>
@@ -124,6 +121,9 @@ namespace Devart.SytaTor.Compare
 			get { return new IDbObject[0]; }
 		}
 
+		/// <summary>
+		/// A definition does not change: its copy is a new definition alike.
+		/// </summary>
 		IDbObject IDbObject.CloneTo(IDbObject target)
 		{
 			if (target != null)
