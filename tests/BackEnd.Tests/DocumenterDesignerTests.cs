@@ -29,7 +29,7 @@ namespace BackEnd.Tests
 	{
 		private static DocumenterCommandLineParameters Parameters()
 		{
-			return new DocumenterCommandLineParameters { ProjFile = "/tmp/sales.ddoc", DocumentFormat = FileFormat.Pdf, Author = "Ann \"A\" Lee" };
+			return new DocumenterCommandLineParameters { ProjFile = "/tmp/sales.ddoc", DocumentFormat = FileFormat.Pdf, Author = "Ann \"A\" Lee", OutputFile = "/tmp/sales.pdf" };
 		}
 
 		[Fact]
@@ -37,8 +37,8 @@ namespace BackEnd.Tests
 		{
 			DocumenterCmdEditorBuilder builder = new DocumenterCmdEditorBuilder(new IocContainer(), Parameters());
 
-			Assert.Equal(new[] { "projfile", "documentformat", "author", "breadcrumbs" }, builder.Attributes.Where(a => a.Enabled).Select(a => a.Key));
-			Assert.Equal("/document /projfile:\"/tmp/sales.ddoc\" /documentformat:Pdf /author:\"Ann \"\"A\"\" Lee\" /breadcrumbs:Y", builder.Model.GetCmdText());
+			Assert.Equal(new[] { "projfile", "documentformat", "outputfile", "author", "breadcrumbs" }, builder.Attributes.Where(a => a.Enabled).Select(a => a.Key));
+			Assert.Equal("/document /projfile:\"/tmp/sales.ddoc\" /documentformat:Pdf /outputfile:\"/tmp/sales.pdf\" /author:\"Ann \"\"A\"\" Lee\" /breadcrumbs:Y", builder.Model.GetCmdText());
 
 			// Turned off, the breadcrumbs switch stays, with N.
 			builder.Attributes.Single(a => a.Key == "breadcrumbs").Enabled = false;

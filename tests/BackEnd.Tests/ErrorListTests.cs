@@ -109,5 +109,37 @@ namespace BackEnd.Tests
 				Assert.Empty(errorList.GetErrors());
 			}
 		}
+
+		/// <summary>
+		/// A statement the server refuses in a run of a New SQL document is listed on the document at its line (one-based),
+		/// where Explain Error finds the statement; the next run clears it.
+		/// </summary>
+		[Fact]
+		public void AServersErrorOfAnExecutedStatementIsListedAtItsLineUntilTheNextRun ()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				var document = (Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument;
+				document.ConnectionSupport = new Devart.SytaTor.Common.MySql.MySqlDataConnectionSupport(connectionString);
+				document.DatabaseName = "mysql";
+				document.Text = "SELECT 1;\n  SELECT * FROM missing_tbl;";
+				Assert.ThrowsAny<System.Data.Common.DbException>(() => document.Execute());
+
+				IError error = Assert.Single(ServiceManager.ErrorList.GetErrors(document.Moniker));
+				Assert.Equal(ErrorCategory.Error, error.Category);
+				Assert.Contains("missing_tbl' doesn't exist", error.Description);
+				Assert.Same(document, error.ErrorProvider);
+				Assert.Equal(new System.Drawing.Point(3, 2), error.Span.Start);
+				Assert.Equal("SELECT * FROM missing_tbl", document.GetStatementByPosition(new System.Drawing.Point(error.Span.Start.X - 1, error.Span.Start.Y - 1)));
+
+				document.Text = "SELECT 1;";
+				Assert.True(document.Execute());
+				Assert.Empty(ServiceManager.ErrorList.GetErrors(document.Moniker));
+			});
+		}
 	}
 }

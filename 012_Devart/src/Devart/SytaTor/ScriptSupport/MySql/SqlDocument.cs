@@ -64,7 +64,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		/// <summary>
 		/// Runs the text statement by statement (DELIMITER commands change the delimiter) from the document's database (a USE of
 		/// the script holds for the statements after it), unless a listener of BeforeScriptExecuteEvent cancels it (false). An
-		/// error of the server ends the run and is thrown.
+		/// error of the server ends the run, is listed in the error list at its statement (a run clears the document's errors
+		/// first) and is thrown.
 		/// </summary>
 		public bool Execute()
 		{
@@ -79,9 +80,18 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			try
 			{
 				string database = DatabaseName;
+				ServiceManager.ErrorList.RemoveErrors(Moniker);
 				foreach (KeyValuePair<TextSpan, string> statement in SplitStatements(text))
 				{
-					QueryHelper.ExecuteNonQuery(ConnectionSupport, statement.Value, database);
+					try
+					{
+						QueryHelper.ExecuteNonQuery(ConnectionSupport, statement.Value, database);
+					}
+					catch (System.Data.Common.DbException exception)
+					{
+						AddError(ErrorCategory.Error, exception.Message, Moniker, statement.Key.Shift(1, 1));
+						throw;
+					}
 					database = null;
 				}
 				executed.Status = ExecutionStatus.Succeed;
@@ -152,8 +162,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// The statement, as Execute splits the text, whose span (from the end of the one before to its delimiter) holds the
-		/// position; empty when the position lies past the last.
+		/// The statement, as Execute splits the text, that ends at or after the position (the first whose delimiter does);
+		/// empty when the position lies past the last.
 		/// </summary>
 		public string GetStatementByPosition(Point position)
 		{
@@ -188,7 +198,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// The statements of the text, each with its span: from the end of the statement before to the end of its delimiter.
+		/// The statements of the text, each with its span: from its first token that isn't blank to the end of its delimiter.
 		/// </summary>
 		private static IEnumerable<KeyValuePair<TextSpan, string>> SplitStatements(string text)
 		{
@@ -205,6 +215,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				}
 				else
 				{
+					if (statement.ToString().Trim().Length == 0)
+						start = token.Start;
 					statement.Append(token.Text);
 				}
 			}

@@ -6,7 +6,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 {
 	/// <summary>
 	/// Writes a verb's parameters back as command-line switches (/name or /name:value), one attribute at a time;
-	/// a verb's generator writes its own attributes and hands the rest (the connection) to this base.
+	/// a verb's generator writes its own attributes and hands the rest (the connection, the output file) to this base.
 	/// </summary>
 	public class ConnectableCommandLineGenerator
 	{
@@ -35,6 +35,8 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		{
 			if (attributeName == "connection")
 				AppendFormatedAttributeText(sb, attributeName, Parameters.ConnectionString, true);
+			else if (attributeName == "outputfile")
+				AppendFileAttributeText(sb, attributeName);
 		}
 
 		/// <summary>
@@ -43,7 +45,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		/// </summary>
 		protected virtual string GetFileAttributeValue (string attributeName)
 		{
-			return null;
+			return attributeName == "outputfile" ? Parameters.OutputFile : null;
 		}
 
 		protected void AppendFileAttributeText (StringBuilder sb, string attributeName)

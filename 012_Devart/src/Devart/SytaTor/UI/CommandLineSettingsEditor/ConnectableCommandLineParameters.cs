@@ -30,5 +30,10 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		/// The /password value.
 		/// </summary>
 		public string Password { get; set; }
+
+		/// <summary>
+		/// The /outputfile value: the file or folder the verb writes to.
+		/// </summary>
+		public string OutputFile { get; set; }
 	}
 }

@@ -149,10 +149,5 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
 				this.breadcrumbs = value;
 			}
 		}
-
-		/// <summary>
-		/// The /outputfile value: the file (PDF) or folder the documentation is written to.
-		/// </summary>
-		public string OutputFile { get; set; }
 	}
 }
