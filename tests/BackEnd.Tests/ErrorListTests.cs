@@ -133,7 +133,7 @@ namespace BackEnd.Tests
 				Assert.Equal(ErrorCategory.Error, error.Category);
 				Assert.Contains("missing_tbl' doesn't exist", error.Description);
 				Assert.Same(document, error.ErrorProvider);
-				Assert.Equal(new System.Drawing.Point(3, 2), error.Span.Start);
+				Assert.Equal(new[] { 2, 3 }, new[] { error.Line, error.Column });
 				Assert.Equal("SELECT * FROM missing_tbl", document.GetStatementByPosition(new System.Drawing.Point(error.Span.Start.X - 1, error.Span.Start.Y - 1)));
 
 				document.Text = "SELECT 1;";

@@ -106,11 +106,11 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// The data is the error's span in the text (one-based, as the error list's).
+		/// The data is the error's span in the text (one-based, as the error list's); the list shows its start's line and column.
 		/// </summary>
 		public IError AddError(ErrorCategory category, string description, string moniker, object data)
 		{
-			IError error = new Error(this, category, description, moniker, data is TextSpan span ? span : TextSpan.Empty);
+			IError error = new HtmlError(this, category, description, moniker, data is TextSpan span ? span : TextSpan.Empty);
 			ServiceManager.ErrorList.Add(error);
 			return error;
 		}
