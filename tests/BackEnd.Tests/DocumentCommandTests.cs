@@ -52,7 +52,7 @@ namespace BackEnd.Tests
 
 		private ShellHost.Run Document (string format, string output, string database = Database)
 		{
-			return ShellHost.Start("Ent", "/document", "/connection:" + ConnectionString, "/database:" + database, "/documentformat:" + format, "/outputfile:" + output);
+			return ShellHost.Start("Ent", "/document", "/connection:" + ConnectionString, "/database:" + database, "/documentformat:" + format, "/outputfile:" + output, "/breadcrumbs:Y");
 		}
 
 		private static void AssertNamesEachObject (string text)

@@ -245,18 +245,21 @@ namespace Devart.SytaTor.Utils.ConsoleMode
 		}
 
 		/// <summary>
-		/// yes/true/on/1 and no/false/off/0, in any case; a switch with no value is true; null for anything else.
+		/// yes/y/true/on/1 and no/n/false/off/0 (the command-line editors write Y and N), in any case; a switch with no value
+		/// is true; null for anything else.
 		/// </summary>
 		public static bool? ConvertToBool (string value)
 		{
 			switch ((value ?? "true").Trim().ToLowerInvariant())
 			{
 				case "yes":
+				case "y":
 				case "true":
 				case "on":
 				case "1":
 					return true;
 				case "no":
+				case "n":
 				case "false":
 				case "off":
 				case "0":
