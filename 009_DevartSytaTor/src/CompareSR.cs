@@ -425,6 +425,11 @@ namespace Devart.SytaTor
 			get { return "Schema Comparison Files (*.scomp)|*.scomp"; }
 		}
 
+		public static string ScriptsFolderStructureOptionsPage
+		{
+			get { return "Scripts Folder Structure"; }
+		}
+
 		public static string ShowHideDetailsPanelCmdText
 		{
 			get { return "Show/Hide Details Panel"; }

@@ -67,7 +67,8 @@ namespace Devart.Shell.UI.Forms.Options
 			bool made = !loaded.TryGetValue(type, out OptionPage page);
 			if (made)
 			{
-				page = (OptionPage)Activator.CreateInstance(type, true);
+				// Built by the container, so a page takes the services its constructor asks for.
+				page = (OptionPage)ServiceManager.Container.Resolve(type);
 				page.Dock = DockStyle.Fill;
 				loaded.Add(type, page);
 			}

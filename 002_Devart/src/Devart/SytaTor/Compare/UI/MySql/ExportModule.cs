@@ -28,6 +28,7 @@ namespace Devart.SytaTor.Compare.UI.MySql
                 typeof(DataComparisonCommonOptionGroup),
                 typeof(Devart.SytaTor.DataEditor.DataEditorOptionGroup),
                 typeof(ScriptsFolderSynchronizationOptionGroup),
+                typeof(ScriptsFolderStructureOptionsPage),
             };
         }
 
