@@ -230,12 +230,13 @@ namespace Devart.SytaTor.Compare
 		public bool IgnoreCase;
 
 		/// <summary>
-		/// A copy with copies of the option groups registered with it: the details panel sets the session's server options
-		/// on its copy.
+		/// A copy with copies of the option groups registered with it (the details panel sets the session's server options
+		/// on its copy) and with its scripts folder structure.
 		/// </summary>
 		public override object Clone()
 		{
 			SchemaComparisonOptions clone = (SchemaComparisonOptions)base.Clone();
+			scriptsFolderStructureOptions.CopyTo(clone.scriptsFolderStructureOptions);
 			foreach (IOptionGroup group in registeredGroups)
 			{
 				IOptionGroup copy = group is System.ICloneable cloneable ? (IOptionGroup)cloneable.Clone() : group;

@@ -100,11 +100,14 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Writes the file of each taken object of the source and deletes the file of each taken
-		/// object only the target has.
+		/// Writes the file of each taken object of the source, in the options' scripts folder structure, and deletes the file
+		/// of each taken object only the target has.
 		/// </summary>
 		protected override void UpdateFolder(IScriptFolderMetadataProvider folder)
 		{
+			// The files are laid out as the comparison's options say.
+			if (folder is MetadataProviders.ScriptFolderMetadataProvider provider && (Options as ComparisonOptionsContainer)?.ComparisonOptions is ISchemaComparisonOptions options)
+				provider.Structure = options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure");
 			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript))
 			{
 				if (obj.State == ComparisonState.Target)

@@ -8,6 +8,7 @@ namespace Devart.SytaTor.Compare
 	/// The structure of a scripts folder (option "ScriptsFolderStructure"): an entry a kind of object, by default each
 	/// kind a scripts folder holds in its own subfolder (Tables, Views...), one file an object named after it.
 	/// </summary>
+	[System.ComponentModel.TypeConverter(typeof(ScriptFolderEntriesDataModelConverter))]
 	public class ScriptFolderEntriesDataModel : DataModel<ScriptFolderEntry>
 	{
 		public static ScriptFolderEntriesDataModel CreateDefault()

@@ -13,5 +13,17 @@ namespace Devart.SytaTor.Compare
 		{
 			AddOption("ScriptsFolderStructure", ScriptFolderEntriesDataModel.CreateDefault());
 		}
+
+		/// <summary>
+		/// A copy with a copy of the structure, so that an edit changes the group only when it is applied.
+		/// </summary>
+		public override object Clone()
+		{
+			ScriptsFolderSynchronizationOptionGroup clone = (ScriptsFolderSynchronizationOptionGroup)base.Clone();
+			ScriptFolderEntriesDataModel structure = new ScriptFolderEntriesDataModel();
+			structure.FillFrom(GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure"));
+			clone.SetValue("ScriptsFolderStructure", structure);
+			return clone;
+		}
 	}
 }

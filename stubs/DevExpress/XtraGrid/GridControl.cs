@@ -267,6 +267,7 @@ namespace DevExpress.XtraGrid
 		{
 			if (!Focused)
 				Focus();
+			cellBeforeClick = CurrentCell;
 			base.OnMouseDown(e);
 		}
 
@@ -280,6 +281,15 @@ namespace DevExpress.XtraGrid
 			{
 				base.OnCellMouseClick(e);
 				ShowComboEditor(e.RowIndex, e.ColumnIndex, comboColumn);
+				return;
+			}
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && textColumn.ColumnEdit == null)
+			{
+				// (The default show modes open the editor of the cell focused before the click; the others at once.)
+				bool open = (mainView as GridView)?.OptionsBehavior.EditorShowMode is EditorShowMode mode && (mode != EditorShowMode.Default && mode != EditorShowMode.MouseDownFocused || cellBeforeClick == CurrentCell);
+				base.OnCellMouseClick(e);
+				if (open)
+					ShowTextEditor(e.RowIndex, e.ColumnIndex, textColumn);
 				return;
 			}
 			GridColumn column = e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? Columns[e.ColumnIndex].Tag as GridColumn : null;
@@ -370,6 +380,81 @@ namespace DevExpress.XtraGrid
 			Controls.Remove(editor);
 			editor.Dispose();
 			Focus();
+		}
+
+		private DataGridViewCell cellBeforeClick;
+		private TextBox textEditor;
+		private int textRow;
+		private GridColumn textEditorColumn;
+
+		/// <summary>
+		/// Opens a text box over a cell of a row's writable text field (where the view, the column and the ShowingEditor
+		/// handlers let it be edited), as the grid's in-place text editor: Enter, or leaving the box, writes its text to the
+		/// cell through the view; Escape closes it unchanged.
+		/// </summary>
+		private void ShowTextEditor(int rowIndex, int columnIndex, GridColumn column)
+		{
+			GridView view = mainView as GridView;
+			object row = view?.GetRow(rowIndex);
+			PropertyDescriptor property = row == null ? null : TypeDescriptor.GetProperties(row)[column.FieldName];
+			if (property == null || property.IsReadOnly || property.PropertyType != typeof(string) || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+				return;
+			view.FocusedRowHandle = rowIndex;
+			view.FocusedColumn = column;
+			if (!view.RaiseShowingEditor())
+				return;
+			CloseTextEditor();
+			TextBox editor = new CellTextBox { Text = (string)property.GetValue(row), Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false) };
+			textEditor = editor;
+			textRow = rowIndex;
+			textEditorColumn = column;
+			editor.KeyDown += (sender, e) =>
+			{
+				if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Escape)
+					return;
+				e.SuppressKeyPress = true;
+				if (e.KeyCode == Keys.Enter)
+					PostTextEditor();
+				CloseTextEditor();
+			};
+			editor.Leave += (sender, e) =>
+			{
+				PostTextEditor();
+				BeginInvoke((Action)CloseTextEditor);
+			};
+			Controls.Add(editor);
+			editor.Focus();
+			editor.SelectAll();
+		}
+
+		/// <summary>Writes the in-place text box's text to its cell.</summary>
+		private void PostTextEditor()
+		{
+			if (textEditor != null && mainView is ColumnView view && !Equals(view.GetRowCellValue(textRow, textEditorColumn), textEditor.Text))
+				view.SetRowCellValue(textRow, textEditorColumn, textEditor.Text);
+		}
+
+		private void CloseTextEditor()
+		{
+			if (textEditor == null)
+				return;
+			TextBox editor = textEditor;
+			textEditor = null;
+			bool focused = editor.Focused;
+			Controls.Remove(editor);
+			editor.Dispose();
+			if (focused)
+				Focus();
+		}
+
+		/// <summary>The in-place text box: Enter and Escape end its edit rather than press the form's buttons.</summary>
+		private sealed class CellTextBox : TextBox
+		{
+			protected override bool IsInputKey(Keys keyData)
+			{
+				Keys key = keyData & Keys.KeyCode;
+				return key == Keys.Enter || key == Keys.Escape || base.IsInputKey(keyData);
+			}
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

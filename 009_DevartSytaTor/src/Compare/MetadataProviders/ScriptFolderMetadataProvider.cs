@@ -9,8 +9,8 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 {
 	/// <summary>
 	/// Reads every .sql file under the folder (a missing folder is an empty one) and takes each
-	/// statement that creates an object; writes an object to "&lt;Kind&gt;s\&lt;name&gt;.sql", ahead of the other
-	/// statements a file there holds. How statements
+	/// statement that creates an object; writes an object to the file its Structure gives ("&lt;Kind&gt;s\&lt;name&gt;.sql" by
+	/// default), ahead of the other statements a file there holds. How statements
 	/// are split, and which object a statement makes, the server type says.
 	/// </summary>
 	public abstract partial class ScriptFolderMetadataProvider : IScriptFolderMetadataProvider
@@ -31,6 +31,12 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 		}
 
 		public string FolderPath { get; set; }
+
+		/// <summary>
+		/// The layout the objects are written in (option "ScriptsFolderStructure"): each kind's subfolder and file name; without
+		/// it, or for a kind it lacks, "&lt;Kind&gt;s\&lt;name&gt;.sql".
+		/// </summary>
+		public ScriptFolderEntriesDataModel Structure { get; set; }
 
 		/// <summary>
 		/// The schema the folder's scripts stand for: the one given (the database the folder is written from), else the
@@ -85,7 +91,9 @@ namespace Devart.SytaTor.Compare.MetadataProviders
 		{
 			Open();
 			DeleteObject(definition);
-			string file = Path.Combine(FolderPath, definition.ObjectType + "s", SafeFileName(definition.Name) + ".sql");
+			ScriptFolderEntry entry = Structure?.FirstOrDefault(e => e.Type == definition.ObjectType);
+			string file = entry == null ? Path.Combine(FolderPath, definition.ObjectType + "s", SafeFileName(definition.Name) + ".sql")
+				: Path.Combine(entry.IncludeSubfolder ? Path.Combine(FolderPath, entry.SubfolderName ?? string.Empty) : FolderPath, entry.FileName.Replace(ScriptFolderEntry.ObjectNameMacro, SafeFileName(definition.Name)) + entry.Extension);
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			IEnumerable<string> others = File.Exists(file) ? SplitStatements(File.ReadAllText(file)) : Enumerable.Empty<string>();
 			File.WriteAllText(file, FormatStatements(new[] { definition.Text }.Concat(others)), new UTF8Encoding(false));
