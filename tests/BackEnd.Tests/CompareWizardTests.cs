@@ -504,6 +504,76 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// Tools > Options offers the Scripts Folder Structure page; a subfolder name changed there and OK'd is read back by
+		/// the next start, and the export dialog (Folder Structure not opened) writes that kind's scripts under it.
+		/// </summary>
+		[Fact]
+		public void ScriptsFolderStructureOfTheOptionsPageLaysOutTheExport()
+		{
+			if (ConnectionString == null)
+				return;
+			string settings = null;
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_structure_" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					settings = OptionStore.GetFileName("ScriptsFolderSynchronization");
+					File.Delete(settings);
+					Assert.Contains(typeof(ScriptsFolderStructureOptionsPage), ((OptionService)ServiceManager.Options).OptionPages);
+					StudioOptionsTests.EditPage("ScriptsFolderStructureOptions", page =>
+					{
+						DevExpress.XtraGrid.Views.Base.ColumnView view = (DevExpress.XtraGrid.Views.Base.ColumnView)((DevExpress.XtraGrid.GridControl)Assert.IsType<ScriptsFolderStructureOptionsPage>(page).Controls.Find("gcFolderStructure", true).Single()).MainView;
+						Assert.Equal("Tables", view.GetRowCellValue(0, "SubfolderName"));
+						view.SetRowCellValue(0, "SubfolderName", "TableScripts");
+					});
+				});
+				StudioHost.Run("Ent", shell =>
+				{
+					Assert.Equal("TableScripts", ServiceManager.Options.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderSynchronization", "ScriptsFolderStructure").Single(e => e.Type == "Table").SubfolderName);
+					ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+					foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY)", "CREATE VIEW " + Db + ".w AS SELECT id FROM " + Db + ".t" })
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+					try
+					{
+						using (IDataSourceExportForm form = container.Resolve<IDataSourceExportForm>())
+						using (Timer user = new Timer { Interval = 50 })
+						{
+							DataSourceExportForm shown = (DataSourceExportForm)form;
+							form.InitFromDb(connection, Db, StorageTypes.Scripts);
+							user.Tick += (sender, e) =>
+							{
+								if (!shown.Visible || !shown.OkButton.Enabled)
+									return;
+								user.Stop();
+								shown.PathEdit.Text = folder;
+								shown.OkButton.PerformClick();
+							};
+							user.Start();
+							Assert.Equal(DialogResult.OK, form.ShowDialog());
+						}
+						Assert.True(File.Exists(Path.Combine(folder, "TableScripts", "t.sql")));
+						Assert.False(Directory.Exists(Path.Combine(folder, "Tables")));
+						Assert.True(File.Exists(Path.Combine(folder, "Views", "w.sql")));
+					}
+					finally
+					{
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					}
+				});
+			}
+			finally
+			{
+				if (settings != null)
+					File.Delete(settings);
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
+		}
+
+		/// <summary>
 		/// The Source Control side of the comparison wizards (the MySQL one the comparison container serves): its repository
 		/// box lists the studio's repositories, one chosen is the side's repository, and a working folder is refused with
 		/// the side's message.

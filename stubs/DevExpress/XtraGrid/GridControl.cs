@@ -267,7 +267,6 @@ namespace DevExpress.XtraGrid
 		{
 			if (!Focused)
 				Focus();
-			cellBeforeClick = CurrentCell;
 			base.OnMouseDown(e);
 		}
 
@@ -283,13 +282,13 @@ namespace DevExpress.XtraGrid
 				ShowComboEditor(e.RowIndex, e.ColumnIndex, comboColumn);
 				return;
 			}
-			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && textColumn.ColumnEdit == null)
+			// (Only a view that opens its editors on a click edits text in place: the others keep their cells as they were.)
+			EditorShowMode? showMode = (mainView as GridView)?.OptionsBehavior.EditorShowMode;
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && textColumn.ColumnEdit == null
+				&& (showMode == EditorShowMode.Click || showMode == EditorShowMode.MouseDown || showMode == EditorShowMode.MouseUp))
 			{
-				// (The default show modes open the editor of the cell focused before the click; the others at once.)
-				bool open = (mainView as GridView)?.OptionsBehavior.EditorShowMode is EditorShowMode mode && (mode != EditorShowMode.Default && mode != EditorShowMode.MouseDownFocused || cellBeforeClick == CurrentCell);
 				base.OnCellMouseClick(e);
-				if (open)
-					ShowTextEditor(e.RowIndex, e.ColumnIndex, textColumn);
+				ShowTextEditor(e.RowIndex, e.ColumnIndex, textColumn);
 				return;
 			}
 			GridColumn column = e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? Columns[e.ColumnIndex].Tag as GridColumn : null;
@@ -382,7 +381,6 @@ namespace DevExpress.XtraGrid
 			Focus();
 		}
 
-		private DataGridViewCell cellBeforeClick;
 		private TextBox textEditor;
 		private int textRow;
 		private GridColumn textEditorColumn;
