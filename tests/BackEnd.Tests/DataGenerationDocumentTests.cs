@@ -387,6 +387,74 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void TheDesignViewsRowCountsAndOptionsPagesReachPopulateAndTheFile ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			Scalar("DROP DATABASE IF EXISTS backend_dgview; CREATE DATABASE backend_dgview; "
+				+ "CREATE TABLE backend_dgview.authors (id INT AUTO_INCREMENT PRIMARY KEY, born INT NOT NULL, home POINT NOT NULL); "
+				+ "CREATE TABLE backend_dgview.books (id INT AUTO_INCREMENT PRIMARY KEY, author_id INT NOT NULL, FOREIGN KEY (author_id) REFERENCES backend_dgview.authors (id))");
+			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgview" };
+			project.Tables.Add(new DgDocumentTable { Name = "authors" });
+			project.Tables.Add(new DgDocumentTable { Name = "books" });
+			string fileName = Path.Combine(directory, "library.dgen");
+			project.Save(fileName);
+			StudioHost.Run("Ent", shell =>
+			{
+				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.FindDocument(fileName);
+				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
+				// A click on a table's row count edits it.
+				Action<int, int> setRows = (index, rows) =>
+				{
+					System.Drawing.Rectangle cell = view.Tables.Items[index].SubItems[1].Bounds;
+					typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.Tables, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0) });
+					Assert.True(view.RowCount.Visible);
+					view.RowCount.Value = rows;
+					view.EndRowCountEdit();
+				};
+				setRows(0, 7);
+				setRows(1, 25);
+				Assert.Equal(new[] { "7", "25" }, view.Tables.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+				Assert.True(document.Modified);
+
+				// The selected column's generator options page stands beside the columns.
+				view.Tables.Items[0].Selected = true;
+				Assert.Equal(new[] { "id ", "born MySqlIntegerGenerator", "home MySqlPointGenerator" }, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[2].Text));
+				view.Columns.Items[1].Selected = true;
+				Control page = Assert.IsType<MinMaxGeneratorView>(view.OptionsPage);
+				Spin(page, "seMinValue").Value = 10;
+				Spin(page, "seMaxValue").Value = 20;
+				view.Columns.Items[2].Selected = true;
+				page = Assert.IsType<Devart.SytaTor.DataGeneration.MySql.Views.MySqlPointGeneratorView>(view.OptionsPage);
+				Spin(page, "seMinX").Value = 5;
+				Spin(page, "seMaxX").Value = 6;
+				Assert.True(ServiceManager.Documents.SaveDocument(document, SaveOptions.Overrite, fileName));
+
+				EventHandler answer = null;
+				answer = (sender, e) =>
+				{
+					DataPopulationWizard wizard = Application.OpenForms.OfType<DataPopulationWizard>().SingleOrDefault();
+					if (wizard == null)
+						return;
+					Application.Idle -= answer;
+					((Button)wizard.Controls.Find("btPopulate", true).Single()).PerformClick();
+					wizard.Close();
+				};
+				Application.Idle += answer;
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null);
+			}, fileName);
+			Assert.Equal("7 25", Scalar("SELECT CONCAT((SELECT COUNT(*) FROM backend_dgview.authors), ' ', (SELECT COUNT(*) FROM backend_dgview.books))"));
+			Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgview.authors WHERE born NOT BETWEEN 10 AND 20 OR ST_X(home) NOT BETWEEN 5 AND 6")));
+			// The file keeps the row counts and the options.
+			DgDocument saved = DgDocument.Load(fileName);
+			Assert.Equal(new[] { 7, 25 }, saved.Tables.Select(t => t.RowCount));
+			MySqlIntegerGeneratorOptions born = Assert.IsType<MySqlIntegerGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "born").Options);
+			Assert.Equal("10 20", born.MinValue + " " + born.MaxValue);
+			Assert.Equal(6, Assert.IsType<MySqlPointGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "home").Options).MaxX);
+		}
+
+		[Fact]
 		public void TheStudioOpensAProjectOfAnOlderVersionConverted ()
 		{
 			// Version 5.0 named the table-values options by their general type, which is abstract now.

@@ -4,11 +4,12 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 namespace Devart.SytaTor.DataGeneration.Views
 {
 	/// <summary>
-	/// The base of the options pages' view models: the options they edit, with change notice for bound editors.
+	/// The base of the options pages' view models: the options they edit, with change notice for bound editors. A page
+	/// whose generator names no view model gets this one.
 	/// </summary>
-	public abstract class GeneratorOptionsViewModel : INotifyPropertyChanged
+	public class GeneratorOptionsViewModel : INotifyPropertyChanged
 	{
-		protected GeneratorOptionsViewModel(IGeneratorOptions options)
+		public GeneratorOptionsViewModel(IGeneratorOptions options)
 		{
 			Options = options;
 		}
@@ -17,7 +18,7 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public IGeneratorOptions Options { get; }
 
-		protected void OnPropertyChanged(string propertyName)
+		public void OnPropertyChanged(string propertyName)
 		{
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 		}
