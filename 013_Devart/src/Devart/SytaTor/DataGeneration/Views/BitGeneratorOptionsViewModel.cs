@@ -5,13 +5,16 @@ namespace Devart.SytaTor.DataGeneration.Views
 	/// <summary>
 	/// The view model of the two-valued options page: the share of true values it edits.
 	/// </summary>
-	public class BitGeneratorOptionsViewModel
+	public class BitGeneratorOptionsViewModel : GeneratorOptionsViewModel
 	{
 		public BitGeneratorOptionsViewModel(BitGeneratorOptions options)
+			: base(options)
 		{
-			Options = options;
 		}
 
-		public BitGeneratorOptions Options { get; }
+		public new BitGeneratorOptions Options
+		{
+			get { return (BitGeneratorOptions)base.Options; }
+		}
 	}
 }

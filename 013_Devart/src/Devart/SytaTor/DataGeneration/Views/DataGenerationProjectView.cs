@@ -184,6 +184,10 @@ namespace Devart.SytaTor.DataGeneration.Views
 				optionView = type.GetCustomAttribute<DgOptionViewAttribute>();
 			if (optionView == null || !typeof(IGeneratorOptionsView).IsAssignableFrom(optionView.ViewType))
 				return;
+			// A page whose view model takes options of another kind has nothing to edit.
+			ConstructorInfo constructor = (optionView.ViewModelType ?? typeof(GeneratorOptionsViewModel)).GetConstructors().FirstOrDefault();
+			if (constructor == null || constructor.GetParameters().Any(parameter => typeof(IGeneratorOptions).IsAssignableFrom(parameter.ParameterType) && !parameter.ParameterType.IsInstanceOfType(generatorOptions)))
+				return;
 			DgDocumentColumn column = (DgDocumentColumn)item.Tag;
 			column.Generator = generator.GetType().GUID.ToString();
 			column.Options = generatorOptions;
@@ -192,7 +196,6 @@ namespace Devart.SytaTor.DataGeneration.Views
 				table.Columns.Add(column);
 			Control view = (Control)Activator.CreateInstance(optionView.ViewType);
 			IGeneratorOptionsView page = (IGeneratorOptionsView)view;
-			ConstructorInfo constructor = (optionView.ViewModelType ?? typeof(GeneratorOptionsViewModel)).GetConstructors().First();
 			page.ViewModel = (GeneratorOptionsViewModel)constructor.Invoke(constructor.GetParameters().Select(parameter => parameter.ParameterType.IsInstanceOfType(generatorOptions) ? (object)generatorOptions
 				: parameter.ParameterType == typeof(DgSettings) ? project.Settings
 				: parameter.ParameterType == typeof(IIocContainer) ? ServiceManager.Container : null).ToArray());

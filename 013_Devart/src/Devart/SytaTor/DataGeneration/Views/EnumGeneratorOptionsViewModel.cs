@@ -5,13 +5,16 @@ namespace Devart.SytaTor.DataGeneration.Views
 	/// <summary>
 	/// The view model of the ENUM and SET options page: the weighted members it edits.
 	/// </summary>
-	public class EnumGeneratorOptionsViewModel
+	public class EnumGeneratorOptionsViewModel : GeneratorOptionsViewModel
 	{
 		public EnumGeneratorOptionsViewModel(EnumGeneratorOptions options)
+			: base(options)
 		{
-			Options = options;
 		}
 
-		public EnumGeneratorOptions Options { get; }
+		public new EnumGeneratorOptions Options
+		{
+			get { return (EnumGeneratorOptions)base.Options; }
+		}
 	}
 }

@@ -5,13 +5,16 @@ namespace Devart.SytaTor.DataGeneration.Views
 	/// <summary>
 	/// The view model of the string options page: the length range it edits.
 	/// </summary>
-	public class StringOptionsViewModel
+	public class StringOptionsViewModel : GeneratorOptionsViewModel
 	{
 		public StringOptionsViewModel(StringGeneratorOptions options)
+			: base(options)
 		{
-			Options = options;
 		}
 
-		public StringGeneratorOptions Options { get; }
+		public new StringGeneratorOptions Options
+		{
+			get { return (StringGeneratorOptions)base.Options; }
+		}
 	}
 }
