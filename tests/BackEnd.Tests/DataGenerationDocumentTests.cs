@@ -393,7 +393,7 @@ namespace BackEnd.Tests
 			if (server == null)
 				return;
 			Scalar("DROP DATABASE IF EXISTS backend_dgview; CREATE DATABASE backend_dgview; "
-				+ "CREATE TABLE backend_dgview.authors (id INT AUTO_INCREMENT PRIMARY KEY, born INT NOT NULL, home POINT NOT NULL); "
+				+ "CREATE TABLE backend_dgview.authors (id INT AUTO_INCREMENT PRIMARY KEY, born INT NOT NULL, home POINT NOT NULL, seen DATETIME NOT NULL); "
 				+ "CREATE TABLE backend_dgview.books (id INT AUTO_INCREMENT PRIMARY KEY, author_id INT NOT NULL, FOREIGN KEY (author_id) REFERENCES backend_dgview.authors (id))");
 			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgview" };
 			project.Tables.Add(new DgDocumentTable { Name = "authors" });
@@ -420,7 +420,7 @@ namespace BackEnd.Tests
 
 				// The selected column's generator options page stands beside the columns.
 				view.Tables.Items[0].Selected = true;
-				Assert.Equal(new[] { "id ", "born MySqlIntegerGenerator", "home MySqlPointGenerator" }, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[2].Text));
+				Assert.Equal(new[] { "id ", "born MySqlIntegerGenerator", "home MySqlPointGenerator", "seen MySqlDateTimeGenerator" }, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[2].Text));
 				view.Columns.Items[1].Selected = true;
 				Control page = Assert.IsType<MinMaxGeneratorView>(view.OptionsPage);
 				Spin(page, "seMinValue").Value = 10;
@@ -429,6 +429,9 @@ namespace BackEnd.Tests
 				page = Assert.IsType<Devart.SytaTor.DataGeneration.MySql.Views.MySqlPointGeneratorView>(view.OptionsPage);
 				Spin(page, "seMinX").Value = 5;
 				Spin(page, "seMaxX").Value = 6;
+				view.Columns.Items[3].Selected = true;
+				page = Assert.IsType<DateTimeGeneratorSettingsView>(view.OptionsPage);
+				Assert.Equal(new DateTime(2029, 12, 31), ((DateTimePicker)page.Controls.Find("dtMaxDate", true).Single()).Value);
 				Assert.True(ServiceManager.Documents.SaveDocument(document, SaveOptions.Overrite, fileName));
 
 				EventHandler answer = null;

@@ -64,9 +64,9 @@ namespace Devart.SytaTor.DataGeneration.Views
 				{
 					foreach (DateTimePicker picker in new[] { dtMinDate, dtMaxDate })
 					{
-						// The picker takes no date before 1753.
+						// The picker takes dates from 1753 to 9998 only.
 						picker.MinDate = Model.DateOptions.MinAllowedDate > DateTimePicker.MinimumDateTime ? Model.DateOptions.MinAllowedDate : DateTimePicker.MinimumDateTime;
-						picker.MaxDate = Model.DateOptions.MaxAllowedDate;
+						picker.MaxDate = Model.DateOptions.MaxAllowedDate < DateTimePicker.MaximumDateTime ? Model.DateOptions.MaxAllowedDate : DateTimePicker.MaximumDateTime;
 					}
 					dtMinDate.Value = Model.DateOptions.MinDate;
 					dtMaxDate.Value = Model.DateOptions.MaxDate;
