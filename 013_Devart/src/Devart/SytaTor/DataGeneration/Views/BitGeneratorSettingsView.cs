@@ -14,6 +14,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public BitGeneratorSettingsView()
 		{
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			TableLayoutPanel layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, RowCount = 1 };
 			seTrueProbability = new SpinEdit { Name = "seTrueProbability", Width = 100 };
 			seTrueProbability.Properties.IsFloatValue = false;

@@ -200,7 +200,9 @@ namespace Devart.SytaTor.DataGeneration.Views
 				: parameter.ParameterType == typeof(DgSettings) ? project.Settings
 				: parameter.ParameterType == typeof(IIocContainer) ? ServiceManager.Container : null).ToArray());
 			page.ViewModel.PropertyChanged += (sender, e) => Changed?.Invoke(this, EventArgs.Empty);
-			view.Dock = DockStyle.Fill;
+			// A page that sizes itself keeps its size, at least the one it was designed at; the others fill the space.
+			view.MinimumSize = view.Size;
+			view.Dock = view.AutoSize ? DockStyle.None : DockStyle.Fill;
 			options.Controls.Add(view);
 			page.OnReady();
 		}

@@ -21,6 +21,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public DateTimeGeneratorSettingsView()
 		{
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, RowCount = 4 };
 			dtMinDate = new DateTimePicker { Name = "dtMinDate", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd", Width = 120 };
 			dtMaxDate = new DateTimePicker { Name = "dtMaxDate", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd", Width = 120 };

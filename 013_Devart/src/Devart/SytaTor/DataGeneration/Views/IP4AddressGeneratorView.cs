@@ -15,6 +15,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public IP4AddressGeneratorView()
 		{
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			TableLayoutPanel layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, RowCount = 2 };
 			seSeed = new SpinEdit { Name = "seSeed", Width = 100 };
 			seSeed.Properties.IsFloatValue = false;

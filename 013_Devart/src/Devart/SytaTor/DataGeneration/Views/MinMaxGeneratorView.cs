@@ -17,6 +17,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public MinMaxGeneratorView()
 		{
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			TableLayoutPanel layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, RowCount = 2 };
 			seMinValue = new SpinEdit { Name = "seMinValue", Width = 160 };
 			seMaxValue = new SpinEdit { Name = "seMaxValue", Width = 160 };

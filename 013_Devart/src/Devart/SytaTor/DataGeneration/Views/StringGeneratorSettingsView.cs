@@ -16,6 +16,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 
 		public StringGeneratorSettingsView()
 		{
+			AutoSize = true;
+			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			TableLayoutPanel layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, RowCount = 3 };
 			seMinLength = new SpinEdit { Name = "seMinLength", Width = 100 };
 			seMaxLength = new SpinEdit { Name = "seMaxLength", Width = 100 };
