@@ -393,7 +393,8 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// A result grid's text search: Find focuses the next cell after the focused one whose text holds the pattern
-		/// (case as the options say, round to the first cell), FindAll lists every such cell and goes to one.
+		/// (case as the options say; past the last one it tells of none, then starts from the first cell), FindAll lists
+		/// every such cell and goes to one.
 		/// </summary>
 		[Fact]
 		public void ResultGridFindsCellsByTheirText()
@@ -417,6 +418,7 @@ namespace BackEnd.Tests
 				Assert.Equal("Apple", grid.CurrentText);
 				Assert.True(grid.FindNext());
 				Assert.Equal(2, view.FocusedRowHandle);
+				Assert.False(grid.FindNext());
 				Assert.True(grid.FindNext());
 				Assert.Equal(0, view.FocusedRowHandle);
 				Assert.True(grid.Find(new Find { Pattern = "apple", Options = FindReplaceOptions.CaseSensitive }));

@@ -59,10 +59,10 @@ namespace BackEnd.Tests
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
-					"CREATE TABLE " + source + ".animals (id INT PRIMARY KEY, name VARCHAR(20))",
-					"CREATE TABLE " + target + ".animals (id INT PRIMARY KEY, name VARCHAR(20))",
-					"INSERT INTO " + source + ".animals VALUES (1, 'lion'), (2, 'zebra'), (3, 'okapi')",
-					"INSERT INTO " + target + ".animals VALUES (1, 'lion'), (2, 'horse'), (3, 'okapi')",
+					"CREATE TABLE " + source + ".animals (id INT PRIMARY KEY, legs INT, name VARCHAR(20))",
+					"CREATE TABLE " + target + ".animals (id INT PRIMARY KEY, legs INT, name VARCHAR(20))",
+					"INSERT INTO " + source + ".animals VALUES (1, 4, 'lion'), (2, 4, 'zebra'), (3, 4, 'okapi')",
+					"INSERT INTO " + target + ".animals VALUES (1, 4, 'lion'), (2, 4, 'horse zebra'), (3, 4, 'big animal')",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				ComparisonDocument<DataComparisonObject> document = null;
@@ -93,6 +93,7 @@ namespace BackEnd.Tests
 					ColumnView tables = (ColumnView)FindAll<DevExpress.XtraGrid.GridControl>(document.ComparisonControl).First(g => g.MainView is DataCompareGridView).MainView;
 					Pump(() => tables.RowCount == 1, () => "tables " + tables.RowCount + " focused " + tables.FocusedRowHandle);
 					tables.FocusedRowHandle = 0;
+					tables.GridControl.Focus();
 					CompareGridControl records = null;
 					ColumnView view = null;
 					Pump(() => (view = (records = FindAll<CompareGridControl>(document.ComparisonControl).FirstOrDefault(g => g.Visible))?.MainView as ColumnView) != null && view.RowCount == 3, () => "focused " + tables.FocusedRowHandle + "; " + string.Join(", ", FindAll<CompareGridControl>(document.ComparisonControl).Select(g => g.Visible + " " + ((g.MainView as ColumnView)?.RowCount ?? -1))));
@@ -110,6 +111,28 @@ namespace BackEnd.Tests
 					find.FindNextButton.PerformClick();
 					Assert.Equal(found, view.FocusedRowHandle);
 					Assert.Equal("zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
+
+					// Find Next goes on to the target's value, in the records' last column.
+					find.FindWhat.Text = "zebra";
+					find.FindNextButton.PerformClick();
+					Assert.Equal("horse zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
+					Assert.Same(view.VisibleColumns.Last(), view.FocusedColumn);
+
+					// A text in the table's name and in a record: Find Next goes through the table list (which shows
+					// the table's records again) on into the records; past the last match it finds none once, then
+					// starts again from the table list.
+					find.FindWhat.Text = "animal";
+					List<string> matches = new List<string>();
+					for (int i = 0; i < 5; i++)
+					{
+						find.FindNextButton.PerformClick();
+						DateTime shown = DateTime.Now.AddMilliseconds(500);
+						while (DateTime.Now < shown)
+							Application.DoEvents();
+						string record = view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn);
+						matches.Add(record.Contains("animal") ? record : tables.GetRowCellDisplayText(tables.FocusedRowHandle, tables.FocusedColumn));
+					}
+					Assert.Equal(new[] { "animals", "animals", "big animal", "big animal", "animals" }, matches);
 				}
 				finally
 				{

@@ -9,12 +9,15 @@ namespace Devart.Shell.Controls
 {
 	/// <summary>
 	/// Text search over the visible cells of the grid's view, row by row from the cell after the focused one: Find
-	/// focuses the next cell whose text holds the pattern (and selects its row), FindAll collects every such cell.
+	/// focuses the next cell whose text holds the pattern (and selects its row), or tells that there is none up to the
+	/// last cell, so that a search over several grids goes on in the next one; the next Find of that pattern starts again
+	/// from the first cell. FindAll collects every such cell.
 	/// </summary>
 	public partial class CustomGridControl : ISearchable, ITargetSelection
 	{
 		private IFindReplaceParameters lastParameters;
 		private string moniker;
+		private string passedEndOf;
 
 		public FindReplaceOperations SupportedOperations
 		{
@@ -22,11 +25,11 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// The document the grid shows (its name when no one set it).
+		/// The document the grid shows: the one set, else the document of the window it is in, else its name.
 		/// </summary>
 		public string Moniker
 		{
-			get { return moniker ?? Name; }
+			get { return moniker ?? (FindForm() as IDocumentWindow)?.Document?.Moniker ?? Name; }
 			set { moniker = value; }
 		}
 
@@ -76,19 +79,19 @@ namespace Devart.Shell.Controls
 			if (view == null || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
 				return false;
 			IList<GridColumn> columns = view.VisibleColumns;
-			int start = Math.Max(view.FocusedRowHandle, 0) * columns.Count + Math.Max(columns.IndexOf(view.FocusedColumn), -1) + 1;
-			int cells = view.RowCount * columns.Count;
-			for (int i = 0; i < cells; i++)
+			int start = parameters.Pattern == passedEndOf ? 0 : Math.Max(view.FocusedRowHandle, 0) * columns.Count + Math.Max(columns.IndexOf(view.FocusedColumn), -1) + 1;
+			for (int cell = start; cell < view.RowCount * columns.Count; cell++)
 			{
-				int cell = (start + i) % cells;
 				int rowHandle = cell / columns.Count;
 				GridColumn column = columns[cell % columns.Count];
 				if (Matches(view, rowHandle, column, parameters))
 				{
+					passedEndOf = null;
 					Select(view, rowHandle, column);
 					return true;
 				}
 			}
+			passedEndOf = parameters.Pattern;
 			return false;
 		}
 
@@ -136,7 +139,8 @@ namespace Devart.Shell.Controls
 		}
 
 		/// <summary>
-		/// Focuses the cell a FindAll match of this grid is in.
+		/// Focuses the cell a FindAll match of this grid is in (its column by its field, the columns may have been made
+		/// anew since).
 		/// </summary>
 		public void GoToResult(ISearchResult result)
 		{
@@ -144,7 +148,7 @@ namespace Devart.Shell.Controls
 			ColumnView view = MainView as ColumnView;
 			if (match == null || view == null || match.Target != this)
 				return;
-			Select(view, match.RowHandle, match.Column);
+			Select(view, match.RowHandle, view.Columns[match.Column.FieldName] ?? match.Column);
 		}
 
 		public void TrackResults(IList<ISearchResult> results)

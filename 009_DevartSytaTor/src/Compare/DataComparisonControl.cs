@@ -57,6 +57,7 @@ namespace Devart.SytaTor.Compare
         private RepositoryItemImageComboBox statusRepository;
         private DataComparisonResultsControl resultsControl;
         private readonly SearchHelper searchHelper;
+        private ISearchResult pendingResult;
 
         public DataComparisonControl(IIocContainer container)
             : base(container)
@@ -911,6 +912,7 @@ namespace Devart.SytaTor.Compare
 
                 // Group rows and invalid handles clear the results view.
                 resultsControl.SetComparisonObject(isDataRowFocused ? SelectedComparisonObject : null, selectedTab);
+                GoToPendingResult();
 
                 if (columnChanged)
                     FocusMainGrid();
@@ -1855,7 +1857,28 @@ namespace Devart.SytaTor.Compare
         {
             // Only results created by SearchResults reach this point, so the cast assumes FindAll
             // was routed through SearchHelper. Any other ISearchResult makes the cast throw.
+            DataComparisonObject table = ((SearchResult)searchResult).Table;
             searchResult = ((SearchResult)searchResult).Original;
+            // A record of another table than the one shown selects that table first; UpdateDetails
+            // goes to the record once the table's records show.
+            if (searchResult.Target != grid && table != resultsControl.SelectedComparisonObject)
+            {
+                for (int i = 0; i < gridContent.Rows.Count; i++)
+                {
+                    int rowHandle = mainView.GetRowHandle(i);
+                    if (gridContent.Rows[i]["Object"] != table || !mainView.IsValidRowHandle(rowHandle))
+                        continue;
+                    pendingResult = searchResult;
+                    mainView.ClearSelection();
+                    mainView.SelectRow(rowHandle);
+                    if (mainView.FocusedRowHandle == rowHandle)
+                        UpdateDetails();
+                    else
+                        mainView.FocusedRowHandle = rowHandle;
+                    return;
+                }
+                return;
+            }
             // The wrapper's Moniker is the outer control's, so this compares the original result's
             // moniker with its own target. The jump is only forwarded when they match.
             if (searchResult.Moniker == searchResult.Target.Moniker)
@@ -1916,15 +1939,32 @@ namespace Devart.SytaTor.Compare
 
 
 
+        /// <summary>
+        /// Goes to the Find Results record whose table was selected for it, once that table shows.
+        /// </summary>
+        private void GoToPendingResult()
+        {
+            ISearchResult result = pendingResult;
+            pendingResult = null;
+            if (result != null && result.Moniker == result.Target.Moniker)
+                result.Target.GoToResult(result);
+        }
+
         private class SearchResult : ISearchResult
         {
             public SearchResult(ISearchResult original, ISearchable target)
             {
                 Original = original;
                 Target = target;
+                Table = (target as DataComparisonControl)?.resultsControl.SelectedComparisonObject;
             }
 
             public ISearchResult Original { get; private set; }
+
+            /// <summary>
+            /// The table whose records were shown when the match was found.
+            /// </summary>
+            public DataComparisonObject Table { get; private set; }
 
             public string Description
             {

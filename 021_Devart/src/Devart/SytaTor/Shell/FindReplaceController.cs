@@ -10,12 +10,15 @@ namespace Devart.SytaTor.Shell
 	/// again, Find Next Selected finds the text selected in the searchable control. The searchable control is the
 	/// outermost ISearchable among the focused control of the active form and its parents (a document's view that hands
 	/// the search to its parts, as the data comparison does, before the part), else the one a document's view hands the
-	/// search to (ITextSearchProvider); where the active form has none (the Find and Replace window itself), the one of
-	/// the document that was active when Find was chosen.
+	/// search to (ITextSearchProvider); where the active form is no document's and has none (the Find and Replace window
+	/// itself), the one of the document that was active when Find was chosen. A document that offers no search has none.
 	/// </summary>
 	public class FindReplaceController : IFindReplaceController, IFindReplaceParameters
 	{
 		private ISearchable findTarget;
+		private ISearchable lastTarget;
+		private string lastPattern;
+		private FindReplaceOptions lastOptions;
 
 		public string Pattern { get; set; }
 
@@ -30,18 +33,29 @@ namespace Devart.SytaTor.Shell
 		}
 
 		/// <summary>
-		/// Remembers the searchable control the user works in, else the active document's, for the window to search.
+		/// Remembers the searchable control the user works in, else the active document's (none where it offers none),
+		/// for the window to search.
 		/// </summary>
 		public void ShowFindReplace()
 		{
-			findTarget = FindTarget(Form.ActiveForm) ?? FindTarget(ServiceManager.Documents?.ActiveDocument?.Window as Control) ?? findTarget;
+			findTarget = FindTarget(Form.ActiveForm) ?? FindTarget(ServiceManager.Documents?.ActiveDocument?.Window as Control);
 			ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace)?.Show();
 		}
 
+		/// <summary>
+		/// Finds the pattern in the target: the search of the last time goes on from its last match (FindNext, through
+		/// the target's parts as the data comparison's), another one starts (Find).
+		/// </summary>
 		public bool FindNext()
 		{
 			ISearchable target = Target;
-			return target != null && !string.IsNullOrEmpty(Pattern) && target.Find(this);
+			if (target == null || string.IsNullOrEmpty(Pattern))
+				return false;
+			bool next = target == lastTarget && Pattern == lastPattern && Options == lastOptions;
+			lastTarget = target;
+			lastPattern = Pattern;
+			lastOptions = Options;
+			return next ? target.FindNext() : target.Find(this);
 		}
 
 		public bool FindAll(ISearchResultSet results)
@@ -54,8 +68,9 @@ namespace Devart.SytaTor.Shell
 		{
 			get
 			{
+				Form active = Form.ActiveForm;
 				Control remembered = findTarget as Control;
-				return FindTarget(Form.ActiveForm) ?? (remembered == null || remembered.IsDisposed ? null : findTarget);
+				return FindTarget(active) ?? (active is IDocumentWindow || remembered == null || remembered.IsDisposed ? null : findTarget);
 			}
 		}
 

@@ -65,10 +65,11 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
 
-		/// <summary>The focused cell's column: the first shown one until another is focused (as a view with columns has).</summary>
+		/// <summary>The focused cell's column: the first shown one until another is focused (as a view with columns has), and
+		/// again once the focused one is no longer the view's (its columns made anew).</summary>
 		public GridColumn FocusedColumn
 		{
-			get { return focusedColumn ?? System.Linq.Enumerable.FirstOrDefault(VisibleColumns); }
+			get { return focusedColumn != null && Columns.Contains(focusedColumn) ? focusedColumn : System.Linq.Enumerable.FirstOrDefault(VisibleColumns); }
 			set
 			{
 				if (focusedColumn == value)
