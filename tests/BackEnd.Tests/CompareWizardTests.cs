@@ -427,6 +427,90 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The schema synchronization wizard on a comparison of a database with its scripts folder (a column added to a
+		/// table since): with the removal of the files' read-only attribute turned off, Synchronize to the folder warns
+		/// and keeps the wizard; turned on (as it starts), the wizard finishes, the synchronization rewrites the table's
+		/// script and the database then compares equal to the folder.
+		/// </summary>
+		[Fact]
+		public void SchemaSynchronizationUpdatesTheTargetScriptsFolder()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string folder = Path.Combine(Path.GetTempPath(), "backend_cmpwiz_update_" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(Path.Combine(folder, "Tables"));
+				File.WriteAllText(Path.Combine(folder, "Tables", "t.sql"), "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n) ENGINE=InnoDB;\n");
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".t (id INT PRIMARY KEY, v INT)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					ISchemaComparison comparison = container.Resolve<ISchemaComparison>();
+					comparison.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, Db);
+					IScriptFolderMetadataProvider scripts = container.Resolve<IScriptFolderMetadataProvider>();
+					scripts.FolderPath = folder;
+					comparison.TargetProvider = scripts;
+					comparison.Start();
+					Assert.Equal(ComparisonState.Different, comparison.Result.ComparisonObjects.Single().State);
+					SchemaSynchronization synchronization = (SchemaSynchronization)container.Resolve<ISchemaSynchronization>();
+					synchronization.Initialize(comparison);
+					Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard wizard = container.Resolve<Devart.SytaTor.Compare.Wizards.SchemaSynchronizationWizard>();
+					wizard.SetDatabaseSynchronization(synchronization);
+					synchronization.Options.SetValue("AffectedFileReadOnly", false);
+					System.Collections.Generic.List<string> warned = null;
+					bool stayed = false;
+					Exception failure = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+							if (shown == null || !(shown.Page is Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOutputPage<SchemaComparisonObject>))
+								return;
+							user.Stop();
+							try
+							{
+								Find<DevExpress.XtraEditors.CheckEdit>(shown.Page, "rbExecuteToDatabase").Checked = true;
+								Find<Button>(shown, "btnFinish").PerformClick();
+								warned = messages.Asked.ToList();
+								stayed = Application.OpenForms.OfType<WizardForm>().LastOrDefault() == shown;
+								synchronization.Options.SetValue("AffectedFileReadOnly", true);
+								Find<Button>(shown, "btnFinish").PerformClick();
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								shown.Close();
+							}
+						};
+						user.Start();
+						wizard.Execute();
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.Equal(new[] { CompareSR.DataSynchronizationOptions_AffectedFileReadOnly + Environment.NewLine + CompareSR.DataSynchronizationOptions_AffectedFileReadOnlyWarning }, warned);
+					Assert.True(stayed);
+					Assert.False(wizard.Aborted);
+					Assert.Equal(SynchronizeType.Update, synchronization.Options.GetValue("SynchronizeType"));
+
+					synchronization.Synchronize();
+					Assert.Contains("`v` int", File.ReadAllText(Path.Combine(folder, "Tables", "t.sql")));
+					comparison.Start();
+					Assert.Equal(ComparisonState.Equal, comparison.Result.ComparisonObjects.Single().State);
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+					Directory.Delete(folder, true);
+				}
+			});
+		}
+
+		/// <summary>
 		/// The export dialog the scripts folder side's "..." opens (registered for IDataSourceExportForm), on a database:
 		/// OK with no destination keeps it open with its message; OK with a new folder (created on Yes) writes one script
 		/// an object (and with Include table data the rows), closes it with the folder, and the database compares equal to

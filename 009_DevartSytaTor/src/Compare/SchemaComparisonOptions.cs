@@ -183,6 +183,13 @@ namespace Devart.SytaTor.Compare
 		public bool OpenScriptInEditor;
 
 		/// <summary>
+		/// An update of a scripts folder target removes the read-only attribute of the files it changes; off, the
+		/// synchronization wizard warns and stops.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool AffectedFileReadOnly;
+
+		/// <summary>
 		/// The name the script's editor document takes.
 		/// </summary>
 		[DefaultValue("")]
