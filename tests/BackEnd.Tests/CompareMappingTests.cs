@@ -209,9 +209,24 @@ namespace BackEnd.Tests
 						DataComparisonObject compared = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "person");
 						Assert.Equal(new[] { "id", "city", "full_name" }, compared.Columns);
 						// Ids 1 and 2 are left out; 3 is equal, 4 differs in full_name (name), 5 and 6 are on one side.
-						Assert.Equal(new[] { "3 Equal", "4 Different full_name", "5 Source", "6 Target" }, compared.Records
-							.Select(r => Convert.ToString((r.SourceValues ?? r.TargetValues)[0]) + " " + (r.State == ComparisonState.Equal ? "Equal" : r.State == ComparisonState.Different ? "Different " + string.Join(",", r.DifferentColumns.Select(i => compared.Columns[i])) : r.State == ComparisonState.Source ? "Source" : "Target"))
-							.OrderBy(r => r));
+						Func<DataComparisonObject, IEnumerable<string>> records = o => o.Records
+							.Select(r => Convert.ToString((r.SourceValues ?? r.TargetValues)[0]) + " " + (r.State == ComparisonState.Equal ? "Equal" : r.State == ComparisonState.Different ? "Different " + string.Join(",", r.DifferentColumns.Select(i => o.Columns[i])) : r.State == ComparisonState.Source ? "Source" : "Target"))
+							.OrderBy(r => r);
+						Assert.Equal(new[] { "3 Equal", "4 Different full_name", "5 Source", "6 Target" }, records(compared));
+						// Compare > Edit Comparison...: the mapping page shows the filter and the column pair made before, and
+						// Compare from the wizard compares as before.
+						string filter = null;
+						bool columnMapped = false;
+						IStorageComparison edited = EditComparisonInDocument(document, page =>
+						{
+							DataComparisonObject shown = page.DataTable.Rows.Cast<DataRow>().Select(r => (DataComparisonObject)r[DatabaseComparisonMappingPage.ColumnColumns]).Single(o => o.Name == "person");
+							filter = shown.SourceFilter;
+							columnMapped = shown.CustomColumnMapped;
+						});
+						Assert.Equal("id > 2", filter);
+						Assert.True(columnMapped);
+						Assert.NotSame(edited, document.Comparison);
+						Assert.Equal(new[] { "3 Equal", "4 Different full_name", "5 Source", "6 Target" }, records(document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "person")));
 						DataSynchronization synchronization = new DataSynchronization(new MySqlDmlGenerator());
 						synchronization.Initialize(new ComparisonResult(new IComparisonObject[] { compared }), new DataComparisonOptions { DisableForeignKeys = false }, null, null);
 						Assert.Equal(new[] { "UPDATE `person` SET `name` = 'Dan Fox' WHERE `id` = 4", "INSERT INTO `person` (`id`, `city`, `name`) VALUES (5, 'Lyon', 'Eve Kim')", "DELETE FROM `person` WHERE `id` = 6" }.OrderBy(t => t),
@@ -223,6 +238,52 @@ namespace BackEnd.Tests
 					DropDatabases(connection);
 				}
 			});
+		}
+
+		/// <summary>
+		/// Compare > Edit Comparison... on the document: the user goes Next up to the mapping page, looks at it and
+		/// compares. Returns the comparison the document had before; the document has the new one's result on return.
+		/// </summary>
+		private static IStorageComparison EditComparisonInDocument(ComparisonDocument<DataComparisonObject> document, Action<DataComparisonMappingPage> look)
+		{
+			IStorageComparison before = document.Comparison;
+			Exception failure = null;
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+					if (shown == null || shown.Page == null)
+						return;
+					try
+					{
+						if (shown.Page is DataComparisonMappingPage page)
+						{
+							user.Stop();
+							look(page);
+							Find<Button>(shown, "btnFinish").PerformClick();
+						}
+						else
+							Find<Button>(shown, "btnNext").PerformClick();
+					}
+					catch (Exception exception)
+					{
+						user.Stop();
+						failure = exception;
+						shown.Close();
+					}
+				};
+				user.Start();
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ChangeComparison", "DocumentCompare"), null));
+			}
+			Assert.True(failure == null, failure?.ToString());
+			DateTime until = DateTime.Now.AddSeconds(60);
+			while ((document.Comparison == before || document.Comparison.Result == null || document.Comparison.IsRunning) && DateTime.Now < until)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return before;
 		}
 
 		/// <summary>

@@ -80,6 +80,17 @@ namespace Devart.SytaTor.Compare.Wizards
             this.Comparison.Map(remapType);
         }
 
+        /// <summary>
+        /// The page is made when it is first shown, so its first load comes with reload set: the mapping the wizard was
+        /// handed with its comparison (Edit Comparison), its filters, column and object pairs and custom queries, is shown
+        /// as it was made while both sides are those it was handed with.
+        /// </summary>
+        public override void Load(bool reload)
+        {
+            DataComparisonSettingsStorage handed = ((DataComparisonWizard)this.ComparisonWizard).Controller.ComparisonSettingsStorage;
+            base.Load(reload && (handed.SourceProvider != this.Comparison.SourceProvider || handed.TargetProvider != this.Comparison.TargetProvider));
+        }
+
         protected override void LoadSavedMapping()
         {
             base.LoadSavedMapping();
