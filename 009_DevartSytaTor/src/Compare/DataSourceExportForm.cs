@@ -749,7 +749,7 @@ namespace Devart.SytaTor.Compare
             // follows the model binding.
             this.chkIncludeData.Visible = ServiceManager.Features.IsAvailable("DataComparer");
             this.btScriptsFolderStructure = new DSimpleButton() { Anchor = AnchorStyles.Top | AnchorStyles.Left, Name = nameof(btScriptsFolderStructure), Text = CompareRes.DataSourceExportForm_btScriptsFolderStructure_Text, Size = new Size(150, 23) };
-            this.lbError = new DLabelControl() { Anchor = AnchorStyles.Bottom | AnchorStyles.Left, AutoEllipsis = true, AutoSizeMode = LabelAutoSizeMode.None, ImageAlignToText = ImageAlignToText.LeftTop, Name = "lbError" };
+            this.lbError = new DLabelControl() { Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right, AutoEllipsis = true, AutoSizeMode = LabelAutoSizeMode.None, ImageAlignToText = ImageAlignToText.LeftTop, Name = "lbError" };
             this.lbError.Appearance.Options.UseBackColor = true;
             this.lbError.Appearance.Options.UseTextOptions = true;
             this.lbError.Appearance.TextOptions.WordWrap = WordWrap.NoWrap;

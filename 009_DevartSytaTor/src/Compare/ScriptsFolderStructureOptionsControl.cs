@@ -49,7 +49,7 @@ namespace Devart.SytaTor.Compare
       tlpContents.SuspendLayout();
       tlpContents.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
       tlpContents.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-      tlpContents.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+      tlpContents.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
 
       grView = new CheckColumnGridView
       {
@@ -60,6 +60,7 @@ namespace Devart.SytaTor.Compare
       var gridControl = new CustomGridControl
       {
         Name = "gcFolderStructure", 
+        Dock = DockStyle.Fill,
         MainView = grView
       };
       // Maps each entry's Type value to its description and icon, so the read-only Type column
@@ -82,6 +83,7 @@ namespace Devart.SytaTor.Compare
       {
         Text = CompareRes.ScriptsFolderStructureOptionsControl_lbDescription_Text,
         Name = "lbDescription",
+        Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right,
         AllowHtmlString = true
       };
       if (searchExclusions != null)
@@ -98,9 +100,12 @@ namespace Devart.SytaTor.Compare
       tlpContents.ResumeLayout();
       this.Controls.Add(tlpContents);
 
-      // Bound after layout and column setup so that BestFitColumns measures real rows.
+      // Bound after layout and column setup so that the columns fit their captions and real rows; the grid lays its
+      // columns out as it binds the rows, so it binds them again with the widths fitted.
       gridControl.Data = ViewModel.Entries;
-      grView.BestFitColumns();
+      foreach (GridColumn column in grView.Columns)
+        column.BestFit();
+      gridControl.RefreshDataSource();
 
       // Cells of disabled entries, and the subfolder name when no subfolder is included, are shown
       // as disabled through this behavior.
