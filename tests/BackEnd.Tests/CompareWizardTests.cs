@@ -615,6 +615,8 @@ namespace BackEnd.Tests
 				StudioHost.Run("Ent", shell =>
 				{
 					Assert.Equal("TableScripts", ServiceManager.Options.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderSynchronization", "ScriptsFolderStructure").Single(e => e.Type == "Table").SubfolderName);
+					// A comparison's options (the synchronization wizard's Folder Structure, its writing into a scripts folder) start from it too.
+					Assert.Equal("TableScripts", new SchemaComparisonOptions().ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure").Single(e => e.Type == "Table").SubfolderName);
 					ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
 					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 					IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;

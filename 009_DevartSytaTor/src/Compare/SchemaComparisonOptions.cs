@@ -121,7 +121,16 @@ namespace Devart.SytaTor.Compare
 		private static Devart.Shell.Common.OptionGroup.SimpleOptionGroup CreateScriptsFolderStructureOptions()
 		{
 			var group = new Devart.Shell.Common.OptionGroup.SimpleOptionGroup();
-			group.AddOption("ScriptsFolderStructure", ScriptFolderEntriesDataModel.CreateDefault());
+			ScriptFolderEntriesDataModel structure = ScriptFolderEntriesDataModel.CreateDefault();
+			// The layout Tools > Options keeps (its Scripts Folder Structure page), where the program registers it.
+			try
+			{
+				structure.FillFrom(ServiceManager.Options?.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderSynchronization", "ScriptsFolderStructure"));
+			}
+			catch (System.Collections.Generic.KeyNotFoundException)
+			{
+			}
+			group.AddOption("ScriptsFolderStructure", structure);
 			return group;
 		}
 

@@ -100,12 +100,9 @@ namespace Devart.SytaTor.Compare
       tlpContents.ResumeLayout();
       this.Controls.Add(tlpContents);
 
-      // Bound after layout and column setup so that the columns fit their captions and real rows; the grid lays its
-      // columns out as it binds the rows, so it binds them again with the widths fitted.
+      // Bound after layout and column setup so that BestFitColumns measures real rows.
       gridControl.Data = ViewModel.Entries;
-      foreach (GridColumn column in grView.Columns)
-        column.BestFit();
-      gridControl.RefreshDataSource();
+      grView.BestFitColumns();
 
       // Cells of disabled entries, and the subfolder name when no subfolder is included, are shown
       // as disabled through this behavior.

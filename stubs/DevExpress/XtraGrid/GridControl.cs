@@ -202,6 +202,16 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
+		/// <summary>The shown columns take their view columns' widths.</summary>
+		internal void ApplyColumnWidths()
+		{
+			foreach (DataGridViewColumn gridColumn in Columns)
+			{
+				if (gridColumn.Tag is GridColumn column)
+					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
+			}
+		}
+
 		/// <summary>A cell of no property of its row (a dictionary row's) holds the value its view gives, a check editor's cell the
 		/// state that the editor gives that value.</summary>
 		protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)

@@ -340,11 +340,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>How many rows BestFitColumns measures; -1 for all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		/// <summary>Sets each column to the width its caption needs.</summary>
+		/// <summary>Sets each column to the width its caption and its rows' texts need; a grid that shows the rows takes the widths at once.</summary>
 		public virtual void BestFitColumns()
 		{
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
-				column.Width = column.GetBestWidth();
+				column.BestFit();
+			GridControl?.ApplyColumnWidths();
 		}
 
 		/// <summary>Raised for handlers that draw over a group row; the DataGridView draws the rows itself.</summary>
