@@ -241,6 +241,14 @@ namespace DevExpress.XtraGrid
 			base.OnCellFormatting(e);
 		}
 
+		/// <summary>A data cell is drawn by its view's CustomDrawCell handlers, where there are any (ColumnView.DrawCell).</summary>
+		protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+		{
+			base.OnCellPainting(e);
+			if (!e.Handled && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
+				view.DrawCell(e, column);
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			try

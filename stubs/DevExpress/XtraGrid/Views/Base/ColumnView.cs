@@ -256,11 +256,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>
 		/// The filter in DataView.RowFilter syntax ("[Category] = 1 OR [Category] = 2", "==" read as "="); it filters rows
 		/// that come from a data table. A column of objects of a class (no simple type) is compared by the objects' text, as
-		/// the grid compares a value with a text, where the row filter could compare no such object.
+		/// the grid compares a value with a text, where the row filter could compare no such object. Empty when there is none.
 		/// </summary>
 		public string ActiveFilterString
 		{
-			get { return activeFilterString; }
+			get { return activeFilterString ?? string.Empty; }
 			set
 			{
 				activeFilterString = value;
@@ -480,8 +480,60 @@ namespace DevExpress.XtraGrid.Views.Base
 			GridControl?.BindRows();
 		}
 
-		/// <summary>Raised for handlers that draw over a cell; the DataGridView draws the cells itself.</summary>
+		/// <summary>Raised for handlers that draw a data cell (see DrawCell).</summary>
 		public event RowCellCustomDrawEventHandler CustomDrawCell;
+
+		/// <summary>
+		/// Draws a data cell through the CustomDrawCell handlers, over its background: they get its bounds within the grid
+		/// lines, an appearance of the cell style's font and colours (the selection's on a selected row), its value and text.
+		/// A handler that set Handled drew the cell; otherwise the cell's text (or check box, image) is drawn in the text and
+		/// appearance the handlers left. Without a handler the grid draws the cell itself.
+		/// </summary>
+		internal void DrawCell(DataGridViewCellPaintingEventArgs e, GridColumn column)
+		{
+			if (CustomDrawCell == null)
+				return;
+			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+			System.Drawing.Color backColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor;
+			DevExpress.Utils.AppearanceObjectEx appearance = new DevExpress.Utils.AppearanceObjectEx { Font = e.CellStyle.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = backColor };
+			appearance.TextOptions.HAlignment = (e.CellStyle.Alignment & (DataGridViewContentAlignment.TopCenter | DataGridViewContentAlignment.MiddleCenter | DataGridViewContentAlignment.BottomCenter)) != 0 ? DevExpress.Utils.HorzAlignment.Center
+				: (e.CellStyle.Alignment & (DataGridViewContentAlignment.TopRight | DataGridViewContentAlignment.MiddleRight | DataGridViewContentAlignment.BottomRight)) != 0 ? DevExpress.Utils.HorzAlignment.Far : DevExpress.Utils.HorzAlignment.Near;
+			appearance.TextOptions.Trimming = DevExpress.Utils.Trimming.EllipsisCharacter;
+			System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(e.CellBounds.X, e.CellBounds.Y, e.CellBounds.Width - 1, e.CellBounds.Height - 1);
+			System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+			try
+			{
+				e.Graphics.SetClip(bounds, System.Drawing.Drawing2D.CombineMode.Intersect);
+				using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics))
+				{
+					cache.FillRectangle(backColor, bounds);
+					RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, e.RowIndex, column, GetRowCellValue(e.RowIndex, column), e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty);
+					bool focused = e.RowIndex == FocusedRowHandle;
+					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, null)
+					{
+						Bounds = bounds,
+						State = (focused ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused : 0) | (selected ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Selected : 0)
+							| (focused && column == FocusedColumn ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.FocusedCell : 0)
+					};
+					CustomDrawCell(this, args);
+					if (!args.Handled)
+					{
+						if (appearance.GetBackColor() != backColor)
+							cache.FillRectangle(appearance.GetBackColor(), bounds);
+						if (e.FormattedValue is string || e.FormattedValue == null)
+							appearance.DrawString(cache, args.DisplayText, new System.Drawing.Rectangle(bounds.X + 2, bounds.Y, bounds.Width - 4, bounds.Height));
+						else
+							e.Paint(e.ClipBounds, DataGridViewPaintParts.ContentForeground);
+					}
+				}
+			}
+			finally
+			{
+				e.Graphics.Restore(state);
+			}
+			e.Paint(e.ClipBounds, DataGridViewPaintParts.Border | DataGridViewPaintParts.Focus);
+			e.Handled = true;
+		}
 
 		public event RowFilterEventHandler CustomRowFilter;
 
