@@ -190,6 +190,14 @@ namespace DevExpress.XtraGrid
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
 					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
+					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
+					// none is made narrower than its width.
+					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth)
+					{
+						gridColumn.MinimumWidth = gridColumn.Width;
+						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+						gridColumn.FillWeight = gridColumn.Width;
+					}
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}

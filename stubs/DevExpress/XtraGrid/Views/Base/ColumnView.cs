@@ -507,9 +507,10 @@ namespace DevExpress.XtraGrid.Views.Base
 				using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics))
 				{
 					cache.FillRectangle(backColor, bounds);
-					RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, e.RowIndex, column, GetRowCellValue(e.RowIndex, column), e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty);
+					object value = GetRowCellValue(e.RowIndex, column);
+					RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, e.RowIndex, column, value, e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty);
 					bool focused = e.RowIndex == FocusedRowHandle;
-					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, null)
+					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds })
 					{
 						Bounds = bounds,
 						State = (focused ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused : 0) | (selected ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Selected : 0)
