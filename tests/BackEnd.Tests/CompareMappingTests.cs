@@ -434,6 +434,72 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// Map Objects on the schema mapping page: the pair made in its dialog (only_source with only_target) is drawn in the
+		/// page's Table/View cell as the source "with" the target, so the cell's text goes on past "only_source with"; a
+		/// table paired by name (b) shows its name alone.
+		/// </summary>
+		[Fact]
+		public void SchemaMappingPageDrawsATablePairedByHandWithItsPair()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					int pairEnd = 0, pairLimit = 0, nameEnd = 0, nameLimit = 0;
+					FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp",
+						page =>
+						{
+							InDialog(page, typeof(DatabaseComparisonMappingPage), "biMapTables", dialog =>
+							{
+								CustomQueryMappingControl mapping = FindAll<CustomQueryMappingControl>(dialog).Single();
+								FocusObject(mapping.SourceDataObjectsView, "only_source");
+								FocusObject(mapping.TargetDataObjectsView, "only_target");
+								dialog.btOk.PerformClick();
+							});
+							page.GridView.FocusedRowHandle = RowOf(page, "b");
+							DevExpress.XtraGrid.GridControl grid = page.GridView.GridControl;
+							int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == DatabaseComparisonMappingPage.ColumnObjectName).Index;
+							using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(grid.Width, grid.Height))
+							using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(shot))
+							{
+								grid.DrawToBitmap(shot, new System.Drawing.Rectangle(System.Drawing.Point.Empty, grid.Size));
+								System.Drawing.Rectangle pair = grid.GetCellDisplayRectangle(column, RowOf(page, "only_source"), false);
+								System.Drawing.Rectangle name = grid.GetCellDisplayRectangle(column, RowOf(page, "b"), false);
+								pairEnd = InkEnd(shot, pair);
+								pairLimit = pair.X + 24 + (int)graphics.MeasureString("only_source " + CompareSR.With, grid.Font).Width;
+								nameEnd = InkEnd(shot, name);
+								nameLimit = name.X + 24 + (int)graphics.MeasureString("b " + CompareSR.With, grid.Font).Width;
+							}
+						}, document => { });
+					Assert.True(pairEnd > pairLimit, "The pair's cell is drawn up to " + pairEnd + ", not past " + pairLimit);
+					Assert.True(nameEnd > 0 && nameEnd < nameLimit, "The name's cell is drawn up to " + nameEnd + ", past " + nameLimit);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>The rightmost column of the cell (its borders and focus frame left out) with a pixel other than its background; 0 if none.</summary>
+		private static int InkEnd(System.Drawing.Bitmap shot, System.Drawing.Rectangle cell)
+		{
+			System.Drawing.Color background = shot.GetPixel(cell.Right - 4, cell.Top + 3);
+			for (int x = cell.Right - 4; x > cell.Left; x--)
+			{
+				for (int y = cell.Top + 3; y < cell.Bottom - 3; y++)
+				{
+					if (shot.GetPixel(x, y).ToArgb() != background.ToArgb())
+						return x;
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>
 		/// Custom Query... on the data mapping page: the rows of the query given on each side are compared by the key
 		/// they carry (the table's primary key), and only those rows.
 		/// </summary>
