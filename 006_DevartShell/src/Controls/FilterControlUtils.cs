@@ -72,7 +72,8 @@ namespace Devart.Shell.Controls
 
 		/// <summary>
 		/// Draws the text in the bounds, each match of the filter (a regular expression when regexpr, else plain text)
-		/// on a highlight. False, drawing nothing, when the filter finds no match; isColumnName matches only whole text.
+		/// on a highlight (the text plain where the filter finds no match); isColumnName matches only whole text. False,
+		/// drawing nothing, without a text or a filter.
 		/// </summary>
 		public static bool DrawColorEntrances(string text, string filter, CustomDrawEventArgs e, Rectangle bounds, StringFormat format, bool ignoreCase, bool isColumnName, bool regexpr)
 		{
@@ -81,17 +82,20 @@ namespace Devart.Shell.Controls
 			string pattern = regexpr ? filter : Regex.Escape(filter);
 			if (isColumnName)
 				pattern = "^(?:" + pattern + ")$";
-			MatchCollection matches;
+			MatchCollection matches = null;
 			try
 			{
 				matches = Regex.Matches(text, pattern, ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
 			}
 			catch (ArgumentException)
 			{
-				return false;
+				// An invalid expression matches nothing.
 			}
-			if (matches.Count == 0)
-				return false;
+			if (matches == null || matches.Count == 0)
+			{
+				e.Appearance.DrawString(e.Cache, text, bounds, format);
+				return true;
+			}
 			Font font = e.Appearance.Font ?? SystemFonts.DefaultFont;
 			Color foreColor = e.Appearance.ForeColor.IsEmpty ? SystemColors.ControlText : e.Appearance.ForeColor;
 			float x = bounds.Left;
@@ -103,7 +107,7 @@ namespace Devart.Shell.Controls
 					if (match.Length == 0)
 						continue;
 					x = DrawPart(e.Graphics, text.Substring(position, match.Index - position), font, textBrush, null, x, bounds, format);
-					x = DrawPart(e.Graphics, match.Value, font, textBrush, Brushes.Yellow, x, bounds, format);
+					x = DrawPart(e.Graphics, match.Value, font, Brushes.Black, Brushes.Yellow, x, bounds, format);
 					position = match.Index + match.Length;
 				}
 				DrawPart(e.Graphics, text.Substring(position), font, textBrush, null, x, bounds, format);
