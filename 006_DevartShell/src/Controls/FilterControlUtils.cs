@@ -123,7 +123,12 @@ namespace Devart.Shell.Controls
 			RectangleF area = new RectangleF(x, bounds.Top, Math.Min(width, bounds.Right - x), bounds.Height);
 			if (highlight != null)
 				graphics.FillRectangle(highlight, area);
-			graphics.DrawString(part, font, textBrush, area, StringFormat.GenericTypographic);
+			// The part stands on the line where the format places the text (the cell's middle).
+			using (StringFormat typographic = (StringFormat)StringFormat.GenericTypographic.Clone())
+			{
+				typographic.LineAlignment = format?.LineAlignment ?? StringAlignment.Near;
+				graphics.DrawString(part, font, textBrush, area, typographic);
+			}
 			return x + width;
 		}
 

@@ -66,6 +66,15 @@ namespace Devart.Shell.Controls
 			get { return textBox.Text; }
 		}
 
+		/// <summary>
+		/// The text in the box (the filter its owners read).
+		/// </summary>
+		public override string Text
+		{
+			get { return textBox.Text; }
+			set { textBox.Text = value; }
+		}
+
 		public void ClearFilter()
 		{
 			textBox.Text = string.Empty;
