@@ -485,9 +485,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		/// <summary>
 		/// Draws a data cell through the CustomDrawCell handlers, over its background: they get its bounds within the grid
-		/// lines, an appearance of the cell style's font and colours (the selection's on a selected row), its value and text.
-		/// A handler that set Handled drew the cell; otherwise the cell's text (or check box, image) is drawn in the text and
-		/// appearance the handlers left. Without a handler the grid draws the cell itself.
+		/// lines, an appearance of the cell style's font and colours (the selection's on a selected row), its value (an unbound
+		/// column's too) and text, its layout with its editor's view info. A handler that set Handled drew the cell; otherwise
+		/// the cell's text (or check box, image) is drawn in the text and appearance the handlers left, beside the error icon
+		/// a handler set on the editor's view info. Without a handler the grid draws the cell itself.
 		/// </summary>
 		internal void DrawCell(DataGridViewCellPaintingEventArgs e, GridColumn column)
 		{
@@ -507,10 +508,11 @@ namespace DevExpress.XtraGrid.Views.Base
 				using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics))
 				{
 					cache.FillRectangle(backColor, bounds);
-					object value = GetRowCellValue(e.RowIndex, column);
+					object value = column.UnboundDataType != null && GridControl.ListSource != null && e.RowIndex < GridControl.ListSource.Count ? GetUnboundValue(column, e.RowIndex, GridControl.ListSource[e.RowIndex]) : GetRowCellValue(e.RowIndex, column);
 					RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, e.RowIndex, column, value, e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty);
 					bool focused = e.RowIndex == FocusedRowHandle;
-					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds })
+					DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds };
+					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, editor)
 					{
 						Bounds = bounds,
 						State = (focused ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused : 0) | (selected ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Selected : 0)
@@ -521,8 +523,17 @@ namespace DevExpress.XtraGrid.Views.Base
 					{
 						if (appearance.GetBackColor() != backColor)
 							cache.FillRectangle(appearance.GetBackColor(), bounds);
+						System.Drawing.Rectangle text = new System.Drawing.Rectangle(bounds.X + 2, bounds.Y, bounds.Width - 4, bounds.Height);
+						// An error icon a handler set on the cell's editor stands at the cell's right, its text beside it.
+						if (editor.ShowErrorIcon && editor.ErrorIcon != null)
+						{
+							int side = System.Math.Min(bounds.Height - 2, editor.ErrorIcon.Height);
+							editor.ErrorIconBounds = new System.Drawing.Rectangle(bounds.Right - side - 2, bounds.Y + (bounds.Height - side) / 2, side, side);
+							e.Graphics.DrawImage(editor.ErrorIcon, editor.ErrorIconBounds);
+							text.Width -= side + 2;
+						}
 						if (e.FormattedValue is string || e.FormattedValue == null)
-							appearance.DrawString(cache, args.DisplayText, new System.Drawing.Rectangle(bounds.X + 2, bounds.Y, bounds.Width - 4, bounds.Height));
+							appearance.DrawString(cache, args.DisplayText, text);
 						else
 							e.Paint(e.ClipBounds, DataGridViewPaintParts.ContentForeground);
 					}
