@@ -191,12 +191,12 @@ namespace DevExpress.XtraGrid
 					gridColumn.HeaderText = column.GetCaption();
 					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
-					// none is made narrower than its width.
+					// none is made narrower than its width. (The weights are tenths: the grid takes no more than 65535 in all.)
 					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth)
 					{
 						gridColumn.MinimumWidth = gridColumn.Width;
 						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-						gridColumn.FillWeight = gridColumn.Width;
+						gridColumn.FillWeight = gridColumn.Width / 10f;
 					}
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
