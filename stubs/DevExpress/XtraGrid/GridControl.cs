@@ -190,6 +190,14 @@ namespace DevExpress.XtraGrid
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
 					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
+					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
+					// none is made narrower than its width. (The weights are tenths: the grid takes no more than 65535 in all.)
+					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth)
+					{
+						gridColumn.MinimumWidth = gridColumn.Width;
+						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+						gridColumn.FillWeight = gridColumn.Width / 10f;
+					}
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}
@@ -249,6 +257,14 @@ namespace DevExpress.XtraGrid
 				e.FormattingApplied = true;
 			}
 			base.OnCellFormatting(e);
+		}
+
+		/// <summary>A data cell is drawn by its view's CustomDrawCell handlers, where there are any (ColumnView.DrawCell).</summary>
+		protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+		{
+			base.OnCellPainting(e);
+			if (!e.Handled && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
+				view.DrawCell(e, column);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
