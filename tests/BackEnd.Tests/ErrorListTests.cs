@@ -136,6 +136,8 @@ namespace BackEnd.Tests
 				Assert.Equal(new[] { 2, 3 }, new[] { error.Line, error.Column });
 				Assert.Equal("SELECT * FROM missing_tbl", document.GetStatementByPosition(new System.Drawing.Point(error.Span.Start.X - 1, error.Span.Start.Y - 1)));
 
+				// (The transaction reminder counts the open transactions on the first run's connection in the background.)
+				document.ConnectionSupport = new Devart.SytaTor.Common.MySql.MySqlDataConnectionSupport(connectionString);
 				document.Text = "SELECT 1;";
 				Assert.True(document.Execute());
 				Assert.Empty(ServiceManager.ErrorList.GetErrors(document.Moniker));

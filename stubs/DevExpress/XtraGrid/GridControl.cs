@@ -215,8 +215,15 @@ namespace DevExpress.XtraGrid
 		{
 			foreach (DataGridViewColumn gridColumn in Columns)
 			{
-				if (gridColumn.Tag is GridColumn column)
-					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
+				if (!(gridColumn.Tag is GridColumn column))
+					continue;
+				// A column that fills the grid's width is no narrower than its width, and weighs as it (as BindRows lays it out).
+				if (gridColumn.AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
+				{
+					gridColumn.MinimumWidth = System.Math.Max(2, column.Width);
+					gridColumn.FillWeight = System.Math.Max(1, column.Width) / 10f;
+				}
+				gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
 			}
 		}
 
