@@ -100,10 +100,16 @@ namespace Devart.Shell
 				base.Show();
 		}
 
+		/// <summary>
+		/// Shown, the window is the active one: the service is told here, as a form activated where no window manager
+		/// activates it is never told so.
+		/// </summary>
 		void IWindow.Show ()
 		{
 			ShowNoActivate();
 			Activate();
+			if (service.ActiveWindow != this)
+				service.OnWindowActivated(this);
 		}
 
 		/// <summary>
@@ -149,7 +155,8 @@ namespace Devart.Shell
 		protected override void OnActivated (System.EventArgs e)
 		{
 			base.OnActivated(e);
-			service.OnWindowActivated(this);
+			if (service.ActiveWindow != this)
+				service.OnWindowActivated(this);
 		}
 	}
 }

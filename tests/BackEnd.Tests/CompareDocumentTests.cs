@@ -103,6 +103,14 @@ namespace BackEnd.Tests
 					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
 					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
 
+					// Compare > Script Preview, with the differing table's row clicked, shows the script that synchronizes it.
+					StudioHost.Click(grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["TargetObject"], "changed")).Cells[1]);
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
+					ITextEditor preview = FindAll<Control>(ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview).HostedControl).OfType<ITextEditor>().Single();
+					Pump(() => preview.Text.Contains("ALTER TABLE"), () => "preview: " + preview.Text);
+					Assert.Contains("changed", preview.Text);
+					ServiceManager.Windows.FindToolWindow(ToolWindows.ScriptPreview).Close();
+
 					// Grouping follows the group commands; the comparison keeps the choice.
 					SchemaComparison comparison = (SchemaComparison)document.Comparison;
 					foreach (KeyValuePair<string, string> group in new Dictionary<string, string> { { "ComparisonGroupByType", "ObjectType" }, { "ComparisonGroupByStatus", "Status" }, { "ComparisonGroupByNoGroup", "" } })
