@@ -505,9 +505,10 @@ public class DataSourceExportViewModel : ViewModelBase
 
         if (_model.DestinationType == StorageTypes.ScriptsFolder)
         {
-            // The structure edited by Folder Structure, or else the one of Tools > Options.
-            if ((scriptsFolderSynchronizationOptionGroup ?? (scriptsFolderSynchronizationOptionGroup = CreateSynchronizationOption())) != null)
+            if (scriptsFolderSynchronizationOptionGroup != null)
             {
+                // The structure option is copied only after the Options dialog has been opened;
+                // otherwise the process keeps its own default.
                 var options = (SchemaComparisonOptions)process.Options;
                 object Value = scriptsFolderSynchronizationOptionGroup.GetValue("ScriptsFolderStructure");
                 options.ScriptsFolderStructureOptions.SetValue("ScriptsFolderStructure", Value);
