@@ -189,15 +189,10 @@ namespace DevExpress.XtraGrid
 					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
-					gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
-					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
-					// none is made narrower than its width. (The weights are tenths: the grid takes no more than 65535 in all.)
+					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own).
 					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth)
-					{
-						gridColumn.MinimumWidth = gridColumn.Width;
 						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-						gridColumn.FillWeight = gridColumn.Width / 10f;
-					}
+					SetWidth(gridColumn, column);
 					gridColumn.Tag = column;
 					Columns.Add(gridColumn);
 				}
@@ -215,16 +210,22 @@ namespace DevExpress.XtraGrid
 		{
 			foreach (DataGridViewColumn gridColumn in Columns)
 			{
-				if (!(gridColumn.Tag is GridColumn column))
-					continue;
-				// A column that fills the grid's width is no narrower than its width, and weighs as it (as BindRows lays it out).
-				if (gridColumn.AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
-				{
-					gridColumn.MinimumWidth = System.Math.Max(2, column.Width);
-					gridColumn.FillWeight = System.Math.Max(1, column.Width) / 10f;
-				}
-				gridColumn.Width = System.Math.Max(column.Width, gridColumn.MinimumWidth);
+				if (gridColumn.Tag is GridColumn column)
+					SetWidth(gridColumn, column);
 			}
+		}
+
+		/// <summary>A shown column takes its view column's width; one that fills the grid's width is made no narrower than that
+		/// width and weighs as it (the weights are tenths: the grid takes no more than 65535 in all).</summary>
+		private static void SetWidth(DataGridViewColumn gridColumn, GridColumn column)
+		{
+			int width = System.Math.Max(column.Width, 5);
+			if (gridColumn.AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
+			{
+				gridColumn.MinimumWidth = width;
+				gridColumn.FillWeight = width / 10f;
+			}
+			gridColumn.Width = System.Math.Max(width, gridColumn.MinimumWidth);
 		}
 
 		/// <summary>A cell of no property of its row (a dictionary row's) holds the value its view gives, a check editor's cell the
