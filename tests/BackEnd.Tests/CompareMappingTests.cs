@@ -114,8 +114,9 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// On the schema mapping page, Edit Column Mapping pairs the source's full_name with the target's name, as a user
-		/// does in the dialog, and the table counts as fully mapped; once Finish compares, the synchronization changes the
-		/// target's name into full_name, its rows' values kept, and the two tables compare equal.
+		/// does in the dialog, and the table counts as fully mapped (still so when Edit Comparison reopens the page); once
+		/// Finish compares, the synchronization changes the target's name into full_name, its rows' values kept, and the
+		/// two tables compare equal.
 		/// </summary>
 		[Fact]
 		public void SchemaSynchronizationChangesAColumnMappedByHandKeepingItsRows()
@@ -131,6 +132,7 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + "2.person (id INT PRIMARY KEY, name VARCHAR(20), city VARCHAR(20))", null);
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "INSERT INTO " + Db + "2.person VALUES (1, 'Ann', 'Oslo'), (2, 'Bob', 'Rome')", null);
 					bool fullyMapped = false;
+					bool fullyMappedOnEdit = false;
 					FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp", page =>
 					{
 						page.GridView.ClearSelection();
@@ -140,6 +142,10 @@ namespace BackEnd.Tests
 						fullyMapped = (bool)page.GridView.GetDataRow(RowOf(page, "person"))[DatabaseComparisonMappingPage.ColumnFullyMapped];
 					}, document =>
 					{
+						// Compare > Edit Comparison...: the mapping page shows the column pair made before, and Compare from the
+						// wizard compares as before (the synchronization below changes name into full_name).
+						EditComparisonInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(document, page =>
+							fullyMappedOnEdit = (bool)page.GridView.GetDataRow(RowOf(page, "person"))[DatabaseComparisonMappingPage.ColumnFullyMapped]);
 						IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
 						foreach (IComparisonObject other in document.Comparison.Result.ComparisonObjects.Where(o => o.Name != "person"))
 							other.IncludeInScript = false;
@@ -149,6 +155,7 @@ namespace BackEnd.Tests
 						Assert.Contains("ALTER TABLE `person` CHANGE COLUMN `name` `full_name` varchar(20) DEFAULT NULL AFTER `id`", synchronization.Synchronize().Text);
 					});
 					Assert.True(fullyMapped);
+					Assert.True(fullyMappedOnEdit);
 					Assert.Equal("Ann,Bob", QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT GROUP_CONCAT(full_name ORDER BY id) FROM " + Db + "2.person", null));
 					SchemaComparison again = CreateComparison<SchemaComparison>(connection);
 					again.Start();
@@ -266,7 +273,7 @@ namespace BackEnd.Tests
 						// Compare from the wizard compares as before.
 						string filter = null;
 						bool columnMapped = false;
-						IStorageComparison edited = EditComparisonInDocument(document, page =>
+						IStorageComparison edited = EditComparisonInDocument<DataComparisonObject, DataComparisonMappingPage>(document, page =>
 						{
 							DataComparisonObject shown = page.DataTable.Rows.Cast<DataRow>().Select(r => (DataComparisonObject)r[DatabaseComparisonMappingPage.ColumnColumns]).Single(o => o.Name == "person");
 							filter = shown.SourceFilter;
@@ -293,10 +300,14 @@ namespace BackEnd.Tests
 		/// Compare > Edit Comparison... on the document: the user goes Next up to the mapping page, looks at it and
 		/// compares. Returns the comparison the document had before; the document has the new one's result on return.
 		/// </summary>
-		private static IStorageComparison EditComparisonInDocument(ComparisonDocument<DataComparisonObject> document, Action<DataComparisonMappingPage> look)
+		private static IStorageComparison EditComparisonInDocument<TObject, TPage>(ComparisonDocument<TObject> document, Action<TPage> look)
+			where TObject : class, IComparisonObject
+			where TPage : Control
 		{
 			IStorageComparison before = document.Comparison;
 			Exception failure = null;
+			bool done = false;
+			document.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
 			using (Timer user = new Timer { Interval = 50 })
 			{
 				user.Tick += (sender, e) =>
@@ -306,7 +317,7 @@ namespace BackEnd.Tests
 						return;
 					try
 					{
-						if (shown.Page is DataComparisonMappingPage page)
+						if (shown.Page is TPage page)
 						{
 							user.Stop();
 							look(page);
@@ -327,7 +338,7 @@ namespace BackEnd.Tests
 			}
 			Assert.True(failure == null, failure?.ToString());
 			DateTime until = DateTime.Now.AddSeconds(60);
-			while ((document.Comparison == before || document.Comparison.Result == null || document.Comparison.IsRunning) && DateTime.Now < until)
+			while (!(done && document.Comparison.Result != null && !document.Comparison.IsRunning) && DateTime.Now < until)
 			{
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);

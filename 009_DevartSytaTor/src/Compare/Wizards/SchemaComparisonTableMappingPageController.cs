@@ -91,6 +91,17 @@ namespace Devart.SytaTor.Compare.Wizards
             // is left in place here.
             Page.SelectedComparisonObject = ((SchemaComparisonWizard)this.ComparisonWizard).SelectedObject;
         }
+        /// <summary>
+        /// The page is made when it is first shown, so its first load comes with reload set: the mapping the wizard was
+        /// handed with its comparison (Edit Comparison), its column and object pairs, is shown as it was made while both
+        /// sides are those it was handed with.
+        /// </summary>
+        public override void Load(bool reload)
+        {
+            SchemaComparisonWizardMemento handed = ((SchemaComparisonWizard)this.ComparisonWizard).SavedMemento;
+            base.Load(reload && (handed.SourceProvider != Comparison.SourceProvider || handed.TargetProvider != Comparison.TargetProvider));
+        }
+
         protected override void LoadSavedMapping()
         {
             base.LoadSavedMapping();

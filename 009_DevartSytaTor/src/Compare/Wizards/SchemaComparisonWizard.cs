@@ -262,6 +262,15 @@ namespace Devart.SytaTor.Compare.Wizards
             }
         }
 
+        /// <summary>
+        /// The sides, options and mapping the wizard was handed with its comparison (or last saved); the mapping page
+        /// shows the mapping made while the sides are these.
+        /// </summary>
+        internal SchemaComparisonWizardMemento SavedMemento
+        {
+            get { return this.savedMemento; }
+        }
+
         protected virtual bool SupportsMapping
         {
             get
