@@ -410,6 +410,9 @@ namespace BackEnd.Tests
 					System.Drawing.Rectangle cell = view.Tables.Items[index].SubItems[1].Bounds;
 					typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.Tables, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0) });
 					Assert.True(view.RowCount.Visible);
+					// It stands over the cell, on top of the list, with the count in it.
+					Assert.Same(view.RowCount, view.Tables.Parent.GetChildAtPoint(view.Tables.Parent.PointToClient(view.Tables.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5)))));
+					Assert.Equal(view.Tables.Items[index].SubItems[1].Text, view.RowCount.Text);
 					view.RowCount.Value = rows;
 					view.EndRowCountEdit();
 				};

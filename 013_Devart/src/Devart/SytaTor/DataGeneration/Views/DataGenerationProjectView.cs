@@ -44,7 +44,6 @@ namespace Devart.SytaTor.DataGeneration.Views
 				if (e.KeyCode == Keys.Enter)
 					EndRowCountEdit();
 			};
-			tables.Controls.Add(rowCount);
 			columns = new ListView { Name = "columns", Dock = DockStyle.Fill, View = View.Details, CheckBoxes = true, FullRowSelect = true, HideSelection = false, MultiSelect = false };
 			columns.Columns.Add(DataGeneratorSR.ColumnColumn, 160);
 			columns.Columns.Add(DataGeneratorSR.ColumnDataType, 100);
@@ -57,6 +56,8 @@ namespace Devart.SytaTor.DataGeneration.Views
 			columnsSplit.Panel2.Controls.Add(options);
 			SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
 			split.Panel1.Controls.Add(tables);
+			// Beside the list, not in it: under Mono a control added to a ListView stays behind its items.
+			split.Panel1.Controls.Add(rowCount);
 			split.Panel2.Controls.Add(columnsSplit);
 			Controls.Add(split);
 		}
@@ -216,9 +217,10 @@ namespace Devart.SytaTor.DataGeneration.Views
 			if (hit.Item == null || hit.SubItem == null || hit.Item.SubItems.IndexOf(hit.SubItem) != 1)
 				return;
 			rowCount.Tag = hit.Item;
-			rowCount.Bounds = hit.SubItem.Bounds;
+			rowCount.Bounds = rowCount.Parent.RectangleToClient(tables.RectangleToScreen(hit.SubItem.Bounds));
 			rowCount.Value = ((DgDocumentTable)hit.Item.Tag).RowCount;
 			rowCount.Visible = true;
+			rowCount.BringToFront();
 			rowCount.Focus();
 			rowCount.Select(0, rowCount.Text.Length);
 		}
