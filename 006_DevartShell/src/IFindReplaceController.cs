@@ -10,8 +10,8 @@ namespace Devart.Shell
 		FindReplaceOptions Options { get; set; }
 
 		/// <summary>
-		/// The searchable control the search goes to: the one the user works in, else the one of the document that was
-		/// active when the Find and Replace window was shown; null with none.
+		/// The searchable control the search goes to: the one the user works in, else the one of the document active
+		/// last; null with none.
 		/// </summary>
 		ISearchable Target { get; }
 

@@ -15,8 +15,8 @@ using Xunit;
 namespace BackEnd.Tests
 {
 	/// <summary>
-	/// Edit > Find in the studio: the Find and Replace window searches the data comparison document that was active
-	/// when Find was chosen.
+	/// Edit > Find in the studio: the Find and Replace window searches the data comparison document while it is the
+	/// active one.
 	/// </summary>
 	public class FindReplaceTests
 	{
@@ -133,6 +133,22 @@ namespace BackEnd.Tests
 						matches.Add(record.Contains("animal") ? record : tables.GetRowCellDisplayText(tables.FocusedRowHandle, tables.FocusedColumn));
 					}
 					Assert.Equal(new[] { "animals", "animals", "big animal", "big animal", "animals" }, matches);
+
+					// A SQL document becomes the active one, then the window's Find Next: the comparison is not searched;
+					// back in the comparison it is.
+					int row = view.FocusedRowHandle;
+					DevExpress.XtraGrid.Columns.GridColumn column = view.FocusedColumn;
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					((Devart.SytaTor.ScriptSupport.MySql.SqlDocument)ServiceManager.Documents.ActiveDocument).Text = "SELECT 'zebra';";
+					ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace).Activate();
+					find.FindWhat.Text = "zebra";
+					find.FindNextButton.PerformClick();
+					Assert.Equal(row, view.FocusedRowHandle);
+					Assert.Same(column, view.FocusedColumn);
+					((IWindow)document.Window).Show();
+					ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace).Activate();
+					find.FindNextButton.PerformClick();
+					Assert.Equal("zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
 				}
 				finally
 				{

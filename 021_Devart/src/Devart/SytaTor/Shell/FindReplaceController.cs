@@ -34,12 +34,23 @@ namespace Devart.SytaTor.Shell
 
 		/// <summary>
 		/// Remembers the searchable control the user works in, else the active document's (none where it offers none),
-		/// for the window to search.
+		/// for the window to search, and follows the document window activated since.
 		/// </summary>
 		public void ShowFindReplace()
 		{
 			findTarget = FindTarget(Form.ActiveForm) ?? FindTarget(ServiceManager.Documents?.ActiveDocument?.Window as Control);
+			ServiceManager.Windows.WindowActivated -= OnWindowActivated;
+			ServiceManager.Windows.WindowActivated += OnWindowActivated;
 			ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace)?.Show();
+		}
+
+		/// <summary>
+		/// A document window activated since is the one the window searches (none where it offers none).
+		/// </summary>
+		private void OnWindowActivated(IWindow window)
+		{
+			if (window is IDocumentWindow)
+				findTarget = FindTarget(window as Control);
 		}
 
 		/// <summary>
