@@ -129,6 +129,17 @@ namespace BackEnd.Tests
 					Assert.DoesNotContain(comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>(), o => o.ExcludedByFilter);
 					comparison.ObjectsFilter = null;
 
+					// The objects filter bar (Compare > Objects Filter toggles it): the "v" of its box of recent filters opens
+					// their list.
+					DevExpress.XtraEditors.LookUpEdit recent = (DevExpress.XtraEditors.LookUpEdit)control.Controls.Find("cbMruFilters", true).Single();
+					if (!recent.Visible)
+						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ObjectsFilter", "DocumentCompare"), null));
+					Assert.True(recent.Visible);
+					FindAll<Button>(recent).Single(b => b.Text == "v").PerformClick();
+					Assert.True(recent.IsPopupOpen);
+					Assert.Equal(recent.Properties.Rows.Cast<object>(), FindAll<ListBox>(((DevExpress.Utils.Win.IPopupControl)recent).PopupWindow).Single().Items.Cast<object>());
+					recent.CancelPopup();
+
 					// The report command asks for the report in its dialog; Generate there writes it.
 					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
 					Exception failure = null;

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Popup.PopupLookUpEditForm (DevExpress WinForms is not served): the drop-down
-// list of a LookUpEdit, the rows its data adapter lets through; a double click or Enter takes the row.
+// list of a LookUpEdit, the rows its data adapter lets through (the columns made from the rows when the editor has
+// none); a double click or Enter takes the row.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.ListControls;
@@ -49,6 +50,8 @@ namespace DevExpress.XtraEditors.Popup
 
 		public override void OnShowing()
 		{
+			if (OwnerEdit.Properties.Columns.Count == 0)
+				OwnerEdit.Properties.PopulateColumns();
 			FillList();
 		}
 

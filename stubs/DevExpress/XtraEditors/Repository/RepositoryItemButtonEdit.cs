@@ -175,6 +175,25 @@ namespace DevExpress.XtraEditors.Repository
 
 		public bool ShowFooter { get; set; } = true;
 
+		/// <summary>
+		/// Makes the columns anew, one for each field of DataSource's rows; rows that are plain values (a list of strings)
+		/// have one field, "Column", the row itself. The drop-down calls it when it first opens with no columns.
+		/// </summary>
+		public virtual void PopulateColumns()
+		{
+			Columns.Clear();
+			if (DataSource == null)
+				return;
+			Type rowType = ListBindingHelper.GetListItemType(DataSource);
+			if (rowType == typeof(string) || rowType.IsPrimitive)
+			{
+				Columns.Add(new LookUpColumnInfo("Column"));
+				return;
+			}
+			foreach (System.ComponentModel.PropertyDescriptor field in ListBindingHelper.GetListItemProperties(DataSource))
+				Columns.Add(new LookUpColumnInfo(field.Name));
+		}
+
 		/// <summary>Makes each column as wide as the widest text it shows for the rows of DataSource.</summary>
 		public void BestFit()
 		{
