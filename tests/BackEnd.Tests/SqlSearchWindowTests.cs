@@ -166,6 +166,20 @@ namespace BackEnd.Tests
 					Pump(5000, () => sql.Controls.OfType<TextBoxBase>().Single().Text.StartsWith("CREATE TABLE `gizmo_parts`"));
 					Assert.True(sql.Visible);
 					Assert.StartsWith("CREATE TABLE `gizmo_parts`", sql.Controls.OfType<TextBoxBase>().Single().Text);
+					// The match in the script is marked and the caret is put on it.
+					ITextEditor editor = sql.Controls.OfType<ITextEditor>().Single();
+					Pump(3000, () => ((IEnumerable<ITextMarker>)editor.Markers).Any());
+					Assert.Equal(new[] { new TextSpan(14, 0, 19, 0) }, ((IEnumerable<ITextMarker>)editor.Markers).Select(m => m.Span).Distinct());
+					Assert.Equal(new Point(14, 0), editor.CaretPosition);
+					// The mark shows on screen: the span's frame in the highlight colour.
+					Pump(500);
+					Point from = ((Control)editor).PointToScreen(editor.PosToClient(14, 0)), to = ((Control)editor).PointToScreen(editor.PosToClient(19, 0));
+					using (Bitmap shot = new Bitmap(to.X - from.X + 1, 1))
+					{
+						using (Graphics graphics = Graphics.FromImage(shot))
+							graphics.CopyFromScreen(from, Point.Empty, shot.Size);
+						Assert.All(Enumerable.Range(0, shot.Width), x => Assert.Equal(SystemColors.Highlight.ToArgb(), shot.GetPixel(x, 0).ToArgb()));
+					}
 				}
 				finally
 				{

@@ -36,6 +36,22 @@ namespace Devart.Shell.TextEditors
 			get { return TextLength == 0; }
 		}
 
+		/// <summary>
+		/// The text, set with the selection hidden: Mono's box, showing its selection while it has no focus, would put a
+		/// caret at the start of a text emptied then and leave it there wherever CaretPosition goes.
+		/// </summary>
+		public override string Text
+		{
+			get { return base.Text; }
+			set
+			{
+				bool hideSelection = HideSelection;
+				HideSelection = true;
+				base.Text = value;
+				HideSelection = hideSelection;
+			}
+		}
+
 		public ITextMarkerCollection Markers
 		{
 			get { return markers; }
@@ -235,7 +251,10 @@ namespace Devart.Shell.TextEditors
 			if (m.Msg == 0x000F)
 			{
 				using (Graphics graphics = CreateGraphics())
+				{
+					markers.Draw(graphics);
 					TextPainted?.Invoke(this, new TextPaintEventArgs(graphics));
+				}
 			}
 		}
 
@@ -269,7 +288,7 @@ namespace Devart.Shell.TextEditors
 		}
 
 		/// <summary>
-		/// Each marker gives its span a highlight background.
+		/// Each marker gives its span a highlight background and a frame.
 		/// </summary>
 		private sealed class MarkerList : List<ITextMarker>, ITextMarkerCollection
 		{
@@ -285,6 +304,7 @@ namespace Devart.Shell.TextEditors
 				Marker marker = new Marker(span);
 				Add(marker);
 				Paint(span, SystemColors.Info);
+				editor.Invalidate();
 				return marker;
 			}
 
@@ -295,6 +315,24 @@ namespace Devart.Shell.TextEditors
 				foreach (ITextMarker marker in this)
 					Paint(marker.Span, editor.BackColor);
 				Clear();
+				editor.Invalidate();
+			}
+
+			/// <summary>
+			/// Frames each span on the painted text: Mono's rich text box keeps a selection's back colour but does not
+			/// draw it.
+			/// </summary>
+			public void Draw(Graphics graphics)
+			{
+				using (Pen pen = new Pen(SystemColors.Highlight))
+				{
+					foreach (ITextMarker marker in this)
+					{
+						Point start = editor.PosToClient(marker.Span.Start.X, marker.Span.Start.Y);
+						Point end = editor.PosToClient(marker.Span.End.X, marker.Span.End.Y);
+						graphics.DrawRectangle(pen, start.X, start.Y, Math.Max(1, end.X - start.X), editor.Font.Height);
+					}
+				}
 			}
 
 			/// <summary>
