@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -59,10 +60,10 @@ namespace BackEnd.Tests
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
-					"CREATE TABLE " + source + ".animals (id INT PRIMARY KEY, legs INT, name VARCHAR(20))",
-					"CREATE TABLE " + target + ".animals (id INT PRIMARY KEY, legs INT, name VARCHAR(20))",
-					"INSERT INTO " + source + ".animals VALUES (1, 4, 'lion'), (2, 4, 'zebra'), (3, 4, 'okapi')",
-					"INSERT INTO " + target + ".animals VALUES (1, 4, 'lion'), (2, 4, 'horse zebra'), (3, 4, 'big animal')",
+					"CREATE TABLE " + source + ".animals (id INT PRIMARY KEY, legs INT, habitat VARCHAR(200), name VARCHAR(20))",
+					"CREATE TABLE " + target + ".animals (id INT PRIMARY KEY, legs INT, habitat VARCHAR(200), name VARCHAR(20))",
+					"INSERT INTO " + source + ".animals VALUES (1, 4, REPEAT('savannah woodland ', 8), 'lion'), (2, 4, REPEAT('savannah woodland ', 8), 'zebra'), (3, 4, REPEAT('savannah woodland ', 8), 'okapi')",
+					"INSERT INTO " + target + ".animals VALUES (1, 4, REPEAT('savannah woodland ', 8), 'lion'), (2, 4, REPEAT('savannah woodland ', 8), 'horse zebra'), (3, 4, REPEAT('savannah woodland ', 8), 'big animal')",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				ComparisonDocument<DataComparisonObject> document = null;
@@ -117,6 +118,10 @@ namespace BackEnd.Tests
 					find.FindNextButton.PerformClick();
 					Assert.Equal("horse zebra", view.GetRowCellDisplayText(view.FocusedRowHandle, view.FocusedColumn));
 					Assert.Same(view.VisibleColumns.Last(), view.FocusedColumn);
+					// The records run wider than the grid (the habitats are long): the found cell's column is scrolled into view.
+					DataGridViewColumn matchColumn = records.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.FocusedColumn);
+					Rectangle cell = records.GetColumnDisplayRectangle(matchColumn.Index, true);
+					Assert.True(cell.Width == matchColumn.Width && cell.Right <= records.ClientSize.Width, "column at " + cell + " of " + records.ClientSize + ", total " + records.Columns.Cast<DataGridViewColumn>().Sum(c => c.Width));
 
 					// A text in the table's name and in a record: Find Next goes through the table list (which shows
 					// the table's records again) on into the records; past the last match it finds none once, then

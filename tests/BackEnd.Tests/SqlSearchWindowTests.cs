@@ -144,6 +144,14 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
 					DataGridView grid = (DataGridView)window.SearchResultView.Controls.Find("gridControl", true).Single();
 					Assert.True(grid.ColumnHeadersVisible);
+					// The results' columns fill the grid, each drawn at least as wide as the program makes it once the rows came
+					// (their texts' widths shared out over the grid) and as its cells' texts need.
+					List<DataGridViewColumn> shown = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).ToList();
+					Func<DataGridViewColumn, bool> drawnAsSet = c => c.Width >= ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).Width;
+					Pump(5000, () => shown.All(drawnAsSet) && shown.Sum(c => c.Width) > grid.ClientSize.Width * 0.9);
+					Assert.All(shown, c => Assert.True(drawnAsSet(c), c.Name + " drawn " + c.Width + " of " + ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).Width));
+					Assert.InRange(shown.Sum(c => c.Width), grid.ClientSize.Width * 0.9, grid.ClientSize.Width);
+					Assert.All(shown, c => Assert.True(c.Width > Enumerable.Range(0, grid.RowCount).Max(row => TextRenderer.MeasureText(grid.Rows[row].Cells[c.Index].FormattedValue as string ?? string.Empty, grid.Font).Width), c.Name));
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
 
 					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told

@@ -103,10 +103,23 @@ namespace DevExpress.XtraGrid
 			set
 			{
 				dataSource = value;
-				OnDataSourceChanged();
-				DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
+				binding++;
+				try
+				{
+					OnDataSourceChanged();
+					DataSourceChanged?.Invoke(this, System.EventArgs.Empty);
+				}
+				finally
+				{
+					binding--;
+				}
 			}
 		}
+
+		private int binding;
+
+		/// <summary>Whether the grid is binding its rows (and telling of a new data source): none of them is drawn before it is done.</summary>
+		internal bool IsBinding => binding > 0;
 
 		public IList ListSource { get; private set; }
 
@@ -137,6 +150,31 @@ namespace DevExpress.XtraGrid
 		internal void ScrollToRow(int rowIndex)
 		{
 			VerticalScrollBar.Value = System.Math.Min(VerticalScrollBar.Maximum, Rows.Cast<DataGridViewRow>().Take(rowIndex).Where(row => row.Visible).Sum(row => row.Height));
+			OnResize(System.EventArgs.Empty);
+		}
+
+		/// <summary>Scrolls sideways as little as shows the column whole (as much of it as fits), where the grid shows it. Mono's grid
+		/// scrolls to a current cell short of it and draws from the start of a column: the scroll bar is set to the start of the first
+		/// column to show, and the grid takes its offset on the resize.</summary>
+		internal void ScrollToColumn(GridColumn column)
+		{
+			DataGridViewColumn shown = Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column && c.Visible);
+			if (shown == null || shown.Frozen || !HorizontalScrollBar.Visible)
+				return;
+			List<DataGridViewColumn> scrolling = Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && !c.Frozen).OrderBy(c => c.DisplayIndex).ToList();
+			int right = scrolling.TakeWhile(c => c != shown).Sum(c => c.Width) + shown.Width;
+			int value = HorizontalScrollBar.Value;
+			// The first column to show: the column itself where it lies left of the view, else the first one from which it fits.
+			int start = 0;
+			foreach (DataGridViewColumn first in scrolling)
+			{
+				if (start >= value && right - start <= HorizontalScrollBar.LargeChange || first == shown)
+					break;
+				start += first.Width;
+			}
+			if (start == value)
+				return;
+			HorizontalScrollBar.Value = System.Math.Min(start, HorizontalScrollBar.Maximum);
 			OnResize(System.EventArgs.Empty);
 		}
 
@@ -171,6 +209,26 @@ namespace DevExpress.XtraGrid
 
 		internal void BindRows()
 		{
+			binding++;
+			try
+			{
+				BindRowsCore();
+			}
+			finally
+			{
+				binding--;
+			}
+		}
+
+		private void BindRowsCore()
+		{
+			// A grid scrolled sideways goes back to its first column first: Mono's grid keeps the index of the column it was
+			// scrolled to (it reads that column of the columns bound next), and only its resize takes the scroll bar's offset anew.
+			if (HorizontalScrollBar.Value > 0)
+			{
+				HorizontalScrollBar.Value = 0;
+				OnResize(System.EventArgs.Empty);
+			}
 			Columns.Clear();
 			base.DataSource = null;
 			if (mainView is ColumnView view && view.ShowsCells)
@@ -189,8 +247,9 @@ namespace DevExpress.XtraGrid
 					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.GetCaption();
-					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own).
-					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth)
+					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
+					// in one whose columns keep their widths, its AutoFillColumn takes the width the others leave.
+					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth || column == (mainView as GridView)?.AutoFillColumn)
 						gridColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 					SetWidth(gridColumn, column);
 					gridColumn.Tag = column;
@@ -205,7 +264,7 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>The shown columns take their view columns' widths.</summary>
+		/// <summary>The shown columns take their view columns' widths; the columns that fill the grid are laid out again.</summary>
 		internal void ApplyColumnWidths()
 		{
 			foreach (DataGridViewColumn gridColumn in Columns)
@@ -213,13 +272,24 @@ namespace DevExpress.XtraGrid
 				if (gridColumn.Tag is GridColumn column)
 					SetWidth(gridColumn, column);
 			}
+			PerformLayout();
 		}
 
-		/// <summary>A shown column takes its view column's width; one that fills the grid's width is made no narrower than that
-		/// width and weighs as it (the weights are tenths: the grid takes no more than 65535 in all).</summary>
+		/// <summary>The column, where the grid shows it, takes its width; the columns that fill the grid are laid out again.</summary>
+		internal void ApplyColumnWidth(GridColumn column)
+		{
+			DataGridViewColumn gridColumn = Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column);
+			if (gridColumn == null)
+				return;
+			SetWidth(gridColumn, column);
+			PerformLayout();
+		}
+
+		/// <summary>A shown column takes its view column's width, no less than its MinWidth; one that fills the grid's width is made
+		/// no narrower than that width and weighs as it (the weights are tenths: the grid takes no more than 65535 in all).</summary>
 		private static void SetWidth(DataGridViewColumn gridColumn, GridColumn column)
 		{
-			int width = System.Math.Max(column.Width, 5);
+			int width = System.Math.Max(System.Math.Max(column.Width, column.MinWidth), 5);
 			if (gridColumn.AutoSizeMode == DataGridViewAutoSizeColumnMode.Fill)
 			{
 				gridColumn.MinimumWidth = width;

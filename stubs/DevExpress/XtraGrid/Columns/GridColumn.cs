@@ -31,7 +31,18 @@ namespace DevExpress.XtraGrid.Columns
 			}
 		}
 
-		public int Width { get; set; } = 100;
+		private int width = 100;
+
+		/// <summary>The column's width; a shown column takes it on screen at once.</summary>
+		public int Width
+		{
+			get { return width; }
+			set
+			{
+				width = value;
+				View?.GridControl?.ApplyColumnWidth(this);
+			}
+		}
 
 		/// <summary>The width the column takes on screen; 0 while hidden.</summary>
 		public int VisibleWidth => Visible ? Width : 0;
@@ -106,8 +117,8 @@ namespace DevExpress.XtraGrid.Columns
 		/// <summary>The index among the grouped columns; -1 when the rows are not grouped by this column.</summary>
 		public int GroupIndex { get; set; } = -1;
 
-		/// <summary>The width the caption needs (about 7 pixels a character, with the padding).</summary>
-		public int GetBestWidth() => System.Math.Max(MinWidth, (GetCaption() ?? string.Empty).Length * 7 + 16);
+		/// <summary>The width its caption and its rows' texts need, as BestFit gives it.</summary>
+		public int GetBestWidth() => View is DevExpress.XtraGrid.Views.Grid.GridView grid ? grid.CalcColumnBestWidth(this) : GetHeaderBestWidth();
 
 		/// <summary>Groups the view's rows by this column.</summary>
 		public void Group() => GroupIndex = 0;

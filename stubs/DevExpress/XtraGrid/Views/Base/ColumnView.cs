@@ -66,7 +66,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public event FocusedColumnChangedEventHandler FocusedColumnChanged;
 
 		/// <summary>The focused cell's column: the first shown one until another is focused (as a view with columns has), and
-		/// again once the focused one is no longer the view's (its columns made anew).</summary>
+		/// again once the focused one is no longer the view's (its columns made anew). The grid scrolls the focused cell into view.</summary>
 		public GridColumn FocusedColumn
 		{
 			get { return focusedColumn != null && Columns.Contains(focusedColumn) ? focusedColumn : System.Linq.Enumerable.FirstOrDefault(VisibleColumns); }
@@ -76,6 +76,7 @@ namespace DevExpress.XtraGrid.Views.Base
 					return;
 				GridColumn previous = focusedColumn;
 				focusedColumn = value;
+				SyncGrid();
 				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
 			}
 		}
@@ -410,11 +411,13 @@ namespace DevExpress.XtraGrid.Views.Base
 			try
 			{
 				DataGridView grid = GridControl;
+				// The grid's current cell is the focused row's cell of the focused column where the grid shows it, else of its first column.
 				if (focusedRowHandle >= 0 && focusedRowHandle < grid.Rows.Count && grid.Columns.Count > 0)
 				{
-					DataGridViewColumn first = grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
-					if (first != null)
-						grid.CurrentCell = grid.Rows[focusedRowHandle].Cells[first.Index];
+					DataGridViewColumn current = grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible && c.Tag == FocusedColumn) ?? grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+					if (current != null)
+						grid.CurrentCell = grid.Rows[focusedRowHandle].Cells[current.Index];
+					GridControl.ScrollToColumn(FocusedColumn);
 				}
 				grid.ClearSelection();
 				foreach (int rowHandle in GetSelectedRows())
@@ -545,6 +548,33 @@ namespace DevExpress.XtraGrid.Views.Base
 			}
 			e.Paint(e.ClipBounds, DataGridViewPaintParts.Border | DataGridViewPaintParts.Focus);
 			e.Handled = true;
+		}
+
+		/// <summary>
+		/// The room a cell's drawing takes beside its text: the CustomDrawCell handlers are asked to draw the cell (on a scrap
+		/// bitmap); an image they put in its appearance takes its width and a gap. The text is the one they leave to draw. While
+		/// the grid binds its rows (its cells are not drawn then) the cell is measured as its text alone.
+		/// </summary>
+		internal int MeasureCellDrawing(int rowHandle, GridColumn column, ref string text)
+		{
+			if (CustomDrawCell == null || GridControl == null || GridControl.IsBinding)
+				return 0;
+			System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(0, 0, System.Math.Max(column.Width, 1), 20);
+			using (System.Drawing.Bitmap scrap = new System.Drawing.Bitmap(bounds.Width, bounds.Height))
+			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(scrap))
+			using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(graphics))
+			{
+				DevExpress.Utils.AppearanceObjectEx appearance = new DevExpress.Utils.AppearanceObjectEx { Font = GridControl.Font };
+				object value = GetRowCellValue(rowHandle, column);
+				DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds };
+				RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, rowHandle, column, value, text)
+				{
+					Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, rowHandle, editor) { Bounds = bounds }
+				};
+				CustomDrawCell(this, args);
+				text = args.DisplayText;
+				return appearance.Image == null ? 0 : appearance.Image.Width + 4;
+			}
 		}
 
 		public event RowFilterEventHandler CustomRowFilter;

@@ -29,14 +29,19 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public System.Data.DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
 
-		/// <summary>The width the column needs for its caption and its rows' display texts.</summary>
+		/// <summary>The width the column needs for its caption and its rows' display texts, as the cells are drawn (with the room an
+		/// image drawn beside the text takes).</summary>
 		public virtual int CalcColumnBestWidth(GridColumn column)
 		{
 			System.Drawing.Font font = GridControl?.Font ?? Control.DefaultFont;
 			int width = TextRenderer.MeasureText(column.GetCaption() ?? string.Empty, font).Width;
 			int rows = BestFitMaxRowCount < 0 ? RowCount : System.Math.Min(RowCount, BestFitMaxRowCount);
 			for (int rowHandle = 0; rowHandle < rows; rowHandle++)
-				width = System.Math.Max(width, TextRenderer.MeasureText(GetRowCellDisplayText(rowHandle, column) ?? string.Empty, font).Width);
+			{
+				string text = GetRowCellDisplayText(rowHandle, column);
+				int drawing = MeasureCellDrawing(rowHandle, column, ref text);
+				width = System.Math.Max(width, TextRenderer.MeasureText(text ?? string.Empty, font).Width + drawing);
+			}
 			return System.Math.Max(column.MinWidth, width + 8);
 		}
 
