@@ -149,6 +149,22 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The design view's toolbar shows its actions but not Debug Design, which the view hides (Visibility Never).
+		/// </summary>
+		[Fact]
+		public void DesignToolbarShowsItsActionsButNotDebugDesign()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				Control view = OpenDocument(shell).GetView();
+				Application.DoEvents();
+				Func<string, ToolStripItem> item = name => ((DevExpress.XtraBars.BarItem)Field(view, name)).Links.Single().ToolStripItem;
+				Assert.True(item("btnGenerate").Available);
+				Assert.False(item("bar_DebugDesign").Available);
+			});
+		}
+
 		[Fact]
 		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
 		{

@@ -155,6 +155,38 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A foreign key's page lists its own columns (the referencing ones), not the columns it refers to.
+		/// </summary>
+		[Fact]
+		public void AForeignKeysColumnsAreItsOwnColumns ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString).ConnectionSupport;
+			support.Open();
+			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+				"CREATE TABLE " + Database + ".customers (id INT NOT NULL PRIMARY KEY)",
+				"CREATE TABLE " + Database + ".orders (id INT NOT NULL PRIMARY KEY, cust INT, CONSTRAINT fk_cust FOREIGN KEY (cust) REFERENCES customers (id))" })
+				QueryHelper.ExecuteNonQuery(support, statement, null);
+			try
+			{
+				ServerReaders.ServerReaderProvider provider = new ServerReaders.ServerReaderProvider();
+				MySqlServerModel server = (MySqlServerModel)new ServerModelReader(provider).Read(support, Database, container).Parent;
+				IDbObjectModel database = server.Members.GetMember(DbObjectType.Database, Database);
+				new ServerModelReader(provider).Read(support, database, Database, container);
+				IDbObjectModel foreignKey = database.Members.GetMember(DbObjectType.Table, "orders").Members.GetMember(DbObjectType.ForeignKey, "fk_cust");
+				IDocModel page = new Devart.SytaTor.Documenter.DocModelBuilders.MySqlForeignKeyModelBuilder().Build(foreignKey, null, null);
+				Assert.Equal("cust", page.GetPropertyValue<object>("Columns").ToString());
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(support, "DROP DATABASE IF EXISTS " + Database, null);
+			}
+		}
+
 		private class Progress : IProgress
 		{
 			public System.Threading.CancellationToken CancellationToken { get; set; }

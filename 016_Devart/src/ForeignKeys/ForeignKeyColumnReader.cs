@@ -52,12 +52,12 @@ namespace ForeignKeys
             {
                 string string3 = reader.GetString(reader.GetOrdinal("column_name"));
                 string string4 = reader.GetString(reader.GetOrdinal("referenced_column_name"));
-                IDbObjectReference dbObjectReference = this.GetReference(string3, DbObjectType.Column, DbObjectReferenceType.ColumnReference);
+                IDbObjectReference dbObjectReference = this.GetReference(string3, DbObjectType.Column, DbObjectReferenceType.ForeignKeyReferencingColumn);
                 // Both references take the foreign key's parent, so the referenced column is
                 // resolved under that same parent.
                 dbObjectReference.Parent = mySqlForeignKeyModel.Parent;
                 mySqlForeignKeyModel.AddReference(dbObjectReference);
-                dbObjectReference = this.GetReference(string4, DbObjectType.Column, DbObjectReferenceType.ForeignKeyReferencingColumn);
+                dbObjectReference = this.GetReference(string4, DbObjectType.Column, DbObjectReferenceType.ColumnReference);
                 dbObjectReference.Parent = mySqlForeignKeyModel.Parent;
                 mySqlForeignKeyModel.AddReference(dbObjectReference);
             }

@@ -98,7 +98,7 @@ namespace DevExpress.XtraBars
 			toolStripItem.Text = Item.Caption;
 			toolStripItem.Name = Item.Name;
 			toolStripItem.Enabled = Item.Enabled;
-			toolStripItem.Visible = visible;
+			toolStripItem.Visible = visible && Item.Visibility != BarItemVisibility.Never;
 			toolStripItem.Image = Item.ImageOptions.Image;
 			toolStripItem.ToolTipText = Item.Hint;
 			toolStripItem.AccessibleName = AccessibleInstance.Accessible.GetChildCount() > 0

@@ -24,11 +24,11 @@ namespace Devart.SytaTor.DbObjectModels
 		public IDbObjectReference TargetTable { get; set; }
 
 		/// <summary>
-		/// The key's own columns: its column references.
+		/// The key's own columns: its referencing-column references.
 		/// </summary>
 		public IEnumerable<IDbObjectReference> GetOwnColumns()
 		{
-			return References.Where(reference => reference.ReferenceType == DbObjectReferenceType.ColumnReference);
+			return References.Where(reference => reference.ReferenceType == DbObjectReferenceType.ForeignKeyReferencingColumn);
 		}
 	}
 }
