@@ -176,6 +176,35 @@ namespace BackEnd.Tests
 			Assert.DoesNotContain("backend_no_such_db", string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
 		}
 
+		/// <summary>
+		/// ALLDATABASES documents each database of the server, and only its databases (not its roles).
+		/// </summary>
+		[Fact]
+		public void AllDatabasesDocumentsEachDatabase ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder, "ALLDATABASES");
+			Assert.True(run.ExitCode == 0, run.ExitCode + run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(Path.Combine(folder, "Servers"), "*.md", SearchOption.AllDirectories).Where(f => f.Contains(Path.DirectorySeparatorChar + Database + Path.DirectorySeparatorChar)).Select(File.ReadAllText)));
+		}
+
+		/// <summary>
+		/// A password given apart (/password) is put into the connection the documenter opens.
+		/// </summary>
+		[Fact]
+		public void APasswordGivenApartOpensTheConnection ()
+		{
+			if (ConnectionString == null)
+				return;
+			System.Data.Common.DbConnectionStringBuilder builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = ConnectionString };
+			string password = Convert.ToString(builder["Password"]);
+			builder.Remove("Password");
+			ShellHost.Run run = ShellHost.Start("Ent", "/document", "/connection:" + builder.ConnectionString, "/password:" + password, "/database:" + Database, "/documentformat:markdown", "/outputfile:" + folder);
+			Assert.True(run.ExitCode == 0, run.ExitCode + run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
 		[Fact]
 		public void PdfWritesOneDocument ()
 		{

@@ -278,7 +278,8 @@ namespace DocumenterConsole
 				}
 				foreach (IProperty current3 in current.Members)
 				{
-					docModelCollection = (current3.Value as DocModelCollection);
+					// Only the server's databases: its Users and Roles lists are collections too.
+					docModelCollection = current3.Name == "Databases" ? current3.Value as DocModelCollection : null;
 					if (docModelCollection != null)
 					{
 						foreach (global::Devart.SytaTor.Documenter.DocModel current4 in docModelCollection)

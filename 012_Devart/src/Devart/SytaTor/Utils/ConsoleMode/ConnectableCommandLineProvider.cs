@@ -53,7 +53,7 @@ namespace Devart.SytaTor.Utils.ConsoleMode
 		}
 
 		/// <summary>
-		/// The /connection value, as given.
+		/// The /connection value, as given; from PrepareConnections on with /password put into it.
 		/// </summary>
 		public string ConnectionString { get; protected set; }
 
@@ -183,6 +183,8 @@ namespace Devart.SytaTor.Utils.ConsoleMode
 					DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = connectionString };
 					builder["Password"] = password;
 					connectionString = builder.ConnectionString;
+					if (!string.IsNullOrEmpty(ConnectionString))
+						ConnectionString = connectionString;
 				}
 				connectionSupport = Container.Resolve<IDataConnectionService>().CreateConnection(ProviderId, connectionString).ConnectionSupport;
 			}

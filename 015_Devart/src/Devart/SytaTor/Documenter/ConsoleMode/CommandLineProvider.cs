@@ -288,7 +288,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
                 // gives two names.
                 if (string.Equals(databaseString, "ALLDATABASES", StringComparison.Ordinal))
                 {
-                    worker.DescribeAllDatabases();
+                    worker.DescribeDatabases(new string[0]);
                 }
                 else
                 {
