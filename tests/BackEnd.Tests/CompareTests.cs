@@ -286,6 +286,40 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A data report of a command line the editor saved with its flags on (it writes them only as :No) hides the
+		/// unmodified columns and lists the warnings; :No turns them off.
+		/// </summary>
+		[Fact]
+		public void DataCompareReportFlagsAreOnUnlessTurnedOff()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
+				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10), kept VARCHAR(10))", "CREATE TABLE " + TargetDb + ".t (id INT PRIMARY KEY, v VARCHAR(10), kept VARCHAR(10))",
+				"CREATE TABLE " + SourceDb + ".nokey (a INT)", "CREATE TABLE " + TargetDb + ".nokey (a INT)",
+				"INSERT INTO " + SourceDb + ".t VALUES (1, 'a', 'same')", "INSERT INTO " + TargetDb + ".t VALUES (1, 'b', 'same')");
+			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_flags_" + Guid.NewGuid().ToString("N") + ".html");
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/datacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report);
+				Assert.Equal(100, run.ExitCode);
+				Assert.DoesNotContain("kept", File.ReadAllText(report));
+				Assert.Contains("<h2>Warnings</h2>", File.ReadAllText(report));
+				run = ShellHost.Start("Ent", "/datacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/report:" + report, "/HideUnmodifiedColumns:No", "/IncludeSyncWarnings:No");
+				Assert.Contains("kept", File.ReadAllText(report));
+				Assert.DoesNotContain("<h2>Warnings</h2>", File.ReadAllText(report));
+			}
+			finally
+			{
+				File.Delete(report);
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
 		[Fact]
 		public void ScriptsFolderIsWrittenFromADatabaseAndBuildsOne()
 		{

@@ -32,7 +32,11 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 		private string compOptions;
 		private string syncOptions;
 		private string logFile;
-		private readonly ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup();
+		/// <summary>
+		/// The command-line editor writes /IncludeSyncWarnings and /HideUnmodifiedColumns only to turn them off (as
+		/// /IncludeSyncScript): they are on unless the command line says No.
+		/// </summary>
+		private readonly ComparisonReportOptionGroup reportOptions = new ComparisonReportOptionGroup { IncludeWarnings = true, HideUnmodifiedColumns = true };
 
 		protected CompareCommandLineProvider(string providerId, ComparisonType comparisonType)
 		{
