@@ -468,6 +468,55 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A table with no key on either side: a click on a column's Key box in its column mapping dialog makes that column
+		/// the key (the key "Columns"), and Finish compares the table's rows by it.
+		/// </summary>
+		[Fact]
+		public void AKeyBoxClickedInTheColumnMappingComparesATableWithNoKeyByIt()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					foreach (string statement in new[]
+					{
+						"CREATE TABLE " + Db + ".nokey (a INT, b VARCHAR(10))", "CREATE TABLE " + Db + "2.nokey (a INT, b VARCHAR(10))",
+						"INSERT INTO " + Db + ".nokey VALUES (1, 'x'), (2, 'y')", "INSERT INTO " + Db + "2.nokey VALUES (1, 'x'), (2, 'yy'), (3, 'z')"
+					})
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+					FinishInDocument<DataComparisonObject, DataComparisonMappingPage>(shell, connection, container => container.Resolve<IDataComparison>(), ".dcomp", page =>
+					{
+						page.GridView.ClearSelection();
+						page.GridView.FocusedRowHandle = RowOf(page, "nokey");
+						page.GridView.SelectRow(RowOf(page, "nokey"));
+						AnswerDialog<DatabaseComparisonCustomColumnMappingForm>(form =>
+						{
+							DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
+							int row = Enumerable.Range(0, grid.MainView.RowCount).Single(r => (string)((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).GetRowCellValue(r, "source") == "a");
+							int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == GlossaryRes.Key).Index;
+							typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+								.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(column, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+							Find<DevExpress.XtraEditors.SimpleButton>(form, "btOk").PerformClick();
+						}, () => typeof(DatabaseComparisonMappingPage).GetMethod("OnMapColumns", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, null));
+					}, document =>
+					{
+						DataComparisonObject compared = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "nokey");
+						Assert.Equal(new[] { "a" }, compared.KeyColumns);
+						Assert.Equal(1, compared.GetRecordsCount(ComparisonState.Different));
+						Assert.Equal(1, compared.GetRecordsCount(ComparisonState.Target));
+					});
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
 		/// Map Objects on the data mapping page: the tables paired in its dialog (only_source with only_target) are
 		/// compared with each other, row by row.
 		/// </summary>

@@ -337,6 +337,22 @@ namespace BackEnd.Tests
 			Assert.Equal(0, new AllRecordsDataSource(container, new DataComparisonObject(noKey, noKey)).Count);
 		}
 
+		/// <summary>
+		/// A kind of row partly left out shows its count and how many its operation keeps: rows only in the source are
+		/// inserted into the target, rows only in the target deleted.
+		/// </summary>
+		[Fact]
+		public void RowsPartlyLeftOutShowTheOperationTheirKindGets()
+		{
+			DataComparisonObject items = Compared();
+			IocContainer container = new IocContainer();
+			container.RegisterInstance<IDataSerializer>(new DataSerializer());
+			((ISyncRecordsStorage)new InSourceDataSource(container, items)).ExcludeRecord(0);
+			((ISyncRecordsStorage)new InTargetDataSource(container, items)).ExcludeRecord(0);
+			Assert.Equal("1 (" + GlossaryRes.Insert + " 0)", new DataComparisonResultInfo(items, ComparisonState.OnlyInSource).ToString());
+			Assert.Equal("1 (" + GlossaryRes.Delete + " 0)", new DataComparisonResultInfo(items, ComparisonState.OnlyInTarget).ToString());
+		}
+
 		[Fact]
 		public void DataSourceReadsItsRowsAPageAtATime()
 		{

@@ -1,5 +1,8 @@
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
 
 namespace Devart.Shell.Controls
 {
@@ -8,6 +11,16 @@ namespace Devart.Shell.Controls
 	/// </summary>
 	public class RepositoryItemCheckableEdit : RepositoryItemCheckEdit
 	{
+		/// <summary>
+		/// Its editor is IncludeCheckableEdit, which checks the cell's ICheckable itself.
+		/// </summary>
+		public static readonly EditorClassInfo Info = new EditorClassInfo("RepositoryItemCheckableEdit", typeof(IncludeCheckableEdit), typeof(RepositoryItemCheckableEdit), typeof(CheckEditViewInfo), new CheckEditPainter(), false);
+
+		protected override EditorClassInfo EditorClassInfo
+		{
+			get { return Info; }
+		}
+
 		/// <summary>
 		/// A cell's ICheckable shows its own state.
 		/// </summary>

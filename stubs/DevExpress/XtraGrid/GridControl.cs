@@ -398,7 +398,31 @@ namespace DevExpress.XtraGrid
 			GridColumn column = e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn ? Columns[e.ColumnIndex].Tag as GridColumn : null;
 			GridView view = mainView as GridView;
 			object before = column == null || view == null ? null : view.GetRowCellValue(e.RowIndex, column);
+			RepositoryItemCheckEdit check = before != null && !(before is bool) ? column.ColumnEdit as RepositoryItemCheckEdit : null;
+			CheckState? stateBefore = check?.GetCheckState(before);
 			base.OnCellMouseClick(e);
+			// (A cell holding an object that its editor checks: the editor toggles it, its column's handlers hearing it.)
+			if (check != null && check.GetCheckState(before) == stateBefore && view.OptionsBehavior.Editable && !view.OptionsBehavior.ReadOnly && column.OptionsColumn.AllowEdit)
+			{
+				view.FocusedRowHandle = e.RowIndex;
+				view.FocusedColumn = column;
+				if (view.RaiseShowingEditor() && check.CreateEditor() is DevExpress.XtraEditors.BaseCheckEdit editor)
+				{
+					using (editor)
+					{
+						editor.EditValue = before;
+						// (An editor that the value makes read-only keeps it.)
+						if (!editor.Properties.ReadOnly)
+						{
+							editor.Properties.Assign(check);
+							if (!editor.Properties.ReadOnly)
+								editor.Toggle();
+						}
+					}
+					InvalidateCell(e.ColumnIndex, e.RowIndex);
+				}
+				return;
+			}
 			if (!(before is bool flag) || !Equals(view.GetRowCellValue(e.RowIndex, column), before) || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
 				return;
 			view.FocusedRowHandle = e.RowIndex;
