@@ -32,7 +32,7 @@ namespace Devart.SytaTor.Compare
 				{
 					case ComparisonState.Inserted:
 						// The state is seen from the source side, so when syncing source to target
-						// a record only in the source is deleted rather than inserted.
+						// a record only in the target (inserted there) is deleted.
 						return comparisonObject.Direction == SyncDirection.SourceToTarget ? GlossaryRes.Delete : GlossaryRes.Insert;
 					case ComparisonState.Deleted:
 						return comparisonObject.Direction == SyncDirection.SourceToTarget ? GlossaryRes.Insert : GlossaryRes.Delete;
