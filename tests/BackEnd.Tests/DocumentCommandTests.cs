@@ -39,6 +39,7 @@ namespace BackEnd.Tests
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
 				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
 					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL) AUTO_INCREMENT = 7",
+				"CREATE EVENT " + Database + ".purge_tickets ON SCHEDULE EVERY 1 DAY COMMENT 'Nightly' DO DELETE FROM " + Database + ".tickets",
 				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 			connection.ConnectionSupport.Close();

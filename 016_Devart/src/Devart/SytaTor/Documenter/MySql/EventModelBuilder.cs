@@ -43,7 +43,7 @@ namespace Devart.SytaTor.Documenter.MySql
             // Holds the source object for later steps; it is not shown since its display name is
             // null and the flag passed is false.
             docModel.AddProperty(new IncludableProperty("DbObjectModel", null, PresentationType.Text, false, null));
-            docModel.AddMember(new IncludableProperty("Description", null, PresentationType.Table, DocumenterSR.PropertyNameDescription));
+            docModel.AddMember(new IncludableProperty("Description", null, PresentationType.Content, DocumenterSR.PropertyNameDescription));
             docModel.AddMember(new IncludableProperty("SqlScript", null, PresentationType.SqlScript, true, DocumenterSR.PropertyNameSqlScript));
             // Dependency members are declared only on the template; in the filled model they are
             // not added by this builder.
@@ -62,9 +62,9 @@ namespace Devart.SytaTor.Documenter.MySql
                 Name = mySqlEventModel.Name,
                 Owner = parent
             };
-            // A missing comment becomes an empty string so the description table always has a
-            // value.
-            docModel.AddMember(new IncludableProperty("Description", mySqlEventModel.Comment ?? string.Empty, PresentationType.Table, DocumenterSR.PropertyNameDescription));
+            // A missing comment becomes an empty string so the description always has a value
+            // (its text, as a procedure's).
+            docModel.AddMember(new IncludableProperty("Description", mySqlEventModel.Comment ?? string.Empty, PresentationType.Content, DocumenterSR.PropertyNameDescription));
             docModel.AddProperty(new IncludableProperty("Definer", mySqlEventModel.Definer, PresentationType.Text, MySqlDocumenterSR.PropertyNameDefiner));
             docModel.AddProperty(new IncludableProperty("DropOnCompletion", mySqlEventModel.IsDropOnCompletion, PresentationType.Text, MySqlDocumenterSR.PropertyNameDropOnCompletion));
             docModel.AddProperty(new IncludableProperty("EndTime", mySqlEventModel.EndTime, PresentationType.Text, MySqlDocumenterSR.PropertyNameEndTime));
