@@ -265,6 +265,12 @@ namespace BackEnd.Tests
 					Assert.Equal(1L, Convert.ToInt64(QueryHelper.ExecuteScalar(connection.ConnectionSupport, "SELECT COUNT(*) FROM information_schema.TABLES WHERE TABLE_SCHEMA = '" + Db + "' AND TABLE_NAME = 'invoices'", null)));
 					ok.PerformClick();
 
+					// The main menu's Commit (no explorer selection: no instance) refreshes the active document's commit list.
+					Pump(() => getLatestRows().Count == 0 && commitButton.Enabled, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE TABLE " + Db + ".payments (id INT NOT NULL PRIMARY KEY)", null);
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("CommitChanges", "SourceControl"), null));
+					Pump(() => commitRows().Any(r => r.ObjectName == "payments"), () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+
 					// The command shows the open document rather than a second one; unlinking closes it.
 					ServiceManager.Commands.InvokeCommand(open, link);
 					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));

@@ -1031,12 +1031,12 @@ namespace yK
             {
                 case "CommitChanges":
                 case "ObjectCommitChanges":
-                    // The parameter must be a sequence of IDbObject, or the cast throws.
-                    SelectObjectsAndRefresh(FLX(), (IEnumerable<IDbObject>)parameter);
+                    // The parameter is a sequence of IDbObject; the main menu's command gives none (no explorer selection).
+                    SelectObjectsAndRefresh(FLX(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
                     return CommandStatus.Handled;
                 case "GetLatestChanges":
                 case "ObjectGetLatestChanges":
-                    SelectObjectsAndRefresh(TLD(), (IEnumerable<IDbObject>)parameter);
+                    SelectObjectsAndRefresh(TLD(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
                     return CommandStatus.Handled;
                 case "Refresh":
                     break;
