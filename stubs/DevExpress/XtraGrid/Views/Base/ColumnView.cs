@@ -512,16 +512,10 @@ namespace DevExpress.XtraGrid.Views.Base
 				{
 					cache.FillRectangle(backColor, bounds);
 					object value = column.UnboundDataType != null && GridControl.ListSource != null && e.RowIndex < GridControl.ListSource.Count ? GetUnboundValue(column, e.RowIndex, GridControl.ListSource[e.RowIndex]) : GetRowCellValue(e.RowIndex, column);
-					RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, e.RowIndex, column, value, e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty);
 					bool focused = e.RowIndex == FocusedRowHandle;
-					DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds };
-					args.Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, e.RowIndex, editor)
-					{
-						Bounds = bounds,
-						State = (focused ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused : 0) | (selected ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Selected : 0)
-							| (focused && column == FocusedColumn ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.FocusedCell : 0)
-					};
-					CustomDrawCell(this, args);
+					DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState cellState = (focused ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Focused : 0) | (selected ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.Selected : 0)
+						| (focused && column == FocusedColumn ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState.FocusedCell : 0);
+					RowCellCustomDrawEventArgs args = RaiseCustomDrawCell(cache, bounds, appearance, e.RowIndex, column, value, e.FormattedValue as string ?? e.Value?.ToString() ?? string.Empty, cellState, out DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor);
 					if (!args.Handled)
 					{
 						if (appearance.GetBackColor() != backColor)
@@ -565,16 +559,25 @@ namespace DevExpress.XtraGrid.Views.Base
 			using (DevExpress.Utils.Drawing.GraphicsCache cache = new DevExpress.Utils.Drawing.GraphicsCache(graphics))
 			{
 				DevExpress.Utils.AppearanceObjectEx appearance = new DevExpress.Utils.AppearanceObjectEx { Font = GridControl.Font };
-				object value = GetRowCellValue(rowHandle, column);
-				DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds };
-				RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, rowHandle, column, value, text)
-				{
-					Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, rowHandle, editor) { Bounds = bounds }
-				};
-				CustomDrawCell(this, args);
-				text = args.DisplayText;
+				text = RaiseCustomDrawCell(cache, bounds, appearance, rowHandle, column, GetRowCellValue(rowHandle, column), text, 0, out _).DisplayText;
 				return appearance.Image == null ? 0 : appearance.Image.Width + 4;
 			}
+		}
+
+		/// <summary>
+		/// Raises CustomDrawCell for a cell of the value and text in the bounds, its layout (the cell info) holding the state
+		/// given and its editor's view info, which is handed back.
+		/// </summary>
+		private RowCellCustomDrawEventArgs RaiseCustomDrawCell(DevExpress.Utils.Drawing.GraphicsCache cache, System.Drawing.Rectangle bounds, DevExpress.Utils.AppearanceObjectEx appearance,
+			int rowHandle, GridColumn column, object value, string text, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridRowCellState state, out DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo editor)
+		{
+			editor = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(column.ColumnEdit) { EditValue = value, Bounds = bounds };
+			RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(cache, bounds, appearance, rowHandle, column, value, text)
+			{
+				Cell = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridCellInfo(column, rowHandle, editor) { Bounds = bounds, State = state }
+			};
+			CustomDrawCell(this, args);
+			return args;
 		}
 
 		public event RowFilterEventHandler CustomRowFilter;
