@@ -264,17 +264,6 @@ namespace DevExpress.XtraGrid
 			Invalidate();
 		}
 
-		/// <summary>The shown columns take their view columns' widths; the columns that fill the grid are laid out again.</summary>
-		internal void ApplyColumnWidths()
-		{
-			foreach (DataGridViewColumn gridColumn in Columns)
-			{
-				if (gridColumn.Tag is GridColumn column)
-					SetWidth(gridColumn, column);
-			}
-			PerformLayout();
-		}
-
 		/// <summary>The column, where the grid shows it, takes its width; the columns that fill the grid are laid out again.</summary>
 		internal void ApplyColumnWidth(GridColumn column)
 		{

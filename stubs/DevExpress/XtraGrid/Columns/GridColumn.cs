@@ -96,7 +96,7 @@ namespace DevExpress.XtraGrid.Columns
 		/// <summary>Takes the width its caption and its rows' texts need.</summary>
 		public void BestFit()
 		{
-			Width = View is DevExpress.XtraGrid.Views.Grid.GridView grid ? grid.CalcColumnBestWidth(this) : GetHeaderBestWidth();
+			Width = GetBestWidth();
 		}
 
 		public int GetHeaderBestWidth() => System.Math.Max(MinWidth, System.Windows.Forms.TextRenderer.MeasureText(GetCaption() ?? string.Empty, System.Windows.Forms.Control.DefaultFont).Width + 8);

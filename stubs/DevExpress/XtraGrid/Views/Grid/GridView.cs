@@ -345,7 +345,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			foreach (DevExpress.XtraGrid.Columns.GridColumn column in Columns)
 				column.BestFit();
-			GridControl?.ApplyColumnWidths();
 		}
 
 		/// <summary>Raised for handlers that draw over a group row; the DataGridView draws the rows itself.</summary>
