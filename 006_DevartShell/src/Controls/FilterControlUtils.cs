@@ -44,7 +44,7 @@ namespace Devart.Shell.Controls
 					row.Visible = matches[row.Index];
 			view.TopRowIndex = 0;
 			grid.Visible = shown > 0 || grid.Rows.Count == 0;
-			e.TotalCount = grid.Rows.Count;
+			e.TotalCount = view.DataController.ListSourceRowCount;
 			e.FilteredCount = shown;
 		}
 

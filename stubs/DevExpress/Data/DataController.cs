@@ -98,7 +98,8 @@ namespace DevExpress.Data
 	{
 		private VisibleIndexCollection visibleIndexes;
 
-		public int ListSourceRowCount => ListSource?.Count ?? 0;
+		/// <summary>All the rows of the list source: a data table's rows, also those its filter hides.</summary>
+		public int ListSourceRowCount => ListSource is System.Data.DataView view ? view.Table.Select(null, null, view.RowStateFilter).Length : ListSource?.Count ?? 0;
 
 		/// <summary>The focused row (a row handle is its list index here).</summary>
 		public int CurrentControllerRow { get; set; }

@@ -265,20 +265,52 @@ namespace DevExpress.XtraGrid.Views.Base
 			set
 			{
 				activeFilterString = value;
-				// The criteria language's "==" is the row filter's "=".
-				if (DataController.ListSource is System.Data.DataView dataView)
-				{
-					string filter = (value ?? string.Empty).Replace("==", "=");
-					foreach (System.Data.DataColumn column in dataView.Table.Columns)
-						if (Type.GetTypeCode(column.DataType) == TypeCode.Object && !column.DataType.IsValueType && column.DataType != typeof(object) && column.DataType != typeof(byte[]))
-							filter = filter.Replace("[" + column.ColumnName + "]", "Convert([" + column.ColumnName + "], 'System.String')");
-					dataView.RowFilter = filter;
-				}
-				GridControl?.BindRows();
+				ApplyRowFilter();
 			}
 		}
 
+		/// <summary>
+		/// The text of the find panel: of the rows that come from a data table, only those whose text in a find column (a
+		/// visible column named in OptionsFind.FindFilterColumns, "*" for all) holds it, case ignored, are shown.
+		/// </summary>
+		public string FindFilterText
+		{
+			get { return findFilterText; }
+			set
+			{
+				if (value == findFilterText)
+					return;
+				findFilterText = value;
+				ApplyRowFilter();
+			}
+		}
+
+		/// <summary>Filters a data table's rows by the active filter and the find text.</summary>
+		private void ApplyRowFilter()
+		{
+			if (DataController.ListSource is System.Data.DataView dataView)
+			{
+				// The criteria language's "==" is the row filter's "=".
+				string filter = ActiveFilterString.Replace("==", "=");
+				string[] findColumns = ((this as Grid.GridView)?.OptionsFind.FindFilterColumns ?? "*").Split(';');
+				System.Collections.Generic.List<string> found = new System.Collections.Generic.List<string>();
+				foreach (System.Data.DataColumn column in dataView.Table.Columns)
+				{
+					string name = "[" + column.ColumnName + "]";
+					if (Type.GetTypeCode(column.DataType) == TypeCode.Object && !column.DataType.IsValueType && column.DataType != typeof(object) && column.DataType != typeof(byte[]))
+						filter = filter.Replace(name, name = "Convert(" + name + ", 'System.String')");
+					if ((column.DataType == typeof(string) || name.StartsWith("Convert")) && Columns[column.ColumnName]?.Visible == true && (findColumns.Contains("*") || findColumns.Contains(column.ColumnName)))
+						found.Add(name + " LIKE '%" + System.Text.RegularExpressions.Regex.Replace(findFilterText ?? string.Empty, @"[*%\[\]]", "[$0]").Replace("'", "''") + "%'");
+				}
+				if (!string.IsNullOrEmpty(findFilterText))
+					filter = (filter.Length == 0 ? string.Empty : "(" + filter + ") AND ") + (found.Count == 0 ? "false" : "(" + string.Join(" OR ", found) + ")");
+				dataView.RowFilter = filter;
+			}
+			GridControl?.BindRows();
+		}
+
 		private string activeFilterString;
+		private string findFilterText;
 		private int dataUpdateLock;
 
 		public void BeginUpdate() => BeginDataUpdate();
@@ -589,9 +621,6 @@ namespace DevExpress.XtraGrid.Views.Base
 		{
 			return new DevExpress.XtraEditors.Filtering.FilterColumnCollection();
 		}
-
-		/// <summary>The text of the find panel (kept; the stand-in filters no rows by it).</summary>
-		public string FindFilterText { get; set; }
 
 		public DevExpress.XtraGrid.Columns.GridColumnSortInfoCollection SortInfo { get; } = new DevExpress.XtraGrid.Columns.GridColumnSortInfoCollection();
 
