@@ -22,22 +22,22 @@ namespace Devart.SytaTor
 
 		public static string TypeFilterSelectorControl_btLoad_Hint
 		{
-			get { return "Load a filter"; }
+			get { return "Load"; }
 		}
 
 		public static string TypeFilterSelectorControl_btSave_Hint
 		{
-			get { return "Save the filter"; }
+			get { return "Save"; }
 		}
 
 		public static string TypeFilterSelectorControl_btDelete_Hint
 		{
-			get { return "Delete the filter"; }
+			get { return "Delete"; }
 		}
 
 		public static string TypeFilterSelectorControl_btUndo_Hint
 		{
-			get { return "Undo the changes"; }
+			get { return "Undo"; }
 		}
 
 		public static string TypeFilterSelectorControl_toolBar_Text

@@ -70,6 +70,7 @@ namespace DevExpress.XtraBars
 				if (value != null && ToolStrip.Parent != value)
 				{
 					ToolStrip.Dock = System.Windows.Forms.DockStyle.Fill;
+					ToolStrip.GripStyle = OptionsBar.DrawDragBorder ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
 					value.Controls.Add(ToolStrip);
 				}
 			}

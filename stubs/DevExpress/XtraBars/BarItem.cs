@@ -74,7 +74,13 @@ namespace DevExpress.XtraBars
 			set { enabled = value; UpdateLinks(); }
 		}
 
-		public string Hint { get; set; }
+		private string hint;
+
+		public string Hint
+		{
+			get { return hint; }
+			set { hint = value; UpdateLinks(); }
+		}
 
 		public int Id { get; set; }
 

@@ -82,7 +82,11 @@ namespace DevExpress.XtraBars
 				if (toolStripItem == null)
 				{
 					toolStripItem = CreateToolStripItem();
-					toolStripItem.Click += (sender, e) => Item.PerformClick(this);
+					// A split button's arrow opens its menu; only the button part clicks the item.
+					if (toolStripItem is ToolStripSplitButton split)
+						split.ButtonClick += (sender, e) => Item.PerformClick(this);
+					else
+						toolStripItem.Click += (sender, e) => Item.PerformClick(this);
 					Update();
 				}
 				return toolStripItem;
@@ -91,11 +95,25 @@ namespace DevExpress.XtraBars
 
 		protected virtual ToolStripItem CreateToolStripItem() => new ToolStripMenuItem();
 
+		/// <summary>Makes the link's ToolStripItem anew (the item's kind changed), in the place of the one shown.</summary>
+		internal void Recreate()
+		{
+			ToolStrip owner = toolStripItem?.Owner;
+			int index = owner?.Items.IndexOf(toolStripItem) ?? -1;
+			toolStripItem = null;
+			if (index >= 0)
+			{
+				owner.Items.RemoveAt(index);
+				owner.Items.Insert(index, ToolStripItem);
+			}
+		}
+
 		internal virtual void Update()
 		{
 			if (toolStripItem == null)
 				return;
-			toolStripItem.Text = Item.Caption;
+			// On a bar an item without a caption (an image button; the shell's images are blank) shows its hint.
+			toolStripItem.Text = LinkedObject is Bar && string.IsNullOrEmpty(Item.Caption) ? Item.Hint : Item.Caption;
 			toolStripItem.Name = Item.Name;
 			toolStripItem.Enabled = Item.Enabled;
 			toolStripItem.Visible = visible && Item.Visibility != BarItemVisibility.Never;
@@ -118,6 +136,21 @@ namespace DevExpress.XtraBars
 	{
 		public BarButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
 		{
+		}
+
+		/// <summary>On a bar, a drop-down style button is a split button whose arrow opens the item's DropDownControl below it.</summary>
+		protected override ToolStripItem CreateToolStripItem()
+		{
+			BarButtonItem button = (BarButtonItem)Item;
+			if (!(LinkedObject is Bar) || button.ButtonStyle != BarButtonStyle.DropDown)
+				return base.CreateToolStripItem();
+			ToolStripSplitButton split = new ToolStripSplitButton();
+			split.DropDownOpening += (sender, e) =>
+			{
+				if (button.DropDownEnabled && split.Owner != null)
+					button.DropDownControl?.ShowPopup(split.Owner.PointToScreen(new System.Drawing.Point(split.Bounds.Left, split.Bounds.Bottom)));
+			};
+			return split;
 		}
 	}
 

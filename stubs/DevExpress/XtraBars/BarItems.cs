@@ -25,7 +25,19 @@ namespace DevExpress.XtraBars
 		{
 		}
 
-		public BarButtonStyle ButtonStyle { get; set; }
+		private BarButtonStyle buttonStyle;
+
+		/// <summary>A changed style makes the item's links anew (a drop-down button shows otherwise).</summary>
+		public BarButtonStyle ButtonStyle
+		{
+			get { return buttonStyle; }
+			set
+			{
+				buttonStyle = value;
+				foreach (BarItemLink link in Links)
+					link.Recreate();
+			}
+		}
 
 		/// <summary>Whether a check-style button is pressed.</summary>
 		public bool Down { get; set; }

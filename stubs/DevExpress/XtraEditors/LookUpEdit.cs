@@ -17,7 +17,8 @@ namespace DevExpress.XtraEditors
 		{
 			TextBox.TextChanged += (sender, e) =>
 			{
-				if (!settingText)
+				// Only text the user can type filters the list (not the text of a value shown in a box closed to typing).
+				if (!settingText && Properties.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.Standard)
 					ProcessText(new KeyPressHelper(TextBox.Text, TextBox.SelectionStart), false, '\0', false);
 			};
 		}

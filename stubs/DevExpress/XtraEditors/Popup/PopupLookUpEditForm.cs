@@ -52,7 +52,8 @@ namespace DevExpress.XtraEditors.Popup
 		{
 			if (OwnerEdit.Properties.Columns.Count == 0)
 				OwnerEdit.Properties.PopulateColumns();
-			FillList();
+			// The rows are read anew: rows added to the data source since are listed.
+			OwnerEdit.Properties.DataAdapter.Refresh();
 		}
 
 		private void FillList()

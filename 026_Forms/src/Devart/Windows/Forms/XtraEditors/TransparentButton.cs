@@ -28,7 +28,21 @@ namespace Devart.Windows.Forms.XtraEditors
 
     public CalcButtonType ButtonType { get; set; }
 
-    public DevExpress.XtraEditors.Controls.ButtonPredefines Kind { get; set; }
+    private DevExpress.XtraEditors.Controls.ButtonPredefines kind;
+
+    /// <summary>
+    /// The predefined glyph the button shows: a close button shows a cross.
+    /// </summary>
+    public DevExpress.XtraEditors.Controls.ButtonPredefines Kind
+    {
+      get { return kind; }
+      set
+      {
+        kind = value;
+        if (value == DevExpress.XtraEditors.Controls.ButtonPredefines.Close)
+          Text = "\u00D7";
+      }
+    }
 
     public ImageLocation ImageLocation
     {
