@@ -103,6 +103,14 @@ namespace BackEnd.Tests
 					Assert.Equal(GlossaryRes.Different, states["changed|changed"]);
 					Assert.Equal(CompareSR.OnlyTarget, states["|dropped"]);
 
+					// The filter box above the results leaves the rows whose text holds its text and counts them; emptied, it shows all.
+					Devart.Shell.Controls.FilterEdit find = FindAll<Devart.Shell.Controls.FilterEdit>(control).Single();
+					find.Text = "dropp";
+					Assert.Equal(new[] { "dropped" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem)["TargetObject"]));
+					Assert.Equal("1/3", FindAll<Label>(find).Single().Text);
+					find.Text = string.Empty;
+					Assert.Equal(3, grid.Rows.Count);
+
 					// Compare > Script Preview, with the differing table's row clicked, shows the script that synchronizes it.
 					StudioHost.Click(grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["TargetObject"], "changed")).Cells[1]);
 					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ScriptPreview", "DocumentCompare"), null));
@@ -139,6 +147,35 @@ namespace BackEnd.Tests
 					Assert.True(recent.IsPopupOpen);
 					Assert.Equal(recent.Properties.Rows.Cast<object>(), FindAll<ListBox>(((DevExpress.Utils.Win.IPopupControl)recent).PopupWindow).Single().Items.Cast<object>());
 					recent.CancelPopup();
+
+					// Space on Tables' row leaves the tables out; the bar's Save names that filter in its file dialog and the recent
+					// filters offer it; with Nothing excluded chosen again, Load brings it back; Delete drops its file and entry.
+					string filterFile = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + ".scflt");
+					try
+					{
+						ToolStrip bar = FindAll<ToolStrip>(control).Single(s => s.Items.ContainsKey("btLoad"));
+						DevExpress.XtraGrid.GridControl types = FindAll<DevExpress.XtraGrid.GridControl>(control).Single(g => g != grid);
+						((DevExpress.XtraGrid.Views.Grid.GridView)types.MainView).FocusedRowHandle = types.Rows.Cast<DataGridViewRow>().Single(r => ((FilterViewModel)r.DataBoundItem).Name.ObjectName == "Table").Index;
+						types.Focus();
+						System.Diagnostics.Process.Start("xdotool", "key space").WaitForExit();
+						Pump(() => grid.Rows.Count == 0, () => recent.Text);
+						AnswerFileDialog("Save As", filterFile, () => ((ToolStripSplitButton)bar.Items["btSave"]).PerformButtonClick());
+						Assert.True(File.Exists(filterFile));
+						Assert.Contains(filterFile, recent.Properties.Rows.Cast<object>());
+						recent.EditValue = CompareSR.ObjectFilterNothingExcluded;
+						Pump(() => grid.Rows.Count == 3);
+						AnswerFileDialog("Open", filterFile, () => bar.Items["btLoad"].PerformClick());
+						Assert.Equal(filterFile, recent.EditValue);
+						Pump(() => grid.Rows.Count == 0);
+						bar.Items["btDelete"].PerformClick();
+						Assert.False(File.Exists(filterFile));
+						Assert.DoesNotContain(filterFile, recent.Properties.Rows.Cast<object>());
+						Pump(() => grid.Rows.Count == 3);
+					}
+					finally
+					{
+						File.Delete(filterFile);
+					}
 
 					// The report command asks for the report in its dialog; Generate there writes it.
 					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
@@ -253,6 +290,25 @@ namespace BackEnd.Tests
 					yield return found;
 				foreach (T inner in FindAll<T>(child))
 					yield return inner;
+			}
+		}
+
+		/// <summary>Runs open, answering the file dialog it shows (of that title) with the file, as a user types its name and presses Save or Open.</summary>
+		private static void AnswerFileDialog(string title, string file, Action open)
+		{
+			using (Timer user = new Timer { Interval = 50 })
+			{
+				user.Tick += (sender, e) =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Text == title);
+					if (dialog == null)
+						return;
+					user.Stop();
+					FindAll<ComboBox>(dialog).Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+					FindAll<Button>(dialog).Single(b => b.Text == title.Split(' ')[0]).PerformClick();
+				};
+				user.Start();
+				open();
 			}
 		}
 
