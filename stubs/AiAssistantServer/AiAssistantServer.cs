@@ -2,8 +2,8 @@
 // 127.0.0.1 that speaks the JSON the assistant's client sends. It signs in any licence number (an
 // unsigned JWT is the token), streams an answer made from the request, and when the request offers
 // tools it first calls the tool whose name appears in the question, filling its parameters from the
-// question. It keeps the feedback form it is sent. Set the program's AiAssistantServiceUrl and
-// AiAssistantFeedbackUrl settings to its Url.
+// question. It keeps the feedback form and the answers' ratings it is sent, and prints them. Set the
+// program's AiAssistantServiceUrl and AiAssistantFeedbackUrl settings to its Url.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -52,6 +52,9 @@ namespace Devart.AiAssistant.StandIn
 
 		/// <summary>The last feedback form the server received (POST /ai-assistant), as sent.</summary>
 		public JObject LastFeedback { get; private set; }
+
+		/// <summary>The ratings of answers the server received (POST /api/feedback), as sent, in order.</summary>
+		public ConcurrentQueue<JObject> Ratings { get; } = new ConcurrentQueue<JObject>();
 
 		public AiAssistantServer Start()
 		{
@@ -167,8 +170,12 @@ namespace Devart.AiAssistant.StandIn
 					case "/api/docsearch":
 						await Reply(response, 200, new JObject { ["Items"] = new JArray() });
 						return;
-					case "/api/tokens":
 					case "/api/feedback":
+						Ratings.Enqueue(body);
+						Console.WriteLine("Rating received: " + ((bool?)body["IsPositive"] == true ? "good" : "bad") + " (licence " + body["LicenseId"] + ")\n  Question: " + body["Question"] + "\n  Answer: " + body["Answer"]);
+						await Reply(response, 200, new JObject());
+						return;
+					case "/api/tokens":
 						await Reply(response, 200, new JObject());
 						return;
 					default:

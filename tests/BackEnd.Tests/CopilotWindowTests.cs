@@ -147,6 +147,41 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The Good button of an answer (not the last), clicked, sends that answer's rating with its question to the server;
+		/// clicked again, nothing more.
+		/// </summary>
+		[Fact]
+		public void TheGoodButtonOfAnAnswerSendsItsRating ()
+		{
+			InWindow("LIC-RATING-1", host =>
+			{
+				Assert.True(SignIn(host), "not signed in");
+				DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(host, "gridControl");
+				var messages = (DevExpress.XtraGrid.Views.Items.ItemsView)grid.MainView;
+				Ask(host, messages, "What is a view?", "You asked");
+				Ask(host, messages, "How do I list the tables?", "You asked");
+				// The first answer's elements as the grid draws them.
+				DevExpress.Utils.Html.DxHtmlElement answer = null;
+				messages.CustomizeItem += (s, e) =>
+				{
+					if ((e.Row as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel)?.UserMessage.Text == "What is a view?")
+						answer = e.Element;
+				};
+				grid.Refresh();
+				Rectangle good = answer.FindElementById("btnGoodResponse").AbsoluteBounds;
+				int sent = Server.Ratings.Count;
+				Click(grid, good, 1);
+				Assert.True(PumpUntil(() => Server.Ratings.Count == sent + 1), "no rating sent");
+				var rating = Server.Ratings.Last();
+				Assert.True((bool)rating["IsPositive"]);
+				Assert.Equal("What is a view?", (string)rating["Question"]);
+				Assert.Equal("You asked: \"What is a view?\".", (string)rating["Answer"]);
+				Click(grid, good, 1);
+				Assert.Equal(sent + 1, Server.Ratings.Count);
+			});
+		}
+
 		[Fact]
 		public void AnExpiredLicenceNumberShowsTheServicesMessageOnTheLoginPage ()
 		{

@@ -3,7 +3,8 @@
 // inside code or pre (or an element whose class names code) is drawn in a fixed-width font, an inline style's color
 // colours the text and the first element's background-color fills the item; the CSS of the template is not applied.
 // ${Field} in a template takes the row's value of that field. The elements (id, class, their text) stand under Root; once
-// drawn, each has the bounds of its words, an element of class button is framed and a disabled one's text is grey.
+// drawn, each has the bounds of its words, an element of class button is framed and a disabled one's text is grey; the
+// words drawn can be selected (from one word to another, highlighted) and their text read, without the buttons'.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -25,7 +26,7 @@ namespace DevExpress.Utils.Html
 		internal static readonly HashSet<string> Empty = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "br", "hr", "img", "input", "meta", "link" };
 
 		private readonly List<List<Run>> lines = new List<List<Run>>();
-		private readonly List<Tuple<Rectangle, DxHtmlElement>> words = new List<Tuple<Rectangle, DxHtmlElement>>();
+		private readonly List<Tuple<Rectangle, DxHtmlElement, string, int>> words = new List<Tuple<Rectangle, DxHtmlElement, string, int>>();
 
 		private struct Run
 		{
@@ -134,6 +135,57 @@ namespace DevExpress.Utils.Html
 			return words.LastOrDefault(w => w.Item1.Contains(point))?.Item2;
 		}
 
+		/// <summary>
+		/// The index of the drawn word at the point, or of the last word before it (rows above, or left of it on its row);
+		/// -1 before the first.
+		/// </summary>
+		public int WordAt (Point point)
+		{
+			int found = -1;
+			for (int i = 0; i < words.Count; i++)
+			{
+				Rectangle word = words[i].Item1;
+				if (word.Top > point.Y || word.Bottom > point.Y && word.Left > point.X)
+					break;
+				found = i;
+			}
+			return found;
+		}
+
+		/// <summary>The text of the drawn words from one index to the other (a line break between lines), buttons left out.</summary>
+		public string SelectedText (int from, int to)
+		{
+			System.Text.StringBuilder text = new System.Text.StringBuilder();
+			int line = -1;
+			for (int i = Math.Max(0, from); i <= to && i < words.Count; i++)
+			{
+				if (IsButton(words[i].Item2))
+					continue;
+				if (line >= 0 && words[i].Item4 != line)
+					text.Append(Environment.NewLine);
+				line = words[i].Item4;
+				text.Append(words[i].Item3);
+			}
+			return text.ToString().Trim();
+		}
+
+		/// <summary>Highlights the drawn words from one index to the other.</summary>
+		public void Highlight (Graphics graphics, int from, int to)
+		{
+			using (SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(96, SystemColors.Highlight)))
+				for (int i = Math.Max(0, from); i <= to && i < words.Count; i++)
+					if (!IsButton(words[i].Item2))
+						graphics.FillRectangle(brush, words[i].Item1);
+		}
+
+		private static bool IsButton (DxHtmlElement element)
+		{
+			for (; element != null; element = element.ParentElement)
+				if (element.ClassName != null && element.ClassName.Split(' ').Contains("button"))
+					return true;
+			return false;
+		}
+
 		internal static bool IsDisabled (DxHtmlElement element)
 		{
 			for (; element != null; element = element.ParentElement)
@@ -171,7 +223,7 @@ namespace DevExpress.Utils.Html
 			using (Font code = new Font(FontFamily.GenericMonospace, font.Size, font.Style, font.Unit))
 			{
 				const TextFormatFlags flags = TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoClipping;
-				int y = bounds.Top;
+				int y = bounds.Top, lineIndex = 0;
 				List<Tuple<string, Font, Color, Rectangle, DxHtmlElement>> row = new List<Tuple<string, Font, Color, Rectangle, DxHtmlElement>>();
 				Action endRow = () =>
 				{
@@ -181,7 +233,7 @@ namespace DevExpress.Utils.Html
 						{
 							Rectangle bounds = new Rectangle(word.Item4.X, y + height - word.Item4.Height, word.Item4.Width, word.Item4.Height);
 							TextRenderer.DrawText(graphics, word.Item1, word.Item2, bounds.Location, IsDisabled(word.Item5) ? SystemColors.GrayText : word.Item3, flags);
-							words.Add(Tuple.Create(bounds, word.Item5));
+							words.Add(Tuple.Create(bounds, word.Item5, word.Item1, lineIndex));
 							for (DxHtmlElement element = word.Item5; element != null; element = element.ParentElement)
 								element.AbsoluteBounds = element.AbsoluteBounds.IsEmpty ? bounds : Rectangle.Union(element.AbsoluteBounds, bounds);
 						}
@@ -212,6 +264,7 @@ namespace DevExpress.Utils.Html
 						}
 					}
 					endRow();
+					lineIndex++;
 				}
 				if (!measureOnly)
 					foreach (DxHtmlElement button in Root.Descendants().Where(d => d.ClassName != null && d.ClassName.Split(' ').Contains("button") && !d.AbsoluteBounds.IsEmpty))

@@ -3,8 +3,9 @@
 // customised through CustomizeItem; the grid draws the items one under another, each template's HTML drawn plainly
 // (HtmlPlainText; ${Field} takes the row's field), the last at the bottom, and the mouse wheel scrolls them. Each drawn
 // item's elements are customised through CustomizeItem too, and a click on an item's words raises ElementMouseClick for
-// the innermost element there (none while it or a parent is disabled). A refresh that changes the number of rows raises
-// RowCountChanged.
+// the innermost element there (none while it or a parent is disabled). A press on an item focuses its row; with content
+// selection allowed, a drag over an item's words selects them (SelectedText); the grid's MouseUp is the view's. A refresh
+// that changes the number of rows raises RowCountChanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,10 @@ namespace DevExpress.XtraGrid.Views.Items
 		private int lastRowCount;
 		private int scrolledUp;
 		private ItemsViewInfo viewInfo;
-		private readonly List<Tuple<int, HtmlPlainText>> drawnItems = new List<Tuple<int, HtmlPlainText>>();
+		private readonly List<Tuple<int, HtmlPlainText, System.Drawing.Rectangle>> drawnItems = new List<Tuple<int, HtmlPlainText, System.Drawing.Rectangle>>();
+		private string selectedText;
+		private int selectedRow = GridControl.InvalidRowHandle, selectionStart = -1, selectionEnd = -1;
+		private bool selecting, dragged;
 
 		public event EventHandler<QueryItemTemplateEventArgs> QueryItemTemplate;
 		public event EventHandler<CustomizeItemArgs> CustomizeItem;
@@ -31,6 +35,8 @@ namespace DevExpress.XtraGrid.Views.Items
 		public event EventHandler RowCountChanged;
 		public event MouseEventHandler MouseUp;
 		public event KeyEventHandler KeyDown;
+		public event EventHandler FocusedRowObjectChanged;
+		public event EventHandler SelectedTextChanged;
 
 		public BorderStyles BorderStyle { get; set; }
 
@@ -44,6 +50,9 @@ namespace DevExpress.XtraGrid.Views.Items
 				prevControl.Paint -= OnGridPaint;
 				prevControl.MouseWheel -= OnGridMouseWheel;
 				prevControl.MouseClick -= OnGridMouseClick;
+				prevControl.MouseDown -= OnGridMouseDown;
+				prevControl.MouseMove -= OnGridMouseMove;
+				prevControl.MouseUp -= OnGridMouseUp;
 			}
 			if (GridControl != null)
 			{
@@ -51,6 +60,9 @@ namespace DevExpress.XtraGrid.Views.Items
 				GridControl.Paint += OnGridPaint;
 				GridControl.MouseWheel += OnGridMouseWheel;
 				GridControl.MouseClick += OnGridMouseClick;
+				GridControl.MouseDown += OnGridMouseDown;
+				GridControl.MouseMove += OnGridMouseMove;
+				GridControl.MouseUp += OnGridMouseUp;
 			}
 		}
 
@@ -89,7 +101,9 @@ namespace DevExpress.XtraGrid.Views.Items
 							e.Graphics.FillRectangle(brush, box);
 					e.Graphics.DrawRectangle(System.Drawing.SystemPens.ControlLight, box);
 					items[i].Draw(e.Graphics, new System.Drawing.Rectangle(Margin + Padding, y + Padding, width, heights[i]), GridControl.Font, GridControl.ForeColor, false);
-					drawnItems.Add(Tuple.Create(i, items[i]));
+					if (i == selectedRow)
+						items[i].Highlight(e.Graphics, System.Math.Min(selectionStart, selectionEnd), System.Math.Max(selectionStart, selectionEnd));
+					drawnItems.Add(Tuple.Create(i, items[i], box));
 				}
 				y += heights[i] + 2 * Padding + Margin;
 			}
@@ -97,7 +111,9 @@ namespace DevExpress.XtraGrid.Views.Items
 
 		private void OnGridMouseClick (object sender, MouseEventArgs e)
 		{
-			foreach (Tuple<int, HtmlPlainText> item in drawnItems.ToArray())
+			if (dragged)
+				return;
+			foreach (Tuple<int, HtmlPlainText, System.Drawing.Rectangle> item in drawnItems.ToArray())
 			{
 				DxHtmlElement element = item.Item2.ElementAt(e.Location);
 				if (element != null && !HtmlPlainText.IsDisabled(element))
@@ -105,6 +121,49 @@ namespace DevExpress.XtraGrid.Views.Items
 				if (element != null)
 					return;
 			}
+		}
+
+		/// <summary>A press on an item focuses its row; the left button there starts a selection of its words.</summary>
+		private void OnGridMouseDown (object sender, MouseEventArgs e)
+		{
+			Tuple<int, HtmlPlainText, System.Drawing.Rectangle> item = drawnItems.FirstOrDefault(i => i.Item3.Contains(e.Location));
+			if (item == null)
+				return;
+			if (item.Item1 != FocusedRowHandle)
+				DoChangeFocusedRow(FocusedRowHandle, item.Item1, false);
+			if (e.Button != MouseButtons.Left || OptionsSelection.AllowContentSelection != DefaultBoolean.True)
+				return;
+			selecting = true;
+			dragged = false;
+			selectedRow = item.Item1;
+			selectionStart = selectionEnd = item.Item2.WordAt(e.Location);
+			SelectedText = null;
+			Invalidate();
+		}
+
+		private void OnGridMouseMove (object sender, MouseEventArgs e)
+		{
+			Tuple<int, HtmlPlainText, System.Drawing.Rectangle> item = drawnItems.FirstOrDefault(i => i.Item1 == selectedRow);
+			if (!selecting || e.Button != MouseButtons.Left || item == null)
+				return;
+			selectionEnd = item.Item2.WordAt(e.Location);
+			dragged = dragged || selectionEnd != selectionStart;
+			Invalidate();
+		}
+
+		/// <summary>A drag ends its selection (a click clears it); then the view's MouseUp is raised.</summary>
+		private void OnGridMouseUp (object sender, MouseEventArgs e)
+		{
+			Tuple<int, HtmlPlainText, System.Drawing.Rectangle> item = drawnItems.FirstOrDefault(i => i.Item1 == selectedRow);
+			if (selecting && e.Button == MouseButtons.Left)
+			{
+				selecting = false;
+				if (!dragged)
+					selectionStart = selectionEnd = -1;
+				SelectedText = dragged && item != null ? item.Item2.SelectedText(System.Math.Min(selectionStart, selectionEnd), System.Math.Max(selectionStart, selectionEnd)) : null;
+				Invalidate();
+			}
+			RaiseMouseUp(e);
 		}
 
 		private void OnGridMouseWheel (object sender, MouseEventArgs e)
@@ -120,6 +179,7 @@ namespace DevExpress.XtraGrid.Views.Items
 			if (RowCount == lastRowCount)
 				return;
 			lastRowCount = RowCount;
+			selectedRow = GridControl.InvalidRowHandle;
 			OnDataController_VisibleRowCountChanged(DataController, EventArgs.Empty);
 		}
 
@@ -143,7 +203,25 @@ namespace DevExpress.XtraGrid.Views.Items
 			}
 		}
 
-		public string SelectedText { get; set; }
+		/// <summary>The text of the words selected in an item; null with none.</summary>
+		public string SelectedText
+		{
+			get { return selectedText; }
+			set
+			{
+				if (selectedText == value)
+					return;
+				selectedText = value;
+				SelectedTextChanged?.Invoke(this, EventArgs.Empty);
+			}
+		}
+
+		protected override void RaiseFocusedRowChanged (int prevFocused, int focusedRowHandle)
+		{
+			base.RaiseFocusedRowChanged(prevFocused, focusedRowHandle);
+			if (!IsDisposing)
+				FocusedRowObjectChanged?.Invoke(this, EventArgs.Empty);
+		}
 
 		public new ItemsViewInfo ViewInfo
 		{
