@@ -404,7 +404,7 @@ namespace BackEnd.Tests
 			{
 				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.FindDocument(fileName);
 				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
-				// A click on a table's row count edits it.
+				// A click on a table's row count edits it; what is typed there is kept, also one figure typed over the count entered last.
 				Action<int, int> setRows = (index, rows) =>
 				{
 					System.Drawing.Rectangle cell = view.Tables.Items[index].SubItems[1].Bounds;
@@ -413,12 +413,13 @@ namespace BackEnd.Tests
 					// It stands over the cell, on top of the list, with the count in it.
 					Assert.Same(view.RowCount, view.Tables.Parent.GetChildAtPoint(view.Tables.Parent.PointToClient(view.Tables.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5)))));
 					Assert.Equal(view.Tables.Items[index].SubItems[1].Text, view.RowCount.Text);
-					view.RowCount.Value = rows;
+					view.RowCount.Text = rows.ToString();
 					view.EndRowCountEdit();
 				};
 				setRows(0, 7);
+				setRows(0, 3);
 				setRows(1, 25);
-				Assert.Equal(new[] { "7", "25" }, view.Tables.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+				Assert.Equal(new[] { "3", "25" }, view.Tables.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
 				Assert.True(document.Modified);
 
 				// The selected column's generator options page stands beside the columns.
@@ -450,11 +451,11 @@ namespace BackEnd.Tests
 				Application.Idle += answer;
 				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null);
 			}, fileName);
-			Assert.Equal("7 25", Scalar("SELECT CONCAT((SELECT COUNT(*) FROM backend_dgview.authors), ' ', (SELECT COUNT(*) FROM backend_dgview.books))"));
+			Assert.Equal("3 25", Scalar("SELECT CONCAT((SELECT COUNT(*) FROM backend_dgview.authors), ' ', (SELECT COUNT(*) FROM backend_dgview.books))"));
 			Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM backend_dgview.authors WHERE born NOT BETWEEN 10 AND 20 OR ST_X(home) NOT BETWEEN 5 AND 6")));
 			// The file keeps the row counts and the options.
 			DgDocument saved = DgDocument.Load(fileName);
-			Assert.Equal(new[] { 7, 25 }, saved.Tables.Select(t => t.RowCount));
+			Assert.Equal(new[] { 3, 25 }, saved.Tables.Select(t => t.RowCount));
 			MySqlIntegerGeneratorOptions born = Assert.IsType<MySqlIntegerGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "born").Options);
 			Assert.Equal("10 20", born.MinValue + " " + born.MaxValue);
 			Assert.Equal(6, Assert.IsType<MySqlPointGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "home").Options).MaxX);

@@ -236,6 +236,11 @@ namespace Devart.SytaTor.DataGeneration.Views
 			if (item == null)
 				return;
 			DgDocumentTable table = (DgDocumentTable)item.Tag;
+			// Mono's box misses a typed change that follows its own setting of the text it already held (Text "3", Value 7):
+			// given its text anew, it takes it into Value.
+			string typed = rowCount.Text;
+			rowCount.Text = string.Empty;
+			rowCount.Text = typed;
 			int value = (int)rowCount.Value;
 			if (table.RowCount == value)
 				return;
