@@ -484,9 +484,9 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// As a user does it, by xdotool: the databases popup opened by its button filters its list by the text in its box
-		/// and closes on Escape, and the studio goes on; the listed object is ticked by a click on its check box and by Space on
-		/// the row. Script as ALTER then opens a SQL document on the window's connection with the object's ALTER script, and
-		/// Script as DROP one with its DROP.
+		/// and closes on Escape and on a second click of its button, and the studio goes on; the listed object is ticked by a
+		/// click on its check box and by Space on the row. Script as ALTER then opens a SQL document on the window's connection
+		/// with the object's ALTER script, and Script as DROP one with its DROP.
 		/// </summary>
 		[Fact]
 		public void TickedObjectIsScriptedAsAlterAndDropInSqlDocuments ()
@@ -504,8 +504,9 @@ namespace BackEnd.Tests
 				In.BeakFlyoutPanel popup = (In.BeakFlyoutPanel)typeof(In.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
 				System.Windows.Forms.Control button = Descendants(databases).Single(c => c.Name == "btShowBeakForm");
 				System.Windows.Forms.TextBox filter = Descendants(popup).OfType<System.Windows.Forms.TextBox>().Single();
-				// The popup shows as the list of databases comes; once closed, its button opens it again. Escape goes in as the
-				// studio's message loop hands a key on (a test's pump passes keys to the control's handlers only).
+				// The popup shows as the list of databases comes; once closed, its button opens it again and a second click of the
+				// button closes it. Escape goes in as the studio's message loop hands a key on (a test's pump passes keys to the
+				// control's handlers only).
 				for (int time = 0; time < 2; time++)
 				{
 					if (time > 0)
@@ -519,7 +520,10 @@ namespace BackEnd.Tests
 					filter.Text = time == 0 ? "findinv" : string.Empty;
 					Assert.Equal(time == 0 ? new[] { Database } : list.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(row => Convert.ToString(row.Cells[row.Cells.Count - 1].Value)), shown());
 					System.Windows.Forms.Message escape = System.Windows.Forms.Message.Create(filter.Handle, 0x100, (IntPtr)System.Windows.Forms.Keys.Escape, IntPtr.Zero);
-					filter.PreProcessControlMessage(ref escape);
+					if (time == 0)
+						filter.PreProcessControlMessage(ref escape);
+					else
+						Click(button, new System.Drawing.Point(button.Width - 8, button.Height / 2));
 					Pump(300);
 					Assert.False(popup.IsPopupOpen);
 				}

@@ -1,12 +1,13 @@
 // Stand-in for DevExpress.Utils.FlyoutPanelToolForm and FlyoutPanelBeakForm (DevExpress WinForms is not served): the
-// borderless window a FlyoutPanel shows in, placed beside its owner control as its view info's layout strategy says.
+// borderless window a FlyoutPanel shows in, placed beside its owner control as its view info's layout strategy says. While
+// shown, a mouse button pressed outside it or its owner form going out of sight closes it.
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils.Drawing;
 
 namespace DevExpress.Utils
 {
-	public class FlyoutPanelToolForm : Form
+	public class FlyoutPanelToolForm : Form, IMessageFilter
 	{
 		private readonly FlyoutPanel flyoutPanel;
 		private Control previousParent;
@@ -75,13 +76,19 @@ namespace DevExpress.Utils
 		protected virtual void SubscribeOnParentEvents()
 		{
 			GetOwnerForm().Deactivate += OwnerForm_Deactivate;
+			GetOwnerForm().VisibleChanged += OwnerForm_VisibleChanged;
+			Application.AddMessageFilter(this);
 		}
 
 		protected virtual void UnSubscribeOnParentEvents()
 		{
+			Application.RemoveMessageFilter(this);
 			Form ownerForm = GetOwnerForm();
 			if (ownerForm != null)
+			{
 				ownerForm.Deactivate -= OwnerForm_Deactivate;
+				ownerForm.VisibleChanged -= OwnerForm_VisibleChanged;
+			}
 		}
 
 		protected virtual void EnsureParentForm()
@@ -101,6 +108,28 @@ namespace DevExpress.Utils
 		{
 			if (Options.CloseOnOuterClick && !ContainsFocus)
 				flyoutPanel.HidePopup();
+		}
+
+		private void OwnerForm_VisibleChanged(object sender, System.EventArgs e)
+		{
+			if (!GetOwnerForm().Visible)
+				flyoutPanel.HidePopup();
+		}
+
+		/// <summary>
+		/// A mouse button pressed outside the window closes it (with CloseOnOuterClick); pressed on the owner control, the press
+		/// does nothing else, so the owner's click that opens the panel does not open it again at once.
+		/// </summary>
+		public bool PreFilterMessage(ref Message m)
+		{
+			// WM_LBUTTONDOWN, WM_LBUTTONDBLCLK, WM_RBUTTONDOWN, WM_RBUTTONDBLCLK, WM_MBUTTONDOWN, WM_MBUTTONDBLCLK
+			if (m.Msg < 0x201 || m.Msg > 0x209 || (m.Msg - 0x201) % 3 == 1 || !Options.CloseOnOuterClick)
+				return false;
+			Control target = FromChildHandle(m.HWnd);
+			if (target == null || target == this || Contains(target))
+				return false;
+			flyoutPanel.HidePopup();
+			return OwnerControl != null && (target == OwnerControl || OwnerControl.Contains(target));
 		}
 	}
 
