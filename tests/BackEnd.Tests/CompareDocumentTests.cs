@@ -18,8 +18,9 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL schema comparison document as the shell opens a .scomp file (SchemaComparer on): after comparing two
-	/// MariaDB databases its grid shows each state, its group commands group the grid, its objects filter marks what it
-	/// leaves out, and its report command writes the HTML report; then the rules its objects filter rests on.
+	/// MariaDB databases its grid shows each state, an object's Operation cell offers what the object allows and keeps the
+	/// pick the script follows, its group commands group the grid, its objects filter marks what it leaves out, and its
+	/// report command writes the HTML report; then the rules its objects filter rests on.
 	/// </summary>
 	public class CompareDocumentTests
 	{
@@ -189,6 +190,22 @@ namespace BackEnd.Tests
 					Pump(() => !dropped.IncludeInScript);
 					Assert.Equal(CheckState.Unchecked, box().Value);
 
+					// A click on the Operation cell of the table only in the source lists the operations it allows; None picked
+					// there stays in the cell and leaves the table out of the script.
+					SchemaComparisonObject added = comparison.Result.ComparisonObjects.OfType<SchemaComparisonObject>().Single(o => o.Name == "added");
+					Func<DataGridViewCell> operation = () => grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["SourceObject"], "added")).Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Operation");
+					Action<int> pick = index =>
+					{
+						StudioHost.Click(operation());
+						DevExpress.XtraEditors.ImageComboBoxEdit edit = null;
+						Pump(() => (edit = FindAll<DevExpress.XtraEditors.ImageComboBoxEdit>(grid).FirstOrDefault()) != null);
+						Assert.Equal(new[] { SyncActions.Nothing, SyncActions.Create }.Select(CompareUtils.GetOperationName), edit.Properties.Items.Select(i => (string)i.Value));
+						edit.ComboBox.SelectedIndex = index;
+					};
+					pick(0);
+					Pump(() => !added.IncludeInScript && added.Operation == SyncActions.Nothing);
+					Assert.Equal(CompareUtils.GetOperationName(SyncActions.Nothing), ((DataRowView)operation().OwningRow.DataBoundItem)["Operation"]);
+
 					// Synchronize, opened in the internal editor, shows the script in a SQL document on the target.
 					using (Timer user = new Timer { Interval = 50 })
 					{
@@ -206,7 +223,8 @@ namespace BackEnd.Tests
 					}
 					ISqlDocument script = null;
 					Pump(() => (script = ServiceManager.Documents.OfType<ISqlDocument>().FirstOrDefault()) != null, () => string.Join(" / ", messages.Shown));
-					Assert.Contains("CREATE TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
+					Assert.Contains("ALTER TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
+					Assert.DoesNotContain("CREATE TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
 					Assert.DoesNotContain("DROP TABLE", ((Devart.Shell.Common.Document.ITextDocument)script).Text);
 					Assert.Equal(target, script.DatabaseName);
 					Assert.NotNull(script.ConnectionSupport);
@@ -214,6 +232,8 @@ namespace BackEnd.Tests
 					ServiceManager.Documents.ActiveDocument = document;
 					StudioHost.Click(box());
 					Pump(() => dropped.IncludeInScript);
+					pick(1);
+					Pump(() => added.IncludeInScript && added.Operation == SyncActions.Create);
 
 					// Synchronize, run on the target through its wizard, leaves every object equal once the document compares again.
 					using (Timer user = new Timer { Interval = 50 })

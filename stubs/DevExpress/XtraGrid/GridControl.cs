@@ -433,8 +433,9 @@ namespace DevExpress.XtraGrid
 		/// <summary>
 		/// Opens a combo box over a cell of a column edited by an image combo box (where the view, the column and the
 		/// ShowingEditor handlers let it be edited), as the grid's in-place editor: it has the column's items and handlers, tells the column's
-		/// settings it is entered (they may fill its items anew) and drops its list down; the value chosen goes to the cell
-		/// once the handlers of the change ran (or as they post it), and the box closes.
+		/// settings it is entered and asks their QueryPopUp handlers (either may fill its items anew) before it drops its list down; a
+		/// double-click on it raises the settings' DoubleClick; the value chosen goes to the cell once the handlers of the change ran
+		/// (or as they post it, or close the editor), and the box closes.
 		/// </summary>
 		private void ShowComboEditor(int rowIndex, int columnIndex, GridColumn column)
 		{
@@ -466,6 +467,8 @@ namespace DevExpress.XtraGrid
 				editor.Properties.Items.AddRange(filled.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToArray());
 				filled.Clear();
 			}
+			// (The column's settings may fill the items for the cell anew, or refuse the list, before it drops down.)
+			bool popUp = settings.RaiseQueryPopUp(editor);
 			editor.RefreshItems();
 			editor.EditValue = editor.EditValue;
 			RepositoryItem editorSettings = ((DevExpress.XtraEditors.BaseEdit)editor).Properties;
@@ -477,7 +480,17 @@ namespace DevExpress.XtraGrid
 			};
 			editor.ComboBox.DropDownClosed += (sender, e) => BeginInvoke((Action)CloseComboEditor);
 			editor.Focus();
-			editor.ComboBox.DroppedDown = true;
+			// (A second click on the box within the double-click time of the click that opened it double-clicks the editor.)
+			int opened = Environment.TickCount;
+			editor.ComboBox.MouseDown += (sender, e) =>
+			{
+				if (e.Button != MouseButtons.Left || e.Clicks < 2 && Environment.TickCount - opened > SystemInformation.DoubleClickTime)
+					return;
+				editor.ComboBox.DroppedDown = false;
+				settings.RaiseDoubleClick(editor);
+			};
+			if (popUp)
+				editor.ComboBox.DroppedDown = true;
 		}
 
 		/// <summary>Writes the in-place combo box's value to its cell.</summary>

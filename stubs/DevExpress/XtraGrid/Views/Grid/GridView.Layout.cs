@@ -51,9 +51,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 			GridControl?.BeginEdit(true);
 		}
 
+		/// <summary>Ends the focused cell's edit, its editor's value written to the cell.</summary>
 		public void CloseEditor()
 		{
-			GridControl?.EndEdit();
+			PostEditor();
 		}
 	}
 
