@@ -246,7 +246,7 @@ namespace DevExpress.XtraGrid
 					gridColumn.Name = column.Name ?? column.FieldName;
 					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
-					gridColumn.HeaderText = column.GetCaption();
+					gridColumn.HeaderText = column.HeaderText;
 					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
 					// in one whose columns keep their widths, its AutoFillColumn takes the width the others leave.
 					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth || column == (mainView as GridView)?.AutoFillColumn)

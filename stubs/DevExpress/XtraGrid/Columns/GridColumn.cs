@@ -18,6 +18,11 @@ namespace DevExpress.XtraGrid.Columns
 
 		private string caption;
 
+		public GridColumn()
+		{
+			OptionsColumn.ShowCaptionChanged = ShowHeaderText;
+		}
+
 		/// <summary>The header's text; a bound grid's header shows it as it changes.</summary>
 		public string Caption
 		{
@@ -25,10 +30,18 @@ namespace DevExpress.XtraGrid.Columns
 			set
 			{
 				caption = value;
-				System.Windows.Forms.DataGridViewColumn shown = View?.GridControl?.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().FirstOrDefault(c => c.Tag == this);
-				if (shown != null)
-					shown.HeaderText = GetCaption();
+				ShowHeaderText();
 			}
+		}
+
+		/// <summary>The text the header shows: the caption, unless the column's options hide it.</summary>
+		internal string HeaderText => OptionsColumn.ShowCaption ? GetCaption() : string.Empty;
+
+		private void ShowHeaderText()
+		{
+			System.Windows.Forms.DataGridViewColumn shown = View?.GridControl?.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().FirstOrDefault(c => c.Tag == this);
+			if (shown != null)
+				shown.HeaderText = HeaderText;
 		}
 
 		private int width = 100;

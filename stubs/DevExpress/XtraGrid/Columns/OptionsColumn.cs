@@ -27,7 +27,20 @@ namespace DevExpress.XtraGrid.Columns
 
 		public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
 
-		public bool ShowCaption { get; set; } = true;
+		private bool showCaption = true;
+
+		/// <summary>Whether the column's header shows its caption; a bound grid's header follows it at once.</summary>
+		public bool ShowCaption
+		{
+			get { return showCaption; }
+			set
+			{
+				showCaption = value;
+				ShowCaptionChanged?.Invoke();
+			}
+		}
+
+		internal System.Action ShowCaptionChanged;
 
 		public bool ReadOnly { get; set; }
 
