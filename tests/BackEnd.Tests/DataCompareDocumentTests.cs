@@ -19,8 +19,8 @@ namespace BackEnd.Tests
 {
 	/// <summary>
 	/// The MySQL data comparison document as the shell opens a .dcomp file (DataComparer on): after comparing a table of
-	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts, its report
-	/// command writes the HTML report and Change Direction turns its tables; then the rules
+	/// two MariaDB databases, its results control shows each kind of row on its tab with the tabs' counts (a BLOB and a date
+	/// in the program's texts), its report command writes the HTML report and Change Direction turns its tables; then the rules
 	/// the results rest on (the rows each data source selects, the data source's paging, the cached data source).
 	/// </summary>
 	public class DataCompareDocumentTests
@@ -84,10 +84,10 @@ namespace BackEnd.Tests
 				foreach (string statement in new[]
 				{
 					"DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
-					"CREATE TABLE " + source + ".items (id INT PRIMARY KEY, name VARCHAR(20))",
-					"CREATE TABLE " + target + ".items (id INT PRIMARY KEY, name VARCHAR(20))",
-					"INSERT INTO " + source + ".items VALUES (1, 'same'), (2, 'changed'), (3, 'source only')",
-					"INSERT INTO " + target + ".items VALUES (1, 'same'), (2, 'other'), (4, 'target only')",
+					"CREATE TABLE " + source + ".items (id INT PRIMARY KEY, name VARCHAR(20), b BLOB, d DATETIME)",
+					"CREATE TABLE " + target + ".items (id INT PRIMARY KEY, name VARCHAR(20), b BLOB, d DATETIME)",
+					"INSERT INTO " + source + ".items VALUES (1, 'same', 'x', '2024-03-05 06:07:08'), (2, 'changed', 'x', NULL), (3, 'source only', 'x', NULL)",
+					"INSERT INTO " + target + ".items VALUES (1, 'same', 'x', '2024-03-05 06:07:08'), (2, 'other', 'x', NULL), (4, 'target only', 'x', NULL)",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				ComparisonDocument<DataComparisonObject> document = null;
@@ -177,6 +177,10 @@ namespace BackEnd.Tests
 					Assert.DoesNotContain(records.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText.StartsWith("{"));
 					DataGridViewColumn status = records.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == CompareSR.Status);
 					Assert.Equal(new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(CompareUtils.GetComparisonStateName), records.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[status.Index].FormattedValue));
+					// A BLOB reads the large-object placeholder, a DATETIME the date format of the options.
+					object Shown(string field) => records.Rows[0].Cells[records.Columns.Cast<DataGridViewColumn>().First(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "Source:" + field).Index].FormattedValue;
+					Assert.Equal(LobStream.DataString, Shown("b"));
+					Assert.Equal("2024-03-05 06:07:08", Shown("d"));
 					XtraTabPage Page(string name) => tabs.TabPages.Cast<XtraTabPage>().Single(p => p.Name == name);
 					Assert.Equal("4", tabs.GetCounterText(Page("tpAll")));
 					Assert.Equal("1", tabs.GetCounterText(Page("tpEqual")));

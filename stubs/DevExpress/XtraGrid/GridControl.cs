@@ -298,9 +298,10 @@ namespace DevExpress.XtraGrid
 
 		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images
 		/// or texts (an item of a number stands for the enumeration's member of that number), other text cells of a column with an
-		/// editor the editor's text.</summary>
+		/// editor the editor's text. A text cell's text is the one the view's CustomColumnDisplayText handlers leave.</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
+			object cellValue = e.Value;
 			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo)
 			{
 				object value = e.Value is System.Enum ? System.Convert.ToInt32(e.Value) : e.Value;
@@ -315,13 +316,23 @@ namespace DevExpress.XtraGrid
 			}
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
 			{
-				e.Value = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
+				e.Value = cellValue = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
 				e.FormattingApplied = true;
 			}
 			if (Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn editedColumn && editedColumn.ColumnEdit != null && !(editedColumn.ColumnEdit is RepositoryItemImageComboBox))
 			{
 				e.Value = editedColumn.ColumnEdit.GetDisplayText(e.Value);
 				e.FormattingApplied = true;
+			}
+			if (Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && mainView is ColumnView textView && e.RowIndex >= 0)
+			{
+				string text = System.Convert.ToString(e.Value);
+				string shown = textView.RaiseCustomColumnDisplayText(e.RowIndex, textColumn, cellValue, text);
+				if (shown != text)
+				{
+					e.Value = shown;
+					e.FormattingApplied = true;
+				}
 			}
 			base.OnCellFormatting(e);
 		}

@@ -187,7 +187,11 @@ namespace DevExpress.XtraGrid.Views.Base
 			return property?.GetValue(row);
 		}
 
-		public string GetRowCellDisplayText(int rowHandle, GridColumn column) => GetRowCellDisplayTextCore(rowHandle, column, null, GetRowCellValue(rowHandle, column), false);
+		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
+		{
+			object value = GetRowCellValue(rowHandle, column);
+			return RaiseCustomColumnDisplayText(rowHandle, column, value, GetRowCellDisplayTextCore(rowHandle, column, null, value, false));
+		}
 
 		public void MakeRowVisible(int rowHandle)
 		{
@@ -583,6 +587,16 @@ namespace DevExpress.XtraGrid.Views.Base
 		public event RowFilterEventHandler CustomRowFilter;
 
 		public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+		/// <summary>The text a data cell of the value shows: the text given, as the CustomColumnDisplayText handlers leave it.</summary>
+		internal string RaiseCustomColumnDisplayText(int rowHandle, GridColumn column, object value, string displayText)
+		{
+			if (CustomColumnDisplayText == null)
+				return displayText;
+			CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, GetDataSourceRowIndex(rowHandle), value, displayText);
+			CustomColumnDisplayText(this, e);
+			return e.DisplayText;
+		}
 
 		/// <summary>The columns the filter editor offers conditions on.</summary>
 		protected virtual DevExpress.XtraEditors.Filtering.FilterColumnCollection CreateFilterColumnCollection()
