@@ -56,6 +56,8 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "Unknown column 'a'", "Implicit conversion" }, Descriptions(grid));
 					// The kind of each row is shown as its image (blank placeholders: the image library is missing art).
 					Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.IsAssignableFrom<Image>(row.Cells[0].FormattedValue));
+					// The image and number columns hide their captions.
+					Assert.Equal(new[] { "", "" }, grid.Columns.Cast<DataGridViewColumn>().Take(2).Select(c => c.HeaderText));
 
 					// Later changes reach the window on its timer.
 					errorList.Add(new Error(null, ErrorCategory.Message, "3 rows affected", "a.sql", TextSpan.Empty));
