@@ -140,6 +140,16 @@ namespace BackEnd.Tests
 					Assert.Equal(recent.Properties.Rows.Cast<object>(), FindAll<ListBox>(((DevExpress.Utils.Win.IPopupControl)recent).PopupWindow).Single().Items.Cast<object>());
 					recent.CancelPopup();
 
+					// A click on a type's box in the bar leaves that type's objects out of the results (an unsaved custom filter);
+					// a second click takes them in again.
+					DevExpress.XtraGrid.GridControl types = FindAll<DevExpress.XtraGrid.GridControl>(control).Single(g => g.Name == "gridControl");
+					Func<DataGridViewCell> tables = () => types.Rows.Cast<DataGridViewRow>().Single(r => ((FilterViewModel)r.DataBoundItem).Name.ObjectName == "Table").Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Checked");
+					StudioHost.Click(tables());
+					Pump(() => grid.Rows.Count == 0, () => grid.Rows.Count + " rows");
+					Assert.Equal(CompareSR.ObjectsFilterCustomUnsaved, recent.Text);
+					StudioHost.Click(tables());
+					Pump(() => grid.Rows.Count == 3, () => grid.Rows.Count + " rows");
+
 					// The report command asks for the report in its dialog; Generate there writes it.
 					ICommand command = ServiceManager.Commands.FindCommand("GenerateComparisonReport", "DocumentCompare");
 					Exception failure = null;

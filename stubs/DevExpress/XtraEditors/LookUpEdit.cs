@@ -42,20 +42,30 @@ namespace DevExpress.XtraEditors
 			get { return value; }
 			set
 			{
+				object previous = this.value;
 				settingText = true;
 				try
 				{
 					base.EditValue = value;
-					if (!Equals(base.EditValue, value))
+					if (EditValueChangeCancelled)
 						return;
 					this.value = value;
-					TextBox.Text = Properties.GetDisplayText(value);
+					TextBox.Text = GetDisplayText(value);
 				}
 				finally
 				{
 					settingText = false;
 				}
+				// (EditValueChanged tells of the new row once it is the value.)
+				if (!Equals(previous, value))
+					base.OnEditValueChanged();
 			}
+		}
+
+		protected override void OnEditValueChanged()
+		{
+			if (!settingText)
+				base.OnEditValueChanged();
 		}
 
 		public override string Text

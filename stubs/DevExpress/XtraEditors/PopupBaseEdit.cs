@@ -75,10 +75,12 @@ namespace DevExpress.XtraEditors
 			get { return base.EditValue; }
 			set
 			{
+				EditValueChangeCancelled = false;
 				if (Equals(base.EditValue, value))
 					return;
 				ChangingEventArgs e = new ChangingEventArgs(base.EditValue, value);
 				EditValueChanging?.Invoke(this, e);
+				EditValueChangeCancelled = e.Cancel;
 				if (e.Cancel)
 					return;
 				base.EditValue = e.NewValue;
@@ -86,9 +88,13 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
+		/// <summary>Whether the EditValueChanging handlers refused the value last given to EditValue.</summary>
+		protected bool EditValueChangeCancelled { get; private set; }
+
+		/// <summary>The text the value shows: its properties' text for it, as the CustomDisplayText handlers leave it.</summary>
 		protected virtual string GetDisplayText(object value)
 		{
-			CustomDisplayTextEventArgs e = new CustomDisplayTextEventArgs(value, value?.ToString() ?? string.Empty);
+			CustomDisplayTextEventArgs e = new CustomDisplayTextEventArgs(value, Properties.GetDisplayText(value));
 			CustomDisplayText?.Invoke(this, e);
 			return e.DisplayText;
 		}

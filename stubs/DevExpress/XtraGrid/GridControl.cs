@@ -323,6 +323,8 @@ namespace DevExpress.XtraGrid
 				e.Value = editedColumn.ColumnEdit.GetDisplayText(e.Value);
 				e.FormattingApplied = true;
 			}
+			if (e.RowIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn styledColumn)
+				(mainView as GridView)?.ApplyRowCellStyle(e.RowIndex, styledColumn, e.CellStyle);
 			base.OnCellFormatting(e);
 		}
 
@@ -332,6 +334,37 @@ namespace DevExpress.XtraGrid
 			base.OnCellPainting(e);
 			if (!e.Handled && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
 				view.DrawCell(e, column);
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn buttonColumn && GetCellButtonEditor(e.RowIndex, buttonColumn) is RepositoryItemButtonEdit editor)
+			{
+				if (!e.Handled)
+					e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+				foreach (KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle> button in LayOutCellButtons(editor, e.CellBounds))
+				{
+					System.Drawing.Rectangle bounds = button.Value;
+					ControlPaint.DrawButton(e.Graphics, bounds, button.Key.Enabled ? ButtonState.Normal : ButtonState.Inactive);
+					if (button.Key.Image != null)
+						e.Graphics.DrawImage(button.Key.Image, bounds.X + (bounds.Width - button.Key.Image.Width) / 2, bounds.Y + (bounds.Height - button.Key.Image.Height) / 2, button.Key.Image.Width, button.Key.Image.Height);
+					else
+						TextRenderer.DrawText(e.Graphics, string.IsNullOrEmpty(button.Key.Caption) ? "..." : button.Key.Caption, Font, bounds, ForeColor);
+				}
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>The button editor (a plain one: the editors derived from it open their own) that a row's cell has, if any.</summary>
+		internal RepositoryItemButtonEdit GetCellButtonEditor(int rowIndex, GridColumn column)
+		{
+			RepositoryItem editor = (mainView as GridView)?.GetRowCellRepositoryItem(rowIndex, column);
+			return editor?.GetType() == typeof(RepositoryItemButtonEdit) ? (RepositoryItemButtonEdit)editor : null;
+		}
+
+		/// <summary>The places of a button editor's shown buttons in a cell: side by side at its right, sharing the cell where it
+		/// hides its text.</summary>
+		internal static List<KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle>> LayOutCellButtons(RepositoryItemButtonEdit editor, System.Drawing.Rectangle cell)
+		{
+			List<DevExpress.XtraEditors.Controls.EditorButton> shown = editor.Buttons.Where(b => b.Visible).ToList();
+			int width = editor.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor && shown.Count > 0 ? cell.Width / shown.Count : System.Math.Min(cell.Width, cell.Height);
+			return shown.Select((b, i) => new KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle>(b, new System.Drawing.Rectangle(cell.Right - (shown.Count - i) * width, cell.Y, width, cell.Height - 1))).ToList();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

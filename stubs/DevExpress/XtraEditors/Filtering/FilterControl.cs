@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Filtering.FilterControl, FilterChangedEventArgs and ShowValueEditorEventArgs
 // (DevExpress WinForms is not served): the filter editor. The stand-in edits the filter as text in the grid's filter
-// syntax ("[SourceObject] LIKE 'a%'"); FilterChanged follows the text. The columns come from SourceControl.
+// syntax ("[SourceObject] LIKE 'a%'"); FilterChanged follows the text the user edits. The columns come from SourceControl.
 using System;
 using System.Windows.Forms;
 
@@ -36,8 +36,14 @@ namespace DevExpress.XtraEditors.Filtering
 		public FilterControl()
 		{
 			Controls.Add(text);
-			text.TextChanged += (sender, e) => FilterChanged?.Invoke(this, new FilterChangedEventArgs());
+			text.TextChanged += (sender, e) =>
+			{
+				if (!settingFilterString)
+					FilterChanged?.Invoke(this, new FilterChangedEventArgs());
+			};
 		}
+
+		private bool settingFilterString;
 
 		public event FilterChangedEventHandler FilterChanged;
 
@@ -46,7 +52,19 @@ namespace DevExpress.XtraEditors.Filtering
 		public string FilterString
 		{
 			get { return text.Text; }
-			set { text.Text = value ?? string.Empty; }
+			set
+			{
+				// (A filter set from code is no change the user made.)
+				settingFilterString = true;
+				try
+				{
+					text.Text = value ?? string.Empty;
+				}
+				finally
+				{
+					settingFilterString = false;
+				}
+			}
 		}
 
 		public bool AllowCreateDefaultClause { get; set; } = true;

@@ -52,6 +52,8 @@ namespace DevExpress.XtraEditors.Popup
 		{
 			if (OwnerEdit.Properties.Columns.Count == 0)
 				OwnerEdit.Properties.PopulateColumns();
+			// (The list shows the data source's rows as they are now.)
+			OwnerEdit.Properties.DataAdapter.Refresh();
 			FillList();
 		}
 

@@ -212,10 +212,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private void GridControl_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) => KeyUp?.Invoke(this, e);
 
+		/// <summary>A click on a data row's cell is the row's (RowClick, RowCellClick), but for a cell of a button editor: that editor
+		/// takes it, pressing the button under the pointer.</summary>
 		private void GridControl_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			if (e.RowIndex >= 0)
-				RaiseRowClick(new RowClickEventArgs(e, e.RowIndex));
+			if (e.RowIndex < 0)
+				return;
+			GridColumn column = e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex].Tag as GridColumn : null;
+			if (column != null && GridControl.GetCellButtonEditor(e.RowIndex, column) is DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit editor)
+			{
+				Rectangle cell = GridControl.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+				foreach (System.Collections.Generic.KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, Rectangle> button in GridControl.LayOutCellButtons(editor, new Rectangle(Point.Empty, cell.Size)))
+					if (e.Button == MouseButtons.Left && button.Key.Enabled && button.Value.Contains(e.Location))
+						editor.RaiseButtonClick(this, button.Key);
+				return;
+			}
+			RaiseRowClick(column == null ? new RowClickEventArgs(e, e.RowIndex) : new RowCellClickEventArgs(e, e.RowIndex, column, GetRowCellValue(e.RowIndex, column)));
 		}
 
 		private void GridControl_CellMouseEnter(object sender, DataGridViewCellEventArgs e) => OnCellMouseEnter(new GridHitInfo { RowHandle = e.RowIndex, InRow = e.RowIndex >= 0 });
@@ -228,11 +240,31 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>A click on a cell of a row; raised with RowClick for a data row's cell.</summary>
 		public event RowCellClickEventHandler RowCellClick;
 
-		/// <summary>Asked for each cell's editor; the stand-in's rows keep their column's editor.</summary>
+		/// <summary>Asked for each cell's editor, its column's unless a handler gives another.</summary>
 		public event CustomRowCellEditEventHandler CustomRowCellEdit;
 
-		/// <summary>Asked for each cell's look; the stand-in's rows keep the grid's.</summary>
+		/// <summary>The editor of a row's cell: its column's, or the one a CustomRowCellEdit handler gives.</summary>
+		public DevExpress.XtraEditors.Repository.RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column)
+		{
+			CustomRowCellEditEventArgs e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit, GetRowCellValue(rowHandle, column));
+			CustomRowCellEdit?.Invoke(this, e);
+			return e.RepositoryItem;
+		}
+
+		/// <summary>Asked for each cell's look: a cell takes the colours the handlers give.</summary>
 		public event RowCellStyleEventHandler RowCellStyle;
+
+		internal void ApplyRowCellStyle(int rowHandle, GridColumn column, DataGridViewCellStyle style)
+		{
+			if (RowCellStyle == null)
+				return;
+			AppearanceObject appearance = new AppearanceObject();
+			RowCellStyle(this, new RowCellStyleEventArgs(rowHandle, column, appearance));
+			if (appearance.Options.UseForeColor)
+				style.ForeColor = appearance.ForeColor;
+			if (appearance.Options.UseBackColor)
+				style.BackColor = appearance.BackColor;
+		}
 
 		/// <summary>Raises RowClick for a click on the row of a data row handle.</summary>
 		public void RaiseRowClick(RowClickEventArgs e)

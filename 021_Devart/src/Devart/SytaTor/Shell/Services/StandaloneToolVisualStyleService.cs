@@ -62,6 +62,7 @@ namespace Devart.SytaTor.Shell.Services
                 case SkinColors.ToolWindowTextColor:
                     return dark ? Color.FromArgb(241, 241, 241) : SystemColors.ControlText;
                 case SkinColors.GrayText:
+                case SkinColors.DisabledText:
                     return dark ? Color.FromArgb(153, 153, 153) : SystemColors.GrayText;
                 case SkinColors.InfoBackgroundColor:
                     return dark ? Color.FromArgb(66, 66, 69) : SystemColors.Info;
