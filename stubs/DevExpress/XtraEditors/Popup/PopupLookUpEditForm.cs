@@ -52,8 +52,9 @@ namespace DevExpress.XtraEditors.Popup
 		{
 			if (OwnerEdit.Properties.Columns.Count == 0)
 				OwnerEdit.Properties.PopulateColumns();
-			// The rows are read anew: rows added to the data source since are listed.
+			// (The list shows the data source's rows as they are now.)
 			OwnerEdit.Properties.DataAdapter.Refresh();
+			FillList();
 		}
 
 		private void FillList()
