@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Popup.PopupLookUpEditForm (DevExpress WinForms is not served): the drop-down
 // list of a LookUpEdit, the rows its data adapter lets through (the columns made from the rows when the editor has
-// none); a double click or Enter takes the row.
+// none); a click or Enter takes the row.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.ListControls;
@@ -17,7 +17,7 @@ namespace DevExpress.XtraEditors.Popup
 		{
 			list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
 			list.Format += (sender, e) => e.Value = ownerEdit.Properties.GetDisplayText(e.ListItem);
-			list.DoubleClick += (sender, e) => OwnerEdit.ClosePopup();
+			list.MouseClick += (sender, e) => OwnerEdit.ClosePopup();
 			list.KeyDown += (sender, e) =>
 			{
 				if (e.KeyCode == Keys.Enter)
