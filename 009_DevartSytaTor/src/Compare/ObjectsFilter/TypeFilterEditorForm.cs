@@ -508,7 +508,7 @@ namespace Devart.SytaTor.Compare.ObjectsFilter
             // 
             tlpLayout.AutoSize = true;
             tlpLayout.ColumnCount = 1;
-            tlpLayout.ColumnStyles.Add(new ColumnStyle());
+            tlpLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             tlpLayout.Controls.Add(pnCmbBoxes, 0, 0);
             tlpLayout.Controls.Add(filterControl, 0, 1);
             tlpLayout.Controls.Add(pnButtons, 0, 2);
