@@ -291,6 +291,32 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void AKeyOverTwoColumnsLetsEachRepeatAndTwoTextColumnsDiffer ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".orders (id INT PRIMARY KEY)");
+			Execute("INSERT INTO " + Database + ".orders VALUES (1), (2), (3)");
+			Execute("CREATE TABLE " + Database + ".lines (order_id INT NOT NULL, line INT NOT NULL, a VARCHAR(8) NOT NULL, b VARCHAR(8) NOT NULL, "
+				+ "PRIMARY KEY (order_id, line), FOREIGN KEY (order_id) REFERENCES " + Database + ".orders (id))");
+			string project = Project(new DgDocumentTable { Name = "lines", RowCount = 20 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT order_id ORDER BY order_id) FROM " + Database + ".lines"));
+				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".lines WHERE a <> b")) > 15);
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
+		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
 			if (ConnectionString == null)

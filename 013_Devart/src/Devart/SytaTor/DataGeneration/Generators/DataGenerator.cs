@@ -6,7 +6,8 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 namespace Devart.SytaTor.DataGeneration.Generators
 {
 	/// <summary>
-	/// Makes a column's values from its options: the Random is seeded from the options, so one seed gives one sequence.
+	/// Makes a column's values from its options: the Random is seeded from the options' seed and column, so one seed gives
+	/// one sequence for a column, and columns of one type get sequences of their own.
 	/// NULLs come first by NullsPercentage; unique options redraw repeated values.
 	/// </summary>
 	public abstract class DataGenerator<T> : IGenerator
@@ -38,7 +39,10 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		/// </summary>
 		public virtual void Reset()
 		{
-			Random = new Random(Options.Seed);
+			int seed = Options.Seed;
+			foreach (char c in Options.Column?.Name ?? string.Empty)
+				seed = unchecked(seed * 31 + c);
+			Random = new Random(seed);
 			generated.Clear();
 		}
 
