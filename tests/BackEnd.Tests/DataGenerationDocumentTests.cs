@@ -435,6 +435,8 @@ namespace BackEnd.Tests
 				view.Columns.Items[3].Selected = true;
 				page = Assert.IsType<DateTimeGeneratorSettingsView>(view.OptionsPage);
 				Assert.Equal(new DateTime(2029, 12, 31), ((DateTimePicker)page.Controls.Find("dtMaxDate", true).Single()).Value);
+				// A time typed into its box is kept by a Save that leaves the box focused.
+				page.Controls.Find("tbMaxTime", true).Single().Text = "10:45:00";
 				Assert.True(ServiceManager.Documents.SaveDocument(document, SaveOptions.Overrite, fileName));
 
 				EventHandler answer = null;
@@ -458,6 +460,7 @@ namespace BackEnd.Tests
 			MySqlIntegerGeneratorOptions born = Assert.IsType<MySqlIntegerGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "born").Options);
 			Assert.Equal("10 20", born.MinValue + " " + born.MaxValue);
 			Assert.Equal(6, Assert.IsType<MySqlPointGeneratorOptions>(saved.Tables[0].Columns.Single(c => c.Name == "home").Options).MaxX);
+			Assert.Equal(new TimeSpan(10, 45, 0), ((ITimeOptions)saved.Tables[0].Columns.Single(c => c.Name == "seen").Options).MaxTime);
 		}
 
 		[Fact]

@@ -38,8 +38,10 @@ namespace Devart.SytaTor.DataGeneration.Views
 			layout.Controls.Add(tbMaxTime, 1, 3);
 			dtMinDate.ValueChanged += (sender, e) => ApplyDates("MinDate");
 			dtMaxDate.ValueChanged += (sender, e) => ApplyDates("MaxDate");
-			tbMinTime.Validated += (sender, e) => ApplyTimes("MinTime");
-			tbMaxTime.Validated += (sender, e) => ApplyTimes("MaxTime");
+			tbMinTime.TextChanged += (sender, e) => ApplyTimes("MinTime", false);
+			tbMaxTime.TextChanged += (sender, e) => ApplyTimes("MaxTime", false);
+			tbMinTime.Validated += (sender, e) => ApplyTimes("MinTime", true);
+			tbMaxTime.Validated += (sender, e) => ApplyTimes("MaxTime", true);
 			Controls.Add(layout);
 		}
 
@@ -95,9 +97,10 @@ namespace Devart.SytaTor.DataGeneration.Views
 		}
 
 		/// <summary>
-		/// A typed time that is no time of the form hh:mm:ss is put back to the options' value.
+		/// A typed time goes to the options as it is typed (a Save from the menu leaves the box focused); one that is no time
+		/// of the form hh:mm:ss is put back to the options' value when the box is left.
 		/// </summary>
-		private void ApplyTimes(string property)
+		private void ApplyTimes(string property, bool left)
 		{
 			if (filling)
 				return;
@@ -106,8 +109,11 @@ namespace Devart.SytaTor.DataGeneration.Views
 				Model.TimeOptions.MinTime = time;
 			if (TimeSpan.TryParse(tbMaxTime.Text, CultureInfo.InvariantCulture, out time))
 				Model.TimeOptions.MaxTime = time;
-			tbMinTime.Text = Model.TimeOptions.MinTime.ToString("c", CultureInfo.InvariantCulture);
-			tbMaxTime.Text = Model.TimeOptions.MaxTime.ToString("c", CultureInfo.InvariantCulture);
+			if (left)
+			{
+				tbMinTime.Text = Model.TimeOptions.MinTime.ToString("c", CultureInfo.InvariantCulture);
+				tbMaxTime.Text = Model.TimeOptions.MaxTime.ToString("c", CultureInfo.InvariantCulture);
+			}
 			ViewModel.OnPropertyChanged(property);
 		}
 	}
