@@ -291,22 +291,21 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void AKeyOverTwoColumnsTakesEachCombinationOnceAndTwoTextColumnsDiffer ()
+		public void AKeyOverTwoColumnsTakesEachCombinationOnceTwoTextColumnsDifferAndASelfReferenceIsLeftNull ()
 		{
 			if (ConnectionString == null)
 				return;
 			Execute("DROP DATABASE IF EXISTS " + Database);
 			Execute("CREATE DATABASE " + Database);
-			Execute("CREATE TABLE " + Database + ".orders (id INT PRIMARY KEY)");
-			Execute("INSERT INTO " + Database + ".orders VALUES (1), (2), (3)");
+			Execute("CREATE TABLE " + Database + ".orders (id INT AUTO_INCREMENT PRIMARY KEY, parent_id INT NULL, FOREIGN KEY (parent_id) REFERENCES " + Database + ".orders (id))");
 			Execute("CREATE TABLE " + Database + ".products (id INT PRIMARY KEY)");
 			Execute("INSERT INTO " + Database + ".products VALUES (1), (2), (3), (4)");
 			Execute("CREATE TABLE " + Database + ".items (order_id INT NOT NULL, product_id INT NOT NULL, a VARCHAR(8) NOT NULL, b VARCHAR(8) NOT NULL, "
 				+ "PRIMARY KEY (order_id, product_id), FOREIGN KEY (order_id) REFERENCES " + Database + ".orders (id), FOREIGN KEY (product_id) REFERENCES " + Database + ".products (id))");
-			string project = Project(new DgDocumentTable { Name = "items", RowCount = 11 });
+			string project = Project(new DgDocumentTable { Name = "items", RowCount = 11 }, new DgDocumentTable { Name = "orders", RowCount = 3 });
 			try
 			{
-				// 11 of the 12 combinations: each order and product comes up more than once.
+				// The orders come first; 11 of the 12 combinations: each order and product comes up more than once.
 				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
 				Assert.True(run.ExitCode == 0, run.Error + run.Output);
 				Assert.Equal("1,2,3", Scalar("SELECT GROUP_CONCAT(DISTINCT order_id ORDER BY order_id) FROM " + Database + ".items"));

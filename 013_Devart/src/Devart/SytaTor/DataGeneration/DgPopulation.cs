@@ -123,7 +123,7 @@ namespace Devart.SytaTor.DataGeneration
 
 		/// <summary>
 		/// The column's generator; null for a column that is left to the server (unchecked, computed,
-		/// auto-increment, or nullable with no generator for its type). A foreign-key column the project gives no generator
+		/// auto-increment, nullable with no generator for its type, or a nullable reference to its own table). A foreign-key column the project gives no generator
 		/// takes the values of the column it references (the table-values generator).
 		/// </summary>
 		private object CreateGenerator(DgDocumentTable table, DgColumn column)
@@ -144,6 +144,10 @@ namespace Devart.SytaTor.DataGeneration
 			{
 				if (projectColumn?.Options == null)
 					References(table.Name).TryGetValue(column.Name, out reference);
+				// A nullable column referring to its own table is left NULL: that table has no rows to take until it is filled.
+				if (reference != null && column.IsNullable && string.Equals(reference[0], Database, StringComparison.OrdinalIgnoreCase)
+					&& string.Equals(reference[1], table.Name, StringComparison.OrdinalIgnoreCase))
+					return null;
 				generatorType = registrator.FindGenerator(table.Name, column, reference != null ? typeof(TableValuesGenerator) : null);
 			}
 			if (generatorType == null)
