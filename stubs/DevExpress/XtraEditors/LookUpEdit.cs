@@ -17,7 +17,8 @@ namespace DevExpress.XtraEditors
 		{
 			TextBox.TextChanged += (sender, e) =>
 			{
-				if (!settingText)
+				// Only text the user can type filters the list (not the text of a value shown in a box closed to typing).
+				if (!settingText && Properties.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.Standard)
 					ProcessText(new KeyPressHelper(TextBox.Text, TextBox.SelectionStart), false, '\0', false);
 			};
 		}
@@ -42,20 +43,30 @@ namespace DevExpress.XtraEditors
 			get { return value; }
 			set
 			{
+				object previous = this.value;
 				settingText = true;
 				try
 				{
 					base.EditValue = value;
-					if (!Equals(base.EditValue, value))
+					if (EditValueChangeCancelled)
 						return;
 					this.value = value;
-					TextBox.Text = Properties.GetDisplayText(value);
+					TextBox.Text = GetDisplayText(value);
 				}
 				finally
 				{
 					settingText = false;
 				}
+				// (EditValueChanged tells of the new row once it is the value.)
+				if (!Equals(previous, value))
+					base.OnEditValueChanged();
 			}
+		}
+
+		protected override void OnEditValueChanged()
+		{
+			if (!settingText)
+				base.OnEditValueChanged();
 		}
 
 		public override string Text

@@ -246,7 +246,7 @@ namespace DevExpress.XtraGrid
 					gridColumn.Name = column.Name ?? column.FieldName;
 					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
-					gridColumn.HeaderText = column.GetCaption();
+					gridColumn.HeaderText = column.HeaderText;
 					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
 					// in one whose columns keep their widths, its AutoFillColumn takes the width the others leave.
 					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth || column == (mainView as GridView)?.AutoFillColumn)
@@ -298,9 +298,10 @@ namespace DevExpress.XtraGrid
 
 		/// <summary>The cells of unbound columns show the values their view gives; an image combo box's cells show its items' images
 		/// or texts (an item of a number stands for the enumeration's member of that number), other text cells of a column with an
-		/// editor the editor's text.</summary>
+		/// editor the editor's text. A text cell's text is the one the view's CustomColumnDisplayText handlers leave.</summary>
 		protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
 		{
+			object cellValue = e.Value;
 			if (Columns[e.ColumnIndex].Tag is GridColumn imageColumn && imageColumn.ColumnEdit is RepositoryItemImageComboBox combo)
 			{
 				object value = e.Value is System.Enum ? System.Convert.ToInt32(e.Value) : e.Value;
@@ -315,7 +316,7 @@ namespace DevExpress.XtraGrid
 			}
 			if (Columns[e.ColumnIndex].Tag is GridColumn column && column.UnboundDataType != null && mainView is ColumnView view && ListSource != null && e.RowIndex >= 0 && e.RowIndex < ListSource.Count)
 			{
-				e.Value = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
+				e.Value = cellValue = view.GetUnboundValue(column, e.RowIndex, ListSource[e.RowIndex]);
 				e.FormattingApplied = true;
 			}
 			if (Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn editedColumn && editedColumn.ColumnEdit != null && !(editedColumn.ColumnEdit is RepositoryItemImageComboBox))
@@ -323,6 +324,18 @@ namespace DevExpress.XtraGrid
 				e.Value = editedColumn.ColumnEdit.GetDisplayText(e.Value);
 				e.FormattingApplied = true;
 			}
+			if (Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && mainView is ColumnView textView && e.RowIndex >= 0)
+			{
+				string text = System.Convert.ToString(e.Value);
+				string shown = textView.RaiseCustomColumnDisplayText(e.RowIndex, textColumn, cellValue, text);
+				if (shown != text)
+				{
+					e.Value = shown;
+					e.FormattingApplied = true;
+				}
+			}
+			if (e.RowIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn styledColumn)
+				(mainView as GridView)?.ApplyRowCellStyle(e.RowIndex, styledColumn, e.CellStyle);
 			base.OnCellFormatting(e);
 		}
 
@@ -332,6 +345,37 @@ namespace DevExpress.XtraGrid
 			base.OnCellPainting(e);
 			if (!e.Handled && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
 				view.DrawCell(e, column);
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn buttonColumn && GetCellButtonEditor(e.RowIndex, buttonColumn) is RepositoryItemButtonEdit editor)
+			{
+				if (!e.Handled)
+					e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+				foreach (KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle> button in LayOutCellButtons(editor, e.CellBounds))
+				{
+					System.Drawing.Rectangle bounds = button.Value;
+					ControlPaint.DrawButton(e.Graphics, bounds, button.Key.Enabled ? ButtonState.Normal : ButtonState.Inactive);
+					if (button.Key.Image != null)
+						e.Graphics.DrawImage(button.Key.Image, bounds.X + (bounds.Width - button.Key.Image.Width) / 2, bounds.Y + (bounds.Height - button.Key.Image.Height) / 2, button.Key.Image.Width, button.Key.Image.Height);
+					else
+						TextRenderer.DrawText(e.Graphics, string.IsNullOrEmpty(button.Key.Caption) ? "..." : button.Key.Caption, Font, bounds, ForeColor);
+				}
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>The button editor (a plain one: the editors derived from it open their own) that a row's cell has, if any.</summary>
+		internal RepositoryItemButtonEdit GetCellButtonEditor(int rowIndex, GridColumn column)
+		{
+			RepositoryItem editor = (mainView as GridView)?.GetRowCellRepositoryItem(rowIndex, column);
+			return editor?.GetType() == typeof(RepositoryItemButtonEdit) ? (RepositoryItemButtonEdit)editor : null;
+		}
+
+		/// <summary>The places of a button editor's shown buttons in a cell: side by side at its right, sharing the cell where it
+		/// hides its text.</summary>
+		internal static List<KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle>> LayOutCellButtons(RepositoryItemButtonEdit editor, System.Drawing.Rectangle cell)
+		{
+			List<DevExpress.XtraEditors.Controls.EditorButton> shown = editor.Buttons.Where(b => b.Visible).ToList();
+			int width = editor.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor && shown.Count > 0 ? cell.Width / shown.Count : System.Math.Min(cell.Width, cell.Height);
+			return shown.Select((b, i) => new KeyValuePair<DevExpress.XtraEditors.Controls.EditorButton, System.Drawing.Rectangle>(b, new System.Drawing.Rectangle(cell.Right - (shown.Count - i) * width, cell.Y, width, cell.Height - 1))).ToList();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -433,8 +477,9 @@ namespace DevExpress.XtraGrid
 		/// <summary>
 		/// Opens a combo box over a cell of a column edited by an image combo box (where the view, the column and the
 		/// ShowingEditor handlers let it be edited), as the grid's in-place editor: it has the column's items and handlers, tells the column's
-		/// settings it is entered (they may fill its items anew) and drops its list down; the value chosen goes to the cell
-		/// once the handlers of the change ran (or as they post it), and the box closes.
+		/// settings it is entered and asks their QueryPopUp handlers (either may fill its items anew) before it drops its list down; a
+		/// double-click on it raises the settings' DoubleClick; the value chosen goes to the cell once the handlers of the change ran
+		/// (or as they post it, or close the editor), and the box closes.
 		/// </summary>
 		private void ShowComboEditor(int rowIndex, int columnIndex, GridColumn column)
 		{
@@ -466,6 +511,8 @@ namespace DevExpress.XtraGrid
 				editor.Properties.Items.AddRange(filled.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().ToArray());
 				filled.Clear();
 			}
+			// (The column's settings may fill the items for the cell anew, or refuse the list, before it drops down.)
+			bool popUp = settings.RaiseQueryPopUp(editor);
 			editor.RefreshItems();
 			editor.EditValue = editor.EditValue;
 			RepositoryItem editorSettings = ((DevExpress.XtraEditors.BaseEdit)editor).Properties;
@@ -477,7 +524,17 @@ namespace DevExpress.XtraGrid
 			};
 			editor.ComboBox.DropDownClosed += (sender, e) => BeginInvoke((Action)CloseComboEditor);
 			editor.Focus();
-			editor.ComboBox.DroppedDown = true;
+			// (A second click on the box within the double-click time of the click that opened it double-clicks the editor.)
+			int opened = Environment.TickCount;
+			editor.ComboBox.MouseDown += (sender, e) =>
+			{
+				if (e.Button != MouseButtons.Left || e.Clicks < 2 && Environment.TickCount - opened > SystemInformation.DoubleClickTime)
+					return;
+				editor.ComboBox.DroppedDown = false;
+				settings.RaiseDoubleClick(editor);
+			};
+			if (popUp)
+				editor.ComboBox.DroppedDown = true;
 		}
 
 		/// <summary>Writes the in-place combo box's value to its cell.</summary>
