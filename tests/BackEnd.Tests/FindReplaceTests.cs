@@ -165,5 +165,30 @@ namespace BackEnd.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void FindNextSelectsTheNextMatchInTheSqlDocument()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				IDocument document = ServiceManager.Documents.ActiveDocument;
+				try
+				{
+					((Devart.SytaTor.ScriptSupport.MySql.SqlDocument)document).Text = "SELECT 1 FROM items;\nDELETE FROM items;";
+					// Edit > Find, then the window's Find Next twice: the second match (any case) is the editor's selection.
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Find", "Standard"), null);
+					FindReplaceControl find = (FindReplaceControl)ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace).HostedControl;
+					find.FindWhat.Text = "ITEMS";
+					find.FindNextButton.PerformClick();
+					find.FindNextButton.PerformClick();
+					Assert.Equal(new TextSpan(new Point(12, 1), new Point(17, 1)), document.GetTextEditor().Selection);
+				}
+				finally
+				{
+					ServiceManager.Documents.CloseDocuments(new[] { document }, SaveOptions.NoSave);
+				}
+			});
+		}
 	}
 }

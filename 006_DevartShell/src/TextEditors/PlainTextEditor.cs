@@ -11,7 +11,7 @@ namespace Devart.Shell.TextEditors
 	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands and those whose
 	/// handlers are registered with it.
 	/// </summary>
-	public class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget, IClipboardUser
+	public partial class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget, IClipboardUser
 	{
 		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		private readonly MarkerList markers;
