@@ -421,6 +421,12 @@ namespace Devart.Shell.Studio
 				if (document == null)
 					return null;
 			}
+			else if ((document as Document)?.Window is IDocumentWindow window)
+			{
+				if (activate)
+					window.Show();
+				return window;
+			}
 			else if (activate)
 			{
 				ServiceManager.Documents.ActiveDocument = document;
