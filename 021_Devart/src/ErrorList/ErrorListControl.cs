@@ -364,6 +364,7 @@ namespace ErrorList
 		private void InitializeCommandHandlers()
 		{
 			RegisterCommandHandlers("Copy", "Standard", new CommandHandler(Copy), new CommandHandler(Copy_OnUpdate));
+			RegisterCommandHandlers("Copy", "ErrorList", new CommandHandler(Copy), new CommandHandler(Copy_OnUpdate));
 			RegisterCommandHandlers("GoToError", "ErrorList", new CommandHandler(GoToError), new CommandHandler(GoToError_OnUpdate));
 			RegisterCommandHandlers("WordWrap", "ErrorList", new CommandHandler(WordWrap), new CommandHandler(WordWrap_OnUpdate));
 			RegisterCommandHandlers("ClearAll", "ErrorList", new CommandHandler(ClearAll), new CommandHandler(ClearAll_OnUpdate));
