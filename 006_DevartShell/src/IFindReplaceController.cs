@@ -9,6 +9,8 @@ namespace Devart.Shell
 
 		FindReplaceOptions Options { get; set; }
 
+		string ReplaceWith { get; set; }
+
 		/// <summary>
 		/// The searchable control the search goes to: the one the user works in, else the one of the document active
 		/// last; null with none.

@@ -395,6 +395,8 @@ namespace BackEnd.Tests
 			public string Pattern { get; set; }
 
 			public FindReplaceOptions Options { get; set; }
+
+			public string ReplaceWith { get; set; }
 		}
 
 		private sealed class Matches : ISearchResultSet

@@ -7,7 +7,8 @@ namespace Devart.Shell.TextEditors
 {
 	/// <summary>
 	/// The editor as the find window's target: Find selects the next match after the selection, from the start again past
-	/// the last; FindAll lists every match with its line, and a listed match is selected again.
+	/// the last; FindAll lists every match with its line, and a listed match is selected again. An editor that is not read-only
+	/// replaces the selected match and finds the next, or every match.
 	/// </summary>
 	public partial class PlainTextEditor : ISearchable, ITextSearchProvider, ITargetSelection
 	{
@@ -15,7 +16,7 @@ namespace Devart.Shell.TextEditors
 
 		public FindReplaceOperations SupportedOperations
 		{
-			get { return FindReplaceOperations.Find | FindReplaceOperations.FindAll; }
+			get { return FindReplaceOperations.Find | FindReplaceOperations.FindAll | (ReadOnly ? FindReplaceOperations.None : FindReplaceOperations.Replace | FindReplaceOperations.ReplaceAll); }
 		}
 
 		/// <summary>
@@ -122,12 +123,29 @@ namespace Devart.Shell.TextEditors
 
 		public bool ReplaceCurrent(IFindReplaceParameters parameters)
 		{
-			return false;
+			if (ReadOnly || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
+				return false;
+			bool replaced = SelectionLength > 0 && IndexOf(parameters, SelectionStart) == SelectionStart && SelectionLength == parameters.Pattern.Length;
+			if (replaced)
+				SelectedText = parameters.ReplaceWith ?? string.Empty;
+			Find(parameters);
+			return replaced;
 		}
 
 		public int ReplaceAll(IFindReplaceParameters parameters, ISearchResultSet results)
 		{
-			return 0;
+			if (ReadOnly || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
+				return 0;
+			string replacement = parameters.ReplaceWith ?? string.Empty;
+			int count = 0;
+			for (int index = IndexOf(parameters, 0); index >= 0; index = IndexOf(parameters, index + replacement.Length))
+			{
+				Select(index, parameters.Pattern.Length);
+				SelectedText = replacement;
+				results?.Add(new TextSearchResult(this, index, replacement.Length));
+				count++;
+			}
+			return count;
 		}
 
 		public void GoToResult(ISearchResult result)

@@ -76,13 +76,14 @@ namespace ErrorList
 		}
 
 		/// <summary>
-		/// Hands the text to find and Match case to the controller.
+		/// Hands the text to find, Match case and the text to replace it with to the controller.
 		/// </summary>
 		private IFindReplaceController SetPattern()
 		{
 			IFindReplaceController controller = Controller;
 			controller.Pattern = FindWhat.Text;
 			controller.Options = MatchCase.Checked ? FindReplaceOptions.CaseSensitive : FindReplaceOptions.None;
+			controller.ReplaceWith = ReplaceWith.Text;
 			return controller;
 		}
 

@@ -24,6 +24,8 @@ namespace Devart.SytaTor.Shell
 
 		public FindReplaceOptions Options { get; set; }
 
+		public string ReplaceWith { get; set; }
+
 		public static void RegisterCommandHandlers(ICommandHandlerRegistrator commandTarget)
 		{
 			commandTarget.RegisterCommandHandlers("Find", "Standard", OnShowFindReplace, OnStatus);
