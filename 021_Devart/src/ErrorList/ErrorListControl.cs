@@ -116,6 +116,8 @@ namespace ErrorList
 			service.ErrorsChanged += new EventHandler<ErrorListEventArgs>(ErrorsChanged);
 			service.ErrorsRemoved += new EventHandler<ErrorListEventArgs>(ErrorsRemoved);
 
+			// The document active before the window opened is the current one until another is activated.
+			_currentDocument = ServiceManager.Documents?.ActiveDocument;
 			ErrorListService errorList = ServiceManager.ErrorList as ErrorListService;
 			if (errorList != null)
 			{
