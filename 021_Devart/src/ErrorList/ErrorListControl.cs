@@ -116,6 +116,8 @@ namespace ErrorList
 			service.ErrorsChanged += new EventHandler<ErrorListEventArgs>(ErrorsChanged);
 			service.ErrorsRemoved += new EventHandler<ErrorListEventArgs>(ErrorsRemoved);
 
+			// The document active before the window opened is the current one until another is activated.
+			_currentDocument = ServiceManager.Documents?.ActiveDocument;
 			ErrorListService errorList = ServiceManager.ErrorList as ErrorListService;
 			if (errorList != null)
 			{
@@ -364,6 +366,7 @@ namespace ErrorList
 		private void InitializeCommandHandlers()
 		{
 			RegisterCommandHandlers("Copy", "Standard", new CommandHandler(Copy), new CommandHandler(Copy_OnUpdate));
+			RegisterCommandHandlers("Copy", "ErrorList", new CommandHandler(Copy), new CommandHandler(Copy_OnUpdate));
 			RegisterCommandHandlers("GoToError", "ErrorList", new CommandHandler(GoToError), new CommandHandler(GoToError_OnUpdate));
 			RegisterCommandHandlers("WordWrap", "ErrorList", new CommandHandler(WordWrap), new CommandHandler(WordWrap_OnUpdate));
 			RegisterCommandHandlers("ClearAll", "ErrorList", new CommandHandler(ClearAll), new CommandHandler(ClearAll_OnUpdate));
