@@ -63,6 +63,15 @@ namespace BackEnd.Tests
 					Assert.Equal(3, grid.Rows.Count);
 					Assert.Equal("3 rows affected", Descriptions(grid)[2]);
 
+					// The Warnings button of its toolbar, pressed, hides the warnings; pressed again, shows them.
+					ToolStripButton warnings = (ToolStripButton)control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Prepend(c)).OfType<ToolStrip>().SelectMany(bar => bar.Items.Cast<ToolStripItem>()).Single(item => item.Name == "btWarnings");
+					Assert.True(warnings.Checked);
+					warnings.PerformClick();
+					Assert.Equal(new[] { "Unknown column 'a'", "3 rows affected" }, Descriptions(grid));
+					Assert.False(warnings.Checked);
+					warnings.PerformClick();
+					Assert.Equal(3, grid.Rows.Count);
+
 					errorList.RemoveErrors("b.sql");
 					Pump(600);
 					Assert.Equal(new[] { "Unknown column 'a'", "3 rows affected" }, Descriptions(grid));

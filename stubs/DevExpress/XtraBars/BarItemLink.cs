@@ -112,6 +112,19 @@ namespace DevExpress.XtraBars
 		public BarBaseButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
 		{
 		}
+
+		/// <summary>On a bar a button (shown pressed while it is down or checked), in a menu a menu item.</summary>
+		protected override ToolStripItem CreateToolStripItem() => Links.Owner is Bar ? new ToolStripButton() : base.CreateToolStripItem();
+
+		internal override void Update()
+		{
+			base.Update();
+			bool down = Item is BarCheckItem check ? check.Checked : ((BarBaseButtonItem)Item).Down;
+			if (ToolStripItem is ToolStripMenuItem menuItem)
+				menuItem.Checked = down;
+			else if (ToolStripItem is ToolStripButton button)
+				button.Checked = down;
+		}
 	}
 
 	public class BarButtonItemLink : BarBaseButtonItemLink
@@ -132,13 +145,6 @@ namespace DevExpress.XtraBars
 	{
 		public BarCheckItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject)
 		{
-		}
-
-		internal override void Update()
-		{
-			base.Update();
-			if (ToolStripItem is ToolStripMenuItem menuItem)
-				menuItem.Checked = ((BarCheckItem)Item).Checked;
 		}
 	}
 

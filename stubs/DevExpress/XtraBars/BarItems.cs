@@ -27,8 +27,27 @@ namespace DevExpress.XtraBars
 
 		public BarButtonStyle ButtonStyle { get; set; }
 
-		/// <summary>Whether a check-style button is pressed.</summary>
-		public bool Down { get; set; }
+		private bool down;
+
+		/// <summary>Whether a check-style button is pressed; its links show it checked.</summary>
+		public bool Down
+		{
+			get { return down; }
+			set
+			{
+				down = value;
+				foreach (BarItemLink link in Links)
+					link.Update();
+			}
+		}
+
+		/// <summary>A click on a check-style button presses it or lets it up, then raises ItemClick.</summary>
+		protected override void OnClick(BarItemLink link)
+		{
+			if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown)
+				Down = !Down;
+			base.OnClick(link);
+		}
 	}
 
 	public class BarButtonItem : BarBaseButtonItem
