@@ -27,7 +27,7 @@ namespace Devart.Shell
 			string path = fileName ?? saved.FileName;
 			if (options == SaveOptions.SaveAs)
 			{
-				using (SaveFileDialog dialog = new SaveFileDialog { FileName = path, Filter = string.Join("|", saved.GetFormatList()), OverwritePrompt = true })
+				using (SaveFileDialog dialog = new SaveFileDialog { FileName = path, Filter = string.Join("|", (saved as Common.Document.IPersistFileFormat)?.GetFormatList() ?? saved.GetFormatList()), OverwritePrompt = true })
 				{
 					if (dialog.ShowDialog(ServiceManager.MainWindow) != DialogResult.OK)
 						return false;

@@ -288,5 +288,52 @@ namespace BackEnd.Tests
 				File.Delete(file);
 			}
 		}
+
+		/// <summary>
+		/// File > Save As writes the active SQL document under the name the user types in the file dialog; typed without an
+		/// extension, the name takes the SQL files' one.
+		/// </summary>
+		[Fact]
+		public void FileSaveAsWritesTheSqlDocumentUnderTheNameTyped ()
+		{
+			string name = Path.Combine(Path.GetTempPath(), "studio-saveas-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+					ErrorList.TextDocument document = (ErrorList.TextDocument)ServiceManager.Documents.ActiveDocument;
+					document.Text = "SELECT 1;";
+					using (Timer user = new Timer { Interval = 200 })
+					{
+						// The user types the name into the dialog and presses Save.
+						user.Tick += (sender, e) =>
+						{
+							Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Text == "Save As" && form.Visible);
+							if (dialog == null)
+								return;
+							user.Stop();
+							List<Control> controls = Descendants(dialog).ToList();
+							controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
+							controls.OfType<Button>().Single(button => button.Text == "Save").PerformClick();
+						};
+						user.Start();
+						MenuItem(shell, "&File", "Save &As...").PerformClick();
+					}
+					Assert.Equal("SELECT 1;", File.ReadAllText(name + ".sql"));
+					Assert.Equal(Path.GetFileName(name) + ".sql", document.Name);
+					ServiceManager.Documents.CloseDocuments(new[] { (IDocument)document }, SaveOptions.NoSave);
+				});
+			}
+			finally
+			{
+				File.Delete(name + ".sql");
+			}
+		}
+
+		private static IEnumerable<Control> Descendants (Control control)
+		{
+			return control.Controls.Cast<Control>().SelectMany(child => Descendants(child).Prepend(child));
+		}
 	}
 }

@@ -70,12 +70,14 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The host's handlers: Open and New File open a document; Save writes the active document; Execute runs the active SQL document; Copy and Select All
+		/// The host's handlers: Open and New File open a document; Save and Save As write the active document, Save All each modified one; Execute runs the active SQL document; Copy and Select All
 		/// work on the focused control; the connection commands open the connection dialog.
 		/// </summary>
 		protected virtual void RegisterCommandHandlers ()
 		{
 			commandTarget.RegisterCommandHandlers("Save", "Standard", OnSave, OnSaveStatus);
+			commandTarget.RegisterCommandHandlers("SaveAs", "Standard", OnSave, OnSaveStatus);
+			commandTarget.RegisterCommandHandlers("SaveAll", "Standard", OnSaveAll, OnSaveStatus);
 			commandTarget.RegisterCommandHandlers("Open", "Standard", OnOpen, null);
 			commandTarget.RegisterCommandHandlers("NewFile", "Standard", OnNewFile, null);
 			commandTarget.RegisterCommandHandlers("Execute", "Standard", OnExecute, OnExecuteStatus);
@@ -161,11 +163,26 @@ namespace Devart.Shell.Studio
 			}
 		}
 
+		/// <summary>
+		/// Save writes the active document to its file (one without a file asks for it, as Save As does).
+		/// </summary>
 		private static void OnSave (ICommand command, ref CommandStatus status, object parameter)
 		{
 			IDocument document = ServiceManager.Documents?.ActiveDocument;
 			if (document != null)
-				ServiceManager.Documents.SaveDocument(document, document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null);
+				ServiceManager.Documents.SaveDocument(document, command.Name == "SaveAs" || document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null);
+		}
+
+		/// <summary>
+		/// Save All writes each modified document as Save does; a cancelled file dialog ends it.
+		/// </summary>
+		private static void OnSaveAll (ICommand command, ref CommandStatus status, object parameter)
+		{
+			foreach (IDocument document in ServiceManager.Documents.Where(document => document.Modified).ToList())
+			{
+				if (!ServiceManager.Documents.SaveDocument(document, document.IsNew || !Path.IsPathRooted(document.Moniker) ? SaveOptions.SaveAs : SaveOptions.Overrite, null))
+					return;
+			}
 		}
 
 		private static void OnSaveStatus (ICommand command, ref CommandStatus status, object parameter)
@@ -269,6 +286,8 @@ namespace Devart.Shell.Studio
 			commands.Add("Open", "Standard", "File", "&Open...", "Open a file", -1);
 			commands.Add("NewFile", "Standard", "File", "New &File...", "Make a new document", -1);
 			commands.Add("Save", "Standard", "File", "&Save", "Save the active document", -1);
+			commands.Add("SaveAs", "Standard", "File", "Save &As...", "Save the active document to another file", -1);
+			commands.Add("SaveAll", "Standard", "File", "Save A&ll", "Save the modified documents", -1);
 			commands.Add("Execute", "Standard", "SQL", "E&xecute", "Execute the script of the active SQL document", -1);
 			commands.Add("Copy", "Standard", "Edit", "&Copy", "Copy the selection", -1);
 			commands.Add("SelectAll", "Standard", "Edit", "Select &All", "Select all", -1);

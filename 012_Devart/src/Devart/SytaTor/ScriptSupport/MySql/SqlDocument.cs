@@ -41,6 +41,14 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
+		/// Save As offers SQL files (a name typed without an extension takes .sql).
+		/// </summary>
+		public override string[] GetFormatList()
+		{
+			return new[] { DbStringsRes.SqlFileFilter };
+		}
+
+		/// <summary>
 		/// The SQL text is the "Code" view, whose control is the editor.
 		/// </summary>
 		protected override string TextViewName
