@@ -5,7 +5,7 @@ namespace Devart.Shell
 {
 	/// <summary>
 	/// The window of a document: a form that shows one of the document's views at a time (the control the document makes
-	/// for it); its caption is the document's name, with "*" while the document is modified, brought up to date whenever the
+	/// for it); its caption is the document's name, with the unsaved changes indicator of Options > Tabs and Windows ("*") while the document is modified, brought up to date whenever the
 	/// loop is idle (a text editor marks its document modified without telling). F3 in it runs Find Next.
 	/// </summary>
 	internal sealed class DocumentWindow : Form, IDocumentWindow, IDocumentViewCollection
@@ -89,7 +89,7 @@ namespace Devart.Shell
 
 		public void OnDocumentStateChanged ()
 		{
-			string caption = Document.Name + (Document.Modified ? "*" : string.Empty);
+			string caption = Document.Name + (Document.Modified ? ServiceManager.Options.GetValue<char>("TabsAndWindows", "DirtyIndicator").ToString() : string.Empty);
 			if (Text != caption)
 				Text = caption;
 		}
