@@ -1,12 +1,13 @@
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Shell.Output;
 
 namespace ErrorList
 {
 	/// <summary>
-	/// The Output tool window: the read-only text written to the output.
+	/// The Output tool window: the read-only text written to the output, which Edit > Copy and Select All work on.
 	/// </summary>
 	internal class OutputControl : ToolWindowControl
 	{
@@ -17,6 +18,9 @@ namespace ErrorList
 		{
 			HelpKeyword = "Output";
 			Controls.Add(textBox);
+			RegisterCommandHandlers("Copy", "Standard", (ICommand command, ref CommandStatus status, object parameter) => textBox.Copy(), (ICommand command, ref CommandStatus status, object parameter) => command.Enabled = textBox.SelectionLength > 0);
+			// Select rather than SelectAll: under Mono SelectAll selects nothing in a text ending in a line break.
+			RegisterCommandHandlers("SelectAll", "Standard", (ICommand command, ref CommandStatus status, object parameter) => textBox.Select(0, textBox.TextLength), (ICommand command, ref CommandStatus status, object parameter) => command.Enabled = true);
 			if (output != null)
 			{
 				textBox.Text = output.Text;
