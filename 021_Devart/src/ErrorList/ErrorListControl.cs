@@ -135,8 +135,6 @@ namespace ErrorList
 				ServiceManager.Documents.DocumentClosed += new DocumentEventHandler(Documents_DocumentClosed);
 				ServiceManager.Documents.DocumentPropertyChanged += new PropertyChangedEventHandler(Documents_DocumentPropertyChanged);
 			}
-			// The window is made when first shown: the document activated before is the active one.
-			Windows_WindowActivated(ServiceManager.Windows.ActiveDocumentWindow);
 		}
 
 		protected override void Dispose(bool disposing)
