@@ -644,6 +644,10 @@ namespace BackEnd.Tests
 			{
 				DatabaseComparison comparison = (DatabaseComparison)Compare<ISchemaComparison>(container, connection);
 				comparison.Result.ComparisonObjects.Single(o => o.Name == "dropped").IncludeInScript = false;
+				comparison.Start();
+				SchemaComparisonObject refreshed = (SchemaComparisonObject)comparison.Result.ComparisonObjects.Single(o => o.Name == "dropped");
+				Assert.False(refreshed.IncludeInScript);
+				Assert.Equal(SyncActions.Nothing, refreshed.Operation);
 				ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)new Devart.SytaTor.Compare.UI.MySql.MySqlSchemaComparisonDocumentFactory().CreateDocument("Comparison1.scomp", new Devart.Shell.Common.Document.DocumentData());
 				Assert.True(document.IsNew);
 				document.Comparison = comparison;

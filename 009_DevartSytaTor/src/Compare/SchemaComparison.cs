@@ -28,6 +28,13 @@ namespace Devart.SytaTor.Compare
 
 		protected override IList<IComparisonObject> Compare()
 		{
+			// A run again (Refresh, compare after synchronization) keeps the objects the user left out of the script.
+			if (Result != null)
+			{
+				ExcludedObjects.Clear();
+				foreach (IComparisonObject obj in Result.ComparisonObjects.Where(o => o.CanIncludeInScript && !o.IncludeInScript))
+					ExcludedObjects.Add(obj.GetObjectFullName());
+			}
 			HashSet<string> types = new HashSet<string>(SupportedObjectTypes.Where(IsTypeCompared));
 			StringComparer names = TargetProvider.ServerInformation != null && TargetProvider.ServerInformation.IsDatabaseNameCaseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase;
 			List<SchemaObjectDefinition> source = SourceProvider.GetObjects().Where(o => types.Contains(o.ObjectType)).ToList();
@@ -68,6 +75,9 @@ namespace Devart.SytaTor.Compare
 			foreach (SchemaObjectDefinition obj in target.Where(o => targetByKey.ContainsKey(o.ObjectType + "\u0001" + o.Name) && !excluded.Contains(o.ObjectType + "\u0001" + o.Name)))
 				result.Add(new SchemaComparisonObject(null, obj));
 			ApplyExcludedObjects(result);
+			// An object left out shows no operation, as one the user unticks.
+			foreach (SchemaComparisonObject obj in result.OfType<SchemaComparisonObject>().Where(o => o.CanIncludeInScript && !o.IncludeInScript))
+				obj.Operation = SyncActions.Nothing;
 			lastCompared = DateTime.Now;
 			return result;
 		}
