@@ -863,10 +863,10 @@ namespace Devart.SytaTor.Compare
 			options.Load(key);
 
 			// The folder of the previously saved report path is reused, and the file name is
-			// always the document name. Without a saved path, the user's Personal folder is used.
+			// always the document name without its extension (the report's own is added). Without a saved path, the user's Personal folder is used.
 			string folderPath = !string.IsNullOrEmpty(options.FilePath) ?
 				Path.GetDirectoryName(options.FilePath) : Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			options.FilePath = Path.Combine(folderPath, Document.Name);
+			options.FilePath = Path.Combine(folderPath, CompareUtils.PrepareDocumentNameForReport(Document.Name));
 			SchemaComparisonReportForm reportForm = new SchemaComparisonReportForm(Container, options, Document, Comparison);
 
 			if (reportForm.ShowDialog() == DialogResult.OK)
