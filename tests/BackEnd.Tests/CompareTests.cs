@@ -488,6 +488,24 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A trigger taken without the new table it stands on (named unquoted, as written) brings the table in as a dependency.
+		/// </summary>
+		[Fact]
+		public void SynchronizationTakesTheNewTableATriggerNamesUnquoted()
+		{
+			string table = "CREATE TABLE `t_new` (\n  `id` int(11) NOT NULL\n)", trigger = "CREATE TRIGGER trg_new BEFORE INSERT ON t_new FOR EACH ROW SET NEW.id = 1";
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(new SchemaObjectDefinition("Table", "t_new", table, table), null) { IncludeInScript = false },
+				new SchemaComparisonObject(new SchemaObjectDefinition("Trigger", "trg_new", trigger, trigger), null),
+			};
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new SchemaComparisonOptions(), null, null);
+			synchronization.UpdateAdditionalDependencies();
+			Assert.Equal(new[] { "t_new" }, synchronization.GetAdditionalDependencies().Select(o => o.Name));
+		}
+
+		/// <summary>
 		/// With AppendTimestamp, as the synchronization wizard's output page sets it, the script goes to the named file
 		/// with the time before its extension, and Output names that file; without it, to the file as named.
 		/// </summary>

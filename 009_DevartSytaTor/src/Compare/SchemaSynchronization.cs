@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare
@@ -138,7 +139,7 @@ namespace Devart.SytaTor.Compare
 				{
 					foreach (SchemaComparisonObject needed in objects.Where(o => !o.IncludeInScript && o.State == ComparisonState.Source && o != obj))
 					{
-						if (obj.SourceText.IndexOf(Generator.QuoteIdentifier(needed.Name), StringComparison.OrdinalIgnoreCase) >= 0)
+						if (Names(obj.SourceText, needed.Name))
 						{
 							needed.IncludeInScript = true;
 							needed.IncludedAsDependency = true;
@@ -148,6 +149,14 @@ namespace Devart.SytaTor.Compare
 				}
 			}
 			while (added);
+		}
+
+		/// <summary>
+		/// Whether a definition names the object, quoted or not (a routine's, trigger's or event's text names its tables as written).
+		/// </summary>
+		private static bool Names(string text, string name)
+		{
+			return Regex.IsMatch(text, @"(?<![\w$])" + Regex.Escape(name) + @"(?![\w$])", RegexOptions.IgnoreCase);
 		}
 
 		public List<ISchemaComparisonObject> GetAdditionalDependencies()
@@ -212,7 +221,7 @@ namespace Devart.SytaTor.Compare
 				return reasons;
 			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o != comparisonObject && o.IncludeInScript && o.Source is IDbObject))
 			{
-				if (obj.SourceText.IndexOf(Generator.QuoteIdentifier(comparisonObject.Name), StringComparison.OrdinalIgnoreCase) >= 0)
+				if (Names(obj.SourceText, comparisonObject.Name))
 				{
 					IDbObject dependent = (IDbObject)obj.Source;
 					reasons[dependent] = new DependencyInfo(needed) { DbObject = dependent };
