@@ -77,7 +77,7 @@ namespace Devart.SytaTor
 
 		public static string SourceTargetControl_btCopySourceToTarget_Text
 		{
-			get { return ""; }
+			get { return "C&opy"; }
 		}
 
 		public static string SourceTargetControl_btCopySourceToTarget_ToolTip
@@ -87,7 +87,7 @@ namespace Devart.SytaTor
 
 		public static string SourceTargetControl_btCopyTargetToSource_Text
 		{
-			get { return ""; }
+			get { return "Cop&y"; }
 		}
 
 		public static string SourceTargetControl_btCopyTargetToSource_ToolTip
