@@ -25,7 +25,8 @@ namespace Devart.Shell
 			if (options == SaveOptions.DontSave)
 				return false;
 			string path = fileName ?? saved.FileName;
-			if (options == SaveOptions.SaveAs)
+			// A document with no file of its own yet is saved as the user chooses, as File > Save does.
+			if (options == SaveOptions.SaveAs || fileName == null && (saved.IsNew || !System.IO.Path.IsPathRooted(path)))
 			{
 				using (SaveFileDialog dialog = new SaveFileDialog { FileName = path, Filter = string.Join("|", saved.GetFormatList()), OverwritePrompt = true })
 				{
