@@ -183,7 +183,7 @@ namespace BackEnd.Tests
 			{
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
 				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
-					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)" })
+					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + Db + ".customers VALUES (7)" })
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				yK.U7D document = null;
 				try
@@ -209,6 +209,12 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "Table customers Add", "StaticData customers (Data) Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 					Assert.Equal("Add Static data customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
 					Assert.True(commitGrid.Height > 3 * commitGrid.Rows[0].Height, "list " + commitGrid.Height + " px high");
+					// The static data's row shows its rows in the compare pane: the database's, none in the working copy.
+					DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
+					commitView.FocusedRowHandle = 1;
+					CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
+					Assert.Equal("id" + Environment.NewLine + "7", pane.SourceText);
+					Assert.Equal(string.Empty, pane.TargetText);
 					// The lists have the room above the compare pane, which keeps the height the part's layout gives it.
 					DevExpress.XtraEditors.SplitContainerControl split = Descendants(window).OfType<DevExpress.XtraEditors.SplitContainerControl>().Single();
 					Assert.Equal(209, split.Height - split.SplitterDistance - split.SplitterWidth);
@@ -239,10 +245,8 @@ namespace BackEnd.Tests
 
 					// The selected row's two sides show in the compare pane: the database's table has the new column, the
 					// working copy's has not.
-					DevExpress.XtraGrid.Views.Grid.GridView commitView = (DevExpress.XtraGrid.Views.Grid.GridView)commitGrid.MainView;
 					commitView.FocusedRowHandle = -1;
 					commitView.FocusedRowHandle = commitRows().FindIndex(r => r.ObjectName == "orders");
-					CompareHostControl pane = Descendants(window).OfType<CompareHostControl>().Single();
 					Assert.Equal(VersionControlCompareMode.SchemaCompare, pane.Mode);
 					Assert.Contains("`total`", pane.SourceText);
 					Assert.DoesNotContain("`total`", pane.TargetText);

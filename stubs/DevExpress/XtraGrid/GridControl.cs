@@ -398,6 +398,13 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
+		/// <summary>The grid got the focus (a click, a tab or its view's Focus): its view tells of it.</summary>
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			(mainView as GridView)?.RaiseGotFocus();
+		}
+
 		/// <summary>A click in the grid focuses it (Mono's grid takes no focus from a click in a window that isn't active, such
 		/// as a popup).</summary>
 		protected override void OnMouseDown(MouseEventArgs e)

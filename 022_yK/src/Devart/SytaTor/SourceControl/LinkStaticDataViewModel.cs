@@ -8,7 +8,8 @@ namespace Devart.SytaTor.SourceControl
 {
 	/// <summary>
 	/// The static-data list of a linked database: its tables (a provider reads them), the ones whose rows go with the
-	/// link checked. Apply makes the checked tables that have a primary key the link's static data and saves the links.
+	/// link checked. Apply makes the checked tables that have a primary key the link's static data, saves the links and
+	/// tells of the changed link (its open document refreshes).
 	/// </summary>
 	public abstract class LinkStaticDataViewModel
 	{
@@ -59,6 +60,7 @@ namespace Devart.SytaTor.SourceControl
 		{
 			Link.LinkedData = Tables.Where(t => t.Linked && t.LinkedEnabled).Select(GetLinkedName).ToList();
 			(ServiceManager.Container.Resolve<ISourceControlService>() as yK.SourceControlService)?.SaveLinks();
+			ServiceManager.Events.GetEvent<yK.LinkChangedEvent>().Publish(new EventArgs<IDatabaseToVersionControlLink>(Link));
 		}
 
 		/// <summary>

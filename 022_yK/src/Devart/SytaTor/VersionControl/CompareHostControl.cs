@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
@@ -10,7 +12,7 @@ namespace Devart.SytaTor.VersionControl
 {
 	/// <summary>
 	/// The compare pane of the source-control document: the two sides' captions over the DDL of the selected row's two sides
-	/// (in the shell's text comparer when there is one, side by side otherwise), or its data comparison.
+	/// (in the shell's text comparer when there is one, side by side otherwise), or its static data's rows.
 	/// </summary>
 	internal class CompareHostControl : UserControl, ICommandTarget
 	{
@@ -126,12 +128,24 @@ namespace Devart.SytaTor.VersionControl
 		}
 
 		/// <summary>
-		/// The data rows of a table's static data with the captions of the kinds of difference.
+		/// The data rows of a table's static data, each side's (its columns, then a line a row) in the text panes with the
+		/// rows that differ marked; the parameters keep the captions of the kinds of difference.
 		/// </summary>
 		public void UpdateDataCompare(UpdateDataCompareParams parameters)
 		{
+			SetShowDifferences(true);
+			SetTexts(GetRowsText(parameters.ComparisonObject?.Source as TableRecords), GetRowsText(parameters.ComparisonObject?.Target as TableRecords), null);
 			Mode = VersionControlCompareMode.DataCompare;
 			DataCompare = parameters;
+		}
+
+		private static string GetRowsText(TableRecords records)
+		{
+			if (records == null || records.Rows.Count == 0)
+				return string.Empty;
+			return string.Join("\n", new[] { string.Join(", ", records.Columns) }.Concat(records.Rows.Select(row => string.Join(", ", row.Select(value =>
+				value == null || value is DBNull ? "NULL" : value is string text ? "'" + text.Replace("'", "''") + "'" : value is byte[] bytes ? "X'" + BitConverter.ToString(bytes).Replace("-", string.Empty) + "'"
+				: Convert.ToString(value, CultureInfo.InvariantCulture))))));
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object parameter)

@@ -13,8 +13,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>The height of the column header row; -1: as the font needs.</summary>
 		public int ColumnPanelRowHeight { get; set; } = -1;
 
-		/// <summary>The view's grid control got the focus through Focus.</summary>
+		/// <summary>The view's grid control got the focus.</summary>
 		public event EventHandler GotFocus;
+
+		internal void RaiseGotFocus()
+		{
+			GotFocus?.Invoke(this, EventArgs.Empty);
+		}
 
 		/// <summary>The column chooser is about to open.</summary>
 		public event EventHandler ShowCustomizationForm;
@@ -22,11 +27,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Raised to draw over a view that has no rows.</summary>
 		public event CustomDrawEventHandler CustomDrawEmptyForeground;
 
-		/// <summary>Focuses the view's grid control.</summary>
+		/// <summary>Focuses the view's grid control (which tells of it; a grid that can't take the focus, or has it, tells here).</summary>
 		public void Focus()
 		{
-			GridControl?.Focus();
-			GotFocus?.Invoke(this, EventArgs.Empty);
+			if (GridControl == null || GridControl.Focused || !GridControl.Focus())
+				RaiseGotFocus();
 		}
 
 		/// <summary>Selects the rows from the first cell's row to the last one's (the stand-in selects whole rows).</summary>
