@@ -337,6 +337,15 @@ namespace Devart.SytaTor.Compare
             // View elements
             cbSourceType.DataBindings.Add(nameof(cbSourceType.SelectedIndex), _model, nameof(_model.SourceTypeIndex), false, DataSourceUpdateMode.OnPropertyChanged);
             cbDestinationType.DataBindings.Add(nameof(cbDestinationType.SelectedIndex), _model, nameof(_model.DestinationTypeIndex), false, DataSourceUpdateMode.OnPropertyChanged);
+            // Mono's Windows Forms binding takes a value once and does not follow INotifyPropertyChanged: the bindings of a
+            // changed property read it again (the folder named after the chosen database, a browsed folder).
+            _model.PropertyChanged += (sender, e) =>
+            {
+                foreach (Control bound in new Control[] { this, edPath, chkCompress, chkDecrypt, chkIncludeData, lbDestinationPath, btScriptsFolderStructure, cbSourceType, cbDestinationType })
+                    foreach (Binding binding in bound.DataBindings)
+                        if (binding.BindingMemberInfo.BindingField == e.PropertyName)
+                            binding.ReadValue();
+            };
 
             // Sync View model
             _model.DefaultScriptFolderPath = Path.Combine(GetDefaultDirPath(), string.IsNullOrEmpty(_model.SafeDatabaseName) ? "scriptFolder" : _model.SafeDatabaseName);

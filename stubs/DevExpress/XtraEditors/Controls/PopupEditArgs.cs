@@ -12,17 +12,18 @@ namespace DevExpress.XtraEditors.Controls
 		HideTextEditor
 	}
 
+	/// <summary>A button's kind. Plus is 4: the link wizard's page names its new-repository button by that number.</summary>
 	public enum ButtonPredefines
 	{
 		Glyph,
 		Ellipsis,
 		Close,
 		Right,
-		Left,
+		Plus,
 		Up,
 		Down,
 		OK,
-		Plus,
+		Left,
 		Minus,
 		Redo,
 		Undo,

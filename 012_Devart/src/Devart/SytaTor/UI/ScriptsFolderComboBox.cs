@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 
@@ -16,6 +17,23 @@ namespace Devart.SytaTor.UI
 			Properties.Buttons.Add(new EditorButton(ButtonPredefines.DropDown));
 			Properties.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
 			Properties.Buttons.Add(new EditorButton(ButtonPredefines.Plus) { Visible = false });
+			Properties.ButtonClick += (sender, e) =>
+			{
+				if (e.Button.Kind == ButtonPredefines.Plus)
+					NewFolder();
+			};
+		}
+
+		/// <summary>
+		/// The new-folder button: the folder made (or picked) in the folder dialog becomes the one chosen.
+		/// </summary>
+		private void NewFolder()
+		{
+			using (FolderBrowserDialog dialog = new FolderBrowserDialog { ShowNewFolderButton = true, SelectedPath = ScriptsFolderPath ?? string.Empty })
+			{
+				if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+					Initialize(dialog.SelectedPath);
+			}
 		}
 
 		/// <summary>
