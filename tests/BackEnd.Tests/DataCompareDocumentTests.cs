@@ -88,6 +88,7 @@ namespace BackEnd.Tests
 					"CREATE TABLE " + target + ".items (id INT PRIMARY KEY, name VARCHAR(20), b BLOB, d DATETIME)",
 					"INSERT INTO " + source + ".items VALUES (1, 'same', 'x', '2024-03-05 06:07:08'), (2, 'changed', 'x', NULL), (3, 'source only', 'x', NULL)",
 					"INSERT INTO " + target + ".items VALUES (1, 'same', 'x', '2024-03-05 06:07:08'), (2, 'other', 'x', NULL), (4, 'target only', 'x', NULL)",
+					"CREATE TABLE " + source + ".leftout (id INT PRIMARY KEY)", "CREATE TABLE " + target + ".leftout (id INT PRIMARY KEY)", "INSERT INTO " + source + ".leftout VALUES (1)",
 				})
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				ComparisonDocument<DataComparisonObject> document = null;
@@ -96,6 +97,8 @@ namespace BackEnd.Tests
 					IDataComparison saved = container.Resolve<IDataComparison>();
 					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
 					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					// The document leaves a table out of the synchronization; reopened, it still does.
+					((DatabaseComparison)saved).ExcludedObjects.Add("leftout");
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
@@ -146,7 +149,7 @@ namespace BackEnd.Tests
 					// The filter commands show the tables with rows to synchronize, or those without; Selected the tables
 					// included in the synchronization, Unselected those left out, with the unmodified columns hidden too.
 					DevExpress.XtraGrid.Views.Grid.GridView tables = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
-					foreach ((string command, int shown) in new[] { ("ComparisonFilterEqual", 0), ("ComparisonFilterDifferent", 1), ("ComparisonFilterAll", 1), ("ComparisonFilterSelected", 1), ("ComparisonFilterAll", 1), ("HideUnmodifiedColumns", 1), ("ComparisonFilterAll", 1), ("ComparisonFilterUnSelected", 0), ("ComparisonFilterAll", 1), ("HideUnmodifiedColumns", 1) })
+					foreach ((string command, int shown) in new[] { ("ComparisonFilterEqual", 0), ("ComparisonFilterDifferent", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterUnSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2) })
 					{
 						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
 						Assert.Equal(shown, tables.RowCount);

@@ -25,7 +25,7 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Gives the other comparison this one's sides and a copy of its options.
+		/// Gives the other comparison this one's sides, a copy of its options and the objects its document left out.
 		/// </summary>
 		public void CopyTo(DatabaseComparison target)
 		{
@@ -34,6 +34,8 @@ namespace Devart.SytaTor.Compare
 			target.SourceToTargetDirection = SourceToTargetDirection;
 			target.Options = Options == null ? null : (IOptionGroup)Options.Clone();
 			Mapper.CopyTo(target.Mapper);
+			foreach (string name in ExcludedObjects)
+				target.ExcludedObjects.Add(name);
 		}
 	}
 }

@@ -292,6 +292,7 @@ namespace Devart.SytaTor.Compare
 				if (ExcludedObjects.Contains(obj.GetObjectFullName()))
 					obj.IncludeInScript = false;
 			}
+			ExcludedObjects.Clear();
 		}
 
 		public void Dispose()
