@@ -419,6 +419,13 @@ namespace DevExpress.XtraGrid
 				ShowComboEditor(e.RowIndex, e.ColumnIndex, comboColumn);
 				return;
 			}
+			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn ownColumn && ownColumn.ColumnEdit is RepositoryItemComboBox own
+				&& !(own is RepositoryItemImageComboBox) && own.ShowDropDown == DevExpress.XtraEditors.Controls.ShowDropDown.SingleClick && typeof(DevExpress.XtraEditors.ComboBoxEdit).IsAssignableFrom(own.EditorType ?? typeof(object)))
+			{
+				base.OnCellMouseClick(e);
+				ShowOwnComboEditor(e.RowIndex, e.ColumnIndex, ownColumn, own);
+				return;
+			}
 			// (Only a view that opens its editors on a click edits text in place: the others keep their cells as they were.)
 			EditorShowMode? showMode = (mainView as GridView)?.OptionsBehavior.EditorShowMode;
 			if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewTextBoxColumn && Columns[e.ColumnIndex].Tag is GridColumn textColumn && textColumn.ColumnEdit == null
@@ -535,6 +542,41 @@ namespace DevExpress.XtraGrid
 			};
 			if (popUp)
 				editor.ComboBox.DroppedDown = true;
+		}
+
+		/// <summary>
+		/// Opens the combo box editor a column's settings register (a program's own, which fills its list as it drops down)
+		/// over a cell, where the view, the column and the ShowingEditor handlers let it be edited: it takes the column's
+		/// handlers and the cell's value and drops its list down; once a value is chosen (its handlers write it) or the list
+		/// closes, it closes and the row is drawn anew.
+		/// </summary>
+		private void ShowOwnComboEditor(int rowIndex, int columnIndex, GridColumn column, RepositoryItemComboBox settings)
+		{
+			GridView view = mainView as GridView;
+			if (view == null || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+				return;
+			view.FocusedRowHandle = rowIndex;
+			view.FocusedColumn = column;
+			if (!view.RaiseShowingEditor())
+				return;
+			CloseComboEditor();
+			DevExpress.XtraEditors.ComboBoxEdit editor = (DevExpress.XtraEditors.ComboBoxEdit)Activator.CreateInstance(settings.EditorType, true);
+			editor.Properties.Assign(settings);
+			editor.Properties.TextEditStyle = settings.TextEditStyle;
+			editor.EditValue = view.GetRowCellValue(rowIndex, column);
+			comboEditor = editor;
+			comboRow = rowIndex;
+			comboEditorColumn = column;
+			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
+			Controls.Add(editor);
+			editor.Properties.EditValueChanged += (sender, e) => BeginInvoke((Action)(() =>
+			{
+				CloseComboEditor();
+				view.RefreshRow(rowIndex);
+			}));
+			editor.ComboBox.DropDownClosed += (sender, e) => BeginInvoke((Action)CloseComboEditor);
+			editor.Focus();
+			editor.ComboBox.DroppedDown = true;
 		}
 
 		/// <summary>Writes the in-place combo box's value to its cell.</summary>

@@ -37,6 +37,9 @@ namespace DevExpress.XtraEditors.Repository
 			get { return null; }
 		}
 
+		/// <summary>The editor type these settings' registration names (a grid's in-place editor of its column); null for none.</summary>
+		internal System.Type EditorType => EditorClassInfo?.EditorType;
+
 		/// <summary>The text a cell of these settings shows: its editor class's view info's where it has one.</summary>
 		public override string GetDisplayText(object editValue)
 		{
