@@ -5,9 +5,9 @@ namespace Devart.Shell
 	public static class DocumentServiceSaveExtensions
 	{
 		/// <summary>
-		/// Saves the document to fileName (null: its own file); SaveAs lets the user choose the file first. A document with
-		/// file formats of its own writes itself (not as a copy: it takes the file's name). False when the document declined
-		/// (OnSaving), the user cancelled, or the document can't be saved.
+		/// Saves the document to fileName (null: its own file); SaveAs, or a document with no file of its own yet, lets the
+		/// user choose the file first. A document with file formats of its own writes itself (not as a copy: it takes the
+		/// file's name). False when the document declined (OnSaving), the user cancelled, or the document can't be saved.
 		/// </summary>
 		public static bool SaveDocument(this IDocumentService service, IDocument document, SaveOptions options, string fileName)
 		{
@@ -25,9 +25,9 @@ namespace Devart.Shell
 			if (options == SaveOptions.DontSave)
 				return false;
 			string path = fileName ?? saved.FileName;
-			if (options == SaveOptions.SaveAs)
+			if (options == SaveOptions.SaveAs || fileName == null && (saved.IsNew || !System.IO.Path.IsPathRooted(path ?? string.Empty)))
 			{
-				using (SaveFileDialog dialog = new SaveFileDialog { FileName = path, Filter = string.Join("|", saved.GetFormatList()), OverwritePrompt = true })
+				using (SaveFileDialog dialog = new SaveFileDialog { FileName = path, Filter = string.Join("|", (saved as Common.Document.IPersistFileFormat)?.GetFormatList() ?? saved.GetFormatList()), OverwritePrompt = true })
 				{
 					if (dialog.ShowDialog(ServiceManager.MainWindow) != DialogResult.OK)
 						return false;
