@@ -72,6 +72,9 @@ namespace BackEnd.Tests
 			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.html", SearchOption.AllDirectories).Select(File.ReadAllText)));
 			// The dependencies the definitions name: the view, the procedure and the trigger depend on the table.
 			Assert.Equal("customers", Panel("active_customers.html", "DependsOn"));
+			// A routine's and a trigger's definer.
+			foreach (string page in new[] { "add_customer.html", "customers_bi.html" })
+				Assert.Matches("<td>Definer</td><td>root@[^<]+</td>", System.Text.RegularExpressions.Regex.Replace(Page(page), "<(?!/?td>)[^>]*>", ""));
 			Assert.Equal("active_customers add_customer customers_bi orders", Panel("customers.html", "UsedBy"));
 			// A foreign key is a dependency; a column's row holds its cells under the headers (name, data type, length, precision, scale).
 			Assert.Equal("customers", Panel("orders.html", "DependsOn"));
@@ -236,12 +239,14 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A project's connections are the ones this run already has: a command line has none, so a project alone names
-		/// no connection to document.
+		/// A project (/projfile, as Save Command Line writes it) is documented on the connection it names, made from its
+		/// connection string.
 		/// </summary>
 		[Fact]
-		public void AProjectWhoseConnectionThisRunLacksEndsWithItsExitCode ()
+		public void AProjectIsDocumentedOnTheConnectionItNames ()
 		{
+			if (ConnectionString == null)
+				return;
 			Directory.CreateDirectory(folder);
 			string project = Path.Combine(folder, "shop.ddoc");
 			Devart.SytaTor.Documenter.Serialization.SerializationModel model = new Devart.SytaTor.Documenter.Serialization.SerializationModel
@@ -251,13 +256,13 @@ namespace BackEnd.Tests
 			};
 			model.Settings.Servers = new System.Collections.Generic.List<Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel>
 			{
-				new Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel { Provider = Devart.SytaTor.Constants.MySqlProviderId, ConnectionString = "Server=127.0.0.1;Port=1;User Id=root", ConnectionName = "shop" }
+				new Devart.SytaTor.Documenter.Serialization.ConnectionSerializationModel { Provider = Devart.SytaTor.Constants.MySqlProviderId, ConnectionString = ConnectionString, ConnectionName = "shop" }
 			};
 			using (StreamWriter writer = new StreamWriter(project))
 				new System.Xml.Serialization.XmlSerializer(model.GetType()).Serialize(writer, model);
-			ShellHost.Run run = ShellHost.Start("Ent", "/document", "/projfile:" + project);
-			Assert.True(run.ExitCode == 40, run.ExitCode + run.Output + run.Error);
-			Assert.Contains("shop.ddoc", run.Error);
+			ShellHost.Run run = ShellHost.Start("Ent", "/document", "/projfile:" + project, "/database:" + Database, "/documentformat:markdown", "/outputfile:" + Path.Combine(folder, "doc"));
+			Assert.True(run.ExitCode == 0, run.ExitCode + run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace ServerReaders
 {
 	/// <summary>
 	/// The database's procedures or functions (information_schema.routines) with their access, security,
-	/// language, dates, comment and, for a function, its return type.
+	/// language, dates, comment, definer and, for a function, its return type.
 	/// </summary>
 	internal class RoutinesReader : ServerReaderBase
 	{
@@ -23,7 +23,7 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT r.routine_name, r.sql_data_access, r.security_type, r.is_deterministic, r.external_language, r.sql_mode, r.created, r.last_altered, r.routine_comment
+			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT r.routine_name, r.sql_data_access, r.security_type, r.is_deterministic, r.external_language, r.sql_mode, r.created, r.last_altered, r.routine_comment, r.definer
 FROM information_schema.routines r
 WHERE r.routine_schema #if(collation)#COLLATE #collation# #endif#= @database AND r.routine_type = '{0}'
 ORDER BY r.routine_name", ServerInfo), routineType == DbObjectType.Function ? "FUNCTION" : "PROCEDURE");
@@ -44,6 +44,7 @@ ORDER BY r.routine_name", ServerInfo), routineType == DbObjectType.Function ? "F
 			routine.CreateDate = GetValue<System.DateTime>(reader, "created");
 			routine.ModifyDate = GetValue<System.DateTime>(reader, "last_altered");
 			routine.Comment = GetValue<string>(reader, "routine_comment");
+			routine.Owner = ReadReference(DbObjectType.User, DbObjectReferenceType.Default, reader, "definer");
 			routine.RootUID = database.UID;
 			routine.ParentUID = database.UID;
 			routine.Parent = GetReference(database.Name, DbObjectType.Database, DbObjectReferenceType.Default);

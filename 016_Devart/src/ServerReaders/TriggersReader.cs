@@ -8,7 +8,7 @@ using Devart.SytaTor.Repository;
 namespace ServerReaders
 {
 	/// <summary>
-	/// The database's triggers (information_schema.triggers) with their timing, event and neighbours in the
+	/// The database's triggers (information_schema.triggers) with their timing, event, definer and neighbours in the
 	/// firing order; each refers to its table, and a table read before lists it among its triggers.
 	/// </summary>
 	internal class TriggersReader : ServerReaderBase
@@ -20,7 +20,7 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT t.trigger_name, t.event_object_table, t.action_timing, t.event_manipulation, t.sql_mode, t.created,
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT t.trigger_name, t.event_object_table, t.action_timing, t.event_manipulation, t.sql_mode, t.created, t.definer,
   p.trigger_name AS precedes_trigger_name, f.trigger_name AS follows_trigger_name
 FROM information_schema.triggers t
   LEFT JOIN information_schema.triggers p ON t.event_object_schema = p.event_object_schema AND t.event_object_table = p.event_object_table
@@ -43,6 +43,7 @@ ORDER BY t.trigger_name", ServerInfo);
 			};
 			trigger.Precedes = ReadReference(DbObjectType.Trigger, DbObjectReferenceType.SimpleReferenced, reader, "precedes_trigger_name");
 			trigger.Follows = ReadReference(DbObjectType.Trigger, DbObjectReferenceType.SimpleReferenced, reader, "follows_trigger_name");
+			trigger.Owner = ReadReference(DbObjectType.User, DbObjectReferenceType.Default, reader, "definer");
 			trigger.RootUID = database.UID;
 			trigger.ParentUID = database.UID;
 			trigger.Parent = GetReference(database.Name, DbObjectType.Database, DbObjectReferenceType.Default);

@@ -13,9 +13,9 @@ namespace Devart.SytaTor.Documenter
         SkipConnection = 2,
 
         /// <summary>
-        /// Asks nothing and adds nothing (the command line): the project's connections that exist
-        /// are used.
+        /// Asks nothing (the command line): a connection the project names is made from its
+        /// connection string, as CreateNewConnection does.
         /// </summary>
-        DatabaseFileSystemCode = 3
+        DatabaseFileSystemCode = CreateNewConnection
     }
 }
