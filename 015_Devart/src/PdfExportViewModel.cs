@@ -79,9 +79,10 @@ internal class PdfExportViewModel : ViewModelBase
     public void Apply()
     {
         options.FileFormat = FileFormat.Pdf;
-        // Trimming happens before the extension change, so "report.txt " becomes "report.pdf" and
-        // a bare "report" becomes "report.pdf".
-        options.FileName = Path.ChangeExtension(fileName.Trim(), ".pdf");
+        // The name is kept without its extension (the overwrite check adds ".pdf" too): "report"
+        // becomes "report.pdf", and a name with dots ("root@127.0.0.1:3306") keeps them.
+        string name = fileName.Trim();
+        options.FileName = name.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) ? name : name + ".pdf";
         Generator.NotifyChanges();
     }
 

@@ -71,7 +71,7 @@ namespace Devart.SytaTor.Documenter.Html
             writer.WriteAttribute("marginheight", margin.ToString());
             writer.WriteAttribute("frameborder", "0");
             writer.WriteAttribute("name", name);
-
+            writer.Write(HtmlTextWriter.TagRightChar);
             writer.WriteEndTag("frame");
             writer.WriteLine();
         }
