@@ -129,7 +129,8 @@ namespace EvoPdf
 
 		/// <summary>
 		/// Lays the element's text out from the top of the page at the page's width (the HTML
-		/// viewer width is scaled onto it), moving on to new pages as each fills.
+		/// viewer width is scaled onto it), moving on to new pages as each fills. A table's cells
+		/// stand in columns (LayOutTable).
 		/// </summary>
 		internal void LayOut(PdfPage page, HtmlToPdfElement element)
 		{
@@ -140,13 +141,29 @@ namespace EvoPdf
 			float y = page.Margins.Top + element.Y;
 			float x = left;
 			float lineHeight = 0f;
-			Dictionary<string, string> noAttributes = new Dictionary<string, string>();
-			foreach (HtmlWord word in HtmlTextReader.Read(element.GetHtml()))
+			List<HtmlWord> words = HtmlTextReader.Read(element.GetHtml());
+			for (int i = 0; i < words.Count; i++)
 			{
+				HtmlWord word = words[i];
+				if (word.Table != 0)
+				{
+					int end = words.FindIndex(i, w => w.Table != word.Table);
+					end = end < 0 ? words.Count : end;
+					y += lineHeight;
+					page = LayOutTable(page, element, words.GetRange(i, end - i), left, right, bottom, scale, ref y);
+					x = left;
+					lineHeight = 0f;
+					i = end - 1;
+					continue;
+				}
 				float size = Math.Max(5f, BaseFontSize * scale * word.SizeFactor);
 				XFont font = CreateFont(size, word.Bold);
 				float width = (float)measure.MeasureString(word.Text + " ", font).Width;
 				float height = size * 1.35f;
+				if (word.Glued && x > left)
+				{
+					x -= (float)measure.MeasureString(" ", font).Width;
+				}
 				if (word.NewLine || x + width > right && x > left)
 				{
 					y += lineHeight == 0f && word.NewLine ? 0f : (lineHeight == 0f ? height : lineHeight);
@@ -155,19 +172,94 @@ namespace EvoPdf
 				}
 				if (y + height > bottom && y > page.Margins.Top)
 				{
-					PdfPage next = page.CreateNext();
-					pages.Insert(pages.IndexOf(page) + 1, next);
-					page = next;
+					page = NextPage(page);
 					y = page.Margins.Top;
 				}
-				page.Runs.Add(new TextRun { Text = word.Text, X = x, Y = y, Size = size, Bold = word.Bold });
-				if (!string.IsNullOrEmpty(word.Href) && word.Text.Trim().Length > 0)
-				{
-					noAttributes["href"] = word.Href;
-					element.HtmlElementsMappingOptions.HtmlElementsMappingResult.Add(new HtmlElementMapping(noAttributes, new[] { new PdfRectangle(page, new RectangleF(x, y, width, height)) }));
-				}
+				Place(page, element, word, x, y, width, size);
 				x += width;
 				lineHeight = Math.Max(lineHeight, height);
+			}
+		}
+
+		/// <summary>
+		/// Lays a table's words out row by row, each cell in a column as wide as its widest text
+		/// (the columns shrunk together where the table is wider than the page, their text wrapped
+		/// within them); a row that would cross the page's bottom starts the next page.
+		/// </summary>
+		private PdfPage LayOutTable(PdfPage page, HtmlToPdfElement element, List<HtmlWord> words, float left, float right, float bottom, float scale, ref float y)
+		{
+			float gap = 8f * scale;
+			int columns = words.Max(w => w.Column) + 1;
+			float[] natural = new float[columns], widest = new float[columns];
+			foreach (IGrouping<int, HtmlWord> cell in words.GroupBy(w => w.Row * columns + w.Column))
+			{
+				float[] widths = cell.Select(w => (float)measure.MeasureString(w.Text + " ", CreateFont(Math.Max(5f, BaseFontSize * scale * w.SizeFactor), w.Bold)).Width).ToArray();
+				int column = cell.First().Column;
+				natural[column] = Math.Max(natural[column], widths.Sum() + gap);
+				widest[column] = Math.Max(widest[column], widths.Max() + gap);
+			}
+			float room = right - left, extra = natural.Sum() - widest.Sum();
+			float[] columnWidths = natural.Select((n, c) => natural.Sum() <= room ? n
+				: widest.Sum() >= room ? widest[c] * room / widest.Sum() : widest[c] + (n - widest[c]) * (room - widest.Sum()) / extra).ToArray();
+			foreach (IGrouping<int, HtmlWord> row in words.GroupBy(w => w.Row))
+			{
+				List<Tuple<HtmlWord, float, float, float, float>> placed = new List<Tuple<HtmlWord, float, float, float, float>>();
+				float rowHeight = 0f;
+				foreach (IGrouping<int, HtmlWord> cell in row.GroupBy(w => w.Column))
+				{
+					float cellLeft = left + columnWidths.Take(cell.Key).Sum(), cellRight = cellLeft + columnWidths[cell.Key] - gap;
+					float x = cellLeft, top = 0f, lineHeight = 0f;
+					foreach (HtmlWord word in cell)
+					{
+						float size = Math.Max(5f, BaseFontSize * scale * word.SizeFactor);
+						XFont font = CreateFont(size, word.Bold);
+						float width = (float)measure.MeasureString(word.Text + " ", font).Width;
+						if (word.Glued && x > cellLeft)
+						{
+							x -= (float)measure.MeasureString(" ", font).Width;
+						}
+						if (x + width > cellRight + gap && x > cellLeft)
+						{
+							top += lineHeight;
+							x = cellLeft;
+						}
+						placed.Add(Tuple.Create(word, x, top, width, size));
+						x += width;
+						lineHeight = Math.Max(lineHeight, size * 1.35f);
+					}
+					rowHeight = Math.Max(rowHeight, top + lineHeight);
+				}
+				if (y + rowHeight > bottom && y > page.Margins.Top)
+				{
+					page = NextPage(page);
+					y = page.Margins.Top;
+				}
+				foreach (Tuple<HtmlWord, float, float, float, float> run in placed)
+				{
+					Place(page, element, run.Item1, run.Item2, y + run.Item3, run.Item4, run.Item5);
+				}
+				y += rowHeight;
+			}
+			return page;
+		}
+
+		private PdfPage NextPage(PdfPage page)
+		{
+			PdfPage next = page.CreateNext();
+			pages.Insert(pages.IndexOf(page) + 1, next);
+			return next;
+		}
+
+		/// <summary>
+		/// The word's text at (x, y) on the page; a word of a link maps the link (href) to where it landed.
+		/// </summary>
+		private static void Place(PdfPage page, HtmlToPdfElement element, HtmlWord word, float x, float y, float width, float size)
+		{
+			page.Runs.Add(new TextRun { Text = word.Text, X = x, Y = y, Size = size, Bold = word.Bold });
+			if (!string.IsNullOrEmpty(word.Href) && word.Text.Trim().Length > 0)
+			{
+				Dictionary<string, string> attributes = new Dictionary<string, string> { { "href", word.Href } };
+				element.HtmlElementsMappingOptions.HtmlElementsMappingResult.Add(new HtmlElementMapping(attributes, new[] { new PdfRectangle(page, new RectangleF(x, y, width, size * 1.35f)) }));
 			}
 		}
 

@@ -26,6 +26,8 @@ namespace EvoPdf
 			float size = 1f;
 			string href = null;
 			bool newLine = true;
+			bool spaced = true;
+			int tables = 0, table = 0, row = -1, column = -1;
 			foreach (Match match in Token.Matches(html ?? string.Empty))
 			{
 				if (match.Value.StartsWith("<!", StringComparison.Ordinal))
@@ -44,7 +46,23 @@ namespace EvoPdf
 					if (tag == "td" || tag == "th")
 					{
 						cells = Math.Max(0, cells + (closing ? -1 : 1));
+						column += closing || tables != 1 ? 0 : 1;
 					}
+					else if (tag == "table")
+					{
+						tables = Math.Max(0, tables + (closing ? -1 : 1));
+						if (!closing && tables == 1)
+						{
+							table++;
+							row = -1;
+						}
+					}
+					else if (tag == "tr" && !closing && tables == 1)
+					{
+						row++;
+						column = -1;
+					}
+					spaced |= Blocks.Contains(tag) || tag == "td" || tag == "th";
 					// A block inside a table cell stays in the cell's row.
 					if (Blocks.Contains(tag) && (cells == 0 || tag == "tr" || tag == "table"))
 					{
@@ -71,10 +89,6 @@ namespace EvoPdf
 							}
 						}
 					}
-					else if ((tag == "td" || tag == "th") && closing)
-					{
-						words.Add(new HtmlWord { Text = " ", NewLine = false });
-					}
 					bold = Math.Max(0, bold);
 					continue;
 				}
@@ -83,11 +97,15 @@ namespace EvoPdf
 					continue;
 				}
 				string text = HttpUtility.HtmlDecode(match.Value);
+				bool glued = !spaced && !char.IsWhiteSpace(text[0]);
 				foreach (string part in text.Split(new[] { ' ', '\t', '\r', '\n', '\u00a0' }, StringSplitOptions.RemoveEmptyEntries))
 				{
-					words.Add(new HtmlWord { Text = part, Href = href, Bold = bold > 0, SizeFactor = size, NewLine = newLine });
+					words.Add(new HtmlWord { Text = part, Href = href, Bold = bold > 0, SizeFactor = size, NewLine = newLine, Glued = glued && !newLine,
+						Table = tables > 0 ? table : 0, Row = Math.Max(0, row), Column = Math.Max(0, column) });
 					newLine = false;
+					glued = false;
 				}
+				spaced = char.IsWhiteSpace(text[text.Length - 1]);
 			}
 			return words;
 		}

@@ -12,7 +12,7 @@ namespace EvoPdf
 	{
 		private readonly string url;
 
-		private readonly string html;
+		private string html;
 
 		public HtmlToPdfElement(string url)
 		{
@@ -57,11 +57,8 @@ namespace EvoPdf
 
 		internal string GetHtml()
 		{
-			if (html != null)
-			{
-				return html;
-			}
-			return File.Exists(url) ? File.ReadAllText(url) : string.Empty;
+			// A page is read once, when first converted (its file may be gone by the time the document is saved).
+			return html ?? (html = File.Exists(url) ? File.ReadAllText(url) : string.Empty);
 		}
 	}
 }

@@ -14,5 +14,15 @@ namespace EvoPdf
 
 		/// <summary>True for the first word of a line (a new block or row).</summary>
 		public bool NewLine;
+
+		/// <summary>True for a word written against the one before it (no white space between: "int(11)").</summary>
+		public bool Glued;
+
+		/// <summary>The outermost table the word is in (from 1; 0 for none), its row and its cell's column there.</summary>
+		public int Table;
+
+		public int Row;
+
+		public int Column;
 	}
 }

@@ -17,6 +17,7 @@ namespace EvoPdf
 
 		public void AddElement(HtmlToPdfElement element)
 		{
+			element.GetHtml();
 			Elements.Add(element);
 		}
 	}
