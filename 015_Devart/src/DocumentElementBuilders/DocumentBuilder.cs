@@ -142,7 +142,7 @@ namespace DocumentElementBuilders
 
 			var b = new HeadingBuilder();
 			b.Resolver = GetStyleSheet();
-			b.Title = string.Format("<a name=\"#{0}\"></a>{1}", Devart.SytaTor.DocumenterSR.Properties, Devart.SytaTor.DocumenterSR.Properties);
+			b.Title = string.Format("<a name=\"{0}\"></a>{1}", Devart.SytaTor.DocumenterSR.Properties, Devart.SytaTor.DocumenterSR.Properties);
 			b.Body = builder;
 
 			return b;
@@ -318,8 +318,8 @@ namespace DocumentElementBuilders
 			var sectionBuilder = new HeadingBuilder();
 			sectionBuilder.Resolver = GetStyleSheet();
 			// For example, Name "Columns" with DisplayName "Columns" gives <a
-			// name="#Columns"></a>Columns.
-			sectionBuilder.Title = string.Format("<a name=\"#{0}\"></a>{1}", property.Name, property.DisplayName);
+			// name="Columns"></a>Columns, the anchor of a link to "#Columns".
+			sectionBuilder.Title = string.Format("<a name=\"{0}\"></a>{1}", property.Name, property.DisplayName);
 			sectionBuilder.Anchor = content;
 			sectionBuilder.Body = builder;
 

@@ -39,7 +39,7 @@ namespace ResourceUrls
         public string ResolveUrl(ResourceType resourceType, string uid)
         {
             // Ref and any unlisted type get no folder segment. For example, base "doc" with Image
-            // and "a.png" gives "doc/images/a.png", and Ref with "x.html" gives "doc/x.html".
+            // and "a.png" gives "doc/Images/a.png" (the folder the assets and a custom logo are copied to), and Ref with "x.html" gives "doc/x.html".
             string foldername = string.Empty;
             switch (resourceType)
             {
@@ -50,7 +50,7 @@ namespace ResourceUrls
                     foldername = "styles";
                     break;
                 case ResourceType.Image:
-                    foldername = "images";
+                    foldername = "Images";
                     break;
                 case ResourceType.Ref:
                     break;
