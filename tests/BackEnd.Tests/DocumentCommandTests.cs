@@ -164,6 +164,11 @@ namespace BackEnd.Tests
 			ShellHost.Run run = Document("markdown", folder);
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));			Assert.Contains("|total|decimal||10|2|", File.ReadAllText(Directory.GetFiles(folder, "orders.md", SearchOption.AllDirectories).Single()));
+			// A link to another folder's page and a key's link to its section (the section's anchor).
+			string customers = File.ReadAllText(Directory.GetFiles(folder, "customers.md", SearchOption.AllDirectories).Single());
+			Assert.Contains("](../Views/active_customers.md)", customers);
+			Assert.Contains("](#Indexes)", customers);
+			Assert.Contains("<a name=\"Indexes\"></a>", customers);
 		}
 
 		/// <summary>

@@ -228,7 +228,7 @@ namespace DocumentationGenerator
                 // A collection, or an object that owns collections, gets its own folder. For
                 // example, "Tables" owned by server "srv1" directly under Root becomes
                 // "srv1/Tables/Tables.md".
-                pathBuilder.Append(DocumentationUtils.SanitizeName(model.Name) + Path.AltDirectorySeparatorChar);
+                pathBuilder.Append(DocumentationUtils.SanitizeName(model.Name) + '/');
             }
 
             // Walks owners up to the object of type "Root", so every model's owner chain must
@@ -236,7 +236,7 @@ namespace DocumentationGenerator
             // folder first.
             for (var parent = model.Owner; parent.ObjectType != "Root"; parent = parent.Owner)
             {
-                pathBuilder.Insert(0, DocumentationUtils.SanitizeName(parent.Name) + Path.AltDirectorySeparatorChar);
+                pathBuilder.Insert(0, DocumentationUtils.SanitizeName(parent.Name) + '/');
             }
 
             pathBuilder.Append(DocumentationUtils.SanitizeName(model.Name) + ".md");
@@ -335,7 +335,7 @@ namespace DocumentationGenerator
         private StreamWriter CreateFile(DocModel itemModel, string basePath)
         {
             string filename = PathResolver.BuildLabel(itemModel, false);
-            string[] parsedFilename = filename.Split(Path.AltDirectorySeparatorChar);
+            string[] parsedFilename = filename.Split('/');
 
             var path = basePath;
             // Every segment except the last is a folder, created on demand; the last is the file

@@ -23,7 +23,7 @@ namespace PathResolution
 			{
 				// Every segment but the last is a directory. For "a/b/page.md" the owner sits two
 				// levels deep.
-				directories = path.Split(Path.AltDirectorySeparatorChar);
+				directories = path.Split('/');
 				return;
 			}
 
@@ -39,10 +39,10 @@ namespace PathResolution
 			// "../../Images/logo.png".
 			for (var i = 0; directories != null && i < directories.Length - 1; i++)
 			{
-				sb.Append("..").Append(Path.AltDirectorySeparatorChar);
+				sb.Append("..").Append('/');
 			}
 
-			sb.Append("Images").Append(Path.AltDirectorySeparatorChar);
+			sb.Append("Images").Append('/');
 			sb.Append(uri);
 
 			return sb.ToString();
@@ -58,7 +58,7 @@ namespace PathResolution
 					return location;
 				}
 
-				var dirs = location.Split(Path.AltDirectorySeparatorChar);
+				var dirs = location.Split('/');
 				var sb = new StringBuilder(location.Length);
 				var i = 0;
 				// Counts the shared leading directories; the file name segment is never compared.
@@ -73,12 +73,12 @@ namespace PathResolution
 				// Owner "a/b/x.md" and target "a/c/y.md" share one directory, giving "../c/y.md".
 				for (var j = i; j < directories.Length - 1; j++)
 				{
-					sb.Append("..").Append(Path.AltDirectorySeparatorChar);
+					sb.Append("..").Append('/');
 				}
 
 				for (var j = i; j < dirs.Length - 1; j++)
 				{
-					sb.Append(dirs[j]).Append(Path.AltDirectorySeparatorChar);
+					sb.Append(dirs[j]).Append('/');
 				}
 
 				sb.Append(dirs[dirs.Length - 1]);
