@@ -190,9 +190,9 @@ namespace Yl
       this.BuildObjectGroups(c, m, new DocModelsFactory(this.BuildDocModels), r);
       foreach (IProperty member in c.Members)
       {
-        // Text-presented members are taken to be the group collections added above; the cast
-        // throws if any other Text member holds a different value.
-        if (member.PresentationType == PresentationType.Text)
+        // The group collections added above are the members listed as included lists
+        // (ModelBuilderUtils.CreateDocModels); the cast throws if another such member holds a different value.
+        if (member.PresentationType == PresentationType.ListOfIncluded)
         {
           DocModelCollection docModelCollection = (DocModelCollection) member.Value;
           // Empty groups are kept as members but not listed under Objects.
