@@ -76,6 +76,8 @@ namespace BackEnd.Tests
 			foreach (string page in new[] { "add_customer.html", "customers_bi.html" })
 				Assert.Matches("<td>Definer</td><td>root@[^<]+</td>", System.Text.RegularExpressions.Regex.Replace(Page(page), "<(?!/?td>)[^>]*>", ""));
 			Assert.Equal("active_customers add_customer customers_bi orders", Panel("customers.html", "UsedBy"));
+			// The database's page lists its object types.
+			Assert.Equal("Tables Views Procedures Triggers Events", Panel(Database + ".html", "Objects"));
 			// A foreign key is a dependency; a column's row holds its cells under the headers (name, data type, length, precision, scale).
 			Assert.Equal("customers", Panel("orders.html", "DependsOn"));
 			string orders = Page("orders.html");
