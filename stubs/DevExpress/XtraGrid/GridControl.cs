@@ -498,24 +498,14 @@ namespace DevExpress.XtraGrid
 		private void ShowComboEditor(int rowIndex, int columnIndex, GridColumn column)
 		{
 			GridView view = mainView as GridView;
-			if (view == null || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+			if (!BeginComboEdit(view, rowIndex, column))
 				return;
-			view.FocusedRowHandle = rowIndex;
-			view.FocusedColumn = column;
-			if (!view.RaiseShowingEditor())
-				return;
-			CloseComboEditor();
 			RepositoryItemImageComboBox settings = (RepositoryItemImageComboBox)column.ColumnEdit;
 			DevExpress.XtraEditors.ImageComboBoxEdit editor = new DevExpress.XtraEditors.ImageComboBoxEdit();
 			editor.Properties.Items.AddRange(settings.Items.ToArray());
 			editor.Properties.AllowHtmlDraw = settings.AllowHtmlDraw;
 			((DevExpress.XtraEditors.ComboBoxEdit)editor).Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-			editor.EditValue = view.GetRowCellValue(rowIndex, column);
-			comboEditor = editor;
-			comboRow = rowIndex;
-			comboEditorColumn = column;
-			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
-			Controls.Add(editor);
+			PlaceComboEditor(editor, view, rowIndex, columnIndex, column);
 			settings.RaiseEnter(editor);
 			// (A handler that fills the items as a combo box's fills the one list they are in DevExpress.)
 			DevExpress.XtraEditors.Controls.ComboBoxItemCollection filled = ((DevExpress.XtraEditors.ComboBoxEdit)editor).Properties.Items;
@@ -560,22 +550,12 @@ namespace DevExpress.XtraGrid
 		private void ShowOwnComboEditor(int rowIndex, int columnIndex, GridColumn column, RepositoryItemComboBox settings)
 		{
 			GridView view = mainView as GridView;
-			if (view == null || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+			if (!BeginComboEdit(view, rowIndex, column))
 				return;
-			view.FocusedRowHandle = rowIndex;
-			view.FocusedColumn = column;
-			if (!view.RaiseShowingEditor())
-				return;
-			CloseComboEditor();
 			DevExpress.XtraEditors.ComboBoxEdit editor = (DevExpress.XtraEditors.ComboBoxEdit)Activator.CreateInstance(settings.EditorType, true);
 			editor.Properties.Assign(settings);
 			editor.Properties.TextEditStyle = settings.TextEditStyle;
-			editor.EditValue = view.GetRowCellValue(rowIndex, column);
-			comboEditor = editor;
-			comboRow = rowIndex;
-			comboEditorColumn = column;
-			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
-			Controls.Add(editor);
+			PlaceComboEditor(editor, view, rowIndex, columnIndex, column);
 			editor.Properties.EditValueChanged += (sender, e) => BeginInvoke((Action)(() =>
 			{
 				CloseComboEditor();
@@ -584,6 +564,31 @@ namespace DevExpress.XtraGrid
 			editor.ComboBox.DropDownClosed += (sender, e) => BeginInvoke((Action)CloseComboEditor);
 			editor.Focus();
 			editor.ComboBox.DroppedDown = true;
+		}
+
+		/// <summary>Whether the view, the column and the ShowingEditor handlers let the cell be edited; the cell is focused and an
+		/// in-place combo box open before is closed.</summary>
+		private bool BeginComboEdit(GridView view, int rowIndex, GridColumn column)
+		{
+			if (view == null || !view.OptionsBehavior.Editable || view.OptionsBehavior.ReadOnly || !column.OptionsColumn.AllowEdit)
+				return false;
+			view.FocusedRowHandle = rowIndex;
+			view.FocusedColumn = column;
+			if (!view.RaiseShowingEditor())
+				return false;
+			CloseComboEditor();
+			return true;
+		}
+
+		/// <summary>Shows the combo box over the cell as the grid's in-place editor, holding the cell's value.</summary>
+		private void PlaceComboEditor(DevExpress.XtraEditors.ComboBoxEdit editor, GridView view, int rowIndex, int columnIndex, GridColumn column)
+		{
+			editor.EditValue = view.GetRowCellValue(rowIndex, column);
+			comboEditor = editor;
+			comboRow = rowIndex;
+			comboEditorColumn = column;
+			editor.Bounds = GetCellDisplayRectangle(columnIndex, rowIndex, false);
+			Controls.Add(editor);
 		}
 
 		/// <summary>Writes the in-place combo box's value to its cell.</summary>
