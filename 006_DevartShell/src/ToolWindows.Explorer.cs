@@ -4,7 +4,7 @@ namespace Devart.Shell
 {
 	public static partial class ToolWindows
 	{
-		public static readonly Guid Explorer = new Guid("5B1E0A6C-3E0F-4E43-9A2D-6B8E2C1F7A03");
-		public static readonly Guid Summary = new Guid("5B1E0A6C-3E0F-4E43-9A2D-6B8E2C1F7A04");
+		public static readonly Guid Explorer = new Guid("5B1E0A6C-3E0F-4E43-9A2D-6B8E2C1F7A07");
+		public static readonly Guid Summary = new Guid("5B1E0A6C-3E0F-4E43-9A2D-6B8E2C1F7A08");
 	}
 }

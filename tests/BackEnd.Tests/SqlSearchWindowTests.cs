@@ -155,11 +155,12 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
 
 					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told
-					// it is not found there.
+					// it is not found there (no other window is shown in its place).
 					Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
 					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "click --repeat 2 --delay 80 1");
 					Pump(3000, () => messages.Shown.Count > 1);
 					Assert.Contains(Database + ".tally", messages.Shown.Last());
+					Assert.False(ServiceManager.Windows.FindToolWindow(ShellToolWindows.PropertyBrowser).Visible);
 
 					SwitchMode(window, "btSearchByData", ObjectSearchMode.DataOnly);
 					Assert.Equal(new[] { "gizmo_parts|" + Database + "|Table|1" }, Search(window, "Zebrafinch"));

@@ -13,7 +13,7 @@ namespace Devart.SytaTor
 			if (dbObject == null)
 				return false;
 			IExplorerService explorer = Devart.Shell.ServiceManager.TryGetService<IExplorerService>();
-			if (explorer == null || explorer.GetHierarchy(dbObject.ConnectionSupport) == null)
+			if (explorer == null || explorer.Window == null || explorer.GetHierarchy(dbObject.ConnectionSupport) == null)
 				return false;
 			return !checkConnection || (dbObject.ConnectionSupport != null && dbObject.ConnectionSupport.IsOpen);
 		}
