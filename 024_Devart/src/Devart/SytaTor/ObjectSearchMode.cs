@@ -15,7 +15,6 @@ namespace Devart.SytaTor
 		Name = Metadata,
 		ObjectName = Metadata,
 		Object = Metadata,
-		Simple = Metadata,
 		Programmability = Metadata,
 		DdlOnly = Metadata,
 		ObjectByDependency = Metadata,
@@ -33,6 +32,7 @@ namespace Devart.SytaTor
 		/// <summary>Table and view data.</summary>
 		Data = 2,
 		Specific = Data,
+		Simple = Data,
 		DataByValue = Data,
 		DataOnly = Data,
 		TablesOnly = Data
