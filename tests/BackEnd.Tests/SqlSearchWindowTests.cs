@@ -153,6 +153,12 @@ namespace BackEnd.Tests
 					Assert.InRange(shown.Sum(c => c.Width), grid.ClientSize.Width * 0.9, grid.ClientSize.Width);
 					Assert.All(shown, c => Assert.True(c.Width > Enumerable.Range(0, grid.RowCount).Max(row => TextRenderer.MeasureText(grid.Rows[row].Cells[c.Index].FormattedValue as string ?? string.Empty, grid.Font).Width), c.Name));
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
+					// The search box's drop-down button lists the searches made.
+					kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
+					Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
+					Pump(2000, () => box.IsPopupOpen);
+					Assert.True(box.IsPopupOpen);
+					box.CancelPopup();
 
 					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told
 					// it is not found there (no other window is shown in its place).

@@ -148,9 +148,14 @@ namespace DevExpress.XtraEditors
 			EditValue = value;
 		}
 
-		public override void PerformClick(EditorButton button)
+		/// <summary>
+		/// A press of the drop-down button opens or closes the popup after the click (an editor that handles the press
+		/// itself, as the search box does, opens it from its ButtonClick).
+		/// </summary>
+		protected override void OnPressButton(Drawing.EditorButtonObjectInfoArgs e)
 		{
-			base.PerformClick(button);
+			base.OnPressButton(e);
+			EditorButton button = e.Button;
 			if (button != null && (button.Kind == ButtonPredefines.DropDown || button.Kind == ButtonPredefines.Combo))
 			{
 				if (IsPopupOpen)
