@@ -168,6 +168,9 @@ namespace BackEnd.Tests
 				Assert.Equal(2, lines.Length);
 				Assert.StartsWith("View,broken,", lines[1]);
 				Assert.Contains("gone", lines[1]);
+				// A report into a folder that does not exist ends with the error exit code and says why.
+				run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database, "/report:" + Path.Combine(report, "no", "r.csv"));
+				Assert.True(run.ExitCode == 1 && run.Error.Contains(report), run.Error + run.Output);
 
 				Execute("DROP VIEW " + Database + ".broken");
 				run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);

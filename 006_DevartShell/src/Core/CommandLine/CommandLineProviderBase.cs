@@ -96,6 +96,12 @@ namespace Devart.Shell.Core.CommandLine
 				Output.WriteError(exception.Message);
 				return exception.ExitCode;
 			}
+			catch (Exception exception) when (!(exception is OperationCanceledException))
+			{
+				// Any other failure (a report written into a folder that does not exist) ends the run with the error exit code, 1.
+				Output.WriteError(exception.GetBaseException().Message);
+				return 1;
+			}
 		}
 	}
 }
