@@ -20,7 +20,6 @@ namespace DevExpress.XtraEditors
 			TextBox.KeyDown += (sender, e) => OnKeyDown(e);
 			TextBox.KeyPress += (sender, e) => OnKeyPress(e);
 			TextBox.GotFocus += (sender, e) => OnGotFocus(e);
-			TextBox.LostFocus += (sender, e) => OnLostFocus(e);
 		}
 
 		public new RepositoryItemButtonEdit Properties

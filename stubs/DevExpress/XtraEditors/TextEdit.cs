@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.TextEdit (DevExpress WinForms is not served): a TextBox; EditValue and
-// Text are its text, TextChanged follows it.
+// Text are its text, TextChanged follows it. The focus given to the editor goes on to its text box, where the keys are
+// typed; the box's PreviewKeyDown and LostFocus are the editor's.
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
@@ -15,6 +16,15 @@ namespace DevExpress.XtraEditors
 			TextBox.TextChanged += (sender, e) => base.EditValue = TextBox.Text;
 			// The editor's own TextChanged follows its text, as a binding of Text listens to it.
 			TextBox.TextChanged += (sender, e) => OnTextChanged(e);
+			TextBox.PreviewKeyDown += (sender, e) => OnPreviewKeyDown(e);
+			TextBox.LostFocus += (sender, e) => OnLostFocus(e);
+		}
+
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			if (!TextBox.Focused)
+				TextBox.Focus();
 		}
 
 		public TextBox TextBox => (TextBox)InnerControl;

@@ -2,7 +2,8 @@
 // headers drawn one under another, below the filter box (the text, or the element's HTML template of its style drawn
 // plainly with ${Field} from the element), with a group's items under it
 // when it is expanded or its header hidden. A click selects an item (when AllowItemSelection and IsSelectableAccordionElement
-// allow it) or raises ElementClick; a click on the right end of a row clicks its context buttons (one 20-pixel cell each);
+// allow it) or raises ElementClick; a click on the right end of a row clicks its context buttons (one 20-pixel cell each, framed on the row under the mouse
+// or selected);
 // the mouse over a header raises HtmlElementMouseOver/Out; F2 and other keys reach the derived control.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,8 @@ namespace DevExpress.XtraBars.Navigation
 		private AccordionControlElement selectedElement;
 		private AccordionElementBaseViewInfo hovered;
 		private Control filterControl;
+		private string filterText = string.Empty;
+		private readonly ToolTip contextButtonTip = new ToolTip();
 		private int updateCount;
 
 		public AccordionControl ()
@@ -144,9 +147,21 @@ namespace DevExpress.XtraBars.Navigation
 				OnElementsChanged();
 		}
 
-		private static IEnumerable<AccordionControlElement> ShownUnder (AccordionControlElement element)
+		/// <summary>Shows only the elements whose text holds the text typed in the filter box (a group, with those of its items that do).</summary>
+		internal void ApplyFilter (string text)
 		{
-			if (!element.Visible)
+			filterText = text ?? string.Empty;
+			OnElementsChanged();
+		}
+
+		private bool MatchesFilter (AccordionControlElement element)
+		{
+			return (element.Text ?? string.Empty).IndexOf(filterText, StringComparison.OrdinalIgnoreCase) >= 0 || element.Elements.Any(MatchesFilter);
+		}
+
+		private IEnumerable<AccordionControlElement> ShownUnder (AccordionControlElement element)
+		{
+			if (!element.Visible || !MatchesFilter(element))
 				return Enumerable.Empty<AccordionControlElement>();
 			IEnumerable<AccordionControlElement> self = element.Style == ElementStyle.Item || element.HeaderVisible ? new[] { element } : Enumerable.Empty<AccordionControlElement>();
 			return element.Expanded || !element.HeaderVisible ? self.Concat(element.Elements.SelectMany(ShownUnder)) : self;
@@ -260,14 +275,32 @@ namespace DevExpress.XtraBars.Navigation
 					new HtmlPlainText(HtmlPlainText.Bind(template.Template, element)).Draw(e.Graphics, info.HeaderContentBounds, Font, color, false);
 				else
 					TextRenderer.DrawText(e.Graphics, element.Text ?? string.Empty, Font, info.HeaderContentBounds, color, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis);
+				if (element.Style == ElementStyle.Item && (element == selectedElement || info == hovered))
+					for (int i = 0; i < ItemContextButtons.Count; i++)
+					{
+						// The item's context buttons show on the row under the mouse or selected, framed at its right end where
+						// a click finds them (their images are blank here: each shows its tooltip's first letter).
+						Rectangle cell = ContextButtonBounds(bounds, ItemContextButtons.Count - 1 - i);
+						ControlPaint.DrawBorder(e.Graphics, cell, color, ButtonBorderStyle.Solid);
+						TextRenderer.DrawText(e.Graphics, (ItemContextButtons[i].ToolTip ?? " ").Substring(0, 1), Font, cell, color, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+					}
 			}
 			PaintEx?.Invoke(this, new AccordionControlPaintEventArgs(cache));
+		}
+
+		private static Rectangle ContextButtonBounds (Rectangle row, int fromRight)
+		{
+			return new Rectangle(row.Right - 20 * (fromRight + 1) + 1, row.Y + Math.Max(0, (row.Height - 18) / 2), 18, Math.Min(18, row.Height));
 		}
 
 		protected override void OnMouseMove (MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
 			AccordionElementBaseViewInfo info = ControlInfo.HitTest(e.Location);
+			int button = info == null ? -1 : (info.RealHeaderBounds.Right - e.X) / 20;
+			string tip = info != null && info.Element.Style == ElementStyle.Item && button < ItemContextButtons.Count ? ItemContextButtons[ItemContextButtons.Count - 1 - button].ToolTip : null;
+			if (tip != contextButtonTip.GetToolTip(this))
+				contextButtonTip.SetToolTip(this, tip);
 			if (info == hovered)
 				return;
 			if (hovered != null)

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraBars.Navigation.AccordionSearchControl (DevExpress WinForms is not served): the filter
-// box above an accordion; the text typed hides the root elements whose text does not hold it.
+// box above an accordion; the text typed hides the elements whose text does not hold it (a group stays while one of
+// its items does).
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
@@ -11,6 +12,7 @@ namespace DevExpress.XtraBars.Navigation
 		{
 			AccordionControl = control;
 			Dock = DockStyle.Top;
+			TextChanged += (sender, e) => control.ApplyFilter(Text);
 		}
 
 		public AccordionControl AccordionControl { get; }
