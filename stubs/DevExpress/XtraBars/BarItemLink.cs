@@ -112,8 +112,9 @@ namespace DevExpress.XtraBars
 		{
 			if (toolStripItem == null)
 				return;
-			// On a bar an item without a caption (an image button; the shell's images are blank) shows its hint.
-			toolStripItem.Text = LinkedObject is Bar && string.IsNullOrEmpty(Item.Caption) ? Item.Hint : Item.Caption;
+			// On a bar an item without a caption (an image button; the shell's images are blank) shows its hint; a sub-menu
+			// with neither (the "more" glyph's menu) shows "...".
+			toolStripItem.Text = LinkedObject is Bar && string.IsNullOrEmpty(Item.Caption) ? (string.IsNullOrEmpty(Item.Hint) && Item is BarSubItem ? "..." : Item.Hint) : Item.Caption;
 			toolStripItem.Name = Item.Name;
 			toolStripItem.Enabled = Item.Enabled;
 			toolStripItem.Visible = visible && Item.Visibility != BarItemVisibility.Never;
