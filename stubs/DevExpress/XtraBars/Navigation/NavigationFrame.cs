@@ -121,9 +121,10 @@ namespace DevExpress.XtraBars.Navigation
 					return;
 				}
 				selectedPage = value;
+				// The page's control comes while its page is hidden, so it hears VisibleChanged when the page shows.
+				GetCurrentControl();
 				foreach (NavigationPageBase page in Pages)
 					page.Visible = page == value;
-				GetCurrentControl();
 				SelectedPageChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}

@@ -46,7 +46,8 @@ namespace Devart.SytaTor.Shell.Services
         }
 
         /// <summary>
-        /// The colours of the controls and texts: the system's under the light and blue styles, dark ones under the
+        /// The colours of the controls and texts (the skin's dark colour is the controls' background, which the
+        /// assistant's licence card darkens a little): the system's under the light and blue styles, dark ones under the
         /// dark style; the other colours are not the service's (empty).
         /// </summary>
         public Color GetColor(SkinColors skinColor)
@@ -57,6 +58,7 @@ namespace Devart.SytaTor.Shell.Services
                 case SkinColors.ControlBackground:
                 case SkinColors.ToolWindowBackgroundColor:
                 case SkinColors.ContentBG:
+                case SkinColors.DarkColor:
                     return dark ? Color.FromArgb(45, 45, 48) : SystemColors.Control;
                 case SkinColors.ControlText:
                 case SkinColors.ToolWindowTextColor:
