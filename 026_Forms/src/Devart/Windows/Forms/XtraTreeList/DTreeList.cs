@@ -66,6 +66,9 @@ namespace Devart.Windows.Forms.XtraTreeList
     /// </summary>
     public void Collapse(TreeListNode node)
     {
+      // The stub child that made the node expandable goes once its children have come (it was an empty row above them).
+      if (node.Nodes.Count > 1 && node.Nodes[0].GetValue(0) == null)
+        node.NativeNode.Nodes.RemoveAt(0);
       node.Expanded = false;
       if (node.Nodes.Count == 0)
         return;
