@@ -4,7 +4,8 @@
 // text flow along it; an <input name="..."> places the child control of that name there, as wide as the rest of the
 // line; an element whose class names button is framed; a disabled element's text is grey. A click raises
 // ElementMouseClick for the innermost element under the mouse (none while it or a parent is disabled). An element
-// asked for by an id the template lacks is made under the root. CustomFieldValue is asked for a field's value. The
+// asked for by an id the template lacks is made under the root; a ${Field} in its text is that property of the
+// DataContext. CustomFieldValue is asked for a field's value. The
 // content is as high as the laid-out template (without one, as its child controls), and the control is made at least
 // that high when the template is laid out or a child is added.
 using System;
@@ -123,7 +124,7 @@ namespace DevExpress.XtraEditors
 			DxHtmlTextElement text = node as DxHtmlTextElement;
 			if (text != null)
 			{
-				string value = Regex.Replace(text.Text, "\\s+", " ");
+				string value = Regex.Replace(DataContext == null ? text.Text : HtmlPlainText.Bind(text.Text, DataContext), "\\s+", " ");
 				if (value.Trim().Length == 0)
 				{
 					if (x > Padding.Left && value.Length > 0)
