@@ -82,9 +82,10 @@ namespace Devart.Shell.TextEditors
 			lastParameters = parameters;
 			if (parameters == null || string.IsNullOrEmpty(parameters.Pattern))
 				return false;
-			int index = IndexOf(parameters, SelectionStart + SelectionLength);
+			string text = Text;
+			int index = IndexOf(text, parameters, SelectionStart + SelectionLength);
 			if (index < 0)
-				index = IndexOf(parameters, 0);
+				index = IndexOf(text, parameters, 0);
 			if (index < 0)
 				return false;
 			Select(index, parameters.Pattern.Length);
@@ -101,10 +102,13 @@ namespace Devart.Shell.TextEditors
 		{
 			if (parameters == null || string.IsNullOrEmpty(parameters.Pattern))
 				return false;
+			// (The text and its lines are read once: the box makes them anew at each reading.)
+			string text = Text;
+			string[] lines = Lines;
 			bool found = false;
-			for (int index = IndexOf(parameters, 0); index >= 0; index = IndexOf(parameters, index + parameters.Pattern.Length))
+			for (int index = IndexOf(text, parameters, 0); index >= 0; index = IndexOf(text, parameters, index + parameters.Pattern.Length))
 			{
-				results.Add(new TextSearchResult(this, index, parameters.Pattern.Length));
+				results.Add(new TextSearchResult(this, lines, index, parameters.Pattern.Length));
 				found = true;
 			}
 			return found;
@@ -125,7 +129,7 @@ namespace Devart.Shell.TextEditors
 		{
 			if (ReadOnly || parameters == null || string.IsNullOrEmpty(parameters.Pattern))
 				return false;
-			bool replaced = SelectionLength > 0 && IndexOf(parameters, SelectionStart) == SelectionStart && SelectionLength == parameters.Pattern.Length;
+			bool replaced = SelectionLength > 0 && IndexOf(Text, parameters, SelectionStart) == SelectionStart && SelectionLength == parameters.Pattern.Length;
 			if (replaced)
 				SelectedText = parameters.ReplaceWith ?? string.Empty;
 			Find(parameters);
@@ -138,11 +142,11 @@ namespace Devart.Shell.TextEditors
 				return 0;
 			string replacement = parameters.ReplaceWith ?? string.Empty;
 			int count = 0;
-			for (int index = IndexOf(parameters, 0); index >= 0; index = IndexOf(parameters, index + replacement.Length))
+			for (int index = IndexOf(Text, parameters, 0); index >= 0; index = IndexOf(Text, parameters, index + replacement.Length))
 			{
 				Select(index, parameters.Pattern.Length);
 				SelectedText = replacement;
-				results?.Add(new TextSearchResult(this, index, replacement.Length));
+				results?.Add(new TextSearchResult(this, Lines, index, replacement.Length));
 				count++;
 			}
 			return count;
@@ -161,18 +165,18 @@ namespace Devart.Shell.TextEditors
 		{
 		}
 
-		private int IndexOf(IFindReplaceParameters parameters, int start)
+		private static int IndexOf(string text, IFindReplaceParameters parameters, int start)
 		{
 			StringComparison comparison = (parameters.Options & FindReplaceOptions.CaseSensitive) != 0 ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-			return start > TextLength ? -1 : Text.IndexOf(parameters.Pattern, start, comparison);
+			return start > text.Length ? -1 : text.IndexOf(parameters.Pattern, start, comparison);
 		}
 
 		/// <summary>
-		/// A match: its place in the text, its line and column from 1, and its line's text.
+		/// A match: its place in the text, its line and column from 1, and its line's text (of the editor's lines given).
 		/// </summary>
 		private sealed class TextSearchResult : ISearchResult
 		{
-			public TextSearchResult(PlainTextEditor editor, int index, int length)
+			public TextSearchResult(PlainTextEditor editor, string[] lines, int index, int length)
 			{
 				Target = editor;
 				Index = index;
@@ -181,7 +185,7 @@ namespace Devart.Shell.TextEditors
 				DocumentView = editor.DocumentView;
 				Point position = editor.Position(index);
 				LocationInfo = string.Format(CultureInfo.CurrentCulture, "({0}, {1})", position.Y + 1, position.X + 1);
-				MatchTextLine = Description = editor.Lines.Length > position.Y ? editor.Lines[position.Y] : string.Empty;
+				MatchTextLine = Description = lines.Length > position.Y ? lines[position.Y] : string.Empty;
 			}
 
 			public int Index { get; }
