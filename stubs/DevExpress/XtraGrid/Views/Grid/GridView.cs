@@ -246,6 +246,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>The editor of a row's cell: its column's, or the one a CustomRowCellEdit handler gives.</summary>
 		public DevExpress.XtraEditors.Repository.RepositoryItem GetRowCellRepositoryItem(int rowHandle, GridColumn column)
 		{
+			// (Asked as each cell is drawn: a view that no handler asks keeps its columns' editors without reading the cell.)
+			if (CustomRowCellEdit == null)
+				return column.ColumnEdit;
 			CustomRowCellEditEventArgs e = new CustomRowCellEditEventArgs(rowHandle, column, column.ColumnEdit, GetRowCellValue(rowHandle, column));
 			CustomRowCellEdit?.Invoke(this, e);
 			return e.RepositoryItem;
