@@ -133,7 +133,7 @@ namespace DevExpress.XtraBars
 		}
 
 		/// <summary>On a bar a button (shown pressed while it is down or checked), in a menu a menu item.</summary>
-		protected override ToolStripItem CreateToolStripItem() => Links.Owner is Bar ? new ToolStripButton() : base.CreateToolStripItem();
+		protected override ToolStripItem CreateToolStripItem() => LinkedObject is Bar ? new ToolStripButton() : base.CreateToolStripItem();
 
 		internal override void Update()
 		{
