@@ -468,8 +468,9 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A table with no key on either side: a click on a column's Key box in its column mapping dialog makes that column
-		/// the key (the key "Columns"), and Finish compares the table's rows by it.
+		/// A table with no key on either side: in its column mapping dialog a click on a column's row shows that column's
+		/// details, a click on a column's Key box makes that column the key (the key "Columns"), and Finish compares the
+		/// table's rows by it.
 		/// </summary>
 		[Fact]
 		public void AKeyBoxClickedInTheColumnMappingComparesATableWithNoKeyByIt()
@@ -495,6 +496,16 @@ namespace BackEnd.Tests
 						AnswerDialog<DatabaseComparisonCustomColumnMappingForm>(form =>
 						{
 							DevExpress.XtraGrid.GridControl grid = Find<DevExpress.XtraGrid.GridControl>(form, "gridColumns");
+							// A click on b's row (by xdotool, as a user clicks) shows b's details and status line, not those of the row focused before.
+							System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "source").Index,
+								Enumerable.Range(0, grid.MainView.RowCount).Single(r => (string)((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).GetRowCellValue(r, "source") == "b"), false);
+							System.Drawing.Point at = grid.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+							form.BringToFront();
+							System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+							for (DateTime until = DateTime.Now.AddMilliseconds(300); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+								Application.DoEvents();
+							Assert.Equal("b", ((DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(form, "gridDetails").MainView).GetRowCellValue(0, "source"));
+							Assert.Contains(" b ", Find<DevExpress.XtraEditors.LabelControl>(form, "lbInfo").Text);
 							int row = Enumerable.Range(0, grid.MainView.RowCount).Single(r => (string)((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).GetRowCellValue(r, "source") == "a");
 							int column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == GlossaryRes.Key).Index;
 							typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)

@@ -488,6 +488,8 @@ namespace DevExpress.XtraGrid.Views.Base
 			DataController.Selection.Clear();
 			foreach (DataGridViewRow row in GridControl.SelectedRows)
 				DataController.Selection.SetSelected(row.Index, true);
+			// The grid tells of a clicked row's selection before it tells of its current cell, which it has already moved: the focused row follows it first.
+			Grid_CurrentCellChanged(sender, e);
 			RaiseSelectionChanged(new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle));
 		}
 
