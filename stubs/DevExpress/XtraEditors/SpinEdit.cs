@@ -24,7 +24,7 @@ namespace DevExpress.XtraEditors
 
 		public NumericUpDown UpDown => (NumericUpDown)InnerControl;
 
-		protected override Control CreateInnerControl() => new NumericUpDown();
+		protected override Control CreateInnerControl() => new SpinBox();
 
 		public new RepositoryItemSpinEdit Properties => properties;
 
@@ -81,6 +81,20 @@ namespace DevExpress.XtraEditors
 			finally
 			{
 				applying = false;
+			}
+		}
+
+		/// <summary>
+		/// Mono's up-down box marks its text as being set by the program until the text changes: a text set unchanged (the
+		/// number shown again as it stood) left the mark, so the user's next keystroke was taken for the program's and a
+		/// one-digit edit was never read. The mark ends with each setting here.
+		/// </summary>
+		private sealed class SpinBox : NumericUpDown
+		{
+			protected override void UpdateEditText()
+			{
+				base.UpdateEditText();
+				ChangingText = false;
 			}
 		}
 	}
