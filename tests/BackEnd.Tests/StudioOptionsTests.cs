@@ -149,6 +149,9 @@ namespace BackEnd.Tests
 						Assert.Equal(200m, ((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edMaxTabWidth", true).Single()).Value);
 						Assert.Equal("First in the active group", insertTabs.EditValue);
 						insertTabs.SelectedIndex = 2;
+						// The page shows whole in the dialog, its right-most box (the tab orientation's) within it.
+						Control orientation = page.Controls.Find("cbTabOrientation", true).Single();
+						Assert.True(page.FindForm().ClientRectangle.Contains(page.FindForm().RectangleToClient(orientation.RectangleToScreen(orientation.ClientRectangle))));
 					});
 					EditPage("EnvRestoreDocument", page =>
 					{
@@ -159,7 +162,11 @@ namespace BackEnd.Tests
 						Assert.Equal(CheckState.Checked, types.Items.Single(item => (string)item.Value == "*.sql").CheckState);
 						Assert.Contains(types.Items, item => (string)item.Value == "*.xml;*.xsd;*.xsl;*.xslt");
 						types.SetItemChecked(text, true);
-						((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edAutosaveInterval", true).Single()).Value = 5m;
+						// The interval typed as the user does: the box clicked, one digit typed, the focus gone on to OK.
+						NumericUpDown interval = ((DevExpress.XtraEditors.SpinEdit)page.Controls.Find("edAutosaveInterval", true).Single()).UpDown;
+						interval.Focus();
+						interval.Text = "5";
+						page.FindForm().Controls.Find("btOk", true).Single().Focus();
 					});
 				});
 

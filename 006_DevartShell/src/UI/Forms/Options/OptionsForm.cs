@@ -21,7 +21,7 @@ namespace Devart.Shell.UI.Forms.Options
 		{
 			Name = "OptionsForm";
 			Text = "Options";
-			Width = 760;
+			Width = 820;
 			Height = 520;
 			StartPosition = FormStartPosition.CenterParent;
 			Button btOk = new Button { Name = "btOk", Text = GlossaryRes.OkButton, DialogResult = DialogResult.OK };
