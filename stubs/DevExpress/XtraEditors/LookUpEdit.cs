@@ -63,6 +63,15 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
+		/// <summary>Redraws the editor, asking the value's text anew (the CustomDisplayText handlers may give another).</summary>
+		public override void Refresh()
+		{
+			settingText = true;
+			TextBox.Text = GetDisplayText(value);
+			settingText = false;
+			base.Refresh();
+		}
+
 		protected override void OnEditValueChanged()
 		{
 			if (!settingText)
