@@ -149,27 +149,28 @@ namespace BackEnd.Tests
 					Assert.Equal(recent.Properties.Rows.Cast<object>(), FindAll<ListBox>(((DevExpress.Utils.Win.IPopupControl)recent).PopupWindow).Single().Items.Cast<object>());
 					recent.CancelPopup();
 
-					// A click on a type's box in the bar leaves that type's objects out of the results (an unsaved custom filter);
-					// a second click takes them in again.
+					// A click on a type's box in the bar leaves that type's objects out of the results (an unsaved custom filter); the
+					// bar's Save names that filter in its file dialog and the recent filters offer it; a second click takes them in
+					// again and marks the saved filter changed ("*"), a third leaves them out as saved; with Nothing excluded chosen
+					// again, Load brings it back; Delete drops its file and entry.
 					DevExpress.XtraGrid.GridControl types = FindAll<DevExpress.XtraGrid.GridControl>(control).Single(g => g.Name == "gridControl");
 					Func<DataGridViewCell> tables = () => types.Rows.Cast<DataGridViewRow>().Single(r => ((FilterViewModel)r.DataBoundItem).Name.ObjectName == "Table").Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Checked");
-					StudioHost.Click(tables());
-					Pump(() => grid.Rows.Count == 0, () => grid.Rows.Count + " rows");
-					Assert.Equal(CompareSR.ObjectsFilterCustomUnsaved, recent.Text);
-					StudioHost.Click(tables());
-					Pump(() => grid.Rows.Count == 3, () => grid.Rows.Count + " rows");
-
-					// Tables' box clicked again leaves the tables out; the bar's Save names that filter in its file dialog and the
-					// recent filters offer it; with Nothing excluded chosen again, Load brings it back; Delete drops its file and entry.
 					string filterFile = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + ".scflt");
 					try
 					{
 						ToolStrip bar = FindAll<ToolStrip>(control).Single(s => s.Items.ContainsKey("btLoad"));
 						StudioHost.Click(tables());
-						Pump(() => grid.Rows.Count == 0, () => recent.Text);
+						Pump(() => grid.Rows.Count == 0, () => grid.Rows.Count + " rows");
+						Assert.Equal(CompareSR.ObjectsFilterCustomUnsaved, recent.Text);
 						AnswerFileDialog("Save As", filterFile, () => ((ToolStripSplitButton)bar.Items["btSave"]).PerformButtonClick());
 						Assert.True(File.Exists(filterFile));
 						Assert.Contains(filterFile, recent.Properties.Rows.Cast<object>());
+						StudioHost.Click(tables());
+						Pump(() => grid.Rows.Count == 3, () => grid.Rows.Count + " rows");
+						Assert.Equal(Path.GetFileNameWithoutExtension(filterFile) + "*", recent.Text);
+						StudioHost.Click(tables());
+						Pump(() => grid.Rows.Count == 0, () => recent.Text);
+						Assert.Equal(Path.GetFileNameWithoutExtension(filterFile), recent.Text);
 						recent.EditValue = CompareSR.ObjectFilterNothingExcluded;
 						Pump(() => grid.Rows.Count == 3);
 						AnswerFileDialog("Open", filterFile, () => bar.Items["btLoad"].PerformClick());
