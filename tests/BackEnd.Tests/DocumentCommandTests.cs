@@ -188,6 +188,19 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A list as the documenter's Save Command Line writes it, a space after each comma, picks each name.
+		/// </summary>
+		[Fact]
+		public void DatabasesArePickedFromAListWithSpaces ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder, "backend_no_such_db, " + Database);
+			Assert.True(run.ExitCode == 0, run.ExitCode + run.Output + run.Error);
+			AssertNamesEachObject(string.Join("\n", Directory.GetFiles(folder, "*.md", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
+		/// <summary>
 		/// ALLDATABASES documents each database of the server, and only its databases (not its roles).
 		/// </summary>
 		[Fact]

@@ -282,7 +282,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
             }
             else
             {
-                string[] targetDatabases = databaseString.Split(',');
+                string[] targetDatabases = Array.ConvertAll(databaseString.Split(','), name => name.Trim());
                 // The match is exact and case-sensitive: only "ALLDATABASES" selects every
                 // database. Any other value is read as a comma-separated list, for example "a,b"
                 // gives two names.
