@@ -45,6 +45,19 @@ namespace BackEnd.Tests
 			Assert.EndsWith("/author:\"Ann \"\"A\"\" Lee\" /breadcrumbs:N", builder.Model.GetCmdText());
 		}
 
+		/// <summary>
+		/// The databases (a list with a space after each comma) are one quoted switch, as /document reads them.
+		/// </summary>
+		[Fact]
+		public void CommandLineQuotesTheListOfDatabases()
+		{
+			DocumenterCommandLineParameters parameters = Parameters();
+			parameters.Databases = "sales, hr";
+			DocumenterCmdEditorBuilder builder = new DocumenterCmdEditorBuilder(new IocContainer(), parameters);
+			Assert.Contains("database", builder.Attributes.Where(a => a.Enabled).Select(a => a.Key));
+			Assert.Contains(" /database:\"sales, hr\" ", builder.Model.GetCmdText());
+		}
+
 		[Fact]
 		public void EditorFormShowsTheCommandLineOfTheSwitchesChecked()
 		{

@@ -63,7 +63,7 @@ namespace Devart.SytaTor.DataExport.ConsoleMode
                     AppendFileAttributeText(sb, attributeName);
                     break;
                 case "database":
-                    AppendFormatedAttributeText(sb, attributeName, parameters.Databases);
+                    AppendFormatedAttributeText(sb, attributeName, parameters.Databases, true);
                     break;
                 case "documentformat":
                     AppendFormatedAttributeText(sb, attributeName, parameters.DocumentFormat.ToString());
