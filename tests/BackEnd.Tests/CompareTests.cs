@@ -381,8 +381,10 @@ namespace BackEnd.Tests
 				"INSERT INTO " + SourceDb + ".t VALUES (1, 'x''y')");
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata");
+				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata", "/log:" + folder + ".log");
 				Assert.Equal(0, run.ExitCode);
+				// The run's messages are added to the /log file too.
+				Assert.Contains("1 rows of t written.", File.ReadAllText(folder + ".log"));
 				Assert.False(File.Exists(Path.Combine(folder, "Tables", "stale.sql")));
 				Assert.StartsWith("CREATE TABLE `t`", File.ReadAllText(Path.Combine(folder, "Tables", "t.sql")));
 				Assert.Equal("INSERT INTO `t` (`id`, `v`) VALUES (1, 'x\\'y');", File.ReadAllText(Path.Combine(folder, "Data", "t.sql")).Trim());
@@ -394,6 +396,7 @@ namespace BackEnd.Tests
 			{
 				if (Directory.Exists(folder))
 					Directory.Delete(folder, true);
+				File.Delete(folder + ".log");
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb);
 			}
 		}

@@ -66,8 +66,10 @@ namespace BackEnd.Tests
 			string project = Project(new DgDocumentTable { Name = "people", RowCount = 250 });
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString, "/log:" + project + ".log");
 				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				// The run's messages are added to the /log file too.
+				Assert.Contains("250 rows inserted.", File.ReadAllText(project + ".log"));
 				Assert.Equal(250L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people")));
 				Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE age > 255 OR CHAR_LENGTH(name) NOT BETWEEN 1 AND 12")));
 				Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + Database + ".people WHERE score IS NULL")) > 0);
@@ -81,6 +83,7 @@ namespace BackEnd.Tests
 			finally
 			{
 				File.Delete(project);
+				File.Delete(project + ".log");
 				Execute("DROP DATABASE IF EXISTS " + Database);
 			}
 		}

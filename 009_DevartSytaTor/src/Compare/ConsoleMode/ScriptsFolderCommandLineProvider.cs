@@ -102,10 +102,10 @@ namespace Devart.SytaTor.Compare.ConsoleMode
 			synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
 			synchronization.Synchronize();
 			int changed = comparison.Result.ComparisonObjects.Count(o => o.IncludeInScript);
-			Output.WriteMessage(string.Format("{0} objects in the folder, {1} of them written or deleted: {2}", comparison.Result.ComparisonObjects.Count(o => o.State != ComparisonState.Target), changed, folderPath));
+			WriteCategoryLine(ErrorCategory.Message, string.Format("{0} objects in the folder, {1} of them written or deleted: {2}", comparison.Result.ComparisonObjects.Count(o => o.State != ComparisonState.Target), changed, folderPath));
 
 			if (includeData)
-				WriteData(container.Resolve<IDmlGenerator>(), source, Path.Combine(folderPath, "Data"), Output.WriteMessage);
+				WriteData(container.Resolve<IDmlGenerator>(), source, Path.Combine(folderPath, "Data"), message => WriteCategoryLine(ErrorCategory.Message, message));
 			return CommandLineExitCodes.Success;
 		}
 

@@ -75,7 +75,7 @@ namespace Devart.SytaTor.DataGeneration.ConsoleMode
 			IDataConnectionSupport connectionSupport = ConnectionSupport;
 			try
 			{
-				new DgPopulation(document, connectionSupport).Run(Output.WriteMessage);
+				new DgPopulation(document, connectionSupport).Run(message => WriteCategoryLine(ErrorCategory.Message, message));
 				return CommandLineExitCodes.Success;
 			}
 			catch (Exception exception) when (!(exception is CommandLineException))
