@@ -274,6 +274,16 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "calc" }, Names(trigger, DbObjectType.Function));
 		}
 
+		/// <summary>
+		/// The type a CAST names with its length (a type the lexer takes for a name) is no function the view calls.
+		/// </summary>
+		[Fact]
+		public void CastToATypeWithALengthIsNoCall ()
+		{
+			SourceObjectModel view = Parse("CREATE VIEW `v` AS select cast(`t`.`d` as datetime(3)) AS `c`,cast(`t`.`v` as nchar(4)) AS `n`,fmt(`t`.`v`) AS `f` from `t`");
+			Assert.Equal(new[] { "cast", "cast", "fmt" }, Names(view, DbObjectType.Function));
+		}
+
 		[Fact]
 		public void VersionedCommentsRunUpToTheServersVersion ()
 		{

@@ -262,7 +262,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				bool inFunction = functionParentheses.Count > 0 && functionParentheses.Peek();
 				if (IsName(i))
 				{
-					if (IsPunctuation(i - 1, MySqlTokens.Dot))
+					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type: no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS"))
 						continue;
 					i = ReadCall(model, i, DbObjectType.Function) - 1;
 					continue;
