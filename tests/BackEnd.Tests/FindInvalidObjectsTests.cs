@@ -284,6 +284,18 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "cast", "cast", "fmt" }, Names(view, DbObjectType.Function));
 		}
 
+		/// <summary>
+		/// JSON_TABLE's COLUMNS clause defines columns (with their types); the view reads its table and calls nothing.
+		/// </summary>
+		[Fact]
+		public void JsonTableColumnsAreNoCalls ()
+		{
+			SourceObjectModel view = Parse("CREATE VIEW `v` AS select `jt`.`a` AS `a` from (`t` join JSON_TABLE(`t`.`j`, '$[*]' COLUMNS (`a` int(11) PATH '$.a', " +
+				"`d` datetime(3) PATH '$.d', NESTED PATH '$.n' COLUMNS (`o` FOR ORDINALITY))) `jt`)");
+			Assert.Empty(Names(view, DbObjectType.Function));
+			Assert.Equal(new[] { "t" }, Names(view, DbObjectType.TableSource));
+		}
+
 		[Fact]
 		public void VersionedCommentsRunUpToTheServersVersion ()
 		{

@@ -265,6 +265,12 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type: no call.
 					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS"))
 						continue;
+					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
+					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
+					{
+						i = SkipGroup(i + 1) - 1;
+						continue;
+					}
 					i = ReadCall(model, i, DbObjectType.Function) - 1;
 					continue;
 				}
