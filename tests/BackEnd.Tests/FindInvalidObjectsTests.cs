@@ -197,7 +197,7 @@ namespace BackEnd.Tests
 					"CREATE PROCEDURE " + Database + ".fill(IN amount INT) BEGIN DECLARE i INT DEFAULT 0; CREATE TEMPORARY TABLE scratch (n INT); " +
 						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
-					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
+					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
 				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
@@ -209,6 +209,7 @@ namespace BackEnd.Tests
 				Assert.DoesNotContain("recent", run.Output);
 				Assert.DoesNotContain("audit", run.Output);
 				Assert.DoesNotContain("AGAINST", run.Output);
+				Assert.DoesNotContain("ST_DISTANCE_SPHERE", run.Output);
 			}
 			finally
 			{
