@@ -299,6 +299,17 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "t" }, Names(view, DbObjectType.TableSource));
 		}
 
+		/// <summary>
+		/// INSERT and REPLACE without INTO write the table named next; its column list is no call.
+		/// </summary>
+		[Fact]
+		public void InsertWithoutIntoWritesTheTable ()
+		{
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); END");
+			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
+			Assert.Empty(Names(procedure, DbObjectType.Function));
+		}
+
 		[Fact]
 		public void VersionedCommentsRunUpToTheServersVersion ()
 		{

@@ -277,7 +277,11 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				if (inFunction || token.Type == MySqlTokens.String || token.Type == MySqlTokens.Variable)
 					continue;
 				if ((IsWord(i, "INSERT") || IsWord(i, "REPLACE")) && !IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
+				{
+					// INTO may be left out: INSERT t (a) VALUES (1) writes t.
 					insertStatement = true;
+					i = ReadTables(model, i + 1, false, true) - 1;
+				}
 				else if (IsWord(i, "FROM") || IsWord(i, "JOIN") || IsWord(i, "STRAIGHT_JOIN"))
 					i = ReadTables(model, i + 1, IsWord(i, "FROM"), false) - 1;
 				else if (IsWord(i, "UPDATE") && !IsWord(i - 1, "KEY") && !IsWord(i - 1, "ON") && !IsWord(i - 1, "FOR") && !IsWord(i - 1, "BEFORE") && !IsWord(i - 1, "AFTER"))
