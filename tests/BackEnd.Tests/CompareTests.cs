@@ -595,6 +595,17 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "DROP VIEW IF EXISTS `v`", "CREATE VIEW `v` AS select 1" }, generator.GetAlterStatements(view, view));
 		}
 
+		/// <summary>
+		/// A column's name is not case sensitive: named in another case, it is renamed with its values, not dropped and added.
+		/// </summary>
+		[Fact]
+		public void AColumnNamedInAnotherCaseIsRenamed()
+		{
+			SchemaObjectDefinition target = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `name` varchar(10) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix` (`name`)\n) ENGINE=InnoDB", null);
+			SchemaObjectDefinition source = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `Name` varchar(10) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix` (`Name`)\n) ENGINE=InnoDB", null);
+			Assert.Equal(new[] { "ALTER TABLE `t` CHANGE COLUMN `name` `Name` varchar(10) DEFAULT NULL AFTER `id`" }, new MySqlDmlGenerator().GetAlterStatements(source, target));
+		}
+
 		[Fact]
 		public void ComparisonRunsAsAnOperationThenFailsAsOne()
 		{

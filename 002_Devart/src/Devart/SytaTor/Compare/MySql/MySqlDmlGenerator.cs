@@ -106,8 +106,12 @@ namespace Devart.SytaTor.Compare.MySql
 			if (source.ObjectType != "Table")
 				return GetDropStatements(target).Concat(GetCreateStatements(source)).ToList();
 			Dictionary<string, string> renamed = (renamedColumns ?? new Dictionary<string, string>()).ToDictionary(r => QuoteIdentifier(r.Key), r => QuoteIdentifier(r.Value));
-			TableParts from = TableParts.Parse(RenameColumns(target.Text, renamed));
 			TableParts to = TableParts.Parse(source.Text);
+			// A column's name is not case sensitive: the target's column named in another case is the source's, renamed (its values kept).
+			foreach (string name in TableParts.Parse(target.Text).Columns.Keys.Where(n => !renamed.ContainsKey(n) && !to.Columns.ContainsKey(n)).ToList())
+				foreach (string match in to.Columns.Keys.Where(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)))
+					renamed[name] = match;
+			TableParts from = TableParts.Parse(RenameColumns(target.Text, renamed));
 			string table = "ALTER TABLE " + QuoteIdentifier(target.Name) + " ";
 			List<string> statements = new List<string>();
 			List<string> dropForeignKeys = from.Constraints.Where(c => c.Value.Contains("FOREIGN KEY") && !to.Constraints.Contains(c)).Select(c => "DROP FOREIGN KEY " + c.Key).ToList();
