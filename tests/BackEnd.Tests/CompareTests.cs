@@ -381,8 +381,10 @@ namespace BackEnd.Tests
 				"INSERT INTO " + SourceDb + ".t VALUES (1, 'x''y')");
 			try
 			{
-				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata");
+				ShellHost.Run run = ShellHost.Start("Ent", "/scriptsfolder", "/connection:" + ConnectionString, "/database:" + SourceDb, "/path:" + folder, "/includedata", "/log:" + folder + ".log");
 				Assert.Equal(0, run.ExitCode);
+				// The run's messages are added to the /log file too.
+				Assert.Contains("1 rows of t written.", File.ReadAllText(folder + ".log"));
 				Assert.False(File.Exists(Path.Combine(folder, "Tables", "stale.sql")));
 				Assert.StartsWith("CREATE TABLE `t`", File.ReadAllText(Path.Combine(folder, "Tables", "t.sql")));
 				Assert.Equal("INSERT INTO `t` (`id`, `v`) VALUES (1, 'x\\'y');", File.ReadAllText(Path.Combine(folder, "Data", "t.sql")).Trim());
@@ -394,6 +396,7 @@ namespace BackEnd.Tests
 			{
 				if (Directory.Exists(folder))
 					Directory.Delete(folder, true);
+				File.Delete(folder + ".log");
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb);
 			}
 		}
@@ -590,6 +593,17 @@ namespace BackEnd.Tests
 			}, generator.GetAlterStatements(source, target));
 			SchemaObjectDefinition view = new SchemaObjectDefinition("View", "v", "CREATE VIEW `v` AS select 1", null);
 			Assert.Equal(new[] { "DROP VIEW IF EXISTS `v`", "CREATE VIEW `v` AS select 1" }, generator.GetAlterStatements(view, view));
+		}
+
+		/// <summary>
+		/// A column's name is not case sensitive: named in another case, it is renamed with its values, not dropped and added.
+		/// </summary>
+		[Fact]
+		public void AColumnNamedInAnotherCaseIsRenamed()
+		{
+			SchemaObjectDefinition target = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `name` varchar(10) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix` (`name`)\n) ENGINE=InnoDB", null);
+			SchemaObjectDefinition source = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `id` int(11) NOT NULL,\n  `Name` varchar(10) DEFAULT NULL,\n  PRIMARY KEY (`id`),\n  KEY `ix` (`Name`)\n) ENGINE=InnoDB", null);
+			Assert.Equal(new[] { "ALTER TABLE `t` CHANGE COLUMN `name` `Name` varchar(10) DEFAULT NULL AFTER `id`" }, new MySqlDmlGenerator().GetAlterStatements(source, target));
 		}
 
 		[Fact]

@@ -197,6 +197,7 @@ namespace BackEnd.Tests
 					"CREATE PROCEDURE " + Database + ".fill(IN amount INT) BEGIN DECLARE i INT DEFAULT 0; CREATE TEMPORARY TABLE scratch (n INT); " +
 						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
+					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
 				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
@@ -207,6 +208,8 @@ namespace BackEnd.Tests
 				Assert.DoesNotContain("scratch", run.Output);
 				Assert.DoesNotContain("recent", run.Output);
 				Assert.DoesNotContain("audit", run.Output);
+				Assert.DoesNotContain("AGAINST", run.Output);
+				Assert.DoesNotContain("ST_DISTANCE_SPHERE", run.Output);
 			}
 			finally
 			{
@@ -272,6 +275,39 @@ namespace BackEnd.Tests
 			SourceObjectModel trigger = Parse("CREATE TRIGGER tr BEFORE UPDATE ON \"orders\" FOR EACH ROW SET NEW.total = \"calc\"(NEW.id)", true);
 			Assert.Equal(new[] { "orders" }, Names(trigger, DbObjectType.Table));
 			Assert.Equal(new[] { "calc" }, Names(trigger, DbObjectType.Function));
+		}
+
+		/// <summary>
+		/// The type a CAST names with its length (a type the lexer takes for a name) is no function the view calls.
+		/// </summary>
+		[Fact]
+		public void CastToATypeWithALengthIsNoCall ()
+		{
+			SourceObjectModel view = Parse("CREATE VIEW `v` AS select cast(`t`.`d` as datetime(3)) AS `c`,cast(`t`.`v` as nchar(4)) AS `n`,fmt(`t`.`v`) AS `f` from `t`");
+			Assert.Equal(new[] { "cast", "cast", "fmt" }, Names(view, DbObjectType.Function));
+		}
+
+		/// <summary>
+		/// JSON_TABLE's COLUMNS clause defines columns (with their types); the view reads its table and calls nothing.
+		/// </summary>
+		[Fact]
+		public void JsonTableColumnsAreNoCalls ()
+		{
+			SourceObjectModel view = Parse("CREATE VIEW `v` AS select `jt`.`a` AS `a` from (`t` join JSON_TABLE(`t`.`j`, '$[*]' COLUMNS (`a` int(11) PATH '$.a', " +
+				"`d` datetime(3) PATH '$.d', NESTED PATH '$.n' COLUMNS (`o` FOR ORDINALITY))) `jt`)");
+			Assert.Empty(Names(view, DbObjectType.Function));
+			Assert.Equal(new[] { "t" }, Names(view, DbObjectType.TableSource));
+		}
+
+		/// <summary>
+		/// INSERT and REPLACE without INTO write the table named next; its column list is no call.
+		/// </summary>
+		[Fact]
+		public void InsertWithoutIntoWritesTheTable ()
+		{
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); END");
+			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
+			Assert.Empty(Names(procedure, DbObjectType.Function));
 		}
 
 		[Fact]

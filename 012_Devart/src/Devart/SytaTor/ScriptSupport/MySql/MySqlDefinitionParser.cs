@@ -262,15 +262,26 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				bool inFunction = functionParentheses.Count > 0 && functionParentheses.Peek();
 				if (IsName(i))
 				{
-					if (IsPunctuation(i - 1, MySqlTokens.Dot))
+					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type: no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS"))
 						continue;
+					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
+					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
+					{
+						i = SkipGroup(i + 1) - 1;
+						continue;
+					}
 					i = ReadCall(model, i, DbObjectType.Function) - 1;
 					continue;
 				}
 				if (inFunction || token.Type == MySqlTokens.String || token.Type == MySqlTokens.Variable)
 					continue;
 				if ((IsWord(i, "INSERT") || IsWord(i, "REPLACE")) && !IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
+				{
+					// INTO may be left out: INSERT t (a) VALUES (1) writes t.
 					insertStatement = true;
+					i = ReadTables(model, i + 1, false, true) - 1;
+				}
 				else if (IsWord(i, "FROM") || IsWord(i, "JOIN") || IsWord(i, "STRAIGHT_JOIN"))
 					i = ReadTables(model, i + 1, IsWord(i, "FROM"), false) - 1;
 				else if (IsWord(i, "UPDATE") && !IsWord(i - 1, "KEY") && !IsWord(i - 1, "ON") && !IsWord(i - 1, "FOR") && !IsWord(i - 1, "BEFORE") && !IsWord(i - 1, "AFTER"))
