@@ -180,6 +180,7 @@ namespace Devart.SytaTor.SqlSearch
 			{
 				Name = "cbConnection",
 				Provider = provider,
+				ForceRefresh = true,
 				ToolTip = DbStringsRes.ChooseConnectionForSearchTooltip
 			};
 			_cbConnection.EditValueChanging += CbConnection_EditValueChanging;
