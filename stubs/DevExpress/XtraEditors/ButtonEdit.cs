@@ -61,6 +61,8 @@ namespace DevExpress.XtraEditors
 				current.CaptionChanged += (sender, args) => ShowCaption(button, current);
 				Properties.RaiseCustomDrawButton(this, new CustomDrawButtonEventArgs(current));
 				button.Click += (sender, args) => OnPressButton(new EditorButtonObjectInfoArgs(current));
+				// The button is the editor's: a click leaves the focus in the editor's text.
+				button.GotFocus += (sender, args) => TextBox.Focus();
 				buttonPanel.Controls.Add(button);
 			}
 			TextBox.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;

@@ -113,13 +113,24 @@ namespace DevExpress.XtraEditors
 			popupForm.Size = new Size(Math.Max(minSize.Width, Width), Math.Max(minSize.Height, popupForm.Height));
 			if (dropDown == null)
 			{
-				dropDown = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
+				dropDown = new PopupDropDown { AutoSize = true, Padding = Padding.Empty };
 				dropDown.Items.Add(new ToolStripControlHost(popupForm) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
 			}
 			dropDown.Items[0].Size = popupForm.Size;
 			popupForm.OnShowing();
 			dropDown.Show(this, new Point(0, Height));
 			Popup?.Invoke(this, EventArgs.Empty);
+		}
+
+		/// <summary>The popup's drop-down: closed, it gives the keys back to the editor (Mono's drop-down keeps the keyboard
+		/// after Close, dropping the keys of the window's controls until the next click, unless an item of it was clicked).</summary>
+		private class PopupDropDown : ToolStripDropDown
+		{
+			protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
+			{
+				base.OnClosed(e);
+				OnItemClicked(new ToolStripItemClickedEventArgs(null));
+			}
 		}
 
 		public void ClosePopup()
