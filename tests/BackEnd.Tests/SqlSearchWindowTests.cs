@@ -82,6 +82,12 @@ namespace BackEnd.Tests
 			Click(box);
 			User("key ctrl+a BackSpace" + (term.Length > 0 ? " type " + term : ""));
 			User("key Return");
+			return Results(window);
+		}
+
+		/// <summary>The rows the results grid shows once the search started by the last key has ended.</summary>
+		private static List<string> Results (SqlSearchToolWindow window)
+		{
 			// The search may start after the key's pump: its start is waited for first (an empty term starts none).
 			Pump(3000, () => window.SearchPanelView.Model.SearchProcessing);
 			Pump(20000, () => !window.SearchPanelView.Model.SearchProcessing);
@@ -153,12 +159,19 @@ namespace BackEnd.Tests
 					Assert.InRange(shown.Sum(c => c.Width), grid.ClientSize.Width * 0.9, grid.ClientSize.Width);
 					Assert.All(shown, c => Assert.True(c.Width > Enumerable.Range(0, grid.RowCount).Max(row => TextRenderer.MeasureText(grid.Rows[row].Cells[c.Index].FormattedValue as string ?? string.Empty, grid.Font).Width), c.Name));
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
-					// The search box's drop-down button lists the searches made.
+					// The search box's drop-down button lists the searches made; one picked there is searched on Enter.
 					kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
+					Click(box.Controls.OfType<TextBox>().Single());
+					User("key ctrl+a BackSpace");
 					Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
 					Pump(2000, () => box.IsPopupOpen);
 					Assert.True(box.IsPopupOpen);
-					box.CancelPopup();
+					ListBox history = box.PopupWindow.Controls.OfType<ListBox>().Single();
+					Rectangle row = history.GetItemRectangle(history.Items.Cast<object>().ToList().FindIndex(item => history.GetItemText(item) == "gizmo"));
+					Click(history, new Point(row.Left + 10, row.Top + row.Height / 2));
+					User("key Return");
+					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Results(window));
+					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
 
 					// A double-click goes to the object in the Database Explorer; the studio has none, so the user is told
 					// it is not found there (no other window is shown in its place).
@@ -200,6 +213,45 @@ namespace BackEnd.Tests
 				{
 					ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
 					QueryHelper.ExecuteNonQuery(support, "DROP DATABASE " + Database, null);
+				}
+			});
+		}
+
+		/// <summary>
+		/// A connection made after the search window first opened is offered by the window's connection box; chosen there,
+		/// it is searched (its database already checked).
+		/// </summary>
+		[Fact]
+		public void ConnectionBoxOffersAConnectionMadeAfterTheWindowOpened ()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				MenuItem(shell.MainForm.MainMenuStrip.Items, CommonServicesSR.DatabaseFindCmdText).PerformClick();
+				Pump(500);
+				SqlSearchToolWindow window = (SqlSearchToolWindow)ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).HostedControl;
+				using (MySqlDataConnectionSupport server = new MySqlDataConnectionSupport(ConnectionString))
+				{
+					foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database, "CREATE TABLE " + Database + ".gizmo_parts (id INT PRIMARY KEY)" })
+						QueryHelper.ExecuteNonQuery(server, statement, null);
+					try
+					{
+						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
+						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
+						// The list dropped down from its arrow offers the connection; chosen, it is connected (its database checked).
+						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+						int index = connections.Items.IndexOf(support);
+						Assert.True(index >= 0);
+						User("key " + string.Join(" ", Enumerable.Repeat("Down", index + 1)) + " Return");
+						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+						Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+					}
+					finally
+					{
+						ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
+						QueryHelper.ExecuteNonQuery(server, "DROP DATABASE " + Database, null);
+					}
 				}
 			});
 		}
