@@ -59,11 +59,12 @@ namespace Devart.Data.MySql
 
 		/// <summary>
 		/// The string MySqlConnector accepts: the keys it knows are kept, the maker's own keys it
-		/// does not know (Unicode, Direct…) are left out.
+		/// does not know (Unicode, Direct…) are left out. Zero dates are read (as MySqlDateTime) and a
+		/// TINYINT(1) as the number it holds.
 		/// </summary>
 		internal string ToConnectorString()
 		{
-			MySqlConnector.MySqlConnectionStringBuilder target = new MySqlConnector.MySqlConnectionStringBuilder();
+			MySqlConnector.MySqlConnectionStringBuilder target = new MySqlConnector.MySqlConnectionStringBuilder { AllowZeroDateTime = true, TreatTinyAsBoolean = false };
 			foreach (string key in Keys)
 			{
 				try

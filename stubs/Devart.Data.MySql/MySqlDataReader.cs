@@ -68,7 +68,12 @@ namespace Devart.Data.MySql
 
 		public override DataTable GetSchemaTable()
 		{
-			return inner.GetSchemaTable();
+			DataTable schema = inner.GetSchemaTable();
+			foreach (DataRow row in schema == null ? new DataRow[0] : schema.Select())
+			{
+				row["DataType"] = FieldType((Type)row["DataType"]);
+			}
+			return schema;
 		}
 
 		public override bool GetBoolean(int ordinal) { return inner.GetBoolean(ordinal); }
@@ -80,7 +85,7 @@ namespace Devart.Data.MySql
 		public override DateTime GetDateTime(int ordinal) { return inner.GetDateTime(ordinal); }
 		public override decimal GetDecimal(int ordinal) { return inner.GetDecimal(ordinal); }
 		public override double GetDouble(int ordinal) { return inner.GetDouble(ordinal); }
-		public override Type GetFieldType(int ordinal) { return inner.GetFieldType(ordinal); }
+		public override Type GetFieldType(int ordinal) { return FieldType(inner.GetFieldType(ordinal)); }
 		public override float GetFloat(int ordinal) { return inner.GetFloat(ordinal); }
 		public override Guid GetGuid(int ordinal) { return inner.GetGuid(ordinal); }
 		public override short GetInt16(int ordinal) { return inner.GetInt16(ordinal); }
@@ -94,12 +99,22 @@ namespace Devart.Data.MySql
 		public override object GetValue(int ordinal)
 		{
 			object value = inner.GetValue(ordinal);
-			// Zero dates come from MySqlConnector as its own MySqlDateTime; the provider's type is given.
+			// Dates come from MySqlConnector as its own MySqlDateTime: a valid one is given as DateTime, a zero
+			// date as the provider's type.
 			if (value is MySqlConnector.MySqlDateTime)
 			{
-				return MySqlDateTime.From((MySqlConnector.MySqlDateTime)value);
+				MySqlConnector.MySqlDateTime date = (MySqlConnector.MySqlDateTime)value;
+				return date.IsValidDateTime ? (object)date.GetDateTime() : MySqlDateTime.From(date);
 			}
 			return value;
+		}
+
+		/// <summary>
+		/// A date column's type is DateTime, as its valid values are given.
+		/// </summary>
+		private static Type FieldType(Type type)
+		{
+			return type == typeof(MySqlConnector.MySqlDateTime) ? typeof(DateTime) : type;
 		}
 
 		public override int GetValues(object[] values)

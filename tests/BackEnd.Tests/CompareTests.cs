@@ -132,14 +132,14 @@ namespace BackEnd.Tests
 			if (ConnectionString == null)
 				return;
 			IIocContainer container = StartEngine(out IDataConnection connection);
-			string table = " (id INT NOT NULL PRIMARY KEY, name VARCHAR(40), price DECIMAL(10,2), note TEXT NULL, data VARBINARY(8), made DATETIME)";
+			string table = " (id INT NOT NULL PRIMARY KEY, name VARCHAR(40), price DECIMAL(10,2), note TEXT NULL, data VARBINARY(8), made DATETIME, flag TINYINT(1))";
 			Run(connection,
 				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
 				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
 				"CREATE TABLE " + SourceDb + ".items" + table, "CREATE TABLE " + TargetDb + ".items" + table,
 				"CREATE TABLE " + SourceDb + ".nokey (a INT)", "CREATE TABLE " + TargetDb + ".nokey (a INT)",
-				"INSERT INTO " + SourceDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05'), (2, 'O''Brien \\\\ back', 2.00, 'line\\nnext', NULL, NULL), (3, 'only source', 3.25, 'x', X'', NULL)",
-				"INSERT INTO " + TargetDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05'), (2, 'old', 2.00, NULL, X'01', NULL), (4, 'only target', 4.00, NULL, NULL, NULL)");
+				"INSERT INTO " + SourceDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05', 1), (2, 'O''Brien \\\\ back', 2.00, 'line\\nnext', NULL, NULL, 2), (3, 'only source', 3.25, 'x', X'', '0000-00-00 00:00:00', -1)",
+				"INSERT INTO " + TargetDb + ".items VALUES (1, 'same', 1.50, NULL, X'00FF', '2024-01-02 03:04:05', 1), (2, 'old', 2.00, NULL, X'01', NULL, 1), (4, 'only target', 4.00, NULL, NULL, NULL, 0)");
 			try
 			{
 				IDataComparison comparison = Compare<IDataComparison>(container, connection);
@@ -149,7 +149,7 @@ namespace BackEnd.Tests
 				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Different));
 				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Source));
 				Assert.Equal(1, items.GetRecordsCount(ComparisonState.Target));
-				Assert.Equal(new[] { "name", "note", "data" }, items.Records.Single(r => r.State == ComparisonState.Different).DifferentColumns.Select(i => items.Columns[i]));
+				Assert.Equal(new[] { "name", "note", "data", "flag" }, items.Records.Single(r => r.State == ComparisonState.Different).DifferentColumns.Select(i => items.Columns[i]));
 				Assert.Equal(ComparisonState.NotComparable, StateOf(comparison, "nokey"));
 
 				IDataSynchronization synchronization = container.Resolve<IDataSynchronization>();
@@ -157,8 +157,8 @@ namespace BackEnd.Tests
 				synchronization.Options.SetValue("SynchronizeType", SynchronizeType.ExecuteAgainstServer);
 				SynchronizationScript script = synchronization.Synchronize();
 				Assert.Contains("DELETE FROM `items` WHERE `id` = 4", script.Statements);
-				Assert.Contains("UPDATE `items` SET `name` = 'O\\'Brien \\\\ back', `note` = 'line\\nnext', `data` = NULL WHERE `id` = 2", script.Statements);
-				Assert.Contains("INSERT INTO `items` (`id`, `name`, `price`, `note`, `data`, `made`) VALUES (3, 'only source', 3.25, 'x', '', NULL)", script.Statements);
+				Assert.Contains("UPDATE `items` SET `name` = 'O\\'Brien \\\\ back', `note` = 'line\\nnext', `data` = NULL, `flag` = 2 WHERE `id` = 2", script.Statements);
+				Assert.Contains("INSERT INTO `items` (`id`, `name`, `price`, `note`, `data`, `made`, `flag`) VALUES (3, 'only source', 3.25, 'x', '', '0000-00-00 00:00:00', -1)", script.Statements);
 
 				IDataComparison again = Compare<IDataComparison>(container, connection);
 				DataComparisonObject synced = (DataComparisonObject)again.Result.ComparisonObjects.Single(o => o.Name == "items");
