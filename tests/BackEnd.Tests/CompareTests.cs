@@ -257,6 +257,10 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// /sync makes the target's rows like the source's; the target's key 'c', one with the source's 'C' under the
+		/// column's case-insensitive collation, is deleted before 'C' is inserted.
+		/// </summary>
 		[Fact]
 		public void DataCompareVerbSynchronizesRows()
 		{
@@ -266,8 +270,8 @@ namespace BackEnd.Tests
 			Run(connection,
 				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
 				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb,
-				"CREATE TABLE " + SourceDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".t (id INT PRIMARY KEY, v VARCHAR(10))",
-				"INSERT INTO " + SourceDb + ".t VALUES (1, 'a'), (2, 'b')", "INSERT INTO " + TargetDb + ".t VALUES (2, 'c'), (3, 'd')");
+				"CREATE TABLE " + SourceDb + ".t (id VARCHAR(10) PRIMARY KEY, v VARCHAR(10))", "CREATE TABLE " + TargetDb + ".t (id VARCHAR(10) PRIMARY KEY, v VARCHAR(10))",
+				"INSERT INTO " + SourceDb + ".t VALUES ('C', 'a'), ('2', 'b')", "INSERT INTO " + TargetDb + ".t VALUES ('2', 'c'), ('c', 'd')");
 			string report = Path.Combine(Path.GetTempPath(), "backend_cmp_data_" + Guid.NewGuid().ToString("N") + ".html");
 			try
 			{

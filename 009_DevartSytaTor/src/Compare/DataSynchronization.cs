@@ -41,7 +41,8 @@ namespace Devart.SytaTor.Compare
 				string tableName = (SourceToTargetDirection ? table.Target : table.Source).TableName;
 				ComparisonState onlyWritten = SourceToTargetDirection ? ComparisonState.Target : ComparisonState.Source;
 				ComparisonState onlyRead = SourceToTargetDirection ? ComparisonState.Source : ComparisonState.Target;
-				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript))
+				// A table's deletes come first, then its updates, then its inserts: a row inserted may take the key a row deleted frees.
+				foreach (DataRecordComparison record in table.Records.Where(r => r.IncludeInScript).OrderBy(r => r.State == onlyWritten ? 0 : r.State == ComparisonState.Different ? 1 : 2))
 				{
 					object[] read = SourceToTargetDirection ? record.SourceValues : record.TargetValues;
 					object[] writtenValues = SourceToTargetDirection ? record.TargetValues : record.SourceValues;
