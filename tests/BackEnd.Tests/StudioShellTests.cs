@@ -290,6 +290,29 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The documents open when the studio quits are open again at its next start (Restore the latest session), of the
+		/// file types Restore Documents ticks (SQL files by default).
+		/// </summary>
+		[Fact]
+		public void TheDocumentsOpenAtQuittingAreRestoredAtTheNextStart ()
+		{
+			string script = Path.Combine(Path.GetTempPath(), "studio-restore-" + Guid.NewGuid().ToString("N") + ".sql");
+			string notes = Path.ChangeExtension(script, ".txt");
+			File.WriteAllText(script, "SELECT 1;");
+			File.WriteAllText(notes, "line");
+			try
+			{
+				StudioHost.Run("Ent", shell => shell.MainForm.Close(), script, notes);
+				StudioHost.Run("Ent", shell => Assert.Equal(new[] { script }, ServiceManager.Documents.Select(document => document.Moniker)));
+			}
+			finally
+			{
+				File.Delete(script);
+				File.Delete(notes);
+			}
+		}
+
+		/// <summary>
 		/// File > Save As writes the active SQL document under the name the user types in the file dialog; typed without an
 		/// extension, the name takes the SQL files' one.
 		/// </summary>

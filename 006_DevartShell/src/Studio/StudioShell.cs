@@ -16,8 +16,8 @@ namespace Devart.Shell.Studio
 	/// the command-line shell does (services, features, modules) and joins as the first of its own modules (services, commands,
 	/// command handlers); it then runs a plain main window's message loop: OnStarted, OnFirstIdle at the loop's first idle,
 	/// until the window closes. The main window draws the command bars as its menu and toolbars and is the ISynchronizeInvoke the modules
-	/// post to; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own
-	/// and keeps no session between runs, so there is nothing to restore.
+	/// post to; an exception a window's message raises is traced and the loop goes on. Files named on the command line are opened as documents; the host has no projects of its own.
+	/// The files of the documents open when the studio quits are kept (Session.txt in the settings directory) and opened again when the last session is restored.
 	/// </summary>
 	public class StudioShell : CommandLineShell, IModuleBase, IModuleServices, IModuleCommands, ICommandTarget
 	{
@@ -340,12 +340,18 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Quitting closes the documents, each modified one asking to be saved first; Cancel keeps the studio open.
+		/// Quitting closes the documents, each modified one asking to be saved first; Cancel keeps the studio open. Once
+		/// they are closed, the files of those the next start restores are kept.
 		/// </summary>
 		private void OnMainFormClosing (object sender, FormClosingEventArgs e)
 		{
+			List<string> session = ServiceManager.Documents.OrderBy(document => document == ServiceManager.Documents.ActiveDocument).Select(document => document.Moniker).Where(IsRestorable).ToList();
 			ServiceManager.Documents.CloseDocuments(ServiceManager.Documents.ToList(), SaveOptions.Ask);
 			e.Cancel = ServiceManager.Documents.Any();
+			if (e.Cancel || SessionFile == null)
+				return;
+			Directory.CreateDirectory(Path.GetDirectoryName(SessionFile));
+			File.WriteAllLines(SessionFile, session);
 		}
 
 		/// <summary>
@@ -401,10 +407,31 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The host keeps no session between runs: nothing is restored.
+		/// Restoring documents (All) opens the files of the documents open when the studio last quit, the active one last, as
+		/// Tools > Options > Documents > Restore Documents lets them: of the file types ticked there.
 		/// </summary>
 		protected void RestoreLatestSession (RestoredScope scope)
 		{
+			if (scope == RestoredScope.All && SessionFile != null && File.Exists(SessionFile))
+			{
+				foreach (string file in File.ReadAllLines(SessionFile).Where(IsRestorable))
+					OpenFile(file, null);
+			}
+		}
+
+		private static string SessionFile
+		{
+			get
+			{
+				string directory = ServiceManager.Shell?.GetDirectory(ShellDirectoryType.Settings);
+				return string.IsNullOrEmpty(directory) ? null : Path.Combine(directory, "Session.txt");
+			}
+		}
+
+		private static bool IsRestorable (string file)
+		{
+			return ServiceManager.Options.GetValue<bool>("RestoreDocuments", "RestoreOpenDocuments") && Path.IsPathRooted(file) && File.Exists(file)
+				&& ServiceManager.Options.GetValue<string>("RestoreDocuments", "RestorableFileTypes").Split('|').Contains(Path.GetExtension(file).TrimStart('.'), StringComparer.OrdinalIgnoreCase);
 		}
 
 		/// <summary>
