@@ -378,6 +378,9 @@ namespace BackEnd.Tests
 				view.Tables.Items[1].Selected = true;
 				view.Tables.Items[0].Selected = true;
 				Assert.Equal(columns, view.Columns.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.Checked));
+				// The key the user ticks shows the generator it now gets.
+				view.Columns.Items[0].Checked = true;
+				Assert.Equal("MySqlIntegerGenerator", view.Columns.Items[0].SubItems[2].Text);
 			}, fileName);
 			// The referenced table is filled first; each order's customer is one of them.
 			Assert.Equal("Table backend_dgdoc.customers: 12 rows inserted.\r\nTable backend_dgdoc.orders: 25 rows inserted.\r\n", output.Replace(Environment.NewLine, "\r\n"));

@@ -266,6 +266,13 @@ namespace Devart.SytaTor.DataGeneration.Views
 			DgDocumentTable table = (DgDocumentTable)tables.SelectedItems[0].Tag;
 			if (!table.Columns.Contains(column))
 				table.Columns.Add(column);
+			// A column ticked again that was shown unticked (no generator made for it) shows the generator it now gets.
+			if (column.Checked && e.Item.SubItems[2].Tag == null && DatabaseColumns != null)
+			{
+				object generator = DatabaseColumns(table).FirstOrDefault(c => string.Equals(c.Item1.Name, column.Name, StringComparison.OrdinalIgnoreCase))?.Item2;
+				e.Item.SubItems[2].Tag = generator;
+				e.Item.SubItems[2].Text = generator?.GetType().Name;
+			}
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
 	}
