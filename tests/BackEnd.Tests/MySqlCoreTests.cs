@@ -95,7 +95,11 @@ namespace BackEnd.Tests
 			ShellHost.Start("Ent");
 			IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
 			IDataConnection connection = service.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			// Opened in the background (a documentation project loading) while another document opens it (a schema comparison
+			// read from its file), the connection opens once.
+			System.Threading.Tasks.Task opening = connection.ConnectionSupport.OpenAsync();
 			connection.ConnectionSupport.Open();
+			opening.Wait();
 			try
 			{
 				IServerInformation info = connection.ConnectionSupport.ServerInformation;

@@ -103,18 +103,22 @@ namespace Devart.SytaTor.Common.MySql
 		}
 
 		/// <summary>
-		/// Opens the connection; a failed login ends in the provider's MySqlException (Code 1045).
+		/// Opens the connection; a failed login ends in the provider's MySqlException (Code 1045). An open asked for while
+		/// another thread opens it (OpenAsync) waits for that one.
 		/// </summary>
 		public void Open()
 		{
-			if (IsOpen)
+			lock (connectionLock)
 			{
-				return;
-			}
-			connection.Open();
-			if (serverInformation == null)
-			{
-				serverInformation = new MySqlServerInformation(connection);
+				if (IsOpen)
+				{
+					return;
+				}
+				connection.Open();
+				if (serverInformation == null)
+				{
+					serverInformation = new MySqlServerInformation(connection);
+				}
 			}
 		}
 
