@@ -121,11 +121,20 @@ namespace BackEnd.Tests
 		{
 			StudioHost.Run("Ent", shell =>
 			{
-				Control view = OpenDocument(shell).GetView();
+				DataGeneratorDocument document = OpenDocument(shell);
+				Control view = document.GetView();
 				Application.DoEvents();
+				// As the designer's run leaves it before it fills the tree, whose focused cover page it then shows: a model with
+				// its cover page, and the progress panel.
+				GenerationModel coverPage = new GenerationModel();
+				document.Model = new DocModel("Project");
+				document.Model.AddProperty(new Property("CoverPage", coverPage, false));
+				cQHSEutsc0Rybq4RhOq.RootPresenter presenter = document.GetPresenter();
+				typeof(cQHSEutsc0Rybq4RhOq.RootPresenter).GetField("progressPresenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.SetValue(presenter, new DocumenterProgress.DocumenterProgressPresenter((DocumentModel.DocumentPresenter)Field(presenter, "htmlPresenter"), presenter.GetEventAggregator()));
 
 				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
-				TreeNodeViewModel cover = Node("Cover Page", false);
+				TreeNodeViewModel cover = new TreeNodeViewModel("Cover Page", false) { DocModel = coverPage };
 				cover.AllowFilter = false;
 				tree.Show(new TreeViewModel
 				{
@@ -331,6 +340,61 @@ namespace BackEnd.Tests
 						Directory.Delete(folder, true);
 				}
 			});
+		}
+
+		/// <summary>
+		/// A .ddoc opened from its file and generated at once, no node of its tree clicked: the cover page is the node
+		/// focused, and OK of the progress panel gives the designer back.
+		/// </summary>
+		[Fact]
+		public void DocumentOpenedFromItsFileAndGeneratedGivesTheDesignerBack()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string folder = Path.Combine(Path.GetTempPath(), "ddoc-open-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string fileName = Path.Combine(folder, "shop.ddoc");
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Constants.MySqlProviderId, connectionString);
+				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
+					+ System.Security.SecurityElement.Escape(connection.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
+					+ "<Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /><Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[mysql]\" Included=\"true\" />"
+					+ "</IncludedSection></SerializationModel>");
+				Timer answer = new Timer { Interval = 200 };
+				answer.Tick += (sender, e) =>
+				{
+					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)
+					{
+						dialog.GetPresenter().GetHtmlOptions().Directory = Path.Combine(folder, "html");
+						((Button)Field(dialog, "btnGenerate")).PerformClick();
+					}
+				};
+				answer.Start();
+				try
+				{
+					Assert.True(shell.OpenFile(fileName, null));
+					Control view = ((DataGeneratorDocument)ServiceManager.Documents.ActiveDocument).GetView();
+					TreeList tree = (TreeList)Field(((Control)Field(view, "pnHostLeft")).Controls.OfType<Devart.SytaTor.Documenter.Views.TreeView>().Single(), "treeList");
+					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
+					PumpUntil(() => generate.Enabled);
+					Assert.Same(tree.Nodes[0], tree.FocusedNode);
+					view.BeginInvoke((Action)(() => generate.PerformClick()));
+					PumpUntil(() => Find<Devart.SytaTor.Controls.ProgressControl>(view) != null);
+					Button ok = (Button)Field(Find<Devart.SytaTor.Controls.ProgressControl>(view), "okButton");
+					PumpUntil(() => ok.Visible);
+					Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "html"), "*.html", SearchOption.AllDirectories));
+					ok.PerformClick();
+					PumpUntil(() => generate.Enabled);
+					Assert.True(tree.Enabled);
+				}
+				finally
+				{
+					answer.Dispose();
+				}
+			});
+			Directory.Delete(folder, true);
 		}
 
 		private static DocModelCollection Collection(string name, params string[] objects)

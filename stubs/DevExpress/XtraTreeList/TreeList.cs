@@ -2,7 +2,7 @@
 // nodes are TreeListNodes. With OptionsView.ShowCheckBoxes the nodes carry check boxes: a click toggles a node (the
 // TreeView's own state image; hit tests report it as the node's cell) and focuses it, recursively when
 // OptionsBehavior.AllowRecursiveNodeChecking is set, and raises AfterCheckNode. FindFilterText focuses the first node
-// whose text holds it; nodes are not hidden.
+// whose text holds it; nodes are not hidden. A tree that gains its first node focuses it.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -146,6 +146,8 @@ namespace DevExpress.XtraTreeList
 			}
 			parentNode?.RemovePlaceholder();
 			(parentNode != null ? parentNode.NativeNode.Nodes : base.Nodes).Add(node.NativeNode);
+			if (parentNode == null && base.Nodes.Count == 1)
+				SelectedNode = node.NativeNode;
 			node.CheckState = checkState;
 			return node;
 		}
