@@ -199,6 +199,9 @@ namespace BackEnd.Tests
 							try
 							{
 								Assert.Equal(ReportType.Html, form.ReportType);
+								// The file's browse button is tall enough to show its "...".
+								Button browse = (Button)form.Controls.Find("btBrowse", true).Single();
+								Assert.True(browse.Height >= browse.PreferredSize.Height, browse.Height + " < " + browse.PreferredSize.Height);
 								form.Controls.Find("edPath", true).Single().Text = report;
 								((Button)form.Controls.Find("btnGenerate", true).Single()).PerformClick();
 							}

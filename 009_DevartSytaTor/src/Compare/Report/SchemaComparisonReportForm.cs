@@ -65,7 +65,7 @@ namespace Devart.SytaTor.Compare.Report
 					continue;
 				formatPanel.Controls.Add(new RadioButton { Name = "rb" + format, Text = GetFormatName(format), Tag = format, AutoSize = true });
 			}
-			Panel pathPanel = new Panel { Dock = DockStyle.Top, Height = 24, Padding = new Padding(0, 2, 0, 0) };
+			Panel pathPanel = new Panel { Dock = DockStyle.Top, Height = 26, Padding = new Padding(0, 2, 0, 0) };
 			pathPanel.Controls.Add(edPath);
 			pathPanel.Controls.Add(btBrowse);
 			Label lbPath = new Label { Text = CompareRes.SchemaComparisonReportForm_lbPath_Text, Dock = DockStyle.Top, AutoSize = true };
