@@ -71,6 +71,7 @@ namespace BackEnd.Tests
 					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
 					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
 					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					saved.Options.SetValue("CompareEvents", false);
 					using (XmlWriter writer = XmlWriter.Create(file))
 						saved.SaveToXml(writer);
 
@@ -154,6 +155,8 @@ namespace BackEnd.Tests
 					// again and marks the saved filter changed ("*"), a third leaves them out as saved; with Nothing excluded chosen
 					// again, Load brings it back; Delete drops its file and entry.
 					DevExpress.XtraGrid.GridControl types = FindAll<DevExpress.XtraGrid.GridControl>(control).Single(g => g.Name == "gridControl");
+					// The bar offers the types the file's options compare (no events).
+					Assert.DoesNotContain("Event", types.Rows.Cast<DataGridViewRow>().Select(r => ((FilterViewModel)r.DataBoundItem).Name.ObjectName));
 					Func<DataGridViewCell> tables = () => types.Rows.Cast<DataGridViewRow>().Single(r => ((FilterViewModel)r.DataBoundItem).Name.ObjectName == "Table").Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Checked");
 					string filterFile = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + ".scflt");
 					try

@@ -716,9 +716,6 @@ namespace Devart.SytaTor.Compare
 			SchemaComparison schemaComparison = Comparison;
 			if (schemaComparison != null)
 			{
-				var list = new List<string>(schemaComparison.GetObjectTypes(true));
-				list.Sort();
-				filterControl.SetSupportedObjectTypes(list);
 				formatterSource = GetFormatterForCode(schemaComparison.SourceProvider?.ServerInformation);
 				formatterTarget = GetFormatterForCode(schemaComparison.TargetProvider?.ServerInformation);
 				if (schemaComparison.Options is IOptionGroupsContainer optionGroupsContainer)
@@ -735,6 +732,9 @@ namespace Devart.SytaTor.Compare
 			SchemaComparison schemaComparison = Comparison;
 			if (schemaComparison != null)
 			{
+				var list = new List<string>(schemaComparison.GetObjectTypes(true));
+				list.Sort();
+				filterControl.SetSupportedObjectTypes(list);
 				filterControl.LoadFilters((FiltersCollection)schemaComparison.ObjectsFilter);
 			}
 		}
