@@ -111,7 +111,15 @@ namespace BackEnd.Tests
 				Assert.Equal(expected == MySqlServerType.MariaDB && info.ServerVersionNumber >= 100300, info.IsPropertySupported("Sequence"));
 				Assert.True(info.IsPropertySupported("SupportsInformationSchema"));
 				Assert.Same(connection, service.GetDefaultConnection(Devart.SytaTor.Constants.MySqlProviderId));
-				Assert.Contains("mysql", connection.ConnectionSupport.GetDatabaseNames(true));
+				// Asked for while a documentation project reads the server in the background, the list waits for its queries.
+				System.Threading.Tasks.Task reading = System.Threading.Tasks.Task.Run(() =>
+				{
+					ServerModelReader reader = new ServerModelReader(new ServerReaders.ServerReaderProvider());
+					reader.Read(connection.ConnectionSupport, reader.Read(connection.ConnectionSupport, "mysql").GetRootModel(DbObjectType.Database), "mysql");
+				});
+				while (!reading.IsCompleted)
+					Assert.Contains("mysql", connection.ConnectionSupport.GetDatabaseNames(true));
+				reading.Wait();
 				Assert.DoesNotContain("mysql", connection.ConnectionSupport.GetDatabaseNames(false));
 			}
 			finally

@@ -42,7 +42,17 @@ namespace Devart.SytaTor.Repository
 			readerProvider.FillReaders(context);
 			foreach (IServerReader reader in Order(context.Readers))
 			{
-				Run(connectionSupport, context, reader);
+				// A reading in the background (a documentation project's) and another on the same connection wait for
+				// each other's query, as the connection takes one at a time.
+				connectionSupport.LockConnection();
+				try
+				{
+					Run(connectionSupport, context, reader);
+				}
+				finally
+				{
+					connectionSupport.UnlockConnection();
+				}
 			}
 			context.BindMembers();
 			return context;

@@ -151,6 +151,7 @@ namespace Devart.SytaTor.Common.MySql
 		{
 			Open();
 			List<string> names = new List<string>();
+			lock (connectionLock)
 			using (IDbCommand command = CreateCommand())
 			{
 				command.CommandText = "SHOW DATABASES";
