@@ -217,7 +217,7 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// New File on the main window's toolbar offers the document factories' kinds; the documentation one makes a new
-		/// .ddoc in a window of its own.
+		/// .ddoc in a window of its own. A new schema comparison's Edit Comparison shows the wizard that makes its comparison.
 		/// </summary>
 		[Fact]
 		public void NewFileMakesADocumentOfTheKindChosen ()
@@ -225,24 +225,38 @@ namespace BackEnd.Tests
 			StudioHost.Run("Ent", shell =>
 			{
 				ToolStripItem newFile = shell.MainForm.Controls.OfType<ToolStrip>().Where(strip => !(strip is MenuStrip)).SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == ServiceManager.Commands.FindCommand("NewFile", "Standard").Text);
+				string chosen = "ddoc";
+				string wizardPage = null;
 				using (Timer user = new Timer { Interval = 50 })
 				{
 					user.Tick += (sender, e) =>
 					{
+						Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault(form => form.Visible);
+						if (wizard != null)
+						{
+							wizardPage = wizard.Controls.Find("SchemaComparisonSourceTargetPage", true).FirstOrDefault()?.Name ?? wizard.Text;
+							wizard.Close();
+						}
 						Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("kinds") && form.Visible);
 						if (dialog == null)
 							return;
 						ListBox kinds = (ListBox)dialog.Controls["kinds"];
-						kinds.SelectedItem = kinds.Items.Cast<Tuple<string, Guid, string>>().Single(kind => kind.Item3 == "ddoc");
+						kinds.SelectedItem = kinds.Items.Cast<Tuple<string, Guid, string>>().Single(kind => kind.Item3 == chosen);
 						((IButtonControl)dialog.AcceptButton).PerformClick();
 					};
 					user.Start();
 					newFile.PerformClick();
+					IDocument document = ServiceManager.Documents.Single();
+					Assert.Equal("Document1.ddoc", document.Moniker);
+					Assert.Equal(typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, ((Document)document).EditorFactoryId);
+					Assert.NotNull(((Document)document).Window);
+
+					chosen = "scomp";
+					newFile.PerformClick();
+					Assert.Equal("Document1.scomp", ServiceManager.Documents.ActiveDocument.Moniker);
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ChangeComparison", "DocumentCompare"), null);
+					Assert.Equal("SchemaComparisonSourceTargetPage", wizardPage);
 				}
-				IDocument document = ServiceManager.Documents.Single();
-				Assert.Equal("Document1.ddoc", document.Moniker);
-				Assert.Equal(typeof(Devart.SytaTor.Documenter.MySql.DocumentFactory).GUID, ((Document)document).EditorFactoryId);
-				Assert.NotNull(((Document)document).Window);
 			});
 		}
 	}

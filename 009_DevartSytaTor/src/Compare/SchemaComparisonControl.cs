@@ -619,6 +619,8 @@ namespace Devart.SytaTor.Compare
 						wiz.Controller.CompareOperations |= CompareOperationType.SkipCompare;
 				}
 			}
+			else
+				wiz.SchemaComparison = (SchemaComparison)Container.Resolve<ISchemaComparison>();
 			if (Synchronization != null)
 				wiz.SchemaSynchronization = (SchemaSynchronization)Synchronization;
 
