@@ -619,6 +619,8 @@ namespace Devart.SytaTor.Compare
 						wiz.Controller.CompareOperations |= CompareOperationType.SkipCompare;
 				}
 			}
+			else
+				wiz.SchemaComparison = (SchemaComparison)Container.Resolve<ISchemaComparison>();
 			if (Synchronization != null)
 				wiz.SchemaSynchronization = (SchemaSynchronization)Synchronization;
 
@@ -716,9 +718,6 @@ namespace Devart.SytaTor.Compare
 			SchemaComparison schemaComparison = Comparison;
 			if (schemaComparison != null)
 			{
-				var list = new List<string>(schemaComparison.GetObjectTypes(true));
-				list.Sort();
-				filterControl.SetSupportedObjectTypes(list);
 				formatterSource = GetFormatterForCode(schemaComparison.SourceProvider?.ServerInformation);
 				formatterTarget = GetFormatterForCode(schemaComparison.TargetProvider?.ServerInformation);
 				if (schemaComparison.Options is IOptionGroupsContainer optionGroupsContainer)
@@ -735,6 +734,9 @@ namespace Devart.SytaTor.Compare
 			SchemaComparison schemaComparison = Comparison;
 			if (schemaComparison != null)
 			{
+				var list = new List<string>(schemaComparison.GetObjectTypes(true));
+				list.Sort();
+				filterControl.SetSupportedObjectTypes(list);
 				filterControl.LoadFilters((FiltersCollection)schemaComparison.ObjectsFilter);
 			}
 		}
