@@ -310,6 +310,19 @@ namespace BackEnd.Tests
 			Assert.Empty(Names(procedure, DbObjectType.Function));
 		}
 
+		/// <summary>
+		/// CREATE INDEX reads the table after ON (its parenthesis holds the columns); a cursor opened with arguments (MariaDB:
+		/// OPEN c(1), FOR r IN c(2) DO) is no call.
+		/// </summary>
+		[Fact]
+		public void IndexedTablesAndCursorArgumentsAreNoCalls ()
+		{
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN DECLARE c CURSOR (n INT) FOR SELECT id FROM t1 WHERE id < n; CREATE UNIQUE INDEX ix ON t2 (a); " +
+				"OPEN c(1); CLOSE c; FOR r IN c(2) DO SET @s = f(r.id); END FOR; END");
+			Assert.Equal(new[] { "t1", "t2" }, Names(procedure, DbObjectType.TableSource));
+			Assert.Equal(new[] { "f" }, Names(procedure, DbObjectType.Function));
+		}
+
 		[Fact]
 		public void VersionedCommentsRunUpToTheServersVersion ()
 		{

@@ -237,13 +237,13 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		{
 			FindDefinedNames(start);
 			Stack<bool> functionParentheses = new Stack<bool>();
-			bool insertStatement = false;
+			bool insertStatement = false, indexStatement = false;
 			for (int i = start; !IsEnd(i); i++)
 			{
 				IToken token = tokens[i];
 				if (token.Type == MySqlTokens.Delimiter || token.Type == MySqlTokens.Semicolon)
 				{
-					insertStatement = false;
+					insertStatement = indexStatement = false;
 					continue;
 				}
 				if (token.Type == MySqlTokens.LeftParenthesis)
@@ -262,8 +262,9 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				bool inFunction = functionParentheses.Count > 0 && functionParentheses.Peek();
 				if (IsName(i))
 				{
-					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type: no call.
-					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS"))
+					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type; after OPEN or FOR r IN, a cursor
+					// given its arguments (OPEN c(1)): no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR"))
 						continue;
 					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
 					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
@@ -286,6 +287,10 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					i = ReadTables(model, i + 1, IsWord(i, "FROM"), false) - 1;
 				else if (IsWord(i, "UPDATE") && !IsWord(i - 1, "KEY") && !IsWord(i - 1, "ON") && !IsWord(i - 1, "FOR") && !IsWord(i - 1, "BEFORE") && !IsWord(i - 1, "AFTER"))
 					i = ReadTables(model, i + 1, true, false) - 1;
+				else if (IsWord(i, "INDEX") && (IsWord(i - 1, "CREATE") || IsWord(i - 1, "UNIQUE") || IsWord(i - 1, "FULLTEXT") || IsWord(i - 1, "SPATIAL")))
+					indexStatement = true;
+				else if (IsWord(i, "ON") && indexStatement)
+					i = ReadTables(model, i + 1, false, true) - 1;
 				else if (IsWord(i, "INTO") && insertStatement)
 					i = ReadTables(model, i + 1, false, true) - 1;
 				else if (IsWord(i, "TABLE") && IsWord(i - 1, "TRUNCATE"))
