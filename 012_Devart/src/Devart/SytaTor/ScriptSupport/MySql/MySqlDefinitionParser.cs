@@ -263,8 +263,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				if (IsName(i))
 				{
 					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type; after OPEN or FOR r IN, a cursor
-					// given its arguments (OPEN c(1)): no call.
-					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR"))
+					// given its arguments (OPEN c(1)); after INDEX or KEY, an index given its columns: no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY"))
 						continue;
 					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
 					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
@@ -289,7 +289,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					i = ReadTables(model, i + 1, true, false) - 1;
 				else if (IsWord(i, "INDEX") && (IsWord(i - 1, "CREATE") || IsWord(i - 1, "UNIQUE") || IsWord(i - 1, "FULLTEXT") || IsWord(i - 1, "SPATIAL")))
 					indexStatement = true;
-				else if (IsWord(i, "ON") && indexStatement)
+				else if (IsWord(i, "ON") && indexStatement || IsWord(i, "REFERENCES"))
 					i = ReadTables(model, i + 1, false, true) - 1;
 				else if (IsWord(i, "INTO") && insertStatement)
 					i = ReadTables(model, i + 1, false, true) - 1;
