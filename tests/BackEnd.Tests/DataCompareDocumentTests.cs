@@ -230,6 +230,14 @@ namespace BackEnd.Tests
 					// Change Direction turns each table of the grid to be synchronized from the target to the source.
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ChangeSyncDirection", "DocumentCompare"), null));
 					Assert.Equal(SyncDirection.TargetToSource, items.Direction);
+
+					// A table whose box the user cleared stays left out after Refresh.
+					items.IncludeInScript = false;
+					IComparisonResult before = document.Comparison.Result;
+					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Refresh", "DocumentCompare"), null));
+					Pump(() => document.Comparison.Result != null && document.Comparison.Result != before && !document.Comparison.IsRunning);
+					DataComparisonObject refreshed = document.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single(o => o.Name == "items");
+					Assert.Equal(0, refreshed.IncludedDifferentRecordCount + refreshed.IncludedSourceRecordCount + refreshed.IncludedTargetRecordCount);
 				}
 				finally
 				{

@@ -268,9 +268,9 @@ namespace Devart.SytaTor.Compare
                     {
                         Name = comparisonObject.Name,
                         Type = comparisonObject.ObjectType,
-                        IncludeSource = comparisonObject.IncludedSourceRecordCount > 0,
-                        IncludeDifferent = comparisonObject.IncludedDifferentRecordCount > 0,
-                        IncludeTarget = comparisonObject.IncludedTargetRecordCount > 0
+                        IncludeSource = comparisonObject.IncludeInScript && comparisonObject.IncludedSourceRecordCount > 0,
+                        IncludeDifferent = comparisonObject.IncludeInScript && comparisonObject.IncludedDifferentRecordCount > 0,
+                        IncludeTarget = comparisonObject.IncludeInScript && comparisonObject.IncludedTargetRecordCount > 0
                     };
                     cache.Add(cachedObject.Name + cachedObject.Type, cachedObject);
                 }
