@@ -215,7 +215,7 @@ namespace BackEnd.Tests
 							Find<Button>(shown, offered ? "btnFinish" : "btnCancel").PerformClick();
 						};
 						user.Start();
-						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection, TargetSchema = Db };
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection };
 						Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare"), parameters));
 					}
 					Assert.True(offered, string.Join(" / ", messages.Asked));
@@ -736,7 +736,8 @@ namespace BackEnd.Tests
 
 					Find<DevExpress.XtraEditors.SimpleButton>(control, "btCopySourceToTarget").PerformClick();
 					Assert.Equal(Db + "2", control.TargetDestination.GetProperty(DestinationProperty.SchemaName));
-					Assert.True(control.SourceDestination.Equals(control.TargetDestination));
+					// On one connection the two sides can't name one database: the side copied from loses it.
+					Assert.Null(control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
 				}
 			}
 			finally

@@ -131,6 +131,50 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// On the data comparison wizard's connections page, the database the source names chosen on the target of the
+		/// same connection clears the source's database: the two sides can't name one database.
+		/// </summary>
+		[Fact]
+		public void TheSameDatabaseChosenOnBothSidesClearsTheOtherSide()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS " + Db, null);
+				try
+				{
+					object source = null, target = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+							if (shown == null || !(shown.Page is Devart.SytaTor.Compare.Wizards.MySqlDataComparisonConnectionPage page))
+								return;
+							user.Stop();
+							Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)page.SourceTargetControl.TargetDestination, "cbDatabase").EditValue = Db;
+							source = page.SourceTargetControl.SourceDestination.GetProperty(DestinationProperty.SchemaName);
+							target = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.SchemaName);
+							Find<Button>(shown, "btnCancel").PerformClick();
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection };
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("DataComparison", "MySqlDatabaseCompare"), parameters);
+					}
+					Assert.Null(source);
+					Assert.Equal(Db, target);
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				}
+			});
+		}
+
+		/// <summary>
 		/// A table's rows counted by kind, the columns whose values differ, and the include marks of each kind: a row
 		/// excluded through its kind's selection stays out of the synchronization script, the others go in.
 		/// </summary>

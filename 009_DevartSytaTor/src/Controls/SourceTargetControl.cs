@@ -329,12 +329,12 @@ namespace Devart.SytaTor.Controls {
         /// names the same database. Names that are null or empty never match.
         /// </summary>
         protected virtual void OnConnectionPropertyChanged(object sender) {
-            IDestination sourceDestination = (sender == sourceControl ? targetControl : sourceControl).CurrentDestination;
+            IDestination sourceDestination = (sender == sourceControl.CurrentDestination ? targetControl : sourceControl).CurrentDestination;
             IDestination targetDestination = (IDestination)sender;
             if (sourceDestination.Type == StorageTypes.Database && targetDestination.Type == StorageTypes.Database) {
                 var sourceDataConnectionSupport = (IDataConnectionSupport)sourceDestination.GetProperty(DestinationProperty.Database);
                 var targetDataConnectionSupport = (IDataConnectionSupport)targetDestination.GetProperty(DestinationProperty.Database);
-                if ((object)targetDataConnectionSupport == (object)(sourceDataConnectionSupport != null ? sourceDataConnectionSupport.DataConnection : null)) {
+                if (sourceDataConnectionSupport.IsSameConnection(targetDataConnectionSupport)) {
                     string sourceDatabaseName = null;
                     string targetDatabaseName = null;
                     if (sourceDestination.IsPropertySupported(DestinationProperty.DbName)) {
