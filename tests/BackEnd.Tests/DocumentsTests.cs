@@ -5,6 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common.Document;
+using Devart.SytaTor.Common.MySql;
+using Devart.SytaTor.Compare;
+using Devart.SytaTor.Controls;
 using ErrorList;
 using Xunit;
 
@@ -217,7 +220,9 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// New File on the main window's toolbar offers the document factories' kinds; the documentation one makes a new
-		/// .ddoc in a window of its own. A new schema comparison's Edit Comparison shows the wizard that makes its comparison.
+		/// .ddoc in a window of its own. A new schema comparison's Edit Comparison shows the wizard that makes its comparison;
+		/// so does a new data comparison's, chosen from its Compare menu, and with a server (BACKEND_TEST_MYSQL) Compare
+		/// from it on two databases gives the document their rows.
 		/// </summary>
 		[Fact]
 		public void NewFileMakesADocumentOfTheKindChosen ()
@@ -227,15 +232,32 @@ namespace BackEnd.Tests
 				ToolStripItem newFile = shell.MainForm.Controls.OfType<ToolStrip>().Where(strip => !(strip is MenuStrip)).SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == ServiceManager.Commands.FindCommand("NewFile", "Standard").Text);
 				string chosen = "ddoc";
 				string wizardPage = null;
+				string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+				Devart.SytaTor.IDataConnection connection = server == null ? null : ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, server);
+				string[] databases = { "backend_newdcomp", "backend_newdcomp2" };
+				if (connection != null)
+					foreach (string statement in new[] { "DROP DATABASE IF EXISTS backend_newdcomp", "DROP DATABASE IF EXISTS backend_newdcomp2", "CREATE DATABASE backend_newdcomp", "CREATE DATABASE backend_newdcomp2",
+						"CREATE TABLE backend_newdcomp.t (id INT PRIMARY KEY)", "CREATE TABLE backend_newdcomp2.t (id INT PRIMARY KEY)", "INSERT INTO backend_newdcomp.t VALUES (1), (2)", "INSERT INTO backend_newdcomp2.t VALUES (2), (3)" })
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
 				using (Timer user = new Timer { Interval = 50 })
 				{
 					user.Tick += (sender, e) =>
 					{
-						Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault(form => form.Visible);
+						Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().FirstOrDefault(form => form.Visible && form.Page != null);
 						if (wizard != null)
 						{
-							wizardPage = wizard.Controls.Find("SchemaComparisonSourceTargetPage", true).FirstOrDefault()?.Name ?? wizard.Text;
-							wizard.Close();
+							wizardPage = wizard.Page.GetType().Name;
+							if (connection != null && wizard.Page is Devart.SytaTor.Compare.Wizards.MySqlDataComparisonConnectionPage page)
+							{
+								foreach (Tuple<IDestination, string> side in new[] { Tuple.Create(page.SourceTargetControl.SourceDestination, databases[0]), Tuple.Create(page.SourceTargetControl.TargetDestination, databases[1]) })
+								{
+									side.Item1.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+									side.Item1.SetProperty(DestinationProperty.SchemaName, side.Item2);
+								}
+								((Button)wizard.Controls.Find("btnFinish", true).Single()).PerformClick();
+							}
+							else
+								wizard.Close();
 						}
 						Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("kinds") && form.Visible);
 						if (dialog == null)
@@ -255,7 +277,26 @@ namespace BackEnd.Tests
 					newFile.PerformClick();
 					Assert.Equal("Document1.scomp", ServiceManager.Documents.ActiveDocument.Moniker);
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ChangeComparison", "DocumentCompare"), null);
-					Assert.Equal("SchemaComparisonSourceTargetPage", wizardPage);
+					Assert.Equal("MySqlSchemaComparisonSourceTargetPage", wizardPage);
+
+					chosen = "dcomp";
+					newFile.PerformClick();
+					Assert.Equal("Document1.dcomp", ServiceManager.Documents.ActiveDocument.Moniker);
+					ComparisonDocument<DataComparisonObject> compared = (ComparisonDocument<DataComparisonObject>)ServiceManager.Documents.ActiveDocument;
+					bool done = false;
+					compared.PropertyChanged += (sender, e) => done |= e.PropertyName == "IsDone";
+					ToolStripMenuItem compare = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == "Compare");
+					compare.ShowDropDown();
+					compare.DropDownItems.OfType<ToolStripMenuItem>().Single(item => item.Text == ServiceManager.Commands.FindCommand("ChangeComparison", "DocumentCompare").Text).PerformClick();
+					Assert.Equal("MySqlDataComparisonConnectionPage", wizardPage);
+					if (connection == null)
+						return;
+					for (DateTime until = DateTime.Now.AddSeconds(60); !(done && compared.Comparison.Result != null && !compared.Comparison.IsRunning) && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+						Application.DoEvents();
+					DataComparisonResult rows = compared.Comparison.Result.ComparisonObjects.OfType<DataComparisonObject>().Single().ComparisonResult;
+					Assert.Equal(new long[] { 1, 1, 1 }, new[] { rows.SourceRecordCount, rows.EqualRecordCount, rows.TargetRecordCount });
+					foreach (string database in databases)
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE " + database, null);
 				}
 			});
 		}

@@ -150,7 +150,7 @@ namespace Devart.SytaTor.Compare
         /// </summary>
         public FilterState FilterState
         {
-            get { return this.Comparison.FilterState; }
+            get { return this.Comparison?.FilterState ?? FilterState.None; }
             private set { this.Comparison.FilterState = value; }
         }
 
@@ -1416,7 +1416,7 @@ namespace Devart.SytaTor.Compare
             // The old comparison is disposed only when the wizard accepted and a compare will
             // replace it.
             if (controller.CompareOperations != CompareOperationType.None && wizardResult.State != WizardResultState.Cancel)
-                oldComparison.Dispose();
+                oldComparison?.Dispose();
 
             // An empty grid left after a cancel shows the empty placeholder instead.
             if (wizardResult.State == WizardResultState.Cancel && gridContent.Rows.Count == 0)
@@ -1760,7 +1760,7 @@ namespace Devart.SytaTor.Compare
         private void CmdShowObjectMapping_Update(ICommand command, ref CommandStatus status, object parameter)
         {
             command.Visible = true;
-            command.Enabled = Comparison.ValidateMetadataProviders().Severity.IsOK();
+            command.Enabled = IsValidComparison;
         }
 
         private void CmdShowObjectMapping_Execute(ICommand command, ref CommandStatus status, object parameter)
