@@ -255,5 +255,59 @@ namespace BackEnd.Tests
 				}
 			});
 		}
+
+		/// <summary>
+		/// With Views left out in the object types popup, its "All object types" box is grey; one click on it ticks every
+		/// type, and after OK the view is searched again.
+		/// </summary>
+		[Fact]
+		public void OneClickOnAGreyAllObjectTypesBoxSearchesEveryType ()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				MenuItem(shell.MainForm.MainMenuStrip.Items, CommonServicesSR.DatabaseFindCmdText).PerformClick();
+				Pump(500);
+				SqlSearchToolWindow window = (SqlSearchToolWindow)ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).HostedControl;
+				using (MySqlDataConnectionSupport server = new MySqlDataConnectionSupport(ConnectionString))
+				{
+					foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
+						"CREATE TABLE " + Database + ".gizmo_parts (id INT PRIMARY KEY)", "CREATE VIEW " + Database + ".gizmo_view AS SELECT 1 AS id" })
+						QueryHelper.ExecuteNonQuery(server, statement, null);
+					try
+					{
+						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
+						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
+						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+						User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
+						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+
+						// Views are left out through the popup's tree, then the popup is opened again.
+						Control types = window.Controls.Find("edCheckObjectsTypeControl", true).Single();
+						TreeList tree = (TreeList)window.ObjectsTypeView.Controls.Find("tree", true).Single();
+						Control selectAll = window.ObjectsTypeView.Controls.Find("chkSelectAll", true).Single();
+						Control ok = window.ObjectsTypeView.Controls.Find("btOk", true).Single();
+						Click(types, new Point(types.Width - 8, types.Height / 2));
+						Rectangle bounds = tree.Nodes[0].Nodes.Cast<TreeListNode>().Single(n => n.GetDisplayText(0) == "Views").NativeNode.Bounds;
+						Click(tree, new Point(bounds.Left - 26, bounds.Top + bounds.Height / 2));
+						Click(ok);
+						Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+						Click(types, new Point(types.Width - 8, types.Height / 2));
+						Assert.Equal(CheckState.Indeterminate, ((DevExpress.XtraEditors.CheckEdit)selectAll).CheckState);
+
+						Click(selectAll);
+						Assert.All(tree.Nodes[0].Nodes.Cast<TreeListNode>(), n => Assert.Equal(CheckState.Checked, n.CheckState));
+						Click(ok);
+						Assert.Contains("gizmo_view||" + Database + "|View|Name", Search(window, "gizmo"));
+					}
+					finally
+					{
+						ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
+						QueryHelper.ExecuteNonQuery(server, "DROP DATABASE " + Database, null);
+					}
+				}
+			});
+		}
 	}
 }
