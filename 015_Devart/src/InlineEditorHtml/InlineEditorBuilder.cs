@@ -89,7 +89,7 @@ namespace InlineEditorHtml
                 {
                     w.WriteBeginTag("span");
                     w.Write(HtmlTextWriter.TagRightChar);
-                    w.Write(Text);
+                    w.WriteEncodedText(Text);
                     w.WriteEndTag("span");
                 }
             }

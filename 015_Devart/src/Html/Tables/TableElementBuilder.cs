@@ -336,13 +336,13 @@ namespace Html.Tables
 						}
 						else
 						{
-							w.Write(prop.ToString());
+							w.WriteEncodedText(prop.ToString());
 						}
 					}
 				}
 				else
 				{
-					w.Write(prop.ToString());
+					w.WriteEncodedText(prop.ToString());
 				}
 
 			}
