@@ -231,7 +231,7 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
         /// </devdoc>
         protected override int DoWorkInternal(ICommandLine commandLine)
         {
-            DocumenterRunner worker = new DocumenterRunner(this.ProviderId, Output);
+            DocumenterRunner worker = new DocumenterRunner(this.ProviderId, new LoggedOutput(this));
 
             // The project loads before the connection, so a connection switch given with a project
             // applies after the project's settings.
@@ -378,5 +378,40 @@ namespace Devart.SytaTor.Documenter.ConsoleMode
         }
 
         #endregion
+
+        /// <summary>
+        /// The run's output; its messages and errors are also added to the /log file.
+        /// </summary>
+        private class LoggedOutput : IOutput
+        {
+            private readonly CommandLineProvider provider;
+
+            public LoggedOutput(CommandLineProvider provider)
+            {
+                this.provider = provider;
+            }
+
+            public void Write(string text)
+            {
+                provider.Output.Write(text);
+            }
+
+            public void WriteMessage(string message)
+            {
+                provider.Output.WriteMessage(message);
+                provider.WriteLogMessage(message);
+            }
+
+            public void WriteProgress(string message, string name)
+            {
+                provider.Output.WriteProgress(message, name);
+            }
+
+            public void WriteError(string message)
+            {
+                provider.Output.WriteError(message);
+                provider.WriteLogMessage(message);
+            }
+        }
     }
 }
