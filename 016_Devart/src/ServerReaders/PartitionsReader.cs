@@ -9,8 +9,9 @@ namespace ServerReaders
 {
 	/// <summary>
 	/// Partitions of the database's partitioned tables (information_schema.partitions): the table gets its
-	/// partition clause (method, expression, count, and the subpartition clause when there is one), each
-	/// partition is listed in it with its VALUES criteria.
+	/// partition clause (method, expression, and the subpartition clause when there is one), each
+	/// partition is listed in it by name with its VALUES criteria and the table's engine (the clause's Number
+	/// stays 0: it counts the partitions of a PARTITIONS n clause, which the documentation lists unnamed).
 	/// </summary>
 	internal class PartitionsReader : ServerReaderBase
 	{
@@ -62,11 +63,11 @@ ORDER BY p.table_name, p.partition_ordinal_position", ServerInfo);
 			{
 				partition.Criteria.Add(criteria);
 			}
+			partition.PartitionEngine = table.Engine;
 			partition.RootUID = table.RootUID;
 			partition.ParentUID = table.UID;
 			partition.Parent = new DbObjectReference { Name = tableName, ObjectType = DbObjectType.Table, Object = table };
 			table.PartitionClause.Partitions.Add(partition);
-			table.PartitionClause.Number = table.PartitionClause.Partitions.Count;
 			AddModel(partition, DbObjectType.Table);
 		}
 
