@@ -357,7 +357,8 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// A .ddoc opened from its file and generated at once, no node of its tree clicked: the cover page is the node
-		/// focused, and OK of the progress panel gives the designer back.
+		/// focused, and OK of the progress panel gives the designer back. The file was saved on a connection made in New
+		/// Connection (its Database left empty); it opens on that connection as kept for the next start, asking nothing.
 		/// </summary>
 		[Fact]
 		public void DocumentOpenedFromItsFileAndGeneratedGivesTheDesignerBack()
@@ -370,14 +371,25 @@ namespace BackEnd.Tests
 			string fileName = Path.Combine(folder, "shop.ddoc");
 			StudioHost.Run("Ent", shell =>
 			{
-				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Constants.MySqlProviderId, connectionString);
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				Devart.Data.MySql.MySqlConnectionStringBuilder settings = new Devart.Data.MySql.MySqlConnectionStringBuilder(connectionString);
+				IDataConnection made = connections.CreateConnection(Constants.MySqlProviderId, new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = settings.Host, Port = settings.Port, UserId = settings.UserId, Password = settings.Password, Database = string.Empty }.ConnectionString);
+				DataConnectionModelSerializer kept = new DataConnectionModelSerializer(made);
+				string saved = made.ConnectionSupport.ConnectionString;
+				connections.RemoveConnection(made);
+				_ = new DataConnectionModelSerializer { Provider = kept.Provider, ConnectionString = kept.ConnectionString }.DataConnectionModel;
+				IDataConnection connection = connections.GetConnections().Single();
 				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
-					+ System.Security.SecurityElement.Escape(connection.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
+					+ System.Security.SecurityElement.Escape(saved) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
 					+ "<Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /><Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[mysql]\" Included=\"true\" />"
 					+ "</IncludedSection></SerializationModel>");
 				Timer answer = new Timer { Interval = 200 };
 				answer.Tick += (sender, e) =>
 				{
+					// A connection not found is asked about; the question is closed, and the document opens without it.
+					Application.OpenForms.OfType<Form>().FirstOrDefault(form => form.Text == DbStringsRes.ConnectionNotFound)?.Close();
 					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)
 					{
 						dialog.GetPresenter().GetHtmlOptions().Directory = Path.Combine(folder, "html");
@@ -388,6 +400,7 @@ namespace BackEnd.Tests
 				try
 				{
 					Assert.True(shell.OpenFile(fileName, null));
+					Assert.Equal(new[] { connection }, ((DataGeneratorDocument)ServiceManager.Documents.ActiveDocument).Properties.Connections);
 					Control view = ((DataGeneratorDocument)ServiceManager.Documents.ActiveDocument).GetView();
 					TreeList tree = (TreeList)Field(((Control)Field(view, "pnHostLeft")).Controls.OfType<Devart.SytaTor.Documenter.Views.TreeView>().Single(), "treeList");
 					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");

@@ -1,3 +1,4 @@
+using System.Data.Common;
 using System.Linq;
 
 namespace Devart.SytaTor
@@ -15,12 +16,14 @@ namespace Devart.SytaTor
 		}
 
 		/// <summary>
-		/// The connection of this run of the provider with that connection string (as the connection shows it, without
-		/// its password) and, when one is given, that name; null when there is none. Connections have no category here.
+		/// The connection of this run of the provider with that connection string and, when one is given, that name; null
+		/// when there is none. The strings are compared by their settings (a kept connection comes back with its keys in
+		/// lower case and without an empty Database). Connections have no category here.
 		/// </summary>
 		public static IDataConnection FindConnection(this IDataConnectionService service, string providerId, string connectionString, string connectionName, System.Guid categoryId)
 		{
-			return service.GetConnections(providerId).FirstOrDefault(c => string.Equals(c.ConnectionSupport.ConnectionString, connectionString, System.StringComparison.OrdinalIgnoreCase)
+			DbConnectionStringBuilder settings = new DbConnectionStringBuilder { ConnectionString = connectionString };
+			return service.GetConnections(providerId).FirstOrDefault(c => settings.EquivalentTo(new DbConnectionStringBuilder { ConnectionString = c.ConnectionSupport.ConnectionString })
 				&& (string.IsNullOrEmpty(connectionName) || c.Name == connectionName));
 		}
 
