@@ -38,7 +38,8 @@ namespace BackEnd.Tests
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
 				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
-					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL) AUTO_INCREMENT = 7",
+					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL COMMENT 'LENGTH(state) < 11', note VARCHAR(10) DEFAULT '<none>') AUTO_INCREMENT = 7 COMMENT 'Opened & <closed> ones'",
+				"CREATE TABLE " + Database + ".archive (id INT NOT NULL PRIMARY KEY) PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100), PARTITION p1 VALUES LESS THAN MAXVALUE)",
 				"CREATE EVENT " + Database + ".purge_tickets ON SCHEDULE EVERY 1 DAY COMMENT 'Nightly' DO DELETE FROM " + Database + ".tickets",
 				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
@@ -51,9 +52,9 @@ namespace BackEnd.Tests
 				Directory.Delete(folder, true);
 		}
 
-		private ShellHost.Run Document (string format, string output, string database = Database)
+		private ShellHost.Run Document (string format, string output, string database = Database, params string[] options)
 		{
-			return ShellHost.Start("Ent", "/document", "/connection:" + ConnectionString, "/database:" + database, "/documentformat:" + format, "/outputfile:" + output, "/breadcrumbs:Y");
+			return ShellHost.Start("Ent", new[] { "/document", "/connection:" + ConnectionString, "/database:" + database, "/documentformat:" + format, "/outputfile:" + output, "/breadcrumbs:Y" }.Concat(options).ToArray());
 		}
 
 		private static void AssertNamesEachObject (string text)
@@ -87,6 +88,7 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// A table's Properties hold the server's AUTO_INCREMENT of it; its columns' rows their flags (Nulls, Auto Increment,
 		/// Default, Virtual, Invisible, Description): an auto-increment key, a default with a comment, a generated column.
+		/// The table's and a column's comments and a default read whole, the characters HTML marks up with written as text.
 		/// </summary>
 		[Fact]
 		public void ATablesPageHoldsItsAutoIncrementAndItsColumnsFlags ()
@@ -97,9 +99,12 @@ namespace BackEnd.Tests
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			string tickets = Page("tickets.html");
 			Assert.Contains("<td>Auto Increment</td><td>7</td>", tickets);
+			Assert.Contains("<span>Opened &amp; &lt;closed&gt; ones</span>", tickets);
+			Assert.Contains("<td><span>LENGTH(state) &lt; 11</span></td>", tickets);
+			Assert.Contains("<td>&#39;&lt;none&gt;&#39;</td>", tickets);
 			tickets = System.Text.RegularExpressions.Regex.Replace(tickets, "<(?!/?td>)[^>]*>", "");
 			Assert.Contains("<td>ticket_id</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>True</td><td>True</td><td></td><td>False</td><td>False</td><td></td>", tickets);
-			Assert.Contains("<td>True</td><td>False</td><td>'open'</td><td>False</td><td>False</td><td>Where it stands</td>", tickets);
+			Assert.Contains("<td>True</td><td>False</td><td>&#39;open&#39;</td><td>False</td><td>False</td><td>Where it stands</td>", tickets);
 			Assert.Contains("<td>state_length</td><td>int</td><td>11</td><td></td><td></td><td>False</td><td>False</td><td>False</td><td>False</td><td>False</td><td></td><td>True</td>", tickets);
 		}
 
@@ -121,6 +126,22 @@ namespace BackEnd.Tests
 			Assert.Matches("<td>Definer</td><td>root@[^<]+</td>", view);
 			Assert.Contains("<td>customer_id</td><td>int</td><td>11</td>", view);
 			Assert.Contains("<td>email</td><td>varchar</td><td>100</td>", view);
+		}
+
+		/// <summary>
+		/// A partitioned table's page lists each of its partitions by name, with the values it holds.
+		/// </summary>
+		[Fact]
+		public void APartitionedTablesPageListsEachPartitionWithItsValues ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("html", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			string archive = System.Text.RegularExpressions.Regex.Replace(Page("archive.html"), "<(?!/?td>)[^>]*>", "");
+			Assert.Contains("<td>p0</td><td>RANGE</td><td>`id`</td>", archive);
+			Assert.Contains("<td>p0</td><td></td><td>InnoDB</td><td></td><td>100</td>", archive);
+			Assert.Contains("<td>p1</td><td></td><td>InnoDB</td><td></td><td>MAXVALUE</td>", archive);
 		}
 
 		/// <summary>
@@ -236,9 +257,11 @@ namespace BackEnd.Tests
 				return;
 			string file = Path.Combine(folder, "shop.pdf");
 			Directory.CreateDirectory(folder);
-			ShellHost.Run run = Document("pdf", file);
+			ShellHost.Run run = Document("pdf", file, Database, "/log:" + Path.Combine(folder, "doc.log"));
 			Assert.True(run.ExitCode == 0, run.Output + run.Error);
 			Assert.Equal("%PDF", File.ReadAllText(Directory.GetFiles(folder, "*.pdf").Single()).Substring(0, 4));
+			// The run's messages are added to its /log.
+			Assert.Contains("Database: " + Database, File.ReadAllText(Path.Combine(folder, "doc.log")));
 		}
 
 		[Fact]
