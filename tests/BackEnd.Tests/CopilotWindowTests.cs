@@ -98,8 +98,8 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// In a SQL document of New SQL, the Edit menu's assistant commands are enabled only with text selected: Send to AI
-		/// Assistant puts the selection in a new chat's typing box, Explain Code asks about it. The statement at a position
-		/// (Explain Error's) is the one holding it.
+		/// Assistant puts the selection in a new chat's typing box, Explain Code asks about it (Attach is drawn disabled while
+		/// it waits, enabled again after). The statement at a position (Explain Error's) is the one holding it.
 		/// </summary>
 		[Fact]
 		public void TheEditCommandsSendTheSqlDocumentsSelectionAndItsStatementAtAPosition ()
@@ -126,9 +126,13 @@ namespace BackEnd.Tests
 				// The chat's window in front, the document's stays the active one: Explain Code asks about its selection.
 				ServiceManager.Commands.UpdateCommand(explain, null);
 				Assert.True(explain.Enabled, "Explain Code is disabled in a chat with text selected");
+				HtmlContentControl typingBox = Find<HtmlContentControl>(host, "typingBox");
+				var drawnDisabled = new List<bool>();
+				typingBox.Invalidated += (s, e) => drawnDisabled.Add(typingBox.FindElementById("btnAttachDatabase").Disabled);
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(explain, null));
 				Func<Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel> last = () => messages.GetRow(messages.RowCount - 1) as Devart.SytaTor.Copilot.ViewModel.Message.AiMessageViewModel;
 				Assert.True(PumpUntil(() => last() != null && !last().IsLoading), "no answer");
+				Assert.True(PumpUntil(() => drawnDisabled.Contains(true) && !drawnDisabled.Last()), "Attach is not drawn enabled after the answer");
 				Assert.Matches("```sql\\r?\\nSELECT \\* FROM actor;\\r?\\n```", last().UserMessage.Text);
 				Assert.Contains("SELECT * FROM actor;", last().Text);
 

@@ -2,7 +2,8 @@
 // that holds its HTML template, images and data context. The template is drawn plainly (its CSS is not applied): its
 // elements (id, class) stand under the root, block elements (as HtmlPlainText names them) start a line, the others and
 // text flow along it; an <input name="..."> places the child control of that name there, as wide as the rest of the
-// line; an element whose class names button is framed; a disabled element's text is grey. A click raises
+// line; an element whose class names button is framed; a disabled element's text is grey (the control draws again when
+// an element's Disabled changes). A click raises
 // ElementMouseClick for the innermost element under the mouse (none while it or a parent is disabled). An element
 // asked for by an id the template lacks is made under the root; a ${Field} in its text is that property of the
 // DataContext. CustomFieldValue is asked for a field's value. The
@@ -22,6 +23,11 @@ namespace DevExpress.XtraEditors
 {
 	public class HtmlContentControl : XtraScrollableControl
 	{
+		public HtmlContentControl ()
+		{
+			Root.Changed = Invalidate;
+		}
+
 		public HtmlTemplate HtmlTemplate { get; } = new HtmlTemplate();
 
 		public object HtmlImages { get; set; }

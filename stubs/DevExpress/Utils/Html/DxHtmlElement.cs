@@ -19,7 +19,19 @@ namespace DevExpress.Utils.Html
 
 		public bool Hidden { get; set; }
 
-		public bool Disabled { get; set; }
+		private bool disabled;
+
+		/// <summary>Whether the element is disabled; a change draws the control that holds its root again.</summary>
+		public bool Disabled
+		{
+			get { return disabled; }
+			set
+			{
+				disabled = value;
+				for (DxHtmlElement element = this; element != null; element = element.ParentElement)
+					(element as DxHtmlRootElement)?.Changed?.Invoke();
+			}
+		}
 
 		/// <summary>Where the element is drawn in its control (nothing is drawn: empty).</summary>
 		public System.Drawing.Rectangle AbsoluteBounds { get; set; }

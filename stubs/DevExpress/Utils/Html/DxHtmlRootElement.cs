@@ -11,5 +11,8 @@ namespace DevExpress.Utils.Html
 		}
 
 		internal bool MakesMissingElements { get; set; }
+
+		/// <summary>Called when an element under the root changes how it is drawn (its control draws it again).</summary>
+		internal System.Action Changed;
 	}
 }
