@@ -87,7 +87,7 @@ namespace Devart.SytaTor
 
 		public static string DatabaseSynchronizationSummaryPage_lbSyncObjectsInfo_Text
 		{
-			get { return "Objects to synchronize:"; }
+			get { return "<b>{0}</b> of <b>{1}</b> objects included in synchronization"; }
 		}
 
 		public static string DatabaseSynchronizationSummaryPage_tpActionPlan_Text

@@ -280,6 +280,7 @@ namespace BackEnd.Tests
 					wizard.SetDatabaseSynchronization(synchronization);
 					System.Collections.Generic.List<string> pages = new System.Collections.Generic.List<string>();
 					Exception failure = null;
+					string summary = null;
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -307,6 +308,7 @@ namespace BackEnd.Tests
 								else
 								{
 									user.Stop();
+									summary = Find<DevExpress.XtraEditors.LabelControl>(shown.Page, "lbSyncObjectsInfo").DisplayText;
 									Find<Button>(shown, "btnFinish").PerformClick();
 								}
 							}
@@ -323,6 +325,8 @@ namespace BackEnd.Tests
 					Assert.True(failure == null, failure?.ToString());
 					Assert.False(wizard.Aborted, string.Join(", ", pages));
 					Assert.Equal(new[] { "SchemaSynchronizationOutputPage", "MySqlSchemaSynchronizationOptionsPage`1", "SchemaSynchronizationAddtionalScriptsPage", "SchemaSynchronizationSummaryPage" }, pages);
+					// The summary counts the objects the script synchronizes among those compared.
+					Assert.Equal("3 of 3 objects included in synchronization", summary);
 					Assert.Equal(SynchronizeType.SaveToFile, synchronization.Options.GetValue("SynchronizeType"));
 					Assert.Equal(file + ".sql", synchronization.Options.GetValue("SynchronizationFileName"));
 
