@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit and CheckStyles (DevExpress WinForms is not
 // served): the settings of a check editor; a radio style's group index names the editors that exclude each other.
-// GetCheckState tells the state an edit value shows (a bool: checked or not; null: unchecked, or grayed where allowed).
+// GetCheckState tells the state an edit value shows (a bool: checked or not; null: grayed, the editor's default NullStyle).
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Registrator;
 
@@ -46,7 +46,7 @@ namespace DevExpress.XtraEditors.Repository
 		{
 			if (editValue is bool value)
 				return value ? CheckState.Checked : CheckState.Unchecked;
-			return editValue == null && AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
+			return editValue == null ? CheckState.Indeterminate : CheckState.Unchecked;
 		}
 
 		/// <summary>An editor of these settings: the editor type its registration names, else a CheckEdit.</summary>
