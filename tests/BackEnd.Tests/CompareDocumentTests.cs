@@ -112,6 +112,9 @@ namespace BackEnd.Tests
 					Assert.Equal("1/3", FindAll<Label>(find).Single().Text);
 					find.Text = string.Empty;
 					Assert.Equal(3, grid.Rows.Count);
+					// The row the filter left focused keeps the focus (and its details) when every row shows again.
+					DevExpress.XtraGrid.Views.Grid.GridView results = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+					Assert.Equal("dropped", results.GetDataRow(results.FocusedRowHandle)["TargetObject"]);
 
 					// Compare > Script Preview, with the differing table's row clicked, shows the script that synchronizes it.
 					StudioHost.Click(grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(((DataRowView)r.DataBoundItem)["TargetObject"], "changed")).Cells[1]);
@@ -165,6 +168,8 @@ namespace BackEnd.Tests
 						StudioHost.Click(tables());
 						Pump(() => grid.Rows.Count == 0, () => grid.Rows.Count + " rows");
 						Assert.Equal(CompareSR.ObjectsFilterCustomUnsaved, recent.Text);
+						// "All object types" shows grey while some types are left out.
+						Assert.Equal(CheckState.Indeterminate, types.Rows[0].Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Checked").Value);
 						AnswerFileDialog("Save As", filterFile, () => ((ToolStripSplitButton)bar.Items["btSave"]).PerformButtonClick());
 						Assert.True(File.Exists(filterFile));
 						Assert.Contains(filterFile, recent.Properties.Rows.Cast<object>());

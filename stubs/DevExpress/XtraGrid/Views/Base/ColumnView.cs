@@ -292,6 +292,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		/// <summary>Filters a data table's rows by the active filter and the find text.</summary>
 		private void ApplyRowFilter()
 		{
+			int handle = FocusedRowHandle;
+			System.Data.DataRow focused = GetDataRow(handle);
 			if (DataController.ListSource is System.Data.DataView dataView)
 			{
 				// The criteria language's "==" is the row filter's "=".
@@ -311,6 +313,15 @@ namespace DevExpress.XtraGrid.Views.Base
 				dataView.RowFilter = filter;
 			}
 			GridControl?.BindRows();
+			// The focused row keeps the focus while it is shown; filtered out, it leaves it to the row now under its handle.
+			if (focused != null && GetDataRow(FocusedRowHandle) != focused)
+			{
+				int shown = Enumerable.Range(0, RowCount).Where(h => GetDataRow(h) == focused).DefaultIfEmpty(-1).First();
+				if (shown >= 0)
+					FocusedRowHandle = shown;
+				else if (FocusedRowHandle == handle)
+					RaiseFocusedRowChanged(handle, handle);
+			}
 		}
 
 		private string activeFilterString;
