@@ -59,12 +59,12 @@ namespace Devart.Data.MySql
 
 		/// <summary>
 		/// The string MySqlConnector accepts: the keys it knows are kept, the maker's own keys it
-		/// does not know (Unicode, Direct…) are left out. Zero dates are read (as MySqlDateTime) and a
-		/// TINYINT(1) as the number it holds.
+		/// does not know (Unicode, Direct…) are left out. Zero dates are read (as MySqlDateTime), a
+		/// TINYINT(1) as the number it holds, and an @name no parameter names is the server's user variable.
 		/// </summary>
 		internal string ToConnectorString()
 		{
-			MySqlConnector.MySqlConnectionStringBuilder target = new MySqlConnector.MySqlConnectionStringBuilder { AllowZeroDateTime = true, TreatTinyAsBoolean = false };
+			MySqlConnector.MySqlConnectionStringBuilder target = new MySqlConnector.MySqlConnectionStringBuilder { AllowZeroDateTime = true, TreatTinyAsBoolean = false, AllowUserVariables = true };
 			foreach (string key in Keys)
 			{
 				try

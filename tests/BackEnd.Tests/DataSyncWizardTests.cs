@@ -188,8 +188,9 @@ namespace BackEnd.Tests
 		/// The data comparison document's Synchronize command on a table with equal, different, source-only and
 		/// target-only rows: it opens the MySQL data synchronization wizard; saved to the file typed on its output page,
 		/// Next through the options and the additional scripts to the summary, Finish writes the INSERT, UPDATE and
-		/// DELETE to that file. Run again with "execute on the target", the wizard asks before it changes the target
-		/// database, the script runs and the document compares again: every row is equal.
+		/// DELETE to that file. Run again with "execute on the target" and a script of the user's own (with a user
+		/// variable) after it, the wizard asks before it changes the target database, the script runs and the document
+		/// compares again: every row is equal.
 		/// </summary>
 		[Fact]
 		public void SynchronizeCommandSavesAndRunsTheScriptThatLeavesEveryRowEqual()
@@ -228,6 +229,13 @@ namespace BackEnd.Tests
 					{
 						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
 							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbExecuteToDatabase").Checked = true;
+						if (page is DatabaseSynchronizationAdditionalScriptsPage<DataComparisonObject>)
+						{
+							// A script of the user's own, with a user variable in it, runs after the synchronization.
+							Find<Devart.Shell.Controls.CheckGroupControl>(page, "gbAfter").Checked = true;
+							Find<DevExpress.XtraEditors.CheckEdit>(page, "cbIsUseEmbeddedScriptAfter").Checked = true;
+							Find<TableLayoutPanel>(page, "tplAfter").GetControlFromPosition(0, 1).Text = "SET @synced = 1";
+						}
 					}));
 					Assert.Contains(messages.Shown, m => m.Contains(TargetDb));
 					// The document compares again once the script ran on the target.
