@@ -278,13 +278,18 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The type a CAST names with its length (a type the lexer takes for a name) is no function the view calls.
+		/// The type a CAST or CONVERT names with its length (a type the lexer takes for a name) is no function the view or
+		/// routine calls, nor is the type of a column ALTER TABLE adds.
 		/// </summary>
 		[Fact]
 		public void CastToATypeWithALengthIsNoCall ()
 		{
 			SourceObjectModel view = Parse("CREATE VIEW `v` AS select cast(`t`.`d` as datetime(3)) AS `c`,cast(`t`.`v` as nchar(4)) AS `n`,fmt(`t`.`v`) AS `f` from `t`");
 			Assert.Equal(new[] { "cast", "cast", "fmt" }, Names(view, DbObjectType.Function));
+			// In a routine's text as written: CONVERT(x, type) and the columns ALTER TABLE adds or changes.
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN SELECT CONVERT(d, DATETIME(3)), CONVERT(v, NCHAR(4)) FROM t; " +
+				"ALTER TABLE t ADD COLUMN b BIT(8), MODIFY v TEXT(100), ADD e ENUM('a', 'b'); SET @f = fmt(1); END");
+			Assert.Equal(new[] { "fmt" }, Names(procedure, DbObjectType.Function));
 		}
 
 		/// <summary>

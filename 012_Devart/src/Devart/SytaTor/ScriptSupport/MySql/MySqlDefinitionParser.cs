@@ -23,6 +23,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		private static readonly HashSet<string> TableModifiers = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LOW_PRIORITY", "IGNORE", "QUICK", "DELAYED", "HIGH_PRIORITY" };
 		private static readonly HashSet<string> Characteristics = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LANGUAGE", "SQL", "DETERMINISTIC", "NOT", "CONTAINS", "NO", "READS", "MODIFIES", "DATA", "SECURITY", "DEFINER", "INVOKER", "COMMENT" };
 		private static readonly HashSet<string> DataTypeAttributes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "UNSIGNED", "SIGNED", "ZEROFILL", "BINARY", "ASCII", "UNICODE", "BYTE", "PRECISION", "VARYING" };
+		private static readonly HashSet<string> LengthTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATETIME", "NCHAR", "NVARCHAR", "BIT", "TEXT", "ENUM", "FIXED" };
 
 		private readonly IScriptSourceConnection connection;
 		private readonly ISchemaObjectNameConverter nameConverter = new MySqlSchemaObjectNameConverter();
@@ -265,6 +266,10 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type; after OPEN or FOR r IN, a cursor
 					// given its arguments (OPEN c(1)); after INDEX or KEY, an index given its columns: no call.
 					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY"))
+						continue;
+					// A type with its length (CONVERT(x, DATETIME(3)), ALTER TABLE ... ADD c BIT(8)): MariaDB reads none of these
+					// words followed by a parenthesis as a call.
+					if (token.Type == MySqlTokens.Identifier && LengthTypes.Contains(token.Text))
 						continue;
 					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
 					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
