@@ -198,12 +198,16 @@ namespace BackEnd.Tests
 						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
 					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
+					"CREATE SEQUENCE " + Database + ".ids",
+					"CREATE PROCEDURE " + Database + ".numbered() SELECT NEXTVAL(ids), NEXT VALUE FOR no_such_sequence",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
 				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
 				Assert.Contains("no_such_function", run.Output);
 				Assert.Contains("no_such_procedure", run.Output);
 				Assert.Contains("missing_log", run.Output);
+				Assert.Contains("no_such_sequence", run.Output);
+				Assert.DoesNotContain("'ids'", run.Output);
 				Assert.DoesNotContain("twice ", run.Output);
 				Assert.DoesNotContain("scratch", run.Output);
 				Assert.DoesNotContain("recent", run.Output);

@@ -15,7 +15,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 	/// Reads the CREATE statement of a view, procedure, function, trigger or event (as SHOW CREATE gives it) into a
 	/// database model holding the object's model: its parameters and the objects its text names. The references are the
 	/// tables and views a statement reads or writes (FROM, JOIN, UPDATE, INSERT/REPLACE INTO, TRUNCATE TABLE), the
-	/// procedures it calls (CALL) and the functions it calls (name followed by a parenthesis); names the text itself
+	/// sequences it reads (NEXTVAL, NEXT VALUE FOR...), the procedures it calls (CALL) and the functions it calls (name followed by a parenthesis); names the text itself
 	/// defines (common table expressions, temporary tables it creates) are no references. Columns are not taken.
 	/// </summary>
 	internal class MySqlDefinitionParser
@@ -271,6 +271,12 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					// words followed by a parenthesis as a call.
 					if (token.Type == MySqlTokens.Identifier && LengthTypes.Contains(token.Text))
 						continue;
+					// NEXTVAL(s), LASTVAL(s), SETVAL(s, n), NEXT VALUE FOR s and PREVIOUS VALUE FOR s read the sequence s.
+					if (IsPunctuation(i - 1, MySqlTokens.LeftParenthesis) && (IsWord(i - 2, "NEXTVAL") || IsWord(i - 2, "LASTVAL") || IsWord(i - 2, "SETVAL")) || IsWord(i - 1, "FOR") && IsWord(i - 2, "VALUE"))
+					{
+						i = ReadTables(model, i, false, true) - 1;
+						continue;
+					}
 					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
 					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
 					{
