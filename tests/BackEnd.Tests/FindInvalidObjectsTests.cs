@@ -269,12 +269,13 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "db.customers", "other.orders", "kept" }, Names(view, DbObjectType.TableSource));
 			Assert.Contains("fmt", Names(view, DbObjectType.Function));
 
-			SourceObjectModel procedure = Parse("CREATE PROCEDURE p(IN a INT, OUT b VARCHAR(20)) BEGIN DECLARE c CURSOR FOR SELECT x FROM src; " +
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p(IN a INT, OUT b VARCHAR(20)) BEGIN DECLARE d DATETIME(3) DEFAULT init(a); DECLARE c CURSOR FOR SELECT x FROM src; " +
 				"UPDATE t1 JOIN t2 ON t1.id = t2.id SET t1.v = 1; INSERT INTO t3 (a) VALUES (a) ON DUPLICATE KEY UPDATE a = a; " +
 				"REPLACE INTO t4 SELECT * FROM t5, t6 AS six; DELETE FROM t7; TRUNCATE TABLE t8; CALL other.q(a); END");
 			Assert.Equal(new[] { "a", "b" }, procedure.Members.GetMembersOfType(DbObjectType.Parameter).Select(m => m.Name));
 			Assert.Equal(new[] { "src", "t1", "t2", "t3", "t4", "t5", "t6", "t7", "t8" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Equal(new[] { "other.q" }, Names(procedure, DbObjectType.Procedure));
+			Assert.Equal(new[] { "init" }, Names(procedure, DbObjectType.Function));
 
 			SourceObjectModel trigger = Parse("CREATE TRIGGER tr BEFORE UPDATE ON \"orders\" FOR EACH ROW SET NEW.total = \"calc\"(NEW.id)", true);
 			Assert.Equal(new[] { "orders" }, Names(trigger, DbObjectType.Table));

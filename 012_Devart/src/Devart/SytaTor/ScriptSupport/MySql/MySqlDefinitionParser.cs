@@ -371,14 +371,14 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// A variable or condition declaration is passed (its type is no call); a cursor's SELECT and a handler's
-		/// statement are read.
+		/// A variable or condition declaration is passed (its type is no call); a variable's DEFAULT, a cursor's SELECT
+		/// and a handler's statement are read.
 		/// </summary>
 		private int SkipDeclaration(int index)
 		{
 			for (int i = index + 1; !IsEnd(i); i++)
 			{
-				if (IsWord(i, "HANDLER"))
+				if (IsWord(i, "HANDLER") || IsWord(i, "DEFAULT"))
 					return i + 1;
 				if (IsWord(i, "CURSOR"))
 				{
