@@ -322,14 +322,14 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// CREATE INDEX reads the table after ON, and a foreign key the one after REFERENCES (their parentheses hold the
-		/// columns); an index added with its columns and a cursor opened with arguments (MariaDB: OPEN c(1), FOR r IN c(2) DO)
-		/// are no calls.
+		/// columns); an index added with its columns (ADD INDEX, UNIQUE, FULLTEXT, IF NOT EXISTS) and a cursor opened with
+		/// arguments (MariaDB: OPEN c(1), FOR r IN c(2) DO) are no calls.
 		/// </summary>
 		[Fact]
 		public void IndexedTablesAndCursorArgumentsAreNoCalls ()
 		{
 			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN DECLARE c CURSOR (n INT) FOR SELECT id FROM t1 WHERE id < n; CREATE UNIQUE INDEX ix ON t2 (a); " +
-				"ALTER TABLE t2 ADD INDEX ix2 (b), ADD CONSTRAINT fk FOREIGN KEY (b) REFERENCES t3(id); OPEN c(1); CLOSE c; FOR r IN c(2) DO SET @s = f(r.id); END FOR; END");
+				"ALTER TABLE t2 ADD INDEX ix2 (b), ADD UNIQUE uq (a), ADD FULLTEXT ft (c), ADD INDEX IF NOT EXISTS ix3 (d), ADD CONSTRAINT fk FOREIGN KEY (b) REFERENCES t3(id); OPEN c(1); CLOSE c; FOR r IN c(2) DO SET @s = f(r.id); END FOR; END");
 			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Equal(new[] { "f" }, Names(procedure, DbObjectType.Function));
 		}

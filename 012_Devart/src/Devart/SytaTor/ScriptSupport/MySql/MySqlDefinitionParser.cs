@@ -264,8 +264,10 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				if (IsName(i))
 				{
 					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type; after OPEN or FOR r IN, a cursor
-					// given its arguments (OPEN c(1)); after INDEX or KEY, an index given its columns: no call.
-					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY"))
+					// given its arguments (OPEN c(1)); after INDEX, KEY, UNIQUE, FULLTEXT, SPATIAL or IF NOT EXISTS, an index given its
+					// columns: no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY")
+						|| IsWord(i - 1, "UNIQUE") || IsWord(i - 1, "FULLTEXT") || IsWord(i - 1, "SPATIAL") || IsWord(i - 1, "EXISTS"))
 						continue;
 					// A type with its length (CONVERT(x, DATETIME(3)), ALTER TABLE ... ADD c BIT(8)): MariaDB reads none of these
 					// words followed by a parenthesis as a call.
