@@ -197,7 +197,7 @@ namespace BackEnd.Tests
 					"CREATE PROCEDURE " + Database + ".fill(IN amount INT) BEGIN DECLARE i INT DEFAULT 0; CREATE TEMPORARY TABLE scratch (n INT); " +
 						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
-					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
+					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)), COLUMN_ADD(COLUMN_CREATE('a', 1), 'b', 2) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
 					"CREATE SEQUENCE " + Database + ".ids",
 					"CREATE PROCEDURE " + Database + ".numbered() SELECT NEXTVAL(ids), NEXT VALUE FOR no_such_sequence",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
@@ -214,6 +214,7 @@ namespace BackEnd.Tests
 				Assert.DoesNotContain("audit", run.Output);
 				Assert.DoesNotContain("AGAINST", run.Output);
 				Assert.DoesNotContain("ST_DISTANCE_SPHERE", run.Output);
+				Assert.DoesNotContain("COLUMN_ADD", run.Output);
 			}
 			finally
 			{
