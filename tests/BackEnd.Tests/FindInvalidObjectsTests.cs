@@ -311,12 +311,14 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// INSERT and REPLACE without INTO write the table named next; its column list is no call.
+		/// INSERT and REPLACE without INTO write the table named next; its column list is no call. A table the routine creates
+		/// (CREATE OR REPLACE TEMPORARY TABLE) is its own.
 		/// </summary>
 		[Fact]
 		public void InsertWithoutIntoWritesTheTable ()
 		{
-			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); END");
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); " +
+				"CREATE OR REPLACE TEMPORARY TABLE t4 (a INT); INSERT INTO t4 VALUES (4); END");
 			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Empty(Names(procedure, DbObjectType.Function));
 		}

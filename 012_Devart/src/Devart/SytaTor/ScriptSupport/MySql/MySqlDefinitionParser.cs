@@ -395,8 +395,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables the text creates; the
-		/// expressions' names and column lists are passed over when reading.
+		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables the text creates (CREATE [OR
+		/// REPLACE] [TEMPORARY] TABLE); the expressions' names and column lists are passed over when reading.
 		/// </summary>
 		private void FindDefinedNames(int start)
 		{
@@ -404,7 +404,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			{
 				if (IsWord(i, "CREATE"))
 				{
-					int j = i + 1;
+					int j = IsWord(i + 1, "OR") && IsWord(i + 2, "REPLACE") ? i + 3 : i + 1;
 					if (IsWord(j, "TEMPORARY"))
 						j++;
 					if (!IsWord(j, "TABLE"))
