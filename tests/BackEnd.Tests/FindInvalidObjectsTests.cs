@@ -296,6 +296,9 @@ namespace BackEnd.Tests
 			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN SELECT CONVERT(d, DATETIME(3)), CONVERT(v, NCHAR(4)) FROM t; " +
 				"ALTER TABLE t ADD COLUMN b BIT(8), MODIFY v TEXT(100), ADD e ENUM('a', 'b'); SET @f = fmt(1); END");
 			Assert.Equal(new[] { "fmt" }, Names(procedure, DbObjectType.Function));
+			// sql_mode=ORACLE: the variables declared before BEGIN.
+			procedure = Parse("CREATE PROCEDURE \"p\"(a IN INT) AS s VARCHAR2(20); n NUMBER(10,2); r RAW(8); BEGIN s := fmt(a); END", true);
+			Assert.Equal(new[] { "fmt" }, Names(procedure, DbObjectType.Function));
 		}
 
 		/// <summary>

@@ -23,7 +23,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		private static readonly HashSet<string> TableModifiers = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LOW_PRIORITY", "IGNORE", "QUICK", "DELAYED", "HIGH_PRIORITY" };
 		private static readonly HashSet<string> Characteristics = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LANGUAGE", "SQL", "DETERMINISTIC", "NOT", "CONTAINS", "NO", "READS", "MODIFIES", "DATA", "SECURITY", "DEFINER", "INVOKER", "COMMENT" };
 		private static readonly HashSet<string> DataTypeAttributes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "UNSIGNED", "SIGNED", "ZEROFILL", "BINARY", "ASCII", "UNICODE", "BYTE", "PRECISION", "VARYING" };
-		private static readonly HashSet<string> LengthTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATETIME", "NCHAR", "NVARCHAR", "BIT", "TEXT", "ENUM", "FIXED" };
+		private static readonly HashSet<string> LengthTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATETIME", "NCHAR", "NVARCHAR", "BIT", "TEXT", "ENUM", "FIXED", "VARCHAR2", "NUMBER", "RAW" };
 
 		private readonly IScriptSourceConnection connection;
 		private readonly ISchemaObjectNameConverter nameConverter = new MySqlSchemaObjectNameConverter();
@@ -269,8 +269,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY")
 						|| IsWord(i - 1, "UNIQUE") || IsWord(i - 1, "FULLTEXT") || IsWord(i - 1, "SPATIAL") || IsWord(i - 1, "EXISTS"))
 						continue;
-					// A type with its length (CONVERT(x, DATETIME(3)), ALTER TABLE ... ADD c BIT(8)): MariaDB reads none of these
-					// words followed by a parenthesis as a call.
+					// A type with its length (CONVERT(x, DATETIME(3)), ALTER TABLE ... ADD c BIT(8), an Oracle-mode routine's
+					// v VARCHAR2(20)): MariaDB reads none of these words followed by a parenthesis as a call.
 					if (token.Type == MySqlTokens.Identifier && LengthTypes.Contains(token.Text))
 						continue;
 					// NEXTVAL(s), LASTVAL(s), SETVAL(s, n), NEXT VALUE FOR s and PREVIOUS VALUE FOR s read the sequence s.
