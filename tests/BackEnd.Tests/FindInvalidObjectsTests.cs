@@ -199,7 +199,7 @@ namespace BackEnd.Tests
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
 					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)), COLUMN_ADD(COLUMN_CREATE('a', 1), 'b', 2) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
 					"CREATE SEQUENCE " + Database + ".ids",
-					"CREATE PROCEDURE " + Database + ".numbered() SELECT NEXTVAL(ids), NEXT VALUE FOR no_such_sequence",
+					"CREATE PROCEDURE " + Database + ".numbered() BEGIN CREATE SEQUENCE IF NOT EXISTS made_here; SELECT NEXTVAL(ids), NEXTVAL(made_here), NEXT VALUE FOR no_such_sequence; END",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
 				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
@@ -208,6 +208,7 @@ namespace BackEnd.Tests
 				Assert.Contains("missing_log", run.Output);
 				Assert.Contains("no_such_sequence", run.Output);
 				Assert.DoesNotContain("'ids'", run.Output);
+				Assert.DoesNotContain("made_here", run.Output);
 				Assert.DoesNotContain("twice ", run.Output);
 				Assert.DoesNotContain("scratch", run.Output);
 				Assert.DoesNotContain("recent", run.Output);

@@ -16,7 +16,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 	/// database model holding the object's model: its parameters and the objects its text names. The references are the
 	/// tables and views a statement reads or writes (FROM, JOIN, UPDATE, INSERT/REPLACE INTO, TRUNCATE TABLE), the
 	/// sequences it reads (NEXTVAL, NEXT VALUE FOR...), the procedures it calls (CALL) and the functions it calls (name followed by a parenthesis); names the text itself
-	/// defines (common table expressions, temporary tables it creates) are no references. Columns are not taken.
+	/// defines (common table expressions, tables and sequences it creates) are no references. Columns are not taken.
 	/// </summary>
 	internal class MySqlDefinitionParser
 	{
@@ -395,8 +395,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables the text creates (CREATE [OR
-		/// REPLACE] [TEMPORARY] TABLE); the expressions' names and column lists are passed over when reading.
+		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables and sequences the text creates
+		/// (CREATE [OR REPLACE] [TEMPORARY] TABLE|SEQUENCE); the expressions' names and column lists are passed over when reading.
 		/// </summary>
 		private void FindDefinedNames(int start)
 		{
@@ -407,7 +407,7 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 					int j = IsWord(i + 1, "OR") && IsWord(i + 2, "REPLACE") ? i + 3 : i + 1;
 					if (IsWord(j, "TEMPORARY"))
 						j++;
-					if (!IsWord(j, "TABLE"))
+					if (!IsWord(j, "TABLE") && !IsWord(j, "SEQUENCE"))
 						continue;
 					j++;
 					if (IsWord(j, "IF"))
