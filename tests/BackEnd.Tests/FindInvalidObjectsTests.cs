@@ -197,19 +197,25 @@ namespace BackEnd.Tests
 					"CREATE PROCEDURE " + Database + ".fill(IN amount INT) BEGIN DECLARE i INT DEFAULT 0; CREATE TEMPORARY TABLE scratch (n INT); " +
 						"WITH recent AS (SELECT id FROM customers) SELECT COUNT(*) INTO i FROM recent; INSERT INTO scratch VALUES (amount); " +
 						"INSERT INTO audit SELECT n FROM scratch; CALL no_such_procedure(); END",
-					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
+					"CREATE PROCEDURE " + Database + ".search(IN word VARCHAR(20)) SELECT id, ST_DISTANCE_SPHERE(POINT(0, 0), POINT(1, 1)), COLUMN_ADD(COLUMN_CREATE('a', 1), 'b', 2) FROM customers WHERE MATCH(name) AGAINST(word IN BOOLEAN MODE)",
+					"CREATE SEQUENCE " + Database + ".ids",
+					"CREATE PROCEDURE " + Database + ".numbered() BEGIN CREATE SEQUENCE IF NOT EXISTS made_here; SELECT NEXTVAL(ids), NEXTVAL(made_here), NEXT VALUE FOR no_such_sequence; END",
 					"CREATE TRIGGER " + Database + ".customers_log AFTER INSERT ON " + Database + ".customers FOR EACH ROW INSERT INTO missing_log VALUES (NEW.id)");
 				ShellHost.Run run = ShellHost.Start("Ent", "/findinvalidobjects", "/connection:" + ConnectionString, "/database:" + Database);
 				Assert.True(run.ExitCode == 101, run.Error + run.Output);
 				Assert.Contains("no_such_function", run.Output);
 				Assert.Contains("no_such_procedure", run.Output);
 				Assert.Contains("missing_log", run.Output);
+				Assert.Contains("no_such_sequence", run.Output);
+				Assert.DoesNotContain("'ids'", run.Output);
+				Assert.DoesNotContain("made_here", run.Output);
 				Assert.DoesNotContain("twice ", run.Output);
 				Assert.DoesNotContain("scratch", run.Output);
 				Assert.DoesNotContain("recent", run.Output);
 				Assert.DoesNotContain("audit", run.Output);
 				Assert.DoesNotContain("AGAINST", run.Output);
 				Assert.DoesNotContain("ST_DISTANCE_SPHERE", run.Output);
+				Assert.DoesNotContain("COLUMN_ADD", run.Output);
 			}
 			finally
 			{
@@ -265,12 +271,13 @@ namespace BackEnd.Tests
 			Assert.Equal(new[] { "db.customers", "other.orders", "kept" }, Names(view, DbObjectType.TableSource));
 			Assert.Contains("fmt", Names(view, DbObjectType.Function));
 
-			SourceObjectModel procedure = Parse("CREATE PROCEDURE p(IN a INT, OUT b VARCHAR(20)) BEGIN DECLARE c CURSOR FOR SELECT x FROM src; " +
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p(IN a INT, OUT b VARCHAR(20)) BEGIN DECLARE d DATETIME(3) DEFAULT init(a); DECLARE c CURSOR FOR SELECT x FROM src; " +
 				"UPDATE t1 JOIN t2 ON t1.id = t2.id SET t1.v = 1; INSERT INTO t3 (a) VALUES (a) ON DUPLICATE KEY UPDATE a = a; " +
 				"REPLACE INTO t4 SELECT * FROM t5, t6 AS six; DELETE FROM t7; TRUNCATE TABLE t8; CALL other.q(a); END");
 			Assert.Equal(new[] { "a", "b" }, procedure.Members.GetMembersOfType(DbObjectType.Parameter).Select(m => m.Name));
 			Assert.Equal(new[] { "src", "t1", "t2", "t3", "t4", "t5", "t6", "t7", "t8" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Equal(new[] { "other.q" }, Names(procedure, DbObjectType.Procedure));
+			Assert.Equal(new[] { "init" }, Names(procedure, DbObjectType.Function));
 
 			SourceObjectModel trigger = Parse("CREATE TRIGGER tr BEFORE UPDATE ON \"orders\" FOR EACH ROW SET NEW.total = \"calc\"(NEW.id)", true);
 			Assert.Equal(new[] { "orders" }, Names(trigger, DbObjectType.Table));
@@ -278,13 +285,21 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// The type a CAST names with its length (a type the lexer takes for a name) is no function the view calls.
+		/// The type a CAST or CONVERT names with its length (a type the lexer takes for a name) is no function the view or
+		/// routine calls, nor is the type of a column ALTER TABLE adds.
 		/// </summary>
 		[Fact]
 		public void CastToATypeWithALengthIsNoCall ()
 		{
 			SourceObjectModel view = Parse("CREATE VIEW `v` AS select cast(`t`.`d` as datetime(3)) AS `c`,cast(`t`.`v` as nchar(4)) AS `n`,fmt(`t`.`v`) AS `f` from `t`");
 			Assert.Equal(new[] { "cast", "cast", "fmt" }, Names(view, DbObjectType.Function));
+			// In a routine's text as written: CONVERT(x, type) and the columns ALTER TABLE adds or changes.
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN SELECT CONVERT(d, DATETIME(3)), CONVERT(v, NCHAR(4)) FROM t; " +
+				"ALTER TABLE t ADD COLUMN b BIT(8), MODIFY v TEXT(100), ADD e ENUM('a', 'b'); SET @f = fmt(1); END");
+			Assert.Equal(new[] { "fmt" }, Names(procedure, DbObjectType.Function));
+			// sql_mode=ORACLE: the variables declared before BEGIN.
+			procedure = Parse("CREATE PROCEDURE \"p\"(a IN INT) AS s VARCHAR2(20); n NUMBER(10,2); r RAW(8); BEGIN s := fmt(a); END", true);
+			Assert.Equal(new[] { "fmt" }, Names(procedure, DbObjectType.Function));
 		}
 
 		/// <summary>
@@ -300,26 +315,28 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// INSERT and REPLACE without INTO write the table named next; its column list is no call.
+		/// INSERT and REPLACE without INTO write the table named next; its column list is no call. A table the routine creates
+		/// (CREATE OR REPLACE TEMPORARY TABLE) is its own.
 		/// </summary>
 		[Fact]
 		public void InsertWithoutIntoWritesTheTable ()
 		{
-			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); END");
+			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN INSERT t1 (a) VALUES (1); REPLACE LOW_PRIORITY t2 VALUES (2); INSERT IGNORE INTO t3 (a) VALUES (3); " +
+				"CREATE OR REPLACE TEMPORARY TABLE t4 (a INT); INSERT INTO t4 VALUES (4); END");
 			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Empty(Names(procedure, DbObjectType.Function));
 		}
 
 		/// <summary>
 		/// CREATE INDEX reads the table after ON, and a foreign key the one after REFERENCES (their parentheses hold the
-		/// columns); an index added with its columns and a cursor opened with arguments (MariaDB: OPEN c(1), FOR r IN c(2) DO)
-		/// are no calls.
+		/// columns); an index added with its columns (ADD INDEX, UNIQUE, FULLTEXT, IF NOT EXISTS) and a cursor opened with
+		/// arguments (MariaDB: OPEN c(1), FOR r IN c(2) DO) are no calls.
 		/// </summary>
 		[Fact]
 		public void IndexedTablesAndCursorArgumentsAreNoCalls ()
 		{
 			SourceObjectModel procedure = Parse("CREATE PROCEDURE p() BEGIN DECLARE c CURSOR (n INT) FOR SELECT id FROM t1 WHERE id < n; CREATE UNIQUE INDEX ix ON t2 (a); " +
-				"ALTER TABLE t2 ADD INDEX ix2 (b), ADD CONSTRAINT fk FOREIGN KEY (b) REFERENCES t3(id); OPEN c(1); CLOSE c; FOR r IN c(2) DO SET @s = f(r.id); END FOR; END");
+				"ALTER TABLE t2 ADD INDEX ix2 (b), ADD UNIQUE uq (a), ADD FULLTEXT ft (c), ADD INDEX IF NOT EXISTS ix3 (d), ADD CONSTRAINT fk FOREIGN KEY (b) REFERENCES t3(id); OPEN c(1); CLOSE c; FOR r IN c(2) DO SET @s = f(r.id); END FOR; END");
 			Assert.Equal(new[] { "t1", "t2", "t3" }, Names(procedure, DbObjectType.TableSource));
 			Assert.Equal(new[] { "f" }, Names(procedure, DbObjectType.Function));
 		}

@@ -15,14 +15,15 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 	/// Reads the CREATE statement of a view, procedure, function, trigger or event (as SHOW CREATE gives it) into a
 	/// database model holding the object's model: its parameters and the objects its text names. The references are the
 	/// tables and views a statement reads or writes (FROM, JOIN, UPDATE, INSERT/REPLACE INTO, TRUNCATE TABLE), the
-	/// procedures it calls (CALL) and the functions it calls (name followed by a parenthesis); names the text itself
-	/// defines (common table expressions, temporary tables it creates) are no references. Columns are not taken.
+	/// sequences it reads (NEXTVAL, NEXT VALUE FOR...), the procedures it calls (CALL) and the functions it calls (name followed by a parenthesis); names the text itself
+	/// defines (common table expressions, tables and sequences it creates) are no references. Columns are not taken.
 	/// </summary>
 	internal class MySqlDefinitionParser
 	{
 		private static readonly HashSet<string> TableModifiers = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LOW_PRIORITY", "IGNORE", "QUICK", "DELAYED", "HIGH_PRIORITY" };
 		private static readonly HashSet<string> Characteristics = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LANGUAGE", "SQL", "DETERMINISTIC", "NOT", "CONTAINS", "NO", "READS", "MODIFIES", "DATA", "SECURITY", "DEFINER", "INVOKER", "COMMENT" };
 		private static readonly HashSet<string> DataTypeAttributes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "UNSIGNED", "SIGNED", "ZEROFILL", "BINARY", "ASCII", "UNICODE", "BYTE", "PRECISION", "VARYING" };
+		private static readonly HashSet<string> LengthTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "DATETIME", "NCHAR", "NVARCHAR", "BIT", "TEXT", "ENUM", "FIXED", "VARCHAR2", "NUMBER", "RAW" };
 
 		private readonly IScriptSourceConnection connection;
 		private readonly ISchemaObjectNameConverter nameConverter = new MySqlSchemaObjectNameConverter();
@@ -263,9 +264,21 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 				if (IsName(i))
 				{
 					// A name after AS is an alias or, in CAST(x AS DATETIME(3)), a data type; after OPEN or FOR r IN, a cursor
-					// given its arguments (OPEN c(1)); after INDEX or KEY, an index given its columns: no call.
-					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY"))
+					// given its arguments (OPEN c(1)); after INDEX, KEY, UNIQUE, FULLTEXT, SPATIAL or IF NOT EXISTS, an index given its
+					// columns: no call.
+					if (IsPunctuation(i - 1, MySqlTokens.Dot) || IsWord(i - 1, "AS") || IsWord(i - 1, "OPEN") || IsWord(i - 1, "IN") && IsWord(i - 3, "FOR") || IsWord(i - 1, "INDEX") || IsWord(i - 1, "KEY")
+						|| IsWord(i - 1, "UNIQUE") || IsWord(i - 1, "FULLTEXT") || IsWord(i - 1, "SPATIAL") || IsWord(i - 1, "EXISTS"))
 						continue;
+					// A type with its length (CONVERT(x, DATETIME(3)), ALTER TABLE ... ADD c BIT(8), an Oracle-mode routine's
+					// v VARCHAR2(20)): MariaDB reads none of these words followed by a parenthesis as a call.
+					if (token.Type == MySqlTokens.Identifier && LengthTypes.Contains(token.Text))
+						continue;
+					// NEXTVAL(s), LASTVAL(s), SETVAL(s, n), NEXT VALUE FOR s and PREVIOUS VALUE FOR s read the sequence s.
+					if (IsPunctuation(i - 1, MySqlTokens.LeftParenthesis) && (IsWord(i - 2, "NEXTVAL") || IsWord(i - 2, "LASTVAL") || IsWord(i - 2, "SETVAL")) || IsWord(i - 1, "FOR") && IsWord(i - 2, "VALUE"))
+					{
+						i = ReadTables(model, i, false, true) - 1;
+						continue;
+					}
 					// JSON_TABLE's COLUMNS (...) defines its columns (names, types, paths): no call in it.
 					if (IsWord(i, "COLUMNS") && IsPunctuation(i + 1, MySqlTokens.LeftParenthesis))
 					{
@@ -360,14 +373,14 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// A variable or condition declaration is passed (its type is no call); a cursor's SELECT and a handler's
-		/// statement are read.
+		/// A variable or condition declaration is passed (its type is no call); a variable's DEFAULT, a cursor's SELECT
+		/// and a handler's statement are read.
 		/// </summary>
 		private int SkipDeclaration(int index)
 		{
 			for (int i = index + 1; !IsEnd(i); i++)
 			{
-				if (IsWord(i, "HANDLER"))
+				if (IsWord(i, "HANDLER") || IsWord(i, "DEFAULT"))
 					return i + 1;
 				if (IsWord(i, "CURSOR"))
 				{
@@ -382,8 +395,8 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 		}
 
 		/// <summary>
-		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables the text creates; the
-		/// expressions' names and column lists are passed over when reading.
+		/// Names of common table expressions (WITH name [(columns)] AS (...), ...) and of tables and sequences the text creates
+		/// (CREATE [OR REPLACE] [TEMPORARY] TABLE|SEQUENCE); the expressions' names and column lists are passed over when reading.
 		/// </summary>
 		private void FindDefinedNames(int start)
 		{
@@ -391,10 +404,10 @@ namespace Devart.SytaTor.ScriptSupport.MySql
 			{
 				if (IsWord(i, "CREATE"))
 				{
-					int j = i + 1;
+					int j = IsWord(i + 1, "OR") && IsWord(i + 2, "REPLACE") ? i + 3 : i + 1;
 					if (IsWord(j, "TEMPORARY"))
 						j++;
-					if (!IsWord(j, "TABLE"))
+					if (!IsWord(j, "TABLE") && !IsWord(j, "SEQUENCE"))
 						continue;
 					j++;
 					if (IsWord(j, "IF"))
