@@ -629,5 +629,109 @@ namespace BackEnd.Tests
 				File.Delete(arguments);
 			}
 		}
+
+		/// <summary>
+		/// The editor as the schema comparison wizard's Source and Target page opens it: the Target row's "..." shows its
+		/// text and opens the destination dialog on the target's connection and database; the database chosen there is the
+		/// target of the command. The report format is picked from a list that names each format once.
+		/// </summary>
+		[Fact]
+		public void EditorPicksTheTargetInItsDialogAndTheReportFormatFromItsList()
+		{
+			if (ConnectionString == null)
+				return;
+			string source = Db + "_esrc", target = Db + "_etgt";
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IDataConnection connection = CreateDatabases(source, target);
+				try
+				{
+					Exception failure = null;
+					string shownDatabase = null, commandText = null, formatCommand = null, includeObjects = null;
+					string[] formats = null;
+					bool shownConnection = false, browseFits = false, clicked = false;
+					int step = 0;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							try
+							{
+								WizardForm shown = Application.OpenForms.OfType<WizardForm>().LastOrDefault();
+								CmdSettingsEditorForm editor = Application.OpenForms.OfType<CmdSettingsEditorForm>().FirstOrDefault();
+								Devart.SytaTor.Compare.Wizards.DatabaseComparisonDestinationForm destination = Application.OpenForms.OfType<Devart.SytaTor.Compare.Wizards.DatabaseComparisonDestinationForm>().FirstOrDefault();
+								if (destination != null)
+								{
+									Devart.SytaTor.Controls.DestinationDatabaseControl database = Descendants(destination).OfType<Devart.SytaTor.Controls.DestinationDatabaseControl>().Single();
+									shownConnection = database.ConnectionSupport != null;
+									shownDatabase = database.SchemaName;
+									database.SchemaName = source;
+									Find<Button>(destination, "btOk").PerformClick();
+								}
+								else if (editor != null && step == 0)
+								{
+									step = 1;
+									Button browse = Descendants(editor).OfType<Panel>().Single(c => c.Tag == editor.EditorModel["target"]).Controls.OfType<Button>().Single();
+									browseFits = browse.Height >= browse.PreferredSize.Height;
+									editor.BeginInvoke((Action)browse.PerformClick);
+								}
+								else if (editor != null && step == 1)
+								{
+									user.Stop();
+									commandText = editor.CommandText;
+									Descendants(editor).OfType<CheckBox>().Single(c => c.Tag == editor.EditorModel["report"]).Checked = true;
+									ComboBox format = Descendants(editor).OfType<ComboBox>().Single(c => c.Tag == editor.EditorModel["reportformat"]);
+									formats = format.Items.Cast<object>().Select(Convert.ToString).ToArray();
+									includeObjects = Descendants(editor).OfType<ComboBox>().Single(c => c.Tag == editor.EditorModel["IncludeObjects"]).Text;
+									format.SelectedItem = format.Items.Cast<object>().Single(item => Convert.ToString(item) == "XML");
+									formatCommand = editor.CommandText;
+									editor.Close();
+									shown.Close();
+								}
+								else if (shown?.Page is Devart.SytaTor.Compare.Wizards.MySqlSchemaComparisonSourceTargetPage && !clicked)
+								{
+									clicked = true;
+									shown.BeginInvoke((Action)Find<Button>(shown, "btnOption1").PerformClick);
+								}
+							}
+							catch (Exception exception)
+							{
+								failure = exception;
+								user.Stop();
+								foreach (Form form in Application.OpenForms.OfType<Form>().ToArray())
+									form.Close();
+							}
+						};
+						user.Start();
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = source, TargetConnection = connection, TargetSchema = target };
+						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("SchemaComparison", "MySqlDatabaseCompare"), parameters);
+					}
+					Assert.True(failure == null, failure?.ToString());
+					Assert.True(browseFits);
+					Assert.True(shownConnection);
+					Assert.Equal(target, shownDatabase);
+					Assert.Contains("/target:\"", commandText);
+					Assert.Contains("Database=" + source + "\"", commandText.Substring(commandText.IndexOf("/target:", StringComparison.Ordinal)));
+					Assert.Equal(formats.Distinct().Count(), formats.Length);
+					Assert.False(string.IsNullOrEmpty(includeObjects));
+					Assert.Contains("/reportformat:Xml", formatCommand);
+				}
+				finally
+				{
+					DropDatabases(connection, source, target);
+				}
+			});
+		}
+
+		private static IEnumerable<Control> Descendants(Control control)
+		{
+			foreach (Control child in control.Controls)
+			{
+				yield return child;
+				foreach (Control descendant in Descendants(child))
+					yield return descendant;
+			}
+		}
 	}
 }

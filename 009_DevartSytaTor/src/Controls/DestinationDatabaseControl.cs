@@ -83,6 +83,7 @@ namespace Devart.SytaTor.Controls
 				case DestinationProperty.Database:
 				case DestinationProperty.ConnectionSupport:
 				case DestinationProperty.DatabaseConnection:
+				case DestinationProperty.AccessInfo:
 				case DestinationProperty.SchemaName:
 				case DestinationProperty.DatabaseName:
 				case DestinationProperty.DbName:
@@ -101,9 +102,9 @@ namespace Devart.SytaTor.Controls
 			{
 				case DestinationProperty.Database:
 				case DestinationProperty.ConnectionSupport:
-					return ConnectionSupport;
 				case DestinationProperty.DatabaseConnection:
-					return ConnectionSupport?.DataConnection;
+				case DestinationProperty.AccessInfo:
+					return ConnectionSupport;
 				case DestinationProperty.SchemaName:
 				case DestinationProperty.DatabaseName:
 				case DestinationProperty.DbName:
@@ -124,6 +125,7 @@ namespace Devart.SytaTor.Controls
 			{
 				case DestinationProperty.Database:
 				case DestinationProperty.ConnectionSupport:
+				case DestinationProperty.DatabaseConnection:
 					ConnectionSupport = (IDataConnectionSupport)value;
 					break;
 				case DestinationProperty.SchemaName:

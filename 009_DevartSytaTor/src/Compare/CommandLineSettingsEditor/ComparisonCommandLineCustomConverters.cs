@@ -454,7 +454,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
         private ObservableCollection<SourceItem> GetReportEnumValues(ReportType enabledReports)
         {
             ObservableCollection<SourceItem> result = new ObservableCollection<SourceItem>();
-            foreach (ReportType reportType in Enum.GetValues(typeof(ReportType)))
+            foreach (ReportType reportType in System.Linq.Enumerable.Distinct((ReportType[])Enum.GetValues(typeof(ReportType))))
                 if (reportType != ReportType.None && (enabledReports & reportType) == reportType)
                     result.Add(new SourceItem { Key = reportType, Value = GetReportName(reportType) });
             return result;

@@ -119,11 +119,11 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		{
 			if (value == null)
 				return null;
-			CmdAttributeEnumerableValueViewModel list = value as CmdAttributeEnumerableValueViewModel;
-			if (list != null)
+			System.Collections.Generic.IEnumerable<SourceItem> source = (value as CmdAttributeEnumerableValueViewModel)?.Source ?? (value as CmdAttributeEnumerableValueModel)?.Source;
+			if (source != null)
 			{
 				ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
-				foreach (SourceItem item in list.Source)
+				foreach (SourceItem item in source)
 				{
 					combo.Items.Add(item);
 					if (Equals(item.Key, value.Value))
@@ -157,7 +157,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 				if (dialog != null ? dialog.PickValue() : buttonEdit.PickValue())
 					text.Text = Convert.ToString(value.Value);
 			};
-			Panel panel = new Panel { Dock = DockStyle.Fill, Height = text.Height };
+			Panel panel = new Panel { Dock = DockStyle.Fill, Height = Math.Max(text.Height, browse.PreferredSize.Height) };
 			panel.Controls.Add(text);
 			panel.Controls.Add(browse);
 			panel.EnabledChanged += (sender, e) => browse.Enabled = panel.Enabled;

@@ -1,7 +1,9 @@
+using System;
+
 namespace Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels
 {
 	/// <summary>
-	/// An item of an attribute's list: the value stored (Key) and the text shown (Value).
+	/// An item of an attribute's list: the value stored (Key) and the text shown (Value; the key's name for an item given no text).
 	/// </summary>
 	public class SourceItem
 	{
@@ -11,7 +13,7 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor.ViewModels
 
 		public override string ToString()
 		{
-			return Value;
+			return Value ?? Convert.ToString(Key);
 		}
 	}
 }
