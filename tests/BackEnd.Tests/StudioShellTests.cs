@@ -354,6 +354,28 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Edit > Cut takes the selection out of the SQL document into the clipboard, and Edit > Paste puts it at the caret.
+		/// </summary>
+		[Fact]
+		public void EditCutAndPasteMoveTheSqlDocumentsSelection ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				ErrorList.TextDocument document = (ErrorList.TextDocument)ServiceManager.Documents.ActiveDocument;
+				document.Text = "SELECT 1;\nSELECT 2;";
+				TextBoxBase editor = (TextBoxBase)document.GetTextEditor();
+				editor.Select(0, 10);
+				MenuItem(shell, "&Edit", "Cu&t").PerformClick();
+				Assert.Equal("SELECT 2;", document.Text);
+				editor.Select(9, 0);
+				MenuItem(shell, "&Edit", "&Paste").PerformClick();
+				Assert.Equal("SELECT 2;SELECT 1;\n", document.Text);
+				ServiceManager.Documents.CloseDocuments(new[] { (IDocument)document }, SaveOptions.NoSave);
+			});
+		}
+
 		private static IEnumerable<Control> Descendants (Control control)
 		{
 			return control.Controls.Cast<Control>().SelectMany(child => Descendants(child).Prepend(child));

@@ -70,8 +70,8 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// The host's handlers: Open and New File open a document; Save and Save As write the active document, Save All each modified one; Execute runs the active SQL document; Copy and Select All
-		/// work on the focused control; the connection commands open the connection dialog.
+		/// The host's handlers: Open and New File open a document; Save and Save As write the active document, Save All each modified one; Execute runs the active SQL document; Cut, Copy, Paste
+		/// and Select All work on the focused control; the connection commands open the connection dialog.
 		/// </summary>
 		protected virtual void RegisterCommandHandlers ()
 		{
@@ -81,8 +81,8 @@ namespace Devart.Shell.Studio
 			commandTarget.RegisterCommandHandlers("Open", "Standard", OnOpen, null);
 			commandTarget.RegisterCommandHandlers("NewFile", "Standard", OnNewFile, null);
 			commandTarget.RegisterCommandHandlers("Execute", "Standard", OnExecute, OnExecuteStatus);
-			commandTarget.RegisterCommandHandlers("Copy", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
-			commandTarget.RegisterCommandHandlers("SelectAll", "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
+			foreach (string edit in new[] { "Cut", "Copy", "Paste", "SelectAll" })
+				commandTarget.RegisterCommandHandlers(edit, "Standard", OnFocusedControlCommand, OnFocusedControlCommandStatus);
 			commandTarget.RegisterCommandHandlers("NewConnectionNew", "SytaTor", OnNewConnection, null);
 			commandTarget.RegisterCommandHandlers("ConnectionManager", "SytaTor", OnNewConnection, null);
 			for (int i = 0; i < 30; i++)
@@ -235,10 +235,8 @@ namespace Devart.Shell.Studio
 			Control control = FocusedControl();
 			if (control is ICommandTarget target && !(control is Form))
 				status = target.InvokeCommand(command, parameter);
-			else if (control is TextBoxBase text && command.Name == "Copy")
-				text.Copy();
-			else if (control is TextBoxBase all)
-				all.SelectAll();
+			else if (control is TextBoxBase text)
+				TextEditors.PlainTextEditor.Edit(text, command.Name);
 		}
 
 		private static void OnFocusedControlCommandStatus (ICommand command, ref CommandStatus status, object parameter)
@@ -247,7 +245,7 @@ namespace Devart.Shell.Studio
 			if (control is ICommandTarget target && !(control is Form))
 				target.UpdateCommand(command, parameter);
 			else
-				command.Enabled = control is TextBoxBase text && (command.Name != "Copy" || text.SelectionLength > 0);
+				command.Enabled = control is TextBoxBase text && TextEditors.PlainTextEditor.CanEdit(text, command.Name) == true;
 		}
 
 		private static void OnNewConnection (ICommand command, ref CommandStatus status, object parameter)
@@ -289,7 +287,9 @@ namespace Devart.Shell.Studio
 			commands.Add("SaveAs", "Standard", "File", "Save &As...", "Save the active document to another file", -1);
 			commands.Add("SaveAll", "Standard", "File", "Save A&ll", "Save the modified documents", -1);
 			commands.Add("Execute", "Standard", "SQL", "E&xecute", "Execute the script of the active SQL document", -1);
+			commands.Add("Cut", "Standard", "Edit", "Cu&t", "Cut the selection", -1);
 			commands.Add("Copy", "Standard", "Edit", "&Copy", "Copy the selection", -1);
+			commands.Add("Paste", "Standard", "Edit", "&Paste", "Paste the clipboard's text", -1);
 			commands.Add("SelectAll", "Standard", "Edit", "Select &All", "Select all", -1);
 			commands.Add("NewConnectionNew", "SytaTor", "Database", "New &Connection...", "Create a connection", -1);
 			commands.Add("ConnectionManager", "SytaTor", "Database", "Connection &Manager...", "Create a connection", -1);

@@ -8,8 +8,8 @@ namespace Devart.Shell.TextEditors
 {
 	/// <summary>
 	/// The text editor the shell makes where the studio's code editor is not had: a rich text box whose lines and columns
-	/// count from 0, whose markers colour their spans, and which runs the SelectAll and Copy commands and those whose
-	/// handlers are registered with it.
+	/// count from 0, whose markers colour their spans, and which runs the edit commands (Cut, Copy, Paste, Select All) and
+	/// those whose handlers are registered with it.
 	/// </summary>
 	public partial class PlainTextEditor : RichTextBox, ICodeEditor, IPropertyProvider, ICommandTarget, IClipboardUser
 	{
@@ -162,13 +162,7 @@ namespace Devart.Shell.TextEditors
 			CommandStatus registered = commandHandlers.InvokeCommand(command, instance);
 			if (registered != CommandStatus.NotSupported)
 				return registered;
-			if (command.Name == "SelectAll")
-				SelectAll();
-			else if (command.Name == "Copy")
-				Copy();
-			else
-				return CommandStatus.NotHandled;
-			return CommandStatus.Handled;
+			return Edit(this, command.Name) ? CommandStatus.Handled : CommandStatus.NotHandled;
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)
@@ -176,10 +170,46 @@ namespace Devart.Shell.TextEditors
 			CommandStatus registered = commandHandlers.UpdateCommand(command, instance);
 			if (registered != CommandStatus.NotSupported)
 				return registered;
-			if (command == null || (command.Name != "SelectAll" && command.Name != "Copy"))
+			bool? enabled = CanEdit(this, command?.Name);
+			if (enabled == null)
 				return CommandStatus.NotHandled;
-			command.Enabled = command.Name == "SelectAll" ? !IsEmpty : SelectionLength > 0;
+			command.Enabled = enabled.Value;
 			return CommandStatus.Handled;
+		}
+
+		/// <summary>
+		/// Whether the edit command (Cut, Copy, Paste, Select All) can run on the text box; null for another.
+		/// </summary>
+		internal static bool? CanEdit(TextBoxBase box, string command)
+		{
+			switch (command)
+			{
+				case "Cut": return !box.ReadOnly && box.SelectionLength > 0;
+				case "Copy": return box.SelectionLength > 0;
+				case "Paste": return !box.ReadOnly;
+				case "SelectAll": return box.TextLength > 0;
+				default: return null;
+			}
+		}
+
+		/// <summary>
+		/// Runs the edit command on the text box (a paste takes the clipboard's text); false for another command.
+		/// </summary>
+		internal static bool Edit(TextBoxBase box, string command)
+		{
+			if (command == "Cut")
+				box.Cut();
+			else if (command == "Copy")
+				box.Copy();
+			else if (command == "Paste" && box is IClipboardUser user)
+				user.Paste();
+			else if (command == "Paste")
+				box.Paste();
+			else if (command == "SelectAll")
+				box.SelectAll();
+			else
+				return false;
+			return true;
 		}
 
 		/// <summary>
