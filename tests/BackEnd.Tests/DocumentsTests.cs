@@ -177,13 +177,15 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// A changed document's window closed by the user asks to save it: Cancel keeps it open (quitting too), No closes it
-		/// unsaved and out of the document service, so reopening the file shows the file's text; Yes saves it as it closes.
+		/// A changed document's window closed by the user asks to save it: Cancel keeps it open (quitting too, with the
+		/// documents opened before it), No closes it unsaved and out of the document service, so reopening the file shows the
+		/// file's text; Yes saves it as it closes.
 		/// </summary>
 		[Fact]
 		public void ClosingAChangedDocumentAsksToSaveItAndTakesItOutOfTheService ()
 		{
 			string file = File("script.sql", "SELECT 1;", Encoding.UTF8);
+			string other = File("other.sql", "SELECT 0;", Encoding.UTF8);
 			StudioHost.Run("Ent", shell =>
 			{
 				Answers answers = new Answers { Answer = 2 };
@@ -196,7 +198,8 @@ namespace BackEnd.Tests
 				Assert.Equal("Save changes to script.sql?", answers.Asked);
 				shell.MainForm.Close();
 				Assert.False(shell.MainForm.IsDisposed);
-				Assert.Contains(document, ServiceManager.Documents);
+				Assert.Equal(new[] { other, file }, ServiceManager.Documents.Select(open => open.Moniker));
+				ServiceManager.Documents.CloseDocuments(new[] { ServiceManager.Documents.FindDocument(other) }, SaveOptions.NoSave);
 
 				answers.Answer = 1;
 				((Form)document.Window).Close();
@@ -212,7 +215,7 @@ namespace BackEnd.Tests
 				((Form)document.Window).Close();
 				Assert.Empty(ServiceManager.Documents);
 				Assert.Equal("SELECT 3;", System.IO.File.ReadAllText(file));
-			}, file);
+			}, other, file);
 		}
 
 		/// <summary>

@@ -340,13 +340,13 @@ namespace Devart.Shell.Studio
 		}
 
 		/// <summary>
-		/// Quitting closes the documents, each modified one asking to be saved first; Cancel keeps the studio open. Once
-		/// they are closed, the files of those the next start restores are kept.
+		/// Quitting closes the documents, each modified one asking to be saved first (the modified ones go first); Cancel keeps
+		/// the studio open with the documents not yet closed. Once they are closed, the files of those the next start restores are kept.
 		/// </summary>
 		private void OnMainFormClosing (object sender, FormClosingEventArgs e)
 		{
 			List<string> session = ServiceManager.Documents.OrderBy(document => document == ServiceManager.Documents.ActiveDocument).Select(document => document.Moniker).Where(IsRestorable).ToList();
-			ServiceManager.Documents.CloseDocuments(ServiceManager.Documents.ToList(), SaveOptions.Ask);
+			ServiceManager.Documents.CloseDocuments(ServiceManager.Documents.OrderBy(document => !document.Modified).ToList(), SaveOptions.Ask);
 			e.Cancel = ServiceManager.Documents.Any();
 			if (e.Cancel || SessionFile == null)
 				return;
