@@ -115,6 +115,8 @@ namespace DevExpress.XtraEditors
 			{
 				dropDown = new PopupDropDown { AutoSize = true, Padding = Padding.Empty };
 				dropDown.Items.Add(new ToolStripControlHost(popupForm) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty });
+				// The content keeps the editor's font, not the drop-down's larger menu font its host hands it.
+				popupForm.Font = Font;
 			}
 			dropDown.Items[0].Size = popupForm.Size;
 			popupForm.OnShowing();

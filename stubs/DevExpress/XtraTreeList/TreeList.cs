@@ -1,8 +1,9 @@
 // Stand-in for DevExpress.XtraTreeList.TreeList (DevExpress WinForms is not served): a Windows Forms TreeView whose
 // nodes are TreeListNodes. With OptionsView.ShowCheckBoxes the nodes carry check boxes: a click toggles a node (the
 // TreeView's own state image; hit tests report it as the node's cell) and focuses it, recursively when
-// OptionsBehavior.AllowRecursiveNodeChecking is set, and raises AfterCheckNode. FindFilterText focuses the first node
-// whose text holds it; nodes are not hidden. A tree that gains its first node focuses it.
+// OptionsBehavior.AllowRecursiveNodeChecking is set, and raises AfterCheckNode; a node checked in part shows a grey box.
+// FindFilterText focuses the first node whose text holds it; nodes are not hidden. A tree that gains its first node
+// focuses it.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -262,6 +263,28 @@ namespace DevExpress.XtraTreeList
 				checking = false;
 			}
 			RaiseAfterCheckNode(node);
+		}
+
+		/// <summary>
+		/// Draws the box of a node some of whose children are checked grey, over the tick the TreeView draws for it.
+		/// </summary>
+		protected override void OnPaint (PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (!CheckBoxes)
+				return;
+			foreach (TreeListNode node in GetAllNodes())
+			{
+				if (node.CheckState != CheckState.Indeterminate || !node.NativeNode.IsVisible)
+					continue;
+				Rectangle text = node.NativeNode.Bounds;
+				int left = text.Left + 5 - Indent - (ImageList != null ? ImageList.ImageSize.Width + 3 : 0);
+				Rectangle inner = new Rectangle(left + 1, text.Top + text.Height / 2 - 3, 9, 9);
+				using (SolidBrush back = new SolidBrush(BackColor))
+					e.Graphics.FillRectangle(back, inner);
+				inner.Inflate(-2, -2);
+				e.Graphics.FillRectangle(Brushes.Gray, inner);
+			}
 		}
 
 		internal List<TreeListNode> GetAllNodes ()

@@ -113,15 +113,19 @@ namespace DevExpress.XtraTreeList.Nodes
 		}
 
 		/// <summary>
-		/// The TreeView shows an indeterminate node as checked.
+		/// The TreeView holds an indeterminate node as checked; the TreeList draws its box grey.
 		/// </summary>
 		public CheckState CheckState
 		{
 			get { return checkState; }
 			set
 			{
+				bool grey = value == CheckState.Indeterminate || checkState == CheckState.Indeterminate;
 				checkState = value;
 				NativeNode.Checked = value != CheckState.Unchecked;
+				// The TreeView redraws a node only when its own check changes, which grey to checked is not.
+				if (grey)
+					TreeList?.Invalidate();
 				TreeList?.RaiseNodeChanged(this, NodeChangeTypeEnum.CheckedState);
 			}
 		}
