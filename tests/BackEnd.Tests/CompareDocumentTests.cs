@@ -288,6 +288,12 @@ namespace BackEnd.Tests
 					ServiceManager.Documents.ActiveDocument = document;
 					StudioHost.Click(box());
 					Pump(() => dropped.IncludeInScript);
+					// Cleared by a click, then taken in by Compare > Include Selected, it gets its Drop back.
+					StudioHost.Click(box());
+					Pump(() => !dropped.IncludeInScript);
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("IncludeSelected", "DocumentCompare"), null));
+					Assert.True(dropped.IncludeInScript);
+					Assert.Equal(SyncActions.Drop, dropped.Operation);
 					pick(1);
 					Pump(() => added.IncludeInScript && added.Operation == SyncActions.Create);
 

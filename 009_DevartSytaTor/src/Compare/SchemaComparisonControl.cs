@@ -487,6 +487,9 @@ namespace Devart.SytaTor.Compare
 			obj.IncludeInScript = include;
 			if (force)
 				obj.Operation = operation;
+			// Taken in with no operation (its box cleared by a click), it gets its default one back, as a click on the box gives it.
+			else if (include && obj.Operation == SyncActions.Nothing)
+				obj.ResetOperation();
 
 			// Row cells are written from obj.Operation after the optional forced update, so the
 			// grid shows the value actually stored on the object. AcceptChanges keeps these
