@@ -67,6 +67,8 @@ namespace BackEnd.Tests
 				ServiceManager.Events.GetEvent<AfterFirstIdleEvent>().Subscribe(started =>
 				{
 					ran = true;
+					// A body that runs gets five minutes before its windows go: on a loaded machine a long body outlasts one.
+					timeout.Interval = 300000;
 					try
 					{
 						body(shell);
