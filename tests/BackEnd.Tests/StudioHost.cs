@@ -79,6 +79,8 @@ namespace BackEnd.Tests
 					}
 					finally
 					{
+						// Once the body is done, what its quit leaves goes within seconds, as before it ran.
+						timeout.Interval = 2000;
 						Quit(shell);
 					}
 				});
