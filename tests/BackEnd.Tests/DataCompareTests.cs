@@ -52,7 +52,7 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// The data comparison command opens the MySQL data comparison wizard on its connections page with the two
-		/// databases the command names; Next leads to the options page, Cancel asks and closes the wizard.
+		/// databases the command names; Next leads to the options page, Cancel asks once and, answered Yes, closes the wizard.
 		/// </summary>
 		[Fact]
 		public void DataComparisonCommandOpensItsWizardWithBothSides()
@@ -120,7 +120,8 @@ namespace BackEnd.Tests
 					Assert.Equal(Db + "2", target);
 					Assert.True(empty, string.Join(" / ", messages.Asked));
 					Assert.Empty(Application.OpenForms.OfType<WizardForm>());
-					Assert.Contains(DbStringsRes.AbortWizard, messages.Asked);
+					// Cancel answered Yes asks once.
+					Assert.Single(messages.Asked, text => text == DbStringsRes.AbortWizard);
 				}
 				finally
 				{

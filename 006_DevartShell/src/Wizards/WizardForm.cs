@@ -37,6 +37,8 @@ namespace Devart.Shell.Wizards
 			Controls.Add(lbCaption);
 			Controls.Add(pnButtons);
 			CancelButton = btnCancel;
+			// Escape clicks Cancel, whose Click asks through the wizard; a DialogResult on it would close the form and ask twice.
+			btnCancel.DialogResult = DialogResult.None;
 			btnBack.Click += (sender, e) => wizard.Back();
 			btnNext.Click += (sender, e) => wizard.Next();
 			btnFinish.Click += (sender, e) => wizard.Finish();
