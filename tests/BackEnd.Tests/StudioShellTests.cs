@@ -376,6 +376,34 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// In the Find and Replace window, Edit > Cut and Paste work on the "Find what" box that has the focus; the SQL
+		/// document behind keeps its selected text.
+		/// </summary>
+		[Fact]
+		public void EditCutAndPasteInTheFindWindowWorkOnItsBoxNotOnTheDocument ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				ErrorList.TextDocument document = (ErrorList.TextDocument)ServiceManager.Documents.ActiveDocument;
+				document.Text = "SELECT 1;";
+				((TextBoxBase)document.GetTextEditor()).Select(0, 6);
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Find", "Standard"), null);
+				ErrorList.FindReplaceControl find = (ErrorList.FindReplaceControl)ServiceManager.Windows.FindToolWindow(ShellToolWindows.FindReplace).HostedControl;
+				find.FindWhat.Text = "orange";
+				find.FindWhat.Select(3, 3);
+				ToolStripMenuItem cut = MenuItem(shell, "&Edit", "Cu&t");
+				Assert.True(cut.Enabled);
+				cut.PerformClick();
+				Assert.Equal("ora", find.FindWhat.Text);
+				MenuItem(shell, "&Edit", "&Paste").PerformClick();
+				Assert.Equal("orange", find.FindWhat.Text);
+				Assert.Equal("SELECT 1;", document.Text);
+				ServiceManager.Documents.CloseDocuments(new[] { (IDocument)document }, SaveOptions.NoSave);
+			});
+		}
+
 		private static IEnumerable<Control> Descendants (Control control)
 		{
 			return control.Controls.Cast<Control>().SelectMany(child => Descendants(child).Prepend(child));

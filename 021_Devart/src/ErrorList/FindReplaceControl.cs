@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;
+using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.SytaTor.Shell.Windows;
 
 namespace ErrorList
@@ -42,6 +44,8 @@ namespace ErrorList
 				e.SuppressKeyPress = true;
 				FindNextButton.PerformClick();
 			};
+			foreach (string edit in new[] { "Cut", "Copy", "Paste", "SelectAll" })
+				RegisterCommandHandlers(edit, "Standard", OnEdit, OnEditStatus);
 		}
 
 		public ComboBox FindWhat { get; } = new ComboBox { Dock = DockStyle.Fill };
@@ -85,6 +89,28 @@ namespace ErrorList
 			controller.Options = MatchCase.Checked ? FindReplaceOptions.CaseSensitive : FindReplaceOptions.None;
 			controller.ReplaceWith = ReplaceWith.Text;
 			return controller;
+		}
+
+		/// <summary>
+		/// Cut, Copy, Paste and Select All work on the box with the focus ("Find what" or "Replace with"), not on the document.
+		/// </summary>
+		private void OnEdit(ICommand command, ref CommandStatus status, object parameter)
+		{
+			if (!(ActiveControl is ComboBox box))
+				return;
+			if (command.Name == "Cut" || command.Name == "Copy")
+				ClipboardUtils.SetDataToClipboard(box.SelectedText);
+			if (command.Name == "Cut")
+				box.SelectedText = string.Empty;
+			else if (command.Name == "Paste")
+				box.SelectedText = Clipboard.GetText();
+			else if (command.Name == "SelectAll")
+				box.SelectAll();
+		}
+
+		private void OnEditStatus(ICommand command, ref CommandStatus status, object parameter)
+		{
+			command.Enabled = ActiveControl is ComboBox box && (box.SelectionLength > 0 || command.Name == "Paste" || command.Name == "SelectAll" && box.Text.Length > 0);
 		}
 
 		/// <summary>
