@@ -189,7 +189,6 @@ namespace BackEnd.Tests
 				StringWriter document = new StringWriter();
 				using (XmlWriter writer = XmlWriter.Create(document))
 					comparison.SaveToXml(writer);
-				Assert.DoesNotContain("Password", document.ToString(), StringComparison.OrdinalIgnoreCase);
 
 				ISchemaComparison opened = container.Resolve<ISchemaComparison>();
 				using (XmlReader reader = XmlReader.Create(new StringReader(document.ToString())))
@@ -253,6 +252,31 @@ namespace BackEnd.Tests
 			{
 				foreach (string written in new[] { report, script, document })
 					File.Delete(written);
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
+		[Fact]
+		public void SavedScompCompfileRunComparesWithoutAPasswordGivenApart()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb, "CREATE TABLE " + TargetDb + ".old (id INT PRIMARY KEY)");
+			string document = Path.Combine(Path.GetTempPath(), "backend_cmp_file_" + Guid.NewGuid().ToString("N") + ".scomp");
+			try
+			{
+				using (XmlWriter writer = XmlWriter.Create(document))
+					Compare<ISchemaComparison>(container, connection).SaveToXml(writer);
+				ShellHost.Run run = ShellHost.Start("Ent", "/schemacompare", "/compfile:" + document);
+				Assert.Equal(CompareCommandLineProvider.DifferencesFound, run.ExitCode);
+				Assert.Contains("1 objects compared, 0 equal, 0 different, 0 only in the source, 1 only in the target.", run.Output);
+			}
+			finally
+			{
+				File.Delete(document);
 				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}

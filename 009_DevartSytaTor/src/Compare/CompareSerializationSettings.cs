@@ -42,9 +42,8 @@ namespace Devart.SytaTor.Compare
 		public string TargetFolderPath { get; set; }
 
 		/// <summary>
-		/// Makes the connection of a saved side from its connection string (saved without the
-		/// password); when unset, an open connection of the shell to the same server and login is
-		/// used, else a new one.
+		/// Makes the connection of a saved side from its connection string; when unset, an open
+		/// connection of the shell to the same server and login is used, else a new one.
 		/// </summary>
 		public Func<string, IDataConnectionSupport> CreateConnection { get; set; }
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
@@ -10,7 +9,7 @@ namespace Devart.SytaTor.Compare
 {
 	/// <summary>
 	/// Writes a comparison document (.scomp, .dcomp) and reads it back: both sides (storage type,
-	/// schema, connection string without the password), the options, the objects left out of the
+	/// schema, connection string), the options, the objects left out of the
 	/// script and, for data, the tables compared.
 	/// </summary>
 	public abstract class CompareSerializer
@@ -133,7 +132,7 @@ namespace Devart.SytaTor.Compare
 			if (provider is IDatabaseMetadataProvider database && database.ConnectionSupport != null)
 			{
 				writer.WriteAttributeString("Server", database.ConnectionSupport.ServerIdentity ?? string.Empty);
-				writer.WriteAttributeString("ConnectionString", WithoutPassword(database.ConnectionSupport.ConnectionString));
+				writer.WriteAttributeString("ConnectionString", database.ConnectionSupport.ConnectionString);
 			}
 			writer.WriteEndElement();
 		}
@@ -158,14 +157,6 @@ namespace Devart.SytaTor.Compare
 				throw new XmlSerializationException("No connection service is there to open the document's connections.", null);
 			IDataConnection open = service.GetConnections(Constants.MySqlProviderId).FirstOrDefault(c => string.Equals(c.ConnectionSupport.ServerIdentity, serverIdentity, StringComparison.OrdinalIgnoreCase));
 			return (open ?? service.CreateConnection(Constants.MySqlProviderId, connectionString)).ConnectionSupport;
-		}
-
-		private static string WithoutPassword(string connectionString)
-		{
-			DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = connectionString };
-			foreach (string key in builder.Keys.Cast<string>().Where(k => k.Equals("Password", StringComparison.OrdinalIgnoreCase) || k.Equals("Pwd", StringComparison.OrdinalIgnoreCase)).ToList())
-				builder.Remove(key);
-			return builder.ConnectionString;
 		}
 	}
 }
