@@ -93,6 +93,9 @@ namespace BackEnd.Tests
 				Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "New Chat").PerformClick();
 				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "no chat page");
 				Assert.True(PumpUntil(() => Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount == 0), "the new chat is not empty");
+				// Its greeting panel (Explain, Optimize, Fix) fills the message list.
+				Control empty = Find<Control>(host, "gridEmptyView");
+				Assert.True(PumpUntil(() => empty.Visible && empty.Size == empty.Parent.ClientSize), "the empty chat's panel does not fill the message list");
 			});
 		}
 

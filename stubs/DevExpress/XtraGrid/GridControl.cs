@@ -398,6 +398,14 @@ namespace DevExpress.XtraGrid
 			}
 		}
 
+		/// <summary>Mono's grid lays out no docked child (the assistant's empty chat panel, docked to fill, kept its first size): the
+		/// layout engine places them.</summary>
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			LayoutEngine.Layout(this, levent);
+		}
+
 		/// <summary>The grid got the focus (a click, a tab or its view's Focus): its view tells of it.</summary>
 		protected override void OnGotFocus(EventArgs e)
 		{
