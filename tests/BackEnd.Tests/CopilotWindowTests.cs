@@ -50,6 +50,8 @@ namespace BackEnd.Tests
 				Assert.Equal("Select a connection", items.GetItemText(items.Items[0]));
 				Click(items, items.GetItemRectangle(0), 1);
 				TreeView tree = Descendants(AttachPanel(host)).OfType<TreeView>().Single();
+				// The connections' tree spans the panel's width.
+				Assert.Equal(tree.Parent.ClientSize.Width - tree.Margin.Right, tree.Right);
 				Click(tree, tree.Nodes[0].Bounds, 2);
 				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1), "the server did not expand");
 				// The server's databases are listed once, however often the tree lays its rows out again.

@@ -6,10 +6,16 @@ namespace Devart.Windows.Forms.XtraTreeList
 {
   /// <summary>
   /// The tree list of the product's screens. Its decorator gives the nodes their state images; a node whose children are
-  /// loaded on expanding gets a stub child (AppendNode(parent)) so it shows as expandable.
+  /// loaded on expanding gets a stub child (AppendNode(parent)) so it shows as expandable. It fills its parent unless a
+  /// caller docks it otherwise, as the layout table of the screens does (its callers put it in a stretched cell).
   /// </summary>
   public class DTreeList : TreeList
   {
+    public DTreeList()
+    {
+      Dock = System.Windows.Forms.DockStyle.Fill;
+    }
+
     private ITreeNodeDecorator decorator;
 
     public ITreeNodeDecorator Decorator
