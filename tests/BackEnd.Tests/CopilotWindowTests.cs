@@ -126,6 +126,9 @@ namespace BackEnd.Tests
 				Assert.True(sendTo.Enabled, "Send to AI Assistant is disabled with text selected");
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(sendTo, null));
 				Assert.True(PumpUntil(() => Find<MemoEdit>(host, "edMessage").Text.StartsWith("SELECT * FROM actor;")), "the selection is not in the typing box");
+				// The message box grows to show each of its lines (the selection and the line after it).
+				TextBox box = Find<MemoEdit>(host, "edMessage").TextBox;
+				Assert.True(box.ClientSize.Height >= box.Lines.Length * box.Font.Height, "the message box does not show its lines");
 
 				var messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
 				// The chat's window in front, the document's stays the active one: Explain Code asks about its selection.

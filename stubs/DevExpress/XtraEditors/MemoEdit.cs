@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.MemoEdit (DevExpress WinForms is not served): a multi-line TextBox; with
-// AutoHeightEnabled a change of its text raises HeightChanged; ViewInfo measures it; scrollHelper holds its scroll bar.
+// AutoHeightEnabled a change of its text makes it as high as its lines and raises HeightChanged; ViewInfo measures it;
+// scrollHelper holds its scroll bar.
 // Keys typed in it reach its KeyDown, as DevExpress's memo raises them (a handler may suppress the key press).
 using System;
 using System.Windows.Forms;
@@ -22,8 +23,11 @@ namespace DevExpress.XtraEditors
 			TextBox.KeyDown += (sender, e) => OnKeyDown(e);
 			TextBox.TextChanged += (sender, e) =>
 			{
-				if (autoHeightEnabled)
-					heightChanged?.Invoke(this, EventArgs.Empty);
+				if (!autoHeightEnabled)
+					return;
+				using (var cache = new DevExpress.Utils.Drawing.GraphicsCache(CreateGraphics()))
+					Height = ((IHeightAdaptable)ViewInfo).CalcHeight(cache, TextBox.ClientSize.Width) + Height - TextBox.ClientSize.Height;
+				heightChanged?.Invoke(this, EventArgs.Empty);
 			};
 		}
 

@@ -30,7 +30,8 @@ namespace DevExpress.XtraEditors.ViewInfo
 
 		public int CalcHeight (GraphicsCache cache, int width)
 		{
-			string text = string.IsNullOrEmpty(edit.Text) ? "W" : edit.Text;
+			// An empty last line (the text ends with a line break) is measured as a line too.
+			string text = string.IsNullOrEmpty(edit.Text) || edit.Text.EndsWith("\n") ? edit.Text + "W" : edit.Text;
 			return TextRenderer.MeasureText(cache.Graphics, text, edit.Font, new Size(System.Math.Max(width, 1), int.MaxValue), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl).Height;
 		}
 	}
