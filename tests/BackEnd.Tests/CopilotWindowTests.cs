@@ -50,6 +50,8 @@ namespace BackEnd.Tests
 				Assert.Equal("Select a connection", items.GetItemText(items.Items[0]));
 				Click(items, items.GetItemRectangle(0), 1);
 				TreeView tree = Descendants(AttachPanel(host)).OfType<TreeView>().Single();
+				// The connections' tree spans the panel's width.
+				Assert.Equal(tree.Parent.ClientSize.Width - tree.Margin.Right, tree.Right);
 				Click(tree, tree.Nodes[0].Bounds, 2);
 				Assert.True(PumpUntil(() => tree.Nodes[0].Nodes.Count > 1), "the server did not expand");
 				// The server's databases are listed once, however often the tree lays its rows out again.
@@ -93,6 +95,9 @@ namespace BackEnd.Tests
 				Descendants(host).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "New Chat").PerformClick();
 				Assert.True(PumpUntil(() => Find<Control>(host, "messengerView").Visible), "no chat page");
 				Assert.True(PumpUntil(() => Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView.RowCount == 0), "the new chat is not empty");
+				// Its greeting panel (Explain, Optimize, Fix) fills the message list.
+				Control empty = Find<Control>(host, "gridEmptyView");
+				Assert.True(PumpUntil(() => empty.Visible && empty.Size == empty.Parent.ClientSize), "the empty chat's panel does not fill the message list");
 			});
 		}
 
@@ -121,6 +126,9 @@ namespace BackEnd.Tests
 				Assert.True(sendTo.Enabled, "Send to AI Assistant is disabled with text selected");
 				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(sendTo, null));
 				Assert.True(PumpUntil(() => Find<MemoEdit>(host, "edMessage").Text.StartsWith("SELECT * FROM actor;")), "the selection is not in the typing box");
+				// The message box grows to show each of its lines (the selection and the line after it).
+				TextBox box = Find<MemoEdit>(host, "edMessage").TextBox;
+				Assert.True(box.ClientSize.Height >= box.Lines.Length * box.Font.Height, "the message box does not show its lines");
 
 				var messages = (DevExpress.XtraGrid.Views.Items.ItemsView)Find<DevExpress.XtraGrid.GridControl>(host, "gridControl").MainView;
 				// The chat's window in front, the document's stays the active one: Explain Code asks about its selection.
