@@ -141,6 +141,24 @@ namespace BackEnd.Tests
 			Assert.Null(support.ServerInformation);
 		}
 
+		/// <summary>
+		/// A connection whose session the server dropped (a server stopped and started again) fails once, then opens again.
+		/// </summary>
+		[Fact]
+		public void AConnectionTheServerDroppedOpensAgain()
+		{
+			if (ConnectionString == null)
+				return;
+			using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(ConnectionString))
+			using (MySqlDataConnectionSupport other = new MySqlDataConnectionSupport(ConnectionString))
+			{
+				support.Open();
+				QueryHelper.ExecuteNonQuery(other, "KILL " + ((MySqlConnection)support.Connection).ConnectionId, null);
+				Assert.ThrowsAny<Exception>(() => support.GetDatabaseNames(true));
+				Assert.Contains("mysql", support.GetDatabaseNames(true));
+			}
+		}
+
 		[Fact]
 		public void ReadsADatabasesObjectsIntoModels()
 		{

@@ -104,7 +104,7 @@ namespace Devart.SytaTor.Common.MySql
 
 		/// <summary>
 		/// Opens the connection; a failed login ends in the provider's MySqlException (Code 1045). An open asked for while
-		/// another thread opens it (OpenAsync) waits for that one.
+		/// another thread opens it (OpenAsync) waits for that one. A session the server dropped (Broken) is closed first.
 		/// </summary>
 		public void Open()
 		{
@@ -113,6 +113,10 @@ namespace Devart.SytaTor.Common.MySql
 				if (IsOpen)
 				{
 					return;
+				}
+				if (connection.State == ConnectionState.Broken)
+				{
+					connection.Close();
 				}
 				connection.Open();
 				if (serverInformation == null)
