@@ -186,6 +186,46 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Database > New Connection with the settings of a connection there is, to a server that does not answer: the error is
+		/// told and the connection there was stays.
+		/// </summary>
+		[Fact]
+		public void ANewConnectionThatFailsLeavesTheConnectionWithTheSameSettings ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				Devart.SytaTor.IDataConnectionService service = ServiceManager.GetService<Devart.SytaTor.IDataConnectionService>();
+				Devart.SytaTor.IDataConnection existing = service.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = "127.0.0.1", Port = 1, UserId = "u", Password = "p", Database = "" }.ConnectionString);
+				Messages messages = new Messages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
+				using (Timer user = new Timer { Interval = 50 })
+				{
+					user.Tick += (sender, e) =>
+					{
+						Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Controls.ContainsKey("host"));
+						if (dialog == null)
+							return;
+						if (messages.Shown.Count > 0)
+						{
+							dialog.Close();
+							return;
+						}
+						dialog.Controls["host"].Text = "127.0.0.1";
+						dialog.Controls["port"].Text = "1";
+						dialog.Controls["user"].Text = "u";
+						dialog.Controls["password"].Text = "p";
+						((Button)dialog.Controls["ok"]).PerformClick();
+					};
+					user.Start();
+					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, ServiceManager.Commands.FindCommand("NewConnectionNew", "SytaTor").Text).PerformClick();
+				}
+				Assert.Single(messages.Shown);
+				Assert.Contains(existing, service.GetConnections());
+				service.RemoveConnection(existing);
+			});
+		}
+
 		[Fact]
 		public void ProjectFilesOpenInTheWorkspaceAndAreNotOpenedAgainAsDocuments ()
 		{

@@ -131,6 +131,7 @@ namespace Devart.Shell.Studio
 			}
 			string connectionString = new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = host.Text, Port = portNumber, UserId = user.Text, Password = password.Text, Database = database.Text }.ConnectionString;
 			IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
+			IDataConnection[] before = service.GetConnections().ToArray();
 			IDataConnection connection = service.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
 			try
 			{
@@ -138,7 +139,8 @@ namespace Devart.Shell.Studio
 			}
 			catch (Exception exception) when (exception is System.Data.Common.DbException || exception is InvalidOperationException)
 			{
-				service.RemoveConnection(connection);
+				if (!before.Contains(connection))
+					service.RemoveConnection(connection);
 				ServiceManager.Messages.ShowError(this, exception.Message);
 				return;
 			}
