@@ -406,6 +406,10 @@ namespace BackEnd.Tests
 					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
 					PumpUntil(() => generate.Enabled);
 					Assert.Same(tree.Nodes[0], tree.FocusedNode);
+					// A connection the project does not use, made and removed (a New Connection the server refused), leaves the project as it is.
+					object properties = ((DataGeneratorDocument)ServiceManager.Documents.ActiveDocument).Properties;
+					connections.RemoveConnection(connections.CreateConnection(Constants.MySqlProviderId, "host=127.0.0.1;port=1;user id=u"));
+					Assert.Same(properties, ((DataGeneratorDocument)ServiceManager.Documents.ActiveDocument).Properties);
 					view.BeginInvoke((Action)(() => generate.PerformClick()));
 					PumpUntil(() => Find<Devart.SytaTor.Controls.ProgressControl>(view) != null);
 					Button ok = (Button)Field(Find<Devart.SytaTor.Controls.ProgressControl>(view), "okButton");

@@ -855,7 +855,10 @@ namespace cQHSEutsc0Rybq4RhOq
                 return;
             }
             var collection = new List<IDataConnection>(document.Properties.Connections);
-            collection.Remove(dataConnection);
+            if (!collection.Remove(dataConnection))
+            {
+                return;
+            }
 
             // Removing the last connection clears the document, then closes it without a save
             // prompt.
