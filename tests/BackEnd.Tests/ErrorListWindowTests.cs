@@ -33,6 +33,34 @@ namespace BackEnd.Tests
 			return grid.Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[column.Index].Value)).ToArray();
 		}
 
+		/// <summary>
+		/// In the studio, the Error List opened while a SQL document is active lists, as its pressed In Active Document button
+		/// says, only that document's errors.
+		/// </summary>
+		[Fact]
+		public void ErrorListOpenedOverADocumentListsThatDocumentsErrors ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				IErrorListService errorList = ServiceManager.ErrorList;
+				errorList.Add(new Error(null, ErrorCategory.Error, "Unknown column 'a'", ServiceManager.Documents.ActiveDocument.Moniker, TextSpan.Empty));
+				errorList.Add(new Error(null, ErrorCategory.Error, "Unknown table 'b'", "other.sql", TextSpan.Empty));
+				IWindow window = errorList.Window;
+				window.Show();
+				try
+				{
+					Pump(600);
+					Control control = (Control)((IToolWindow)window).HostedControl;
+					Assert.Equal(new[] { "Unknown column 'a'" }, Descriptions(control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single()));
+				}
+				finally
+				{
+					window.Close();
+				}
+			});
+		}
+
 		[Fact]
 		public void ErrorListWindowOpensWithItsRowsAndFollowsTheList ()
 		{

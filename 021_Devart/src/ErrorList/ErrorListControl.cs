@@ -127,6 +127,8 @@ namespace ErrorList
 				// already exist.
 				errorList.Refresh();
 			}
+			// The pressed buttons (In Active Document too) filter the rows from the start.
+			_btErrorsWarnings_ItemClick(this, null);
 
 			ServiceManager.Windows.WindowActivated += new WindowEventHandler(Windows_WindowActivated);
 			// The command-line shell has no documents.
