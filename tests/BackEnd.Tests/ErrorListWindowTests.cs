@@ -61,6 +61,40 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The Error List's Word Wrap command, run twice, shows a description too long for its column in lines (the row grows)
+		/// while it is checked and in one cut line while it is not.
+		/// </summary>
+		[Fact]
+		public void WordWrapShowsALongDescriptionInLinesWhileChecked ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Error, string.Join(" ", Enumerable.Repeat("Unknown column 'a_long_column_name'", 20)), "a.sql", TextSpan.Empty));
+				IWindow window = ServiceManager.ErrorList.Window;
+				window.Show();
+				try
+				{
+					Pump(100);
+					ErrorListControl control = (ErrorListControl)((IToolWindow)window).HostedControl;
+					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand wrap = ServiceManager.Commands.FindCommand("WordWrap", "ErrorList");
+					for (int time = 0; time < 2; time++)
+					{
+						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(wrap, null);
+						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).UpdateCommand(wrap, null);
+						Pump(300);
+						Assert.Equal(wrap.Checked, grid.Rows[0].Height > grid.RowTemplate.Height);
+					}
+				}
+				finally
+				{
+					window.Close();
+				}
+			}
+		}
+
 		[Fact]
 		public void ErrorListWindowOpensWithItsRowsAndFollowsTheList ()
 		{

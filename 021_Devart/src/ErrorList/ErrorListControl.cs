@@ -873,8 +873,9 @@ namespace ErrorList
 				}
 				// A missing value becomes false through Convert.ToBoolean(null).
 				_wordWrapChecked = Convert.ToBoolean((string)key.GetValue("Word Wrap"));
-				SetWordWrap();
 			}
+			// With nothing saved the rows show unwrapped, as the unchecked Word Wrap says.
+			SetWordWrap();
 		}
 
 		private void PersistColumnWidthesInRegistry()

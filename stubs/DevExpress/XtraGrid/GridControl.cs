@@ -247,6 +247,8 @@ namespace DevExpress.XtraGrid
 					// (A check editor's box is drawn from the cell's own value: its cells hold the state that the editor gives.)
 					gridColumn.DataPropertyName = gridColumn is DataGridViewCheckBoxColumn && column.ColumnEdit is RepositoryItemCheckEdit ? null : column.FieldName;
 					gridColumn.HeaderText = column.HeaderText;
+					if (column.AppearanceCell.TextOptions.WordWrap == DevExpress.Utils.WordWrap.Wrap && (mainView as GridView)?.OptionsView.RowAutoHeight == true)
+						gridColumn.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
 					// A view whose columns fit its width shares the width left among them as their widths weigh (a fixed one keeps its own);
 					// in one whose columns keep their widths, its AutoFillColumn takes the width the others leave.
 					if ((mainView as GridView)?.OptionsView.ColumnAutoWidth == true && !column.OptionsColumn.FixedWidth || column == (mainView as GridView)?.AutoFillColumn)
@@ -339,10 +341,29 @@ namespace DevExpress.XtraGrid
 			base.OnCellFormatting(e);
 		}
 
-		/// <summary>A data cell is drawn by its view's CustomDrawCell handlers, where there are any (ColumnView.DrawCell).</summary>
+		/// <summary>A row whose view sizes rows to their text (RowAutoHeight) takes the height its wrapping cells' text needs.</summary>
+		protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
+		{
+			base.OnRowPrePaint(e);
+			int height = RowTemplate.Height;
+			foreach (DataGridViewColumn wrapping in Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.DefaultCellStyle.WrapMode == DataGridViewTriState.True))
+				height = System.Math.Max(height, TextRenderer.MeasureText(Convert.ToString(Rows[e.RowIndex].Cells[wrapping.Index].FormattedValue), Font, new System.Drawing.Size(wrapping.Width - 4, 0), TextFormatFlags.WordBreak).Height + 6);
+			if (height > RowTemplate.Height && Rows[e.RowIndex].Height != height)
+				Rows[e.RowIndex].Height = height;
+		}
+
+		/// <summary>A data cell is drawn by its view's CustomDrawCell handlers, where there are any (ColumnView.DrawCell); a
+		/// wrapping cell's text is drawn in lines (Mono's grid draws it in one).</summary>
 		protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
 		{
 			base.OnCellPainting(e);
+			if (!e.Handled && e.RowIndex >= 0 && e.CellStyle.WrapMode == DataGridViewTriState.True && e.FormattedValue is string text)
+			{
+				e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+				bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+				TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font, System.Drawing.Rectangle.Inflate(e.CellBounds, -2, -2), selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.VerticalCenter);
+				e.Handled = true;
+			}
 			if (!e.Handled && e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn column && mainView is ColumnView view)
 				view.DrawCell(e, column);
 			if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Columns[e.ColumnIndex].Tag is GridColumn buttonColumn && GetCellButtonEditor(e.RowIndex, buttonColumn) is RepositoryItemButtonEdit editor)
