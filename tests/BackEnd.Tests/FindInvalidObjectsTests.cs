@@ -619,6 +619,25 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The SQL viewer scrolls sideways to the name it marks where that name lies past its width (a view's definition is
+		/// one long line).
+		/// </summary>
+		[Fact]
+		public void SqlViewerScrollsToTheMarkedNameOnALongLine ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			Analyze((host, view, grid, connection) =>
+			{
+				Devart.Shell.TextEditors.PlainTextEditor viewer = Descendants(host).OfType<Devart.Shell.TextEditors.PlainTextEditor>().Single();
+				ITextMarker marker = ((System.Collections.IEnumerable)viewer.Markers).Cast<ITextMarker>().Single();
+				int x = viewer.PosToClient(marker.Span.Start.X, marker.Span.Start.Y).X;
+				Assert.True(x >= 0 && x < viewer.ClientSize.Width, "The marked name is at " + x + " in a viewer " + viewer.ClientSize.Width + " wide.");
+			});
+		}
+
 		private static bool PumpUntil (Func<bool> condition)
 		{
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();

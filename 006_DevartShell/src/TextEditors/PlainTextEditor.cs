@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell.Core.Interfaces.Services.Command;
 
@@ -237,12 +238,24 @@ namespace Devart.Shell.TextEditors
 		}
 
 		/// <summary>
-		/// Brings the line (vertical) into view; columns follow the caret.
+		/// Brings the line (vertical) into view; horizontally, shows the longest line in view from the column on: the caret is
+		/// put a page past the column, then left on it (put back, Mono's box would scroll back to it).
 		/// </summary>
 		public void SetScrollPosition(bool vertical, int position)
 		{
 			if (!vertical)
+			{
+				GetScrollInfo(true, out int minimum, out int maximum, out int top, out int shown);
+				string[] lines = Lines;
+				int longest = Enumerable.Range(top, Math.Max(0, Math.Min(shown, lines.Length - top))).OrderByDescending(l => lines[l].Length).FirstOrDefault();
+				GetScrollInfo(false, out minimum, out maximum, out int left, out int page);
+				foreach (int column in new[] { position + page - 1, position })
+				{
+					Select(GetFirstCharIndexFromLine(longest) + Math.Max(0, Math.Min(column, longest < lines.Length ? lines[longest].Length : 0)), 0);
+					ScrollToCaret();
+				}
 				return;
+			}
 			int line = Math.Max(0, Math.Min(position, LinesCount - 1));
 			int caret = SelectionStart, length = SelectionLength;
 			Select(GetFirstCharIndexFromLine(line), 0);
