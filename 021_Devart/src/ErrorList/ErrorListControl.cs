@@ -127,6 +127,8 @@ namespace ErrorList
 				// already exist.
 				errorList.Refresh();
 			}
+			// The pressed buttons (In Active Document too) filter the rows from the start.
+			_btErrorsWarnings_ItemClick(this, null);
 
 			ServiceManager.Windows.WindowActivated += new WindowEventHandler(Windows_WindowActivated);
 			// The command-line shell has no documents.
@@ -871,8 +873,9 @@ namespace ErrorList
 				}
 				// A missing value becomes false through Convert.ToBoolean(null).
 				_wordWrapChecked = Convert.ToBoolean((string)key.GetValue("Word Wrap"));
-				SetWordWrap();
 			}
+			// With nothing saved the rows show unwrapped, as the unchecked Word Wrap says.
+			SetWordWrap();
 		}
 
 		private void PersistColumnWidthesInRegistry()
