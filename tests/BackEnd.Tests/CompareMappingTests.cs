@@ -815,6 +815,35 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A mapped comparison run again (Refresh) keeps the kinds of rows the user left out of a table.
+		/// </summary>
+		[Fact]
+		public void MappedComparisonRunAgainKeepsTheRowsLeftOut()
+		{
+			if (ConnectionString == null)
+				return;
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					DataComparison comparison = CreateComparison<DataComparison>(connection);
+					comparison.Map(ResetMapType.None);
+					comparison.Start();
+					DataComparisonObject b = Compared(comparison, "b");
+					Assert.Equal(1, b.IncludedSourceRecordCount);
+					comparison.SetCache(new Dictionary<string, DataCompareCachedObject> { { b.Name + b.ObjectType, new DataCompareCachedObject { Name = b.Name, Type = b.ObjectType } } });
+					comparison.Start();
+					Assert.Equal(0, Compared(comparison, "b").IncludedSourceRecordCount);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			}
+		}
+
+		/// <summary>
 		/// A pair's rows are matched by the key chosen among the keys both sides have ("Columns" keeps the columns
 		/// chosen), and only the columns left in the comparison are compared; a column one side lacks is never.
 		/// </summary>

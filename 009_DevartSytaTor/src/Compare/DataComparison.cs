@@ -100,6 +100,7 @@ namespace Devart.SytaTor.Compare
 					break;
 				result.Add(new DataComparisonObject(ReadRecords(pair.Key, SourceProvider), ReadRecords(pair.Value, TargetProvider)));
 			}
+			RestoreSelection(result);
 			ApplyExcludedObjects(result);
 			return result;
 		}
@@ -261,6 +262,7 @@ namespace Devart.SytaTor.Compare
 			}
 			if (!(Options.IsOptionSupported("ExcludeNewAddedObjects") && Equals(Options.GetValue("ExcludeNewAddedObjects"), true)))
 				result.AddRange(CompareNewTables(source, target));
+			RestoreSelection(result);
 			ApplyExcludedObjects(result);
 			return result;
 		}
