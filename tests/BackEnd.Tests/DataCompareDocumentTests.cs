@@ -314,6 +314,25 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A saved document keeps its view's settings (unmodified columns hidden, the filter) for the reader of its
+		/// custom tags.
+		/// </summary>
+		[Fact]
+		public void SavedDocumentKeepsItsViewSettings()
+		{
+			DataComparison saved = new DataComparison(new IocContainer()) { HideUnmodifiedColumns = true, FilterState = FilterState.FilterNotEditableStatus };
+			StringWriter text = new StringWriter();
+			using (XmlWriter writer = XmlWriter.Create(text))
+				saved.CreateSerializer().Serialize(writer, saved);
+			List<string> read = new List<string>();
+			DataComparison loaded = new DataComparison(new IocContainer());
+			using (XmlReader reader = XmlReader.Create(new StringReader(text.ToString())))
+				loaded.CreateSerializer().Deserialize(reader, new CompareSerializationSettings(loaded, tag => read.Add(tag.Name + "=" + (tag.GetAttribute("Value") ?? tag.ReadString())), null, null));
+			Assert.Contains("HideUnmodifiedColumns=True", read);
+			Assert.Contains("Filter=16", read);
+		}
+
 		[Fact]
 		public void DataSourcesSelectTheirKindOfRowWithItsColumns()
 		{

@@ -11,7 +11,8 @@ namespace Devart.SytaTor.Compare
 	/// <summary>
 	/// Writes a comparison document (.scomp, .dcomp) and reads it back: both sides (storage type,
 	/// schema, connection string without the password), the options, the objects left out of the
-	/// script and, for data, the tables compared.
+	/// script and, for data, the tables compared and the view's settings (read back by the document's reader of
+	/// custom tags).
 	/// </summary>
 	public abstract class CompareSerializer
 	{
@@ -103,6 +104,13 @@ namespace Devart.SytaTor.Compare
 			}
 			comparison.Options = options;
 			ReadContent(root, comparison);
+			// The document's own tags (its view's settings) go to the reader the document gave.
+			foreach (XmlElement custom in settings.ReadCustomTag == null ? Enumerable.Empty<XmlElement>() : root.ChildNodes.OfType<XmlElement>())
+			{
+				XmlReader tag = new XmlNodeReader(custom);
+				tag.MoveToContent();
+				settings.ReadCustomTag(tag);
+			}
 			if (comparison is DatabaseComparison databaseComparison)
 			{
 				databaseComparison.ExcludedObjects.Clear();

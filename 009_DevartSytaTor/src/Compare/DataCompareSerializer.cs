@@ -34,6 +34,13 @@ namespace Devart.SytaTor.Compare
 				writer.WriteEndElement();
 			}
 			writer.WriteEndElement();
+			if (comparison is DataComparison data)
+			{
+				writer.WriteElementString("HideUnmodifiedColumns", data.HideUnmodifiedColumns.ToString());
+				writer.WriteStartElement("Filter");
+				writer.WriteAttributeString("Value", ((int)data.FilterState).ToString(System.Globalization.CultureInfo.InvariantCulture));
+				writer.WriteEndElement();
+			}
 		}
 
 		protected override void ReadContent(XmlElement root, IStorageComparison comparison)

@@ -225,6 +225,7 @@ namespace Devart.SytaTor.Compare
             get {return detailsPanel.HideUnmodifiedColumns; }
             set {
                 detailsPanel.HideUnmodifiedColumns = value; 
+                resultsControl.HideUnmodifiedColumns = value;
                 Comparison.HideUnmodifiedColumns = value;
             }
         }
@@ -1385,6 +1386,8 @@ namespace Devart.SytaTor.Compare
                 {
                     DataComparison clonedComparison = Container.Resolve<IDataComparison>() as DataComparison;
                     Comparison.CopyTo(clonedComparison);
+                    clonedComparison.FilterState = Comparison.FilterState;
+                    clonedComparison.HideUnmodifiedColumns = Comparison.HideUnmodifiedColumns;
                     controller.DataComparison = clonedComparison;
 
                     // Runs compare operations if connection was changed.
@@ -1552,8 +1555,7 @@ namespace Devart.SytaTor.Compare
 
         private void cmdHideUnmodifiedColumns_Execute(ICommand command, ref CommandStatus status, object parameter)
         {
-            detailsPanel.HideUnmodifiedColumns = !detailsPanel.HideUnmodifiedColumns;
-            resultsControl.HideUnmodifiedColumns = detailsPanel.HideUnmodifiedColumns;
+            HideUnmodifiedColumns = !HideUnmodifiedColumns;
 
             Document.SetModified(true);
         }
