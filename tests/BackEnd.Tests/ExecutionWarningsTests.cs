@@ -165,6 +165,39 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A click on the notification of a run of a document still open makes that document the active one again.
+		/// </summary>
+		[Fact]
+		public void ClickOnANotificationActivatesTheDocumentThatRan ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				IDocument ran = ServiceManager.Documents.ActiveDocument;
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				Assert.NotSame(ran, ServiceManager.Documents.ActiveDocument);
+				ServiceManager.Events.GetEvent<QueryExecutedEvent>().Publish(new QueryExecutedEventArgs { Moniker = ran.Moniker, FileName = ran.Name, Status = ExecutionStatus.Succeed, Duration = TimeSpan.FromSeconds(20), ConnectionSupport = new MySqlDataConnectionSupport("Server=127.0.0.1") });
+				Form shown = null;
+				System.Threading.SpinWait.SpinUntil(() =>
+				{
+					Application.DoEvents();
+					shown = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Text == "Query executed successfully");
+					return shown != null && shown.Visible;
+				}, 5000);
+				Label text = Descendants(shown).OfType<Label>().Single();
+				System.Drawing.Point at = text.PointToScreen(new System.Drawing.Point(text.Width / 2, text.Height / 2));
+				System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+				// The window the closed notification hands the focus back to may be activated after the click.
+				System.Threading.SpinWait.SpinUntil(() =>
+				{
+					Application.DoEvents();
+					return false;
+				}, 2000);
+				Assert.Same(ran, ServiceManager.Documents.ActiveDocument);
+			});
+		}
+
 		[Fact]
 		public void OpenTransactionIsRemindedOfAfterARun ()
 		{

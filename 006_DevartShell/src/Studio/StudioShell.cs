@@ -312,9 +312,10 @@ namespace Devart.Shell.Studio
 		{
 			FilesToOpen = args.Where(arg => File.Exists(arg) || !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
 			SynchronizationContext context = SynchronizationContext.Current;
-			using (MainForm = new Form { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1000, 700) })
+			using (MainForm = new MainWindow { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1000, 700) })
 			{
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
+				ServiceManager.Container.RegisterInstance<IMainForm>((IMainForm)MainForm);
 				foreach (ToolStrip toolbar in ((CommandBarService)ServiceManager.CommandBars).CreateToolbars())
 					MainForm.Controls.Add(toolbar);
 				MainForm.MainMenuStrip = ((CommandBarService)ServiceManager.CommandBars).CreateMainMenu(((ShellIntegration)Integration).RegisteredCommands);
@@ -367,6 +368,13 @@ namespace Devart.Shell.Studio
 			Application.Idle -= OnIdle;
 			SynchronizationContext.SetSynchronizationContext(new MainWindowContext(MainForm));
 			OnFirstIdle();
+		}
+
+		/// <summary>
+		/// The main window, which the modules' services see as IMainForm (a notification's click asks whether it is minimized).
+		/// </summary>
+		private sealed class MainWindow : Form, IMainForm
+		{
 		}
 
 		/// <summary>
