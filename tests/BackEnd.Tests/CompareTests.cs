@@ -74,7 +74,11 @@ namespace BackEnd.Tests
 				"CREATE TABLE " + TargetDb + ".dropped (id INT NOT NULL PRIMARY KEY)",
 				"CREATE VIEW " + SourceDb + ".names AS SELECT id, name FROM " + SourceDb + ".same",
 				"CREATE VIEW " + SourceDb + ".a_names AS SELECT id FROM " + SourceDb + ".names",
-				"CREATE FUNCTION " + SourceDb + ".twice(x INT) RETURNS INT DETERMINISTIC BEGIN DECLARE y INT; SET y = x * 2; RETURN y; END");
+				"CREATE FUNCTION " + SourceDb + ".twice(x INT) RETURNS INT DETERMINISTIC BEGIN DECLARE y INT; SET y = x * 2; RETURN y; END",
+				"CREATE TABLE " + SourceDb + ".versioned (id INT NOT NULL PRIMARY KEY) WITH SYSTEM VERSIONING",
+				"CREATE TRIGGER " + SourceDb + ".named BEFORE INSERT ON " + SourceDb + ".same FOR EACH ROW SET NEW.name = 'x'",
+				"CREATE TABLE " + SourceDb + "." + SourceDb + " (id INT)",
+				"CREATE VIEW " + SourceDb + ".on_own_name AS SELECT id FROM " + SourceDb + "." + SourceDb);
 			try
 			{
 				ISchemaComparison comparison = Compare<ISchemaComparison>(container, connection);
@@ -85,6 +89,7 @@ namespace BackEnd.Tests
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "names"));
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "twice"));
 				Assert.Equal(ComparisonState.Source, StateOf(comparison, "a_names"));
+				Assert.Equal(ComparisonState.Source, StateOf(comparison, "versioned"));
 
 				string file = Path.Combine(Path.GetTempPath(), "backend_cmp_schema_" + Guid.NewGuid().ToString("N") + ".sql");
 				ISchemaSynchronization synchronization = container.Resolve<ISchemaSynchronization>();
@@ -621,6 +626,19 @@ namespace BackEnd.Tests
 			}, generator.GetAlterStatements(source, target));
 			SchemaObjectDefinition view = new SchemaObjectDefinition("View", "v", "CREATE VIEW `v` AS select 1", null);
 			Assert.Equal(new[] { "DROP VIEW IF EXISTS `v`", "CREATE VIEW `v` AS select 1" }, generator.GetAlterStatements(view, view));
+		}
+
+		/// <summary>
+		/// A table given another character set has its columns of the old one modified with it, one no longer
+		/// partitioned or versioned loses its partitions or versioning, and an option the source has not (a comment) is
+		/// reset: none stays different after its synchronization.
+		/// </summary>
+		[Fact]
+		public void ATableChangingItsOptionsIsAlteredWhole()
+		{
+			SchemaObjectDefinition target = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `s` text DEFAULT NULL\n) ENGINE=InnoDB DEFAULT CHARSET=latin1 COMMENT='a=b' WITH SYSTEM VERSIONING\n PARTITION BY HASH (`s`)\nPARTITIONS 2", null);
+			SchemaObjectDefinition source = new SchemaObjectDefinition("Table", "t", "CREATE TABLE `t` (\n  `s` text DEFAULT NULL\n) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4", null);
+			Assert.Equal(new[] { "ALTER TABLE `t` MODIFY COLUMN `s` text DEFAULT NULL FIRST, COMMENT='', DROP SYSTEM VERSIONING, ENGINE=InnoDB DEFAULT CHARSET=utf8mb4 REMOVE PARTITIONING" }, new MySqlDmlGenerator().GetAlterStatements(source, target));
 		}
 
 		/// <summary>

@@ -17,6 +17,7 @@ namespace Devart.SytaTor.Compare.MySql
 	{
 		private static readonly Regex Definer = new Regex(@"\s+DEFINER\s*=\s*(`[^`]*`|'[^']*'|[^\s@]+)(@(`[^`]*`|'[^']*'|[^\s]+))?", RegexOptions.IgnoreCase);
 		private static readonly Regex AutoIncrement = new Regex(@"\s+AUTO_INCREMENT=\d+", RegexOptions.IgnoreCase);
+		private static readonly Regex TriggerHead = new Regex(@"^.*?\bFOR\s+EACH\s+ROW\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
 		public StorageTypes Type
 		{
@@ -57,7 +58,7 @@ namespace Devart.SytaTor.Compare.MySql
 			List<SchemaObjectDefinition> objects = new List<SchemaObjectDefinition>();
 			foreach (string[] row in Select("SELECT TABLE_NAME, TABLE_TYPE FROM information_schema.TABLES WHERE TABLE_SCHEMA = @schema ORDER BY TABLE_NAME", null))
 			{
-				if (row[1] == "BASE TABLE")
+				if (row[1] == "BASE TABLE" || row[1] == "SYSTEM VERSIONED")
 					objects.Add(Read("Table", row[0], "SHOW CREATE TABLE ", 1));
 				else if (row[1] == "VIEW" || row[1] == "SYSTEM VIEW")
 					objects.Add(Read("View", row[0], "SHOW CREATE VIEW ", 1));
@@ -155,8 +156,16 @@ namespace Devart.SytaTor.Compare.MySql
 		internal static SchemaObjectDefinition CreateDefinition(string objectType, string name, string text, string schemaName)
 		{
 			text = Definer.Replace(text ?? string.Empty, string.Empty).Trim();
-			if (!string.IsNullOrEmpty(schemaName))
-				text = text.Replace(new MySqlDmlGenerator().QuoteIdentifier(schemaName) + ".", string.Empty);
+			string schema = string.IsNullOrEmpty(schemaName) ? null : new MySqlDmlGenerator().QuoteIdentifier(schemaName) + ".";
+			// A view read with its schema current names none of it: there `db`.`col` is a column of a table named as the schema.
+			if (schema != null && (objectType != "View" || text.Contains(" VIEW " + schema)))
+			{
+				// Only a leading schema name: in `db`.`db`.`col` the second is a table of the schema's name.
+				text = Regex.Replace(text, @"(?<!\.)" + Regex.Escape(schema), string.Empty);
+				// A trigger's text is kept as written: its name and table may name the schema unquoted.
+				if (objectType == "Trigger")
+					text = TriggerHead.Replace(text, m => Regex.Replace(m.Value, @"(?<![\w$.])" + Regex.Escape(schemaName) + @"\s*\.\s*(?=[\w$`])", string.Empty), 1);
+			}
 			string definition = objectType == "Table" ? AutoIncrement.Replace(text, string.Empty) : text;
 			return new SchemaObjectDefinition(objectType, name, text, definition.Trim());
 		}

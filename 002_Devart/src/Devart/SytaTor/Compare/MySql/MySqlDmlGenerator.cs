@@ -15,6 +15,9 @@ namespace Devart.SytaTor.Compare.MySql
 	public class MySqlDmlGenerator : IDmlGenerator
 	{
 		private static readonly Regex AutoIncrement = new Regex(@"\s*AUTO_INCREMENT=\d+", RegexOptions.IgnoreCase);
+		private static readonly Regex Charset = new Regex(@"\b(?:CHARSET|COLLATE)=\w+");
+		private static readonly Regex TableOption = new Regex(@"\b([A-Z_]+)=(?:'(?:[^'\\]|''|\\.)*'|\S+)");
+		private static readonly string[] ResetToZero = { "KEY_BLOCK_SIZE", "CHECKSUM", "MAX_ROWS", "MIN_ROWS", "AVG_ROW_LENGTH", "DELAY_KEY_WRITE" };
 		private static readonly Regex QuotedName = new Regex(@"`(?:[^`]|``)*`");
 		private static readonly Regex CompoundStatement = new Regex(@"^\s*CREATE\b.*?\b(PROCEDURE|FUNCTION|TRIGGER|EVENT)\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
@@ -124,6 +127,8 @@ namespace Devart.SytaTor.Compare.MySql
 				clauses.Add(key.Key == "PRIMARY" ? "DROP PRIMARY KEY" : "DROP INDEX " + key.Key);
 			foreach (KeyValuePair<string, string> column in from.Columns.Where(c => !to.Columns.ContainsKey(c.Key)))
 				clauses.Add("DROP COLUMN " + column.Key);
+			// A column of the table's character set takes the new one only when it is modified with the table.
+			bool recode = string.Join(" ", Charset.Matches(to.Options).Cast<Match>().Select(m => m.Value)) != string.Join(" ", Charset.Matches(from.Options).Cast<Match>().Select(m => m.Value));
 			List<string> targetOrder = from.Columns.Keys.Where(to.Columns.ContainsKey).ToList();
 			string previous = null;
 			foreach (KeyValuePair<string, string> column in to.Columns)
@@ -132,7 +137,7 @@ namespace Devart.SytaTor.Compare.MySql
 				int targetIndex = targetOrder.IndexOf(column.Key);
 				if (targetIndex < 0)
 					clauses.Add("ADD COLUMN " + column.Value + position);
-				else if (renamed.ContainsValue(column.Key) || from.Columns[column.Key] != column.Value || (targetIndex == 0 ? null : targetOrder[targetIndex - 1]) != previous)
+				else if (renamed.ContainsValue(column.Key) || from.Columns[column.Key] != column.Value || recode || (targetIndex == 0 ? null : targetOrder[targetIndex - 1]) != previous)
 				{
 					string oldName = renamed.FirstOrDefault(r => r.Value == column.Key).Key;
 					clauses.Add((oldName == null ? "MODIFY COLUMN " : "CHANGE COLUMN " + oldName + " ") + column.Value + position);
@@ -146,14 +151,25 @@ namespace Devart.SytaTor.Compare.MySql
 			foreach (KeyValuePair<string, string> constraint in to.Constraints.Where(c => !c.Value.Contains("FOREIGN KEY") && !from.Constraints.Contains(c)))
 				clauses.Add("ADD " + constraint.Value);
 			string options = AutoIncrement.Replace(to.Options, string.Empty).Trim();
-			if (options != AutoIncrement.Replace(from.Options, string.Empty).Trim() && options.Length > 0)
-				clauses.Add(options);
+			string fromOptions = AutoIncrement.Replace(from.Options, string.Empty).Trim();
+			// An option the source no longer has is given back its default; leaving it out keeps the target's.
+			foreach (string removed in OptionNames(fromOptions).Except(OptionNames(options)))
+				clauses.Add(removed + (removed == "COMMENT" ? "=''" : ResetToZero.Contains(removed) ? "=0" : "=DEFAULT"));
+			if (from.Options.Contains("WITH SYSTEM VERSIONING") && !options.Contains("WITH SYSTEM VERSIONING"))
+				clauses.Add("DROP SYSTEM VERSIONING");
+			if (options != fromOptions && options.Length > 0)
+				clauses.Add(options + (from.Options.Contains("PARTITION BY") && !options.Contains("PARTITION BY") ? " REMOVE PARTITIONING" : string.Empty));
 			if (clauses.Count > 0)
 				statements.Add(table + string.Join(", ", clauses));
 			List<string> addForeignKeys = to.Constraints.Where(c => c.Value.Contains("FOREIGN KEY") && !from.Constraints.Contains(c)).Select(c => "ADD " + c.Value).ToList();
 			if (addForeignKeys.Count > 0)
 				statements.Add(table + string.Join(", ", addForeignKeys));
 			return statements;
+		}
+
+		private static IEnumerable<string> OptionNames(string options)
+		{
+			return TableOption.Matches(options).Cast<Match>().Select(m => m.Groups[1].Value);
 		}
 
 		/// <summary>
