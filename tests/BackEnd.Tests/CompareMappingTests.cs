@@ -113,6 +113,38 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// F5, pressed by xdotool as a user does in the schema mapping page's grid, runs the page's Refresh (its F5 item) once.
+		/// </summary>
+		[Fact]
+		public void F5InTheSchemaMappingPageRefreshesItOnce()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					int refreshed = 0;
+					FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp", page =>
+					{
+						page.Refresh += (sender, e) => refreshed++;
+						page.FindForm().BringToFront();
+						StudioHost.Click(page.GridView.GridControl.Rows[0].Cells[page.GridView.GridControl.ColumnCount - 1]);
+						System.Diagnostics.Process.Start("xdotool", "key F5").WaitForExit();
+						for (DateTime until = DateTime.Now.AddMilliseconds(500); DateTime.Now < until; System.Threading.Thread.Sleep(20))
+							Application.DoEvents();
+					}, document => { });
+					Assert.Equal(1, refreshed);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
+		/// <summary>
 		/// On the schema mapping page, Edit Column Mapping pairs the source's full_name with the target's name, as a user
 		/// does in the dialog, and the table counts as fully mapped (still so when Edit Comparison reopens the page); once
 		/// Finish compares, the synchronization changes the target's name into full_name, its rows' values kept, and the

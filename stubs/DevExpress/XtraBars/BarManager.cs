@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraBars.BarManager (DevExpress WinForms is not served): owns the bar items of a form;
-// each Bar it holds is a ToolStrip docked on Form.
+// each Bar it holds is a ToolStrip docked on Form; a key pressed in Form runs the item whose ItemShortcut it is.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -7,7 +7,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
-	public class BarManager : Component, ISupportInitialize
+	public class BarManager : Component, ISupportInitialize, IMessageFilter
 	{
 		private Control form;
 
@@ -57,7 +57,29 @@ namespace DevExpress.XtraBars
 				form = value;
 				foreach (Bar bar in Bars)
 					bar.AttachTo(form);
+				Application.RemoveMessageFilter(this);
+				if (form != null)
+					Application.AddMessageFilter(this);
 			}
+		}
+
+		/// <summary>
+		/// A key pressed (WM_KEYDOWN, WM_SYSKEYDOWN) where Form holds the focus runs the enabled item whose ItemShortcut it is.
+		/// </summary>
+		public bool PreFilterMessage(ref Message m)
+		{
+			if ((m.Msg != 0x100 && m.Msg != 0x104) || form == null || !form.ContainsFocus)
+				return false;
+			Keys key = (Keys)(int)m.WParam | Control.ModifierKeys;
+			BarItem item = Items.Find(i => i.Enabled && i.ItemShortcut?.Key == key);
+			item?.PerformClick();
+			return item != null;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			Application.RemoveMessageFilter(this);
+			base.Dispose(disposing);
 		}
 
 		public virtual void BeginInit()
