@@ -691,6 +691,36 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// N, the New button's key that its tool tip names, pressed in the Source Control side's repository box opens the
+		/// repository dialog as the button does.
+		/// </summary>
+		[Fact]
+		public void NInTheRepositoryBoxOpensTheNewRepositoryDialog()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				using (Form form = new Form())
+				using (SourceControlDestinationControl side = container.Resolve<SourceControlDestinationControl>())
+				{
+					form.Controls.Add(side);
+					form.Show();
+					ComboBox box = Find<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>(side, "cbRepository").ComboBox;
+					bool opened = false;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) => Application.OpenForms.OfType<Devart.SytaTor.VersionControl.RepositoryEditorForm>().ToList().ForEach(dialog => { opened = true; dialog.Close(); });
+						user.Start();
+						typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.N) });
+						for (DateTime until = DateTime.Now.AddSeconds(3); !opened && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+							Application.DoEvents();
+					}
+					Assert.True(opened, "N opened no repository dialog.");
+				}
+			});
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraEditors.ComboBoxEdit (DevExpress WinForms is not served): a ComboBox over
 // Properties.Items; EditValue is the selected item (a ComboBoxItem's value) or the typed text when typing is allowed.
-// Its properties' other buttons are small Windows Forms buttons at its right, as ButtonEdit's.
+// Its properties' other buttons are small Windows Forms buttons at its right, as ButtonEdit's; a button's Shortcut key
+// pressed in the editor presses it.
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -37,6 +38,15 @@ namespace DevExpress.XtraEditors
 				}
 			};
 			ComboBox.DropDown += (sender, e) => OnDropDown();
+			ComboBox.KeyDown += (sender, e) =>
+			{
+				EditorButton pressed = ((RepositoryItemButtonEdit)PropertiesCore).Buttons.FirstOrDefault(b => b.Visible && b.Enabled && b.Shortcut?.Key == e.KeyData);
+				if (pressed == null)
+					return;
+				// The key's character is dropped; the button is pressed after the key, so a dialog it opens doesn't get it.
+				e.SuppressKeyPress = true;
+				BeginInvoke((Action)(() => ((RepositoryItemButtonEdit)PropertiesCore).RaiseButtonClick(this, pressed)));
+			};
 			ComboBox.SelectedIndexChanged += (sender, e) =>
 			{
 				SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
