@@ -539,6 +539,29 @@ namespace BackEnd.Tests
 			Assert.True(saved.ExitCode == 101, saved.Error + saved.Output);
 		}
 
+		/// <summary>
+		/// Return on the databases popup's focused Refresh link (its StartKey), pressed by xdotool as a user does, refreshes once.
+		/// </summary>
+		[Fact]
+		public void ReturnOnTheRefreshLinkRefreshesOnce ()
+		{
+			if (ConnectionString == null)
+				return;
+			CreateDatabase();
+			Analyze((host, view, grid, connection) =>
+			{
+				In.DatabasesView databases = Descendants(host).OfType<In.DatabasesView>().Single();
+				In.BeakFlyoutPanel popup = (In.BeakFlyoutPanel)typeof(In.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
+				Assert.True(PumpUntil(() => popup.IsPopupOpen), "The databases popup is not open.");
+				DevExpress.XtraEditors.HyperLinkEdit refresh = Descendants(popup).OfType<DevExpress.XtraEditors.HyperLinkEdit>().Single(c => c.Name == "lbRefresh");
+				int refreshed = 0;
+				refresh.Click += (sender, e) => refreshed++;
+				refresh.LinkLabel.Focus();
+				User("key Return");
+				Assert.Equal(1, refreshed);
+			});
+		}
+
 		private static void User (string arguments)
 		{
 			System.Diagnostics.Process.Start("xdotool", arguments).WaitForExit();

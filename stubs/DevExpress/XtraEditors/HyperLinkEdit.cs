@@ -15,9 +15,10 @@ namespace DevExpress.XtraEditors
 		public HyperLinkEdit()
 		{
 			LinkLabel.LinkClicked += (sender, e) => PerformClick();
+			// Return the LinkLabel itself answers with LinkClicked; another StartKey clicks here.
 			LinkLabel.KeyDown += (sender, e) =>
 			{
-				if (Properties.StartKey != null && e.KeyData == Properties.StartKey.Key)
+				if (Properties.StartKey != null && e.KeyData == Properties.StartKey.Key && e.KeyData != Keys.Return)
 					PerformClick();
 			};
 		}
