@@ -519,6 +519,23 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A new view calling a new function is created after the function (the view's CREATE fails before it).
+		/// </summary>
+		[Fact]
+		public void SchemaScriptCreatesTheFunctionAViewCallsFirst()
+		{
+			string view = "CREATE VIEW `v_f` AS select `f1`(1) AS `d`", function = "CREATE FUNCTION `f1`(x INT) RETURNS int(11)\n    DETERMINISTIC\nRETURN x * 2";
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(new SchemaObjectDefinition("View", "v_f", view, view), null),
+				new SchemaComparisonObject(new SchemaObjectDefinition("Function", "f1", function, function), null),
+			};
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new SchemaComparisonOptions(), null, null);
+			Assert.Equal(new[] { function, view }, synchronization.GenerateScript().Statements.Where(st => st.StartsWith("CREATE")));
+		}
+
+		/// <summary>
 		/// A trigger taken without the new table it stands on (named unquoted, as written) brings the table in as a dependency.
 		/// </summary>
 		[Fact]

@@ -75,9 +75,9 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Keeps the kind order, but moves an object after the objects of its kind whose quoted names
-		/// its definition holds (a view on another view, a routine calling another), where that makes
-		/// no cycle.
+		/// Keeps the kind order, but moves an object after the objects other than tables whose quoted names
+		/// its definition holds (a view on another view or on a function, a routine calling another), where
+		/// that makes no cycle.
 		/// </summary>
 		private List<SchemaComparisonObject> DependenciesFirst(List<SchemaComparisonObject> objects)
 		{
@@ -90,7 +90,7 @@ namespace Devart.SytaTor.Compare
 					return;
 				if (obj.ObjectType != "Table")
 				{
-					foreach (SchemaComparisonObject needed in objects.Where(o => o != obj && Rank(o.ObjectType) == Rank(obj.ObjectType) && obj.SourceText.IndexOf(Generator.QuoteIdentifier(o.Name), StringComparison.OrdinalIgnoreCase) >= 0))
+					foreach (SchemaComparisonObject needed in objects.Where(o => o != obj && o.ObjectType != "Table" && obj.SourceText.IndexOf(Generator.QuoteIdentifier(o.Name), StringComparison.OrdinalIgnoreCase) >= 0))
 						visit(needed);
 				}
 				ordered.Add(obj);
