@@ -536,6 +536,36 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A synchronization into a scripts folder writes no file of a kind its structure leaves out (Include off).
+		/// </summary>
+		[Fact]
+		public void FolderSynchronizationWritesNoKindTheStructureLeavesOut()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_include_" + Guid.NewGuid().ToString("N"));
+			string table = "CREATE TABLE `t` (\n  `id` int(11) NOT NULL\n)", ev = "CREATE EVENT `e` ON SCHEDULE EVERY 1 DAY DO DELETE FROM `t`";
+			SchemaComparisonOptions options = new SchemaComparisonOptions { SynchronizeType = SynchronizeType.ExecuteAgainstServer };
+			ScriptFolderEntriesDataModel structure = ScriptFolderEntriesDataModel.CreateDefault();
+			structure.Single(e => e.Type == "Event").Include = false;
+			options.ScriptsFolderStructureOptions.SetValue("ScriptsFolderStructure", structure);
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(new SchemaObjectDefinition("Table", "t", table, table), null),
+				new SchemaComparisonObject(new SchemaObjectDefinition("Event", "e", ev, ev), null),
+			};
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new ComparisonOptionsContainer(options, options), null, new MySqlScriptsFolderMetadataProvider(null, folder, null, null));
+			try
+			{
+				synchronization.Synchronize();
+				Assert.Equal(new[] { Path.Combine(folder, "Tables", "t.sql") }, Directory.GetFiles(folder, "*.sql", SearchOption.AllDirectories));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		/// <summary>
 		/// A trigger taken without the new table it stands on (named unquoted, as written) brings the table in as a dependency.
 		/// </summary>
 		[Fact]

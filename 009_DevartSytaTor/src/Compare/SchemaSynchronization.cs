@@ -102,14 +102,15 @@ namespace Devart.SytaTor.Compare
 
 		/// <summary>
 		/// Writes the file of each taken object of the source, in the options' scripts folder structure, and deletes the file
-		/// of each taken object only the target has.
+		/// of each taken object only the target has; the files of a kind the structure leaves out (Include off) stay as they are.
 		/// </summary>
 		protected override void UpdateFolder(IScriptFolderMetadataProvider folder)
 		{
 			// The files are laid out as the comparison's options say.
 			if (folder is MetadataProviders.ScriptFolderMetadataProvider provider && (Options as ComparisonOptionsContainer)?.ComparisonOptions is ISchemaComparisonOptions options)
 				provider.Structure = options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure");
-			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript))
+			ScriptFolderEntriesDataModel structure = (folder as MetadataProviders.ScriptFolderMetadataProvider)?.Structure;
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript && structure?.FirstOrDefault(e => e.Type == o.ObjectType)?.Include != false))
 			{
 				if (obj.State == ComparisonState.Target)
 					folder.DeleteObject(obj.Target);
