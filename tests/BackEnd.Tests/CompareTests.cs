@@ -524,6 +524,53 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A new view calling a new function is created after the function (the view's CREATE fails before it).
+		/// </summary>
+		[Fact]
+		public void SchemaScriptCreatesTheFunctionAViewCallsFirst()
+		{
+			string view = "CREATE VIEW `v_f` AS select `f1`(1) AS `d`", function = "CREATE FUNCTION `f1`(x INT) RETURNS int(11)\n    DETERMINISTIC\nRETURN x * 2";
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(new SchemaObjectDefinition("View", "v_f", view, view), null),
+				new SchemaComparisonObject(new SchemaObjectDefinition("Function", "f1", function, function), null),
+			};
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new SchemaComparisonOptions(), null, null);
+			Assert.Equal(new[] { function, view }, synchronization.GenerateScript().Statements.Where(st => st.StartsWith("CREATE")));
+		}
+
+		/// <summary>
+		/// A synchronization into a scripts folder writes no file of a kind its structure leaves out (Include off).
+		/// </summary>
+		[Fact]
+		public void FolderSynchronizationWritesNoKindTheStructureLeavesOut()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmp_include_" + Guid.NewGuid().ToString("N"));
+			string table = "CREATE TABLE `t` (\n  `id` int(11) NOT NULL\n)", ev = "CREATE EVENT `e` ON SCHEDULE EVERY 1 DAY DO DELETE FROM `t`";
+			SchemaComparisonOptions options = new SchemaComparisonOptions { SynchronizeType = SynchronizeType.ExecuteAgainstServer };
+			ScriptFolderEntriesDataModel structure = ScriptFolderEntriesDataModel.CreateDefault();
+			structure.Single(e => e.Type == "Event").Include = false;
+			options.ScriptsFolderStructureOptions.SetValue("ScriptsFolderStructure", structure);
+			List<IComparisonObject> objects = new List<IComparisonObject>
+			{
+				new SchemaComparisonObject(new SchemaObjectDefinition("Table", "t", table, table), null),
+				new SchemaComparisonObject(new SchemaObjectDefinition("Event", "e", ev, ev), null),
+			};
+			SchemaSynchronization synchronization = new SchemaSynchronization(new MySqlDmlGenerator());
+			synchronization.Initialize(new ComparisonResult(objects), new ComparisonOptionsContainer(options, options), null, new MySqlScriptsFolderMetadataProvider(null, folder, null, null));
+			try
+			{
+				synchronization.Synchronize();
+				Assert.Equal(new[] { Path.Combine(folder, "Tables", "t.sql") }, Directory.GetFiles(folder, "*.sql", SearchOption.AllDirectories));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		/// <summary>
 		/// A trigger taken without the new table it stands on (named unquoted, as written) brings the table in as a dependency.
 		/// </summary>
 		[Fact]

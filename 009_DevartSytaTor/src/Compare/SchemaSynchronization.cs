@@ -75,9 +75,9 @@ namespace Devart.SytaTor.Compare
 		}
 
 		/// <summary>
-		/// Keeps the kind order, but moves an object after the objects of its kind whose quoted names
-		/// its definition holds (a view on another view, a routine calling another), where that makes
-		/// no cycle.
+		/// Keeps the kind order, but moves an object after the objects other than tables whose quoted names
+		/// its definition holds (a view on another view or on a function, a routine calling another), where
+		/// that makes no cycle.
 		/// </summary>
 		private List<SchemaComparisonObject> DependenciesFirst(List<SchemaComparisonObject> objects)
 		{
@@ -90,7 +90,7 @@ namespace Devart.SytaTor.Compare
 					return;
 				if (obj.ObjectType != "Table")
 				{
-					foreach (SchemaComparisonObject needed in objects.Where(o => o != obj && Rank(o.ObjectType) == Rank(obj.ObjectType) && obj.SourceText.IndexOf(Generator.QuoteIdentifier(o.Name), StringComparison.OrdinalIgnoreCase) >= 0))
+					foreach (SchemaComparisonObject needed in objects.Where(o => o != obj && o.ObjectType != "Table" && obj.SourceText.IndexOf(Generator.QuoteIdentifier(o.Name), StringComparison.OrdinalIgnoreCase) >= 0))
 						visit(needed);
 				}
 				ordered.Add(obj);
@@ -102,14 +102,15 @@ namespace Devart.SytaTor.Compare
 
 		/// <summary>
 		/// Writes the file of each taken object of the source, in the options' scripts folder structure, and deletes the file
-		/// of each taken object only the target has.
+		/// of each taken object only the target has; the files of a kind the structure leaves out (Include off) stay as they are.
 		/// </summary>
 		protected override void UpdateFolder(IScriptFolderMetadataProvider folder)
 		{
 			// The files are laid out as the comparison's options say.
 			if (folder is MetadataProviders.ScriptFolderMetadataProvider provider && (Options as ComparisonOptionsContainer)?.ComparisonOptions is ISchemaComparisonOptions options)
 				provider.Structure = options.ScriptsFolderStructureOptions.GetValue<ScriptFolderEntriesDataModel>("ScriptsFolderStructure");
-			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript))
+			ScriptFolderEntriesDataModel structure = (folder as MetadataProviders.ScriptFolderMetadataProvider)?.Structure;
+			foreach (SchemaComparisonObject obj in ComparisonObjects.Where(o => o.IncludeInScript && structure?.FirstOrDefault(e => e.Type == o.ObjectType)?.Include != false))
 			{
 				if (obj.State == ComparisonState.Target)
 					folder.DeleteObject(obj.Target);
