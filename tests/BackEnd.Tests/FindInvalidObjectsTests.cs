@@ -556,6 +556,9 @@ namespace BackEnd.Tests
 				DevExpress.XtraEditors.HyperLinkEdit refresh = Descendants(popup).OfType<DevExpress.XtraEditors.HyperLinkEdit>().Single(c => c.Name == "lbRefresh");
 				int refreshed = 0;
 				refresh.Click += (sender, e) => refreshed++;
+				// A click in the popup's filter box gives its window the keyboard, as a user's click does.
+				System.Windows.Forms.TextBox filter = Descendants(popup).OfType<System.Windows.Forms.TextBox>().Single();
+				Click(filter, new System.Drawing.Point(filter.Width / 2, filter.Height / 2));
 				refresh.LinkLabel.Focus();
 				User("key Return");
 				Assert.Equal(1, refreshed);

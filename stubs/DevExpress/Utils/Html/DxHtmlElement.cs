@@ -27,6 +27,8 @@ namespace DevExpress.Utils.Html
 			get { return disabled; }
 			set
 			{
+				if (disabled == value)
+					return;
 				disabled = value;
 				for (DxHtmlElement element = this; element != null; element = element.ParentElement)
 					(element as DxHtmlRootElement)?.Changed?.Invoke();
