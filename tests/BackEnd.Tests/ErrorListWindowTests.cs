@@ -95,6 +95,44 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// Under Word Wrap a description that takes lines in a narrow Error List is back in one line, its row as high as the
+		/// others, once the list is wide enough for it.
+		/// </summary>
+		[Fact]
+		public void AWrappedRowGoesBackToOneLineWhenTheListIsWidened ()
+		{
+			ShellHost.Run run = ShellHost.Start("Ent");
+			using (run.Shell)
+			{
+				ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Error, "Table 's2.nosuch_table_with_a_long_name_to_make_the_error_message_wrap' doesn't exist", "a.sql", TextSpan.Empty));
+				IWindow window = ServiceManager.ErrorList.Window;
+				window.Show();
+				try
+				{
+					Pump(100);
+					ErrorListControl control = (ErrorListControl)((IToolWindow)window).HostedControl;
+					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
+					Devart.Shell.Core.Interfaces.Services.Command.ICommand wrap = ServiceManager.Commands.FindCommand("WordWrap", "ErrorList");
+					while (!wrap.Checked)
+					{
+						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(wrap, null);
+						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).UpdateCommand(wrap, null);
+					}
+					control.FindForm().Width = 700;
+					Pump(300);
+					Assert.True(grid.Rows[0].Height > grid.RowTemplate.Height);
+					control.FindForm().Width = 1180;
+					Pump(300);
+					Assert.Equal(grid.RowTemplate.Height, grid.Rows[0].Height);
+				}
+				finally
+				{
+					window.Close();
+				}
+			}
+		}
+
 		[Fact]
 		public void ErrorListWindowOpensWithItsRowsAndFollowsTheList ()
 		{

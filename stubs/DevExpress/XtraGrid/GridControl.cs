@@ -346,9 +346,11 @@ namespace DevExpress.XtraGrid
 		{
 			base.OnRowPrePaint(e);
 			int height = RowTemplate.Height;
-			foreach (DataGridViewColumn wrapping in Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.DefaultCellStyle.WrapMode == DataGridViewTriState.True))
+			List<DataGridViewColumn> wrappingColumns = Columns.Cast<DataGridViewColumn>().Where(c => c.Visible && c.DefaultCellStyle.WrapMode == DataGridViewTriState.True).ToList();
+			foreach (DataGridViewColumn wrapping in wrappingColumns)
 				height = System.Math.Max(height, TextRenderer.MeasureText(Convert.ToString(Rows[e.RowIndex].Cells[wrapping.Index].FormattedValue), Font, new System.Drawing.Size(wrapping.Width - 4, 0), TextFormatFlags.WordBreak).Height + 6);
-			if (height > RowTemplate.Height && Rows[e.RowIndex].Height != height)
+			// A row grown for a narrower column goes back down as its text needs less (to the template's height too).
+			if (wrappingColumns.Count > 0 && Rows[e.RowIndex].Height != height)
 				Rows[e.RowIndex].Height = height;
 		}
 
