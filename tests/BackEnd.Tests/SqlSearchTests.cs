@@ -157,6 +157,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void DataSearchFindsADateWrittenAsTheServerWritesIt()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".shipments (id INT PRIMARY KEY, sent DATE)", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".shipments VALUES (1, '2024-01-05'), (2, '2024-05-01')", null);
+				IDbObjectFindProvider provider = NewProvider(support, "2024-01-05", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:shipments" }, Found(provider));
+				Assert.Equal(1, provider.Results[0].MatchesCount);
+			});
+		}
+
+		[Fact]
 		public void SearchTextBecomesARegularExpression()
 		{
 			Assert.Equal(".*a\\.b.*", MiscUtils.GetRegexpPattern("a.b", false, false));

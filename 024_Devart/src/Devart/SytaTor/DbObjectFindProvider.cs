@@ -1293,9 +1293,10 @@ namespace Devart.SytaTor
                           (fieldValue is byte[]);
 
             // Binary values are decoded with the system ANSI code page, so text stored as bytes
-            // can still match.
+            // can still match. Dates read as the server writes them, as the LIKE query saw them.
             return isBlob
                 ? System.Text.Encoding.Default.GetString(fieldValue as byte[])
+                : fieldValue is DateTime date ? date.ToString("yyyy-MM-dd HH:mm:ss.FFFFFF", CultureInfo.InvariantCulture)
                 : Convert.ToString(fieldValue, CultureInfo.InvariantCulture);
         }
 
