@@ -174,6 +174,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void DataSearchFindsAPointByItsText()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".sites (id INT PRIMARY KEY, spot GEOMETRY)", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".sites VALUES (1, POINT(1, 2)), (2, POINT(3, 4))", null);
+				IDbObjectFindProvider provider = NewProvider(support, "point(1 2)", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:sites" }, Found(provider));
+				Assert.Contains("POINT(1 2)", provider.Results[0].MatchData);
+			});
+		}
+
+		[Fact]
 		public void SearchTextBecomesARegularExpression()
 		{
 			Assert.Equal(".*a\\.b.*", MiscUtils.GetRegexpPattern("a.b", false, false));

@@ -800,7 +800,7 @@ ORDER BY
                 var providerType = Convert.ToInt32(row["ProviderType"]);
                 var column = namesConvertor.Validate(row[index] as string, ValidateOptions.WithBackQuotes);
                 // GEOMETRY type
-                if (providerType == 21)
+                if (MySqlColumnType.GetTypeName(string.Empty, providerType) == "GEOMETRY")
                 {
                     // Geometry values are read back as WKT text through ST_AsText and keep their
                     // column name as the alias, so the result set has the same column names as a
