@@ -191,6 +191,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void DataSearchLooksInColumnsNamedAsKeywordsOrWithSpaces()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".orders (id INT PRIMARY KEY, `order` VARCHAR(20), `my col` VARCHAR(20))", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".orders VALUES (1, 'zanzibar', 'x'), (2, 'y', 'zanzibar too')", null);
+				IDbObjectFindProvider provider = NewProvider(support, "zanzibar", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:orders" }, Found(provider));
+				Assert.Equal(2, provider.Results[0].MatchesCount);
+			});
+		}
+
+		[Fact]
 		public void SearchTextBecomesARegularExpression()
 		{
 			Assert.Equal(".*a\\.b.*", MiscUtils.GetRegexpPattern("a.b", false, false));

@@ -1066,10 +1066,10 @@ namespace Devart.SytaTor
                 {
                     wherePattern.Append(hasWhere ? " OR " : " ");
 
-                    // Square brackets and quotes are stripped from the column name, so the
-                    // condition and the map key use the bare name.
+                    // Square brackets and quotes are stripped from the column name, so the map
+                    // key uses the bare name; the condition quotes it.
                     var columdt = nameConverter.Validate(row[columnNameOrdinal] as string, ValidateOptions.RemoveSquare | ValidateOptions.RemoveQuotes);
-                    var meaning = string.Format(GetSubCondition(type), columdt, pattern);
+                    var meaning = string.Format(GetSubCondition(type), nameConverter.Validate(columdt, ValidateOptions.Quote), pattern);
 
                     wherePattern.Append(meaning);
                     hasWhere = true;
