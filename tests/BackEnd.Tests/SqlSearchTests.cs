@@ -157,6 +157,57 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void DataSearchFindsADateWrittenAsTheServerWritesIt()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".shipments (id INT PRIMARY KEY, sent DATE)", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".shipments VALUES (1, '2024-01-05'), (2, '2024-05-01')", null);
+				IDbObjectFindProvider provider = NewProvider(support, "2024-01-05", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:shipments" }, Found(provider));
+				Assert.Equal(1, provider.Results[0].MatchesCount);
+			});
+		}
+
+		[Fact]
+		public void DataSearchFindsAPointByItsText()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".sites (id INT PRIMARY KEY, spot GEOMETRY)", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".sites VALUES (1, POINT(1, 2)), (2, POINT(3, 4))", null);
+				IDbObjectFindProvider provider = NewProvider(support, "point(1 2)", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:sites" }, Found(provider));
+				Assert.Contains("POINT(1 2)", provider.Results[0].MatchData);
+			});
+		}
+
+		[Fact]
+		public void DataSearchLooksInColumnsNamedAsKeywordsOrWithSpaces()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "CREATE TABLE " + Database + ".orders (id INT PRIMARY KEY, `order` VARCHAR(20), `my col` VARCHAR(20))", null);
+				QueryHelper.ExecuteNonQuery(support, "INSERT INTO " + Database + ".orders VALUES (1, 'zanzibar', 'x'), (2, 'y', 'zanzibar too')", null);
+				IDbObjectFindProvider provider = NewProvider(support, "zanzibar", new FindOptions());
+				provider.FindTypes = new List<string> { "Table" };
+				Search(provider, ObjectSearchMode.Data);
+				Assert.Equal(new[] { "Table:orders" }, Found(provider));
+				Assert.Equal(2, provider.Results[0].MatchesCount);
+			});
+		}
+
+		[Fact]
 		public void SearchTextBecomesARegularExpression()
 		{
 			Assert.Equal(".*a\\.b.*", MiscUtils.GetRegexpPattern("a.b", false, false));
