@@ -205,5 +205,28 @@ namespace BackEnd.Tests
 
 			public void FinishProgress () { }
 		}
+
+		/// <summary>
+		/// A role ticked in the designer's tree is described as a role (its page is "Role", the repository's kind DatabaseRole),
+		/// not looked for among the databases.
+		/// </summary>
+		[Fact]
+		public void ARoleTickedIsDescribedWithItsPage ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IOutput output = new ConsoleOutput(new System.IO.StringWriter(), new System.IO.StringWriter());
+			App.Describer.DescriberController describer = new App.Describer.DescriberController(container, new TextCache());
+			describer.CreateControllers(new[] { connection });
+			DocModel root = describer.DescribeServersAsync(new IncludedSections.IncludedSectionMap(), new IProgress[] { new ConsoleProgress.ConsoleProgressReporter("server", output) }).GetAwaiter().GetResult();
+			IDocModel role = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").Single().GetMemberValue<IEnumerable<IDocModel>>("Roles").First();
+			Assert.Equal("Role", role.ObjectType);
+
+			describer.DescribeAsync(new[] { role }, new IncludedSections.IncludedSectionMap(), new ConsoleProgress.ConsoleProgressReporter("role", output)).GetAwaiter().GetResult();
+			Assert.NotNull(role.GetProperty("Described"));
+		}
 	}
 }

@@ -101,7 +101,9 @@ namespace Devart.SytaTor
 			DbObjectType result = null;
 			foreach (string part in (text ?? string.Empty).Split('|'))
 			{
-				DbObjectType type = all.FirstOrDefault(t => string.Equals(t.name, part.Trim(), StringComparison.OrdinalIgnoreCase));
+				// "Role", the documenter's name of a role's page, is DatabaseRole.
+				string typeName = string.Equals(part.Trim(), "Role", StringComparison.OrdinalIgnoreCase) ? DatabaseRole.name : part.Trim();
+				DbObjectType type = all.FirstOrDefault(t => string.Equals(t.name, typeName, StringComparison.OrdinalIgnoreCase));
 				if (type == null)
 				{
 					return Unknown;
