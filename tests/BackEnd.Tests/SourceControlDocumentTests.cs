@@ -301,6 +301,60 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void CommittingANewViewAloneAsksForTheNewTableItReads()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string root = Path.Combine(Path.GetTempPath(), "backend-scdoc-" + Guid.NewGuid().ToString("N"));
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, connectionString);
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db, "CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE VIEW " + Db + ".order_ids AS SELECT id FROM " + Db + ".orders" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")) };
+				link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+				Directory.CreateDirectory(link.SourceFolderPath);
+				ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
+				service.AddLink(link);
+				try
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()).Window;
+					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
+					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
+					// The view alone is ticked; the dependency step's objects are its own, matched to the rows by type and name.
+					commitRows().Single(r => r.ObjectName == "order_ids").Checked = true;
+					List<string> asked = new List<string>();
+					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+					answer.Tick += (sender, e) =>
+					{
+						foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "DependenciesConfirmationForm").ToList())
+						{
+							asked.Add(form.GetType().Name);
+							form.DialogResult = System.Windows.Forms.DialogResult.OK;
+						}
+					};
+					answer.Start();
+					Descendants(window).OfType<DevExpress.XtraEditors.DropDownButton>().Single(b => b.Name == "btnCommit").PerformClick();
+					string ordersScript = ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "orders");
+					Pump(() => File.Exists(ordersScript), () => "asked " + asked.Count);
+					answer.Stop();
+					Assert.Single(asked);
+					Assert.True(File.Exists(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "View", "order_ids")));
+				}
+				finally
+				{
+					service.RemoveLink(link);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+				}
+			});
+			if (Directory.Exists(root))
+				Directory.Delete(root, true);
+		}
+
+		[Fact]
 		public void TakingASideOfAConflictMovesItToTheCommitOrTheGetLatestList()
 		{
 			StudioHost.Run("Ent", shell =>

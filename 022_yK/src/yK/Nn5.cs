@@ -885,16 +885,16 @@ namespace yK
             IEnumerable<kB4N.IChangeItem> checkedItems = items.Where((kB4N.IChangeItem o) => o.Checked);
             IEnumerable<kB4N.IChangeItem> uncheckedItems = items.Where((kB4N.IChangeItem o) => !o.Checked);
             List<kB4N.IChangeItem> list = new List<kB4N.IChangeItem>();
-            // Dependencies already covered by a checked row are dropped by reference match on
-            // Source, falling back to Target.
-            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((kB4N.IChangeItem item) => item.Checked && (dependency.Source ?? dependency.Target) == item.Item) == null);
+            // Dependencies already covered by a checked row are dropped; the dependency step compares
+            // anew, so its objects are matched to the rows' by type and name (Source, falling back to Target).
+            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((kB4N.IChangeItem item) => item.Checked && SameObject.Equals((IDbObject)(dependency.Source ?? dependency.Target), item.Item.Source ?? item.Item.Target)) == null);
             ISchemaObjectNameConverter schemaObjectNameConverter = this.FLW().Resolve<ISchemaObjectNameConverter>();
             List<ISchemaComparisonObject> list2 = new List<ISchemaComparisonObject>(dependencies);
             foreach (kB4N.IChangeItem uncheckedItem in uncheckedItems)
             {
                 // TryAddDependency removes each matched dependency from list2. What remains in
                 // list2 afterwards is exactly the set with no row in the list.
-                if (!this.TryAddDependency(uncheckedItem, list, (uncheckedItem.Item.Source ?? uncheckedItem.Item.Target), list2, null) && uncheckedItem.Item.GetComparisonObjectType() == ComparisonObjectType.Data)
+                if (!this.TryAddDependency(uncheckedItem, list, (uncheckedItem.Item.Source ?? uncheckedItem.Item.Target), list2, SameObject) && uncheckedItem.Item.GetComparisonObjectType() == ComparisonObjectType.Data)
                 {
                     foreach (kB4N.IChangeItem checkedItem in checkedItems)
                     {
@@ -941,6 +941,15 @@ namespace yK
                 additionalObjects.AddRange(list3.Select((kB4N.IChangeItem o) => o.Item));
             }
             return true;
+        }
+
+        private static readonly IEqualityComparer<IDbObject> SameObject = new DbObjectTypeAndNameComparer();
+
+        private sealed class DbObjectTypeAndNameComparer : IEqualityComparer<IDbObject>
+        {
+            public bool Equals(IDbObject x, IDbObject y) => x == y || x != null && y != null && x.ObjectType == y.ObjectType && string.Equals(x.Name, y.Name, StringComparison.OrdinalIgnoreCase);
+
+            public int GetHashCode(IDbObject obj) => obj.Name?.ToUpperInvariant().GetHashCode() ?? 0;
         }
 
         /// <summary>
