@@ -241,6 +241,7 @@ namespace BackEnd.Tests
 						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
 						// The list dropped down from its arrow offers the connection; chosen, it is connected (its database checked).
 						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+						Pump(5000, () => connections.Items.IndexOf(support) >= 0);
 						int index = connections.Items.IndexOf(support);
 						Assert.True(index >= 0);
 						User("key " + string.Join(" ", Enumerable.Repeat("Down", index + 1)) + " Return");
