@@ -42,7 +42,19 @@ namespace Devart.SytaTor.Compare
 			get { return Mapper; }
 		}
 
+		/// <summary>
+		/// Compares the tables (or the mapped pairs), then ticks them again as the user left them and leaves out the objects
+		/// the document excludes.
+		/// </summary>
 		protected override IList<IComparisonObject> Compare()
+		{
+			IList<IComparisonObject> result = CompareTables();
+			RestoreSelection(result);
+			ApplyExcludedObjects(result);
+			return result;
+		}
+
+		private IList<IComparisonObject> CompareTables()
 		{
 			if (Mapper.MappedObjects.Count > 0)
 				return CompareMapped();
@@ -82,8 +94,6 @@ namespace Devart.SytaTor.Compare
 				comparingTables = false;
 				skipRequested = false;
 			}
-			RestoreSelection(result);
-			ApplyExcludedObjects(result);
 			return result;
 		}
 
@@ -100,8 +110,6 @@ namespace Devart.SytaTor.Compare
 					break;
 				result.Add(new DataComparisonObject(ReadRecords(pair.Key, SourceProvider), ReadRecords(pair.Value, TargetProvider)));
 			}
-			RestoreSelection(result);
-			ApplyExcludedObjects(result);
 			return result;
 		}
 
@@ -262,8 +270,6 @@ namespace Devart.SytaTor.Compare
 			}
 			if (!(Options.IsOptionSupported("ExcludeNewAddedObjects") && Equals(Options.GetValue("ExcludeNewAddedObjects"), true)))
 				result.AddRange(CompareNewTables(source, target));
-			RestoreSelection(result);
-			ApplyExcludedObjects(result);
 			return result;
 		}
 
