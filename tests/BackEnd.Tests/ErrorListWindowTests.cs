@@ -68,31 +68,15 @@ namespace BackEnd.Tests
 		[Fact]
 		public void WordWrapShowsALongDescriptionInLinesWhileChecked ()
 		{
-			ShellHost.Run run = ShellHost.Start("Ent");
-			using (run.Shell)
+			WithOneError(string.Join(" ", Enumerable.Repeat("Unknown column 'a_long_column_name'", 20)), (control, grid, wrap) =>
 			{
-				ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Error, string.Join(" ", Enumerable.Repeat("Unknown column 'a_long_column_name'", 20)), "a.sql", TextSpan.Empty));
-				IWindow window = ServiceManager.ErrorList.Window;
-				window.Show();
-				try
+				for (int time = 0; time < 2; time++)
 				{
-					Pump(100);
-					ErrorListControl control = (ErrorListControl)((IToolWindow)window).HostedControl;
-					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
-					Devart.Shell.Core.Interfaces.Services.Command.ICommand wrap = ServiceManager.Commands.FindCommand("WordWrap", "ErrorList");
-					for (int time = 0; time < 2; time++)
-					{
-						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(wrap, null);
-						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).UpdateCommand(wrap, null);
-						Pump(300);
-						Assert.Equal(wrap.Checked, grid.Rows[0].Height > grid.RowTemplate.Height);
-					}
+					Toggle(control, wrap);
+					Pump(300);
+					Assert.Equal(wrap.Checked, grid.Rows[0].Height > grid.RowTemplate.Height);
 				}
-				finally
-				{
-					window.Close();
-				}
-			}
+			});
 		}
 
 		/// <summary>
@@ -102,35 +86,49 @@ namespace BackEnd.Tests
 		[Fact]
 		public void AWrappedRowGoesBackToOneLineWhenTheListIsWidened ()
 		{
+			WithOneError("Table 's2.nosuch_table_with_a_long_name_to_make_the_error_message_wrap' doesn't exist", (control, grid, wrap) =>
+			{
+				while (!wrap.Checked)
+					Toggle(control, wrap);
+				control.FindForm().Width = 700;
+				Pump(300);
+				Assert.True(grid.Rows[0].Height > grid.RowTemplate.Height);
+				control.FindForm().Width = 1180;
+				Pump(300);
+				Assert.Equal(grid.RowTemplate.Height, grid.Rows[0].Height);
+			});
+		}
+
+		/// <summary>
+		/// The Error List window shown with one error of the description; the body gets its control, its grid and the Word
+		/// Wrap command.
+		/// </summary>
+		private static void WithOneError (string description, Action<ErrorListControl, GridControl, Devart.Shell.Core.Interfaces.Services.Command.ICommand> body)
+		{
 			ShellHost.Run run = ShellHost.Start("Ent");
 			using (run.Shell)
 			{
-				ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Error, "Table 's2.nosuch_table_with_a_long_name_to_make_the_error_message_wrap' doesn't exist", "a.sql", TextSpan.Empty));
+				ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Error, description, "a.sql", TextSpan.Empty));
 				IWindow window = ServiceManager.ErrorList.Window;
 				window.Show();
 				try
 				{
 					Pump(100);
 					ErrorListControl control = (ErrorListControl)((IToolWindow)window).HostedControl;
-					GridControl grid = control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single();
-					Devart.Shell.Core.Interfaces.Services.Command.ICommand wrap = ServiceManager.Commands.FindCommand("WordWrap", "ErrorList");
-					while (!wrap.Checked)
-					{
-						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(wrap, null);
-						((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).UpdateCommand(wrap, null);
-					}
-					control.FindForm().Width = 700;
-					Pump(300);
-					Assert.True(grid.Rows[0].Height > grid.RowTemplate.Height);
-					control.FindForm().Width = 1180;
-					Pump(300);
-					Assert.Equal(grid.RowTemplate.Height, grid.Rows[0].Height);
+					body(control, control.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<GridControl>().Single(), ServiceManager.Commands.FindCommand("WordWrap", "ErrorList"));
 				}
 				finally
 				{
 					window.Close();
 				}
 			}
+		}
+
+		/// <summary>Runs the command in the control and updates its state, as the menu does.</summary>
+		private static void Toggle (ErrorListControl control, Devart.Shell.Core.Interfaces.Services.Command.ICommand command)
+		{
+			((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).InvokeCommand(command, null);
+			((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)control).UpdateCommand(command, null);
 		}
 
 		[Fact]
