@@ -281,6 +281,7 @@ namespace BackEnd.Tests
 						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
 						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
 						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+						Pump(5000, () => connections.Items.IndexOf(support) >= 0);
 						User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
 						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
 
@@ -290,6 +291,7 @@ namespace BackEnd.Tests
 						Control selectAll = window.ObjectsTypeView.Controls.Find("chkSelectAll", true).Single();
 						Control ok = window.ObjectsTypeView.Controls.Find("btOk", true).Single();
 						Click(types, new Point(types.Width - 8, types.Height / 2));
+						Pump(5000, () => tree.Nodes.Count > 0);
 						Rectangle bounds = tree.Nodes[0].Nodes.Cast<TreeListNode>().Single(n => n.GetDisplayText(0) == "Views").NativeNode.Bounds;
 						Click(tree, new Point(bounds.Left - 26, bounds.Top + bounds.Height / 2));
 						Click(ok);
