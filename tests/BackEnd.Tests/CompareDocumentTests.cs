@@ -327,6 +327,67 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A .scomp of two databases on one connection that opens on the source database, reopened: its wizard shows
+		/// both databases with Compare on, and the document is not marked modified meanwhile.
+		/// </summary>
+		[Fact]
+		public void ReopenedScompOnOneConnectionKeepsBothDatabasesInItsWizard()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new Messages());
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_a", target = Db + "_b";
+				string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + ".scomp");
+				IDataConnection setup = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				foreach (string name in new[] { source, target })
+					QueryHelper.ExecuteNonQuery(setup.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS " + name, null);
+				connections.RemoveConnection(setup);
+				IDataConnection connection = connections.CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + source);
+				IDocument document = null;
+				try
+				{
+					ISchemaComparison saved = container.Resolve<ISchemaComparison>();
+					saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+					saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+					using (XmlWriter writer = XmlWriter.Create(file))
+						saved.SaveToXml(writer);
+					object[] shown = null;
+					using (Timer user = new Timer { Interval = 50 })
+					{
+						user.Tick += (sender, e) =>
+						{
+							Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
+							if (!(wizard?.Page is Devart.SytaTor.Compare.Wizards.SchemaComparisonSourceTargetPage page))
+								return;
+							user.Stop();
+							shown = new[] { page.SourceTargetControl.SourceDestination.GetProperty(Devart.SytaTor.Controls.DestinationProperty.SchemaName),
+								page.SourceTargetControl.TargetDestination.GetProperty(Devart.SytaTor.Controls.DestinationProperty.SchemaName),
+								((Button)wizard.Controls.Find("btnFinish", true).Single()).Enabled, ServiceManager.Documents.FindDocument(file).Modified };
+							((Button)wizard.Controls.Find("btnCancel", true).Single()).PerformClick();
+						};
+						user.Start();
+						Assert.True(shell.OpenFile(file, null));
+						document = ServiceManager.Documents.FindDocument(file);
+						Pump(() => shown != null && !Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().Any());
+					}
+					Assert.Equal(new object[] { source, target, true, false }, shown);
+				}
+				finally
+				{
+					if (document != null)
+						ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+					foreach (string name in new[] { source, target })
+						QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + name, null);
+					File.Delete(file);
+				}
+			});
+		}
+
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
 		{
 			foreach (Control child in parent.Controls)

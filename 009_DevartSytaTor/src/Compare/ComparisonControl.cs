@@ -596,11 +596,11 @@ namespace Devart.SytaTor.Compare
 				Comparison = null;
 			}
 
+			this._isLoadingDocumentNow = true;
+
 			// The new comparison is assigned through the property so its events are hooked before
 			// deserialization can raise any.
 			Comparison = (DatabaseComparison)CreateComparison();
-
-			this._isLoadingDocumentNow = true;
 
 			this.ShowOverlayControl(true);
 			this.ShowEmptyControl(false);
@@ -2474,7 +2474,11 @@ namespace Devart.SytaTor.Compare
 		protected virtual void OnFilterChanged(object sender, EventArgs e)
 		{
 			this.ApplyFilter();
-			this.Document.SetModified(true);
+			// The filter set up for a document being read is no change of the user's.
+			if(!this._isLoadingDocumentNow)
+			{
+				this.Document.SetModified(true);
+			}
 		}
 
 		/// <summary>

@@ -122,8 +122,9 @@ namespace Devart.SytaTor.Compare.Wizards
 		protected virtual void UpdateMetadataProvider(IDestination destination, IMetadataProvider provider)
 		{
 			IDatabaseMetadataProvider databaseMetadataProvider = provider as IDatabaseMetadataProvider;
-			destination.SetProperty(DestinationProperty.ConnectionSupport, databaseMetadataProvider.ConnectionSupport);
+			// The name goes first, as on the schema comparison's page.
 			destination.SetProperty(DestinationProperty.SchemaName, databaseMetadataProvider.SchemaName);
+			destination.SetProperty(DestinationProperty.ConnectionSupport, databaseMetadataProvider.ConnectionSupport);
 		}
 
 		private void InitializeComponent()

@@ -190,8 +190,10 @@ namespace Devart.SytaTor.Compare.Wizards
       if (type == StorageTypes.DatabaseConnection)
       {
         var databaseProvider = (IDatabaseMetadataProvider)provider;
-        destination.SetProperty(DestinationProperty.ConnectionSupport, databaseProvider.ConnectionSupport);
+        // The name goes first: a connection given to a side without one fills in its own database, which the other
+        // side on that connection then gives up.
         destination.SetProperty(DestinationProperty.SchemaName, databaseProvider.SchemaName);
+        destination.SetProperty(DestinationProperty.ConnectionSupport, databaseProvider.ConnectionSupport);
       }
       else
         if (type == StorageTypes.ScriptFolder)
