@@ -228,5 +228,41 @@ namespace BackEnd.Tests
 			describer.DescribeAsync(new[] { role }, new IncludedSections.IncludedSectionMap(), new ConsoleProgress.ConsoleProgressReporter("role", output)).GetAwaiter().GetResult();
 			Assert.NotNull(role.GetProperty("Described"));
 		}
+
+		/// <summary>
+		/// A ticked role's page lists its global privilege by the privilege's name (as a user's page does), not as an empty link.
+		/// </summary>
+		[Fact]
+		public void ARolesPageListsItsGlobalPrivilege ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			connection.ConnectionSupport.Open();
+			foreach (string statement in new[] { "CREATE ROLE IF NOT EXISTS " + Database + "_auditor", "GRANT PROCESS ON *.* TO " + Database + "_auditor" })
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+			IOutput output = new ConsoleOutput(new System.IO.StringWriter(), new System.IO.StringWriter());
+			App.Describer.DescriberController describer = new App.Describer.DescriberController(container, new TextCache());
+			describer.CreateControllers(new[] { connection });
+			DocModel root = describer.DescribeServersAsync(new IncludedSections.IncludedSectionMap(), new IProgress[] { new ConsoleProgress.ConsoleProgressReporter("server", output) }).GetAwaiter().GetResult();
+			IDocModel role = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").Single().GetMemberValue<IEnumerable<IDocModel>>("Roles").Single(r => r.Name == Database + "_auditor");
+			describer.DescribeAsync(new[] { role }, new IncludedSections.IncludedSectionMap(), new ConsoleProgress.ConsoleProgressReporter("role", output)).GetAwaiter().GetResult();
+			DocumenterBuilderTests.IncludeAll(root);
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", output)).GetAwaiter().GetResult();
+				string html = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder, Database + "_auditor.html", System.IO.SearchOption.AllDirectories).Single());
+				html = html.Substring(html.IndexOf("id=\"DatabaseLevelPermissions\""));
+				Assert.Matches("<td>\\s*PROCESS\\s*</td>", html.Substring(0, html.IndexOf("id=\"SqlScript\"")));
+			}
+			finally
+			{
+				System.IO.Directory.Delete(folder, true);
+			}
+		}
 	}
 }

@@ -26,9 +26,9 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role
         {
             var listModel = new DocModel("Role") { Owner = rootItem };
             listModel.AddMember(new IncludableProperty("UserMembers", null, PresentationType.List, MySqlDocumenterSR.MemberNameUserMembers));
-            listModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", null, PresentationType.Collection, MySqlDocumenterSR.PropertyNameGlobalPermissions));
-            listModel.AddMember(new IncludableProperty("ObjectLevelPermissions", null, PresentationType.Collection, true, DocumenterSR.PropertyNameObjectLevelPermissions));
-            listModel.AddMember(new IncludableProperty("RolePrivileges", null, PresentationType.Collection, true, MySqlDocumenterSR.MemberNameRolePrivileges));
+            listModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", null, PresentationType.Permissions, MySqlDocumenterSR.PropertyNameGlobalPermissions));
+            listModel.AddMember(new IncludableProperty("ObjectLevelPermissions", null, PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
+            listModel.AddMember(new IncludableProperty("RolePrivileges", null, PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));
             listModel.AddMember(new IncludableProperty("SqlScript", null, PresentationType.SqlScript, true, DocumenterSR.PropertyNameSqlScript));
             return listModel;
         }
@@ -55,9 +55,9 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role
             resultModel.AddMember(new IncludableProperty("UserMembers", GetMemberUsers(rootItem.GetServer(), roleModel), PresentationType.List, MySqlDocumenterSR.MemberNameUserMembers));
 
             var permissionsModelBuilder = new global::Yl.MySqlPermissionModelBuilder(roleModel);
-            resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.BuildSystemPrivileges(), PresentationType.Collection, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
-            resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.BuildObjectPrivileges(), PresentationType.Collection, true, DocumenterSR.PropertyNameObjectLevelPermissions));
-            resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.BuildRolePrivileges(), PresentationType.Collection, true, MySqlDocumenterSR.MemberNameRolePrivileges));
+            resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.BuildSystemPrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
+            resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.BuildObjectPrivileges(), PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
+            resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.BuildRolePrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));
 
             ModelBuilderUtils.AddSqlScriptProperty(context.Container, context.ConnectionSupport, _textCache, roleModel, resultModel);
             return resultModel;
