@@ -327,6 +327,77 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A saved .scomp (and .dcomp) opened again, its wizard cancelled before any compare: the main window's Compare menu
+		/// opens with Synchronize disabled (no result yet), and its Refresh compares.
+		/// </summary>
+		[Fact]
+		public void ReopenedComparisonWithItsWizardCancelledOpensItsCompareMenuAndRefreshCompares()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string source = Db + "_rsrc", target = Db + "_rtgt";
+				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + source, "DROP DATABASE IF EXISTS " + target, "CREATE DATABASE " + source, "CREATE DATABASE " + target,
+					"CREATE TABLE " + source + ".items (id INT PRIMARY KEY)", "CREATE TABLE " + target + ".items (id INT PRIMARY KEY)", "INSERT INTO " + source + ".items VALUES (1)" })
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
+				try
+				{
+					foreach (IStorageComparison saved in new IStorageComparison[] { container.Resolve<ISchemaComparison>(), container.Resolve<IDataComparison>() })
+					{
+						string file = Path.Combine(Path.GetTempPath(), "backend_cmpdoc_" + Guid.NewGuid().ToString("N") + (saved is ISchemaComparison ? ".scomp" : ".dcomp"));
+						IDocument document = null;
+						try
+						{
+							saved.SourceProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+							saved.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, target);
+							using (XmlWriter writer = XmlWriter.Create(file))
+								saved.SaveToXml(writer);
+							using (Timer user = new Timer { Interval = 50 })
+							{
+								user.Tick += (sender, e) =>
+								{
+									Devart.Shell.Wizards.WizardForm wizard = Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().LastOrDefault();
+									if (wizard == null)
+										return;
+									user.Stop();
+									((Button)wizard.Controls.Find("btnCancel", true).Single()).PerformClick();
+								};
+								user.Start();
+								Assert.True(shell.OpenFile(file, null));
+								document = ServiceManager.Documents.FindDocument(file);
+								Pump(() => ((IComparisonDocument)document).Comparison != null && !Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>().Any());
+							}
+							IStorageComparison comparison = ((IComparisonDocument)document).Comparison;
+							Assert.Null(comparison.Result);
+							ToolStripMenuItem compare = shell.MainForm.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == "Compare");
+							compare.ShowDropDown();
+							Func<string, ToolStripMenuItem> item = name => compare.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == ServiceManager.Commands.FindCommand(name, "DocumentCompare").Text);
+							Assert.False(item("Synchronize").Enabled);
+							item("Refresh").PerformClick();
+							compare.HideDropDown();
+							Pump(() => comparison.Result != null && !comparison.IsRunning);
+							Assert.Equal("items", comparison.Result.ComparisonObjects.Single().Name);
+						}
+						finally
+						{
+							if (document != null)
+								ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
+							File.Delete(file);
+						}
+					}
+				}
+				finally
+				{
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + source, null);
+					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + target, null);
+				}
+			});
+		}
+
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
 		{
 			foreach (Control child in parent.Controls)

@@ -445,7 +445,7 @@ namespace Devart.SytaTor.Compare
 			{
 				return this.Comparison != null && this.Comparison.ReportBuilder != null &&
 					!this.Comparison.IsCancelRequested && !this.Comparison.IsRunning &&
-					this.grid.DataSource != null && this.Comparison.Result.ComparisonObjects.Count > 0;
+					this.grid.DataSource != null && this.Comparison.Result != null && this.Comparison.Result.ComparisonObjects.Count > 0;
 			}
 		}
 		/// <summary>
@@ -1920,9 +1920,9 @@ namespace Devart.SytaTor.Compare
 		/// <returns><c>true</c> if this instance can synchronize; otherwise, <c>false</c>.</returns>
 		protected virtual bool AllowSynchronize( )
 		{
-			// This assumes Comparison and its Result exist once CanRefresh passes. It needs at
-			// least one successful object and a bound grid.
-			return CanRefresh() && this.Comparison.Result.SuccessfulObjectsCount > 0 && this.grid.DataSource != null;
+			// It needs a result (none before the first compare) with at least one successful
+			// object, and a bound grid.
+			return CanRefresh() && this.Comparison.Result != null && this.Comparison.Result.SuccessfulObjectsCount > 0 && this.grid.DataSource != null;
 		}
 		/// <summary>
 		/// Determines whether this instance can synchronize.

@@ -260,6 +260,9 @@ namespace Devart.SytaTor.Compare
             Dictionary<string, DataCompareCachedObject> cache = new Dictionary<string, DataCompareCachedObject>();
 
             IComparisonResult result = this.Comparison.Result;
+            // Before the first compare there is no result, and so no selection to keep.
+            if (result == null)
+                return;
             for (int i = 0; i < result.ComparisonObjects.Count; i++)
             {
                 DataComparisonObject comparisonObject = (DataComparisonObject)result.ComparisonObjects[i];
@@ -1696,7 +1699,7 @@ namespace Devart.SytaTor.Compare
         private void CmdComparisonFilter_Update(ICommand command, ref CommandStatus status, object parameter)
         {
             command.Visible = true;
-            command.Enabled = Enabled && IsValidComparison &&
+            command.Enabled = Enabled && IsValidComparison && Comparison.Result != null &&
                               Comparison.Result.SuccessfulObjectsCount > 0;
         }
 
