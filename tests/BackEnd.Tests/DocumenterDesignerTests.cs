@@ -427,6 +427,57 @@ namespace BackEnd.Tests
 			Directory.Delete(folder, true);
 		}
 
+		/// <summary>
+		/// A saved .ddoc opened on one of two connections to one server: Add Connection with the other one ticked adds a
+		/// server the file lacks, and the document is marked modified, so that closing it asks to save.
+		/// </summary>
+		[Fact]
+		public void AServerAddedToASavedProjectMarksItModified()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string fileName = Path.Combine(Path.GetTempPath(), "ddoc-add-" + Guid.NewGuid().ToString("N") + ".ddoc");
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				IDataConnection first = connections.CreateConnection(Constants.MySqlProviderId, connectionString + ";Database=mysql");
+				IDataConnection second = connections.CreateConnection(Constants.MySqlProviderId, connectionString + ";Database=sys");
+				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
+					+ System.Security.SecurityElement.Escape(first.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + first.Name + "</ConnectionName></Server></Servers></Settings>"
+					+ "<IncludedSection><Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /></IncludedSection></SerializationModel>");
+				Timer answer = new Timer { Interval = 200 };
+				answer.Tick += (sender, e) =>
+				{
+					if (Application.OpenForms.OfType<ConnectionSelection.SelectConnectionForm>().LastOrDefault() is ConnectionSelection.SelectConnectionForm picker)
+					{
+						((DataConnectionSelection.ConnectionSelectionViewModel)Field(picker, "viewModel")).Connections.Single(row => row.Connection == second).Included = true;
+						((Button)Field(picker, "btnConnect")).PerformClick();
+					}
+				};
+				answer.Start();
+				try
+				{
+					Assert.True(shell.OpenFile(fileName, null));
+					DataGeneratorDocument document = (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
+					Control view = document.GetView();
+					DevExpress.XtraBars.BarItem add = (DevExpress.XtraBars.BarItem)Field(view, "btnAddConnection");
+					PumpUntil(() => add.Enabled);
+					Assert.False(document.Modified);
+					view.BeginInvoke((Action)(() => add.PerformClick()));
+					PumpUntil(() => document.Properties.Connections.Length == 2);
+					Assert.True(document.Modified);
+				}
+				finally
+				{
+					answer.Dispose();
+					File.Delete(fileName);
+				}
+			});
+		}
+
 		private static DocModelCollection Collection(string name, params string[] objects)
 		{
 			DocModelCollection collection = new DocModelCollection { Name = name };

@@ -391,6 +391,11 @@ namespace cQHSEutsc0Rybq4RhOq
                 }
                 else
                 {
+                    // Servers added or taken away change what the file holds.
+                    if (!new HashSet<IDataConnection>(connections).SetEquals(document.Properties.Connections))
+                    {
+                        document.SetModified(true);
+                    }
                     InitProperties(connectionPresenter.GetDataConnections(), document.Properties.GetGenerationOptions());
                 }
             }
