@@ -127,6 +127,17 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void MarkdownProgressCountsTheServersPagesAndStopsAtAHundredPercent ()
+		{
+			StringWriter output = new StringWriter();
+			new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder })
+				.RunAsync(Model(), new ConsoleProgressReporter("Generating", new ConsoleOutput(output, output))).GetAwaiter().GetResult();
+
+			Assert.All(System.Text.RegularExpressions.Regex.Matches(output.ToString(), @"([0-9.]+)%").Cast<System.Text.RegularExpressions.Match>(),
+				match => Assert.InRange(double.Parse(match.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 100));
+		}
+
+		[Fact]
 		public void PdfWritesOneDocument ()
 		{
 			string file = Path.Combine(folder, "shop.pdf");

@@ -201,13 +201,14 @@ namespace DocumentationGenerator
 
         private void CalculateProgress(IEnumerable<IDocModel> models, GenerationModel coverModel, IProgress progress)
         {
-            // MaxValue is recomputed from zero and counts one step per included model visited
-            // under each included server.
-            progress.MaxValue = 0;
+            // MaxValue is recomputed: one step for the Servers page, one for each included server's
+            // page and one step per included model visited under it, as GenerateItem takes them.
+            progress.MaxValue = 1;
             foreach (var docItem in models)
             {
                 if (((DocModel)docItem).Included)
                 {
+                    progress.MaxValue++;
                     DocumentationUtils.VisitIncludedModels((DocModel)docItem, coverModel, progress, CalculateDocProcessed);
                 }
             }
