@@ -147,9 +147,10 @@ namespace BackEnd.Tests
 					Assert.Equal("1", (string)row[DataCompareGridView.AllName]);
 
 					// The filter commands show the tables with rows to synchronize, or those without; Selected the tables
-					// included in the synchronization, Unselected those left out, with the unmodified columns hidden too.
+					// included in the synchronization, Unselected those left out, with the unmodified columns hidden too. Next
+					// Difference with no table shown (nor record) finds none and returns.
 					DevExpress.XtraGrid.Views.Grid.GridView tables = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
-					foreach ((string command, int shown) in new[] { ("ComparisonFilterEqual", 0), ("ComparisonFilterDifferent", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterUnSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2) })
+					foreach ((string command, int shown) in new[] { ("ComparisonFilterEqual", 0), ("NavigateNextDifference", 0), ("ComparisonFilterDifferent", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2), ("ComparisonFilterAll", 2), ("ComparisonFilterUnSelected", 1), ("ComparisonFilterAll", 2), ("HideUnmodifiedColumns", 2) })
 					{
 						Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand(command, "DocumentCompare"), null));
 						Assert.Equal(shown, tables.RowCount);

@@ -124,6 +124,25 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A right click on an error opens the Error List's menu of its commands.
+		/// </summary>
+		[Fact]
+		public void ARightClickOnAnErrorOpensTheErrorListMenu ()
+		{
+			WithOneError("Unknown column 'a'", (control, grid, wrap) =>
+			{
+				Rectangle row = grid.GetRowDisplayRectangle(0, true);
+				typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, row.X + 5, row.Y + 5, 0) });
+				// (Mono keeps the tool strips it made, the shown context menu among them.)
+				ContextMenuStrip menu = ((System.Collections.Generic.List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))
+					.Select(strip => strip.Target).OfType<ContextMenuStrip>().Single(strip => strip.Visible);
+				// (Copy shows when the focused control can copy.)
+				Assert.Equal(new[] { "Go To Error", "Word Wrap", "Clear All" }, menu.Items.OfType<ToolStripMenuItem>().Select(item => item.Text.Replace("&", string.Empty)).Where(text => text != "Copy"));
+				menu.Close();
+			});
+		}
+
 		/// <summary>Runs the command in the control and updates its state, as the menu does.</summary>
 		private static void Toggle (ErrorListControl control, Devart.Shell.Core.Interfaces.Services.Command.ICommand command)
 		{

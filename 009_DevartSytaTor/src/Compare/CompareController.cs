@@ -267,6 +267,10 @@ namespace Devart.SytaTor.Compare
         public void ShowDifferenceInRow(bool next)
         {
             int rowHandle = this.view.FocusedRowHandle;
+            if (rowHandle == DevExpress.XtraGrid.GridControl.InvalidRowHandle) // no row is focused (an empty grid)
+            {
+                return;
+            }
             GridColumn focusedColumn = this.view.FocusedColumn;
             int pairOfColumnsStartIndex = next ? 0 : this.view.Columns.Count;
 

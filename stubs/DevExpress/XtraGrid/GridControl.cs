@@ -445,6 +445,14 @@ namespace DevExpress.XtraGrid
 			base.OnMouseDown(e);
 		}
 
+		/// <summary>A right click asks the view's PopupMenuShowing handlers for the menu of the point.</summary>
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (e.Button == MouseButtons.Right && mainView is GridView view)
+				view.RaisePopupMenuShowing(view.CalcHitInfo(e.Location), PointToScreen(e.Location));
+		}
+
 		/// <summary>
 		/// A left click on a flag's check box that no handler of the grid answered toggles the flag through the view, as the
 		/// check editor does in place (where the view, the column and the ShowingEditor handlers let the cell be edited).
