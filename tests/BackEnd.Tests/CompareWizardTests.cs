@@ -782,6 +782,55 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// On one connection, the source's database picked on the target too is cleared from the source (one database
+		/// can't be both sides); picked again from the source's list, it is the source's database and the box shows it.
+		/// </summary>
+		[Fact]
+		public void ADatabaseClearedFromTheSourcePickedAgainFromItsListIsShown()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+			QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS " + Db, null);
+			try
+			{
+				using (Form form = new Form { Width = 600, Height = 500 })
+				using (SourceTargetControl control = new SourceTargetControl(StorageTypes.Database, container))
+				{
+					form.Controls.Add(control);
+					form.Show();
+					control.SourceDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					control.TargetDestination.SetProperty(DestinationProperty.ConnectionSupport, connection.ConnectionSupport);
+					ComboBox source = Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)control.SourceDestination, "cbDatabase").ComboBox;
+					Pick(source, Db);
+					Pick(Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)control.TargetDestination, "cbDatabase").ComboBox, Db);
+					Assert.Null(control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
+
+					Pick(source, Db);
+					Assert.Equal(Db, control.SourceDestination.GetProperty(DestinationProperty.SchemaName));
+					Assert.Equal(Db, source.Text);
+				}
+			}
+			finally
+			{
+				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "DROP DATABASE IF EXISTS " + Db, null);
+			}
+		}
+
+		/// <summary>
+		/// Clicks an item of the box's list, dropped down with every item in view, as the user does.
+		/// </summary>
+		private static void Pick(ComboBox box, string item)
+		{
+			box.MaxDropDownItems = box.Items.Count;
+			box.DroppedDown = true;
+			Control list = (Control)typeof(ComboBox).GetField("listbox_ctrl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+			typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, box.FindStringExact(item) * box.ItemHeight + 2, 0) });
+		}
+
+		/// <summary>
 		/// Saves its settings (Option2) only while it may finish, as the comparison wizards do.
 		/// </summary>
 		private sealed class SaveWithFinishWizard : Devart.Shell.Wizards.Wizard

@@ -154,7 +154,11 @@ namespace DevExpress.XtraEditors
 					if (index >= 0)
 						ComboBox.SelectedIndex = index;
 					else
+					{
+						// A value not in the list chooses no item, so the item shown before is a change when chosen again.
+						ComboBox.SelectedIndex = -1;
 						ComboBox.Text = Convert.ToString(value);
+					}
 				}
 				finally
 				{
