@@ -258,6 +258,56 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// The search box's history list opened by its drop-down button is gone through with Down; Enter puts the row
+		/// chosen in the box.
+		/// </summary>
+		[Fact]
+		public void SearchHistoryRowIsPickedWithDownAndEnter ()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				// (An Enter the list misses searches the empty box: its warning is answered.)
+				ServiceManager.Container.RegisterInstance<IMessageService>(new Messages());
+				MenuItem(shell.MainForm.MainMenuStrip.Items, CommonServicesSR.DatabaseFindCmdText).PerformClick();
+				Pump(500);
+				SqlSearchToolWindow window = (SqlSearchToolWindow)ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).HostedControl;
+				using (MySqlDataConnectionSupport server = new MySqlDataConnectionSupport(ConnectionString))
+				{
+					QueryHelper.ExecuteNonQuery(server, "CREATE DATABASE IF NOT EXISTS " + Database, null);
+					try
+					{
+						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
+						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
+						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+						Pump(5000, () => connections.Items.IndexOf(support) >= 0);
+						User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
+						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+						Search(window, "alpha");
+						Search(window, "beta");
+
+						kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
+						Click(box.Controls.OfType<TextBox>().Single());
+						User("key ctrl+a BackSpace");
+						Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
+						Pump(2000, () => box.IsPopupOpen);
+						ListBox history = box.PopupWindow.Controls.OfType<ListBox>().Single();
+						int alpha = history.Items.Cast<object>().ToList().FindIndex(item => history.GetItemText(item) == "alpha");
+						User("key " + string.Join(" ", Enumerable.Repeat("Down", alpha + 1)) + " Return");
+						Pump(2000, () => !box.IsPopupOpen);
+						Assert.Equal("alpha", box.Text);
+					}
+					finally
+					{
+						ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch).Close();
+						QueryHelper.ExecuteNonQuery(server, "DROP DATABASE " + Database, null);
+					}
+				}
+			});
+		}
+
+		/// <summary>
 		/// With Views left out in the object types popup, its "All object types" box is grey; one click on it ticks every
 		/// type, and after OK the view is searched again.
 		/// </summary>

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraEditors.LookUpEdit (DevExpress WinForms is not served): a text editor over a list of
 // rows (the properties' DataSource) whose value is a row; the typed text filters the drop-down list, Enter takes the
-// row the text names, or offers the text to ProcessNewValue.
+// row the text names, or offers the text to ProcessNewValue (with the list open, Enter takes the list's row).
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Popup;
@@ -125,7 +125,7 @@ namespace DevExpress.XtraEditors
 
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			if (e.KeyCode == Keys.Enter)
+			if (e.KeyCode == Keys.Enter && !IsPopupOpen)
 				ParseEditorValue();
 			base.OnKeyDown(e);
 		}

@@ -128,6 +128,19 @@ namespace DevExpress.XtraEditors
 		/// after Close, dropping the keys of the window's controls until the next click, unless an item of it was clicked).</summary>
 		private class PopupDropDown : ToolStripDropDown
 		{
+			/// <summary>
+			/// Open, it has the keyboard (Mono's loop hands it the keys meant for the editor): a key goes first to its popup,
+			/// as in the editor; with the focus in the popup the control focused there takes the rest (the drop-down's own
+			/// keys would select its one item).
+			/// </summary>
+			protected override bool ProcessDialogKey(Keys keyData)
+			{
+				PopupBaseForm form = (PopupBaseForm)((ToolStripControlHost)Items[0]).Control;
+				KeyEventArgs e = new KeyEventArgs(keyData);
+				form.ProcessKeyDown(e);
+				return e.Handled || !form.ContainsFocus && base.ProcessDialogKey(keyData);
+			}
+
 			protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
 			{
 				base.OnClosed(e);
@@ -159,6 +172,15 @@ namespace DevExpress.XtraEditors
 		protected virtual void AcceptPopupValue(object value)
 		{
 			EditValue = value;
+		}
+
+		/// <summary>With the popup open, a key goes to it first (the editor keeps the focus).</summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (IsPopupOpen)
+				popupForm.ProcessKeyDown(e);
+			if (!e.Handled)
+				base.OnKeyDown(e);
 		}
 
 		/// <summary>

@@ -38,6 +38,15 @@ namespace DevExpress.XtraEditors.Popup
 		public virtual void OnShowing()
 		{
 		}
+
+		/// <summary>A key pressed while the popup is open; Handled when the popup took it (Escape closes it unchanged).</summary>
+		public virtual void ProcessKeyDown(KeyEventArgs e)
+		{
+			if (e.KeyData != Keys.Escape)
+				return;
+			OwnerEdit.CancelPopup();
+			e.SuppressKeyPress = true;
+		}
 	}
 
 	public class PopupContainerForm : PopupBaseForm

@@ -18,11 +18,6 @@ namespace DevExpress.XtraEditors.Popup
 			list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
 			list.Format += (sender, e) => e.Value = ownerEdit.Properties.GetDisplayText(e.ListItem);
 			list.MouseClick += (sender, e) => OwnerEdit.ClosePopup();
-			list.KeyDown += (sender, e) =>
-			{
-				if (e.KeyCode == Keys.Enter)
-					OwnerEdit.ClosePopup();
-			};
 			Controls.Add(list);
 			Height = ownerEdit.Properties.DropDownRows * viewInfo.RowHeight;
 			Filter.FilteredListChanged += (sender, e) => FillList();
@@ -55,6 +50,21 @@ namespace DevExpress.XtraEditors.Popup
 			// (The list shows the data source's rows as they are now.)
 			OwnerEdit.Properties.DataAdapter.Refresh();
 			FillList();
+		}
+
+		/// <summary>Up and Down move the selected row (the editor keeps the focus); Enter takes it.</summary>
+		public override void ProcessKeyDown(KeyEventArgs e)
+		{
+			if (e.KeyData == Keys.Enter)
+				OwnerEdit.ClosePopup();
+			else if ((e.KeyData == Keys.Down || e.KeyData == Keys.Up) && list.Items.Count > 0)
+				list.SelectedIndex = Math.Max(0, Math.Min(list.Items.Count - 1, list.SelectedIndex + (e.KeyData == Keys.Down ? 1 : -1)));
+			else
+			{
+				base.ProcessKeyDown(e);
+				return;
+			}
+			e.SuppressKeyPress = true;
 		}
 
 		private void FillList()
