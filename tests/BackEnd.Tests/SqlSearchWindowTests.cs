@@ -287,11 +287,17 @@ namespace BackEnd.Tests
 						Search(window, "alpha");
 						Search(window, "beta");
 
+						// (Under load a search may end late, the box closed to the keys and clicks meanwhile: its state is waited for.)
 						kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
-						Click(box.Controls.OfType<TextBox>().Single());
-						User("key ctrl+a BackSpace");
-						Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
-						Pump(2000, () => box.IsPopupOpen);
+						for (int attempt = 0; attempt < 3 && !box.IsPopupOpen; attempt++)
+						{
+							Pump(20000, () => !window.SearchPanelView.Model.SearchProcessing);
+							Click(box.Controls.OfType<TextBox>().Single());
+							User("key ctrl+a BackSpace");
+							Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
+							Pump(3000, () => box.IsPopupOpen);
+						}
+						Assert.True(box.IsPopupOpen && box.Text.Length == 0);
 						ListBox history = box.PopupWindow.Controls.OfType<ListBox>().Single();
 						int alpha = history.Items.Cast<object>().ToList().FindIndex(item => history.GetItemText(item) == "alpha");
 						User("key " + string.Join(" ", Enumerable.Repeat("Down", alpha + 1)) + " Return");
