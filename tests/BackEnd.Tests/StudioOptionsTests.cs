@@ -193,6 +193,22 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// Keyboard: the Options dialog opens on its page list, and Tab goes from the list into the page, not to its buttons.
+		/// </summary>
+		[Fact]
+		public void OptionsDialogOpensOnItsPageListAndTabsIntoThePage ()
+		{
+			StudioHost.Run("Ent", shell => EditPage("EnvGeneral", page =>
+			{
+				Form form = page.FindForm();
+				Control pages = form.Controls.Find("lbPages", true).Single();
+				Assert.Same(pages, form.ActiveControl);
+				form.SelectNextControl(pages, true, true, true, true);
+				Assert.Same(page, form.ActiveControl);
+			}));
+		}
+
+		/// <summary>
 		/// The Options dialog opened at the page, the page edited as the user would, then OK.
 		/// </summary>
 		internal static void EditPage (string id, Action<OptionPage> edit)

@@ -13,8 +13,8 @@ namespace Devart.Shell.UI.Forms.Options
 	public class OptionsForm : Form
 	{
 		private readonly Dictionary<Type, OptionPage> loaded = new Dictionary<Type, OptionPage>();
-		private readonly ListBox lbPages = new ListBox { Name = "lbPages", Dock = DockStyle.Left, Width = 180, IntegralHeight = false };
-		private readonly Panel pnPage = new Panel { Name = "pnPage", Dock = DockStyle.Fill };
+		private readonly ListBox lbPages = new ListBox { Name = "lbPages", TabIndex = 0, Dock = DockStyle.Left, Width = 180, IntegralHeight = false };
+		private readonly Panel pnPage = new Panel { Name = "pnPage", TabIndex = 1, Dock = DockStyle.Fill };
 		private readonly string pageId;
 
 		public OptionsForm (IEnumerable<Type> pageTypes, string pageId)
@@ -24,9 +24,9 @@ namespace Devart.Shell.UI.Forms.Options
 			Width = 820;
 			Height = 520;
 			StartPosition = FormStartPosition.CenterParent;
-			Button btOk = new Button { Name = "btOk", Text = GlossaryRes.OkButton, DialogResult = DialogResult.OK };
-			Button btCancel = new Button { Name = "btCancel", Text = GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel };
-			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+			Button btOk = new Button { Name = "btOk", TabIndex = 0, Text = GlossaryRes.OkButton, DialogResult = DialogResult.OK };
+			Button btCancel = new Button { Name = "btCancel", TabIndex = 1, Text = GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel };
+			FlowLayoutPanel buttons = new FlowLayoutPanel { TabIndex = 2, Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
 			buttons.Controls.Add(btCancel);
 			buttons.Controls.Add(btOk);
 			Controls.Add(pnPage);
