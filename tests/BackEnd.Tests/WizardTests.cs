@@ -176,6 +176,36 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// Keyboard: Tab goes through the buttons in the order they stand, and Next, turned off under the keyboard on the
+		/// last page, hands it to the work's button, the one Enter runs.
+		/// </summary>
+		[Fact]
+		public void TabFollowsTheButtonsAndTheLastPageHandsTheFocusToTheWork ()
+		{
+			InStudio(messages =>
+			{
+				using (TestWizard wizard = new TestWizard())
+				{
+					string[] order = null;
+					Control focused = null;
+					wizard.Script = (w, form) =>
+					{
+						Control Find(string name) => form.Controls.Find(name, true)[0];
+						order = new[] { form.GetNextControl(Find("btnBack"), true).Name, form.GetNextControl(Find("btnNext"), true).Name, form.GetNextControl(Find("btnFinish"), true).Name };
+						Find("btnNext").Select();
+						Click(form, "btnNext");
+						focused = form.ActiveControl;
+						Click(form, "btnCancel");
+					};
+					wizard.SetProperty("Source", "world");
+					wizard.Execute();
+					Assert.Equal(new[] { "btnNext", "btnFinish", "btnCancel" }, order);
+					Assert.Equal("btnFinish", focused?.Name);
+				}
+			});
+		}
+
 		[Fact]
 		public void AWizardClosedBeforeItsWorkIsCancelledAndAFailedWorkKeepsTheWindow ()
 		{

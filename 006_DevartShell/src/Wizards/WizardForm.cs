@@ -16,12 +16,12 @@ namespace Devart.Shell.Wizards
 		private readonly Label lbDescription = new Label { Dock = DockStyle.Top, Height = 34, Name = "lbDescription" };
 		private readonly Panel pnPage = new Panel { Dock = DockStyle.Fill, Name = "pnPage" };
 		private readonly FlowLayoutPanel pnButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Name = "pnButtons" };
-		private readonly Button btnCancel = new Button { Name = "btnCancel", Text = "Cancel" };
-		private readonly Button btnFinish = new Button { Name = "btnFinish", AutoSize = true };
-		private readonly Button btnNext = new Button { Name = "btnNext", Text = "Next >" };
-		private readonly Button btnBack = new Button { Name = "btnBack", Text = "< Back" };
-		private readonly Button btnOption1 = new Button { Name = "btnOption1", Visible = false, AutoSize = true };
-		private readonly Button btnOption2 = new Button { Name = "btnOption2", Visible = false, AutoSize = true };
+		private readonly Button btnCancel = new Button { Name = "btnCancel", TabIndex = 5, Text = "Cancel" };
+		private readonly Button btnFinish = new Button { Name = "btnFinish", TabIndex = 4, AutoSize = true };
+		private readonly Button btnNext = new Button { Name = "btnNext", TabIndex = 3, Text = "Next >" };
+		private readonly Button btnBack = new Button { Name = "btnBack", TabIndex = 2, Text = "< Back" };
+		private readonly Button btnOption1 = new Button { Name = "btnOption1", TabIndex = 0, Visible = false, AutoSize = true };
+		private readonly Button btnOption2 = new Button { Name = "btnOption2", TabIndex = 1, Visible = false, AutoSize = true };
 		private readonly ToolTip toolTip = new ToolTip();
 
 		public WizardForm()
@@ -94,6 +94,9 @@ namespace Devart.Shell.Wizards
 			btnOption1.Enabled = wizard.IsButtonEnabled(WizardButtons.Option1);
 			btnOption2.Enabled = wizard.IsButtonEnabled(WizardButtons.Option2);
 			AcceptButton = btnNext.Enabled ? btnNext : btnFinish;
+			// A button disabled under the keyboard (Next on the last page, Back on the first) hands it to the default one.
+			if (ActiveControl is Button focused && !focused.Enabled)
+				((Button)AcceptButton).Select();
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e)
