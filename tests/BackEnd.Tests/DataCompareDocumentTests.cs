@@ -191,6 +191,16 @@ namespace BackEnd.Tests
 					Assert.Equal("1", tabs.GetCounterText(Page("tpSource")));
 					Assert.Equal("1", tabs.GetCounterText(Page("tpTarget")));
 					Assert.Equal(CompareSR.AllRecords + " 4", tabs.GetPageText(Page("tpAll")));
+					// Space on the focused record leaves it out of the synchronization and its box shows that; again, back in.
+					ComparisonRecordsDataSource shownRecords = (ComparisonRecordsDataSource)((CompareGridControl)records).DataSource;
+					((DevExpress.XtraGrid.Views.Base.ColumnView)((CompareGridControl)records).MainView).FocusedRowHandle = 1;
+					int include = records.Columns.Cast<DataGridViewColumn>().First(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == ComparisonRecordsDataSource.IncludeFieldName).Index;
+					foreach (bool excluded in new[] { true, false })
+					{
+						typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(records, new object[] { new KeyEventArgs(Keys.Space) });
+						Assert.Equal(excluded, shownRecords.IsRecordExcluded(1));
+						Assert.Equal(excluded ? CheckState.Unchecked : CheckState.Checked, records.Rows[1].Cells[include].Value);
+					}
 
 					// The report command asks for the report in its dialog, which offers the document's name in the
 					// documents folder; Generate there writes the HTML report.

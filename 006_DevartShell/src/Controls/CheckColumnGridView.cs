@@ -249,7 +249,11 @@ namespace Devart.Shell.Controls
 		{
 			if (!e.Handled && e.KeyData == Keys.Space && checkColumns.Count > 0 && IsDataRow(FocusedRowHandle))
 			{
+				object before = GetRowCellValue(FocusedRowHandle, checkColumns[0]);
 				ToggleCell(checkColumns[0], FocusedRowHandle);
+				// A row read once from its source (a comparison's records) shows the new state, as after a click.
+				if (before is bool flag && Equals(GetRowCellValue(FocusedRowHandle, checkColumns[0]), before))
+					SetRowCellValue(FocusedRowHandle, checkColumns[0], !flag);
 				e.Handled = true;
 			}
 		}
