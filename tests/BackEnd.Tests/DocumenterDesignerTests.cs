@@ -322,8 +322,13 @@ namespace BackEnd.Tests
 					Func<DevExpress.XtraTreeList.Nodes.TreeListNode, string> name = node => ((TreeNodeViewModel)node.Tag).Name;
 					DevExpress.XtraTreeList.Nodes.TreeListNode database = null;
 					PumpUntil(() => (database = tree.FindNode(node => name(node) == "backend_docdesign")) != null);
-					// The user opens the database's expander.
-					database.NativeNode.Expand();
+					// The user clicks the database, which gives the tree the keyboard, and opens it with Right.
+					Rectangle label = database.NativeNode.Bounds;
+					Point at = tree.PointToScreen(new Point(label.X + label.Width / 2, label.Y + label.Height / 2));
+					tree.TopLevelControl.BringToFront();
+					System.Diagnostics.Process.Start("xdotool", "mousemove --sync " + at.X + " " + at.Y + " click 1").WaitForExit();
+					PumpUntil(() => tree.Focused && tree.FocusedNode == database);
+					System.Diagnostics.Process.Start("xdotool", "key Right").WaitForExit();
 					PumpUntil(() => database.Nodes.Count > 0);
 					foreach (DevExpress.XtraTreeList.Nodes.TreeListNode table in database.Nodes.Single(node => name(node) == "Tables").Nodes.Where(node => name(node) != "notes"))
 					{

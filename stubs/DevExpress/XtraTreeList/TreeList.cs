@@ -287,6 +287,16 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
+		/// <summary>
+		/// A click takes the keyboard, as DevExpress's tree does (Mono's tree view leaves it where it was).
+		/// </summary>
+		protected override void OnMouseDown (MouseEventArgs e)
+		{
+			if (!Focused)
+				Focus();
+			base.OnMouseDown(e);
+		}
+
 		internal List<TreeListNode> GetAllNodes ()
 		{
 			return GetAllNodes(Nodes);

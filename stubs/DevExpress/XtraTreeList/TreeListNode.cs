@@ -84,7 +84,8 @@ namespace DevExpress.XtraTreeList.Nodes
 			set
 			{
 				TreeList tree = TreeList;
-				if (value && Nodes.Count == 0 && hasChildren && tree != null)
+				// (A node the tree view's own Right key opened first is not asked for again.)
+				if (value && !NativeNode.IsExpanded && Nodes.Count == 0 && hasChildren && tree != null)
 				{
 					if (!tree.RaiseBeforeExpand(this))
 						return;
