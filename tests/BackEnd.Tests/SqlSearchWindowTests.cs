@@ -188,6 +188,13 @@ namespace BackEnd.Tests
 					// details pane.
 					SwitchMode(window, "btSearchByObjects", ObjectSearchMode.DdlOnly);
 					Assert.Equal(new[] { "gizmo_parts||" + Database + "|Table|Name", "gizmo_parts||" + Database + "|Table|Body" }, Search(window, "gizmo"));
+					// Enter on a clicked result moves no row, as in the view.
+					cell = grid.GetCellDisplayRectangle(0, 0, false);
+					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
+					Pump(3000, () => grid.Focused && grid.CurrentCell?.RowIndex == 0);
+					User("key Return");
+					Pump(1000, () => grid.CurrentCell.RowIndex != 0);
+					Assert.Equal(0, grid.CurrentCell.RowIndex);
 					cell = grid.GetCellDisplayRectangle(0, 1, false);
 					Click(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
 					Control sql = window.SearchResultDetailsView.Controls.OfType<global::SytaTor.SqlSearch.SqlViewer>().Single();

@@ -436,6 +436,14 @@ namespace DevExpress.XtraGrid
 			(mainView as GridView)?.RaiseGotFocus();
 		}
 
+		/// <summary>Enter out of an edit moves no row, as in the view (its KeyDown handlers have had it).</summary>
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter && !IsCurrentCellInEditMode)
+				return true;
+			return base.ProcessDataGridViewKey(e);
+		}
+
 		/// <summary>A click in the grid focuses it (Mono's grid takes no focus from a click in a window that isn't active, such
 		/// as a popup).</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
