@@ -887,6 +887,13 @@ namespace BackEnd.Tests
 				Assert.Equal("SaveToFile", output.Cells[1].FormattedValue);
 				output.Cells[1].Value = "OpenScriptInEditor";
 				Assert.Equal(SynchronizeType.OpenScriptInEditor, options.SynchronizeType);
+				// The choice's list opens on its value, with the choices to click.
+				editor.Grid.CurrentCell = output.Cells[1];
+				editor.Grid.BeginEdit(true);
+				ComboBox list = (ComboBox)editor.Grid.EditingControl;
+				Assert.Equal("OpenScriptInEditor", list.Text);
+				Assert.Contains("ExecuteAgainstServer", list.Items.Cast<object>());
+				editor.Grid.CancelEdit();
 
 				((DevExpress.XtraEditors.TextEdit)editor.FilterControl).EditValue = "Views";
 				Assert.Equal(new[] { "CompareViews" }, editor.Grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => (string)r.Cells[0].Value));

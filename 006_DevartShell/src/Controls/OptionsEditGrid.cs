@@ -138,6 +138,17 @@ namespace Devart.Shell.Controls
 			return value is Enum ? value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(f => f.GetValue(null).Equals(value))?.Name ?? value.ToString() : value;
 		}
 
+		/// <summary>
+		/// The window's BindingContext is made before a cell's editor starts: Mono's list cell reads it as its list opens,
+		/// and one made then rebinds the grid, which ends the edit with the list still empty (the choice shown blank and
+		/// no item to click).
+		/// </summary>
+		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+		{
+			GC.KeepAlive(BindingContext);
+			base.OnCellBeginEdit(e);
+		}
+
 		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			if (loading || e.RowIndex < 0 || e.ColumnIndex != 1)
