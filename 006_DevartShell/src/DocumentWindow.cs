@@ -20,6 +20,7 @@ namespace Devart.Shell
 			// As wide as a document in a studio's main window on a common screen: the schema comparison's header shows
 			// its sides' names beside its 300 px object filter from about 1100 px.
 			Size = new System.Drawing.Size(1100, 600);
+			ToolWindowService.FitToMainWindow(this, true);
 			if (document is Document owned)
 				owned.Window = this;
 			OnDocumentStateChanged();

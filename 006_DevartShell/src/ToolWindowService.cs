@@ -87,6 +87,37 @@ namespace Devart.Shell
 				ActiveDocumentWindow = null;
 		}
 
+		/// <summary>
+		/// In the studio, places the window over its main window's document area (below its menu and toolbars): a document's
+		/// window fills it, a tool window keeps its own size within it; the window follows the main window's moves and size.
+		/// </summary>
+		internal static void FitToMainWindow (Form form, bool fill)
+		{
+			if (ServiceManager.Container?.IsRegistered<Studio.IMainForm>() != true || !(ServiceManager.GetService<Studio.IMainForm>() is Form main))
+				return;
+			System.Drawing.Size own = form.Size;
+			EventHandler fit = (sender, e) =>
+			{
+				System.Drawing.Rectangle area = main.ClientRectangle;
+				foreach (Control bar in main.Controls)
+				{
+					if (bar.Dock == DockStyle.Top)
+						area = System.Drawing.Rectangle.FromLTRB(area.Left, Math.Max(area.Top, bar.Bottom), area.Right, area.Bottom);
+				}
+				area = main.RectangleToScreen(area);
+				form.Bounds = fill ? area : new System.Drawing.Rectangle(area.Location, new System.Drawing.Size(Math.Min(own.Width, area.Width), Math.Min(own.Height, area.Height)));
+			};
+			form.StartPosition = FormStartPosition.Manual;
+			fit(null, null);
+			main.Move += fit;
+			main.Resize += fit;
+			form.Disposed += (sender, e) =>
+			{
+				main.Move -= fit;
+				main.Resize -= fit;
+			};
+		}
+
 		public IWin32Window DialogOwner
 		{
 			get { return Form.ActiveForm; }
@@ -207,6 +238,7 @@ namespace Devart.Shell
 					// As wide as its info asks, else as a docked tool window of a studio on a common screen: the Search
 					// window's panels need ~1030 px.
 					form = new Form { Text = Caption, ShowInTaskbar = false, Size = new System.Drawing.Size(width, 600) };
+					FitToMainWindow(form, false);
 					form.Controls.Add(HostedControl);
 					form.FormClosing += Form_FormClosing;
 					form.Activated += (sender, e) =>

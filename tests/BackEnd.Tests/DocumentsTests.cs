@@ -180,6 +180,26 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A document's window lies over the main window's document area, below its menu and toolbars, and follows the main
+		/// window's size.
+		/// </summary>
+		[Fact]
+		public void DocumentWindowFitsTheMainWindowAndFollowsItsSize ()
+		{
+			string file = File("script.sql", "SELECT 1;", Encoding.UTF8);
+			StudioHost.Run("Ent", shell =>
+			{
+				Form window = (Form)((TextDocument)ServiceManager.Documents.ActiveDocument).Window;
+				for (int width = shell.MainForm.Width; width > 700; width -= 300)
+				{
+					shell.MainForm.Width = width;
+					System.Drawing.Rectangle area = shell.MainForm.RectangleToScreen(shell.MainForm.ClientRectangle);
+					Assert.Equal(System.Drawing.Rectangle.FromLTRB(area.Left, shell.MainForm.PointToScreen(new System.Drawing.Point(0, shell.MainForm.Controls.OfType<ToolStrip>().Max(bar => bar.Bottom))).Y, area.Right, area.Bottom), window.Bounds);
+				}
+			}, file);
+		}
+
+		/// <summary>
 		/// A changed document's window closed by the user asks to save it: Cancel keeps it open (quitting too, with the
 		/// documents opened before it), No closes it unsaved and out of the document service, so reopening the file shows the
 		/// file's text; Yes saves it as it closes.
