@@ -97,6 +97,20 @@ namespace BackEnd.Tests
 				.ToList();
 		}
 
+		/// <summary>
+		/// Makes a connection to the test database and picks it in the window's connection box as the user does (the list
+		/// dropped down, Down to it, Return), then waits until the window has taken it.
+		/// </summary>
+		private static void ChooseNewConnection (SqlSearchToolWindow window)
+		{
+			IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
+			ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
+			Click(connections, new Point(connections.Width - 8, connections.Height / 2));
+			Pump(5000, () => connections.Items.IndexOf(support) >= 0);
+			User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
+			Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+		}
+
 		/// <summary>Clicks a mode's button until the panel is in that mode (a click can land before the window is on top).</summary>
 		private static void SwitchMode (SqlSearchToolWindow window, string button, ObjectSearchMode mode)
 		{
@@ -285,12 +299,7 @@ namespace BackEnd.Tests
 					QueryHelper.ExecuteNonQuery(server, "CREATE DATABASE IF NOT EXISTS " + Database, null);
 					try
 					{
-						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
-						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
-						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
-						Pump(5000, () => connections.Items.IndexOf(support) >= 0);
-						User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
-						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+						ChooseNewConnection(window);
 						Search(window, "alpha");
 						Search(window, "beta");
 
@@ -341,12 +350,7 @@ namespace BackEnd.Tests
 						QueryHelper.ExecuteNonQuery(server, statement, null);
 					try
 					{
-						IDataConnectionSupport support = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Database).ConnectionSupport;
-						ComboBox connections = window.Controls.Find("cbConnection", true).Single().Controls.OfType<ComboBox>().Single();
-						Click(connections, new Point(connections.Width - 8, connections.Height / 2));
-						Pump(5000, () => connections.Items.IndexOf(support) >= 0);
-						User("key " + string.Join(" ", Enumerable.Repeat("Down", connections.Items.IndexOf(support) + 1)) + " Return");
-						Pump(10000, () => window.ConnectionSupport == support && !window.IsWaiting());
+						ChooseNewConnection(window);
 
 						// Views are left out through the popup's tree, then the popup is opened again.
 						Control types = window.Controls.Find("edCheckObjectsTypeControl", true).Single();
