@@ -312,7 +312,7 @@ namespace Devart.Shell.Studio
 		{
 			FilesToOpen = args.Where(arg => File.Exists(arg) || !arg.StartsWith("/") && !arg.StartsWith("-")).ToList();
 			SynchronizationContext context = SynchronizationContext.Current;
-			using (MainForm = new MainWindow { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1200, 900) })
+			using (MainForm = new MainWindow { Text = ProductInfo.GetString("ProductName"), Size = new System.Drawing.Size(1200, 900), StartPosition = FormStartPosition.CenterScreen })
 			{
 				ServiceManager.Container.RegisterInstance<System.ComponentModel.ISynchronizeInvoke>(MainForm);
 				ServiceManager.Container.RegisterInstance<IMainForm>((IMainForm)MainForm);
