@@ -133,21 +133,25 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// On the data comparison wizard's connections page, the database the source names chosen on the target of the
-		/// same connection clears the source's database: the two sides can't name one database.
+		/// same connection clears the source's database: the two sides can't name one database. Compare then says to
+		/// select both databases and stays on the page, though the connection names that database as its own.
 		/// </summary>
 		[Fact]
-		public void TheSameDatabaseChosenOnBothSidesClearsTheOtherSide()
+		public void TheSameDatabaseChosenOnBothSidesClearsTheOtherSideAndCompareAsksForBoth()
 		{
 			if (ConnectionString == null)
 				return;
 			StudioHost.Run("Ent", shell =>
 			{
-				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				YesMessages messages = new YesMessages();
+				ServiceManager.Container.RegisterInstance<IMessageService>(messages);
 				IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, "CREATE DATABASE IF NOT EXISTS " + Db, null);
+				IDataConnection named = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString + ";Database=" + Db);
 				try
 				{
 					object source = null, target = null;
+					bool stayed = false;
 					using (Timer user = new Timer { Interval = 50 })
 					{
 						user.Tick += (sender, e) =>
@@ -159,14 +163,19 @@ namespace BackEnd.Tests
 							Find<DevExpress.XtraEditors.ComboBoxEdit>((Control)page.SourceTargetControl.TargetDestination, "cbDatabase").EditValue = Db;
 							source = page.SourceTargetControl.SourceDestination.GetProperty(DestinationProperty.SchemaName);
 							target = page.SourceTargetControl.TargetDestination.GetProperty(DestinationProperty.SchemaName);
+							Find<Button>(shown, "btnFinish").PerformClick();
+							stayed = shown.Visible && shown.Page == page;
 							Find<Button>(shown, "btnCancel").PerformClick();
 						};
 						user.Start();
-						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = connection, SourceSchema = Db, TargetConnection = connection };
+						ComparisonCommandParameters parameters = new ComparisonCommandParameters { SourceConnection = named, SourceSchema = Db, TargetConnection = named };
 						ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("DataComparison", "MySqlDatabaseCompare"), parameters);
 					}
 					Assert.Null(source);
 					Assert.Equal(Db, target);
+					Assert.True(stayed);
+					Assert.Contains(Devart.SytaTor.DbErrorsRes.Comparison_SelectDatabases, messages.Asked);
+					Assert.Null(ServiceManager.Documents.ActiveDocument);
 				}
 				finally
 				{

@@ -187,10 +187,10 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// The data comparison document's Synchronize command on a table with equal, different, source-only and
 		/// target-only rows: it opens the MySQL data synchronization wizard; saved to the file typed on its output page,
-		/// Next through the options and the additional scripts to the summary, Finish writes the INSERT, UPDATE and
-		/// DELETE to that file. Run again with "execute on the target" and a script of the user's own (with a user
-		/// variable) after it, the wizard asks before it changes the target database, the script runs and the document
-		/// compares again: every row is equal.
+		/// Next through the options (none of the output page's choices among them) and the additional scripts to the
+		/// summary, Finish writes the INSERT, UPDATE and DELETE to that file. Run again with "execute on the target" and a
+		/// script of the user's own (with a user variable) after it, the wizard asks before it changes the target
+		/// database, the script runs and the document compares again: every row is equal.
 		/// </summary>
 		[Fact]
 		public void SynchronizeCommandSavesAndRunsTheScriptThatLeavesEveryRowEqual()
@@ -207,6 +207,7 @@ namespace BackEnd.Tests
 					Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ComparisonState.Equal, ComparisonState.Different, ComparisonState.Source, ComparisonState.Target }.Select(table.GetRecordsCount));
 
 					List<string> pages = new List<string>();
+					List<string> offered = null;
 					InvokeWithUser("Synchronize", WizardUser(pages, page =>
 					{
 						if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
@@ -214,8 +215,13 @@ namespace BackEnd.Tests
 							Find<DevExpress.XtraEditors.CheckEdit>(page, "rbSaveToFile").Checked = true;
 							Find<DevExpress.XtraEditors.ButtonEdit>(page, "edOutFile").Text = file;
 						}
+						if (page is DatabaseSynchronizationOptionsPage<DataComparisonObject>)
+							offered = Find<Devart.Shell.Controls.OptionsEditControl>(page, "optionsEditControl").Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToList();
 					}));
 					Assert.Equal(new[] { "DataSynchronizationOutputPage", "MySqlDataSynchronizationOptionsPage", "DataSynchronizationAdditionalScriptsPage", "DatabaseSynchronizationSummaryPage`1" }, pages);
+					// The options page offers none of the output page's choices (it keeps the output page's values).
+					Assert.Contains("CheckDifferent", offered);
+					Assert.Empty(offered.Intersect(new[] { "SynchronizeType", "OpenScriptInEditor", "SynchronizationFileName", "SynchronizationEditorFileName", "RefreshAfterSynchronization" }));
 					Pump(() => File.Exists(file + ".sql") && document.Synchronization.IsDone, () => string.Join(" / ", messages.Shown));
 					// Saving a script asks nothing.
 					Assert.Empty(messages.Shown);

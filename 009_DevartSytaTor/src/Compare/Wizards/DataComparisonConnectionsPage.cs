@@ -79,7 +79,12 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				return null;
 			}
-			return MetadataProviderFactory.CreateDatabaseProvider(((DataComparisonWizard)base.Wizard).Container, (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport), (string)destination.GetProperty(DestinationProperty.SchemaName));
+			string schemaName = (string)destination.GetProperty(DestinationProperty.SchemaName);
+			IDatabaseMetadataProvider provider = MetadataProviderFactory.CreateDatabaseProvider(((DataComparisonWizard)base.Wizard).Container, (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport), schemaName);
+			// The side takes the box's database as it is: an empty box is not filled with the connection's, so
+			// CheckConnectionsValid asks for both databases.
+			provider.SchemaName = schemaName;
+			return provider;
 		}
 
 		protected override SourceTargetControl CreateSourceTargetControl()

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Common.OptionGroup;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 
@@ -114,8 +116,8 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
       ((Wizard)SynchronizationWizard).ChangeSequence();
       base.SaveState();
 
-      // This restores the values remembered at load time, so grid edits made on this page to these
-      // five options are overwritten. If the page was never loaded with a
+      // This restores the values remembered at load time, so these five options keep the Output
+      // page's values (the grid here does not offer them). If the page was never loaded with a
       // ComparisonOptionsContainer, every key is set to null.
       foreach (var key in _storageInitialValues)
         SynchronizationWizard.Options.SetValue(key.Key, key.Value);
@@ -140,6 +142,9 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
         {
           _optionsEditControl.LoadOptionsGroup(optionsContainer.SynchronizationOptions, SynchronizationWizard.OptionsContext, null);
           _optionsEditControl.OptionsId = this.OptionsId;
+          // The five options kept for the Output page (see SaveState) are not offered here.
+          foreach (DataGridViewRow row in _optionsEditControl.Grid.Rows.Cast<DataGridViewRow>().Where(r => _storageInitialValues.ContainsKey(((OptionInfo)r.Tag).Id)).ToList())
+            _optionsEditControl.Grid.Rows.Remove(row);
         }
         else
         {
