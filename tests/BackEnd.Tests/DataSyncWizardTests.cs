@@ -219,9 +219,6 @@ namespace BackEnd.Tests
 							offered = Find<Devart.Shell.Controls.OptionsEditControl>(page, "optionsEditControl").Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToList();
 					}));
 					Assert.Equal(new[] { "DataSynchronizationOutputPage", "MySqlDataSynchronizationOptionsPage", "DataSynchronizationAdditionalScriptsPage", "DatabaseSynchronizationSummaryPage`1" }, pages);
-					// The options page offers none of the output page's choices (it keeps the output page's values).
-					Assert.Contains("CheckDifferent", offered);
-					Assert.Empty(offered.Intersect(new[] { "SynchronizeType", "OpenScriptInEditor", "SynchronizationFileName", "SynchronizationEditorFileName", "RefreshAfterSynchronization" }));
 					Pump(() => File.Exists(file + ".sql") && document.Synchronization.IsDone, () => string.Join(" / ", messages.Shown));
 					// Saving a script asks nothing.
 					Assert.Empty(messages.Shown);
@@ -230,6 +227,9 @@ namespace BackEnd.Tests
 					Assert.Contains("UPDATE `t` SET `v` = 'new' WHERE `id` = 2", text);
 					Assert.Contains("INSERT INTO `t` (`id`, `v`) VALUES (3, 'only source')", text);
 					Assert.DoesNotContain("WHERE `id` = 1", text);
+					// The options page offers none of the output page's choices (it keeps the output page's values).
+					Assert.Contains("CheckDifferent", offered);
+					Assert.Empty(offered.Intersect(new[] { "SynchronizeType", "OpenScriptInEditor", "SynchronizationFileName", "SynchronizationEditorFileName", "RefreshAfterSynchronization" }));
 
 					InvokeWithUser("Synchronize", WizardUser(new List<string>(), page =>
 					{
