@@ -257,6 +257,35 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// The rows the user left out of the synchronization (here the target's own, not to be deleted) stay left out
+		/// when the document compares again after the script ran on the target, as after Refresh.
+		/// </summary>
+		[Fact]
+		public void RowsLeftOutStayLeftOutWhenComparedAgainAfterTheSynchronization()
+		{
+			if (ConnectionString == null)
+				return;
+			Messages messages = new Messages();
+			WithDocument(messages, (document, control) =>
+			{
+				IComparisonResult before = document.Comparison.Result;
+				DataComparisonObject table = (DataComparisonObject)before.ComparisonObjects.Single();
+				table.ComparisonResult.GetRecordsSelection(ComparisonState.Target).AllExcluded = true;
+				InvokeWithUser("Synchronize", WizardUser(new List<string>(), page =>
+				{
+					if (page is DatabaseSynchronizationOutputPage<DataComparisonObject>)
+						Find<DevExpress.XtraEditors.CheckEdit>(page, "rbExecuteToDatabase").Checked = true;
+				}));
+				Pump(() => document.Synchronization.IsDone && !document.Comparison.IsRunning && document.Comparison.Result != before
+					&& ((DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single()).GetRecordsCount(ComparisonState.Equal) == 3,
+					() => string.Join(" / ", messages.Shown));
+				DataComparisonObject again = (DataComparisonObject)document.Comparison.Result.ComparisonObjects.Single();
+				Assert.Equal(1, again.GetRecordsCount(ComparisonState.Target));
+				Assert.Equal(0, again.IncludedTargetRecordCount);
+			});
+		}
+
 		private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
 		{
 			foreach (Control child in parent.Controls)

@@ -2057,6 +2057,8 @@ namespace Devart.SytaTor.Compare
 						case SynchronizeType.Database:
 							if(this.NeedRefreshAfterSynchronization)
 							{
+								// As Refresh does, so what the user left out stays out.
+								this.SaveSelectionStatesOfComparisonObjects( );
 								ComparisonStart(true);
 							}
 							IMetadataProvider metadataProvider =
