@@ -485,6 +485,35 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A project opened at a later start reads on the connection kept for its string, not a second one of the same login
+		/// (New Data Generation listed the connection twice).
+		/// </summary>
+		[Fact]
+		public void AProjectOpenedAtALaterStartTakesTheKeptConnectionOfItsString ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			Scalar("DROP DATABASE IF EXISTS backend_dgkept; CREATE DATABASE backend_dgkept; CREATE TABLE backend_dgkept.orders (id INT PRIMARY KEY)");
+			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgkept" };
+			project.Tables.Add(new DgDocumentTable { Name = "orders", RowCount = 5 });
+			string fileName = Path.Combine(directory, "kept.dgen");
+			project.Save(fileName);
+			string kept = null;
+			StudioHost.Run("Ent", shell => kept = new DataConnectionModelSerializer(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, server)).ConnectionString);
+			StudioHost.Run("Ent", shell =>
+			{
+				// The connection kept at the earlier start is made again as the studio's start makes it.
+				_ = new DataConnectionModelSerializer { Provider = Devart.SytaTor.Constants.MySqlProviderId, ConnectionString = kept }.DataConnectionModel;
+				IDataConnectionService service = ServiceManager.GetService<IDataConnectionService>();
+				IDataConnection[] before = service.GetConnections().ToArray();
+				Assert.True(shell.OpenFile(fileName, null));
+				Assert.IsType<DataGenerationDocument>(ServiceManager.Documents.ActiveDocument);
+				Assert.Equal(before, service.GetConnections());
+			});
+		}
+
 		[Fact]
 		public void TheModuleStaysOutWithoutTheDataGeneratorFeature ()
 		{

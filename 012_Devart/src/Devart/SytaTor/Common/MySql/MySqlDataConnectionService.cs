@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 
 namespace Devart.SytaTor.Common.MySql
@@ -33,7 +34,9 @@ namespace Devart.SytaTor.Common.MySql
 
 		public IDataConnection CreateConnection(string providerId, string connectionString)
 		{
-			IDataConnection existing = connections.FirstOrDefault(c => c.ConnectionSupport.ConnectionString == connectionString);
+			// The same connection however its string is spelled: a kept connection's string has its keys in lower case.
+			DbConnectionStringBuilder wanted = new DbConnectionStringBuilder { ConnectionString = connectionString };
+			IDataConnection existing = connections.FirstOrDefault(c => wanted.EquivalentTo(new DbConnectionStringBuilder { ConnectionString = c.ConnectionSupport.ConnectionString }));
 			if (existing != null)
 			{
 				return existing;
