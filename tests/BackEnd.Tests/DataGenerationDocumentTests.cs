@@ -467,6 +467,45 @@ namespace BackEnd.Tests
 			Assert.Equal(new TimeSpan(10, 45, 0), ((ITimeOptions)saved.Tables[0].Columns.Single(c => c.Name == "seen").Options).MaxTime);
 		}
 
+		/// <summary>
+		/// A DATE column's options page is the date range page, as a DATETIME column's is (it showed none), and Populate
+		/// keeps to the range set there.
+		/// </summary>
+		[Fact]
+		public void ADateColumnsRangeIsSetOnItsOptionsPage ()
+		{
+			string server = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (server == null)
+				return;
+			Scalar("DROP DATABASE IF EXISTS backend_dgdate; CREATE DATABASE backend_dgdate; CREATE TABLE backend_dgdate.people (id INT AUTO_INCREMENT PRIMARY KEY, born DATE NOT NULL)");
+			DgDocument project = new DgDocument { Connection = server, Database = "backend_dgdate" };
+			project.Tables.Add(new DgDocumentTable { Name = "people", RowCount = 30 });
+			string fileName = Path.Combine(directory, "people.dgen");
+			project.Save(fileName);
+			StudioHost.Run("Ent", shell =>
+			{
+				DataGenerationDocument document = (DataGenerationDocument)ServiceManager.Documents.FindDocument(fileName);
+				DataGenerationProjectView view = (DataGenerationProjectView)document.Views.Single().Control;
+				view.Columns.Items[1].Selected = true;
+				DateTimeGeneratorSettingsView page = Assert.IsType<DateTimeGeneratorSettingsView>(view.OptionsPage);
+				((DateTimePicker)page.Controls.Find("dtMinDate", true).Single()).Value = new DateTime(2020, 3, 1);
+				((DateTimePicker)page.Controls.Find("dtMaxDate", true).Single()).Value = new DateTime(2020, 3, 5);
+				EventHandler answer = null;
+				answer = (sender, e) =>
+				{
+					DataPopulationWizard wizard = Application.OpenForms.OfType<DataPopulationWizard>().SingleOrDefault();
+					if (wizard == null)
+						return;
+					Application.Idle -= answer;
+					((Button)wizard.Controls.Find("btPopulate", true).Single()).PerformClick();
+					wizard.Close();
+				};
+				Application.Idle += answer;
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Synchronize", "DocumentCompare"), null);
+			}, fileName);
+			Assert.Equal("30 2020-03-01 2020-03-05", Scalar("SELECT CONCAT(COUNT(*), ' ', MIN(born), ' ', MAX(born)) FROM backend_dgdate.people"));
+		}
+
 		[Fact]
 		public void TheStudioOpensAProjectOfAnOlderVersionConverted ()
 		{

@@ -205,7 +205,8 @@ namespace Devart.SytaTor.DataGeneration.Generators.MySql
         Guid("cc0a6deb-3802-46dc-a0f1-87e9dc4d3a89"),
         DgGeneratedType("date"),
         DgMatchPattern(Priority = 1, Table = ".*", Column = ".*"),
-        DgOptionsType(typeof(MySqlDateGeneratorOptions))
+        DgOptionsType(typeof(MySqlDateGeneratorOptions)),
+        DgOptionView(typeof(DateTimeGeneratorSettingsView), ViewModelType = typeof(DateTimeOptionsViewModel))
     ]
     public class MySqlDateGenerator : DateGenerator
     {
