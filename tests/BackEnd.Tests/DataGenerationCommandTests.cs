@@ -321,6 +321,35 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A foreign key over two columns takes both values from one referenced row (each column drew from its own and the
+		/// server refused the pairs).
+		/// </summary>
+		[Fact]
+		public void AForeignKeyOverTwoColumnsTakesTheReferencedRowsPairs ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".projects (dept INT NOT NULL, num INT NOT NULL, PRIMARY KEY (dept, num))");
+			Execute("INSERT INTO " + Database + ".projects VALUES (1, 10), (2, 20), (3, 30), (4, 40), (5, 50)");
+			Execute("CREATE TABLE " + Database + ".tasks (id INT AUTO_INCREMENT PRIMARY KEY, dept INT NOT NULL, num INT NOT NULL, "
+				+ "FOREIGN KEY (dept, num) REFERENCES " + Database + ".projects (dept, num))");
+			string project = Project(new DgDocumentTable { Name = "tasks", RowCount = 40 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal("40 0", Scalar("SELECT CONCAT(COUNT(*), ' ', SUM(num <> dept * 10)) FROM " + Database + ".tasks"));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
 		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{
