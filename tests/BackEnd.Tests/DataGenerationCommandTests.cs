@@ -350,6 +350,33 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A unique foreign key takes each referenced value once, as many rows as the referenced table has (the unique draws
+		/// gave up after 1000 repeats with a tenth of the values left, saying they were used up).
+		/// </summary>
+		[Fact]
+		public void AUniqueForeignKeyTakesEachReferencedValueOnce ()
+		{
+			if (ConnectionString == null)
+				return;
+			Execute("DROP DATABASE IF EXISTS " + Database);
+			Execute("CREATE DATABASE " + Database);
+			Execute("CREATE TABLE " + Database + ".users (id INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(8))");
+			Execute("CREATE TABLE " + Database + ".profiles (id INT AUTO_INCREMENT PRIMARY KEY, owner_id INT NOT NULL UNIQUE, FOREIGN KEY (owner_id) REFERENCES " + Database + ".users (id))");
+			string project = Project(new DgDocumentTable { Name = "users", RowCount = 1000 }, new DgDocumentTable { Name = "profiles", RowCount = 1000 });
+			try
+			{
+				ShellHost.Run run = ShellHost.Start("Ent", "/generatedata", "/projfile:" + project, "/connection:" + ConnectionString);
+				Assert.True(run.ExitCode == 0, run.Error + run.Output);
+				Assert.Equal(1000L, Convert.ToInt64(Scalar("SELECT COUNT(DISTINCT owner_id) FROM " + Database + ".profiles")));
+			}
+			finally
+			{
+				File.Delete(project);
+				Execute("DROP DATABASE IF EXISTS " + Database);
+			}
+		}
+
 		[Fact]
 		public void MissingTableEndsWithTheErrorCode ()
 		{

@@ -7,7 +7,8 @@ using Devart.SytaTor.DataGeneration.Options;
 namespace Devart.SytaTor.DataGeneration.Generators
 {
 	/// <summary>
-	/// Values picked at random from the first column of a query's rows; the query runs once, at the first value.
+	/// Values picked at random from the first column of a query's rows (unique ones each once); the query runs once, at the
+	/// first value.
 	/// </summary>
 	public class QueryValuesGenerator : DataGenerator<object>
 	{
@@ -40,7 +41,16 @@ namespace Devart.SytaTor.DataGeneration.Generators
 		{
 			if (values == null)
 				values = ReadValues();
-			return values[Random.Next(values.Count)];
+			if (!IsUniqueMode)
+				return values[Random.Next(values.Count)];
+			// Unique values are drawn without putting back, so each of them comes up however many there are.
+			if (values.Count == 0)
+				ThrowCollisionException();
+			int index = Random.Next(values.Count);
+			object value = values[index];
+			values[index] = values[values.Count - 1];
+			values.RemoveAt(values.Count - 1);
+			return value;
 		}
 
 		private List<object> ReadValues()
