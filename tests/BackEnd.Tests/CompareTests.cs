@@ -261,6 +261,32 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// The script /syncfile writes begins with a USE of the target (IncludeUseDatabase is on by default), so the mysql
+		/// client runs it with no database chosen.
+		/// </summary>
+		[Fact]
+		public void SchemaCompareVerbScriptUsesTheTargetDatabase()
+		{
+			if (ConnectionString == null)
+				return;
+			IIocContainer container = StartEngine(out IDataConnection connection);
+			Run(connection,
+				"DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb,
+				"CREATE DATABASE " + SourceDb, "CREATE DATABASE " + TargetDb, "CREATE TABLE " + TargetDb + ".old (id INT PRIMARY KEY)");
+			string script = Path.Combine(Path.GetTempPath(), "backend_cmp_use_" + Guid.NewGuid().ToString("N") + ".sql");
+			try
+			{
+				ShellHost.Start("Ent", "/schemacompare", "/source:" + WithDatabase(SourceDb), "/target:" + WithDatabase(TargetDb), "/syncfile:" + script);
+				Assert.StartsWith("USE `" + TargetDb + "`;", File.ReadAllText(script));
+			}
+			finally
+			{
+				File.Delete(script);
+				Run(StartEngineConnection(), "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
+			}
+		}
+
 		[Fact]
 		public void SavedScompCompfileRunComparesWithoutAPasswordGivenApart()
 		{

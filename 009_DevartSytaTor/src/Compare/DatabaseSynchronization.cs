@@ -133,6 +133,9 @@ namespace Devart.SytaTor.Compare
 			bool disableForeignKeys = GetOption("DisableForeignKeys", true);
 			IList<string> body = GetStatements();
 			List<string> statements = new List<string>();
+			// The script names the database it changes, so a client runs it with none chosen.
+			if (GetOption("IncludeUseDatabase", false) && WrittenProvider is IDatabaseMetadataProvider && !string.IsNullOrEmpty(WrittenProvider.SchemaName))
+				statements.Add("USE " + Generator.QuoteIdentifier(WrittenProvider.SchemaName));
 			statements.AddRange(Generator.GetScriptHeader(disableForeignKeys));
 			statements.AddRange(GetCustomScript("Before"));
 			statements.AddRange(body);
