@@ -110,6 +110,12 @@ namespace BackEnd.Tests
 					find.Text = "dropp";
 					Assert.Equal(new[] { "dropped" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem)["TargetObject"]));
 					Assert.Equal("1/3", FindAll<Label>(find).Single().Text);
+					// A click on the Include box of the one row the filter shows leaves that object out, no other.
+					StudioHost.Click(grid.Rows[0].Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Include"));
+					Pump(() => document.Comparison.Result.ComparisonObjects.Any(o => !o.IncludeInScript));
+					Assert.Equal(new[] { "dropped" }, document.Comparison.Result.ComparisonObjects.Where(o => !o.IncludeInScript).Select(o => o.Name));
+					StudioHost.Click(grid.Rows[0].Cells.Cast<DataGridViewCell>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName == "Include"));
+					Pump(() => document.Comparison.Result.ComparisonObjects.All(o => o.IncludeInScript));
 					find.Text = string.Empty;
 					Assert.Equal(3, grid.Rows.Count);
 					// The row the filter left focused keeps the focus (and its details) when every row shows again.

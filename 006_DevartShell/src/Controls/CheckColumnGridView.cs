@@ -139,7 +139,7 @@ namespace Devart.Shell.Controls
 			else
 				SetRowCellValue(rowHandle, column, state == CheckState.Checked);
 			GridControl?.Refresh();
-			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, rowHandle, state));
+			OnCheckChanged(new CheckChangedEventArgs(column, rowHandle, GetDataSourceRowIndex(rowHandle), state));
 		}
 
 		protected virtual void OnCheckChanged(CheckChangedEventArgs e)

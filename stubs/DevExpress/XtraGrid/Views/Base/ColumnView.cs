@@ -160,9 +160,19 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		public object GetFocusedRow() => GetRow(FocusedRowHandle);
 
-		public int GetRowHandle(int listSourceIndex) => DataController.IsValidControllerRowHandle(listSourceIndex) ? listSourceIndex : GridControl.InvalidRowHandle;
+		/// <summary>The handle of a row of the data source: while the filter hides rows of a data table, the handle of its row of that index.</summary>
+		public int GetRowHandle(int listSourceIndex)
+		{
+			if (FilteredTable is System.Data.DataTable table)
+				return listSourceIndex >= 0 && listSourceIndex < table.Rows.Count ? Enumerable.Range(0, RowCount).Where(h => GetDataRow(h) == table.Rows[listSourceIndex]).DefaultIfEmpty(GridControl.InvalidRowHandle).First() : GridControl.InvalidRowHandle;
+			return DataController.IsValidControllerRowHandle(listSourceIndex) ? listSourceIndex : GridControl.InvalidRowHandle;
+		}
 
-		public int GetDataSourceRowIndex(int rowHandle) => rowHandle;
+		/// <summary>The row's index in the data source: while the filter hides rows of a data table, its index in the table.</summary>
+		public int GetDataSourceRowIndex(int rowHandle) => FilteredTable is System.Data.DataTable table && GetDataRow(rowHandle) is System.Data.DataRow row ? table.Rows.IndexOf(row) : rowHandle;
+
+		/// <summary>The data table whose rows the filter (a row filter of its view) hides in part; null with no filter.</summary>
+		private System.Data.DataTable FilteredTable => DataController.ListSource is System.Data.DataView view && !string.IsNullOrEmpty(view.RowFilter) && string.IsNullOrEmpty(view.Sort) ? view.Table : null;
 
 		/// <summary>The handle of the row holding the object; InvalidRowHandle when none does.</summary>
 		public int FindRow(object row) => DataController.FindRowByRowValue(row);
