@@ -24,11 +24,11 @@ namespace ServerReaders
 
 		public override string GetQuery(string database)
 		{
-			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description,
+			return DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description, p.partition_comment,
   MIN(p.subpartition_method) AS subpartition_method, MIN(p.subpartition_expression) AS subpartition_expression, COUNT(p.subpartition_name) AS subpartitions
 FROM information_schema.partitions p
 WHERE p.table_schema #if(collation)#COLLATE #collation# #endif#= @database AND p.partition_name IS NOT NULL
-GROUP BY p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description, p.partition_ordinal_position
+GROUP BY p.table_name, p.partition_name, p.partition_method, p.partition_expression, p.partition_description, p.partition_comment, p.partition_ordinal_position
 ORDER BY p.table_name, p.partition_ordinal_position", ServerInfo);
 		}
 
@@ -63,6 +63,7 @@ ORDER BY p.table_name, p.partition_ordinal_position", ServerInfo);
 			{
 				partition.Criteria.Add(criteria);
 			}
+			partition.Description = GetValue<string>(reader, "partition_comment");
 			partition.PartitionEngine = table.Engine;
 			partition.RootUID = table.RootUID;
 			partition.ParentUID = table.UID;
