@@ -33,13 +33,13 @@ namespace BackEnd.Tests
 			foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Database, "CREATE DATABASE " + Database,
 				"CREATE TABLE " + Database + ".customers (customer_id INT NOT NULL PRIMARY KEY, email VARCHAR(100))",
 				"CREATE TABLE " + Database + ".orders (order_id INT NOT NULL PRIMARY KEY, customer_id INT, total DECIMAL(10,2), "
-					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id))",
+					+ "CONSTRAINT fk_orders_customers FOREIGN KEY (customer_id) REFERENCES customers (customer_id), CONSTRAINT chk_total CHECK (total >= 0))",
 				"CREATE VIEW " + Database + ".active_customers AS SELECT customer_id, email FROM " + Database + ".customers WITH CHECK OPTION",
 				"CREATE PROCEDURE " + Database + ".add_customer(IN in_email VARCHAR(100)) INSERT INTO customers (email) VALUES (in_email)",
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
 				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
 					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL COMMENT 'LENGTH(state) < 11', note VARCHAR(10) DEFAULT '<none>') AUTO_INCREMENT = 7 COMMENT 'Opened & <closed> ones'",
-				"CREATE TABLE " + Database + ".archive (id INT NOT NULL PRIMARY KEY) PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100), PARTITION p1 VALUES LESS THAN MAXVALUE)",
+				"CREATE TABLE " + Database + ".archive (id INT NOT NULL PRIMARY KEY) PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100) COMMENT 'Below a hundred', PARTITION p1 VALUES LESS THAN MAXVALUE)",
 				"CREATE EVENT " + Database + ".purge_tickets ON SCHEDULE EVERY 1 DAY COMMENT 'Nightly' DO DELETE FROM " + Database + ".tickets",
 				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
@@ -142,6 +142,32 @@ namespace BackEnd.Tests
 			Assert.Contains("<td>p0</td><td>RANGE</td><td>`id`</td>", archive);
 			Assert.Contains("<td>p0</td><td></td><td>InnoDB</td><td></td><td>100</td>", archive);
 			Assert.Contains("<td>p1</td><td></td><td>InnoDB</td><td></td><td>MAXVALUE</td>", archive);
+		}
+
+		/// <summary>
+		/// A partition's comment is its description in the Partitions List.
+		/// </summary>
+		[Fact]
+		public void APartitionsCommentIsItsDescription ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			Assert.Contains("|p0||InnoDB||100|Below a hundred|", File.ReadAllText(Directory.GetFiles(folder, "archive.md", SearchOption.AllDirectories).Single()));
+		}
+
+		/// <summary>
+		/// A table's page lists its check constraints with the expression each checks.
+		/// </summary>
+		[Fact]
+		public void ATablesPageListsItsCheckConstraints ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Run run = Document("markdown", folder);
+			Assert.True(run.ExitCode == 0, run.Output + run.Error);
+			Assert.Contains("|chk_total|`total` >= 0|", File.ReadAllText(Directory.GetFiles(folder, "orders.md", SearchOption.AllDirectories).Single()));
 		}
 
 		/// <summary>

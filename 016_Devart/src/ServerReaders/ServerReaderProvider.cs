@@ -121,6 +121,12 @@ namespace ServerReaders
             ForeignKeys.ForeignKeyColumnReader foreignKeyColumnReader = new ForeignKeys.ForeignKeyColumnReader();
             foreignKeyColumnReader.AddDependency(foreignKeyReader.Name);
             c.AddReader(foreignKeyColumnReader);
+            if (this.serverInformation.IsPropertySupported("CheckConstraint"))
+            {
+                CheckConstraintsReader checkConstraintReader = new CheckConstraintsReader();
+                checkConstraintReader.AddDependency(tableReader.Name);
+                c.AddReader(checkConstraintReader);
+            }
             // Subpartitions are read only together with partitions, under the same flag.
             if (this.serverInformation.IsPropertySupported("SupportsPartitioning"))
             {
