@@ -713,6 +713,53 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void StaticDataFormsSearchBoxShowsTheTablesWhoseNameHoldsIt()
+		{
+			if (ConnectionString == null)
+				return;
+			const string db = "backend_sc_search";
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".alpha_codes (id INT NOT NULL PRIMARY KEY)",
+						"CREATE TABLE " + db + ".beta (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".ALPHA_keys (id INT NOT NULL PRIMARY KEY)");
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(NewFolder()) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
+
+					// The Link/Unlink Static Data command's form: the text typed in its search box leaves the tables whose name holds it.
+					string[] shown = null;
+					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+					answer.Tick += (sender, e) =>
+					{
+						LinkStaticDataForm form = System.Windows.Forms.Application.OpenForms.OfType<LinkStaticDataForm>().FirstOrDefault();
+						DevExpress.XtraGrid.Views.Grid.GridView view = form == null ? null : Descendants(form).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView as DevExpress.XtraGrid.Views.Grid.GridView;
+						if (view == null || view.RowCount < 3)
+							return;
+						answer.Stop();
+						Descendants(form).OfType<DevExpress.XtraEditors.SearchControl>().Single().Text = "alpha";
+						shown = Enumerable.Range(0, view.RowCount).Select(h => ((StaticDataTableItem)view.GetRow(h)).Name).ToArray();
+						form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+					};
+					answer.Start();
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkUnlinkStaticData", "SourceControl"), link));
+					answer.Dispose();
+					Assert.Equal(new[] { "alpha_codes", "ALPHA_keys" }, shown);
+				});
+			}
+			finally
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					RemoveLinks();
+					Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + db);
+				});
+			}
+		}
+
 		private sealed class Answers : IMessageService
 		{
 			public int Answer;

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.SearchControl (DevExpress WinForms is not served): a button editor whose text is
-// the find text of its client grid's view (Client or Properties.Client); its clear button empties it.
+// the find text of its client grid's view (Client or Properties.Client), which shows the rows it finds; its clear button empties it.
 using System;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -37,7 +37,10 @@ namespace DevExpress.XtraEditors
 		{
 			base.OnTextChanged(e);
 			if (Client is DevExpress.XtraGrid.GridControl grid && grid.MainView is DevExpress.XtraGrid.Views.Base.ColumnView view)
+			{
+				grid.FindsInList = true;
 				view.FindFilterText = Text;
+			}
 		}
 	}
 }

@@ -123,11 +123,22 @@ namespace DevExpress.XtraGrid
 
 		public IList ListSource { get; private set; }
 
+		/// <summary>Whether a search control's find text filters the rows of a plain list too (its client).</summary>
+		internal bool FindsInList { get; set; }
+
 		protected virtual void OnDataSourceChanged()
 		{
 			if (ListSource is IBindingList observed)
 				observed.ListChanged -= OnListSourceChanged;
 			ListSource = ToList(dataSource);
+			// A search control's plain list shows the rows its view's find text finds (a data table's view filters its own rows).
+			if (FindsInList && ListSource != null && !(ListSource is IBindingList) && mainView is ColumnView view && !string.IsNullOrEmpty(view.FindFilterText))
+			{
+				IList found = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(ListBindingHelper.GetListItemType(ListSource)));
+				foreach (object row in ListSource.Cast<object>().Where(view.ShowsFoundRow))
+					found.Add(row);
+				ListSource = found;
+			}
 			if (ListSource is IBindingList changing)
 				changing.ListChanged += OnListSourceChanged;
 			if (mainView != null)

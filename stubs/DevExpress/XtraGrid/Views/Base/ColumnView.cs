@@ -274,8 +274,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		}
 
 		/// <summary>
-		/// The text of the find panel: of the rows that come from a data table, only those whose text in a find column (a
-		/// visible column named in OptionsFind.FindFilterColumns, "*" for all) holds it, case ignored, are shown.
+		/// The text of the find panel: of the rows that come from a data table (or a search control's plain list), only those whose
+		/// text in a find column (a visible column named in OptionsFind.FindFilterColumns, "*" for all) holds it, case ignored, are shown.
 		/// </summary>
 		public string FindFilterText
 		{
@@ -312,6 +312,8 @@ namespace DevExpress.XtraGrid.Views.Base
 					filter = (filter.Length == 0 ? string.Empty : "(" + filter + ") AND ") + (found.Count == 0 ? "false" : "(" + string.Join(" OR ", found) + ")");
 				dataView.RowFilter = filter;
 			}
+			else if (GridControl?.FindsInList == true && GridControl.ListSource != null && !(GridControl.ListSource is IBindingList))
+				GridControl.RefreshDataSource();
 			GridControl?.BindRows();
 			// The focused row keeps the focus while it is shown; filtered out, it leaves it to the row now under its handle.
 			if (focused != null && GetDataRow(FocusedRowHandle) != focused)
@@ -322,6 +324,15 @@ namespace DevExpress.XtraGrid.Views.Base
 				else if (FocusedRowHandle == handle)
 					RaiseFocusedRowChanged(handle, handle);
 			}
+		}
+
+		/// <summary>Whether a row of a plain list is shown by the find text: a find column's text (a visible text column) holds it, case ignored.</summary>
+		internal bool ShowsFoundRow(object row)
+		{
+			string[] findColumns = ((this as Grid.GridView)?.OptionsFind.FindFilterColumns ?? "*").Split(';');
+			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(row);
+			return string.IsNullOrEmpty(findFilterText) || Columns.Cast<GridColumn>().Any(column => column.Visible && (findColumns.Contains("*") || findColumns.Contains(column.FieldName))
+				&& properties.Find(column.FieldName ?? string.Empty, false)?.GetValue(row) is string text && text.IndexOf(findFilterText, StringComparison.OrdinalIgnoreCase) >= 0);
 		}
 
 		private string activeFilterString;
