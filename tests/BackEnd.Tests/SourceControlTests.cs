@@ -718,7 +718,31 @@ namespace BackEnd.Tests
 		{
 			if (ConnectionString == null)
 				return;
-			const string db = "backend_sc_search";
+			string[] shown = null;
+			ShowStaticDataForm("backend_sc_search", (form, view) =>
+			{
+				Descendants(form).OfType<DevExpress.XtraEditors.SearchControl>().Single().Text = "alpha";
+				shown = Enumerable.Range(0, view.RowCount).Select(h => ((StaticDataTableItem)view.GetRow(h)).Name).ToArray();
+			});
+			Assert.Equal(new[] { "alpha_codes", "ALPHA_keys" }, shown);
+		}
+
+		[Fact]
+		public void StaticDataFormShowsNoOwnerColumnForMySql()
+		{
+			if (ConnectionString == null)
+				return;
+			string[] headers = null;
+			ShowStaticDataForm("backend_sc_owner", (form, view) => headers = view.GridControl.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray());
+			Assert.Equal(new[] { "Table", "Key", "Linked" }, headers);
+		}
+
+		/// <summary>
+		/// Opens the Link/Unlink Static Data command's form on a linked database of three keyed tables and, once it lists them, acts
+		/// on it and cancels it.
+		/// </summary>
+		private static void ShowStaticDataForm(string db, Action<LinkStaticDataForm, DevExpress.XtraGrid.Views.Grid.GridView> act)
+		{
 			try
 			{
 				StudioHost.Run("Ent", shell =>
@@ -730,8 +754,6 @@ namespace BackEnd.Tests
 					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 					ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
 
-					// The Link/Unlink Static Data command's form: the text typed in its search box leaves the tables whose name holds it.
-					string[] shown = null;
 					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
 					answer.Tick += (sender, e) =>
 					{
@@ -740,14 +762,12 @@ namespace BackEnd.Tests
 						if (view == null || view.RowCount < 3)
 							return;
 						answer.Stop();
-						Descendants(form).OfType<DevExpress.XtraEditors.SearchControl>().Single().Text = "alpha";
-						shown = Enumerable.Range(0, view.RowCount).Select(h => ((StaticDataTableItem)view.GetRow(h)).Name).ToArray();
+						act(form, view);
 						form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 					};
 					answer.Start();
 					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkUnlinkStaticData", "SourceControl"), link));
 					answer.Dispose();
-					Assert.Equal(new[] { "alpha_codes", "ALPHA_keys" }, shown);
 				});
 			}
 			finally

@@ -88,7 +88,16 @@ namespace DevExpress.XtraGrid.Columns
 				if (value && visibleIndex < 0)
 					visibleIndex = AbsoluteIndex;
 				else if (!value)
+				{
 					visibleIndex = -1;
+					// A column the grid shows leaves it at once; the columns that fill the grid are laid out again.
+					System.Windows.Forms.DataGridViewColumn shown = View?.GridControl?.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().FirstOrDefault(c => c.Tag == this);
+					if (shown != null)
+					{
+						shown.Visible = false;
+						View.GridControl.PerformLayout();
+					}
+				}
 			}
 		}
 
