@@ -713,6 +713,73 @@ namespace BackEnd.Tests
 			}
 		}
 
+		[Fact]
+		public void StaticDataFormsSearchBoxShowsTheTablesWhoseNameHoldsIt()
+		{
+			if (ConnectionString == null)
+				return;
+			string[] shown = null;
+			ShowStaticDataForm("backend_sc_search", (form, view) =>
+			{
+				Descendants(form).OfType<DevExpress.XtraEditors.SearchControl>().Single().Text = "alpha";
+				shown = Enumerable.Range(0, view.RowCount).Select(h => ((StaticDataTableItem)view.GetRow(h)).Name).ToArray();
+			});
+			Assert.Equal(new[] { "alpha_codes", "ALPHA_keys" }, shown);
+		}
+
+		[Fact]
+		public void StaticDataFormShowsNoOwnerColumnForMySql()
+		{
+			if (ConnectionString == null)
+				return;
+			string[] headers = null;
+			ShowStaticDataForm("backend_sc_owner", (form, view) => headers = view.GridControl.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray());
+			Assert.Equal(new[] { "Table", "Key", "Linked" }, headers);
+		}
+
+		/// <summary>
+		/// Opens the Link/Unlink Static Data command's form on a linked database of three keyed tables and, once it lists them, acts
+		/// on it and cancels it.
+		/// </summary>
+		private static void ShowStaticDataForm(string db, Action<LinkStaticDataForm, DevExpress.XtraGrid.Views.Grid.GridView> act)
+		{
+			try
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString);
+					Run(connection, "DROP DATABASE IF EXISTS " + db, "CREATE DATABASE " + db, "CREATE TABLE " + db + ".alpha_codes (id INT NOT NULL PRIMARY KEY)",
+						"CREATE TABLE " + db + ".beta (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + db + ".ALPHA_keys (id INT NOT NULL PRIMARY KEY)");
+					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(NewFolder()) };
+					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
+					ServiceManager.Container.Resolve<ISourceControlService>().AddLink(link);
+
+					System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+					answer.Tick += (sender, e) =>
+					{
+						LinkStaticDataForm form = System.Windows.Forms.Application.OpenForms.OfType<LinkStaticDataForm>().FirstOrDefault();
+						DevExpress.XtraGrid.Views.Grid.GridView view = form == null ? null : Descendants(form).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView as DevExpress.XtraGrid.Views.Grid.GridView;
+						if (view == null || view.RowCount < 3)
+							return;
+						answer.Stop();
+						act(form, view);
+						form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+					};
+					answer.Start();
+					Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("LinkUnlinkStaticData", "SourceControl"), link));
+					answer.Dispose();
+				});
+			}
+			finally
+			{
+				StudioHost.Run("Ent", shell =>
+				{
+					RemoveLinks();
+					Run(ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, ConnectionString), "DROP DATABASE IF EXISTS " + db);
+				});
+			}
+		}
+
 		private sealed class Answers : IMessageService
 		{
 			public int Answer;
