@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Devart.Shell;
 using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.DbObjectModels;
@@ -45,6 +46,39 @@ namespace BackEnd.Tests
 					Assert.NotSame(alter, drop);
 					Assert.EndsWith("\nDROP VIEW broken;", drop.Text.Replace("\r\n", "\n"));
 					ServiceManager.Documents.CloseDocument(alter, SaveOptions.DontSave);
+					ServiceManager.Documents.CloseDocument(drop, SaveOptions.DontSave);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Script as DROP of procedures named `p odd name` and `p``bt` (Find Invalid Objects' results) quotes the names, so the
+		/// script runs; a plain name stays bare.
+		/// </summary>
+		[Fact]
+		public void DropScriptQuotesNamesThatAreNoPlainIdentifiers ()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				using (MySqlDataConnectionSupport support = new MySqlDataConnectionSupport(connectionString + ";Database=mysql"))
+				{
+					support.Open();
+					InvalidObjectModel[] models = new[] { "p odd name", "p`bt", "p_plain" }.Select(name =>
+					{
+						InvalidObjectModel model = new InvalidObjectModel(new Devart.SytaTor.TextCache()) { FullName = name, Type = "Procedure", DbObjectModel = new MySqlProcedureModel(new ObjectModelName(null, name), null) };
+						model.FullNameParts["database"] = "db";
+						return model;
+					}).ToArray();
+
+					Devart.SytaTor.FindInvalidObjects.Actions.FixScriptGenerator.DropScriptToNewDocument(support, models);
+					SqlDocument drop = (SqlDocument)ServiceManager.Documents.ActiveDocument;
+					string text = drop.Text.Replace("\r\n", "\n");
+					Assert.Contains("\nDROP PROCEDURE `p odd name`;", text);
+					Assert.Contains("\nDROP PROCEDURE `p``bt`;", text);
+					Assert.EndsWith("\nDROP PROCEDURE p_plain;", text);
 					ServiceManager.Documents.CloseDocument(drop, SaveOptions.DontSave);
 				}
 			});

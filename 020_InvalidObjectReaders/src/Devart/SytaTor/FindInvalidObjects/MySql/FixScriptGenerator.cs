@@ -213,8 +213,8 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
       }
 
       /// <summary>
-      /// A type outside the five listed gives a bare "name;" with no DROP keyword. The name is
-      /// written as it stands, without quoting.
+      /// A type outside the five listed gives a bare "name;" with no DROP keyword. A name that is
+      /// no plain identifier (a space, a backtick, a letter outside ASCII) is quoted.
       /// </summary>
       public void AppendDropStatement(IDbObjectModel model)
       {
@@ -240,7 +240,8 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
           this._fixScript.Append("DROP VIEW ");
         }
 
-        this._fixScript.Append(model.Name).Append(';');
+        var nameConverter = IocContainerExtentions.Resolve<ISchemaObjectNameConverter>(ServiceManager.GetContainer(Constants.MySqlProviderId));
+        this._fixScript.Append(nameConverter.Build(SchemaObjectNameFormat.Normal, ValidateOptions.ValidateSafe, model.Name)).Append(';');
       }
 
       public void AppendDefinition(ISourceObject model)
