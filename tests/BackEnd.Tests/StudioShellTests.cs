@@ -417,6 +417,42 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// Ctrl+Z in the SQL document takes back the last changes typed, one at a time, down to the text it was given (Mono's
+		/// own undo lost the text typed before a new line), and Ctrl+Y makes them again.
+		/// </summary>
+		[Fact]
+		public void CtrlZTakesBackTheSqlDocumentsChangesAndCtrlYMakesThemAgain ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSql", "Standard"), null);
+				ErrorList.TextDocument document = (ErrorList.TextDocument)ServiceManager.Documents.ActiveDocument;
+				document.Text = "SELECT 1;\nSELECT 2;";
+				TextBoxBase editor = (TextBoxBase)document.GetTextEditor();
+				editor.TopLevelControl.BringToFront();
+				System.Drawing.Point end = editor.PointToScreen(new System.Drawing.Point(editor.ClientSize.Width - 20, editor.ClientSize.Height - 20));
+				Action<string> user = arguments =>
+				{
+					System.Diagnostics.Process.Start("xdotool", arguments).WaitForExit();
+					for (int i = 0; i < 25; i++)
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(20);
+					}
+				};
+				List<string> seen = new List<string>();
+				user("mousemove --sync " + end.X + " " + end.Y + " click 1");
+				foreach (string keys in new[] { "type --delay 50 ab", "key Return", "type --delay 50 cd", "key ctrl+z", "key ctrl+z ctrl+z", "key ctrl+z ctrl+z ctrl+z", "key ctrl+y" })
+				{
+					user(keys);
+					seen.Add(document.Text);
+				}
+				Assert.Equal(new[] { "SELECT 1;\nSELECT 2;ab", "SELECT 1;\nSELECT 2;ab\n", "SELECT 1;\nSELECT 2;ab\ncd", "SELECT 1;\nSELECT 2;ab\nc", "SELECT 1;\nSELECT 2;ab", "SELECT 1;\nSELECT 2;", "SELECT 1;\nSELECT 2;a" }, seen);
+				ServiceManager.Documents.CloseDocuments(new[] { (IDocument)document }, SaveOptions.NoSave);
+			});
+		}
+
+		/// <summary>
 		/// In the Find and Replace window, Edit > Cut and Paste work on the "Find what" box that has the focus; the SQL
 		/// document behind keeps its selected text.
 		/// </summary>

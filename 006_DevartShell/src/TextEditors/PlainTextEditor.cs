@@ -18,6 +18,12 @@ namespace Devart.Shell.TextEditors
 		private readonly MarkerList markers;
 		private readonly CommandTargetHelper commandHandlers = new CommandTargetHelper();
 		private EventHandler<TextChangedEventArgs> textChanged;
+		// Mono's own undo of a rich text box loses the text (Ctrl+Z left "yz" of three lines): the editor keeps its changes
+		// itself, each as where it is, the text it took out and the text it put in.
+		private readonly Stack<Tuple<int, string, string>> undo = new Stack<Tuple<int, string, string>>();
+		private readonly Stack<Tuple<int, string, string>> redo = new Stack<Tuple<int, string, string>>();
+		private string current = string.Empty;
+		private bool restoring;
 
 		public PlainTextEditor()
 		{
@@ -50,6 +56,13 @@ namespace Devart.Shell.TextEditors
 				HideSelection = true;
 				base.Text = value;
 				HideSelection = hideSelection;
+				// A text set (a file loaded) starts the undo history afresh, as a Windows box does.
+				if (!restoring)
+				{
+					undo.Clear();
+					redo.Clear();
+					current = base.Text;
+				}
 			}
 		}
 
@@ -265,8 +278,45 @@ namespace Devart.Shell.TextEditors
 
 		protected override void OnTextChanged(EventArgs e)
 		{
+			string text = base.Text;
+			if (!restoring && text != current)
+			{
+				int start = 0, end = 0;
+				while (start < text.Length && start < current.Length && text[start] == current[start])
+					start++;
+				while (end < text.Length - start && end < current.Length - start && text[text.Length - 1 - end] == current[current.Length - 1 - end])
+					end++;
+				undo.Push(Tuple.Create(start, current.Substring(start, current.Length - start - end), text.Substring(start, text.Length - start - end)));
+				redo.Clear();
+				current = text;
+			}
 			base.OnTextChanged(e);
 			textChanged?.Invoke(this, new TextChangedEventArgs());
+		}
+
+		/// <summary>
+		/// Ctrl+Z takes the last change back, Ctrl+Y makes it again; the caret goes after the text put back.
+		/// </summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (e.KeyData != (Keys.Control | Keys.Z) && e.KeyData != (Keys.Control | Keys.Y))
+			{
+				base.OnKeyDown(e);
+				return;
+			}
+			e.SuppressKeyPress = true;
+			bool back = e.KeyData == (Keys.Control | Keys.Z);
+			if (!ReadOnly && (back ? undo : redo).Count > 0)
+			{
+				Tuple<int, string, string> change = (back ? undo : redo).Pop();
+				(back ? redo : undo).Push(change);
+				string taken = back ? change.Item3 : change.Item2, put = back ? change.Item2 : change.Item3;
+				current = current.Remove(change.Item1, taken.Length).Insert(change.Item1, put);
+				restoring = true;
+				Text = current;
+				restoring = false;
+				Select(change.Item1 + put.Length, 0);
+			}
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
