@@ -267,8 +267,8 @@ namespace Devart.SytaTor.MySql
 			{
 				// Binary columns are cast to char so that LIKE can compare text. Without MatchCase
 				// the value is upper-cased, and the pattern is expected in upper case too.
-				string pattern = FindOptions.MatchCase ? "{0}" : "UPPER({0})";
-				return "CAST(" + pattern + " AS char) LIKE '{1}'";
+				string pattern = FindOptions.MatchCase ? "CAST({0} AS char)" : "UPPER(CAST({0} AS char))";
+				return pattern + " LIKE '{1}'";
 			}
 			return base.GetSubCondition(typeId);
 		}

@@ -829,8 +829,8 @@ ORDER BY
             {
                 // When the search ignores case, the blob value is upper-cased before it is cast to
                 // text and compared with LIKE.
-                string likeName = FindOptions.MatchCase ? "{0}" : "UPPER({0})";
-                return "CAST(" + likeName + " AS char) LIKE '{1}'";
+                string likeName = FindOptions.MatchCase ? "CAST({0} AS char)" : "UPPER(CAST({0} AS char))";
+                return likeName + " LIKE '{1}'";
             }
             else if (typeName == "GEOMETRY")
             {
