@@ -35,6 +35,8 @@ namespace Devart.ComponentModel.Extensions
 			var count = self.GetCollectionCount() ?? self.Count();
 			// A null nameGetter result also falls back to ToString of the item.
 			var names = self.Select(item => string.Format(format, nameGetter?.Invoke(item) ?? item.ToString()));
+			if (count == 0)
+				return string.Empty;
 			if (count == 1)
 				return names.Single();
 
@@ -437,31 +439,30 @@ namespace Devart.ComponentModel.Extensions
 				if (!targetEnumerator.MoveNext())
 					return true;
 
-				var streak = 0;
-				var duplicate = false;
-
-				// The duplicate flag re-tests the current base item without advancing. After a
-				// partial match breaks, that same item may start a new match. For example,
-				// searching {1,2} in {1,1,2} restarts on the second 1.
-				while (duplicate || sequenceEnumerator.MoveNext())
+				var target = new List<T>();
+				do
 				{
-					duplicate = false;
+					target.Add(targetEnumerator.Current);
+				} while (targetEnumerator.MoveNext());
 
-					if (comparer.Equals(sequenceEnumerator.Current, targetEnumerator.Current))
+				// Every partial match still in progress is tracked by its length, so overlapping
+				// starts are kept. For example, searching {1,2} in {1,1,2} matches from the second 1.
+				var streaks = new List<int>();
+				while (sequenceEnumerator.MoveNext())
+				{
+					streaks.Add(0);
+					var next = new List<int>();
+					foreach (var streak in streaks)
 					{
-						if (!targetEnumerator.MoveNext())
-							return true;
+						if (comparer.Equals(sequenceEnumerator.Current, target[streak]))
+						{
+							if (streak + 1 == target.Count)
+								return true;
 
-						streak++;
+							next.Add(streak + 1);
+						}
 					}
-					else if (streak > 0)
-					{
-						// Restarting the target relies on its enumerator supporting Reset.
-						targetEnumerator.Reset();
-						targetEnumerator.MoveNext();
-						streak = 0;
-						duplicate = true;
-					}
+					streaks = next;
 				}
 
 				return false;
