@@ -92,11 +92,14 @@ namespace Devart.ComponentModel.Reflection
       il.Emit(OpCodes.Ldarg_0);
       // The target arrives as object and must be cast to the declaring type before the accessor
       // call verifies.
-      il.Emit(OpCodes.Castclass, prop.DeclaringType);
+      if (prop.DeclaringType.IsValueType)
+        il.Emit(OpCodes.Unbox, prop.DeclaringType);
+      else
+        il.Emit(OpCodes.Castclass, prop.DeclaringType);
 
       MethodInfo getter = prop.GetGetMethod(nonPublic: true);
       // Virtual accessors need callvirt so overrides and interface implementations are dispatched.
-      il.Emit(getter.IsVirtual ? OpCodes.Callvirt : OpCodes.Call, getter);
+      il.Emit(getter.IsVirtual && !prop.DeclaringType.IsValueType ? OpCodes.Callvirt : OpCodes.Call, getter);
 
       // Value-type results must be boxed to match the object return type.
       if (prop.PropertyType.IsValueType)
@@ -125,7 +128,10 @@ namespace Devart.ComponentModel.Reflection
         }
 
         il.Emit(OpCodes.Ldarg_0);
-        il.Emit(OpCodes.Castclass, prop.DeclaringType);
+        if (prop.DeclaringType.IsValueType)
+          il.Emit(OpCodes.Unbox, prop.DeclaringType);
+        else
+          il.Emit(OpCodes.Castclass, prop.DeclaringType);
         il.Emit(OpCodes.Ldarg_1);
         il.Emit(OpCodes.Castclass, prop.PropertyType);
         if (prop.PropertyType.IsValueType)
@@ -138,7 +144,7 @@ namespace Devart.ComponentModel.Reflection
           il.Emit(OpCodes.Castclass, prop.PropertyType);
 
         MethodInfo setter = prop.GetSetMethod(nonPublic: true);
-        il.Emit(setter.IsVirtual ? OpCodes.Callvirt : OpCodes.Call, setter);
+        il.Emit(setter.IsVirtual && !prop.DeclaringType.IsValueType ? OpCodes.Callvirt : OpCodes.Call, setter);
         il.MarkLabel(noNullValueTypeValue);
       }
 
