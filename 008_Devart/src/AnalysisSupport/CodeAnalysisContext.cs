@@ -36,6 +36,7 @@ namespace AnalysisSupport
 			// The list must be created here; adding errors before this call or after AfterAnalysis
 			// fails on a null list.
 			errors = new List<IError>();
+			exceptions.Clear();
 			// Earlier results for this document are cleared so that a rerun does not duplicate
 			// them.
 			ServiceManager.ErrorList.RemoveErrors(document.Moniker);
