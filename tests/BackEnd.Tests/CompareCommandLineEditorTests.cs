@@ -120,6 +120,28 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// An arguments file named relative to the saved command: one already beside the command is kept as it is.
+		/// </summary>
+		[Fact]
+		public void SavedCommandKeepsTheArgumentsFileBesideIt()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "backend_cmdline_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			using (ShellHost.Start("Ent").Shell)
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				string arguments = Path.Combine(folder, "arguments.txt");
+				File.WriteAllText(arguments, "/schemacompare /source:kept");
+				ComparisonCmdEditorModel model = new ComparisonCmdEditorModel(container, new CompareCommandLineParameters { ComparisonType = ComparisonType.Schemas, ArgFile = "arguments.txt" });
+				model.AttributesToEnabledStatus["argfile"] = true;
+				model.AttributesToEnabledStatus["pause"] = false;
+				model.SaveCommandLine(Path.Combine(folder, "compare.bat"));
+				Assert.Equal("/schemacompare /source:kept", File.ReadAllText(arguments));
+			}
+			Directory.Delete(folder, true);
+		}
+
+		/// <summary>
 		/// The schema synchronization wizard as the shell serves it, with a script file chosen on its output page: its Save
 		/// Command Line button opens the editor, which shows the /schemacompare arguments of the wizard's two databases and
 		/// script file; the command saved, run through the shell, compares the same databases (one table added, one changed,

@@ -183,7 +183,7 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
                 // Unlike GetCmdText this takes every checked attribute as is, without the
                 // ShouldIncludeAttribute rules.
                 optionsList.AddRange(AttributesToEnabledStatus.Where(el => el.Value && el.Key != "argfile").Select(el => el.Key));
-                if (!System.IO.File.Exists(parameters.ArgFile))
+                if (!System.IO.File.Exists(System.IO.Path.IsPathRooted(parameters.ArgFile) ? parameters.ArgFile : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName) ?? string.Empty, parameters.ArgFile)))
                 {
                     SaveArgFile(parameters.ArgFile, System.IO.Path.GetDirectoryName(fileName), CommandLineGenerator.GetCommandLineText(optionsList));
                 }
