@@ -73,12 +73,12 @@ namespace Devart.SytaTor.Compare.CommandLineSettingsEditor
 		}
 
 		/// <summary>
-		/// Only the path attribute accepts typed input; all others are edited through their value
-		/// models or toggles.
+		/// Only the path, database and password attributes accept typed input; all others are edited
+		/// through their value models or toggles.
 		/// </summary>
 		protected override bool GetAttributeInputState(string attributeKey)
 		{
-			if (attributeKey == "path")
+			if (attributeKey == "path" || attributeKey == "database" || attributeKey == "password")
 				return true;
 			else
 				return false;
