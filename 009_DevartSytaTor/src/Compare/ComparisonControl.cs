@@ -2202,9 +2202,9 @@ namespace Devart.SytaTor.Compare
 			{
 				Tracer.WriteInfoLine("{0} (ComparisonControl): Navigating to error.", this.Document.Name);
 			}
-			// The hard cast requires a ComparisonError here, unlike CanNavigateToError, which
-			// checks the type with 'as'.
-			IComparisonObject comparisonObject = ((ComparisonError)error).ComparisonObject;
+			// Like CanNavigateToError, the type is checked with 'as', so other errors fall
+			// through to file navigation.
+			IComparisonObject comparisonObject = (error as ComparisonError)?.ComparisonObject;
 			if(comparisonObject != null)
 			{
 				for(int i = 0; i < this.gridContent.Rows.Count; i++)
