@@ -822,5 +822,32 @@ namespace BackEnd.Tests
 				Run(connection, "DROP DATABASE IF EXISTS " + SourceDb, "DROP DATABASE IF EXISTS " + TargetDb);
 			}
 		}
+
+		/// <summary>
+		/// A comparison document with nothing it can save (no comparison): the save is cancelled, no file is written, and the
+		/// document keeps its name and its unsaved changes.
+		/// </summary>
+		[Fact]
+		public void ComparisonDocumentThatCannotBeSavedKeepsItsChanges()
+		{
+			if (ConnectionString == null)
+				return;
+			StartEngine(out IDataConnection connection);
+			string file = Path.Combine(Path.GetTempPath(), "backend_cmp_unsaved_" + Guid.NewGuid().ToString("N") + ".scomp");
+			try
+			{
+				ComparisonDocument<SchemaComparisonObject> document = (ComparisonDocument<SchemaComparisonObject>)new Devart.SytaTor.Compare.UI.MySql.MySqlSchemaComparisonDocumentFactory().CreateDocument("Comparison1.scomp", new Devart.Shell.Common.Document.DocumentData());
+				document.SetModified(true);
+				Assert.Throws<OperationCanceledException>(() => document.Save(file, 0, false));
+				Assert.False(File.Exists(file));
+				Assert.Equal("Comparison1.scomp", document.Name);
+				Assert.True(document.IsNew);
+				Assert.True(document.Modified);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
 	}
 }

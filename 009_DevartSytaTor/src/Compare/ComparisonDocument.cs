@@ -284,10 +284,11 @@ namespace Devart.SytaTor.Compare
         ServiceManager.HandleException((object) this, (Exception) ex);
         throw new OperationCanceledException();
       }
-      // When validation fails the file is not written, yet the name and clean state below are
-      // still updated.
-      if (flag)
-        this.SaveToFile(targetFilePath);
+      // When validation fails the file is not written and the save is cancelled, so the name and
+      // clean state below stay as they were.
+      if (!flag)
+        throw new OperationCanceledException();
+      this.SaveToFile(targetFilePath);
       this.FileName = targetFilePath;
       this.Name = Path.GetFileName(targetFilePath);
       this.IsNew = false;
