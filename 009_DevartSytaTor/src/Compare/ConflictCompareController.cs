@@ -101,6 +101,7 @@ namespace Devart.SytaTor.Compare
       this.view.GroupCheckToggled -= view_GroupCheckToggled;
       this.view.CustomColumnDisplayText -= CustomColumnDisplayText;
       this.grid.CustomCreateLob -= new EventHandler<CreateLobEventArgs>(grid_CustomCreateLob);
+      this.grid.DataSourceChanged -= this.comparisonResultsControl_DataSourceChanged;
       compareGridValueFormatter?.Dispose();
 
       // Nulling the field after disposal lets Dispose run more than once without disposing the
