@@ -376,10 +376,10 @@ namespace Devart.SytaTor.Compare
             // The four items are looked up by position: cut, copy, paste, validate, in the order
             // InitializePopupMenu adds them. Reordering or inserting items there shifts these
             // indices.
-            pmQueryEditor.LinksPersistInfo[0].Item.Enabled = user != null && user.CanCut;
-            pmQueryEditor.LinksPersistInfo[1].Item.Enabled = user != null && user.CanCopy;
-            pmQueryEditor.LinksPersistInfo[2].Item.Enabled = user != null && user.CanPaste;
-            pmQueryEditor.LinksPersistInfo[3].Item.Enabled = !QueryControl.IsEmpty;
+            pmQueryEditor.ItemLinks[0].Item.Enabled = user != null && user.CanCut;
+            pmQueryEditor.ItemLinks[1].Item.Enabled = user != null && user.CanCopy;
+            pmQueryEditor.ItemLinks[2].Item.Enabled = user != null && user.CanPaste;
+            pmQueryEditor.ItemLinks[3].Item.Enabled = !QueryControl.IsEmpty;
         }
 
         private void InitializePopupMenu()

@@ -374,7 +374,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		}
 
 		/// <summary>
-		/// The order in which items are added fixes the LinksPersistInfo indices used below: 0 is
+		/// The order in which items are added fixes the ItemLinks indices used below: 0 is
 		/// Insert Column, 1 Cut, 2 Copy and 3 Paste. BeginGroup draws a separator above Cut.
 		/// </summary>
 		private void CreatePopupMenu()
@@ -574,7 +574,7 @@ namespace Devart.SytaTor.Compare.Wizards
             _currentTable = null;
             _currentEditor = null;
 
-			Windows.Forms.XtraBars.DBarSubItem barSubItem = (Windows.Forms.XtraBars.DBarSubItem)_popupMenu.LinksPersistInfo[0].Item;
+			Windows.Forms.XtraBars.DBarSubItem barSubItem = (Windows.Forms.XtraBars.DBarSubItem)_popupMenu.ItemLinks[0].Item;
 			if (barSubItem.Enabled)
 				barSubItem.ItemLinks.Clear();
 		}
@@ -585,11 +585,11 @@ namespace Devart.SytaTor.Compare.Wizards
 		private void _popupMenu_BeforePopup(object sender, CancelEventArgs e)
 		{
 			IClipboardUser editor = _currentEditor as IClipboardUser;
-			_popupMenu.LinksPersistInfo[1].Item.Enabled = editor != null && editor.CanCut;
-			_popupMenu.LinksPersistInfo[2].Item.Enabled = editor != null && editor.CanCopy;
-			_popupMenu.LinksPersistInfo[3].Item.Enabled = editor != null && editor.CanPaste;
+			_popupMenu.ItemLinks[1].Item.Enabled = editor != null && editor.CanCut;
+			_popupMenu.ItemLinks[2].Item.Enabled = editor != null && editor.CanCopy;
+			_popupMenu.ItemLinks[3].Item.Enabled = editor != null && editor.CanPaste;
 
-			Windows.Forms.XtraBars.DBarSubItem barSubItem = (Windows.Forms.XtraBars.DBarSubItem)_popupMenu.LinksPersistInfo[0].Item;
+			Windows.Forms.XtraBars.DBarSubItem barSubItem = (Windows.Forms.XtraBars.DBarSubItem)_popupMenu.ItemLinks[0].Item;
 			// Insert Column is hidden for the read-only target in shared mode and for objects
 			// without columns.
 			barSubItem.Enabled = !_currentEditor.ReadOnly && _currentTable.Columns.Count > 0;
