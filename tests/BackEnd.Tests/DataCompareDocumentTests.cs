@@ -435,6 +435,29 @@ namespace BackEnd.Tests
 			Assert.Equal(new object[] { 2, "changed" }, ((DataView)((IListSource)different).GetList())[0].Row.ItemArray);
 		}
 
+		private sealed class SpaceEdit : CompareResultEdit
+		{
+			public void ReleaseSpace()
+			{
+				OnEditorKeyUp(new KeyEventArgs(Keys.Space));
+			}
+		}
+
+		/// <summary>
+		/// Space toggles a result's check box once, also with the mouse pointer resting on the box.
+		/// </summary>
+		[Fact]
+		public void SpaceTogglesTheResultBoxOnce()
+		{
+			using (SpaceEdit edit = new SpaceEdit())
+			{
+				edit.ViewInfo.MousePosition = new System.Drawing.Point(5, 5);
+				edit.ReleaseSpace();
+				edit.Toggle();
+				Assert.Equal(CheckState.Checked, edit.CheckState);
+			}
+		}
+
 		private sealed class Find : IFindReplaceParameters
 		{
 			public string Pattern { get; set; }

@@ -196,6 +196,7 @@ namespace Devart.SytaTor.Compare
             {
                 fromKeyboard = false;
                 base.Toggle();
+                return;
             }
             EditHitInfo hitInfo = ViewInfo.CalcHitInfo(ViewInfo.MousePosition);
             if (hitInfo.IsInEdit)
