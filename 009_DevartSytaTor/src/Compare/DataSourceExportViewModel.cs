@@ -871,11 +871,18 @@ public class DataSourceExportViewModel : ViewModelBase
     {
         var dirInfo = new DirectoryInfo(path);
 
-        // Only IOException from deleting subfolders is reported; errors from deleting top-level
-        // files propagate to the caller.
+        // Failures to delete top-level files or subfolders are reported and stop the deletion.
         foreach (var di in dirInfo.GetFiles())
         {
-            di.Delete();
+            try
+            {
+                di.Delete();
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                ServiceManager.Messages.ShowError(null, string.Format(SR.DirectoryOrFileNotDelete, di.FullName));
+                return false;
+            }
         }
         foreach (var di in dirInfo.GetDirectories())
         {
@@ -883,7 +890,7 @@ public class DataSourceExportViewModel : ViewModelBase
             {
                 di.Delete(true);
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 ServiceManager.Messages.ShowError(null, string.Format(SR.DirectoryOrFileNotDelete, di.FullName));
                 return false;
