@@ -250,6 +250,10 @@ namespace Devart.SytaTor.Compare.ObjectsFilter
 
 		private void lookUpEdit_FilterChanged(object sender, FilterChangedEventArgs e)
         {
+            if (filters == null)
+            {
+                return;
+            }
             FilterImagedValue filterImagedValue = (FilterImagedValue)cbTypeSelect.EditValue;
             FilterViewModel filterModel = filters.First(f => f.Name.Equals(filterImagedValue));
 
