@@ -381,7 +381,7 @@ namespace Devart.SytaTor.Compare
             }
 
             var stringRect = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-            if (e.Appearance.TextOptions.HAlignment == HorzAlignment.Near)
+            if (e.Appearance.TextOptions.HAlignment == HorzAlignment.Near || e.Appearance.TextOptions.HAlignment == HorzAlignment.Default)
             {
                 stringRect.Offset(offset, 0);
             }

@@ -287,7 +287,7 @@ namespace Devart.SytaTor.Compare
                 num += imageSize.Width;
             }
             Rectangle rectangle = new Rectangle(e.Bounds.Location, e.Bounds.Size);
-            if (e.Appearance.TextOptions.HAlignment == HorzAlignment.Near)
+            if (e.Appearance.TextOptions.HAlignment == HorzAlignment.Near || e.Appearance.TextOptions.HAlignment == HorzAlignment.Default)
             {
                 // Only near-aligned text is shifted right past the image; far-aligned text keeps
                 // its left edge and loses width on the right.
