@@ -981,14 +981,18 @@ namespace Devart.SytaTor.Compare.UI.DataComparison
         // Search walks the tab pages in a circle, starting after the page where the search began.
         // With 6 pages and a start of 2, it visits 3, 4, 5, 0, 1, and then returns null when it
         // gets back to 2.
-        searchTargetCount++;
-        if (searchTargetCount >= ItemCount)
-          searchTargetCount = 0;
-        if (searchTargetCount == startSearchTarget)
-          return null;
+        do
+        {
+          searchTargetCount++;
+          if (searchTargetCount >= ItemCount)
+            searchTargetCount = 0;
+          if (searchTargetCount == startSearchTarget)
+            return null;
+        }
+        while (!(tabControl.TabPages[searchTargetCount].Controls[0] is DataEditorGridControl));
 
         // Each page's first child control is taken as its grid. On the conflict page that child is
-        // the splitter, so the cast gives null for that page.
+        // the splitter, so that page is skipped.
         return tabControl.TabPages[searchTargetCount].Controls[0] as DataEditorGridControl;
       }
     }
