@@ -184,12 +184,11 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
             var warningsCache = ((IIssuesCacheProvider)_dbSynchronization.Warnings).IssuesCache;
             foreach (ResolvingTypeItem item in _WarnResolveItems)
             {
-                // Matches rows to warnings by object name; First throws if no resolvable warning
-                // has that name, and when names repeat every such row updates the first match.
-                var warn = resolvableWarnings.First(war => war.ObjectName == item.Name);
+                // Each row updates the warning it was created from, so several warnings of one
+                // object are each resolved and cached separately.
+                var warn = item.WarningObj;
                 var idd = item.ResolvingType.Id;
-                // Both the row's own warning and the looked-up warning get the new type, because
-                // they may be different objects.
+                // The row's warning gets the new type.
                 item.WarningObj.ResolveConfiguration.SetResolvingTypeById(idd);
                 warn.ResolveConfiguration.SetResolvingTypeById(idd);
 
