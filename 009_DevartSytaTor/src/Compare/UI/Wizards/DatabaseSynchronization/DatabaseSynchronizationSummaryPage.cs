@@ -320,7 +320,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
         {
             var result = new AppearanceObject(null)
                 {
-                    TextOptions = {Trimming = Trimming.Word, WordWrap = WordWrap.NoWrap, 
+                    TextOptions = {Trimming = Trimming.Word, WordWrap = WordWrap.Wrap, 
 					HAlignment = DevExpress.Utils.HorzAlignment.Near, VAlignment = VertAlignment.Top},
                     Options = {UseTextOptions = true},
                 };
