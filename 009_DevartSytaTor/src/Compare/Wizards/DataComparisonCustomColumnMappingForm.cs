@@ -406,6 +406,7 @@ namespace Devart.SytaTor.Compare.Wizards
                     key.Included = false;
                 else
                 {
+                    key.Included = null;
                     include.Enabled = false;
                     comp.Included = null;
                     sync.Included = null;
@@ -444,9 +445,10 @@ namespace Devart.SytaTor.Compare.Wizards
                 keyIncludeInfo.Included = null;
 
                 string reason;
-                // TryGetValue succeeding means the key is already present, so Add would throw
-                // ArgumentException here.
-                if (excludedByOptionsColumnsTemp != null && excludedByOptionsColumnsTemp.TryGetValue(source, out reason))
+                // The exclusion reason is restored from the working copy when it is not present.
+                if (excludedByOptionsColumnsTemp != null && !excludedByOptionsColumnsTemp.ContainsKey(source)
+                    && ((DataComparisonObject)comparisonObjectTemp).ExcludedByOptionsColumns != null
+                    && ((DataComparisonObject)comparisonObjectTemp).ExcludedByOptionsColumns.TryGetValue(source, out reason))
                     excludedByOptionsColumnsTemp.Add(source, reason);
             }
 
