@@ -201,7 +201,7 @@ namespace Devart.SytaTor.Compare.Wizards {
             mapData.SchemasMap[source][0].State = SchemaMappingObjectState.Manual;
             mapData.UnmappedSourceSchemas.Remove(source);
           }
-        } else {
+        } else if (target != CompareSR.OwnerNotSelected) {
           SchemaMappingObject obj = new SchemaMappingObject(source, target);
           obj.State = SchemaMappingObjectState.Manual;
           List<SchemaMappingObject> targetlist = new List<SchemaMappingObject>();
@@ -423,7 +423,7 @@ namespace Devart.SytaTor.Compare.Wizards {
     /// </summary>
     private void OnCustomRowFilter(object sender, RowFilterEventArgs e) {
       if (HideSystemSchemas) {
-        e.Visible = !IsSystemRow(gridView.GetRowHandle(e.ListSourceRow));
+        e.Visible = !(bool)gridView.GetListSourceRowCellValue(e.ListSourceRow, gridView.Columns[columnSystem]);
         e.Handled = !e.Visible;
       }
     }
