@@ -201,7 +201,10 @@ namespace Devart.SytaTor.Compare.Wizards
 
 			// The type list is set before the current type, so Database is chosen from the list
 			// that is already in place.
-			this.destinationChooseControl.SupportedTypes = this.SupportedTypes;
+			StorageTypes supportedTypes = this.SupportedTypes;
+			if (ServiceManager.IsServiceRegistered<IProjectService>() && this.IsProjectsSupported)
+				supportedTypes |= StorageTypes.Project;
+			this.destinationChooseControl.SupportedTypes = supportedTypes;
 			this.destinationChooseControl.StorageType = StorageTypes.Database;
 		}
 
