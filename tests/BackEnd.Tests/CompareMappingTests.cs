@@ -648,6 +648,37 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// Filter > Included on the schema mapping page lists only the tables the comparison includes: b, left out, is
+		/// hidden.
+		/// </summary>
+		[Fact]
+		public void SchemaMappingPageIncludedFilterHidesATableLeftOut()
+		{
+			if (ConnectionString == null)
+				return;
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnection connection = CreateDatabases();
+				try
+				{
+					List<string> shown = null;
+					FinishInDocument<SchemaComparisonObject, SchemaComparisonTableMappingPage>(shell, connection, container => container.Resolve<ISchemaComparison>(), ".scomp", page =>
+					{
+						((SchemaComparisonObject)page.GridView.GetDataRow(RowOf(page, "b"))[DatabaseComparisonMappingPage.ColumnInclude]).IncludeInComparison = false;
+						FindAll<ToolStrip>(page).SelectMany(t => t.Items.OfType<ToolStripMenuItem>()).SelectMany(i => i.DropDownItems.Cast<ToolStripItem>())
+							.First(i => i.Text == CompareRes.DatabaseComparisonMappingPage_biFilterIncluded_Caption).PerformClick();
+						shown = Enumerable.Range(0, page.GridView.RowCount).Select(r => (string)page.GridView.GetDataRow(r)[DatabaseComparisonMappingPage.ColumnObjectName]).ToList();
+					}, document => { });
+					Assert.Equal(new[] { "a" }, shown);
+				}
+				finally
+				{
+					DropDatabases(connection);
+				}
+			});
+		}
+
 		/// <summary>The rightmost column of the cell (its borders and focus frame left out) with a pixel other than its background; 0 if none.</summary>
 		private static int InkEnd(System.Drawing.Bitmap shot, System.Drawing.Rectangle cell)
 		{

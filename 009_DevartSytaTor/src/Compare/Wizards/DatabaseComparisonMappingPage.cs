@@ -355,10 +355,10 @@ namespace Devart.SytaTor.Compare.Wizards
 
     public void EndMapping()
     {
-      this.ProgressBar.Visible = true;
-      this.gridControl.Enabled = false;
+      this.ProgressBar.Visible = false;
+      this.gridControl.Enabled = true;
       UpdateButtons();
-      Wizard.SetButtonsState(WizardButtons.Finish, false);
+      Wizard.SetButtonsState(WizardButtons.Finish, true);
       DisplayNumberOfUnmappedObjects(0);
     }
 
@@ -816,6 +816,7 @@ namespace Devart.SytaTor.Compare.Wizards
         AppendBoolFilter(ColumnAutoMapped, MappingFilterState.AutoMapped, MappingFilterState.UserMapped, sb);
         AppendBoolFilter(ColumnValid, MappingFilterState.ValidMappings, MappingFilterState.InvalidMappings, sb);
         AppendBoolFilter(ColumnFullyMapped, MappingFilterState.FullyMapped, MappingFilterState.PartiallyMapped, sb);
+        AppendBoolFilter(ColumnCachedInclude, MappingFilterState.Included, MappingFilterState.Excluded, sb);
       }
       return sb.ToString();
     }
