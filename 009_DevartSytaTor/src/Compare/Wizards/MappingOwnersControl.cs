@@ -343,11 +343,11 @@ namespace Devart.SytaTor.Compare.Wizards
 
         private void LoadMapping()
         {
-            // Nothing is loaded while either side's schema list is missing. EndRefresh is then
-            // skipped too, so an overlay opened by BeginRefresh stays up until EndRefresh is
-            // called elsewhere.
+            // Nothing is loaded while either side's schema list is missing. An overlay opened by
+            // BeginRefresh is still closed before returning.
             if (schemaMapping.MappingData.SourceSchemas == null || schemaMapping.MappingData.TargetSchemas == null)
             {
+                EndRefresh();
                 return;
             }
             // Detaching the data source first keeps the grid from reacting to each row cleared and
