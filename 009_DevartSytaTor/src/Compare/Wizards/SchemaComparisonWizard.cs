@@ -549,9 +549,9 @@ namespace Devart.SytaTor.Compare.Wizards
             this.SchemaComparison.TargetProvider = memento.TargetProvider;
             this.SchemaComparison.Options = memento.Options;
 
-            // Assumes the memento has a mapper whenever mapping is done now; a memento taken
-            // before mapping has none.
-            if (this.SchemaComparison.Mapper.MappingDone)
+            // A memento taken before mapping has no mapper, so the mapping is copied back only
+            // when the memento holds one.
+            if (this.SchemaComparison.Mapper.MappingDone && memento.Mapper != null)
                 memento.Mapper.CopyTo(this.SchemaComparison.Mapper);
         }
 
