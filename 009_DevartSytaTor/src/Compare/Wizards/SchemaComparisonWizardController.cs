@@ -89,7 +89,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 !schemaComparison.Mapper.MappingDone ||
                 (schemaComparison.Describer != null && schemaComparison.Describer.Canceled))
             {
-                compareOperations |= CompareOperationType.Describe;
+                compareOperations |= CompareOperationType.Describe | CompareOperationType.UpdateMapping | CompareOperationType.Compare;
             }
 
             // Flags are only ever added here, never cleared, so a needed operation stays set even
