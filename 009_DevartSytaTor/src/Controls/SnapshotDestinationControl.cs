@@ -146,12 +146,15 @@ namespace Devart.SytaTor.Controls
 			{
 				if (form.ShowDialog() == DialogResult.OK)
 				{
-					// Setting EditValue to the path it already holds raises no change. IsValid is
-					// raised by hand so listeners still re-read the panel.
+					// Setting EditValue to the path it already holds raises no change. The file is
+					// reloaded and IsValid is raised by hand so listeners still re-read the panel.
 					if ((string)cbSnapshots.EditValue != form.DestinationPath)
 						cbSnapshots.EditValue = form.DestinationPath;
 					else
+					{
+						SetSnapshotInfo(false, false);
 						RaiseBindablePropertyChanged(DestinationProperty.IsValid);
+					}
 				}
 			}
 		}
