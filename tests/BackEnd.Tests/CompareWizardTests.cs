@@ -721,6 +721,32 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// Copy to Target with Source Control on the source side: the target becomes a Source Control side with the
+		/// source's server version.
+		/// </summary>
+		[Fact]
+		public void CopyingASourceControlSideCopiesItsServerVersion()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				ServiceManager.Container.RegisterInstance<IMessageService>(new YesMessages());
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId).Resolve<IComparisonService>().Container;
+				MySqlServerVersion mariaDb = MySqlServerVersion.KnownVersions.First(v => v.ServerType == MySqlServerType.MariaDB);
+				using (Form form = new Form { Width = 600, Height = 500 })
+				using (SourceTargetControl control = new SourceTargetControl(StorageTypes.Database | StorageTypes.SourceControl, container))
+				{
+					form.Controls.Add(control);
+					form.Show();
+					control.SourceStorageType = StorageTypes.SourceControl;
+					control.SourceDestination.SetProperty(DestinationProperty.ServerVersion, mariaDb);
+					Find<DevExpress.XtraEditors.SimpleButton>(control, "btCopySourceToTarget").PerformClick();
+					Assert.Equal(StorageTypes.SourceControl, control.TargetStorageType);
+					Assert.Equal(mariaDb, control.TargetDestination.GetProperty(DestinationProperty.ServerVersion));
+				}
+			});
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();

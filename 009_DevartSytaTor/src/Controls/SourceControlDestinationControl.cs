@@ -23,6 +23,7 @@ namespace Devart.SytaTor.Controls
 		private readonly List<string> revisions = new List<string>();
 		private SourceControlMetadataProvider metadataProvider;
 		private bool alwaysPrepare;
+		private string loadedRevisionId;
 
 		protected readonly DComboBoxEdit cbServerVersion = new DComboBoxEdit
 		{
@@ -328,11 +329,12 @@ namespace Devart.SytaTor.Controls
 			// reloads nor raises a change.
 			revisionId = string.Equals(revisionId, VersionControlSR.HeadRevisionComboboxItem, StringComparison.OrdinalIgnoreCase) ? null : revisionId;
 
-			if (string.Equals(MetadataProvider.RevisionId, revisionId, StringComparison.OrdinalIgnoreCase))
+			if (string.Equals(loadedRevisionId, revisionId, StringComparison.OrdinalIgnoreCase))
 			{
 				return;
 			}
 
+			loadedRevisionId = revisionId;
 			MetadataProvider.RevisionId = revisionId;
 			// Validation is the point where the schema is reloaded; the SelectedIndexChanged
 			// handler only records the revision, so scrolling through the list does not trigger a
@@ -433,6 +435,9 @@ namespace Devart.SytaTor.Controls
 
 				case DestinationProperty.DatabaseType:
 					return cbDefaultCollation.EditValue;
+
+				case DestinationProperty.DatabaseTypeVersion:
+					return cbServerVersion.EditValue;
 				
 				// AlwaysPrepareProps can be read and set, yet IsPropertySupported does not list
 				// it.
@@ -474,7 +479,7 @@ namespace Devart.SytaTor.Controls
 				case DestinationProperty.DatabaseTypeVersion:
 					// A null or empty version is ignored, so the current server version selection
 					// is kept.
-					if (!string.IsNullOrEmpty(value as string))
+					if (!string.IsNullOrEmpty(Convert.ToString(value)))
 					{
 						cbServerVersion.EditValue = value;
 					}
