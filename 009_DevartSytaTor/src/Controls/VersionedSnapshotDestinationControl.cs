@@ -177,13 +177,16 @@ namespace Devart.SytaTor.Controls
 		}
 
 		/// <summary>
-		/// The revision chosen in cbRevision is mirrored into cbSnapshot. It does not reach the
-		/// metadata provider here.
+		/// The revision chosen in cbRevision is mirrored into cbSnapshot, pushed to the metadata
+		/// provider and re-raised to listeners of this control.
 		/// </summary>
 		private void CbSnapshotName_BindablePropertyChanged(object sender, PropertyChangedEventArgs<DestinationProperty> e)
 		{
 			if (e.PropertyId == DestinationProperty.SnapshotName)
+			{
 				cbSnapshot.SetProperty(DestinationProperty.SnapshotName, cbRevision.GetProperty(DestinationProperty.SnapshotName));
+				UpdatePropertyInternal(e.PropertyId);
+			}
 		}
 
 		#endregion
