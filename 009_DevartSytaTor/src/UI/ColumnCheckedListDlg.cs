@@ -176,11 +176,11 @@ namespace UI
 			{
 				if(dragging)
 				{
-					// All columns are hidden first, so each checked item appended next gets the
+					// All listed columns are hidden first, so each checked item appended next gets the
 					// next visible index and the grid order follows the list order.
 					foreach(GridColumn column in View.Columns)
 					{
-						column.VisibleIndex = -1;
+						if(ChkColumns.Items.IndexOf(column) > -1) column.VisibleIndex = -1;
 					}
 					for(int i = 0; i < ChkColumns.Items.Count; i++)
 					{
