@@ -254,7 +254,7 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
   {
     if (User == null)
       throw new ArgumentException(@"Authentication is required.");
-    // The client is created once on first prompt and reused across sign-ins.
+    // The client is created once on first use and reused across sign-ins.
     copilotClient ??= CreateCopilotInstance();
 
     try
@@ -282,7 +282,8 @@ public abstract class CopilotModel : INotifyPropertyChanged, IDisposable
     if (welcomePageDisplayed)
       return false;
     welcomePageDisplayed = true;
-    // This relies on a prior CreatePromptAsync having created copilotClient.
+    // The client is created here if no prompt has created it yet.
+    copilotClient ??= CreateCopilotInstance();
     await copilotClient.DisplayWelcomePageAsync(User);
     return true;
   }
