@@ -84,6 +84,18 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ChatCreatedBeforeTheListIsReadIsListedOnce ()
+		{
+			using (var history = new DbCopilotStandaloneCallback(container))
+			{
+				history.OpenHistory();
+				CopilotSessionModel created = history.CreateSessionModell("Listed once");
+				sessions.Add(created.Id);
+				Assert.Single(history.Sessions, s => s.Id == created.Id);
+			}
+		}
+
+		[Fact]
 		public async Task QuestionNamingNoToolIsAnsweredWithoutToolCalls ()
 		{
 			using (TestCopilotModel model = await SignInAsync())

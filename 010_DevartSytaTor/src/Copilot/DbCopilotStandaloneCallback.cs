@@ -46,6 +46,7 @@ namespace Devart.SytaTor.Copilot
 
 		public CopilotSessionModel CreateSessionModell(string name = null)
 		{
+			var sessions = _sessions.Value;
 			// A null or empty name falls back to the default new chat name.
 			var session = _history.CreateChatSession(String.IsNullOrEmpty(name) ? CopilotSR.NewChatName : name);
 
