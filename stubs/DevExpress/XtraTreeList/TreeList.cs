@@ -153,6 +153,11 @@ namespace DevExpress.XtraTreeList
 			return node;
 		}
 
+		public void DeleteNode (TreeListNode node)
+		{
+			node.NativeNode.Remove();
+		}
+
 		public void ClearNodes ()
 		{
 			Nodes.Clear();

@@ -146,9 +146,13 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
         if (!item.IsContainer)
           return;
 
+        // Children already loaded; expand them as they are
+        if (args.Node.Nodes.Count > 0)
+          return;
+
         // Add stub node and expand the node to show expand button
-        if (args.Node.Nodes.Count == 0)
-          m_container.AppendNode(args.Node);
+        m_container.AppendNode(args.Node);
+        var stub = args.Node.Nodes[0];
 
         // The handler is async void, so the event returns before the load finishes; a DbException
         // rethrown here leaves the node collapsed and surfaces on the UI thread.
@@ -170,10 +174,13 @@ namespace Devart.SytaTor.Copilot.ViewModel.Attach
         }
         finally
         {
+          m_container.DeleteNode(stub);
           // Collapse and expand node to update view and
           // avoid empty space below the node
           m_container.Collapse(args.Node);
         }
+        if (args.Node.Nodes.Count > 0)
+          args.Node.Expanded = true;
       }
 
       /// <summary>
