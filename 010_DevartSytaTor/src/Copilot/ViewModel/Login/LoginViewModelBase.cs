@@ -49,7 +49,11 @@ namespace Devart.SytaTor.Copilot.ViewModel.Login
 		public virtual object ParentViewModel
 		{
 			get { return _parentViewModel; }
-			set { _parentViewModel = value; }
+			set
+			{
+				_parentViewModel = value;
+				OnParentViewModelChanged(value);
+			}
 		}
 
 		protected LicenseManagerModel LicenseManager => _container.Resolve<LicenseManagerModel>();
