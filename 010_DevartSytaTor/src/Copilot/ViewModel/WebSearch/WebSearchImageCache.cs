@@ -28,10 +28,8 @@ namespace Devart.SytaTor.Copilot.ViewModel.WebSearch
 				byte[] imageBytes = await response.Content.ReadAsByteArrayAsync();
 				// Image.FromStream can need its stream for the image's lifetime, and disposing the
 				// stream here may break later drawing.
-				using (var ms = new MemoryStream(imageBytes))
-				{
-					return Image.FromStream(ms);
-				}
+				var ms = new MemoryStream(imageBytes);
+				return Image.FromStream(ms);
 			}
 			catch
 			{
