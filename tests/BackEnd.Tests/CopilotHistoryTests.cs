@@ -75,6 +75,27 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void LockedFileIsLeftAsItIs ()
+		{
+			using (var history = new ChatHistoryLiteDb(DbPath))
+			{
+				history.Open();
+				history.SaveChatSession(history.CreateChatSession("Kept"));
+			}
+
+			using (new FileStream(DbPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			using (var history = new ChatHistoryLiteDb(DbPath))
+				Assert.NotEqual(ChatHistoryStatus.Repaired, history.Open());
+
+			Assert.DoesNotContain(Directory.GetFiles(dir), f => f.Contains("-corrupted"));
+			using (var history = new ChatHistoryLiteDb(DbPath))
+			{
+				Assert.Equal(ChatHistoryStatus.Valid, history.Open());
+				Assert.Equal(new[] { "Kept" }, history.ChatSessions.Select(s => s.Name));
+			}
+		}
+
+		[Fact]
 		public void CorruptFileIsSetAsideAndMadeAnew ()
 		{
 			File.WriteAllBytes(DbPath, Enumerable.Range(0, 20000).Select(i => (byte)(i * 7)).ToArray());

@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Copilot.History.LiteDB
 					var modifiedDate = d["ModifiedDate"].AsDateTime;
 					// Messages are sorted by CreatedAt, so their stored order does not matter.
 					var messages = needParseMsgs
-						? d["Messages"].AsArray.Select(m => mapper.Deserialize<HistoryMessage>(m)).OrderBy(m => m.CreatedAt)
+						? d["Messages"].AsArray.Select(m => mapper.Deserialize<HistoryMessage>(m)).OrderBy(m => m.CreatedAt).ToArray()
 						: Enumerable.Empty<HistoryMessage>();
 					// A stored "_type" is rewritten so the metadata always deserializes as
 					// HistorySessionMetadata, whatever type name was saved.
@@ -120,9 +120,9 @@ namespace Devart.SytaTor.Copilot.History.LiteDB
 				status = ValidateAfterException(e);
 			}
 
-			// Only a status other than Valid leads to a repair, including a locked or inaccessible
-			// file.
-			if (status != ChatHistoryStatus.Valid)
+			// Only a corrupted file leads to a repair; a locked or inaccessible file is left as it
+			// is.
+			if (status == ChatHistoryStatus.Corrupted)
 				status = TryRepair();
 
 			return status;
