@@ -137,8 +137,8 @@ namespace Devart.SytaTor.Data.MySql.DataGeneration
       ConvertMethod func;
       if (!_typeToConvertionMethapNotForMySqlToProvider.TryGetValue(key, out func) &&
           !_typeToConvertionMethapNotForMySqlToProvider.TryGetValue(columnType.Name, out func) &&
-          !_typeToConvertionMethapToProvider.TryGetValue(key, out func) && zeroFillFlag &&
-          !_typeToConvertionMethapToProvider.TryGetValue(columnType.Name, out func))
+          !_typeToConvertionMethapToProvider.TryGetValue(key, out func) && (!zeroFillFlag ||
+          !_typeToConvertionMethapToProvider.TryGetValue(columnType.Name, out func)))
       {
         result = null;
         return false;
