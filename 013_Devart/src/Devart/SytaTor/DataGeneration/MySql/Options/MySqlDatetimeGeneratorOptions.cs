@@ -118,7 +118,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 		{
 			get
 			{
-				return new DateTime(MinDate.Year, MinDate.Month, MinDate.Day, MinDate.Hour, MinDate.Minute, MinDate.Second, (int)MinFraction);
+				return new DateTime(MinDate.Year, MinDate.Month, MinDate.Day, MinTime.Hours, MinTime.Minutes, MinTime.Seconds, (int)MinFraction);
 			}
 			set
 			{
@@ -134,7 +134,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 		{
 			get
 			{
-				return new DateTime(MaxDate.Year, MaxDate.Month, MaxDate.Day, MaxDate.Hour, MaxDate.Minute, MaxDate.Second, (int)MaxFraction);
+				return new DateTime(MaxDate.Year, MaxDate.Month, MaxDate.Day, MaxTime.Hours, MaxTime.Minutes, MaxTime.Seconds, (int)MaxFraction);
 			}
 			set
 			{
@@ -165,7 +165,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 		/// </summary>
 		protected sealed override List<ValidationResult> GetValidateResults()
 		{
-			var result = base.GetValidateResults();
+			var result = base.GetValidateResults() ?? new List<ValidationResult>();
 			if (result != null && result.Count > 0)
 			{
 				return result;
