@@ -131,8 +131,8 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
             {
                 // The fraction becomes the millisecond part, so it must stay within 0 to 999 or
                 // the DateTime constructor throws.
-                return new DateTime(MinDate.Year, MinDate.Month, MinDate.Day, MinDate.Hour, MinDate.Minute,
-                    MinDate.Second, (int)MinFraction);
+                return new DateTime(MinDate.Year, MinDate.Month, MinDate.Day, MinTime.Hours, MinTime.Minutes,
+                    MinTime.Seconds, (int)MinFraction);
             }
             set
             {
@@ -151,8 +151,8 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
         {
             get
             {
-                return new DateTime(MaxDate.Year, MaxDate.Month, MaxDate.Day, MaxDate.Hour, MaxDate.Minute,
-                    MaxDate.Second, (int)MaxFraction);
+                return new DateTime(MaxDate.Year, MaxDate.Month, MaxDate.Day, MaxTime.Hours, MaxTime.Minutes,
+                    MaxTime.Seconds, (int)MaxFraction);
             }
             set
             {
@@ -178,6 +178,8 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 
             if (results != null && results.Count > 0)
                 return results;
+
+            results = results ?? new List<ValidationResult>();
 
             if (DateTimeRange == DateTimeRangeType.UserDefined)
             {
