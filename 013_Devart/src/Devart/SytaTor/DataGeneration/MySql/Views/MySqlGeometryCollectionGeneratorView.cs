@@ -195,7 +195,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Views
 			this.tlpLayoutPanel.Controls.Add(this.lbMax, 0, 2);
 			this.tlpLayoutPanel.Controls.Add(this.seMaxGeometryObjects, 1, 2);
 			this.tlpLayoutPanel.Controls.Add(this.lbGeometryObjects, 1, 0);
-			this.tlpLayoutPanel.Controls.Add(this.xtraTabControl, 3, 0);
+			this.tlpLayoutPanel.Controls.Add(this.xtraTabControl, 2, 0);
 			this.tlpLayoutPanel.Dock = DockStyle.Fill;
 			this.tlpLayoutPanel.Location = new Point(0, 0);
 			this.tlpLayoutPanel.Margin = new Padding(0);
