@@ -289,6 +289,15 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ASignedBigintsWeightedListTakesANegativeValue ()
+		{
+			MySqlWeightedListGeneratorSingleValuesOptions options = new MySqlWeightedListGeneratorSingleValuesOptions(Container());
+			options.Assign(new DgColumn("n", new DgColumnType("BIGINT")), NoNulls);
+			Devart.SytaTor.DataGeneration.Views.MySqlWeightedListOptionsViewModel model = new Devart.SytaTor.DataGeneration.Views.MySqlWeightedListOptionsViewModel(options, NoNulls);
+			Assert.Equal(-5L, model.ConvertValue(model.ColumnType, "-5"));
+		}
+
+		[Fact]
 		public void WeightedRangesGiveValuesWithinTheChosenRange ()
 		{
 			MySqlWeightedListGeneratorRangeValuesOptions options = new MySqlWeightedListGeneratorRangeValuesOptions(new DgColumn("n", new DgColumnType("INT")), NoNulls);

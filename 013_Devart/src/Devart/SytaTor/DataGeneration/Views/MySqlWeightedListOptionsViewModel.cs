@@ -47,9 +47,8 @@ namespace Devart.SytaTor.DataGeneration.Views
                     // Returns an int, which covers both the 24-bit and 32-bit signed ranges.
                     return 0;
                 case "BIGINT":
-                    // The signed branch yields int 0, not long, because of how the conditional
-                    // types its result.
-                    return _helper.IsUnsigned(columnType) ? (ulong) 0 : 0;
+                    // The signed branch yields long 0 and the unsigned branch yields ulong 0.
+                    return _helper.IsUnsigned(columnType) ? (object) (ulong) 0 : (long) 0;
                 case "FLOAT":
                     return 0f;
                 case "DOUBLE":
