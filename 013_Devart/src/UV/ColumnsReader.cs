@@ -42,7 +42,7 @@ if ((parentModel != null))
 tableFilter = (" AND c.table_name COLLATE utf8_bin = \'" + ((parentModel.Name ?? string.Empty).Replace("'", "''") + "\' "));
 }
 // {0} is the database name, {1} the optional table filter or an empty string.
-return string.Format(query, database, tableFilter);
+return string.Format(query, database.Replace("\\", "\\\\").Replace("'", "''"), tableFilter);
 }
 public override void Read(IDataReader reader)
 {

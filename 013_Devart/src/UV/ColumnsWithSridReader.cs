@@ -30,9 +30,9 @@ public ColumnsWithSridReader(DbObjectType parentType)
 }
 public override string GetQuery(string database)
 {
-// The join matches on schema and table only, so one table's columns can repeat once per geometry
-// row of that table; the sort order is still table name, then column name.
-string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable,\r\n  gc.SRID\r\nFROM information_schema.columns c\r\n  LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc\r\n    ON c.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#\r\n    AND c.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
+// The join matches on schema, table and column, so each column comes once; the sort order is
+// still table name, then column name.
+string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable,\r\n  gc.SRID\r\nFROM information_schema.columns c\r\n  LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc\r\n    ON c.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#\r\n    AND c.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#\r\n    AND c.COLUMN_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_GEOMETRY_COLUMN #if(collation)#COLLATE #collation# #endif#\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
 string tableFilter;
 tableFilter = string.Empty;
 if ((parentModel != null))
@@ -41,7 +41,7 @@ if ((parentModel != null))
 // case-sensitive match.
 tableFilter = (" AND c.table_name COLLATE utf8_bin = \'" + ((parentModel.Name ?? string.Empty).Replace("'", "''") + "\' "));
 }
-return string.Format(query, database, tableFilter);
+return string.Format(query, database.Replace("\\", "\\\\").Replace("'", "''"), tableFilter);
 }
 public override void Read(IDataReader reader)
 {

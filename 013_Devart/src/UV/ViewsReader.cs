@@ -30,7 +30,7 @@ if (!base.Context.ServerInfo.IsPropertySupported("SupportsInformationSchema"))
 {
 return string.Empty;
 }
-return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT v.table_name as name\r\nFROM information_schema.views AS v \r\nWHERE\r\n  table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'\r\nORDER BY\r\n  v.table_name #if(collation)#COLLATE #collation# #endif#;" , ServerInfo), database);
+return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT v.table_name as name\r\nFROM information_schema.views AS v \r\nWHERE\r\n  table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'\r\nORDER BY\r\n  v.table_name #if(collation)#COLLATE #collation# #endif#;" , ServerInfo), database.Replace("\\", "\\\\").Replace("'", "''"));
 }
 public override void Read(IDataReader reader)
 {

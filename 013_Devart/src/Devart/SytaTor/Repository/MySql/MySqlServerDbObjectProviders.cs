@@ -173,9 +173,9 @@ ORDER BY
         // columns are returned; without a parent, every column in the schema is returned.
         tableFilter = " AND c.table_name COLLATE utf8_bin = '" + EscapeLiteral(ParentModel.Name) + "' ";
       }
-      // {0} receives the database name unescaped, while {1} receives the escaped table filter or
+      // {0} receives the escaped database name, while {1} receives the escaped table filter or
       // an empty string.
-      return string.Format(query, database, tableFilter);
+      return string.Format(query, EscapeLiteral(database), tableFilter);
     }
 
     /// <summary>Reads data from the server</summary><param name="reader">reader</param>
@@ -212,6 +212,7 @@ FROM information_schema.columns c
   LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc
     ON c.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#
     AND c.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#
+    AND c.COLUMN_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_GEOMETRY_COLUMN #if(collation)#COLLATE #collation# #endif#
 WHERE
   c.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'{1}
 ORDER BY
@@ -221,7 +222,7 @@ ORDER BY
       if (ParentModel != null) {
         tableFilter = " AND c.table_name COLLATE utf8_bin = '" + EscapeLiteral(ParentModel.Name) + "' ";
       }
-      return string.Format(query, database, tableFilter);
+      return string.Format(query, EscapeLiteral(database), tableFilter);
     }
 
     /// <summary>Reads data from the server</summary><param name="reader">reader</param>
@@ -276,13 +277,17 @@ ORDER BY
       // An empty query is returned when information_schema is absent. AddViewsReader never adds
       // this reader in that case anyway.
       if (!Context.ServerInfo.IsPropertySupported("SupportsInformationSchema")) return string.Empty;
-// The database name goes into '{0}' unescaped, as in the tables query.
+// The database name goes into '{0}' escaped as a string literal.
 return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation( @"SELECT v.table_name as name
 FROM information_schema.views AS v 
 WHERE
   table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
 ORDER BY
-  v.table_name #if(collation)#COLLATE #collation# #endif#;", ServerInfo), database);
+  v.table_name #if(collation)#COLLATE #collation# #endif#;", ServerInfo), EscapeViewLiteral(database));
+  }
+
+  private static string EscapeViewLiteral(string value) {
+    return value == null ? null : value.Replace("\\", "\\\\").Replace("'", "''");
   }
   #endregion
   #region Read

@@ -18,9 +18,8 @@ namespace Devart.SytaTor.Repository.MySql {
   #region GetQuery
   /// <summary>Gets query</summary><param name="database">database - FROM {0}</param><returns>Query text</returns>
   public override string GetQuery(string database){
-// The database name is substituted into '{0}' without escaping, so a name containing a quote
-// changes the query. Servers without information_schema fall back to SHOW TABLE STATUS, which has
-// no ORDER BY or filtering.
+// The database name is substituted into '{0}' escaped as a string literal. Servers without
+// information_schema fall back to SHOW TABLE STATUS, which has no ORDER BY or filtering.
 return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(
 Context.ServerInfo.IsPropertySupported("SupportsInformationSchema")
 ? @"SELECT
@@ -31,7 +30,7 @@ WHERE
   AND t.create_options IS NOT NULL
 ORDER BY
   t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;"
-: @"SHOW TABLE STATUS FROM {0}", ServerInfo), database);
+: @"SHOW TABLE STATUS FROM {0}", ServerInfo), database.Replace("\\", "\\\\").Replace("'", "''"));
   }
   #endregion
   #region Read
