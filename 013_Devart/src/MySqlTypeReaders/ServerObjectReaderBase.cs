@@ -118,10 +118,10 @@ namespace MySqlTypeReaders
         result.Scale = nScale.Value;
       }
 
-      var nChracterMaximumLength = ReadColumn<Int32?>(table, "character_maximum_length");
+      var nChracterMaximumLength = ReadColumn<Int64?>(table, "character_maximum_length");
       if (nChracterMaximumLength != null)
       {
-        result.Length = nChracterMaximumLength.Value;
+        result.Length = (int)Math.Min(nChracterMaximumLength.Value, Int32.MaxValue);
       }
 
       return reference;
