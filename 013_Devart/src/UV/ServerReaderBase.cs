@@ -296,7 +296,7 @@ return ServerReaderBase.FindModel(collection, schema, parent, name, ref index, m
 private static void TraceNotFound(IDescribeModelCollection collection, string schema, string parent, string name, int index)
 {
 // The trace reads the model at the saved index only when index is inside the collection.
-Devart.Shell.Common.Tracer.WriteException(new KeyNotFoundException(string.Format("key: {0}.{1}, schema:{2} collection.Count: {3}, previous parent {4}" , parent, name, schema, collection?.Count, collection?.Get<int>(index)?.UID)));
+Devart.Shell.Common.Tracer.WriteException(new KeyNotFoundException(string.Format("key: {0}.{1}, schema:{2} collection.Count: {3}, previous parent {4}" , parent, name, schema, collection?.Count, ((collection != null) && (index >= 0) && (index < collection.Count)) ? (object)collection.Get<int>(index)?.UID : null)));
 }
 }
 }

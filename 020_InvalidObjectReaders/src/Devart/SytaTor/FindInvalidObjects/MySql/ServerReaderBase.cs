@@ -523,7 +523,7 @@ namespace Devart.SytaTor.FindInvalidObjects.MySql
             // count and item are read with the null-conditional operator.
             Tracer.WriteException(new KeyNotFoundException(string.Format(
                  "key: {0}.{1}, schema:{2} collection.Count: {3}, previous parent {4}",
-                 parentName, modelName, schemaName, collection?.Count, collection?.Get<int>(failedPosition)?.UID)));
+                 parentName, modelName, schemaName, collection?.Count, collection != null && failedPosition >= 0 && failedPosition < collection.Count ? (object)collection.Get<int>(failedPosition)?.UID : null)));
         }
         #endregion
     }
