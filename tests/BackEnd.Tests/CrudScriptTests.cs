@@ -214,16 +214,16 @@ namespace BackEnd.Tests
 					TableModel table = (TableModel)database.Members.GetMember(DbObjectType.Table, "products");
 
 					string[] scripts = new[] { "Insert", "Select", "Update", "Delete" }.Select(s => ServiceManager.Container.Resolve<IScriptBuilder>("CRUD." + s + "ScriptBuilder").Build(table)).ToArray();
-					// The reader gives the columns by name; each parameter has the column's full type. The auto-increment key is
+					// The reader gives the columns in the table's order; each parameter has the column's full type. The auto-increment key is
 					// the server's: the insert takes no value for it and returns the row it made by LAST_INSERT_ID().
-					Assert.Contains("(IN p_full_name varchar(60),\n     IN p_price decimal(10,2),\n     IN p_sku char(8))", scripts[0]);
+					Assert.Contains("(IN p_sku char(8),\n     IN p_full_name varchar(60),\n     IN p_price decimal(10,2))", scripts[0]);
 					foreach (string script in scripts)
 						QueryHelper.ExecuteNonQuery(support, Regex.Match(script, @"CREATE PROCEDURE.*?END(?=\$\$)", RegexOptions.Singleline).Value, "backend_crud");
 
-					Assert.Equal("Sea otter, large|12.34|ABCD-123", Call(support, "usp_products_Insert", "Sea otter, large", 12.34m, "ABCD-123"));
-					Assert.Equal("Sea otter, large|1|12.34|ABCD-123", Call(support, "usp_products_Select", 1));
-					Call(support, "usp_products_Update", "Sea otter", 1, 99.5m, "ABCD-999");
-					Assert.Equal("Sea otter|1|99.50|ABCD-999", Call(support, "usp_products_Select", 1));
+					Assert.Equal("ABCD-123|Sea otter, large|12.34", Call(support, "usp_products_Insert", "ABCD-123", "Sea otter, large", 12.34m));
+					Assert.Equal("1|ABCD-123|Sea otter, large|12.34", Call(support, "usp_products_Select", 1));
+					Call(support, "usp_products_Update", 1, "ABCD-999", "Sea otter", 99.5m);
+					Assert.Equal("1|ABCD-999|Sea otter|99.50", Call(support, "usp_products_Select", 1));
 					Call(support, "usp_products_Delete", 1);
 					Assert.Null(Call(support, "usp_products_Select", 1));
 				}

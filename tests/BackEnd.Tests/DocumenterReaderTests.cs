@@ -60,8 +60,8 @@ namespace BackEnd.Tests
 				new ServerModelReader(provider).Read(support, database, Database, container);
 				Assert.Equal(new[] { "customers", "log", "orders" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
 				IDbObjectModel orders = database.Members.GetMember(DbObjectType.Table, "orders");
-				Assert.Equal(new[] { "customer_id", "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Select(m => m.Name));
-				Assert.Equal(new[] { "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().Where(c => c.IsPrimary).Select(c => c.Name));
+				Assert.Equal(new[] { "order_id", "line", "customer_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Select(m => m.Name));
+				Assert.Equal(new[] { "order_id", "line" }, orders.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().Where(c => c.IsPrimary).Select(c => c.Name));
 				MySqlIndexModel primary = (MySqlIndexModel)orders.Members.GetMember(DbObjectType.Index, "PRIMARY");
 				Assert.True(primary.IsUnique);
 				Assert.Equal(new[] { "order_id", "line" }, primary.Columns.Select(c => c.Name));

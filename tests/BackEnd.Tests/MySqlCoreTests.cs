@@ -237,17 +237,16 @@ namespace BackEnd.Tests
 				IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
 				Assert.Equal(new[] { "items", "notes" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
 				ColumnModel[] columns = database.Members.GetMember(DbObjectType.Table, "items").Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().ToArray();
-				// information_schema gives the columns by name.
-				Assert.Equal(new[] { "id", "name", "price", "size" }, columns.Select(c => c.Name));
+				Assert.Equal(new[] { "id", "price", "size", "name" }, columns.Select(c => c.Name));
 				Assert.False(columns[0].Nullable);
-				Assert.True(columns[2].Nullable);
+				Assert.True(columns[1].Nullable);
 				MySqlDataTypeModel id = Assert.IsType<MySqlDataTypeModel>(columns[0].DataType.Object);
 				Assert.Equal("int", id.Name);
 				Assert.True(id.IsUnsigned);
-				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[2].DataType.Object;
+				MySqlDataTypeModel price = (MySqlDataTypeModel)columns[1].DataType.Object;
 				Assert.Equal(new int?[] { 6, 2 }, new[] { price.Precision, price.Scale });
-				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[3].DataType.Object).Values);
-				Assert.Equal(40, ((MySqlDataTypeModel)columns[1].DataType.Object).Length);
+				Assert.Equal(new[] { "S", "M's" }, ((MySqlDataTypeModel)columns[2].DataType.Object).Values);
+				Assert.Equal(40, ((MySqlDataTypeModel)columns[3].DataType.Object).Length);
 				IDbObjectModel view = database.Members.GetMember(DbObjectType.View, "cheap");
 				Assert.Equal(new[] { "id", "price" }, view.Members.Select(m => m.Name));
 			}

@@ -30,9 +30,9 @@ public ColumnsReader(DbObjectType parentType)
 }
 public override string GetQuery(string database)
 {
-// Rows come sorted by table name, then column name, so FindParent can resume its forward scan from
+// Rows come sorted by table name, then the column's position in its table, so FindParent can resume its forward scan from
 // the last match instead of starting over.
-string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
+string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable\r\nFROM information_schema.columns c\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.ordinal_position;" , ServerInfo);
 string tableFilter;
 tableFilter = string.Empty;
 if ((parentModel != null))

@@ -31,8 +31,8 @@ public ColumnsWithSridReader(DbObjectType parentType)
 public override string GetQuery(string database)
 {
 // The join matches on schema, table and column, so each column comes once; the sort order is
-// still table name, then column name.
-string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable,\r\n  gc.SRID\r\nFROM information_schema.columns c\r\n  LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc\r\n    ON c.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#\r\n    AND c.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#\r\n    AND c.COLUMN_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_GEOMETRY_COLUMN #if(collation)#COLLATE #collation# #endif#\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.column_name;" , ServerInfo);
+// still table name, then the column's position.
+string query = DescribingQueriesTweaker.EnsureCorrectDescribingCollation("SELECT\r\n  c.table_name,\r\n  c.column_name,\r\n  c.column_type,\r\n  c.is_nullable,\r\n  gc.SRID\r\nFROM information_schema.columns c\r\n  LEFT OUTER JOIN information_schema.GEOMETRY_COLUMNS gc\r\n    ON c.TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_SCHEMA #if(collation)#COLLATE #collation# #endif#\r\n    AND c.TABLE_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_TABLE_NAME #if(collation)#COLLATE #collation# #endif#\r\n    AND c.COLUMN_NAME #if(collation)#COLLATE #collation# #endif# = gc.F_GEOMETRY_COLUMN #if(collation)#COLLATE #collation# #endif#\r\nWHERE\r\n  c.table_schema #if(collation)#COLLATE #collation# #endif# = \'{0}\'{1}\r\nORDER BY\r\n  c.table_name #if(collation)#COLLATE #collation# #endif#\r\n, c.ordinal_position;" , ServerInfo);
 string tableFilter;
 tableFilter = string.Empty;
 if ((parentModel != null))

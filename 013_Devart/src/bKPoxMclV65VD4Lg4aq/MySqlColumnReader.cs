@@ -9,10 +9,10 @@ namespace bKPoxMclV65VD4Lg4aq
 	internal class MySqlColumnReader : ColumnsReaderBase
 	{
 		/// <summary>
-		/// Ordering by table then column name keeps each table's columns together and in a stable
-		/// order.
+		/// Ordering by table then ordinal position keeps each table's columns together and in their
+		/// defined order.
 		/// </summary>
-		private const string ColumnsQuery = "SELECT c.table_name\r\n, c.column_name\r\n, c.column_type\r\n, c.is_nullable\r\n, c.column_default\r\n, c.extra\r\n, c.column_comment\r\n  FROM information_schema.columns c\r\n  WHERE LOWER(c.table_schema) = LOWER('{0}') {1}\r\n  ORDER BY c.table_name, c.column_name;";
+		private const string ColumnsQuery = "SELECT c.table_name\r\n, c.column_name\r\n, c.column_type\r\n, c.is_nullable\r\n, c.column_default\r\n, c.extra\r\n, c.column_comment\r\n  FROM information_schema.columns c\r\n  WHERE LOWER(c.table_schema) = LOWER('{0}') {1}\r\n  ORDER BY c.table_name, c.ordinal_position;";
 
 		private const string TableFilter = " AND c.table_name = '{0}' ";
 
@@ -57,7 +57,7 @@ namespace bKPoxMclV65VD4Lg4aq
 			SetDataType(mySqlColumnModel, c.GetString(c.GetOrdinal("column_type")));
 			// information_schema reports nullability as the text "YES" or "NO".
 			mySqlColumnModel.Nullable = c.GetString(c.GetOrdinal("is_nullable")) == "YES";
-			mySqlColumnModel.DefaultValue = c.GetString(c.GetOrdinal("column_default"));
+			mySqlColumnModel.DefaultValue = c.IsDBNull(c.GetOrdinal("column_default")) ? null : c.GetString(c.GetOrdinal("column_default"));
 			ApplyExtraColumnInfo(mySqlColumnModel, c);
 			mySqlColumnModel.Description = c.GetString(c.GetOrdinal("column_comment"));
 			AttachToParent(mySqlColumnModel, parent);
