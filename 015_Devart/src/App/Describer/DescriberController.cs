@@ -19,6 +19,7 @@ namespace App.Describer {
       public Devart.SytaTor.Documenter.IDocModel Model;
       public App.ObjectRepository.ObjectRepositoryController Controller;
       public Devart.SytaTor.IDbObjectModel DbObject;
+      public Devart.SytaTor.Documenter.IDocModel Root;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -194,6 +195,7 @@ namespace App.Describer {
           controller = FindController(kvp.Key);
           foreach (Devart.SytaTor.Documenter.IDocModel model in kvp.Value) {
             models[modelIndex].Model = new Devart.SytaTor.Documenter.DocModel(model.ObjectType);
+            models[modelIndex].Root = model;
             ((Devart.SytaTor.Documenter.DocModel)model).CopyTo((Devart.SytaTor.Documenter.DocModel)models[modelIndex].Model);
 
             if (!IsDescribed(model)) {
@@ -254,17 +256,17 @@ namespace App.Describer {
       try {
         for (int count = 0; count < models.Length; count++) {
           progress.CancellationToken.ThrowIfCancellationRequested();
-          // Indexing rootModels with the position in models assumes both arrays are in the same
-          // order, which holds only when the server grouping kept the input order.
+          // Each entry keeps the root model it was copied from, so the order of models does not
+          // need to match rootModels.
           if (IsDescribed(models[count].Model)) {
             // CopyTo overwrites Included, so the user's selection is saved and put back.
-            bool flag = ((Devart.SytaTor.Documenter.DocModel)rootModels[count]).Included;
-            ((Devart.SytaTor.Documenter.DocModel)models[count].Model).CopyTo((Devart.SytaTor.Documenter.DocModel)rootModels[count]);
-            ((Devart.SytaTor.Documenter.DocModel)rootModels[count]).Included = flag;
+            bool flag = ((Devart.SytaTor.Documenter.DocModel)models[count].Root).Included;
+            ((Devart.SytaTor.Documenter.DocModel)models[count].Model).CopyTo((Devart.SytaTor.Documenter.DocModel)models[count].Root);
+            ((Devart.SytaTor.Documenter.DocModel)models[count].Root).Included = flag;
           }
 
-          Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyObjectsIncluded(rootModels[count], includedSection);
-          Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyPropertiesIncluded(rootModels[count].GetServer().Owner, models[count].Model, includedSection);
+          Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyObjectsIncluded(models[count].Root, includedSection);
+          Devart.SytaTor.Documenter.SectionToInclude.SectionToIncludeUtils.ApplyPropertiesIncluded(models[count].Root.GetServer().Owner, models[count].Model, includedSection);
         }
       }
       finally {
