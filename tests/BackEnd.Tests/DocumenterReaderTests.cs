@@ -187,6 +187,27 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A server load that fails on the database (the server is down) is over: the next load reads the server again rather
+		/// than failing as one already running.
+		/// </summary>
+		[Fact]
+		public void AServerLoadThatFailedOnTheDatabaseCanBeRunAgain ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			container.Register<ServerReaders.ServerReaderProvider, IServerReaderProvider>("DocumenterReaderProvider");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, "Server=127.0.0.1;Port=1;User Id=root;Password=root;Connection Timeout=2");
+			App.ObjectRepository.ObjectRepositoryController controller = new App.ObjectRepository.ObjectRepositoryController(container, connection.ConnectionSupport);
+			Exception first = Record.Exception(() => controller.LoadServerAsync(new Progress()).GetAwaiter().GetResult());
+			Assert.NotNull(first);
+
+			Exception second = Record.Exception(() => controller.LoadServerAsync(new Progress()).GetAwaiter().GetResult());
+			Assert.IsNotType<App.ObjectRepository.AlreadyRunningException>(second);
+		}
+
 		private class Progress : IProgress
 		{
 			public System.Threading.CancellationToken CancellationToken { get; set; }

@@ -82,24 +82,25 @@ namespace App.ObjectRepository
             }
 
             // This throws after the flag is set and outside the finally block, so activeRequests
-            // stays at 1. Later loads then fail as already running, and DescribeAsync keeps
-            // waiting.
+            // is cleared here before throwing.
             if (this.dataConnection.DataConnection == null)
             {
                 var invalidOperationException = new InvalidOperationException(
                     DocumenterSR.ErrorConnectionNotSpecified);
                 progress.SetMessage(invalidOperationException);
+                Interlocked.Exchange(ref this.activeRequests, 0);
                 throw invalidOperationException;
             }
 
             try
             {
-                // A failed fill also leaves activeRequests at 1, because the finally block below
-                // only covers the steps after the fill.
+                // The finally block below only covers the steps after the fill, so a failed fill
+                // clears activeRequests in the catch.
                 await this.serverRepository.FillAsync(progress);
             }
             catch (DbException exception)
             {
+                Interlocked.Exchange(ref this.activeRequests, 0);
                 ServiceManager.Messages?.ShowError(null, exception);
                 throw;
             }
