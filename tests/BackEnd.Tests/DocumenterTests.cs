@@ -169,6 +169,28 @@ namespace BackEnd.Tests
 			Assert.Contains("<font color=\"Black\">orders</font>", html);
 		}
 
+		/// <summary>
+		/// A code listing's generic types and methods are written as text: their angle brackets are encoded, not taken for tags.
+		/// </summary>
+		[Fact]
+		public void ACodeListingWritesItsGenericTypesAsText ()
+		{
+			TypeSignature type = new TypeSignature { TypeName = "class", Name = "Shop.Basket<T>" };
+			type.Methods.Add("System.Collections.Generic.List<System.Int32> Take<T>(T count)");
+			CodeSignatures signatures = new CodeSignatures();
+			signatures.TypeSignatureList.Add(type);
+			StringWriter writer = new StringWriter();
+
+			new CodeElements.CodeBlockBuilder { Text = signatures.ToString() }.Build(writer);
+
+			string html = writer.ToString();
+			Assert.Contains("Basket&lt;T&gt;", html);
+			Assert.Contains("List&lt;System", html);
+			Assert.Contains("Take&lt;T&gt;(", html);
+			Assert.DoesNotContain("<T>", html);
+			Assert.DoesNotContain("<System", html);
+		}
+
 		[Fact]
 		public void AnInvalidOutputPathEndsTheRunWithTheDocumenterError ()
 		{

@@ -10,7 +10,7 @@ namespace CodeElements
 {
 	/// <summary>
 	/// Renders a code listing as coloured HTML inside a panel, preceded by a copy button that
-	/// targets the ".codescript" element.
+	/// targets that listing's own ".codescript" element by id.
 	/// </summary>
 	internal class CodeBlockBuilder : IElementBuilder
 	{
@@ -25,14 +25,15 @@ namespace CodeElements
         {
             using (System.Web.UI.HtmlTextWriter htmlWriter = HtmlWriterHelper.CreateHtmlWriter(writer))
             {
+                string codeScriptId = "codescript-" + Guid.NewGuid().ToString("N");
                 HtmlWriterHelper.BeginTagWithClass(htmlWriter, "div", "zero-clipboard");
                 htmlWriter.Indent++;
                 htmlWriter.WriteBeginTag("span");
                 htmlWriter.WriteAttribute("class", "btn-clipboard btn-default panel-default");
                 htmlWriter.WriteAttribute("data-clipboard-action", "copy");
-                // Targets the class given to the listing div below; renaming either breaks the
+                // Targets the id given to the listing div below; renaming either breaks the
                 // copy button.
-                htmlWriter.WriteAttribute("data-clipboard-target", ".codescript");
+                htmlWriter.WriteAttribute("data-clipboard-target", "#" + codeScriptId);
                 htmlWriter.WriteAttribute("data-toggle", "tooltip");
                 htmlWriter.WriteAttribute("title", "Copy to clipboard");
                 htmlWriter.Write(HtmlTextWriter.TagRightChar);
@@ -40,7 +41,10 @@ namespace CodeElements
                 htmlWriter.WriteEndTag("span");
                 htmlWriter.Indent--;
                 htmlWriter.WriteEndTag("div");
-                HtmlWriterHelper.BeginTagWithClass(htmlWriter, "div", "codescript panel-default");
+                htmlWriter.WriteBeginTag("div");
+                htmlWriter.WriteAttribute("class", "codescript panel-default");
+                htmlWriter.WriteAttribute("id", codeScriptId);
+                htmlWriter.Write(HtmlTextWriter.TagRightChar);
                 htmlWriter.Indent++;
 
                 //format the code 
@@ -156,7 +160,7 @@ namespace CodeElements
 
             // Writes from the space through the '(' inclusive, so the name keeps its leading space
             // and the parenthesis is not written again.
-            writer.Write(function.Substring(indexReturnedTypeEnd, indexDeclerationEnd - indexReturnedTypeEnd + 1));
+            writer.WriteEncodedText(function.Substring(indexReturnedTypeEnd, indexDeclerationEnd - indexReturnedTypeEnd + 1));
 
             bool bFirst = true;
             // Takes the text between the first '(' after the name and the last ')'. "()" gives a
@@ -196,7 +200,7 @@ namespace CodeElements
             AppendAssemblyColouredString(writer, property.Substring(0, indexPropertyTypeEnd));
             int indexPropertyDeclerationEnd = property.IndexOf('{', indexPropertyTypeEnd);
 
-            writer.Write(property.Substring(indexPropertyTypeEnd, indexPropertyDeclerationEnd - indexPropertyTypeEnd));
+            writer.WriteEncodedText(property.Substring(indexPropertyTypeEnd, indexPropertyDeclerationEnd - indexPropertyTypeEnd));
             writer.Write(" { ");
             string str2 = property.Substring(indexPropertyDeclerationEnd);
             // "> 0" works because the substring starts with '{', so a match is never at index 0.
@@ -225,7 +229,7 @@ namespace CodeElements
             int index = 0;
             while (index < parts.Length - 1)
             {
-                writer.Write(parts[index++]);
+                writer.WriteEncodedText(parts[index++]);
                 writer.Write('.');
             }
 
@@ -248,7 +252,7 @@ namespace CodeElements
             // "Blue", and "#2B91AF" for funcColor.
             writer.AddAttribute("color", System.Drawing.ColorTranslator.ToHtml(color));
             writer.RenderBeginTag("font");
-            writer.Write(code);
+            writer.WriteEncodedText(code);
             writer.RenderEndTag();
         }
 
