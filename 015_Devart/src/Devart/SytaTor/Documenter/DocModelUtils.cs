@@ -86,8 +86,8 @@ namespace Devart.SytaTor.Documenter
                 {
                     AddDatabasesFromCollection(result, col);
                     // When a server entry is itself a collection its databases are taken and the
-                    // loop stops, so servers after it are not visited.
-                    break;
+                    // loop moves on to the next server.
+                    continue;
                 }
                 // Otherwise every collection member of the server counts as a database list.
                 foreach (var member in server.Members)
