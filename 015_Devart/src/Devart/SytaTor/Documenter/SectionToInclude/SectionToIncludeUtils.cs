@@ -218,6 +218,9 @@ namespace Devart.SytaTor.Documenter.SectionToInclude
 						var collection = documentModelProperty.Value as IList<IDocModel>;
 						docModel = collection?.FirstOrDefault(o => o.Name == uidPart.Item2);
 					}
+
+					if (docModel == null)
+						break;
 				}
 			}
 		}
@@ -374,7 +377,7 @@ namespace Devart.SytaTor.Documenter.SectionToInclude
 				var inc = prop as IIncludable;
 				if (inc != null)
 				    inc.Included = included;
-				else
+				else if (prop != null)
 					((IIncludable)prop.Value).Included = included;
 			}
 		}
