@@ -267,6 +267,7 @@ namespace cQHSEutsc0Rybq4RhOq
             // Clears earlier errors for this database by name before loading it again, so the
             // error list shows only this run's results.
             RemoveDatabaseErrors(model.Name);
+            bool completed = false;
             try
             {
                 // Progress is registered before the state changes to Loading. The finally block
@@ -279,6 +280,7 @@ namespace cQHSEutsc0Rybq4RhOq
                 await treeGenerationController.DescribeAsync(new IDocModel[] { model },
                     document.GetIncludedItems(), progress);
                 progress.CancellationToken.ThrowIfCancellationRequested();
+                completed = true;
             }
             catch (Exception)
             {
@@ -303,13 +305,14 @@ namespace cQHSEutsc0Rybq4RhOq
             {
                 if (progressPresenter != null)
                 {
-                    // Runs after success or failure. If progress still holds a running task for
-                    // this model, an OperationCanceledException is thrown from here and replaces
-                    // any exception already in flight.
-                    if (progressPresenter.HasRunningTask(model.Name))
+                    // Runs after success or failure. If progress holds a failed task for this
+                    // model, the error list is shown, and OperationCanceledException is thrown
+                    // after the progress and state are updated, only when no other exception is
+                    // in flight.
+                    bool failed = progressPresenter.HasRunningTask(model.Name);
+                    if (failed)
                     {
                         ActivateErrorListPanel();
-                        throw new OperationCanceledException();
                     }
 
                     progressPresenter.RemoveDocument(model);
@@ -319,6 +322,10 @@ namespace cQHSEutsc0Rybq4RhOq
                     if (progressPresenter.IsEmpty() && GetBusyState() == BusyState.Loading)
                     {
                         UpdateState(BusyState.Ready);
+                    }
+                    if (failed && completed)
+                    {
+                        throw new OperationCanceledException();
                     }
                 }
             }
@@ -471,10 +478,9 @@ namespace cQHSEutsc0Rybq4RhOq
                 }
                 catch (OperationCanceledException)
                 {
-                    // The Canceled state disables every action. The exception is rethrown from an
-                    // async void method.
+                    // The Canceled state disables every action. The exception is not rethrown, as
+                    // nothing awaits this async void method.
                     UpdateState(BusyState.Canceled);
-                    throw;
                 }
                 finally
                 {
@@ -902,9 +908,10 @@ namespace cQHSEutsc0Rybq4RhOq
                     textCache = new TextCache();
                 }
 
+                // With no connections, loading stops here; the finally block still sets the state.
                 if (document.Properties == null || document.Properties.Connections.Length == 0)
                 {
-                    throw new InvalidOperationException();
+                    return;
                 }
 
                 if (progressPresenter == null)
@@ -950,15 +957,14 @@ namespace cQHSEutsc0Rybq4RhOq
             finally
             {
                 // Chooses Ready only when the tree is enabled and a model exists, otherwise
-                // Finished. This also runs when no connections are set and the
-                // InvalidOperationException leaves this async void method.
+                // Finished. This also runs when no connections are set.
                 UpdateState(treeViewPresenter != null && treeViewPresenter.GetTreeEnabled() && document.Model != null
                     ? BusyState.Ready
                     : BusyState.Finished);
 
                 // The file name is built from the connections only when asked for and at least one
                 // connection exists.
-                if (setDocumentMoniker && document.Properties.Connections.Any())
+                if (setDocumentMoniker && document.Properties != null && document.Properties.Connections.Any())
                 {
                     document.UpdateFileName(GetMoniker(document.Properties.Connections));
                 }

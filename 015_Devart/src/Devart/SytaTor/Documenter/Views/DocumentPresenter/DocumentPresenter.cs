@@ -197,6 +197,7 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 			// the error line above is traced.
 			this.RemoveDatabaseErrors(model.Name);
 			Devart.SytaTor.Repository.IProgress progress = this.progressPresenter.geo(model);
+			bool completed = false;
 			try
 			{
 				try
@@ -214,6 +215,7 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 					// OperationCanceledException, so callers can tell a cancelled load from a
 					// finished one.
 					progress.CancellationToken.ThrowIfCancellationRequested();
+					completed = true;
 				}
 				catch (Exception)
 				{
@@ -237,13 +239,12 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 				if (this.progressPresenter != null)
 				{
 					// If errors were recorded for this model and it was not cancelled, the error
-					// list is shown and OperationCanceledException is thrown from finally. That
-					// exception replaces any exception already in flight, and the call after it is
-					// skipped.
-					if (!progress.CancellationToken.IsCancellationRequested && this.progressPresenter.zex(model))
+					// list is shown. OperationCanceledException is thrown only after the progress
+					// and state are updated, and only when no other exception is in flight.
+					bool hasErrors = !progress.CancellationToken.IsCancellationRequested && this.progressPresenter.zex(model);
+					if (hasErrors)
 					{
 						this.ShowErrorList();
-						throw new OperationCanceledException();
 					}
 					this.progressPresenter.aeE(model);
 					// The state goes back to Ready only if no other load changed it in the
@@ -251,6 +252,10 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 					if (this.progressPresenter.eeA() && this.CurrentState == LC.LoadingDatabase)
 					{
 						this.SetState(LC.Ready);
+					}
+					if (hasErrors && completed)
+					{
+						throw new OperationCanceledException();
 					}
 				}
 			}
@@ -400,17 +405,19 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 				catch (RepositoryException ex)
 				{
 					// A cancellation can arrive wrapped in a RepositoryException, so both paths
-					// move the view to Canceling before rethrowing.
+					// move the view to Canceling. Other failures go to the global exception handler.
 					if (ex.InnerException is OperationCanceledException)
 					{
 						this.SetState(LC.Canceling);
 					}
-					throw;
+					else
+					{
+						ServiceManager.HandleException(this, ex);
+					}
 				}
 				catch (OperationCanceledException)
 				{
 					this.SetState(LC.Canceling);
-					throw;
 				}
 			}
 			finally
@@ -712,12 +719,11 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 					{
 						this.textCache = new Devart.SytaTor.TextCache(ServiceManager.Shell.ProductInfo);
 					}
-					// When there are no connections, the InvalidOperationException is not caught
-					// here. The finally block still sets the state before the exception leaves
-					// this async void method.
+					// When there are no connections, loading stops here. The finally block still
+					// sets the state.
 					if (this.document.Properties == null || this.document.Properties.Connections.Length == 0)
 					{
-						throw new InvalidOperationException();
+						return;
 					}
 					if (this.progressPresenter == null)
 					{
@@ -755,7 +761,7 @@ namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 				// The state is Ready only if the tree reports content and a model exists;
 				// otherwise it is NoConnections. This is decided even after a failure.
 				this.SetState((this.treePresenter != null && this.treePresenter.T8j() && this.document.Model != null) ? LC.Ready : LC.NoConnections);
-				if (setDocumentMoniker && this.document.Properties.Connections.Any<IDataConnection>())
+				if (setDocumentMoniker && this.document.Properties != null && this.document.Properties.Connections.Any<IDataConnection>())
 				{
 					this.document.FBH(this.CreateDocumentName(this.document.Properties.Connections));
 				}
