@@ -86,7 +86,11 @@ namespace DocumentElementBuilders
 			{
 				if (description.Visible)
 				{
-					this.GetElementBuilder(description).Build(writer);
+					IElementBuilder descriptionBuilder = this.GetElementBuilder(description);
+					if (descriptionBuilder != null)
+					{
+						descriptionBuilder.Build(writer);
+					}
 				}
 			}
 			// This blank line is written even when there is no description.
