@@ -136,7 +136,11 @@ namespace DocumentLayout
             if (description != null && this.IsIncluded(description) && description.Visible)
             {
                // Builds into the raw writer, not into html, so the child sets its own indentation.
-               this.CreateMemberBuilder(description).Build(writer);
+               IElementBuilder descriptionBuilder = this.CreateMemberBuilder(description);
+               if (descriptionBuilder != null)
+               {
+                  descriptionBuilder.Build(writer);
+               }
             }
             html.WriteLine();
             // Model.Properties is only skipped as a whole when it is itself IIncludable and
