@@ -76,11 +76,18 @@ namespace DocumentModel
 
         public void Dispose()
         {
-            // The null check makes Dispose safe to call more than once. Only the description-save
-            // subscription is removed here.
+            // The null check makes Dispose safe to call more than once. The aggregator subscriptions
+            // and the browser and resolver handlers are removed here.
             if (_dataBinding != null)
             {
                 _documenter.GetPresenter().GetEventAggregator().GetEvent<ObjectViewModelEvent>().Unsubscribe(ViewModel_SaveDescriptionRequest);
+                _documenter.GetPresenter().GetEventAggregator().GetEvent<ObjectEvent>().Unsubscribe(_saveCommandRequest);
+                _resourceResolver.ResolveResource -= ResourceResolverOnResourceResolved;
+                var browser = _view.GetWebBrowser();
+                if (browser != null)
+                {
+                    browser.Recreated -= OnBrowserRecreated;
+                }
                 _view.GetWebBrowser()?.ClearEvents();
 
                 _dataBinding.Dispose();
