@@ -43,14 +43,16 @@ namespace DocumentListing
 
         /// <summary>
         /// Returns true when every item counts, otherwise only if at least one item is included.
-        /// Every item must be a DocModel here or the cast throws, and an empty list gives false.
+        /// Items that are not models are skipped, as they have no Included flag, and an empty list
+        /// gives false.
         /// </summary>
         public bool HasIncludedItems()
         {
             if (!GetOnlyIncluded()) { return true; }
             foreach (object obj in List)
             {
-                if (((DocModel)obj).Included) { return true; }
+                IDocModel model = obj as IDocModel;
+                if (model != null && ((IIncludable)model).Included) { return true; }
             }
             return false;
         }

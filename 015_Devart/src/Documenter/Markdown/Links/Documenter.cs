@@ -53,10 +53,10 @@ namespace Documenter.Markdown.Links
             }
 
             foreach (object item in List) {
-                // Items are cast straight to DocModel here, while Build uses a soft cast to
-                // IDocModel; an element that is not a DocModel throws here but would be written as
-                // plain text by Build.
-                if (((Devart.SytaTor.Documenter.DocModel)item).Included) {
+                // Items are soft cast to IDocModel as in Build; an element that is not a model is
+                // skipped here, since it has no Included flag.
+                Devart.SytaTor.Documenter.IDocModel model = item as Devart.SytaTor.Documenter.IDocModel;
+                if (model != null && ((Devart.SytaTor.Documenter.IIncludable)model).Included) {
                     return true;
                 }
             }
