@@ -21,10 +21,9 @@ namespace Documenter.Presentation
 		{
 			_urlResolver.SetBaseUrl("app://sytator");
 			_model = model;
-			// The constructor resolves the stored model value as given, whereas the setter strips
-			// it to a file name first, so a stored full path yields a different URL here than
-			// after setting the same path.
-			_titleImageUrl = _urlResolver.ResolveUrl(ResourceType.Ref, model.TitleImage);
+			// The constructor strips the stored model value to a file name, as the setter does,
+			// so a stored full path yields the same URL here as after setting the same path.
+			_titleImageUrl = _urlResolver.ResolveUrl(ResourceType.Ref, Path.GetFileName(model.TitleImage));
 			BrowseCommand = new BrowseImageCommand(this);
 			ClearCommand = new ClearImageCommand(this);
 		}
