@@ -193,9 +193,8 @@ namespace DocumenterConsole
 		}
 
 		/// <summary>
-		/// If a server node is itself a collection, its databases are added and the result returns
-		/// at once, so later servers are skipped. Otherwise each collection-valued member of every
-		/// server is scanned.
+		/// If a server node is itself a collection, its databases are added and the next server is
+		/// taken. Otherwise each collection-valued member of the server is scanned.
 		/// </summary>
 		private static global::Devart.SytaTor.Documenter.DocModel[] CollectDatabases(global::Devart.SytaTor.Documenter.DocModel docModel, bool includeAll)
 		{
@@ -213,7 +212,7 @@ namespace DocumenterConsole
 							result.Add(database);
 						}
 					}
-					return result.ToArray();
+					continue;
 				}
 				foreach (IProperty member in server.Members)
 				{
@@ -274,7 +273,7 @@ namespace DocumenterConsole
 							genOption.Remove(UidHelper.CreateUid(current2));
 						}
 					}
-					return result.ToArray();
+					continue;
 				}
 				foreach (IProperty current3 in current.Members)
 				{
