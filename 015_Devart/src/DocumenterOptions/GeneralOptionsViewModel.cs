@@ -53,6 +53,8 @@ namespace DocumenterOptions
         {
             _options.AppendTimestamp = _options.AppendTimestamp;
             _options.OpenAfterGeneration = _options.OpenAfterGeneration;
+            OnPropertyChanged("AppendTimestamp");
+            OnPropertyChanged("OpenAfterGeneration");
         }
     }
 }
