@@ -251,12 +251,14 @@ namespace EvoPdf
 		}
 
 		/// <summary>
-		/// The word's text at (x, y) on the page; a word of a link maps the link (href) to where it landed.
+		/// The word's text at (x, y) on the page; a word of a link maps the link (href) to where it landed
+		/// when the element's mapping options select links (a[href]).
 		/// </summary>
 		private static void Place(PdfPage page, HtmlToPdfElement element, HtmlWord word, float x, float y, float width, float size)
 		{
 			page.Runs.Add(new TextRun { Text = word.Text, X = x, Y = y, Size = size, Bold = word.Bold });
-			if (!string.IsNullOrEmpty(word.Href) && word.Text.Trim().Length > 0)
+			string[] selectors = element.HtmlElementsMappingOptions.HtmlElementSelectors;
+			if (!string.IsNullOrEmpty(word.Href) && word.Text.Trim().Length > 0 && selectors != null && Array.IndexOf(selectors, "a[href]") >= 0)
 			{
 				Dictionary<string, string> attributes = new Dictionary<string, string> { { "href", word.Href } };
 				element.HtmlElementsMappingOptions.HtmlElementsMappingResult.Add(new HtmlElementMapping(attributes, new[] { new PdfRectangle(page, new RectangleF(x, y, width, size * 1.35f)) }));

@@ -5,6 +5,8 @@ namespace EvoPdf
 {
 	public class HtmlElementsMappingOptions
 	{
+		public string[] HtmlElementSelectors { get; set; }
+
 		public List<HtmlElementMapping> HtmlElementsMappingResult { get; } = new List<HtmlElementMapping>();
 	}
 }

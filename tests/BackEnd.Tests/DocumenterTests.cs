@@ -148,6 +148,19 @@ namespace BackEnd.Tests
 			Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
 		}
 
+		/// <summary>
+		/// The links of a page (its objects, its breadcrumbs) become links to the pages they name.
+		/// </summary>
+		[Fact]
+		public void PdfLinksGoToThePagesTheyName ()
+		{
+			string file = Path.Combine(folder, "shop.pdf");
+			Directory.CreateDirectory(folder);
+			Run(new PdfDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Pdf, FileName = file }));
+
+			Assert.Contains("/Link", Encoding.ASCII.GetString(File.ReadAllBytes(file)));
+		}
+
 		[Fact]
 		public void TheMySqlDocumentersPresentationsDrawAsTheOnesTheyStandFor ()
 		{

@@ -67,7 +67,7 @@ namespace DocumenterPdfExport {
                     PathToResultFile = null;
                     return;
                 }
-                PathToResultFile = $"{Path.GetDirectoryName(options.FileName)}\\{Path.GetFileNameWithoutExtension(options.FileName)}{DateTime.Now.ToString("_yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture)}{Path.GetExtension(options.FileName)}";
+                PathToResultFile = Path.Combine(Path.GetDirectoryName(options.FileName), $"{Path.GetFileNameWithoutExtension(options.FileName)}{DateTime.Now.ToString("_yyyy-MM-dd_HH-mm-ss", CultureInfo.InvariantCulture)}{Path.GetExtension(options.FileName)}");
             }
         }
 
@@ -141,6 +141,16 @@ namespace DocumenterPdfExport {
                 DocWriter.RegisterUid(documentModel, string.Format("startpage.html"));
                 DocWriter.RegisterUid(generationModel, string.Format("startpage.html"));
 
+                // Generate footer
+                var footerGenerator = new FooterBuilder();
+                using (var streamWriter = File.CreateText(Path.Combine(_resultDirectory, "footer.html")))
+                {
+                    footerGenerator.Autor = generationModel.Author;
+                    footerGenerator.Copyright = generationModel.Copyright;
+                    footerGenerator.SetCreatedDate(DateTime.Now.ToString(generationModel.CreatedDateFormat));
+                    footerGenerator.WritePage(streamWriter, generationModel.Style, DocWriter);
+                }
+
                 var servers = documentModel.GetMemberValue<DocModelCollection>("Servers");
                 progress.CurrentValue = 0;
                 progress.StartValue = 0;
@@ -154,16 +164,6 @@ namespace DocumenterPdfExport {
                         WriteModel(sm, generationModel, progress);
                         DocumentationUtils.VisitIncludedModels(sm, generationModel, progress, WriteModel);
                     }
-                }
-
-                // Generate footer
-                var footerGenerator = new FooterBuilder();
-                using (var streamWriter = File.CreateText(Path.Combine(_resultDirectory, "footer.html")))
-                {
-                    footerGenerator.Autor = generationModel.Author;
-                    footerGenerator.Copyright = generationModel.Copyright;
-                    footerGenerator.SetCreatedDate(DateTime.Now.ToString(generationModel.CreatedDateFormat));
-                    footerGenerator.WritePage(streamWriter, generationModel.Style, DocWriter);
                 }
 
                 // Generate home page
@@ -378,6 +378,7 @@ namespace DocumenterPdfExport {
             htmlToItemPdfElement.AvoidHtmlElementsBreakSelectors = new string[] { "tr" };
             // Automatic bookmarks are off; bookmarks are built explicitly below, one per model.
             htmlToItemPdfElement.PdfBookmarkOptions.AutoBookmarksEnabled = false;
+            htmlToItemPdfElement.HtmlElementsMappingOptions.HtmlElementSelectors = new string[] { "a[href]" };
 
             // Create the PDF bookmark for this element that has as destination the new PDF page
             ExplicitDestination destination = new ExplicitDestination(pdfPage);
