@@ -187,6 +187,45 @@ namespace BackEnd.Tests
 			});
 		}
 
+		private sealed class Feedback : ControlBinding.IViewInitializer
+		{
+			public bool IsInitialized { get; private set; }
+
+			public void AttachTo(Control control)
+			{
+			}
+
+			public void Initialize()
+			{
+				IsInitialized = true;
+			}
+
+			public bool IsContentVisible()
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Cancel under a generation run that ended with an error, no document's metadata having been read before, clears
+		/// the progress list.
+		/// </summary>
+		[Fact]
+		public void CancelAfterAGenerationThatFailedClearsTheProgress()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				DocumenterProgress.DocumenterProgressPresenter progress = new DocumenterProgress.DocumenterProgressPresenter(new Feedback(), null);
+				Devart.SytaTor.Repository.IProgress run = progress.BeginDocumentation(new IDocModel[0]);
+				run.StartProgress("Generating");
+				run.SetMessage(new Exception("Access denied"));
+
+				progress.Cancel();
+
+				Assert.Empty(progress.DataSource);
+			});
+		}
+
 		[Fact]
 		public void GenerateDialogKeepsTheFormatPickedAndAsksBeforeReplacingAFolder()
 		{

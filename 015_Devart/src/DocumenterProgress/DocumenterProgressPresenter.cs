@@ -187,9 +187,13 @@ namespace DocumenterProgress
 				progressControl.CancelEnabled = false;
 				if (activeBundles.Count > 0)
 				{
-					// Tag holds the name of the shown document; it must be a key here or the
-					// indexer throws.
-					activeBundles[progressControl.Tag as string].CancelProgress();
+					// Tag holds the name of the last shown document; its bundle is cancelled only
+					// while it exists and its rows are on screen.
+					string shownKey = progressControl.Tag as string;
+					TaskProgress.TaskProgressReporter shownBundle;
+					if (shownKey != null && activeBundles.TryGetValue(shownKey, out shownBundle)
+						&& dataSource.Contains(shownBundle.GetTasks().FirstOrDefault()))
+						shownBundle.CancelProgress();
 				}
 				if (simpleProgress != null)
 				{
@@ -205,7 +209,8 @@ namespace DocumenterProgress
 			}
 			else if (HasRunningTask(progressControl.Tag as string))
 			{
-				activeBundles.Remove(progressControl.Tag as string);
+				if (progressControl.Tag is string)
+					activeBundles.Remove((string)progressControl.Tag);
 				progressControl.BeginUpdate();
 				try
 				{
