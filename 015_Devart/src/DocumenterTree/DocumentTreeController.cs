@@ -188,13 +188,18 @@ namespace DocumenterTree
         IDatabaseTreeBuilder builder = _iocContainer.Resolve<IDatabaseTreeBuilder>();
         // Looks the node up again by uid instead of using node, since LoadTree can replace tree
         // nodes while the load is pending.
-        newNode = _nodesCache[FindCachedNodeIndex(docModel)];
+        int cachedIndex = FindCachedNodeIndex(docModel);
+        if ( cachedIndex < 0 )
+        {
+          throw new OperationCanceledException();
+        }
+        newNode = _nodesCache[cachedIndex];
         builder.Build(newNode, docModel);
       }
       catch ( OperationCanceledException )
       {
         node.CancelWaiting();
-        throw;
+        return;
       }
       finally
       {
@@ -203,9 +208,12 @@ namespace DocumenterTree
         if ( _nodesCache.Count > 0 )
         {
           int nodeIndex = FindCachedNodeIndex(docModel);
-          if ( newNode == null )
-            newNode = _nodesCache[nodeIndex];
-          _nodesCache.RemoveAt(nodeIndex);
+          if ( nodeIndex >= 0 )
+          {
+            if ( newNode == null )
+              newNode = _nodesCache[nodeIndex];
+            _nodesCache.RemoveAt(nodeIndex);
+          }
         }
         node.EndWaiting();
       }
