@@ -48,9 +48,9 @@ namespace GenerationOptions2
     #region Equals
     public override bool Equals(object obj)
     {
-      // The cast throws for objects of another type.
-      SimpleFormatOptions options = (SimpleFormatOptions)obj;
-      return GetDefaultFlag() == options.GetDefaultFlag();
+      // Objects of another type are never equal.
+      SimpleFormatOptions options = obj as SimpleFormatOptions;
+      return options != null && GetDefaultFlag() == options.GetDefaultFlag();
     }
 
     #endregion
