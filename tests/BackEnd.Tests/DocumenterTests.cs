@@ -161,6 +161,55 @@ namespace BackEnd.Tests
 			Assert.Contains("/Link", Encoding.ASCII.GetString(File.ReadAllBytes(file)));
 		}
 
+		/// <summary>
+		/// The cover page's description keeps the paragraphs that follow a blank line.
+		/// </summary>
+		[Fact]
+		public void TheCoverPageKeepsEachParagraphOfItsDescription ()
+		{
+			DocModel root = Model();
+			root.GetPropertyValue<GenerationModel>("CoverPage").Description = "First paragraph\n\nSecond paragraph";
+			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("Second paragraph", AllText("html"));
+		}
+
+		/// <summary>
+		/// A column whose description holds no value gets an empty one in its table.
+		/// </summary>
+		[Fact]
+		public void AColumnWithNoDescriptionValueGetsAnEmptyOne ()
+		{
+			DocModel root = Model();
+			DocModel database = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+				.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single();
+			DocModel column = Column("total", "decimal");
+			column.AddMember(new IncludableProperty("Description", null, PresentationType.Text, "Description"));
+			Collection("Other tables", database, Object("Table", "orders", column));
+
+			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("total", AllText("html"));
+		}
+
+		/// <summary>
+		/// A columns table heads each cell its rows hold, whatever the presentation of the column's values.
+		/// </summary>
+		[Fact]
+		public void AColumnsTableHeadsEachCellItsRowsHold ()
+		{
+			DocModel root = Model();
+			DocModel database = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+				.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single();
+			DocModel column = Column("total", "decimal");
+			column.AddProperty(new IncludableProperty("Scale", 2, PresentationType.Text, "Scale"));
+			Collection("Other tables", database, Object("Table", "orders", column));
+
+			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("<th>Scale</th>", AllText("html"));
+		}
+
 		[Fact]
 		public void TheMySqlDocumentersPresentationsDrawAsTheOnesTheyStandFor ()
 		{

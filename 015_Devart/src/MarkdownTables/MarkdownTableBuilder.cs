@@ -90,14 +90,14 @@ namespace MarkdownTables
 
                 int indexColumn = 0;
 
-                // The header lists every visible property; value rows skip only the description
-                // member, which is appended as the last cell.
+                // The header lists every visible property but the description member, which, as in
+                // value rows, is appended as the last cell.
                 if (firstItem)
                 {
                     //fill in the table header with column names no spaces
                     foreach (IProperty p in properties)
                     {
-                        if (p.Visible)
+                        if (p.Visible && p != descriptionProperty)
                         {
                             AppendTableCell(writer, p.DisplayName, indexColumn++);
                         }

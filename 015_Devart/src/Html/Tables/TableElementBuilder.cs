@@ -132,7 +132,7 @@ namespace Html.Tables
 						int count = 0;
 						foreach (IProperty prop in props)
 						{
-							if (prop.Visible)
+							if (prop.Visible && !ReferenceEquals(prop, descProp))
 							{
 								WriteHeaderCell(w, prop.DisplayName);
 								count++;
@@ -182,7 +182,7 @@ namespace Html.Tables
 							// Tab indexes run 1, 2, 3, and so on across rows, in List order.
 							cell.SetTabIndex(counter++);
 
-							cell.Text = descProp.Value.ToString();
+							cell.Text = Convert.ToString(descProp.Value);
 							WriteElementCell(w, cell);
 						}
 						else
