@@ -27,8 +27,14 @@ namespace IN59HFijmljFRM8HtMd
         {
             // Splitting on '\n' keeps each line's own newline except the last, and a '\r' from
             // CRLF input stays at the line end. Null Text throws.
+            bool first = true;
             foreach (string each in this.Text.Split('\n'))
             {
+                if (!first)
+                {
+                    writer.Write('\n');
+                }
+                first = false;
                 writer.Write("> ");
                 writer.Write(each);
             }
