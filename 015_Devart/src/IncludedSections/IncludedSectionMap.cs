@@ -85,7 +85,12 @@ namespace IncludedSections
         /// </summary>
         public void Clear()
         {
-            sections.Clear();
+            lock (sections)
+            {
+                sections.Clear();
+            }
+
+            OnChanged();
         }
 
         /// <summary>
