@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using HtmlRendering;
 using Devart.SytaTor.Documenter;
@@ -98,15 +99,19 @@ namespace TextAreaElements
                     w.WriteAttribute("rows", GetRowCount().ToString());
                     w.WriteAttribute("id", Id);
                     // The placeholder attribute is written even when empty.
-                    w.WriteAttribute("placeholder", GetPlaceholder());
+                    w.WriteAttribute("placeholder", GetPlaceholder(), true);
                     // Clears the hint on focus and puts it back on blur; the placeholder text is
-                    // inserted into the script as is.
+                    // encoded as a script string literal.
                     if (!String.IsNullOrEmpty(GetPlaceholder()))
                     {
                         w.WriteAttribute("onfocus", "this.placeholder=''");
-                        w.WriteAttribute("onblur", String.Format("this.placeholder='{0}'", GetPlaceholder()));
+                        w.WriteAttribute("onblur", String.Format("this.placeholder='{0}'", HttpUtility.JavaScriptStringEncode(GetPlaceholder())), true);
                     }
                     w.Write('>');
+                    if (!String.IsNullOrEmpty(Text))
+                    {
+                        w.WriteEncodedText(Text);
+                    }
                     w.WriteEndTag("textarea");
                 }
                 else
@@ -114,16 +119,16 @@ namespace TextAreaElements
                     w.WriteBeginTag("span");
                     w.WriteAttribute("class", GetCssClass());
                     w.Write('>');
-                    // Throws if Text is null in read-only mode.
-                    using (var sr = new StringReader(Text))
+                    // A null Text renders an empty span in read-only mode.
+                    using (var sr = new StringReader(Text ?? String.Empty))
                     {
                         bool br = false;
-                        // Stops at the first empty line, so text after a blank line is not
-                        // rendered; for "a\nb\n\nc" only "a<br>b" is written.
+                        // Stops at the end of the text; blank lines are kept as breaks,
+                        // so "a\nb\n\nc" is written as "a<br>b<br><br>c".
                         while (true)
                         {
                             var line = sr.ReadLine();
-                            if (String.IsNullOrEmpty(line))
+                            if (line == null)
                             {
                                 break;
                             }
