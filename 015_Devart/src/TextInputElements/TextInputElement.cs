@@ -59,6 +59,10 @@ namespace TextInputElements
 					w.WriteBeginTag("input");
 					w.WriteAttribute("id", Id);
 					w.WriteAttribute("type", "text");
+					if (Text != null)
+					{
+						w.WriteAttribute("value", HttpUtility.HtmlAttributeEncode(Text));
+					}
 					// The input always carries form-control; a custom class is appended after it.
 					if (String.IsNullOrEmpty(GetCssClass()))
 					{
