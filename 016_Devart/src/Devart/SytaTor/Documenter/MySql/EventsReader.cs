@@ -26,6 +26,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			return string.Format(DescribingQueriesTweaker.EnsureCorrectDescribingCollation(@"SELECT e.event_name
 , e.execute_at
 , e.interval_value
+, e.interval_field
 , e.sql_mode
   FROM information_schema.events e
   WHERE e.event_schema #if(collation)#COLLATE #collation# #endif# = '{0}'
@@ -46,10 +47,17 @@ namespace Devart.SytaTor.Documenter.MySql
 			MySqlEventModel model = (MySqlEventModel)base.ParseModel(DbObjectType.Event, this.Context.NameConverter.Build(SchemaObjectNameFormat.ShortName, new string[] { this.parentModel.Name, eventName }), sqlMode);
 			Argument.VerifyNotNull(model, string.Format("Could not get a event model in the {0}.", "EventsReader"));
 
-			// GetString and GetDateTime throw on a database NULL; an event with no interval or no
-			// one-time execution time would fail here.
-			model.Interval = reader.GetString(reader.GetOrdinal("interval_value"));
-			model.ExecuteAt = reader.GetDateTime(reader.GetOrdinal("execute_at"));
+			// GetString and GetDateTime throw on a database NULL, so the interval and the
+			// one-time execution time are read only when present.
+			int intervalValueOrdinal = reader.GetOrdinal("interval_value");
+			if (!reader.IsDBNull(intervalValueOrdinal))
+			{
+				model.IntervalQuantity = reader.GetString(intervalValueOrdinal);
+				model.Interval = this.GetIntervalValue(reader.GetString(reader.GetOrdinal("interval_field"))).ToString();
+			}
+			int executeAtOrdinal = reader.GetOrdinal("execute_at");
+			if (!reader.IsDBNull(executeAtOrdinal))
+				model.ExecuteAt = reader.GetDateTime(executeAtOrdinal);
 			model.SqlMode = reader.GetString(reader.GetOrdinal("sql_mode"));
 
 
