@@ -23,12 +23,12 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
 
 		/// <summary>
 		/// Produces an empty template listing every property and member with null values, so the
-		/// layout can be shown without a database object. The kind is "Procedure" here, not
-		/// "Function", unlike the populated overload.
+		/// layout can be shown without a database object. The kind is "Function", matching
+		/// the populated overload.
 		/// </summary>
 		public IDocModel Build(IDocModel owner)
 		{
-			DocModel model = new DocModel("Procedure")
+			DocModel model = new DocModel("Function")
 			{
 				Owner = owner
 			};
