@@ -29,7 +29,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
         /// </summary>
         public IDocModel Build(IDocModel source)
         {
-            DocModel result = new DocModel("Procedure") { Owner = source };
+            DocModel result = new DocModel("Trigger") { Owner = source };
             result.AddProperty(new IncludableProperty("Definer", null, PresentationType.Text, MySqlDocumenterSR.PropertyNameDefiner));
             result.AddProperty(new IncludableProperty("SqlMode", null, PresentationType.Text, MySqlDocumenterSR.PropertyNameSqlMode));
             result.AddProperty(new IncludableProperty("Event", null, PresentationType.Text, MySqlDocumenterSR.PropertyNameEvent));
