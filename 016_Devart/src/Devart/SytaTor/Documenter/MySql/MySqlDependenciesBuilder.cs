@@ -113,7 +113,7 @@ namespace Devart.SytaTor.Documenter.MySql
         {
             // Drops a package dependency whose object name equals the owner of the dependency
             // target, hiding links between a package and its own parts.
-            if (base.ValidateDependency(identifier, dependencyIdentifier, dependency, dbObjects) && identifier.ObjectType == "Package" && dependency.DbObject.Name == dependency.DependsOn.Owner)
+            if (!base.ValidateDependency(identifier, dependencyIdentifier, dependency, dbObjects) || (identifier.ObjectType == "Package" && dependency.DbObject.Name == dependency.DependsOn.Owner))
             {
                 return false;
             }
