@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Devart.SytaTor.DbObjectModels.MySql;
@@ -27,7 +28,7 @@ namespace Devart.SytaTor.Documenter.MySql
 				// Lazy creation without locking; each reader instance is expected to be used from
 				// one thread.
 				if (systemPrivilegesDictionary == null)
-					systemPrivilegesDictionary = new Dictionary<string, string>(32)
+					systemPrivilegesDictionary = new Dictionary<string, string>(32, StringComparer.OrdinalIgnoreCase)
 					{
 						{ "Select_priv", "SELECT" },
 						{ "Insert_priv", "INSERT" },
@@ -77,8 +78,8 @@ namespace Devart.SytaTor.Documenter.MySql
 				string columnName = reader.GetName(i);
 
 				string privilege;
-				// Key lookup is case sensitive, so the column names must match the dictionary keys
-				// exactly, for example Create_Role_priv.
+				// Key lookup ignores case, so the column names need not match the dictionary keys
+				// exactly, for example Create_role_priv.
 				if (SystemPrivilegesDictionary.TryGetValue(columnName, out privilege) && reader.GetChar(i) == 'Y')
 					model.AddSystemPrivilege(privilege);
 			}
