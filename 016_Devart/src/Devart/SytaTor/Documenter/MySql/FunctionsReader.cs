@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Documenter.MySql
 			// Each of these columns must be non-null in every returned row, otherwise GetString or
 			// GetDateTime throws.
 			model.SqlAccess = reader.GetString(reader.GetOrdinal("sql_data_access"));
-			model.Language = reader.GetString(reader.GetOrdinal("external_language"));
+			model.Language = reader.IsDBNull(reader.GetOrdinal("external_language")) ? null : reader.GetString(reader.GetOrdinal("external_language"));
 			model.CreateDate = reader.GetDateTime(reader.GetOrdinal("created"));
 			model.ModifyDate = reader.GetDateTime(reader.GetOrdinal("last_altered"));
 			model.SqlMode = sqlMode;

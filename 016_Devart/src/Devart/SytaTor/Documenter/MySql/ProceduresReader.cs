@@ -46,9 +46,9 @@ ORDER BY
 			MySqlProcedureModel model = (MySqlProcedureModel)base.ParseModel(DbObjectType.Procedure, this.Context.NameConverter.Build(SchemaObjectNameFormat.ShortName, new string[] { this.parentModel.Name, procedureName }), sqlMode);
 			Argument.VerifyNotNull(model, string.Format("Could not get a procedure model in the {0}.", "ProceduresReader"));
 
-			// These columns must be non-null in every row, otherwise the typed getters throw.
+			// These columns, apart from external_language, must be non-null in every row, otherwise the typed getters throw.
 			model.SqlAccess = reader.GetString(reader.GetOrdinal("sql_data_access"));
-			model.Language = reader.GetString(reader.GetOrdinal("external_language"));
+			model.Language = reader.IsDBNull(reader.GetOrdinal("external_language")) ? null : reader.GetString(reader.GetOrdinal("external_language"));
 			model.CreateDate = reader.GetDateTime(reader.GetOrdinal("created"));
 			model.ModifyDate = reader.GetDateTime(reader.GetOrdinal("last_altered"));
 			model.SqlMode = sqlMode;
