@@ -32,8 +32,12 @@ namespace MySql5.Core.Scripting.Readers {
             // server used.
             MySqlSequenceModel sequence = ((MySqlSequenceModel)(this.GetSchemaMember(DbObjectType.Sequence, this.Context.NameConverter.Build(SchemaObjectNameFormat.WithoutQuotes, this.m_catalogModel.Name, sequenceName), sqlMode)));
             Argument.VerifyNotNull(sequence, string.Format("Could not get a sequence model in the {0}.", "SequenceReader"));
-            sequence.CreateDate = reader.GetDateTime(reader.GetOrdinal("create_time"));
-            sequence.ModifyDate = reader.GetDateTime(reader.GetOrdinal("update_time"));
+            if ((!reader.IsDBNull(reader.GetOrdinal("create_time")))) {
+                sequence.CreateDate = reader.GetDateTime(reader.GetOrdinal("create_time"));
+            }
+            if ((!reader.IsDBNull(reader.GetOrdinal("update_time")))) {
+                sequence.ModifyDate = reader.GetDateTime(reader.GetOrdinal("update_time"));
+            }
             // A missing comment becomes an empty string, so later consumers never see null here.
             if ((sequence.Comment == null)) {
                 sequence.Comment = string.Empty;
