@@ -32,13 +32,13 @@ namespace MySql5.Core.Scripting.Readers {
             string sqlMode = reader.GetString(reader.GetOrdinal("SQL_MODE"));
             MySqlTriggerModel trigger = ((MySqlTriggerModel)(this.GetSchemaMember(DbObjectType.Trigger, this.Context.NameConverter.Build(SchemaObjectNameFormat.WithoutQuotes, this.m_catalogModel.Name, triggerName), sqlMode)));
             Argument.VerifyNotNull(trigger, string.Format("Could not get a trigger model in the {0}.", "TriggersReader"));
-            string precedesTriggerName = reader.GetString(reader.GetOrdinal("precedes_trigger_name"));
+            string precedesTriggerName = reader.IsDBNull(reader.GetOrdinal("precedes_trigger_name")) ? null : reader.GetString(reader.GetOrdinal("precedes_trigger_name"));
             // The first and last triggers have no neighbour on one side, which gives an empty or
             // null name, so no reference is created for that side.
             if (!string.IsNullOrEmpty(precedesTriggerName)) {
                 trigger.Precedes = this.GatherReference(precedesTriggerName, DbObjectType.Trigger, DbObjectReferenceType.SimpleReferenced);
             }
-            string followsTriggerName = reader.GetString(reader.GetOrdinal("follows_trigger_name"));
+            string followsTriggerName = reader.IsDBNull(reader.GetOrdinal("follows_trigger_name")) ? null : reader.GetString(reader.GetOrdinal("follows_trigger_name"));
             if (!string.IsNullOrEmpty(followsTriggerName)) {
                 trigger.Follows = this.GatherReference(followsTriggerName, DbObjectType.Trigger, DbObjectReferenceType.SimpleReferenced);
             }
