@@ -149,7 +149,7 @@ ORDER BY
 
 			ReadDataType(column, reader);
 
-			column.Collation = reader.GetString(reader.GetOrdinal("COLLATION_NAME"));
+			column.Collation = reader.IsDBNull(reader.GetOrdinal("COLLATION_NAME")) ? null : reader.GetString(reader.GetOrdinal("COLLATION_NAME"));
 			column.Nullable = reader.GetString(reader.GetOrdinal("is_nullable")) == "YES";
 			// Must run after Nullable is set, because a missing default turns into NULL only for
 			// nullable columns.

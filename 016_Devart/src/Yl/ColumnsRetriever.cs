@@ -48,7 +48,7 @@ namespace Yl
 
 			// The collation goes through the server's "Utf8Collation" mapping before use, and the
 			// character set is derived from that result.
-			dataType.Collate = (string)Context.ServerInfo.GetProperty("Utf8Collation", reader.GetString(reader.GetOrdinal("COLLATION_NAME")));
+			dataType.Collate = (string)Context.ServerInfo.GetProperty("Utf8Collation", reader.IsDBNull(reader.GetOrdinal("COLLATION_NAME")) ? null : reader.GetString(reader.GetOrdinal("COLLATION_NAME")));
 
 			if (!string.IsNullOrEmpty(dataType.Collate))
 			{
@@ -57,7 +57,7 @@ namespace Yl
 
 			// A collation ending in "_bin" marks the type binary; flags already set are kept
 			// because of the OR.
-			dataType.IsBinary |= dataType.Collate.EndsWith("_bin", StringComparison.OrdinalIgnoreCase);
+			dataType.IsBinary |= dataType.Collate != null && dataType.Collate.EndsWith("_bin", StringComparison.OrdinalIgnoreCase);
 		}
 
 		protected bool IsCharacterType(string typeName)
