@@ -33,8 +33,10 @@ namespace Yl
                 sequenceName
             }), sqlMode);
             Argument.VerifyNotNull(sequence, string.Format("Could not get a sequence model in the {0}.", (object)"SequenceReader"));
-            sequence.CreateDate = reader.GetDateTime(reader.GetOrdinal("create_time"));
-            sequence.ModifyDate = reader.GetDateTime(reader.GetOrdinal("update_time"));
+            if (!reader.IsDBNull(reader.GetOrdinal("create_time")))
+                sequence.CreateDate = reader.GetDateTime(reader.GetOrdinal("create_time"));
+            if (!reader.IsDBNull(reader.GetOrdinal("update_time")))
+                sequence.ModifyDate = reader.GetDateTime(reader.GetOrdinal("update_time"));
             // A null comment becomes an empty string, so later code can treat the comment as
             // always present.
             if (((MySqlSchemaObjectModel)(object)sequence).Comment == null)
