@@ -36,7 +36,7 @@ namespace Yl
                 triggerName
             }), sqlMode);
             Argument.VerifyNotNull(trigger, string.Format("Could not get a trigger model in the {0}.", (object)"TriggersReader"));
-            string precedesName = reader.GetString(reader.GetOrdinal("precedes_trigger_name"));
+            string precedesName = reader.IsDBNull(reader.GetOrdinal("precedes_trigger_name")) ? null : reader.GetString(reader.GetOrdinal("precedes_trigger_name"));
             // A trigger at either end of the firing order has no neighbour on that side, so no
             // reference is set.
             if (!string.IsNullOrEmpty(precedesName))
@@ -44,7 +44,7 @@ namespace Yl
                 trigger.Precedes = Kt(precedesName, DbObjectType.Trigger, DbObjectReferenceType.Unknown);
             }
 
-            string followsName = reader.GetString(reader.GetOrdinal("follows_trigger_name"));
+            string followsName = reader.IsDBNull(reader.GetOrdinal("follows_trigger_name")) ? null : reader.GetString(reader.GetOrdinal("follows_trigger_name"));
             if (!string.IsNullOrEmpty(followsName))
             {
                 trigger.Follows = Kt(followsName, DbObjectType.Trigger, DbObjectReferenceType.Unknown);
