@@ -122,7 +122,7 @@ namespace c3Kb
                 else
                     model.ExpireMode = ExpireMode.Now;
             }
-            if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportAccountLocking"))
+            if (((IPropertyProvider)Context.ServerInfo).IsPropertySupported("SupportAccountLocking") && c.HasColumn("account_locked"))
                 model.AccountLock = c.GetBoolean(c.GetOrdinal("account_locked"));
             // HasColumn is also checked, since the SupportAccountLocking branch can be chosen
             // while the default_role column is absent.
