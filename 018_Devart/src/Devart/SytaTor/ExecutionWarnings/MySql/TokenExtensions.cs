@@ -111,9 +111,9 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
 
         public static bool HasCategory(this IToken token)
         {
-            // The upper bound is inclusive, so a type equal to the table count passes this check
-            // although indexing at that value would be out of range.
-            return token.Type >= 0 && token.Type <= MySqlTokens.Categories.Count();
+            // The upper bound is exclusive, so every type that passes this check is a valid index
+            // into the category table.
+            return token.Type >= 0 && token.Type < MySqlTokens.Categories.Count();
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
 
         public static bool BelongTo(this IToken token, TokenCategory category)
         {
-            if (token.Type > MySqlTokens.Categories.Count() || token.Type < 0) return false;
+            if (token.Type >= MySqlTokens.Categories.Count() || token.Type < 0) return false;
             // All flags of the requested category must be set; a partial overlap returns false.
             return (token.GetCategoty() & category) == category;
         }
