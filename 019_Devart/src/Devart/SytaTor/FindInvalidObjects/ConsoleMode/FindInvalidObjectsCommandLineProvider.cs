@@ -432,7 +432,8 @@ namespace Devart.SytaTor.FindInvalidObjects.ConsoleMode
 		private void CheckForUnknownDatabase()
 		{
 			var databases = Container.Resolve<IFindInvalidObjectConnectionProvider>().GetDatabases(ConnectionSupport);
-			var unknownDatabases = _databases.Except(databases);
+			var comparer = ConnectionSupport.ServerInformation.IsDatabaseNameCaseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase;
+			var unknownDatabases = _databases.Except(databases, comparer);
 
 			foreach (var db in unknownDatabases)
 			{
