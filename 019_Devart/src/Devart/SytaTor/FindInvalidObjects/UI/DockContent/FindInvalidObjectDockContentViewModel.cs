@@ -166,6 +166,9 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             {
                 if (disposing)
                 {
+                    ServiceManager.Events.GetEvent<InvalidObjectsRequestedEvent>().Unsubscribe(OnObjectsExplorerSelectionChanged);
+                    ResultViewModel.OnNavigateToExplorer -= ResultViewModel_OnNavigateToExplorer;
+                    ResultViewModel.PropertyChanged -= ResultViewModel_PropertyChanged;
                     Parameters.Dispose();
                     _strategies.Dispose();
                 }
