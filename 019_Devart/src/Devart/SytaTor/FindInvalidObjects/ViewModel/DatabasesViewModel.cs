@@ -20,6 +20,8 @@ namespace Devart.SytaTor.FindInvalidObjects.ViewModel
 		{
 			_parameters = parameters;
 			_parameters.PropertyChanged += parameters_PropertyChanged;
+			((IDataSource)_parameters.Databases).StateChanged += Databases_StateChanged;
+			((IDataSource)_parameters.Databases).StructureChanged += Databases_StateChanged;
 		}
 
 		public void Dispose()
@@ -27,8 +29,8 @@ namespace Devart.SytaTor.FindInvalidObjects.ViewModel
 			_parameters.PropertyChanged -= parameters_PropertyChanged;
 			// Handlers attached to a Databases instance in parameters_PropertyChanged are detached
 			// here as well, along with the Parameters handler.
-			Databases.StateChanged -= Databases_StateChanged;
-			Databases.StructureChanged -= Databases_StateChanged;
+			((IDataSource)_parameters.Databases).StateChanged -= Databases_StateChanged;
+			((IDataSource)_parameters.Databases).StructureChanged -= Databases_StateChanged;
 		}
 
 		public string DatabasesText
