@@ -20,6 +20,7 @@ namespace Devart.SytaTor.FindInvalidObjects.ViewModel
         {
             this.parameters = parameters;
             this.parameters.PropertyChanged += this.OnParametersPropertyChanged;
+            this.parameters.Databases.PropertyChanged += this.OnDatabasesPropertyChanged;
         }
 
         /// <summary>
