@@ -110,8 +110,8 @@ namespace Devart.SytaTor.UI.CommandLineSettingsEditor
 		/// <returns> can be used or not. </returns>
 		protected override bool GetAttributeInputState(string name)
 		{
-			// No attribute accepts typed input; values come from the dialogs and converters.
-			return false;
+			// Only database and password accept typed input; other values come from the dialogs and converters.
+			return name == "password" || name == "database";
 		}
 
 		/// <summary>
