@@ -402,6 +402,15 @@ namespace BackEnd.Tests
 			trigger.AddReference(Unresolved("total", DbObjectType.Table));
 			Assert.Empty(Search(new TriggerSearcher(ServiceManager.Container, cache), InDatabase(trigger)));
 		}
+
+		[Fact]
+		public void TriggerReadingTheOldRowIsNotReported ()
+		{
+			ShellHost.Start("Ent");
+			MySqlTriggerModel trigger = new MySqlTriggerModel(new ObjectModelName(null, "tr"), null) { DefinitionText = "INSERT INTO audit SET total = OLD.total" };
+			trigger.AddReference(Unresolved("total", DbObjectType.Table));
+			Assert.Empty(Search(new TriggerSearcher(ServiceManager.Container, new TextCache()), InDatabase(trigger)));
+		}
 	
 
 		/// <summary>

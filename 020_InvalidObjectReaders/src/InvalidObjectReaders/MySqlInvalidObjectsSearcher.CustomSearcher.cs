@@ -112,7 +112,8 @@ namespace InvalidObjectReaders
 
       // A name written after "new." in the trigger text is taken as a row column, not a missing
       // object; this is a plain text search over the whole definition.
-      if (sourceObjectModel.DefinitionText.IndexOf("new." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0)
+      if (sourceObjectModel.DefinitionText.IndexOf("new." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0
+        || sourceObjectModel.DefinitionText.IndexOf("old." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0)
         return true;
 
       return false;

@@ -40,8 +40,9 @@ namespace Ng
 				return true;
 			}
 			// Text such as new.col in the trigger body refers to the row being changed, so it is
-			// accepted; the check is a plain text search, and old. is not checked.
-			if (sourceObject.DefinitionText.IndexOf("new." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0)
+			// accepted, as is old.col; the check is a plain text search.
+			if (sourceObject.DefinitionText.IndexOf("new." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0
+				|| sourceObject.DefinitionText.IndexOf("old." + reference.Name, StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				return true;
 			}
