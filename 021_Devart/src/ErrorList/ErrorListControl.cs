@@ -842,9 +842,10 @@ namespace ErrorList
 					return;
 			}
 
-			_gridView.FocusedRowHandle = index;
+			int rowHandle = _gridView.GetRowHandle(index);
+			_gridView.FocusedRowHandle = rowHandle;
 			_gridView.ClearSelection();
-			_gridView.SelectRow(index);
+			_gridView.SelectRow(rowHandle);
 		}
 
 		private void BuildLayoutFromRegistry()
