@@ -121,6 +121,20 @@ namespace BackEnd.Tests
 			});
 		}
 
+		[Fact]
+		public void DocumentRestoredBeforeItHasAWindowTakesTheRestoreCopysText ()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				string fileName = File("kept.txt", "saved text", new UTF8Encoding(false));
+				string copy = File("kept-restore.txt", "unsaved edits", new UTF8Encoding(false));
+				TextDocument document = (TextDocument)new TextDocumentFactory().CreateDocument(fileName, new DocumentData());
+				((IRestorableDocument)document).RestoreDocument(fileName, copy);
+				Assert.Equal("unsaved edits", document.Text);
+				Assert.True(document.Modified);
+			});
+		}
+
 		private static Encoding FileUtilsEncoding (string fileName)
 		{
 			return Devart.Shell.Common.Utils.FileUtils.GetFileEncoding(fileName);

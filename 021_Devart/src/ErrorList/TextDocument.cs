@@ -347,13 +347,30 @@ internal class TextDocument : Document, IPersistFileFormat, ISupportEncoding, IR
             {
                 // The original file is loaded first, then its whole text is replaced by the
                 // restore copy, which leaves the document modified.
-                editor.ReplaceText(Point.Empty, new Point(int.MaxValue, int.MaxValue), ReadFileText(restoredFile));
+                string restoredText = ReadFileText(restoredFile);
+                if (editor != null)
+                {
+                    editor.ReplaceText(Point.Empty, new Point(int.MaxValue, int.MaxValue), restoredText);
+                }
+                else
+                {
+                    Text = restoredText;
+                    SetModified(true);
+                }
             }
         }
         else if (!string.IsNullOrEmpty(restoredFile) && File.Exists(restoredFile))
         {
             string restoredText = ReadFileText(restoredFile);
-            editor.ReplaceText(Point.Empty, new Point(0, int.MaxValue), restoredText);
+            if (editor != null)
+            {
+                editor.ReplaceText(Point.Empty, new Point(0, int.MaxValue), restoredText);
+            }
+            else
+            {
+                Text = restoredText;
+                SetModified(true);
+            }
         }
 
         // Returns null rather than a completed Task, so callers must check for null before
