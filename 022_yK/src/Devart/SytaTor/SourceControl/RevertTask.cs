@@ -50,9 +50,9 @@ namespace Devart.SytaTor.SourceControl
               if (File.Exists(str))
                 File.Delete(str);
               string directoryName = Path.GetDirectoryName(str);
-              // Removes the containing folder once it has no files left, but never the
+              // Removes the containing folder once it is empty, but never the
               // repository's local root folder.
-              if (!object.Equals((object) this.SourceControlModel.Link.RepositoryInfo.LocalFolder, (object) directoryName) && !Directory.EnumerateFiles(directoryName).Any<string>())
+              if (!object.Equals((object) this.SourceControlModel.Link.RepositoryInfo.LocalFolder, (object) directoryName) && !Directory.EnumerateFileSystemEntries(directoryName).Any<string>())
                 Directory.Delete(directoryName, true);
             }
             catch (Exception ex)
