@@ -75,7 +75,12 @@ namespace Devart.SytaTor.SourceControl
         if (this.SourceControlModel.ObjectsLocationType == ConnectionType.Repository)
           this.RequestDatabase(database);
         else
+        {
+          this.ScanDatabase(database, cancellationToken);
           this.ScanRepository(database, this.Context.Database.CollationName, cancellationToken);
+          if (this.ScmType == SCMType.DatabaseFolder)
+            this.ScanDatabaseFolder(database, this.Context.Database.CollationName, cancellationToken);
+        }
       }));
     }
 
