@@ -666,6 +666,23 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void ErrorTargetWithoutAProviderCountsAServerReadErrorAndStops()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+				SourceControlErrorTarget target = container.Resolve<SourceControlErrorTarget>(container);
+				Devart.Data.MySql.MySqlException denied = new Devart.Data.MySql.MySqlException("SELECT command denied", 1142);
+
+				// With no error list to write to, the user reader's denial is still information, and another read error stops the caller.
+				Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no users", denied) { ReaderName = "User" }, ErrorCategory.Error));
+				Assert.False(target.HasErrors);
+				Assert.True(target.ProcessException(new Devart.SytaTor.Repository.ReadServerModelsException("no tables", denied) { ReaderName = "Table" }, ErrorCategory.Error));
+				Assert.True(target.HasErrors);
+			});
+		}
+
+		[Fact]
 		public void StaticDataListOffersTheTablesWithAPrimaryKeyAndKeepsTheCheckedOnes()
 		{
 			if (ConnectionString == null)

@@ -55,10 +55,19 @@ namespace Devart.SytaTor.SourceControl
 
 		/// <summary>
 		/// Server read failures only add their message under the given category and never ask the
-		/// caller to rethrow, and they do not set HasErrors.
+		/// caller to rethrow, and they do not set HasErrors. With no provider they are only counted
+		/// and true is returned so the caller stops.
 		/// </summary>
 		public virtual bool ProcessServerReadException(ReadServerModelsException serverException, ErrorCategory category)
 		{
+			if (ErrorProvider == null)
+			{
+				if (category == ErrorCategory.Error || category == ErrorCategory.UnrecoverableError ||
+					category == ErrorCategory.PredictableRuntimeError)
+					HasErrors = true;
+				return true;
+			}
+
 			ErrorProvider.AddError(category, serverException.Message);
 
 			return false;
@@ -66,8 +75,8 @@ namespace Devart.SytaTor.SourceControl
 
 		public bool ProcessException(Exception ex, ErrorCategory category)
 		{
-			// This check runs before the category test, so a ReadServerModelsException is never
-			// counted in HasErrors.
+			// This check runs before the category test, so a ReadServerModelsException is only
+			// counted in HasErrors when no provider is set.
 			if (ex is ReadServerModelsException serverException)
 			{
 				return ProcessServerReadException(serverException, category);

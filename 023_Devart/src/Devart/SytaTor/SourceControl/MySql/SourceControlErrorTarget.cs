@@ -28,7 +28,7 @@ namespace Devart.SytaTor.SourceControl.MySql
       // login without rights on the mysql privilege tables still gets versioned objects.
       if (ex.ReaderName == "User" && Container.Resolve<IMySqlExceptionHandler>().IsAccessDeniedError(ex.DbException))
       {
-        ErrorProvider.AddError(ErrorCategory.Information, ex.Message, null, null);
+        ErrorProvider?.AddError(ErrorCategory.Information, ex.Message, null, null);
         // Returning true marks the error as handled so the base handling is skipped.
         return true;
       }
