@@ -128,7 +128,7 @@ namespace kB4N
 			{
 				// Rows without a comparison object are skipped; the marker is read from Target
 				// when going source to target, otherwise from Source.
-				if (selectedRow.jB4t() != null && (SourceToTarget ? selectedRow.jB4t().Target : selectedRow.jB4t().Source).ObjectType == "NullDataDbTable")
+				if (selectedRow.jB4t() != null && (SourceToTarget ? selectedRow.jB4t().Target : selectedRow.jB4t().Source)?.ObjectType == "NullDataDbTable")
 				{
 					hashSet.Add(yK.DataComparisonUtils.SBxT(selectedRow, CommandContext.NameConverter));
 				}

@@ -230,7 +230,7 @@ namespace Devart.SytaTor.SourceControl
 				var compObj = obj.GetComparisonObject();
 				if (compObj != null)
 				{
-					var type = GetSynchronizeData() ? compObj.Target.ObjectType : compObj.Source.ObjectType;
+					var type = GetSynchronizeData() ? compObj.Target?.ObjectType : compObj.Source?.ObjectType;
 					if (type == "NullDataDbTable")
 						res.Add(ComparisonUtils.GetObjectKey(obj, GetArguments().GetSchemaNameConverter()));
 				}
