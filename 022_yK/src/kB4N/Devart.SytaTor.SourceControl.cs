@@ -163,6 +163,8 @@ namespace kB4N {
                 // Opens a real connection so the server's capabilities can be read. A server that
                 // cannot be reached fails here, before anything is written to disk.
                 IDataConnectionSupport dcs = dtSvc.CreateConnection(wizardModel.ConnectionModel, true, null, true).ConnectionSupport;
+                try
+                {
                 dcs.Open();
                 // The check is by the property's presence, not its value. A server whose
                 // information does not expose "SupportsSourceControlLink" is refused.
@@ -175,6 +177,11 @@ namespace kB4N {
                 existingLink = service.GetLinks(dcs.Provider).FirstOrDefault(l => dcs.LoginEquivalentTo(l.ConnectionModel, null)
                     && Devart.Shell.ServiceManager.GetContainer(l.ConnectionModel.Provider).Resolve<Devart.SytaTor.ISchemaObjectNameConverter>()
                            .Compare(l.Database, wizardModel.Database, ValidateOptions.ObjectName) == 0);
+                }
+                finally
+                {
+                    (dcs as IDisposable)?.Dispose();
+                }
                 if (existingLink != null)
                 {
                     // A matching link whose uBTT() is null may be replaced, but only after the
