@@ -314,7 +314,11 @@ namespace kB4N
 		private void RefreshDelayed()
 		{
 			System.Threading.Thread.Sleep(500);
-			ServiceManager.SyncInvoke.BeginInvoke(new Action(Refresh), null);
+			ServiceManager.SyncInvoke.BeginInvoke(new Action(() =>
+			{
+				IsBusy = false;
+				Refresh();
+			}), null);
 		}
 	}
 }
