@@ -163,6 +163,8 @@ namespace kB4N
                             Devart.Shell.ServiceManager.StatusBar.SetText(Devart.Shell.GlossaryRes.Ready);
                             return;
                     }
+
+                    return;
                 }
 
                 ISourceControlTask item = t;
