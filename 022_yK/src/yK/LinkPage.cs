@@ -631,7 +631,7 @@ namespace yK
 			// connections reuse it and only swap the connection support.
 			if (e.PropertyName == "Connection")
 			{
-				IDataConnectionSupport connection = (IDataConnectionSupport)cbConnection.EditValue;
+				IDataConnectionSupport connection = cbConnection.EditValue as IDataConnectionSupport;
 				if (connection != null && cbDatabase.Presenter == null)
 				{
 					cbDatabase.Presenter = ServiceManager.GetContainer(connection.Provider).Resolve<IDatabaseComboBoxPresenter>(new object[0]);
