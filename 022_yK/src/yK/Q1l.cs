@@ -64,7 +64,7 @@ namespace yK
 			lKm.AKh(result2, pChecked);
 			// Tables in CoA but not in doi lose their data files; GetTable throws if a name is
 			// missing from co5.
-			IEnumerable<IDbTable> obj = UF2().CoA().Except(UF2().doi()).Select(GetTable);
+			IEnumerable<IDbTable> obj = (UF2().CoA() ?? Enumerable.Empty<string>()).Except(UF2().doi()).Select(GetTable);
 			DeleteDataFiles(obj);
 			// Tables in both lists; this same sequence is saved, copied and passed on, so it must
 			// be built the same way for each use.
@@ -110,7 +110,7 @@ namespace yK
 				{
 					IComparisonObject current = enumerator2.Current;
 					string key = GetObjectKey((km)current.TargetObject);
-					UF2().CoA().Contains(key);
+					UF2().CoA()?.Contains(key);
 				}
 			}
 			finally
