@@ -20,8 +20,8 @@ internal static class SourceControlCommands
 		// The object-level Commit and Get Latest commands reuse the same texts and numbers as the
 		// database-level ones and use CommandBehaviour.None, like LinkDatabaseMenu and EditLink,
 		// rather than AlwaysVisible.
-		commands.Add("CommitChanges", text, "Database", SourceControlSR.CommitCmdText, SourceControlSR.CommitCmdToolTip, 2703, Devart.Shell.CommandBehaviour.None);
-		commands.Add("GetLatestChanges", text, "Database", SourceControlSR.GetLatestCmdText, SourceControlSR.GetLatestCmdToolTip, 2704, Devart.Shell.CommandBehaviour.None);
+		commands.Add("CommitChanges", text, "Database", SourceControlSR.CommitCmdText, SourceControlSR.CommitCmdToolTip, 2703, Devart.Shell.CommandBehaviour.AlwaysVisible);
+		commands.Add("GetLatestChanges", text, "Database", SourceControlSR.GetLatestCmdText, SourceControlSR.GetLatestCmdToolTip, 2704, Devart.Shell.CommandBehaviour.AlwaysVisible);
 		commands.Add("ObjectCommitChanges", text, "Database", SourceControlSR.CommitCmdText, SourceControlSR.CommitCmdToolTip, 2703, Devart.Shell.CommandBehaviour.None);
 		commands.Add("ObjectGetLatestChanges", text, "Database", SourceControlSR.GetLatestCmdText, SourceControlSR.GetLatestCmdToolTip, 2704, Devart.Shell.CommandBehaviour.None);
 		commands.Add("ChangesHistory", text, "Database", SourceControlSR.ChangesHistoryCmdText, SourceControlSR.ChangesHistoryCmdToolTip, 2705, Devart.Shell.CommandBehaviour.AlwaysVisible);
