@@ -204,6 +204,12 @@ namespace yK
             taskItemsTask = null;
         }
 
+        private void OnFocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
+        {
+            // Another row may have a different project and query, so their cached suggestions are invalid.
+            queriesTask = taskItemsTask = null;
+        }
+
         private void OnTaskAutoSuggest(object sender, LookUpEditAutoSuggestEventArgs e)
         {
             string project = (string)gvTasks.GetFocusedRowCellValue(ProjectFieldName);
@@ -328,6 +334,7 @@ namespace yK
             gvTasks.OptionsView.ShowGroupPanel = false;
             gvTasks.PopupMenuShowing += OnPopupMenuShowing;
             gvTasks.CellValueChanged += OnCellValueChanged;
+            gvTasks.FocusedRowChanged += OnFocusedRowChanged;
             gvTasks.KeyDown += OnGridKeyDown;
             gvTasks.UpdateCurrentRowCanceled += OnUpdateCurrentRowCanceled;
             gvTasks.ValidatingEditor += OnValidatingEditor;
