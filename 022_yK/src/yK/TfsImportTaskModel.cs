@@ -103,9 +103,8 @@ namespace yK
                                    where task.TaskId > 0
                                    select task)
       {
-        // Add throws on a duplicate key, so listing the same task id twice in the grid makes
-        // saving fail partway, after the stored set was cleared.
-        GetAssociatedTasks().Add(task.TaskId, task.AssociationType);
+        // When the same task id is listed twice in the grid, the later row's association wins.
+        GetAssociatedTasks()[task.TaskId] = task.AssociationType;
       }
     }
 
