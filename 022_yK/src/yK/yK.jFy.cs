@@ -87,9 +87,9 @@ namespace yK
 			}).AppendLine();
 			foreach (IDatabaseToVersionControlLink databaseToVersionControlLink in links)
 			{
-				// Each link's about text is passed as a format string, so braces in names or paths
-				// would make AppendFormat throw.
-				text.AppendFormat(CultureInfo.InvariantCulture, ((IAboutInfo)databaseToVersionControlLink).GetAboutInfo(), global::System.Array.Empty<object>()).AppendFormat(CultureInfo.InvariantCulture, ", Repository info:'{0}'", new object[]
+				// Each link's about text is appended as plain text, so braces in names or paths
+				// are kept as they are.
+				text.Append(((IAboutInfo)databaseToVersionControlLink).GetAboutInfo()).AppendFormat(CultureInfo.InvariantCulture, ", Repository info:'{0}'", new object[]
 				{
 					((IAboutInfo)databaseToVersionControlLink.RepositoryInfo).GetAboutInfo()
 				}).AppendLine();
