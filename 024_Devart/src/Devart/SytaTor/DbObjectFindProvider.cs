@@ -424,7 +424,7 @@ namespace Devart.SytaTor
                         {
                             foreach (IDbObject o in table.Triggers)
                             {
-                                if (!describedObjects.Contains(o))
+                                if (!describedObjects.Contains(o) && !IsSelectedTrigger(objectsInfo, ownerName, o))
                                 {
                                     describedObjects.Add(o);
                                 }
@@ -646,6 +646,7 @@ namespace Devart.SytaTor
                     sb.Append(new string('\\', UseEscapeInLike ? 4 : 1));
                     continue;
                 }
+                slashPresent = false;
                 sb.Append(ch);
             }
 
@@ -758,6 +759,17 @@ namespace Devart.SytaTor
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// True when the trigger is also chosen in the trigger group for the owner.
+        /// </summary>
+        private static bool IsSelectedTrigger(SortedList<string, SortedList<string, IList<KeyValuePair<string, string>>>> objectsInfo, string ownerName, IDbObject trigger)
+        {
+            if (!objectsInfo.ContainsKey("Trigger") || !objectsInfo["Trigger"].ContainsKey(ownerName))
+                return false;
+            var triggers = objectsInfo["Trigger"][ownerName];
+            return triggers != null && triggers.Any(t => string.Equals(t.Value, trigger.Name, StringComparison.Ordinal));
         }
 
         private void ThrowIfCancellationRequested(IDbObjectDescriber describer)
