@@ -41,9 +41,11 @@ namespace Devart.SytaTor.SqlSearch
 
       tlDatabasesView.Tree.SelectImageList = ServiceManager.Images.ImageList;
       tlDatabasesView.Tree.AfterCheckNode += new NodeEventHandler(OnAfterCheckNode);
-      // OK stays enabled only while the select-all box's Checked property is true. It is updated
-      // as soon as the check changes.
-      btOk.DataBindings.Add("Enabled", chkSelectAll, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+      // OK stays enabled while the select-all box is not unchecked, so a partial selection can be
+      // confirmed. It is updated as soon as the check state changes.
+      Binding okBinding = new Binding("Enabled", chkSelectAll, "CheckState", true, DataSourceUpdateMode.Never);
+      okBinding.Format += (s, ev) => ev.Value = (CheckState)ev.Value != CheckState.Unchecked;
+      btOk.DataBindings.Add(okBinding);
     }
 
     #region Public methods
