@@ -56,7 +56,7 @@ namespace Devart.SytaTor.SqlSearch
     /// Registered under the name CustomPopupContainerEdit, so this item creates
     /// CustomPopupContainerEdit editors drawn with the button-edit painter.
     /// </summary>
-    private static readonly DevExpress.XtraEditors.Registrator.EditorClassInfo editorClassInfo = new DevExpress.XtraEditors.Registrator.EditorClassInfo("CustomPopupContainerEdit", typeof(CustomPopupContainerEdit), typeof(RepositoryItemMemoPopupEdit), typeof(DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo), new DevExpress.XtraEditors.Drawing.ButtonEditPainter(), false);
+    private static readonly DevExpress.XtraEditors.Registrator.EditorClassInfo editorClassInfo = new DevExpress.XtraEditors.Registrator.EditorClassInfo("CustomPopupContainerEdit", typeof(CustomPopupContainerEdit), typeof(RepositoryItemCustomPopupContainerEdit), typeof(DevExpress.XtraEditors.ViewInfo.ButtonEditViewInfo), new DevExpress.XtraEditors.Drawing.ButtonEditPainter(), false);
   }
 
 }
