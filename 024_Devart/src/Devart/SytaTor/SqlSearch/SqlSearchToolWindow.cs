@@ -391,7 +391,7 @@ namespace Devart.SytaTor.SqlSearch
 				// Both checks are taken before anything changes. After ConnectObject replaces the
 				// connection, comparing against ConnectionSupport would no longer tell whether it
 				// was the same one.
-				bool sameConnection = connection != null && connection == ConnectionSupport;
+				bool sameConnection = connection == null ? ConnectionSupport != null : connection == ConnectionSupport;
 				bool sameDatabase = searchController.GetSettingsDatabase() == database;
 				if (!sameDatabase)
 				{
