@@ -29,9 +29,11 @@ namespace Devart.SytaTor.SqlSearch.View
             this.tlObjectTypeView.Tree.SelectImageList = ServiceManager.Images.ImageList;
             this.tlObjectTypeView.Tree.AfterCheckNode += node_AfterCheck;
 
-            // OK is enabled only while "select all" is fully checked; unchecked or indeterminate
-            // turns it off, and the grid's own check state keeps that box in step.
-            this.btOk.DataBindings.Add("Enabled", this.chkSelectAll, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+            // OK is enabled while "select all" is checked or indeterminate; unchecked turns it
+            // off, and the grid's own check state keeps that box in step.
+            Binding okBinding = new Binding("Enabled", this.chkSelectAll, "CheckState", true, DataSourceUpdateMode.Never);
+            okBinding.Format += (s, e) => e.Value = (CheckState)e.Value != CheckState.Unchecked;
+            this.btOk.DataBindings.Add(okBinding);
         }
 
         #endregion
