@@ -353,7 +353,7 @@ namespace Devart.SytaTor.SqlSearch.View
 			e.Appearance.TextOptions.Trimming = DevExpress.Utils.Trimming.EllipsisCharacter;
 
 			Rectangle textRect = new Rectangle(itemNameX, e.Bounds.Top, e.Bounds.Right - itemNameX, e.Bounds.Height);
-			e.Appearance.DrawString(e.Cache, item.DisplayObjectType, textRect);
+			e.Appearance.DrawString(e.Cache, item?.DisplayObjectType ?? String.Empty, textRect);
 
 			e.Handled = true;
 		}
