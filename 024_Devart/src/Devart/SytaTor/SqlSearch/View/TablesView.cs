@@ -61,15 +61,18 @@ namespace Devart.SytaTor.SqlSearch.View
             {
                 TreeListNode tablesNode = FindChildNode(node, GlossaryRes.Tables);
 
-                // A missing group counts as checked, so a database with only tables takes its
-                // state from the tables group alone.
+                // A missing group counts as both checked and unchecked, so a database with only
+                // tables takes its state from the tables group alone.
                 bool tChecked = true;
                 bool vChecked = true;
+                bool tUnchecked = true;
+                bool vUnchecked = true;
 
                 if (tablesNode != null)
                 {
                     UpdateGroupNode(tablesNode);
-                    tChecked = tablesNode.Checked;
+                    tChecked = tablesNode.CheckState == CheckState.Checked;
+                    tUnchecked = tablesNode.CheckState == CheckState.Unchecked;
                 }
 
                 TreeListNode viewsNode = FindChildNode(node, GlossaryRes.Views);
@@ -77,7 +80,8 @@ namespace Devart.SytaTor.SqlSearch.View
                 if (viewsNode != null)
                 {
                     UpdateGroupNode(viewsNode);
-                    vChecked = viewsNode.Checked;
+                    vChecked = viewsNode.CheckState == CheckState.Checked;
+                    vUnchecked = viewsNode.CheckState == CheckState.Unchecked;
                 }
 
                 // определяем статус чекбокса главной ноды
@@ -87,7 +91,7 @@ namespace Devart.SytaTor.SqlSearch.View
                 // the same as && and ||.
                 if (tChecked & vChecked)
                     chState = CheckState.Checked;
-                else if (!tChecked & !vChecked)
+                else if (tUnchecked & vUnchecked)
                     chState = CheckState.Unchecked;
 
                 node.CheckState = chState;
