@@ -305,7 +305,12 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
 	        dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByObjectItem), "Database"));
 	        dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByObjectItem), "DisplayObjectType"));
 	        dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByObjectItem), "FoundIn"));
-	        foreach (var item in Items.OfType<SearchResultByObjectItem>())
+	        List<SearchResultByObjectItem> objectItems;
+	        lock (this)
+	        {
+	            objectItems = Items.OfType<SearchResultByObjectItem>().ToList();
+	        }
+	        foreach (var item in objectItems)
 	        {
 	            // Cell indexes follow the column order above. With Schema hidden, Database lands
 	            // in column 2 instead of 3.
@@ -333,7 +338,12 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
             dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByDataItem), "Database"));
             dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByDataItem), "DisplayObjectType"));
             dataTable.Columns.Add(GetDisplayName(typeof(SearchResultByDataItem), "MatchesCount"));
-            foreach (var item in Items.OfType<SearchResultByDataItem>())
+            List<SearchResultByDataItem> dataItems;
+            lock (this)
+            {
+                dataItems = Items.OfType<SearchResultByDataItem>().ToList();
+            }
+            foreach (var item in dataItems)
             {
                 int num2 = 0;
                 var row = dataTable.NewRow();
