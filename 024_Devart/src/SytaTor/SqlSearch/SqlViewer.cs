@@ -97,7 +97,7 @@ namespace SytaTor.SqlSearch
 		private void OnWorkerCompleted(object p_sender, RunWorkerCompletedEventArgs p_args)
 		{
 			// A missing object is reported as a warning and the editor keeps its cleared text;
-			// other worker errors are not handled here.
+			// other worker errors are reported with their message as well.
 			NotExistedException e = p_args.Error as NotExistedException;
 			if (e != null)
 			{
@@ -111,9 +111,10 @@ namespace SytaTor.SqlSearch
 			{
 				tuple = p_args.Result as Tuple<ISearchResultItem, string>;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				WaitOverlayControl.Close(ref this.waitOverlay);
+				ServiceManager.Messages.ShowWarning(this.editorControl.FindForm(), (p_args.Error ?? ex).Message);
 				return;
 			}
 			// The worker was busy when a newer item arrived, so OnReady only stored it in
