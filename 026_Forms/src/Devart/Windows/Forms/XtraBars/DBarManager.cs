@@ -68,7 +68,7 @@ namespace Devart.Windows.Forms.XtraBars
     /// <param name="container">A <see cref="Container"/> that manages the <see cref="DBarManager"/> component.</param>
     protected virtual void InitializeComponent(IContainer container = null)
     {
-      ConfigureManager(this);
+      ConfigureManager(this, container);
     }
 
 

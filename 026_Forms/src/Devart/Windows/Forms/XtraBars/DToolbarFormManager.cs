@@ -36,12 +36,12 @@ namespace Devart.Windows.Forms.XtraBars
 
 
     /// <summary>
-    /// The container argument is not passed on, so ConfigureManager always creates controllers that
-    /// no container owns.
+    /// The container argument is passed on, so the container owns the controllers ConfigureManager
+    /// creates.
     /// </summary>
     protected virtual void InitializeComponent(IContainer container = null)
     {
-      DBarManager.ConfigureManager(this);
+      DBarManager.ConfigureManager(this, container);
     }
   }
 }
