@@ -1,6 +1,6 @@
 using Devart.SytaTor.Compare.Wizards;
 using System;
-using LCB6;
+using MySqlComparisonWizards;
 using Devart.SytaTor.Compare.MySql;
 
 namespace Devart.SytaTor.Compare.Wizards

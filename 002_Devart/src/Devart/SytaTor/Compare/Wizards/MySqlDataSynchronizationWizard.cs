@@ -5,7 +5,7 @@ using System;
 using Devart.SytaTor.Compare;
 using System.ComponentModel;
 using Devart.SytaTor.Compare.Wizards;
-using LCB6;
+using MySqlComparisonWizards;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

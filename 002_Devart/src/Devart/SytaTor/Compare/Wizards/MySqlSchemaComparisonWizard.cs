@@ -6,7 +6,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.Common.MySql;
 using static Devart.SytaTor.CompareSR;
 using Devart.SytaTor.Utils;
-using LCB6;
+using MySqlComparisonWizards;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

@@ -1,6 +1,6 @@
 using Devart.Shell;
 using System;
-using LCB6;
+using MySqlComparisonWizards;
 
 namespace Devart.SytaTor.Compare.Wizards
 {

@@ -6,7 +6,7 @@ using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.SytaTor.Compare.MySql;
 using Devart.SytaTor.Compare.UI.MySqlSupport;
-using LCB6;
+using MySqlComparisonWizards;
 
 namespace Devart.SytaTor.Compare.UI.MySql
 {

@@ -8,7 +8,7 @@ using Devart.SytaTor.Compare.MySql;
 using Devart.SytaTor.Controls;
 using Devart.Shell;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Builds and syncs MySQL script-folder and source-control metadata providers from a wizard

@@ -5,7 +5,7 @@ using Devart.Shell;
 using System;
 using System.Collections.Generic;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Extends the stored comparison settings with a snapshot of the schema mapping, so later edits

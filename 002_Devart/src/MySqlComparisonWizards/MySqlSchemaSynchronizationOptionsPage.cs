@@ -4,7 +4,7 @@ using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.Shell;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Schema synchronization options page, generic over the comparison object type, storing

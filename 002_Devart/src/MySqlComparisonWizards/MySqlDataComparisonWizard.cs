@@ -3,7 +3,7 @@ using Devart.Shell;
 using static Devart.SytaTor.CompareSR;
 using Devart.SytaTor.Utils;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Data comparison wizard with MySQL pages; saving to the command line depends on the data

@@ -2,7 +2,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.Compare.Wizards;
 using Devart.Shell;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Controller that also triggers a rerun when the schema mapping differs from the stored

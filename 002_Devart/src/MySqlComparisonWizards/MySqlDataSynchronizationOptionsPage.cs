@@ -1,7 +1,7 @@
 using Devart.SytaTor.Compare.Wizards;
 using Devart.Shell;
 
-namespace LCB6
+namespace MySqlComparisonWizards
 {
 	/// <summary>
 	/// Data synchronization options page whose settings are stored under their own MySQL id.
