@@ -340,7 +340,7 @@ namespace BackEnd.Tests
 					Assert.DoesNotContain("/report", commandText);
 					Assert.Equal(commandText + Environment.NewLine, File.ReadAllText(bat));
 
-					new mw.DataCompareCommandLineEditor(container, null).SaveCommandLine<DataComparisonObject>(arguments, null, comparison, comparison.SourceProvider, comparison.TargetProvider);
+					new ComparisonUI.DataCompareCommandLineEditor(container, null).SaveCommandLine<DataComparisonObject>(arguments, null, comparison, comparison.SourceProvider, comparison.TargetProvider);
 					string[] lines = File.ReadAllLines(arguments);
 					Assert.Equal("/datacompare", lines[0]);
 					Assert.StartsWith("/source:\"", lines[1]);

@@ -27,7 +27,7 @@ using Devart.SytaTor.Compare.ObjectsFilter;
 using Devart.SytaTor.Compare.Model;
 using Devart.SytaTor.Compare.UI;
 using Devart.SytaTor.LanguageService;
-using mw;
+using ComparisonUI;
 using Devart.SytaTor.Compare.Report;
 using Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization;
 using Devart.SytaTor.Compare.Wizards;

@@ -136,7 +136,7 @@ namespace Devart.SytaTor.Compare.Report
         // Pending edits are applied before the command line is built, so the saved parameters
         // match the dialog even when it is later cancelled.
         reportPresenter.ApplyChanges();
-        var reportCommand = new mw.DataCompareCommandLineEditor(container, this);
+        var reportCommand = new ComparisonUI.DataCompareCommandLineEditor(container, this);
         reportCommand.ShowEditor(document, comparison, comparison.SourceProvider, comparison.TargetProvider, options);
       }
       catch(Exception exception)

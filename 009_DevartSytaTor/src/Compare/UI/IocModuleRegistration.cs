@@ -1,7 +1,7 @@
 // using Devart.SytaTor.Comparison.Data;
 using Devart.SytaTor.Compare.UI.DataComparison;
 using Devart.Shell;
-using mw;
+using ComparisonUI;
 
 namespace Devart.SytaTor.Compare.UI
 {

@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Compare.UI
   /// Command-line settings editor for schema comparison. The base class is given
   /// ComparisonType.Schema.
   /// </summary>
-  internal sealed class SchemaComparisonCmdSettingsEditor : mw.CompareCommandLineEditorBase
+  internal sealed class SchemaComparisonCmdSettingsEditor : ComparisonUI.CompareCommandLineEditorBase
   {
     public SchemaComparisonCmdSettingsEditor(IIocContainer container, IWin32Window parent)
       : base(container, parent, ComparisonType.Schema)

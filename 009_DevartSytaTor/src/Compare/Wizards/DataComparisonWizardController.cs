@@ -409,12 +409,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public void SaveAsCommandLine(IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new mw.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).ShowEditor<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider);
+			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).ShowEditor<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveArgumentsFile(string fileName, IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new mw.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).SaveCommandLine<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
+			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).SaveCommandLine<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveDocument()

@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
 using Devart.SytaTor.Compare;
 
-namespace mw
+namespace ComparisonUI
 {
 	/// <summary>
 	/// Editor that writes toggles back into the SchemaComparisonObject instead of replacing the

@@ -1,4 +1,4 @@
-namespace mw
+namespace ComparisonUI
 {
   using System;
   using Devart.SytaTor.Compare;

@@ -1,4 +1,4 @@
-namespace mw
+namespace ComparisonUI
 {
   using System.Windows.Forms;
   using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.Shell;
 
-namespace mw
+namespace ComparisonUI
 {
 	/// <summary>
 	/// Paints the include cell: blank for equal objects, a warning icon when there is a message,

@@ -1,4 +1,4 @@
-namespace mw
+namespace ComparisonUI
 {
   using Devart.SytaTor;
   using Devart.SytaTor.Compare;

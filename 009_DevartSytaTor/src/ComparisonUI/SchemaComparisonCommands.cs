@@ -2,7 +2,7 @@ using Devart.Shell;
 using Devart.SytaTor.DataEditor;
 using Devart.SytaTor.Compare;
 
-namespace mw
+namespace ComparisonUI
 {
 	/// <summary>
 	/// Registers the schema comparison commands for the given module, after the base registrations.

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
 using Devart.SytaTor.Compare;
 
-namespace mw
+namespace ComparisonUI
 {
 	/// <summary>
 	/// Check editor whose edit value is the whole SchemaComparisonObject, so the box mirrors its

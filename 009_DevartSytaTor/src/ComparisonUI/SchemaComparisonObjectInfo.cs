@@ -3,7 +3,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor;
 
-namespace mw
+namespace ComparisonUI
 {
 	/// <summary>
 	/// Flat snapshot of a SchemaComparisonObject's name, type, include flag and operation, filled
