@@ -10,7 +10,7 @@ using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Common;
 using Devart.Shell.Integration.Interfaces;
-using T8;
+using CopilotViews;
 
 namespace Devart.SytaTor.Copilot
 {

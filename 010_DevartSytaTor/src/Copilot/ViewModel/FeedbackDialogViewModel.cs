@@ -61,7 +61,7 @@ namespace Devart.SytaTor.Copilot.ViewModel
 					// The AiAssistantFeedbackUrl setting, when present, replaces the built-in address.
 					_webService = new WebService<IDevartFeedbackProxy>(
 						Devart.Shell.ServiceManager.Shell.GetConfigurationSetting("AiAssistantFeedbackUrl") ?? "https://integration-api.vendor.example/api/v1/feedback/",
-						url => new T8.FeedbackWebClient(url));
+						url => new CopilotViews.FeedbackWebClient(url));
 				}
 				return _webService;
 			}

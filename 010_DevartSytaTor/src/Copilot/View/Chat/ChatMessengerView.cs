@@ -41,7 +41,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         private AttachDatabasePanel attachDatabaseControl;
         private readonly Lazy<PopupControlContainer> attachPopupContainer;
         private readonly Lazy<AttachedDatabaseBarItemControl> attachedDatabaseView;
-        private T8.WebSearchModelsView webSourcesControl;
+        private CopilotViews.WebSearchModelsView webSourcesControl;
         private readonly Lazy<PopupControlContainer> webSourcesPopupContainer;
         private readonly DStatusLabelControl lbStatus;
         private IDisposable loadingOverlay;
@@ -178,7 +178,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         private PopupControlContainer CreateWebSourcePopup(
             IIocContainer container, DBarManager dbarManager)
         {
-            webSourcesControl = new T8.WebSearchModelsView(container)
+            webSourcesControl = new CopilotViews.WebSearchModelsView(container)
             {
                 Name = "webSourcesControl",
                 Dock = DockStyle.Fill

@@ -9,7 +9,7 @@ using DevExpress.XtraBars.Navigation;
 using Devart.SytaTor.Copilot.Resources;
 using Devart.SytaTor.Copilot.View.Chat;
 using ChatListView = Devart.SytaTor.Copilot.SessionsView;
-using LicenseInfoView = T8.LicenseInfoView;
+using LicenseInfoView = CopilotViews.LicenseInfoView;
 using Devart.SytaTor.Copilot.View.Login;
 using Devart.SytaTor.Copilot.ViewModel;
 using Devart.SytaTor.Copilot.ViewModel.Login;

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-namespace T8
+namespace CopilotViews
 {
     /// <summary>
     /// Marker attribute applied to generated client classes such as the Refit feedback client.

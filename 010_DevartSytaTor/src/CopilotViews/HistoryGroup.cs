@@ -1,4 +1,4 @@
-namespace T8
+namespace CopilotViews
 {
 	using DevExpress.XtraBars.Navigation;
 

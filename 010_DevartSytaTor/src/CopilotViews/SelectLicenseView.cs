@@ -15,7 +15,7 @@ using DevExpress.XtraEditors.Repository;
 using Devart.SytaTor.Copilot.Resources;
 
 
-namespace T8
+namespace CopilotViews
 {
     class SelectLicenseView: Devart.SytaTor.Copilot.View.Login.LoginControl<Devart.SytaTor.Copilot.ViewModel.Login.SelectLicenseViewModel>
     {

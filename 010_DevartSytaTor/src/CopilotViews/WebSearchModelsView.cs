@@ -1,4 +1,4 @@
-namespace T8
+namespace CopilotViews
 {
 	using System.Collections.Generic;
 	using System.ComponentModel;

@@ -7,7 +7,7 @@ using Devart.SytaTor.Copilot.Web.Client;
 using Devart.Web.Client;
 using Refit;
 
-namespace T8
+namespace CopilotViews
 {
     /// <summary>
     /// Sends user feedback to the web service and turns the outcome into a Result for the caller

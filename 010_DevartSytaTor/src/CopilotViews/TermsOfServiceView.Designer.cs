@@ -14,7 +14,7 @@ using Devart.SytaTor.Copilot.ViewModel;
 using Devart.SytaTor.Copilot.ViewModel.Login;
 using DevExpress.XtraEditors;
 
-namespace T8
+namespace CopilotViews
 {
   internal class TermsOfServiceView : Devart.SytaTor.Copilot.View.Login.LoginControl<TermsOfServicesViewModel>
   {

@@ -1,4 +1,4 @@
-namespace T8
+namespace CopilotViews
 {
 	using Devart.Shell;
 	using Devart.Shell.Core.Interfaces.Services.Command;
