@@ -1,6 +1,6 @@
 using System;
 
-namespace xx
+namespace CodeMarkers
 {
 	/// <summary>
 	/// Sealed and internal, so it can be applied only inside this assembly; both flags default to
