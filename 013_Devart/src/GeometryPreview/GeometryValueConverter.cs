@@ -73,7 +73,7 @@ namespace GeometryPreview {
 				if (data8 == null) {
 					return value;
 				}
-				return HRSVl8cju4VD82wehk7.wnbq9sc1dh8uc6mtaft.FromBinary(data8);
+				return GeometryValues.wnbq9sc1dh8uc6mtaft.FromBinary(data8);
 			}
 			// The cast assumes DATE values arrive as DateTime, and anything else throws. The
 			// format is day first, so 3 March 2021 shows as 03/03/2021. The separator comes from

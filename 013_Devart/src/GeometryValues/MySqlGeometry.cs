@@ -2,7 +2,7 @@ using System;
 using Devart.SytaTor.DataGeneration.MySql;
 using jd0ciOltZAcJU0wiIr;
 
-namespace HRSVl8cju4VD82wehk7
+namespace GeometryValues
 {
 	/// <summary>
 	/// Wraps a parsed geometry and forwards text and binary conversion to it.
