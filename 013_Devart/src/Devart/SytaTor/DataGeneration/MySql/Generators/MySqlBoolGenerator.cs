@@ -21,7 +21,7 @@ namespace Devart.SytaTor.DataGeneration.MySql.Generators
     [DgMatchPattern(Column = ".*", Table = ".*", Priority = 1)]
     [DgOptionView(typeof(BitGeneratorSettingsView), ViewModelType = typeof(BitGeneratorOptionsViewModel))]
     [DgOptionsType(typeof(BitGeneratorOptions))]
-    [DgPreviewFormatter(typeof(KLPr.BooleanPreviewFormatter))]
+    [DgPreviewFormatter(typeof(MySqlGenerators.BooleanPreviewFormatter))]
     [Guid("5bc464a3-f1e7-4ce7-b7ca-6ab8db4ec9bd")]
     public class MySqlBoolGenerator : DataGenerator<short>
     {

@@ -12,7 +12,7 @@ using Devart.SytaTor.DataGeneration.Views;
 using Devart.SytaTor.MySql;
 
 
-namespace KLPr
+namespace MySqlGenerators
 {
     /// <summary>
     /// Excluded from automatic registration by DgRegisterIgnore, like the other formatters here.

@@ -4,7 +4,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Repository;
 
-namespace KLPr
+namespace MySqlGenerators
 {
 	internal abstract class CachedCollectionReader : SRCv
 	{
