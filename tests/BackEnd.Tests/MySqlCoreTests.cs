@@ -232,7 +232,7 @@ namespace BackEnd.Tests
 				{
 					QueryHelper.ExecuteNonQuery(support, statement, null);
 				}
-				ServerReaderContext context = new ServerModelReader(new UV.MySqlServerReaderProvider()).Read(support, Database + "_dg");
+				ServerReaderContext context = new ServerModelReader(new MySqlDataGenerationSupport.MySqlServerReaderProvider()).Read(support, Database + "_dg");
 
 				IDbObjectModel database = context.GetRootModel(DbObjectType.Database);
 				Assert.Equal(new[] { "items", "notes" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
@@ -311,9 +311,9 @@ namespace BackEnd.Tests
 			{
 				TablesServerDbObjectProvider tables = new TablesServerDbObjectProvider();
 				c3Kb.ViewsReader views = new c3Kb.ViewsReader();
-				UV.ColumnsReaderBase tableColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
+				MySqlDataGenerationSupport.ColumnsReaderBase tableColumns = MySqlDataGenerationSupport.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
 				tableColumns.AddDependency(tables.Name);
-				UV.ColumnsReaderBase viewColumns = UV.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);
+				MySqlDataGenerationSupport.ColumnsReaderBase viewColumns = MySqlDataGenerationSupport.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);
 				viewColumns.AddDependency(views.Name);
 				context.AddReader(tableColumns);
 				context.AddReader(tables);

@@ -2,7 +2,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
-using UV;
+using MySqlDataGenerationSupport;
 
 namespace bKPoxMclV65VD4Lg4aq
 {

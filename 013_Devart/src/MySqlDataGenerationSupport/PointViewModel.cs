@@ -3,7 +3,7 @@ using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
 using Devart.SytaTor.DataGeneration.Views;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
     /// <summary>
     /// Base settings for all spatial generators: the X and Y coordinate ranges, each with fixed

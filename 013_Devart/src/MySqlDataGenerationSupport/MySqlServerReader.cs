@@ -9,7 +9,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Base for MySQL readers, with version checks and helpers for building references.

@@ -9,7 +9,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Registers the "generatedata" command-line mode for the MySQL provider, gated by the

@@ -12,7 +12,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Same as ColumnsReader, but left-joins GEOMETRY_COLUMNS so the SRID of spatial columns comes back

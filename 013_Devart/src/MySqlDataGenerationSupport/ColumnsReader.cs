@@ -12,7 +12,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Reads name, type and nullability of every column of one table or view, or of all tables or views

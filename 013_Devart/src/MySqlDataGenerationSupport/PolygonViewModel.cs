@@ -2,7 +2,7 @@ using System.ComponentModel;
 using Devart.SytaTor.DataGeneration.Interfaces;
 using Devart.SytaTor.DataGeneration.MySql.Options;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
     /// <summary>
     /// Polygon settings: coordinate ranges from the base plus the number of vertices per polygon.

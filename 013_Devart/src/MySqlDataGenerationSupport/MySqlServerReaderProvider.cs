@@ -11,7 +11,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Chooses which readers run for the object being described: only columns for a table or view,

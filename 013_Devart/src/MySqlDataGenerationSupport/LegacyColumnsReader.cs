@@ -3,7 +3,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Reads the columns of one table or view with SHOW FULL COLUMNS, for servers without information_schema.

@@ -15,7 +15,7 @@ using Constants = Devart.SytaTor.Common.MySql.Constants;
 using System.Runtime.CompilerServices;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Base of all server readers: builds one query, turns each result row into models and groups the

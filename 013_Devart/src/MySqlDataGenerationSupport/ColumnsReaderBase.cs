@@ -14,7 +14,7 @@ using Devart.SytaTor.DataGeneration.ConsoleMode;
 using Devart.SytaTor.LanguageService;
 using Devart.SytaTor.LanguageService.MySql;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Base of the column readers; the factory methods choose the query shape from the server's

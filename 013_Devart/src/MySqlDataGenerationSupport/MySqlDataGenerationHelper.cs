@@ -17,7 +17,7 @@ using Devart.SytaTor.DbObjects.MySql;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 	/// <summary>
 	/// Supplies the generator with table and column descriptions for MySQL and applies general

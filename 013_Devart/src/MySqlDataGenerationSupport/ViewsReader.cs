@@ -11,7 +11,7 @@ using Devart.SytaTor.Resources;
 using Constants = Devart.SytaTor.Common.MySql.Constants;
 using Devart.SytaTor.DataGeneration.ConsoleMode;
 
-namespace UV
+namespace MySqlDataGenerationSupport
 {
 /// <summary>
 /// Reads the names of the views in the current database and places them under the root database
