@@ -6,7 +6,7 @@ using CCMt7ycB6yjAibbIZBN;
 using hkbIxDcpcm0msemFHJq;
 using InformationSchemaReaders;
 
-namespace VXp11CcfMtxp0Eou2cX
+namespace ServerReaderProviders
 {
 	internal class MySqlServerReaderProvider : IServerReaderProvider
 	{
