@@ -46,7 +46,7 @@ else
 if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
 || !serverInfo.IsPropertySupported("SupportsSrid")))
 {
-return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parent);
+return new ColumnReaders.MySqlColumnReader(parent);
 }
 else
 {
@@ -60,14 +60,14 @@ if (!serverInfo.IsPropertySupported("SupportsInformationSchema"))
 {
 // Without information_schema this still returns the information_schema reader; callers in this
 // provider check that support before calling.
-return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parentType);
+return new ColumnReaders.MySqlColumnReader(parentType);
 }
 else
 {
 if ((!ColumnsReaderBase.IsMySqlServer(serverInfo) 
 || !serverInfo.IsPropertySupported("SupportsSrid")))
 {
-return new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(parentType);
+return new ColumnReaders.MySqlColumnReader(parentType);
 }
 else
 {

@@ -99,7 +99,7 @@ namespace ServerReaders
             MySql5.Core.Scripting.Readers.TableReader tableReader = new MySql5.Core.Scripting.Readers.TableReader();
             tableReader.AddDependency(m.Name);
             c.AddReader(tableReader);
-            bKPoxMclV65VD4Lg4aq.MySqlColumnReader columnReader = new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(DbObjectType.Table);
+            ColumnReaders.MySqlColumnReader columnReader = new ColumnReaders.MySqlColumnReader(DbObjectType.Table);
             columnReader.AddDependency(tableReader.Name);
             c.AddReader(columnReader);
             PrimaryKeys.PrimaryKeyReader primaryKeyReader = new PrimaryKeys.PrimaryKeyReader();
@@ -145,7 +145,7 @@ namespace ServerReaders
             c3Kb.ViewsReader viewReader = new c3Kb.ViewsReader();
             viewReader.AddDependency(m.Name);
             c.AddReader(viewReader);
-            bKPoxMclV65VD4Lg4aq.MySqlColumnReader viewColumnReader = new bKPoxMclV65VD4Lg4aq.MySqlColumnReader(DbObjectType.View);
+            ColumnReaders.MySqlColumnReader viewColumnReader = new ColumnReaders.MySqlColumnReader(DbObjectType.View);
             viewColumnReader.AddDependency(viewReader.Name);
             c.AddReader(viewColumnReader);
         }

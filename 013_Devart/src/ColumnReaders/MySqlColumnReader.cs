@@ -4,7 +4,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using MySqlDataGenerationSupport;
 
-namespace bKPoxMclV65VD4Lg4aq
+namespace ColumnReaders
 {
 	internal class MySqlColumnReader : ColumnsReaderBase
 	{
