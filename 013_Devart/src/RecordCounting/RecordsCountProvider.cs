@@ -9,7 +9,7 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
-namespace qTGCYa6uhSQFebMidp
+namespace RecordCounting
 {
   /// <exclude />
   internal class RecordsCountProvider : IRecordsCountProvider
