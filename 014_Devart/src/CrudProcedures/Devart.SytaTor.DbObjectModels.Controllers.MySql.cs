@@ -8,7 +8,7 @@ using Antlr4.StringTemplate;
 using Antlr4.StringTemplate.Compiler;
 using System.ComponentModel.Composition;
 
-namespace Bp {
+namespace CrudProcedures {
  internal class CrudTemplateValidator : ITemplateValidator {
   private ISchemaObjectNameConverter nameConverter;
 
