@@ -3,7 +3,7 @@ using Devart.SytaTor.Repository;
 using Devart.Shell;
 using System;
 using System.Data.Common;
-using De;
+using DocumenterErrorProcessing;
 using Devart.SytaTor.Documenter;
 
 namespace Devart.SytaTor.Documenter

@@ -1,6 +1,6 @@
 namespace Devart.SytaTor.Documenter.Views.DocumentPresenter
 {
-	using De;
+	using DocumenterErrorProcessing;
 	using Devart.ComponentModel;
 	using Devart.ComponentModel.Extensions;
 	using Devart.SytaTor.Documenter.Model;

@@ -10,7 +10,7 @@ using Devart.SytaTor.Repository;
 using Devart.Shell;
 using Devart.Shell.Common;
 
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Builds an object repository over one connection and resolves a server or database model from

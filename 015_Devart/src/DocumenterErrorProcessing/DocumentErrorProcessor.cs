@@ -2,7 +2,7 @@ using System;
 using Devart.Shell;
 using ShellErrors;
 
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Reports errors in the error list under the document.

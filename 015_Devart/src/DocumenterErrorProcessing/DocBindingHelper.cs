@@ -1,6 +1,6 @@
 using Devart.SytaTor.Documenter;
 
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Builds element ids from hash codes, so two objects with equal hash codes get the same id.

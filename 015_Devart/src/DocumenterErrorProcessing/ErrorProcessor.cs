@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Devart.Shell;
 using Devart.SytaTor.Documenter;
 
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Reports the server errors met while the repository is read, each message once until Reset; in Continue mode

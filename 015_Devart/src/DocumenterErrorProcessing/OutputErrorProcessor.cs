@@ -1,7 +1,7 @@
 using System;
 using Devart.Shell;
 
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Reports errors on the output's error stream (the command line).

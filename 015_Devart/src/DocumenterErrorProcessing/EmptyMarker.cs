@@ -1,4 +1,4 @@
-namespace De
+namespace DocumenterErrorProcessing
 {
 	/// <summary>
 	/// Carries no state; its constructor does nothing.
