@@ -10,7 +10,7 @@ namespace ProjectTitles
 	using Devart.SytaTor.Documenter;
 	using Devart.Shell;
 
-	using IN59HFijmljFRM8HtMd;
+	using QuoteBlocks;
 
 	#endregion
 

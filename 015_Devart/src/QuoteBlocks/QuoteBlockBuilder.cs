@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Devart.SytaTor.Documenter;
 
-namespace IN59HFijmljFRM8HtMd
+namespace QuoteBlocks
 {
 	/// <summary>
 	/// Prefixes each line of Text with "&gt; " to form a Markdown block quote.
