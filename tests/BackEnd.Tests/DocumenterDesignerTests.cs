@@ -142,8 +142,8 @@ namespace BackEnd.Tests
 				GenerationModel coverPage = new GenerationModel();
 				document.Model = new DocModel("Project");
 				document.Model.AddProperty(new Property("CoverPage", coverPage, false));
-				cQHSEutsc0Rybq4RhOq.RootPresenter presenter = document.GetPresenter();
-				typeof(cQHSEutsc0Rybq4RhOq.RootPresenter).GetField("progressPresenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				DocumenterPresentation.RootPresenter presenter = document.GetPresenter();
+				typeof(DocumenterPresentation.RootPresenter).GetField("progressPresenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.SetValue(presenter, new DocumenterProgress.DocumenterProgressPresenter((DocumentModel.DocumentPresenter)Field(presenter, "htmlPresenter"), presenter.GetEventAggregator()));
 
 				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);

@@ -16,7 +16,7 @@ namespace DataGenerator
     using Devart.Shell.Common;
     using Devart.Shell.Common.Document;
     using Devart.Shell.Core.Interfaces.Services.Command;
-    using cQHSEutsc0Rybq4RhOq;
+    using DocumenterPresentation;
     using ConnectionSelection;
     using DataConnectionSelection;
     using DocumenterUi;

@@ -17,7 +17,7 @@ namespace DocumentGeneration2 {
     #region Constructor
     public 
     DocumentGenerator(Devart.Shell.IIocContainer 
-    iocContainer, cQHSEutsc0Rybq4RhOq.RootPresenter events) {
+    iocContainer, DocumenterPresentation.RootPresenter events) {
       this.iocContainer = iocContainer;
       this.viewModelFactory = 
       Devart.Shell.IocContainerExtentions.Resolve<IViewModelFactory>(iocContainer

@@ -4,7 +4,7 @@ namespace DocumenterTree
   using System.Collections.Generic;
   using System.Linq;
   using System.Timers;
-  using cQHSEutsc0Rybq4RhOq;
+  using DocumenterPresentation;
   using Devart.SytaTor;
   using Devart.SytaTor.Documenter;
   using Devart.SytaTor.Documenter.ViewModel;

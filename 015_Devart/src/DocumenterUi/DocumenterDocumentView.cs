@@ -20,10 +20,10 @@ namespace DocumenterUi
     {
         private IDocument _document;
         private bool _modified;
-        private cQHSEutsc0Rybq4RhOq.RootPresenter _model;
+        private DocumenterPresentation.RootPresenter _model;
         private System.ComponentModel.IContainer components;
 
-        public DocumenterDocumentView(cQHSEutsc0Rybq4RhOq.RootPresenter model)
+        public DocumenterDocumentView(DocumenterPresentation.RootPresenter model)
         {
             // The model is assigned first because CreateStylesMenuItems, at the end of the
             // constructor, reads its style files.
@@ -116,7 +116,7 @@ namespace DocumenterUi
             btnStyle.Caption = value;
         }
 
-        private cQHSEutsc0Rybq4RhOq.RootPresenter Model
+        private DocumenterPresentation.RootPresenter Model
         {
             get => _model;
             set => _model = value;

@@ -44,7 +44,7 @@ using TreeView = Devart.SytaTor.Documenter.Views.TreeView;
 
 #endregion
 
-namespace cQHSEutsc0Rybq4RhOq
+namespace DocumenterPresentation
 {
     internal class RootPresenter : IDisposable
     {
