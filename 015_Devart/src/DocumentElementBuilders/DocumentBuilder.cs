@@ -288,7 +288,7 @@ namespace DocumentElementBuilders
 		/// <returns></returns>
 		IElementBuilder ConvertCodeToElement(IProperty property, ref string content)
 		{
-			CodeBlocks2.CodeBlockBuilder builder = new CodeBlocks2.CodeBlockBuilder()
+			CodeListings.CodeBlockBuilder builder = new CodeListings.CodeBlockBuilder()
 			{
 				Text = property.Value.ToString()
 			};

@@ -1,7 +1,7 @@
 using System.IO;
 using Devart.SytaTor.Documenter;
 
-namespace CodeBlocks2
+namespace CodeListings
 {
 	/// <summary>
 	/// Writes parsed type signatures as a fenced C# code block, or the parse error messages
