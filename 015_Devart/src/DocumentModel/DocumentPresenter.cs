@@ -10,7 +10,7 @@ using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
 using Devart.Shell.Common;
 using DataGenerator;
-using DocumentGeneration2;
+using DocumentGenerators;
 using Documenter.Events.Messages;
 using Documenter.Events.ObjectViewModels;
 using Documenter.Events.Objects;

@@ -3,7 +3,7 @@ using System.IO;
 using Devart.SytaTor.Documenter;
 using Devart.Shell.Common;
 using Devart.ComponentModel.MVVM;
-namespace DocumentGeneration2 {
+namespace DocumentGenerators {
   /// <summary>
   /// Produces one HTML page as a string, either the cover page or the page of a single
   /// documentation object.
