@@ -16,7 +16,7 @@ using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using DocumentLayout;
 using Documenter.PageLayout;
-using Documenter.TreeView2;
+using Documenter.TreeViewHtml;
 using DocumenterHtml2;
 using GenerationOptions2;
 using ResourceUrls;

@@ -9,7 +9,7 @@ using HtmlRendering;
 using Newtonsoft.Json;
 using ResourceUrls;
 
-namespace Documenter.TreeView2
+namespace Documenter.TreeViewHtml
 {
 	/// <summary>
 	/// Writes the navigation tree page plus a separate script file holding the tree data; Build
