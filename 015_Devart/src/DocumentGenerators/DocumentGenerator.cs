@@ -123,8 +123,8 @@ namespace DocumentGenerators {
       modelFormatter.ImageProvider = GetImageProvider();
       modelFormatter.IncludeFilter = true;
       modelFormatter.Model = model;
-      DocumenterHtml2.HtmlDocumentBuilder writer2 = new 
-          DocumenterHtml2.HtmlDocumentBuilder();
+      HtmlDocuments.HtmlDocumentBuilder writer2 = new 
+          HtmlDocuments.HtmlDocumentBuilder();
       writer2.SetResourceProvider(GetResourceUrlResolver());
       writer2.SetIsDesignMode(true);
       writer2.SetShowFooter(false);

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Web.UI;
 using Devart.SytaTor.Documenter;
-using DocumenterHtml2;
+using HtmlDocuments;
 using HtmlRendering;
 using Styling;
 

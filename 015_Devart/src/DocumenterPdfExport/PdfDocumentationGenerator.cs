@@ -17,7 +17,7 @@ using DocumentLayout;
 using EvoPdf;
 using HtmlFooter;
 using ResourceUrls;
-using HtmlDocumentBuilder = DocumenterHtml2.HtmlDocumentBuilder;
+using HtmlDocumentBuilder = HtmlDocuments.HtmlDocumentBuilder;
 using PdfFormatOptions = PageLayoutOptions.PdfFormatOptions;
 
 namespace DocumenterPdfExport {

@@ -101,9 +101,9 @@ namespace HtmlFooter
 		{
 			using(System.Web.UI.HtmlTextWriter htmlWriter = HtmlWriterHelper.CreateHtmlWriter(writer)) 
 			{
-				DocumenterHtml2.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", rootPath, resourceUrlProvider, new string[0], new string[1]{"main.css"});
+				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", rootPath, resourceUrlProvider, new string[0], new string[1]{"main.css"});
 				this.Build(htmlWriter);
-				DocumenterHtml2.HtmlDocumentBuilder.WriteDocumentEnd(htmlWriter);
+				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentEnd(htmlWriter);
 			}
 		}
 

@@ -17,7 +17,7 @@ using Devart.Shell.Common.Utils;
 using DocumentLayout;
 using Documenter.PageLayout;
 using Documenter.TreeViewHtml;
-using DocumenterHtml2;
+using HtmlDocuments;
 using GenerationOptions2;
 using ResourceUrls;
 

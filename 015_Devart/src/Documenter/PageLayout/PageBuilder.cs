@@ -1,7 +1,7 @@
 using Checkboxes;
 using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
-using DocumenterHtml2;
+using HtmlDocuments;
 using HtmlRendering;
 using Styling;
 using System;

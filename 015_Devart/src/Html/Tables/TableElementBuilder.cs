@@ -7,7 +7,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.Model;
 using App.Bindings;
-using DocumenterHtml2;
+using HtmlDocuments;
 using HtmlRendering;
 using InlineEditorHtml;
 using Styling;

@@ -9,7 +9,7 @@ using DocumentLayout;
 using Devart.SytaTor.Documenter;
 using Devart.Shell;
 
-namespace DocumenterHtml2
+namespace HtmlDocuments
 {
     /// <summary>
     /// Builds one complete HTML page: head with scripts and styles, an optional watermark, the
