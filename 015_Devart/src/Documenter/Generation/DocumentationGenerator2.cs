@@ -18,7 +18,7 @@ using DocumentLayout;
 using Documenter.PageLayout;
 using Documenter.TreeViewHtml;
 using HtmlDocuments;
-using GenerationOptions2;
+using SimpleFormats;
 using ResourceUrls;
 
 namespace Documenter.Generation

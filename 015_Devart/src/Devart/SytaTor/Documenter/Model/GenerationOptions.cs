@@ -2,7 +2,7 @@ namespace Devart.SytaTor.Documenter.Model
 {
     using System;
     using Devart.SytaTor.Documenter.Interfaces;
-    using GenerationOptions2;
+    using SimpleFormats;
     using PageLayoutOptions;
 
     /// <summary>

@@ -1,4 +1,4 @@
-namespace GenerationOptions2
+namespace SimpleFormats
 {
   using Devart.SytaTor.Documenter.Interfaces;
 
