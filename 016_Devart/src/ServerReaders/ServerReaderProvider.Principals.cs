@@ -74,7 +74,7 @@ namespace ServerReaders
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddRoleReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
         {
-            Yl.RolesReader roleReader = new Yl.RolesReader();
+            MySqlDocumenter.RolesReader roleReader = new MySqlDocumenter.RolesReader();
             roleReader.AddDependency(m.Name);
             c.AddReader(roleReader);
             // The mapping reader hangs off the server reader, not the role reader, so it does not
@@ -82,7 +82,7 @@ namespace ServerReaders
             Devart.SytaTor.Documenter.MySql.RoleRolesReader roleMappingReader = new Devart.SytaTor.Documenter.MySql.RoleRolesReader();
             roleMappingReader.AddDependency(m.Name);
             c.AddReader(roleMappingReader);
-            Yl.RoleUserPrivilegesReader roleDetailsReader = new Yl.RoleUserPrivilegesReader();
+            MySqlDocumenter.RoleUserPrivilegesReader roleDetailsReader = new MySqlDocumenter.RoleUserPrivilegesReader();
             roleDetailsReader.AddDependency(roleReader.Name);
             c.AddReader(roleDetailsReader);
         }

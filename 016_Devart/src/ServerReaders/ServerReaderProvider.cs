@@ -41,7 +41,7 @@ namespace ServerReaders
             {
                 // This database reader is never added to the context here; it only serves as the
                 // parent whose Name the table, view and routine readers attach to.
-                Yl.DatabasesRetriever databaseReader = new Yl.DatabasesRetriever();
+                MySqlDocumenter.DatabasesRetriever databaseReader = new MySqlDocumenter.DatabasesRetriever();
                 this.FillDatabaseReaders(c, databaseReader);
             }
         }
@@ -53,7 +53,7 @@ namespace ServerReaders
             // must exist before its children are created.
             MySql5.Core.Scripting.Readers.ServerReader serverReader = new MySql5.Core.Scripting.Readers.ServerReader();
             c.AddReader(serverReader);
-            Yl.DatabasesRetriever databaseReader = new Yl.DatabasesRetriever();
+            MySqlDocumenter.DatabasesRetriever databaseReader = new MySqlDocumenter.DatabasesRetriever();
             databaseReader.AddDependency(serverReader.Name);
             c.AddReader(databaseReader);
             this.AddPrincipalReaders(c, serverReader);
@@ -66,7 +66,7 @@ namespace ServerReaders
         partial void AddPrincipalReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void FillDatabaseReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void FillDatabaseReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             // Table readers are always added; every other database object kind depends on a
             // capability flag.
@@ -94,7 +94,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddTableReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddTableReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             MySql5.Core.Scripting.Readers.TableReader tableReader = new MySql5.Core.Scripting.Readers.TableReader();
             tableReader.AddDependency(m.Name);
@@ -140,7 +140,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddViewReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddViewReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             c3Kb.ViewsReader viewReader = new c3Kb.ViewsReader();
             viewReader.AddDependency(m.Name);
@@ -151,7 +151,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddFunctionReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddFunctionReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             RoutinesReader functionReader = new RoutinesReader(DbObjectType.Function);
             functionReader.AddDependency(m.Name);
@@ -162,7 +162,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddProcedureReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddProcedureReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             RoutinesReader procedureReader = new RoutinesReader(DbObjectType.Procedure);
             procedureReader.AddDependency(m.Name);
@@ -173,7 +173,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddTriggerReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddTriggerReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             TriggersReader triggerReader = new TriggersReader();
             triggerReader.AddDependency(m.Name);
@@ -181,7 +181,7 @@ namespace ServerReaders
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddEventReaders(IServerReaderContext c, Yl.DatabasesRetriever m)
+        private void AddEventReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
             EventsReader eventReader = new EventsReader();
             eventReader.AddDependency(m.Name);

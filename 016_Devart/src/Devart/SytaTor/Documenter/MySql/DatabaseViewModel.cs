@@ -3,7 +3,7 @@ using System.Linq;
 using Devart.SytaTor.Documenter.SectionToInclude;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
-using Yl;
+using MySqlDocumenter;
 
 namespace Devart.SytaTor.Documenter.MySql
 {

@@ -5,7 +5,7 @@ using Devart.SytaTor.Documenter.MySql.ModelBuilder;
 using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Package;
 using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role;
 using Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Sequence;
-using Yl;
+using MySqlDocumenter;
 
 namespace Devart.SytaTor.Documenter.MySql
 {

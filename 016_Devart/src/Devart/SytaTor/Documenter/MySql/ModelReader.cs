@@ -132,7 +132,7 @@ namespace Devart.SytaTor.Documenter.MySql
 		{
 			// When sqlMode is null the server model's SQL mode is used instead.
 			return MySqlCommonUtils.ParseModel<IDbObjectModel>(
-				global::Yl.MySqlObjectHelper.GetDefinition(this.ParentLocation.FindConnectionSupport(), type, this.parentModel.Name, name),
+				global::MySqlDocumenter.MySqlObjectHelper.GetDefinition(this.ParentLocation.FindConnectionSupport(), type, this.parentModel.Name, name),
 				type,
 				this.parentModel.Name,
 				this.Context.ServerInfo,

@@ -4,7 +4,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
-using Yl;
+using MySqlDocumenter;
 
 namespace Devart.SytaTor.Documenter.MySql
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.Documenter.ViewModel;
 using Devart.Shell;
-using Yl;
+using MySqlDocumenter;
 
 namespace Devart.SytaTor.Documenter.MySql
 {

@@ -14,7 +14,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
         /// </summary>
         public static void AddPermissionProperties(Devart.SytaTor.IDbObjectModel dbObjectModel, Devart.SytaTor.IDbObjectModel dbModel, IDocModel model)
         {
-            var permissionBuilder = new global::Yl.MySqlPermissionModelBuilder(dbObjectModel);
+            var permissionBuilder = new global::MySqlDocumenter.MySqlPermissionModelBuilder(dbObjectModel);
 
             model.AddMember(new IncludableProperty("Permissions",
                 permissionBuilder.BuildObjectPermissions(dbModel.Members.GetMembersOfType(DbObjectType.Permission), model.GetOwnerOfType("Server")),
@@ -24,7 +24,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
 
         public static void BuildPermissionDependencies(IDocModel docModel)
         {
-            var permissionBuilder = new global::Yl.MySqlPermissionModelBuilder(null);
+            var permissionBuilder = new global::MySqlDocumenter.MySqlPermissionModelBuilder(null);
 
             // Expects AddPermissionProperties to have run first; otherwise the "Permissions"
             // member or its value is missing.

@@ -60,7 +60,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder
             result.AddProperty(new IncludableProperty("Authentication", userModel.Authentication, PresentationType.Text, MySqlDocumenterSR.PropertyNameAuthentication));
             result.AddProperty(new IncludableProperty("AuthenticationString", userModel.AuthenticationString, PresentationType.Text, MySqlDocumenterSR.PropertyNameAuthenticationString));
 
-            var builderUtils = new global::Yl.MySqlPermissionModelBuilder(userModel);
+            var builderUtils = new global::MySqlDocumenter.MySqlPermissionModelBuilder(userModel);
             result.AddMember(new IncludableProperty("DatabaseLevelPermissions", builderUtils.BuildSystemPrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
             result.AddMember(new IncludableProperty("ObjectLevelPermissions", builderUtils.BuildObjectPrivileges(), PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
             result.AddMember(new IncludableProperty("RolePrivileges", builderUtils.BuildRolePrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));

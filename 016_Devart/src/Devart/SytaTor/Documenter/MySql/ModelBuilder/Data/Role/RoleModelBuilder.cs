@@ -54,7 +54,7 @@ namespace Devart.SytaTor.Documenter.MySql.ModelBuilder.Data.Role
 
             resultModel.AddMember(new IncludableProperty("UserMembers", GetMemberUsers(rootItem.GetServer(), roleModel), PresentationType.List, MySqlDocumenterSR.MemberNameUserMembers));
 
-            var permissionsModelBuilder = new global::Yl.MySqlPermissionModelBuilder(roleModel);
+            var permissionsModelBuilder = new global::MySqlDocumenter.MySqlPermissionModelBuilder(roleModel);
             resultModel.AddMember(new IncludableProperty("DatabaseLevelPermissions", permissionsModelBuilder.BuildSystemPrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.PropertyNameGlobalPermissions));
             resultModel.AddMember(new IncludableProperty("ObjectLevelPermissions", permissionsModelBuilder.BuildObjectPrivileges(), PresentationType.Permissions, true, DocumenterSR.PropertyNameObjectLevelPermissions));
             resultModel.AddMember(new IncludableProperty("RolePrivileges", permissionsModelBuilder.BuildRolePrivileges(), PresentationType.Permissions, true, MySqlDocumenterSR.MemberNameRolePrivileges));

@@ -10,7 +10,7 @@ using Devart.SytaTor.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	internal class DescriptionSaveController : IDescriptionSaveController
 	{

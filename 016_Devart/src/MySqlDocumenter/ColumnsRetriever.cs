@@ -11,7 +11,7 @@ using Devart.Shell.Common.Utils;
 using Devart.SytaTor.Common.MySql;
 using Devart.Shell.LanguageService;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	/// <summary>
 	/// Shared column reading for retrievers: parses the reported type and resolves collation and

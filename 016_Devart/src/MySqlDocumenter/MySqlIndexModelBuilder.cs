@@ -1,4 +1,4 @@
-namespace Yl;
+namespace MySqlDocumenter;
 
 using System.Collections.Generic;
 using System.Text;

@@ -3,7 +3,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Turns each routine privilege on a procedure into its own permission model.

@@ -6,7 +6,7 @@ using Devart.SytaTor.Common.MySql;
 using Devart.SytaTor.Utils;
 using Devart.ComponentModel;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	/// <summary>
 	/// Fetches the server's own CREATE script for one object through the matching SHOW CREATE

@@ -4,7 +4,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	/// <summary>
 	/// Marks columns that belong to a PRIMARY KEY constraint, using the information schema of one

@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	/// <summary>
 	/// Lists the server's databases with their collations and character sets and attaches them to

@@ -3,7 +3,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.Shell;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Reads server-level roles into MySqlRoleModel objects, each parented to the server model.

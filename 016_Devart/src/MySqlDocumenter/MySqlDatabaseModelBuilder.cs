@@ -8,7 +8,7 @@ using Devart.SytaTor.Documenter.Model;
 using Devart.SytaTor.Documenter.ModelBuilder;
 using Devart.SytaTor.MySql;
 
-namespace Yl
+namespace MySqlDocumenter
 {
   /// <summary>
   /// Builds the "Database" documentation node: either a placeholder shape with no database behind

@@ -12,7 +12,7 @@ using Devart.Shell.Common.Utils;
 using Devart.SytaTor.LanguageService;
 using Devart.SytaTor.Common.MySql;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	/// <summary>
 	/// Loads column details for views, picking a query by whether the server exposes generation

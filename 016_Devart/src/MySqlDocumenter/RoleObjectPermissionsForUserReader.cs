@@ -2,7 +2,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Turns each role grant into a permission whose grantee is the user and whose target is the

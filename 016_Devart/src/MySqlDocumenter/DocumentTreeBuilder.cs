@@ -1,4 +1,4 @@
-namespace Yl
+namespace MySqlDocumenter
 {
     using System.Linq;
     using Devart.SytaTor.Documenter;

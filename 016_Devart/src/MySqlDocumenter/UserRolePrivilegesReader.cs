@@ -2,7 +2,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels.MySql;
 
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Reads each account's default roles from mysql.default_roles.

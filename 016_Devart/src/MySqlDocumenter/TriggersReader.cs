@@ -4,7 +4,7 @@ using Devart.ComponentModel;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Common.MySql;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Reads triggers and links each one to its neighbours in the firing order of the same table,

@@ -1,7 +1,7 @@
 using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels.MySql;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Links each role to the users it is granted to, using a user@host key for every grantee.

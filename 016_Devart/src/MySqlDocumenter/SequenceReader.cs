@@ -3,7 +3,7 @@ using Devart.ComponentModel;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Common.MySql;
-namespace Yl
+namespace MySqlDocumenter
 {
     /// <summary>
     /// Reads schema objects of table_type SEQUENCE for the current database.

@@ -1,4 +1,4 @@
-namespace Yl
+namespace MySqlDocumenter
 {
     using Devart.SytaTor.Documenter;
     using Devart.SytaTor.Documenter.ViewModel;

@@ -1,4 +1,4 @@
-namespace Yl
+namespace MySqlDocumenter
 {
     using Devart.SytaTor;
     using Devart.SytaTor.Documenter;

@@ -7,7 +7,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Documenter;
 using Devart.SytaTor.MySql;
 
-namespace Yl
+namespace MySqlDocumenter
 {
   /// <summary>
   /// Builds permission documentation for one object or principal: grants on an object, a user's

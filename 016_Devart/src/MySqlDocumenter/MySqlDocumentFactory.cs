@@ -1,4 +1,4 @@
-namespace Yl
+namespace MySqlDocumenter
 {
     using System.Runtime.InteropServices;
     using Devart.SytaTor;

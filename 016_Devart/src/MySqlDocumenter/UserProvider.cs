@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.Shell;
 
-namespace Yl
+namespace MySqlDocumenter
 {
 	internal class UserProvider : xmH
 	{
