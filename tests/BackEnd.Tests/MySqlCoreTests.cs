@@ -310,7 +310,7 @@ namespace BackEnd.Tests
 			public void FillReaders(IServerReaderContext context)
 			{
 				TablesServerDbObjectProvider tables = new TablesServerDbObjectProvider();
-				c3Kb.ViewsReader views = new c3Kb.ViewsReader();
+				MySqlDocumenterReaders.ViewsReader views = new MySqlDocumenterReaders.ViewsReader();
 				MySqlDataGenerationSupport.ColumnsReaderBase tableColumns = MySqlDataGenerationSupport.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.Table);
 				tableColumns.AddDependency(tables.Name);
 				MySqlDataGenerationSupport.ColumnsReaderBase viewColumns = MySqlDataGenerationSupport.ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);

@@ -92,8 +92,8 @@ private void AddViewReaders(IServerReaderContext context)
 // Without information_schema neither views nor their columns are read.
 if (context.ServerInfo.IsPropertySupported("SupportsInformationSchema"))
 {
-c3Kb.ViewsReader viewsReader;
-viewsReader = new c3Kb.ViewsReader();
+MySqlDocumenterReaders.ViewsReader viewsReader;
+viewsReader = new MySqlDocumenterReaders.ViewsReader();
 context.AddReader(viewsReader);
 var columnsReader = ColumnsReaderBase.CreateForType(context.ServerInfo, DbObjectType.View);
 // The dependency makes the views reader run first, so its views are present when columns look for

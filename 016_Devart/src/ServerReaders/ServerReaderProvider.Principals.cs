@@ -21,7 +21,7 @@ namespace ServerReaders
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddUserReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
         {
-            c3Kb.UsersReader userReader = new c3Kb.UsersReader();
+            MySqlDocumenterReaders.UsersReader userReader = new MySqlDocumenterReaders.UsersReader();
             userReader.AddDependency(m.Name);
             c.AddReader(userReader);
             // When both default-role flags are set, only the multiple-default-roles reader is
@@ -41,7 +41,7 @@ namespace ServerReaders
             MySql5.Core.Scripting.Readers.DatabasePermissionReader serverChildReader = new MySql5.Core.Scripting.Readers.DatabasePermissionReader();
             serverChildReader.AddDependency(m.Name);
             c.AddReader(serverChildReader);
-            c3Kb.TableObjectPermissionsReader otherServerChildReader = new c3Kb.TableObjectPermissionsReader();
+            MySqlDocumenterReaders.TableObjectPermissionsReader otherServerChildReader = new MySqlDocumenterReaders.TableObjectPermissionsReader();
             otherServerChildReader.AddDependency(m.Name);
             c.AddReader(otherServerChildReader);
             MySql5.Core.Scripting.Readers.ColumnPermissionReader userDetailsReader = new MySql5.Core.Scripting.Readers.ColumnPermissionReader();

@@ -142,7 +142,7 @@ namespace ServerReaders
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddViewReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
         {
-            c3Kb.ViewsReader viewReader = new c3Kb.ViewsReader();
+            MySqlDocumenterReaders.ViewsReader viewReader = new MySqlDocumenterReaders.ViewsReader();
             viewReader.AddDependency(m.Name);
             c.AddReader(viewReader);
             ColumnReaders.MySqlColumnReader viewColumnReader = new ColumnReaders.MySqlColumnReader(DbObjectType.View);

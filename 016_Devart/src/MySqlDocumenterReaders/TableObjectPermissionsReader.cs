@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels;
 using System.Data;
 using System;
 
-namespace c3Kb
+namespace MySqlDocumenterReaders
 {
     internal class TableObjectPermissionsReader : Devart.SytaTor.Documenter.MySql.ModelReader
     {

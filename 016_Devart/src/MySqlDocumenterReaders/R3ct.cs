@@ -6,7 +6,7 @@ using Devart.SytaTor.Documenter;
 using Devart.SytaTor.MySql;
 using Devart.SytaTor;
 
-namespace c3Kb
+namespace MySqlDocumenterReaders
 {
 	internal class R3ct : IModelBuilder
 	{

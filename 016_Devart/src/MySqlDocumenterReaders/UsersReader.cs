@@ -7,7 +7,7 @@ using Devart.ComponentModel;
 using Devart.Shell;
 using System.Data;
 
-namespace c3Kb
+namespace MySqlDocumenterReaders
 {
     internal class UsersReader : Devart.SytaTor.Documenter.MySql.PermissionReader
     {

@@ -5,7 +5,7 @@ using Devart.ComponentModel;
 using System.Collections.Generic;
 using System.Data;
 
-namespace c3Kb
+namespace MySqlDocumenterReaders
 {
     internal class ViewsReader : Devart.SytaTor.Documenter.MySql.ModelReader
     {
