@@ -2,7 +2,7 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjectModels.MySql;
 
-namespace jfLV
+namespace PrincipalObjects
 {
     abstract class PrincipalDocumenterObjectBase : tfpr
     {
