@@ -3,7 +3,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.MySql;
 using System.Data;
 
-namespace oqMoBdziKRrtAmMvbl
+namespace RoleMappings
 {
     /// <summary>
     /// Loads role-to-grantee links together with their admin option.
