@@ -26,7 +26,7 @@ namespace Devart.SytaTor.ExecutionWarnings.MySql
             {
                 container.RegisterSingletone<MySqlLexer, ITokenSourceProvider>();
             }
-            container.Register<NA.MySqlExecutionTransactionService, IExecutionTransactionService>();
+            container.Register<MySqlExecutionWarnings.MySqlExecutionTransactionService, IExecutionTransactionService>();
         }
     }
 }

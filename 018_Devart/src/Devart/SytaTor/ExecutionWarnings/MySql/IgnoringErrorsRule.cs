@@ -1,6 +1,6 @@
 using Devart.SytaTor.ExecutionListener.Interfaces;
 using Devart.SytaTor.LanguageService.Lexer;
-using NA;
+using MySqlExecutionWarnings;
 
 namespace Devart.SytaTor.ExecutionWarnings.MySql
 {

@@ -1,4 +1,4 @@
-namespace NA
+namespace MySqlExecutionWarnings
 {
     using System;
     using System.Diagnostics.CodeAnalysis;

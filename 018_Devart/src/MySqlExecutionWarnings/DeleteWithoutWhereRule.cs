@@ -1,4 +1,4 @@
-namespace NA
+namespace MySqlExecutionWarnings
 {
     #region Using Directives
 
