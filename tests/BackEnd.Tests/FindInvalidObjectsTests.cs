@@ -559,8 +559,8 @@ namespace BackEnd.Tests
 			CreateDatabase();
 			Analyze((host, view, grid, connection) =>
 			{
-				In.DatabasesView databases = Descendants(host).OfType<In.DatabasesView>().Single();
-				In.BeakFlyoutPanel popup = (In.BeakFlyoutPanel)typeof(In.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
+				FindInvalidObjectsViews.DatabasesView databases = Descendants(host).OfType<FindInvalidObjectsViews.DatabasesView>().Single();
+				FindInvalidObjectsViews.BeakFlyoutPanel popup = (FindInvalidObjectsViews.BeakFlyoutPanel)typeof(FindInvalidObjectsViews.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
 				Assert.True(PumpUntil(() => popup.IsPopupOpen), "The databases popup is not open.");
 				DevExpress.XtraEditors.HyperLinkEdit refresh = Descendants(popup).OfType<DevExpress.XtraEditors.HyperLinkEdit>().Single(c => c.Name == "lbRefresh");
 				int refreshed = 0;
@@ -605,8 +605,8 @@ namespace BackEnd.Tests
 				Assert.False(alter.Enabled);
 				System.Windows.Forms.DataGridViewColumn check = grid.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().Single(c => c.DataPropertyName == "Checked");
 				Assert.IsType<System.Windows.Forms.DataGridViewCheckBoxColumn>(check);
-				In.DatabasesView databases = Descendants(host).OfType<In.DatabasesView>().Single();
-				In.BeakFlyoutPanel popup = (In.BeakFlyoutPanel)typeof(In.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
+				FindInvalidObjectsViews.DatabasesView databases = Descendants(host).OfType<FindInvalidObjectsViews.DatabasesView>().Single();
+				FindInvalidObjectsViews.BeakFlyoutPanel popup = (FindInvalidObjectsViews.BeakFlyoutPanel)typeof(FindInvalidObjectsViews.DatabasesView).GetField("flyoutPanel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(databases);
 				System.Windows.Forms.Control button = Descendants(databases).Single(c => c.Name == "btShowBeakForm");
 				System.Windows.Forms.TextBox filter = Descendants(popup).OfType<System.Windows.Forms.TextBox>().Single();
 				// The popup shows as the list of databases comes; once closed, its button opens it again and a second click of the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Devart.Shell.Integration.Interfaces;
-using In;
+using FindInvalidObjectsViews;
 
 namespace Devart.SytaTor.FindInvalidObjects;
 

@@ -4,7 +4,7 @@ using Devart.Shell.Common;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 using Devart.Shell.UI;
-using In;
+using FindInvalidObjectsViews;
 
 namespace Devart.SytaTor.FindInvalidObjects;
 

@@ -7,7 +7,7 @@ using Devart.Shell.Core.Interfaces.Services.Command;
 
 namespace Devart.SytaTor.FindInvalidObjects.View
 {
-    public partial class FindInvalidObjectsView : Devart.Shell.Controls.ScalableControl, In.IFindInvalidObjectsView, System.ComponentModel.ISynchronizeInvoke
+    public partial class FindInvalidObjectsView : Devart.Shell.Controls.ScalableControl, FindInvalidObjectsViews.IFindInvalidObjectsView, System.ComponentModel.ISynchronizeInvoke
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TableLayoutPanel mainPanel;
@@ -23,8 +23,8 @@ namespace Devart.SytaTor.FindInvalidObjects.View
         private Devart.Windows.Forms.XtraBars.DPopupMenu popupMenu2;
         private Devart.Shell.Controls.BorderControl pnToolBarBorder;
         private DevExpress.XtraEditors.SplitContainerControl splitContainer;
-        private In.InvalidObjectParametersView parametersView;
-        private In.InvalidObjectSqlViewer sqlViewer;
+        private FindInvalidObjectsViews.InvalidObjectParametersView parametersView;
+        private FindInvalidObjectsViews.InvalidObjectSqlViewer sqlViewer;
         private DevExpress.XtraEditors.PanelControl pnResults;
         private DevExpress.XtraEditors.LabelControl lbInformation;
         private readonly int _sqlBoxMinHeight;
@@ -45,7 +45,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             presenter.View = this;
             _presenter = presenter;
 
-            parametersView = new In.InvalidObjectParametersView(_presenter.Parameters);
+            parametersView = new FindInvalidObjectsViews.InvalidObjectParametersView(_presenter.Parameters);
 
             InitializeComponent();
             InitializeLocalization();

@@ -32,7 +32,7 @@ namespace Devart.SytaTor.FindInvalidObjects.View
             this.pnResults = new DevExpress.XtraEditors.PanelControl();
             this.splitContainer = new DevExpress.XtraEditors.SplitContainerControl();
             this.resultView = new Devart.SytaTor.FindInvalidObjects.View.InvalidObjectResultView();
-            this.sqlViewer = new In.InvalidObjectSqlViewer();
+            this.sqlViewer = new FindInvalidObjectsViews.InvalidObjectSqlViewer();
             this.lbInformation = new DevExpress.XtraEditors.LabelControl();
 
             ((ISupportInitialize)standaloneBarDockControl1_Manager).BeginInit();

@@ -60,7 +60,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
             Dispose(true);
         }
         
-        public In.IFindInvalidObjectsView View { get; set; }
+        public FindInvalidObjectsViews.IFindInvalidObjectsView View { get; set; }
         
         public Model.Parameters Parameters { get; }
 
@@ -264,7 +264,7 @@ namespace Devart.SytaTor.FindInvalidObjects.UI.DockContent
     /// <summary>
     /// Shows one progress row per database and owns the progress object for the current run.
     /// </summary>
-    internal class ProgressPresenter : In.IProgressController, IProgressControlPresenter, IDisposable
+    internal class ProgressPresenter : FindInvalidObjectsViews.IProgressController, IProgressControlPresenter, IDisposable
     {
         private readonly BindingList<TaskViewModel> _dataSource;
         private FindInvalidObjectProgress _findInvalidObjectProgress;

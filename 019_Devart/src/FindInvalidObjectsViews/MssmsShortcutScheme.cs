@@ -2,7 +2,7 @@ using Devart.Shell;
 using Devart.Shell.Core;
 using Devart.Shell.Integration;
 
-namespace In;
+namespace FindInvalidObjectsViews;
 
 /// <summary>
 /// Adds this feature's key bindings to the "MSSMS" scheme.

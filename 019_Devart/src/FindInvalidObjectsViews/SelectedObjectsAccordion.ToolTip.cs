@@ -1,4 +1,4 @@
-namespace In
+namespace FindInvalidObjectsViews
 {
     using DevExpress.Utils;
     using DevExpress.XtraBars.Navigation;

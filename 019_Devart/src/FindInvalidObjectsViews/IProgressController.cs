@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Devart.SytaTor.FindInvalidObjects.Interfaces;
 
-namespace In
+namespace FindInvalidObjectsViews
 {
     /// <summary>
     /// Starts progress tracking for a set of databases and ends it.

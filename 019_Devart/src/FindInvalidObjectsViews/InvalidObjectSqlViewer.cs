@@ -18,7 +18,7 @@ using Devart.Shell.UI.XtraBars;
 using Devart.Windows.Forms.XtraBars;
 using Devart.Windows.Forms.XtraEditors;
 
-namespace In {
+namespace FindInvalidObjectsViews {
 /// <summary>
 /// SQL Viewer of the dialog of view InvalidObject
 /// </summary>

@@ -1,4 +1,4 @@
-namespace In
+namespace FindInvalidObjectsViews
 {
     /// <summary>
     /// Counts of objects for a running search.

@@ -2,7 +2,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.FindInvalidObjects;
 using Devart.Shell;
 
-namespace In;
+namespace FindInvalidObjectsViews;
 
 /// <summary>
 /// Id matches the ShortcutContext strings of the module and tool window.

@@ -1,4 +1,4 @@
-namespace In
+namespace FindInvalidObjectsViews
 {
     using DevExpress.Skins;
     using DevExpress.Utils;

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.FindInvalidObjects.Models;
 
-namespace In
+namespace FindInvalidObjectsViews
 {
     /// <summary>
     /// Result view that shows progress while results are added.

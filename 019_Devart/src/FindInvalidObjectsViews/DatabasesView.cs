@@ -13,9 +13,9 @@ using DevExpress.Utils;
 using DevExpress.Utils.MVVM;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors.Controls;
-using In;
+using FindInvalidObjectsViews;
 
-namespace In;
+namespace FindInvalidObjectsViews;
 
 /// <summary>
 /// Header with a database-list label and a drop-down button that opens a flyout for choosing

@@ -2,7 +2,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using System.Windows.Forms;
 
-namespace In
+namespace FindInvalidObjectsViews
 {
     /// <summary>
     /// Flyout panel that creates a beak form whose pointer is placed at BeakPosition.

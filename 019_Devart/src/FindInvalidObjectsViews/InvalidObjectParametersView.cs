@@ -15,7 +15,7 @@ using DevExpress.Utils;
 using DevExpress.Utils.MVVM;
 using DevExpress.XtraEditors;
 
-namespace In
+namespace FindInvalidObjectsViews
 {
   /// <summary>
   /// Settings panel: a bold caption, the connection combo box and the database list stacked in one

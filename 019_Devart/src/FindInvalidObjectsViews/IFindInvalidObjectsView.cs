@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Devart.SytaTor.Controls;
 
-namespace In
+namespace FindInvalidObjectsViews
 {
     /// <summary>
     /// Implements ISynchronizeInvoke so updates from the search can be marshalled to the UI thread.

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-namespace In;
+namespace FindInvalidObjectsViews;
 
 /// <summary>
 /// Marker attribute carrying enabled and visible flags; it holds no behaviour of its own.
