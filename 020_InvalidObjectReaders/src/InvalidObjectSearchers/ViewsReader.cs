@@ -7,7 +7,7 @@ using Devart.SytaTor;
 using Devart.Shell;
 using Devart.Shell.Common;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
     /// <summary>
     ///     Reads view model.

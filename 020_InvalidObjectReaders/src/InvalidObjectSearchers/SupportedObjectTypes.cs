@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-namespace Ng
+namespace InvalidObjectSearchers
 {
 	/// <summary>
 	/// Array list of database model types applying for the FindInvalidObjects feature.

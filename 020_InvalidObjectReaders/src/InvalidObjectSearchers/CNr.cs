@@ -8,7 +8,7 @@ using Devart.SytaTor.FindInvalidObjects.Interfaces;
 using Devart.SytaTor.FindInvalidObjects.Models;
 using Devart.Shell;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
 	/// <summary>
 	/// Marker only; nothing in these files reads its fields.

@@ -9,7 +9,7 @@ using Devart.SytaTor.ScriptSupport.MySql;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
     /// <summary>
     ///     Obtains and reads tables that reference an invalid entity in routines.

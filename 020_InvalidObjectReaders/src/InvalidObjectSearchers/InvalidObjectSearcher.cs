@@ -8,7 +8,7 @@ using Devart.SytaTor.FindInvalidObjects.Models;
 using Devart.SytaTor.Repository;
 using Devart.Shell;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
 	/// <summary>
 	/// Base class for searchers of objects that reference absent objects.

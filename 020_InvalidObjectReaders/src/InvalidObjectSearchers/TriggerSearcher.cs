@@ -7,7 +7,7 @@ using Devart.SytaTor.FindInvalidObjects.Interfaces;
 using Devart.SytaTor.FindInvalidObjects.Models;
 using Devart.Shell;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
 	/// <summary>
 	/// Searches for invalid triggers.

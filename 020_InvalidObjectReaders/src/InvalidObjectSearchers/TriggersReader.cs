@@ -6,7 +6,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Common.MySql;
 using Devart.Shell;
 
-namespace Ng
+namespace InvalidObjectSearchers
 {
     /// <summary>
     ///     Reads trigger model.
