@@ -10,7 +10,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
-using kB4N;
+using SourceControlOperations;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -165,7 +165,7 @@ namespace BackEnd.Tests
 		{
 			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
-			kB4N.SourceControlDocumentController controller = Descendants(window).OfType<kB4N.DocumentView>().Single().Model;
+			SourceControlOperations.SourceControlDocumentController controller = Descendants(window).OfType<SourceControlOperations.DocumentView>().Single().Model;
 			Pump(() => !controller.IsBusy && commit.Enabled, () => "refresh running");
 			ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 			window.Close();

@@ -16,18 +16,18 @@ namespace yK
 		/// </summary>
 		private class HandlerEntry
 		{
-			private kB4N.SourceControlTask handler;
+			private SourceControlOperations.SourceControlTask handler;
 
 			private Type handlerType;
 
 			private bool inUse;
 
-			public kB4N.SourceControlTask GetHandler()
+			public SourceControlOperations.SourceControlTask GetHandler()
 			{
 				return handler;
 			}
 
-			public void SetHandler(kB4N.SourceControlTask value)
+			public void SetHandler(SourceControlOperations.SourceControlTask value)
 			{
 				handler = value;
 			}
@@ -53,7 +53,7 @@ namespace yK
 			}
 		}
 
-		private kB4N.LinkWizardModel model;
+		private SourceControlOperations.LinkWizardModel model;
 
 		private Devart.SytaTor.SourceControl.Committing.CommitContext controller;
 
@@ -63,13 +63,13 @@ namespace yK
 		/// Each command type maps to a fixed array of slots, so at most that many handlers of the
 		/// type can be in use at once.
 		/// </summary>
-		private Dictionary<kB4N.SourceControlTaskType, HandlerEntry[]> entries;
+		private Dictionary<SourceControlOperations.SourceControlTaskType, HandlerEntry[]> entries;
 
-		public ActionHandlerPool(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
+		public ActionHandlerPool(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
 			this.model = model;
 			this.controller = controller;
-			entries = new Dictionary<kB4N.SourceControlTaskType, HandlerEntry[]>();
+			entries = new Dictionary<SourceControlOperations.SourceControlTaskType, HandlerEntry[]>();
 			syncRoot = new object();
 		}
 
@@ -107,7 +107,7 @@ namespace yK
 		/// Registering the same command type twice throws. A count of zero registers a type whose
 		/// Acquire always throws InvalidOperationException.
 		/// </summary>
-		public void Register(kB4N.SourceControlTaskType commandType, Type type, int count = 1)
+		public void Register(SourceControlOperations.SourceControlTaskType commandType, Type type, int count = 1)
 		{
 			Argument.VerifyNotNull<Type>(type, "type");
 			// Register takes no lock, so registration is expected to finish before concurrent
@@ -131,7 +131,7 @@ namespace yK
 		/// Throws ArgumentException for an unregistered type and InvalidOperationException when
 		/// every slot is busy.
 		/// </summary>
-		public kB4N.SourceControlTask Acquire(kB4N.SourceControlTaskType commandType)
+		public SourceControlOperations.SourceControlTask Acquire(SourceControlOperations.SourceControlTaskType commandType)
 		{
 			if (!entries.ContainsKey(commandType))
 			{
@@ -146,8 +146,8 @@ namespace yK
 					{
 						if (entry.GetHandler() == null)
 						{
-							// The handler type must have a constructor taking (kB4N.LinkWizardModel, Devart.SytaTor.SourceControl.Committing.CommitContext).
-							entry.SetHandler((kB4N.SourceControlTask)Activator.CreateInstance(entry.GetHandlerType(), model, controller));
+							// The handler type must have a constructor taking (SourceControlOperations.LinkWizardModel, Devart.SytaTor.SourceControl.Committing.CommitContext).
+							entry.SetHandler((SourceControlOperations.SourceControlTask)Activator.CreateInstance(entry.GetHandlerType(), model, controller));
 						}
 						entry.SetInUse(true);
 						return entry.GetHandler();
@@ -161,7 +161,7 @@ namespace yK
 		/// Frees the slot holding this exact instance. Releasing a handler that is not in use
 		/// throws, so a double release is caught.
 		/// </summary>
-		public void Release(kB4N.SourceControlTask handler)
+		public void Release(SourceControlOperations.SourceControlTask handler)
 		{
 			lock (syncRoot)
 			{

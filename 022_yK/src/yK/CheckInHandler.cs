@@ -14,13 +14,13 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control commands.
 	/// </summary>
-	internal class CheckInHandler : kB4N.SourceControlTask
+	internal class CheckInHandler : SourceControlOperations.SourceControlTask
 	{
 		private IList<IRevisionItem> revisionItems;
 
 		private string comment;
 
-		public CheckInHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
+		public CheckInHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}

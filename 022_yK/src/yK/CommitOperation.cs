@@ -8,18 +8,18 @@ namespace yK
 	/// </summary>
 	internal class CommitOperation : EngineActionHandler
 	{
-		public CommitOperation(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+		public CommitOperation(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
 
-		protected override kB4N.SourceControlOperation GetActionType() => kB4N.SourceControlOperation.Commit;
+		protected override SourceControlOperations.SourceControlOperation GetActionType() => SourceControlOperations.SourceControlOperation.Commit;
 
-		protected override kB4N.SourceControlTaskType StepType => kB4N.SourceControlTaskType.Checkin;
+		protected override SourceControlOperations.SourceControlTaskType StepType => SourceControlOperations.SourceControlTaskType.Checkin;
 
-		protected override kB4N.SourceControlLocation StepSource => kB4N.SourceControlLocation.Database;
+		protected override SourceControlOperations.SourceControlLocation StepSource => SourceControlOperations.SourceControlLocation.Database;
 
-		protected override kB4N.SourceControlLocation StepTarget => kB4N.SourceControlLocation.SourceFolder;
+		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.SourceFolder;
 
 		protected override Task RunAsync(SourceControlEngine engine, sFs actionParams)
 		{

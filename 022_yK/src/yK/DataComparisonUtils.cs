@@ -19,7 +19,7 @@ namespace yK
 		/// Starts with an empty object map and takes server information and the database name from
 		/// the open connection, so the connection's link must already be established.
 		/// </summary>
-		internal static IDbObjectsMetadataProvider CreateDbObjectsMetadataProvider(IIocContainer container, kB4N.LinkWizardModel connection)
+		internal static IDbObjectsMetadataProvider CreateDbObjectsMetadataProvider(IIocContainer container, SourceControlOperations.LinkWizardModel connection)
 		{
 			// Providers are resolved from the comparison service's container, not from the
 			// container passed in.

@@ -12,7 +12,7 @@ namespace yK
 	/// </summary>
 	internal class DependenciesConfirmationForm : Form
 	{
-		public DependenciesConfirmationForm(IEnumerable<kB4N.IChangeItem> items, bool supportsSchemaName)
+		public DependenciesConfirmationForm(IEnumerable<SourceControlOperations.IChangeItem> items, bool supportsSchemaName)
 		{
 			Text = SourceControlSR.DependenciesConfirmationCaption;
 			Size = new Size(560, 360);
@@ -27,7 +27,7 @@ namespace yK
 				list.Columns.Add(SourceControlRes.ActivityView_colCommitOwner_Caption, 100);
 			list.Columns.Add(SourceControlRes.ActivityView_colCommitName_Caption, 200);
 			list.Columns.Add(SourceControlRes.ActivityView_colConflictChangeType_Caption, 100);
-			foreach (kB4N.IChangeItem item in items)
+			foreach (SourceControlOperations.IChangeItem item in items)
 			{
 				List<string> cells = new List<string> { item.Type };
 				if (supportsSchemaName)

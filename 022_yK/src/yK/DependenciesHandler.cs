@@ -16,21 +16,21 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control compare tasks. 
 	/// </summary>
-	internal class DependenciesHandler : kB4N.SourceControlTask
+	internal class DependenciesHandler : SourceControlOperations.SourceControlTask
 	{
-		private kB4N.SourceControlLocation target;
+		private SourceControlOperations.SourceControlLocation target;
 
-		public DependenciesHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
+		public DependenciesHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}
 
-		public kB4N.SourceControlLocation GetTarget()
+		public SourceControlOperations.SourceControlLocation GetTarget()
 		{
 			return target;
 		}
 
-		public void SetTarget(kB4N.SourceControlLocation value)
+		public void SetTarget(SourceControlOperations.SourceControlLocation value)
 		{
 			target = value;
 		}
@@ -74,13 +74,13 @@ namespace yK
 			// slot.
 			switch (GetTarget())
 			{
-			case kB4N.SourceControlLocation.SourceFolder:
+			case SourceControlOperations.SourceControlLocation.SourceFolder:
 				SourceControlModel.SetModifiedObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Folder"), CommandContext.DiskSourceControlRepository.DbObjects, false));
 				break;
-			case kB4N.SourceControlLocation.Database:
+			case SourceControlOperations.SourceControlLocation.Database:
 				SourceControlModel.SetNewObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Database"), CommandContext.ServerSourceControlRepository.DbObjects, true));
 				break;
-			case kB4N.SourceControlLocation.DatabaseFolder:
+			case SourceControlOperations.SourceControlLocation.DatabaseFolder:
 				SourceControlModel.SetDeletedObjectDependencies(BuildDependencies(CommandContext.Container.Resolve<IDependencyBuilder>("Folder"), CommandContext.LocalRepository.DbObjects, false));
 				break;
 			default:

@@ -14,15 +14,15 @@ namespace yK
     /// </summary>
     internal static class SourceControlTextHelper
     {
-        public static string GetDataSourceTypeText(kB4N.SourceControlLocation a)
+        public static string GetDataSourceTypeText(SourceControlOperations.SourceControlLocation a)
         {
             switch (a)
             {
-                case kB4N.SourceControlLocation.Database:
+                case SourceControlOperations.SourceControlLocation.Database:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeDatabase;
-                case kB4N.SourceControlLocation.DatabaseFolder:
+                case SourceControlOperations.SourceControlLocation.DatabaseFolder:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeDatabaseFolder;
-                case kB4N.SourceControlLocation.SourceFolder:
+                case SourceControlOperations.SourceControlLocation.SourceFolder:
                     return Devart.SytaTor.SourceControlSR.DataSourceTypeSourceFolder;
                 default:
                     throw new ArgumentException(a.ToString());
@@ -33,104 +33,104 @@ namespace yK
         /// The text depends on the task type; a task with type None falls back to the text of its
         /// operation.
         /// </summary>
-        public static string GetTaskInfoText(kB4N.ISourceControlTask a)
+        public static string GetTaskInfoText(SourceControlOperations.ISourceControlTask a)
         {
-            kB4N.SourceControlTaskType taskType = a.TaskType;
+            SourceControlOperations.SourceControlTaskType taskType = a.TaskType;
             switch (taskType)
             {
-                case kB4N.SourceControlTaskType.RefreshRepository:
+                case SourceControlOperations.SourceControlTaskType.RefreshRepository:
                     // Refresh has one text per data source type instead of a formatted one, so
                     // only the first data source (Source) matters here.
                     switch (a.Source)
                     {
-                        case kB4N.SourceControlLocation.Database:
+                        case SourceControlOperations.SourceControlLocation.Database:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshDatabaseRepository;
-                        case kB4N.SourceControlLocation.DatabaseFolder:
+                        case SourceControlOperations.SourceControlLocation.DatabaseFolder:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshDatabaseFolderRepository;
-                        case kB4N.SourceControlLocation.SourceFolder:
+                        case SourceControlOperations.SourceControlLocation.SourceFolder:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshSourceFolderRepository;
                         default:
                             var dType = a.Source;
                             throw new ArgumentException(dType.ToString());
                     }
-                case kB4N.SourceControlTaskType.Compare:
+                case SourceControlOperations.SourceControlTaskType.Compare:
                     // The format string takes two arguments: the first data source type text, then
                     // the second (Target).
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoCompare, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
-                case kB4N.SourceControlTaskType.Synchronize:
+                case SourceControlOperations.SourceControlTaskType.Synchronize:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronize, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
-                case kB4N.SourceControlTaskType.SynchronizeData:
+                case SourceControlOperations.SourceControlTaskType.SynchronizeData:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronizeData, GetDataSourceTypeText(a.Source), GetDataSourceTypeText(a.Target));
-                case kB4N.SourceControlTaskType.Checkout:
+                case SourceControlOperations.SourceControlTaskType.Checkout:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckout;
-                case kB4N.SourceControlTaskType.Checkin:
+                case SourceControlOperations.SourceControlTaskType.Checkin:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckin;
-                case kB4N.SourceControlTaskType.BuildDependencies:
+                case SourceControlOperations.SourceControlTaskType.BuildDependencies:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoBuildDependencies, GetDataSourceTypeText(a.Source));
-                case kB4N.SourceControlTaskType.GetAdditionalDependencies:
+                case SourceControlOperations.SourceControlTaskType.GetAdditionalDependencies:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoGetAdditionalDependencies, GetDataSourceTypeText(a.Source));
-                case kB4N.SourceControlTaskType.Revert:
+                case SourceControlOperations.SourceControlTaskType.Revert:
                     return Devart.SytaTor.SourceControlSR.TaskInfoRevert;
-                case kB4N.SourceControlTaskType.OtherOperations:
+                case SourceControlOperations.SourceControlTaskType.OtherOperations:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOtherOperations;
-                case kB4N.SourceControlTaskType.OneWayCompare:
+                case SourceControlOperations.SourceControlTaskType.OneWayCompare:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOneWayCompare;
-                case kB4N.SourceControlTaskType.ThreeWayCompare:
+                case SourceControlOperations.SourceControlTaskType.ThreeWayCompare:
                     return Devart.SytaTor.SourceControlSR.TaskInfoThreeWayCompare;
-                case kB4N.SourceControlTaskType.ThreeWayCompareStaticData:
+                case SourceControlOperations.SourceControlTaskType.ThreeWayCompareStaticData:
                     return Devart.SytaTor.SourceControlSR.TaskInfoThreeWayCompareStaticData;
-                case kB4N.SourceControlTaskType.OneWayCompareStaticData:
+                case SourceControlOperations.SourceControlTaskType.OneWayCompareStaticData:
                     return Devart.SytaTor.SourceControlSR.TaskInfoOneWayCompareStaticData;
-                case kB4N.SourceControlTaskType.None:
+                case SourceControlOperations.SourceControlTaskType.None:
                     return GetAlgorithmTypeText(a.Operation);
                 default:
                     throw new ArgumentException(a.TaskType.ToString());
             }
         }
 
-        public static string GetAlgorithmTypeText(kB4N.SourceControlOperation a)
+        public static string GetAlgorithmTypeText(SourceControlOperations.SourceControlOperation a)
         {
             switch (a)
             {
-                case kB4N.SourceControlOperation.Refresh:
+                case SourceControlOperations.SourceControlOperation.Refresh:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeRefresh;
-                case kB4N.SourceControlOperation.GetLatest:
+                case SourceControlOperations.SourceControlOperation.GetLatest:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeCheckout;
-                case kB4N.SourceControlOperation.Commit:
+                case SourceControlOperations.SourceControlOperation.Commit:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeCheckin;
-                case kB4N.SourceControlOperation.Revert:
+                case SourceControlOperations.SourceControlOperation.Revert:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeRevert;
-                case kB4N.SourceControlOperation.GetDependencies:
+                case SourceControlOperations.SourceControlOperation.GetDependencies:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeDependencies;
                 // UpdateDf and CleanDf share one text, so they cannot be told apart on screen.
-                case kB4N.SourceControlOperation.UpdateDf:
-                case kB4N.SourceControlOperation.CleanDf:
+                case SourceControlOperations.SourceControlOperation.UpdateDf:
+                case SourceControlOperations.SourceControlOperation.CleanDf:
                     return Devart.SytaTor.SourceControlSR.AlgorithmItemUpdateDf;
-                case kB4N.SourceControlOperation.Undo:
+                case SourceControlOperations.SourceControlOperation.Undo:
                     return Devart.SytaTor.SourceControlSR.AlgorithmTypeUndo;
                 default:
                     throw new ArgumentException(a.ToString());
             }
         }
 
-        public static string GetAlgorithmStatusText(kB4N.SourceControlOperation a)
+        public static string GetAlgorithmStatusText(SourceControlOperations.SourceControlOperation a)
         {
             switch (a)
             {
-                case kB4N.SourceControlOperation.Refresh:
+                case SourceControlOperations.SourceControlOperation.Refresh:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusRefresh;
-                case kB4N.SourceControlOperation.GetLatest:
+                case SourceControlOperations.SourceControlOperation.GetLatest:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusCheckout;
-                case kB4N.SourceControlOperation.Commit:
+                case SourceControlOperations.SourceControlOperation.Commit:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusCheckin;
-                case kB4N.SourceControlOperation.Revert:
+                case SourceControlOperations.SourceControlOperation.Revert:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusRevert;
-                case kB4N.SourceControlOperation.GetDependencies:
+                case SourceControlOperations.SourceControlOperation.GetDependencies:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusDependencies;
-                case kB4N.SourceControlOperation.UpdateDf:
-                case kB4N.SourceControlOperation.CleanDf:
+                case SourceControlOperations.SourceControlOperation.UpdateDf:
+                case SourceControlOperations.SourceControlOperation.CleanDf:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusUpdateDf;
-                case kB4N.SourceControlOperation.Undo:
+                case SourceControlOperations.SourceControlOperation.Undo:
                     return Devart.SytaTor.SourceControlSR.AlgorithmStatusUndo;
                 default:
                     throw new ArgumentException(a.ToString());
@@ -218,7 +218,7 @@ namespace yK
     /// Orders comparison entries by the given type order. A StaticData entry and its parent are
     /// kept together.
     /// </summary>
-    internal class ObjectTypeOrderComparer : IComparer<kB4N.IChangeItem>
+    internal class ObjectTypeOrderComparer : IComparer<SourceControlOperations.IChangeItem>
     {
         ComparisonItemComparer itemComparer;
         public ObjectTypeOrderComparer(IList<string> pObjectTypeOrder)
@@ -226,7 +226,7 @@ namespace yK
             itemComparer = new ComparisonItemComparer(pObjectTypeOrder, false);
         }
 
-        public int Compare(kB4N.IChangeItem x, kB4N.IChangeItem y)
+        public int Compare(SourceControlOperations.IChangeItem x, SourceControlOperations.IChangeItem y)
         {
             // When y is x's Parent entry, x goes before y unless x is StaticData. Only x's link is
             // checked, so the result depends on argument order.
@@ -249,7 +249,7 @@ namespace yK
     /// Sorts all StaticData entries after every other entry. Within the StaticData group they sort
     /// by name in the requested direction; everything else sorts by type and then name.
     /// </summary>
-    internal class StaticDataLastComparer : IComparer<kB4N.IChangeItem>
+    internal class StaticDataLastComparer : IComparer<SourceControlOperations.IChangeItem>
     {
         bool ascending;
         ComparisonItemComparer itemComparer;
@@ -262,7 +262,7 @@ namespace yK
             itemComparer = new ComparisonItemComparer(null, !pAscending);
         }
 
-        public int Compare(kB4N.IChangeItem x, kB4N.IChangeItem y)
+        public int Compare(SourceControlOperations.IChangeItem x, SourceControlOperations.IChangeItem y)
         {
             if (x.Type == "StaticData" && y.Type == "StaticData")
             {

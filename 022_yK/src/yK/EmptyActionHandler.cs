@@ -8,9 +8,9 @@ namespace yK
 	/// <summary>
 	/// Provides base functionality for handling duplex messages from source control commands.
 	/// </summary>
-	internal class EmptyActionHandler : kB4N.SourceControlTask
+	internal class EmptyActionHandler : SourceControlOperations.SourceControlTask
 	{
-		public EmptyActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
+		public EmptyActionHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 			: base(model, controller)
 		{
 		}

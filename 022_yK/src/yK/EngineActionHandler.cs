@@ -16,20 +16,20 @@ namespace yK
 	{
 		private OperationStep step;
 
-		protected EngineActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+		protected EngineActionHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
 
-		protected abstract kB4N.SourceControlTaskType StepType { get; }
+		protected abstract SourceControlOperations.SourceControlTaskType StepType { get; }
 
-		protected abstract kB4N.SourceControlLocation StepSource { get; }
+		protected abstract SourceControlOperations.SourceControlLocation StepSource { get; }
 
-		protected abstract kB4N.SourceControlLocation StepTarget { get; }
+		protected abstract SourceControlOperations.SourceControlLocation StepTarget { get; }
 
 		protected abstract Task RunAsync(SourceControlEngine engine, sFs actionParams);
 
-		protected override void PrepareTasks(List<kB4N.ISourceControlTask> tasks)
+		protected override void PrepareTasks(List<SourceControlOperations.ISourceControlTask> tasks)
 		{
 			step = new OperationStep(StepType, StepSource, StepTarget, GetTaskInfo());
 			tasks.Add(step);
@@ -57,7 +57,7 @@ namespace yK
 
 		private void ReportStep(OperationStep reported, Devart.SytaTor.Controls.TaskState state, System.Exception exception)
 		{
-			kB4N.ISourceControlTaskListener listener = GetOutputWindowController().Facade;
+			SourceControlOperations.ISourceControlTaskListener listener = GetOutputWindowController().Facade;
 			if (listener == null)
 				return;
 			reported.SetTaskState(state);

@@ -8,18 +8,18 @@ namespace yK
 	/// </summary>
 	internal class GetLatestOperation : EngineActionHandler
 	{
-		public GetLatestOperation(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+		public GetLatestOperation(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
 
-		protected override kB4N.SourceControlOperation GetActionType() => kB4N.SourceControlOperation.GetLatest;
+		protected override SourceControlOperations.SourceControlOperation GetActionType() => SourceControlOperations.SourceControlOperation.GetLatest;
 
-		protected override kB4N.SourceControlTaskType StepType => kB4N.SourceControlTaskType.Synchronize;
+		protected override SourceControlOperations.SourceControlTaskType StepType => SourceControlOperations.SourceControlTaskType.Synchronize;
 
-		protected override kB4N.SourceControlLocation StepSource => kB4N.SourceControlLocation.SourceFolder;
+		protected override SourceControlOperations.SourceControlLocation StepSource => SourceControlOperations.SourceControlLocation.SourceFolder;
 
-		protected override kB4N.SourceControlLocation StepTarget => kB4N.SourceControlLocation.Database;
+		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.Database;
 
 		protected override Task RunAsync(SourceControlEngine engine, sFs actionParams)
 		{

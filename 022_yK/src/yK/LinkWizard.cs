@@ -207,9 +207,9 @@ namespace yK
 
 		protected override void RegisterPages()
 		{
-			base.RegisterPage(typeof(LinkPage), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardLinkPage);
-			base.RegisterPage(typeof(ProgressPage), "PageProgress", SourceControlSR.LinkWizard_ProgressPage_Caption, SR.ProgressPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardProgressPage);
-			base.RegisterPage(typeof(FinishPage), "PageFinish", SourceControlSR.LinkWizard_FinishPage_Caption, SourceControlSR.LinkWizard_FinishPage_Description, kB4N.SourceControlHelpKeywords.LinkWizardFinishPage);
+			base.RegisterPage(typeof(LinkPage), "LinkPageId", SourceControlSR.LinkWizard_LinkPage_Caption, SourceControlSR.LinkWizard_LinkPage_Description, SourceControlOperations.SourceControlHelpKeywords.LinkWizardLinkPage);
+			base.RegisterPage(typeof(ProgressPage), "PageProgress", SourceControlSR.LinkWizard_ProgressPage_Caption, SR.ProgressPage_Description, SourceControlOperations.SourceControlHelpKeywords.LinkWizardProgressPage);
+			base.RegisterPage(typeof(FinishPage), "PageFinish", SourceControlSR.LinkWizard_FinishPage_Caption, SourceControlSR.LinkWizard_FinishPage_Description, SourceControlOperations.SourceControlHelpKeywords.LinkWizardFinishPage);
 		}
 
 		protected override bool CanShowPage(bool isSkip, string currentId, string nextId)

@@ -30,31 +30,31 @@ namespace yK
     {
         public string ShortcutContext => "SourceControl";
 
-        private kB4N.LBUj control;
+        private SourceControlOperations.LBUj control;
         private List<string> supportedObjectTypes;
         private OperationResult operationResult;
-        private kB4N.ObjectSelection commitCache;
-        private kB4N.ObjectSelection getLatestCache;
-        private kB4N.ObjectSelection conflictCache;
-        private kB4N.SourceControlDocumentController controller;
+        private SourceControlOperations.ObjectSelection commitCache;
+        private SourceControlOperations.ObjectSelection getLatestCache;
+        private SourceControlOperations.ObjectSelection conflictCache;
+        private SourceControlOperations.SourceControlDocumentController controller;
         /// <summary>
         /// Each of these lists is rebuilt in full by FillItems. The UI binds straight to them
         /// through the BindingList getters.
         /// </summary>
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.jEIq> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.jEIq>();
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.EEI0> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.EEI0>();
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<kB4N.HEIP>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.jEIq> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.jEIq>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP>();
         /// <summary>
         /// Problems can be added from any thread through SLK. ResetState replaces the bag rather
         /// than clearing it, so a send in progress keeps a snapshot of the old set.
         /// </summary>
         private ConcurrentBag<ErrorItem> problems = new ConcurrentBag<ErrorItem>();
 
-        public Nn5(kB4N.LBUj control, kB4N.SourceControlDocumentController controller)
+        public Nn5(SourceControlOperations.LBUj control, SourceControlOperations.SourceControlDocumentController controller)
         {
-            SetCommitCache(new kB4N.ObjectSelection());
-            SetGetLatestCache(new kB4N.ObjectSelection());
-            SetConflictCache(new kB4N.ObjectSelection());
+            SetCommitCache(new SourceControlOperations.ObjectSelection());
+            SetGetLatestCache(new SourceControlOperations.ObjectSelection());
+            SetConflictCache(new SourceControlOperations.ObjectSelection());
             SetController(controller);
             this.control = control;
         }
@@ -97,57 +97,57 @@ namespace yK
             return problems.Count > 0;
         }
 
-        public BindingList<kB4N.jEIq> MLu()
+        public BindingList<SourceControlOperations.jEIq> MLu()
         {
             return commitItems;
         }
 
-        public BindingList<kB4N.EEI0> BLV()
+        public BindingList<SourceControlOperations.EEI0> BLV()
         {
             return getLatestItems;
         }
 
-        public BindingList<kB4N.HEIP> fLU()
+        public BindingList<SourceControlOperations.HEIP> fLU()
         {
             return conflictItems;
         }
 
-        public kB4N.ObjectSelection FLX()
+        public SourceControlOperations.ObjectSelection FLX()
         {
             return commitCache;
         }
 
-        private void SetCommitCache(kB4N.ObjectSelection value)
+        private void SetCommitCache(SourceControlOperations.ObjectSelection value)
         {
             commitCache = value;
         }
 
-        public kB4N.ObjectSelection TLD()
+        public SourceControlOperations.ObjectSelection TLD()
         {
             return getLatestCache;
         }
 
-        private void SetGetLatestCache(kB4N.ObjectSelection value)
+        private void SetGetLatestCache(SourceControlOperations.ObjectSelection value)
         {
             getLatestCache = value;
         }
 
-        public kB4N.ObjectSelection cLR()
+        public SourceControlOperations.ObjectSelection cLR()
         {
             return conflictCache;
         }
 
-        private void SetConflictCache(kB4N.ObjectSelection value)
+        private void SetConflictCache(SourceControlOperations.ObjectSelection value)
         {
             conflictCache = value;
         }
 
-        private kB4N.SourceControlDocumentController GetController()
+        private SourceControlOperations.SourceControlDocumentController GetController()
         {
             return controller;
         }
 
-        private void SetController(kB4N.SourceControlDocumentController value)
+        private void SetController(SourceControlOperations.SourceControlDocumentController value)
         {
             controller = value;
         }
@@ -175,8 +175,8 @@ namespace yK
             {
                 // This query is lazy. It is enumerated again on each use, so it always reflects
                 // the Checked flags at that moment, including any set by ConfirmDependencies.
-                IEnumerable<kB4N.jEIq> checkedItems = commitItems.Where((kB4N.jEIq o) => o.Checked);
-                IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.jEIq o) => o.Item);
+                IEnumerable<SourceControlOperations.jEIq> checkedItems = commitItems.Where((SourceControlOperations.jEIq o) => o.Checked);
+                IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.jEIq o) => o.Item);
                 if (!objects.Any())
                 {
                     Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForCommit);
@@ -189,14 +189,14 @@ namespace yK
                     Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                     control.HB8t(false);
                     GetController().BeginOperation(false);
-                    WriteOutput(kB4N.SourceControlOperation.Commit, true, null);
+                    WriteOutput(SourceControlOperations.SourceControlOperation.Commit, true, null);
                     Exception exc = null;
                     try
                     {
                         ICollection<ISchemaComparisonObject> dependencies;
                         try
                         {
-                            dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.Commit);
+                            dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, SourceControlOperations.SourceControlOperation.Commit);
                         }
                         finally
                         {
@@ -235,7 +235,7 @@ namespace yK
                         {
                             FillItems();
                         }
-                        WriteOutput(kB4N.SourceControlOperation.Commit, false, exc);
+                        WriteOutput(SourceControlOperations.SourceControlOperation.Commit, false, exc);
                         if (exc != null)
                         {
                             // The panel is re-enabled only on failure or cancel. After a success
@@ -253,8 +253,8 @@ namespace yK
         /// </summary>
         internal async Task Jnw()
         {
-            IEnumerable<kB4N.jEIq> checkedItems = commitItems.Where((kB4N.jEIq o) => o.Checked);
-            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.jEIq o) => o.Item);
+            IEnumerable<SourceControlOperations.jEIq> checkedItems = commitItems.Where((SourceControlOperations.jEIq o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.jEIq o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForUndo);
@@ -270,14 +270,14 @@ namespace yK
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                 control.HB8t(false);
                 GetController().BeginOperation(false);
-                WriteOutput(kB4N.SourceControlOperation.Undo, true, null);
+                WriteOutput(SourceControlOperations.SourceControlOperation.Undo, true, null);
                 Exception exc = null;
                 try
                 {
                     ICollection<ISchemaComparisonObject> dependencies;
                     try
                     {
-                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.Undo);
+                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, SourceControlOperations.SourceControlOperation.Undo);
                     }
                     finally
                     {
@@ -301,7 +301,7 @@ namespace yK
                 if (!control.IsDisposed)
                 {
                     UpdateOperationResult(exc);
-                    WriteOutput(kB4N.SourceControlOperation.Undo, false, exc);
+                    WriteOutput(SourceControlOperations.SourceControlOperation.Undo, false, exc);
                     // Only schema objects are refreshed in the database explorer, and only when an
                     // explorer manager is registered.
                     if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
@@ -327,8 +327,8 @@ namespace yK
             {
                 licenseInfo.ValidateLicense(true);
             }
-            IEnumerable<kB4N.EEI0> checkedItems = getLatestItems.Where((kB4N.EEI0 o) => o.Checked);
-            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((kB4N.EEI0 o) => o.Item);
+            IEnumerable<SourceControlOperations.EEI0> checkedItems = getLatestItems.Where((SourceControlOperations.EEI0 o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.EEI0 o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForGetLatest);
@@ -348,14 +348,14 @@ namespace yK
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
                 control.HB8t(false);
                 GetController().BeginOperation(false);
-                WriteOutput(kB4N.SourceControlOperation.GetLatest, true, null);
+                WriteOutput(SourceControlOperations.SourceControlOperation.GetLatest, true, null);
                 Exception exc = null;
                 try
                 {
                     ICollection<ISchemaComparisonObject> dependencies;
                     try
                     {
-                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, kB4N.SourceControlOperation.GetLatest);
+                        dependencies = await GetController().SourceControl.GetDependenciesAsync(objects, SourceControlOperations.SourceControlOperation.GetLatest);
                     }
                     finally
                     {
@@ -377,7 +377,7 @@ namespace yK
                 // returns the previous operation's result afterwards.
                 if (!control.IsDisposed)
                 {
-                    WriteOutput(kB4N.SourceControlOperation.GetLatest, false, exc);
+                    WriteOutput(SourceControlOperations.SourceControlOperation.GetLatest, false, exc);
                     if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
                     {
                         FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
@@ -393,21 +393,21 @@ namespace yK
 
         internal void gnz(bool value)
         {
-            foreach (kB4N.jEIq item in commitItems)
+            foreach (SourceControlOperations.jEIq item in commitItems)
             {
                 item.Checked = value;
             }
         }
         internal void LLq(bool value)
         {
-            foreach (kB4N.EEI0 item in getLatestItems)
+            foreach (SourceControlOperations.EEI0 item in getLatestItems)
             {
                 item.Checked = value;
             }
         }
         internal void rLj(bool value)
         {
-            foreach (kB4N.HEIP item in conflictItems)
+            foreach (SourceControlOperations.HEIP item in conflictItems)
             {
                 item.Checked = value;
             }
@@ -449,7 +449,7 @@ namespace yK
             control.HB8t(false);
             GetController().BeginOperation(false);
             ResetState();
-            WriteOutput(kB4N.SourceControlOperation.Refresh, true, null);
+            WriteOutput(SourceControlOperations.SourceControlOperation.Refresh, true, null);
             Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
             Exception exc = null;
             try
@@ -467,13 +467,13 @@ namespace yK
                 // in a finally block.
                 GetController().EndOperation();
                 ReloadItems();
-                WriteOutput(kB4N.SourceControlOperation.Refresh, false, exc);
+                WriteOutput(SourceControlOperations.SourceControlOperation.Refresh, false, exc);
                 control.HB8t(true);
             }
         }
         /// <summary>
         /// Shows the compare view for the row at index. A negative index means no selection and
-        /// clears the view. Rows that are not kB4N.IChangeItem are ignored.
+        /// clears the view. Rows that are not SourceControlOperations.IChangeItem are ignored.
         /// </summary>
         internal void jLF(IList items, int index)
         {
@@ -482,7 +482,7 @@ namespace yK
                 ClearComparison();
                 return;
             }
-            kB4N.IChangeItem item = items[index] as kB4N.IChangeItem;
+            SourceControlOperations.IChangeItem item = items[index] as SourceControlOperations.IChangeItem;
             if (item == null)
             {
                 return;
@@ -494,7 +494,7 @@ namespace yK
             int equalityImage = GetEqualityImage(item.Item.State);
             (int ImageIndex, string Caption) source = GetObjectImageAndCaption(item.Item.Source, item.ChangeType, 2711);
             (int ImageIndex, string Caption) target = GetObjectImageAndCaption(item.Item.Target, item.ChangeType, 2712);
-            if (item is kB4N.EEI0)
+            if (item is SourceControlOperations.EEI0)
             {
                 (int ImageIndex, string Caption) swap = source;
                 source = target;
@@ -568,9 +568,9 @@ namespace yK
         /// Show-differences is switched off before new texts are set and switched on only after
         /// them. This way no diff is computed across a mix of old and new text.
         /// </summary>
-        private void ShowSchemaComparison(kB4N.IChangeItem item, bool showDifferences)
+        private void ShowSchemaComparison(SourceControlOperations.IChangeItem item, bool showDifferences)
         {
-            GetDdlTexts(item.Item, out var sourceText, out var targetText, item is kB4N.EEI0);
+            GetDdlTexts(item.Item, out var sourceText, out var targetText, item is SourceControlOperations.EEI0);
             if (!showDifferences)
             {
                 control.aB89().SetShowDifferences(false);
@@ -586,7 +586,7 @@ namespace yK
         /// Commit rows sync toward the target and get-latest rows toward the source. Conflict rows
         /// have no direction and use neutral captions.
         /// </summary>
-        private void ShowDataComparison(kB4N.IChangeItem item)
+        private void ShowDataComparison(SourceControlOperations.IChangeItem item)
         {
             CompareHostControl.UpdateDataCompareParams updateDataCompareParams = new CompareHostControl.UpdateDataCompareParams
             {
@@ -596,11 +596,11 @@ namespace yK
                 TargetCaption = VersionControlSR.DataCompareRemovedHeader,
                 EqualCaption = VersionControlSR.DataCompareEqualHeader
             };
-            if (item is kB4N.jEIq)
+            if (item is SourceControlOperations.jEIq)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToTarget;
             }
-            else if (item is kB4N.EEI0)
+            else if (item is SourceControlOperations.EEI0)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToSource;
             }
@@ -617,7 +617,7 @@ namespace yK
         /// the caller. The cache is unlocked (IsLocked false) while it is updated, then locked again
         /// before the refresh.
         /// </summary>
-        private async void SelectObjectsAndRefresh(kB4N.ObjectSelection targetCache, IEnumerable<IDbObject> dbObjects)
+        private async void SelectObjectsAndRefresh(SourceControlOperations.ObjectSelection targetCache, IEnumerable<IDbObject> dbObjects)
         {
             // A Database object in the selection is passed to gnE, presumably so the whole
             // database counts as selected.
@@ -655,7 +655,7 @@ namespace yK
         private void SaveCheckedItems()
         {
             FLX().Clear();
-            foreach (kB4N.jEIq item in commitItems)
+            foreach (SourceControlOperations.jEIq item in commitItems)
             {
                 if (item.Checked)
                 {
@@ -663,7 +663,7 @@ namespace yK
                 }
             }
             TLD().Clear();
-            foreach (kB4N.EEI0 item in getLatestItems)
+            foreach (SourceControlOperations.EEI0 item in getLatestItems)
             {
                 if (item.Checked)
                 {
@@ -671,7 +671,7 @@ namespace yK
                 }
             }
             cLR().Clear();
-            foreach (kB4N.HEIP item in conflictItems)
+            foreach (SourceControlOperations.HEIP item in conflictItems)
             {
                 if (item.Checked)
                 {
@@ -695,7 +695,7 @@ namespace yK
                     commitItems.Clear();
                     this.GetController().Document.GetNewObjects().ForEach(new Action<ComparisonObjectTreeNode>(this.AddCommitItem));
                     this.LinkStaticDataItems(commitItems);
-                    foreach (kB4N.jEIq item in commitItems)
+                    foreach (SourceControlOperations.jEIq item in commitItems)
                     {
                         if (FLX().Contains(item))
                         {
@@ -714,7 +714,7 @@ namespace yK
                     getLatestItems.Clear();
                     GetController().Document.GetModifiedObjects().ForEach(AddGetLatestItem);
                     LinkStaticDataItems(getLatestItems);
-                    foreach (kB4N.EEI0 item in getLatestItems)
+                    foreach (SourceControlOperations.EEI0 item in getLatestItems)
                     {
                         if (TLD().Contains(item))
                         {
@@ -733,7 +733,7 @@ namespace yK
                     conflictItems.Clear();
                     GetController().Document.GetDeletedObjects().ForEach(AddConflictItem);
                     LinkStaticDataItems(conflictItems);
-                    foreach (kB4N.HEIP item in conflictItems)
+                    foreach (SourceControlOperations.HEIP item in conflictItems)
                     {
                         if (cLR().Contains(item))
                         {
@@ -753,16 +753,16 @@ namespace yK
         /// schema row and its static-data row travel together. Only the first two rows of a group
         /// are linked; a third is ignored.
         /// </summary>
-        private void LinkStaticDataItems(IEnumerable<kB4N.IChangeItem> items)
+        private void LinkStaticDataItems(IEnumerable<SourceControlOperations.IChangeItem> items)
         {
-            foreach (IGrouping<string, kB4N.IChangeItem> group in items.ToLookup((kB4N.IChangeItem item) => (item.Item.Source ?? item.Item.Target).FullName))
+            foreach (IGrouping<string, SourceControlOperations.IChangeItem> group in items.ToLookup((SourceControlOperations.IChangeItem item) => (item.Item.Source ?? item.Item.Target).FullName))
             {
                 if (group.Count() < 2)
                 {
                     continue;
                 }
-                kB4N.IChangeItem first = group.ElementAt(0);
-                kB4N.IChangeItem second = group.ElementAt(1);
+                SourceControlOperations.IChangeItem first = group.ElementAt(0);
+                SourceControlOperations.IChangeItem second = group.ElementAt(1);
                 if (first.Type == "StaticData" || second.Type == "StaticData")
                 {
                     first.Parent = second;
@@ -770,9 +770,9 @@ namespace yK
                 }
             }
         }
-        internal void xLI(List<kB4N.IChangeItem> items)
+        internal void xLI(List<SourceControlOperations.IChangeItem> items)
         {
-            KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().Document.Link, items.Select((kB4N.IChangeItem item) => item.Item.Source ?? item.Item.Target).ToList());
+            KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().Document.Link, items.Select((SourceControlOperations.IChangeItem item) => item.Item.Source ?? item.Item.Target).ToList());
             ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", parameter);
         }
         internal void LLE()
@@ -860,17 +860,17 @@ namespace yK
 
         private void AddCommitItem(ComparisonObjectTreeNode item)
         {
-            commitItems.Add(new kB4N.jEIq(item));
+            commitItems.Add(new SourceControlOperations.jEIq(item));
         }
 
         private void AddGetLatestItem(ComparisonObjectTreeNode item)
         {
-            getLatestItems.Add(new kB4N.EEI0(item));
+            getLatestItems.Add(new SourceControlOperations.EEI0(item));
         }
 
         private void AddConflictItem(ComparisonObjectTreeNode item)
         {
-            conflictItems.Add(new kB4N.HEIP(item));
+            conflictItems.Add(new SourceControlOperations.HEIP(item));
         }
 
         /// <summary>
@@ -880,23 +880,23 @@ namespace yK
         /// checked get-latest rows. Returns false if the dialog is cancelled, after unchecking
         /// every listed row.
         /// </summary>
-        private bool ConfirmDependencies(IEnumerable<ISchemaComparisonObject> dependencies, IEnumerable<kB4N.IChangeItem> items, IDictionary<string, HashSet<string>> relations, List<ComparisonObjectTreeNode> additionalObjects = null)
+        private bool ConfirmDependencies(IEnumerable<ISchemaComparisonObject> dependencies, IEnumerable<SourceControlOperations.IChangeItem> items, IDictionary<string, HashSet<string>> relations, List<ComparisonObjectTreeNode> additionalObjects = null)
         {
-            IEnumerable<kB4N.IChangeItem> checkedItems = items.Where((kB4N.IChangeItem o) => o.Checked);
-            IEnumerable<kB4N.IChangeItem> uncheckedItems = items.Where((kB4N.IChangeItem o) => !o.Checked);
-            List<kB4N.IChangeItem> list = new List<kB4N.IChangeItem>();
+            IEnumerable<SourceControlOperations.IChangeItem> checkedItems = items.Where((SourceControlOperations.IChangeItem o) => o.Checked);
+            IEnumerable<SourceControlOperations.IChangeItem> uncheckedItems = items.Where((SourceControlOperations.IChangeItem o) => !o.Checked);
+            List<SourceControlOperations.IChangeItem> list = new List<SourceControlOperations.IChangeItem>();
             // Dependencies already covered by a checked row are dropped; the dependency step compares
             // anew, so its objects are matched to the rows' by type and name (Source, falling back to Target).
-            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((kB4N.IChangeItem item) => item.Checked && SameObject.Equals((IDbObject)(dependency.Source ?? dependency.Target), item.Item.Source ?? item.Item.Target)) == null);
+            dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((SourceControlOperations.IChangeItem item) => item.Checked && SameObject.Equals((IDbObject)(dependency.Source ?? dependency.Target), item.Item.Source ?? item.Item.Target)) == null);
             ISchemaObjectNameConverter schemaObjectNameConverter = this.FLW().Resolve<ISchemaObjectNameConverter>();
             List<ISchemaComparisonObject> list2 = new List<ISchemaComparisonObject>(dependencies);
-            foreach (kB4N.IChangeItem uncheckedItem in uncheckedItems)
+            foreach (SourceControlOperations.IChangeItem uncheckedItem in uncheckedItems)
             {
                 // TryAddDependency removes each matched dependency from list2. What remains in
                 // list2 afterwards is exactly the set with no row in the list.
                 if (!this.TryAddDependency(uncheckedItem, list, (uncheckedItem.Item.Source ?? uncheckedItem.Item.Target), list2, SameObject) && uncheckedItem.Item.GetComparisonObjectType() == ComparisonObjectType.Data)
                 {
-                    foreach (kB4N.IChangeItem checkedItem in checkedItems)
+                    foreach (SourceControlOperations.IChangeItem checkedItem in checkedItems)
                     {
                         string checkedName = DataComparisonUtils.GetAttributeName(checkedItem.Item, schemaObjectNameConverter);
                         string uncheckedName = DataComparisonUtils.GetAttributeName(uncheckedItem.Item, schemaObjectNameConverter);
@@ -909,12 +909,12 @@ namespace yK
                     }
                 }
             }
-            List<kB4N.IChangeItem> list3 = new List<kB4N.IChangeItem>();
+            List<SourceControlOperations.IChangeItem> list3 = new List<SourceControlOperations.IChangeItem>();
             if (additionalObjects != null)
             {
                 foreach (ISchemaComparisonObject schemaComparisonObject in list2)
                 {
-                    kB4N.EEI0 cyY = new kB4N.EEI0(new ComparisonObjectTreeNode(schemaComparisonObject))
+                    SourceControlOperations.EEI0 cyY = new SourceControlOperations.EEI0(new ComparisonObjectTreeNode(schemaComparisonObject))
                     {
                         Checked = true
                     };
@@ -930,7 +930,7 @@ namespace yK
             bool supportsSchemaName = GetController().Document.Link.GetDataConnectionSupport().ServerInformation.IsPropertySupported("SupportsSchemaName");
             if (new DependenciesConfirmationForm(list, supportsSchemaName).ShowDialog(control) != DialogResult.OK)
             {
-                foreach (kB4N.IChangeItem item in list)
+                foreach (SourceControlOperations.IChangeItem item in list)
                 {
                     item.Checked = false;
                 }
@@ -938,7 +938,7 @@ namespace yK
             }
             if (additionalObjects != null)
             {
-                additionalObjects.AddRange(list3.Select((kB4N.IChangeItem o) => o.Item));
+                additionalObjects.AddRange(list3.Select((SourceControlOperations.IChangeItem o) => o.Item));
             }
             return true;
         }
@@ -957,7 +957,7 @@ namespace yK
         /// removed, so it cannot be claimed twice. The loop runs backward so RemoveAt does not skip
         /// an element.
         /// </summary>
-        private bool TryAddDependency(kB4N.IChangeItem item, List<kB4N.IChangeItem> selected, IDbObject dbObject, IList<ISchemaComparisonObject> comparisons, IEqualityComparer<IDbObject> comparer = null)
+        private bool TryAddDependency(SourceControlOperations.IChangeItem item, List<SourceControlOperations.IChangeItem> selected, IDbObject dbObject, IList<ISchemaComparisonObject> comparisons, IEqualityComparer<IDbObject> comparer = null)
         {
             if (selected.Contains(item))
             {
@@ -980,7 +980,7 @@ namespace yK
         /// A linked partner row from LinkStaticDataItems is added alongside the row, but it is not
         /// checked here.
         /// </summary>
-        private void AddChecked(kB4N.IChangeItem item, List<kB4N.IChangeItem> selected)
+        private void AddChecked(SourceControlOperations.IChangeItem item, List<SourceControlOperations.IChangeItem> selected)
         {
             item.Checked = true;
             selected.Add(item);
@@ -1001,7 +1001,7 @@ namespace yK
                 || (aggregateException != null && aggregateException.Flatten().InnerExceptions.Any((Exception e) => e is OperationCanceledException || e is TaskCanceledException));
             SetOperationResult(canceled ? OperationResult.Canceled : ((exception == null) ? OperationResult.Success : OperationResult.Failed));
         }
-        private void WriteOutput(kB4N.SourceControlOperation operation, bool started, Exception exception)
+        private void WriteOutput(SourceControlOperations.SourceControlOperation operation, bool started, Exception exception)
         {
             // Start and end messages share one output group, opened with BeginGroup and closed
             // with EndGroup. Every started call must be matched by a finished call, or the group

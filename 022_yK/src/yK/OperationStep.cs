@@ -4,20 +4,20 @@ using Devart.SytaTor.Controls;
 namespace yK
 {
     /// <summary>
-    /// Describes one step of an operation, identified either by a kB4N.SourceControlTaskType operation or by a kB4N.SourceControlOperation action
+    /// Describes one step of an operation, identified either by a SourceControlOperations.SourceControlTaskType operation or by a SourceControlOperations.SourceControlOperation action
     /// kind; the unused one is set to None.
     /// </summary>
-    internal class OperationStep : kB4N.ISourceControlTask
+    internal class OperationStep : SourceControlOperations.ISourceControlTask
     {
-        private kB4N.SourceControlTaskType operation;
+        private SourceControlOperations.SourceControlTaskType operation;
 
-        private kB4N.SourceControlOperation actionKind;
+        private SourceControlOperations.SourceControlOperation actionKind;
 
-        private kB4N.SourceControlLocation source;
+        private SourceControlOperations.SourceControlLocation source;
 
-        private kB4N.SourceControlLocation target;
+        private SourceControlOperations.SourceControlLocation target;
 
-        private kB4N.ISourceControlTask innerStep;
+        private SourceControlOperations.ISourceControlTask innerStep;
 
         private TaskState taskState;
 
@@ -26,10 +26,10 @@ namespace yK
         /// <summary>
         /// Marks the step by operation; the action kind is None.
         /// </summary>
-        public OperationStep(kB4N.SourceControlTaskType operation, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target)
+        public OperationStep(SourceControlOperations.SourceControlTaskType operation, SourceControlOperations.SourceControlLocation source, SourceControlOperations.SourceControlLocation target)
         {
             SetOperation(operation);
-            SetActionKind(kB4N.SourceControlOperation.None);
+            SetActionKind(SourceControlOperations.SourceControlOperation.None);
             SetSource(source);
             SetTarget(target);
         }
@@ -37,10 +37,10 @@ namespace yK
         /// <summary>
         /// Marks the step by action kind; the operation is None.
         /// </summary>
-        public OperationStep(kB4N.SourceControlOperation actionKind, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target)
+        public OperationStep(SourceControlOperations.SourceControlOperation actionKind, SourceControlOperations.SourceControlLocation source, SourceControlOperations.SourceControlLocation target)
         {
             SetActionKind(actionKind);
-            SetOperation(kB4N.SourceControlTaskType.None);
+            SetOperation(SourceControlOperations.SourceControlTaskType.None);
             SetSource(source);
             SetTarget(target);
         }
@@ -48,64 +48,64 @@ namespace yK
         /// <summary>
         /// innerStep may nest another step within this one.
         /// </summary>
-        public OperationStep(kB4N.SourceControlTaskType operation, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target, kB4N.ISourceControlTask innerStep)
+        public OperationStep(SourceControlOperations.SourceControlTaskType operation, SourceControlOperations.SourceControlLocation source, SourceControlOperations.SourceControlLocation target, SourceControlOperations.ISourceControlTask innerStep)
             : this(operation, source, target)
         {
             SetInnerStep(innerStep);
         }
 
-        public OperationStep(kB4N.SourceControlOperation actionKind, kB4N.SourceControlLocation source, kB4N.SourceControlLocation target, kB4N.ISourceControlTask innerStep)
+        public OperationStep(SourceControlOperations.SourceControlOperation actionKind, SourceControlOperations.SourceControlLocation source, SourceControlOperations.SourceControlLocation target, SourceControlOperations.ISourceControlTask innerStep)
             : this(actionKind, source, target)
         {
             SetInnerStep(innerStep);
         }
 
-        public kB4N.SourceControlTaskType GetOperation()
+        public SourceControlOperations.SourceControlTaskType GetOperation()
         {
             return operation;
         }
 
-        private void SetOperation(kB4N.SourceControlTaskType value)
+        private void SetOperation(SourceControlOperations.SourceControlTaskType value)
         {
             operation = value;
         }
 
-        public kB4N.SourceControlOperation GetActionKind()
+        public SourceControlOperations.SourceControlOperation GetActionKind()
         {
             return actionKind;
         }
 
-        private void SetActionKind(kB4N.SourceControlOperation value)
+        private void SetActionKind(SourceControlOperations.SourceControlOperation value)
         {
             actionKind = value;
         }
 
-        public kB4N.SourceControlLocation GetSource()
+        public SourceControlOperations.SourceControlLocation GetSource()
         {
             return source;
         }
 
-        private void SetSource(kB4N.SourceControlLocation value)
+        private void SetSource(SourceControlOperations.SourceControlLocation value)
         {
             source = value;
         }
 
-        public kB4N.SourceControlLocation GetTarget()
+        public SourceControlOperations.SourceControlLocation GetTarget()
         {
             return target;
         }
 
-        private void SetTarget(kB4N.SourceControlLocation value)
+        private void SetTarget(SourceControlOperations.SourceControlLocation value)
         {
             target = value;
         }
 
-        public kB4N.ISourceControlTask GetInnerStep()
+        public SourceControlOperations.ISourceControlTask GetInnerStep()
         {
             return innerStep;
         }
 
-        private void SetInnerStep(kB4N.ISourceControlTask value)
+        private void SetInnerStep(SourceControlOperations.ISourceControlTask value)
         {
             innerStep = value;
         }
@@ -133,37 +133,37 @@ namespace yK
             exception = value;
         }
 
-        kB4N.SourceControlTaskType kB4N.ISourceControlTask.TaskType
+        SourceControlOperations.SourceControlTaskType SourceControlOperations.ISourceControlTask.TaskType
         {
             get { return GetOperation(); }
         }
 
-        kB4N.SourceControlLocation kB4N.ISourceControlTask.Source
+        SourceControlOperations.SourceControlLocation SourceControlOperations.ISourceControlTask.Source
         {
             get { return GetSource(); }
         }
 
-        kB4N.SourceControlLocation kB4N.ISourceControlTask.Target
+        SourceControlOperations.SourceControlLocation SourceControlOperations.ISourceControlTask.Target
         {
             get { return GetTarget(); }
         }
 
-        kB4N.SourceControlOperation kB4N.ISourceControlTask.Operation
+        SourceControlOperations.SourceControlOperation SourceControlOperations.ISourceControlTask.Operation
         {
             get { return GetActionKind(); }
         }
 
-        kB4N.ISourceControlTask kB4N.ISourceControlTask.Parent
+        SourceControlOperations.ISourceControlTask SourceControlOperations.ISourceControlTask.Parent
         {
             get { return GetInnerStep(); }
         }
 
-        TaskState kB4N.ISourceControlTask.State
+        TaskState SourceControlOperations.ISourceControlTask.State
         {
             get { return GetTaskState(); }
         }
 
-        Exception kB4N.ISourceControlTask.Error
+        Exception SourceControlOperations.ISourceControlTask.Error
         {
             get { return GetException(); }
         }

@@ -15,15 +15,15 @@ namespace yK
     /// Runs one operation at a time; a second call while one is running throws instead of waiting
     /// in line.
     /// </summary>
-    internal abstract class QueuedOperationsManager : kB4N.ISourceControlEngine, IDisposable
+    internal abstract class QueuedOperationsManager : SourceControlOperations.ISourceControlEngine, IDisposable
     {
         private bool isBusy;
         private CancellationTokenSource cancellationTokenSource;
         private bool isDisposed;
-        private kB4N.GetDependenciesOperation dependenciesProcessor;
+        private SourceControlOperations.GetDependenciesOperation dependenciesProcessor;
         private UndoOperation undoProcessor;
         private IIocContainer container;
-        private kB4N.LinkWizardModel state;
+        private SourceControlOperations.LinkWizardModel state;
         private Devart.SytaTor.SourceControl.Committing.CommitContext context;
         protected abstract Task ExecuteGetLatest(sFs parameters);
         protected abstract Task ExecuteRefresh(sFs parameters);
@@ -32,14 +32,14 @@ namespace yK
         protected abstract void OnRemoveObjects(IEnumerable<ComparisonObjectTreeNode> objects);
         private object syncRoot = new object();
 
-        protected QueuedOperationsManager(IIocContainer container, kB4N.LinkWizardModel state)
+        protected QueuedOperationsManager(IIocContainer container, SourceControlOperations.LinkWizardModel state)
         {
             SetContainer(container);
             SetState(state);
             SetContext(new Devart.SytaTor.SourceControl.Committing.CommitContext(container, state));
-            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.BuildDependencies, typeof(DependenciesHandler), 3);
-            GetContext().ServerRepository.Register(kB4N.SourceControlTaskType.GetAdditionalDependencies, typeof(GetAdditionalDependencies), 1);
-            dependenciesProcessor = new kB4N.GetDependenciesOperation(state, GetContext());
+            GetContext().ServerRepository.Register(SourceControlOperations.SourceControlTaskType.BuildDependencies, typeof(DependenciesHandler), 3);
+            GetContext().ServerRepository.Register(SourceControlOperations.SourceControlTaskType.GetAdditionalDependencies, typeof(GetAdditionalDependencies), 1);
+            dependenciesProcessor = new SourceControlOperations.GetDependenciesOperation(state, GetContext());
             undoProcessor = new UndoOperation(GetState(), GetContext());
         }
 
@@ -71,7 +71,7 @@ namespace yK
             }
         }
 
-        public kB4N.ISourceControlTaskListener Listener
+        public SourceControlOperations.ISourceControlTaskListener Listener
         {
             get
             {
@@ -103,12 +103,12 @@ namespace yK
             container = value;
         }
 
-        protected kB4N.LinkWizardModel GetState()
+        protected SourceControlOperations.LinkWizardModel GetState()
         {
             return state;
         }
 
-        private void SetState(kB4N.LinkWizardModel value)
+        private void SetState(SourceControlOperations.LinkWizardModel value)
         {
             state = value;
         }
@@ -142,7 +142,7 @@ namespace yK
         /// The algorithm is set on the shared processor before the busy check, so a call rejected
         /// as busy still changes it for the running operation.
         /// </summary>
-        public async Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<ComparisonObjectTreeNode> includedObjects, kB4N.SourceControlOperation algorithmType)
+        public async Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<ComparisonObjectTreeNode> includedObjects, SourceControlOperations.SourceControlOperation algorithmType)
         {
             dependenciesProcessor.Operation = algorithmType;
             xFB parameters = new xFB(includedObjects, new List<ISchemaComparisonObject>());
@@ -223,12 +223,12 @@ namespace yK
 
         protected Task ExecuteUndo(sFs parameters)
         {
-            return undoProcessor.RunAsync(parameters, new OperationStep(kB4N.SourceControlOperation.Undo, kB4N.SourceControlLocation.DatabaseFolder, kB4N.SourceControlLocation.Database));
+            return undoProcessor.RunAsync(parameters, new OperationStep(SourceControlOperations.SourceControlOperation.Undo, SourceControlOperations.SourceControlLocation.DatabaseFolder, SourceControlOperations.SourceControlLocation.Database));
         }
 
         private Task ExecuteGetDependencies(sFs parameters)
         {
-            return dependenciesProcessor.RunAsync(parameters, new OperationStep(kB4N.SourceControlOperation.GetDependencies, kB4N.SourceControlLocation.None, kB4N.SourceControlLocation.None));
+            return dependenciesProcessor.RunAsync(parameters, new OperationStep(SourceControlOperations.SourceControlOperation.GetDependencies, SourceControlOperations.SourceControlLocation.None, SourceControlOperations.SourceControlLocation.None));
         }
 
         private void CancelCurrentOperation()

@@ -11,18 +11,18 @@ namespace yK
 	{
 		private bool initialized;
 
-		public RefreshOperation(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+		public RefreshOperation(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
 
-		protected override kB4N.SourceControlOperation GetActionType() => kB4N.SourceControlOperation.Refresh;
+		protected override SourceControlOperations.SourceControlOperation GetActionType() => SourceControlOperations.SourceControlOperation.Refresh;
 
-		protected override kB4N.SourceControlTaskType StepType => kB4N.SourceControlTaskType.Compare;
+		protected override SourceControlOperations.SourceControlTaskType StepType => SourceControlOperations.SourceControlTaskType.Compare;
 
-		protected override kB4N.SourceControlLocation StepSource => kB4N.SourceControlLocation.Database;
+		protected override SourceControlOperations.SourceControlLocation StepSource => SourceControlOperations.SourceControlLocation.Database;
 
-		protected override kB4N.SourceControlLocation StepTarget => kB4N.SourceControlLocation.SourceFolder;
+		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.SourceFolder;
 
 		protected override async Task RunAsync(SourceControlEngine engine, sFs actionParams)
 		{

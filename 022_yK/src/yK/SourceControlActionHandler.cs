@@ -17,17 +17,17 @@ namespace yK
 	{
 		private Devart.SytaTor.SourceControl.Committing.CommitContext outputWindowController;
 
-		private kB4N.LinkWizardModel sourceControlModel;
+		private SourceControlOperations.LinkWizardModel sourceControlModel;
 
 		private OperationStep taskInfo;
 
-		protected abstract kB4N.SourceControlOperation GetActionType();
+		protected abstract SourceControlOperations.SourceControlOperation GetActionType();
 
-		protected abstract void PrepareTasks(List<kB4N.ISourceControlTask> tasks);
+		protected abstract void PrepareTasks(List<SourceControlOperations.ISourceControlTask> tasks);
 
 		protected abstract Task ExecuteActionAsync(sFs actionParams);
 
-		protected SourceControlActionHandler(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
+		protected SourceControlActionHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
 			SourceControlModel = model;
 			SetOutputWindowController(controller);
@@ -43,7 +43,7 @@ namespace yK
 			outputWindowController = controller;
 		}
 
-		protected kB4N.LinkWizardModel SourceControlModel
+		protected SourceControlOperations.LinkWizardModel SourceControlModel
 		{
 			get
 			{
@@ -70,15 +70,15 @@ namespace yK
 		/// action executes, then the state goes to Finished. On any failure it goes to Failed and
 		/// the exception is rethrown.
 		/// </summary>
-		public async Task RunAsync(sFs actionParams, kB4N.ISourceControlTask taskInfo)
+		public async Task RunAsync(sFs actionParams, SourceControlOperations.ISourceControlTask taskInfo)
 		{
-			// The cast assumes the caller passes a OperationStep; any other kB4N.ISourceControlTask fails here, before the try,
+			// The cast assumes the caller passes a OperationStep; any other SourceControlOperations.ISourceControlTask fails here, before the try,
 			// so no Failed state is reported.
 			SetTaskInfo((OperationStep)taskInfo);
 			try
 			{
 				ReportTaskState(TaskState.Started);
-				List<kB4N.ISourceControlTask> tasks = new List<kB4N.ISourceControlTask>();
+				List<SourceControlOperations.ISourceControlTask> tasks = new List<SourceControlOperations.ISourceControlTask>();
 				PrepareTasks(tasks);
 				// Published before execution so the output window knows every step up front, even
 				// if execution then fails.
@@ -109,9 +109,9 @@ namespace yK
 			}
 		}
 
-		protected void NotifyPrepareTasks(List<kB4N.ISourceControlTask> tasks)
+		protected void NotifyPrepareTasks(List<SourceControlOperations.ISourceControlTask> tasks)
 		{
-			kB4N.ISourceControlTaskListener output = GetOutputWindowController().Facade;
+			SourceControlOperations.ISourceControlTaskListener output = GetOutputWindowController().Facade;
 			if (output != null)
 			{
 				output.OnPrepareTasks(GetActionType(), tasks);
@@ -124,7 +124,7 @@ namespace yK
 		/// </summary>
 		protected void ReportTaskState(TaskState state, Exception error = null)
 		{
-			kB4N.ISourceControlTaskListener output = GetOutputWindowController().Facade;
+			SourceControlOperations.ISourceControlTaskListener output = GetOutputWindowController().Facade;
 			if (output != null && GetTaskInfo() != null)
 			{
 				GetTaskInfo().SetTaskState(state);

@@ -8,18 +8,18 @@ namespace yK
 	/// </summary>
 	internal class UndoOperation : EngineActionHandler
 	{
-		public UndoOperation(kB4N.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
+		public UndoOperation(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
 
-		protected override kB4N.SourceControlOperation GetActionType() => kB4N.SourceControlOperation.Undo;
+		protected override SourceControlOperations.SourceControlOperation GetActionType() => SourceControlOperations.SourceControlOperation.Undo;
 
-		protected override kB4N.SourceControlTaskType StepType => kB4N.SourceControlTaskType.Revert;
+		protected override SourceControlOperations.SourceControlTaskType StepType => SourceControlOperations.SourceControlTaskType.Revert;
 
-		protected override kB4N.SourceControlLocation StepSource => kB4N.SourceControlLocation.DatabaseFolder;
+		protected override SourceControlOperations.SourceControlLocation StepSource => SourceControlOperations.SourceControlLocation.DatabaseFolder;
 
-		protected override kB4N.SourceControlLocation StepTarget => kB4N.SourceControlLocation.Database;
+		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.Database;
 
 		protected override Task RunAsync(SourceControlEngine engine, sFs actionParams)
 		{

@@ -178,9 +178,9 @@ namespace yK
 	/// </summary>
 	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, global::Devart.Shell.IDocument
 	{
-		private readonly global::kB4N.LinkWizardModel model;
+		private readonly global::SourceControlOperations.LinkWizardModel model;
 
-		private readonly global::kB4N.DocumentView viewControl;
+		private readonly global::SourceControlOperations.DocumentView viewControl;
 
 		private readonly global::Devart.Shell.SubscriptionToken linkChangedToken;
 
@@ -191,9 +191,9 @@ namespace yK
 		public U7D(string moniker, IDocumentData documentData) : base(documentData)
 		{
 			base.Moniker = moniker;
-			model = new global::kB4N.LinkWizardModel();
+			model = new global::SourceControlOperations.LinkWizardModel();
 			DocumentView documentView = new DocumentView(this, "Design", global::Devart.Shell.GlossaryRes.Design, "SourceControl", "SourceControl", -1);
-			viewControl = new global::kB4N.DocumentView(documentView);
+			viewControl = new global::SourceControlOperations.DocumentView(documentView);
 			documentView.Control = viewControl;
 			documentView.Visible = true;
 			base.RegisterView(documentView);
@@ -213,16 +213,16 @@ namespace yK
 			container = value;
 		}
 
-		public global::kB4N.LinkWizardModel I7z()
+		public global::SourceControlOperations.LinkWizardModel I7z()
 		{
 			return model;
 		}
 
-		private global::kB4N.LBUj ActivityView
+		private global::SourceControlOperations.LBUj ActivityView
 		{
 			get
 			{
-				return (global::kB4N.LBUj)viewControl.GetView(typeof(global::kB4N.LBUj));
+				return (global::SourceControlOperations.LBUj)viewControl.GetView(typeof(global::SourceControlOperations.LBUj));
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace yK
 			SetContainer(ServiceManager.GetContainer(link.ConnectionModel.Provider));
 			model.Link = linkImpl;
 			model.Options = ((SourceControlService)ServiceManager.Container.Resolve<global::Devart.SytaTor.SourceControl.ISourceControlService>(global::System.Array.Empty<object>())).GetLinkOptions(link);
-			viewControl.Model = new global::kB4N.SourceControlDocumentController(this, viewControl);
+			viewControl.Model = new global::SourceControlOperations.SourceControlDocumentController(this, viewControl);
 			// Opens the connection so its server identity is available for the document category.
 			IDataConnectionSupport idataConnectionSupport = linkImpl.GetDataConnectionSupport();
 			CategoryId = CategoryHelper.Instances[link.ConnectionModel.Provider].GetCategoryId(idataConnectionSupport.ServerIdentity, link.Database, false);

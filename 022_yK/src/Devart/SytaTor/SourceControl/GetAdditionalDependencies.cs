@@ -11,14 +11,14 @@ namespace Devart.SytaTor.SourceControl
 	/// objects depend on (through the dependencies built for the operation's source side, and theirs in turn) and that are
 	/// not checked themselves.
 	/// </summary>
-	internal class GetAdditionalDependencies : kB4N.SourceControlTask
+	internal class GetAdditionalDependencies : SourceControlOperations.SourceControlTask
 	{
 		private IComparisonResult comparisonResult;
 		private IEnumerable<ComparisonObjectTreeNode> checkedObjects;
-		private kB4N.SourceControlLocation targetType;
+		private SourceControlOperations.SourceControlLocation targetType;
 		private ICollection<ISchemaComparisonObject> result = new List<ISchemaComparisonObject>();
 
-		public GetAdditionalDependencies(kB4N.LinkWizardModel model, Committing.CommitContext context)
+		public GetAdditionalDependencies(SourceControlOperations.LinkWizardModel model, Committing.CommitContext context)
 			: base(model, context)
 		{
 		}
@@ -33,7 +33,7 @@ namespace Devart.SytaTor.SourceControl
 			checkedObjects = value;
 		}
 
-		public void SetTargetType(kB4N.SourceControlLocation value)
+		public void SetTargetType(SourceControlOperations.SourceControlLocation value)
 		{
 			targetType = value;
 		}
@@ -46,7 +46,7 @@ namespace Devart.SytaTor.SourceControl
 		protected override Task ExecuteCoreAsync(CancellationToken cancellationToken)
 		{
 			// The dependencies of the side the objects come from: the database's for a commit, the working copy's for get latest.
-			IDictionary<IDbObject, IList<DependencyInfo>> dependencies = targetType == kB4N.SourceControlLocation.Database
+			IDictionary<IDbObject, IList<DependencyInfo>> dependencies = targetType == SourceControlOperations.SourceControlLocation.Database
 				? SourceControlModel.GetModifiedObjectDependencies() : SourceControlModel.GetNewObjectDependencies();
 			List<ISchemaComparisonObject> found = new List<ISchemaComparisonObject>();
 			if (comparisonResult != null && dependencies != null)

@@ -40,7 +40,7 @@ namespace Devart.SytaTor.SourceControl
             set => this.optionsEditControl.LoadOptionsGroup(value, null, null);
         }
 
-        protected override string HelpKeyword => kB4N.SourceControlHelpKeywords.SourceControlDocumentOptions;
+        protected override string HelpKeyword => SourceControlOperations.SourceControlHelpKeywords.SourceControlDocumentOptions;
 
         protected override bool ProcessDialogKey(Keys keyData)
         {

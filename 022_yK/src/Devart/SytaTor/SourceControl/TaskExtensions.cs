@@ -22,9 +22,9 @@ namespace Devart.SytaTor.SourceControl
 
     internal static async Task<IComparisonResult> CompareAsync(
       IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, yK.ActionHandlerPool algorithmItems,
-      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      kB4N.cBKe compare = (kB4N.cBKe)algorithmItems.Acquire(kB4N.SourceControlTaskType.Compare);
+      SourceControlOperations.cBKe compare = (SourceControlOperations.cBKe)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Compare);
       try
       {
         compare.LeftObjects = source;
@@ -46,10 +46,10 @@ namespace Devart.SytaTor.SourceControl
 
 #if SOURCE_CONTROL_TASKS // the old generation's synchronize, check-in and revert tasks: the built engine's actions (Actions/Logic) do these
     internal static async Task<IList<IRevisionItem>> SynchronizeAsync(
-      IComparisonResult comparisonResult, kB4N.SourceControlLocation sourceDataSourceType,
-      kB4N.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      IComparisonResult comparisonResult, SourceControlOperations.SourceControlLocation sourceDataSourceType,
+      SourceControlOperations.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      kB4N.zBKH synchronize = (kB4N.zBKH)algorithmItems.Acquire(kB4N.SourceControlTaskType.Synchronize);
+      SourceControlOperations.zBKH synchronize = (SourceControlOperations.zBKH)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Synchronize);
       // Set before the try, so an exception thrown here skips the release of the synchronize item.
       synchronize.ComparisonResult = comparisonResult;
       try
@@ -61,7 +61,7 @@ namespace Devart.SytaTor.SourceControl
 
         // Revision items are returned only when the source folder was written to. For any other
         // target the result is null, not an empty list.
-        return targetDataSourceType == kB4N.SourceControlLocation.SourceFolder ? synchronize.RevisionItems : null;
+        return targetDataSourceType == SourceControlOperations.SourceControlLocation.SourceFolder ? synchronize.RevisionItems : null;
       }
       finally
       {
@@ -70,11 +70,11 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task<IList<IRevisionItem>> SynchronizeDataAsync(
-      IEnumerable<Databases.DbObjectComparisonTableDataModel> objectsToProcess, kB4N.SourceControlLocation sourceDataSourceType,
-      kB4N.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
-      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      IEnumerable<Databases.DbObjectComparisonTableDataModel> objectsToProcess, SourceControlOperations.SourceControlLocation sourceDataSourceType,
+      SourceControlOperations.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      kB4N.DataSynchronizationOperation synchronizer = (kB4N.DataSynchronizationOperation)algorithmItems.Acquire(kB4N.SourceControlTaskType.SynchronizeData);
+      SourceControlOperations.DataSynchronizationOperation synchronizer = (SourceControlOperations.DataSynchronizationOperation)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.SynchronizeData);
       // Set before the try, so an exception thrown here skips the release of the synchronizer.
       synchronizer.SelectedRows = objectsToProcess;
       try
@@ -94,12 +94,12 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task CommitAsync(
-      IList<IRevisionItem> revisionItems, string comment, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      IList<IRevisionItem> revisionItems, string comment, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       // Throws on a null or empty list before any item is created, so nothing needs releasing.
       Guard.ArgumentNotNullOrEmpty(revisionItems, "revisionItems");
 
-      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkin);
+      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Checkin);
       try
       {
         checkin.SetRevisionItems(revisionItems);
@@ -114,9 +114,9 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task RevertAsync(
-      IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      Revert revert = (Revert)algorithmItems.Acquire(kB4N.SourceControlTaskType.Revert);
+      Revert revert = (Revert)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Revert);
       try
       {
         // A failed revert is traced and swallowed, so the caller's task completes normally even if
@@ -140,10 +140,10 @@ namespace Devart.SytaTor.SourceControl
 #endif
     internal static async Task<ICollection<ISchemaComparisonObject>> GetAdditionalDependenciesAsync(
       IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> checkedObjects,
-      kB4N.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
-      CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      SourceControlOperations.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
+      CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.Acquire(kB4N.SourceControlTaskType.GetAdditionalDependencies));
+      GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.GetAdditionalDependencies));
       try
       {
         getAdditionalDependencies.SetComparisonResult(comparisonResult);
@@ -163,9 +163,9 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
-    internal static async Task BuildDependenciesAsync(kB4N.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+    internal static async Task BuildDependenciesAsync(SourceControlOperations.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.Acquire(kB4N.SourceControlTaskType.BuildDependencies);
+      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.BuildDependencies);
       try
       {
         buildDependenciesApi.SetTarget(sourceType);
@@ -180,9 +180,9 @@ namespace Devart.SytaTor.SourceControl
 
 #if SOURCE_CONTROL_TASKS // check-out and repository reads: the built engine's working-folder client and metadata providers do these
     internal static async Task CheckoutAsync(
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      Checkout checkoutApi = (Checkout)algorithmItems.Acquire(kB4N.SourceControlTaskType.Checkout);
+      Checkout checkoutApi = (Checkout)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Checkout);
       try
       {
         await checkoutApi.RunAsync(cancellationToken, taskInfo);
@@ -193,23 +193,23 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
-    internal static Task RefreshTargetRepositoryAsync(kB4N.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
+    internal static Task RefreshTargetRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         true, out databaseTask);
     }
-    internal static Task RefreshSourceRepositoryAsync(kB4N.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo)
+    internal static Task RefreshSourceRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         false, out _);
     }
 
-    private static Task RefreshRepositoryAsync(kB4N.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, kB4N.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
+    private static Task RefreshRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
+      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
     {
-      var refresh = (RefreshRepository)algorithmItems.Acquire(kB4N.SourceControlTaskType.RefreshRepository);
+      var refresh = (RefreshRepository)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.RefreshRepository);
       refresh.DataSourceType = repositoryType;
       // The repository task is created before RunAsync starts, so the caller can hold it while the
       // refresh is running. For a source refresh it stays null.
@@ -271,11 +271,11 @@ namespace Devart.SytaTor.SourceControl
 
     #region Dummy and UI
 
-    internal static async Task DummyAsync(yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params kB4N.ISourceControlTask[] taskInfos)
+    internal static async Task DummyAsync(yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params SourceControlOperations.ISourceControlTask[] taskInfos)
     {
       foreach (var taskInfo in taskInfos)
       {
-        var dummy = (Dummy)algorithmItems.Acquire(kB4N.SourceControlTaskType.Dummy);
+        var dummy = (Dummy)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Dummy);
         try
         {
           try

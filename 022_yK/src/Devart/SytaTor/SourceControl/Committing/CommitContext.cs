@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjects;
-using kB4N;
+using SourceControlOperations;
 
 namespace Devart.SytaTor.SourceControl.Committing
 {
