@@ -62,9 +62,9 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// A refresh-like action: one compare step, run by a pooled task.
 		/// </summary>
-		private sealed class CompareAction : yK.SourceControlActionHandler
+		private sealed class CompareAction : SourceControlActions.SourceControlActionHandler
 		{
-			private yK.OperationStep step;
+			private SourceControlActions.OperationStep step;
 
 			public CompareAction(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 				: base(model, context)
@@ -78,13 +78,13 @@ namespace BackEnd.Tests
 
 			protected override void PrepareTasks(List<ISourceControlTask> tasks)
 			{
-				step = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder);
+				step = new SourceControlActions.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder);
 				tasks.Add(step);
 			}
 
-			protected override async System.Threading.Tasks.Task ExecuteActionAsync(yK.sFs actionParams)
+			protected override async System.Threading.Tasks.Task ExecuteActionAsync(SourceControlActions.sFs actionParams)
 			{
-				yK.ActionHandlerPool pool = Context.ServerRepository;
+				SourceControlActions.ActionHandlerPool pool = Context.ServerRepository;
 				SourceControlTask task = pool.Acquire(SourceControlTaskType.Compare);
 				try
 				{
@@ -161,7 +161,7 @@ namespace BackEnd.Tests
 		/// Closes a source-control document once the refresh it starts when it opens has ended (its controller, busy from
 		/// its start, is no longer, and its buttons are enabled again; a quick refresh may end between two looks).
 		/// </summary>
-		internal static void CloseAfterRefresh(yK.U7D document)
+		internal static void CloseAfterRefresh(SourceControlActions.U7D document)
 		{
 			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
@@ -185,7 +185,7 @@ namespace BackEnd.Tests
 				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
 					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + Db + ".customers VALUES (7)" })
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				yK.U7D document = null;
+				SourceControlActions.U7D document = null;
 				try
 				{
 					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
@@ -195,7 +195,7 @@ namespace BackEnd.Tests
 
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
-					document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
 					Assert.Same(link, document.I7z().Link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 					Assert.True(window.Visible);
@@ -277,9 +277,9 @@ namespace BackEnd.Tests
 
 					// The command shows the open document rather than a second one; unlinking closes it.
 					ServiceManager.Commands.InvokeCommand(open, link);
-					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
+					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>()));
 					service.RemoveLink(link);
-					Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
+					Assert.Empty(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
 					window.Close();
 					document = null;
 				}
@@ -320,7 +320,7 @@ namespace BackEnd.Tests
 				try
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
-					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()).Window;
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>()).Window;
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
 					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
@@ -410,7 +410,7 @@ namespace BackEnd.Tests
 					StudioHost.Wait(new SourceControlEngine(model).InitializeAsync(CancellationToken.None));
 
 					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new jEIq(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
-					rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
+					rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
 					Assert.Equal(new[] { "Table customers Add", "Table orders Add", "View all_orders Add" }, rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 				}
 				finally
@@ -439,7 +439,7 @@ namespace BackEnd.Tests
 				new jEIq(new ComparisonObjectTreeNode(null, customers, SourceControlComparisonState.InTarget)),
 				table
 			};
-			rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
+			rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
 			Assert.Equal(new[] { "Table customers Remove", "Table orders Modify", "StaticData orders (Data) Remove", "View a_view Add" },
 				rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 
@@ -456,7 +456,7 @@ namespace BackEnd.Tests
 			// Static data last: the rest by type name, the static data by name in the direction asked.
 			IChangeItem other = new EEI0(new DataNode(customers, customers, SourceControlComparisonState.Different));
 			rows.Add(other);
-			rows.Sort(new yK.StaticDataLastComparer(true));
+			rows.Sort(new SourceControlActions.StaticDataLastComparer(true));
 			Assert.Equal(new[] { "customers", "orders", "a_view", "customers (Data)", "orders (Data)" }, rows.Select(r => r.ObjectName));
 		}
 
@@ -492,7 +492,7 @@ namespace BackEnd.Tests
 				LinkWizardModel model = new LinkWizardModel();
 				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
 				{
-					yK.ActionHandlerPool pool = context.ServerRepository;
+					SourceControlActions.ActionHandlerPool pool = context.ServerRepository;
 					pool.Register(SourceControlTaskType.Compare, typeof(PooledTask), 2);
 					Assert.Throws<ArgumentException>(() => pool.Register(SourceControlTaskType.Compare, typeof(PooledTask)));
 					Assert.Throws<ArgumentException>(() => pool.Acquire(SourceControlTaskType.Checkin));
@@ -520,23 +520,23 @@ namespace BackEnd.Tests
 				{
 					context.ServerRepository.Register(SourceControlTaskType.Compare, typeof(PooledTask), 1);
 					CompareAction action = new CompareAction(model, context);
-					yK.OperationStep refresh = new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
+					SourceControlActions.OperationStep refresh = new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
 
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
-					StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh));
+					StudioHost.Wait(action.RunAsync(new SourceControlActions.XF4(), refresh));
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
 
 					// A failing step fails the action: the lists the document shows are emptied.
 					steps.Seen.Clear();
 					model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
 					PooledTask.Body = token => throw new InvalidOperationException("no server");
-					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh)));
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new SourceControlActions.XF4(), refresh)));
 					Assert.Empty(model.GetNewObjects());
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
 
 					// A cancelled run starts no step: the task reports nothing.
 					steps.Seen.Clear();
-					yK.XF4 cancelled = new yK.XF4();
+					SourceControlActions.XF4 cancelled = new SourceControlActions.XF4();
 					cancelled.nFv(new CancellationToken(true));
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 					Assert.Throws<OperationCanceledException>(() => StudioHost.Wait(action.RunAsync(cancelled, refresh)));

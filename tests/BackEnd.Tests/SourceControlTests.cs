@@ -114,7 +114,7 @@ namespace BackEnd.Tests
 					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
 					service.AddLink(link);
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
-					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
 					Devart.SytaTor.SourceControl.Views.DocumentTopPanel header = Descendants((System.Windows.Forms.Form)document.Window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single();
 					System.Collections.Specialized.NotifyCollectionChangedEventArgs told = null;
 					service.LinksChanged += (sender, e) => told = e;
@@ -214,7 +214,7 @@ namespace BackEnd.Tests
 							Descendants(editor).Single(c => c.Name == "edPath").Text = folder;
 							Descendants(editor).OfType<System.Windows.Forms.Button>().Single(b => b.Name == "btOk").PerformClick();
 						}
-						else if (shown.Page is yK.LinkPage page && step < 2)
+						else if (shown.Page is SourceControlActions.LinkPage page && step < 2)
 						{
 							Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem repository = Descendants(page).OfType<Devart.Windows.Forms.XtraEditors.ImageComboBoxWithActiveItem>().Single(c => c.Name == "versionControlSelectorControl");
 							if (step == 0)
@@ -258,7 +258,7 @@ namespace BackEnd.Tests
 					Assert.Equal("The database '" + Db + "' is linked to the repository 'scripts'.", summary);
 					Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
 					// The wizard opened the new link's document; it closes once its first refresh is done.
-					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
 					Assert.Equal(Db, document.I7z().Link.Database);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					user.Dispose();
@@ -304,7 +304,7 @@ namespace BackEnd.Tests
 					user.Start();
 					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.NewSourceControlDocumentCmdText).PerformClick();
 					user.Dispose();
-					yK.U7D document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
+					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
 					Assert.Equal(link.Id, document.I7z().Link.Id);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					service.RemoveLink(read);
@@ -354,7 +354,7 @@ namespace BackEnd.Tests
 					link.SetConnectionModel(connection.ConnectionSupport.DataConnectionModel);
 					// The link as the link wizard leaves it in the source-control service; its options
 					// (the base folder DF under the LinkFolderRoot option) as the document takes them.
-					yK.SourceControlService service = (yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
+					SourceControlActions.SourceControlService service = (SourceControlActions.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>();
 					service.AddLink(link);
 					ISourceControlOptions options = service.GetLinkOptions(link);
 					Assert.Equal(workingFolder, options.SourceFolderPath);
@@ -413,7 +413,7 @@ namespace BackEnd.Tests
 					File.WriteAllText(Path.Combine(workingFolder, "README.txt"), "mine");
 					string[] files = Directory.GetFiles(workingFolder, "*", SearchOption.AllDirectories);
 					service.RemoveLink(link);
-					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(Path.GetDirectoryName(options.DatabaseFolderPath)) && !File.Exists(Path.Combine(yK.SourceControlService.GetSourceControlDirectory(), link.Id + ".xml")), 10000));
+					Assert.True(SpinWait.SpinUntil(() => !Directory.Exists(Path.GetDirectoryName(options.DatabaseFolderPath)) && !File.Exists(Path.Combine(SourceControlActions.SourceControlService.GetSourceControlDirectory(), link.Id + ".xml")), 10000));
 					Assert.Equal(files, Directory.GetFiles(workingFolder, "*", SearchOption.AllDirectories));
 					// A folder made for a link under the settings' Repositories folder (a repository that names none) goes.
 					DatabaseToVersionControlLink made = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = new RepositoryInfo(VersionControlType.DBVC) { LocalFolder = VersionControlUtils.GetNewRepositoryLocalFolder() } };

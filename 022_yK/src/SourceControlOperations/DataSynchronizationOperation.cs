@@ -11,7 +11,7 @@ using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.DbObjects;
 using Devart.Shell;
-using static yK.DataComparisonUtils;
+using static SourceControlActions.DataComparisonUtils;
 
 namespace SourceControlOperations
 {
@@ -55,7 +55,7 @@ namespace SourceControlOperations
 			IMetadataProvider textSynchronization2 = CreateMetadataProvider(TargetType);
 			IDataSynchronization value = IocContainerExtentions.Resolve<IComparisonService>(CommandContext.Container, Array.Empty<object>()).Container.Resolve<IDataSynchronization>();
 			value.SourceToTargetDirection = SourceToTarget;
-			// Keys of tables marked empty on the side being written, in the same form yK.DataComparisonUtils.PBxA
+			// Keys of tables marked empty on the side being written, in the same form SourceControlActions.DataComparisonUtils.PBxA
 			// produces in PreProcessObject; if the two formats differ, no table is cleared.
 			HashSet<string> tableNamesWithReplaceValuesConfiguration = GetNullDataTableNames(SelectedRows);
 			List<IComparisonObject> schemaComparisonObjects = cBpi(SelectedRows, textSynchronization, textSynchronization2, cancellationToken);
@@ -111,11 +111,11 @@ namespace SourceControlOperations
 			switch (dataSourceType)
 			{
 				case SourceControlLocation.Database:
-					return yK.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
+					return SourceControlActions.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
 				case SourceControlLocation.SourceFolder:
-					return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+					return SourceControlActions.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
 				case SourceControlLocation.DatabaseFolder:
-					return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+					return SourceControlActions.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
 			}
 			// Same three kinds as CreateStrategy; anything else throws.
 			throw new ArgumentException();
@@ -130,7 +130,7 @@ namespace SourceControlOperations
 				// when going source to target, otherwise from Source.
 				if (selectedRow.jB4t() != null && (SourceToTarget ? selectedRow.jB4t().Target : selectedRow.jB4t().Source)?.ObjectType == "NullDataDbTable")
 				{
-					hashSet.Add(yK.DataComparisonUtils.SBxT(selectedRow, CommandContext.NameConverter));
+					hashSet.Add(SourceControlActions.DataComparisonUtils.SBxT(selectedRow, CommandContext.NameConverter));
 				}
 			}
 			return hashSet;
@@ -187,7 +187,7 @@ namespace SourceControlOperations
 			public override void PreProcessObject(IComparisonObject obj)
 			{
 				base.PreProcessObject(obj);
-				string key = yK.DataComparisonUtils.PBxA(obj, _nameConverter);
+				string key = SourceControlActions.DataComparisonUtils.PBxA(obj, _nameConverter);
 				if (_tablesToClear.Contains(key))
 				{
 					// The cast throws if the target of a listed object is not a table.

@@ -15,7 +15,7 @@ using Devart.Shell;
 using Devart.Shell.Common.OptionGroup;
 namespace SourceControlOperations {
 
-#if false // SourceControlOperations.LinkWizard stands twice: yK.LinkWizard is the copy built
+#if false // SourceControlOperations.LinkWizard stands twice: SourceControlActions.LinkWizard is the copy built
     internal class LinkWizard : Devart.SytaTor.Wizards.SytaTorWizard {
         
         #region Fields

@@ -28,7 +28,7 @@ namespace SourceControlOperations
             }
 
             Owner = (item.Source ?? item.Target).SchemaName;
-            ChangeType = yK.SourceControlTextHelper.GetChangeTypeText(item);
+            ChangeType = SourceControlActions.SourceControlTextHelper.GetChangeTypeText(item);
             // Non-schema items show the fixed "StaticData" type instead of an object type.
             Type = item.GetComparisonObjectType() == ComparisonObjectType.Schema
                 ? (item.Source ?? item.Target).ObjectType

@@ -8,17 +8,17 @@ using Devart.Shell;
 
 namespace SourceControlOperations
 {
-	internal class GetDependenciesOperation : yK.SourceControlActionHandler
+	internal class GetDependenciesOperation : SourceControlActions.SourceControlActionHandler
 	{
-		private yK.OperationStep _compareStep;
+		private SourceControlActions.OperationStep _compareStep;
 
-		private yK.OperationStep _databaseDependenciesStep;
+		private SourceControlActions.OperationStep _databaseDependenciesStep;
 
-		private yK.OperationStep _sourceFolderDependenciesStep;
+		private SourceControlActions.OperationStep _sourceFolderDependenciesStep;
 
-		private yK.OperationStep _databaseFolderDependenciesStep;
+		private SourceControlActions.OperationStep _databaseFolderDependenciesStep;
 
-		private yK.OperationStep _additionalDependenciesStep;
+		private SourceControlActions.OperationStep _additionalDependenciesStep;
 
 		public GetDependenciesOperation(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context) : base(model, context)
 		{
@@ -35,18 +35,18 @@ namespace SourceControlOperations
 			// Each dependency build is scheduled only while the matching model value is null.
 			if (SourceControlModel.GetNewObjectDependencies() == null)
 			{
-				_databaseDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.Database, SourceControlLocation.None, GetTaskInfo());
+				_databaseDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.Database, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_databaseDependenciesStep);
 			}
 			if (SourceControlModel.GetModifiedObjectDependencies() == null)
 			{
-				_sourceFolderDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.None, GetTaskInfo());
+				_sourceFolderDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_sourceFolderDependenciesStep);
 			}
 			// The database-folder build applies only to the Shared workflow.
 			if (SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared && SourceControlModel.GetDeletedObjectDependencies() == null)
 			{
-				_databaseFolderDependenciesStep = new yK.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.DatabaseFolder, SourceControlLocation.None, GetTaskInfo());
+				_databaseFolderDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.BuildDependencies, SourceControlLocation.DatabaseFolder, SourceControlLocation.None, GetTaskInfo());
 				faQd.Add(_databaseFolderDependenciesStep);
 			}
 			// Compare and additional dependencies run only when IncludeDependencies is set. Commit
@@ -57,18 +57,18 @@ namespace SourceControlOperations
 				switch (Operation)
 				{
 					case SourceControlOperation.Commit:
-						_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
-						_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
+						_compareStep = new SourceControlActions.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
+						_additionalDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.Database, SourceControlLocation.SourceFolder, GetTaskInfo());
 						break;
 					case SourceControlOperation.GetLatest:
-						_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
-						_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
+						_compareStep = new SourceControlActions.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
+						_additionalDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.GetAdditionalDependencies, SourceControlLocation.SourceFolder, SourceControlLocation.Database, GetTaskInfo());
 						break;
 					case SourceControlOperation.Undo:
 						{
 							SourceControlLocation xdd = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? SourceControlLocation.DatabaseFolder : SourceControlLocation.SourceFolder;
-							_compareStep = new yK.OperationStep(SourceControlTaskType.Compare, xdd, SourceControlLocation.Database, GetTaskInfo());
-							_additionalDependenciesStep = new yK.OperationStep(SourceControlTaskType.GetAdditionalDependencies, xdd, SourceControlLocation.Database, GetTaskInfo());
+							_compareStep = new SourceControlActions.OperationStep(SourceControlTaskType.Compare, xdd, SourceControlLocation.Database, GetTaskInfo());
+							_additionalDependenciesStep = new SourceControlActions.OperationStep(SourceControlTaskType.GetAdditionalDependencies, xdd, SourceControlLocation.Database, GetTaskInfo());
 							break;
 						}
 					default:
@@ -80,9 +80,9 @@ namespace SourceControlOperations
 			}
 		}
 
-		protected override async Task ExecuteActionAsync(yK.sFs actionParams)
+		protected override async Task ExecuteActionAsync(SourceControlActions.sFs actionParams)
 		{
-			yK.xFB parameters = (yK.xFB)actionParams;
+			SourceControlActions.xFB parameters = (SourceControlActions.xFB)actionParams;
 			List<Task> tasks = new List<Task>();
 			// Read only for Undo; the Shared choice matches the side chosen in PrepareTasks.
 			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? GetOutputWindowController().LocalRepository.DbObjects : GetOutputWindowController().DiskSourceControlRepository.DbObjects;

@@ -28,7 +28,7 @@ namespace SourceControlOperations
             }
 
             Owner = (item.Source ?? item.Target).SchemaName;
-            ChangeType = yK.SourceControlTextHelper.GetChangeTypeText(item);
+            ChangeType = SourceControlActions.SourceControlTextHelper.GetChangeTypeText(item);
             // Schema items show their own object type; every other comparison kind shows the fixed
             // "StaticData" type.
             Type = item.GetComparisonObjectType() == ComparisonObjectType.Schema

@@ -35,7 +35,7 @@ namespace SourceControlOperations
 
     private const int WM_CONTEXTMENU = 0x007B;
 
-    private readonly yK.Nn5 model;
+    private readonly SourceControlActions.Nn5 model;
     private readonly SourceControlDocumentController context;
 
     private Color resizeGripColor;
@@ -133,7 +133,7 @@ namespace SourceControlOperations
 
     public LBUj(SourceControlDocumentController context)
     {
-      model = new yK.Nn5(this, context);
+      model = new SourceControlActions.Nn5(this, context);
       this.context = context;
 
       InitializeComponent();
@@ -298,7 +298,7 @@ namespace SourceControlOperations
 
     public CompareHostControl aB89() => compareHost;
 
-    public yK.Nn5 HB8F() => model;
+    public SourceControlActions.Nn5 HB8F() => model;
 
     /// <summary>
     /// Starts a data reload and must be paired with HBUE, which ends the updates and restores
@@ -620,8 +620,8 @@ namespace SourceControlOperations
       if (((IList)gridViewCommit.DataSource).Count == 0 && ((IList)gridViewConflict.DataSource).Count == 0 && ((IList)gridViewGetLatest.DataSource).Count == 0)
       {
         var state = model.JLS();
-        lbNoObjects.Text = state == yK.OperationResult.Canceled ? SourceControlSR.ActivityView_CancelledText :
-                    state == yK.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
+        lbNoObjects.Text = state == SourceControlActions.OperationResult.Canceled ? SourceControlSR.ActivityView_CancelledText :
+                    state == SourceControlActions.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
         tlpMessage.Visible = true;
         lbSendErrors.Visible = HB8F().sLa();
@@ -1172,7 +1172,7 @@ namespace SourceControlOperations
     {
       if (e.Column == colCommitType || e.Column == colGetLatestType || e.Column == colConflictType)
       {
-        var comparer = new yK.StaticDataLastComparer(e.SortOrder == ColumnSortOrder.Ascending);
+        var comparer = new SourceControlActions.StaticDataLastComparer(e.SortOrder == ColumnSortOrder.Ascending);
         e.Result = comparer.Compare((IChangeItem)e.RowObject1, (IChangeItem)e.RowObject2);
         e.Handled = true;
       }

@@ -11,13 +11,13 @@ namespace SourceControlOperations
 	/// undo each as a step the document's progress lists. A conflict the user takes his side of moves to the commit list,
 	/// one he takes the repository's side of to the get-latest list.
 	/// </summary>
-	internal class LinkOperationsManager : yK.QueuedOperationsManager
+	internal class LinkOperationsManager : SourceControlActions.QueuedOperationsManager
 	{
-		private readonly yK.RefreshOperation refresh;
+		private readonly SourceControlActions.RefreshOperation refresh;
 
-		private readonly yK.CommitOperation commit;
+		private readonly SourceControlActions.CommitOperation commit;
 
-		private readonly yK.GetLatestOperation getLatest;
+		private readonly SourceControlActions.GetLatestOperation getLatest;
 
 		public LinkOperationsManager(Devart.Shell.IIocContainer container, LinkWizardModel state)
 			: base(container, state)
@@ -25,24 +25,24 @@ namespace SourceControlOperations
 			// The dependency step compares the sides' objects with pooled compare tasks.
 			GetContext().ServerRepository.Register(SourceControlTaskType.Compare, typeof(cBKe), 2);
 			GetContext().Engine = new SourceControlEngine(new SourceControlModel(state.Link, state.Options?.DatabaseFolderPath));
-			refresh = new yK.RefreshOperation(state, GetContext());
-			commit = new yK.CommitOperation(state, GetContext());
-			getLatest = new yK.GetLatestOperation(state, GetContext());
+			refresh = new SourceControlActions.RefreshOperation(state, GetContext());
+			commit = new SourceControlActions.CommitOperation(state, GetContext());
+			getLatest = new SourceControlActions.GetLatestOperation(state, GetContext());
 		}
 
-		protected override Task ExecuteRefresh(yK.sFs parameters)
+		protected override Task ExecuteRefresh(SourceControlActions.sFs parameters)
 		{
-			return refresh.RunAsync(parameters, new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
+			return refresh.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
 		}
 
-		protected override Task ExecuteCommit(yK.sFs parameters)
+		protected override Task ExecuteCommit(SourceControlActions.sFs parameters)
 		{
-			return commit.RunAsync(parameters, new yK.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));
+			return commit.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));
 		}
 
-		protected override Task ExecuteGetLatest(yK.sFs parameters)
+		protected override Task ExecuteGetLatest(SourceControlActions.sFs parameters)
 		{
-			return getLatest.RunAsync(parameters, new yK.OperationStep(SourceControlOperation.GetLatest, SourceControlLocation.SourceFolder, SourceControlLocation.Database));
+			return getLatest.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.GetLatest, SourceControlLocation.SourceFolder, SourceControlLocation.Database));
 		}
 
 		protected override void OnAddObjects(IEnumerable<ComparisonObjectTreeNode> objects)

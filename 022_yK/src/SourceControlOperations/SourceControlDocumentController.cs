@@ -21,17 +21,17 @@ namespace SourceControlOperations
 	/// </summary>
 	internal class SourceControlDocumentController : IDisposable
 	{
-		private yK.U7D host;
+		private SourceControlActions.U7D host;
 
 		private hEIz taskListener;
 
-		private yK.QueuedOperationsManager sourceControl;
+		private SourceControlActions.QueuedOperationsManager sourceControl;
 
 		private bool isBusy;
 
 		private DocumentView view;
 
-		internal SourceControlDocumentController(yK.U7D host, DocumentView view)
+		internal SourceControlDocumentController(SourceControlActions.U7D host, DocumentView view)
 		{
 			this.host = host;
 			View = view;
@@ -99,7 +99,7 @@ namespace SourceControlOperations
 			}
 		}
 
-		public yK.QueuedOperationsManager SourceControl
+		public SourceControlActions.QueuedOperationsManager SourceControl
 		{
 			get
 			{
@@ -170,7 +170,7 @@ namespace SourceControlOperations
 				sourceControlDocumentOptionsForm.Options = Document.Options;
 				sourceControlDocumentOptionsForm.ShowDialog();
 			}
-			((yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).SaveLinkOptions(Document.Link.Id, Document.Options);
+			((SourceControlActions.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).SaveLinkOptions(Document.Link.Id, Document.Options);
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace SourceControlOperations
 
         protected Devart.SytaTor.SourceControl.Committing.CommitContext CommandContext { get; private set; } = null!;
 
-        protected yK.OperationStep ProgressState { get; private set; } = null!;
+        protected SourceControlActions.OperationStep ProgressState { get; private set; } = null!;
 
         public async Task ExecuteAsync(CancellationToken cancellationToken, ISourceControlTask taskInfo)
         {
@@ -49,24 +49,24 @@ namespace SourceControlOperations
             // state at all.
             cancellationToken.ThrowIfCancellationRequested();
             // Must be set before the first ReportState, which writes into this object.
-            ProgressState = (yK.OperationStep)taskInfo;
+            ProgressState = (SourceControlActions.OperationStep)taskInfo;
             this.ReportState(TaskState.InProgress);
             try
             {
-                Tracer.WriteInfoLine("{0} is started", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
+                Tracer.WriteInfoLine("{0} is started", new object[] {SourceControlActions.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
                 // The duration is traced when the handle is disposed, so it is written on failure
                 // as well as on success.
                 using (new PerformanceHandle(delegate (int length)
                 {
-                    Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", yK.SourceControlTextHelper.GetTaskInfoText(taskInfo), length), new object[] {false});
+                    Tracer.WriteInfoLine(string.Format("<<<<<< Performance trace >>>>>> {0} duration: {1}", SourceControlActions.SourceControlTextHelper.GetTaskInfoText(taskInfo), length), new object[] {false});
                 }))
                     await this.ExecuteCoreAsync(cancellationToken);
-                Tracer.WriteInfoLine("{0} is done", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
+                Tracer.WriteInfoLine("{0} is done", new object[] {SourceControlActions.SourceControlTextHelper.GetTaskInfoText(taskInfo)});
                 this.ReportState(TaskState.Completed);
             }
             catch(Exception ex)
             {
-                Tracer.WriteInfoLine("{0} is failed with {1}", new object[] {yK.SourceControlTextHelper.GetTaskInfoText(taskInfo), ex.Message});
+                Tracer.WriteInfoLine("{0} is failed with {1}", new object[] {SourceControlActions.SourceControlTextHelper.GetTaskInfoText(taskInfo), ex.Message});
                 this.ReportState(TaskState.Faulted, ex);
                 // Rethrown after Faulted is reported, so the caller still sees the failure.
                 throw;

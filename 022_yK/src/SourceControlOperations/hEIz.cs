@@ -22,9 +22,9 @@ namespace SourceControlOperations
 
         private bool showOkWhenFinished;
 
-        private yK.QueuedOperationsManager currentSourceControl;
+        private SourceControlActions.QueuedOperationsManager currentSourceControl;
 
-        public hEIz(ProgressControl control, yK.QueuedOperationsManager sourceControl)
+        public hEIz(ProgressControl control, SourceControlActions.QueuedOperationsManager sourceControl)
         {
             progressControl = control;
             control.Presenter = this;
@@ -62,7 +62,7 @@ namespace SourceControlOperations
             return taskModels.All(item => item.Status == TaskState.Completed);
         }
 
-        private yK.QueuedOperationsManager SourceControl
+        private SourceControlActions.QueuedOperationsManager SourceControl
         {
             get { return currentSourceControl; }
             set { currentSourceControl = value; }
@@ -105,7 +105,7 @@ namespace SourceControlOperations
                 }
 
                 progressControl.CancelEnabled = true;
-                progressControl.Title = yK.SourceControlTextHelper.GetAlgorithmStatusText(type);
+                progressControl.Title = SourceControlActions.SourceControlTextHelper.GetAlgorithmStatusText(type);
 
                 // Begin/EndUpdate in try/finally keeps the control from redrawing per added row
                 // and re-enables drawing even if a model throws.
@@ -116,7 +116,7 @@ namespace SourceControlOperations
                     foreach (ISourceControlTask task in tasks)
                     {
                         var m = new MEgX(task);
-                        m.Description = yK.SourceControlTextHelper.GetTaskInfoText(task);
+                        m.Description = SourceControlActions.SourceControlTextHelper.GetTaskInfoText(task);
                         m.Status = TaskState.Waiting;
                         MEgX taskModel = m;
                         DataSource.Add(taskModel);
@@ -151,7 +151,7 @@ namespace SourceControlOperations
                     switch (t.State)
                     {
                         case TaskState.ExecutingTaskPending:
-                            Devart.Shell.ServiceManager.StatusBar.SetText(yK.SourceControlTextHelper.GetAlgorithmStatusText(t.Operation));
+                            Devart.Shell.ServiceManager.StatusBar.SetText(SourceControlActions.SourceControlTextHelper.GetAlgorithmStatusText(t.Operation));
                             return;
                         case TaskState.FinishedTaskPending:
                         case TaskState.Cancelled:

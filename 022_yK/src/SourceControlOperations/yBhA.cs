@@ -13,7 +13,7 @@ using WBqU;
 /// Routes repository refreshes and database commits to their own synchronizers; single-object
 /// compare and sync, and the override taking a database comparison, throw NotSupportedException.
 /// </summary>
-internal class YBha : yK.QueuedOperationsManager
+internal class YBha : SourceControlActions.QueuedOperationsManager
 {
     private readonly pBhg refreshSynchronizer;
     private readonly lBl3 commitSynchronizer;
@@ -39,20 +39,20 @@ internal class YBha : yK.QueuedOperationsManager
         this.commitSynchronizer = new lBl3(this.xBHC(), this.EBHf());
     }
 
-    protected override Task qEQ1(yK.sFs dbComparison)
+    protected override Task qEQ1(SourceControlActions.sFs dbComparison)
     {
         throw new NotSupportedException();
     }
 
-    protected override Task oEQa(yK.sFs mappings)
+    protected override Task oEQa(SourceControlActions.sFs mappings)
     {
-        return this.refreshSynchronizer.lB03(mappings, new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
+        return this.refreshSynchronizer.lB03(mappings, new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
     }
 
-    protected override Task rEQX(yK.sFs mappings)
+    protected override Task rEQX(SourceControlActions.sFs mappings)
     {
         // A commit runs from the database to the source folder, whereas a refresh names no side.
-        return this.commitSynchronizer.lB03(mappings, new yK.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));
+        return this.commitSynchronizer.lB03(mappings, new SourceControlActions.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));
     }
 
     protected override void rEQC(IEnumerable<ComparisonObjectTreeNode> compareObjectTasks)

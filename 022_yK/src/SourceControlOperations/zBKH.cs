@@ -52,7 +52,7 @@ namespace SourceControlOperations
 
         private void PrepareSynchronization()
         {
-            IDbObjectsMetadataProvider metadataProvider = yK.DataComparisonUtils.VBxO(CommandContext.Container, SourceControlModel);
+            IDbObjectsMetadataProvider metadataProvider = SourceControlActions.DataComparisonUtils.VBxO(CommandContext.Container, SourceControlModel);
             // The source provider comes from the model. The target provider is built for
             // TargetType.
             synchronization.Initialize(ComparisonResult, SourceControlModel.Options.SchemaComparisonOptions, metadataProvider, CreateMetadataProvider(TargetType));
@@ -117,11 +117,11 @@ namespace SourceControlOperations
             switch (sourceType)
             {
                 case SourceControlLocation.Database:
-                    return yK.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
+                    return SourceControlActions.DataComparisonUtils.kBxG(CommandContext.Container, SourceControlModel.Link.GetDataConnectionSupport(), SourceControlModel.Link.Database);
                 case SourceControlLocation.SourceFolder:
-                    return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+                    return SourceControlActions.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Link.SourceFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
                 case SourceControlLocation.DatabaseFolder:
-                    return yK.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
+                    return SourceControlActions.DataComparisonUtils.MBxV(CommandContext.Container, SourceControlModel.Options.DatabaseFolderPath, SourceControlModel.Link.GetDataConnectionSupport().ServerInformation, SourceControlModel.Link.Database);
                 default:
                     throw new ArgumentException();
             }

@@ -17,7 +17,7 @@ namespace Devart.SytaTor.SourceControl
 			builder.RegisterSingletone<VersionControlService, IVersionControlService>();
 			builder.Register<RepositoryEditorForm, IRepositoryEditorForm>();
 			builder.Register<VersionControlSelector, Devart.SytaTor.Controls.IVersionControlSelector>();
-			builder.RegisterSingletone<yK.SourceControlService, ISourceControlService>();
+			builder.RegisterSingletone<SourceControlActions.SourceControlService, ISourceControlService>();
 		}
 	}
 }

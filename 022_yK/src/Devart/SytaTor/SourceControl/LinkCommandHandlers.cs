@@ -35,9 +35,9 @@ namespace Devart.SytaTor.SourceControl
 		private static IDatabaseToVersionControlLink FindLink(object instance)
 		{
 			if (instance is IDbObject dbObject && ServiceManager.Container.IsRegistered<ISourceControlService>())
-				return (ServiceManager.Container.Resolve<ISourceControlService>() as yK.SourceControlService)?.FindLinkForDbObject(dbObject);
+				return (ServiceManager.Container.Resolve<ISourceControlService>() as SourceControlActions.SourceControlService)?.FindLinkForDbObject(dbObject);
 			// Without an explorer's selection (the menus give none) the link is the active source-control document's.
-			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as yK.U7D)?.I7z().Link : null);
+			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as SourceControlActions.U7D)?.I7z().Link : null);
 		}
 
 		/// <summary>
@@ -66,11 +66,11 @@ namespace Devart.SytaTor.SourceControl
 			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
-			yK.U7D document = ServiceManager.Documents.OfType<yK.U7D>().FirstOrDefault(d => d.I7z().Link == link);
+			SourceControlActions.U7D document = ServiceManager.Documents.OfType<SourceControlActions.U7D>().FirstOrDefault(d => d.I7z().Link == link);
 			if (document == null)
 			{
 				string moniker = "Source Control - " + link.Database;
-				document = (yK.U7D)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
+				document = (SourceControlActions.U7D)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
 				document.Name = moniker;
 				document.A7g(link);
 				ServiceManager.Windows.CreateDocumentWindow(document);
@@ -94,7 +94,7 @@ namespace Devart.SytaTor.SourceControl
 
 		private static void LinkDatabase_Invoke(ICommand command, ref CommandStatus status, object instance)
 		{
-			using (yK.LinkWizard wizard = new yK.LinkWizard(ServiceManager.Container, instance as IDataConnectionSupport))
+			using (SourceControlActions.LinkWizard wizard = new SourceControlActions.LinkWizard(ServiceManager.Container, instance as IDataConnectionSupport))
 				wizard.Execute();
 			status = CommandStatus.Handled;
 		}
@@ -117,7 +117,7 @@ namespace Devart.SytaTor.SourceControl
 			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
-			((yK.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).EditLink(link);
+			((SourceControlActions.SourceControlService)ServiceManager.Container.Resolve<ISourceControlService>()).EditLink(link);
 			status = CommandStatus.Handled;
 		}
 

@@ -59,8 +59,8 @@ namespace Devart.SytaTor.SourceControl
 		public void Apply()
 		{
 			Link.LinkedData = Tables.Where(t => t.Linked && t.LinkedEnabled).Select(GetLinkedName).ToList();
-			(ServiceManager.Container.Resolve<ISourceControlService>() as yK.SourceControlService)?.SaveLinks();
-			ServiceManager.Events.GetEvent<yK.LinkChangedEvent>().Publish(new EventArgs<IDatabaseToVersionControlLink>(Link));
+			(ServiceManager.Container.Resolve<ISourceControlService>() as SourceControlActions.SourceControlService)?.SaveLinks();
+			ServiceManager.Events.GetEvent<SourceControlActions.LinkChangedEvent>().Publish(new EventArgs<IDatabaseToVersionControlLink>(Link));
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ namespace Devart.SytaTor.SourceControl
 		public virtual void RegisterCommands(ICommandsIntegration commands)
 		{
 			if (!commands.ContainsGroup("SourceControl"))
-				yK.SourceControlCommands.RegisterCommands(commands);
+				SourceControlActions.SourceControlCommands.RegisterCommands(commands);
 		}
 
 		public virtual void RegisterServices(IServicesIntegration services)

@@ -12,7 +12,7 @@ using Devart.Shell.Common;
 namespace Devart.SytaTor.SourceControl
 {
   /// <summary>
-  /// Each helper creates one algorithm item from the shared yK.ActionHandlerPool, runs it, and releases
+  /// Each helper creates one algorithm item from the shared SourceControlActions.ActionHandlerPool, runs it, and releases
   /// it on success, failure or cancellation. The exceptions are the setters called before the try
   /// in SynchronizeAsync and SynchronizeDataAsync.
   /// </summary>
@@ -21,7 +21,7 @@ namespace Devart.SytaTor.SourceControl
     #region Common
 
     internal static async Task<IComparisonResult> CompareAsync(
-      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, yK.ActionHandlerPool algorithmItems,
+      IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, SourceControlActions.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       SourceControlOperations.cBKe compare = (SourceControlOperations.cBKe)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Compare);
@@ -47,7 +47,7 @@ namespace Devart.SytaTor.SourceControl
 #if SOURCE_CONTROL_TASKS // the old generation's synchronize, check-in and revert tasks: the built engine's actions (Actions/Logic) do these
     internal static async Task<IList<IRevisionItem>> SynchronizeAsync(
       IComparisonResult comparisonResult, SourceControlOperations.SourceControlLocation sourceDataSourceType,
-      SourceControlOperations.SourceControlLocation targetDataSourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+      SourceControlOperations.SourceControlLocation targetDataSourceType, SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       SourceControlOperations.zBKH synchronize = (SourceControlOperations.zBKH)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Synchronize);
       // Set before the try, so an exception thrown here skips the release of the synchronize item.
@@ -71,7 +71,7 @@ namespace Devart.SytaTor.SourceControl
 
     internal static async Task<IList<IRevisionItem>> SynchronizeDataAsync(
       IEnumerable<Databases.DbObjectComparisonTableDataModel> objectsToProcess, SourceControlOperations.SourceControlLocation sourceDataSourceType,
-      SourceControlOperations.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, yK.ActionHandlerPool algorithmItems,
+      SourceControlOperations.SourceControlLocation targetDataSourceType, bool sourceToTargetDirection, SourceControlActions.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       SourceControlOperations.DataSynchronizationOperation synchronizer = (SourceControlOperations.DataSynchronizationOperation)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.SynchronizeData);
@@ -94,12 +94,12 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task CommitAsync(
-      IList<IRevisionItem> revisionItems, string comment, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+      IList<IRevisionItem> revisionItems, string comment, SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       // Throws on a null or empty list before any item is created, so nothing needs releasing.
       Guard.ArgumentNotNullOrEmpty(revisionItems, "revisionItems");
 
-      yK.CheckInHandler checkin = (yK.CheckInHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Checkin);
+      SourceControlActions.CheckInHandler checkin = (SourceControlActions.CheckInHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Checkin);
       try
       {
         checkin.SetRevisionItems(revisionItems);
@@ -114,7 +114,7 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static async Task RevertAsync(
-      IList<IRevisionItem> revisionItems, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+      IList<IRevisionItem> revisionItems, SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       Revert revert = (Revert)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Revert);
       try
@@ -140,7 +140,7 @@ namespace Devart.SytaTor.SourceControl
 #endif
     internal static async Task<ICollection<ISchemaComparisonObject>> GetAdditionalDependenciesAsync(
       IComparisonResult comparisonResult, IEnumerable<ComparisonObjectTreeNode> checkedObjects,
-      SourceControlOperations.SourceControlLocation targetType, yK.ActionHandlerPool algorithmItems,
+      SourceControlOperations.SourceControlLocation targetType, SourceControlActions.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       GetAdditionalDependencies getAdditionalDependencies = ((GetAdditionalDependencies)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.GetAdditionalDependencies));
@@ -163,9 +163,9 @@ namespace Devart.SytaTor.SourceControl
       }
     }
 
-    internal static async Task BuildDependenciesAsync(SourceControlOperations.SourceControlLocation sourceType, yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+    internal static async Task BuildDependenciesAsync(SourceControlOperations.SourceControlLocation sourceType, SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      yK.DependenciesHandler buildDependenciesApi = (yK.DependenciesHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.BuildDependencies);
+      SourceControlActions.DependenciesHandler buildDependenciesApi = (SourceControlActions.DependenciesHandler)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.BuildDependencies);
       try
       {
         buildDependenciesApi.SetTarget(sourceType);
@@ -180,7 +180,7 @@ namespace Devart.SytaTor.SourceControl
 
 #if SOURCE_CONTROL_TASKS // check-out and repository reads: the built engine's working-folder client and metadata providers do these
     internal static async Task CheckoutAsync(
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+      SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       Checkout checkoutApi = (Checkout)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Checkout);
       try
@@ -194,20 +194,20 @@ namespace Devart.SytaTor.SourceControl
     }
 
     internal static Task RefreshTargetRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
+      SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, out Task<IDatabase> databaseTask)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         true, out databaseTask);
     }
     internal static Task RefreshSourceRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
+      SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
       return RefreshRepositoryAsync(repositoryType, algorithmItems, cancellationToken, taskInfo,
         false, out _);
     }
 
     private static Task RefreshRepositoryAsync(SourceControlOperations.SourceControlLocation repositoryType,
-      yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
+      SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo, bool isTarget, out Task<IDatabase> databaseTask)
     {
       var refresh = (RefreshRepository)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.RefreshRepository);
       refresh.DataSourceType = repositoryType;
@@ -271,7 +271,7 @@ namespace Devart.SytaTor.SourceControl
 
     #region Dummy and UI
 
-    internal static async Task DummyAsync(yK.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params SourceControlOperations.ISourceControlTask[] taskInfos)
+    internal static async Task DummyAsync(SourceControlActions.ActionHandlerPool algorithmItems, CancellationToken cancellationToken, params SourceControlOperations.ISourceControlTask[] taskInfos)
     {
       foreach (var taskInfo in taskInfos)
       {

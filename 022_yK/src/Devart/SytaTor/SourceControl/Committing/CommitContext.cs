@@ -16,7 +16,7 @@ namespace Devart.SytaTor.SourceControl.Committing
         private IIocContainer m_container;
         private ISourceControlTaskListener m_facade;
         private IErrorProvider m_errorProvider;
-        private yK.ActionHandlerPool m_serverRepository;
+        private SourceControlActions.ActionHandlerPool m_serverRepository;
         private ISourceControlRepository m_diskSourceControlRepository;
         private ISourceControlRepository m_localRepository;
         private ISourceControlRepository m_serverSourceControlRepository;
@@ -42,7 +42,7 @@ namespace Devart.SytaTor.SourceControl.Committing
         public CommitContext(IIocContainer container, LinkWizardModel notificationsManager)
         {
             m_container = container;
-            m_serverRepository = new yK.ActionHandlerPool(notificationsManager, this);
+            m_serverRepository = new SourceControlActions.ActionHandlerPool(notificationsManager, this);
             m_nameConverter = container.Resolve<ISchemaObjectNameConverter>();
         }
 
@@ -98,7 +98,7 @@ namespace Devart.SytaTor.SourceControl.Committing
             set { m_errorProvider = value; }
         }
 
-        public yK.ActionHandlerPool ServerRepository
+        public SourceControlActions.ActionHandlerPool ServerRepository
         {
             get { return m_serverRepository; }
             private set { m_serverRepository = value; }

@@ -90,7 +90,7 @@ namespace Devart.SytaTor.SourceControl.Actions.Logic
                     converter.Value, out var linkedData))
             {
                 SourceControlModel.Link.LinkedData = linkedData;
-                ((yK.SourceControlService)Devart.Shell.IocContainerExtentions.Resolve<ISourceControlService>(Devart.Shell.ServiceManager.Container)).SaveLinks();
+                ((SourceControlActions.SourceControlService)Devart.Shell.IocContainerExtentions.Resolve<ISourceControlService>(Devart.Shell.ServiceManager.Container)).SaveLinks();
             }
             // Data items present only in the target are left out, so neither the stored sources
             // nor the data sync touch them.
