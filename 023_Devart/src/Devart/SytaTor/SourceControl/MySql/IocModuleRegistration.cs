@@ -20,8 +20,8 @@ namespace Devart.SytaTor.SourceControl.MySql
       builder.Register<SourceControlOptions, ISourceControlOptions>();
       // The same provider is registered under two names so it resolves both by its own name and by
       // the generic "ServerReaderProvider" key.
-      builder.Register<nGMI.DatabaseServerReaderProvider, IServerReaderProvider>("SourceControlServerReaderProvider");
-      builder.Register<nGMI.DatabaseServerReaderProvider, IServerReaderProvider>("ServerReaderProvider");
+      builder.Register<MySqlObjectReaders.DatabaseServerReaderProvider, IServerReaderProvider>("SourceControlServerReaderProvider");
+      builder.Register<MySqlObjectReaders.DatabaseServerReaderProvider, IServerReaderProvider>("ServerReaderProvider");
       builder.Register<MySqlStaticDataViewModel, LinkStaticDataViewModel>();
       builder.Register<SourceControlRepository, ISourceControlRepository>();
       builder.Register<MySqlLinksFileNameProvider, ILinksFileNameProvider>();

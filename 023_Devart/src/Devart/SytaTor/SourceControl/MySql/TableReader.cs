@@ -13,7 +13,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL Table object information.
   /// </summary>
-  internal class TableReader : nGMI.DatabaseObjectReaderBase
+  internal class TableReader : MySqlObjectReaders.DatabaseObjectReaderBase
   {
     private const int TransactionalTokenType = 1599;
     private const int EqualsTokenType = 81;

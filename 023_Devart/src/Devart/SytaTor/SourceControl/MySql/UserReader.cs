@@ -17,7 +17,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL User&Role object information.
   /// </summary>
-  internal class UserReader : nGMI.DatabaseObjectReaderBase
+  internal class UserReader : MySqlObjectReaders.DatabaseObjectReaderBase
   {
     #region private members
 

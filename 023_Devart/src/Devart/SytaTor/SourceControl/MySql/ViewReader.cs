@@ -13,7 +13,7 @@ namespace Devart.SytaTor.SourceControl.MySql
   /// <summary>
   /// Reads MySQL View object information.
   /// </summary>
-  internal class ViewReader : nGMI.DatabaseObjectReaderBase
+  internal class ViewReader : MySqlObjectReaders.DatabaseObjectReaderBase
   {
     #region internal logic
 

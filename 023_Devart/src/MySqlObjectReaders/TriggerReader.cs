@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads triggers by name and SQL mode, then rebuilds each one from SHOW CREATE TRIGGER.

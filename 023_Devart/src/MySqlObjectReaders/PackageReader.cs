@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads package specifications; PackageBodyReader later attaches bodies to these models.

@@ -6,7 +6,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads package bodies and links each one to its package specification when one was read.

@@ -9,7 +9,7 @@ using Devart.SytaTor.Repository;
 using System.Data;
 using System.Linq;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Fills SRIDs of spatial columns on tables already read, from

@@ -9,7 +9,7 @@ using Devart.SytaTor.Repository;
 using Devart.SytaTor.SourceControl.MySql;
 using Devart.Shell;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Registers the per-database schema readers under a server root; the server information captured

@@ -8,7 +8,7 @@ using Devart.SytaTor.Repository;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Base for readers that attach objects to the current database root and rebuild them from the

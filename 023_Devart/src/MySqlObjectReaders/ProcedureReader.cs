@@ -6,7 +6,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads stored procedures from information_schema.routines and rebuilds each one from SHOW

@@ -5,7 +5,7 @@ using Devart.SytaTor.DbObjectModels.MySql;
 using Devart.SytaTor.Repository;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads each event's name and SQL mode, then rebuilds the event from SHOW CREATE EVENT.

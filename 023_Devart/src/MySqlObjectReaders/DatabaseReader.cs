@@ -8,7 +8,7 @@ using Devart.SytaTor.Utils;
 using System;
 using System.Data;
 
-namespace nGMI
+namespace MySqlObjectReaders
 {
   /// <summary>
   /// Reads the requested database's row from information_schema.schemata and makes it the root
