@@ -174,7 +174,7 @@ namespace BackEnd.Tests
 					Assert.All(shown, c => Assert.True(c.Width > Enumerable.Range(0, grid.RowCount).Max(row => TextRenderer.MeasureText(grid.Rows[row].Cells[c.Index].FormattedValue as string ?? string.Empty, grid.Font).Width), c.Name));
 					Assert.Equal(new[] { "tally||" + Database + "|Procedure|Body" }, Search(window, "quokka"));
 					// The search box's drop-down button lists the searches made; one picked there is searched on Enter.
-					kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
+					SqlSearchControls.LimitedLookUpEdit box = (SqlSearchControls.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
 					Click(box.Controls.OfType<TextBox>().Single());
 					User("key ctrl+a BackSpace");
 					Click(box.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "v"));
@@ -304,7 +304,7 @@ namespace BackEnd.Tests
 						Search(window, "beta");
 
 						// (Under load a search may end late, the box closed to the keys and clicks meanwhile: its state is waited for.)
-						kr.LimitedLookUpEdit box = (kr.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
+						SqlSearchControls.LimitedLookUpEdit box = (SqlSearchControls.LimitedLookUpEdit)window.Controls.Find("edSearch", true).Single();
 						for (int attempt = 0; attempt < 3 && !box.IsPopupOpen; attempt++)
 						{
 							Pump(20000, () => !window.SearchPanelView.Model.SearchProcessing);

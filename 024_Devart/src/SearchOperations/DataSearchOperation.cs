@@ -17,11 +17,11 @@ internal class DataSearchOperation : AsyncUIOperation
 
 	private IDbObjectFindProvider findProvider;
 
-	private kr.DatabaseObjectsHandler resultCallback;
+	private SqlSearchControls.DatabaseObjectsHandler resultCallback;
 
 	private ISynchronizeInvoke syncInvoke;
 
-	public DataSearchOperation(kr.DatabaseObjectsHandler findResult)
+	public DataSearchOperation(SqlSearchControls.DatabaseObjectsHandler findResult)
 	{
         // The field is always null here, so ServiceManager.SyncInvoke is always used.
         syncInvoke ??= ServiceManager.SyncInvoke;

@@ -6,7 +6,7 @@ using Devart.SytaTor;
 using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch;
-using kr;
+using SqlSearchControls;
 
 namespace SearchOperations
 {

@@ -11,7 +11,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Devart.SytaTor.SqlSearch.View;
-using kr;
+using SqlSearchControls;
 using Res = Devart.SytaTor.SqlSearchRes;
 
 namespace Devart.SytaTor.SqlSearch

@@ -14,7 +14,7 @@ using Devart.SytaTor.SqlSearch.ViewModel;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.View;
 using SearchOperations;
-using kr;
+using SqlSearchControls;
 
 namespace Devart.SytaTor.SqlSearch
 {

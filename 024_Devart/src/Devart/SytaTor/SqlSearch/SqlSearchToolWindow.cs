@@ -11,7 +11,7 @@ using Devart.SytaTor.Resources;
 using Devart.SytaTor.SqlSearch;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.View;
-using kr;
+using SqlSearchControls;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 using Devart.Shell.Controls;

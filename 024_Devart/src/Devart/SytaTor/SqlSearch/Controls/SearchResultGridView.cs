@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraGrid.Views.Grid;
 using Devart.Windows.Forms.XtraGrid.Views.Grid;
-using kr;
+using SqlSearchControls;
 
 namespace Devart.SytaTor.SqlSearch.Controls
 {

@@ -215,7 +215,7 @@ namespace Devart.SytaTor.SqlSearch.View
 
 
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
-        private kr.FilteredTree tlObjectTypeView;
+        private SqlSearchControls.FilteredTree tlObjectTypeView;
         private Devart.Windows.Forms.XtraEditors.DCheckEdit chkSelectAll;
         private DevExpress.XtraEditors.SimpleButton btOk;
         private DevExpress.XtraEditors.SimpleButton btCancel;
@@ -225,7 +225,7 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.chkSelectAll = new Devart.Windows.Forms.XtraEditors.DCheckEdit();
-            this.tlObjectTypeView = new kr.FilteredTree();
+            this.tlObjectTypeView = new SqlSearchControls.FilteredTree();
             this.btOk = new DevExpress.XtraEditors.SimpleButton();
             this.btCancel = new DevExpress.XtraEditors.SimpleButton();
             this.tableLayoutPanel.SuspendLayout();

@@ -17,7 +17,7 @@ namespace Devart.SytaTor.SqlSearch.View
 		private void InitializeComponent()
 		{
 			this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-			this.tlObjectTypeView = new kr.FilteredTree();
+			this.tlObjectTypeView = new SqlSearchControls.FilteredTree();
 			this.tlpFooter = new System.Windows.Forms.TableLayoutPanel();
 			this.btOk = new DevExpress.XtraEditors.SimpleButton();
 			this.btCancel = new DevExpress.XtraEditors.SimpleButton();
@@ -110,7 +110,7 @@ namespace Devart.SytaTor.SqlSearch.View
 		#endregion
 
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
-		private kr.FilteredTree tlObjectTypeView;
+		private SqlSearchControls.FilteredTree tlObjectTypeView;
 		private DevExpress.XtraEditors.SimpleButton btOk;
 		private DevExpress.XtraEditors.SimpleButton btCancel;
 		private System.Windows.Forms.TableLayoutPanel tlpFooter;

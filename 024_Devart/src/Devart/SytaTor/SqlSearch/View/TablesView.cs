@@ -6,7 +6,7 @@ using Devart.Shell.Controls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using kr;
+using SqlSearchControls;
 
 namespace Devart.SytaTor.SqlSearch.View
 {

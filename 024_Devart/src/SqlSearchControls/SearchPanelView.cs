@@ -25,7 +25,7 @@ using DevRepositoryItemPopupBaseEdit = DevExpress.XtraEditors.Repository.Reposit
 using DevRepositoryItemPopupBaseAutoSearchEdit = DevExpress.XtraEditors.Repository.RepositoryItemPopupBaseAutoSearchEdit;
 using DevRepositoryItemTextEdit = DevExpress.XtraEditors.Repository.RepositoryItemTextEdit;
 
-namespace kr
+namespace SqlSearchControls
 {
     internal class SearchPanelView : ScalableControl
     {

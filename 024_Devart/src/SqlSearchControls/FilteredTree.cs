@@ -9,7 +9,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 
-namespace kr
+namespace SqlSearchControls
 {
 	/// <summary>
 	/// A checkable tree with a filter box above it; typed letters go to the filter box.

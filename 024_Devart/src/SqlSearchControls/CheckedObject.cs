@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace kr
+namespace SqlSearchControls
 {
 	/// <summary>
 	/// Pairs an owner-qualified name with a check state; every instance starts checked.

@@ -1,7 +1,7 @@
 using DevExpress.XtraEditors.ListControls;
 using DevExpress.XtraEditors.Repository;
 
-namespace kr
+namespace SqlSearchControls
 {
     internal class LimitedRepositoryItemLookUpEdit : RepositoryItemLookUpEdit
     {

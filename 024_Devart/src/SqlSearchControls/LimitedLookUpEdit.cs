@@ -8,7 +8,7 @@ using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.ViewInfo;
 using Devart.SytaTor.SqlSearch;
 
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Lookup editor whose drop-down opens only on request and which keeps the selection unchanged

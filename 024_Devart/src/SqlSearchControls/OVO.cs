@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace kr
+namespace SqlSearchControls
 {
 	/// <summary>
 	/// Receives a database's tables and views together.

@@ -6,7 +6,7 @@ using Devart.Shell;
 using Devart.SytaTor.SqlSearch.Common;
 using Devart.SytaTor.SqlSearch.View;
 
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Keeps a count of added databases and describes the current object selection as one line of

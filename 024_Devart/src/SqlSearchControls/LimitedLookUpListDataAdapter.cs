@@ -2,7 +2,7 @@ using System;
 using DevExpress.XtraEditors.ListControls;
 using DevExpress.XtraEditors.Repository;
 
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Data adapter that caps the number of rows the lookup drop-down reports.

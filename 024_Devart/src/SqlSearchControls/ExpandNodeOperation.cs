@@ -2,7 +2,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 
-namespace kr
+namespace SqlSearchControls
 {
 	/// <summary>
 	/// Tree operation that expands every node it visits.

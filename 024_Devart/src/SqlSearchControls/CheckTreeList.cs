@@ -4,7 +4,7 @@ using Devart.Windows.Forms.XtraTreeList;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-namespace kr
+namespace SqlSearchControls
 {
 	/// <summary>
 	/// Tree list that reports the combined state of its root nodes and toggles checks with a single

@@ -1,4 +1,4 @@
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Supplies a name and a test for system databases.

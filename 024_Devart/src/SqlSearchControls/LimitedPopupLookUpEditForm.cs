@@ -4,7 +4,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Popup;
 
-namespace kr
+namespace SqlSearchControls
 {
 	internal class LimitedPopupLookUpEditForm : PopupLookUpEditForm
 	{

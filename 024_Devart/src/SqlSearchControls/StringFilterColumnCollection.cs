@@ -3,7 +3,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.FilterEditor;
 using DevExpress.XtraGrid.Views.Grid;
 
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Supplies string-clause filter columns in place of the default ones for a grid view.

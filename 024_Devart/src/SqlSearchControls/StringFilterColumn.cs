@@ -2,7 +2,7 @@ using DevExpress.Data.Filtering.Helpers;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.FilterEditor;
 
-namespace kr
+namespace SqlSearchControls
 {
     /// <summary>
     /// Grid filter column that treats generic columns as strings, so every column offers text
