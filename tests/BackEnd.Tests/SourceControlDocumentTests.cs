@@ -82,13 +82,13 @@ namespace BackEnd.Tests
 				tasks.Add(step);
 			}
 
-			protected override async System.Threading.Tasks.Task ExecuteActionAsync(SourceControlActions.sFs actionParams)
+			protected override async System.Threading.Tasks.Task ExecuteActionAsync(SourceControlActions.OperationParameters actionParams)
 			{
 				SourceControlActions.ActionHandlerPool pool = Context.ServerRepository;
 				SourceControlTask task = pool.Acquire(SourceControlTaskType.Compare);
 				try
 				{
-					await task.ExecuteAsync(actionParams.rFh(), step);
+					await task.ExecuteAsync(actionParams.GetCancellationToken(), step);
 				}
 				finally
 				{
@@ -537,7 +537,7 @@ namespace BackEnd.Tests
 					// A cancelled run starts no step: the task reports nothing.
 					steps.Seen.Clear();
 					SourceControlActions.XF4 cancelled = new SourceControlActions.XF4();
-					cancelled.nFv(new CancellationToken(true));
+					cancelled.SetCancellationToken(new CancellationToken(true));
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 					Assert.Throws<OperationCanceledException>(() => StudioHost.Wait(action.RunAsync(cancelled, refresh)));
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);

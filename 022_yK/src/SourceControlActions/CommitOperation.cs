@@ -21,10 +21,10 @@ namespace SourceControlActions
 
 		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.SourceFolder;
 
-		protected override Task RunAsync(SourceControlEngine engine, sFs actionParams)
+		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
 			qFA commit = (qFA)actionParams;
-			return engine.CommitAsync(FindRows(engine, commit.BFH()), commit.eFS(), commit.rFh());
+			return engine.CommitAsync(FindRows(engine, commit.BFH()), commit.eFS(), commit.GetCancellationToken());
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace SourceControlActions
 
 		protected abstract SourceControlOperations.SourceControlLocation StepTarget { get; }
 
-		protected abstract Task RunAsync(SourceControlEngine engine, sFs actionParams);
+		protected abstract Task RunAsync(SourceControlEngine engine, OperationParameters actionParams);
 
 		protected override void PrepareTasks(List<SourceControlOperations.ISourceControlTask> tasks)
 		{
@@ -35,7 +35,7 @@ namespace SourceControlActions
 			tasks.Add(step);
 		}
 
-		protected override async Task ExecuteActionAsync(sFs actionParams)
+		protected override async Task ExecuteActionAsync(OperationParameters actionParams)
 		{
 			SourceControlEngine engine = GetOutputWindowController().Engine;
 			ReportStep(step, Devart.SytaTor.Controls.TaskState.InProgress, null);

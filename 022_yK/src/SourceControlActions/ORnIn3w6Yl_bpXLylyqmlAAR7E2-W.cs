@@ -65,7 +65,7 @@ namespace SourceControlActions
 		/// </summary>
 		/// <param name="actionParams">Action UI parameters instance.</param>
 		/// <returns>Task for synchrony.</returns>
-		protected override async Task Hhw(sFs actionParams)
+		protected override async Task Hhw(OperationParameters actionParams)
 		{
 			// Results from any earlier run are cleared first so that the comparisons below do not
 			// mix old objects or differences with new ones.
@@ -80,18 +80,18 @@ namespace SourceControlActions
 			// The database clone starts first and its IDatabase is awaited before the checkout
 			// begins, so the model's Database is set while the clone itself may still be running;
 			// cloneDatabaseTask is only awaited later alongside the checkout.
-			Task cloneDatabaseTask = TK7.wKK(v7U.Database, this.UF2().boy(), actionParams.rFh(), this.refreshDatabaseStep, out databaseTask);
+			Task cloneDatabaseTask = TK7.wKK(v7U.Database, this.UF2().boy(), actionParams.GetCancellationToken(), this.refreshDatabaseStep, out databaseTask);
 			this.UF2().Database = await databaseTask;
 			Func<Task> checkout = async () =>
 			{
-				await TK7.wK1(this.UF2().boy(), actionParams.rFh(), this.checkoutStep);
-				await TK7.vKJ(v7U.SourceFolder, this.UF2().boy(), actionParams.rFh(), this.refreshSourceFolderStep);
+				await TK7.wK1(this.UF2().boy(), actionParams.GetCancellationToken(), this.checkoutStep);
+				await TK7.vKJ(v7U.SourceFolder, this.UF2().boy(), actionParams.GetCancellationToken(), this.refreshSourceFolderStep);
 			};
 			// Checkout and the source folder refresh run in order inside one task, while that task
 			// runs side by side with the database clone; the refresh must not start before the
 			// checkout has finished.
 			Task checkoutTask = checkout();
-			actionParams.rFh().ThrowIfCancellationRequested();
+			actionParams.GetCancellationToken().ThrowIfCancellationRequested();
 			// Both sides must be complete before comparing, since the schema and static data
 			// comparisons read the cloned database and the refreshed source folder.
 			await Task.WhenAll(new Task[]
@@ -99,12 +99,12 @@ namespace SourceControlActions
 				cloneDatabaseTask,
 				checkoutTask
 			});
-			CancellationToken cancellationToken = actionParams.rFh();
+			CancellationToken cancellationToken = actionParams.GetCancellationToken();
 			// A cancellation requested while clone and checkout were running is caught here, so no
 			// comparison starts after it.
 			cancellationToken.ThrowIfCancellationRequested();
-			await this.CompareAsync(actionParams.rFh());
-			await this.CompareStaticDataAsync(actionParams.rFh());
+			await this.CompareAsync(actionParams.GetCancellationToken());
+			await this.CompareStaticDataAsync(actionParams.GetCancellationToken());
 		}
 
 		/// <summary>

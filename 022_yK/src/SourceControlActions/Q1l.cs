@@ -44,12 +44,12 @@ namespace SourceControlActions
 			pSteps.Add(synchronizeStep);
 		}
 
-		protected override async Task Hhw(sFs actionParams)
+		protected override async Task Hhw(OperationParameters actionParams)
 		{
-			IComparisonResult result = await TK7.DKF(UF2().woP().DbObjects, UF2().hoM().DbObjects, UF2().boy(), actionParams.rFh(), compareSourceStep);
+			IComparisonResult result = await TK7.DKF(UF2().woP().DbObjects, UF2().hoM().DbObjects, UF2().boy(), actionParams.GetCancellationToken(), compareSourceStep);
 			// Only objects equal between database and source are compared with the folder, so
 			// objects that differ from source never reach the folder.
-			IComparisonResult result2 = await TK7.DKF(GetEqualSourceObjects(result), UF2().Ioh().DbObjects, UF2().boy(), actionParams.rFh(), compareFolderStep);
+			IComparisonResult result2 = await TK7.DKF(GetEqualSourceObjects(result), UF2().Ioh().DbObjects, UF2().boy(), actionParams.GetCancellationToken(), compareFolderStep);
 			IEnumerable<km> pChecked = null;
 			if (actionParams is qFA checkedParams)
 			{
@@ -78,9 +78,9 @@ namespace SourceControlActions
 			}
 			// Synchronize writes the folder before refresh and the data copy, so copied data files
 			// are not overwritten by it.
-			await TK7.bKT(result2, v7U.Database, v7U.DatabaseFolder, UF2().boy(), actionParams.rFh(), synchronizeStep);
-			await TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.rFh(), refreshFolderStep);
-			await UpdateCommonDataAsync(commonDataList, pChecked, actionParams.rFh());
+			await TK7.bKT(result2, v7U.Database, v7U.DatabaseFolder, UF2().boy(), actionParams.GetCancellationToken(), synchronizeStep);
+			await TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.GetCancellationToken(), refreshFolderStep);
+			await UpdateCommonDataAsync(commonDataList, pChecked, actionParams.GetCancellationToken());
 		}
 
 		private async Task UpdateCommonDataAsync(IEnumerable<string> commonDataList, IEnumerable<km> checkedObjects, CancellationToken cancellationToken)

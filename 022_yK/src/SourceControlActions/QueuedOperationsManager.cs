@@ -25,9 +25,9 @@ namespace SourceControlActions
         private IIocContainer container;
         private SourceControlOperations.LinkWizardModel state;
         private Devart.SytaTor.SourceControl.Committing.CommitContext context;
-        protected abstract Task ExecuteGetLatest(sFs parameters);
-        protected abstract Task ExecuteRefresh(sFs parameters);
-        protected abstract Task ExecuteCommit(sFs parameters);
+        protected abstract Task ExecuteGetLatest(OperationParameters parameters);
+        protected abstract Task ExecuteRefresh(OperationParameters parameters);
+        protected abstract Task ExecuteCommit(OperationParameters parameters);
         protected abstract void OnAddObjects(IEnumerable<ComparisonObjectTreeNode> objects);
         protected abstract void OnRemoveObjects(IEnumerable<ComparisonObjectTreeNode> objects);
         private object syncRoot = new object();
@@ -221,12 +221,12 @@ namespace SourceControlActions
             OnRemoveObjects(objects);
         }
 
-        protected Task ExecuteUndo(sFs parameters)
+        protected Task ExecuteUndo(OperationParameters parameters)
         {
             return undoProcessor.RunAsync(parameters, new OperationStep(SourceControlOperations.SourceControlOperation.Undo, SourceControlOperations.SourceControlLocation.DatabaseFolder, SourceControlOperations.SourceControlLocation.Database));
         }
 
-        private Task ExecuteGetDependencies(sFs parameters)
+        private Task ExecuteGetDependencies(OperationParameters parameters)
         {
             return dependenciesProcessor.RunAsync(parameters, new OperationStep(SourceControlOperations.SourceControlOperation.GetDependencies, SourceControlOperations.SourceControlLocation.None, SourceControlOperations.SourceControlLocation.None));
         }
@@ -243,7 +243,7 @@ namespace SourceControlActions
         /// The busy check and the flag set are not under a lock; concurrent callers from different
         /// threads can both pass the check.
         /// </summary>
-        private async Task RunExclusiveAsync(Func<sFs, Task> action, sFs actionParams)
+        private async Task RunExclusiveAsync(Func<OperationParameters, Task> action, OperationParameters actionParams)
         {
             if (isBusy)
             {
@@ -257,7 +257,7 @@ namespace SourceControlActions
                 isBusy = true;
                 try
                 {
-                    actionParams.nFv(cancellationTokenSource.Token);
+                    actionParams.SetCancellationToken(cancellationTokenSource.Token);
                     // Task.Run moves the whole action, including its synchronous start, off the
                     // calling thread.
                     await Task.Run(async delegate

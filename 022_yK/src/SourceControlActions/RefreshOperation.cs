@@ -24,12 +24,12 @@ namespace SourceControlActions
 
 		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.SourceFolder;
 
-		protected override async Task RunAsync(SourceControlEngine engine, sFs actionParams)
+		protected override async Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
 			if (initialized)
-				await engine.RefreshAsync(actionParams.rFh());
+				await engine.RefreshAsync(actionParams.GetCancellationToken());
 			else
-				await engine.InitializeAsync(actionParams.rFh());
+				await engine.InitializeAsync(actionParams.GetCancellationToken());
 			initialized = true;
 			// The three sides' objects, for the dependency steps of the next operation.
 			// They are read here, one after another: the steps that use them run at once, and one connection serves one reader.

@@ -25,7 +25,7 @@ namespace SourceControlActions
 
 		protected abstract void PrepareTasks(List<SourceControlOperations.ISourceControlTask> tasks);
 
-		protected abstract Task ExecuteActionAsync(sFs actionParams);
+		protected abstract Task ExecuteActionAsync(OperationParameters actionParams);
 
 		protected SourceControlActionHandler(SourceControlOperations.LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext controller)
 		{
@@ -70,7 +70,7 @@ namespace SourceControlActions
 		/// action executes, then the state goes to Finished. On any failure it goes to Failed and
 		/// the exception is rethrown.
 		/// </summary>
-		public async Task RunAsync(sFs actionParams, SourceControlOperations.ISourceControlTask taskInfo)
+		public async Task RunAsync(OperationParameters actionParams, SourceControlOperations.ISourceControlTask taskInfo)
 		{
 			// The cast assumes the caller passes a OperationStep; any other SourceControlOperations.ISourceControlTask fails here, before the try,
 			// so no Failed state is reported.

@@ -21,9 +21,9 @@ namespace SourceControlActions
 
 		protected override SourceControlOperations.SourceControlLocation StepTarget => SourceControlOperations.SourceControlLocation.Database;
 
-		protected override Task RunAsync(SourceControlEngine engine, sFs actionParams)
+		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
-			return engine.UndoAsync(FindRows(engine, ((uFN)actionParams).BFH()), actionParams.rFh());
+			return engine.UndoAsync(FindRows(engine, ((uFN)actionParams).BFH()), actionParams.GetCancellationToken());
 		}
 	}
 }

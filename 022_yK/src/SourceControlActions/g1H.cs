@@ -38,17 +38,17 @@ namespace SourceControlActions
             getLatestAction = new TrH(PEj(), TET(), updateRepositoryViewAction);
         }
 
-        protected override Task Rhz(sFs actionParams)
+        protected override Task Rhz(OperationParameters actionParams)
         {
             return refreshAction.AFD(actionParams, new UEQ(k7X.Refresh, v7U.None, v7U.None));
         }
 
-        protected override Task Fvq(sFs actionParams)
+        protected override Task Fvq(OperationParameters actionParams)
         {
             return commitAction.AFD(actionParams, new UEQ(k7X.Commit, v7U.Database, v7U.SourceFolder));
         }
 
-        protected override Task Oh0(sFs actionParams)
+        protected override Task Oh0(OperationParameters actionParams)
         {
             return getLatestAction.AFD(actionParams, new UEQ(k7X.GetLatest, v7U.SourceFolder, v7U.Database));
         }
@@ -195,7 +195,7 @@ namespace SourceControlActions
             }
         }
 
-        protected override async Task Hhw(sFs actionParams)
+        protected override async Task Hhw(OperationParameters actionParams)
         {
             // All three change lists are cleared first so nothing from a previous refresh survives
             // into the new comparison.
@@ -206,15 +206,15 @@ namespace SourceControlActions
             // The wKK call returns two tasks: loadDatabaseTask finishes the whole load, while
             // databaseTask yields the database object early so the model can hold it before the
             // folders load.
-            Task loadDatabaseTask = TK7.wKK(v7U.Database, UF2().boy(), actionParams.rFh(), databaseInfo, out Task<IDatabase> databaseTask);
+            Task loadDatabaseTask = TK7.wKK(v7U.Database, UF2().boy(), actionParams.GetCancellationToken(), databaseInfo, out Task<IDatabase> databaseTask);
             wok model = UF2();
             // The database is assigned to the model before the source folder and database folder
             // loads start, so those loads run only after it is available.
             model.Database = await databaseTask;
             async Task LoadSourceFolder()
             {
-                await TK7.wK1(UF2().boy(), actionParams.rFh(), checkoutInfo);
-                await TK7.vKJ(v7U.SourceFolder, UF2().boy(), actionParams.rFh(), sourceFolderInfo);
+                await TK7.wK1(UF2().boy(), actionParams.GetCancellationToken(), checkoutInfo);
+                await TK7.vKJ(v7U.SourceFolder, UF2().boy(), actionParams.GetCancellationToken(), sourceFolderInfo);
             }
 
             Task sourceFolderTask = LoadSourceFolder();
@@ -224,15 +224,15 @@ namespace SourceControlActions
             // yet; a missing folder is created and loaded later, after the parallel wait.
             if (!databaseFolderMissing && UF2().Ioh() == null)
             {
-                databaseFolderTask = TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.rFh(), databaseFolderInfo);
+                databaseFolderTask = TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.GetCancellationToken(), databaseFolderInfo);
             }
 
             // Cancellation is checked before the wait so no comparison starts on a cancelled run,
             // and again after it so a cancel raised during loading stops before any folder is
             // created.
-            actionParams.rFh().ThrowIfCancellationRequested();
+            actionParams.GetCancellationToken().ThrowIfCancellationRequested();
             await Task.WhenAll(loadDatabaseTask, sourceFolderTask, databaseFolderTask);
-            actionParams.rFh().ThrowIfCancellationRequested();
+            actionParams.GetCancellationToken().ThrowIfCancellationRequested();
             if (databaseFolderMissing)
             {
                 // The folder is created only after all loads finish; its read-only flag is cleared
@@ -247,14 +247,14 @@ namespace SourceControlActions
                 // These two run in sequence: the folder must be loaded before
                 // updateRepositoryViewAction fills it, and both must finish before the comparisons
                 // read it.
-                await TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.rFh(), databaseFolderInfo);
+                await TK7.vKJ(v7U.DatabaseFolder, UF2().boy(), actionParams.GetCancellationToken(), databaseFolderInfo);
                 await updateRepositoryViewAction.AFD(actionParams, updateDatabaseFolderInfo);
             }
 
             // Schema is compared before static data, and both run after every load so they see the
             // database, source folder and database folder together.
-            await CompareThreeWay(actionParams.rFh(), threeWayCompareInfo);
-            await CompareStaticDataThreeWay(actionParams.rFh(), staticDataCompareInfo);
+            await CompareThreeWay(actionParams.GetCancellationToken(), threeWayCompareInfo);
+            await CompareStaticDataThreeWay(actionParams.GetCancellationToken(), staticDataCompareInfo);
             // A folder created in this run is filled by the update step, so only a folder that
             // existed beforehand is cleaned.
             if (!databaseFolderMissing)

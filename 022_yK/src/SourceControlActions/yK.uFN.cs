@@ -8,7 +8,7 @@ namespace SourceControlActions
 	/// <summary>
 	/// Base for the messages that carry an item list.
 	/// </summary>
-	internal abstract class uFN : sFs
+	internal abstract class uFN : OperationParameters
 	{
 		public IEnumerable<ComparisonObjectTreeNode> BFH()
 		{

@@ -80,7 +80,7 @@ namespace SourceControlOperations
 			}
 		}
 
-		protected override async Task ExecuteActionAsync(SourceControlActions.sFs actionParams)
+		protected override async Task ExecuteActionAsync(SourceControlActions.OperationParameters actionParams)
 		{
 			SourceControlActions.xFB parameters = (SourceControlActions.xFB)actionParams;
 			List<Task> tasks = new List<Task>();
@@ -88,15 +88,15 @@ namespace SourceControlOperations
 			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? GetOutputWindowController().LocalRepository.DbObjects : GetOutputWindowController().DiskSourceControlRepository.DbObjects;
 			if (_databaseDependenciesStep != null)
 			{
-				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.Database, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.Database, GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _databaseDependenciesStep));
 			}
 			if (_sourceFolderDependenciesStep != null)
 			{
-				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.SourceFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _sourceFolderDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.SourceFolder, GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _sourceFolderDependenciesStep));
 			}
 			if (_databaseFolderDependenciesStep != null)
 			{
-				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.DatabaseFolder, GetOutputWindowController().ServerRepository, parameters.rFh(), _databaseFolderDependenciesStep));
+				tasks.Add(Devart.SytaTor.SourceControl.TaskExtensions.BuildDependenciesAsync(SourceControlLocation.DatabaseFolder, GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _databaseFolderDependenciesStep));
 			}
 			// A completed null result, so the comparison task is always safe to add or await.
 			Task<IComparisonResult> comparison = Task.FromResult<IComparisonResult>(null);
@@ -104,15 +104,15 @@ namespace SourceControlOperations
 			{
 				if (Operation == SourceControlOperation.GetLatest)
 				{
-					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.GetCancellationToken(), _compareStep);
 				}
 				else if (Operation == SourceControlOperation.Commit)
 				{
-					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().DiskSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.GetCancellationToken(), _compareStep);
 				}
 				else
 				{
-					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(dbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.rFh(), _compareStep);
+					comparison = Devart.SytaTor.SourceControl.TaskExtensions.CompareAsync(dbObjects, GetOutputWindowController().ServerSourceControlRepository.DbObjects, GetOutputWindowController().ServerRepository, actionParams.GetCancellationToken(), _compareStep);
 				}
 				tasks.Add(comparison);
 			}
@@ -123,7 +123,7 @@ namespace SourceControlOperations
 			{
 				// The comparison has already finished, so this await returns at once.
 				IComparisonResult comparisonResult = await comparison;
-				ICollection<ISchemaComparisonObject> dependencies = await Devart.SytaTor.SourceControl.TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.rFh(), _additionalDependenciesStep);
+				ICollection<ISchemaComparisonObject> dependencies = await Devart.SytaTor.SourceControl.TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _additionalDependenciesStep);
 				foreach (ISchemaComparisonObject dependency in dependencies)
 				{
 					// Results are appended to the existing collection, which is not cleared first.

@@ -30,17 +30,17 @@ namespace SourceControlOperations
 			getLatest = new SourceControlActions.GetLatestOperation(state, GetContext());
 		}
 
-		protected override Task ExecuteRefresh(SourceControlActions.sFs parameters)
+		protected override Task ExecuteRefresh(SourceControlActions.OperationParameters parameters)
 		{
 			return refresh.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
 		}
 
-		protected override Task ExecuteCommit(SourceControlActions.sFs parameters)
+		protected override Task ExecuteCommit(SourceControlActions.OperationParameters parameters)
 		{
 			return commit.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));
 		}
 
-		protected override Task ExecuteGetLatest(SourceControlActions.sFs parameters)
+		protected override Task ExecuteGetLatest(SourceControlActions.OperationParameters parameters)
 		{
 			return getLatest.RunAsync(parameters, new SourceControlActions.OperationStep(SourceControlOperation.GetLatest, SourceControlLocation.SourceFolder, SourceControlLocation.Database));
 		}

@@ -39,17 +39,17 @@ internal class YBha : SourceControlActions.QueuedOperationsManager
         this.commitSynchronizer = new lBl3(this.xBHC(), this.EBHf());
     }
 
-    protected override Task qEQ1(SourceControlActions.sFs dbComparison)
+    protected override Task qEQ1(SourceControlActions.OperationParameters dbComparison)
     {
         throw new NotSupportedException();
     }
 
-    protected override Task oEQa(SourceControlActions.sFs mappings)
+    protected override Task oEQa(SourceControlActions.OperationParameters mappings)
     {
         return this.refreshSynchronizer.lB03(mappings, new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None));
     }
 
-    protected override Task rEQX(SourceControlActions.sFs mappings)
+    protected override Task rEQX(SourceControlActions.OperationParameters mappings)
     {
         // A commit runs from the database to the source folder, whereas a refresh names no side.
         return this.commitSynchronizer.lB03(mappings, new SourceControlActions.OperationStep(SourceControlOperation.Commit, SourceControlLocation.Database, SourceControlLocation.SourceFolder));

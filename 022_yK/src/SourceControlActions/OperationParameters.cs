@@ -6,14 +6,14 @@ namespace SourceControlActions
 	/// <summary>
 	/// Base for the messages that carry a cancellation token.
 	/// </summary>
-	internal abstract class sFs
+	internal abstract class OperationParameters
 	{
-		public CancellationToken rFh()
+		public CancellationToken GetCancellationToken()
 		{
 			return cancellationToken;
 		}
 
-		public void nFv(CancellationToken value)
+		public void SetCancellationToken(CancellationToken value)
 		{
 			cancellationToken = value;
 		}
