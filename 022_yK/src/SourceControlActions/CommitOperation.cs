@@ -24,7 +24,7 @@ namespace SourceControlActions
 		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
 			qFA commit = (qFA)actionParams;
-			return engine.CommitAsync(FindRows(engine, commit.BFH()), commit.eFS(), commit.GetCancellationToken());
+			return engine.CommitAsync(FindRows(engine, commit.GetItems()), commit.eFS(), commit.GetCancellationToken());
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace SourceControlActions
 
 		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
-			return engine.GetLatestAsync(FindRows(engine, ((uFN)actionParams).BFH()), actionParams.GetCancellationToken());
+			return engine.GetLatestAsync(FindRows(engine, ((ItemListParameters)actionParams).GetItems()), actionParams.GetCancellationToken());
 		}
 	}
 }

@@ -55,11 +55,11 @@ namespace SourceControlActions
 			{
 				// When the parameters carry no checked list, the model's default selection is
 				// used; other parameter types leave it null.
-				pChecked = checkedParams.BFH() ?? base.SourceControlModel.Bki();
+				pChecked = checkedParams.GetItems() ?? base.SourceControlModel.Bki();
 			}
 			else if (actionParams is QFu otherCheckedParams)
 			{
-				pChecked = otherCheckedParams.BFH() ?? base.SourceControlModel.dku();
+				pChecked = otherCheckedParams.GetItems() ?? base.SourceControlModel.dku();
 			}
 			lKm.AKh(result2, pChecked);
 			// Tables in CoA but not in doi lose their data files; GetTable throws if a name is

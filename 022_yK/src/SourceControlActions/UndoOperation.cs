@@ -23,7 +23,7 @@ namespace SourceControlActions
 
 		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
-			return engine.UndoAsync(FindRows(engine, ((uFN)actionParams).BFH()), actionParams.GetCancellationToken());
+			return engine.UndoAsync(FindRows(engine, ((ItemListParameters)actionParams).GetItems()), actionParams.GetCancellationToken());
 		}
 	}
 }

@@ -9,11 +9,11 @@ namespace SourceControlActions
 	/// <summary>
 	/// Item list with an extra message.
 	/// </summary>
-	internal class qFA : uFN
+	internal class qFA : ItemListParameters
 	{
 		public qFA(IEnumerable<ComparisonObjectTreeNode> items, string message)
 		{
-			pFW(items);
+			SetItems(items);
 			SetMessage(message);
 		}
 
@@ -30,19 +30,19 @@ namespace SourceControlActions
 		private string message;
 	}
 	
-	internal class SFZ : uFN
+	internal class SFZ : ItemListParameters
 	{
 		public SFZ(IEnumerable<ComparisonObjectTreeNode> items)
 		{
-			pFW(items);
+			SetItems(items);
 		}
 	}
 	
-	internal class QFu : uFN
+	internal class QFu : ItemListParameters
 	{
 		public QFu(IEnumerable<ComparisonObjectTreeNode> items)
 		{
-			pFW(items);
+			SetItems(items);
 		}
 	}
 
@@ -50,22 +50,22 @@ namespace SourceControlActions
 	{
 	}
 	
-	internal class WFV : uFN
+	internal class WFV : ItemListParameters
 	{
 		public WFV(IEnumerable<ComparisonObjectTreeNode> items)
 		{
-			pFW(items);
+			SetItems(items);
 		}
 	}
 
 	/// <summary>
 	/// Item list paired with schema comparison objects.
 	/// </summary>
-	internal class xFB : uFN
+	internal class xFB : ItemListParameters
 	{
 		public xFB(IEnumerable<ComparisonObjectTreeNode> items, ICollection<ISchemaComparisonObject> comparisonObjects)
 		{
-			pFW(items);
+			SetItems(items);
 			SetComparisonObjects(comparisonObjects);
 		}
 

@@ -123,7 +123,7 @@ namespace SourceControlOperations
 			{
 				// The comparison has already finished, so this await returns at once.
 				IComparisonResult comparisonResult = await comparison;
-				ICollection<ISchemaComparisonObject> dependencies = await Devart.SytaTor.SourceControl.TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.BFH(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _additionalDependenciesStep);
+				ICollection<ISchemaComparisonObject> dependencies = await Devart.SytaTor.SourceControl.TaskExtensions.GetAdditionalDependenciesAsync(comparisonResult, parameters.GetItems(), _additionalDependenciesStep.GetTarget(), GetOutputWindowController().ServerRepository, parameters.GetCancellationToken(), _additionalDependenciesStep);
 				foreach (ISchemaComparisonObject dependency in dependencies)
 				{
 					// Results are appended to the existing collection, which is not cleared first.

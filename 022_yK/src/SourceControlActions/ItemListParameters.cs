@@ -8,14 +8,14 @@ namespace SourceControlActions
 	/// <summary>
 	/// Base for the messages that carry an item list.
 	/// </summary>
-	internal abstract class uFN : OperationParameters
+	internal abstract class ItemListParameters : OperationParameters
 	{
-		public IEnumerable<ComparisonObjectTreeNode> BFH()
+		public IEnumerable<ComparisonObjectTreeNode> GetItems()
 		{
 			return items;
 		}
 
-		protected void pFW(IEnumerable<ComparisonObjectTreeNode> value)
+		protected void SetItems(IEnumerable<ComparisonObjectTreeNode> value)
 		{
 			items = value;
 		}
