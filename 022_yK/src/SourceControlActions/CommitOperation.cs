@@ -23,8 +23,8 @@ namespace SourceControlActions
 
 		protected override Task RunAsync(SourceControlEngine engine, OperationParameters actionParams)
 		{
-			qFA commit = (qFA)actionParams;
-			return engine.CommitAsync(FindRows(engine, commit.GetItems()), commit.eFS(), commit.GetCancellationToken());
+			CommitParameters commit = (CommitParameters)actionParams;
+			return engine.CommitAsync(FindRows(engine, commit.GetItems()), commit.GetMessage(), commit.GetCancellationToken());
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace SourceControlActions
 			// objects that differ from source never reach the folder.
 			IComparisonResult result2 = await TK7.DKF(GetEqualSourceObjects(result), UF2().Ioh().DbObjects, UF2().boy(), actionParams.GetCancellationToken(), compareFolderStep);
 			IEnumerable<km> pChecked = null;
-			if (actionParams is qFA checkedParams)
+			if (actionParams is CommitParameters checkedParams)
 			{
 				// When the parameters carry no checked list, the model's default selection is
 				// used; other parameter types leave it null.

@@ -125,7 +125,7 @@ namespace SourceControlActions
 
         public Task CommitAsync(IEnumerable<ComparisonObjectTreeNode> objects, string comment)
         {
-            return RunExclusiveAsync(ExecuteCommit, new qFA(objects, comment));
+            return RunExclusiveAsync(ExecuteCommit, new CommitParameters(objects, comment));
         }
 
         public Task UndoAsync(IEnumerable<ComparisonObjectTreeNode> objects)

@@ -9,15 +9,15 @@ namespace SourceControlActions
 	/// <summary>
 	/// Item list with an extra message.
 	/// </summary>
-	internal class qFA : ItemListParameters
+	internal class CommitParameters : ItemListParameters
 	{
-		public qFA(IEnumerable<ComparisonObjectTreeNode> items, string message)
+		public CommitParameters(IEnumerable<ComparisonObjectTreeNode> items, string message)
 		{
 			SetItems(items);
 			SetMessage(message);
 		}
 
-		public string eFS()
+		public string GetMessage()
 		{
 			return message;
 		}
