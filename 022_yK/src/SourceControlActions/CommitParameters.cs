@@ -30,9 +30,9 @@ namespace SourceControlActions
 		private string message;
 	}
 	
-	internal class SFZ : ItemListParameters
+	internal class UndoParameters : ItemListParameters
 	{
-		public SFZ(IEnumerable<ComparisonObjectTreeNode> items)
+		public UndoParameters(IEnumerable<ComparisonObjectTreeNode> items)
 		{
 			SetItems(items);
 		}

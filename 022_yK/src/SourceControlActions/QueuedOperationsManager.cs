@@ -130,7 +130,7 @@ namespace SourceControlActions
 
         public Task UndoAsync(IEnumerable<ComparisonObjectTreeNode> objects)
         {
-            return RunExclusiveAsync(ExecuteUndo, new SFZ(objects));
+            return RunExclusiveAsync(ExecuteUndo, new UndoParameters(objects));
         }
 
         public Task GetLatestAsync(IEnumerable<ComparisonObjectTreeNode> objects)
