@@ -38,9 +38,9 @@ namespace SourceControlActions
 		}
 	}
 	
-	internal class QFu : ItemListParameters
+	internal class GetLatestParameters : ItemListParameters
 	{
-		public QFu(IEnumerable<ComparisonObjectTreeNode> items)
+		public GetLatestParameters(IEnumerable<ComparisonObjectTreeNode> items)
 		{
 			SetItems(items);
 		}

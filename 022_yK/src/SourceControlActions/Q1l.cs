@@ -57,7 +57,7 @@ namespace SourceControlActions
 				// used; other parameter types leave it null.
 				pChecked = checkedParams.GetItems() ?? base.SourceControlModel.Bki();
 			}
-			else if (actionParams is QFu otherCheckedParams)
+			else if (actionParams is GetLatestParameters otherCheckedParams)
 			{
 				pChecked = otherCheckedParams.GetItems() ?? base.SourceControlModel.dku();
 			}

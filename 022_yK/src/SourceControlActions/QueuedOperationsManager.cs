@@ -135,7 +135,7 @@ namespace SourceControlActions
 
         public Task GetLatestAsync(IEnumerable<ComparisonObjectTreeNode> objects)
         {
-            return RunExclusiveAsync(ExecuteGetLatest, new QFu(objects));
+            return RunExclusiveAsync(ExecuteGetLatest, new GetLatestParameters(objects));
         }
 
         /// <summary>
