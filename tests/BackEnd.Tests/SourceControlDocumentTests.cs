@@ -523,20 +523,20 @@ namespace BackEnd.Tests
 					SourceControlActions.OperationStep refresh = new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
 
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
-					StudioHost.Wait(action.RunAsync(new SourceControlActions.XF4(), refresh));
+					StudioHost.Wait(action.RunAsync(new SourceControlActions.RefreshParameters(), refresh));
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
 
 					// A failing step fails the action: the lists the document shows are emptied.
 					steps.Seen.Clear();
 					model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
 					PooledTask.Body = token => throw new InvalidOperationException("no server");
-					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new SourceControlActions.XF4(), refresh)));
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new SourceControlActions.RefreshParameters(), refresh)));
 					Assert.Empty(model.GetNewObjects());
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
 
 					// A cancelled run starts no step: the task reports nothing.
 					steps.Seen.Clear();
-					SourceControlActions.XF4 cancelled = new SourceControlActions.XF4();
+					SourceControlActions.RefreshParameters cancelled = new SourceControlActions.RefreshParameters();
 					cancelled.SetCancellationToken(new CancellationToken(true));
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 					Assert.Throws<OperationCanceledException>(() => StudioHost.Wait(action.RunAsync(cancelled, refresh)));

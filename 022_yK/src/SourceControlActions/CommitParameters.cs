@@ -46,7 +46,7 @@ namespace SourceControlActions
 		}
 	}
 
-	internal class XF4 : OperationParameters
+	internal class RefreshParameters : OperationParameters
 	{
 	}
 	

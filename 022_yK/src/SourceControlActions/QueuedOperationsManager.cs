@@ -177,7 +177,7 @@ namespace SourceControlActions
         {
             try
             {
-                await RunExclusiveAsync(ExecuteRefresh, new XF4());
+                await RunExclusiveAsync(ExecuteRefresh, new RefreshParameters());
             }
             catch
             {
