@@ -61,15 +61,15 @@ namespace SourceControlActions
 	/// <summary>
 	/// Item list paired with schema comparison objects.
 	/// </summary>
-	internal class xFB : ItemListParameters
+	internal class DependenciesParameters : ItemListParameters
 	{
-		public xFB(IEnumerable<ComparisonObjectTreeNode> items, ICollection<ISchemaComparisonObject> comparisonObjects)
+		public DependenciesParameters(IEnumerable<ComparisonObjectTreeNode> items, ICollection<ISchemaComparisonObject> comparisonObjects)
 		{
 			SetItems(items);
 			SetComparisonObjects(comparisonObjects);
 		}
 
-		public ICollection<ISchemaComparisonObject> KFU()
+		public ICollection<ISchemaComparisonObject> GetComparisonObjects()
 		{
 			return comparisonObjects;
 		}

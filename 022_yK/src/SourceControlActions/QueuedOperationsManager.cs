@@ -145,11 +145,11 @@ namespace SourceControlActions
         public async Task<ICollection<ISchemaComparisonObject>> GetDependenciesAsync(IEnumerable<ComparisonObjectTreeNode> includedObjects, SourceControlOperations.SourceControlOperation algorithmType)
         {
             dependenciesProcessor.Operation = algorithmType;
-            xFB parameters = new xFB(includedObjects, new List<ISchemaComparisonObject>());
+            DependenciesParameters parameters = new DependenciesParameters(includedObjects, new List<ISchemaComparisonObject>());
             await RunExclusiveAsync(ExecuteGetDependencies, parameters);
             // The result list is filled by the operation through the parameters object, so it is
             // read only after the await.
-            return parameters.KFU();
+            return parameters.GetComparisonObjects();
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace SourceControlOperations
 
 		protected override async Task ExecuteActionAsync(SourceControlActions.OperationParameters actionParams)
 		{
-			SourceControlActions.xFB parameters = (SourceControlActions.xFB)actionParams;
+			SourceControlActions.DependenciesParameters parameters = (SourceControlActions.DependenciesParameters)actionParams;
 			List<Task> tasks = new List<Task>();
 			// Read only for Undo; the Shared choice matches the side chosen in PrepareTasks.
 			IEnumerable<IDbObject> dbObjects = SourceControlModel.Link.WorkflowType == DatabaseDevelopmentModelType.Shared ? GetOutputWindowController().LocalRepository.DbObjects : GetOutputWindowController().DiskSourceControlRepository.DbObjects;
@@ -127,7 +127,7 @@ namespace SourceControlOperations
 				foreach (ISchemaComparisonObject dependency in dependencies)
 				{
 					// Results are appended to the existing collection, which is not cleared first.
-					parameters.KFU().Add(dependency);
+					parameters.GetComparisonObjects().Add(dependency);
 				}
 			}
 		}
