@@ -23,7 +23,7 @@ namespace SourceControlOperations
 	{
 		private SourceControlActions.U7D host;
 
-		private hEIz taskListener;
+		private SourceControlProgressPresenter taskListener;
 
 		private SourceControlActions.QueuedOperationsManager sourceControl;
 
@@ -40,7 +40,7 @@ namespace SourceControlOperations
 			SourceControl = new LinkOperationsManager(IocContainer, Document);
 			// The listener must be attached before RBHM hands the engine the host, so tasks
 			// reported from then on have a receiver.
-			taskListener = new hEIz(view.Progress, SourceControl);
+			taskListener = new SourceControlProgressPresenter(view.Progress, SourceControl);
 			SourceControl.Listener = taskListener;
 			SourceControl.SetErrorProvider(host);
 			IDataConnectionSupport dataConnectionSupport = Document.Link.GetDataConnectionSupport();

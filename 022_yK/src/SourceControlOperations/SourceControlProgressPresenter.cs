@@ -14,7 +14,7 @@ namespace SourceControlOperations
     /// Lists running source-control tasks, updates their state and cancels through the source
     /// control. All list and control changes run on the UI thread.
     /// </summary>
-    internal class hEIz : ISourceControlTaskListener, IProgressControlPresenter
+    internal class SourceControlProgressPresenter : ISourceControlTaskListener, IProgressControlPresenter
     {
         private readonly BindingList<TaskViewModel> taskModels = new BindingList<TaskViewModel>();
         private readonly ProgressControl progressControl;
@@ -24,7 +24,7 @@ namespace SourceControlOperations
 
         private SourceControlActions.QueuedOperationsManager currentSourceControl;
 
-        public hEIz(ProgressControl control, SourceControlActions.QueuedOperationsManager sourceControl)
+        public SourceControlProgressPresenter(ProgressControl control, SourceControlActions.QueuedOperationsManager sourceControl)
         {
             progressControl = control;
             control.Presenter = this;
