@@ -179,7 +179,7 @@ namespace SourceControlOperations
 		internal void BeginOperation(bool value)
 		{
 			IsBusy = true;
-			taskListener.lEg3(value);
+			taskListener.SetShowOkWhenFinished(value);
 			View.StartWaiting(value);
 		}
 
@@ -191,7 +191,7 @@ namespace SourceControlOperations
 		{
 			IsBusy = false;
 			View.StopWaiting();
-			if (taskListener.nEgZ() && taskListener.KEgg())
+			if (taskListener.GetShowOkWhenFinished() && taskListener.KEgg())
 			{
 				Refresh();
 			}

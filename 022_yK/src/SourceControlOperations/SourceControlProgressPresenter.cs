@@ -42,13 +42,13 @@ namespace SourceControlOperations
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public bool nEgZ()
+        public bool GetShowOkWhenFinished()
         {
             return showOkWhenFinished;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        internal void lEg3(bool value)
+        internal void SetShowOkWhenFinished(bool value)
         {
             showOkWhenFinished = value;
         }
@@ -155,7 +155,7 @@ namespace SourceControlOperations
                             return;
                         case TaskState.FinishedTaskPending:
                         case TaskState.Cancelled:
-                            if (nEgZ())
+                            if (GetShowOkWhenFinished())
                             {
                                 progressControl.SetOkVisible();
                             }
