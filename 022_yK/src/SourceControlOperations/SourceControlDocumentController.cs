@@ -191,7 +191,7 @@ namespace SourceControlOperations
 		{
 			IsBusy = false;
 			View.StopWaiting();
-			if (taskListener.GetShowOkWhenFinished() && taskListener.KEgg())
+			if (taskListener.GetShowOkWhenFinished() && taskListener.AreAllTasksCompleted())
 			{
 				Refresh();
 			}

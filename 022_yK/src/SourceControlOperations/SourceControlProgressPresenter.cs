@@ -54,7 +54,7 @@ namespace SourceControlOperations
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public bool KEgg()
+        public bool AreAllTasksCompleted()
         {
             // True also when the list is empty, because All over no items returns true. A step that
             // ends well reports Completed (SourceControlTask, EngineActionHandler), so the document
