@@ -115,10 +115,10 @@ namespace SourceControlOperations
                     DataSource.Clear();
                     foreach (ISourceControlTask task in tasks)
                     {
-                        var m = new MEgX(task);
+                        var m = new SourceControlTaskViewModel(task);
                         m.Description = SourceControlActions.SourceControlTextHelper.GetTaskInfoText(task);
                         m.Status = TaskState.Waiting;
-                        MEgX taskModel = m;
+                        SourceControlTaskViewModel taskModel = m;
                         DataSource.Add(taskModel);
                     }
                 }
@@ -177,7 +177,7 @@ namespace SourceControlOperations
 
                 // Assumes a matching row exists; a task never listed would make taskModel null
                 // here.
-                var taskModel = taskModels.FirstOrDefault(m => ((MEgX)m).mEgC() == item);
+                var taskModel = taskModels.FirstOrDefault(m => ((SourceControlTaskViewModel)m).GetTask() == item);
                 taskModel.Status = t.State;
                 if (t.Error != null)
                 {

@@ -6,17 +6,17 @@ namespace SourceControlOperations
     /// Task list row that keeps the task it was made from, so progress callbacks can find their row
     /// by reference.
     /// </summary>
-    internal class MEgX : TaskViewModel
+    internal class SourceControlTaskViewModel : TaskViewModel
     {
         private ISourceControlTask task;
 
-        public MEgX(ISourceControlTask task)
+        public SourceControlTaskViewModel(ISourceControlTask task)
         {
             SetTask(task);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public ISourceControlTask mEgC() { return task; }
+        public ISourceControlTask GetTask() { return task; }
 
         [System.Runtime.CompilerServices.SpecialName]
         private void SetTask(ISourceControlTask value) { task = value; }
