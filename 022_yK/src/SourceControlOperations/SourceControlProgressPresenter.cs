@@ -118,8 +118,7 @@ namespace SourceControlOperations
                         var m = new SourceControlTaskViewModel(task);
                         m.Description = SourceControlActions.SourceControlTextHelper.GetTaskInfoText(task);
                         m.Status = TaskState.Waiting;
-                        SourceControlTaskViewModel taskModel = m;
-                        DataSource.Add(taskModel);
+                        DataSource.Add(m);
                     }
                 }
                 finally
