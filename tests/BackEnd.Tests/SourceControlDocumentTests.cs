@@ -204,7 +204,7 @@ namespace BackEnd.Tests
 					// The document refreshes itself: its commit list shows the database's tables and the static table's rows, which a
 					// commit adds.
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
-					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Func<List<CommitChangeItem>> commitRows = () => ((IEnumerable<CommitChangeItem>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 3, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					Assert.Equal(new[] { "Table customers Add", "StaticData customers (Data) Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 					Assert.Equal("Add Static data customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
@@ -322,7 +322,7 @@ namespace BackEnd.Tests
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>()).Window;
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
-					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Func<List<CommitChangeItem>> commitRows = () => ((IEnumerable<CommitChangeItem>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					// The view alone is ticked; the dependency step's objects are its own, matched to the rows by type and name.
 					commitRows().Single(r => r.ObjectName == "order_ids").Checked = true;
@@ -409,7 +409,7 @@ namespace BackEnd.Tests
 					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
 					StudioHost.Wait(new SourceControlEngine(model).InitializeAsync(CancellationToken.None));
 
-					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new jEIq(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
+					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new CommitChangeItem(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
 					rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
 					Assert.Equal(new[] { "Table customers Add", "Table orders Add", "View all_orders Add" }, rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 				}
@@ -428,15 +428,15 @@ namespace BackEnd.Tests
 			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
 			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
 			IDbObject view = new MySqlDbObject(null, "shop", "a_view", "View");
-			jEIq table = new jEIq(new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.Different));
-			jEIq data = new jEIq(new DataNode(orders, orders, SourceControlComparisonState.InTarget));
+			CommitChangeItem table = new CommitChangeItem(new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.Different));
+			CommitChangeItem data = new CommitChangeItem(new DataNode(orders, orders, SourceControlComparisonState.InTarget));
 			table.Parent = data;
 			data.Parent = table;
 			List<IChangeItem> rows = new List<IChangeItem>
 			{
-				new jEIq(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)),
+				new CommitChangeItem(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)),
 				data,
-				new jEIq(new ComparisonObjectTreeNode(null, customers, SourceControlComparisonState.InTarget)),
+				new CommitChangeItem(new ComparisonObjectTreeNode(null, customers, SourceControlComparisonState.InTarget)),
 				table
 			};
 			rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
@@ -444,7 +444,7 @@ namespace BackEnd.Tests
 				rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 
 			// A data row's change type follows its state; a conflict row's is always the conflict text.
-			Assert.Equal("Modify", new jEIq(new DataNode(orders, orders, SourceControlComparisonState.BothChanged)).ChangeType);
+			Assert.Equal("Modify", new CommitChangeItem(new DataNode(orders, orders, SourceControlComparisonState.BothChanged)).ChangeType);
 			Assert.Equal("Conflict", new HEIP(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)).ChangeType);
 
 			// The static data goes with its table and back.
@@ -464,8 +464,8 @@ namespace BackEnd.Tests
 		public void ASelectionMatchesRowsByTypeAndNameAndIgnoresChangesWhileLocked()
 		{
 			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
-			IChangeItem ordersRow = new jEIq(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
-			IChangeItem otherType = new jEIq(new ComparisonObjectTreeNode(new MySqlDbObject(null, "shop", "orders", "View"), null, SourceControlComparisonState.InSource));
+			IChangeItem ordersRow = new CommitChangeItem(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
+			IChangeItem otherType = new CommitChangeItem(new ComparisonObjectTreeNode(new MySqlDbObject(null, "shop", "orders", "View"), null, SourceControlComparisonState.InSource));
 			ObjectSelection selection = new ObjectSelection();
 			selection.Add(orders);
 			Assert.True(selection.Contains(ordersRow));
@@ -599,7 +599,7 @@ namespace BackEnd.Tests
 						StudioHost.Wait(manager.RefreshAsync());
 						ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
 						Assert.Equal(SourceControlComparisonState.Different, changed.State);
-						Assert.Equal("Modify", new jEIq(changed).ChangeType);
+						Assert.Equal("Modify", new CommitChangeItem(changed).ChangeType);
 					}
 				}
 				finally

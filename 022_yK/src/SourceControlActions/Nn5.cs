@@ -41,7 +41,7 @@ namespace SourceControlActions
         /// Each of these lists is rebuilt in full by FillItems. The UI binds straight to them
         /// through the BindingList getters.
         /// </summary>
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.jEIq> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.jEIq>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem>();
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0>();
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP>();
         /// <summary>
@@ -97,7 +97,7 @@ namespace SourceControlActions
             return problems.Count > 0;
         }
 
-        public BindingList<SourceControlOperations.jEIq> MLu()
+        public BindingList<SourceControlOperations.CommitChangeItem> MLu()
         {
             return commitItems;
         }
@@ -175,8 +175,8 @@ namespace SourceControlActions
             {
                 // This query is lazy. It is enumerated again on each use, so it always reflects
                 // the Checked flags at that moment, including any set by ConfirmDependencies.
-                IEnumerable<SourceControlOperations.jEIq> checkedItems = commitItems.Where((SourceControlOperations.jEIq o) => o.Checked);
-                IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.jEIq o) => o.Item);
+                IEnumerable<SourceControlOperations.CommitChangeItem> checkedItems = commitItems.Where((SourceControlOperations.CommitChangeItem o) => o.Checked);
+                IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.CommitChangeItem o) => o.Item);
                 if (!objects.Any())
                 {
                     Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForCommit);
@@ -253,8 +253,8 @@ namespace SourceControlActions
         /// </summary>
         internal async Task Jnw()
         {
-            IEnumerable<SourceControlOperations.jEIq> checkedItems = commitItems.Where((SourceControlOperations.jEIq o) => o.Checked);
-            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.jEIq o) => o.Item);
+            IEnumerable<SourceControlOperations.CommitChangeItem> checkedItems = commitItems.Where((SourceControlOperations.CommitChangeItem o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.CommitChangeItem o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForUndo);
@@ -393,7 +393,7 @@ namespace SourceControlActions
 
         internal void gnz(bool value)
         {
-            foreach (SourceControlOperations.jEIq item in commitItems)
+            foreach (SourceControlOperations.CommitChangeItem item in commitItems)
             {
                 item.Checked = value;
             }
@@ -596,7 +596,7 @@ namespace SourceControlActions
                 TargetCaption = VersionControlSR.DataCompareRemovedHeader,
                 EqualCaption = VersionControlSR.DataCompareEqualHeader
             };
-            if (item is SourceControlOperations.jEIq)
+            if (item is SourceControlOperations.CommitChangeItem)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToTarget;
             }
@@ -655,7 +655,7 @@ namespace SourceControlActions
         private void SaveCheckedItems()
         {
             FLX().Clear();
-            foreach (SourceControlOperations.jEIq item in commitItems)
+            foreach (SourceControlOperations.CommitChangeItem item in commitItems)
             {
                 if (item.Checked)
                 {
@@ -695,7 +695,7 @@ namespace SourceControlActions
                     commitItems.Clear();
                     this.GetController().Document.GetNewObjects().ForEach(new Action<ComparisonObjectTreeNode>(this.AddCommitItem));
                     this.LinkStaticDataItems(commitItems);
-                    foreach (SourceControlOperations.jEIq item in commitItems)
+                    foreach (SourceControlOperations.CommitChangeItem item in commitItems)
                     {
                         if (FLX().Contains(item))
                         {
@@ -860,7 +860,7 @@ namespace SourceControlActions
 
         private void AddCommitItem(ComparisonObjectTreeNode item)
         {
-            commitItems.Add(new SourceControlOperations.jEIq(item));
+            commitItems.Add(new SourceControlOperations.CommitChangeItem(item));
         }
 
         private void AddGetLatestItem(ComparisonObjectTreeNode item)

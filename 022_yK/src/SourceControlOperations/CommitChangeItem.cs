@@ -6,7 +6,7 @@ namespace SourceControlOperations
     /// Row of the change list for one compared object; its check box mirrors an optional linked
     /// row.
     /// </summary>
-    internal class jEIq : IChangeItem
+    internal class CommitChangeItem : IChangeItem
     {
         private bool isChecked;
         private string type;
@@ -16,7 +16,7 @@ namespace SourceControlOperations
         private ComparisonObjectTreeNode comparisonItem;
         private IChangeItem linkedItem;
 
-        public jEIq(ComparisonObjectTreeNode item)
+        public CommitChangeItem(ComparisonObjectTreeNode item)
         {
             SetItem(item);
             ObjectName = (item.Source ?? item.Target).Name;
