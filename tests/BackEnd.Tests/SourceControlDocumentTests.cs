@@ -259,7 +259,7 @@ namespace BackEnd.Tests
 					File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
 					DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
-					Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
+					Func<List<GetLatestChangeItem>> getLatestRows = () => ((IEnumerable<GetLatestChangeItem>)getLatestGrid.DataSource).ToList();
 					Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
 					Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
 					getLatestRows().Single().Checked = true;
@@ -454,7 +454,7 @@ namespace BackEnd.Tests
 			Assert.False(table.Checked);
 
 			// Static data last: the rest by type name, the static data by name in the direction asked.
-			IChangeItem other = new EEI0(new DataNode(customers, customers, SourceControlComparisonState.Different));
+			IChangeItem other = new GetLatestChangeItem(new DataNode(customers, customers, SourceControlComparisonState.Different));
 			rows.Add(other);
 			rows.Sort(new SourceControlActions.StaticDataLastComparer(true));
 			Assert.Equal(new[] { "customers", "orders", "a_view", "customers (Data)", "orders (Data)" }, rows.Select(r => r.ObjectName));

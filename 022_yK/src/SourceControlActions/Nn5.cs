@@ -42,7 +42,7 @@ namespace SourceControlActions
         /// through the BindingList getters.
         /// </summary>
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem>();
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.EEI0>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem>();
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP>();
         /// <summary>
         /// Problems can be added from any thread through SLK. ResetState replaces the bag rather
@@ -102,7 +102,7 @@ namespace SourceControlActions
             return commitItems;
         }
 
-        public BindingList<SourceControlOperations.EEI0> BLV()
+        public BindingList<SourceControlOperations.GetLatestChangeItem> BLV()
         {
             return getLatestItems;
         }
@@ -327,8 +327,8 @@ namespace SourceControlActions
             {
                 licenseInfo.ValidateLicense(true);
             }
-            IEnumerable<SourceControlOperations.EEI0> checkedItems = getLatestItems.Where((SourceControlOperations.EEI0 o) => o.Checked);
-            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.EEI0 o) => o.Item);
+            IEnumerable<SourceControlOperations.GetLatestChangeItem> checkedItems = getLatestItems.Where((SourceControlOperations.GetLatestChangeItem o) => o.Checked);
+            IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.GetLatestChangeItem o) => o.Item);
             if (!objects.Any())
             {
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForGetLatest);
@@ -400,7 +400,7 @@ namespace SourceControlActions
         }
         internal void LLq(bool value)
         {
-            foreach (SourceControlOperations.EEI0 item in getLatestItems)
+            foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
             {
                 item.Checked = value;
             }
@@ -494,7 +494,7 @@ namespace SourceControlActions
             int equalityImage = GetEqualityImage(item.Item.State);
             (int ImageIndex, string Caption) source = GetObjectImageAndCaption(item.Item.Source, item.ChangeType, 2711);
             (int ImageIndex, string Caption) target = GetObjectImageAndCaption(item.Item.Target, item.ChangeType, 2712);
-            if (item is SourceControlOperations.EEI0)
+            if (item is SourceControlOperations.GetLatestChangeItem)
             {
                 (int ImageIndex, string Caption) swap = source;
                 source = target;
@@ -570,7 +570,7 @@ namespace SourceControlActions
         /// </summary>
         private void ShowSchemaComparison(SourceControlOperations.IChangeItem item, bool showDifferences)
         {
-            GetDdlTexts(item.Item, out var sourceText, out var targetText, item is SourceControlOperations.EEI0);
+            GetDdlTexts(item.Item, out var sourceText, out var targetText, item is SourceControlOperations.GetLatestChangeItem);
             if (!showDifferences)
             {
                 control.aB89().SetShowDifferences(false);
@@ -600,7 +600,7 @@ namespace SourceControlActions
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToTarget;
             }
-            else if (item is SourceControlOperations.EEI0)
+            else if (item is SourceControlOperations.GetLatestChangeItem)
             {
                 updateDataCompareParams.SynchronizationDirection = CompareHostControl.UpdateDataCompareParams.Direction.ToSource;
             }
@@ -663,7 +663,7 @@ namespace SourceControlActions
                 }
             }
             TLD().Clear();
-            foreach (SourceControlOperations.EEI0 item in getLatestItems)
+            foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
             {
                 if (item.Checked)
                 {
@@ -714,7 +714,7 @@ namespace SourceControlActions
                     getLatestItems.Clear();
                     GetController().Document.GetModifiedObjects().ForEach(AddGetLatestItem);
                     LinkStaticDataItems(getLatestItems);
-                    foreach (SourceControlOperations.EEI0 item in getLatestItems)
+                    foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
                     {
                         if (TLD().Contains(item))
                         {
@@ -865,7 +865,7 @@ namespace SourceControlActions
 
         private void AddGetLatestItem(ComparisonObjectTreeNode item)
         {
-            getLatestItems.Add(new SourceControlOperations.EEI0(item));
+            getLatestItems.Add(new SourceControlOperations.GetLatestChangeItem(item));
         }
 
         private void AddConflictItem(ComparisonObjectTreeNode item)
@@ -914,7 +914,7 @@ namespace SourceControlActions
             {
                 foreach (ISchemaComparisonObject schemaComparisonObject in list2)
                 {
-                    SourceControlOperations.EEI0 cyY = new SourceControlOperations.EEI0(new ComparisonObjectTreeNode(schemaComparisonObject))
+                    SourceControlOperations.GetLatestChangeItem cyY = new SourceControlOperations.GetLatestChangeItem(new ComparisonObjectTreeNode(schemaComparisonObject))
                     {
                         Checked = true
                     };

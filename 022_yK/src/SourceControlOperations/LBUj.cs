@@ -326,7 +326,7 @@ namespace SourceControlOperations
       // Union removes duplicates, so each object type gets one combo item even when it appears in
       // several lists.
       IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)HB8F().MLu()).Select(item => item.Type)
-        .Union(((IEnumerable<EEI0>)HB8F().BLV()).Select(item => item.Type)
+        .Union(((IEnumerable<GetLatestChangeItem>)HB8F().BLV()).Select(item => item.Type)
           .Union(((IEnumerable<HEIP>)HB8F().fLU()).Select(item => item.Type)));
 
       FillTypeItems(types, repositoryGetLatestType);

@@ -6,7 +6,7 @@ namespace SourceControlOperations
     /// Change-list row for one compared object, holding its name, owner, type, change type and a
     /// check box kept in sync with a linked row.
     /// </summary>
-    internal class EEI0 : IChangeItem
+    internal class GetLatestChangeItem : IChangeItem
     {
         private bool isChecked;
         private string type;
@@ -16,7 +16,7 @@ namespace SourceControlOperations
         private ComparisonObjectTreeNode comparisonItem;
         private IChangeItem linkedItem;
 
-        public EEI0(ComparisonObjectTreeNode item)
+        public GetLatestChangeItem(ComparisonObjectTreeNode item)
         {
             SetItem(item);
             ObjectName = (item.Source ?? item.Target).Name;
