@@ -445,7 +445,7 @@ namespace BackEnd.Tests
 
 			// A data row's change type follows its state; a conflict row's is always the conflict text.
 			Assert.Equal("Modify", new CommitChangeItem(new DataNode(orders, orders, SourceControlComparisonState.BothChanged)).ChangeType);
-			Assert.Equal("Conflict", new HEIP(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)).ChangeType);
+			Assert.Equal("Conflict", new ConflictChangeItem(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)).ChangeType);
 
 			// The static data goes with its table and back.
 			table.Checked = true;

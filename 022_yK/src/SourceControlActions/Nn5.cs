@@ -43,7 +43,7 @@ namespace SourceControlActions
         /// </summary>
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem> commitItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.CommitChangeItem>();
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem>();
-        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.HEIP>();
+        private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.ConflictChangeItem> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.ConflictChangeItem>();
         /// <summary>
         /// Problems can be added from any thread through SLK. ResetState replaces the bag rather
         /// than clearing it, so a send in progress keeps a snapshot of the old set.
@@ -107,7 +107,7 @@ namespace SourceControlActions
             return getLatestItems;
         }
 
-        public BindingList<SourceControlOperations.HEIP> fLU()
+        public BindingList<SourceControlOperations.ConflictChangeItem> fLU()
         {
             return conflictItems;
         }
@@ -407,7 +407,7 @@ namespace SourceControlActions
         }
         internal void rLj(bool value)
         {
-            foreach (SourceControlOperations.HEIP item in conflictItems)
+            foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
             {
                 item.Checked = value;
             }
@@ -671,7 +671,7 @@ namespace SourceControlActions
                 }
             }
             cLR().Clear();
-            foreach (SourceControlOperations.HEIP item in conflictItems)
+            foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
             {
                 if (item.Checked)
                 {
@@ -733,7 +733,7 @@ namespace SourceControlActions
                     conflictItems.Clear();
                     GetController().Document.GetDeletedObjects().ForEach(AddConflictItem);
                     LinkStaticDataItems(conflictItems);
-                    foreach (SourceControlOperations.HEIP item in conflictItems)
+                    foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
                     {
                         if (cLR().Contains(item))
                         {
@@ -870,7 +870,7 @@ namespace SourceControlActions
 
         private void AddConflictItem(ComparisonObjectTreeNode item)
         {
-            conflictItems.Add(new SourceControlOperations.HEIP(item));
+            conflictItems.Add(new SourceControlOperations.ConflictChangeItem(item));
         }
 
         /// <summary>

@@ -327,7 +327,7 @@ namespace SourceControlOperations
       // several lists.
       IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)HB8F().MLu()).Select(item => item.Type)
         .Union(((IEnumerable<GetLatestChangeItem>)HB8F().BLV()).Select(item => item.Type)
-          .Union(((IEnumerable<HEIP>)HB8F().fLU()).Select(item => item.Type)));
+          .Union(((IEnumerable<ConflictChangeItem>)HB8F().fLU()).Select(item => item.Type)));
 
       FillTypeItems(types, repositoryGetLatestType);
       FillTypeItems(types, repositoryCommitType);

@@ -6,7 +6,7 @@ namespace SourceControlOperations
     /// Change-list row for a conflicting object: same fields as the other rows, but the change type
     /// is always the conflict display text.
     /// </summary>
-    internal class HEIP : IChangeItem
+    internal class ConflictChangeItem : IChangeItem
     {
         private bool isChecked;
         private string type;
@@ -16,7 +16,7 @@ namespace SourceControlOperations
         private ComparisonObjectTreeNode comparisonItem;
         private IChangeItem linkedItem;
 
-        public HEIP(ComparisonObjectTreeNode item)
+        public ConflictChangeItem(ComparisonObjectTreeNode item)
         {
             SetItem(item);
             ObjectName = (item.Source ?? item.Target).Name;
