@@ -30,7 +30,7 @@ namespace SourceControlActions
     {
         public string ShortcutContext => "SourceControl";
 
-        private SourceControlOperations.LBUj control;
+        private SourceControlOperations.ActivityView control;
         private List<string> supportedObjectTypes;
         private OperationResult operationResult;
         private SourceControlOperations.ObjectSelection commitCache;
@@ -50,7 +50,7 @@ namespace SourceControlActions
         /// </summary>
         private ConcurrentBag<ErrorItem> problems = new ConcurrentBag<ErrorItem>();
 
-        public Nn5(SourceControlOperations.LBUj control, SourceControlOperations.SourceControlDocumentController controller)
+        public Nn5(SourceControlOperations.ActivityView control, SourceControlOperations.SourceControlDocumentController controller)
         {
             SetCommitCache(new SourceControlOperations.ObjectSelection());
             SetGetLatestCache(new SourceControlOperations.ObjectSelection());

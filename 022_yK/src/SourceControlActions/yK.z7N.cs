@@ -218,11 +218,11 @@ namespace SourceControlActions
 			return model;
 		}
 
-		private global::SourceControlOperations.LBUj ActivityView
+		private global::SourceControlOperations.ActivityView ActivityView
 		{
 			get
 			{
-				return (global::SourceControlOperations.LBUj)viewControl.GetView(typeof(global::SourceControlOperations.LBUj));
+				return (global::SourceControlOperations.ActivityView)viewControl.GetView(typeof(global::SourceControlOperations.ActivityView));
 			}
 		}
 

@@ -48,7 +48,7 @@ namespace SourceControlOperations
 			// The subscription lets the header be filled again once the connection opens, since a
 			// closed connection gives less to show.
 			dataConnectionSupport.StateChanged += OnConnectionStateChanged;
-			view.AddView(SourceControlSR.ActivityViewCaption, 2707, typeof(LBUj));
+			view.AddView(SourceControlSR.ActivityViewCaption, 2707, typeof(ActivityView));
 			// Busy stays set until the first refresh runs; the constructor never clears it itself.
 			IsBusy = true;
 			// The first refresh runs on a worker thread, which waits and then hands Refresh back

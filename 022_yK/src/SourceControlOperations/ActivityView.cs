@@ -29,7 +29,7 @@ using Devart.Windows.Forms.XtraEditors;
 
 namespace SourceControlOperations
 {
-  internal class LBUj : ScalableControl, IRefreshableView, ICommandTarget, IShortcutContextProvider
+  internal class ActivityView : ScalableControl, IRefreshableView, ICommandTarget, IShortcutContextProvider
   {
     #region Fields
 
@@ -131,7 +131,7 @@ namespace SourceControlOperations
 
     #region .ctor
 
-    public LBUj(SourceControlDocumentController context)
+    public ActivityView(SourceControlDocumentController context)
     {
       model = new SourceControlActions.Nn5(this, context);
       this.context = context;
@@ -1604,7 +1604,7 @@ namespace SourceControlOperations
       this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
       this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
       this.tlpConflictHeader = new System.Windows.Forms.TableLayoutPanel();
-      this.chkIncludeAllConflict = new LBUj.InputKeyCheckEdit();
+      this.chkIncludeAllConflict = new ActivityView.InputKeyCheckEdit();
       this.pnConflictHeaderColorBox = new System.Windows.Forms.Panel();
       this.btnCollapseConflict = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnTakeMine = new DevExpress.XtraEditors.SimpleButton();
@@ -1623,7 +1623,7 @@ namespace SourceControlOperations
       this.colGetLatestOwner = new DevExpress.XtraGrid.Columns.GridColumn();
       this.popupMenuGetLatest = new Devart.Windows.Forms.XtraBars.DPopupMenu(this.components);
       this.tlpGetLatestHeader = new System.Windows.Forms.TableLayoutPanel();
-      this.chkIncludeAllGetLatest = new LBUj.InputKeyCheckEdit();
+      this.chkIncludeAllGetLatest = new ActivityView.InputKeyCheckEdit();
       this.pnGetLatestHeaderColorBox = new System.Windows.Forms.Panel();
       this.btnCollapseGetLatest = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnGetLatest = new DevExpress.XtraEditors.SimpleButton();
@@ -1641,7 +1641,7 @@ namespace SourceControlOperations
       this.popupMenuCommit = new Devart.Windows.Forms.XtraBars.DPopupMenu(this.components);
       this.tlpCommitHeader = new System.Windows.Forms.TableLayoutPanel();
       this.btnUndo = new DevExpress.XtraEditors.DropDownButton();
-      this.chkIncludeAllCommit = new LBUj.InputKeyCheckEdit();
+      this.chkIncludeAllCommit = new ActivityView.InputKeyCheckEdit();
       this.pnCommitHeaderColorBox = new System.Windows.Forms.Panel();
       this.btnCollapseCommit = new Devart.Windows.Forms.XtraEditors.TransparentButton();
       this.btnAssociateTask = new AssociateTaskButton();
