@@ -35,7 +35,7 @@ namespace SourceControlOperations
 
     private const int WM_CONTEXTMENU = 0x007B;
 
-    private readonly SourceControlActions.Nn5 model;
+    private readonly SourceControlActions.ActivityViewModel model;
     private readonly SourceControlDocumentController context;
 
     private Color resizeGripColor;
@@ -133,7 +133,7 @@ namespace SourceControlOperations
 
     public ActivityView(SourceControlDocumentController context)
     {
-      model = new SourceControlActions.Nn5(this, context);
+      model = new SourceControlActions.ActivityViewModel(this, context);
       this.context = context;
 
       InitializeComponent();
@@ -298,7 +298,7 @@ namespace SourceControlOperations
 
     public CompareHostControl aB89() => compareHost;
 
-    public SourceControlActions.Nn5 HB8F() => model;
+    public SourceControlActions.ActivityViewModel HB8F() => model;
 
     /// <summary>
     /// Starts a data reload and must be paired with HBUE, which ends the updates and restores

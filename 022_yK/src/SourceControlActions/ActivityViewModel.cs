@@ -26,7 +26,7 @@ namespace SourceControlActions
     /// repository, resolves conflicts, and feeds the compare view for the selected row. Checked
     /// rows are remembered in three caches, so a reload keeps the user's selection.
     /// </summary>
-    internal class Nn5 : ICommandTarget, IShortcutContextProvider
+    internal class ActivityViewModel : ICommandTarget, IShortcutContextProvider
     {
         public string ShortcutContext => "SourceControl";
 
@@ -50,7 +50,7 @@ namespace SourceControlActions
         /// </summary>
         private ConcurrentBag<ErrorItem> problems = new ConcurrentBag<ErrorItem>();
 
-        public Nn5(SourceControlOperations.ActivityView control, SourceControlOperations.SourceControlDocumentController controller)
+        public ActivityViewModel(SourceControlOperations.ActivityView control, SourceControlOperations.SourceControlDocumentController controller)
         {
             SetCommitCache(new SourceControlOperations.ObjectSelection());
             SetGetLatestCache(new SourceControlOperations.ObjectSelection());
