@@ -59,7 +59,7 @@ namespace SourceControlActions
             this.control = control;
         }
 
-        public IIocContainer FLW()
+        public IIocContainer GetIocContainer()
         {
             return GetController().IocContainer;
         }
@@ -72,7 +72,7 @@ namespace SourceControlActions
         {
             if (supportedObjectTypes == null)
             {
-                ISchemaComparison comparison = FLW().Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>();
+                ISchemaComparison comparison = GetIocContainer().Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>();
                 supportedObjectTypes = new List<string>(comparison.SupportedObjectTypes);
             }
             return supportedObjectTypes;
@@ -304,9 +304,9 @@ namespace SourceControlActions
                     WriteOutput(SourceControlOperations.SourceControlOperation.Undo, false, exc);
                     // Only schema objects are refreshed in the database explorer, and only when an
                     // explorer manager is registered.
-                    if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
+                    if ((exc == null) && (GetIocContainer().IsRegistered<IDbExplorerManager>()))
                     {
-                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
+                        GetIocContainer().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
                     }
                     if (exc != null)
                     {
@@ -378,9 +378,9 @@ namespace SourceControlActions
                 if (!control.IsDisposed)
                 {
                     WriteOutput(SourceControlOperations.SourceControlOperation.GetLatest, false, exc);
-                    if ((exc == null) && (FLW().IsRegistered<IDbExplorerManager>()))
+                    if ((exc == null) && (GetIocContainer().IsRegistered<IDbExplorerManager>()))
                     {
-                        FLW().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
+                        GetIocContainer().Resolve<IDbExplorerManager>().RefreshNodes(GetController().Document.Link.GetDataConnectionSupport(), objects.Where(((ComparisonObjectTreeNode item) => item.GetComparisonObjectType() == ComparisonObjectType.Schema)).Select(((ComparisonObjectTreeNode item) => (item.Source ?? item.Target))));
                     }
                     if (exc != null)
                     {
@@ -888,7 +888,7 @@ namespace SourceControlActions
             // Dependencies already covered by a checked row are dropped; the dependency step compares
             // anew, so its objects are matched to the rows' by type and name (Source, falling back to Target).
             dependencies = dependencies.Where((ISchemaComparisonObject dependency) => items.FirstOrDefault((SourceControlOperations.IChangeItem item) => item.Checked && SameObject.Equals((IDbObject)(dependency.Source ?? dependency.Target), item.Item.Source ?? item.Item.Target)) == null);
-            ISchemaObjectNameConverter schemaObjectNameConverter = this.FLW().Resolve<ISchemaObjectNameConverter>();
+            ISchemaObjectNameConverter schemaObjectNameConverter = this.GetIocContainer().Resolve<ISchemaObjectNameConverter>();
             List<ISchemaComparisonObject> list2 = new List<ISchemaComparisonObject>(dependencies);
             foreach (SourceControlOperations.IChangeItem uncheckedItem in uncheckedItems)
             {

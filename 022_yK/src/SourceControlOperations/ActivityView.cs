@@ -202,7 +202,7 @@ namespace SourceControlOperations
         barButtonItemExpandAll.ImageIndex = ServiceManager.Images.GetImageIndex(66);
       }
 
-      compareHost.Initialize(HB8F().FLW(), splitContainer);
+      compareHost.Initialize(HB8F().GetIocContainer(), splitContainer);
 
       gridCommit.DataSource = model.MLu();
       model.MLu().ListChanged += OnCommitListChanged;
