@@ -68,7 +68,7 @@ namespace SourceControlActions
         /// The supported object types are resolved once and then cached. Later changes to the
         /// comparison service are not picked up.
         /// </summary>
-        public List<string> DLY()
+        public List<string> GetSupportedObjectTypes()
         {
             if (supportedObjectTypes == null)
             {
