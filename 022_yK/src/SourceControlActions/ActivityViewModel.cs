@@ -78,7 +78,7 @@ namespace SourceControlActions
             return supportedObjectTypes;
         }
 
-        public OperationResult JLS()
+        public OperationResult GetOperationResult()
         {
             return operationResult;
         }
@@ -373,7 +373,7 @@ namespace SourceControlActions
                 {
                     exc = exc1;
                 }
-                // Unlike commit and undo, this path does not call UpdateOperationResult. JLS still
+                // Unlike commit and undo, this path does not call UpdateOperationResult. GetOperationResult still
                 // returns the previous operation's result afterwards.
                 if (!control.IsDisposed)
                 {

@@ -619,7 +619,7 @@ namespace SourceControlOperations
     {
       if (((IList)gridViewCommit.DataSource).Count == 0 && ((IList)gridViewConflict.DataSource).Count == 0 && ((IList)gridViewGetLatest.DataSource).Count == 0)
       {
-        var state = model.JLS();
+        var state = model.GetOperationResult();
         lbNoObjects.Text = state == SourceControlActions.OperationResult.Canceled ? SourceControlSR.ActivityView_CancelledText :
                     state == SourceControlActions.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
