@@ -92,7 +92,7 @@ namespace SourceControlActions
         /// This becomes true once a problem is recorded and stays true until the next refresh
         /// resets the bag.
         /// </summary>
-        public bool sLa()
+        public bool HasProblems()
         {
             return problems.Count > 0;
         }

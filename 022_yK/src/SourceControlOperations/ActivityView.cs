@@ -624,7 +624,7 @@ namespace SourceControlOperations
                     state == SourceControlActions.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
         tlpMessage.Visible = true;
-        lbSendErrors.Visible = HB8F().sLa();
+        lbSendErrors.Visible = HB8F().HasProblems();
         splitContainer.Visible = false;
       }
       else
