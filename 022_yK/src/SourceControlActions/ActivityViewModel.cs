@@ -97,17 +97,17 @@ namespace SourceControlActions
             return problems.Count > 0;
         }
 
-        public BindingList<SourceControlOperations.CommitChangeItem> MLu()
+        public BindingList<SourceControlOperations.CommitChangeItem> GetCommitItems()
         {
             return commitItems;
         }
 
-        public BindingList<SourceControlOperations.GetLatestChangeItem> BLV()
+        public BindingList<SourceControlOperations.GetLatestChangeItem> GetGetLatestItems()
         {
             return getLatestItems;
         }
 
-        public BindingList<SourceControlOperations.ConflictChangeItem> fLU()
+        public BindingList<SourceControlOperations.ConflictChangeItem> GetConflictItems()
         {
             return conflictItems;
         }

@@ -204,24 +204,24 @@ namespace SourceControlOperations
 
       compareHost.Initialize(HB8F().GetIocContainer(), splitContainer);
 
-      gridCommit.DataSource = model.MLu();
-      model.MLu().ListChanged += OnCommitListChanged;
+      gridCommit.DataSource = model.GetCommitItems();
+      model.GetCommitItems().ListChanged += OnCommitListChanged;
       colCommitCheck.FieldName = "Checked";
       colCommitName.FieldName = "ObjectName";
       colCommitOwner.FieldName = "Owner";
       colCommitType.FieldName = "Type";
       colCommitChangeType.FieldName = "ChangeType";
 
-      gridGetLatest.DataSource = model.BLV();
-      model.BLV().ListChanged += OnGetLatestListChanged;
+      gridGetLatest.DataSource = model.GetGetLatestItems();
+      model.GetGetLatestItems().ListChanged += OnGetLatestListChanged;
       colGetLatestCheck.FieldName = "Checked";
       colGetLatestName.FieldName = "ObjectName";
       colGetLatestOwner.FieldName = "Owner";
       colGetLatestType.FieldName = "Type";
       colGetLatestChangeType.FieldName = "ChangeType";
 
-      gridConflict.DataSource = model.fLU();
-      model.fLU().ListChanged += OnConflictsListChanged;
+      gridConflict.DataSource = model.GetConflictItems();
+      model.GetConflictItems().ListChanged += OnConflictsListChanged;
       colConflictCheck.FieldName = "Checked";
       colConflictName.FieldName = "ObjectName";
       colConflictType.FieldName = "Type";
@@ -325,9 +325,9 @@ namespace SourceControlOperations
     {
       // Union removes duplicates, so each object type gets one combo item even when it appears in
       // several lists.
-      IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)HB8F().MLu()).Select(item => item.Type)
-        .Union(((IEnumerable<GetLatestChangeItem>)HB8F().BLV()).Select(item => item.Type)
-          .Union(((IEnumerable<ConflictChangeItem>)HB8F().fLU()).Select(item => item.Type)));
+      IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)HB8F().GetCommitItems()).Select(item => item.Type)
+        .Union(((IEnumerable<GetLatestChangeItem>)HB8F().GetGetLatestItems()).Select(item => item.Type)
+          .Union(((IEnumerable<ConflictChangeItem>)HB8F().GetConflictItems()).Select(item => item.Type)));
 
       FillTypeItems(types, repositoryGetLatestType);
       FillTypeItems(types, repositoryCommitType);
@@ -1086,17 +1086,17 @@ namespace SourceControlOperations
       if (e.Link.LinkedObject == popupMenuConflict)
       {
         foreach (int rowHandle in gridViewConflict.GetSelectedRows())
-          items.Add((IChangeItem)model.fLU()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.GetConflictItems()[gridViewConflict.GetDataSourceRowIndex(rowHandle)]);
       }
       else if (e.Link.LinkedObject == popupMenuGetLatest)
       {
         foreach (int rowHandle in gridViewGetLatest.GetSelectedRows())
-          items.Add((IChangeItem)model.BLV()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.GetGetLatestItems()[gridViewGetLatest.GetDataSourceRowIndex(rowHandle)]);
       }
       else
       {
         foreach (int rowHandle in gridViewCommit.GetSelectedRows())
-          items.Add((IChangeItem)model.MLu()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
+          items.Add((IChangeItem)model.GetCommitItems()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
       }
 
       model.xLI(items);
