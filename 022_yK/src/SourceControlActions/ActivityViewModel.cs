@@ -112,7 +112,7 @@ namespace SourceControlActions
             return conflictItems;
         }
 
-        public SourceControlOperations.ObjectSelection FLX()
+        public SourceControlOperations.ObjectSelection GetCommitCache()
         {
             return commitCache;
         }
@@ -122,7 +122,7 @@ namespace SourceControlActions
             commitCache = value;
         }
 
-        public SourceControlOperations.ObjectSelection TLD()
+        public SourceControlOperations.ObjectSelection GetGetLatestCache()
         {
             return getLatestCache;
         }
@@ -132,7 +132,7 @@ namespace SourceControlActions
             getLatestCache = value;
         }
 
-        public SourceControlOperations.ObjectSelection cLR()
+        public SourceControlOperations.ObjectSelection GetConflictCache()
         {
             return conflictCache;
         }
@@ -654,28 +654,28 @@ namespace SourceControlActions
         /// </summary>
         private void SaveCheckedItems()
         {
-            FLX().Clear();
+            GetCommitCache().Clear();
             foreach (SourceControlOperations.CommitChangeItem item in commitItems)
             {
                 if (item.Checked)
                 {
-                    FLX().Add(item);
+                    GetCommitCache().Add(item);
                 }
             }
-            TLD().Clear();
+            GetGetLatestCache().Clear();
             foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
             {
                 if (item.Checked)
                 {
-                    TLD().Add(item);
+                    GetGetLatestCache().Add(item);
                 }
             }
-            cLR().Clear();
+            GetConflictCache().Clear();
             foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
             {
                 if (item.Checked)
                 {
-                    cLR().Add(item);
+                    GetConflictCache().Add(item);
                 }
             }
         }
@@ -697,7 +697,7 @@ namespace SourceControlActions
                     this.LinkStaticDataItems(commitItems);
                     foreach (SourceControlOperations.CommitChangeItem item in commitItems)
                     {
-                        if (FLX().Contains(item))
+                        if (GetCommitCache().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -716,7 +716,7 @@ namespace SourceControlActions
                     LinkStaticDataItems(getLatestItems);
                     foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
                     {
-                        if (TLD().Contains(item))
+                        if (GetGetLatestCache().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -735,7 +735,7 @@ namespace SourceControlActions
                     LinkStaticDataItems(conflictItems);
                     foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
                     {
-                        if (cLR().Contains(item))
+                        if (GetConflictCache().Contains(item))
                         {
                             item.Checked = true;
                         }
@@ -1041,11 +1041,11 @@ namespace SourceControlActions
                 case "CommitChanges":
                 case "ObjectCommitChanges":
                     // The parameter is a sequence of IDbObject; the main menu's command gives none (no explorer selection).
-                    SelectObjectsAndRefresh(FLX(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
+                    SelectObjectsAndRefresh(GetCommitCache(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
                     return CommandStatus.Handled;
                 case "GetLatestChanges":
                 case "ObjectGetLatestChanges":
-                    SelectObjectsAndRefresh(TLD(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
+                    SelectObjectsAndRefresh(GetGetLatestCache(), (IEnumerable<IDbObject>)parameter ?? Enumerable.Empty<IDbObject>());
                     return CommandStatus.Handled;
                 case "Refresh":
                     break;

@@ -345,9 +345,9 @@ namespace SourceControlOperations
       getLatestViewHelper.EndUpdate();
       conflictViewHelper.EndUpdate();
 
-      ObjectSelection first = HB8F().FLX();
-      ObjectSelection second = HB8F().TLD();
-      HB8F().cLR().IsLocked = false;
+      ObjectSelection first = HB8F().GetCommitCache();
+      ObjectSelection second = HB8F().GetGetLatestCache();
+      HB8F().GetConflictCache().IsLocked = false;
       second.IsLocked = false;
       first.IsLocked = false;
 
