@@ -157,7 +157,7 @@ namespace SourceControlActions
         /// repository supports one, and collects dependencies. Dependencies the user did not check
         /// must be confirmed before anything is committed.
         /// </summary>
-        internal async Task fn9()
+        internal async Task CommitAsync()
         {
             ILicenseInfo licenseInfo = Devart.Shell.ServiceManager.Shell.ProductInfo as ILicenseInfo;
             if (licenseInfo != null)
@@ -251,7 +251,7 @@ namespace SourceControlActions
         /// This undoes local changes for the checked commit rows. It asks for confirmation first,
         /// because local edits are discarded.
         /// </summary>
-        internal async Task Jnw()
+        internal async Task UndoAsync()
         {
             IEnumerable<SourceControlOperations.CommitChangeItem> checkedItems = commitItems.Where((SourceControlOperations.CommitChangeItem o) => o.Checked);
             IEnumerable<ComparisonObjectTreeNode> objects = checkedItems.Select((SourceControlOperations.CommitChangeItem o) => o.Item);
@@ -320,7 +320,7 @@ namespace SourceControlActions
         /// This is the get-latest flow. It overwrites database objects with the repository
         /// versions, along with any dependencies the user confirms.
         /// </summary>
-        internal async Task in0()
+        internal async Task GetLatestAsync()
         {
             ILicenseInfo licenseInfo = Devart.Shell.ServiceManager.Shell.ProductInfo as ILicenseInfo;
             if (licenseInfo != null)
@@ -444,7 +444,7 @@ namespace SourceControlActions
         /// This is a full refresh. Checked state is saved and problems are reset before the status
         /// reload, and the lists are rebuilt from the result even when the reload fails.
         /// </summary>
-        internal async Task TL7()
+        internal async Task RefreshAsync()
         {
             control.HB8t(false);
             GetController().BeginOperation(false);
@@ -613,7 +613,7 @@ namespace SourceControlActions
             control.aB89().UpdateDataCompare(updateDataCompareParams);
         }
         /// <summary>
-        /// This is async void, called from command handlers. Exceptions from TL7 are not seen by
+        /// This is async void, called from command handlers. Exceptions from RefreshAsync are not seen by
         /// the caller. The cache is unlocked (IsLocked false) while it is updated, then locked again
         /// before the refresh.
         /// </summary>
@@ -634,7 +634,7 @@ namespace SourceControlActions
             // next refresh applies it.
             if (!GetController().IsBusy)
             {
-                await TL7();
+                await RefreshAsync();
             }
         }
         private void ReloadItems()

@@ -314,7 +314,7 @@ namespace SourceControlOperations
 
     public async void DoRefresh()
     {
-      await model.TL7();
+      await model.RefreshAsync();
     }
 
     /// <summary>
@@ -733,12 +733,12 @@ namespace SourceControlOperations
 
     private async void OnGetLatestClick(object sender, EventArgs e)
     {
-      await model.in0();
+      await model.GetLatestAsync();
     }
 
     private async void OnCommitClick(object sender, EventArgs e)
     {
-      await model.fn9();
+      await model.CommitAsync();
     }
 
     #endregion
@@ -1022,7 +1022,7 @@ namespace SourceControlOperations
 
     private async void OnNoObjectsHyperlinkClick(object sender, HyperlinkClickEventArgs e)
     {
-      await model.TL7();
+      await model.RefreshAsync();
     }
 
     private void OnSendErrorsHyperlinkClick(object sender, HyperlinkClickEventArgs e)
@@ -1104,7 +1104,7 @@ namespace SourceControlOperations
 
     private async void OnRefreshItemClick(object sender, ItemClickEventArgs e)
     {
-      await model.TL7();
+      await model.RefreshAsync();
     }
 
     private void OnSettingsItemClick(object sender, ItemClickEventArgs e)
@@ -1210,7 +1210,7 @@ namespace SourceControlOperations
 
     private async void OnUndoClick(object sender, EventArgs e)
     {
-      await model.Jnw();
+      await model.UndoAsync();
     }
 
     /// <summary>
