@@ -391,21 +391,21 @@ namespace SourceControlActions
             }
         }
 
-        internal void gnz(bool value)
+        internal void SetCommitItemsChecked(bool value)
         {
             foreach (SourceControlOperations.CommitChangeItem item in commitItems)
             {
                 item.Checked = value;
             }
         }
-        internal void LLq(bool value)
+        internal void SetGetLatestItemsChecked(bool value)
         {
             foreach (SourceControlOperations.GetLatestChangeItem item in getLatestItems)
             {
                 item.Checked = value;
             }
         }
-        internal void rLj(bool value)
+        internal void SetConflictItemsChecked(bool value)
         {
             foreach (SourceControlOperations.ConflictChangeItem item in conflictItems)
             {

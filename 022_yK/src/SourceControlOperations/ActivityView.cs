@@ -914,7 +914,7 @@ namespace SourceControlOperations
         return;
       }
 
-      model.LLq(chkIncludeAllGetLatest.CheckState == CheckState.Checked);
+      model.SetGetLatestItemsChecked(chkIncludeAllGetLatest.CheckState == CheckState.Checked);
       gridViewGetLatest.RefreshData();
       gridViewGetLatest.UpdateAllCheckStates();
 
@@ -931,7 +931,7 @@ namespace SourceControlOperations
         return;
       }
 
-      model.gnz(chkIncludeAllCommit.CheckState == CheckState.Checked);
+      model.SetCommitItemsChecked(chkIncludeAllCommit.CheckState == CheckState.Checked);
       gridViewCommit.RefreshData();
       gridViewCommit.UpdateAllCheckStates();
 
@@ -948,7 +948,7 @@ namespace SourceControlOperations
         return;
       }
 
-      model.rLj(chkIncludeAllConflict.CheckState == CheckState.Checked);
+      model.SetConflictItemsChecked(chkIncludeAllConflict.CheckState == CheckState.Checked);
       gridViewConflict.RefreshData();
       gridViewConflict.UpdateAllCheckStates();
 
