@@ -416,7 +416,7 @@ namespace SourceControlActions
         /// Applies aIU to the checked conflict rows. Checked state is saved before refilling, so
         /// rows that remain keep their check marks.
         /// </summary>
-        internal void rL1()
+        internal void TakeMine()
         {
             IEnumerable<ComparisonObjectTreeNode> objects = conflictItems.Where(o => o.Checked).Select(o => o.Item);
             if (!objects.Any())
@@ -428,7 +428,7 @@ namespace SourceControlActions
             SaveCheckedItems();
             FillItems();
         }
-        internal void zLk()
+        internal void TakeTheirs()
         {
             IEnumerable<ComparisonObjectTreeNode> objects = conflictItems.Where(o => o.Checked).Select(o => o.Item);
             if (!objects.Any())

@@ -998,7 +998,7 @@ namespace SourceControlOperations
 
       try
       {
-        model.rL1();
+        model.TakeMine();
       }
       finally
       {
@@ -1012,7 +1012,7 @@ namespace SourceControlOperations
 
       try
       {
-        model.zLk();
+        model.TakeTheirs();
       }
       finally
       {
