@@ -475,7 +475,7 @@ namespace SourceControlActions
         /// Shows the compare view for the row at index. A negative index means no selection and
         /// clears the view. Rows that are not SourceControlOperations.IChangeItem are ignored.
         /// </summary>
-        internal void jLF(IList items, int index)
+        internal void ShowComparison(IList items, int index)
         {
             if (index < 0)
             {

@@ -493,7 +493,7 @@ namespace SourceControlOperations
 
         // The model receives the data-source index, not the row handle, because sorting and
         // filtering make the two differ.
-        model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
+        model.ShowComparison((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
       }
     }
 
@@ -959,7 +959,7 @@ namespace SourceControlOperations
     {
       // Forwards the data-source index to the model rather than the row handle.
       var view = (GridView)sender;
-      model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(e.FocusedRowHandle));
+      model.ShowComparison((IList)view.DataSource, view.GetDataSourceRowIndex(e.FocusedRowHandle));
     }
 
     /// <summary>
@@ -986,7 +986,7 @@ namespace SourceControlOperations
         gridViewConflict.ClearSelection();
       }
 
-      model.jLF((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
+      model.ShowComparison((IList)view.DataSource, view.GetDataSourceRowIndex(view.FocusedRowHandle));
     }
 
     /// <summary>
