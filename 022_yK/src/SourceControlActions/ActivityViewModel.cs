@@ -770,7 +770,7 @@ namespace SourceControlActions
                 }
             }
         }
-        internal void xLI(List<SourceControlOperations.IChangeItem> items)
+        internal void ShowHistory(List<SourceControlOperations.IChangeItem> items)
         {
             KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().Document.Link, items.Select((SourceControlOperations.IChangeItem item) => item.Item.Source ?? item.Item.Target).ToList());
             ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", parameter);

@@ -1099,7 +1099,7 @@ namespace SourceControlOperations
           items.Add((IChangeItem)model.GetCommitItems()[gridViewCommit.GetDataSourceRowIndex(rowHandle)]);
       }
 
-      model.xLI(items);
+      model.ShowHistory(items);
     }
 
     private async void OnRefreshItemClick(object sender, ItemClickEventArgs e)
