@@ -775,7 +775,7 @@ namespace SourceControlActions
             KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>> parameter = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(GetController().Document.Link, items.Select((SourceControlOperations.IChangeItem item) => item.Item.Source ?? item.Item.Target).ToList());
             ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", parameter);
         }
-        internal void LLE()
+        internal void ShowOptions()
         {
             GetController().ShowOptions();
         }

@@ -1109,7 +1109,7 @@ namespace SourceControlOperations
 
     private void OnSettingsItemClick(object sender, ItemClickEventArgs e)
     {
-      model.LLE();
+      model.ShowOptions();
     }
 
     /// <summary>
