@@ -45,7 +45,7 @@ namespace SourceControlActions
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem> getLatestItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.GetLatestChangeItem>();
         private Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.ConflictChangeItem> conflictItems = new Devart.SytaTor.SourceControl.Internal.SuspendableBindingList<SourceControlOperations.ConflictChangeItem>();
         /// <summary>
-        /// Problems can be added from any thread through SLK. ResetState replaces the bag rather
+        /// Problems can be added from any thread through AddProblem. ResetState replaces the bag rather
         /// than clearing it, so a send in progress keeps a snapshot of the old set.
         /// </summary>
         private ConcurrentBag<ErrorItem> problems = new ConcurrentBag<ErrorItem>();
@@ -779,11 +779,11 @@ namespace SourceControlActions
         {
             GetController().ShowOptions();
         }
-        internal void SLK(ErrorItem problem)
+        internal void AddProblem(ErrorItem problem)
         {
             problems.Add(problem);
         }
-        internal void yLJ()
+        internal void SendProblems()
         {
             Devart.Shell.ServiceManager.Events.GetEvent<SendFeedbackEvent>().Publish(CreateFeedbackArgs(problems));
         }

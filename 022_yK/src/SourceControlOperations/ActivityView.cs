@@ -1027,7 +1027,7 @@ namespace SourceControlOperations
 
     private void OnSendErrorsHyperlinkClick(object sender, HyperlinkClickEventArgs e)
     {
-      model.yLJ();
+      model.SendProblems();
     }
 
     /// <summary>
