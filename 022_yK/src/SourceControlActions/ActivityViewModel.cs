@@ -166,7 +166,7 @@ namespace SourceControlActions
             }
             // The missing-comment check runs before the checked-items check. An empty comment
             // therefore wins even when nothing is checked, and focus moves to the comment box.
-            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo.VersionControl) && string.IsNullOrEmpty(control.QB8E()))
+            if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo.VersionControl) && string.IsNullOrEmpty(control.GetComment()))
             {
                 control.RBUN();
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.PleaseEnterComment);
@@ -213,7 +213,7 @@ namespace SourceControlActions
                         // Dependencies confirmed by the dialog were checked by AddChecked. Because
                         // objects is lazy, they are included in this commit even though no
                         // additional list is passed.
-                        await GetController().SourceControl.CommitAsync(objects, control.QB8E());
+                        await GetController().SourceControl.CommitAsync(objects, control.GetComment());
                     }
                     catch (Exception exc1)
                     {
@@ -228,7 +228,7 @@ namespace SourceControlActions
                         {
                             // On success the comment is cleared. On failure the lists are refilled
                             // so they show the real state of the repository.
-                            control.aB8N(string.Empty);
+                            control.SetComment(string.Empty);
                             control.oBUr();
                         }
                         else

@@ -288,9 +288,9 @@ namespace SourceControlOperations
 
     #region IRefreshableView Members
 
-    public string QB8E() => edComment.Text;
+    public string GetComment() => edComment.Text;
 
-    public void aB8N(string value) => edComment.Text = value;
+    public void SetComment(string value) => edComment.Text = value;
 
     public bool hB8y() => btnCommit.Enabled;
 
