@@ -292,7 +292,7 @@ namespace SourceControlOperations
 
     public void SetComment(string value) => edComment.Text = value;
 
-    public bool hB8y() => btnCommit.Enabled;
+    public bool IsCommitEnabled() => btnCommit.Enabled;
 
     public void HB8t(bool enabled) => btnGetLatest.Enabled = btnUndo.Enabled = btnCommit.Enabled = enabled;
 
