@@ -187,7 +187,7 @@ namespace SourceControlActions
                     // before the await. This stops a second operation from starting while this one
                     // runs.
                     Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                    control.HB8t(false);
+                    control.SetOperationButtonsEnabled(false);
                     GetController().BeginOperation(false);
                     WriteOutput(SourceControlOperations.SourceControlOperation.Commit, true, null);
                     Exception exc = null;
@@ -240,7 +240,7 @@ namespace SourceControlActions
                         {
                             // The panel is re-enabled only on failure or cancel. After a success
                             // it stays disabled; the refresh path enables it again.
-                            control.HB8t(true);
+                            control.SetOperationButtonsEnabled(true);
                         }
                     }
                 }
@@ -268,7 +268,7 @@ namespace SourceControlActions
                     return;
                 }
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                control.HB8t(false);
+                control.SetOperationButtonsEnabled(false);
                 GetController().BeginOperation(false);
                 WriteOutput(SourceControlOperations.SourceControlOperation.Undo, true, null);
                 Exception exc = null;
@@ -310,7 +310,7 @@ namespace SourceControlActions
                     }
                     if (exc != null)
                     {
-                        control.HB8t(true);
+                        control.SetOperationButtonsEnabled(true);
                     }
                 }
             }
@@ -346,7 +346,7 @@ namespace SourceControlActions
                     }
                 }
                 Devart.Shell.ServiceManager.ErrorList.RemoveErrors(GetController().SourceControl.GetErrorProvider());
-                control.HB8t(false);
+                control.SetOperationButtonsEnabled(false);
                 GetController().BeginOperation(false);
                 WriteOutput(SourceControlOperations.SourceControlOperation.GetLatest, true, null);
                 Exception exc = null;
@@ -384,7 +384,7 @@ namespace SourceControlActions
                     }
                     if (exc != null)
                     {
-                        control.HB8t(true);
+                        control.SetOperationButtonsEnabled(true);
                         FillItems();
                     }
                 }
@@ -446,7 +446,7 @@ namespace SourceControlActions
         /// </summary>
         internal async Task RefreshAsync()
         {
-            control.HB8t(false);
+            control.SetOperationButtonsEnabled(false);
             GetController().BeginOperation(false);
             ResetState();
             WriteOutput(SourceControlOperations.SourceControlOperation.Refresh, true, null);
@@ -468,7 +468,7 @@ namespace SourceControlActions
                 GetController().EndOperation();
                 ReloadItems();
                 WriteOutput(SourceControlOperations.SourceControlOperation.Refresh, false, exc);
-                control.HB8t(true);
+                control.SetOperationButtonsEnabled(true);
             }
         }
         /// <summary>

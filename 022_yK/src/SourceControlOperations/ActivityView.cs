@@ -294,7 +294,7 @@ namespace SourceControlOperations
 
     public bool IsCommitEnabled() => btnCommit.Enabled;
 
-    public void HB8t(bool enabled) => btnGetLatest.Enabled = btnUndo.Enabled = btnCommit.Enabled = enabled;
+    public void SetOperationButtonsEnabled(bool enabled) => btnGetLatest.Enabled = btnUndo.Enabled = btnCommit.Enabled = enabled;
 
     public CompareHostControl aB89() => compareHost;
 
