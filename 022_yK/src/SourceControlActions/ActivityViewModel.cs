@@ -508,11 +508,11 @@ namespace SourceControlActions
                     equalityImage = 1819;
                 }
             }
-            control.aB89().TargetImageIndex = target.ImageIndex;
-            control.aB89().SourceImageIndex = source.ImageIndex;
-            control.aB89().SourceCaption = source.Caption;
-            control.aB89().TargetCaption = target.Caption;
-            control.aB89().EqualityImage = new ImageDescriptor(equalityImage);
+            control.GetCompareHost().TargetImageIndex = target.ImageIndex;
+            control.GetCompareHost().SourceImageIndex = source.ImageIndex;
+            control.GetCompareHost().SourceCaption = source.Caption;
+            control.GetCompareHost().TargetCaption = target.Caption;
+            control.GetCompareHost().EqualityImage = new ImageDescriptor(equalityImage);
             if (item.Item.GetComparisonObjectType() == ComparisonObjectType.Schema)
             {
                 // Differences are highlighted when the states differ or when either side has an
@@ -525,19 +525,19 @@ namespace SourceControlActions
             // captions.
             if (((Devart.SytaTor.SourceControl.Databases.DbObjectComparisonTableDataModel)item.Item).ComparisonObject == null)
             {
-                control.aB89().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
-                control.aB89().SourceCaption = (control.aB89().TargetCaption = string.Empty);
+                control.GetCompareHost().Mode = VersionControlCompareMode.DataCompareLibraryMissing;
+                control.GetCompareHost().SourceCaption = (control.GetCompareHost().TargetCaption = string.Empty);
                 return;
             }
             ShowDataComparison(item);
         }
         private void ClearComparison()
         {
-            control.aB89().SourceCaption = (control.aB89().TargetCaption = string.Empty);
-            control.aB89().EqualityImage = null;
-            control.aB89().SourceImageIndex = (control.aB89().TargetImageIndex = -1);
-            control.aB89().SetShowDifferences(false);
-            control.aB89().SetTexts(string.Empty, string.Empty, null);
+            control.GetCompareHost().SourceCaption = (control.GetCompareHost().TargetCaption = string.Empty);
+            control.GetCompareHost().EqualityImage = null;
+            control.GetCompareHost().SourceImageIndex = (control.GetCompareHost().TargetImageIndex = -1);
+            control.GetCompareHost().SetShowDifferences(false);
+            control.GetCompareHost().SetTexts(string.Empty, string.Empty, null);
         }
         private static int GetEqualityImage(SourceControlComparisonState state)
         {
@@ -573,13 +573,13 @@ namespace SourceControlActions
             GetDdlTexts(item.Item, out var sourceText, out var targetText, item is SourceControlOperations.GetLatestChangeItem);
             if (!showDifferences)
             {
-                control.aB89().SetShowDifferences(false);
+                control.GetCompareHost().SetShowDifferences(false);
             }
-            control.aB89().Mode = VersionControlCompareMode.SchemaCompare;
-            control.aB89().SetTexts(sourceText, targetText, GetController().Document.Options.SchemaComparisonOptions);
+            control.GetCompareHost().Mode = VersionControlCompareMode.SchemaCompare;
+            control.GetCompareHost().SetTexts(sourceText, targetText, GetController().Document.Options.SchemaComparisonOptions);
             if (showDifferences)
             {
-                control.aB89().SetShowDifferences(true);
+                control.GetCompareHost().SetShowDifferences(true);
             }
         }
         /// <summary>
@@ -610,7 +610,7 @@ namespace SourceControlActions
                 updateDataCompareParams.DifferentCaption = VersionControlSR.DataCompareDifferentHeader;
                 updateDataCompareParams.TargetCaption = VersionControlSR.DataCompareTargetHeader;
             }
-            control.aB89().UpdateDataCompare(updateDataCompareParams);
+            control.GetCompareHost().UpdateDataCompare(updateDataCompareParams);
         }
         /// <summary>
         /// This is async void, called from command handlers. Exceptions from RefreshAsync are not seen by

@@ -296,7 +296,7 @@ namespace SourceControlOperations
 
     public void SetOperationButtonsEnabled(bool enabled) => btnGetLatest.Enabled = btnUndo.Enabled = btnCommit.Enabled = enabled;
 
-    public CompareHostControl aB89() => compareHost;
+    public CompareHostControl GetCompareHost() => compareHost;
 
     public SourceControlActions.ActivityViewModel HB8F() => model;
 
