@@ -332,7 +332,7 @@ namespace SourceControlActions
 				}
 				span = (span ?? ((data as TextSpan?) ?? TextSpan.Empty));
 				ErrorItem error = new ErrorItem(this, category, description, base.Moniker, location, span.Value, fragment);
-				ActivityView.HB8F().AddProblem(error);
+				ActivityView.GetModel().AddProblem(error);
 				result = error;
 			}
 			ServiceManager.ErrorList.Add(result);

@@ -202,7 +202,7 @@ namespace SourceControlOperations
         barButtonItemExpandAll.ImageIndex = ServiceManager.Images.GetImageIndex(66);
       }
 
-      compareHost.Initialize(HB8F().GetIocContainer(), splitContainer);
+      compareHost.Initialize(GetModel().GetIocContainer(), splitContainer);
 
       gridCommit.DataSource = model.GetCommitItems();
       model.GetCommitItems().ListChanged += OnCommitListChanged;
@@ -298,7 +298,7 @@ namespace SourceControlOperations
 
     public CompareHostControl GetCompareHost() => compareHost;
 
-    public SourceControlActions.ActivityViewModel HB8F() => model;
+    public SourceControlActions.ActivityViewModel GetModel() => model;
 
     /// <summary>
     /// Starts a data reload and must be paired with HBUE, which ends the updates and restores
@@ -325,9 +325,9 @@ namespace SourceControlOperations
     {
       // Union removes duplicates, so each object type gets one combo item even when it appears in
       // several lists.
-      IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)HB8F().GetCommitItems()).Select(item => item.Type)
-        .Union(((IEnumerable<GetLatestChangeItem>)HB8F().GetGetLatestItems()).Select(item => item.Type)
-          .Union(((IEnumerable<ConflictChangeItem>)HB8F().GetConflictItems()).Select(item => item.Type)));
+      IEnumerable<string> types = ((IEnumerable<CommitChangeItem>)GetModel().GetCommitItems()).Select(item => item.Type)
+        .Union(((IEnumerable<GetLatestChangeItem>)GetModel().GetGetLatestItems()).Select(item => item.Type)
+          .Union(((IEnumerable<ConflictChangeItem>)GetModel().GetConflictItems()).Select(item => item.Type)));
 
       FillTypeItems(types, repositoryGetLatestType);
       FillTypeItems(types, repositoryCommitType);
@@ -345,9 +345,9 @@ namespace SourceControlOperations
       getLatestViewHelper.EndUpdate();
       conflictViewHelper.EndUpdate();
 
-      ObjectSelection first = HB8F().GetCommitCache();
-      ObjectSelection second = HB8F().GetGetLatestCache();
-      HB8F().GetConflictCache().IsLocked = false;
+      ObjectSelection first = GetModel().GetCommitCache();
+      ObjectSelection second = GetModel().GetGetLatestCache();
+      GetModel().GetConflictCache().IsLocked = false;
       second.IsLocked = false;
       first.IsLocked = false;
 
@@ -624,7 +624,7 @@ namespace SourceControlOperations
                     state == SourceControlActions.OperationResult.Failed ? SourceControlSR.ActivityView_FailedText : SourceControlRes.ActivityView_lbNoObjects_Text;
 
         tlpMessage.Visible = true;
-        lbSendErrors.Visible = HB8F().HasProblems();
+        lbSendErrors.Visible = GetModel().HasProblems();
         splitContainer.Visible = false;
       }
       else
