@@ -640,12 +640,12 @@ namespace SourceControlActions
         private void ReloadItems()
         {
             FillItems();
-            control.HBUE();
+            control.EndReload();
         }
         private void ResetState()
         {
             SaveCheckedItems();
-            control.YBUB();
+            control.BeginReload();
             problems = new ConcurrentBag<ErrorItem>();
         }
         /// <summary>

@@ -301,10 +301,10 @@ namespace SourceControlOperations
     public SourceControlActions.ActivityViewModel GetModel() => model;
 
     /// <summary>
-    /// Starts a data reload and must be paired with HBUE, which ends the updates and restores
+    /// Starts a data reload and must be paired with EndReload, which ends the updates and restores
     /// selection. Selection is saved first because BeginUpdate clears selection and filters.
     /// </summary>
-    public void YBUB()
+    public void BeginReload()
     {
       SaveSelection();
       commitViewHelper.BeginUpdate();
@@ -318,10 +318,10 @@ namespace SourceControlOperations
     }
 
     /// <summary>
-    /// Finishes a reload started by YBUB. It rebuilds the type lookups, re-lays out each section,
+    /// Finishes a reload started by BeginReload. It rebuilds the type lookups, re-lays out each section,
     /// reapplies filters and restores the saved selection.
     /// </summary>
-    public void HBUE()
+    public void EndReload()
     {
       // Union removes duplicates, so each object type gets one combo item even when it appears in
       // several lists.
