@@ -168,7 +168,7 @@ namespace SourceControlActions
             // therefore wins even when nothing is checked, and focus moves to the comment box.
             if (VersionControlUtils.IsCommentSupported(GetController().Document.Link.RepositoryInfo.VersionControl) && string.IsNullOrEmpty(control.GetComment()))
             {
-                control.RBUN();
+                control.FocusComment();
                 Devart.Shell.ServiceManager.Messages.ShowWarning(Devart.Shell.ServiceManager.MainWindow, SourceControlSR.PleaseEnterComment);
             }
             else

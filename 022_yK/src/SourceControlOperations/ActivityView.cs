@@ -355,7 +355,7 @@ namespace SourceControlOperations
       RestoreSelection();
     }
 
-    public void RBUN()
+    public void FocusComment()
     {
       edComment.Focus();
     }
