@@ -229,7 +229,7 @@ namespace SourceControlActions
                             // On success the comment is cleared. On failure the lists are refilled
                             // so they show the real state of the repository.
                             control.SetComment(string.Empty);
-                            control.oBUr();
+                            control.BindAssociateTask();
                         }
                         else
                         {

@@ -360,7 +360,7 @@ namespace SourceControlOperations
       edComment.Focus();
     }
 
-    public void oBUr()
+    public void BindAssociateTask()
     {
       if (context.Document.Link.RepositoryInfo.VersionControl == VersionControlType.DBVC)
       {
