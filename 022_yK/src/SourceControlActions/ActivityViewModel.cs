@@ -413,7 +413,7 @@ namespace SourceControlActions
             }
         }
         /// <summary>
-        /// Applies aIU to the checked conflict rows. Checked state is saved before refilling, so
+        /// Applies AddObjects to the checked conflict rows. Checked state is saved before refilling, so
         /// rows that remain keep their check marks.
         /// </summary>
         internal void TakeMine()
@@ -463,7 +463,7 @@ namespace SourceControlActions
             if (!control.IsDisposed)
             {
                 UpdateOperationResult(exc);
-                // pmI runs here only when the panel is still alive, and after the await instead of
+                // EndOperation runs here only when the panel is still alive, and after the await instead of
                 // in a finally block.
                 GetController().EndOperation();
                 ReloadItems();

@@ -38,7 +38,7 @@ namespace SourceControlOperations
 			// Both workflows run on the built engine (the shared model's own engine YBha waits: its synchronizers are
 			// defined nowhere).
 			SourceControl = new LinkOperationsManager(IocContainer, Document);
-			// The listener must be attached before RBHM hands the engine the host, so tasks
+			// The listener must be attached before SetErrorProvider hands the engine the host, so tasks
 			// reported from then on have a receiver.
 			taskListener = new SourceControlProgressPresenter(view.Progress, SourceControl);
 			SourceControl.Listener = taskListener;
