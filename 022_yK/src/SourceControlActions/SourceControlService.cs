@@ -24,7 +24,7 @@ internal class SourceControlService : ISourceControlService
 
 	private readonly List<IDatabaseToVersionControlLink> links = new List<IDatabaseToVersionControlLink>();
 
-	private readonly NFC linkTracker;
+	private readonly LinkTracker linkTracker;
 
 	private readonly IDictionary<string, string> linksFilePaths;
 
@@ -68,7 +68,7 @@ internal class SourceControlService : ISourceControlService
 		LoadLinks();
 		if (ServiceManager.Shell.IdeType == IdeType.Standalone)
 		{
-			linkTracker = new NFC(this);
+			linkTracker = new LinkTracker(this);
 		}
 		ServiceManager.DoWhenServiceCreated<IDataConnectionService>(SubscribeToConnectionService);
 	}

@@ -11,9 +11,9 @@ namespace SourceControlActions
 	/// Refreshes the explorer node status of the linked database whenever a link is added or
 	/// removed.
 	/// </summary>
-	internal class NFC
+	internal class LinkTracker
 	{
-		public NFC(SourceControlService sourceControlService)
+		public LinkTracker(SourceControlService sourceControlService)
 		{
 			sourceControlService.LinksChanged += this.OnLinksChanged;
 		}
