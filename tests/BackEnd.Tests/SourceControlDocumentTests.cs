@@ -161,7 +161,7 @@ namespace BackEnd.Tests
 		/// Closes a source-control document once the refresh it starts when it opens has ended (its controller, busy from
 		/// its start, is no longer, and its buttons are enabled again; a quick refresh may end between two looks).
 		/// </summary>
-		internal static void CloseAfterRefresh(SourceControlActions.U7D document)
+		internal static void CloseAfterRefresh(SourceControlActions.SourceControlDocument document)
 		{
 			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
@@ -185,7 +185,7 @@ namespace BackEnd.Tests
 				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
 					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + Db + ".customers VALUES (7)" })
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				SourceControlActions.U7D document = null;
+				SourceControlActions.SourceControlDocument document = null;
 				try
 				{
 					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
@@ -195,7 +195,7 @@ namespace BackEnd.Tests
 
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
-					document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
+					document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					Assert.Same(link, document.I7z().Link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 					Assert.True(window.Visible);
@@ -277,9 +277,9 @@ namespace BackEnd.Tests
 
 					// The command shows the open document rather than a second one; unlinking closes it.
 					ServiceManager.Commands.InvokeCommand(open, link);
-					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>()));
+					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>()));
 					service.RemoveLink(link);
-					Assert.Empty(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
+					Assert.Empty(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					window.Close();
 					document = null;
 				}
@@ -320,7 +320,7 @@ namespace BackEnd.Tests
 				try
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
-					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>()).Window;
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>()).Window;
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
 					Func<List<CommitChangeItem>> commitRows = () => ((IEnumerable<CommitChangeItem>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));

@@ -114,7 +114,7 @@ namespace BackEnd.Tests
 					ISourceControlService service = ServiceManager.Container.Resolve<ISourceControlService>();
 					service.AddLink(link);
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
-					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
+					SourceControlActions.SourceControlDocument document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					Devart.SytaTor.SourceControl.Views.DocumentTopPanel header = Descendants((System.Windows.Forms.Form)document.Window).OfType<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>().Single();
 					System.Collections.Specialized.NotifyCollectionChangedEventArgs told = null;
 					service.LinksChanged += (sender, e) => told = e;
@@ -258,7 +258,7 @@ namespace BackEnd.Tests
 					Assert.Equal("The database '" + Db + "' is linked to the repository 'scripts'.", summary);
 					Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
 					// The wizard opened the new link's document; it closes once its first refresh is done.
-					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
+					SourceControlActions.SourceControlDocument document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					Assert.Equal(Db, document.I7z().Link.Database);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					user.Dispose();
@@ -304,7 +304,7 @@ namespace BackEnd.Tests
 					user.Start();
 					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.NewSourceControlDocumentCmdText).PerformClick();
 					user.Dispose();
-					SourceControlActions.U7D document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.U7D>());
+					SourceControlActions.SourceControlDocument document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					Assert.Equal(link.Id, document.I7z().Link.Id);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					service.RemoveLink(read);

@@ -195,7 +195,7 @@ internal class SourceControlService : ISourceControlService
 		List<IDocument> list = new List<IDocument>();
 		foreach (IDocument document in ServiceManager.Documents)
 		{
-			if (document is U7D sourceControlDocument)
+			if (document is SourceControlDocument sourceControlDocument)
 			{
 				if (links.Contains(sourceControlDocument.I7z().Link))
 				{

@@ -21,7 +21,7 @@ namespace SourceControlOperations
 	/// </summary>
 	internal class SourceControlDocumentController : IDisposable
 	{
-		private SourceControlActions.U7D host;
+		private SourceControlActions.SourceControlDocument host;
 
 		private SourceControlProgressPresenter taskListener;
 
@@ -31,7 +31,7 @@ namespace SourceControlOperations
 
 		private DocumentView view;
 
-		internal SourceControlDocumentController(SourceControlActions.U7D host, DocumentView view)
+		internal SourceControlDocumentController(SourceControlActions.SourceControlDocument host, DocumentView view)
 		{
 			this.host = host;
 			View = view;

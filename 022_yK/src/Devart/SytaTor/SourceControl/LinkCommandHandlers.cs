@@ -37,7 +37,7 @@ namespace Devart.SytaTor.SourceControl
 			if (instance is IDbObject dbObject && ServiceManager.Container.IsRegistered<ISourceControlService>())
 				return (ServiceManager.Container.Resolve<ISourceControlService>() as SourceControlActions.SourceControlService)?.FindLinkForDbObject(dbObject);
 			// Without an explorer's selection (the menus give none) the link is the active source-control document's.
-			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as SourceControlActions.U7D)?.I7z().Link : null);
+			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as SourceControlActions.SourceControlDocument)?.I7z().Link : null);
 		}
 
 		/// <summary>
@@ -66,11 +66,11 @@ namespace Devart.SytaTor.SourceControl
 			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
-			SourceControlActions.U7D document = ServiceManager.Documents.OfType<SourceControlActions.U7D>().FirstOrDefault(d => d.I7z().Link == link);
+			SourceControlActions.SourceControlDocument document = ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>().FirstOrDefault(d => d.I7z().Link == link);
 			if (document == null)
 			{
 				string moniker = "Source Control - " + link.Database;
-				document = (SourceControlActions.U7D)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
+				document = (SourceControlActions.SourceControlDocument)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
 				document.Name = moniker;
 				document.A7g(link);
 				ServiceManager.Windows.CreateDocumentWindow(document);

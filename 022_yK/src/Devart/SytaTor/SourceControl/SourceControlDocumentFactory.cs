@@ -22,7 +22,7 @@ namespace Devart.SytaTor.SourceControl
         {
             if (section.StartsWith("Source Control"))
             {
-                return typeof(SourceControlActions.U7D);
+                return typeof(SourceControlActions.SourceControlDocument);
             }
 #if SOURCE_CONTROL_HISTORY // HistoryDocument is not in the build yet (its HistoryView base is defined nowhere)
             else if (section.StartsWith("History"))
@@ -53,7 +53,7 @@ namespace Devart.SytaTor.SourceControl
             {
                 if (section.StartsWith("Source Control"))
                 {
-                    document = new SourceControlActions.U7D(section, data);
+                    document = new SourceControlActions.SourceControlDocument(section, data);
                 }
 #if SOURCE_CONTROL_HISTORY // HistoryDocument is not in the build yet (its HistoryView base is defined nowhere)
                 else if (section.StartsWith("History"))

@@ -176,7 +176,7 @@ namespace SourceControlActions
 	/// Document that shows the pending changes for one link. It reports errors to the shell error
 	/// list and refreshes itself when its own link changes.
 	/// </summary>
-	internal class U7D : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, global::Devart.Shell.IDocument
+	internal class SourceControlDocument : Document, global::Devart.Shell.IErrorProvider, global::Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget, global::Devart.Shell.IShortcutContextProvider, global::Devart.Shell.IAboutInfo, global::Devart.Shell.IDocument
 	{
 		private readonly global::SourceControlOperations.LinkWizardModel model;
 
@@ -188,7 +188,7 @@ namespace SourceControlActions
 
 		private bool disposed;
 
-		public U7D(string moniker, IDocumentData documentData) : base(documentData)
+		public SourceControlDocument(string moniker, IDocumentData documentData) : base(documentData)
 		{
 			base.Moniker = moniker;
 			model = new global::SourceControlOperations.LinkWizardModel();
