@@ -203,7 +203,7 @@ namespace SourceControlActions
 			linkChangedToken = ServiceManager.Events.GetEvent<LinkChangedEvent>().Subscribe(new Action<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(OnLinkChanged), global::Devart.Shell.ThreadOption.UIThread, false, new Predicate<global::Devart.Shell.EventArgs<global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink>>(IsOwnLink));
 		}
 
-		public IIocContainer v79()
+		public IIocContainer GetIocContainer()
 		{
 			return container;
 		}

@@ -87,7 +87,7 @@ namespace SourceControlOperations
 		{
 			get
 			{
-				return host.v79();
+				return host.GetIocContainer();
 			}
 		}
 
