@@ -196,7 +196,7 @@ namespace BackEnd.Tests
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
 					document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
-					Assert.Same(link, document.I7z().Link);
+					Assert.Same(link, document.GetModel().Link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 					Assert.True(window.Visible);
 					Assert.Equal("Source Control - " + Db, window.Text);

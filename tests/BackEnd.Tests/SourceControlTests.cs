@@ -259,7 +259,7 @@ namespace BackEnd.Tests
 					Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Devart.Shell.Wizards.WizardForm>());
 					// The wizard opened the new link's document; it closes once its first refresh is done.
 					SourceControlActions.SourceControlDocument document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
-					Assert.Equal(Db, document.I7z().Link.Database);
+					Assert.Equal(Db, document.GetModel().Link.Database);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					user.Dispose();
 
@@ -305,7 +305,7 @@ namespace BackEnd.Tests
 					MenuItem(shell, Devart.SytaTor.StudioSR.DatabaseBar_DisplayName, SourceControlSR.DbDatabase_SourceControlMenuCmdText, SourceControlSR.NewSourceControlDocumentCmdText).PerformClick();
 					user.Dispose();
 					SourceControlActions.SourceControlDocument document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
-					Assert.Equal(link.Id, document.I7z().Link.Id);
+					Assert.Equal(link.Id, document.GetModel().Link.Id);
 					SourceControlDocumentTests.CloseAfterRefresh(document);
 					service.RemoveLink(read);
 					Assert.Empty(service.GetLinks(Devart.SytaTor.Constants.MySqlProviderId));

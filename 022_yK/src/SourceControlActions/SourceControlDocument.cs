@@ -213,7 +213,7 @@ namespace SourceControlActions
 			container = value;
 		}
 
-		public global::SourceControlOperations.LinkWizardModel I7z()
+		public global::SourceControlOperations.LinkWizardModel GetModel()
 		{
 			return model;
 		}
@@ -395,7 +395,7 @@ namespace SourceControlActions
 			// reaching the activity view.
 			if (name == "Refresh" || name == "CommitChanges" || name == "GetLatestChanges" || name == "ObjectCommitChanges" || name == "ObjectGetLatestChanges")
 			{
-				if (I7z().Link != null)
+				if (GetModel().Link != null)
 				{
 					return this.ActivityView.UpdateCommand(command, parameter);
 				}
@@ -429,15 +429,15 @@ namespace SourceControlActions
 
 		public string GetAboutInfo()
 		{
-			if (I7z() != null)
+			if (GetModel() != null)
 			{
-				if (I7z().Link != null)
+				if (GetModel().Link != null)
 				{
 					return string.Format(global::System.Globalization.CultureInfo.InvariantCulture, "{0}\r\n{1}\r\n{2}", new object[]
 					{
-						I7z().Link.GetDataConnectionSupport().GetConnectionAboutInfo(),
-						I7z().Link.ToString(),
-						I7z().Link.RepositoryInfo.ToString()
+						GetModel().Link.GetDataConnectionSupport().GetConnectionAboutInfo(),
+						GetModel().Link.ToString(),
+						GetModel().Link.RepositoryInfo.ToString()
 					});
 				}
 				return "SourceControl Link is not set.";

@@ -197,7 +197,7 @@ internal class SourceControlService : ISourceControlService
 		{
 			if (document is SourceControlDocument sourceControlDocument)
 			{
-				if (links.Contains(sourceControlDocument.I7z().Link))
+				if (links.Contains(sourceControlDocument.GetModel().Link))
 				{
 					list.Add(sourceControlDocument);
 				}

@@ -95,7 +95,7 @@ namespace SourceControlOperations
 		{
 			get
 			{
-				return host.I7z();
+				return host.GetModel();
 			}
 		}
 

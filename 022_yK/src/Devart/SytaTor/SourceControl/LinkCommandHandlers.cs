@@ -37,7 +37,7 @@ namespace Devart.SytaTor.SourceControl
 			if (instance is IDbObject dbObject && ServiceManager.Container.IsRegistered<ISourceControlService>())
 				return (ServiceManager.Container.Resolve<ISourceControlService>() as SourceControlActions.SourceControlService)?.FindLinkForDbObject(dbObject);
 			// Without an explorer's selection (the menus give none) the link is the active source-control document's.
-			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as SourceControlActions.SourceControlDocument)?.I7z().Link : null);
+			return instance as IDatabaseToVersionControlLink ?? (instance == null ? (ServiceManager.Documents?.ActiveDocument as SourceControlActions.SourceControlDocument)?.GetModel().Link : null);
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace Devart.SytaTor.SourceControl
 			IDatabaseToVersionControlLink link = ChooseLink(instance);
 			if (link == null)
 				return;
-			SourceControlActions.SourceControlDocument document = ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>().FirstOrDefault(d => d.I7z().Link == link);
+			SourceControlActions.SourceControlDocument document = ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>().FirstOrDefault(d => d.GetModel().Link == link);
 			if (document == null)
 			{
 				string moniker = "Source Control - " + link.Database;
