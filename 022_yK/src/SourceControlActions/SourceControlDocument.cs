@@ -255,7 +255,7 @@ namespace SourceControlActions
 		/// Assigning the same link again is a no-op, so the view is not rebuilt. The link must be a
 		/// DatabaseToVersionControlLink, or the cast throws.
 		/// </summary>
-		public void A7g(global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink link)
+		public void SetLink(global::Devart.SytaTor.SourceControl.IDatabaseToVersionControlLink link)
 		{
 			if (model.Link == link)
 			{

@@ -72,7 +72,7 @@ namespace Devart.SytaTor.SourceControl
 				string moniker = "Source Control - " + link.Database;
 				document = (SourceControlActions.SourceControlDocument)ServiceManager.Documents.CreateDocument(moniker, new Devart.Shell.Common.Document.DocumentData(), DocumentFactoryId);
 				document.Name = moniker;
-				document.A7g(link);
+				document.SetLink(link);
 				ServiceManager.Windows.CreateDocumentWindow(document);
 			}
 			else
