@@ -277,7 +277,7 @@ namespace SourceControlActions
 			base.Load(fileName);
 		}
 
-		public void M7O(string moniker)
+		public void SetMoniker(string moniker)
 		{
 			base.Moniker = moniker;
 		}
