@@ -23,7 +23,7 @@ namespace SourceControlOperations
 			: base(container, state)
 		{
 			// The dependency step compares the sides' objects with pooled compare tasks.
-			GetContext().ServerRepository.Register(SourceControlTaskType.Compare, typeof(cBKe), 2);
+			GetContext().ServerRepository.Register(SourceControlTaskType.Compare, typeof(CompareTask), 2);
 			GetContext().Engine = new SourceControlEngine(new SourceControlModel(state.Link, state.Options?.DatabaseFolderPath));
 			refresh = new SourceControlActions.RefreshOperation(state, GetContext());
 			commit = new SourceControlActions.CommitOperation(state, GetContext());

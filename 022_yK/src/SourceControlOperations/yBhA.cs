@@ -23,7 +23,7 @@ internal class YBha : SourceControlActions.QueuedOperationsManager
     {
         // Each operation is registered with a handler type and a number: 2 for Compare and
         // RefreshRepository, 1 for the rest.
-        this.EBHf().ServerRepository.Register(SourceControlTaskType.Compare, typeof(cBKe), 2);
+        this.EBHf().ServerRepository.Register(SourceControlTaskType.Compare, typeof(CompareTask), 2);
         this.EBHf().ServerRepository.Register(SourceControlTaskType.Synchronize, typeof(zBKH), 1);
         this.EBHf().ServerRepository.Register(SourceControlTaskType.SynchronizeData, typeof(MBp6), 1);
         this.EBHf().ServerRepository.Register(SourceControlTaskType.RefreshRepository, typeof(eBp2), 2);

@@ -24,7 +24,7 @@ namespace Devart.SytaTor.SourceControl
       IEnumerable<IDbObject> source, IEnumerable<IDbObject> target, SourceControlActions.ActionHandlerPool algorithmItems,
       CancellationToken cancellationToken, SourceControlOperations.ISourceControlTask taskInfo)
     {
-      SourceControlOperations.cBKe compare = (SourceControlOperations.cBKe)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Compare);
+      SourceControlOperations.CompareTask compare = (SourceControlOperations.CompareTask)algorithmItems.Acquire(SourceControlOperations.SourceControlTaskType.Compare);
       try
       {
         compare.LeftObjects = source;

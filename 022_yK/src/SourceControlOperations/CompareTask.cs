@@ -9,11 +9,11 @@ namespace SourceControlOperations
     using Devart.Shell;
     using System;
 
-    internal partial class cBKe: SourceControlTask
+    internal partial class CompareTask: SourceControlTask
     {
         private ISchemaComparison comparison;
 
-        public cBKe(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext sourceControlCommandContext)
+        public CompareTask(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext sourceControlCommandContext)
             : base(model, sourceControlCommandContext)
         {
             comparison = sourceControlCommandContext.Container.Resolve<IComparisonService>().Container.Resolve<ISchemaComparison>();

@@ -7,7 +7,7 @@ namespace SourceControlOperations
     using Devart.SytaTor.Compare;
     using Devart.SytaTor.SourceControl.Actions.Logic;
 
-    internal partial class cBKe
+    internal partial class CompareTask
     {
         /// <summary>
         /// Compares the two sides' objects (read from their scripts) with the comparison of the link's server type.
