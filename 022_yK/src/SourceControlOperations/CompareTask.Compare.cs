@@ -12,7 +12,7 @@ namespace SourceControlOperations
         /// <summary>
         /// Compares the two sides' objects (read from their scripts) with the comparison of the link's server type.
         /// </summary>
-        private IComparisonResult IBKi(IEnumerable<IDbObject> leftObjects, IEnumerable<IDbObject> rightObjects, CancellationToken cancellationToken)
+        private IComparisonResult CompareObjects(IEnumerable<IDbObject> leftObjects, IEnumerable<IDbObject> rightObjects, CancellationToken cancellationToken)
         {
             IServerInformation namingContext = SourceControlModel.Link.GetDataConnectionSupport().ServerInformation;
             comparison.SourceProvider = new SchemaObjectsMetadataProvider(Definitions(leftObjects), namingContext, StorageTypes.ScriptsFolder, null);

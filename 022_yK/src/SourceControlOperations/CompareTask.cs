@@ -42,7 +42,7 @@ namespace SourceControlOperations
             {
                 // Runs on a thread-pool thread. ComparisonResult is assigned only if the
                 // comparison returns, so read it after the task completes.
-                ComparisonResult = IBKi(LeftObjects, RightObjects, cancellationToken);
+                ComparisonResult = CompareObjects(LeftObjects, RightObjects, cancellationToken);
             });
         }
 
