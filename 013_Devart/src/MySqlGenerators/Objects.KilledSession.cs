@@ -6,9 +6,9 @@ using Devart.SytaTor.Repository;
 
 namespace MySqlGenerators
 {
-	internal abstract class CachedCollectionReader : SRCv
+	internal abstract class CachedCollectionReader : ChildObjectReader
 	{
-		protected SRCv.iR0n collectionState;
+		protected ChildObjectReader.CollectionCursor collectionState;
 
 		protected CachedCollectionReader(IDbObjectModel model, string name)
 			: base(model, name)
@@ -25,19 +25,19 @@ namespace MySqlGenerators
 			base.BeforeFetch();
 			// The collection is reloaded on every fetch and the stored position starts at 0, so
 			// lookups never reuse a position from an earlier fetch.
-			collectionState = new SRCv.iR0n(Context.GetCollection((IServerReader)this, dRQl), 0);
+			collectionState = new ChildObjectReader.CollectionCursor(Context.GetCollection((IServerReader)this, collectionType), 0);
 		}
 
-		protected override IDbObjectModel KRna(string name)
+		protected override IDbObjectModel FindParent(string name)
 		{
 			// The position is passed by reference so the next lookup continues from where this one
 			// stopped.
-			return HRQ3.wRQ2(collectionState.AR0R, name, ref collectionState.PR0L);
+			return ServerReaderBase.FindModelByName(collectionState.Collection, name, ref collectionState.Index);
 		}
 
 		protected IDbObjectModel FindObjectModel(string name, string ownerName)
 		{
-			return HRQ3.kRQI(collectionState.AR0R, ownerName, name, ref collectionState.PR0L);
+			return ServerReaderBase.FindModelByParent(collectionState.Collection, ownerName, name, ref collectionState.Index);
 		}
 	}
 }
