@@ -99,38 +99,38 @@ namespace Devart.SytaTor.DataGeneration.MySql.Options
 				case "DECIMAL":
 				case "NUMERIC":
 					{
-                        decimal minValue, firstValue, secondValue, minValue2, firstValue2;
+                        decimal value1, value2, value3, value4, value5;
 
                         // When precision equals scale, the column holds no integer digits, so the
                         // defaults become 0.1 to 0.5 (value 1 to 5 with scale 1) instead of 1 to
                         // 5.
                         if (columnType.Precision == columnType.Scale)
                         {
-                            minValue = new decimal(1, 0, 0, false, 1);
-                            firstValue = new decimal(2, 0, 0, false, 1);
-                            secondValue = new decimal(3, 0, 0, false, 1);
-                            minValue2 = new decimal(4, 0, 0, false, 1);
-                            firstValue2 = new decimal(5, 0, 0, false, 1);
+                            value1 = new decimal(1, 0, 0, false, 1);
+                            value2 = new decimal(2, 0, 0, false, 1);
+                            value3 = new decimal(3, 0, 0, false, 1);
+                            value4 = new decimal(4, 0, 0, false, 1);
+                            value5 = new decimal(5, 0, 0, false, 1);
                         }
                         else
                         {
-                            minValue = 1;
-                            firstValue = 2;
-                            secondValue = 3;
-                            minValue2 = 4;
-                            firstValue2 = 5;
+                            value1 = 1;
+                            value2 = 2;
+                            value3 = 3;
+                            value4 = 4;
+                            value5 = 5;
                         }
 
 						values.Add(new WeightedListItem(new List<WeightedListItem>
 													{
-														new WeightedListItem(minValue,  5),
-														new WeightedListItem(firstValue, 20)
+														new WeightedListItem(value1,  5),
+														new WeightedListItem(value2, 20)
 													}, 40));
                         values.Add(new WeightedListItem(new List<WeightedListItem>
 													{
-                                                        new WeightedListItem(secondValue, 25),
-                                                        new WeightedListItem(minValue2, 10),
-                                                        new WeightedListItem(firstValue2, 15)
+                                                        new WeightedListItem(value3, 25),
+                                                        new WeightedListItem(value4, 10),
+                                                        new WeightedListItem(value5, 15)
 													}, 60));
 					}
 					break;
