@@ -24,7 +24,7 @@ namespace CrudProcedures {
     try {
      // Only construction is done here. A broken user template throws TemplateException while being
      // defined, so building the object is the whole check.
-     new KR(( InsertOptions ) options, nameConverter, errorProvider);
+     new MySqlInsertScriptBuilder(( InsertOptions ) options, nameConverter, errorProvider);
      return !empty;
     } catch(TemplateException) {
      // The parser reports errors under the internal template names. This maps them to the labels
@@ -35,7 +35,7 @@ namespace CrudProcedures {
    }
    if(options is SelectOptions) {
     try {
-     new ET(( SelectOptions ) options, nameConverter, errorProvider);
+     new MySqlSelectScriptBuilder(( SelectOptions ) options, nameConverter, errorProvider);
      return !empty;
     } catch(TemplateException) {
      RenameErrorTemplates(errorProvider.Errors);
@@ -53,7 +53,7 @@ namespace CrudProcedures {
    }
    if(options is DeleteOptions) {
     try {
-     new Te(( DeleteOptions ) options, nameConverter, errorProvider);
+     new MySqlDeleteScriptCompiler(( DeleteOptions ) options, nameConverter, errorProvider);
      return !empty;
     } catch(TemplateException) {
      RenameErrorTemplates(errorProvider.Errors);
