@@ -50,90 +50,90 @@ namespace DocumentConversion {
 				xAttribute = new XAttribute("Version", DocSerializeModel.DgenVersion);
 				document.Root.Add(xAttribute);
 			}
-			XmlNamespaceManager XmlNamespaceManager2;
-			XmlNamespaceManager2 = new XmlNamespaceManager(new NameTable());
+			XmlNamespaceManager namespaceManager;
+			namespaceManager = new XmlNamespaceManager(new NameTable());
 			// The xsi prefix must be bound here, or the XPath queries below would fail on the
 			// xsi:type predicate.
-			XmlNamespaceManager2.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			IEnumerable<XElement> ienumerable;
-			ienumerable = document.Root.XPathSelectElements("//WeightedListItem/Value[@xsi:type='MySqlEnumItem']", (IXmlNamespaceResolver)XmlNamespaceManager2);
-			foreach (XElement current in ienumerable)
+			namespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			IEnumerable<XElement> enumNodes;
+			enumNodes = document.Root.XPathSelectElements("//WeightedListItem/Value[@xsi:type='MySqlEnumItem']", (IXmlNamespaceResolver)namespaceManager);
+			foreach (XElement current in enumNodes)
 			{
-				XAttribute XAttribute1;
-				XAttribute1 = current.FirstAttribute;
+				XAttribute firstAttribute;
+				firstAttribute = current.FirstAttribute;
 				// Only the first attribute is checked, so a rename happens only when xsi:type
 				// comes first on the element.
-				if((current.HasAttributes && XAttribute1.Value == "MySqlEnumItem")) {
-					XAttribute1.Value = typeof(EnumItem).Name;
+				if((current.HasAttributes && firstAttribute.Value == "MySqlEnumItem")) {
+					firstAttribute.Value = typeof(EnumItem).Name;
 				}
 			}
-			IEnumerable<XElement> ienumerable2;
+			IEnumerable<XElement> realOptionsNodes;
 			// The real and float renames are separate passes that each match only their own old
 			// name. A node renamed from RealGeneratorOptions is therefore not renamed a second
 			// time by the float pass.
-			ienumerable2 = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='RealGeneratorOptions']", (IXmlNamespaceResolver)XmlNamespaceManager2);
-			foreach (XElement current2 in ienumerable2)
+			realOptionsNodes = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='RealGeneratorOptions']", (IXmlNamespaceResolver)namespaceManager);
+			foreach (XElement current2 in realOptionsNodes)
 			{
-				XAttribute XAttribute2;
-				XAttribute2 = current2.FirstAttribute;
-				if((current2.HasAttributes && XAttribute2.Value == "RealGeneratorOptions")) {
-					XAttribute2.Value = typeof(MySqlFloatGeneratorOptions).Name;
+				XAttribute firstAttribute;
+				firstAttribute = current2.FirstAttribute;
+				if((current2.HasAttributes && firstAttribute.Value == "RealGeneratorOptions")) {
+					firstAttribute.Value = typeof(MySqlFloatGeneratorOptions).Name;
 				}
 			}
-			IEnumerable<XElement> ienumerable3;
+			IEnumerable<XElement> floatOptionsNodes;
 			// Old FloatGeneratorOptions become MySqlDoubleGeneratorOptions, one step wider than
 			// the name suggests.
-			ienumerable3 = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='FloatGeneratorOptions']", (IXmlNamespaceResolver)XmlNamespaceManager2);
-			foreach (XElement current3 in ienumerable3)
+			floatOptionsNodes = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='FloatGeneratorOptions']", (IXmlNamespaceResolver)namespaceManager);
+			foreach (XElement current3 in floatOptionsNodes)
 			{
-				XAttribute XAttribute3;
-				XAttribute3 = current3.FirstAttribute;
-				if((current3.HasAttributes && XAttribute3.Value == "FloatGeneratorOptions")) {
-					XAttribute3.Value = typeof(MySqlDoubleGeneratorOptions).Name;
+				XAttribute firstAttribute;
+				firstAttribute = current3.FirstAttribute;
+				if((current3.HasAttributes && firstAttribute.Value == "FloatGeneratorOptions")) {
+					firstAttribute.Value = typeof(MySqlDoubleGeneratorOptions).Name;
 				}
 			}
-			IEnumerable<XElement> ienumerable4;
-			ienumerable4 = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='TimeGeneratorOptions']", (IXmlNamespaceResolver)XmlNamespaceManager2);
-			foreach (XElement current4 in ienumerable4)
+			IEnumerable<XElement> timeOptionsNodes;
+			timeOptionsNodes = document.Root.XPathSelectElements("//GeneratorOptions[@xsi:type='TimeGeneratorOptions']", (IXmlNamespaceResolver)namespaceManager);
+			foreach (XElement current4 in timeOptionsNodes)
 			{
-				XAttribute XAttribute4;
-				XAttribute4 = current4.FirstAttribute;
-				if((current4.HasAttributes && XAttribute4.Value == "TimeGeneratorOptions")) {
-					XAttribute4.Value = typeof(MySqlTimeGeneratorOptions).Name;
+				XAttribute firstAttribute;
+				firstAttribute = current4.FirstAttribute;
+				if((current4.HasAttributes && firstAttribute.Value == "TimeGeneratorOptions")) {
+					firstAttribute.Value = typeof(MySqlTimeGeneratorOptions).Name;
 				}
 			}
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		Boolean HasMySqlEnumItems(XDocument document) {
-			XmlNamespaceManager XmlNamespaceManager2;
-			XmlNamespaceManager2 = new XmlNamespaceManager(new NameTable());
-			XmlNamespaceManager2.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			return document.Root.XPathSelectElement("//WeightedListItem/Value[@xsi:type='MySqlEnumItem']", XmlNamespaceManager2) != null;
+			XmlNamespaceManager namespaceManager;
+			namespaceManager = new XmlNamespaceManager(new NameTable());
+			namespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			return document.Root.XPathSelectElement("//WeightedListItem/Value[@xsi:type='MySqlEnumItem']", namespaceManager) != null;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		Boolean HasRealGeneratorOptions(XDocument document) {
-			XmlNamespaceManager XmlNamespaceManager2;
-			XmlNamespaceManager2 = new XmlNamespaceManager(new NameTable());
-			XmlNamespaceManager2.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='RealGeneratorOptions']", XmlNamespaceManager2) != null;
+			XmlNamespaceManager namespaceManager;
+			namespaceManager = new XmlNamespaceManager(new NameTable());
+			namespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='RealGeneratorOptions']", namespaceManager) != null;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		Boolean HasTimeGeneratorOptions(XDocument document) {
-			XmlNamespaceManager XmlNamespaceManager2;
-			XmlNamespaceManager2 = new XmlNamespaceManager(new NameTable());
-			XmlNamespaceManager2.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='TimeGeneratorOptions']", XmlNamespaceManager2) != null;
+			XmlNamespaceManager namespaceManager;
+			namespaceManager = new XmlNamespaceManager(new NameTable());
+			namespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='TimeGeneratorOptions']", namespaceManager) != null;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		Boolean HasFloatGeneratorOptions(XDocument document) {
-			XmlNamespaceManager XmlNamespaceManager2;
-			XmlNamespaceManager2 = new XmlNamespaceManager(new NameTable());
-			XmlNamespaceManager2.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
-			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='FloatGeneratorOptions']", XmlNamespaceManager2) != null;
+			XmlNamespaceManager namespaceManager;
+			namespaceManager = new XmlNamespaceManager(new NameTable());
+			namespaceManager.AddNamespace("xsi", "http://www.w3.org/2001/XMLSchema-instance");
+			return document.Root.XPathSelectElement("//GeneratorOptions[@xsi:type='FloatGeneratorOptions']", namespaceManager) != null;
 		}
 	}
 }
