@@ -133,7 +133,7 @@ namespace DocumentGenerators {
       // The creation date uses the current local time formatted with CreatedDateFormat, so the
       // same model renders differently on each call. An invalid format string throws
       // FormatException.
-      writer2.SetProductName(DateTime.Now.ToString(generationModel.
+      writer2.SetCreatedDate(DateTime.Now.ToString(generationModel.
       CreatedDateFormat));
       writer2.Title = model.DisplayName;
       writer2.TitleImage = GetImageProvider().GetImage(model.

@@ -243,7 +243,7 @@ namespace DocumenterPdfExport {
                 page.Autor = generationModel.Author;
                 page.Copyright = generationModel.Copyright;
                 page.SetShowActions(false);
-                page.SetProductName(DateTime.Now.ToString(generationModel.CreatedDateFormat));
+                page.SetCreatedDate(DateTime.Now.ToString(generationModel.CreatedDateFormat));
                 page.Title = docModel.DisplayName;
                 page.TitleImage = ImageProvider.GetImage(docModel.ObjectType);
                 page.EnableBreadcrumbs = generationModel.EnableBreadcrumbs;

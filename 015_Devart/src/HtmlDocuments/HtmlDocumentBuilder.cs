@@ -60,15 +60,15 @@ namespace HtmlDocuments
 
         public string Copyright { get; set; }
 
-        private string productName;
+        private string createdDate;
 
-        public string GetProductName()
+        public string GetCreatedDate()
         {
-            return productName;
+            return createdDate;
         }
-        public void SetProductName(string b)
+        public void SetCreatedDate(string b)
         {
-            productName = b;
+            createdDate = b;
         }
 
         public bool EnableBreadcrumbs { get; set; }
@@ -260,8 +260,7 @@ namespace HtmlDocuments
         public static void WriteTrialWatermark(HtmlTextWriter b)
         {
             HtmlWriterHelper.BeginTagWithClass(b, "div", "watermark");
-            // The product name comes from the shell's product info, not from GetProductName, so
-            // the watermark and the footer can name different things.
+            // The product name comes from the shell's product info.
             b.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
             b.WriteEndTag("div");
             b.WriteLine();
@@ -504,9 +503,7 @@ namespace HtmlDocuments
             FooterBuilder footer = new FooterBuilder();
             footer.Autor = Autor;
             footer.Copyright = Copyright;
-            // The product name is passed to SetCreatedDate, so the footer gets it through that
-            // call.
-            footer.SetCreatedDate(GetProductName());
+            footer.SetCreatedDate(GetCreatedDate());
 
             footer.Build(b);
         }

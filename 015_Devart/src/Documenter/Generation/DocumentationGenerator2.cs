@@ -216,7 +216,7 @@ namespace Documenter.Generation
                 overviewPageTemplate.Copyright = generationModel.Copyright;
                 // Pages are stamped with the generation time, formatted with the user's date
                 // format.
-                overviewPageTemplate.SetProductName(DateTime.Now.ToString(generationModel.CreatedDateFormat));
+                overviewPageTemplate.SetCreatedDate(DateTime.Now.ToString(generationModel.CreatedDateFormat));
                 overviewPageTemplate.Title = docModel.DisplayName;
                 overviewPageTemplate.TitleImage = ImageProvider.GetImage(docModel.ObjectType);
                 overviewPageTemplate.EnableBreadcrumbs = generationModel.EnableBreadcrumbs;
