@@ -227,16 +227,16 @@ namespace DataGenerator
             defIndex = formatList.Count - 1;
         }
 
-        public override void Save(string fileName, int formatIndex, bool remember)
+        public override void Save(string fileName, int formatIndex, bool saveCopy)
         {
             Tracer.WriteInfoLine("DataGen Document: Save '{0}'", fileName);
             // The presenter is notified before serializing so pending view edits reach the
             // document.
             this.GetPresenter().NotifyChanged();
             this.SerializeInternal(fileName);
-            // With remember set, the file is written as a copy and the document's name, new flag
+            // With saveCopy set, the file is written as a copy and the document's name, new flag
             // and modified state are left as they are.
-            if (!remember)
+            if (!saveCopy)
             {
                 this.IsNew = false;
                 if (fileName != this.FileName)
