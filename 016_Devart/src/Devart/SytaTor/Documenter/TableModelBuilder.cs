@@ -173,7 +173,7 @@ namespace Devart.SytaTor.Documenter
 			var foreignKeyMemberModelBuilder = new DocModelBuilders.MySqlForeignKeyModelBuilder();
 			result.AddMember(new IncludableProperty("ForeignKeys", foreignKeyMemberModelBuilder.BuildForeignKeysCollection(tableModel.Members.GetMembersOfType(DbObjectType.ForeignKey), result), PresentationType.DocModels, true, DocumenterSR.PropertyNameForeignKeys));
 
-			var partitionModelBuilder = new global::MySqlDocumenterReaders.R3ct();
+			var partitionModelBuilder = new global::MySqlDocumenterReaders.PartitionModelBuilder();
 			// Both partition members are built from the same clause; IsPartitioned above is true
 			// exactly when that clause is not null.
 			result.AddMember(new IncludableProperty("PartitionsProperties", partitionModelBuilder.Build(tableModel.PartitionClause, result), PresentationType.DocModels, true, MySqlDocumenterSR.PropertyNamePartitionsProperties));

@@ -8,7 +8,7 @@ using Devart.SytaTor;
 
 namespace MySqlDocumenterReaders
 {
-	internal class R3ct : IModelBuilder
+	internal class PartitionModelBuilder : IModelBuilder
 	{
 		public IDocModel Build(IDbObjectModel dbObject, IDocModel parentModel,
 			BuilderContext context)
