@@ -25,9 +25,9 @@ namespace HtmlDocuments
         {
             return resourceProvider;
         }
-        public void SetResourceProvider(IResourceUrlProvider b)
+        public void SetResourceProvider(IResourceUrlProvider value)
         {
-            resourceProvider = b;
+            resourceProvider = value;
         }
 
         private bool showTrialWatermark = false;
@@ -36,9 +36,9 @@ namespace HtmlDocuments
         {
             return showTrialWatermark;
         }
-        public void SetShowTrialWatermark(bool b)
+        public void SetShowTrialWatermark(bool value)
         {
-            showTrialWatermark = b;
+            showTrialWatermark = value;
         }
 
         private bool isDesignMode = false;
@@ -47,9 +47,9 @@ namespace HtmlDocuments
         {
             return isDesignMode;
         }
-        public void SetIsDesignMode(bool b)
+        public void SetIsDesignMode(bool value)
         {
-            isDesignMode = b;
+            isDesignMode = value;
         }
 
         public string TitleImage { get; set; }
@@ -66,9 +66,9 @@ namespace HtmlDocuments
         {
             return createdDate;
         }
-        public void SetCreatedDate(string b)
+        public void SetCreatedDate(string value)
         {
-            createdDate = b;
+            createdDate = value;
         }
 
         public bool EnableBreadcrumbs { get; set; }
@@ -83,9 +83,9 @@ namespace HtmlDocuments
         {
             return mainStyle;
         }
-        public void SetMainStyle(string b)
+        public void SetMainStyle(string value)
         {
-            mainStyle = b;
+            mainStyle = value;
         }
 
         private IElementBuilder contentBuilder;
@@ -94,9 +94,9 @@ namespace HtmlDocuments
         {
             return contentBuilder;
         }
-        public void SetContentBuilder(IElementBuilder b)
+        public void SetContentBuilder(IElementBuilder value)
         {
-            contentBuilder = b;
+            contentBuilder = value;
         }
 
         private IDocModel[] models;
@@ -105,9 +105,9 @@ namespace HtmlDocuments
         {
             return models;
         }
-        public void SetModels(IDocModel[] b)
+        public void SetModels(IDocModel[] value)
         {
-            models = b;
+            models = value;
         }
 
         private bool showFooter = true;
@@ -116,9 +116,9 @@ namespace HtmlDocuments
         {
             return showFooter;
         }
-        public void SetShowFooter(bool b)
+        public void SetShowFooter(bool value)
         {
-            showFooter = b;
+            showFooter = value;
         }
 
         private bool showActions = true;
@@ -127,9 +127,9 @@ namespace HtmlDocuments
         {
             return showActions;
         }
-        public void SetShowActions(bool b)
+        public void SetShowActions(bool value)
         {
-            showActions = b;
+            showActions = value;
         }
 
         /// <summary>
@@ -148,43 +148,43 @@ namespace HtmlDocuments
         /// When no provider is given, the name passes through unchanged and is used as a relative
         /// path.
         /// </summary>
-        public static string ResolveImage(IHtmlImageProvider b, string c)
+        public static string ResolveImage(IHtmlImageProvider imageProvider, string objectType)
         {
-            if (b != null)
+            if (imageProvider != null)
             {
-                return b.GetImage(c);
+                return imageProvider.GetImage(objectType);
             }
             else
             {
-                return c;
+                return objectType;
             }
         }
 
-        public static string ResolveResource(IResourceUrlProvider b, ResourceType c, string e)
+        public static string ResolveResource(IResourceUrlProvider resourceProvider, ResourceType resourceType, string name)
         {
-            if (b != null)
+            if (resourceProvider != null)
             {
-                return b.ResolveUrl(c, e);
+                return resourceProvider.ResolveUrl(resourceType, name);
             }
             else
             {
-                return e;
+                return name;
             }
         }
 
         /// <summary>
-        /// Without a provider the model's Name is used as the link target, so c must not be null
+        /// Without a provider the model's Name is used as the link target, so model must not be null
         /// here.
         /// </summary>
-        public static string ResolveDocUrl(IResourceUrlProvider b, IDocModel c)
+        public static string ResolveDocUrl(IResourceUrlProvider resourceProvider, IDocModel model)
         {
-            if (b != null)
+            if (resourceProvider != null)
             {
-                return b.GetDisplayName(c);
+                return resourceProvider.GetDisplayName(model);
             }
             else
             {
-                return c.Name;
+                return model.Name;
             }
         }
 
@@ -193,44 +193,44 @@ namespace HtmlDocuments
         /// events) that the static page does not need. Scripts are written before styles inside
         /// head.
         /// </summary>
-        public void Build(TextWriter b)
+        public void Build(TextWriter writer)
         {
-            using (var c = HtmlWriterHelper.CreateHtmlWriter(b))
+            using (var htmlWriter = HtmlWriterHelper.CreateHtmlWriter(writer))
             {
-                string[] e = null;
-                string[] i = null;
+                string[] styles = null;
+                string[] scripts = null;
                 if (GetIsDesignMode())
                 {
-                    e = new string[] { "main.css", "design.css", "icons.css", "bootstrap-toggle.css" };
-                    i = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "clipboard.min.js", "main.js", "binding.js", "objectpage.js", "bootstrap-toggle.js", "mutate.events.js", "mutate.min.js" };
+                    styles = new string[] { "main.css", "design.css", "icons.css", "bootstrap-toggle.css" };
+                    scripts = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "clipboard.min.js", "main.js", "binding.js", "objectpage.js", "bootstrap-toggle.js", "mutate.events.js", "mutate.min.js" };
                 }
                 else
                 {
-                    e = Styles.ToArray();
-                    i = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "clipboard.min.js", "main.js" };
+                    styles = Styles.ToArray();
+                    scripts = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "clipboard.min.js", "main.js" };
                 }
                 // WriteDocumentStart leaves body open and its indent raised, and WriteDocumentEnd
                 // undoes both, so these two calls must stay paired around everything else.
-                WriteDocumentStart(c, Title, GetMainStyle(), GetResourceProvider(), i, e);
-                HtmlWriterHelper.BeginTagWithClass(c, "div", "page-wrap");
-                c.Indent++;
+                WriteDocumentStart(htmlWriter, Title, GetMainStyle(), GetResourceProvider(), scripts, styles);
+                HtmlWriterHelper.BeginTagWithClass(htmlWriter, "div", "page-wrap");
+                htmlWriter.Indent++;
                 if (GetShowTrialWatermark())
                 {
-                    WriteTrialWatermark(c);
+                    WriteTrialWatermark(htmlWriter);
                 }
-                WriteHeader(c);
-                WriteBody(c);
+                WriteHeader(htmlWriter);
+                WriteBody(htmlWriter);
                 // The page-wrap div closes here, before the footer, so the footer sits outside the
                 // wrapped page content.
-                c.WriteLine();
-                c.Indent--;
-                c.WriteEndTag("div");
-                c.WriteLine();
+                htmlWriter.WriteLine();
+                htmlWriter.Indent--;
+                htmlWriter.WriteEndTag("div");
+                htmlWriter.WriteLine();
                 if (GetShowFooter())
                 {
-                    WriteFooter(c);
+                    WriteFooter(htmlWriter);
                 }
-                WriteDocumentEnd(c);
+                WriteDocumentEnd(htmlWriter);
             }
         }
 
@@ -238,81 +238,81 @@ namespace HtmlDocuments
         /// The indent is lowered before closing body to balance the increment made at the end of
         /// WriteDocumentStart.
         /// </summary>
-        public static void WriteDocumentEnd(HtmlTextWriter b)
+        public static void WriteDocumentEnd(HtmlTextWriter writer)
         {
-            b.Indent--;
-            b.WriteEndTag("body");
-            b.WriteLine();
-            b.WriteEndTag("html");
+            writer.Indent--;
+            writer.WriteEndTag("body");
+            writer.WriteLine();
+            writer.WriteEndTag("html");
         }
 
         /// <summary>
         /// The menu of a trial's cover page: the product it was made with.
         /// </summary>
-        public static void WriteMenu(HtmlTextWriter b)
+        public static void WriteMenu(HtmlTextWriter writer)
         {
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "menu");
-            b.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
-            b.WriteEndTag("div");
-            b.WriteLine();
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "menu");
+            writer.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
+            writer.WriteEndTag("div");
+            writer.WriteLine();
         }
 
-        public static void WriteTrialWatermark(HtmlTextWriter b)
+        public static void WriteTrialWatermark(HtmlTextWriter writer)
         {
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "watermark");
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "watermark");
             // The product name comes from the shell's product info.
-            b.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
-            b.WriteEndTag("div");
-            b.WriteLine();
+            writer.Write(string.Format("{0} Trial", ServiceManager.Shell.ProductInfo.GetString(Devart.Shell.ProductInfoString.ProductName)));
+            writer.WriteEndTag("div");
+            writer.WriteLine();
         }
 
         /// <summary>
         /// Renders the header (html, head and body tags).
         /// </summary>
-        public static void WriteDocumentStart(HtmlTextWriter b, string c, string e, IResourceUrlProvider i, string[] m, string[] n)
+        public static void WriteDocumentStart(HtmlTextWriter writer, string title, string mainStyle, IResourceUrlProvider resourceProvider, string[] scripts, string[] styles)
         {
             // Written without tabs so the doctype always starts at column zero, whatever the
             // current indent.
-            b.WriteLineNoTabs("<!DOCTYPE HTML>");
-            HtmlWriterHelper.BeginTagWithAttribute(b, "html", "lang", "en");
-            b.WriteFullBeginTag("head");
-            b.WriteLine();
-            b.WriteBeginTag("meta");
-            b.WriteAttribute("http-equiv", "content-type");
-            b.WriteAttribute("content", "text/html;charset=utf-8");
-            b.WriteLine(" />");
-            b.WriteFullBeginTag("title");
-            b.WriteEncodedText(c);
-            b.WriteEndTag("title");
-            b.WriteLine();
-            WriteScripts(b, i, m);
+            writer.WriteLineNoTabs("<!DOCTYPE HTML>");
+            HtmlWriterHelper.BeginTagWithAttribute(writer, "html", "lang", "en");
+            writer.WriteFullBeginTag("head");
+            writer.WriteLine();
+            writer.WriteBeginTag("meta");
+            writer.WriteAttribute("http-equiv", "content-type");
+            writer.WriteAttribute("content", "text/html;charset=utf-8");
+            writer.WriteLine(" />");
+            writer.WriteFullBeginTag("title");
+            writer.WriteEncodedText(title);
+            writer.WriteEndTag("title");
+            writer.WriteLine();
+            WriteScripts(writer, resourceProvider, scripts);
             // The main style is linked first and the others follow, so the later sheets can
             // override rules in the main one.
-            WriteStyles(b, e, i, n);
-            b.WriteEndTag("head");
-            b.WriteLine();
-            b.WriteFullBeginTag("body");
-            b.WriteLine();
-            b.Indent++;
+            WriteStyles(writer, mainStyle, resourceProvider, styles);
+            writer.WriteEndTag("head");
+            writer.WriteLine();
+            writer.WriteFullBeginTag("body");
+            writer.WriteLine();
+            writer.Indent++;
         }
 
         /// <summary>
         /// Renders the document's header.
         /// </summary>
-        private void WriteHeader(HtmlTextWriter b)
+        private void WriteHeader(HtmlTextWriter writer)
         {
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "header");
-            b.Indent++;
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "row");
-            b.Indent++;
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "header");
+            writer.Indent++;
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "row");
+            writer.Indent++;
             if (EnableBreadcrumbs)
             {
                 // The breadcrumbs take the full row unless a header text shares it, in which case
                 // they get 8 of the 12 grid columns and the header gets the remaining 4.
-                HtmlWriterHelper.BeginTagWithClass(b, "div", string.IsNullOrEmpty(Header) ? "col-xs-12" : "col-xs-8");
-                b.Indent++;
-                HtmlWriterHelper.BeginTagWithClass(b, "ol", "breadcrumb");
-                b.Indent++;
+                HtmlWriterHelper.BeginTagWithClass(writer, "div", string.IsNullOrEmpty(Header) ? "col-xs-12" : "col-xs-8");
+                writer.Indent++;
+                HtmlWriterHelper.BeginTagWithClass(writer, "ol", "breadcrumb");
+                writer.Indent++;
                 // write home element
                 if (GetModels().Length > 0)
                 {
@@ -321,226 +321,226 @@ namespace HtmlDocuments
                     // CoverPage is included. Otherwise it is shown as muted text with no link.
                     if (GetIsDesignMode() || doc.GetPropertyValue<IIncludable>("CoverPage").Included)
                     {
-                        b.WriteFullBeginTag("li");
-                        b.WriteBeginTag("a");
-                        b.WriteAttribute("href", ResolveDocUrl(GetResourceProvider(), doc), true);
-                        b.WriteAttribute("data-mapping-enabled", "true");
-                        b.Write('>');
-                        b.WriteEncodedText(doc.DisplayName);
-                        b.WriteEndTag("a");
+                        writer.WriteFullBeginTag("li");
+                        writer.WriteBeginTag("a");
+                        writer.WriteAttribute("href", ResolveDocUrl(GetResourceProvider(), doc), true);
+                        writer.WriteAttribute("data-mapping-enabled", "true");
+                        writer.Write('>');
+                        writer.WriteEncodedText(doc.DisplayName);
+                        writer.WriteEndTag("a");
                     }
                     else
                     {
-                        b.WriteBeginTag("li");
-                        b.WriteAttribute("class", "text-muted");
-                        b.Write('>');
-                        b.WriteEncodedText(doc.DisplayName);
+                        writer.WriteBeginTag("li");
+                        writer.WriteAttribute("class", "text-muted");
+                        writer.Write('>');
+                        writer.WriteEncodedText(doc.DisplayName);
                     }
-                    b.WriteEndTag("li");
+                    writer.WriteEndTag("li");
 
-                    b.WriteLine();
+                    writer.WriteLine();
                 }
                 // write breadcrumbs except the last one
                 for (int i = 1; i < GetModels().Length - 1; i++)
                 {
-                    b.WriteFullBeginTag("li");
-                    b.WriteBeginTag("a");
-                    b.WriteAttribute("href", ResolveDocUrl(GetResourceProvider(), GetModels()[i]), true);
-                    b.WriteAttribute("data-mapping-enabled", "true");
-                    b.Write('>');
-                    b.WriteEncodedText(GetModels()[i].DisplayName);
-                    b.WriteEndTag("a");
-                    b.WriteEndTag("li");
+                    writer.WriteFullBeginTag("li");
+                    writer.WriteBeginTag("a");
+                    writer.WriteAttribute("href", ResolveDocUrl(GetResourceProvider(), GetModels()[i]), true);
+                    writer.WriteAttribute("data-mapping-enabled", "true");
+                    writer.Write('>');
+                    writer.WriteEncodedText(GetModels()[i].DisplayName);
+                    writer.WriteEndTag("a");
+                    writer.WriteEndTag("li");
 
-                    b.WriteLine();
+                    writer.WriteLine();
                 }
                 // write last element
                 if (GetModels().Length > 1)
                 {
-                    b.WriteBeginTag("li");
-                    b.WriteAttribute("class", "active");
-                    b.Write('>');
-                    b.WriteEncodedText(GetModels().Last().DisplayName);
-                    b.WriteEndTag("li");
+                    writer.WriteBeginTag("li");
+                    writer.WriteAttribute("class", "active");
+                    writer.Write('>');
+                    writer.WriteEncodedText(GetModels().Last().DisplayName);
+                    writer.WriteEndTag("li");
 
-                    b.WriteLine();
+                    writer.WriteLine();
                 }
-                b.Indent--;
-                b.WriteEndTag("ol");
-                b.WriteLine();
-                b.Indent--;
-                b.WriteEndTag("div");
-                b.WriteLine();
+                writer.Indent--;
+                writer.WriteEndTag("ol");
+                writer.WriteLine();
+                writer.Indent--;
+                writer.WriteEndTag("div");
+                writer.WriteLine();
             }
             // Without breadcrumbs the header column is always written, even when it is empty, so
             // the row keeps its height.
             if (!string.IsNullOrEmpty(Header) || !EnableBreadcrumbs)
             {
                 // write user text
-                b.WriteBeginTag("div");
-                b.WriteAttribute("class", EnableBreadcrumbs ? "align-right col-xs-4" : "align-center col-xs-12");
-                b.Write('>');
+                writer.WriteBeginTag("div");
+                writer.WriteAttribute("class", EnableBreadcrumbs ? "align-right col-xs-4" : "align-center col-xs-12");
+                writer.Write('>');
 
                 if (!EnableBreadcrumbs && string.IsNullOrEmpty(Header))
                 {
                     // A figure-space entity stands in as filler when there is no header text.
-                    b.Write("&#8199;");
+                    writer.Write("&#8199;");
                 }
                 else
                 {
                     // The header is written raw, not encoded, so any markup it holds is rendered
                     // as HTML.
-                    b.Write(Header);
+                    writer.Write(Header);
                 }
-                b.WriteEndTag("div");
-                b.WriteLine();
+                writer.WriteEndTag("div");
+                writer.WriteLine();
             }
-            b.Indent--;
-            b.WriteEndTag("div");
-            b.WriteLine();
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "row");
-            b.Indent++;
-            HtmlWriterHelper.BeginTagWithClass(b, "div", "title col-xs-12");
-            b.Indent++;
-            b.WriteFullBeginTag("div");
-            b.Indent++;
+            writer.Indent--;
+            writer.WriteEndTag("div");
+            writer.WriteLine();
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "row");
+            writer.Indent++;
+            HtmlWriterHelper.BeginTagWithClass(writer, "div", "title col-xs-12");
+            writer.Indent++;
+            writer.WriteFullBeginTag("div");
+            writer.Indent++;
             // write title image
-            b.WriteBeginTag("img");
-            b.WriteAttribute("class", "inline-middle image-large");
-            b.WriteAttribute("src", ResolveResource(GetResourceProvider(), ResourceType.Image, TitleImage));
+            writer.WriteBeginTag("img");
+            writer.WriteAttribute("class", "inline-middle image-large");
+            writer.WriteAttribute("src", ResolveResource(GetResourceProvider(), ResourceType.Image, TitleImage));
             // The third argument asks the writer to HTML-encode the title attribute. The h1 text
             // below is encoded separately.
-            b.WriteAttribute("title", Title, true);
-            b.WriteLine(" />");
+            writer.WriteAttribute("title", Title, true);
+            writer.WriteLine(" />");
 
             // write the title itself
-            b.WriteBeginTag("h1");
-            b.WriteAttribute("class", "inline-middle");
-            b.Write('>');
-            b.WriteEncodedText(Title);
-            b.WriteEndTag("h1");
-            b.WriteLine();
+            writer.WriteBeginTag("h1");
+            writer.WriteAttribute("class", "inline-middle");
+            writer.Write('>');
+            writer.WriteEncodedText(Title);
+            writer.WriteEndTag("h1");
+            writer.WriteLine();
             // These ids (CollapseAll, ExpandAll and so on) are the hooks for the page scripts, so
             // renaming them needs a matching change in the script files.
             if (GetShowActions())
             {
                 // write collapse all/ expand all menu
-                HtmlWriterHelper.BeginTagWithClass(b, "div", "dropdown actions-btn-wrap");
-                b.Indent++;
-                b.WriteBeginTag("button");
-                b.WriteAttribute("type", "button");
-                b.WriteAttribute("class", "btn btn-default actions-btn");
-                b.WriteAttribute("data-toggle", "dropdown");
-                b.Write('>');
-                b.WriteBeginTag("span");
-                b.WriteAttribute("class", "icon-actions icon-small actions-btn-span");
-                b.Write('>');
-                b.WriteEndTag("span");
-                b.WriteEndTag("button");
-                b.WriteLine();
-                HtmlWriterHelper.BeginTagWithClass(b, "ul", "dropdown-menu dropdown-menu-right");
-                b.Indent++;
-                WriteMenuItem(b, "CollapseAll", Devart.SytaTor.DocumenterSR.CollapseAll);
-                WriteMenuItem(b, "ExpandAll", Devart.SytaTor.DocumenterSR.ExpandAll);
+                HtmlWriterHelper.BeginTagWithClass(writer, "div", "dropdown actions-btn-wrap");
+                writer.Indent++;
+                writer.WriteBeginTag("button");
+                writer.WriteAttribute("type", "button");
+                writer.WriteAttribute("class", "btn btn-default actions-btn");
+                writer.WriteAttribute("data-toggle", "dropdown");
+                writer.Write('>');
+                writer.WriteBeginTag("span");
+                writer.WriteAttribute("class", "icon-actions icon-small actions-btn-span");
+                writer.Write('>');
+                writer.WriteEndTag("span");
+                writer.WriteEndTag("button");
+                writer.WriteLine();
+                HtmlWriterHelper.BeginTagWithClass(writer, "ul", "dropdown-menu dropdown-menu-right");
+                writer.Indent++;
+                WriteMenuItem(writer, "CollapseAll", Devart.SytaTor.DocumenterSR.CollapseAll);
+                WriteMenuItem(writer, "ExpandAll", Devart.SytaTor.DocumenterSR.ExpandAll);
                 // write IncludeAll/ ExcludeAll menu
                 if (GetIsDesignMode())
                 {
-                    DocumentElementBuilder a = GetContentBuilder() as DocumentElementBuilder;
+                    DocumentElementBuilder documentElementBuilder = GetContentBuilder() as DocumentElementBuilder;
                     // Include and Exclude all are offered only when the content builder is a
                     // DocumentElementBuilder whose model is not a collection.
-                    if (a != null && !(a.Model is IDocModelCollection))
+                    if (documentElementBuilder != null && !(documentElementBuilder.Model is IDocModelCollection))
                     {
-                        b.WriteBeginTag("li");
-                        b.WriteAttribute("class", "divider");
-                        b.Write('>');
-                        b.WriteEndTag("li");
-                        b.WriteLine();
+                        writer.WriteBeginTag("li");
+                        writer.WriteAttribute("class", "divider");
+                        writer.Write('>');
+                        writer.WriteEndTag("li");
+                        writer.WriteLine();
                         // create include all menu item
-                        WriteMenuItem(b, "IncludeAll", Devart.SytaTor.DocumenterSR.IncludeAll);
+                        WriteMenuItem(writer, "IncludeAll", Devart.SytaTor.DocumenterSR.IncludeAll);
                         // create exclude all menu item
-                        WriteMenuItem(b, "ExcludeAll", Devart.SytaTor.DocumenterSR.ExcludeAll);
+                        WriteMenuItem(writer, "ExcludeAll", Devart.SytaTor.DocumenterSR.ExcludeAll);
                     }
                 }
-                b.Indent--;
-                b.WriteEndTag("ul");
-                b.WriteLine();
-                b.Indent--;
-                b.WriteEndTag("div");
-                b.WriteLine();
+                writer.Indent--;
+                writer.WriteEndTag("ul");
+                writer.WriteLine();
+                writer.Indent--;
+                writer.WriteEndTag("div");
+                writer.WriteLine();
             }
             // These four closings match, in order, the inner div, the title column, the row and
             // the header div. Each indent decrement pairs with an increment above.
-            b.Indent--;
-            b.WriteEndTag("div");
-            b.WriteLine();
-            b.Indent--;
-            b.WriteEndTag("div");
-            b.WriteLine();
-            b.Indent--;
-            b.WriteEndTag("div");
-            b.WriteLine();
-            b.Indent--;
-            b.WriteEndTag("div");
-            b.WriteLine();
+            writer.Indent--;
+            writer.WriteEndTag("div");
+            writer.WriteLine();
+            writer.Indent--;
+            writer.WriteEndTag("div");
+            writer.WriteLine();
+            writer.Indent--;
+            writer.WriteEndTag("div");
+            writer.WriteLine();
+            writer.Indent--;
+            writer.WriteEndTag("div");
+            writer.WriteLine();
         }
 
         /// <summary>
         /// Renders a page's body markup
         /// </summary>
-        private void WriteBody(HtmlTextWriter b)
+        private void WriteBody(HtmlTextWriter writer)
         {
             if (GetContentBuilder() != null)
             {
-                GetContentBuilder().Build(b);
+                GetContentBuilder().Build(writer);
             }
         }
 
         /// <summary>
         /// Writes information about authors and copyright.
         /// </summary>
-        private void WriteFooter(HtmlTextWriter b)
+        private void WriteFooter(HtmlTextWriter writer)
         {
             FooterBuilder footer = new FooterBuilder();
             footer.Autor = Autor;
             footer.Copyright = Copyright;
             footer.SetCreatedDate(GetCreatedDate());
 
-            footer.Build(b);
+            footer.Build(writer);
         }
 
-        private static void WriteScripts(HtmlTextWriter b, IResourceUrlProvider c, string[] e)
+        private static void WriteScripts(HtmlTextWriter writer, IResourceUrlProvider resourceProvider, string[] scripts)
         {
-            foreach (string i in e)
+            foreach (string script in scripts)
             {
-                string m = ResolveResource(c, ResourceType.Script, i);
+                string url = ResolveResource(resourceProvider, ResourceType.Script, script);
 
-                HtmlWriterHelper.WriteScriptReference(b, m);
+                HtmlWriterHelper.WriteScriptReference(writer, url);
             }
         }
 
-        private static void WriteStyles(HtmlTextWriter b, string c, IResourceUrlProvider e, string[] i)
+        private static void WriteStyles(HtmlTextWriter writer, string mainStyle, IResourceUrlProvider resourceProvider, string[] styles)
         {
-            HtmlWriterHelper.WriteStylesheetReference(b, ResolveResource(e, ResourceType.Style, c));
-            foreach (string m in i)
+            HtmlWriterHelper.WriteStylesheetReference(writer, ResolveResource(resourceProvider, ResourceType.Style, mainStyle));
+            foreach (string style in styles)
             {
-                HtmlWriterHelper.WriteStylesheetReference(b, ResolveResource(e, ResourceType.Style, m));
+                HtmlWriterHelper.WriteStylesheetReference(writer, ResolveResource(resourceProvider, ResourceType.Style, style));
             }
         }
 
-        private static void WriteMenuItem(HtmlTextWriter b, string c, string e)
+        private static void WriteMenuItem(HtmlTextWriter writer, string id, string text)
         {
-            b.WriteBeginTag("li");
+            writer.WriteBeginTag("li");
             // The WriteBeginTag call leaves the tag open, so the closing bracket has to be written
             // by hand. The href is "#" so the link does not navigate and only its id matters.
-            b.Write('>');
-            b.WriteBeginTag("a");
-            b.WriteAttribute("id", c);
-            b.WriteAttribute("href", "#");
-            b.Write('>');
-            b.WriteEncodedText(e);
-            b.WriteEndTag("a");
-            b.WriteEndTag("li");
-            b.WriteLine();
+            writer.Write('>');
+            writer.WriteBeginTag("a");
+            writer.WriteAttribute("id", id);
+            writer.WriteAttribute("href", "#");
+            writer.Write('>');
+            writer.WriteEncodedText(text);
+            writer.WriteEndTag("a");
+            writer.WriteEndTag("li");
+            writer.WriteLine();
         }
     }
 }
