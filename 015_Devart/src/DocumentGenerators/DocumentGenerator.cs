@@ -100,7 +100,7 @@ namespace DocumentGenerators {
     WriteCoverPage(StreamWriter writer, GenerationModel model) {
       Documenter.PageLayout.PageBuilder coverPageWriter = new 
           Documenter.PageLayout.PageBuilder();
-      coverPageWriter.SetModel(GetResourceUrlResolver());
+      coverPageWriter.SetResourceProvider(GetResourceUrlResolver());
       coverPageWriter.Title = model.Title;
       coverPageWriter.TitleImage = model.TitleImage;
       coverPageWriter.Header = model.Header;

@@ -446,7 +446,7 @@ namespace DocumenterPdfExport {
                 var page = new PageBuilder();
 
                 page.SetShowMenu(ServiceManager.Shell.ProductInfo.IsTrial());
-                page.SetModel(DocWriter);
+                page.SetResourceProvider(DocWriter);
                 page.Title = generationModel.Title;
                 page.Description = generationModel.Description;
                 page.SetShowFooter(false);

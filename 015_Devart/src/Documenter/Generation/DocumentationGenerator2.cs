@@ -273,7 +273,7 @@ namespace Documenter.Generation
             {
                 var template = new PageBuilder();
                 template.SetShowMenu(ServiceManager.Shell.ProductInfo.IsTrial());
-                template.SetModel(DocWriter);
+                template.SetResourceProvider(DocWriter);
                 template.Title = generationModel.Title;
                 template.Description = generationModel.Description;
                 template.TitleImage = Path.GetFileName(generationModel.TitleImage);

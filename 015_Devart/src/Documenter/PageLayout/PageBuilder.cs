@@ -31,7 +31,7 @@ namespace Documenter.PageLayout
         private string _header;
         private List<string> _styles;
         private string _metaDescription;
-        private IResourceUrlProvider _model;
+        private IResourceUrlProvider _resourceProvider;
         private bool _isEditMode;
         private bool _showFooter;
 
@@ -97,14 +97,14 @@ namespace Documenter.PageLayout
             _metaDescription = metaDescription;
         }
 
-        public IResourceUrlProvider GetModel()
+        public IResourceUrlProvider GetResourceProvider()
         {
-            return _model;
+            return _resourceProvider;
         }
 
-        public void SetModel(IResourceUrlProvider model)
+        public void SetResourceProvider(IResourceUrlProvider resourceProvider)
         {
-            _model = model;
+            _resourceProvider = resourceProvider;
         }
 
         public bool GetIsEditMode()
@@ -169,7 +169,7 @@ namespace Documenter.PageLayout
                 }
                 // Title and meta description go into the document head, so set them before calling
                 // Build.
-                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMetaDescription(), GetModel(), scripts, styles);
+                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMetaDescription(), GetResourceProvider(), scripts, styles);
                 HtmlWriterHelper.BeginTagWithClass(html, "div", "page-wrap");
                 // Every Indent++ below is paired with an Indent-- before the matching end tag, so
                 // the output stays evenly indented.
@@ -256,7 +256,7 @@ namespace Documenter.PageLayout
             {
                 html.WriteBeginTag("img");
                 html.WriteAttribute("class", "image-logo");
-                html.WriteAttribute("src", HtmlDocumentBuilder.ResolveResource(GetModel(), ResourceType.Image, TitleImage));
+                html.WriteAttribute("src", HtmlDocumentBuilder.ResolveResource(GetResourceProvider(), ResourceType.Image, TitleImage));
                 html.WriteLine(HtmlTextWriter.TagRightChar);
             }
             if (_isEditMode)
