@@ -107,7 +107,7 @@ namespace DocumentGenerators {
       coverPageWriter.SetAuthor(model.Author);
       coverPageWriter.Copyright = model.Copyright;
       coverPageWriter.CreatedDateFormat = model.CreatedDateFormat;
-      coverPageWriter.SetMetaDescription(model.Style);
+      coverPageWriter.SetMainStyle(model.Style);
       // The cover page is built with no menu and in edit mode.
       coverPageWriter.SetShowMenu(false);
       coverPageWriter.SetIsEditMode(true);

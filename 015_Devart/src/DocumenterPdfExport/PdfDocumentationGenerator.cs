@@ -453,7 +453,7 @@ namespace DocumenterPdfExport {
                 page.TitleImage = Path.GetFileName(generationModel.TitleImage);
                 page.Header = generationModel.Header;
                 page.SetAuthor(generationModel.Author);
-                page.SetMetaDescription(generationModel.Style);
+                page.SetMainStyle(generationModel.Style);
                 page.Copyright = generationModel.Copyright;
                 page.CreatedDateFormat = generationModel.CreatedDateFormat;
                 if (Scale != 100)

@@ -279,7 +279,7 @@ namespace Documenter.Generation
                 template.TitleImage = Path.GetFileName(generationModel.TitleImage);
                 template.Header = generationModel.Header;
                 template.SetAuthor(generationModel.Author);
-                template.SetMetaDescription(generationModel.Style);
+                template.SetMainStyle(generationModel.Style);
                 template.Copyright = generationModel.Copyright;
                 template.CreatedDateFormat = generationModel.CreatedDateFormat;
                 template.Build(sw);

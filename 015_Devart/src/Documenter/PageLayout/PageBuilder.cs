@@ -30,7 +30,7 @@ namespace Documenter.PageLayout
         private string _createdDateFormat;
         private string _header;
         private List<string> _styles;
-        private string _metaDescription;
+        private string _mainStyle;
         private IResourceUrlProvider _resourceProvider;
         private bool _isEditMode;
         private bool _showFooter;
@@ -87,14 +87,14 @@ namespace Documenter.PageLayout
 
         public List<string> Styles { set => _styles = value; get => _styles; }
 
-        public string GetMetaDescription()
+        public string GetMainStyle()
         {
-            return _metaDescription;
+            return _mainStyle;
         }
 
-        public void SetMetaDescription(string metaDescription)
+        public void SetMainStyle(string mainStyle)
         {
-            _metaDescription = metaDescription;
+            _mainStyle = mainStyle;
         }
 
         public IResourceUrlProvider GetResourceProvider()
@@ -167,9 +167,9 @@ namespace Documenter.PageLayout
                     styles = Styles.ToArray();
                     scripts = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "main.js" };
                 }
-                // Title and meta description go into the document head, so set them before calling
+                // Title and main style go into the document head, so set them before calling
                 // Build.
-                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMetaDescription(), GetResourceProvider(), scripts, styles);
+                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMainStyle(), GetResourceProvider(), scripts, styles);
                 HtmlWriterHelper.BeginTagWithClass(html, "div", "page-wrap");
                 // Every Indent++ below is paired with an Indent-- before the matching end tag, so
                 // the output stays evenly indented.
