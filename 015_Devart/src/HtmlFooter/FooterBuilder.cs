@@ -97,11 +97,11 @@ namespace HtmlFooter
         /// main.css. Build is given the HtmlTextWriter, so it wraps it in a second writer from the
         /// helper.
         /// </summary>
-        public void WritePage(TextWriter writer, string rootPath, Styling.IResourceUrlProvider resourceUrlProvider) 
+        public void WritePage(TextWriter writer, string mainStyle, Styling.IResourceUrlProvider resourceUrlProvider) 
 		{
 			using(System.Web.UI.HtmlTextWriter htmlWriter = HtmlWriterHelper.CreateHtmlWriter(writer)) 
 			{
-				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", rootPath, resourceUrlProvider, new string[0], new string[1]{"main.css"});
+				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", mainStyle, resourceUrlProvider, new string[0], new string[1]{"main.css"});
 				this.Build(htmlWriter);
 				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentEnd(htmlWriter);
 			}
