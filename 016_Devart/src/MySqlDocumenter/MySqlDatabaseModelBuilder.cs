@@ -35,35 +35,35 @@ namespace MySqlDocumenter
     /// </summary>
     private static Devart.SytaTor.Documenter.MySql.DocModelDirector emptyBuilderProvider;
     public MySqlDatabaseModelBuilder(
-      IModelBuilderProvider c,
-      ITextCache m) => 
-      (builderProvider, textCache) = (c, m);
+      IModelBuilderProvider builderProvider,
+      ITextCache textCache) => 
+      (this.builderProvider, this.textCache) = (builderProvider, textCache);
 
     /// <summary>
     /// Yields one placeholder model per object type, whatever the type, so every group gets a
     /// template entry even without a database.
     /// </summary>
     private static IEnumerable<DocModel> BuildEmptyDocModels(
-      DbObjectType c,
-      IDbObjectModel m,
-      IDocModel r,
-      BuilderContext s,
-      bool u = false)
+      DbObjectType docMemberType,
+      IDbObjectModel ownerObject,
+      IDocModel ownerModel,
+      BuilderContext builderContext,
+      bool excludeSystemObject = false)
     {
       // The builder for the type is cast to IEnumerable-free IEmptyModelBuilder; a builder that
       // does not implement it makes this line throw.
-      IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new Devart.SytaTor.Documenter.MySql.DocModelDirector(null, null))).GetBuilder(c);
-      DocModel docModel = (DocModel) (builder as IEmptyModelBuilder).Build(r);
+      IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new Devart.SytaTor.Documenter.MySql.DocModelDirector(null, null))).GetBuilder(docMemberType);
+      DocModel docModel = (DocModel) (builder as IEmptyModelBuilder).Build(ownerModel);
       return (IEnumerable<DocModel>) new DocModel[1]
       {
         docModel
       };
     }
 
-    public IDocModel Build(IDocModel c)
+    public IDocModel Build(IDocModel owner)
     {
       DocModel docModel = new DocModel("Database");
-      docModel.Owner = c;
+      docModel.Owner = owner;
       docModel.AddMember((IProperty) new IncludableProperty("Description", (object) null, default(PresentationType), "Description"));
       // Runs with a fresh instance whose provider is null, so group dependencies are never built
       // for the placeholder model.
@@ -71,26 +71,26 @@ namespace MySqlDocumenter
       return (IDocModel) docModel;
     }
 
-    public IDocModel Build(IDbObjectModel c, IDocModel m, BuilderContext r)
+    public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext builderContext)
     {
-      MySqlDatabaseModel mySqlDatabaseModel = (MySqlDatabaseModel) c;
+      MySqlDatabaseModel mySqlDatabaseModel = (MySqlDatabaseModel) dbObject;
       DocModel docModel = new DocModel("Database");
       docModel.Id = ((DbObjectModel) mySqlDatabaseModel).UID;
       docModel.Name = ((DbObjectModel) mySqlDatabaseModel).Name;
       docModel.ImageId = 1006;
-      docModel.Owner = m;
+      docModel.Owner = owner;
       // A database whose members have not been loaded gets only a refresh marker instead of
       // content.
-      if (c.Members.IsEmpty)
+      if (dbObject.Members.IsEmpty)
         this.AddRefreshContent(docModel);
       else
-        this.BuildContent(docModel, mySqlDatabaseModel, r);
+        this.BuildContent(docModel, mySqlDatabaseModel, builderContext);
       return (IDocModel) docModel;
     }
 
     public void BuildDependencies(
-      IDocModel c,
-      IDictionary<DbObjectType, IEnumerable<IDocModel>> m)
+      IDocModel docModel,
+      IDictionary<DbObjectType, IEnumerable<IDocModel>> docCollections)
     {
     }
     /// <summary>
@@ -98,38 +98,38 @@ namespace MySqlDocumenter
     /// at least one model.
     /// </summary>
     private void BuildObjectGroups(
-      DocModel c,
-      MySqlDatabaseModel m,
-      DocModelsFactory r,
-      BuilderContext s)
+      DocModel docModel,
+      MySqlDatabaseModel databaseModel,
+      DocModelsFactory docModelsFactory,
+      BuilderContext builderContext)
     {
       // Each factory result is copied into a List so it is enumerated once; the counts and the
       // dependency pass below reuse the same models.
       Dictionary<DbObjectType, IEnumerable<IDocModel>> dictionary = new Dictionary<DbObjectType, IEnumerable<IDocModel>>();
-      dictionary[DbObjectType.Table] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Table, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.View] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.View, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Procedure] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Procedure, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Function] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Function, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Trigger] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Trigger, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Event] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Event, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Sequence] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Sequence, (IDbObjectModel) m, (IDocModel) c, s));
-      dictionary[DbObjectType.Package] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) r(DbObjectType.Package, (IDbObjectModel) m, (IDocModel) c, s));
+      dictionary[DbObjectType.Table] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Table, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.View] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.View, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Procedure] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Procedure, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Function] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Function, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Trigger] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Trigger, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Event] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Event, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Sequence] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Sequence, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Package] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Package, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
       if (dictionary[DbObjectType.Table].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Table], (IDocModel) c, "Tables", SytaTorUtils.GetStringResourceByType("Table", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Table], (IDocModel) docModel, "Tables", SytaTorUtils.GetStringResourceByType("Table", true), 828);
       if (dictionary[DbObjectType.View].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.View], (IDocModel) c, "Views", SytaTorUtils.GetStringResourceByType("View", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.View], (IDocModel) docModel, "Views", SytaTorUtils.GetStringResourceByType("View", true), 828);
       if (dictionary[DbObjectType.Procedure].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Procedure], (IDocModel) c, "Procedures", SytaTorUtils.GetStringResourceByType("Procedure", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Procedure], (IDocModel) docModel, "Procedures", SytaTorUtils.GetStringResourceByType("Procedure", true), 828);
       if (dictionary[DbObjectType.Function].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Function], (IDocModel) c, "Functions", SytaTorUtils.GetStringResourceByType("Function", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Function], (IDocModel) docModel, "Functions", SytaTorUtils.GetStringResourceByType("Function", true), 828);
       if (dictionary[DbObjectType.Trigger].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Trigger], (IDocModel) c, "Triggers", SytaTorUtils.GetStringResourceByType("Trigger", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Trigger], (IDocModel) docModel, "Triggers", SytaTorUtils.GetStringResourceByType("Trigger", true), 828);
       if (dictionary[DbObjectType.Event].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Event], (IDocModel) c, "Events", SytaTorUtils.GetStringResourceByType("Event", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Event], (IDocModel) docModel, "Events", SytaTorUtils.GetStringResourceByType("Event", true), 828);
       if (dictionary[DbObjectType.Sequence].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Sequence], (IDocModel) c, "Sequences", SytaTorUtils.GetStringResourceByType("Sequence", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Sequence], (IDocModel) docModel, "Sequences", SytaTorUtils.GetStringResourceByType("Sequence", true), 828);
       if (dictionary[DbObjectType.Package].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Package], (IDocModel) c, "Packages", SytaTorUtils.GetStringResourceByType("Package", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Package], (IDocModel) docModel, "Packages", SytaTorUtils.GetStringResourceByType("Package", true), 828);
       // Without a provider there are no per-type builders, so linking is skipped; this is the
       // placeholder path.
       if (this.builderProvider == null)
@@ -142,53 +142,53 @@ namespace MySqlDocumenter
     /// other type.
     /// </summary>
     private void BuildGroupDependencies(
-      IDictionary<DbObjectType, IEnumerable<IDocModel>> c)
+      IDictionary<DbObjectType, IEnumerable<IDocModel>> docCollections)
     {
-      foreach (DbObjectType key in c.Keys)
+      foreach (DbObjectType key in docCollections.Keys)
       {
         IModelBuilder builder = this.builderProvider.GetBuilder(key);
-        foreach (IDocModel c1 in c[key])
-          builder.BuildDependencies(c1, c);
+        foreach (IDocModel docModel in docCollections[key])
+          builder.BuildDependencies(docModel, docCollections);
       }
     }
 
     /// <summary>
-    /// When u is true, system objects are left out; the shown callers never pass it, so all members
-    /// are built.
+    /// When excludeSystemObject is true, system objects are left out; the shown callers never pass
+    /// it, so all members are built.
     /// </summary>
     private IEnumerable<DocModel> BuildDocModels(
-      DbObjectType c,
-      IDbObjectModel m,
-      IDocModel r,
-      BuilderContext s,
-      bool u = false)
+      DbObjectType docMemberType,
+      IDbObjectModel ownerObject,
+      IDocModel ownerModel,
+      BuilderContext builderContext,
+      bool excludeSystemObject = false)
     {
-      IList<IDbObjectModel> membersOfType = m.Members.GetMembersOfType(c);
-      List<DocModel> c1 = new List<DocModel>(membersOfType.Count);
+      IList<IDbObjectModel> membersOfType = ownerObject.Members.GetMembersOfType(docMemberType);
+      List<DocModel> docModels = new List<DocModel>(membersOfType.Count);
       for (int index = 0; index < membersOfType.Count; ++index)
       {
-        if (!u || !membersOfType[index].IsSystem)
+        if (!excludeSystemObject || !membersOfType[index].IsSystem)
         {
-          DocModel docModel = (DocModel) this.builderProvider.GetBuilder(membersOfType[index].Type).Build(membersOfType[index], r, s);
-          c1.Add(docModel);
+          DocModel docModel = (DocModel) this.builderProvider.GetBuilder(membersOfType[index].Type).Build(membersOfType[index], ownerModel, builderContext);
+          docModels.Add(docModel);
         }
       }
-      return (IEnumerable<DocModel>) c1;
+      return (IEnumerable<DocModel>) docModels;
     }
 
-    private void AddRefreshContent(DocModel c) => c.AddMember((IProperty) new RefreshContentProperty());
+    private void AddRefreshContent(DocModel docModel) => docModel.AddMember((IProperty) new RefreshContentProperty());
 
     /// <summary>
     /// The Objects list is registered first and filled afterwards, so it holds the groups
     /// BuildObjectGroups added.
     /// </summary>
-    private void BuildContent(DocModel c, MySqlDatabaseModel m, BuilderContext r)
+    private void BuildContent(DocModel docModel, MySqlDatabaseModel databaseModel, BuilderContext builderContext)
     {
       List<DocModel> docModelList = new List<DocModel>();
-      c.AddMember((IProperty) new Property("Objects", (object) docModelList, PresentationType.RefPropertyGrid, true, DocumenterSR.ObjectTypes));
-      c.AddProperty((IProperty) new IncludableProperty("Collation", (object) m.Collation, PresentationType.Text, DocumenterSR.PropertyNameCollationName));
-      this.BuildObjectGroups(c, m, new DocModelsFactory(this.BuildDocModels), r);
-      foreach (IProperty member in c.Members)
+      docModel.AddMember((IProperty) new Property("Objects", (object) docModelList, PresentationType.RefPropertyGrid, true, DocumenterSR.ObjectTypes));
+      docModel.AddProperty((IProperty) new IncludableProperty("Collation", (object) databaseModel.Collation, PresentationType.Text, DocumenterSR.PropertyNameCollationName));
+      this.BuildObjectGroups(docModel, databaseModel, new DocModelsFactory(this.BuildDocModels), builderContext);
+      foreach (IProperty member in docModel.Members)
       {
         // The group collections added above are the members listed as included lists
         // (ModelBuilderUtils.CreateDocModels); the cast throws if another such member holds a different value.
