@@ -54,7 +54,7 @@ namespace MySqlDocumenter
       // does not implement it makes this line throw.
       IModelBuilder builder = (emptyBuilderProvider ?? (emptyBuilderProvider = new Devart.SytaTor.Documenter.MySql.DocModelDirector(null, null))).GetBuilder(docMemberType);
       DocModel docModel = (DocModel) (builder as IEmptyModelBuilder).Build(ownerModel);
-      return (IEnumerable<DocModel>) new DocModel[1]
+      return new DocModel[1]
       {
         docModel
       };
@@ -64,19 +64,19 @@ namespace MySqlDocumenter
     {
       DocModel docModel = new DocModel("Database");
       docModel.Owner = owner;
-      docModel.AddMember((IProperty) new IncludableProperty("Description", (object) null, default(PresentationType), "Description"));
+      docModel.AddMember(new IncludableProperty("Description", null, default(PresentationType), "Description"));
       // Runs with a fresh instance whose provider is null, so group dependencies are never built
       // for the placeholder model.
       new MySqlDatabaseModelBuilder(null, null).BuildObjectGroups(docModel, (MySqlDatabaseModel) null, new DocModelsFactory(MySqlDatabaseModelBuilder.BuildEmptyDocModels), (BuilderContext) null);
-      return (IDocModel) docModel;
+      return docModel;
     }
 
     public IDocModel Build(IDbObjectModel dbObject, IDocModel owner, BuilderContext builderContext)
     {
       MySqlDatabaseModel mySqlDatabaseModel = (MySqlDatabaseModel) dbObject;
       DocModel docModel = new DocModel("Database");
-      docModel.Id = ((DbObjectModel) mySqlDatabaseModel).UID;
-      docModel.Name = ((DbObjectModel) mySqlDatabaseModel).Name;
+      docModel.Id = mySqlDatabaseModel.UID;
+      docModel.Name = mySqlDatabaseModel.Name;
       docModel.ImageId = 1006;
       docModel.Owner = owner;
       // A database whose members have not been loaded gets only a refresh marker instead of
@@ -85,7 +85,7 @@ namespace MySqlDocumenter
         this.AddRefreshContent(docModel);
       else
         this.BuildContent(docModel, mySqlDatabaseModel, builderContext);
-      return (IDocModel) docModel;
+      return docModel;
     }
 
     public void BuildDependencies(
@@ -106,30 +106,30 @@ namespace MySqlDocumenter
       // Each factory result is copied into a List so it is enumerated once; the counts and the
       // dependency pass below reuse the same models.
       Dictionary<DbObjectType, IEnumerable<IDocModel>> dictionary = new Dictionary<DbObjectType, IEnumerable<IDocModel>>();
-      dictionary[DbObjectType.Table] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Table, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.View] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.View, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Procedure] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Procedure, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Function] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Function, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Trigger] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Trigger, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Event] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Event, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Sequence] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Sequence, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
-      dictionary[DbObjectType.Package] = (IEnumerable<IDocModel>) new List<DocModel>((IEnumerable<DocModel>) docModelsFactory(DbObjectType.Package, (IDbObjectModel) databaseModel, (IDocModel) docModel, builderContext));
+      dictionary[DbObjectType.Table] = new List<DocModel>(docModelsFactory(DbObjectType.Table, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.View] = new List<DocModel>(docModelsFactory(DbObjectType.View, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Procedure] = new List<DocModel>(docModelsFactory(DbObjectType.Procedure, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Function] = new List<DocModel>(docModelsFactory(DbObjectType.Function, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Trigger] = new List<DocModel>(docModelsFactory(DbObjectType.Trigger, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Event] = new List<DocModel>(docModelsFactory(DbObjectType.Event, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Sequence] = new List<DocModel>(docModelsFactory(DbObjectType.Sequence, databaseModel, docModel, builderContext));
+      dictionary[DbObjectType.Package] = new List<DocModel>(docModelsFactory(DbObjectType.Package, databaseModel, docModel, builderContext));
       if (dictionary[DbObjectType.Table].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Table], (IDocModel) docModel, "Tables", SytaTorUtils.GetStringResourceByType("Table", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Table], docModel, "Tables", SytaTorUtils.GetStringResourceByType("Table", true), 828);
       if (dictionary[DbObjectType.View].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.View], (IDocModel) docModel, "Views", SytaTorUtils.GetStringResourceByType("View", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.View], docModel, "Views", SytaTorUtils.GetStringResourceByType("View", true), 828);
       if (dictionary[DbObjectType.Procedure].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Procedure], (IDocModel) docModel, "Procedures", SytaTorUtils.GetStringResourceByType("Procedure", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Procedure], docModel, "Procedures", SytaTorUtils.GetStringResourceByType("Procedure", true), 828);
       if (dictionary[DbObjectType.Function].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Function], (IDocModel) docModel, "Functions", SytaTorUtils.GetStringResourceByType("Function", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Function], docModel, "Functions", SytaTorUtils.GetStringResourceByType("Function", true), 828);
       if (dictionary[DbObjectType.Trigger].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Trigger], (IDocModel) docModel, "Triggers", SytaTorUtils.GetStringResourceByType("Trigger", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Trigger], docModel, "Triggers", SytaTorUtils.GetStringResourceByType("Trigger", true), 828);
       if (dictionary[DbObjectType.Event].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Event], (IDocModel) docModel, "Events", SytaTorUtils.GetStringResourceByType("Event", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Event], docModel, "Events", SytaTorUtils.GetStringResourceByType("Event", true), 828);
       if (dictionary[DbObjectType.Sequence].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Sequence], (IDocModel) docModel, "Sequences", SytaTorUtils.GetStringResourceByType("Sequence", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Sequence], docModel, "Sequences", SytaTorUtils.GetStringResourceByType("Sequence", true), 828);
       if (dictionary[DbObjectType.Package].Count<IDocModel>() > 0)
-        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Package], (IDocModel) docModel, "Packages", SytaTorUtils.GetStringResourceByType("Package", true), 828);
+        ModelBuilderUtils.CreateDocModels(dictionary[DbObjectType.Package], docModel, "Packages", SytaTorUtils.GetStringResourceByType("Package", true), 828);
       // Without a provider there are no per-type builders, so linking is skipped; this is the
       // placeholder path.
       if (this.builderProvider == null)
@@ -173,10 +173,10 @@ namespace MySqlDocumenter
           docModels.Add(docModel);
         }
       }
-      return (IEnumerable<DocModel>) docModels;
+      return docModels;
     }
 
-    private void AddRefreshContent(DocModel docModel) => docModel.AddMember((IProperty) new RefreshContentProperty());
+    private void AddRefreshContent(DocModel docModel) => docModel.AddMember(new RefreshContentProperty());
 
     /// <summary>
     /// The Objects list is registered first and filled afterwards, so it holds the groups
@@ -185,8 +185,8 @@ namespace MySqlDocumenter
     private void BuildContent(DocModel docModel, MySqlDatabaseModel databaseModel, BuilderContext builderContext)
     {
       List<DocModel> docModelList = new List<DocModel>();
-      docModel.AddMember((IProperty) new Property("Objects", (object) docModelList, PresentationType.RefPropertyGrid, true, DocumenterSR.ObjectTypes));
-      docModel.AddProperty((IProperty) new IncludableProperty("Collation", (object) databaseModel.Collation, PresentationType.Text, DocumenterSR.PropertyNameCollationName));
+      docModel.AddMember(new Property("Objects", docModelList, PresentationType.RefPropertyGrid, true, DocumenterSR.ObjectTypes));
+      docModel.AddProperty(new IncludableProperty("Collation", databaseModel.Collation, PresentationType.Text, DocumenterSR.PropertyNameCollationName));
       this.BuildObjectGroups(docModel, databaseModel, new DocModelsFactory(this.BuildDocModels), builderContext);
       foreach (IProperty member in docModel.Members)
       {
