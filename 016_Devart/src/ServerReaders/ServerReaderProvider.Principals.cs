@@ -8,83 +8,83 @@ namespace ServerReaders
     /// </summary>
     internal partial class ServerReaderProvider
     {
-        partial void AddPrincipalReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
+        partial void AddPrincipalReaders(IServerReaderContext context, MySql5.Core.Scripting.Readers.ServerReader serverReader)
         {
-            this.AddUserReaders(c, m);
+            this.AddUserReaders(context, serverReader);
             // Role readers are added only when the server reports DatabaseRole support.
             if (this.serverInformation.IsPropertySupported("DatabaseRole"))
             {
-                this.AddRoleReaders(c, m);
+                this.AddRoleReaders(context, serverReader);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddUserReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
+        private void AddUserReaders(IServerReaderContext context, MySql5.Core.Scripting.Readers.ServerReader serverReader)
         {
             MySqlDocumenterReaders.UsersReader userReader = new MySqlDocumenterReaders.UsersReader();
-            userReader.AddDependency(m.Name);
-            c.AddReader(userReader);
+            userReader.AddDependency(serverReader.Name);
+            context.AddReader(userReader);
             // When both default-role flags are set, only the multiple-default-roles reader is
             // added, never both.
             if (this.serverInformation.IsPropertySupported("SupportsMultipleDefaultRoles"))
             {
                 Devart.SytaTor.Documenter.MySql.Readers.DefaultRolesReader multipleDefaultRolesReader = new Devart.SytaTor.Documenter.MySql.Readers.DefaultRolesReader();
                 multipleDefaultRolesReader.AddDependency(userReader.Name);
-                c.AddReader(multipleDefaultRolesReader);
+                context.AddReader(multipleDefaultRolesReader);
             }
             else if (this.serverInformation.IsPropertySupported("SupportsDefaultRole"))
             {
                 Devart.SytaTor.Documenter.MySql.Readers.UserDefaultRoleReader defaultRoleReader = new Devart.SytaTor.Documenter.MySql.Readers.UserDefaultRoleReader();
                 defaultRoleReader.AddDependency(userReader.Name);
-                c.AddReader(defaultRoleReader);
+                context.AddReader(defaultRoleReader);
             }
             MySql5.Core.Scripting.Readers.DatabasePermissionReader serverChildReader = new MySql5.Core.Scripting.Readers.DatabasePermissionReader();
-            serverChildReader.AddDependency(m.Name);
-            c.AddReader(serverChildReader);
+            serverChildReader.AddDependency(serverReader.Name);
+            context.AddReader(serverChildReader);
             MySqlDocumenterReaders.TableObjectPermissionsReader otherServerChildReader = new MySqlDocumenterReaders.TableObjectPermissionsReader();
-            otherServerChildReader.AddDependency(m.Name);
-            c.AddReader(otherServerChildReader);
+            otherServerChildReader.AddDependency(serverReader.Name);
+            context.AddReader(otherServerChildReader);
             MySql5.Core.Scripting.Readers.ColumnPermissionReader userDetailsReader = new MySql5.Core.Scripting.Readers.ColumnPermissionReader();
             userDetailsReader.AddDependency(userReader.Name);
-            c.AddReader(userDetailsReader);
+            context.AddReader(userDetailsReader);
             // Per-user function and procedure readers follow the same capability flags as the
             // database-level routine readers.
             if (this.serverInformation.IsPropertySupported("Function"))
             {
                 Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader userFunctionReader = new Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader();
                 userFunctionReader.AddDependency(userReader.Name);
-                c.AddReader(userFunctionReader);
+                context.AddReader(userFunctionReader);
             }
             if (this.serverInformation.IsPropertySupported("Procedure"))
             {
                 Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader userProcedureReader = new Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader();
                 userProcedureReader.AddDependency(userReader.Name);
-                c.AddReader(userProcedureReader);
+                context.AddReader(userProcedureReader);
             }
             if (this.serverInformation.IsPropertySupported("DatabaseRole"))
             {
                 Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader serverRoleReader = new Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader();
-                serverRoleReader.AddDependency(m.Name);
-                c.AddReader(serverRoleReader);
+                serverRoleReader.AddDependency(serverReader.Name);
+                context.AddReader(serverRoleReader);
             }
             // MySQL after 8.0.0 had a further reader of users and of roles here (UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0),
             // defined nowhere; it is left out (README).
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddRoleReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m)
+        private void AddRoleReaders(IServerReaderContext context, MySql5.Core.Scripting.Readers.ServerReader serverReader)
         {
             MySqlDocumenter.RolesReader roleReader = new MySqlDocumenter.RolesReader();
-            roleReader.AddDependency(m.Name);
-            c.AddReader(roleReader);
+            roleReader.AddDependency(serverReader.Name);
+            context.AddReader(roleReader);
             // The mapping reader hangs off the server reader, not the role reader, so it does not
             // depend on the role list being loaded first.
             Devart.SytaTor.Documenter.MySql.RoleRolesReader roleMappingReader = new Devart.SytaTor.Documenter.MySql.RoleRolesReader();
-            roleMappingReader.AddDependency(m.Name);
-            c.AddReader(roleMappingReader);
+            roleMappingReader.AddDependency(serverReader.Name);
+            context.AddReader(roleMappingReader);
             MySqlDocumenter.RoleUserPrivilegesReader roleDetailsReader = new MySqlDocumenter.RoleUserPrivilegesReader();
             roleDetailsReader.AddDependency(roleReader.Name);
-            c.AddReader(roleDetailsReader);
+            context.AddReader(roleDetailsReader);
         }
     }
 }

@@ -15,177 +15,177 @@ namespace ServerReaders
     internal partial class ServerReaderProvider : IServerReaderProvider
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void PrepareReaders(IDataConnectionSupport c, IServerReaderContext m)
+        public void PrepareReaders(IDataConnectionSupport connectionSupport, IServerReaderContext context)
         {
             // Every Fill and Add method reads capability flags from this field, so PrepareReaders
             // must run before FillReaders.
-            this.serverInformation = c.ServerInformation;
+            this.serverInformation = connectionSupport.ServerInformation;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public IDbObjectModel GetServerModel(ILocation c)
+        public IDbObjectModel GetServerModel(ILocation location)
         {
-            return new MySqlServerModel(c);
+            return new MySqlServerModel(location);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void FillReaders(IServerReaderContext c)
+        public void FillReaders(IServerReaderContext context)
         {
             // Only server and database parents get readers; any other parent type adds nothing.
-            if (c.Parent.Type == DbObjectType.Server)
+            if (context.Parent.Type == DbObjectType.Server)
             {
-                this.FillServerReaders(c);
+                this.FillServerReaders(context);
                 return;
             }
-            if (c.Parent.Type == DbObjectType.Database)
+            if (context.Parent.Type == DbObjectType.Database)
             {
                 // This database reader is never added to the context here; it only serves as the
                 // parent whose Name the table, view and routine readers attach to.
                 MySqlDocumenter.DatabasesRetriever databaseReader = new MySqlDocumenter.DatabasesRetriever();
-                this.FillDatabaseReaders(c, databaseReader);
+                this.FillDatabaseReaders(context, databaseReader);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void FillServerReaders(IServerReaderContext c)
+        private void FillServerReaders(IServerReaderContext context)
         {
             // Readers are chained by passing the parent reader's Name to AddDependency, so each parent
             // must exist before its children are created.
             MySql5.Core.Scripting.Readers.ServerReader serverReader = new MySql5.Core.Scripting.Readers.ServerReader();
-            c.AddReader(serverReader);
+            context.AddReader(serverReader);
             MySqlDocumenter.DatabasesRetriever databaseReader = new MySqlDocumenter.DatabasesRetriever();
             databaseReader.AddDependency(serverReader.Name);
-            c.AddReader(databaseReader);
-            this.AddPrincipalReaders(c, serverReader);
+            context.AddReader(databaseReader);
+            this.AddPrincipalReaders(context, serverReader);
         }
 
         /// <summary>
         /// The user and role readers (ServerReaderProvider.Principals.cs); without that file the call is
         /// left out and the server's principals are not read.
         /// </summary>
-        partial void AddPrincipalReaders(IServerReaderContext c, MySql5.Core.Scripting.Readers.ServerReader m);
+        partial void AddPrincipalReaders(IServerReaderContext context, MySql5.Core.Scripting.Readers.ServerReader serverReader);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void FillDatabaseReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void FillDatabaseReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             // Table readers are always added; every other database object kind depends on a
             // capability flag.
-            this.AddTableReaders(c, m);
+            this.AddTableReaders(context, databaseReader);
             if (this.serverInformation.IsPropertySupported("View"))
             {
-                this.AddViewReaders(c, m);
+                this.AddViewReaders(context, databaseReader);
             }
             if (this.serverInformation.IsPropertySupported("Function"))
             {
-                this.AddFunctionReaders(c, m);
+                this.AddFunctionReaders(context, databaseReader);
             }
             if (this.serverInformation.IsPropertySupported("Procedure"))
             {
-                this.AddProcedureReaders(c, m);
+                this.AddProcedureReaders(context, databaseReader);
             }
             if (this.serverInformation.IsPropertySupported("Trigger"))
             {
-                this.AddTriggerReaders(c, m);
+                this.AddTriggerReaders(context, databaseReader);
             }
             if (this.serverInformation.IsPropertySupported("Event"))
             {
-                this.AddEventReaders(c, m);
+                this.AddEventReaders(context, databaseReader);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddTableReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddTableReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             MySql5.Core.Scripting.Readers.TableReader tableReader = new MySql5.Core.Scripting.Readers.TableReader();
-            tableReader.AddDependency(m.Name);
-            c.AddReader(tableReader);
+            tableReader.AddDependency(databaseReader.Name);
+            context.AddReader(tableReader);
             ColumnReaders.MySqlColumnReader columnReader = new ColumnReaders.MySqlColumnReader(DbObjectType.Table);
             columnReader.AddDependency(tableReader.Name);
-            c.AddReader(columnReader);
+            context.AddReader(columnReader);
             PrimaryKeys.PrimaryKeyReader primaryKeyReader = new PrimaryKeys.PrimaryKeyReader();
             // Primary keys attach to the column reader because they mark existing column models;
             // the columns must be loaded first.
             primaryKeyReader.AddDependency(columnReader.Name);
-            c.AddReader(primaryKeyReader);
+            context.AddReader(primaryKeyReader);
             IndexesReader indexReader = new IndexesReader();
             indexReader.AddDependency(tableReader.Name);
-            c.AddReader(indexReader);
+            context.AddReader(indexReader);
             IndexColumnsReader indexColumnReader = new IndexColumnsReader(DbObjectType.Table);
             // Index columns chain off the index reader, and foreign key columns off the foreign
             // key reader, so each parent set exists before its children are read.
             indexColumnReader.AddDependency(indexReader.Name);
-            c.AddReader(indexColumnReader);
+            context.AddReader(indexColumnReader);
             ForeignKeysReader foreignKeyReader = new ForeignKeysReader();
             foreignKeyReader.AddDependency(tableReader.Name);
-            c.AddReader(foreignKeyReader);
+            context.AddReader(foreignKeyReader);
             ForeignKeys.ForeignKeyColumnReader foreignKeyColumnReader = new ForeignKeys.ForeignKeyColumnReader();
             foreignKeyColumnReader.AddDependency(foreignKeyReader.Name);
-            c.AddReader(foreignKeyColumnReader);
+            context.AddReader(foreignKeyColumnReader);
             if (this.serverInformation.IsPropertySupported("CheckConstraint"))
             {
                 CheckConstraintsReader checkConstraintReader = new CheckConstraintsReader();
                 checkConstraintReader.AddDependency(tableReader.Name);
-                c.AddReader(checkConstraintReader);
+                context.AddReader(checkConstraintReader);
             }
             // Subpartitions are read only together with partitions, under the same flag.
             if (this.serverInformation.IsPropertySupported("SupportsPartitioning"))
             {
                 PartitionsReader partitionReader = new PartitionsReader();
                 partitionReader.AddDependency(tableReader.Name);
-                c.AddReader(partitionReader);
+                context.AddReader(partitionReader);
                 SubpartitionsReader subpartitionReader = new SubpartitionsReader();
                 subpartitionReader.AddDependency(partitionReader.Name);
-                c.AddReader(subpartitionReader);
+                context.AddReader(subpartitionReader);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddViewReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddViewReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             MySqlDocumenterReaders.ViewsReader viewReader = new MySqlDocumenterReaders.ViewsReader();
-            viewReader.AddDependency(m.Name);
-            c.AddReader(viewReader);
+            viewReader.AddDependency(databaseReader.Name);
+            context.AddReader(viewReader);
             ColumnReaders.MySqlColumnReader viewColumnReader = new ColumnReaders.MySqlColumnReader(DbObjectType.View);
             viewColumnReader.AddDependency(viewReader.Name);
-            c.AddReader(viewColumnReader);
+            context.AddReader(viewColumnReader);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddFunctionReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddFunctionReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             RoutinesReader functionReader = new RoutinesReader(DbObjectType.Function);
-            functionReader.AddDependency(m.Name);
-            c.AddReader(functionReader);
+            functionReader.AddDependency(databaseReader.Name);
+            context.AddReader(functionReader);
             ParametersReader functionParameterReader = new ParametersReader(DbObjectType.Function);
             functionParameterReader.AddDependency(functionReader.Name);
-            c.AddReader(functionParameterReader);
+            context.AddReader(functionParameterReader);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddProcedureReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddProcedureReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             RoutinesReader procedureReader = new RoutinesReader(DbObjectType.Procedure);
-            procedureReader.AddDependency(m.Name);
-            c.AddReader(procedureReader);
+            procedureReader.AddDependency(databaseReader.Name);
+            context.AddReader(procedureReader);
             ParametersReader procedureParameterReader = new ParametersReader(DbObjectType.Procedure);
             procedureParameterReader.AddDependency(procedureReader.Name);
-            c.AddReader(procedureParameterReader);
+            context.AddReader(procedureParameterReader);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddTriggerReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddTriggerReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             TriggersReader triggerReader = new TriggersReader();
-            triggerReader.AddDependency(m.Name);
-            c.AddReader(triggerReader);
+            triggerReader.AddDependency(databaseReader.Name);
+            context.AddReader(triggerReader);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void AddEventReaders(IServerReaderContext c, MySqlDocumenter.DatabasesRetriever m)
+        private void AddEventReaders(IServerReaderContext context, MySqlDocumenter.DatabasesRetriever databaseReader)
         {
             EventsReader eventReader = new EventsReader();
-            eventReader.AddDependency(m.Name);
-            c.AddReader(eventReader);
+            eventReader.AddDependency(databaseReader.Name);
+            context.AddReader(eventReader);
         }
 
         private IServerInformation serverInformation;
