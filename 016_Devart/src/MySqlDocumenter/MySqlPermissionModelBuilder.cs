@@ -18,24 +18,24 @@ namespace MySqlDocumenter
     private IDbObjectModel targetObject;
     private DbObjectType targetType;
     public MySqlPermissionModelBuilder(
-      IDbObjectModel c)
+      IDbObjectModel targetObject)
     {
-      this.targetObject = c;
-      if (c == null)
+      this.targetObject = targetObject;
+      if (targetObject == null)
         return;
       // Views are matched as tables, so a permission stored against a view's name with table type
       // still matches it. A null object leaves the type at its default.
-      this.targetType = c.Type != DbObjectType.View ? c.Type : DbObjectType.Table;
+      this.targetType = targetObject.Type != DbObjectType.View ? targetObject.Type : DbObjectType.Table;
     }
 
     public IDocModel Build(
-      IDbObjectModel c,
-      IDocModel m,
-      BuilderContext r)
+      IDbObjectModel dbObject,
+      IDocModel owner,
+      BuilderContext builderContext)
     {
-      MySqlPermissionModel permissionModel = (MySqlPermissionModel) c;
+      MySqlPermissionModel permissionModel = (MySqlPermissionModel) dbObject;
       DocModel docModel = new DocModel("Permission");
-      docModel.Owner = m;
+      docModel.Owner = owner;
       docModel.AddProperty((IProperty) new IncludableProperty("Type", (object) permissionModel.PermissionType, PresentationType.Text, DocumenterSR.PropertyNameAction));
       // Users are shown as name@host so two accounts with the same name on different hosts stay
       // apart; other grantees show their plain name.
@@ -54,36 +54,36 @@ namespace MySqlDocumenter
     /// owner becomes a link. Without a match the text stays.
     /// </summary>
     public void BuildDependencies(
-      IDocModel c,
-      IDictionary<DbObjectType, IEnumerable<IDocModel>> m)
+      IDocModel docModel,
+      IDictionary<DbObjectType, IEnumerable<IDocModel>> docCollections)
     {
-      MySqlPermissionModelBuilder.OwnerNameMatcher r = new MySqlPermissionModelBuilder.OwnerNameMatcher();
-      var property = c.GetProperty("UserOwner");
-      r.ownerName = (string) property.Value;
-      var owner = c.Owner;
+      MySqlPermissionModelBuilder.OwnerNameMatcher matcher = new MySqlPermissionModelBuilder.OwnerNameMatcher();
+      var property = docModel.GetProperty("UserOwner");
+      matcher.ownerName = (string) property.Value;
+      var owner = docModel.Owner;
       // The owner model must have a Users member; Roles is optional and checked first.
-      var docModel1 = owner.GetMemberValue<IEnumerable<IDocModel>>("Users").FirstOrDefault<IDocModel>(r.MatchesUser);
-      if (docModel1 != null)
+      var userModel = owner.GetMemberValue<IEnumerable<IDocModel>>("Users").FirstOrDefault<IDocModel>(matcher.MatchesUser);
+      if (userModel != null)
       {
-        property.Value = (object) docModel1;
+        property.Value = (object) userModel;
       }
       else
       {
         if (!owner.HasMember("Roles"))
           return;
-        var docModel2 = owner.GetMemberValue<IEnumerable<IDocModel>>("Roles").FirstOrDefault<IDocModel>(r.MatchesRole);
-        if (docModel2 == null)
+        var roleModel = owner.GetMemberValue<IEnumerable<IDocModel>>("Roles").FirstOrDefault<IDocModel>(matcher.MatchesRole);
+        if (roleModel == null)
           return;
-        property.Value = (object) docModel2;
+        property.Value = (object) roleModel;
       }
     }
 
     public IncludableList<IDocModel> BuildObjectPermissions(
-      IList<IDbObjectModel> c,
-      IDocModel m)
+      IList<IDbObjectModel> permissions,
+      IDocModel owner)
     {
       IncludableList<IDocModel> includableList = new IncludableList<IDocModel>(1);
-      foreach (MySqlPermissionModel permissionModel in (IEnumerable<IDbObjectModel>) c)
+      foreach (MySqlPermissionModel permissionModel in (IEnumerable<IDbObjectModel>) permissions)
       {
         // Matches by reference first, else by type, name and parent name compared ordinally, so
         // models loaded separately for the same object still match.
@@ -93,7 +93,7 @@ namespace MySqlDocumenter
           // gives two entries whose Type is "SELECT" and "INSERT".
           foreach (string str in permissionModel.PermissionType.Split(','))
           {
-            IDocModel docModel = this.Build((IDbObjectModel) permissionModel, m, (BuilderContext) null);
+            IDocModel docModel = this.Build((IDbObjectModel) permissionModel, owner, (BuilderContext) null);
             docModel.GetProperty("Type").Value = (object) str;
             includableList.Add(docModel);
           }
@@ -123,19 +123,19 @@ namespace MySqlDocumenter
     {
       IEnumerable<IDbObjectModel> permissions = ((MySqlPrincipalModel) this.targetObject).Permissions;
       List<ValueTuple<string, DocModel>> valueTupleList = new List<ValueTuple<string, DocModel>>();
-      foreach (MySqlPermissionModel target1 in permissions)
+      foreach (MySqlPermissionModel permission in permissions)
       {
         DocModel docModel = new DocModel("Permission"){ Included = true };
         // Any "GRANT" in the text becomes "GRANT OPTION", e.g. "SELECT,GRANT" shows as
         // "SELECT,GRANT OPTION".
-        string permissionType = !(target1.PermissionType.IndexOf("GRANT", StringComparison.Ordinal) != -1) ? target1.PermissionType : target1.PermissionType.Replace("GRANT", "GRANT OPTION");
+        string permissionType = !(permission.PermissionType.IndexOf("GRANT", StringComparison.Ordinal) != -1) ? permission.PermissionType : permission.PermissionType.Replace("GRANT", "GRANT OPTION");
         // Falls back to the stored target type when the target object is not resolved.
-        DbObjectType target2 = target1.Target.Object == null ? target1.Target.ObjectType : target1.Target.Object.Type;
+        DbObjectType targetType = permission.Target.Object == null ? permission.Target.ObjectType : permission.Target.Object.Type;
         docModel.AddProperty((IProperty) new IncludableProperty("Type", (object) "Grant", PresentationType.Text, DocumenterSR.PropertyNameType));
         docModel.AddProperty((IProperty) new IncludableProperty("Action", (object) permissionType, PresentationType.Text, DocumenterSR.PropertyNameAction));
-        docModel.AddProperty((IProperty) new IncludableProperty("TargetName", (object) target1.Target.Name, PresentationType.Text, DocumenterSR.PropertyObjectName));
-        docModel.AddProperty((IProperty) new IncludableProperty("TargetType", (object) target2, PresentationType.Text, DocumenterSR.PropertyObjectType));
-        valueTupleList.Add(new ValueTuple<string, DocModel>(MySqlPermissionModelBuilder.BuildSortKey(target2, target1, permissionType), docModel));
+        docModel.AddProperty((IProperty) new IncludableProperty("TargetName", (object) permission.Target.Name, PresentationType.Text, DocumenterSR.PropertyObjectName));
+        docModel.AddProperty((IProperty) new IncludableProperty("TargetType", (object) targetType, PresentationType.Text, DocumenterSR.PropertyObjectType));
+        valueTupleList.Add(new ValueTuple<string, DocModel>(MySqlPermissionModelBuilder.BuildSortKey(targetType, permission, permissionType), docModel));
       }
       // Ordered by the built key, so the output groups by type, then schema, object, action and
       // column.
@@ -146,15 +146,15 @@ namespace MySqlDocumenter
     {
       IEnumerable<IDbObjectModel> rolePrivileges = ((MySqlPrincipalModel) this.targetObject).RolePrivileges;
       List<ValueTuple<string, DocModel>> valueTupleList = new List<ValueTuple<string, DocModel>>();
-      foreach (MySqlPermissionModel target1 in rolePrivileges)
+      foreach (MySqlPermissionModel permission in rolePrivileges)
       {
         DocModel docModel = new DocModel("Permission"){ Included = true };
-        DbObjectType target2 = target1.Target.Object == null ? target1.Target.ObjectType : target1.Target.Object.Type;
+        DbObjectType targetType = permission.Target.Object == null ? permission.Target.ObjectType : permission.Target.Object.Type;
         docModel.AddProperty((IProperty) new IncludableProperty("Type", (object) "Grant", PresentationType.Text, DocumenterSR.PropertyNameType));
-        docModel.AddProperty((IProperty) new IncludableProperty("TargetName", (object) target1.Target.Name, PresentationType.Text, DocumenterSR.PropertyObjectName));
-        docModel.AddProperty((IProperty) new IncludableProperty("TargetType", (object) target2, PresentationType.Text, DocumenterSR.PropertyObjectType));
-        docModel.AddProperty((IProperty) new IncludableProperty("WithAdminOption", (object) target1.WithAdminOption, PresentationType.Text, MySqlDocumenterSR.PropertyNameWithAdminOption));
-        valueTupleList.Add(new ValueTuple<string, DocModel>(MySqlPermissionModelBuilder.BuildSortKey(target2, target1), docModel));
+        docModel.AddProperty((IProperty) new IncludableProperty("TargetName", (object) permission.Target.Name, PresentationType.Text, DocumenterSR.PropertyObjectName));
+        docModel.AddProperty((IProperty) new IncludableProperty("TargetType", (object) targetType, PresentationType.Text, DocumenterSR.PropertyObjectType));
+        docModel.AddProperty((IProperty) new IncludableProperty("WithAdminOption", (object) permission.WithAdminOption, PresentationType.Text, MySqlDocumenterSR.PropertyNameWithAdminOption));
+        valueTupleList.Add(new ValueTuple<string, DocModel>(MySqlPermissionModelBuilder.BuildSortKey(targetType, permission), docModel));
       }
       return new IncludableList<DocModel>((IEnumerable<DocModel>) valueTupleList.OrderBy<ValueTuple<string, DocModel>, string>((Func<ValueTuple<string, DocModel>, string>) (item => item.Item1)).Select<ValueTuple<string, DocModel>, DocModel>((Func<ValueTuple<string, DocModel>, DocModel>) (item => item.Item2)));
     }
@@ -163,7 +163,7 @@ namespace MySqlDocumenter
     /// Parts are concatenated without separators; null parts add nothing, so distinct parts can
     /// yield equal keys, which OrderBy keeps in input order.
     /// </summary>
-    private static string BuildSortKey(DbObjectType c, MySqlPermissionModel m, string r = null) => c.ToString() + m.Target?.Parent?.Name + m.Target?.Name + r + m.TargetColumn?.Name;
+    private static string BuildSortKey(DbObjectType targetType, MySqlPermissionModel permission, string permissionType = null) => targetType.ToString() + permission.Target?.Parent?.Name + permission.Target?.Name + permissionType + permission.TargetColumn?.Name;
 
     /// <summary>
     /// Holds the owner name for the user and role lookups; both compare names ordinally, so case
@@ -173,9 +173,9 @@ namespace MySqlDocumenter
     {
       public string ownerName;
 
-      internal bool MatchesUser(IDocModel u) => string.Equals(u.Name, this.ownerName, StringComparison.Ordinal);
+      internal bool MatchesUser(IDocModel user) => string.Equals(user.Name, this.ownerName, StringComparison.Ordinal);
 
-      internal bool MatchesRole(IDocModel r) => string.Equals(r.Name, this.ownerName, StringComparison.Ordinal);
+      internal bool MatchesRole(IDocModel role) => string.Equals(role.Name, this.ownerName, StringComparison.Ordinal);
     }
   }
 }
