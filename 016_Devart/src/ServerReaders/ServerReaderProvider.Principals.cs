@@ -38,34 +38,34 @@ namespace ServerReaders
                 defaultRoleReader.AddDependency(userReader.Name);
                 context.AddReader(defaultRoleReader);
             }
-            MySql5.Core.Scripting.Readers.DatabasePermissionReader serverChildReader = new MySql5.Core.Scripting.Readers.DatabasePermissionReader();
-            serverChildReader.AddDependency(serverReader.Name);
-            context.AddReader(serverChildReader);
-            MySqlDocumenterReaders.TableObjectPermissionsReader otherServerChildReader = new MySqlDocumenterReaders.TableObjectPermissionsReader();
-            otherServerChildReader.AddDependency(serverReader.Name);
-            context.AddReader(otherServerChildReader);
-            MySql5.Core.Scripting.Readers.ColumnPermissionReader userDetailsReader = new MySql5.Core.Scripting.Readers.ColumnPermissionReader();
-            userDetailsReader.AddDependency(userReader.Name);
-            context.AddReader(userDetailsReader);
+            MySql5.Core.Scripting.Readers.DatabasePermissionReader databasePermissionReader = new MySql5.Core.Scripting.Readers.DatabasePermissionReader();
+            databasePermissionReader.AddDependency(serverReader.Name);
+            context.AddReader(databasePermissionReader);
+            MySqlDocumenterReaders.TableObjectPermissionsReader tablePermissionReader = new MySqlDocumenterReaders.TableObjectPermissionsReader();
+            tablePermissionReader.AddDependency(serverReader.Name);
+            context.AddReader(tablePermissionReader);
+            MySql5.Core.Scripting.Readers.ColumnPermissionReader columnPermissionReader = new MySql5.Core.Scripting.Readers.ColumnPermissionReader();
+            columnPermissionReader.AddDependency(userReader.Name);
+            context.AddReader(columnPermissionReader);
             // Per-user function and procedure readers follow the same capability flags as the
             // database-level routine readers.
             if (this.serverInformation.IsPropertySupported("Function"))
             {
-                Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader userFunctionReader = new Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader();
-                userFunctionReader.AddDependency(userReader.Name);
-                context.AddReader(userFunctionReader);
+                Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader functionPermissionReader = new Devart.SytaTor.Documenter.MySql.Readers.FunctionPermissionsReader();
+                functionPermissionReader.AddDependency(userReader.Name);
+                context.AddReader(functionPermissionReader);
             }
             if (this.serverInformation.IsPropertySupported("Procedure"))
             {
-                Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader userProcedureReader = new Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader();
-                userProcedureReader.AddDependency(userReader.Name);
-                context.AddReader(userProcedureReader);
+                Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader procedurePermissionReader = new Devart.SytaTor.Documenter.MySql.Readers.ProcedurePermissionsReader();
+                procedurePermissionReader.AddDependency(userReader.Name);
+                context.AddReader(procedurePermissionReader);
             }
             if (this.serverInformation.IsPropertySupported("DatabaseRole"))
             {
-                Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader serverRoleReader = new Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader();
-                serverRoleReader.AddDependency(serverReader.Name);
-                context.AddReader(serverRoleReader);
+                Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader roleGrantsReader = new Devart.SytaTor.Documenter.MySql.Readers.RoleGrantsReader();
+                roleGrantsReader.AddDependency(serverReader.Name);
+                context.AddReader(roleGrantsReader);
             }
             // MySQL after 8.0.0 had a further reader of users and of roles here (UaKaoW3xxVcsWQqdIt.wil7h6YXxNK7H93qc0),
             // defined nowhere; it is left out (README).
@@ -82,9 +82,9 @@ namespace ServerReaders
             Devart.SytaTor.Documenter.MySql.RoleRolesReader roleMappingReader = new Devart.SytaTor.Documenter.MySql.RoleRolesReader();
             roleMappingReader.AddDependency(serverReader.Name);
             context.AddReader(roleMappingReader);
-            MySqlDocumenter.RoleUserPrivilegesReader roleDetailsReader = new MySqlDocumenter.RoleUserPrivilegesReader();
-            roleDetailsReader.AddDependency(roleReader.Name);
-            context.AddReader(roleDetailsReader);
+            MySqlDocumenter.RoleUserPrivilegesReader roleUserPrivilegesReader = new MySqlDocumenter.RoleUserPrivilegesReader();
+            roleUserPrivilegesReader.AddDependency(roleReader.Name);
+            context.AddReader(roleUserPrivilegesReader);
         }
     }
 }
