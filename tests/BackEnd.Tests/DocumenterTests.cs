@@ -121,7 +121,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void MarkdownNamesEachObjectWithItsColumns ()
 		{
-			Run(new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }));
+			Run(new MarkdownDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }));
 
 			AssertNamesEachObject(AllText("md"));
 		}
@@ -130,7 +130,7 @@ namespace BackEnd.Tests
 		public void MarkdownProgressCountsTheServersPagesAndStopsAtAHundredPercent ()
 		{
 			StringWriter output = new StringWriter();
-			new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder })
+			new MarkdownDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder })
 				.RunAsync(Model(), new ConsoleProgressReporter("Generating", new ConsoleOutput(output, output))).GetAwaiter().GetResult();
 
 			Assert.All(System.Text.RegularExpressions.Regex.Matches(output.ToString(), @"([0-9.]+)%").Cast<System.Text.RegularExpressions.Match>(),

@@ -92,8 +92,8 @@ namespace App.Documentation.Export
 			case FileFormat.Pdf:
 				return new PdfDocumentationGenerator(container, generationOptions);
 			case FileFormat.Markdown:
-				// Markdown maps to HtmlDocumentationWriter; unknown formats throw.
-				return new HtmlDocumentationWriter(container, generationOptions);
+				// Markdown maps to MarkdownDocumentationGenerator; unknown formats throw.
+				return new MarkdownDocumentationGenerator(container, generationOptions);
 			default:
 				throw new ArgumentException("Not supported", "format");
 			}

@@ -23,7 +23,7 @@ using GenerationWorkflow;
 
 namespace DocumentationGenerator
 {
-    internal class HtmlDocumentationWriter : IGenerationRunner
+    internal class MarkdownDocumentationGenerator : IGenerationRunner
     {
         private IIocContainer _container;
         private readonly GenerationOptions _options;
@@ -33,7 +33,7 @@ namespace DocumentationGenerator
         private DocumentOptionGroup _theme;
         private IHtmlImageProvider _imageProvider;
 
-        public HtmlDocumentationWriter(IIocContainer container, GenerationOptions options)
+        public MarkdownDocumentationGenerator(IIocContainer container, GenerationOptions options)
         {
             _options = options;
             _container = container;
