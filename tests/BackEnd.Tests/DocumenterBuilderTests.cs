@@ -135,7 +135,7 @@ namespace BackEnd.Tests
 			try
 			{
 				System.IO.StringWriter output = new System.IO.StringWriter();
-				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+				new Documenter.Generation.HtmlDocumentationGenerator(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
 					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", new ConsoleOutput(output, output))).GetAwaiter().GetResult();
 				string html = string.Join("\n", System.IO.Directory.GetFiles(folder, "*.html", System.IO.SearchOption.AllDirectories).Select(System.IO.File.ReadAllText));
 				foreach (string name in new[] { "backend_doc", "customers", "customer_id", "email", "active_customers", "add_customer", "customers_bi" })

@@ -98,7 +98,7 @@ namespace BackEnd.Tests
 				((DocModel)director.Build(database, owner, new BuilderContext(container, support))).CopyTo(target);
 				target.GetProperty("Owner").Value = owner;
 				DocumenterBuilderTests.IncludeAll(root);
-				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+				new Documenter.Generation.HtmlDocumentationGenerator(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
 					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", new ConsoleOutput(new System.IO.StringWriter(), new System.IO.StringWriter()))).GetAwaiter().GetResult();
 				string html = string.Join("\n", System.IO.Directory.GetFiles(folder, "*.html", System.IO.SearchOption.AllDirectories).Select(System.IO.File.ReadAllText));
 				foreach (string name in new[] { "customers", "customer_id", "email", "orders", "order_id", "email_uq", "fk_orders_customers", "active_customers", "add_order", "in_customer", "out_order", "customers_bi" })
@@ -274,7 +274,7 @@ namespace BackEnd.Tests
 			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
 			try
 			{
-				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+				new Documenter.Generation.HtmlDocumentationGenerator(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
 					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", output)).GetAwaiter().GetResult();
 				string html = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder, Database + "_auditor.html", System.IO.SearchOption.AllDirectories).Single());
 				html = html.Substring(html.IndexOf("id=\"DatabaseLevelPermissions\""));

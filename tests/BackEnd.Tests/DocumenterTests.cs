@@ -111,7 +111,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void HtmlNamesEachObjectWithItsColumnsAndShipsTheAssets ()
 		{
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }));
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }));
 
 			AssertNamesEachObject(AllText("html"));
 			Assert.True(File.Exists(Path.Combine(folder, "main.html")));
@@ -169,7 +169,7 @@ namespace BackEnd.Tests
 		{
 			DocModel root = Model();
 			root.GetPropertyValue<GenerationModel>("CoverPage").Description = "First paragraph\n\nSecond paragraph";
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
 
 			Assert.Contains("Second paragraph", AllText("html"));
 		}
@@ -187,7 +187,7 @@ namespace BackEnd.Tests
 			column.AddMember(new IncludableProperty("Description", null, PresentationType.Text, "Description"));
 			Collection("Other tables", database, Object("Table", "orders", column));
 
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
 
 			Assert.Contains("total", AllText("html"));
 		}
@@ -205,7 +205,7 @@ namespace BackEnd.Tests
 			column.AddProperty(new IncludableProperty("Scale", 2, PresentationType.Text, "Scale"));
 			Collection("Other tables", database, Object("Table", "orders", column));
 
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
 
 			Assert.Contains("<th>Scale</th>", AllText("html"));
 		}
@@ -222,7 +222,7 @@ namespace BackEnd.Tests
 			table.AddMember(new IncludableProperty("SqlScript", "CREATE TABLE orders (order_id bigint)", PresentationType.SqlScript, true, "Script"));
 			Collection("Other tables", database, table);
 
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
 
 			string html = AllText("html");
 			Assert.Contains("bigint(20)", html);
@@ -258,7 +258,7 @@ namespace BackEnd.Tests
 		{
 			GenerationOptions options = new GenerationOptions { FileFormat = FileFormat.Html, FileName = string.Empty };
 
-			Exception error = Record.Exception(() => Run(new DocumentationGenerator2(ServiceManager.Container, options)));
+			Exception error = Record.Exception(() => Run(new HtmlDocumentationGenerator(ServiceManager.Container, options)));
 
 			Assert.IsType<DocumenterException>(error);
 		}

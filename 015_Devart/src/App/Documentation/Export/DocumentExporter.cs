@@ -88,7 +88,7 @@ namespace App.Documentation.Export
 			switch (generationOptions.FileFormat)
 			{
 			case FileFormat.Html:
-				return new DocumentationGenerator2(container, generationOptions);
+				return new HtmlDocumentationGenerator(container, generationOptions);
 			case FileFormat.Pdf:
 				return new PdfDocumentationGenerator(container, generationOptions);
 			case FileFormat.Markdown:

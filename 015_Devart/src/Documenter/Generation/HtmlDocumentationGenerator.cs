@@ -23,7 +23,7 @@ using ResourceUrls;
 
 namespace Documenter.Generation
 {
-    class DocumentationGenerator2 : DocGeneratorBase
+    class HtmlDocumentationGenerator : DocGeneratorBase
     {
         private IIocContainer container;
         private readonly GenerationOptions generationOptions;
@@ -32,11 +32,11 @@ namespace Documenter.Generation
         #region constructors
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="DocumentationGenerator2"/> type.
+        /// Initializes a new instance of the <see cref="HtmlDocumentationGenerator"/> type.
         /// </summary>
         /// <param name="container">The Ioc container.</param>
         /// <param name="generationOptions">The generation options.</param>
-        public DocumentationGenerator2(IIocContainer container, GenerationOptions generationOptions)
+        public HtmlDocumentationGenerator(IIocContainer container, GenerationOptions generationOptions)
         {
             this.generationOptions = generationOptions;
             this.container = container;
