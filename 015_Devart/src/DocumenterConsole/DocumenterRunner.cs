@@ -173,7 +173,7 @@ namespace DocumenterConsole
 		public void GenerateDocument()
 		{
 			DocumentExporter exporter = new DocumentExporter(this.container);
-			TaskExtensions2.WaitWithMessagePump(exporter.ExportAsync(this.rootModel, this.properties.GetGenerationOptions(), new ConsoleProgressReporter(DocumenterSR.GenerateCommandLineProgressTitle, this.output)));
+			MessagePumpTaskExtensions.WaitWithMessagePump(exporter.ExportAsync(this.rootModel, this.properties.GetGenerationOptions(), new ConsoleProgressReporter(DocumenterSR.GenerateCommandLineProgressTitle, this.output)));
 		}
 
 		private void DescribeServers(IDataConnection[] connections)
@@ -188,7 +188,7 @@ namespace DocumenterConsole
 				list.Add(new ConsoleProgressReporter(DocumenterSR.ServerCommandLineProgressTitle + dataConnection.Name, this.output));
 			}
 			Task<global::Devart.SytaTor.Documenter.DocModel> task = this.describer.DescribeServersAsync(this.GetInclusionMap(), list.ToArray());
-			TaskExtensions2.WaitWithMessagePump(task);
+			MessagePumpTaskExtensions.WaitWithMessagePump(task);
 			this.rootModel = task.GetAwaiter().GetResult();
 		}
 
@@ -309,7 +309,7 @@ namespace DocumenterConsole
 				global::Devart.SytaTor.Documenter.DocModel docModel = array[i];
 				// Each database is described on its own, in selection order, with a reporter
 				// titled by its name.
-				TaskExtensions2.WaitWithMessagePump(this.describer.DescribeAsync(new global::Devart.SytaTor.Documenter.DocModel[]
+				MessagePumpTaskExtensions.WaitWithMessagePump(this.describer.DescribeAsync(new global::Devart.SytaTor.Documenter.DocModel[]
 				{
 					docModel
 				}, this.GetInclusionMap(), new ConsoleProgressReporter(DocumenterSR.DatabaseCommandLineProgressTitle + docModel.Name, this.output)));

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace TaskExtensions
 {
-	internal static class TaskExtensions2
+	internal static class MessagePumpTaskExtensions
 	{
 		internal static void WaitWithMessagePump(this Task task)
 		{
