@@ -435,7 +435,7 @@ namespace RelationGraphs
 
 namespace DocModelLookup
 {
-    internal static class DocModelExtensions2
+    internal static class DocModelIdentifierExtensions
     {
         /// <summary>
         /// Returns null both when the object type has no entry and when no model of that type has

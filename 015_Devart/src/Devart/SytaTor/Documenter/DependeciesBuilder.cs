@@ -98,13 +98,13 @@ namespace Devart.SytaTor.Documenter
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual IDocModel GetDocModelFromIdentifier(DocModelIdentifier identifier, IDictionary<string, IList<IDocModel>> collections)
 		{
-			return DocModelExtensions2.FindDocModel(identifier, collections);
+			return DocModelIdentifierExtensions.FindDocModel(identifier, collections);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected virtual List<IDocModel> GetDocModelsFromIdentifiers(IEnumerable<DocModelIdentifier> depends, IDictionary<string, IList<IDocModel>> collections)
 		{
-			return DocModelExtensions2.FindDocModels(depends, collections);
+			return DocModelIdentifierExtensions.FindDocModels(depends, collections);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
