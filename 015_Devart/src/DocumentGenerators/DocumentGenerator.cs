@@ -123,30 +123,30 @@ namespace DocumentGenerators {
       modelFormatter.ImageProvider = GetImageProvider();
       modelFormatter.IncludeFilter = true;
       modelFormatter.Model = model;
-      HtmlDocuments.HtmlDocumentBuilder writer2 = new 
+      HtmlDocuments.HtmlDocumentBuilder pageBuilder = new 
           HtmlDocuments.HtmlDocumentBuilder();
-      writer2.SetResourceProvider(GetResourceUrlResolver());
-      writer2.SetIsDesignMode(true);
-      writer2.SetShowFooter(false);
-      writer2.Autor = generationModel.Author;
-      writer2.Copyright = generationModel.Copyright;
+      pageBuilder.SetResourceProvider(GetResourceUrlResolver());
+      pageBuilder.SetIsDesignMode(true);
+      pageBuilder.SetShowFooter(false);
+      pageBuilder.Autor = generationModel.Author;
+      pageBuilder.Copyright = generationModel.Copyright;
       // The creation date uses the current local time formatted with CreatedDateFormat, so the
       // same model renders differently on each call. An invalid format string throws
       // FormatException.
-      writer2.SetCreatedDate(DateTime.Now.ToString(generationModel.
+      pageBuilder.SetCreatedDate(DateTime.Now.ToString(generationModel.
       CreatedDateFormat));
-      writer2.Title = model.DisplayName;
-      writer2.TitleImage = GetImageProvider().GetImage(model.
+      pageBuilder.Title = model.DisplayName;
+      pageBuilder.TitleImage = GetImageProvider().GetImage(model.
       ObjectType);
-      writer2.EnableBreadcrumbs = generationModel.
+      pageBuilder.EnableBreadcrumbs = generationModel.
       EnableBreadcrumbs;
-      writer2.Header = generationModel.Header;
-      writer2.SetMainStyle(generationModel.Style);
+      pageBuilder.Header = generationModel.Header;
+      pageBuilder.SetMainStyle(generationModel.Style);
       // The ancestors and the model itself are passed in, giving the trail that breadcrumbs draw
       // when EnableBreadcrumbs is on.
-      writer2.SetModels(App.Documentation.Utilities.DocumentationUtils.GetAncestorsAndSelf(model));
-      writer2.SetContentBuilder(modelFormatter);
-      writer2.Build(writer);
+      pageBuilder.SetModels(App.Documentation.Utilities.DocumentationUtils.GetAncestorsAndSelf(model));
+      pageBuilder.SetContentBuilder(modelFormatter);
+      pageBuilder.Build(writer);
     }
     #endregion Private methods
   }
