@@ -26,7 +26,7 @@ namespace Devart.SytaTor.Compare.Wizards
         #region fields
 
         private DevExpress.XtraEditors.LabelControl tDB;
-        private DevExpress.XtraEditors.ComboBoxEdit xDl;
+        private DevExpress.XtraEditors.ComboBoxEdit cbKeys;
 
 
         protected RepositoryItemCheckableEdit repositoryItemInclude;
@@ -66,7 +66,7 @@ namespace Devart.SytaTor.Compare.Wizards
         /// </summary>
         protected string SelectedKey
         {
-            get { return ((KeyColumnSpecimen)xDl.EditValue).Key; }
+            get { return ((KeyColumnSpecimen)cbKeys.EditValue).Key; }
         }
         protected override bool CustomColumnMapped
         {
@@ -184,21 +184,21 @@ namespace Devart.SytaTor.Compare.Wizards
         /// </summary>
         private void InitializeKeysCombo(DataComparisonObject origin)
         {
-            xDl.Properties.Items.Clear();
+            cbKeys.Properties.Items.Clear();
             // The handler is detached while filling so that setting EditValue does not reapply the
             // key and mark the form modified.
-            xDl.EditValueChanged -= cbKeys_EditValueChanged;
+            cbKeys.EditValueChanged -= cbKeys_EditValueChanged;
             foreach (string key in origin.UniqueKeys.Keys)
             {
                 if (key == "Columns")
                     continue;
-                xDl.Properties.Items.Add(new KeyColumnSpecimen(key, true));
+                cbKeys.Properties.Items.Add(new KeyColumnSpecimen(key, true));
                 if (key == origin.UniqueKey)
-                    xDl.EditValue = xDl.Properties.Items[xDl.Properties.Items.Count - 1];
+                    cbKeys.EditValue = cbKeys.Properties.Items[cbKeys.Properties.Items.Count - 1];
             }
-            if (xDl.EditValue == null)
-                xDl.EditValue = CustomKeyColumnSpecimen;
-            xDl.EditValueChanged += cbKeys_EditValueChanged;
+            if (cbKeys.EditValue == null)
+                cbKeys.EditValue = CustomKeyColumnSpecimen;
+            cbKeys.EditValueChanged += cbKeys_EditValueChanged;
         }
         
         protected override string FormatItemText(string column, bool isSourceColumn)
@@ -291,7 +291,7 @@ namespace Devart.SytaTor.Compare.Wizards
             // The editor is closed first so that the checked value is committed before the row's
             // other cells are forced on.
             viewColumns.CloseEditor();
-            xDl.EditValue = CustomKeyColumnSpecimen;
+            cbKeys.EditValue = CustomKeyColumnSpecimen;
 
             // Only a newly checked key on a row that is not fully included forces Include, Comp
             // and Sync on, because a key column must be compared.
@@ -355,7 +355,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 if (keyInfo.Included != null)
                 {
                     if (true == keyInfo.Included)
-                        xDl.EditValue = CustomKeyColumnSpecimen;
+                        cbKeys.EditValue = CustomKeyColumnSpecimen;
                     customMapped = true;
                     keyInfo.Included = false;
                 }
@@ -431,7 +431,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 // Clearing the target of a key column breaks the named key, so the combo switches
                 // to custom.
                 if (key.Included != null && true == key.Included && comboBox.EditValue == GlossaryRes.None)
-                    xDl.EditValue = CustomKeyColumnSpecimen;
+                    cbKeys.EditValue = CustomKeyColumnSpecimen;
 
                 IncludeNulableInfo keyIncludeInfo = (IncludeNulableInfo)row[colKey];
                 IncludeNulableInfo includeInfo = (IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude];
@@ -503,7 +503,7 @@ namespace Devart.SytaTor.Compare.Wizards
             base.InitializeComponent();
             tlpLayout.SuspendLayout();
 
-            this.xDl = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.cbKeys = new DevExpress.XtraEditors.ComboBoxEdit();
             this.tDB = new DevExpress.XtraEditors.LabelControl();
             this.repositoryItemInclude = new RepositoryItemCheckableEdit();
             this.repositoryItemKey = new RepositoryItemCheckableEdit();
@@ -511,7 +511,7 @@ namespace Devart.SytaTor.Compare.Wizards
             this.repositoryItemSync = new RepositoryItemCheckableEdit();
 
             tlpLayout.Controls.Add(tDB, 0, 0);
-            tlpLayout.Controls.Add(xDl, 0, 1);
+            tlpLayout.Controls.Add(cbKeys, 0, 1);
             tlpLayout.Controls.Add(splitContainer, 0, 2);
             tlpLayout.Controls.Add(lbInfo, 0, 3);
             tlpLayout.RowCount = 3;
@@ -531,12 +531,12 @@ namespace Devart.SytaTor.Compare.Wizards
             // 
             // cbKeys
             // 
-            this.xDl.Margin = new System.Windows.Forms.Padding(8, 0, 8, 8);
-            this.xDl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.cbKeys.Margin = new System.Windows.Forms.Padding(8, 0, 8, 8);
+            this.cbKeys.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.xDl.Name = "cbKeys";
-            this.xDl.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.xDl.Size = new System.Drawing.Size(496, 20);
+            this.cbKeys.Name = "cbKeys";
+            this.cbKeys.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.cbKeys.Size = new System.Drawing.Size(496, 20);
             // 
             // repositoryItemTarget
             // 
