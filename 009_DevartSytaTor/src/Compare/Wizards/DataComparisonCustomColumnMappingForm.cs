@@ -25,7 +25,7 @@ namespace Devart.SytaTor.Compare.Wizards
     {
         #region fields
 
-        private DevExpress.XtraEditors.LabelControl tDB;
+        private DevExpress.XtraEditors.LabelControl lbKeys;
         private DevExpress.XtraEditors.ComboBoxEdit cbKeys;
 
 
@@ -504,13 +504,13 @@ namespace Devart.SytaTor.Compare.Wizards
             tlpLayout.SuspendLayout();
 
             this.cbKeys = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.tDB = new DevExpress.XtraEditors.LabelControl();
+            this.lbKeys = new DevExpress.XtraEditors.LabelControl();
             this.repositoryItemInclude = new RepositoryItemCheckableEdit();
             this.repositoryItemKey = new RepositoryItemCheckableEdit();
             this.repositoryItemComp = new RepositoryItemCheckableEdit();
             this.repositoryItemSync = new RepositoryItemCheckableEdit();
 
-            tlpLayout.Controls.Add(tDB, 0, 0);
+            tlpLayout.Controls.Add(lbKeys, 0, 0);
             tlpLayout.Controls.Add(cbKeys, 0, 1);
             tlpLayout.Controls.Add(splitContainer, 0, 2);
             tlpLayout.Controls.Add(lbInfo, 0, 3);
@@ -525,9 +525,9 @@ namespace Devart.SytaTor.Compare.Wizards
             // 
             // lbKeys
             // 
-            this.tDB.Margin = new System.Windows.Forms.Padding(8, 0, 8, 4);
-            this.tDB.Location = new System.Drawing.Point(0, 0);
-            this.tDB.Text = "Comparison keys: ";
+            this.lbKeys.Margin = new System.Windows.Forms.Padding(8, 0, 8, 4);
+            this.lbKeys.Location = new System.Drawing.Point(0, 0);
+            this.lbKeys.Text = "Comparison keys: ";
             // 
             // cbKeys
             // 
@@ -569,7 +569,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
         protected override void InitializeStrings()
         {
-            this.tDB.Text = CompareRes.DataComparisonCustomColumnMappingForm_lbKeys_Text;
+            this.lbKeys.Text = CompareRes.DataComparisonCustomColumnMappingForm_lbKeys_Text;
             base.InitializeStrings();
         }
 
