@@ -40,7 +40,7 @@ namespace Devart.SytaTor.Compare
         StorageTypes _source;
         IIocContainer _container;
         WaitOverlayControlHandle _waitHandle;
-        NavigationFrame npMain;
+        NavigationFrame nfMain;
         NavigationPage npCreateScriptsFolder;
         NavigationPage npProgressBar;
         DLabelControl lbDestinationPath;
@@ -250,7 +250,7 @@ namespace Devart.SytaTor.Compare
         {
             // Switches to the progress page and locks OK and the command-line button, so neither
             // can be used while exporting.
-            npMain.SelectedPage = npProgressBar;
+            nfMain.SelectedPage = npProgressBar;
             btOk.Enabled = false;
             btSaveCmdLine.Enabled = false;
 
@@ -273,7 +273,7 @@ namespace Devart.SytaTor.Compare
             if (this.IsDisposed)
                 return;
 
-            npMain.SelectedPage = npCreateScriptsFolder;
+            nfMain.SelectedPage = npCreateScriptsFolder;
             btSaveCmdLine.Enabled = true;
             btOk.Enabled = true;
 
@@ -377,7 +377,7 @@ namespace Devart.SytaTor.Compare
         {
             // Keeps the width and fits the height to the navigation frame's preferred height, the
             // buttons below it kept.
-            ClientSize = new Size(ClientSize.Width, ClientSize.Height - npMain.Height + npMain.PreferredSize.Height);
+            ClientSize = new Size(ClientSize.Width, ClientSize.Height - nfMain.Height + nfMain.PreferredSize.Height);
         }
 
         private void OnCreateCmdLine(object sender, EventArgs e)
@@ -809,13 +809,13 @@ namespace Devart.SytaTor.Compare
             this.npProgressBar = new NavigationPage() { Enabled = true, Name = "npProgressBar", Margin = Padding.Empty, Padding = new Padding(8) };
             this.npProgressBar.Controls.Add(tlpProgress);
 
-            this.npMain = new DNavigationFrame() { Dock = DockStyle.Fill, Margin = Padding.Empty, Name = "nfMain", Padding = Padding.Empty };
+            this.nfMain = new DNavigationFrame() { Dock = DockStyle.Fill, Margin = Padding.Empty, Name = "nfMain", Padding = Padding.Empty };
             // Pages switch instantly, so the progress page appears at once when an export starts.
-            this.npMain.AllowTransitionAnimation = DevExpress.Utils.DefaultBoolean.False;
-            this.npMain.SuspendLayout();
-            this.npMain.Pages.AddRange(new NavigationPageBase[] { npCreateScriptsFolder, npProgressBar });
-            this.npMain.ResumeLayout(false);
-            this.npMain.SelectedPage = npCreateScriptsFolder;
+            this.nfMain.AllowTransitionAnimation = DevExpress.Utils.DefaultBoolean.False;
+            this.nfMain.SuspendLayout();
+            this.nfMain.Pages.AddRange(new NavigationPageBase[] { npCreateScriptsFolder, npProgressBar });
+            this.nfMain.ResumeLayout(false);
+            this.nfMain.SelectedPage = npCreateScriptsFolder;
             this.btSaveCmdLine = new DSimpleButton() { Anchor = AnchorStyles.Left, Name = nameof(btSaveCmdLine), Text = CompareRes.DataSourceExportForm_btSaveCmdLine_Text, Size = new Size(150, 23) };
             this.btSaveCmdLine.Click += this.OnCreateCmdLine;
             this.btSaveCmdLine.ImageList = ServiceManager.Images.ImageList;
@@ -843,7 +843,7 @@ namespace Devart.SytaTor.Compare
             tlpMain.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100)));
             tlpMain.InitRowStyles(3, (0, new RowStyle(SizeType.Percent, 100)));
             tlpMain.SuspendLayout();
-            tlpMain.Controls.Add(this.npMain, 0, 0);
+            tlpMain.Controls.Add(this.nfMain, 0, 0);
             tlpMain.Controls.Add(lnButtons, 0, 1);
             tlpMain.Controls.Add(tlpButtons, 0, 2);
             tlpMain.ResumeLayout(false);
