@@ -112,7 +112,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				if (this.wizardWindow == null)
 				{
 					// Assumes the wizard is a Wizard instance. The window is cached on first use.
-					this.wizardWindow = ((Wizard)(object)this.Wizard).Window;
+					this.wizardWindow = ((Wizard)this.Wizard).Window;
 				}
 				return this.wizardWindow;
 			}
@@ -300,7 +300,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			// instead of starting a comparison. For example, 13 is 1|4|8.
 			if (((int)this.CompareOperations & 13) == 0)
 			{
-				((Wizard)(object)this.wizard).Abort();
+				((Wizard)this.wizard).Abort();
 				return;
 			}
 			// Re-reading (bit 1) takes priority. resetMap is set only when bit 4 is requested
@@ -409,12 +409,12 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public void SaveAsCommandLine(IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).ShowEditor<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider);
+			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)this.wizard).Window).ShowEditor<DataComparisonObject>(this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveArgumentsFile(string fileName, IMetadataProvider sourceProvider, IMetadataProvider targetProvider)
 		{
-			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)(object)this.wizard).Window).SaveCommandLine<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
+			new ComparisonUI.DataCompareCommandLineEditor(this.container, ((Wizard)this.wizard).Window).SaveCommandLine<DataComparisonObject>(fileName, this.Document, this.DataComparison, sourceProvider, targetProvider);
 		}
 
 		public void SaveDocument()
@@ -431,7 +431,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				// The document is saved with a copy of the comparison. On success the old
 				// comparison is disposed. On failure the old one is put back and the copy is
 				// disposed, so the document always keeps exactly one live comparison.
-				DatabaseComparison databaseComparison = (DatabaseComparison)(object)this.container.Resolve<IDataComparison>(new object[0]);
+				DatabaseComparison databaseComparison = (DatabaseComparison)this.container.Resolve<IDataComparison>(new object[0]);
 				((DatabaseComparison)this.DataComparison).CopyTo(databaseComparison);
 				DatabaseComparison comparison = this.Document.Comparison;
 				this.Document.Comparison = databaseComparison;
@@ -492,7 +492,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			bool flag3 = flag & flag2;
 			if (!flag3)
 			{
-				ServiceManager.Messages.ShowError(((Wizard)(object)this.wizard).CurrentPage as IWin32Window, DbErrorsRes.Comparison_SelectDatabases);
+				ServiceManager.Messages.ShowError(((Wizard)this.wizard).CurrentPage as IWin32Window, DbErrorsRes.Comparison_SelectDatabases);
 				try
 				{
 					if (!flag)
