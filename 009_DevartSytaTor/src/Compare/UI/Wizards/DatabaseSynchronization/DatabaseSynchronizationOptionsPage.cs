@@ -51,7 +51,7 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization
       // The cast through object compiles for the generic target, but it throws
       // InvalidCastException if the wizard is not a DatabaseSynchronizationWizard of the same
       // TComparisonObject.
-      SynchronizationWizard = (DatabaseSynchronizationWizard<TComparisonObject>)(object)wizard;
+      SynchronizationWizard = (DatabaseSynchronizationWizard<TComparisonObject>)wizard;
 
       Tracer.WriteInfoLine("SynchronizationOptionsPage: Create.");
 
