@@ -52,7 +52,7 @@ namespace Devart.SytaTor.Compare.Wizards
       mappingPanel.Controls.Add(ownerMappingControl);
       // The mapping must be assigned before LoadToControls below, which fills the grid from it.
       ownerMappingControl.SchemaMapping = schemaMapping;
-      ((DataMappingOwnersControl)(object)ownerMappingControl).DataMapping = ((DatabaseComparison)comparison).Mapper;
+      ((DataMappingOwnersControl)ownerMappingControl).DataMapping = ((DatabaseComparison)comparison).Mapper;
       btOk.Text = CompareSR.Form_btOK_Text;
       btCancel.Text = CompareSR.Form_btCancel_Text;
 
