@@ -24,15 +24,15 @@ namespace Devart.SytaTor.Compare
       get
       {
         GridColumn focusedColumn = this.GetFocusedColumn();
-        return focusedColumn == null ? (ILobData) null : this.GetLobData(focusedColumn);
+        return focusedColumn == null ? null : this.GetLobData(focusedColumn);
       }
     }
 
     protected GridColumn GetFocusedColumn()
     {
       if (!this.IsHandleCreated || this.DataSource == null)
-        return (GridColumn) null;
-      return !(this.FocusedView is ColumnView focusedView) ? (GridColumn) null : focusedView.FocusedColumn;
+        return null;
+      return !(this.FocusedView is ColumnView focusedView) ? null : focusedView.FocusedColumn;
     }
 
     protected ILobData GetLobData(GridColumn column)
@@ -42,7 +42,7 @@ namespace Devart.SytaTor.Compare
       if (!(obj is LobStream lobStream))
       {
         lobData?.Initialize(obj);
-        return (ILobData) lobData;
+        return lobData;
       }
       // Text streams are read as UTF-16.
       lobData.IsTextStream = !lobStream.IsBinary;
@@ -52,14 +52,14 @@ namespace Devart.SytaTor.Compare
       // returning.
       using (Stream stream = lobStream.OpenStream())
       {
-        lobData.Initialize((object) stream);
-        return (ILobData) lobData;
+        lobData.Initialize(stream);
+        return lobData;
       }
     }
 
     protected virtual ILobData CreateLob(bool isBin, GridColumn column)
     {
-      ILobData lobData = (ILobData) null;
+      ILobData lobData = null;
       if (this.CustomCreateLob != null)
       {
         CreateLobEventArgs e = new CreateLobEventArgs()
@@ -67,18 +67,18 @@ namespace Devart.SytaTor.Compare
           IsBinary = isBin,
           GridColumn = column
         };
-        this.CustomCreateLob((object) this, e);
+        this.CustomCreateLob(this, e);
         lobData = e.LobData;
       }
       // A handler may supply its own lob; otherwise a default one is made with the given binary
       // flag.
-      return lobData ?? (ILobData) new Devart.SytaTor.Lob(isBin);
+      return lobData ?? new Devart.SytaTor.Lob(isBin);
     }
 
     protected override void RegisterAvailableViewsCore(InfoCollection collection)
     {
       base.RegisterAvailableViewsCore(collection);
-      collection.Add((BaseInfoRegistrator) new DataGridViewInfoRegistrator());
+      collection.Add(new DataGridViewInfoRegistrator());
     }
 
     private ILobData GetLobDataAndContent(GridColumn column, out object content)
@@ -87,7 +87,7 @@ namespace Devart.SytaTor.Compare
       // converter, binary Variant, then any non-null value as text.
       content = column.View.GetRowCellValue(column.View.FocusedRowHandle, column);
       if (column.ColumnEdit is RepositoryItemBaseLobEdit columnEdit)
-        return this.CreateLob((bool) (columnEdit.DefaultLobData as ILobData).Binary, column);
+        return this.CreateLob((columnEdit.DefaultLobData as ILobData).Binary, column);
       if (column.ColumnType == typeof (string) || column.ColumnType == typeof (byte[]))
         return this.CreateLob(column.ColumnType == typeof (byte[]), column);
       if (TypeConvertersTable.GetConverter(column.ColumnType, typeof (string)) != null)
@@ -104,21 +104,21 @@ namespace Devart.SytaTor.Compare
           case DateTime dateTime:
             // The invariant format drops fractional seconds, so milliseconds are added;
             // 10:00:05.123 becomes "... 10:00:05" + ".123".
-            content = (object) (dateTime.ToString((IFormatProvider) CultureInfo.InvariantCulture) + dateTime.ToString(".fff"));
+            content = dateTime.ToString(CultureInfo.InvariantCulture) + dateTime.ToString(".fff");
             break;
           case DateTimeOffset dateTimeOffset:
-            content = (object) dateTimeOffset.ToString((IFormatProvider) CultureInfo.InvariantCulture);
+            content = dateTimeOffset.ToString(CultureInfo.InvariantCulture);
             break;
           default:
             // Other values are shown as the grid displays them.
-            content = (object) column.View.GetRowCellDisplayText(column.View.FocusedRowHandle, column);
+            content = column.View.GetRowCellDisplayText(column.View.FocusedRowHandle, column);
             break;
         }
         return lobData;
       }
       // A null cell with no matching column type yields no lob and no content.
-      ILobData lobDataAndContent = (ILobData) null;
-      content = (object) null;
+      ILobData lobDataAndContent = null;
+      content = null;
       return lobDataAndContent;
     }
   }
