@@ -117,9 +117,8 @@ namespace Devart.SytaTor.Compare
         return lobData;
       }
       // A null cell with no matching column type yields no lob and no content.
-      ILobData lobDataAndContent = null;
       content = null;
-      return lobDataAndContent;
+      return null;
     }
   }
 }
