@@ -62,7 +62,7 @@ namespace Devart.SytaTor.Compare.UI
       };
       // The filter box goes into column 0 of the layout grid, the absolute-width column that
       // RightLeftIndent resizes. It starts hidden.
-      this.tlpLayout.Controls.Add((Control) this.FilterControl, 0, 0);
+      this.tlpLayout.Controls.Add(this.FilterControl, 0, 0);
     }
 
     protected override void Dispose(bool disposing)
@@ -239,11 +239,11 @@ namespace Devart.SytaTor.Compare.UI
         superToolTipSetupArgs.Contents.Text = this.Comparison.ProviderSpecifics.GetProviderTooltip(this.Comparison.SourceProvider, StorageTypeItem.GetStorageTypeString(this.Comparison.SourceProvider.Type));
         // Reuses the existing super tooltip if there is one instead of creating a new one on every
         // refresh.
-        SuperToolTip superToolTip = this.toolTipController.GetSuperTip((Control) this.pbSource);
+        SuperToolTip superToolTip = this.toolTipController.GetSuperTip(this.pbSource);
         if(superToolTip == null)
           superToolTip = new SuperToolTip();
         superToolTip.Setup(superToolTipSetupArgs);
-        this.toolTipController.SetSuperTip((Control) this.pbSource, superToolTip);
+        this.toolTipController.SetSuperTip(this.pbSource, superToolTip);
       }
       else
       {
@@ -258,25 +258,25 @@ namespace Devart.SytaTor.Compare.UI
         this.lbTargetLine1.ShowToolTips = true;
         this.lbTargetLine2.Text =  this.Comparison.ProviderSpecifics.GetDatabaseName((IStorageComparison)this.Comparison, false);
         // The target image uses the inverted direction flag, so it mirrors the source icon.
-        this.pbTarget.BackgroundImage = (Image) UiUtils.GetLargeStorageTypesImage(comparison.TargetProvider.Type, !comparison.SourceToTargetDirection);
+        this.pbTarget.BackgroundImage = UiUtils.GetLargeStorageTypesImage(comparison.TargetProvider.Type, !comparison.SourceToTargetDirection);
         ICategory category = this.Comparison.ProviderSpecifics.GetProviderCategory(comparison.TargetProvider);
         this.SetCategoryImage(category, this.pbTarget);
         SuperToolTipSetupArgs superToolTipSetupArgs = new SuperToolTipSetupArgs();
         superToolTipSetupArgs.Title.Text = GlossaryRes.Target;
         superToolTipSetupArgs.AllowHtmlText = DefaultBoolean.True;
-        superToolTipSetupArgs.Contents.Image = (Image) UiUtils.GetLargeStorageTypesImage(comparison.TargetProvider.Type, !comparison.SourceToTargetDirection);
+        superToolTipSetupArgs.Contents.Image = UiUtils.GetLargeStorageTypesImage(comparison.TargetProvider.Type, !comparison.SourceToTargetDirection);
         superToolTipSetupArgs.Contents.Text = this.Comparison.ProviderSpecifics.GetProviderTooltip(this.Comparison.TargetProvider, StorageTypeItem.GetStorageTypeString(this.Comparison.TargetProvider.Type));
-        SuperToolTip superToolTip = this.toolTipController.GetSuperTip((Control) this.pbTarget);
+        SuperToolTip superToolTip = this.toolTipController.GetSuperTip(this.pbTarget);
         if(superToolTip == null)
           superToolTip = new SuperToolTip();
         superToolTip.Setup(superToolTipSetupArgs);
-        this.toolTipController.SetSuperTip((Control) this.pbTarget, superToolTip);
+        this.toolTipController.SetSuperTip(this.pbTarget, superToolTip);
       }
       else
       {
         this.lbTargetLine1.Text = this.lbTargetLine2.Text = string.Empty;
         this.lbTargetLine1.ShowToolTips = false;
-        this.pbTarget.BackgroundImage = (Image) null;
+        this.pbTarget.BackgroundImage = null;
       }
       this.btArrow.Visible = this.Comparison.SourceProvider != null && this.Comparison.TargetProvider != null;
     }
@@ -291,10 +291,10 @@ namespace Devart.SytaTor.Compare.UI
       if(service != null && category != null)
       {
         ICategoryImageProvider imageProviderByCategory = service.GetCategoryImageProviderByCategory(category.Id);
-        targetObject.Tag = (object) imageProviderByCategory.GetImage(category);
+        targetObject.Tag = imageProviderByCategory.GetImage(category);
       }
       else
-        targetObject.Tag = (object) null;
+        targetObject.Tag = null;
     }
 
     private void OnStorageChanged(object sender, EventArgs e)
@@ -304,7 +304,7 @@ namespace Devart.SytaTor.Compare.UI
 
     private void OnArrowButtonClick(object sender, EventArgs e)
     {
-      this.ArrowButtonClick?.Invoke((object) this, EventArgs.Empty);
+      this.ArrowButtonClick?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>
@@ -318,7 +318,7 @@ namespace Devart.SytaTor.Compare.UI
       if(!(control.Tag is Bitmap tag))
         return;
       int y = this.lbSourceLine2.Top + (this.lbSourceLine2.Height - tag.Height) / 2 + 1;
-      this.categoryPainter.DrawCategory(e.Graphics, (Image) tag, control.Bounds, y);
+      this.categoryPainter.DrawCategory(e.Graphics, tag, control.Bounds, y);
     }
 
     private void InitializeComponent()
