@@ -53,20 +53,20 @@ namespace Devart.SytaTor.Compare
         return this._savedProvider.GetPopupCommands(context, command);
       // Clears the saved pair before building new commands, so an earlier object does not answer
       // later commands.
-      this._savedObject = (IDbObject) null;
-      this._savedProvider = (IPopupProvider) null;
+      this._savedObject = null;
+      this._savedProvider = null;
       List<CommandInfo> popupCommands1 = (List<CommandInfo>) base.GetPopupCommands(context, command);
       if (popupCommands1 != null)
-        return (IList<CommandInfo>) popupCommands1;
+        return popupCommands1;
       // Object commands are offered only for exactly one selected comparison object.
       if (!(context is IList<IComparisonObject> comparisonObjectList) || comparisonObjectList.Count != 1)
-        return (IList<CommandInfo>) popupCommands1;
+        return popupCommands1;
       List<CommandInfo> popupCommands2 = new List<CommandInfo>();
-      IDbObject dbObject = (IDbObject) null;
+      IDbObject dbObject = null;
       if (command.Name == "ComparisonSourceObject")
-        dbObject = (IDbObject) comparisonObjectList[0].Source;
+        dbObject = comparisonObjectList[0].Source;
       else if (command.Name == "ComparisonTargetObject")
-        dbObject = (IDbObject) comparisonObjectList[0].Target;
+        dbObject = comparisonObjectList[0].Target;
       if (dbObject != null)
       {
         this._savedProvider = ((IPopupService) ServiceManager.CommandBars).GetPopupProvider(dbObject.GetType());
@@ -75,30 +75,30 @@ namespace Devart.SytaTor.Compare
           // The object provider is handed a cached or new copy instead of the compared object
           // itself, and that copy is what later commands act on.
           IDbObject dbObject1 = this.CreateClonedDbObject(dbObject);
-          popupCommands2.AddRange((IEnumerable<CommandInfo>) this._savedProvider.GetPopupCommands((object) dbObject1, (ICommand) null));
+          popupCommands2.AddRange(this._savedProvider.GetPopupCommands(dbObject1, null));
           this._savedObject = dbObject1;
         }
       }
-      return (IList<CommandInfo>) popupCommands2;
+      return popupCommands2;
     }
 
     public override CommandStatus UpdateCommand(ICommand command, object context)
     {
       // Commands from other groups go to the saved object, except SourceControl commands, which
       // stay with this provider.
-      return command.Group != "DocumentCompare" && this._savedObject != null && (this._savedProvider != null && command.Group != "SourceControl") ? ((ICommandTarget) this._savedProvider).UpdateCommand(command, (object) this._savedObject) : base.UpdateCommand(command, context);
+      return command.Group != "DocumentCompare" && this._savedObject != null && (this._savedProvider != null && command.Group != "SourceControl") ? this._savedProvider.UpdateCommand(command, this._savedObject) : base.UpdateCommand(command, context);
     }
 
     public override CommandStatus InvokeCommand(ICommand command, object context)
     {
-      return command.Group != "DocumentCompare" && this._savedObject != null && (this._savedProvider != null && command.Group != "SourceControl") ? ((ICommandTarget) this._savedProvider).InvokeCommand(command, (object) this._savedObject) : base.InvokeCommand(command, context);
+      return command.Group != "DocumentCompare" && this._savedObject != null && (this._savedProvider != null && command.Group != "SourceControl") ? this._savedProvider.InvokeCommand(command, this._savedObject) : base.InvokeCommand(command, context);
     }
 
     private IDbObject CreateClonedDbObject(IDbObject dbObject)
     {
       IDbObjectManager manager = ServiceManager.GetContainer(((IConnectionProvider) dbObject).ConnectionSupport.Provider).Resolve<IDbObjectCache>(Array.Empty<object>()).GetManager(((IConnectionProvider) dbObject).ConnectionSupport);
       string objectId = manager.GetObjectId(dbObject);
-      IDbObject dbObject1 = manager.GetObject((object) objectId);
+      IDbObject dbObject1 = manager.GetObject(objectId);
       // When the cache has no object with this id, a new one of the same type is made and filled
       // from the original; this can still yield null.
       if (dbObject1 == null)
