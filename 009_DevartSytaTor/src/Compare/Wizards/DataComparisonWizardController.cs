@@ -327,7 +327,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				this.DataComparison.ClearMap();
 			}
-			((DatabaseComparison)this.DataComparison).Mapper.ResetMapType = resetMap ? (ResetMapType)1 : (ResetMapType)0;
+			((DatabaseComparison)this.DataComparison).Mapper.ResetMapType = resetMap ? ResetMapType.ReloadObjectDefinition : ResetMapType.None;
 			this.document.StartComparison(describe);
 		}
 
@@ -435,7 +435,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				((DatabaseComparison)this.DataComparison).CopyTo(databaseComparison);
 				DatabaseComparison comparison = this.Document.Comparison;
 				this.Document.Comparison = databaseComparison;
-				if (ServiceManager.Documents.SaveDocument((IDocument)this.Document, (SaveOptions)3, (string)null))
+				if (ServiceManager.Documents.SaveDocument((IDocument)this.Document, SaveOptions.SaveAs, (string)null))
 				{
 					this.fileName = this.Document.Name;
 					comparison.Dispose();
@@ -473,13 +473,13 @@ namespace Devart.SytaTor.Compare.Wizards
 					{
 						comparisonDocument.Name = comparisonDocument.FileName = this.Document.FileName;
 					}
-					if (ServiceManager.Documents.SaveDocument((IDocument)comparisonDocument, (SaveOptions)3, (string)null))
+					if (ServiceManager.Documents.SaveDocument((IDocument)comparisonDocument, SaveOptions.SaveAs, (string)null))
 					{
 						this.fileName = comparisonDocument.Name;
 					}
 					// The temporary document is closed with option 1 whether or not the save
 					// succeeded.
-					ServiceManager.Documents.CloseDocument((IDocument)comparisonDocument, (SaveOptions)1);
+					ServiceManager.Documents.CloseDocument((IDocument)comparisonDocument, SaveOptions.DontSave);
 				}
 				return;
 			}
