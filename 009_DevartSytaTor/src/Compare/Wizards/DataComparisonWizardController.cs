@@ -136,7 +136,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private bool IsComparisonRunning()
 		{
-			return this.dataComparison != null && ((DatabaseComparison)this.dataComparison).IsRunning;
+			return this.dataComparison != null && this.dataComparison.IsRunning;
 		}
 
 		public void StoreSettings(DataComparison dataComparison)
@@ -160,11 +160,11 @@ namespace Devart.SytaTor.Compare.Wizards
 				databaseMetadataProvider.ConnectionSupport = connectionSupport;
 				if (propertyName == "SourceDataConnectionSupport")
 				{
-					((DatabaseComparison)this.DataComparison).SourceProvider = (IMetadataProvider)databaseMetadataProvider;
+					this.DataComparison.SourceProvider = databaseMetadataProvider;
 				}
 				else
 				{
-					((DatabaseComparison)this.DataComparison).TargetProvider = (IMetadataProvider)databaseMetadataProvider;
+					this.DataComparison.TargetProvider = databaseMetadataProvider;
 				}
 				return true;
 			}
@@ -173,11 +173,11 @@ namespace Devart.SytaTor.Compare.Wizards
 				string schemaName = (string)value;
 				if (propertyName == "SourceSchema")
 				{
-					((IDatabaseMetadataProvider)((DatabaseComparison)this.DataComparison).SourceProvider).SchemaName = schemaName;
+					((IDatabaseMetadataProvider)this.DataComparison.SourceProvider).SchemaName = schemaName;
 				}
 				else
 				{
-					((IDatabaseMetadataProvider)((DatabaseComparison)this.DataComparison).TargetProvider).SchemaName = schemaName;
+					((IDatabaseMetadataProvider)this.DataComparison.TargetProvider).SchemaName = schemaName;
 				}
 				return true;
 			}
@@ -190,7 +190,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				// This goes through the setter, which throws if a comparison was already assigned.
 				this.DataComparison = (DataComparison)value;
-				((DatabaseComparison)this.DataComparison).StatusBarProvider = new ComparisonStatusBarProvider();
+				this.DataComparison.StatusBarProvider = new ComparisonStatusBarProvider();
 				return true;
 			}
 			return false;
@@ -242,7 +242,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			ComparisonProviderSpecifics providerSpecifics = this.container.Resolve<ComparisonProviderSpecifics>(new object[0]);
 			bool hasFileName = !string.IsNullOrEmpty(this.fileName);
-			string name = hasFileName ? this.fileName : providerSpecifics.GenerateComparisonFileName((IStorageComparison)this.dataComparison);
+			string name = hasFileName ? this.fileName : providerSpecifics.GenerateComparisonFileName(this.dataComparison);
 			if (this.document == null)
 			{
 				// A new document has no previous results, so a comparison pass (bit 8) is always
@@ -268,7 +268,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				this.document.Name = name;
 			}
 			this.UpdateCompareChanges(this.DataComparison);
-			((DatabaseComparison)this.DataComparison).ErrorProvider = (IErrorProvider)this.document;
+			this.DataComparison.ErrorProvider = this.document;
 			if (this.mappingPage != null)
 			{
 				this.mappingPage.Unsubscribe();
@@ -279,16 +279,16 @@ namespace Devart.SytaTor.Compare.Wizards
 			{
 				this.document.Comparison = this.DataComparison;
 			}
-			IOptionGroup options = ((DatabaseComparison)this.DataComparison).Options;
+			IOptionGroup options = this.DataComparison.Options;
 			bool optionsChanged = !OptionsUtils.OptionsEqual(this.settingsStorage.Options, options);
 			// When no operation is pending but options differ, only "ExcludeNewAddedObjects" is
 			// copied into the document's comparison. It needs no re-read or re-compare to take
 			// effect.
 			if (optionsChanged && this.CompareOperations == (CompareOperationType)0)
 			{
-				this.document.Comparison.Options.SetValue("ExcludeNewAddedObjects", ((DatabaseComparison)this.DataComparison).Options.GetValue("ExcludeNewAddedObjects"));
+				this.document.Comparison.Options.SetValue("ExcludeNewAddedObjects", this.DataComparison.Options.GetValue("ExcludeNewAddedObjects"));
 			}
-			bool providersChanged = (this.settingsStorage.SourceProvider != null && ((DatabaseComparison)this.DataComparison).SourceProvider != this.settingsStorage.SourceProvider) || (this.settingsStorage.TargetProvider != null && ((DatabaseComparison)this.DataComparison).TargetProvider != this.settingsStorage.TargetProvider);
+			bool providersChanged = (this.settingsStorage.SourceProvider != null && this.DataComparison.SourceProvider != this.settingsStorage.SourceProvider) || (this.settingsStorage.TargetProvider != null && this.DataComparison.TargetProvider != this.settingsStorage.TargetProvider);
 			// The non-short-circuit "|" evaluates every operand. All of them are plain booleans
 			// already computed, so the result matches "||".
 			if (this.document.IsNew | providersChanged | optionsChanged || this.IsMappingChanged)
@@ -308,9 +308,9 @@ namespace Devart.SytaTor.Compare.Wizards
 			bool describe = ((int)this.CompareOperations & 1) == 1;
 			bool resetMap = !describe && ((int)this.CompareOperations & 4) == 4;
 			bool customMapped = false;
-			if (((DatabaseComparison)this.DataComparison).Result != null && ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects != null)
+			if (this.DataComparison.Result != null && this.DataComparison.Result.ComparisonObjects != null)
 			{
-				foreach (IComparisonObject comparisonObject in ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects)
+				foreach (IComparisonObject comparisonObject in this.DataComparison.Result.ComparisonObjects)
 				{
 					DataComparisonObject dataComparisonObject = comparisonObject as DataComparisonObject;
 					if (dataComparisonObject != null && (dataComparisonObject.CustomMapped || dataComparisonObject.CustomColumnMapped))
@@ -323,17 +323,17 @@ namespace Devart.SytaTor.Compare.Wizards
 			// The map is cleared only when a provider was swapped, no mapping page was shown and
 			// no object carries a custom table or column mapping. This keeps user-made mappings
 			// from being discarded.
-			if (providersChanged && this.mappingPage == null && !customMapped && ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects != null)
+			if (providersChanged && this.mappingPage == null && !customMapped && this.DataComparison.Result?.ComparisonObjects != null)
 			{
 				this.DataComparison.ClearMap();
 			}
-			((DatabaseComparison)this.DataComparison).Mapper.ResetMapType = resetMap ? ResetMapType.ReloadObjectDefinition : ResetMapType.None;
+			this.DataComparison.Mapper.ResetMapType = resetMap ? ResetMapType.ReloadObjectDefinition : ResetMapType.None;
 			this.document.StartComparison(describe);
 		}
 
 		public bool AbortIsRequired()
 		{
-			bool hasResult = this.dataComparison != null && ((DatabaseComparison)this.dataComparison).Result?.ComparisonObjects != null && ((DatabaseComparison)this.dataComparison).Result?.ComparisonObjects.Count > 0 && this.document == null;
+			bool hasResult = this.dataComparison != null && this.dataComparison.Result?.ComparisonObjects != null && this.dataComparison.Result?.ComparisonObjects.Count > 0 && this.document == null;
 			// A question is asked before aborting if a comparison is running, connections were
 			// opened without a document, or results exist with no document. If confirmed, the
 			// running comparison is canceled and mapping-page events are unsubscribed.
@@ -345,7 +345,7 @@ namespace Devart.SytaTor.Compare.Wizards
 					{
 						this.mappingPage.Unsubscribe();
 					}
-					((DatabaseComparison)this.dataComparison).Cancel();
+					this.dataComparison.Cancel();
 					return true;
 				}
 			}
@@ -379,18 +379,18 @@ namespace Devart.SytaTor.Compare.Wizards
 				// File-based providers are checked for validity again before opening. Opening
 				// happens here, on leaving the connections page, so that connection errors show on
 				// that page.
-				if (((DatabaseComparison)this.DataComparison).SourceProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).SourceProvider.IsValid())
+				if (this.DataComparison.SourceProvider.Type == StorageTypes.File && !this.DataComparison.SourceProvider.IsValid())
 				{
 					return false;
 				}
-				if (((DatabaseComparison)this.DataComparison).TargetProvider.Type == StorageTypes.File && !((DatabaseComparison)this.DataComparison).TargetProvider.IsValid())
+				if (this.DataComparison.TargetProvider.Type == StorageTypes.File && !this.DataComparison.TargetProvider.IsValid())
 				{
 					return false;
 				}
 				try
 				{
-					((DatabaseComparison)this.DataComparison).SourceProvider.Open();
-					((DatabaseComparison)this.DataComparison).TargetProvider.Open();
+					this.DataComparison.SourceProvider.Open();
+					this.DataComparison.TargetProvider.Open();
 				}
 				catch (Exception ex)
 				{
@@ -419,7 +419,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		public void SaveDocument()
 		{
-			IResult iResult = ((DatabaseComparison)this.DataComparison).ValidateMetadataProviders();
+			IResult iResult = this.DataComparison.ValidateMetadataProviders();
 			// Only results with a severity of 15 or higher stop the save. Lower severities are
 			// ignored.
 			if (iResult != null && (int)iResult.Severity >= 15)
@@ -432,10 +432,10 @@ namespace Devart.SytaTor.Compare.Wizards
 				// comparison is disposed. On failure the old one is put back and the copy is
 				// disposed, so the document always keeps exactly one live comparison.
 				DatabaseComparison databaseComparison = (DatabaseComparison)this.container.Resolve<IDataComparison>(new object[0]);
-				((DatabaseComparison)this.DataComparison).CopyTo(databaseComparison);
+				this.DataComparison.CopyTo(databaseComparison);
 				DatabaseComparison comparison = this.Document.Comparison;
 				this.Document.Comparison = databaseComparison;
-				if (ServiceManager.Documents.SaveDocument((IDocument)this.Document, SaveOptions.SaveAs, (string)null))
+				if (ServiceManager.Documents.SaveDocument(this.Document, SaveOptions.SaveAs, null))
 				{
 					this.fileName = this.Document.Name;
 					comparison.Dispose();
@@ -453,7 +453,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				string text = this.fileName;
 				if (string.IsNullOrEmpty(text))
 				{
-					text = ((this.Document != null) ? System.IO.Path.GetFileNameWithoutExtension(this.Document.FileName) : ((DatabaseComparison)this.DataComparison).ProviderSpecifics.GenerateComparisonFileName((IStorageComparison)this.DataComparison));
+					text = ((this.Document != null) ? System.IO.Path.GetFileNameWithoutExtension(this.Document.FileName) : this.DataComparison.ProviderSpecifics.GenerateComparisonFileName((IStorageComparison)this.DataComparison));
 				}
 				else
 				{
@@ -473,13 +473,13 @@ namespace Devart.SytaTor.Compare.Wizards
 					{
 						comparisonDocument.Name = comparisonDocument.FileName = this.Document.FileName;
 					}
-					if (ServiceManager.Documents.SaveDocument((IDocument)comparisonDocument, SaveOptions.SaveAs, (string)null))
+					if (ServiceManager.Documents.SaveDocument(comparisonDocument, SaveOptions.SaveAs, null))
 					{
 						this.fileName = comparisonDocument.Name;
 					}
 					// The temporary document is closed with option 1 whether or not the save
 					// succeeded.
-					ServiceManager.Documents.CloseDocument((IDocument)comparisonDocument, SaveOptions.DontSave);
+					ServiceManager.Documents.CloseDocument(comparisonDocument, SaveOptions.DontSave);
 				}
 				return;
 			}
@@ -487,8 +487,8 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		protected virtual bool CheckConnectionsValid()
 		{
-			bool flag = ((DatabaseComparison)this.DataComparison)?.SourceProvider != null && ((DatabaseComparison)this.DataComparison).SourceProvider.IsValid();
-			bool flag2 = ((DatabaseComparison)this.DataComparison)?.TargetProvider != null && ((DatabaseComparison)this.DataComparison).TargetProvider.IsValid();
+			bool flag = this.DataComparison?.SourceProvider != null && this.DataComparison.SourceProvider.IsValid();
+			bool flag2 = this.DataComparison?.TargetProvider != null && this.DataComparison.TargetProvider.IsValid();
 			bool flag3 = flag & flag2;
 			if (!flag3)
 			{
@@ -513,7 +513,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		protected virtual bool CheckComparisonOptionsValid()
 		{
-			IOptionGroup options = ((DatabaseComparison)this.DataComparison).Options;
+			IOptionGroup options = this.DataComparison.Options;
 			bool flag = (bool)options.GetValue("CompareViews");
 			bool flag2 = (bool)options.GetValue("CompareTables");
 			if (!flag && !flag2)
@@ -523,7 +523,7 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			// Backups and files support only table comparison. With such a source or target,
 			// CompareTables must be on.
-			if ((((DatabaseComparison)this.DataComparison).SourceProvider.Type == StorageTypes.Backup || ((DatabaseComparison)this.DataComparison).TargetProvider.Type == StorageTypes.Backup || ((DatabaseComparison)this.DataComparison).SourceProvider.Type == StorageTypes.File || ((DatabaseComparison)this.DataComparison).TargetProvider.Type == StorageTypes.File) && !flag2)
+			if ((this.DataComparison.SourceProvider.Type == StorageTypes.Backup || this.DataComparison.TargetProvider.Type == StorageTypes.Backup || this.DataComparison.SourceProvider.Type == StorageTypes.File || this.DataComparison.TargetProvider.Type == StorageTypes.File) && !flag2)
 			{
 				this.messageService.ShowError(this.WizardWindow, DbErrorsRes.Comparison_BackupViewsComparisonNotSupported);
 				return false;
@@ -541,17 +541,17 @@ namespace Devart.SytaTor.Compare.Wizards
 			}
 			// With no results, no mapping page or unfinished mapping, there is nothing to validate
 			// yet, so the page passes.
-			if (this.DataComparison == null || ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects == null || ((DatabaseComparison)this.DataComparison).Result?.ComparisonObjects.Count == 0 || this.mappingPage == null)
+			if (this.DataComparison == null || this.DataComparison.Result?.ComparisonObjects == null || this.DataComparison.Result?.ComparisonObjects.Count == 0 || this.mappingPage == null)
 			{
 				return true;
 			}
-			if (!((DatabaseComparison)this.DataComparison).Mapper.MappingDone)
+			if (!this.DataComparison.Mapper.MappingDone)
 			{
 				return true;
 			}
 			bool flag = false;
 			bool flag2 = false;
-			foreach (DataComparisonObject dataComparisonObject in ((DatabaseComparison)this.DataComparison).Result.ComparisonObjects)
+			foreach (DataComparisonObject dataComparisonObject in this.DataComparison.Result.ComparisonObjects)
 			{
 				if (!dataComparisonObject.Unmapped)
 				{
@@ -589,7 +589,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
 		private bool CheckOptionsPageValid()
 		{
-			IOptionGroup options = ((DatabaseComparison)this.DataComparison).Options;
+			IOptionGroup options = this.DataComparison.Options;
 			bool flag = (bool)options.GetValue("CheckIdentical");
 			bool flag2 = (bool)options.GetValue("CheckDifferent");
 			bool flag3 = (bool)options.GetValue("CheckOnlyInSource");
