@@ -24,10 +24,10 @@ namespace Devart.SytaTor.CodeAnalysis
     /// </summary>
     public class CodeAnalysisService : ICodeAnalysisService
     {
-        private readonly IIocContainer ca;
+        private readonly IIocContainer container;
         public CodeAnalysisService(IIocContainer container)
         {
-            ca = container;
+            this.container = container;
         }
         /// <summary>
         /// Does nothing unless the document has a code editor whose source supplies a token source
@@ -103,7 +103,7 @@ namespace Devart.SytaTor.CodeAnalysis
         /// </summary>
         private IParseTree BuildSyntaxTree(ISqlTokenSource tokenSource, CodeAnalysisContext context, IProgress progress)
         {
-            ISyntaxTreeBuilder obj = ca.Resolve<ISyntaxTreeBuilder>(new object[0]);
+            ISyntaxTreeBuilder obj = container.Resolve<ISyntaxTreeBuilder>(new object[0]);
             EventHandler<SyntaxErrorEventArgs> errorHandler = delegate (object sender, SyntaxErrorEventArgs args)
             {
                 if (!progress.CancellationToken.IsCancellationRequested)
@@ -152,7 +152,7 @@ namespace Devart.SytaTor.CodeAnalysis
                 ICodeAnalyzer[] array = GetEnabledAnalyzers(context, progress.CancellationToken).ToArray();
                 if (array.Length != 0 && TryMoveToNextTask(progress))
                 {
-                    ISyntaxTreeWalker syntaxTreeWalker = ca.Resolve<ISyntaxTreeWalker>(tree, array);
+                    ISyntaxTreeWalker syntaxTreeWalker = container.Resolve<ISyntaxTreeWalker>(tree, array);
                     ((IProgressNotifier)syntaxTreeWalker).Progress = progress;
                     syntaxTreeWalker.Walk();
                 }
@@ -207,7 +207,7 @@ namespace Devart.SytaTor.CodeAnalysis
             }
             ICodeAnalyzer codeAnalyzer = constructor.Invoke(new object[]
             {
-                ca
+                container
             }) as ICodeAnalyzer;
             codeAnalyzer.Initialize(rule, context);
             return codeAnalyzer;
