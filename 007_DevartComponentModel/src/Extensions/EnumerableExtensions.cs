@@ -87,11 +87,11 @@ namespace Devart.ComponentModel.Extensions
 			if (self == null || collection == null)
 				return false;
 
-			var collects = self.GetCollectionCountIfApplicable();
-			var collectc = collection.GetCollectionCountIfApplicable();
+			var selfCount = self.GetCollectionCountIfApplicable();
+			var collectionCount = collection.GetCollectionCountIfApplicable();
 			// A length mismatch short-circuits only when both sides are ICollection. Otherwise
 			// elements are compared one by one.
-			if ((!collects.HasValue) || (!collectc.HasValue) || collectc.Value == collects.Value)
+			if ((!selfCount.HasValue) || (!collectionCount.HasValue) || collectionCount.Value == selfCount.Value)
 				return self.OfType<object>().SequenceEqual(collection.OfType<object>(), comparer == null ? null : new CustomEqualityComparer(comparer));
 			return false;
 		}
@@ -179,11 +179,11 @@ namespace Devart.ComponentModel.Extensions
 			Argument.VerifyNotNull(self, "self");
 			Argument.VerifyNotNull(collection, "collection");
 
-			var collects = self.GetCollectionCountIfApplicable();
-			var collectc = collection.GetCollectionCountIfApplicable();
+			var selfCount = self.GetCollectionCountIfApplicable();
+			var collectionCount = collection.GetCollectionCountIfApplicable();
 			// A head longer than a known source length fails early. OfType<object> drops nulls
 			// before comparing.
-			return (!collects.HasValue) || (!collectc.HasValue) || collectc.Value <= collects.Value ? SequenceReallyStartsWith(self.OfType<object>(), collection.OfType<object>(), comparer == null ? null : new CustomEqualityComparer(comparer)) : false;
+			return (!selfCount.HasValue) || (!collectionCount.HasValue) || collectionCount.Value <= selfCount.Value ? SequenceReallyStartsWith(self.OfType<object>(), collection.OfType<object>(), comparer == null ? null : new CustomEqualityComparer(comparer)) : false;
 		}
 
 		/// <summary>
@@ -198,10 +198,10 @@ namespace Devart.ComponentModel.Extensions
 			Argument.VerifyNotNull(self, "self");
 			Argument.VerifyNotNull(collection, "collection");
 
-			var collects = self.GetCollectionCount();
-			var collectc = collection.GetCollectionCount();
+			var selfCount = self.GetCollectionCount();
+			var collectionCount = collection.GetCollectionCount();
 			// The early length check applies only when both counts are known.
-			return (!collects.HasValue) || (!collectc.HasValue) || collectc.Value <= collects.Value ? SequenceReallyStartsWith(self, collection, comparer) : false;
+			return (!selfCount.HasValue) || (!collectionCount.HasValue) || collectionCount.Value <= selfCount.Value ? SequenceReallyStartsWith(self, collection, comparer) : false;
 		}
 
 		/// <summary>
