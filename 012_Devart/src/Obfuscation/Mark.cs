@@ -3,14 +3,14 @@ using System.Diagnostics.CodeAnalysis;
 namespace Obfuscation
 {
     /// <summary>
-    /// Each call to SomeMethod increments Ig by one, with no bound on the count.
+    /// Each call to SomeMethod increments count by one, with no bound on the count.
     /// </summary>
     public class Mark
     {
-        internal int Ig;
+        internal int count;
         public void SomeMethod()
         {
-            Ig++;
+            count++;
         }
     }
 }
