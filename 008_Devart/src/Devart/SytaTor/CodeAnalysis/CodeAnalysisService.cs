@@ -222,8 +222,7 @@ namespace Devart.SytaTor.CodeAnalysis
             if (result == null)
             {
                 Control control = editor as Control;
-                IProgressContainer progressContainer = (control != null) ? new WinFormsProgressContainer(control) : null;
-                return progressContainer;
+                return (control != null) ? new WinFormsProgressContainer(control) : null;
             }
             return result;
         }
