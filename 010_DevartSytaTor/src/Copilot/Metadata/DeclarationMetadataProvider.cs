@@ -111,15 +111,13 @@ namespace Devart.SytaTor.Copilot.Metadata
                     setCriteria(simpleName);
             }
 
-            DeclarationMembersSearchStrategy ss = Container.Resolve<DeclarationMembersSearchStrategy>(new SearchStrategyParameters
+            return Container.Resolve<DeclarationMembersSearchStrategy>(new SearchStrategyParameters
             {
                 CodeContext = codeContext,
                 SyntaxContext = syntaxContext,
                 DefaultOwners = Container.Resolve<IDefaultNameMapFactory>().Create(context, parameters),
                 Environment = new SqlCompleteEnvirinmentDescriptor(provider, scopeMoniker),
             });
-
-            return ss;
         }
 
         /// <summary>
