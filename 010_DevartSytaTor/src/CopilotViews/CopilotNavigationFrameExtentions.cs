@@ -18,8 +18,7 @@ namespace CopilotViews
 			}
 
 			// Assumes a loaded page has at least one control.
-			var container = navigationFrame.SelectedPage.Controls[0] as ICommandTarget;
-			return container;
+			return navigationFrame.SelectedPage.Controls[0] as ICommandTarget;
 		}
 	}
 }
