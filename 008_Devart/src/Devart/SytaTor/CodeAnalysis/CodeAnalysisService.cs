@@ -35,7 +35,7 @@ namespace Devart.SytaTor.CodeAnalysis
         /// </summary>
         public void AnalyzeDocument(IDocument document)
         {
-            ICodeEditor textEditor = document.GetTextEditor() as ICodeEditor;
+            ICodeEditor textEditor = document.GetTextEditor();
             if (textEditor != null)
             {
                 IDbEditorSource obj = textEditor.EditorSource as IDbEditorSource;
