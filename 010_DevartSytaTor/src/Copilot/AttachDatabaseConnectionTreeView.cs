@@ -50,7 +50,7 @@ namespace Devart.SytaTor.Copilot {
             CustomTreeList treeList = new CustomTreeList {
                 Name = "treeList",
                 Filter = _edFilter,
-                MenuManager = (ServiceManager.MainWindow as IBarManagerProvider)?.BarManager as DevExpress.XtraBars.BarManager,
+                MenuManager = (ServiceManager.MainWindow as IBarManagerProvider)?.BarManager,
             };
 
             _treeList = treeList;
