@@ -210,7 +210,7 @@ namespace Devart.SytaTor.Copilot.Data
 
             // The last match is the latest database message; an index of -1 means there is none to
             // remove.
-            var index = _messages.FindLastIndex(m => ((CopilotMessageModel)m).GetData("Metadata") != null);
+            var index = _messages.FindLastIndex(m => m.GetData("Metadata") != null);
             if (index >= 0)
             {
                 var message = _messages[index];
