@@ -98,7 +98,7 @@ namespace Devart.SytaTor.Copilot.Metadata
         string contraintKind =
           declaration.IsPrimaryKey ? "Primary Key " :
           declaration.IsUniqueConstraint ? "Unique " :
-          (string)null;
+          null;
         result.Append(contraintKind, !string.IsNullOrEmpty(contraintKind));
 
         IDeclaration pk1Owner = declaration.Parent;
@@ -107,7 +107,7 @@ namespace Devart.SytaTor.Copilot.Metadata
         IDeclaration pk2Owner = (pk1Owner.Type & DeclarationType.TablesSourceTypes) == DeclarationType.None ? pk1Owner : pk1Owner.Parent;
         // Reference equality decides which of the two owner names prefixes the index and which the
         // table.
-        bool pkIsColumn = (object)pk1Owner == (object)pk2Owner;
+        bool pkIsColumn = pk1Owner == pk2Owner;
 
         result.Append("Index ");
         result.Append(FormatObjectName(pk2Owner.Name), pkIsColumn).Append(".", pkIsColumn);
