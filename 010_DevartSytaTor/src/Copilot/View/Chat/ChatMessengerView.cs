@@ -78,7 +78,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             webSourcesPopupContainer = new Lazy<PopupControlContainer>(() => CreateWebSourcePopup(container, imageStrip));
 
             lbStatus = new DStatusLabelControl { Name = "lbStatus", Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right };
-            ((LabelControl)lbStatus).AllowHtmlString = true;
+            lbStatus.AllowHtmlString = true;
 
             tlpLayout.BeginLayout()
                 .Add(Paddings.IndentTop(gridControl, 1), 0, 0).FillVertically(100f)
