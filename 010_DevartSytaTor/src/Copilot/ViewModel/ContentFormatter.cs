@@ -68,7 +68,7 @@ namespace Devart.SytaTor.Copilot.ViewModel
 				// defaults.
 				if (customStyles.ContainsKey(styles[i].Name))
 				{
-					var customStyle = (TextElement)customStyles[styles[i].Name];
+					var customStyle = customStyles[styles[i].Name];
 
 					if ((customStyle.EnabledControls & EnabledControls.ForeColor) != 0)
 					{
