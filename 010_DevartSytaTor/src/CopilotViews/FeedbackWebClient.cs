@@ -27,7 +27,7 @@ namespace CopilotViews
             try
             {
                 await this.Client.SendFeedback(feedback);
-                return new Devart.ComponentModel.Runtime.Result(Severity.Information, CopilotSR.FeedbackForm_Success, (Exception)null, true);
+                return new Devart.ComponentModel.Runtime.Result(Severity.Information, CopilotSR.FeedbackForm_Success, null, true);
             }
             catch (Exception ex)
             {
