@@ -30,7 +30,7 @@ namespace Devart.SytaTor
 		{
 			IUIShell shell = ServiceManager.UIShell;
 			IDocumentWindow window = shell?.OpenEditor(moniker, Guid.Empty, new DocumentData { View = view }, true);
-			return window?.Document as IDocument;
+			return window?.Document;
 		}
 	}
 }
