@@ -42,7 +42,7 @@ namespace Devart.Shell.Core.CommandLine
 		/// </summary>
 		public virtual void ReadOption (string argument, ICommandLineOption option)
 		{
-			throw new CommandLineException(10, string.Format("Unknown option: /{0}", option.Name));
+			throw new CommandLineException(CommandLineShell.UsageErrorExitCode, string.Format("Unknown option: /{0}", option.Name));
 		}
 
 		/// <summary>
@@ -85,7 +85,7 @@ namespace Devart.Shell.Core.CommandLine
 					ReadOption(commandLine.Argument, option);
 				string missing = CheckForRequiredOptions(commandLine.Argument);
 				if (missing != null)
-					throw new CommandLineException(10, string.Format("The required option /{0} is missing.", missing));
+					throw new CommandLineException(CommandLineShell.UsageErrorExitCode, string.Format("The required option /{0} is missing.", missing));
 				BeforeDoWork(commandLine);
 				int exitCode = DoWorkInternal(commandLine);
 				AfterDoWork(commandLine);
