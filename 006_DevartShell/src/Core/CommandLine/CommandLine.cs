@@ -39,7 +39,7 @@ namespace Devart.Shell.Core.CommandLine
 				}
 				else
 				{
-					throw new CommandLineException(10, string.Format("Unexpected argument: {0}", arg));
+					throw new CommandLineException(CommandLineShell.UsageErrorExitCode, string.Format("Unexpected argument: {0}", arg));
 				}
 			}
 			if (options.Count == 0)
@@ -57,7 +57,7 @@ namespace Devart.Shell.Core.CommandLine
 				{
 					string path = Unquote(arg.Substring(9));
 					if (!System.IO.File.Exists(path))
-						throw new CommandLineException(10, string.Format("The arguments file {0} does not exist.", path));
+						throw new CommandLineException(CommandLineShell.UsageErrorExitCode, string.Format("The arguments file {0} does not exist.", path));
 					foreach (string line in System.IO.File.ReadAllLines(path))
 					{
 						foreach (string word in SplitArguments(line))
