@@ -137,22 +137,22 @@ namespace Devart.SytaTor.CodeAnalysis.OptionsProfileDialog.ViewModel.Data {
         void OnNodePropertyChanged(object sender, PropertyChangedEventArgs e) {
             switch(e.PropertyName) {
                 case nameof(Enabled): {
-                    var eo = (PropertyValueChangedEventArgs<bool?>)e;
-                    var oo = Enabled;
+                    var change = (PropertyValueChangedEventArgs<bool?>)e;
+                    var oldEnabled = Enabled;
                     // Remove the old value and add the new one, so a change from on to off moves
                     // one count from enabled to disabled.
-                    RulesTreeModel.ToggleEnabled(eo.OldValue, -1, ref this.enabled, ref this.disabled, ref this.enabledIndeterminate);
-                    RulesTreeModel.ToggleEnabled(eo.NewValue, 1, ref this.enabled, ref this.disabled, ref this.enabledIndeterminate);
-                    var no = Enabled;
-                    if(oo != no) RaisePropertyChanged(new PropertyValueChangedEventArgs<bool?>(nameof(Enabled), oo, no));
+                    RulesTreeModel.ToggleEnabled(change.OldValue, -1, ref this.enabled, ref this.disabled, ref this.enabledIndeterminate);
+                    RulesTreeModel.ToggleEnabled(change.NewValue, 1, ref this.enabled, ref this.disabled, ref this.enabledIndeterminate);
+                    var newEnabled = Enabled;
+                    if(oldEnabled != newEnabled) RaisePropertyChanged(new PropertyValueChangedEventArgs<bool?>(nameof(Enabled), oldEnabled, newEnabled));
                 }break;
                 case nameof(Category): {
-                    var eo = (PropertyValueChangedEventArgs<ErrorCategory?>)e;
-                    var oo = Category;
-                    RulesTreeModel.ToggleCategory(eo.OldValue, -1, ref this.catError, ref this.catWarning, ref this.catInfo, ref this.catIndeterminate);
-                    RulesTreeModel.ToggleCategory(eo.NewValue, 1, ref this.catError, ref this.catWarning, ref this.catInfo, ref this.catIndeterminate);
-                    var no = Category;
-                    if(oo != no) RaisePropertyChanged(new PropertyValueChangedEventArgs<ErrorCategory?>(nameof(Category), oo, no));
+                    var change = (PropertyValueChangedEventArgs<ErrorCategory?>)e;
+                    var oldCategory = Category;
+                    RulesTreeModel.ToggleCategory(change.OldValue, -1, ref this.catError, ref this.catWarning, ref this.catInfo, ref this.catIndeterminate);
+                    RulesTreeModel.ToggleCategory(change.NewValue, 1, ref this.catError, ref this.catWarning, ref this.catInfo, ref this.catIndeterminate);
+                    var newCategory = Category;
+                    if(oldCategory != newCategory) RaisePropertyChanged(new PropertyValueChangedEventArgs<ErrorCategory?>(nameof(Category), oldCategory, newCategory));
                 } break;
             }
         }
