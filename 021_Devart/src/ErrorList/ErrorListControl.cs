@@ -38,10 +38,10 @@ namespace ErrorList
 		private const int MessageImage = 841;
 		private const int DocumentImage = 62;
 
-		private static readonly string fe2;
-		private static readonly string reu;
-		private static readonly string Le4;
-		private static readonly string Ied;
+		private static readonly string ErrorsFilter;
+		private static readonly string WarningsFilter;
+		private static readonly string MessagesFilter;
+		private static readonly string NoRowsFilter;
 
 		private int _warningsVisibleCount;
 		private int _errorsVisibleCount;
@@ -79,14 +79,14 @@ namespace ErrorList
 		static ErrorListControl()
 		{
 			// Filter pieces on the Category column that are joined with OR by the toolbar buttons.
-			// Ied, which matches -1, is used when all the kind buttons are up, so that no rows
+			// NoRowsFilter, which matches -1, is used when all the kind buttons are up, so that no rows
 			// show.
 			string emptyFilerMask = "[{0}] = {1}";
 
-			Ied = String.Format(emptyFilerMask, ("Category"), (-1));
-			Le4 = String.Format("[{0}] = {1} OR [{0}] = {2}", ("Category"), (4), (0));
-			reu = String.Format(emptyFilerMask, ("Category"), (3));
-			fe2 = String.Format("[{0}] = {1} OR [{0}] = {2} OR [{0}] = {3} OR [{0}] = {4}", ("Category"), (1), (2), (5), (6));
+			NoRowsFilter = String.Format(emptyFilerMask, ("Category"), (-1));
+			MessagesFilter = String.Format("[{0}] = {1} OR [{0}] = {2}", ("Category"), (4), (0));
+			WarningsFilter = String.Format(emptyFilerMask, ("Category"), (3));
+			ErrorsFilter = String.Format("[{0}] = {1} OR [{0}] = {2} OR [{0}] = {3} OR [{0}] = {4}", ("Category"), (1), (2), (5), (6));
 		}
 
 		public ErrorListControl()
@@ -1039,28 +1039,28 @@ namespace ErrorList
 
 			if (_btErrors.Down)
 			{
-				filterString.Append(fe2);
+				filterString.Append(ErrorsFilter);
 			}
 			if (_btWarnings.Down)
 			{
 				if (filterString.Length == 0)
 				{
-					filterString.Append(reu);
+					filterString.Append(WarningsFilter);
 				}
 				else
 				{
-					filterString.Append(" OR ").Append(reu);
+					filterString.Append(" OR ").Append(WarningsFilter);
 				}
 			}
 			if (_btMessages.Down)
 			{
 				if (filterString.Length == 0)
 				{
-					filterString.Append(Le4);
+					filterString.Append(MessagesFilter);
 				}
 				else
 				{
-					filterString.Append(" OR ").Append(Le4);
+					filterString.Append(" OR ").Append(MessagesFilter);
 				}
 			}
 			string moniker = _currentDocument?.Moniker;
@@ -1074,8 +1074,8 @@ namespace ErrorList
 					.Append(" AND [").Append("Moniker").Append("] = '").Append(moniker.Replace("'", "''")).Append('\'');
 			}
 
-			// An empty filter would show every row, so Ied is used to show none.
-			_gridView.ActiveFilterString = filterString.Length == 0 ? Ied : filterString.ToString();
+			// An empty filter would show every row, so NoRowsFilter is used to show none.
+			_gridView.ActiveFilterString = filterString.Length == 0 ? NoRowsFilter : filterString.ToString();
 
 			UpdatePrintedItemsCount();
 		}
