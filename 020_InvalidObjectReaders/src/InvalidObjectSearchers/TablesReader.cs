@@ -14,7 +14,7 @@ namespace InvalidObjectSearchers
     /// <summary>
     ///     Obtains and reads tables that reference an invalid entity in routines.
     /// </summary>
-    internal class TablesReader : H0
+    internal class TablesReader : ObjectReaderBase
     {
         private IDbObjectModel database;
 

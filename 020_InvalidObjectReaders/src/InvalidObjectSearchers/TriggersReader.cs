@@ -11,7 +11,7 @@ namespace InvalidObjectSearchers
     /// <summary>
     ///     Reads trigger model.
     /// </summary>
-    internal class TriggersReader : H0
+    internal class TriggersReader : ObjectReaderBase
     {
         /// <summary>
         /// Also passed to the base constructor as the reader name, so changing it renames the

@@ -12,7 +12,7 @@ namespace InvalidObjectSearchers
     /// <summary>
     ///     Reads view model.
     /// </summary>
-    internal class ViewsReader : H0
+    internal class ViewsReader : ObjectReaderBase
     {
         /// <summary>
         /// Also the base reader name.
