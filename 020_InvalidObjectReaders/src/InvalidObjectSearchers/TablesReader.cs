@@ -47,11 +47,11 @@ namespace InvalidObjectSearchers
             // An empty dictionary still goes to the template; with no mariadb key the
             // #if(mariadb)# block is dropped.
             IDictionary<string, object> dictionary = new Dictionary<string, object>();
-            object property = ((IPropertyProvider)this.zHV()).GetProperty("MySqlServerType");
+            object property = ((IPropertyProvider)this.GetServerInfo()).GetProperty("MySqlServerType");
             // The mariadb flag makes the template join on full_collation_name; it is set only for
             // MariaDB at version number 101001 or above, so older MariaDB and all MySQL servers
             // join on collation_name.
-            if (property is MySqlServerType && (MySqlServerType)property == MySqlServerType.MariaDb && this.zHV().ServerVersionNumber >= 101001)
+            if (property is MySqlServerType && (MySqlServerType)property == MySqlServerType.MariaDb && this.GetServerInfo().ServerVersionNumber >= 101001)
             {
                 dictionary.Add("mariadb", 1);
             }
@@ -60,7 +60,7 @@ namespace InvalidObjectSearchers
             return string.Format(
                 DescribingQueriesTweaker.EnsureCorrectDescribingCollation(
                     "SELECT\r\n  t.TABLE_NAME as name,\r\n  t.ENGINE,\r\n  t.TABLE_COLLATION as collation,\r\n  ccsa.character_set_name\r\nFROM information_schema.TABLES t\r\n     LEFT JOIN information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa ON ccsa.#if(mariadb)#full_#endif#collation_name = t.table_collation\r\nWHERE\r\n  t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND t.create_options IS NOT NULL\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;",
-                    dictionary, this.zHV()), this.a9(databaseName));
+                    dictionary, this.GetServerInfo()), this.a9(databaseName));
         }
 
         /// <summary>
