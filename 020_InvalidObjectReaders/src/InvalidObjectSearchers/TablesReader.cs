@@ -60,7 +60,7 @@ namespace InvalidObjectSearchers
             return string.Format(
                 DescribingQueriesTweaker.EnsureCorrectDescribingCollation(
                     "SELECT\r\n  t.TABLE_NAME as name,\r\n  t.ENGINE,\r\n  t.TABLE_COLLATION as collation,\r\n  ccsa.character_set_name\r\nFROM information_schema.TABLES t\r\n     LEFT JOIN information_schema.COLLATION_CHARACTER_SET_APPLICABILITY ccsa ON ccsa.#if(mariadb)#full_#endif#collation_name = t.table_collation\r\nWHERE\r\n  t.table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND t.create_options IS NOT NULL\r\nORDER BY\r\n  t.TABLE_NAME #if(collation)#COLLATE #collation# #endif#;",
-                    dictionary, this.GetServerInfo()), this.a9(databaseName));
+                    dictionary, this.GetServerInfo()), this.QuoteName(databaseName));
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace InvalidObjectSearchers
             return string.Format(
                 DescribingQueriesTweaker.EnsureCorrectDescribingCollation(
                     "SELECT t.TRIGGER_NAME, t.sql_mode\r\nFROM\r\n  information_schema.triggers t\r\n  LEFT JOIN information_schema.triggers p ON\r\n    t.event_object_schema #if(collation)#COLLATE #collation# #endif# = p.event_object_schema #if(collation)#COLLATE #collation# #endif# AND\r\n    t.event_object_table #if(collation)#COLLATE #collation# #endif# = p.EVENT_OBJECT_TABLE #if(collation)#COLLATE #collation# #endif# AND\r\n    t.EVENT_MANIPULATION = p.EVENT_MANIPULATION AND\r\n    t.ACTION_TIMING = p.ACTION_TIMING AND\r\n    t.action_order = p.action_order - 1\r\n  LEFT JOIN information_schema.triggers f ON\r\n    t.event_object_schema #if(collation)#COLLATE #collation# #endif# = f.event_object_schema #if(collation)#COLLATE #collation# #endif# AND\r\n    t.event_object_table #if(collation)#COLLATE #collation# #endif# = f.EVENT_OBJECT_TABLE #if(collation)#COLLATE #collation# #endif# AND\r\n    t.EVENT_MANIPULATION = f.EVENT_MANIPULATION AND\r\n    t.ACTION_TIMING = f.ACTION_TIMING AND\r\n    t.action_order = f.action_order + 1\r\n  WHERE t.event_object_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND t.ACTION_STATEMENT IS NOT NULL\r\n  ORDER BY t.TRIGGER_NAME #if(collation)#COLLATE #collation# #endif#;",
-                    this.GetServerInfo()), this.a9(databaseName));
+                    this.GetServerInfo()), this.QuoteName(databaseName));
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace InvalidObjectSearchers
             return string.Format(
                 DescribingQueriesTweaker.EnsureCorrectDescribingCollation(
                     "SELECT v.table_name, @@sql_mode AS sql_mode\r\nFROM information_schema.views AS v \r\nWHERE\r\n  table_schema #if(collation)#COLLATE #collation# #endif# = '{0}'\r\n  AND v.VIEW_DEFINITION IS NOT NULL\r\nORDER BY\r\n  v.table_name #if(collation)#COLLATE #collation# #endif#;",
-                    this.GetServerInfo()), this.a9(databaseName));
+                    this.GetServerInfo()), this.QuoteName(databaseName));
         }
 
         /// <summary>
