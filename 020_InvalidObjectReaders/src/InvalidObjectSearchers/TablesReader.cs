@@ -70,7 +70,7 @@ namespace InvalidObjectSearchers
         public override void Read(IDataReader reader)
         {
             MySqlTableModel mySqlTableModel =
-                new MySqlTableModel(new ObjectModelName(base.Context.NameConverter, null), this.oHa());
+                new MySqlTableModel(new ObjectModelName(base.Context.NameConverter, null), this.GetParentLocation());
             ((DbObjectModel)mySqlTableModel).Name = reader.GetString(reader.GetOrdinal("name"));
             // GetString throws on a NULL column, so a table whose engine, collation or character
             // set is NULL fails this read; the LEFT JOIN can leave character_set_name NULL.
@@ -81,7 +81,7 @@ namespace InvalidObjectSearchers
             // read from SHOW CREATE TABLE, and every other table keeps a null Connection.
             if (string.Equals(mySqlTableModel.Engine, "FEDERATED", StringComparison.InvariantCultureIgnoreCase))
             {
-                mySqlTableModel.Connection = this.GetFederatedConnection(this.oHa().FindConnectionSupport(), mySqlTableModel);
+                mySqlTableModel.Connection = this.GetFederatedConnection(this.GetParentLocation().FindConnectionSupport(), mySqlTableModel);
             }
 
             ((DbObjectModel)mySqlTableModel).RootUID = ((DbObjectModel)mySqlTableModel).ParentUID =
