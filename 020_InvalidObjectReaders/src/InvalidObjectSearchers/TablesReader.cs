@@ -86,7 +86,7 @@ namespace InvalidObjectSearchers
 
             ((DbObjectModel)mySqlTableModel).RootUID = ((DbObjectModel)mySqlTableModel).ParentUID =
                 this.database.UID;
-            ((DbObjectModel)mySqlTableModel).Parent = this.ORA(this.database.Name, DbObjectType.Database, 0);
+            ((DbObjectModel)mySqlTableModel).Parent = this.GetReference(this.database.Name, DbObjectType.Database, 0);
             // The model's parent and root are set to the database before it is registered, so it
             // hangs under the database model.
             this.ERG(mySqlTableModel, null);
