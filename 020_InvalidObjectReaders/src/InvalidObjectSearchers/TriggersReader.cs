@@ -70,7 +70,7 @@ namespace InvalidObjectSearchers
                 base.Context.NameConverter.Build(0, this.database.Name, @string));
             // The trigger text comes from the "Sql Original Statement" column of SHOW CREATE
             // TRIGGER, a second query per trigger.
-            string source = base.MX(this.database.Name, text, "Sql Original Statement");
+            string source = base.ExecuteShowCreate(this.database.Name, text, "Sql Original Statement");
             string mainTriggerDefinition;
             if (this.languageService.IsSourceCompiled(source, true))
             {

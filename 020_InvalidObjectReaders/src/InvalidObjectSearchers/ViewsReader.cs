@@ -69,10 +69,10 @@ namespace InvalidObjectSearchers
             try
             {
                 // Here the name is only validated and not qualified by the database, so SHOW
-                // CREATE VIEW depends on the connection's current database, which MX receives.
+                // CREATE VIEW depends on the connection's current database, which ExecuteShowCreate receives.
                 string text = string.Format(CultureInfo.InvariantCulture, "SHOW CREATE VIEW {0}",
                     base.Context.NameConverter.Validate(@string));
-                string mainTriggerDefinition = base.MX(this.database.Name, text, "Create View");
+                string mainTriggerDefinition = base.ExecuteShowCreate(this.database.Name, text, "Create View");
                 Argument.VerifyNotNull<string>(mainTriggerDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", @string, "ViewsReader"));
                 // The CREATE VIEW text is formatted first and then parsed; the first view under
                 // the first database root is taken.
