@@ -98,7 +98,7 @@ namespace InvalidObjectSearchers
             // FirstOrDefault returns null and the Members access throws.
             IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(
                 Enumerable.FirstOrDefault<IDbObjectModel>(
-                    this.fY(mainTriggerDefinition, this.database.Name, string2).GetRootObjects(DbObjectType.Database))
+                    this.ParseModel(mainTriggerDefinition, this.database.Name, string2).GetRootObjects(DbObjectType.Database))
                     .Members.GetMembersOfType(DbObjectType.Trigger));
             // A script that parses without a trigger member fails here.
             Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel,

@@ -76,7 +76,7 @@ namespace InvalidObjectSearchers
                 Argument.VerifyNotNull<string>(mainTriggerDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", @string, "ViewsReader"));
                 // The CREATE VIEW text is formatted first and then parsed; the first view under
                 // the first database root is taken.
-                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.fY(this.codeFormatter.FormatText(mainTriggerDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, string2).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
+                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.ParseModel(this.codeFormatter.FormatText(mainTriggerDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, string2).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
                 Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel, string.Format("Could not get a view model in the {0}.", "ViewsReader"));
                 base.ERG(dbObjectModel, null);
             }
