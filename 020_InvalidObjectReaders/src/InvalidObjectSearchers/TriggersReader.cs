@@ -64,10 +64,10 @@ namespace InvalidObjectSearchers
         /// <param name="reader">An instance of <see cref="IDataReader" /> to read data from.</param>
         public override void Read(IDataReader reader)
         {
-            string @string = reader.GetString(reader.GetOrdinal("trigger_name"));
-            string string2 = reader.GetString(reader.GetOrdinal("SQL_MODE"));
+            string triggerName = reader.GetString(reader.GetOrdinal("trigger_name"));
+            string sqlMode = reader.GetString(reader.GetOrdinal("SQL_MODE"));
             string text = string.Format(CultureInfo.InvariantCulture, "SHOW CREATE TRIGGER {0}",
-                base.Context.NameConverter.Build(0, this.database.Name, @string));
+                base.Context.NameConverter.Build(0, this.database.Name, triggerName));
             // The trigger text comes from the "Sql Original Statement" column of SHOW CREATE
             // TRIGGER, a second query per trigger.
             string source = base.ExecuteShowCreate(this.database.Name, text, "Sql Original Statement");
@@ -78,7 +78,7 @@ namespace InvalidObjectSearchers
                     ServiceManager.GetContainer(Constants.MySqlProviderId).Resolve<ISqlScriptState>(
                         new object[]
                         {
-                            MySqlCommonUtils.IsAnsiQuotesEnabled(string2, null), this.database.Name,
+                            MySqlCommonUtils.IsAnsiQuotesEnabled(sqlMode, null), this.database.Name,
                             string.Empty
                         });
                 mainTriggerDefinition = this.languageService.GetCompiledSource(source, sqlScriptState, false, null);
@@ -91,14 +91,14 @@ namespace InvalidObjectSearchers
             // A null definition fails here with the trigger name in the message, rather than
             // failing later inside the parser.
             Argument.VerifyNotNull<string>(mainTriggerDefinition,
-                string.Format("Could not get the definition text for the trigger {0} in the {1}.", @string,
+                string.Format("Could not get the definition text for the trigger {0} in the {1}.", triggerName,
                     "TriggersReader"));
             // The text is parsed into a script model and the first trigger under its first
             // database root is taken; if the script yields no database root, the outer
             // FirstOrDefault returns null and the Members access throws.
             IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(
                 Enumerable.FirstOrDefault<IDbObjectModel>(
-                    this.ParseModel(mainTriggerDefinition, this.database.Name, string2).GetRootObjects(DbObjectType.Database))
+                    this.ParseModel(mainTriggerDefinition, this.database.Name, sqlMode).GetRootObjects(DbObjectType.Database))
                     .Members.GetMembersOfType(DbObjectType.Trigger));
             // A script that parses without a trigger member fails here.
             Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel,
