@@ -64,19 +64,19 @@ namespace InvalidObjectSearchers
         /// <param name="reader">An instance of <see cref="IDataReader" /> to read data from.</param>
         public override void Read(IDataReader reader)
         {
-            string @string = reader.GetString(reader.GetOrdinal("table_name"));
-            string string2 = reader.GetString(reader.GetOrdinal("sql_mode"));
+            string viewName = reader.GetString(reader.GetOrdinal("table_name"));
+            string sqlMode = reader.GetString(reader.GetOrdinal("sql_mode"));
             try
             {
                 // Here the name is only validated and not qualified by the database, so SHOW
                 // CREATE VIEW depends on the connection's current database, which ExecuteShowCreate receives.
                 string text = string.Format(CultureInfo.InvariantCulture, "SHOW CREATE VIEW {0}",
-                    base.Context.NameConverter.Validate(@string));
+                    base.Context.NameConverter.Validate(viewName));
                 string mainTriggerDefinition = base.ExecuteShowCreate(this.database.Name, text, "Create View");
-                Argument.VerifyNotNull<string>(mainTriggerDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", @string, "ViewsReader"));
+                Argument.VerifyNotNull<string>(mainTriggerDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", viewName, "ViewsReader"));
                 // The CREATE VIEW text is formatted first and then parsed; the first view under
                 // the first database root is taken.
-                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.ParseModel(this.codeFormatter.FormatText(mainTriggerDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, string2).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
+                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.ParseModel(this.codeFormatter.FormatText(mainTriggerDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, sqlMode).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
                 Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel, string.Format("Could not get a view model in the {0}.", "ViewsReader"));
                 base.ERG(dbObjectModel, null);
             }
@@ -93,9 +93,9 @@ namespace InvalidObjectSearchers
                         ServiceManager.ErrorList.Window != null &&
                         ((IToolWindow) ServiceManager.ErrorList.Window).HostedControl != null)
                     {
-                        string string3 = string.Format(FindInvalidObjectsSR.CouldNotInvestigateWarning, @string,
+                        string warningText = string.Format(FindInvalidObjectsSR.CouldNotInvestigateWarning, viewName,
                             exception.Message);
-                        ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Warning, string3, string.Empty, new TextSpan()));
+                        ServiceManager.ErrorList.Add(new Error(null, ErrorCategory.Warning, warningText, string.Empty, new TextSpan()));
                         ServiceManager.ErrorList.Window.Show();
                     }
                 }
