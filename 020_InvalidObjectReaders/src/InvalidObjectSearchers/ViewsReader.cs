@@ -72,11 +72,11 @@ namespace InvalidObjectSearchers
                 // CREATE VIEW depends on the connection's current database, which ExecuteShowCreate receives.
                 string text = string.Format(CultureInfo.InvariantCulture, "SHOW CREATE VIEW {0}",
                     base.Context.NameConverter.Validate(viewName));
-                string mainTriggerDefinition = base.ExecuteShowCreate(this.database.Name, text, "Create View");
-                Argument.VerifyNotNull<string>(mainTriggerDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", viewName, "ViewsReader"));
+                string viewDefinition = base.ExecuteShowCreate(this.database.Name, text, "Create View");
+                Argument.VerifyNotNull<string>(viewDefinition, string.Format("Could not get the definition text for the view {0} in the {1}.", viewName, "ViewsReader"));
                 // The CREATE VIEW text is formatted first and then parsed; the first view under
                 // the first database root is taken.
-                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.ParseModel(this.codeFormatter.FormatText(mainTriggerDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, sqlMode).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
+                IDbObjectModel dbObjectModel = Enumerable.FirstOrDefault<IDbObjectModel>(Enumerable.FirstOrDefault<IDbObjectModel>(this.ParseModel(this.codeFormatter.FormatText(viewDefinition, null, new CodeFormatterSettings(this.container, this.serverInformation)), this.database.Name, sqlMode).GetRootObjects(DbObjectType.Database)).Members.GetMembersOfType(DbObjectType.View));
                 Argument.VerifyNotNull<IDbObjectModel>(dbObjectModel, string.Format("Could not get a view model in the {0}.", "ViewsReader"));
                 base.ERG(dbObjectModel, null);
             }
