@@ -22,9 +22,7 @@ namespace InvalidObjectSearchers
 
 		internal override IEnumerable<InvalidObjectModel> Search(IFindInvalidObjectProgress progress, string databaseName, IDbObjectModel databaseModel)
 		{
-			IEnumerable<InvalidObjectModel> result;
-			result = this.SearchObjects(progress, databaseName, databaseModel, DbObjectType.Trigger, "Trigger");
-			return result;
+			return this.SearchObjects(progress, databaseName, databaseModel, DbObjectType.Trigger, "Trigger");
 		}
 
 		protected override bool IsAllowedReference(SourceObjectModel sourceObject, IDbObjectReference reference)
