@@ -17,33 +17,33 @@ namespace SqlSearchControls
 		}
 		public CheckState GetRootCheckState()
 		{
-			// The first flag records a checked root and the second an unchecked one; an
+			// hasChecked records a checked root and hasUnchecked an unchecked one; an
 			// indeterminate root sets both and ends the scan.
-			bool flag = false;
-			bool flag2 = false;
+			bool hasChecked = false;
+			bool hasUnchecked = false;
 			foreach (TreeListNode treeListNode in this.Nodes)
 			{
 				if (treeListNode.CheckState == CheckState.Checked)
 				{
-					flag = true;
+					hasChecked = true;
 				}
 				else if (treeListNode.CheckState == CheckState.Unchecked)
 				{
-					flag2 = true;
+					hasUnchecked = true;
 				}
 				else if (treeListNode.CheckState == CheckState.Indeterminate)
 				{
-					flag = true;
-					flag2 = true;
+					hasChecked = true;
+					hasUnchecked = true;
 					break;
 				}
 			}
 			// With no root nodes neither flag is set, so the result is Indeterminate.
-			if (flag2 && !flag)
+			if (hasUnchecked && !hasChecked)
 			{
 				return CheckState.Unchecked;
 			}
-			if (!flag2 && flag)
+			if (!hasUnchecked && hasChecked)
 			{
 				return CheckState.Checked;
 			}
