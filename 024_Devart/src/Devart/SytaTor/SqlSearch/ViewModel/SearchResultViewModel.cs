@@ -314,17 +314,17 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
 	        {
 	            // Cell indexes follow the column order above. With Schema hidden, Database lands
 	            // in column 2 instead of 3.
-	            int num = 0;
+	            int columnIndex = 0;
 	            var row = dataTable.NewRow();
-	            row[num++] = item.Name;
-	            row[num++] = item.OwnerName;
+	            row[columnIndex++] = item.Name;
+	            row[columnIndex++] = item.OwnerName;
 	            if (isSchemaVisible)
 	            {
-	                row[num++] = item.Schema;
+	                row[columnIndex++] = item.Schema;
 	            }
-	            row[num++] = item.Database;
-	            row[num++] = item.DisplayObjectType;
-	            row[num] = item.FoundIn;
+	            row[columnIndex++] = item.Database;
+	            row[columnIndex++] = item.DisplayObjectType;
+	            row[columnIndex] = item.FoundIn;
 	            dataTable.Rows.Add(row);
 	        }
 	    }
@@ -345,16 +345,16 @@ internal class SearchResultViewModel : INotifyPropertyChanged, ISearchResultComm
             }
             foreach (var item in dataItems)
             {
-                int num2 = 0;
+                int columnIndex = 0;
                 var row = dataTable.NewRow();
-                row[num2++] = item.Name;
+                row[columnIndex++] = item.Name;
                 if (isSchemaVisible)
                 {
-                    row[num2++] = item.Schema;
+                    row[columnIndex++] = item.Schema;
                 }
-                row[num2++] = item.Database;
-                row[num2++] = item.DisplayObjectType;
-                row[num2] = item.MatchesCount;
+                row[columnIndex++] = item.Database;
+                row[columnIndex++] = item.DisplayObjectType;
+                row[columnIndex] = item.MatchesCount;
                 dataTable.Rows.Add(row);
             }
         }
