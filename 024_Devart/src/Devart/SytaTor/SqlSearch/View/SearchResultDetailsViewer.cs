@@ -125,27 +125,27 @@ namespace Devart.SytaTor.SqlSearch.View
             if (e.SelectedControl != gridControl)
                 return;
 
-            GridHitInfo AInf = view.CalcHitInfo(e.ControlMousePosition);
-            if (AInf.InRowCell == true)
+            GridHitInfo hitInfo = view.CalcHitInfo(e.ControlMousePosition);
+            if (hitInfo.InRowCell == true)
             {
-                String Val = (String)view.GetRowCellValue(AInf.RowHandle, AInf.Column);
+                String cellText = (String)view.GetRowCellValue(hitInfo.RowHandle, hitInfo.Column);
                 // A tooltip that is already shown just gets its text set to the full value of the
                 // cell under the mouse.
                 if (e.Info != null)
-                    e.Info.Text = Val;
+                    e.Info.Text = cellText;
                 else
                 {
                     // With no tooltip already active, only cut values get one, so the tooltip adds
                     // what the cell hides. The test must stay the same as the cut in
                     // gridView1_CustomColumnDisplayText.
-                    if (String.IsNullOrEmpty(Val) || Val.Length <= maxColumnTextLen)
+                    if (String.IsNullOrEmpty(cellText) || cellText.Length <= maxColumnTextLen)
                         return;
 
 
                     // The key joins row handle and column, so moving to another cell gives a new
                     // key and a new tooltip.
-                    String key = AInf.RowHandle.ToString() + AInf.Column.ToString();
-                    e.Info = new DevExpress.Utils.ToolTipControlInfo(key, Val);
+                    String key = hitInfo.RowHandle.ToString() + hitInfo.Column.ToString();
+                    e.Info = new DevExpress.Utils.ToolTipControlInfo(key, cellText);
                 }
             }
         }
