@@ -32,7 +32,6 @@ namespace FindInvalidObjectsViews
       ((Control) l1).Name = "lbConnection";
       ((LabelControl) l1).Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
       ((AppearanceObject)((LabelControl) l1).Appearance).FontStyleDelta = FontStyle.Bold;
-      DLabelControl dlabelControl1 = l1;
       // The tooltip controller is registered in Components so it is disposed with the control.
       DToolTipController d = new DToolTipController(base.Components);
       ((ToolTipController) d).GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
@@ -51,22 +50,20 @@ namespace FindInvalidObjectsViews
       ((Control) lxView).Dock = DockStyle.Fill;
       ((Control) lxView).Margin = Padding.Empty;
       ((Control) lxView).Name = "databasesView";
-      DatabasesView lx = lxView;
       DTableLayoutPanel local1 = new DTableLayoutPanel();
       ((Control) local1).Name = "tableLayoutPanel";
       ((Control) local1).Padding = Paddings.DefaultPadding;
-      DTableLayoutPanel dtableLayoutPanel = local1;
-      ((Control) dtableLayoutPanel).SuspendLayout();
+      ((Control) local1).SuspendLayout();
       // A single column stretched to full width.
-      dtableLayoutPanel.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
+      local1.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
       // Three rows; only row 2 (the database list) takes the remaining height, so the label and
       // combo keep their natural size.
-      dtableLayoutPanel.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
-      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) dlabelControl1, 0, 0);
-      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) this.cbConnection, 0, 1);
-      ((TableLayoutPanel) dtableLayoutPanel).Controls.Add((Control) lx, 0, 2);
-      ((Control) dtableLayoutPanel).ResumeLayout();
-      ((Control) this).Controls.Add((Control) dtableLayoutPanel);
+      local1.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
+      ((TableLayoutPanel) local1).Controls.Add((Control) l1, 0, 0);
+      ((TableLayoutPanel) local1).Controls.Add((Control) this.cbConnection, 0, 1);
+      ((TableLayoutPanel) local1).Controls.Add((Control) lxView, 0, 2);
+      ((Control) local1).ResumeLayout();
+      ((Control) this).Controls.Add((Control) local1);
       MVVMContextFluentAPI<ParametersViewModel> mvvmContextFluentApi = new MVVMContext(base.Components)
       {
         ContainerControl = (ContainerControl) this,
