@@ -28,13 +28,13 @@ namespace FindInvalidObjectsViews
     {
       ((Control) this).Name = "InvalidObjectParametersView";
       ((Control) this).Padding = Paddings.DefaultPadding;
-      DLabelControl l1 = new DLabelControl();
-      ((Control) l1).Name = "lbConnection";
-      ((LabelControl) l1).Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
-      ((AppearanceObject)((LabelControl) l1).Appearance).FontStyleDelta = FontStyle.Bold;
+      DLabelControl lbConnection = new DLabelControl();
+      ((Control) lbConnection).Name = "lbConnection";
+      ((LabelControl) lbConnection).Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
+      ((AppearanceObject)((LabelControl) lbConnection).Appearance).FontStyleDelta = FontStyle.Bold;
       // The tooltip controller is registered in Components so it is disposed with the control.
-      DToolTipController d = new DToolTipController(base.Components);
-      ((ToolTipController) d).GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
+      DToolTipController toolTipController = new DToolTipController(base.Components);
+      ((ToolTipController) toolTipController).GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
       ConnectionComboBox connectionComboBox = new ConnectionComboBox();
       // An empty choice is not offered, so a connection is always expected once one exists.
       connectionComboBox.CanBeEmpty = false;
@@ -44,26 +44,26 @@ namespace FindInvalidObjectsViews
       ((Control) connectionComboBox).Size = new Size(192, 20);
       // Limits the listed connections to the provider of the parameters' container.
       connectionComboBox.Provider = parameters.Container.Id;
-      ((BaseControl) connectionComboBox).ToolTipController = (ToolTipController) d;
+      ((BaseControl) connectionComboBox).ToolTipController = (ToolTipController) toolTipController;
       this.cbConnection = connectionComboBox;
-      DatabasesView lxView = new DatabasesView(parameters);
-      ((Control) lxView).Dock = DockStyle.Fill;
-      ((Control) lxView).Margin = Padding.Empty;
-      ((Control) lxView).Name = "databasesView";
-      DTableLayoutPanel local1 = new DTableLayoutPanel();
-      ((Control) local1).Name = "tableLayoutPanel";
-      ((Control) local1).Padding = Paddings.DefaultPadding;
-      ((Control) local1).SuspendLayout();
+      DatabasesView databasesView = new DatabasesView(parameters);
+      ((Control) databasesView).Dock = DockStyle.Fill;
+      ((Control) databasesView).Margin = Padding.Empty;
+      ((Control) databasesView).Name = "databasesView";
+      DTableLayoutPanel tableLayoutPanel = new DTableLayoutPanel();
+      ((Control) tableLayoutPanel).Name = "tableLayoutPanel";
+      ((Control) tableLayoutPanel).Padding = Paddings.DefaultPadding;
+      ((Control) tableLayoutPanel).SuspendLayout();
       // A single column stretched to full width.
-      local1.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
+      tableLayoutPanel.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
       // Three rows; only row 2 (the database list) takes the remaining height, so the label and
       // combo keep their natural size.
-      local1.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
-      ((TableLayoutPanel) local1).Controls.Add((Control) l1, 0, 0);
-      ((TableLayoutPanel) local1).Controls.Add((Control) this.cbConnection, 0, 1);
-      ((TableLayoutPanel) local1).Controls.Add((Control) lxView, 0, 2);
-      ((Control) local1).ResumeLayout();
-      ((Control) this).Controls.Add((Control) local1);
+      tableLayoutPanel.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
+      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) lbConnection, 0, 0);
+      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) this.cbConnection, 0, 1);
+      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) databasesView, 0, 2);
+      ((Control) tableLayoutPanel).ResumeLayout();
+      ((Control) this).Controls.Add((Control) tableLayoutPanel);
       MVVMContextFluentAPI<ParametersViewModel> mvvmContextFluentApi = new MVVMContext(base.Components)
       {
         ContainerControl = (ContainerControl) this,
@@ -91,13 +91,13 @@ namespace FindInvalidObjectsViews
       };
       // The presenter is resolved from the selected connection's own provider container, not the
       // panel's, so each connection gets its own icon.
-      INodePresenter iodePresenter = ServiceManager.GetContainer(item.Provider).Resolve<INodePresenter>("DataConnectionSupport", Array.Empty<object>());
-      if (iodePresenter == null)
+      INodePresenter nodePresenter = ServiceManager.GetContainer(item.Provider).Resolve<INodePresenter>("DataConnectionSupport", Array.Empty<object>());
+      if (nodePresenter == null)
         return;
       // Without a live DataConnection the tooltip still shows the title and connection string,
       // just with no image.
       if (item.DataConnection != null)
-        e.Info.ToolTipImage = iodePresenter.GetImage((object) item.DataConnection);
+        e.Info.ToolTipImage = nodePresenter.GetImage((object) item.DataConnection);
     }
 
     private void SetConnection(IDataConnectionSupport connection)
