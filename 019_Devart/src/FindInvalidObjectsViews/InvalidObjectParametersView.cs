@@ -26,66 +26,66 @@ namespace FindInvalidObjectsViews
     private readonly ConnectionComboBox cbConnection;
     public InvalidObjectParametersView(Parameters parameters)
     {
-      ((Control) this).Name = "InvalidObjectParametersView";
-      ((Control) this).Padding = Paddings.DefaultPadding;
+      this.Name = "InvalidObjectParametersView";
+      this.Padding = Paddings.DefaultPadding;
       DLabelControl lbConnection = new DLabelControl();
-      ((Control) lbConnection).Name = "lbConnection";
-      ((LabelControl) lbConnection).Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
-      ((AppearanceObject)((LabelControl) lbConnection).Appearance).FontStyleDelta = FontStyle.Bold;
+      lbConnection.Name = "lbConnection";
+      lbConnection.Text = FindInvalidObjectsRes.InvalidObjectParametersView_lbConnection_Text;
+      lbConnection.Appearance.FontStyleDelta = FontStyle.Bold;
       // The tooltip controller is registered in Components so it is disposed with the control.
       DToolTipController toolTipController = new DToolTipController(base.Components);
-      ((ToolTipController) toolTipController).GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
+      toolTipController.GetActiveObjectInfo += new ToolTipControllerGetActiveObjectInfoEventHandler(this.OnGetActiveObjectInfo);
       ConnectionComboBox connectionComboBox = new ConnectionComboBox();
       // An empty choice is not offered, so a connection is always expected once one exists.
       connectionComboBox.CanBeEmpty = false;
       connectionComboBox.ForceRefresh = true;
-      ((Control) connectionComboBox).Margin = Paddings.DefaultMargin;
-      ((Control) connectionComboBox).Name = "cbConnection";
-      ((Control) connectionComboBox).Size = new Size(192, 20);
+      connectionComboBox.Margin = Paddings.DefaultMargin;
+      connectionComboBox.Name = "cbConnection";
+      connectionComboBox.Size = new Size(192, 20);
       // Limits the listed connections to the provider of the parameters' container.
       connectionComboBox.Provider = parameters.Container.Id;
-      ((BaseControl) connectionComboBox).ToolTipController = (ToolTipController) toolTipController;
+      connectionComboBox.ToolTipController = toolTipController;
       this.cbConnection = connectionComboBox;
       DatabasesView databasesView = new DatabasesView(parameters);
-      ((Control) databasesView).Dock = DockStyle.Fill;
-      ((Control) databasesView).Margin = Padding.Empty;
-      ((Control) databasesView).Name = "databasesView";
+      databasesView.Dock = DockStyle.Fill;
+      databasesView.Margin = Padding.Empty;
+      databasesView.Name = "databasesView";
       DTableLayoutPanel tableLayoutPanel = new DTableLayoutPanel();
-      ((Control) tableLayoutPanel).Name = "tableLayoutPanel";
-      ((Control) tableLayoutPanel).Padding = Paddings.DefaultPadding;
-      ((Control) tableLayoutPanel).SuspendLayout();
+      tableLayoutPanel.Name = "tableLayoutPanel";
+      tableLayoutPanel.Padding = Paddings.DefaultPadding;
+      tableLayoutPanel.SuspendLayout();
       // A single column stretched to full width.
       tableLayoutPanel.InitColumnStyles(1, (0, new ColumnStyle(SizeType.Percent, 100f)));
       // Three rows; only row 2 (the database list) takes the remaining height, so the label and
       // combo keep their natural size.
       tableLayoutPanel.InitRowStyles(3, (2, new RowStyle(SizeType.Percent, 100f)));
-      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) lbConnection, 0, 0);
-      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) this.cbConnection, 0, 1);
-      ((TableLayoutPanel) tableLayoutPanel).Controls.Add((Control) databasesView, 0, 2);
-      ((Control) tableLayoutPanel).ResumeLayout();
-      ((Control) this).Controls.Add((Control) tableLayoutPanel);
+      tableLayoutPanel.Controls.Add(lbConnection, 0, 0);
+      tableLayoutPanel.Controls.Add(this.cbConnection, 0, 1);
+      tableLayoutPanel.Controls.Add(databasesView, 0, 2);
+      tableLayoutPanel.ResumeLayout();
+      this.Controls.Add(tableLayoutPanel);
       MVVMContextFluentAPI<ParametersViewModel> mvvmContextFluentApi = new MVVMContext(base.Components)
       {
-        ContainerControl = (ContainerControl) this,
+        ContainerControl = this,
         ViewModelType = typeof (ParametersViewModel),
-        ViewModelConstructorParameter = (object) parameters
+        ViewModelConstructorParameter = parameters
       }.OfType<ParametersViewModel>();
       // Two-way link: a view model change to Connection pushes into the combo box, and the combo's
       // EditValueChanged writes its value back to the view model.
       mvvmContextFluentApi.SetTrigger<IDataConnectionSupport>(vm => vm.Connection, this.SetConnection);
-      mvvmContextFluentApi.WithEvent<EventArgs>((object) this.cbConnection, "EditValueChanged").SetBinding<IDataConnectionSupport>(vm => vm.Connection, this.GetConnection);
+      mvvmContextFluentApi.WithEvent<EventArgs>(this.cbConnection, "EditValueChanged").SetBinding<IDataConnectionSupport>(vm => vm.Connection, this.GetConnection);
     }
 
     private void OnGetActiveObjectInfo(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e)
     {
       // This controller serves only the connection combo box; other controls get no tooltip from
       // it.
-      if (((ToolTipControllerEventArgsBase) e).SelectedControl != this.cbConnection)
+      if (e.SelectedControl != this.cbConnection)
         return;
-      IDataConnectionSupport item = (IDataConnectionSupport) ((ComboBoxEdit) this.cbConnection).SelectedItem;
+      IDataConnectionSupport item = (IDataConnectionSupport) this.cbConnection.SelectedItem;
       if (item == null)
         return;
-      e.Info = new ToolTipControlInfo((object) item, item.ConnectionString)
+      e.Info = new ToolTipControlInfo(item, item.ConnectionString)
       {
         Title = ConnectionNameUtils.GetDisplayName(item)
       };
@@ -97,19 +97,19 @@ namespace FindInvalidObjectsViews
       // Without a live DataConnection the tooltip still shows the title and connection string,
       // just with no image.
       if (item.DataConnection != null)
-        e.Info.ToolTipImage = nodePresenter.GetImage((object) item.DataConnection);
+        e.Info.ToolTipImage = nodePresenter.GetImage(item.DataConnection);
     }
 
     private void SetConnection(IDataConnectionSupport connection)
     {
-      ((ImageComboBoxWithActiveItem) this.cbConnection).SetValue((object) connection);
+      this.cbConnection.SetValue(connection);
     }
 
     private IDataConnectionSupport GetConnection(EventArgs e)
     {
       // Yields null when the edit value is not a connection, which clears the view model's
       // Connection.
-      return ((BaseEdit) this.cbConnection).EditValue as IDataConnectionSupport;
+      return this.cbConnection.EditValue as IDataConnectionSupport;
     }
   }
 }
