@@ -75,7 +75,7 @@ internal class GeneralOptionPage : OptionPage
 			Anchor = AnchorStyles.Left,
 			PreferredWidth = 160
 		};
-		((RepositoryItemImageComboBox)cbSkin.Properties).Items.AddRange(Enumerable.Select(StandaloneToolVisualStyleService.AllStyles, (VisualStyle style) => new ImageComboBoxItem(style.GetDisplayName(), style)).ToArray());
+		cbSkin.Properties.Items.AddRange(Enumerable.Select(StandaloneToolVisualStyleService.AllStyles, (VisualStyle style) => new ImageComboBoxItem(style.GetDisplayName(), style)).ToArray());
 		// Form skins and menu animation are offered only under full OS emulation. The hidden
 		// checkboxes still load and save their stored values.
 		chkMainFormSkin = new DCheckEdit
@@ -253,7 +253,7 @@ internal class GeneralOptionPage : OptionPage
             }, 0, 5).IndentTop();
             // The checkbox caption and hint come from the option's own metadata, not from page
             // resources. First throws if the group's type declares no option with this id.
-            OptionInfo optionInfo = OptionGroupInfo.FromType(((object)optionGroup).GetType()).Options.First((OptionInfo option) => option.Id == "AllowUncommittedObjectsDiscovery");
+            OptionInfo optionInfo = OptionGroupInfo.FromType(optionGroup.GetType()).Options.First((OptionInfo option) => option.Id == "AllowUncommittedObjectsDiscovery");
             chkReadUncommitted = new DCheckEdit
             {
                 Name = "chkReadUncommitted",
@@ -293,8 +293,8 @@ internal class GeneralOptionPage : OptionPage
 		// "ServerDescribing" is opened even when it lacks the uncommitted option, because both
 		// finish paths always close it.
 		serverDescribingOptions = ServiceManager.Options.StartEditGroup("ServerDescribing");
-		((BaseEdit)cbSkin).EditValue = (VisualStyle)shellOptions.GetValue("VisualStyle");
-		((BaseEdit)cbStart).EditValue = (StartupAction)shellOptions.GetValue("StartupAction");
+		cbSkin.EditValue = (VisualStyle)shellOptions.GetValue("VisualStyle");
+		cbStart.EditValue = (StartupAction)shellOptions.GetValue("StartupAction");
 		((CheckEdit)chkMainFormSkin).Checked = (bool)shellOptions.GetValue("EnableFormSkins");
 		((CheckEdit)chkEnableMenuAnimation).Checked = (bool)shellOptions.GetValue("EnableMenuAnimation");
 		// The checkbox is shown when the "Analytics" feature is available. Its value is read and
@@ -323,8 +323,8 @@ internal class GeneralOptionPage : OptionPage
 		base.ApplyChanges();
 		// The selected item's value is a StartupAction, because every item added in
 		// FillStartupActions carries one.
-		StartupAction startupAction = (StartupAction)((BaseEdit)cbStart).EditValue;
-		shellOptions.SetValue("VisualStyle", ((BaseEdit)cbSkin).EditValue);
+		StartupAction startupAction = (StartupAction)cbStart.EditValue;
+		shellOptions.SetValue("VisualStyle", cbSkin.EditValue);
 		shellOptions.SetValue("StartupAction", startupAction);
 		// The separate "RestoreDocuments" option follows the startup choice. It is true only for
 		// RestoreSession or LoadLastProject, the two actions that reopen earlier work. Every other
@@ -370,27 +370,27 @@ internal class GeneralOptionPage : OptionPage
 	/// </summary>
 	private void FillStartupActions()
 	{
-		((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionLatestSession, StartupAction.RestoreSession));
+		cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionLatestSession, StartupAction.RestoreSession));
 		if (ServiceManager.Features.IsAvailable("Projects"))
 		{
-			((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionLatestProject, StartupAction.LoadLastProject));
+			cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionLatestProject, StartupAction.LoadLastProject));
 		}
 		if (ServiceManager.Features.IsAvailable("DataComparerToolBehavior"))
 		{
-			((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionDataComparisonWizard, StartupAction.ShowDataComparison));
+			cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionDataComparisonWizard, StartupAction.ShowDataComparison));
 		}
 		if (ServiceManager.Features.IsAvailable("SchemaComparerToolBehavior"))
 		{
-			((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionSchemaComparisonWizard, StartupAction.ShowSchemaComparison));
+			cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionSchemaComparisonWizard, StartupAction.ShowSchemaComparison));
 		}
 		if (ServiceManager.Features.IsAvailable("QueryBuilderApplication"))
 		{
-			((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionCreateQuery, StartupAction.CreateNewQuery));
+			cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionCreateQuery, StartupAction.CreateNewQuery));
 		}
 		else
 		{
-			((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionCreateSql, StartupAction.CreateNewSql));
+			cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionCreateSql, StartupAction.CreateNewSql));
 		}
-		((RepositoryItemImageComboBox)cbStart.Properties).Items.Add(new ImageComboBoxItem(StudioSR.StartupActionEmptyEnvironment, StartupAction.ShowEmptyEnvironment));
+		cbStart.Properties.Items.Add(new ImageComboBoxItem(StudioSR.StartupActionEmptyEnvironment, StartupAction.ShowEmptyEnvironment));
 	}
 }
