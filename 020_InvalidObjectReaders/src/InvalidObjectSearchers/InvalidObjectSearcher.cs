@@ -61,12 +61,12 @@ namespace InvalidObjectSearchers
 			// promptly; the method is lazy and runs only while it is enumerated.
 			foreach (SourceObjectModel sourceObject in databaseObjectModel.Members.GetMembersOfType(objectType).Cast<SourceObjectModel>())
 			{
-				((IProgress)progress).CancellationToken.ThrowIfCancellationRequested();
+				progress.CancellationToken.ThrowIfCancellationRequested();
 				// Only plain references left unbound by the model are checked; bound ones point to
 				// an existing object.
 				foreach (IDbObjectReference reference in sourceObject.References.Where(r => r.ReferenceType == DbObjectReferenceType.Reference && r.Object == null))
 				{
-					((IProgress)progress).CancellationToken.ThrowIfCancellationRequested();
+					progress.CancellationToken.ThrowIfCancellationRequested();
 					if (!this.IsAllowedReference(sourceObject, reference))
 					{
 						InvalidObjectError error = new InvalidObjectError();
