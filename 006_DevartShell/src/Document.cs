@@ -245,7 +245,7 @@ namespace Devart.Shell
 			return formats.ToArray();
 		}
 
-		public virtual void Save (string fileName, int formatIndex, bool remember)
+		public virtual void Save (string fileName, int formatIndex, bool saveCopy)
 		{
 			throw new NotSupportedException();
 		}

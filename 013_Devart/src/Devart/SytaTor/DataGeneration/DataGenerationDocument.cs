@@ -76,7 +76,7 @@ namespace Devart.SytaTor.DataGeneration
 		/// <summary>
 		/// File > Save: the project goes to the file, which becomes the document's.
 		/// </summary>
-		public override void Save(string fileName, int formatIndex, bool remember)
+		public override void Save(string fileName, int formatIndex, bool saveCopy)
 		{
 			Save(fileName);
 		}
