@@ -142,8 +142,8 @@ namespace BackEnd.Tests
 				GenerationModel coverPage = new GenerationModel();
 				document.Model = new DocModel("Project");
 				document.Model.AddProperty(new Property("CoverPage", coverPage, false));
-				cQHSEutsc0Rybq4RhOq.RootPresenter presenter = document.GetPresenter();
-				typeof(cQHSEutsc0Rybq4RhOq.RootPresenter).GetField("progressPresenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				DocumenterPresentation.RootPresenter presenter = document.GetPresenter();
+				typeof(DocumenterPresentation.RootPresenter).GetField("progressPresenter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.SetValue(presenter, new DocumenterProgress.DocumenterProgressPresenter((DocumentModel.DocumentPresenter)Field(presenter, "htmlPresenter"), presenter.GetEventAggregator()));
 
 				Devart.SytaTor.Documenter.Views.TreeView tree = Find<Devart.SytaTor.Documenter.Views.TreeView>(view);
@@ -184,6 +184,45 @@ namespace BackEnd.Tests
 				Func<string, ToolStripItem> item = name => ((DevExpress.XtraBars.BarItem)Field(view, name)).Links.Single().ToolStripItem;
 				Assert.True(item("btnGenerate").Available);
 				Assert.False(item("bar_DebugDesign").Available);
+			});
+		}
+
+		private sealed class Feedback : ControlBinding.IViewInitializer
+		{
+			public bool IsInitialized { get; private set; }
+
+			public void AttachTo(Control control)
+			{
+			}
+
+			public void Initialize()
+			{
+				IsInitialized = true;
+			}
+
+			public bool IsContentVisible()
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Cancel under a generation run that ended with an error, no document's metadata having been read before, clears
+		/// the progress list.
+		/// </summary>
+		[Fact]
+		public void CancelAfterAGenerationThatFailedClearsTheProgress()
+		{
+			StudioHost.Run("Ent", shell =>
+			{
+				DocumenterProgress.DocumenterProgressPresenter progress = new DocumenterProgress.DocumenterProgressPresenter(new Feedback(), null);
+				Devart.SytaTor.Repository.IProgress run = progress.BeginDocumentation(new IDocModel[0]);
+				run.StartProgress("Generating");
+				run.SetMessage(new Exception("Access denied"));
+
+				progress.Cancel();
+
+				Assert.Empty(progress.DataSource);
 			});
 		}
 

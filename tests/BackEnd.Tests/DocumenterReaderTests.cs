@@ -60,8 +60,8 @@ namespace BackEnd.Tests
 				new ServerModelReader(provider).Read(support, database, Database, container);
 				Assert.Equal(new[] { "customers", "log", "orders" }, database.Members.GetMembersOfType(DbObjectType.Table).Select(m => m.Name));
 				IDbObjectModel orders = database.Members.GetMember(DbObjectType.Table, "orders");
-				Assert.Equal(new[] { "customer_id", "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Select(m => m.Name));
-				Assert.Equal(new[] { "line", "order_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().Where(c => c.IsPrimary).Select(c => c.Name));
+				Assert.Equal(new[] { "order_id", "line", "customer_id" }, orders.Members.GetMembersOfType(DbObjectType.Column).Select(m => m.Name));
+				Assert.Equal(new[] { "order_id", "line" }, orders.Members.GetMembersOfType(DbObjectType.Column).Cast<ColumnModel>().Where(c => c.IsPrimary).Select(c => c.Name));
 				MySqlIndexModel primary = (MySqlIndexModel)orders.Members.GetMember(DbObjectType.Index, "PRIMARY");
 				Assert.True(primary.IsUnique);
 				Assert.Equal(new[] { "order_id", "line" }, primary.Columns.Select(c => c.Name));
@@ -98,7 +98,7 @@ namespace BackEnd.Tests
 				((DocModel)director.Build(database, owner, new BuilderContext(container, support))).CopyTo(target);
 				target.GetProperty("Owner").Value = owner;
 				DocumenterBuilderTests.IncludeAll(root);
-				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+				new Documenter.Generation.HtmlDocumentationGenerator(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
 					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", new ConsoleOutput(new System.IO.StringWriter(), new System.IO.StringWriter()))).GetAwaiter().GetResult();
 				string html = string.Join("\n", System.IO.Directory.GetFiles(folder, "*.html", System.IO.SearchOption.AllDirectories).Select(System.IO.File.ReadAllText));
 				foreach (string name in new[] { "customers", "customer_id", "email", "orders", "order_id", "email_uq", "fk_orders_customers", "active_customers", "add_order", "in_customer", "out_order", "customers_bi" })
@@ -187,6 +187,27 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>
+		/// A server load that fails on the database (the server is down) is over: the next load reads the server again rather
+		/// than failing as one already running.
+		/// </summary>
+		[Fact]
+		public void AServerLoadThatFailedOnTheDatabaseCanBeRunAgain ()
+		{
+			if (ConnectionString == null)
+				return;
+			ShellHost.Start("Ent");
+			IIocContainer container = ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId);
+			container.Register<ServerReaders.ServerReaderProvider, IServerReaderProvider>("DocumenterReaderProvider");
+			IDataConnection connection = ServiceManager.GetService<IDataConnectionService>().CreateConnection(Devart.SytaTor.Constants.MySqlProviderId, "Server=127.0.0.1;Port=1;User Id=root;Password=root;Connection Timeout=2");
+			App.ObjectRepository.ObjectRepositoryController controller = new App.ObjectRepository.ObjectRepositoryController(container, connection.ConnectionSupport);
+			Exception first = Record.Exception(() => controller.LoadServerAsync(new Progress()).GetAwaiter().GetResult());
+			Assert.NotNull(first);
+
+			Exception second = Record.Exception(() => controller.LoadServerAsync(new Progress()).GetAwaiter().GetResult());
+			Assert.IsNotType<App.ObjectRepository.AlreadyRunningException>(second);
+		}
+
 		private class Progress : IProgress
 		{
 			public System.Threading.CancellationToken CancellationToken { get; set; }
@@ -253,7 +274,7 @@ namespace BackEnd.Tests
 			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "documenter-" + Guid.NewGuid().ToString("N"));
 			try
 			{
-				new Documenter.Generation.DocumentationGenerator2(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
+				new Documenter.Generation.HtmlDocumentationGenerator(ServiceManager.Container, new Devart.SytaTor.Documenter.Model.GenerationOptions { FileFormat = FileFormat.Html, FileName = folder })
 					.RunAsync(root, new ConsoleProgress.ConsoleProgressReporter("Generating", output)).GetAwaiter().GetResult();
 				string html = System.IO.File.ReadAllText(System.IO.Directory.GetFiles(folder, Database + "_auditor.html", System.IO.SearchOption.AllDirectories).Single());
 				html = html.Substring(html.IndexOf("id=\"DatabaseLevelPermissions\""));

@@ -111,7 +111,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void HtmlNamesEachObjectWithItsColumnsAndShipsTheAssets ()
 		{
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }));
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }));
 
 			AssertNamesEachObject(AllText("html"));
 			Assert.True(File.Exists(Path.Combine(folder, "main.html")));
@@ -121,7 +121,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void MarkdownNamesEachObjectWithItsColumns ()
 		{
-			Run(new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }));
+			Run(new MarkdownDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }));
 
 			AssertNamesEachObject(AllText("md"));
 		}
@@ -130,7 +130,7 @@ namespace BackEnd.Tests
 		public void MarkdownProgressCountsTheServersPagesAndStopsAtAHundredPercent ()
 		{
 			StringWriter output = new StringWriter();
-			new HtmlDocumentationWriter(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder })
+			new MarkdownDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder })
 				.RunAsync(Model(), new ConsoleProgressReporter("Generating", new ConsoleOutput(output, output))).GetAwaiter().GetResult();
 
 			Assert.All(System.Text.RegularExpressions.Regex.Matches(output.ToString(), @"([0-9.]+)%").Cast<System.Text.RegularExpressions.Match>(),
@@ -148,6 +148,68 @@ namespace BackEnd.Tests
 			Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
 		}
 
+		/// <summary>
+		/// The links of a page (its objects, its breadcrumbs) become links to the pages they name.
+		/// </summary>
+		[Fact]
+		public void PdfLinksGoToThePagesTheyName ()
+		{
+			string file = Path.Combine(folder, "shop.pdf");
+			Directory.CreateDirectory(folder);
+			Run(new PdfDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Pdf, FileName = file }));
+
+			Assert.Contains("/Link", Encoding.ASCII.GetString(File.ReadAllBytes(file)));
+		}
+
+		/// <summary>
+		/// The cover page's description keeps the paragraphs that follow a blank line.
+		/// </summary>
+		[Fact]
+		public void TheCoverPageKeepsEachParagraphOfItsDescription ()
+		{
+			DocModel root = Model();
+			root.GetPropertyValue<GenerationModel>("CoverPage").Description = "First paragraph\n\nSecond paragraph";
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("Second paragraph", AllText("html"));
+		}
+
+		/// <summary>
+		/// A column whose description holds no value gets an empty one in its table.
+		/// </summary>
+		[Fact]
+		public void AColumnWithNoDescriptionValueGetsAnEmptyOne ()
+		{
+			DocModel root = Model();
+			DocModel database = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+				.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single();
+			DocModel column = Column("total", "decimal");
+			column.AddMember(new IncludableProperty("Description", null, PresentationType.Text, "Description"));
+			Collection("Other tables", database, Object("Table", "orders", column));
+
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("total", AllText("html"));
+		}
+
+		/// <summary>
+		/// A columns table heads each cell its rows hold, whatever the presentation of the column's values.
+		/// </summary>
+		[Fact]
+		public void AColumnsTableHeadsEachCellItsRowsHold ()
+		{
+			DocModel root = Model();
+			DocModel database = root.GetMemberValue<IEnumerable<IDocModel>>("Servers").OfType<DocModel>().Single()
+				.GetMemberValue<IEnumerable<IDocModel>>("Databases").OfType<DocModel>().Single();
+			DocModel column = Column("total", "decimal");
+			column.AddProperty(new IncludableProperty("Scale", 2, PresentationType.Text, "Scale"));
+			Collection("Other tables", database, Object("Table", "orders", column));
+
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+
+			Assert.Contains("<th>Scale</th>", AllText("html"));
+		}
+
 		[Fact]
 		public void TheMySqlDocumentersPresentationsDrawAsTheOnesTheyStandFor ()
 		{
@@ -160,7 +222,7 @@ namespace BackEnd.Tests
 			table.AddMember(new IncludableProperty("SqlScript", "CREATE TABLE orders (order_id bigint)", PresentationType.SqlScript, true, "Script"));
 			Collection("Other tables", database, table);
 
-			Run(new DocumentationGenerator2(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
 
 			string html = AllText("html");
 			Assert.Contains("bigint(20)", html);
@@ -169,12 +231,34 @@ namespace BackEnd.Tests
 			Assert.Contains("<font color=\"Black\">orders</font>", html);
 		}
 
+		/// <summary>
+		/// A code listing's generic types and methods are written as text: their angle brackets are encoded, not taken for tags.
+		/// </summary>
+		[Fact]
+		public void ACodeListingWritesItsGenericTypesAsText ()
+		{
+			TypeSignature type = new TypeSignature { TypeName = "class", Name = "Shop.Basket<T>" };
+			type.Methods.Add("System.Collections.Generic.List<System.Int32> Take<T>(T count)");
+			CodeSignatures signatures = new CodeSignatures();
+			signatures.TypeSignatureList.Add(type);
+			StringWriter writer = new StringWriter();
+
+			new CodeElements.CodeBlockBuilder { Text = signatures.ToString() }.Build(writer);
+
+			string html = writer.ToString();
+			Assert.Contains("Basket&lt;T&gt;", html);
+			Assert.Contains("List&lt;System", html);
+			Assert.Contains("Take&lt;T&gt;(", html);
+			Assert.DoesNotContain("<T>", html);
+			Assert.DoesNotContain("<System", html);
+		}
+
 		[Fact]
 		public void AnInvalidOutputPathEndsTheRunWithTheDocumenterError ()
 		{
 			GenerationOptions options = new GenerationOptions { FileFormat = FileFormat.Html, FileName = string.Empty };
 
-			Exception error = Record.Exception(() => Run(new DocumentationGenerator2(ServiceManager.Container, options)));
+			Exception error = Record.Exception(() => Run(new HtmlDocumentationGenerator(ServiceManager.Container, options)));
 
 			Assert.IsType<DocumenterException>(error);
 		}

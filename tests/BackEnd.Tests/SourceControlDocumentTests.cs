@@ -10,7 +10,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.SourceControl.Actions.Logic;
 using Devart.SytaTor.VersionControl;
-using kB4N;
+using SourceControlOperations;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -62,9 +62,9 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// A refresh-like action: one compare step, run by a pooled task.
 		/// </summary>
-		private sealed class CompareAction : yK.SourceControlActionHandler
+		private sealed class CompareAction : SourceControlActions.SourceControlActionHandler
 		{
-			private yK.OperationStep step;
+			private SourceControlActions.OperationStep step;
 
 			public CompareAction(LinkWizardModel model, Devart.SytaTor.SourceControl.Committing.CommitContext context)
 				: base(model, context)
@@ -78,17 +78,17 @@ namespace BackEnd.Tests
 
 			protected override void PrepareTasks(List<ISourceControlTask> tasks)
 			{
-				step = new yK.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder);
+				step = new SourceControlActions.OperationStep(SourceControlTaskType.Compare, SourceControlLocation.Database, SourceControlLocation.SourceFolder);
 				tasks.Add(step);
 			}
 
-			protected override async System.Threading.Tasks.Task ExecuteActionAsync(yK.sFs actionParams)
+			protected override async System.Threading.Tasks.Task ExecuteActionAsync(SourceControlActions.OperationParameters actionParams)
 			{
-				yK.ActionHandlerPool pool = Context.ServerRepository;
+				SourceControlActions.ActionHandlerPool pool = Context.ServerRepository;
 				SourceControlTask task = pool.Acquire(SourceControlTaskType.Compare);
 				try
 				{
-					await task.ExecuteAsync(actionParams.rFh(), step);
+					await task.ExecuteAsync(actionParams.GetCancellationToken(), step);
 				}
 				finally
 				{
@@ -161,11 +161,11 @@ namespace BackEnd.Tests
 		/// Closes a source-control document once the refresh it starts when it opens has ended (its controller, busy from
 		/// its start, is no longer, and its buttons are enabled again; a quick refresh may end between two looks).
 		/// </summary>
-		internal static void CloseAfterRefresh(yK.U7D document)
+		internal static void CloseAfterRefresh(SourceControlActions.SourceControlDocument document)
 		{
 			System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 			System.Windows.Forms.Control commit = Descendants(window).Single(c => c.Name == "btnCommit");
-			kB4N.SourceControlDocumentController controller = Descendants(window).OfType<kB4N.DocumentView>().Single().Model;
+			SourceControlOperations.SourceControlDocumentController controller = Descendants(window).OfType<SourceControlOperations.DocumentView>().Single().Model;
 			Pump(() => !controller.IsBusy && commit.Enabled, () => "refresh running");
 			ServiceManager.Documents.CloseDocuments(new IDocument[] { document }, SaveOptions.NoSave);
 			window.Close();
@@ -185,7 +185,7 @@ namespace BackEnd.Tests
 				foreach (string statement in new[] { "DROP DATABASE IF EXISTS " + Db, "CREATE DATABASE " + Db,
 					"CREATE TABLE " + Db + ".orders (id INT NOT NULL PRIMARY KEY)", "CREATE TABLE " + Db + ".customers (id INT NOT NULL PRIMARY KEY)", "INSERT INTO " + Db + ".customers VALUES (7)" })
 					QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
-				yK.U7D document = null;
+				SourceControlActions.SourceControlDocument document = null;
 				try
 				{
 					DatabaseToVersionControlLink link = new DatabaseToVersionControlLink { Database = Db, RepositoryInfo = RepositoryInfo.CreateWorkingFolder(Path.Combine(root, "repo")), LinkedData = { "customers" } };
@@ -195,8 +195,8 @@ namespace BackEnd.Tests
 
 					Devart.Shell.Core.Interfaces.Services.Command.ICommand open = ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(open, link));
-					document = Assert.Single(ServiceManager.Documents.OfType<yK.U7D>());
-					Assert.Same(link, document.I7z().Link);
+					document = Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
+					Assert.Same(link, document.GetModel().Link);
 					System.Windows.Forms.Form window = (System.Windows.Forms.Form)document.Window;
 					Assert.True(window.Visible);
 					Assert.Equal("Source Control - " + Db, window.Text);
@@ -204,7 +204,7 @@ namespace BackEnd.Tests
 					// The document refreshes itself: its commit list shows the database's tables and the static table's rows, which a
 					// commit adds.
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
-					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Func<List<CommitChangeItem>> commitRows = () => ((IEnumerable<CommitChangeItem>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 3, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					Assert.Equal(new[] { "Table customers Add", "StaticData customers (Data) Add", "Table orders Add" }, commitRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 					Assert.Equal("Add Static data customers (Data)", string.Join(" ", commitGrid.Rows[1].Cells.Cast<System.Windows.Forms.DataGridViewCell>().Skip(1).Select(c => c.FormattedValue)));
@@ -259,7 +259,7 @@ namespace BackEnd.Tests
 					File.WriteAllText(ScriptFolderUtils.GetObjectFilePath(link.SourceFolderPath, "Table", "invoices"), "CREATE TABLE `invoices` (\n  `id` int(11) NOT NULL,\n  PRIMARY KEY (`id`)\n);\n");
 					Assert.Equal(Devart.Shell.Core.Interfaces.Services.Command.CommandStatus.Handled, ((Devart.Shell.Core.Interfaces.Services.Command.ICommandTarget)document).InvokeCommand(refresh, null));
 					DevExpress.XtraGrid.GridControl getLatestGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridGetLatest");
-					Func<List<EEI0>> getLatestRows = () => ((IEnumerable<EEI0>)getLatestGrid.DataSource).ToList();
+					Func<List<GetLatestChangeItem>> getLatestRows = () => ((IEnumerable<GetLatestChangeItem>)getLatestGrid.DataSource).ToList();
 					Pump(() => getLatestRows().Count == 1, () => string.Join(", ", getLatestRows().Select(r => r.ObjectName)));
 					Assert.Equal("Table invoices Add", getLatestRows().Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType).Single());
 					getLatestRows().Single().Checked = true;
@@ -277,9 +277,9 @@ namespace BackEnd.Tests
 
 					// The command shows the open document rather than a second one; unlinking closes it.
 					ServiceManager.Commands.InvokeCommand(open, link);
-					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()));
+					Assert.Same(document, Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>()));
 					service.RemoveLink(link);
-					Assert.Empty(ServiceManager.Documents.OfType<yK.U7D>());
+					Assert.Empty(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>());
 					window.Close();
 					document = null;
 				}
@@ -320,9 +320,9 @@ namespace BackEnd.Tests
 				try
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("NewSourceControlDocument", "SourceControl"), link);
-					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<yK.U7D>()).Window;
+					System.Windows.Forms.Form window = (System.Windows.Forms.Form)Assert.Single(ServiceManager.Documents.OfType<SourceControlActions.SourceControlDocument>()).Window;
 					DevExpress.XtraGrid.GridControl commitGrid = Descendants(window).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "gridCommit");
-					Func<List<jEIq>> commitRows = () => ((IEnumerable<jEIq>)commitGrid.DataSource).ToList();
+					Func<List<CommitChangeItem>> commitRows = () => ((IEnumerable<CommitChangeItem>)commitGrid.DataSource).ToList();
 					Pump(() => commitRows().Count == 2, () => string.Join(", ", commitRows().Select(r => r.ObjectName)));
 					// The view alone is ticked; the dependency step's objects are its own, matched to the rows by type and name.
 					commitRows().Single(r => r.ObjectName == "order_ids").Checked = true;
@@ -409,8 +409,8 @@ namespace BackEnd.Tests
 					SourceControlModel model = new SourceControlModel(link, Path.Combine(root, "DF"));
 					StudioHost.Wait(new SourceControlEngine(model).InitializeAsync(CancellationToken.None));
 
-					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new jEIq(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
-					rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
+					List<IChangeItem> rows = model.ComparedDatabaseRevisions.Select(r => (IChangeItem)new CommitChangeItem(new ComparisonObjectTreeNode(r.ComparisonObject))).ToList();
+					rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
 					Assert.Equal(new[] { "Table customers Add", "Table orders Add", "View all_orders Add" }, rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 				}
 				finally
@@ -428,24 +428,24 @@ namespace BackEnd.Tests
 			IDbObject customers = new MySqlDbObject(null, "shop", "customers", "Table");
 			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
 			IDbObject view = new MySqlDbObject(null, "shop", "a_view", "View");
-			jEIq table = new jEIq(new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.Different));
-			jEIq data = new jEIq(new DataNode(orders, orders, SourceControlComparisonState.InTarget));
+			CommitChangeItem table = new CommitChangeItem(new ComparisonObjectTreeNode(orders, orders, SourceControlComparisonState.Different));
+			CommitChangeItem data = new CommitChangeItem(new DataNode(orders, orders, SourceControlComparisonState.InTarget));
 			table.Parent = data;
 			data.Parent = table;
 			List<IChangeItem> rows = new List<IChangeItem>
 			{
-				new jEIq(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)),
+				new CommitChangeItem(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)),
 				data,
-				new jEIq(new ComparisonObjectTreeNode(null, customers, SourceControlComparisonState.InTarget)),
+				new CommitChangeItem(new ComparisonObjectTreeNode(null, customers, SourceControlComparisonState.InTarget)),
 				table
 			};
-			rows.Sort(new yK.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
+			rows.Sort(new SourceControlActions.ObjectTypeOrderComparer(new List<string> { "Table", "View" }));
 			Assert.Equal(new[] { "Table customers Remove", "Table orders Modify", "StaticData orders (Data) Remove", "View a_view Add" },
 				rows.Select(r => r.Type + " " + r.ObjectName + " " + r.ChangeType));
 
 			// A data row's change type follows its state; a conflict row's is always the conflict text.
-			Assert.Equal("Modify", new jEIq(new DataNode(orders, orders, SourceControlComparisonState.BothChanged)).ChangeType);
-			Assert.Equal("Conflict", new HEIP(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)).ChangeType);
+			Assert.Equal("Modify", new CommitChangeItem(new DataNode(orders, orders, SourceControlComparisonState.BothChanged)).ChangeType);
+			Assert.Equal("Conflict", new ConflictChangeItem(new ComparisonObjectTreeNode(view, null, SourceControlComparisonState.InSource)).ChangeType);
 
 			// The static data goes with its table and back.
 			table.Checked = true;
@@ -454,9 +454,9 @@ namespace BackEnd.Tests
 			Assert.False(table.Checked);
 
 			// Static data last: the rest by type name, the static data by name in the direction asked.
-			IChangeItem other = new EEI0(new DataNode(customers, customers, SourceControlComparisonState.Different));
+			IChangeItem other = new GetLatestChangeItem(new DataNode(customers, customers, SourceControlComparisonState.Different));
 			rows.Add(other);
-			rows.Sort(new yK.StaticDataLastComparer(true));
+			rows.Sort(new SourceControlActions.StaticDataLastComparer(true));
 			Assert.Equal(new[] { "customers", "orders", "a_view", "customers (Data)", "orders (Data)" }, rows.Select(r => r.ObjectName));
 		}
 
@@ -464,8 +464,8 @@ namespace BackEnd.Tests
 		public void ASelectionMatchesRowsByTypeAndNameAndIgnoresChangesWhileLocked()
 		{
 			IDbObject orders = new MySqlDbObject(null, "shop", "orders", "Table");
-			IChangeItem ordersRow = new jEIq(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
-			IChangeItem otherType = new jEIq(new ComparisonObjectTreeNode(new MySqlDbObject(null, "shop", "orders", "View"), null, SourceControlComparisonState.InSource));
+			IChangeItem ordersRow = new CommitChangeItem(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
+			IChangeItem otherType = new CommitChangeItem(new ComparisonObjectTreeNode(new MySqlDbObject(null, "shop", "orders", "View"), null, SourceControlComparisonState.InSource));
 			ObjectSelection selection = new ObjectSelection();
 			selection.Add(orders);
 			Assert.True(selection.Contains(ordersRow));
@@ -492,7 +492,7 @@ namespace BackEnd.Tests
 				LinkWizardModel model = new LinkWizardModel();
 				using (Devart.SytaTor.SourceControl.Committing.CommitContext context = new Devart.SytaTor.SourceControl.Committing.CommitContext(ServiceManager.GetContainer(Devart.SytaTor.Constants.MySqlProviderId), model))
 				{
-					yK.ActionHandlerPool pool = context.ServerRepository;
+					SourceControlActions.ActionHandlerPool pool = context.ServerRepository;
 					pool.Register(SourceControlTaskType.Compare, typeof(PooledTask), 2);
 					Assert.Throws<ArgumentException>(() => pool.Register(SourceControlTaskType.Compare, typeof(PooledTask)));
 					Assert.Throws<ArgumentException>(() => pool.Acquire(SourceControlTaskType.Checkin));
@@ -520,24 +520,24 @@ namespace BackEnd.Tests
 				{
 					context.ServerRepository.Register(SourceControlTaskType.Compare, typeof(PooledTask), 1);
 					CompareAction action = new CompareAction(model, context);
-					yK.OperationStep refresh = new yK.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
+					SourceControlActions.OperationStep refresh = new SourceControlActions.OperationStep(SourceControlOperation.Refresh, SourceControlLocation.None, SourceControlLocation.None);
 
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
-					StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh));
+					StudioHost.Wait(action.RunAsync(new SourceControlActions.RefreshParameters(), refresh));
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Done", "None/Refresh Done" }, steps.Seen);
 
 					// A failing step fails the action: the lists the document shows are emptied.
 					steps.Seen.Clear();
 					model.GetNewObjects().Add(new ComparisonObjectTreeNode(orders, null, SourceControlComparisonState.InSource));
 					PooledTask.Body = token => throw new InvalidOperationException("no server");
-					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new yK.XF4(), refresh)));
+					Assert.Throws<InvalidOperationException>(() => StudioHost.Wait(action.RunAsync(new SourceControlActions.RefreshParameters(), refresh)));
 					Assert.Empty(model.GetNewObjects());
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "Compare/None Active", "Compare/None Error no server", "None/Refresh Error no server" }, steps.Seen);
 
 					// A cancelled run starts no step: the task reports nothing.
 					steps.Seen.Clear();
-					yK.XF4 cancelled = new yK.XF4();
-					cancelled.nFv(new CancellationToken(true));
+					SourceControlActions.RefreshParameters cancelled = new SourceControlActions.RefreshParameters();
+					cancelled.SetCancellationToken(new CancellationToken(true));
 					PooledTask.Body = token => System.Threading.Tasks.Task.CompletedTask;
 					Assert.Throws<OperationCanceledException>(() => StudioHost.Wait(action.RunAsync(cancelled, refresh)));
 					Assert.Equal(new[] { "None/Refresh Active", "Refresh 1", "None/Refresh Error The operation was canceled." }, steps.Seen);
@@ -599,7 +599,7 @@ namespace BackEnd.Tests
 						StudioHost.Wait(manager.RefreshAsync());
 						ComparisonObjectTreeNode changed = model.GetNewObjects().Single(o => o.Source.Name == "orders");
 						Assert.Equal(SourceControlComparisonState.Different, changed.State);
-						Assert.Equal("Modify", new jEIq(changed).ChangeType);
+						Assert.Equal("Modify", new CommitChangeItem(changed).ChangeType);
 					}
 				}
 				finally

@@ -86,7 +86,11 @@ namespace DocumentElementBuilders
 			{
 				if (description.Visible)
 				{
-					this.GetElementBuilder(description).Build(writer);
+					IElementBuilder descriptionBuilder = this.GetElementBuilder(description);
+					if (descriptionBuilder != null)
+					{
+						descriptionBuilder.Build(writer);
+					}
 				}
 			}
 			// This blank line is written even when there is no description.
@@ -284,7 +288,7 @@ namespace DocumentElementBuilders
 		/// <returns></returns>
 		IElementBuilder ConvertCodeToElement(IProperty property, ref string content)
 		{
-			CodeBlocks2.CodeBlockBuilder builder = new CodeBlocks2.CodeBlockBuilder()
+			CodeListings.CodeBlockBuilder builder = new CodeListings.CodeBlockBuilder()
 			{
 				Text = property.Value.ToString()
 			};

@@ -173,7 +173,7 @@ namespace DocumenterConsole
 		public void GenerateDocument()
 		{
 			DocumentExporter exporter = new DocumentExporter(this.container);
-			TaskExtensions2.WaitWithMessagePump(exporter.ExportAsync(this.rootModel, this.properties.GetGenerationOptions(), new ConsoleProgressReporter(DocumenterSR.GenerateCommandLineProgressTitle, this.output)));
+			MessagePumpTaskExtensions.WaitWithMessagePump(exporter.ExportAsync(this.rootModel, this.properties.GetGenerationOptions(), new ConsoleProgressReporter(DocumenterSR.GenerateCommandLineProgressTitle, this.output)));
 		}
 
 		private void DescribeServers(IDataConnection[] connections)
@@ -188,14 +188,13 @@ namespace DocumenterConsole
 				list.Add(new ConsoleProgressReporter(DocumenterSR.ServerCommandLineProgressTitle + dataConnection.Name, this.output));
 			}
 			Task<global::Devart.SytaTor.Documenter.DocModel> task = this.describer.DescribeServersAsync(this.GetInclusionMap(), list.ToArray());
-			TaskExtensions2.WaitWithMessagePump(task);
+			MessagePumpTaskExtensions.WaitWithMessagePump(task);
 			this.rootModel = task.GetAwaiter().GetResult();
 		}
 
 		/// <summary>
-		/// If a server node is itself a collection, its databases are added and the result returns
-		/// at once, so later servers are skipped. Otherwise each collection-valued member of every
-		/// server is scanned.
+		/// If a server node is itself a collection, its databases are added and the next server is
+		/// taken. Otherwise each collection-valued member of the server is scanned.
 		/// </summary>
 		private static global::Devart.SytaTor.Documenter.DocModel[] CollectDatabases(global::Devart.SytaTor.Documenter.DocModel docModel, bool includeAll)
 		{
@@ -213,7 +212,7 @@ namespace DocumenterConsole
 							result.Add(database);
 						}
 					}
-					return result.ToArray();
+					continue;
 				}
 				foreach (IProperty member in server.Members)
 				{
@@ -274,7 +273,7 @@ namespace DocumenterConsole
 							genOption.Remove(UidHelper.CreateUid(current2));
 						}
 					}
-					return result.ToArray();
+					continue;
 				}
 				foreach (IProperty current3 in current.Members)
 				{
@@ -310,7 +309,7 @@ namespace DocumenterConsole
 				global::Devart.SytaTor.Documenter.DocModel docModel = array[i];
 				// Each database is described on its own, in selection order, with a reporter
 				// titled by its name.
-				TaskExtensions2.WaitWithMessagePump(this.describer.DescribeAsync(new global::Devart.SytaTor.Documenter.DocModel[]
+				MessagePumpTaskExtensions.WaitWithMessagePump(this.describer.DescribeAsync(new global::Devart.SytaTor.Documenter.DocModel[]
 				{
 					docModel
 				}, this.GetInclusionMap(), new ConsoleProgressReporter(DocumenterSR.DatabaseCommandLineProgressTitle + docModel.Name, this.output)));

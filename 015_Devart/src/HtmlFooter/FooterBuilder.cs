@@ -97,13 +97,13 @@ namespace HtmlFooter
         /// main.css. Build is given the HtmlTextWriter, so it wraps it in a second writer from the
         /// helper.
         /// </summary>
-        public void WritePage(TextWriter writer, string rootPath, Styling.IResourceUrlProvider resourceUrlProvider) 
+        public void WritePage(TextWriter writer, string mainStyle, Styling.IResourceUrlProvider resourceUrlProvider) 
 		{
 			using(System.Web.UI.HtmlTextWriter htmlWriter = HtmlWriterHelper.CreateHtmlWriter(writer)) 
 			{
-				DocumenterHtml2.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", rootPath, resourceUrlProvider, new string[0], new string[1]{"main.css"});
+				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentStart(htmlWriter, "footer", mainStyle, resourceUrlProvider, new string[0], new string[1]{"main.css"});
 				this.Build(htmlWriter);
-				DocumenterHtml2.HtmlDocumentBuilder.WriteDocumentEnd(htmlWriter);
+				HtmlDocuments.HtmlDocumentBuilder.WriteDocumentEnd(htmlWriter);
 			}
 		}
 

@@ -25,8 +25,8 @@ namespace Devart.SytaTor.Compare.Wizards
     {
         #region fields
 
-        private DevExpress.XtraEditors.LabelControl tDB;
-        private DevExpress.XtraEditors.ComboBoxEdit xDl;
+        private DevExpress.XtraEditors.LabelControl lbKeys;
+        private DevExpress.XtraEditors.ComboBoxEdit cbKeys;
 
 
         protected RepositoryItemCheckableEdit repositoryItemInclude;
@@ -66,7 +66,7 @@ namespace Devart.SytaTor.Compare.Wizards
         /// </summary>
         protected string SelectedKey
         {
-            get { return ((KeyColumnSpecimen)xDl.EditValue).Key; }
+            get { return ((KeyColumnSpecimen)cbKeys.EditValue).Key; }
         }
         protected override bool CustomColumnMapped
         {
@@ -184,21 +184,21 @@ namespace Devart.SytaTor.Compare.Wizards
         /// </summary>
         private void InitializeKeysCombo(DataComparisonObject origin)
         {
-            xDl.Properties.Items.Clear();
+            cbKeys.Properties.Items.Clear();
             // The handler is detached while filling so that setting EditValue does not reapply the
             // key and mark the form modified.
-            xDl.EditValueChanged -= cbKeys_EditValueChanged;
+            cbKeys.EditValueChanged -= cbKeys_EditValueChanged;
             foreach (string key in origin.UniqueKeys.Keys)
             {
                 if (key == "Columns")
                     continue;
-                xDl.Properties.Items.Add(new KeyColumnSpecimen(key, true));
+                cbKeys.Properties.Items.Add(new KeyColumnSpecimen(key, true));
                 if (key == origin.UniqueKey)
-                    xDl.EditValue = xDl.Properties.Items[xDl.Properties.Items.Count - 1];
+                    cbKeys.EditValue = cbKeys.Properties.Items[cbKeys.Properties.Items.Count - 1];
             }
-            if (xDl.EditValue == null)
-                xDl.EditValue = CustomKeyColumnSpecimen;
-            xDl.EditValueChanged += cbKeys_EditValueChanged;
+            if (cbKeys.EditValue == null)
+                cbKeys.EditValue = CustomKeyColumnSpecimen;
+            cbKeys.EditValueChanged += cbKeys_EditValueChanged;
         }
         
         protected override string FormatItemText(string column, bool isSourceColumn)
@@ -291,7 +291,7 @@ namespace Devart.SytaTor.Compare.Wizards
             // The editor is closed first so that the checked value is committed before the row's
             // other cells are forced on.
             viewColumns.CloseEditor();
-            xDl.EditValue = CustomKeyColumnSpecimen;
+            cbKeys.EditValue = CustomKeyColumnSpecimen;
 
             // Only a newly checked key on a row that is not fully included forces Include, Comp
             // and Sync on, because a key column must be compared.
@@ -355,7 +355,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 if (keyInfo.Included != null)
                 {
                     if (true == keyInfo.Included)
-                        xDl.EditValue = CustomKeyColumnSpecimen;
+                        cbKeys.EditValue = CustomKeyColumnSpecimen;
                     customMapped = true;
                     keyInfo.Included = false;
                 }
@@ -406,6 +406,7 @@ namespace Devart.SytaTor.Compare.Wizards
                     key.Included = false;
                 else
                 {
+                    key.Included = null;
                     include.Enabled = false;
                     comp.Included = null;
                     sync.Included = null;
@@ -430,7 +431,7 @@ namespace Devart.SytaTor.Compare.Wizards
                 // Clearing the target of a key column breaks the named key, so the combo switches
                 // to custom.
                 if (key.Included != null && true == key.Included && comboBox.EditValue == GlossaryRes.None)
-                    xDl.EditValue = CustomKeyColumnSpecimen;
+                    cbKeys.EditValue = CustomKeyColumnSpecimen;
 
                 IncludeNulableInfo keyIncludeInfo = (IncludeNulableInfo)row[colKey];
                 IncludeNulableInfo includeInfo = (IncludeNulableInfo)row[DatabaseComparisonCustomColumnMappingForm.colInclude];
@@ -444,9 +445,10 @@ namespace Devart.SytaTor.Compare.Wizards
                 keyIncludeInfo.Included = null;
 
                 string reason;
-                // TryGetValue succeeding means the key is already present, so Add would throw
-                // ArgumentException here.
-                if (excludedByOptionsColumnsTemp != null && excludedByOptionsColumnsTemp.TryGetValue(source, out reason))
+                // The exclusion reason is restored from the working copy when it is not present.
+                if (excludedByOptionsColumnsTemp != null && !excludedByOptionsColumnsTemp.ContainsKey(source)
+                    && ((DataComparisonObject)comparisonObjectTemp).ExcludedByOptionsColumns != null
+                    && ((DataComparisonObject)comparisonObjectTemp).ExcludedByOptionsColumns.TryGetValue(source, out reason))
                     excludedByOptionsColumnsTemp.Add(source, reason);
             }
 
@@ -501,15 +503,15 @@ namespace Devart.SytaTor.Compare.Wizards
             base.InitializeComponent();
             tlpLayout.SuspendLayout();
 
-            this.xDl = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.tDB = new DevExpress.XtraEditors.LabelControl();
+            this.cbKeys = new DevExpress.XtraEditors.ComboBoxEdit();
+            this.lbKeys = new DevExpress.XtraEditors.LabelControl();
             this.repositoryItemInclude = new RepositoryItemCheckableEdit();
             this.repositoryItemKey = new RepositoryItemCheckableEdit();
             this.repositoryItemComp = new RepositoryItemCheckableEdit();
             this.repositoryItemSync = new RepositoryItemCheckableEdit();
 
-            tlpLayout.Controls.Add(tDB, 0, 0);
-            tlpLayout.Controls.Add(xDl, 0, 1);
+            tlpLayout.Controls.Add(lbKeys, 0, 0);
+            tlpLayout.Controls.Add(cbKeys, 0, 1);
             tlpLayout.Controls.Add(splitContainer, 0, 2);
             tlpLayout.Controls.Add(lbInfo, 0, 3);
             tlpLayout.RowCount = 3;
@@ -523,18 +525,18 @@ namespace Devart.SytaTor.Compare.Wizards
             // 
             // lbKeys
             // 
-            this.tDB.Margin = new System.Windows.Forms.Padding(8, 0, 8, 4);
-            this.tDB.Location = new System.Drawing.Point(0, 0);
-            this.tDB.Text = "Comparison keys: ";
+            this.lbKeys.Margin = new System.Windows.Forms.Padding(8, 0, 8, 4);
+            this.lbKeys.Location = new System.Drawing.Point(0, 0);
+            this.lbKeys.Text = "Comparison keys: ";
             // 
             // cbKeys
             // 
-            this.xDl.Margin = new System.Windows.Forms.Padding(8, 0, 8, 8);
-            this.xDl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.cbKeys.Margin = new System.Windows.Forms.Padding(8, 0, 8, 8);
+            this.cbKeys.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.xDl.Name = "cbKeys";
-            this.xDl.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.xDl.Size = new System.Drawing.Size(496, 20);
+            this.cbKeys.Name = "cbKeys";
+            this.cbKeys.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.cbKeys.Size = new System.Drawing.Size(496, 20);
             // 
             // repositoryItemTarget
             // 
@@ -567,7 +569,7 @@ namespace Devart.SytaTor.Compare.Wizards
 
         protected override void InitializeStrings()
         {
-            this.tDB.Text = CompareRes.DataComparisonCustomColumnMappingForm_lbKeys_Text;
+            this.lbKeys.Text = CompareRes.DataComparisonCustomColumnMappingForm_lbKeys_Text;
             base.InitializeStrings();
         }
 

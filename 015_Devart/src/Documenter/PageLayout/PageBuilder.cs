@@ -1,7 +1,7 @@
 using Checkboxes;
 using Devart.SytaTor;
 using Devart.SytaTor.Documenter;
-using DocumenterHtml2;
+using HtmlDocuments;
 using HtmlRendering;
 using Styling;
 using System;
@@ -30,8 +30,8 @@ namespace Documenter.PageLayout
         private string _createdDateFormat;
         private string _header;
         private List<string> _styles;
-        private string _metaDescription;
-        private IResourceUrlProvider _model;
+        private string _mainStyle;
+        private IResourceUrlProvider _resourceProvider;
         private bool _isEditMode;
         private bool _showFooter;
 
@@ -87,24 +87,24 @@ namespace Documenter.PageLayout
 
         public List<string> Styles { set => _styles = value; get => _styles; }
 
-        public string GetMetaDescription()
+        public string GetMainStyle()
         {
-            return _metaDescription;
+            return _mainStyle;
         }
 
-        public void SetMetaDescription(string metaDescription)
+        public void SetMainStyle(string mainStyle)
         {
-            _metaDescription = metaDescription;
+            _mainStyle = mainStyle;
         }
 
-        public IResourceUrlProvider GetModel()
+        public IResourceUrlProvider GetResourceProvider()
         {
-            return _model;
+            return _resourceProvider;
         }
 
-        public void SetModel(IResourceUrlProvider model)
+        public void SetResourceProvider(IResourceUrlProvider resourceProvider)
         {
-            _model = model;
+            _resourceProvider = resourceProvider;
         }
 
         public bool GetIsEditMode()
@@ -167,9 +167,9 @@ namespace Documenter.PageLayout
                     styles = Styles.ToArray();
                     scripts = new string[] { "jquery-1.12.0.min.js", "bootstrap.min.js", "main.js" };
                 }
-                // Title and meta description go into the document head, so set them before calling
+                // Title and main style go into the document head, so set them before calling
                 // Build.
-                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMetaDescription(), GetModel(), scripts, styles);
+                HtmlDocumentBuilder.WriteDocumentStart(html, Title, GetMainStyle(), GetResourceProvider(), scripts, styles);
                 HtmlWriterHelper.BeginTagWithClass(html, "div", "page-wrap");
                 // Every Indent++ below is paired with an Indent-- before the matching end tag, so
                 // the output stays evenly indented.
@@ -256,7 +256,7 @@ namespace Documenter.PageLayout
             {
                 html.WriteBeginTag("img");
                 html.WriteAttribute("class", "image-logo");
-                html.WriteAttribute("src", HtmlDocumentBuilder.ResolveResource(GetModel(), ResourceType.Image, TitleImage));
+                html.WriteAttribute("src", HtmlDocumentBuilder.ResolveResource(GetResourceProvider(), ResourceType.Image, TitleImage));
                 html.WriteLine(HtmlTextWriter.TagRightChar);
             }
             if (_isEditMode)

@@ -41,7 +41,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         private AttachDatabasePanel attachDatabaseControl;
         private readonly Lazy<PopupControlContainer> attachPopupContainer;
         private readonly Lazy<AttachedDatabaseBarItemControl> attachedDatabaseView;
-        private T8.WebSearchModelsView webSourcesControl;
+        private CopilotViews.WebSearchModelsView webSourcesControl;
         private readonly Lazy<PopupControlContainer> webSourcesPopupContainer;
         private readonly DStatusLabelControl lbStatus;
         private IDisposable loadingOverlay;
@@ -78,7 +78,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
             webSourcesPopupContainer = new Lazy<PopupControlContainer>(() => CreateWebSourcePopup(container, imageStrip));
 
             lbStatus = new DStatusLabelControl { Name = "lbStatus", Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right };
-            ((LabelControl)lbStatus).AllowHtmlString = true;
+            lbStatus.AllowHtmlString = true;
 
             tlpLayout.BeginLayout()
                 .Add(Paddings.IndentTop(gridControl, 1), 0, 0).FillVertically(100f)
@@ -178,7 +178,7 @@ namespace Devart.SytaTor.Copilot.View.Chat
         private PopupControlContainer CreateWebSourcePopup(
             IIocContainer container, DBarManager dbarManager)
         {
-            webSourcesControl = new T8.WebSearchModelsView(container)
+            webSourcesControl = new CopilotViews.WebSearchModelsView(container)
             {
                 Name = "webSourcesControl",
                 Dock = DockStyle.Fill

@@ -88,12 +88,12 @@ namespace App.Documentation.Export
 			switch (generationOptions.FileFormat)
 			{
 			case FileFormat.Html:
-				return new DocumentationGenerator2(container, generationOptions);
+				return new HtmlDocumentationGenerator(container, generationOptions);
 			case FileFormat.Pdf:
 				return new PdfDocumentationGenerator(container, generationOptions);
 			case FileFormat.Markdown:
-				// Markdown maps to HtmlDocumentationWriter; unknown formats throw.
-				return new HtmlDocumentationWriter(container, generationOptions);
+				// Markdown maps to MarkdownDocumentationGenerator; unknown formats throw.
+				return new MarkdownDocumentationGenerator(container, generationOptions);
 			default:
 				throw new ArgumentException("Not supported", "format");
 			}

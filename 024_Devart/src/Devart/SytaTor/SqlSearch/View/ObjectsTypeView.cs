@@ -29,9 +29,11 @@ namespace Devart.SytaTor.SqlSearch.View
             this.tlObjectTypeView.Tree.SelectImageList = ServiceManager.Images.ImageList;
             this.tlObjectTypeView.Tree.AfterCheckNode += node_AfterCheck;
 
-            // OK is enabled only while "select all" is fully checked; unchecked or indeterminate
-            // turns it off, and the grid's own check state keeps that box in step.
-            this.btOk.DataBindings.Add("Enabled", this.chkSelectAll, "Checked", false, DataSourceUpdateMode.OnPropertyChanged);
+            // OK is enabled while "select all" is checked or indeterminate; unchecked turns it
+            // off, and the grid's own check state keeps that box in step.
+            Binding okBinding = new Binding("Enabled", this.chkSelectAll, "CheckState", true, DataSourceUpdateMode.Never);
+            okBinding.Format += (s, e) => e.Value = (CheckState)e.Value != CheckState.Unchecked;
+            this.btOk.DataBindings.Add(okBinding);
         }
 
         #endregion
@@ -213,7 +215,7 @@ namespace Devart.SytaTor.SqlSearch.View
 
 
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
-        private kr.FilteredTree tlObjectTypeView;
+        private SqlSearchControls.FilteredTree tlObjectTypeView;
         private Devart.Windows.Forms.XtraEditors.DCheckEdit chkSelectAll;
         private DevExpress.XtraEditors.SimpleButton btOk;
         private DevExpress.XtraEditors.SimpleButton btCancel;
@@ -223,7 +225,7 @@ namespace Devart.SytaTor.SqlSearch.View
         {
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.chkSelectAll = new Devart.Windows.Forms.XtraEditors.DCheckEdit();
-            this.tlObjectTypeView = new kr.FilteredTree();
+            this.tlObjectTypeView = new SqlSearchControls.FilteredTree();
             this.btOk = new DevExpress.XtraEditors.SimpleButton();
             this.btCancel = new DevExpress.XtraEditors.SimpleButton();
             this.tableLayoutPanel.SuspendLayout();

@@ -1,0 +1,12 @@
+namespace DocumenterErrorProcessing
+{
+	/// <summary>
+	/// Carries no state; its constructor does nothing.
+	/// </summary>
+	internal class EmptyMarker
+	{
+		public EmptyMarker()
+		{
+		}
+	}
+}
