@@ -93,6 +93,24 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
+		public void DefinitionSearchInSeveralDatabasesReportsEachPackageOnce()
+		{
+			if (ConnectionString == null)
+				return;
+			WithDatabase(support =>
+			{
+				QueryHelper.ExecuteNonQuery(support, "SET sql_mode = 'ORACLE'", null);
+				QueryHelper.ExecuteNonQuery(support, "CREATE PACKAGE " + Database + ".billing AS FUNCTION invoice_sum RETURN INT; END", null);
+				QueryHelper.ExecuteNonQuery(support, "SET sql_mode = DEFAULT", null);
+				IDbObjectFindProvider provider = NewProvider(support, "invoice_sum", new FindOptions());
+				provider.OwnerObjects = new[] { Database, "mysql" };
+				provider.FindTypes = new List<string> { "Package" };
+				Search(provider, ObjectSearchMode.Common);
+				Assert.Equal(new[] { "Package:billing" }, Found(provider));
+			});
+		}
+
+		[Fact]
 		public void MatchCaseWholeWordAndWildcardsNarrowTheDefinitionSearch()
 		{
 			if (ConnectionString == null)

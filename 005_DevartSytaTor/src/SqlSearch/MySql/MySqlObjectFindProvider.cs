@@ -371,12 +371,7 @@ WHERE
                     SearchObjectsByDescribeInfo(schemaCondition, objectSearchPattern, "Procedure");
 
                 if (FindTypes.Contains("Package"))
-                {
-                    // This query is run once per owner, each time with the same combined schema
-                    // condition.
-                    for (int i = 0; i < OwnerObjects.Length; i++)
-                        SearchObjectsByDescribeInfo(schemaCondition, objectSearchPattern, "Package");
-                }
+                    SearchObjectsByDescribeInfo(schemaCondition, objectSearchPattern, "Package");
 
                 if (FindTypes.Contains("Trigger") && ConnectionSupport.ServerInformation.IsPropertySupported("Trigger"))
                 {
