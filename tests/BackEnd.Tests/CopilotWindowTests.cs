@@ -104,7 +104,8 @@ namespace BackEnd.Tests
 		/// <summary>
 		/// In a SQL document of New SQL, the Edit menu's assistant commands are enabled only with text selected: Send to AI
 		/// Assistant puts the selection in a new chat's typing box, Explain Code asks about it (Attach is drawn disabled while
-		/// it waits, enabled again after). The statement at a position (Explain Error's) is the one holding it.
+		/// it waits, enabled again after), Optimize Code too in the same chat. The statement at a position (Explain Error's) is
+		/// the one holding it.
 		/// </summary>
 		[Fact]
 		public void TheEditCommandsSendTheSqlDocumentsSelectionAndItsStatementAtAPosition ()
@@ -143,6 +144,9 @@ namespace BackEnd.Tests
 				Assert.True(PumpUntil(() => drawnDisabled.Contains(true) && !drawnDisabled.Last()), "Attach is not drawn enabled after the answer");
 				Assert.Matches("```sql\\r?\\nSELECT \\* FROM actor;\\r?\\n```", last().UserMessage.Text);
 				Assert.Contains("SELECT * FROM actor;", last().Text);
+				// Optimize Code asks in the same chat: the explanation stays above it.
+				Assert.Equal(CommandStatus.Handled, ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("OptimizeCode", "AiAssistant"), null));
+				Assert.True(PumpUntil(() => messages.RowCount == 4 && last() != null && !last().IsLoading), "Optimize Code did not ask in the current chat");
 
 				// A statement holds its delimiter and the line break and spaces before it; past the last one there is none.
 				Assert.Equal("SELECT * FROM actor", document.GetStatementByPosition(new Point(20, 0)));

@@ -234,7 +234,7 @@ namespace Devart.SytaTor.Copilot
             }
 
             this.ShowAiAssistantWindow();
-            Messenger.Default.Send(new PromptPayload(localAction, true, new KeyValuePair<string, object>[]
+            Messenger.Default.Send(new PromptPayload(localAction, command.Name == "SendTo", new KeyValuePair<string, object>[]
             {
                 new KeyValuePair<string, object>("SELECTION", codeEditorSelection)
             }));
