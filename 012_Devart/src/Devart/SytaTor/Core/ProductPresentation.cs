@@ -79,8 +79,8 @@ namespace Devart.SytaTor.Core
     }
 
     /// <summary>
-    /// Fallback colours apply only when no visual style exists; in that case the logo-specific
-    /// colours reach the default branch and throw NotSupportedException.
+    /// Fallback colours apply only when no visual style exists; a logo colour falls back to its
+    /// edition's colour.
     /// </summary>
     static Color GetSkinColor(SkinColors skinColor)
     {
@@ -89,10 +89,13 @@ namespace Devart.SytaTor.Core
       switch (skinColor)
       {
         case SkinColors.Express:
+        case SkinColors.ExpressLogo:
           return Color.FromArgb(0, 149, 215);
         case SkinColors.Standard:
+        case SkinColors.StandardLogo:
           return Color.FromArgb(224, 76, 6);
         case SkinColors.Enterprise:
+        case SkinColors.EnterpriseLogo:
           return Color.FromArgb(189, 30, 45);
         case SkinColors.TrialDeveloper:
           return Color.FromArgb(56, 138, 52);
