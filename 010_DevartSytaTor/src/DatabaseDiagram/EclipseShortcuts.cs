@@ -10,7 +10,7 @@ namespace Devart.SytaTor.DatabaseDiagram
     [ShortcutSchemeAddon("Eclipse")]
     public class EclipseShortcuts : ShortcutSchemeComponent
     {
-        public EclipseShortcuts() : base(typeof(ToadShortcuts), "Eclipse")
+        public EclipseShortcuts() : base(typeof(EclipseShortcuts), "Eclipse")
         {
         }
     }
