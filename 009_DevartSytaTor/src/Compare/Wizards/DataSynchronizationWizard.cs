@@ -54,7 +54,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			get
 			{
-				return typeof(Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOutputPage<DataComparisonObject>);
+				return typeof(DataSynchronizationOutputPage);
 			}
 		}
 		protected virtual Type OptionsPage
