@@ -61,7 +61,7 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			get
 			{
-				return typeof(Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOptionsPage<DataComparisonObject>);
+				return typeof(DataSynchronizationOptionsPage);
 			}
 		}
 		protected virtual Type SummaryPage
