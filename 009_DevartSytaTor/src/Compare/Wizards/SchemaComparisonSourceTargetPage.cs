@@ -152,7 +152,7 @@ namespace Devart.SytaTor.Compare.Wizards
     /// <returns/>
     protected override IMetadataProvider CreateMetadataProvider(IDestination destination)
     {
-      // Only database connections and projects are built here; every other type yields null.
+      // Database connections, projects and versioned snapshots are built here; every other type yields null.
       if (destination.Type == StorageTypes.DatabaseConnection)
       {
         var connectionSupport = (IDataConnectionSupport)destination.GetProperty(DestinationProperty.ConnectionSupport);
@@ -161,6 +161,14 @@ namespace Devart.SytaTor.Compare.Wizards
 
       if (destination.Type == StorageTypes.Project)
         return new ProjectMetadataProvider((IDbProject)destination.GetProperty(DestinationProperty.Project));
+
+      if (destination.Type == StorageTypes.VersionedSnapshot)
+        return new VersionedSnapshotMetadataProvider
+        {
+          RepositoryInfo = (VersionControl.IRepositoryInfo)destination.GetProperty(DestinationProperty.RepositoryInfo),
+          RevisionId = (string)destination.GetProperty(DestinationProperty.SnapshotName),
+          FileInVersionControlPath = (string)destination.GetProperty(DestinationProperty.FileInVersionControl)
+        };
 
       return null;
     }
