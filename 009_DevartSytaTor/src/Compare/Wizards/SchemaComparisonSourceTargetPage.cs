@@ -228,8 +228,8 @@ namespace Devart.SytaTor.Compare.Wizards
               {
                 var versionedProvider = (IVersionedSnapshotMetadataProvider)provider;
                 destination.SetProperty(DestinationProperty.RepositoryInfo, versionedProvider.RepositoryInfo);
-                destination.SetProperty(DestinationProperty.RevisionId, versionedProvider.RevisionId);
-                destination.SetProperty(DestinationProperty.FileInVersionControlPath, versionedProvider.FileInVersionControlPath);
+                destination.SetProperty(DestinationProperty.SnapshotName, versionedProvider.RevisionId);
+                destination.SetProperty(DestinationProperty.FileInVersionControl, versionedProvider.FileInVersionControlPath);
               }
     }
 
