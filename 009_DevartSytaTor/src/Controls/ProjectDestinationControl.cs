@@ -35,8 +35,8 @@ namespace Devart.SytaTor.Controls
 			IDbProject firstDbProject = ServiceManager.Projects.Projects.FirstOrDefault() as IDbProject;
 			if (firstDbProject != null)
 			{
-				this._project = firstDbProject;
 				this.edProject.EditValue = firstDbProject.ProjectPath;
+				this._project = firstDbProject;
 			}
 		}
 
