@@ -95,8 +95,8 @@ namespace Devart.SytaTor.Controls
 					var project = value as IDbProject;
 					if (project != null)
 					{
-						_project = project;
 						edProject.EditValue = project.ProjectPath;
+						_project = project;
 					}
 					else
 					{
