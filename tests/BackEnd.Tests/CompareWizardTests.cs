@@ -747,6 +747,15 @@ namespace BackEnd.Tests
 			});
 		}
 
+		/// <summary>
+		/// A source/target control made without its panels (as a designer makes it) is disposed without an error.
+		/// </summary>
+		[Fact]
+		public void ASourceTargetControlMadeWithoutItsPanelsIsDisposed()
+		{
+			new SourceTargetControl().Dispose();
+		}
+
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();

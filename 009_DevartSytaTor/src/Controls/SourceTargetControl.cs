@@ -152,7 +152,8 @@ namespace Devart.SytaTor.Controls {
 
 
 		/// <summary>
-		/// Event handlers are detached after the container's components are disposed.
+		/// Event handlers are detached after the container's components are disposed (a control made
+		/// without its panels has none).
 		/// </summary>
 		protected override void Dispose(bool disposing) {
 			if (disposing) {
@@ -160,7 +161,9 @@ namespace Devart.SytaTor.Controls {
 					components.Dispose();
                 }
 
-                SubscribeEvents(false);
+                if (sourceControl != null) {
+                    SubscribeEvents(false);
+                }
 			}
 
 			base.Dispose(disposing);
