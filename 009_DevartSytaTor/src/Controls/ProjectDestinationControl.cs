@@ -35,8 +35,8 @@ namespace Devart.SytaTor.Controls
 			IDbProject firstDbProject = ServiceManager.Projects.Projects.FirstOrDefault() as IDbProject;
 			if (firstDbProject != null)
 			{
-				this._project = firstDbProject;
 				this.edProject.EditValue = firstDbProject.ProjectPath;
+				this._project = firstDbProject;
 			}
 		}
 
@@ -95,8 +95,8 @@ namespace Devart.SytaTor.Controls
 					var project = value as IDbProject;
 					if (project != null)
 					{
-						_project = project;
 						edProject.EditValue = project.ProjectPath;
+						_project = project;
 					}
 					else
 					{

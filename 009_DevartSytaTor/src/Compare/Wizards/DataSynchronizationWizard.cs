@@ -54,14 +54,14 @@ namespace Devart.SytaTor.Compare.Wizards
 		{
 			get
 			{
-				return typeof(Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOutputPage<DataComparisonObject>);
+				return typeof(DataSynchronizationOutputPage);
 			}
 		}
 		protected virtual Type OptionsPage
 		{
 			get
 			{
-				return typeof(Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization.DatabaseSynchronizationOptionsPage<DataComparisonObject>);
+				return typeof(DataSynchronizationOptionsPage);
 			}
 		}
 		protected virtual Type SummaryPage
