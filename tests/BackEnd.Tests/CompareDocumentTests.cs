@@ -396,7 +396,7 @@ namespace BackEnd.Tests
 
 		/// <summary>
 		/// A saved .scomp (and .dcomp) opened again, its wizard cancelled before any compare: the main window's Compare menu
-		/// opens with Synchronize disabled (no result yet), and its Refresh compares.
+		/// opens with Synchronize disabled (no result yet), and its Refresh compares; the header then follows a changed side.
 		/// </summary>
 		[Fact]
 		public void ReopenedComparisonWithItsWizardCancelledOpensItsCompareMenuAndRefreshCompares()
@@ -448,6 +448,10 @@ namespace BackEnd.Tests
 							compare.HideDropDown();
 							Pump(() => comparison.Result != null && !comparison.IsRunning);
 							Assert.Equal("items", comparison.Result.ComparisonObjects.Single().Name);
+							// The compare handed the header its comparison again; a side changed after it still shows there.
+							Control view = (Control)(document as ComparisonDocument<SchemaComparisonObject>)?.ComparisonControl ?? ((ComparisonDocument<DataComparisonObject>)document).ComparisonControl;
+							comparison.TargetProvider = MetadataProviderFactory.CreateDatabaseProvider(container, connection, source);
+							Assert.Equal(source, FindAll<Control>(view).Single(c => c.Name == "lbTargetLine2").Text);
 						}
 						finally
 						{

@@ -92,17 +92,16 @@ namespace Devart.SytaTor.Compare.UI
       {
         return this.comparison;
       }
-      // Always unsubscribes before comparing, so assigning the same comparison again does not
-      // leave the handlers attached twice. Re-subscribing only on change means that same
-      // reassignment leaves the panel unsubscribed. UpdateState always runs, including for null.
+      // Always unsubscribes before subscribing, so assigning the same comparison again does not
+      // leave the handlers attached twice, nor detached. UpdateState always runs, including for null.
       set
       {
         this.UnsubscribeComparisonEvents();
         if(this.comparison != value)
         {
           this.comparison = value;
-          this.SubscribeComparisonEvents();
         }
+        this.SubscribeComparisonEvents();
         this.UpdateState();
       }
     }
