@@ -587,12 +587,11 @@ namespace Devart.SytaTor.Compare.UI.Wizards.DatabaseSynchronization {
         
         public void BuildWarnings() {
             IOptionGroup options = this.DatabaseSynchronization.Options;
-            // Warnings are refreshed under the live options, but the list is read while the view
-            // model options are applied. The finally block restores the original options even when
-            // reading throws.
-            this.DatabaseSynchronization.RefreshWarnings();
+            // Warnings are refreshed and read while the view model options are applied. The finally
+            // block restores the original options even when refreshing or reading throws.
             this.DatabaseSynchronization.Options = this.ViewModel.Options;
             try {
+                this.DatabaseSynchronization.RefreshWarnings();
                 this.ViewModel.WarningsList = 
                         this.DatabaseSynchronization.Warnings.All;
             } 
