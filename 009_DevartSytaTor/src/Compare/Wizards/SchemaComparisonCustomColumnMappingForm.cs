@@ -250,7 +250,7 @@ namespace Devart.SytaTor.Compare.Wizards
 				info.Included = null;
 				string message;
 				if (this.excludedByOptionsColumnsTemp != null && this.excludedByOptionsColumnsTemp.TryGetValue(source, out message))
-					this.excludedByOptionsColumnsTemp.Add(source, message);
+					this.excludedByOptionsColumnsTemp[source] = message;
 			}
 			UpdateDetails(source, target);
 			viewColumns.PostEditor();
