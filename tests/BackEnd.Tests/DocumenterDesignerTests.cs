@@ -472,6 +472,67 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
+		/// A .ddoc generated on a user that may read its database but not the definition of the view it holds: the
+		/// server's refusal goes to the Error List, and OK of the progress panel gives the designer back.
+		/// </summary>
+		[Fact]
+		public void GenerationThatTheServerRefusesGoesToTheErrorList()
+		{
+			string connectionString = Environment.GetEnvironmentVariable("BACKEND_TEST_MYSQL");
+			if (connectionString == null)
+				return;
+			string fileName = Path.Combine(Path.GetTempPath(), "ddoc-deny-" + Guid.NewGuid().ToString("N") + ".ddoc");
+			StudioHost.Run("Ent", shell =>
+			{
+				IDataConnectionService connections = ServiceManager.GetService<IDataConnectionService>();
+				foreach (IDataConnection left in connections.GetConnections().ToList())
+					connections.RemoveConnection(left);
+				IDataConnection root = connections.CreateConnection(Constants.MySqlProviderId, connectionString);
+				root.ConnectionSupport.Open();
+				foreach (string sql in new[] { "DROP USER IF EXISTS backend_docdeny", "CREATE DATABASE IF NOT EXISTS backend_docdeny", "CREATE OR REPLACE VIEW backend_docdeny.v AS SELECT 1 AS id",
+					"CREATE USER backend_docdeny IDENTIFIED BY 'deny'", "GRANT SELECT ON backend_docdeny.* TO backend_docdeny", "GRANT SELECT ON mysql.* TO backend_docdeny" })
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(root.ConnectionSupport, sql, null);
+				Devart.Data.MySql.MySqlConnectionStringBuilder settings = new Devart.Data.MySql.MySqlConnectionStringBuilder(connectionString);
+				IDataConnection connection = connections.CreateConnection(Constants.MySqlProviderId, new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = settings.Host, Port = settings.Port, UserId = "backend_docdeny", Password = "deny" }.ConnectionString);
+				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
+					+ System.Security.SecurityElement.Escape(connection.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
+					+ "<Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[backend_docdeny]\" Included=\"true\" /></IncludedSection></SerializationModel>");
+				Timer answer = new Timer { Interval = 200 };
+				answer.Tick += (sender, e) =>
+				{
+					if (Application.OpenForms.OfType<GenerateDocumentationDialog>().LastOrDefault() is GenerateDocumentationDialog dialog)
+					{
+						dialog.GetPresenter().GetHtmlOptions().Directory = fileName + ".html";
+						((Button)Field(dialog, "btnGenerate")).PerformClick();
+					}
+				};
+				answer.Start();
+				try
+				{
+					Assert.True(shell.OpenFile(fileName, null));
+					DataGeneratorDocument document = (DataGeneratorDocument)ServiceManager.Documents.ActiveDocument;
+					Control view = document.GetView();
+					DevExpress.XtraBars.BarItem generate = (DevExpress.XtraBars.BarItem)Field(view, "btnGenerate");
+					PumpUntil(() => generate.Enabled);
+					view.BeginInvoke((Action)(() => generate.PerformClick()));
+					PumpUntil(() => Find<Devart.SytaTor.Controls.ProgressControl>(view) != null);
+					Button ok = (Button)Field(Find<Devart.SytaTor.Controls.ProgressControl>(view), "okButton");
+					PumpUntil(() => ok.Visible);
+					Assert.Contains("SHOW VIEW command denied", Assert.Single(ServiceManager.ErrorList.GetErrors(document.Moniker)).Description);
+					ok.PerformClick();
+					PumpUntil(() => generate.Enabled);
+				}
+				finally
+				{
+					answer.Dispose();
+					File.Delete(fileName);
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(root.ConnectionSupport, "DROP USER IF EXISTS backend_docdeny", null);
+					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(root.ConnectionSupport, "DROP DATABASE IF EXISTS backend_docdeny", null);
+				}
+			});
+		}
+
+		/// <summary>
 		/// A saved .ddoc opened on one of two connections to one server: Add Connection with the other one ticked adds a
 		/// server the file lacks, and the document is marked modified, so that closing it asks to save.
 		/// </summary>

@@ -482,6 +482,11 @@ namespace DocumenterPresentation
                     // nothing awaits this async void method.
                     UpdateState(BusyState.Canceled);
                 }
+                catch (Exception exception)
+                {
+                    // Any other failure goes to the error list, as the describer's errors do.
+                    DescriberController_Error(this, new EventArgs<Exception>(exception));
+                }
                 finally
                 {
                     // Always finishes the documentation progress. If a task is still running, the

@@ -71,9 +71,9 @@ namespace App.Documentation.Export
 				progress.CancellationToken.ThrowIfCancellationRequested();
 				await ExportAsync(document.Model, document.Properties.GetGenerationOptions(), progress);
 			}
-			catch (OperationCanceledException exception)
+			catch (Exception exception)
 			{
-				// Reports the cancellation to the user, then rethrows so callers still see it.
+				// Reports the cancellation or failure to the user, then rethrows so callers still see it.
 				progress.SetMessage(exception);
 				throw;
 			}
