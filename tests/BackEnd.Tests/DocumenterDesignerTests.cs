@@ -425,10 +425,7 @@ namespace BackEnd.Tests
 				connections.RemoveConnection(made);
 				_ = new DataConnectionModelSerializer { Provider = kept.Provider, ConnectionString = kept.ConnectionString }.DataConnectionModel;
 				IDataConnection connection = connections.GetConnections().Single();
-				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
-					+ System.Security.SecurityElement.Escape(saved) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
-					+ "<Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /><Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[mysql]\" Included=\"true\" />"
-					+ "</IncludedSection></SerializationModel>");
+				WriteProject(fileName, saved, connection.Name, "<Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /><Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[mysql]\" Included=\"true\" />");
 				Timer answer = new Timer { Interval = 200 };
 				answer.Tick += (sender, e) =>
 				{
@@ -494,9 +491,7 @@ namespace BackEnd.Tests
 					Devart.SytaTor.Common.MySql.QueryHelper.ExecuteNonQuery(root.ConnectionSupport, sql, null);
 				Devart.Data.MySql.MySqlConnectionStringBuilder settings = new Devart.Data.MySql.MySqlConnectionStringBuilder(connectionString);
 				IDataConnection connection = connections.CreateConnection(Constants.MySqlProviderId, new Devart.Data.MySql.MySqlConnectionStringBuilder { Host = settings.Host, Port = settings.Port, UserId = "backend_docdeny", Password = "deny" }.ConnectionString);
-				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
-					+ System.Security.SecurityElement.Escape(connection.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + connection.Name + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
-					+ "<Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[backend_docdeny]\" Included=\"true\" /></IncludedSection></SerializationModel>");
+				WriteProject(fileName, connection.ConnectionSupport.ConnectionString, connection.Name, "<Section Uid=\"Root[Project].List[Servers].Server[" + connection.Name + "].List[Databases].Database[backend_docdeny]\" Included=\"true\" />");
 				Timer answer = new Timer { Interval = 200 };
 				answer.Tick += (sender, e) =>
 				{
@@ -550,9 +545,7 @@ namespace BackEnd.Tests
 					connections.RemoveConnection(left);
 				IDataConnection first = connections.CreateConnection(Constants.MySqlProviderId, connectionString + ";Database=mysql");
 				IDataConnection second = connections.CreateConnection(Constants.MySqlProviderId, connectionString + ";Database=sys");
-				File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
-					+ System.Security.SecurityElement.Escape(first.ConnectionSupport.ConnectionString) + "</ConnectionString><ConnectionName>" + first.Name + "</ConnectionName></Server></Servers></Settings>"
-					+ "<IncludedSection><Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" /></IncludedSection></SerializationModel>");
+				WriteProject(fileName, first.ConnectionSupport.ConnectionString, first.Name, "<Section Uid=\"Root[Project].CoverPage[CoverPage]\" Included=\"true\" />");
 				Timer answer = new Timer { Interval = 200 };
 				answer.Tick += (sender, e) =>
 				{
@@ -581,6 +574,16 @@ namespace BackEnd.Tests
 					File.Delete(fileName);
 				}
 			});
+		}
+
+		/// <summary>
+		/// Writes a .ddoc of one MySQL server (its connection string and name) whose included section holds sections.
+		/// </summary>
+		private static void WriteProject(string fileName, string connectionString, string connectionName, string sections)
+		{
+			File.WriteAllText(fileName, "<SerializationModel><Settings><FileFormat>Html</FileFormat><Servers><Server><Provider>MySql</Provider><ConnectionString>"
+				+ System.Security.SecurityElement.Escape(connectionString) + "</ConnectionString><ConnectionName>" + connectionName + "</ConnectionName></Server></Servers></Settings><IncludedSection>"
+				+ sections + "</IncludedSection></SerializationModel>");
 		}
 
 		private static DocModelCollection Collection(string name, params string[] objects)
