@@ -39,7 +39,7 @@ namespace BackEnd.Tests
 				"CREATE TRIGGER " + Database + ".customers_bi BEFORE INSERT ON " + Database + ".customers FOR EACH ROW SET NEW.email = LOWER(NEW.email)",
 				"CREATE TABLE " + Database + ".tickets (ticket_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY, state VARCHAR(10) NOT NULL DEFAULT 'open' "
 					+ "COMMENT 'Where it stands', state_length INT AS (LENGTH(state)) VIRTUAL COMMENT 'LENGTH(state) < 11', note VARCHAR(10) DEFAULT '<none>') AUTO_INCREMENT = 7 COMMENT 'Opened & <closed> ones'",
-				"CREATE TABLE " + Database + ".archive (id INT NOT NULL PRIMARY KEY) PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100) COMMENT 'Below a hundred', PARTITION p1 VALUES LESS THAN MAXVALUE)",
+				"CREATE TABLE " + Database + ".archive (id INT NOT NULL PRIMARY KEY COMMENT 'Kept | moved\\nby year') PARTITION BY RANGE (id) (PARTITION p0 VALUES LESS THAN (100) COMMENT 'Below a hundred', PARTITION p1 VALUES LESS THAN MAXVALUE)",
 				"CREATE EVENT " + Database + ".purge_tickets ON SCHEDULE EVERY 1 DAY COMMENT 'Nightly' DO DELETE FROM " + Database + ".tickets",
 				"CREATE ROLE IF NOT EXISTS " + Database + "_clerk" })
 				QueryHelper.ExecuteNonQuery(connection.ConnectionSupport, statement, null);
@@ -218,6 +218,8 @@ namespace BackEnd.Tests
 			Assert.Contains("](../Views/active_customers.md)", customers);
 			Assert.Contains("](#Indexes)", customers);
 			Assert.Contains("<a name=\"Indexes\"></a>", customers);
+			// A pipe or a line break in a cell stays inside it.
+			Assert.Contains("|Kept \\| moved<br>by year|", File.ReadAllText(Directory.GetFiles(folder, "archive.md", SearchOption.AllDirectories).Single()));
 		}
 
 		/// <summary>

@@ -188,8 +188,10 @@ namespace BackEnd.Tests
 			Collection("Other tables", database, Object("Table", "orders", column));
 
 			Run(new HtmlDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Html, FileName = folder }), root);
+			Run(new MarkdownDocumentationGenerator(ServiceManager.Container, new GenerationOptions { FileFormat = FileFormat.Markdown, FileName = folder }), root);
 
 			Assert.Contains("total", AllText("html"));
+			Assert.Contains("|total|decimal||", AllText("md"));
 		}
 
 		/// <summary>

@@ -177,8 +177,8 @@ namespace MarkdownTables
                 //fill the table row by the description field
                 if (descriptionProperty != null)
                 {
-                    // Throws if the description member exists but its Value is null.
-                    AppendTableCell(writer, descriptionProperty.Value.ToString(), indexColumn++);
+                    // A description member whose Value is null writes an empty cell.
+                    AppendTableCell(writer, Convert.ToString(descriptionProperty.Value), indexColumn++);
                 }
 
                 // The closing pipe ends the row.
@@ -197,11 +197,13 @@ namespace MarkdownTables
         }
 
         /// <summary>
-        /// A trailing backslash would escape the following pipe in Markdown, so it is doubled. The
+        /// A pipe in the text is escaped and a line break written as &lt;br&gt;, so the cell stays in its
+        /// row. A trailing backslash would escape the following pipe in Markdown, so it is doubled. The
         /// column index is not used.
         /// </summary>
         private void AppendTableCell(TextWriter writer, string valueCell, int indexColumm)
         {
+            valueCell = valueCell.Replace("|", "\\|").Replace("\r\n", "<br>").Replace("\n", "<br>").Replace("\r", "<br>");
             writer.Write("|");
             writer.Write(valueCell);
 
